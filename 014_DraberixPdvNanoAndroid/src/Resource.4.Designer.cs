@@ -1,0 +1,22 @@
+#pragma warning disable 1591
+
+namespace Draberix.Pdv.Nano.Android {
+	
+	
+	/// <summary>
+	/// Stub classes for Resource
+	/// </summary>
+	[System.CodeDom.Compiler.GeneratedCodeAttribute("Xamarin.Android.Build.Tasks", "13.2.2.120")]
+	public partial class Resource {
+		
+		public partial class Style {
+			
+			static Style() {
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Style() {
+			}
+		}
+	}
+}

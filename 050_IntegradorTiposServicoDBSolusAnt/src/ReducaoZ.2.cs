@@ -1,0 +1,14 @@
+namespace Integrador.TiposServico.DBSolusAntigo
+{
+    /// <summary>
+    /// Adds a settable integer ID to ClsSerializar.MapaResumo.
+    /// </summary>
+    public class ReducaoZ : ClsSerializar.MapaResumo
+    {
+        public int ID
+        {
+            get;
+            set;
+        }
+    }
+}

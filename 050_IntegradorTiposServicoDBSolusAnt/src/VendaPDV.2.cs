@@ -1,0 +1,14 @@
+namespace Integrador.TiposServico.DBSolusAntigo
+{
+    /// <summary>
+    /// Adds a settable integer ID to ClsSerializar._VendaPDV.
+    /// </summary>
+    public class VendaPDV : ClsSerializar._VendaPDV
+    {
+        public int ID
+        {
+            get;
+            set;
+        }
+    }
+}

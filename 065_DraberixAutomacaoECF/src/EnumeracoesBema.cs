@@ -1,0 +1,116 @@
+using System;
+
+namespace Draberix.Automacao.ECF
+{
+    public enum CORTE_IF
+    {
+        Total,
+
+        Parcial
+    }
+
+    public enum CONTADOR_IF
+    {
+        CRO,
+
+        CRZ,
+
+        CRZ_Restante,
+
+        CVC,
+
+        GNF,
+
+        GRG,
+
+        NFC,
+
+        CFC,
+
+        CRG,
+
+        COOi,
+
+        COOf,
+
+        COO,
+
+        CON,
+
+        CNC,
+
+        CCF,
+
+        CFD,
+
+        CBP,
+
+        CMV,
+
+        CBC,
+
+        NCN,
+
+        CDC
+    }
+
+    /// <summary>
+    /// The numbers are given explicitly and listed in reverse order. The assigned values, not the
+    /// order of declaration, define each code.
+    /// </summary>
+    [Serializable]
+    public enum IAD_IF
+    {
+        ACRESCVLR = 3,
+
+        ACRESCPERC = 2,
+
+        DESCVLR = 1,
+
+        DESCPERC = 0
+    }
+
+    [Serializable]
+    public enum IAT_IF
+    {
+        Arredondamento = 0,
+
+        Truncamento = 1
+    }
+
+    /// <summary>
+    /// Numbering starts at 1, so Completa is 2 and default(LMF_IF) is 0, which is not a named
+    /// member.
+    /// </summary>
+    [Serializable]
+    public enum LMF_IF
+    {
+        Simplificada = 1,
+
+        Completa
+    }
+
+    /// <summary>
+    /// DINHEIRO is 1 and OUTROS is 5. The value 0 is not a named member.
+    /// </summary>
+    [Serializable]
+    public enum FPGTO_IF
+    {
+        DINHEIRO = 1,
+
+        TICKET,
+
+        CHEQUE,
+
+        CARTAO,
+
+        OUTROS
+    }
+
+    public enum STRZ_IF
+    {
+        Executada = 0,
+
+        Pendente
+    }
+}

@@ -1,0 +1,9 @@
+namespace Draberix.Delivery.Ifood.API.Request
+{
+    /// <summary>
+    /// Adds no fields; it exists as a separate request type for the cancel operation.
+    /// </summary>
+    public class DeliveryCancelOrderRequest : DeliveryOrderRequest
+    {
+    }
+}

@@ -1,0 +1,10 @@
+namespace Draberix.Delivery.Ifood.API.Request
+{
+    /// <summary>
+    /// Adds no fields; it exists as a separate request type for the update operation.
+    /// </summary>
+    public class DeliveryUpdateOrderRequest : DeliveryOrderRequest
+    {
+       
+    }
+}

@@ -1,0 +1,10 @@
+namespace Draberix.Framework.Security
+{
+    public enum CryptoServiceAlgorithm
+    {
+        Rinjdael,
+        RC2,
+        DES,
+        TripleDES
+    }
+}

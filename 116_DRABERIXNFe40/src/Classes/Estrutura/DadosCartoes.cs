@@ -1,0 +1,14 @@
+namespace DRABERIX.NFe40.Classes.Estrutura
+{
+    /// <summary>
+    /// Card payment data. detPagId links to the payment detail it belongs to.
+    /// </summary>
+    public class DadosCartoes
+    {
+        public string cnpjCredenciadora;
+        public string bandeiraCartao;
+        public string numeroAutorizacao;
+        public int detPagId;
+        public int tipoIntegracao;
+    }
+}

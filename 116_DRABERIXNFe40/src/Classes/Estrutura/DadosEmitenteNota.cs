@@ -1,0 +1,23 @@
+using DRABERIX.NFe40.Classes.Enumerados;
+
+namespace DRABERIX.NFe40.Classes.Estrutura
+{
+    /// <summary>
+    /// Issuer of the invoice. Its tax regime decides which ICMS groups are used.
+    /// </summary>
+    public class DadosEmitenteNota
+    {
+        public int emitId;
+        public string cnpj;
+        public string cpf;
+        public string razaoSocial;
+        public string nomeFantasia;
+        public string ie;
+        public string ieSubstitutoTributario;
+        public string im;
+        public string cnaeFiscal;
+        public RegimeTributario regimeTributario;
+        public int infNFeId;
+        public DadosEnderecoEmitente enderEmit;
+    }
+}

@@ -1,0 +1,15 @@
+namespace DRABERIX.NFe40.Classes.Estrutura
+{
+    /// <summary>
+    /// One form of payment, optionally with card data.
+    /// </summary>
+    public class DadosFormaPagamento
+    {
+        public string fPgto;
+        public string vlrPgto;
+        public string descPgto;
+        public DadosCartoes dadosCartoes;
+        public int fPgtoId;
+        public int detPagId;
+    }
+}

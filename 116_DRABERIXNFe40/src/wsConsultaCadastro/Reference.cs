@@ -1,0 +1,10 @@
+namespace DRABERIX.NFe40.wsConsultaCadastro {
+	using System.Xml.Serialization;
+	using System.Web.Services.Protocols;
+	using System.Web.Services;
+	
+	
+	/// <remarks/>
+	[System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.7.2556.0")]
+	public delegate void consultaCadastroCompletedEventHandler(object sender, consultaCadastroCompletedEventArgs e);
+}

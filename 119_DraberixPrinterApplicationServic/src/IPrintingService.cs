@@ -1,0 +1,133 @@
+using Draberix.Printer.Application.Models;
+using System.Collections.Generic;
+
+namespace Draberix.Printer.Application.Services
+{
+    /// <summary>
+    /// Synchronous form of the printing contract: each call takes the printer configuration and
+    /// returns a plain bool, not a task.
+    /// </summary>
+    public interface IPrintingService
+    {
+        /// <summary>
+        /// The configuration comes first here and in PrintTefReceipt, but last in the other
+        /// methods; keep this order when adding overloads.
+        /// </summary>
+        bool PrintText(PrinterParameters printerConfiguration, List<FormattedText> textToFormat);
+
+        /// <summary>
+        /// Faz a impressão da venda no equipamento.
+        /// </summary>
+        /// <param name="printerConfiguration">Informações para impressão.</param>
+        /// <param name="headerInformation">Cabeçalho de impressão.</param>
+        /// <param name="sale">A venda realizada.</param>
+        bool PrintSale(HeaderInformation headerInformation, Sale sale, PrinterParameters printerConfiguration);
+
+        /// <summary>
+        /// Faz a impressão da abertura de caixa
+        /// </summary>
+        /// <param name="printerConfiguration">Informações para impressão</param>
+        /// <param name="headerInformation">Cabeçalho de impressão</param>
+        /// <param name="value">Valor da operação</param>
+        bool PrintCashierOpening(HeaderInformation headerInformation, double value, PrinterParameters printerConfiguration);
+
+        /// <summary>
+        /// Faz a impressão do fechamentos do caixa
+        /// </summary>
+        /// <param name="cashierClosureRequest">Dados do fechamento do caixa</param>
+        bool PrintCashierClosure(CashierClosureRequestModel cashierClosureRequest);
+
+        /// <summary>
+        /// Faz a impressão da operação de suprimento
+        /// </summary>
+        /// <param name="printerConfiguration">Informações para impressão</param>
+        /// <param name="headerInformation">Cabeçalho de impressão</param>
+        /// <param name="value">Valor do suprimento</param>
+        /// <param name="index">Ordem do suprimento</param>
+        bool PrintSupply(HeaderInformation headerInformation, double value, int index, PrinterParameters printerConfiguration);
+
+        /// <summary>
+        /// Faz a impressão da operação de sangria
+        /// </summary>
+        /// <param name="printerConfiguration">Informações para impressão.</param>
+        /// <param name="headerInformation">Cabeçalho de impressão</param>
+        /// <param name="value">Valor sangria</param>
+        /// <param name="observation">Observação da operação</param>
+        /// <param name="index">Ordem da sangria</param>
+        bool PrintWithdrawal(HeaderInformation headerInformation, double value, string observation, int index, PrinterParameters printerConfiguration);
+
+        /// <summary>
+        /// Faz a impressão do cancelamento da venda no equipamento.
+        /// </summary>
+        /// <param name="printerConfiguration">Informações para impressão.</param>
+        /// <param name="headerInformation">Cabeçalho de impressão.</param>
+        /// <param name="sale">A venda realizada.</param>
+        bool PrintCancelSale(HeaderInformation headerInformation, Sale sale, PrinterParameters printerConfiguration);
+
+        /// <summary>
+        /// Faz a impressão do aculmulativo.
+        /// </summary>
+        /// <param name="printerConfiguration">Informações para impressão.</param>
+        /// <param name="package">Pacote de impressão.</param>
+        bool PrintRemotePackage(RemotePrintingPackage package, PrinterParameters printerConfiguration);
+        /// <summary>
+        /// Opens the drawer on the printer given by the configuration, with nothing printed.
+        /// </summary>
+        bool OpenDrawer(PrinterParameters printerConfiguration);
+        /// <summary>
+        /// Sends the text as given, with no header, footer or added formatting.
+        /// </summary>
+        bool PrintRawText(string text, PrinterParameters printerConfiguration);
+
+        /// <summary>
+        /// Faz a impressão do cancelamento do pedido no equipamento.
+        /// </summary>
+        /// <param name="printerConfiguration">Informações para impressão.</param>
+        /// <param name="headerInformation">Cabeçalho de impressão.</param>
+        /// <param name="orderCheck">Pedido de cancelado.</param>
+        bool PrintCancelOrderCheck(HeaderInformation headerInformation, OrderCheckModel orderCheck, PrinterParameters printerConfiguration);
+
+        /// <summary>
+        /// Faz a impressão do cancelamento dos pedidos no equipamento.
+        /// </summary>
+        /// <param name="printerConfiguration">Informações para impressão.</param>
+        /// <param name="headerInformation">Cabeçalho de impressão.</param>
+        /// <param name="orderCheckCode">Código da fatura.</param>
+        /// <param name="isGroup">Indica se é agrupado.</param>
+        /// <param name="totalValue">Valor total da fatura.</param>
+        /// <param name="orderCheckList">Lista de pedidos de cancelado.</param>
+        bool PrintCancelMultipleOrderCheck(HeaderInformation headerInformation, int orderCheckCode, bool isGroup, double totalValue, List<OrderCheckModel> orderCheckList, PrinterParameters printerConfiguration);
+
+        /// <summary>
+        /// Faz a impressão da venda de Lista no equipamento.
+        /// </summary>
+        /// <param name="printerConfiguration">Informações para impressão.</param>
+        /// <param name="headerInformation">Cabeçalho de impressão.</param>
+        /// <param name="orderCheck">Lista de venda.</param>
+        bool PrintListOrderCheck(HeaderInformation headerInformation, OrderCheckModel orderCheck, PrinterParameters printerConfiguration);
+
+        /// <summary>
+        /// Faz a impressão de múltiplas vendas de listas no equipamento.
+        /// </summary>
+        /// <param name="printerConfiguration">Informações para impressão.</param>
+        /// <param name="headerInformation">Cabeçalho de impressão.</param>
+        /// <param name="orderCheck">Lista de venda.</param>
+        /// <param name="orderCheckList">Lista de pedidos.</param>
+        bool PrintMultipleListOrderCheck(HeaderInformation headerInformation, OrderCheckModel orderCheck, List<OrderCheckModel> orderCheckList, PrinterParameters printerConfiguration);
+
+        /// <summary>
+        /// Faz a impressão do Ticket da Venda
+        /// </summary>
+        /// <param name="printerConfiguration">Informações para impressão.</param>
+        /// <param name="headerInformation">Cabeçalho de impressão</param>
+        /// <param name="ticketModel">Informações do ticket</param>
+        bool PrintItemTicket(HeaderInformation headerInformation, TicketModel ticketModel, PrinterParameters printerConfiguration);
+
+        /// <summary>
+        /// Faz a impressão de um cupom TEF
+        /// </summary>
+        /// <param name="printerConfiguration">Informações para impressão</param>
+        /// <param name="receiptText">Textos do cupom a serem impressos</param>
+        bool PrintTefReceipt(PrinterParameters printerConfiguration, List<string> receiptText, bool originalFromSitef = true);
+    }
+}

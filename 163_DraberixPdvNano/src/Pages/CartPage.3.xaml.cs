@@ -1,0 +1,13 @@
+using MvvmCross.Forms.Presenters.Attributes;
+using Draberix.Solus.Pdv.Application.ViewModels;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace Draberix.Pdv.Nano.Pages
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    [MvxContentPagePresentation(WrapInNavigationPage = false)]
+    public partial class CartPage : MvvmCross.Forms.Views.MvxContentPage<CartViewModel>
+    {
+    }
+}

@@ -1,0 +1,16 @@
+using System.Diagnostics.CodeAnalysis;
+using Xamarin.Forms.Xaml;
+using MvvmCross.Forms.Presenters.Attributes;
+using MvvmCross.Forms.Views;
+
+using Draberix.Solus.Pdv.Application.ViewModels;
+using Draberix.Solus.Pdv.Application.ViewModels.Models;
+
+namespace Draberix.Pdv.Nano.Pages
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    [MvxContentPagePresentation(WrapInNavigationPage = false)]
+	public partial class CartPage : MvxContentPage<CartViewModel>
+	{
+    }
+}

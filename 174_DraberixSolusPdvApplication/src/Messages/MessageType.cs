@@ -1,0 +1,11 @@
+namespace Draberix.Solus.Pdv.Application.Messages
+{
+    /// <summary>
+    /// Phase of a load reported by LoadingMessage.
+    /// </summary>
+    public enum MessageType
+    {
+        Start,
+        Finish
+    }
+}

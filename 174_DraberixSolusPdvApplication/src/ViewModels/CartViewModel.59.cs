@@ -1,0 +1,167 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using Draberix.Fiscal.Application;
+using Draberix.Payment.Application;
+using Draberix.Payment.Application.Models;
+using Draberix.Printer.Application;
+using Draberix.Printer.Application.ViewModels.Models;
+using Draberix.Solus.Pdv.Application.Enums;
+using Draberix.Solus.Pdv.Application.Models;
+using Draberix.Solus.Pdv.Application.Models.AppSettings;
+using Draberix.Solus.Pdv.Application.Models.SettingsModels;
+using Draberix.Solus.Pdv.Application.ViewModels.Enums;
+using Draberix.Solus.Pdv.Application.ViewModels.Messages;
+using Draberix.Solus.Pdv.Application.ViewModels.Models;
+using Draberix.Solus.Pdv.Application.ViewModels.Models.AppSettings;
+using Draberix.Solus.Pdv.Core;
+using Draberix.Solus.Pdv.Core.Enums;
+using Draberix.Solus.Pdv.Core.Model;
+using MvvmCross;
+using MvvmCross.Commands;
+using MvvmCross.Navigation;
+using MvvmCross.Plugin.Messenger;
+using PaymentAppModel = Draberix.Payment.Application.Models;
+using Draberix.Balance.Application.ViewModels;
+using Draberix.Erp.Hub.Model;
+using Draberix.Printer.Application.ViewModels;
+using Draberix.Printer.Application.ViewModels.Enums;
+using Draberix.Solus.Pdv.Application.Events;
+using MvvmCross.ViewModels;
+using Newtonsoft.Json;
+using Splat;
+using Draberix.Printer.Application.ViewModels.Models.Printer;
+using Draberix.Solus.Pdv.Application.ViewModels.Service.Interface;
+using Draberix.Solus.Pdv.Core.Validator;
+using Draberix.Erp.Hub.Model.Core;
+using MvvmCross.Commands.Interfaces;
+using Draberix.Payment.Application.Models.Enums;
+using DynamicData;
+using DynamicData.Binding;
+using System.Reactive.Linq;
+using Draberix.Erp.Hub.Model.Events;
+using Draberix.OrderCheck.Application;
+using OrderCheckModel = Draberix.Solus.Pdv.Application.ViewModels.Models.OrderCheckModels.OrderCheckModel;
+using Draberix.Solus.Pdv.Core.Infrastructure.Decimal.Exceptions;
+
+namespace Draberix.Solus.Pdv.Application.ViewModels
+{
+    public partial class CartViewModel : BaseViewModel<OperationStateModel>, IObserver<IEnumerable<ProductComboModel>>, IObserver<IEnumerable<MarketingClassificationModel>>, IObserver<IEnumerable<ProductModel>>, IObserver<IEnumerable<PromotionModel>>, IObserver<IEnumerable<PrinterModel>>, IObserver<IEnumerable<ServiceChargeModel>>, INotificationScreen<string>
+    {
+        /// <summary>
+        /// Builds an audit record of the permission currently in TypePermissionSelected, so that
+        /// property must be set before this runs.
+        /// </summary>
+        private async Task SaveEvent()
+        {
+            var idOrderChecks = new List<int>();
+            // Only a positive check code is recorded; a null current check or a code of zero
+            // leaves the list empty here.
+            if (OperationState.CurrentOrderCheck?.OrderCheckCode > 0)
+            {
+                idOrderChecks.Add(OperationState.CurrentOrderCheck.OrderCheckCode);
+            }
+
+            // Selected checks take precedence over the linked codes of the current check; the two
+            // sources are never merged, so with 2 selected and 3 linked only the 2 selected codes
+            // are appended.
+            if (OperationState.CurrentOrderCheck?.OrderCheckCodesLinked?.Count > 0
+                || OperationState.CurrentOrderChecksSelected?.Count > 0)
+            {
+                (OperationState.CurrentOrderChecksSelected?.Count > 0 
+                    ? OperationState.CurrentOrderChecksSelected?.Select(n => n.OrderCheckCode).ToList()
+                    : OperationState.CurrentOrderCheck?.OrderCheckCodesLinked)
+                    ?.ForEach(idOrderChecks.Add);
+            }
+
+            // For a coupon cancellation the event points at the chosen past sale; otherwise it
+            // predicts the next number, e.g. LastCooSale 41 gives SaleCode 42, using the order
+            // counter instead when in order mode.
+            var operationEvent = new OperationEventModel
+            {
+                MovementDate = OperationState.CurrentCashierOpening?.MovementDate ?? DateTime.Now,
+                CashierOpeningId = OperationState.CurrentCashierOpening?.Id ?? Guid.Empty,
+                CollaboratorId = OperationState.CurrentCollaborator.Id ?? Guid.Empty,
+                CollaboratorLogin = OperationState.CurrentCollaborator?.OperatorLogin,
+                CompanyId = OperationState.Company.SimplifiedId ?? 0,
+                Id = Guid.NewGuid(),
+                IsOrder = OperationState.IsOrderMode,
+                OccurrenceDate = DateTime.UtcNow,
+                PermissionType = TypePermissionSelected.ToString(),
+                PointOfSaleCode = Convert.ToInt32(OperationState.Pos.Code),
+                PointOfSaleId = OperationState.Pos.Id ?? Guid.Empty,
+                SaleCode = TypePermissionSelected == CollaboratorPermissionType.CanCancelCoupon ? _selectSale?.SaleIndex :
+                                            OperationState.IsOrderMode ? OperationState.LastCooOrder + 1 : OperationState.LastCooSale + 1,
+
+                SaleId = TypePermissionSelected == CollaboratorPermissionType.CanCancelCoupon ? _selectSale?.Id : OperationState.CurrentSale?.Id,
+                ItemIndex = ItemCartModelSelected?.ItemId > 0 ? ItemCartModelSelected?.ItemId : ItemCartModelSelected?.IndexOrder,
+                OrderCheckCodes = idOrderChecks
+            };
+
+            // Processamento em background
+            await Task.Run(() => _operationEventService.PostOperationEvent(operationEvent).ConfigureAwait(false)).ConfigureAwait(false);
+        }
+
+        /// <summary>
+        /// Applies the current note type to the matching note, on the selected combo item when
+        /// combo observation mode is on and it holds the note, else on the selected cart item.
+        /// </summary>
+        private async Task ProcessAddComboItemNote(ProductNote obj)
+        {
+            // A null note is ignored without touching command state.
+            if (obj is null)
+                return;
+
+            // Both lookups match by note Id; if neither item has it, nothing changes but command
+            // availability is still refreshed.
+            var itemNoteToUpdate = ItemCartComboModelSelected?.ProductNoteList?.FirstOrDefault(n => n.Id == obj.Id);
+            var itemNote = ItemCartModelSelected?.ProductNotes?.FirstOrDefault(n => n.Id == obj.Id);
+
+            if (AddObservationItemComboCart && itemNoteToUpdate != null)
+            {
+                itemNoteToUpdate.ProductNoteType = ProductNoteTypeCurrent.ToString();
+                itemNoteToUpdate.BorderColor = "White";
+            }
+            else if (itemNote != null)
+            {
+                itemNote.ProductNoteType = ProductNoteTypeCurrent.ToString();
+                itemNote.BorderColor = "White";
+            }
+
+            // Refreshes whether add/remove can run, since marking a note can change that.
+            CanExecuteAddOrRemoveItemCommand();
+            await Task.Delay(1);
+        }
+
+        /// <summary>
+        /// With isMultiple the title names the table whose associated checks are unlocked;
+        /// otherwise it names the single check or table.
+        /// </summary>
+        private async Task UnlockCurrentOrderForSolusAppCommand(bool isMultiple = false)
+        {
+            IsLoading = false;
+            // Set first so the permission check, the saved event and the log all carry the unlock
+            // permission.
+            TypePermissionSelected = CollaboratorPermissionType.CanUnlockOrderCheck;
+            if (!isMultiple)
+                Title = "Desbloquear " + ((OperationState.CurrentOrderCheck.IsGroupCheck ? "Mesa: " : "Comanda: ") + OperationState.CurrentOrderCheck?.OrderCheckCode);
+            else
+                Title = string.Format("Desbloquear  Comandas associadas a Mesa: {0}", OperationState.CurrentOrderCheck?.OrderCheckCode);
+            // Without the permission the permission prompt is shown and no event, log or unlock
+            // alert happens.
+            if (!await _operatorPermissionService.CheckTheOperatorPermission(OperationState.CurrentCollaborator, TypePermissionSelected))
+            {
+                OperatorPermissionIsVisible = true;
+                IsLoading = false;
+                return;
+            }
+
+            // The audit event is written before the unlock alert is shown.
+            await ExecuteSaveOperationEvent();
+
+            _logService.LogOperatorPermission(TypePermissionSelected.ToString(), OperationState.Pos.Code, OperationState.CurrentCollaborator.OperatorLogin);
+            ShowAlertUnlockCurrentOrder();
+        }
+    }
+}

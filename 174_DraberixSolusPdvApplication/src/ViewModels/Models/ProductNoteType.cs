@@ -1,0 +1,13 @@
+namespace Draberix.Solus.Pdv.Application.ViewModels.Models
+{
+    /// <summary>
+    /// Modifier attached to a product note.
+    /// </summary>
+    public enum ProductNoteType
+    {
+        COM,
+        SEM,
+        MUITO,
+        POUCO
+    }
+}

@@ -1,0 +1,13 @@
+using Draberix.Solus.Pdv.Core.Domain;
+
+namespace Draberix.Solus.Pdv.Application.ViewModels.Models
+{
+    /// <summary>
+    /// Generic envelope that pairs a package payload with a Key string.
+    /// </summary>
+    public class RemotePackageModel<T> : IDomain
+    {
+        public T Package { get; set; }
+        public string Key { get; set; }
+    }
+}

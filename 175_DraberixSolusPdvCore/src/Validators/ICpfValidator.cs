@@ -1,0 +1,10 @@
+namespace Draberix.Solus.Pdv.Core.Validators
+{
+    public interface ICpfValidator
+    {
+        /// <summary>
+        /// Takes the CPF as a string.
+        /// </summary>
+        bool Validate(string cpf);
+    }
+}

@@ -1,0 +1,14 @@
+namespace PDV.UI.Helpers.Enumerates
+{
+    public enum DisplayInputMode
+    {
+        /// <summary>
+        /// Text is 0, the default of an unassigned field.
+        /// </summary>
+        Text = 0,
+        Number = 1,
+        Password = 2,
+        Date = 3,
+        CodBarra = 4,
+    }
+}

@@ -1,0 +1,25 @@
+using System.Runtime.InteropServices;
+
+namespace PDV.BL
+{
+    public struct SystemTime
+    {
+        /// <summary>
+        /// The sequential layout mirrors the 16-byte Win32 SYSTEMTIME, so the field order must not
+        /// change.
+        /// </summary>
+        [StructLayout(LayoutKind.Sequential)]
+        public struct SYSTEMTIME
+        {
+            public ushort wYear;
+            public ushort wMonth;
+            public ushort wDayOfWeek;
+            public ushort wDay;
+            public ushort wHour;
+            public ushort wMinute;
+            public ushort wSecond;
+            public ushort wMilliseconds;
+        }
+
+    }
+}

@@ -1,0 +1,4 @@
+public class parametros {
+    public string Valor { get; set; }
+    public string Nome { get; set; }
+}
