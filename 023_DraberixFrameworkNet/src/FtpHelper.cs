@@ -9,7 +9,6 @@ using System.IO;
 
 using Draberix.Framework.IO;
 using Draberix.Framework.Core;
-using Draberix.Framework.Core.Log;
 using Draberix.Framework.Core.TestTools;
 using Draberix.Framework.IO.Properties;
 
@@ -266,7 +265,7 @@ namespace Draberix.Framework.Net
             file = file.ToLower();
             file = file.Replace(@"\", "//");
             file = file.Replace(ServerUri, "");
-            file = SystemStringExtensions.Replace(file, "/", "//");
+            file = SystemStringExtensions.Replace(file, "/", new string[] { "//" });
 
             // Only one leading "//" or "/" is removed, then the server URI is prefixed unless the
             // text already starts with "ftp:".
@@ -583,7 +582,7 @@ namespace Draberix.Framework.Net
                 // the remote name keeps its case.
                 ftpFilePathName = ftpFilePathName.Replace(@"\", "//");
                 ftpFilePathName = ftpFilePathName.Replace(ServerUri, "");
-                ftpFilePathName = SystemStringExtensions.Replace(ftpFilePathName, "/", "//");
+                ftpFilePathName = SystemStringExtensions.Replace(ftpFilePathName, "/", new string[] { "//" });
 
                 if (ftpFilePathName.StartsWith("//"))
                 {

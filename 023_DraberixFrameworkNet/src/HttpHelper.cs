@@ -10,7 +10,6 @@ using System.Collections.Generic;
 using System.Net.Mail;
 
 using Draberix.Framework.Core;
-using Draberix.Framework.Core.Log;
 using Draberix.Framework.Core.TestTools;
 using System.Xml.Linq;
 
