@@ -248,5 +248,61 @@ namespace Draberix.Framework.Data
             return reader;
         }
         #endregion
-    }
+    
+        /// <summary>
+        /// Next ID for a table from SYS_TABLE_CONTROL, the same rule SqlServerBaseConnection.NewID
+        /// runs in T-SQL: the stored CURRENT_ID is compared with MAX(column) of the table, a newer
+        /// value is written back, and a table without a control row gets MAX + 1 (or 1) inserted.
+        /// paramPrefix is the provider's parameter marker: "@p", ":p" or "?".
+        /// </summary>
+        protected int NewIDFromControlTable(string table, string column, string paramPrefix)
+        {
+            bool wasOpen = this.dbConnection.State == ConnectionState.Open;
+            if (!wasOpen) this.dbConnection.Open();
+            try
+            {
+                long maxId = ConvertType.ToInt64OrDefault(ControlTableCommand("SELECT CURRENT_ID FROM SYS_TABLE_CONTROL WHERE TABLE_NAME = {0}", paramPrefix, table).ExecuteScalar(), 0);
+                long maxTableId = ConvertType.ToInt64OrDefault(ControlTableCommand("SELECT MAX(" + column + ") FROM " + table, paramPrefix).ExecuteScalar(), 0);
+                long newId;
+                if (maxId > 0)
+                {
+                    newId = maxId > maxTableId ? maxId : maxId + 1;
+                    if (newId > maxId)
+                        ControlTableCommand("UPDATE SYS_TABLE_CONTROL SET CURRENT_ID = {0} WHERE TABLE_NAME = {1}", paramPrefix, newId, table).ExecuteNonQuery();
+                }
+                else
+                {
+                    newId = maxTableId > 0 ? maxTableId + 1 : 1;
+                    ControlTableCommand("INSERT INTO SYS_TABLE_CONTROL(TABLE_NAME, CURRENT_ID) VALUES({0}, {1})", paramPrefix, table, newId).ExecuteNonQuery();
+                }
+                return (int)newId;
+            }
+            catch (Exception)
+            {
+                this.lastSqlError = "SYS_TABLE_CONTROL " + table;
+                throw;
+            }
+            finally
+            {
+                if (!wasOpen) this.dbConnection.Close();
+            }
+        }
+
+        private DbCommand ControlTableCommand(string sql, string paramPrefix, params object[] values)
+        {
+            DbCommand cmd = this.dbConnection.CreateCommand();
+            string[] markers = new string[values.Length];
+            for (int i = 0; i < values.Length; i++)
+            {
+                DbParameter p = cmd.CreateParameter();
+                p.ParameterName = (paramPrefix == "@p" ? "@p" : "p") + i;
+                p.Value = values[i];
+                cmd.Parameters.Add(p);
+                markers[i] = paramPrefix == "?" ? "?" : paramPrefix + i;
+            }
+            cmd.CommandText = string.Format(sql, markers);
+            this.lastSqlExecuted = cmd.CommandText;
+            return cmd;
+        }
+}
 }

@@ -3,7 +3,6 @@ using System.Data;
 using System.Data.Common;
 using System.Collections.Generic;
 
-using Draberix.Framework.Data.Factory;
 
 namespace Draberix.Framework.Data
 {
@@ -42,7 +41,7 @@ namespace Draberix.Framework.Data
         /// </summary>
         public DatabaseConnection(string provider, DbConnection dbConnection)
         {
-            DRIVER = DbConnectionProviderFactory.CreateDbConnectionProvider(provider);
+            DRIVER = DataFactory.CreateDbConnectionProvider(provider);
 
             // Same mapping as the one in Init, with a matching set of cases and still no default
             // branch.
@@ -602,7 +601,7 @@ namespace Draberix.Framework.Data
         {
             // Formatting is keyed on DRIVER rather than on dBase.Provider. That way the mapping
             // from provider to SQL literal lives in DbValueFactory and not in each backing class.
-            return DbValueFactory.StrDbValue(DRIVER, dbType, value, isNullable);
+            return DBValue.StrDbValue(DRIVER, dbType, value, isNullable);
         }
         #endregion
         /// <summary>
@@ -613,7 +612,7 @@ namespace Draberix.Framework.Data
                           string databaseName, string databaseUserName,
                           string databaseUserPassword, string databasePort)
         {
-            DRIVER = DbConnectionProviderFactory.CreateDbConnectionProvider(provider);
+            DRIVER = DataFactory.CreateDbConnectionProvider(provider);
             // Only the listed providers get a backing connection, and there is no default branch.
             // Adding a value to DbConnectionProvider needs a matching case here and in the
             // DbConnection constructor.

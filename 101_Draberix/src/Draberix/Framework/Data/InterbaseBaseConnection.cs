@@ -1763,5 +1763,71 @@ public class InterbaseBaseConnection : BaseConnection, IBaseConnection, IDisposa
         this._serverPort = databasePort;
     }
 
+
+        /// <summary>
+        /// Next value of the table's identity column: the current value of its generator plus the
+        /// generator's increment (Firebird 3 identity columns).
+        /// </summary>
+        public int GetNextIdentID(string tableName)
+        {
+            if (string.IsNullOrEmpty(tableName)) { throw new ArgumentNullException("tableName cannot be null or empty." + tableName); }
+
+            string strSql = "SELECT TRIM(g.RDB$GENERATOR_NAME), g.RDB$GENERATOR_INCREMENT FROM RDB$RELATION_FIELDS f " +
+                            "JOIN RDB$GENERATORS g ON g.RDB$GENERATOR_NAME = f.RDB$GENERATOR_NAME " +
+                            "WHERE f.RDB$RELATION_NAME = @TABLE_NAME";
+            try
+            {
+                Open();
+                string generator = null;
+                int increment = 1;
+                using (FbCommand cmd = new FbCommand(strSql, (FbConnection)this.dbConnection))
+                {
+                    cmd.Parameters.AddWithValue("@TABLE_NAME", tableName.ToUpper());
+                    lastSqlExecuted = strSql;
+                    using (FbDataReader dr = cmd.ExecuteReader())
+                    {
+                        if (dr.Read())
+                        {
+                            generator = dr.GetString(0);
+                            increment = Core.ConvertType.ToInt32OrDefault(dr[1], 1);
+                        }
+                    }
+                }
+                if (generator == null) { throw new ArgumentException("Tabela sem coluna de identidade: " + tableName); }
+
+                strSql = "SELECT GEN_ID(\"" + generator.Replace("\"", "\"\"") + "\", 0) FROM RDB$DATABASE";
+                using (FbCommand cmd = new FbCommand(strSql, (FbConnection)this.dbConnection))
+                {
+                    lastSqlExecuted = strSql;
+                    int current = Core.ConvertType.ToInt32OrDefault(cmd.ExecuteScalar(), 0);
+                    lastSqlSucceded = strSql;
+                    return current + (increment <= 0 ? 1 : increment);
+                }
+            }
+            catch (Exception)
+            {
+                lastSqlError = strSql;
+                throw;
+            }
+        }
+
+        public int TryGetNextIdentID(string tableName)
+        {
+            try
+            {
+                return GetNextIdentID(tableName);
+            }
+            catch
+            {
+                return 0;
+            }
+        }
+
+        public int NewID(string table, string column)
+        {
+            if (String.IsNullOrEmpty(table)) { throw new ArgumentNullException(" table cannot be null or empty " + table); }
+            if (String.IsNullOrEmpty(column)) { throw new ArgumentNullException(" column cannot be null or empty." + column); }
+            return NewIDFromControlTable(table, column, "@p");
+        }
 }
 }

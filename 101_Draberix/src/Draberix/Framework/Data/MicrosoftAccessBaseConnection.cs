@@ -1121,7 +1121,7 @@ namespace Draberix.Framework.Data
                 // The aggregate returns a single row, so the loop sets num once. A value that
                 // ToInt32OrDefault cannot convert counts as 0, giving 1.
                 while (rec.Read())
-                    num = rec[0].ToInt32OrDefault(0) + 1;
+                    num = ConvertType.ToInt32OrDefault(rec[0], 0) + 1;
                 return num;
             }
             catch (System.Data.OleDb.OleDbException)
@@ -1251,6 +1251,30 @@ namespace Draberix.Framework.Data
             }
             return result;
         }
+        /// <summary>
+        /// Runs a saved Access query as a stored procedure, binding the parameters in order, as
+        /// OleDbBaseConnection does for Access.
+        /// </summary>
+        public int ExecuteFunction(string functionName, params ObjectParameter[] parameters)
+        {
+            if (string.IsNullOrEmpty(functionName))
+            {
+                throw new System.ArgumentNullException(@"functionName cannot be null or empty." + functionName);
+            }
+
+            dbConnection.Open();
+            dbCommand = new OleDbCommand(functionName, (OleDbConnection)dbConnection);
+            dbCommand.CommandType = CommandType.StoredProcedure;
+            OleDbCommand cmd = (OleDbCommand)dbCommand;
+            if (parameters != null && parameters.Length > 0 && parameters[0] != null)
+            {
+                foreach (ObjectParameter paramData in parameters)
+                {
+                    cmd.Parameters.AddWithValue(paramData.Name, paramData.Value);
+                }
+            }
+            return cmd.ExecuteNonQuery();
+        }
         public int TryExecuteFunction(string functionName, params ObjectParameter[] parameters)
         {
             try
@@ -1305,5 +1329,32 @@ namespace Draberix.Framework.Data
             _serverPort = databasePort;
         }
 
-    }
+    
+        /// <summary>
+        /// Jet/ACE gives no query for a table's next AutoNumber value; use GetNextID instead.
+        /// </summary>
+        public int GetNextIdentID(string tableName)
+        {
+            throw new System.NotSupportedException("Microsoft Access não informa o próximo valor de AutoNumeração; use GetNextID.");
+        }
+
+        public int TryGetNextIdentID(string tableName)
+        {
+            try
+            {
+                return GetNextIdentID(tableName);
+            }
+            catch
+            {
+                return 0;
+            }
+        }
+
+        public int NewID(string table, string column)
+        {
+            if (System.String.IsNullOrEmpty(table)) { throw new System.ArgumentNullException(" table cannot be null or empty " + table); }
+            if (System.String.IsNullOrEmpty(column)) { throw new System.ArgumentNullException(" column cannot be null or empty." + column); }
+            return NewIDFromControlTable(table, column, "?");
+        }
+}
 }

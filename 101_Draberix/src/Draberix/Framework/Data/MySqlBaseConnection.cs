@@ -1192,5 +1192,35 @@ namespace Draberix.Framework.Data
 
     #endregion
 
-  }
+  
+    /// <summary>
+    /// Without overwrite an existing target database is refused; otherwise the dump is applied to it.
+    /// </summary>
+    public Int32 RestoreDatabase(String fromFilePathName, String toFilePathOrDatabaseName, Boolean overwrite)
+    {
+      if (!overwrite && ExistsDatabase(toFilePathOrDatabaseName))
+      {
+        throw new ArgumentException("Banco de dados de destino já existe e não pode ser sobrescrito." + toFilePathOrDatabaseName);
+      }
+      return RestoreDatabase(fromFilePathName, toFilePathOrDatabaseName);
+    }
+    public Int32 TryRestoreDatabase(String fromFilePathName, String toFilePathOrDatabaseName, Boolean overwrite)
+    {
+      try
+      {
+        return RestoreDatabase(fromFilePathName, toFilePathOrDatabaseName, overwrite);
+      }
+      catch
+      {
+        return 0;
+      }
+    }
+
+    public Int32 NewID(String table, String column)
+    {
+      if (String.IsNullOrEmpty(table)) { throw new ArgumentNullException(" table cannot be null or empty " + table); }
+      if (String.IsNullOrEmpty(column)) { throw new ArgumentNullException(" column cannot be null or empty." + column); }
+      return NewIDFromControlTable(table, column, "@p");
+    }
+}
 }

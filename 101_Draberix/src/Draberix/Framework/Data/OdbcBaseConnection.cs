@@ -1,6 +1,5 @@
 using Draberix.Framework.Core;
 using Draberix.Framework.Core.Helpers;
-using Draberix.Framework.Data.Factory;
 using Draberix.Framework.IO;
 using System;
 using System.Collections.Generic;
@@ -2699,7 +2698,7 @@ namespace Draberix.Framework.Data
 
         public string GetStrDbValue(DbType dbType, object value, bool isNullable)
         {
-            return DbValueFactory.StrDbValue(_provider, dbType, value, isNullable);
+            return DBValue.StrDbValue(_provider, dbType, value, isNullable);
         }
         #endregion
 
@@ -2714,7 +2713,7 @@ namespace Draberix.Framework.Data
         private void InitDbVars(string driver, string databaseServerName, string databaseName, string databaseUserName, string databaseUserPassword, string databasePort)
         {
             InitIOSettings();
-            _provider = DbConnectionProviderFactory.CreateDbConnectionProvider(driver);
+            _provider = DataFactory.CreateDbConnectionProvider(driver);
             _serverName = databaseServerName;
             _databaseName = databaseName;
             _userName = databaseUserName;

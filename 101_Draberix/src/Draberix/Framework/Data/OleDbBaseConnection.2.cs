@@ -1980,7 +1980,7 @@ namespace Draberix.Framework.Data
 
                         while (dataReader.Read())
                         {
-                            result = dataReader[0].ToInt32OrDefault(-1);
+                            result = Core.ConvertType.ToInt32OrDefault(dataReader[0], -1);
                         }
                     }
                     catch (Exception ex)
@@ -2034,7 +2034,7 @@ namespace Draberix.Framework.Data
 
                 while (dataReader.Read())
                 {
-                    result = dataReader[0].ToInt32OrDefault(-1);
+                    result = Core.ConvertType.ToInt32OrDefault(dataReader[0], -1);
 
                     if (result != -1)
                     {

@@ -2,7 +2,6 @@ namespace Draberix.Framework.Data
 {
     using Draberix.Framework.Core;
     using Draberix.Framework.Core.Helpers;
-    using Draberix.Framework.Data.Factory;
     using System;
     using System.Collections.Generic;
     using System.Data;
@@ -1955,7 +1954,7 @@ namespace Draberix.Framework.Data
 
         public string GetStrDbValue(DbType dbType, object value, bool isNullable)
         {
-            return DbValueFactory.StrDbValue(this._provider, dbType, value, isNullable);
+            return DBValue.StrDbValue(this._provider, dbType, value, isNullable);
         }
 
         private static string QuoteIdentifier(string name)
@@ -1974,7 +1973,7 @@ namespace Draberix.Framework.Data
         private void InitDbVars(string driver, string databaseServerName, string databaseName, string databaseUserName, string databaseUserPassword, string databasePort)
         {
             this.InitIOSettings();
-            this._provider = DbConnectionProviderFactory.CreateDbConnectionProvider(driver);
+            this._provider = DataFactory.CreateDbConnectionProvider(driver);
             this._serverName = databaseServerName;
             this._databaseName = databaseName;
             this._userName = databaseUserName;

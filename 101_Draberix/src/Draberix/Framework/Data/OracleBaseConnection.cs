@@ -1344,6 +1344,7 @@ namespace Draberix.Framework.Data
 		public void Init(string databaseServerName, string databaseName, string databaseUserName, string databaseUserPassword, string databasePort)
 		{
 			InitDbVars(databaseServerName, databaseName, databaseUserName, databaseUserPassword, databasePort);
+			InitIOSettings();
 
 			// InitDbVars must run first, because ConnectionString reads the fields it sets.
 			this.dbConnection = new OracleConnection(this.ConnectionString);
@@ -1364,5 +1365,150 @@ namespace Draberix.Framework.Data
 
 		#endregion
 		#endregion
-	}
+	
+        /// <summary>
+        /// An Oracle "database" here is a schema (user): it is created with the connection's password.
+        /// </summary>
+        public Int32 CreateDatabase(string databaseName)
+        {
+            if (string.IsNullOrEmpty(databaseName)) { throw new ArgumentNullException("databaseName cannot be null or empty." + databaseName); }
+            return this.ExecuteNonQuery("CREATE USER " + databaseName + " IDENTIFIED BY \"" + this._userPassword.Replace("\"", "") + "\"");
+        }
+
+        public bool ExistsDatabase(string databaseName)
+        {
+            if (string.IsNullOrEmpty(databaseName)) { throw new ArgumentNullException(" databaseName cannot be null or empty." + databaseName); }
+            OracleCommand cmd = (OracleCommand)CreateDbCommand();
+            cmd.CommandText = "select count(*) from all_users where username = :name";
+            cmd.Parameters.Add("name", databaseName.ToUpper());
+            base.Open();
+            try
+            {
+                return Core.ConvertType.ToInt32(cmd.ExecuteScalar()) > 0;
+            }
+            finally
+            {
+                base.Close();
+            }
+        }
+
+        public bool TryExistsDatabase(string databaseName)
+        {
+            try
+            {
+                return ExistsDatabase(databaseName);
+            }
+            catch { return false; }
+        }
+
+        /// <summary>
+        /// Oracle backups run on the server through Data Pump (expdp/impdp) or RMAN; no client
+        /// statement writes a backup file.
+        /// </summary>
+        public Int32 BackupDatabase(string toFilePathName, bool overwrite, bool createDestDirectoryPath)
+        {
+            throw new NotSupportedException("Backup do Oracle é feito no servidor (expdp/RMAN).");
+        }
+
+        public Int32 RestoreDatabase(string fromFilePathName, string toFilePathOrDatabaseName, bool overwrite)
+        {
+            throw new NotSupportedException("Restauração do Oracle é feita no servidor (impdp/RMAN).");
+        }
+
+        /// <summary>
+        /// Next value of the sequence behind the table's identity column (Oracle 12c and later).
+        /// </summary>
+        public Int32 GetNextIdentID(string tableName)
+        {
+            if (string.IsNullOrEmpty(tableName)) { throw new ArgumentNullException("tableName cannot be null or empty." + tableName); }
+            OracleCommand cmd = (OracleCommand)CreateDbCommand();
+            cmd.CommandText = "select s.last_number from user_tab_identity_cols i join user_sequences s on s.sequence_name = i.sequence_name where i.table_name = :name";
+            cmd.Parameters.Add("name", tableName.ToUpper());
+            base.Open();
+            try
+            {
+                return Core.ConvertType.ToInt32(cmd.ExecuteScalar());
+            }
+            finally
+            {
+                base.Close();
+            }
+        }
+
+        public Int32 NewID(string table, string column)
+        {
+            if (String.IsNullOrEmpty(table)) { throw new ArgumentNullException(" table cannot be null or empty " + table); }
+            if (String.IsNullOrEmpty(column)) { throw new ArgumentNullException(" column cannot be null or empty." + column); }
+            return NewIDFromControlTable(table, column, ":p");
+        }
+
+        public Int32 BackupDatabase(string toFilePathName)
+        {
+            return BackupDatabase(toFilePathName, _ioSettings.OVERWRITE_FILE_TO_COPY_IF_EXIST);
+        }
+
+        public Int32 TryBackupDatabase(string toFilePathName)
+        {
+            try
+            {
+                return BackupDatabase(toFilePathName);
+            }
+            catch { return 0; }
+        }
+
+        public Int32 BackupDatabase(string toFilePathName, bool overwrite)
+        {
+            return BackupDatabase(toFilePathName, overwrite, _ioSettings.CREATE_DIRECTORY_IF_NOT_EXIST);
+        }
+
+        public Int32 TryBackupDatabase(string toFilePathName, bool overwrite)
+        {
+            try
+            {
+                return BackupDatabase(toFilePathName, overwrite);
+            }
+            catch { return 0; }
+        }
+
+        public Int32 TryBackupDatabase(string toFilePathName, bool overwrite, bool createDestDirectoryPath)
+        {
+            try
+            {
+                return BackupDatabase(toFilePathName, overwrite, createDestDirectoryPath);
+            }
+            catch { return 0; }
+        }
+
+        public Int32 RestoreDatabase(string fromFilePathName, string toFilePathOrDatabaseName)
+        {
+            return RestoreDatabase(fromFilePathName, toFilePathOrDatabaseName, _ioSettings.OVERWRITE_FILE_TO_COPY_IF_EXIST);
+        }
+
+        public Int32 TryRestoreDatabase(string fromFilePathName, string toFilePathOrDatabaseName)
+        {
+            try
+            {
+                return RestoreDatabase(fromFilePathName, toFilePathOrDatabaseName);
+            }
+            catch { return 0; }
+        }
+
+        public Int32 TryRestoreDatabase(string fromFilePathName, string toFilePathOrDatabaseName, bool overwrite)
+        {
+            try
+            {
+                return RestoreDatabase(fromFilePathName, toFilePathOrDatabaseName, overwrite);
+            }
+            catch { return 0; }
+        }
+
+        public Int32 TryGetNextIdentID(string tableName)
+        {
+            try
+            {
+                return GetNextIdentID(tableName);
+            }
+            catch { return 0; }
+        }
+}
 }

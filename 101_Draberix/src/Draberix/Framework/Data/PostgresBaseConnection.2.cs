@@ -1097,6 +1097,7 @@ namespace Draberix.Framework.Data
             string databaseUserName, string databaseUserPassword, string databasePort)
         {
             InitDbVars(databaseServerName, databaseName, databaseUserName, databaseUserPassword, databasePort);
+            InitIOSettings();
 
             dbConnection = new NpgsqlConnection(ConnectionString);
             dbCommand = new NpgsqlCommand();
@@ -1112,5 +1113,193 @@ namespace Draberix.Framework.Data
             _userPassword = databaseUserPassword;
             _serverPort = databasePort;
         }
-    }
+    
+        /// <summary>
+        /// Writes a pg_dump archive (custom format) of the current database to toFilePathName.
+        /// Returns 1 on success.
+        /// </summary>
+        public int BackupDatabase(string toFilePathName, bool overwrite, bool createDestDirectoryPath)
+        {
+            if (string.IsNullOrEmpty(toFilePathName)) { throw new ArgumentNullException("toFilePathName cannot be null or empty." + toFilePathName); }
+            if (System.IO.File.Exists(toFilePathName) && !overwrite) { throw new ArgumentException("Arquivo de destino já existe e não pode ser sobrescrito."); }
+
+            string destDir = System.IO.Path.GetDirectoryName(System.IO.Path.GetFullPath(toFilePathName));
+            if (!System.IO.Directory.Exists(destDir))
+            {
+                if (!createDestDirectoryPath) { throw new System.IO.DirectoryNotFoundException(" Não é possível criar/encontrar o diretório de destino. " + toFilePathName); }
+                System.IO.Directory.CreateDirectory(destDir);
+            }
+            RunPgTool("pg_dump", "--format=custom --file=\"" + toFilePathName + "\" \"" + _databaseName + "\"");
+            return 1;
+        }
+
+        /// <summary>
+        /// Restores a pg_dump archive into the database toFilePathOrDatabaseName, creating it when
+        /// missing. An existing database is restored over (--clean) only with overwrite.
+        /// </summary>
+        public int RestoreDatabase(string fromFilePathName, string toFilePathOrDatabaseName, bool overwrite)
+        {
+            if (string.IsNullOrEmpty(fromFilePathName)) { throw new ArgumentNullException(" fromFilePathName cannot be null or empty. " + fromFilePathName); }
+            if (string.IsNullOrEmpty(toFilePathOrDatabaseName)) { throw new ArgumentNullException(" toFilePathOrDatabaseName cannot be null or empty. " + toFilePathOrDatabaseName); }
+            if (!System.IO.File.Exists(fromFilePathName)) { throw new System.IO.FileNotFoundException(" Não foi possível localizar o arquivo de backup. " + fromFilePathName); }
+
+            if (ExistsDatabase(toFilePathOrDatabaseName))
+            {
+                if (!overwrite) { throw new ArgumentException("Banco de dados de destino já existe e não pode ser sobrescrito."); }
+                RunPgTool("pg_restore", "--clean --if-exists --dbname=\"" + toFilePathOrDatabaseName + "\" \"" + fromFilePathName + "\"");
+            }
+            else
+            {
+                CreateDatabase(toFilePathOrDatabaseName);
+                RunPgTool("pg_restore", "--dbname=\"" + toFilePathOrDatabaseName + "\" \"" + fromFilePathName + "\"");
+            }
+            return 1;
+        }
+
+        /// <summary>
+        /// Runs a PostgreSQL client tool against this connection's server; the password goes in
+        /// PGPASSWORD. A non-zero exit code throws with the tool's error output.
+        /// </summary>
+        private void RunPgTool(string tool, string arguments)
+        {
+            System.Diagnostics.ProcessStartInfo psi = new System.Diagnostics.ProcessStartInfo(tool,
+                "--host=\"" + _serverName + "\" --port=" + (string.IsNullOrEmpty(_serverPort) ? "5432" : _serverPort) +
+                " --username=\"" + _userName + "\" --no-password " + arguments);
+            psi.UseShellExecute = false;
+            psi.RedirectStandardError = true;
+            psi.EnvironmentVariables["PGPASSWORD"] = _userPassword;
+            lastSqlExecuted = tool + " " + arguments;
+            using (System.Diagnostics.Process process = System.Diagnostics.Process.Start(psi))
+            {
+                string error = process.StandardError.ReadToEnd();
+                process.WaitForExit();
+                if (process.ExitCode != 0)
+                {
+                    lastSqlError = lastSqlExecuted;
+                    throw new InvalidOperationException(tool + ": " + error);
+                }
+            }
+            lastSqlSucceded = lastSqlExecuted;
+        }
+
+        /// <summary>
+        /// Next value of the sequence behind the table's serial or identity column.
+        /// </summary>
+        public int GetNextIdentID(string tableName)
+        {
+            if (string.IsNullOrEmpty(tableName)) { throw new ArgumentNullException("tableName cannot be null or empty." + tableName); }
+
+            string strSql = "select pg_get_serial_sequence(@table, a.attname) from pg_attribute a " +
+                     "where a.attrelid = @table::regclass and a.attnum > 0 and not a.attisdropped " +
+                     "and pg_get_serial_sequence(@table, a.attname) is not null limit 1";
+            try
+            {
+                base.Open();
+                string sequence;
+                using (NpgsqlCommand cmd = new NpgsqlCommand(strSql, (NpgsqlConnection)dbConnection))
+                {
+                    cmd.Parameters.AddWithValue("table", tableName);
+                    lastSqlExecuted = strSql;
+                    sequence = cmd.ExecuteScalar() as string;
+                }
+                if (sequence == null) { throw new ArgumentException("Tabela sem coluna serial/identity: " + tableName); }
+
+                strSql = "select case when s.is_called then s.last_value + q.increment_by else s.last_value end " +
+                         "from " + sequence + " s, pg_sequences q where (q.schemaname || '.' || q.sequencename)::regclass = @seq::regclass";
+                using (NpgsqlCommand cmd = new NpgsqlCommand(strSql, (NpgsqlConnection)dbConnection))
+                {
+                    cmd.Parameters.AddWithValue("seq", sequence);
+                    lastSqlExecuted = strSql;
+                    int result = Core.ConvertType.ToInt32(cmd.ExecuteScalar());
+                    lastSqlSucceded = strSql;
+                    return result;
+                }
+            }
+            catch (Exception)
+            {
+                lastSqlError = strSql;
+                throw;
+            }
+            finally
+            {
+                base.Close();
+            }
+        }
+
+        public int NewID(string table, string column)
+        {
+            if (String.IsNullOrEmpty(table)) { throw new ArgumentNullException(" table cannot be null or empty " + table); }
+            if (String.IsNullOrEmpty(column)) { throw new ArgumentNullException(" column cannot be null or empty." + column); }
+            return NewIDFromControlTable(table, column, "@p");
+        }
+
+        public int BackupDatabase(string toFilePathName)
+        {
+            return BackupDatabase(toFilePathName, _ioSettings.OVERWRITE_FILE_TO_COPY_IF_EXIST);
+        }
+
+        public int TryBackupDatabase(string toFilePathName)
+        {
+            try
+            {
+                return BackupDatabase(toFilePathName);
+            }
+            catch { return 0; }
+        }
+
+        public int BackupDatabase(string toFilePathName, bool overwrite)
+        {
+            return BackupDatabase(toFilePathName, overwrite, _ioSettings.CREATE_DIRECTORY_IF_NOT_EXIST);
+        }
+
+        public int TryBackupDatabase(string toFilePathName, bool overwrite)
+        {
+            try
+            {
+                return BackupDatabase(toFilePathName, overwrite);
+            }
+            catch { return 0; }
+        }
+
+        public int TryBackupDatabase(string toFilePathName, bool overwrite, bool createDestDirectoryPath)
+        {
+            try
+            {
+                return BackupDatabase(toFilePathName, overwrite, createDestDirectoryPath);
+            }
+            catch { return 0; }
+        }
+
+        public int RestoreDatabase(string fromFilePathName, string toFilePathOrDatabaseName)
+        {
+            return RestoreDatabase(fromFilePathName, toFilePathOrDatabaseName, _ioSettings.OVERWRITE_FILE_TO_COPY_IF_EXIST);
+        }
+
+        public int TryRestoreDatabase(string fromFilePathName, string toFilePathOrDatabaseName)
+        {
+            try
+            {
+                return RestoreDatabase(fromFilePathName, toFilePathOrDatabaseName);
+            }
+            catch { return 0; }
+        }
+
+        public int TryRestoreDatabase(string fromFilePathName, string toFilePathOrDatabaseName, bool overwrite)
+        {
+            try
+            {
+                return RestoreDatabase(fromFilePathName, toFilePathOrDatabaseName, overwrite);
+            }
+            catch { return 0; }
+        }
+
+        public int TryGetNextIdentID(string tableName)
+        {
+            try
+            {
+                return GetNextIdentID(tableName);
+            }
+            catch { return 0; }
+        }
+}
 }

@@ -834,7 +834,7 @@ namespace Draberix.Framework.Data
 
         public string GetStrDbValue(DbType dbType, object value, bool isNullable)
         {
-            return DbValueFactory.StrDbValue(DbConnectionProvider.Postgre, dbType, value, isNullable);
+            return DBValue.StrDbValue(DbConnectionProvider.Postgre, dbType, value, isNullable);
         }
         #endregion
 

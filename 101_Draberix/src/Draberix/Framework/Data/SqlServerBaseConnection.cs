@@ -2127,7 +2127,7 @@ namespace Draberix.Framework.Data
         /// <returns>string</returns>
         public string GetStrDbValue(DbType dbType, object value, bool isNullable)
         {
-            return DbValueFactory.StrDbValue(DbConnectionProvider.SqlServer, dbType, value, isNullable);
+            return DBValue.StrDbValue(DbConnectionProvider.SqlServer, dbType, value, isNullable);
         }
         #endregion Metodos Publicos
 
