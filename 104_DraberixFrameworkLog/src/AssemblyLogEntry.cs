@@ -4,7 +4,6 @@ using Draberix.Framework.Core.Reflection;
 using System.Reflection;
 using Draberix.Framework.Windows.Management;
 using Draberix.Framework.Data;
-using Draberix.Framework.Data.SqlClient;
 using Draberix.Framework.Core;
 using Draberix.Framework.Core.Helpers;
 using Draberix.Framework.IO;

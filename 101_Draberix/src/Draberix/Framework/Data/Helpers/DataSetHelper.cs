@@ -6,6 +6,15 @@ namespace Draberix.Framework.Data.Helpers
 {
     public static class DataSetHelper
     {
+        /// <summary>
+        /// True when the set holds a first table with at least one row, the table the other
+        /// helpers here read by default.
+        /// </summary>
+        public static bool HasItems(DataSet dataSet)
+        {
+            return dataSet != null && dataSet.Tables.Count > 0 && dataSet.Tables[0].Rows.Count > 0;
+        }
+
         public static object GetTableRowCell(DataSet dataSet, int tableIndex, int rowIndex, string columnName)
         {
             return dataSet.Tables[tableIndex].Rows[rowIndex][columnName];
