@@ -95,7 +95,7 @@ namespace Draberix.Framework.Windows.Controls {
                 typeof(DraberixNumericInput), new UIPropertyMetadata(FocusSelection.SelectAll));
 
             RoundingRuleProperty = DependencyProperty.Register("RoundingRule", typeof(RoundingRule),
-                typeof(DraberixNumericInput), new UIPropertyMetadata(RoundingRule.Arithmetical));
+                typeof(DraberixNumericInput), new UIPropertyMetadata(RoundingRule.AwayFromZero));
 
             NumberLengthProperty = DependencyProperty.Register("NumberLength", typeof(int),
                 typeof(DraberixNumericInput), new UIPropertyMetadata(15,
