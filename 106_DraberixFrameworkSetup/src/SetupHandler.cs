@@ -32,7 +32,7 @@ namespace Draberix.Framework.Setup
         private SetupType _setupType = SetupType.New;
         private List<String> _protectedFiles = new List<string>();
 
-        private WindowsRegistry _reg = new WindowsRegistry(RegistryHKEYtype.HKEY_LOCAL_MACHINE);
+        private WindowsRegistry _reg = new WindowsRegistry(RegistryHKEYtype.LOCAL_MACHINE);
         public BackgroundWorker Worker { get; set; }
 
         public SetupHandler()
@@ -443,7 +443,7 @@ namespace Draberix.Framework.Setup
             try
             {
                 string key = @"Software\" + pack.RegistryKey;
-                Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree(key);
+                Microsoft.Win32.Registry.LocalMachine.DeleteSubKeyTree(key);
             }
             catch (Exception ex)
             {
