@@ -1,0 +1,53 @@
+using System;
+using System.Data;
+using Draberix.Framework.Data;
+using Xunit;
+
+namespace Enterprise.Tests.Framework
+{
+    public class DataTests
+    {
+        /// <summary>
+        /// Creates the table, inserts a row with parameters, reads it back and asks GenerateID
+        /// for the next id, all through the DatabaseConnection facade.
+        /// </summary>
+        private static void CrudAndGenerateId(DatabaseConnection db, string table, string paramPrefix)
+        {
+            db.TryExecuteNonQuery("DROP TABLE " + table);
+            db.TryExecuteNonQuery("DROP TABLE SYS_TABLE_CONTROL");
+            db.ExecuteNonQuery("CREATE TABLE " + table + " (ID INTEGER NOT NULL PRIMARY KEY, NOME VARCHAR(40))");
+            db.ExecuteNonQuery("CREATE TABLE SYS_TABLE_CONTROL (TABLE_NAME VARCHAR(100) NOT NULL, CURRENT_ID BIGINT)");
+
+            DatabaseCommand cmd = new DatabaseCommand(db, "INSERT INTO " + table + " (ID, NOME) VALUES (" + paramPrefix + "ID, " + paramPrefix + "NOME)");
+            cmd.Parameters.Add(paramPrefix + "ID", 41);
+            cmd.Parameters.Add(paramPrefix + "NOME", "café O'Brien");
+            Assert.Equal(1, cmd.ExecuteNonQuery());
+
+            DataTable rows = db.GetDataTable("SELECT ID, NOME FROM " + table);
+            Assert.Equal(1, rows.Rows.Count);
+            Assert.Equal("café O'Brien", rows.Rows[0]["NOME"]);
+
+            Assert.Equal(42, db.GenerateID(table, "ID", TypeGenerator.Writing));
+            Assert.Equal(43, db.GenerateID(table, "ID", TypeGenerator.Writing));
+        }
+
+        [Fact]
+        public void PostgresCrudAndGenerateId()
+        {
+            DatabaseConnection server = new DatabaseConnection("POSTGRE", "127.0.0.1", "postgres", "postgres", "postgres", "5432");
+            if (!server.ExistsDatabase("draberix_fw_test"))
+                server.CreateDatabase("draberix_fw_test");
+
+            DatabaseConnection db = new DatabaseConnection("POSTGRE", "127.0.0.1", "draberix_fw_test", "postgres", "postgres", "5432");
+            CrudAndGenerateId(db, "fw_cliente", "@");
+        }
+
+        [Fact]
+        public void FirebirdCrudAndGenerateId()
+        {
+            string file = FirebirdDatabase.Create("fw_data");
+            DatabaseConnection db = new DatabaseConnection("FIREBIRD", "127.0.0.1", file, "SYSDBA", "masterkey");
+            CrudAndGenerateId(db, "FW_CLIENTE", "@");
+        }
+    }
+}
