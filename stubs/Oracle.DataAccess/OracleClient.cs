@@ -147,6 +147,7 @@ namespace Oracle.DataAccess.Client
         public override object ExecuteScalar() { CheckOpen(); return null; }
         protected override DbParameter CreateDbParameter() { return new OracleParameter(); }
         protected override DbDataReader ExecuteDbDataReader(CommandBehavior behavior) { CheckOpen(); return null; }
+        public new OracleDataReader ExecuteReader() { return (OracleDataReader)ExecuteDbDataReader(CommandBehavior.Default); }
 
         private void CheckOpen()
         {
@@ -165,5 +166,6 @@ namespace Oracle.DataAccess.Client
 
     public abstract class OracleDataReader : DbDataReader
     {
+        public object GetOracleValue(int i) { return GetValue(i); }
     }
 }
