@@ -146,6 +146,10 @@ namespace Draberix.Framework.Handling
             if(outputs == null) throw new ArgumentNullException("outputs");
             // A new TraceSource is created for every entry, so LastWroteLog reflects only the most
             // recent call.
+            // The directory and by-date switch are read from the handler's settings at write
+            // time, so values set after the policies were added still apply.
+            _loggingSettings.CREATE_LOG_BY_DATE = _settings.CREATE_LOG_BY_DATE;
+            _loggingSettings.LOG_EVENT_FILE_DIRECTORY = _settings.LOG_FILE_DIRECTORY;
             trace = new TraceSource(_loggingSettings, _conn);
             trace.SendLog(log, outputs.WriteInDatabase, outputs.WriteInTextFile, outputs.WriteInXmlFile, outputs.WriteInWindows);
         }

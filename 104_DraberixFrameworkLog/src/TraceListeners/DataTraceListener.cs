@@ -233,8 +233,8 @@ namespace Draberix.Framework.Log.TraceListeners
                     // a tabela não existe, então vamos criá-la
                     StringBuilder builder = new StringBuilder();
                     builder.Append("CREATE TABLE sys_event_log (");
-                    builder.Append("event_log_id bigint IDENTITY(1,1) NOT NULL,");
-                    builder.Append("company_id int NULL,");
+                    builder.Append("event_log_id bigint NOT NULL,");
+                    builder.Append("company_id int NOT NULL,");
                     builder.Append("user_id int NULL,");
                     builder.Append("severity varchar(20) NOT NULL,");
                     // The column sizes bound what inserts accept, e.g. source_name,
@@ -260,9 +260,9 @@ namespace Draberix.Framework.Log.TraceListeners
                     builder.Append("process_name varchar(80) NULL,");
                     builder.Append("thread_id integer NULL,");
                     builder.Append("thread_name varchar(80) NULL,");
-                    builder.Append("inserted_datetime datetime NOT NULL,");
-                    builder.Append("updated_datetime datetime NOT NULL,");
-                    builder.Append("constraint pk_sys_event_log primary key (company_id, event_log_id);");
+                    builder.Append("insert_datetime datetime NOT NULL,");
+                    builder.Append("update_datetime datetime NOT NULL,");
+                    builder.Append("constraint pk_sys_event_log primary key (company_id, event_log_id))");
 
                     string strCommandCreateTable = builder.ToString();
                     // agora o comando para criar a tabela
