@@ -1,0 +1,50 @@
+using System;
+using System.IO;
+using System.Linq;
+using Draberix.Framework.Net;
+using Xunit;
+
+namespace Enterprise.Tests.Framework
+{
+    public class NetTests
+    {
+        [Fact]
+        public void HttpHelperReadsThePage()
+        {
+            using (HttpTestServer server = new HttpTestServer("<html>\n<body>PDV 01</body>\n</html>"))
+            {
+                Assert.Equal("<html>\n<body>PDV 01</body>\n</html>\n", HttpHelper.GetSourceCodeText(server.Url));
+                Assert.Equal(3, HttpHelper.GetSourceCodeList(server.Url).Count);
+                Assert.Equal("", HttpHelper.GetSourceCodeText(server.Url + "missing"));
+            }
+        }
+
+        /// <summary>
+        /// Upload into a server folder, list it, download into a new local folder, then delete on
+        /// the server.
+        /// </summary>
+        [Fact]
+        public void FtpHelperUploadsListsDownloadsAndDeletes()
+        {
+            string root = Path.Combine(Path.GetTempPath(), "draberix_ftp_" + Guid.NewGuid().ToString("N"));
+            string local = Path.Combine(Path.GetTempPath(), "draberix_ftplocal_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(root + "/cargas");
+            Directory.CreateDirectory(local);
+            File.WriteAllText(local + "/carga.txt", "produto;1;coca-cola\n");
+
+            using (FtpTestServer server = new FtpTestServer(root))
+            {
+                FtpHelper ftp = new FtpHelper("127.0.0.1:" + server.Port, "pdv", "pdv");
+                ftp.UploadFile(local + "\\carga.txt", "cargas/carga.txt", false, false);
+                Assert.Equal("produto;1;coca-cola\n", File.ReadAllText(root + "/cargas/carga.txt"));
+                Assert.Contains("carga.txt", ftp.ListDirectory(ftp.GetAbsolutePath("cargas/")));
+
+                ftp.DownloadFile("cargas/carga.txt", local + "\\recebidos\\carga.txt", false, true);
+                Assert.Equal("produto;1;coca-cola\n", File.ReadAllText(local + "/recebidos/carga.txt"));
+
+                ftp.DeleteFile("cargas/carga.txt");
+                Assert.False(File.Exists(root + "/cargas/carga.txt"));
+            }
+        }
+    }
+}
