@@ -63,8 +63,8 @@ namespace Draberix.Framework.Setup
         public String SystemDirectory
         {
             // Path.GetPathRoot turns C:\Windows\system32 into C:\, including the trailing
-            // separator.
-            get { return Path.GetPathRoot(Environment.SystemDirectory); }
+            // separator. The added separator gives "/" where the system directory is empty (Mono).
+            get { return Path.GetPathRoot(Environment.SystemDirectory + Path.DirectorySeparatorChar); }
         }
 
         public String TempSetup
