@@ -9,7 +9,7 @@ namespace Draberix.Fiscal.Sat.Infrastructure.InMemory
     public partial class InMemorySatService : ISatService
     {
        public const string DllPath = "dllsat.dll";
-        public SatManufacturer SatManufacturer  =>SatManufacturer.Draberix;
+        public SatManufacturer SatManufacturer  =>SatManufacturer.InMemory;
 
         public string Dll => DllPath;
 

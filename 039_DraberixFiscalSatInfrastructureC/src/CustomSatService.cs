@@ -1,7 +1,6 @@
 using Draberix.Fiscal.Sat.Application;
 using Draberix.Fiscal.Sat.Application.Contracts;
 using Draberix.Fiscal.Sat.Application.Enums;
-using Draberix.Fiscal.Sat.Application.Models;
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;

@@ -116,7 +116,7 @@ namespace Draberix.Fiscal.Sat.Infrastructure.Bematech
                     // to result 12.
                     if (tokens.Length == 1)
                     {
-                        result.ResultMessage = ReturnMessageTable.ReturnMessage(satReturn: 12, returnMessage: "");
+                        result.ResultMessage = ReturnMessageTable.ReturnMessage(code: 12, additionalInformation: "");
                         return;
                     }
                     else if (tokens.Length == 2)
@@ -125,7 +125,7 @@ namespace Draberix.Fiscal.Sat.Infrastructure.Bematech
                         // failure.
                         if (tokens[0].ToUpper() == "ERRO")
                         {
-                            result.ResultMessage = ReturnMessageTable.ReturnMessage(satReturn: 12, returnMessage: "");
+                            result.ResultMessage = ReturnMessageTable.ReturnMessage(code: 12, additionalInformation: "");
                             return;
                         }
                     }

@@ -2009,7 +2009,7 @@ namespace Draberix.Fiscal.Sat.Application
                 }
                 else
                 {
-                    cfg.CopyInstance(Configuration);
+                    Configuration.CopyInstance(cfg);
                 }
             }
             catch (Exception ex)

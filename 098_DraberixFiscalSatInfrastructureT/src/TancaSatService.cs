@@ -31,7 +31,7 @@ namespace Draberix.Fiscal.Sat.Infrastructure.Tanca
 
         public SatManufacturer SatManufacturer
         {
-            get { return SatManufacturer.TancaSac; }
+            get { return SatManufacturer.Tanca; }
         }
 
         public string Dll

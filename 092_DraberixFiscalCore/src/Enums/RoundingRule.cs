@@ -7,6 +7,7 @@ namespace Draberix.Fiscal.Core.Enums
     {
         Truncate,
         ToEven,
-        AwayFromZero
+        AwayFromZero,
+        NearestAwayFromZero = AwayFromZero
     }
 }

@@ -14,6 +14,16 @@ namespace Draberix.Fiscal.Sat.Application.Enums
         VALE_REFEICAO = 11,
         VALE_PRESENTE = 12,
         VALE_COMBUSTIVEL = 13,
-        OUTROS = 99
+        OUTROS = 99,
+        Cash = DINHEIRO,
+        Check = CHEQUE,
+        CreditCard = CARTAO_DE_CREDITO,
+        DebitCard = CARTAO_DE_DEBITO,
+        StoreCredit = CREDITO_LOJA,
+        FoodVoucher = VALE_ALIMENTACAO,
+        MealVoucher = VALE_REFEICAO,
+        GiftVoucher = VALE_PRESENTE,
+        FuelVoucher = VALE_COMBUSTIVEL,
+        Other = OUTROS
     }
 }

@@ -6,6 +6,7 @@ namespace Draberix.Fiscal.Sat.Application.Enums
         /// Round rounds to the configured decimals; Truncate cuts off the extra digits.
         /// </summary>
         Round,
-        Truncate
+        Truncate,
+        Item
     }
 }

@@ -13,6 +13,7 @@ using Draberix.Fiscal.Application.Model;
 using Draberix.Fiscal.Application.Services;
 using System.Diagnostics;
 using Draberix.Fiscal.Core.Files;
+using Draberix.Fiscal.NFCe.Infrastructure.Services;
 using Draberix.Fiscal.Sat.Application.Enums;
 using Draberix.Fiscal.Sat.Application.Model;
 using Draberix.Fiscal.Sat.Application.Model.Xml;
@@ -27,6 +28,7 @@ using Draberix.Fiscal.Sat.Infrastructure.Elgin;
 using Draberix.Fiscal.Sat.Infrastructure.ElginSmart;
 using Draberix.Fiscal.Sat.Infrastructure.Epson;
 using Draberix.Fiscal.Sat.Infrastructure.Gertec;
+using Draberix.Fiscal.Sat.Infrastructure.InMemory;
 using Draberix.Fiscal.Sat.Infrastructure.Kriptus;
 using Draberix.Fiscal.Sat.Infrastructure.Nitere;
 using Draberix.Fiscal.Sat.Infrastructure.Sweda;
@@ -310,6 +312,10 @@ namespace Draberix.Fiscal.Sat.Infrastructure.Services
 
                 case "TANCA":
                     _satService = new TancaSatService(_isLinux);
+                    break;
+
+                case "INMEMORY":
+                    _satService = new InMemorySatService();
                     break;
             }
             _satApplication = new SatApplication(_satService, new FileService());
