@@ -29,6 +29,11 @@ namespace Draberix.Fiscal.NFCe.Infrastructure.Services
         }
 
         public FiscalConfiguration FiscalConfiguration { get; }
+
+        /// <summary>
+        /// Base address of the NFC-e service (scheme, host and port, no trailing slash).
+        /// </summary>
+        public static string ServiceAddress { get; set; } = "https://fiscal-service.example";
         
         /// <summary>
         /// Retries until the service reports success (Code 1) or three attempts are used. A Code 0
@@ -41,7 +46,7 @@ namespace Draberix.Fiscal.NFCe.Infrastructure.Services
             try
             {
                 var count = 0;
-                var client = new RestClient("https://fiscal-service.example/api/nfce/CancelamentoNFCe");
+                var client = new RestClient(ServiceAddress + "/api/nfce/CancelamentoNFCe");
 
                 var request = new RestRequest();
                 var responseError = new ApiResponseError();
@@ -141,7 +146,7 @@ namespace Draberix.Fiscal.NFCe.Infrastructure.Services
             
             try
             {
-                var client = new RestClient("https://fiscal-service.example/api/nfce/VendaNFCe");
+                var client = new RestClient(ServiceAddress + "/api/nfce/VendaNFCe");
 
                 var request = new RestRequest {Method = Method.POST};
                 
