@@ -1,0 +1,198 @@
+// Stands in for Microsoft SQL Server: runs a T-SQL batch (IF/BEGIN/END, DECLARE/SET variables, EXEC) statement by statement on PostgreSQL.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using Npgsql;
+
+namespace SqlServer
+{
+    sealed class Executor
+    {
+        readonly Session s;
+        readonly Dictionary<string, object> env;
+        int rowCount;
+
+        public Executor(Session session, Dictionary<string, object> vars) { s = session; env = vars; }
+
+        public void RunBatch(string sql)
+        {
+            foreach (var node in TSql.Parse(TSql.Tokenize(sql))) Run(node);
+        }
+
+        void Run(Node n)
+        {
+            if (n.Block != null) { foreach (var b in n.Block) Run(b); return; }
+            if (n.Cond != null)
+            {
+                var t = new List<Tok> { W("SELECT"), W("CASE"), W("WHEN") };
+                t.AddRange(n.Cond);
+                t.AddRange(new[] { W("THEN"), new Tok(TK.Num, "1"), W("ELSE"), new Tok(TK.Num, "0"), W("END") });
+                if (Convert.ToInt32(Scalar(t)) == 1) Run(n.Then);
+                else if (n.Else != null) Run(n.Else);
+                return;
+            }
+            Simple(n.Tokens);
+        }
+
+        static Tok W(string w) { return new Tok(TK.Word, w); }
+
+        void Simple(List<Tok> t)
+        {
+            if (t.Count == 0) return;
+            string u = t[0].U;
+            if (u == "DECLARE") { Declare(t); return; }
+            if (u == "SET")
+            {
+                if (t.Count > 2 && t[1].K == TK.Var && t[2].IsSym("=")) env[t[1].T.ToLowerInvariant()] = Scalar(Prefix(t.Skip(3)));
+                return;
+            }
+            if (u == "SELECT" && t.Count > 2 && t[1].K == TK.Var && !t[1].T.StartsWith("@@") && t[2].IsSym("="))
+            {
+                var q = Prefix(t.Skip(3));
+                env[t[1].T.ToLowerInvariant()] = Scalar(q);
+                return;
+            }
+            if (u == "EXEC" || u == "EXECUTE" || u.StartsWith("SP_")) { Exec(t); return; }
+            if (u == "RECONFIGURE" || u == "PRINT" || u == "GO" || u == "RETURN") return;
+            if (u == "USE") { s.Use(t[1].T); return; }
+            if (u == "BEGIN") { s.Begin(); return; }
+            if (u == "COMMIT") { s.Commit(); return; }
+            if (u == "ROLLBACK") { s.Rollback(); return; }
+            Query(t, true);
+        }
+
+        static List<Tok> Prefix(IEnumerable<Tok> rest)
+        {
+            var q = new List<Tok> { new Tok(TK.Word, "SELECT") };
+            q.AddRange(rest);
+            return q;
+        }
+
+        void Declare(List<Tok> t)
+        {
+            int i = 1;
+            while (i < t.Count && t[i].K == TK.Var)
+            {
+                string name = t[i].T.ToLowerInvariant();
+                env[name] = null;
+                i++;
+                int depth = 0;
+                while (i < t.Count && !(depth == 0 && (t[i].IsSym(",") || t[i].IsSym("=")))) { if (t[i].IsSym("(")) depth++; if (t[i].IsSym(")")) depth--; i++; }
+                if (i < t.Count && t[i].IsSym("="))
+                {
+                    int st = ++i;
+                    depth = 0;
+                    while (i < t.Count && !(depth == 0 && t[i].IsSym(","))) { if (t[i].IsSym("(")) depth++; if (t[i].IsSym(")")) depth--; i++; }
+                    env[name] = Scalar(Prefix(t.Skip(st).Take(i - st)));
+                }
+                if (i < t.Count && t[i].IsSym(",")) i++;
+            }
+        }
+
+        void Exec(List<Tok> t)
+        {
+            int i = t[0].Is("EXEC") || t[0].Is("EXECUTE") ? 1 : 0;
+            if (i < t.Count && t[i].IsSym("("))
+            {
+                var text = Scalar(Prefix(t.Skip(i + 1).Take(t.Count - i - 2))) as string;
+                new Executor(s, new Dictionary<string, object>()).RunBatch(text ?? "");
+                return;
+            }
+            int j = i;
+            while (j + 2 < t.Count && t[j + 1].IsSym(".")) j += 2;
+            string proc = t[j].T;
+            var names = new List<string>();
+            var values = new List<object>();
+            j++;
+            while (j < t.Count)
+            {
+                string name = "";
+                if (j + 1 < t.Count && t[j].K == TK.Var && t[j + 1].IsSym("=")) { name = t[j].T; j += 2; }
+                int st = j, depth = 0;
+                while (j < t.Count && !(depth == 0 && t[j].IsSym(","))) { if (t[j].IsSym("(")) depth++; if (t[j].IsSym(")")) depth--; j++; }
+                var arg = t.Skip(st).Take(j - st).Where(x => !x.Is("OUTPUT") && !x.Is("OUT")).ToList();
+                names.Add(name);
+                values.Add(arg.Count == 1 && arg[0].K == TK.Str ? arg[0].T : Scalar(Prefix(arg)));
+                j++;
+            }
+            Call(proc, names, values);
+        }
+
+        /// <summary>Runs a stored procedure by name: sp_executesql and sp_configure are the ones the project calls.</summary>
+        public void Call(string proc, List<string> names, List<object> values)
+        {
+            string p = proc.Substring(proc.LastIndexOf('.') + 1).Trim('[', ']').ToLowerInvariant();
+            if (p == "sp_executesql")
+            {
+                var vars = new Dictionary<string, object>();
+                for (int i = 2; i < names.Count; i++) vars[names[i].ToLowerInvariant()] = values[i];
+                new Executor(s, vars).RunBatch(values.Count > 0 ? values[0] as string ?? "" : "");
+                return;
+            }
+            if (p == "sp_configure")
+            {
+                var cmd = new NpgsqlCommand("", s.Pg, s.Tx);
+                if (values.Count >= 2)
+                {
+                    cmd.CommandText = "UPDATE sys.configurations SET value = $2::int WHERE lower(name) LIKE lower($1) || '%'";
+                    cmd.Parameters.Add(TdsValue.Param(values[0]));
+                    cmd.Parameters.Add(TdsValue.Param(Convert.ToString(values[1], CultureInfo.InvariantCulture)));
+                    s.Count(cmd.ExecuteNonQuery());
+                    return;
+                }
+                cmd.CommandText = "SELECT name, minimum, maximum, value AS config_value, value_in_use AS run_value FROM sys.configurations"
+                    + (values.Count == 1 ? " WHERE lower(name) LIKE lower($1) || '%'" : "") + " ORDER BY name";
+                if (values.Count == 1) cmd.Parameters.Add(TdsValue.Param(values[0]));
+                using (var rd = cmd.ExecuteReader()) s.Result(rd, x => x);
+                return;
+            }
+            throw new TSqlException(2812, "Could not find stored procedure '" + proc + "'.");
+        }
+
+        object Scalar(List<Tok> t)
+        {
+            object v = null;
+            Query(t, false, rd => { while (rd.Read()) v = rd.IsDBNull(0) ? null : rd.GetValue(0); });
+            return v;
+        }
+
+        void Query(List<Tok> t, bool send, Action<NpgsqlDataReader> read = null)
+        {
+            env["@@rowcount"] = rowCount;
+            env["@@trancount"] = s.Tx != null ? 1 : 0;
+            env["@@error"] = 0;
+            env["@@spid"] = 51;
+            env["@@version"] = "Microsoft SQL Server 2012 (stand-in on PostgreSQL)";
+            var vars = new List<string>();
+            string sql = TSql.Translate(t, vars, env.ContainsKey);
+            var local = new Dictionary<string, string>();
+            foreach (var k in t)
+                if (k.K == TK.Word || k.K == TK.Ident || k.K == TK.Str)
+                {
+                    local[k.T.ToLowerInvariant()] = k.T;
+                    if (k.K != TK.Str) Program.Spelling.TryAdd(k.T.ToLowerInvariant(), k.T);
+                }
+            Func<string, string> spell = n => local.TryGetValue(n, out var sp) || Program.Spelling.TryGetValue(n, out sp) ? sp : n;
+            var cmd = new NpgsqlCommand(sql, s.Pg, s.Tx);
+            foreach (var v in vars) cmd.Parameters.Add(TdsValue.Param(env[v]));
+            if (s.Tx != null) new NpgsqlCommand("SAVEPOINT tsql", s.Pg, s.Tx).ExecuteNonQuery();
+            try
+            {
+                using (var rd = cmd.ExecuteReader())
+                {
+                    if (read != null) read(rd);
+                    else if (rd.FieldCount > 0) { s.Result(rd, spell); rowCount = 0; }
+                    else { rowCount = rd.RecordsAffected; if (send) s.Count(rd.RecordsAffected); }
+                }
+                if (s.Tx != null) new NpgsqlCommand("RELEASE SAVEPOINT tsql", s.Pg, s.Tx).ExecuteNonQuery();
+            }
+            catch (PostgresException)
+            {
+                if (s.Tx != null) new NpgsqlCommand("ROLLBACK TO SAVEPOINT tsql", s.Pg, s.Tx).ExecuteNonQuery();
+                Console.Error.WriteLine("[SqlServer] failed: " + sql);
+                throw;
+            }
+        }
+    }
+}
