@@ -144,7 +144,7 @@ namespace SqlServer
                 cmd.CommandText = "SELECT name, minimum, maximum, value AS config_value, value_in_use AS run_value FROM sys.configurations"
                     + (values.Count == 1 ? " WHERE lower(name) LIKE lower($1) || '%'" : "") + " ORDER BY name";
                 if (values.Count == 1) cmd.Parameters.Add(TdsValue.Param(values[0]));
-                using (var rd = cmd.ExecuteReader()) s.Result(rd, x => x);
+                using (var rd = cmd.ExecuteReader()) s.Result(rd, x => null);
                 return;
             }
             throw new TSqlException(2812, "Could not find stored procedure '" + proc + "'.");
@@ -165,15 +165,21 @@ namespace SqlServer
             env["@@spid"] = 51;
             env["@@version"] = "Microsoft SQL Server 2012 (stand-in on PostgreSQL)";
             var vars = new List<string>();
-            string sql = TSql.Translate(t, vars, env.ContainsKey);
+            var others = new HashSet<string>();
+            string sql = TSql.Translate(t, vars, env.ContainsKey, s.Database, others);
+            foreach (var o in others) Program.Link(s.Pg, o);
             var local = new Dictionary<string, string>();
-            foreach (var k in t)
-                if (k.K == TK.Word || k.K == TK.Ident || k.K == TK.Str)
+            for (int i = 0; i < t.Count; i++)
+            {
+                var k = t[i];
+                if ((k.K == TK.Word || k.K == TK.Ident || k.K == TK.Str) && !(i + 1 < t.Count && t[i + 1].IsSym("(")))
                 {
-                    local[k.T.ToLowerInvariant()] = k.T;
+                    if (i == 0 || !t[i - 1].Is("AS") || !local.ContainsKey(k.T.ToLowerInvariant() + " as")) local[k.T.ToLowerInvariant()] = k.T;
+                    if (i > 0 && t[i - 1].Is("AS")) local[k.T.ToLowerInvariant() + " as"] = k.T;
                     if (k.K != TK.Str) Program.Spelling.TryAdd(k.T.ToLowerInvariant(), k.T);
                 }
-            Func<string, string> spell = n => local.TryGetValue(n, out var sp) || Program.Spelling.TryGetValue(n, out sp) ? sp : n;
+            }
+            Func<string, string> spell = n => local.TryGetValue(n + " as", out var sp) || local.TryGetValue(n, out sp) || Program.Spelling.TryGetValue(n, out sp) ? sp : null;
             var cmd = new NpgsqlCommand(sql, s.Pg, s.Tx);
             foreach (var v in vars) cmd.Parameters.Add(TdsValue.Param(env[v]));
             if (s.Tx != null) new NpgsqlCommand("SAVEPOINT tsql", s.Pg, s.Tx).ExecuteNonQuery();

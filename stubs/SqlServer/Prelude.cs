@@ -12,7 +12,15 @@ CREATE OR REPLACE FUNCTION public.tsql_bool_eq(boolean, integer) RETURNS boolean
 CREATE OR REPLACE FUNCTION public.tsql_bool_ne(boolean, integer) RETURNS boolean LANGUAGE sql IMMUTABLE AS 'SELECT $1 <> ($2 <> 0)';
 DO $$ BEGIN CREATE OPERATOR public.= (LEFTARG = boolean, RIGHTARG = integer, FUNCTION = public.tsql_bool_eq); EXCEPTION WHEN duplicate_function THEN NULL; END $$;
 DO $$ BEGIN CREATE OPERATOR public.<> (LEFTARG = boolean, RIGHTARG = integer, FUNCTION = public.tsql_bool_ne); EXCEPTION WHEN duplicate_function THEN NULL; END $$;
+CREATE OR REPLACE FUNCTION public.tsql_text_eq_int(text, integer) RETURNS boolean LANGUAGE sql IMMUTABLE AS
+ 'SELECT CASE WHEN $1 ~ ''^\s*[-+]?[0-9]+\s*$'' THEN $1::numeric = $2 ELSE false END';
+DO $$ BEGIN CREATE OPERATOR public.= (LEFTARG = text, RIGHTARG = integer, FUNCTION = public.tsql_text_eq_int); EXCEPTION WHEN duplicate_function THEN NULL; END $$;
+CREATE OR REPLACE FUNCTION public.tsql_time_ts(time) RETURNS timestamp LANGUAGE sql IMMUTABLE AS 'SELECT timestamp ''1900-01-01'' + $1';
+DO $$ BEGIN CREATE CAST (time AS timestamp) WITH FUNCTION public.tsql_time_ts(time) AS ASSIGNMENT; EXCEPTION WHEN duplicate_object THEN NULL; END $$;
 CREATE OR REPLACE FUNCTION public.tsql_ts_add(timestamp, timestamp) RETURNS timestamp LANGUAGE sql IMMUTABLE AS 'SELECT $1 + ($2 - timestamp ''1900-01-01'')';
+CREATE OR REPLACE FUNCTION public.tsql_text_eq_int(text, integer) RETURNS boolean LANGUAGE sql IMMUTABLE AS
+ 'SELECT CASE WHEN $1 ~ ''^\s*[-+]?[0-9]+\s*$'' THEN $1::numeric = $2 ELSE false END';
+DO $$ BEGIN CREATE OPERATOR public.= (LEFTARG = text, RIGHTARG = integer, FUNCTION = public.tsql_text_eq_int); EXCEPTION WHEN duplicate_function THEN NULL; END $$;
 CREATE OR REPLACE FUNCTION public.tsql_ts_addn(timestamp, integer) RETURNS timestamp LANGUAGE sql IMMUTABLE AS 'SELECT $1 + $2 * interval ''1 day''';
 CREATE OR REPLACE FUNCTION public.tsql_ts_subn(timestamp, integer) RETURNS timestamp LANGUAGE sql IMMUTABLE AS 'SELECT $1 - $2 * interval ''1 day''';
 DO $$ BEGIN CREATE OPERATOR public.+ (LEFTARG = text, RIGHTARG = text, FUNCTION = textcat); EXCEPTION WHEN duplicate_function THEN NULL; END $$;

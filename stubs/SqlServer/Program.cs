@@ -32,6 +32,24 @@ namespace SqlServer
             }
         }
 
+        /// <summary>
+        /// Makes the tables of database <paramref name="other"/> reachable from <paramref name="pg"/> as schema "other"
+        /// (postgres_fdw foreign tables, imported afresh so new tables and columns show).
+        /// </summary>
+        public static void Link(NpgsqlConnection pg, string other)
+        {
+            Open(other).Dispose();
+            string q = "\"" + other.Replace("\"", "\"\"") + "\"";
+            string srv = "\"srv_" + other.Replace("\"", "\"\"") + "\"";
+            string lit = other.Replace("'", "''");
+            lock (Ready)
+                new NpgsqlCommand("CREATE EXTENSION IF NOT EXISTS postgres_fdw;"
+                    + "CREATE SERVER IF NOT EXISTS " + srv + " FOREIGN DATA WRAPPER postgres_fdw OPTIONS (host '127.0.0.1', port '5432', dbname '" + lit + "');"
+                    + "CREATE USER MAPPING IF NOT EXISTS FOR postgres SERVER " + srv + " OPTIONS (user 'postgres', password 'postgres');"
+                    + "DROP SCHEMA IF EXISTS " + q + " CASCADE; CREATE SCHEMA " + q + ";"
+                    + "IMPORT FOREIGN SCHEMA public FROM SERVER " + srv + " INTO " + q, pg).ExecuteNonQuery();
+        }
+
         /// <summary>Opens the PostgreSQL database standing for a SQL Server database, creating it on first use.</summary>
         public static NpgsqlConnection Open(string database)
         {
@@ -347,6 +365,7 @@ namespace SqlServer
             for (int i = 0; i < n; i++)
             {
                 types[i] = rd.GetFieldType(i);
+                if (types[i] == typeof(TimeOnly)) types[i] = typeof(TimeSpan);
                 scales[i] = types[i] == typeof(decimal) && schema[i].NumericScale.HasValue && schema[i].NumericScale.Value < 39 ? schema[i].NumericScale.Value : 0;
             }
             var rows = new List<object[]>();
@@ -356,6 +375,7 @@ namespace SqlServer
                 for (int i = 0; i < n; i++)
                 {
                     row[i] = rd.IsDBNull(i) ? null : rd.GetValue(i);
+                    if (row[i] is TimeOnly to) row[i] = to.ToTimeSpan();
                     if (row[i] is decimal d) scales[i] = Math.Max(scales[i], (decimal.GetBits(d)[3] >> 16) & 0xFF);
                 }
                 rows.Add(row);
@@ -366,7 +386,7 @@ namespace SqlServer
                 w.Write(0); w.Write((ushort)0x0009);
                 TdsValue.WriteType(w, types[i], scales[i], Collation);
                 string name = rd.GetName(i);
-                name = name == "?column?" ? "" : spell(name);
+                name = spell(name) ?? (schema[i].TableOID != 0 ? name : "");
                 if (name.Length > 128) name = name.Substring(0, 128);
                 BVarChar(name);
             }

@@ -205,9 +205,9 @@ namespace SqlServer
         sealed class Frame { public string Kind; public string Limit; }
 
         /// <summary>Rewrites a T-SQL statement; variables become $n parameters, their names listed in order.</summary>
-        public static string Translate(List<Tok> src, List<string> vars, Func<string, bool> knownVar)
+        public static string Translate(List<Tok> src, List<string> vars, Func<string, bool> knownVar, string db = null, HashSet<string> otherDbs = null)
         {
-            var t = StripNames(src);
+            var t = StripNames(src, db, otherDbs);
             var o = new List<string>();
             var stack = new List<Frame> { new Frame { Kind = "top" } };
             bool ddl = t.Count > 1 && (t[0].Is("CREATE") || t[0].Is("ALTER")) && t[1].Is("TABLE");
@@ -263,7 +263,7 @@ namespace SqlServer
                         if (j + 1 < t.Count && t[j + 1].IsSym("("))
                         {
                             int e = Match(t, j + 1);
-                            n = string.Join(" ", t.Skip(j + 2).Take(e - j - 2).Select(x => x.K == TK.Var ? Translate(new List<Tok> { x }, vars, knownVar) : x.T));
+                            n = string.Join(" ", t.Skip(j + 2).Take(e - j - 2).Select(x => x.K == TK.Var ? Translate(new List<Tok> { x }, vars, knownVar, db, otherDbs) : x.T));
                             j = e + 1;
                         }
                         else { n = t[j + 1].T; j += 2; }
@@ -343,16 +343,27 @@ namespace SqlServer
         }
 
         /// <summary>Drops database and dbo parts of names (db..t, db.dbo.t, dbo.t); INFORMATION_SCHEMA goes to its T-SQL views.</summary>
-        static List<Tok> StripNames(List<Tok> s)
+        static List<Tok> StripNames(List<Tok> s, string db, HashSet<string> otherDbs)
         {
             var r = new List<Tok>();
             for (int i = 0; i < s.Count; i++)
             {
                 var k = s[i];
                 bool name = k.K == TK.Word || k.K == TK.Ident;
-                if (name && i + 2 < s.Count && s[i + 1].IsSym(".") && s[i + 2].IsSym(".")) { i += 2; continue; }
-                if (name && i + 3 < s.Count && s[i + 1].IsSym(".") && (s[i + 2].T.Equals("dbo", StringComparison.OrdinalIgnoreCase)
-                    || s[i + 2].T.Equals("INFORMATION_SCHEMA", StringComparison.OrdinalIgnoreCase)) && s[i + 3].IsSym(".") && !k.T.Equals("dbo", StringComparison.OrdinalIgnoreCase))
+                bool other = db != null && otherDbs != null && !k.T.Equals(db, StringComparison.OrdinalIgnoreCase);
+                if (name && i + 2 < s.Count && s[i + 1].IsSym(".") && s[i + 2].IsSym("."))
+                {
+                    // db..table: a table of another database is reached through that database's schema of foreign tables.
+                    if (other) { otherDbs.Add(k.T.ToLowerInvariant()); r.Add(new Tok(TK.Ident, k.T)); r.Add(s[i + 1]); }
+                    i += 2; continue;
+                }
+                if (name && i + 3 < s.Count && s[i + 1].IsSym(".") && s[i + 2].T.Equals("dbo", StringComparison.OrdinalIgnoreCase) && s[i + 3].IsSym(".")
+                    && !k.T.Equals("dbo", StringComparison.OrdinalIgnoreCase))
+                {
+                    if (other) { otherDbs.Add(k.T.ToLowerInvariant()); r.Add(new Tok(TK.Ident, k.T)); r.Add(s[i + 1]); }
+                    i += 3; continue;
+                }
+                if (name && i + 3 < s.Count && s[i + 1].IsSym(".") && s[i + 2].T.Equals("INFORMATION_SCHEMA", StringComparison.OrdinalIgnoreCase) && s[i + 3].IsSym("."))
                 { i++; continue; }
                 if (name && k.T.Equals("dbo", StringComparison.OrdinalIgnoreCase) && i + 1 < s.Count && s[i + 1].IsSym(".") && (i == 0 || !s[i - 1].IsSym("."))) { i++; continue; }
                 if (name && k.T.Equals("INFORMATION_SCHEMA", StringComparison.OrdinalIgnoreCase)) { r.Add(new Tok(TK.Word, "tsql_info")); continue; }
