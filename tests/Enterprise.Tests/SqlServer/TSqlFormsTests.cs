@@ -95,7 +95,7 @@ namespace Enterprise.Tests.SqlServer
                 var row = Table(c, "SELECT CODPAIS, CODBACEN, CODIBGE_MUNICIPIO FROM CDCLIENTES").Rows[0];
                 Assert.Equal(35, row["CODPAIS"]);
                 Assert.Equal("01058", row["CODBACEN"]);
-                Assert.Equal(3550308, row["CODIBGE_MUNICIPIO"]);
+                Assert.Equal("3550308", Convert.ToString(row["CODIBGE_MUNICIPIO"]));
                 Assert.Equal(2, (int)new SqlCommand("SELECT COUNT(*) FROM CDESTADOS", c).ExecuteScalar());
             }
         }
