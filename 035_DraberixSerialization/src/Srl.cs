@@ -137,6 +137,16 @@ namespace Draberix.Serialization
     /// <summary>
     /// ˇXml (soap) format.
     /// </summary>
-    Soap
+    Soap,
+
+    /// <summary>
+    /// Xml format (XmlSerializer).
+    /// </summary>
+    Xml,
+
+    /// <summary>
+    /// Plain Xml format (XmlSerializer).
+    /// </summary>
+    XML_Simple
   }
 }

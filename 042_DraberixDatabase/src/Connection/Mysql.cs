@@ -3,7 +3,7 @@ using System.Data;
 using MySql.Data.MySqlClient;
 using Draberix.Class;
 using Draberix.Params;
-using Draberix.LogEvents;
+using Draberix.Log_Events;
 
 namespace Draberix.Database.Connection
 {

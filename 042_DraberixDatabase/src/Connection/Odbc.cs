@@ -71,15 +71,18 @@ namespace Draberix.Database.Connection
 			return dDateResult;
         }
 
+        protected virtual string StrOdbcConnection()
+        {
+            return Strings.Odbc;
+        }
+
         override public string LoadConnectionString()
         {
             string strServer = this.ServerName;
             string strDatabase = this.Database;
-            string strUser = this.User;
-            string strPasswd = "";
 
-            // Joins values with spaces rather than key=value pairs, and strPasswd is always empty.
-            return string.Format("{0} {1} {2} {3} {4}", Strings.Odbc, strServer, strDatabase, strUser, strPasswd);
+            // Placeholder order in the template is database {0}, server {1}.
+            return string.Format(StrOdbcConnection(), strDatabase, strServer);
         }
 
         /// <summary>

@@ -33,6 +33,11 @@ namespace Draberix.Database.Connection
         public static string SqlServer = "packet size=4096;user id={0};password={1};data source={2};persist security info=false;initial catalog={3}";
 
         /// <remarks>
+        /// Same placeholders as SqlServer, with a long connect timeout.
+        /// </remarks>
+        public static string SqlServerHighTimeout = "packet size=4096;user id={0};password={1};data source={2};persist security info=false;initial catalog={3};Connect Timeout=120";
+
+        /// <remarks>
         /// 0 Datasource
         /// </remarks>
         public static string OleDb = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source={0}";

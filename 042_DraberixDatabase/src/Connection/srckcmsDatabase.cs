@@ -12,8 +12,7 @@ using Oracle.DataAccess.Client;
 
 using Draberix.Class;
 using Draberix.Database.Connection;
-using Draberix.LogEvents;
-using Draberix.Params.Ikcms;
+using Draberix.Log_Events;
 using Draberix.Serialization;
 
 namespace Draberix.Database.Connection
@@ -422,6 +421,49 @@ namespace Draberix.Database.Connection
 		public override bool Restore( string BackupFile )
 		{
 			return false;
+		}
+
+		public override DataSet AsDataset( string sql, int rows )
+		{
+			return AsDataset( getSqlLimitandoRegistros( sql, rows ) );
+		}
+
+		public override string getDateTimeConcatenado( string campoDate, string campoTime )
+		{
+			return "(TO_DATE(TO_CHAR(" + campoDate + ",'DD/MM/YYYY') || ' ' || TO_CHAR(" + campoTime + ",'HH24:MI:SS'),'DD/MM/YYYY HH24:MI:SS'))";
+		}
+
+		public override string getSqlLimitandoRegistros( string sqlSelect, int quantidadeLinhas )
+		{
+			return "SELECT * FROM (" + sqlSelect + ") WHERE ROWNUM <= " + quantidadeLinhas.ToString();
+		}
+
+		public override string[] getSqlExtracaoDiaMesAno( string data )
+		{
+			return getSqlExtracaoDiaMesAno( data, data, data );
+		}
+
+		public override string[] getSqlExtracaoDiaMesAno( string dataParaDia, string dataParaMes, string dataParaAno )
+		{
+			string[] strFormula = new string[3];
+			strFormula[0] = " EXTRACT(DAY FROM " + dataParaDia + ") ";
+			strFormula[1] = " EXTRACT(MONTH FROM " + dataParaMes + ") ";
+			strFormula[2] = " EXTRACT(YEAR FROM " + dataParaAno + ") ";
+			return strFormula;
+		}
+
+		// Retorna o maior ID da coluna + 1
+		public override int GetNextIdFromTable( string nomeTabela, string nomeColuna )
+		{
+			int carga = 0;
+			try
+			{
+				carga = Convert.ToInt32( AsString( "SELECT MAX(" + nomeColuna + ") FROM " + nomeTabela ) );
+			}
+			catch
+			{
+			}
+			return carga + 1;
 		}
 		#endregion Métodos
 	}
