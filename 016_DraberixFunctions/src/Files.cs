@@ -487,7 +487,7 @@ namespace Draberix.Functions
                 // Existing files in the target directory are overwritten. Errors are rethrown, so
                 // the method never returns false.
                 Ionic.Zip.ZipFile _zip = Ionic.Zip.ZipFile.Read(caminhoArquivoComprimido);
-                _zip.ExtractAll(caminhoArquivoDescomprimido, true);
+                _zip.ExtractAll(caminhoArquivoDescomprimido, Ionic.Zip.ExtractExistingFileAction.OverwriteSilently);
                 return true;
             }
             catch (Exception ex)

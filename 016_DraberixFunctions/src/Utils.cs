@@ -7,7 +7,7 @@ using System.Management;
 using System.Resources;
 using Draberix.Class;
 using System.Configuration;
-using Draberix.LogEvents;
+using Draberix.Log_Events;
 using Ionic.Zip;
 using System.Text.RegularExpressions;
 

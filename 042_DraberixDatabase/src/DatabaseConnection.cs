@@ -682,7 +682,14 @@ namespace Draberix.Database
     public enum enmTypeGenerator
     {
         Reading,
-        Writing
+        Writing,
+        // Names the callers use: gnOnlyValue only reads the next id, the others store it.
+        gnOnlyValue = Reading,
+        genDelphi = Writing,
+        GeradorCentralizado = Writing,
+        ID = Writing,
+        LikeSQL = Writing,
+        Default = Writing
     }
 
     /// <summary>
