@@ -6,7 +6,6 @@ using System.Globalization;
 using System.IO;
 using System.Diagnostics;
 using Stimulsoft.Report;
-using Stimulsoft.Report.Export;
 using Draberix.Database;
 using System.Data.Common;
 using System.Collections;
@@ -14,7 +13,6 @@ using Draberix.Functions;
 using Draberix.Class;
 using System.Windows.Forms;
 using Stimulsoft.Report.Dictionary;
-using Stimulsoft.Report.BarCodes;
 using System.Drawing.Printing;
 
 namespace Draberix.Report
