@@ -1,6 +1,5 @@
 using System;
-using Draberix.LogEvents;
-using Draberix.LogEvents.Threading;
+using Draberix.Log_Events;
 
 namespace Draberix.Solus.Entity.Entities.DBSOLUS
 {
