@@ -112,9 +112,9 @@ namespace Draberix.Solus.Param
         public DateTime DhFirmware
         {
             get { return Class.ConvertValue.ToDateTime("DH_FIRMWARE", Source); }
-            // Dates go through the overload that takes enmTypeDateField.Data, so the field is sent
+            // Dates go through the overload that takes enmTypeDateField.Date, so the field is sent
             // as a date value rather than a plain object.
-            set { InsereCampo("DH_FIRMWARE", Database.enmTypeDateField.Data,value); }
+            set { InsereCampo("DH_FIRMWARE", Database.enmTypeDateField.Date,value); }
         }
 
         /// <summary>
@@ -125,7 +125,7 @@ namespace Draberix.Solus.Param
             get { return Class.ConvertValue.ToDateTime("DH_CADASTRO", Source); }
             // Same date overload as DhFirmware. Keep both setters on it so the two columns are
             // written the same way.
-            set { InsereCampo("DH_CADASTRO", Database.enmTypeDateField.Data,value); }
+            set { InsereCampo("DH_CADASTRO", Database.enmTypeDateField.Date,value); }
         }
 
         /// <summary>

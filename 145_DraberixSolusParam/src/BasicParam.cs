@@ -32,7 +32,7 @@ namespace Draberix.Solus.Param
                 // The condition is appended unchanged to the SELECT and later reused as the UPDATE
                 // filter, so one string decides both the row read and the row written.
                 this.Condicao = aCondicao;
-                if ((Dados.db != null) && (Dados.db.Status == Draberix.Database.enmDatabaseStatus.STATUS_OK))
+                if ((Dados.db != null) && (Dados.db.Status == Draberix.Database.enmDatabaseStatus.Connected))
                 {
 
                     // A new assistant per Open discards any fields queued before, so values set
@@ -153,7 +153,7 @@ namespace Draberix.Solus.Param
             {
                 // Save without a prior successful Open returns false because the assistant is
                 // still null.
-                if ((Dados.db != null) && (Dados.db.Status == Draberix.Database.enmDatabaseStatus.STATUS_OK) && (Ast != null))
+                if ((Dados.db != null) && (Dados.db.Status == Draberix.Database.enmDatabaseStatus.Connected) && (Ast != null))
                 {
                     Boolean Sucesso = false;
 

@@ -137,7 +137,7 @@ namespace Draberix.Solus.Param
         public DateTime DataHoraTeminalConsulta
         {
             get { return Draberix.Class.ConvertValue.ToDateTime("DH_TERM_CONSULTA", this.Source); }
-            set { this.InsereCampo("DH_TERM_CONSULTA", enmTypeDateField.DATETIME, value); }
+            set { this.InsereCampo("DH_TERM_CONSULTA", enmTypeDateField.DateTime, value); }
         }
 
         public String PlanoContasImportacao

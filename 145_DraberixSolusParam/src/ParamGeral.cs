@@ -262,7 +262,7 @@ namespace Draberix.Solus.Param
         public DateTime DataExpiracaoCartaoFidelidade
         {
             get { return Draberix.Class.ConvertValue.ToDateTime("DTEXPIRACAOPONTOSFIDELIDADE", this.Source); }
-            set { this.InsereCampo("DTEXPIRACAOPONTOSFIDELIDADE", enmTypeDateField.DATE, value); }
+            set { this.InsereCampo("DTEXPIRACAOPONTOSFIDELIDADE", enmTypeDateField.Date, value); }
         }
 
         /// <summary>
@@ -329,7 +329,7 @@ namespace Draberix.Solus.Param
         public DateTime DtUltSyncIBPT
         {
             get { return Draberix.Class.ConvertValue.ToDateTime("DTULTSYNCIBPT", this.Source); }
-            set { this.InsereCampo("DTULTSYNCIBPT", enmTypeDateField.DATETIME, value); }
+            set { this.InsereCampo("DTULTSYNCIBPT", enmTypeDateField.DateTime, value); }
         }
 
         public DateTime DtUltSyncCest
@@ -337,7 +337,7 @@ namespace Draberix.Solus.Param
             // This column name is mixed case, unlike most others; lookups in the loaded row and in
             // the query must match it.
             get { return Draberix.Class.ConvertValue.ToDateTime("DtUltSyncCest", this.Source); }
-            set { this.InsereCampo("DtUltSyncCest", enmTypeDateField.DATETIME, value); }
+            set { this.InsereCampo("DtUltSyncCest", enmTypeDateField.DateTime, value); }
         }
 
         public Boolean AplicaRegraCSTCFOPAliq

@@ -40,7 +40,7 @@ namespace Draberix.Solus.Param
             {
                 // With no connection, or one that is not Open, the method returns false without
                 // touching any field.
-                if (Solus.Param.Dados.db != null && Dados.db.Status == Database.enmDatabaseStatus.Open)
+                if (Solus.Param.Dados.db != null && Dados.db.Status == Database.enmDatabaseStatus.Connected)
                 {
                     // identPV is an int, so its text cannot break the SQL. The module string has
                     // single quotes doubled, and null is treated as empty. Example: O'X becomes

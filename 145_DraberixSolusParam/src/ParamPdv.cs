@@ -696,17 +696,17 @@ namespace Draberix.Solus.Param
             get { return ConvertValue.ToDateTime("DH_ANTERIOR", Source); }
             // Saved with milliseconds, so that two values close together in time still compare in
             // the right order after a round trip through the database.
-            set { InsereCampo("DH_ANTERIOR", enmTypeDateField.DateTimeMil, value); }
+            set { InsereCampo("DH_ANTERIOR", enmTypeDateField.DateTime, value); }
         }
         public DateTime DtAtual
         {
             get { return ConvertValue.ToDateTime("DH_ATUAL", Source); }
-            set { InsereCampo("DH_ATUAL", enmTypeDateField.DateTimeMil, value); }
+            set { InsereCampo("DH_ATUAL", enmTypeDateField.DateTime, value); }
         }
         public DateTime DtAlterProd
         {
             get { return ConvertValue.ToDateTime("DH_ALTER_PROD", Source); }
-            set { InsereCampo("DH_ALTER_PROD", enmTypeDateField.DateTimeMil, value); }
+            set { InsereCampo("DH_ALTER_PROD", enmTypeDateField.DateTime, value); }
         }
         public DateTime DtManutDbPdv
         {
@@ -753,17 +753,17 @@ namespace Draberix.Solus.Param
         {
             get { return ConvertValue.ToDateTime("DH_HISTORICO", Source); }
             // Saved with milliseconds, like the other DH_ and DTULTIMO columns.
-            set { InsereCampo("DH_HISTORICO", enmTypeDateField.DateTimeMil, value); }
+            set { InsereCampo("DH_HISTORICO", enmTypeDateField.DateTime, value); }
         }
         public DateTime DtUltimoEnvioProd
         {
             get { return ConvertValue.ToDateTime("DTULTIMOENVIOPROD", Source); }
-            set { InsereCampo("DTULTIMOENVIOPROD", enmTypeDateField.DateTimeMil, value); }
+            set { InsereCampo("DTULTIMOENVIOPROD", enmTypeDateField.DateTime, value); }
         }
         public DateTime DtUltimoEnvioDado
         {
             get { return ConvertValue.ToDateTime("DTULTIMOENVIODADO", Source); }
-            set { InsereCampo("DTULTIMOENVIODADO", enmTypeDateField.DateTimeMil, value); }
+            set { InsereCampo("DTULTIMOENVIODADO", enmTypeDateField.DateTime, value); }
         }
         public bool ProcessaProd
         {

@@ -138,7 +138,7 @@ namespace Draberix.Solus.Param
             /// Stored as one character: 'M' maps to Maior and 'N' maps to Menor. Any other value,
             /// including an empty or unexpected one, reads back as Correto.
             /// </summary>
-            public Draberix.Database.enmTipoMontagem PedidoTipoMontagemItem
+            public enmTipoMontagem PedidoTipoMontagemItem
             {
                 get
                 {
@@ -151,11 +151,11 @@ namespace Draberix.Solus.Param
                     switch (tipo)
                     {
                             case 'M':
-                                return Draberix.Database.enmTipoMontagem.Maior;
+                                return enmTipoMontagem.Maior;
                             case 'N':
-                                return Draberix.Database.enmTipoMontagem.Menor;
+                                return enmTipoMontagem.Menor;
                             default:
-                                return Draberix.Database.enmTipoMontagem.Correto;
+                                return enmTipoMontagem.Correto;
                     }
                 }
 
@@ -167,10 +167,10 @@ namespace Draberix.Solus.Param
 
                     switch (value)
                     {
-                            case Draberix.Database.enmTipoMontagem.Maior:
+                            case enmTipoMontagem.Maior:
                                 tipo="M"[0];
                                 break;
-                            case Draberix.Database.enmTipoMontagem.Menor:
+                            case enmTipoMontagem.Menor:
                                 tipo="N"[0];
                                 break;
                             default:
@@ -210,7 +210,7 @@ namespace Draberix.Solus.Param
 
             /// <summary>
             /// Stored as 'V' or 'P'. Only 'V' reads as Vendedor, and any other stored character,
-            /// including a missing one, reads as Repre.
+            /// including a missing one, reads as Produto.
             /// </summary>
             public enmTipoComissao TipoComissao
             {
@@ -220,13 +220,13 @@ namespace Draberix.Solus.Param
 
                     tipo = ConvertValue.ToChar("TIPO_COMISSAO", Source);
 
-                    return (tipo == 'V'?enmTipoComissao.Vendedor:enmTipoComissao.Repre);
+                    return (tipo == 'V'?enmTipoComissao.Vendedor:enmTipoComissao.Produto);
                 }
 
                 set
                 {
                     // Every value other than Vendedor is written as 'P'. This agrees with the
-                    // getter, which turns anything but 'V' into Repre.
+                    // getter, which turns anything but 'V' into Produto.
                     InsereCampo("TIPO_COMISSAO", value == enmTipoComissao.Vendedor?'V':'P');
                 }
             }
@@ -659,7 +659,7 @@ namespace Draberix.Solus.Param
                 {
                         // OnlyDate tells InsereCampo to keep just the date. Pair this with
                         // HoraMovimento to rebuild the full moment.
-                        InsereCampo("DTMOVTO",enmTypeDateField.OnlyDate,value);																																																																			
+                        InsereCampo("DTMOVTO",enmTypeDateField.Date,value);																																																																			
                 }
             }
             
@@ -675,7 +675,7 @@ namespace Draberix.Solus.Param
                 }
                 set 
                 {
-                    InsereCampo("HRMOVTO",enmTypeDateField.OnlyTime,value);																																																																							
+                    InsereCampo("HRMOVTO",enmTypeDateField.Time,value);																																																																							
                 }
             }
 
@@ -907,7 +907,7 @@ namespace Draberix.Solus.Param
                 }
             }
             /// <summary>
-            /// Only "K" reads as DRABERIX, and everything else reads as FPJ. The setter writes "K"
+            /// Only "K" reads as DRABERIX, and everything else reads as FIT. The setter writes "K"
             /// or "F" to match.
             /// </summary>
             public enmTipoNFe TipoNFE 
@@ -917,7 +917,7 @@ namespace Draberix.Solus.Param
                     string tipoNfe;
                     
                     tipoNfe = ConvertValue.ToString("TIPO_NFE",Source);
-                    return (tipoNfe=="K"?enmTipoNFe.DRABERIX:enmTipoNFe.FPJ);
+                    return (tipoNfe=="K"?enmTipoNFe.DRABERIX:enmTipoNFe.FIT);
                 }
                 set 
                 {
