@@ -597,12 +597,12 @@ namespace Draberix.Solus
         private ProdImpostoDevolucao _impostoDevolucao = new ProdImpostoDevolucao();
         /// <summary>
         /// The static rounding settings are shared by every Prod. Static initializers run before
-        /// any instance field, so _IPI and _ICMS always see 2 and concluido.
+        /// any instance field, so _IPI and _ICMS always see 2 and Round.
         /// </summary>
         private static int qtdeDecimais          = 2;
-        private static Draberix.Class.enmCalcType tipoTratamento   = Draberix.Class.enmCalcType.concluido;
+        private static Draberix.Class.enmCalcType tipoTratamento   = Draberix.Class.enmCalcType.Round;
         /// <summary>
-        /// IPI and ICMS are built with 2 decimals and concluido. TaxaServ, Frete and Seguro use the
+        /// IPI and ICMS are built with 2 decimals and Round. TaxaServ, Frete and Seguro use the
         /// parameterless DecimalType constructor instead.
         /// </summary>
         private DecimalType _IPI                 = new DecimalType(tipoTratamento, qtdeDecimais);
@@ -697,7 +697,7 @@ namespace Draberix.Solus
             _CodCorredor = aProd._CodCorredor;
             _CodFabric = aProd._CodFabric;
             // Assign writes into this instance's own DecimalType, so _IPI keeps its 2-decimal,
-            // concluido setup. Replacing it with the source object would share the instance
+            // Round setup. Replacing it with the source object would share the instance
             // between products.
             _IPI.Assign(aProd._IPI);
             _ICMS.Assign(aProd._ICMS);
@@ -827,9 +827,9 @@ namespace Draberix.Solus
         }
 
         private static int qtdeDecimais = 2;
-        private static Draberix.Class.enmCalcType tipoTratamento = Draberix.Class.enmCalcType.concluido;
+        private static Draberix.Class.enmCalcType tipoTratamento = Draberix.Class.enmCalcType.Round;
         /// <summary>
-        /// IpiDevolucao starts with 2 decimals and the concluido mode, the same as IPI and ICMS on
+        /// IpiDevolucao starts with 2 decimals and the Round mode, the same as IPI and ICMS on
         /// Prod.
         /// </summary>
         private DecimalType _IpiDevolucao = new DecimalType(tipoTratamento, qtdeDecimais);

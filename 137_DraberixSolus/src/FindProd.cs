@@ -30,7 +30,7 @@ namespace Draberix.Solus
         decimal _QtdeBusca;
         /// <summary>
         /// Defaults to -1 in the constructors that do not take it. It is passed to getImpRemota
-        /// only when tipoImpRemota is PEDIDO.
+        /// only when tipoImpRemota is MULTIPLA.
         /// </summary>
         public int idOrigem;
         public enmTipoImpRemota tipoImpRemota;
@@ -525,15 +525,15 @@ namespace Draberix.Solus
                     P.Comissao.Percent = ConvertValue.ToDecimal("COMISSAO", idx, ds);
 
                     bsImpRemota bsIP = new bsImpRemota(db);
-                    // For PEDIDO, the remote printer is looked up only online, keyed by product
-                    // and origin. Automatica looks it up by product alone in both modes. Other
+                    // For MULTIPLA, the remote printer is looked up only online, keyed by product
+                    // and origin. SIMPLES looks it up by product alone in both modes. Other
                     // types leave P.ImpRemota unchanged.
-                    if (this.tipoImpRemota == enmTipoImpRemota.PEDIDO)
+                    if (this.tipoImpRemota == enmTipoImpRemota.MULTIPLA)
                     {
                         if (!SqlBusca.PdvOff)
                             P.ImpRemota = bsIP.getImpRemota(P.CodProd, this.idOrigem, 0);
                     }
-                    else if(this.tipoImpRemota == enmTipoImpRemota.Automatica)
+                    else if(this.tipoImpRemota == enmTipoImpRemota.SIMPLES)
                     {
                         P.ImpRemota = bsIP.getImpRemota(P.CodProd);
                     }

@@ -158,8 +158,8 @@ namespace Draberix.Solus
             }
             catch
             {
-                // Any failure falls back to Tamplate as the default mode.
-                return enmTipoImpRemota.Tamplate;
+                // Any failure falls back to NENHUMA as the default mode.
+                return enmTipoImpRemota.NENHUMA;
             }
         }
     }
