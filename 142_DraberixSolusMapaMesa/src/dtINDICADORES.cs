@@ -87,13 +87,13 @@ namespace Draberix.Solus.MapaMesa
             DateTime dataHoraServidor = this.Dados.DateTimeServer();
             dataHoraServidor = dataHoraServidor.AddHours(-1);
             string coluna = Dados.getDateTimeConcatenado("DATA", "HORA"); 
-            string hora = Dados.getDbDateValue(Draberix.Database.enmTypeDateField.dbdatetime, dataHoraServidor);
+            string hora = Dados.getDbDateValue(Draberix.Database.enmTypeDateField.DateTime, dataHoraServidor);
             // There is no business-date filter, only the DATA+HORA cut-off.
             string sql = "SELECT SUM(VLRTOTAL) AS VLRTOTAL FROM CMTCOMANDAVDA " +
                          " WHERE " +
                          " STATUS <> 0 AND " +
                          "{0} > '{1}'";
-            sql = String.Format(sql, coluna, Dados.getDbDateValue(Draberix.Database.enmTypeDateField.dbdate, dataHoraServidor));
+            sql = String.Format(sql, coluna, hora);
             decimal resultado = this.Dados.SQL(sql).ToDecimal();
             return resultado;
 
