@@ -157,6 +157,25 @@ namespace SqlServer
             return v;
         }
 
+        /// <summary>Keeps the spelling of the columns a CREATE/ALTER TABLE names as their comments, so results give names back as written.</summary>
+        void KeepSpelling(List<Tok> t)
+        {
+            int i = 2;
+            while (i + 1 < t.Count && t[i + 1].IsSym(".")) i += t[i + 2].IsSym(".") ? 3 : 2;
+            if (i >= t.Count || !(t[i].K == TK.Word || t[i].K == TK.Ident) || t[i].Is("dbo") && i + 1 < t.Count && t[i + 1].IsSym(".")) return;
+            string table = t[i].T.ToLowerInvariant();
+            var cols = new List<string>();
+            var cmd = new NpgsqlCommand("SELECT attname::text FROM pg_attribute WHERE attrelid = to_regclass(quote_ident($1)) AND attnum > 0 AND NOT attisdropped", s.Pg, s.Tx);
+            cmd.Parameters.Add(new NpgsqlParameter { Value = table });
+            using (var rd = cmd.ExecuteReader()) while (rd.Read()) cols.Add(rd.GetString(0));
+            foreach (var c in cols)
+            {
+                var k = t.FirstOrDefault(x => (x.K == TK.Word || x.K == TK.Ident) && x.T.ToLowerInvariant() == c);
+                if (k == null || k.T == c) continue;
+                new NpgsqlCommand("COMMENT ON COLUMN \"" + table.Replace("\"", "\"\"") + "\".\"" + c.Replace("\"", "\"\"") + "\" IS '" + k.T.Replace("'", "''") + "'", s.Pg, s.Tx).ExecuteNonQuery();
+            }
+        }
+
         void Query(List<Tok> t, bool send, Action<NpgsqlDataReader> read = null)
         {
             env["@@rowcount"] = rowCount;
@@ -191,6 +210,7 @@ namespace SqlServer
                     else if (rd.FieldCount > 0) { s.Result(rd, spell); rowCount = 0; }
                     else { rowCount = rd.RecordsAffected; if (send) s.Count(rd.RecordsAffected); }
                 }
+                if (t.Count > 2 && (t[0].Is("CREATE") || t[0].Is("ALTER")) && t[1].Is("TABLE")) KeepSpelling(t);
                 if (s.Tx != null) new NpgsqlCommand("RELEASE SAVEPOINT tsql", s.Pg, s.Tx).ExecuteNonQuery();
             }
             catch (PostgresException)
