@@ -176,6 +176,11 @@ namespace SqlServer
             }
         }
 
+        static bool IsBareTime(Tok k)
+        {
+            return k.K == TK.Str && System.Text.RegularExpressions.Regex.IsMatch(k.T, @"^\s*\d{1,2}:\d{2}(:\d{2}(\.\d+)?)?\s*$");
+        }
+
         void Query(List<Tok> t, bool send, Action<NpgsqlDataReader> read = null)
         {
             env["@@rowcount"] = rowCount;
@@ -213,9 +218,16 @@ namespace SqlServer
                 if (t.Count > 2 && (t[0].Is("CREATE") || t[0].Is("ALTER")) && t[1].Is("TABLE")) KeepSpelling(t);
                 if (s.Tx != null) new NpgsqlCommand("RELEASE SAVEPOINT tsql", s.Pg, s.Tx).ExecuteNonQuery();
             }
-            catch (PostgresException)
+            catch (PostgresException pe)
             {
                 if (s.Tx != null) new NpgsqlCommand("ROLLBACK TO SAVEPOINT tsql", s.Pg, s.Tx).ExecuteNonQuery();
+                // SQL Server reads a bare time literal ('09:45:00.000') as that time on 1900-01-01; PostgreSQL only
+                // takes it as a time, so where a datetime refused one the statement runs again with the date added.
+                if (pe.SqlState == "22007" && t.Any(IsBareTime))
+                {
+                    Query(t.Select(k => IsBareTime(k) ? new Tok(TK.Str, "1900-01-01 " + k.T) : k).ToList(), send, read);
+                    return;
+                }
                 Console.Error.WriteLine("[SqlServer] failed: " + sql);
                 throw;
             }
