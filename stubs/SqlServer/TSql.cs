@@ -207,7 +207,7 @@ namespace SqlServer
         /// <summary>Rewrites a T-SQL statement; variables become $n parameters, their names listed in order.</summary>
         public static string Translate(List<Tok> src, List<string> vars, Func<string, bool> knownVar, string db = null, HashSet<string> otherDbs = null)
         {
-            var t = StripNames(src, db, otherDbs);
+            var t = Converts(StripNames(src, db, otherDbs));
             var o = new List<string>();
             var stack = new List<Frame> { new Frame { Kind = "top" } };
             bool ddl = t.Count > 1 && (t[0].Is("CREATE") || t[0].Is("ALTER")) && t[1].Is("TABLE");
@@ -313,6 +313,44 @@ namespace SqlServer
             }
             if (stack[0].Limit != null) o.Add(stack[0].Limit);
             return Join(o);
+        }
+
+        static readonly Dictionary<string, string> Styles = new Dictionary<string, string>
+        {
+            {"101","MM/DD/YYYY"},{"102","YYYY.MM.DD"},{"103","DD/MM/YYYY"},{"104","DD.MM.YYYY"},{"105","DD-MM-YYYY"},{"112","YYYYMMDD"},
+            {"8","HH24:MI:SS"},{"108","HH24:MI:SS"},{"114","HH24:MI:SS:MS"},{"120","YYYY-MM-DD HH24:MI:SS"},{"121","YYYY-MM-DD HH24:MI:SS.MS"},{"23","YYYY-MM-DD"}
+        };
+
+        /// <summary>CONVERT(type, expr) becomes CAST(expr AS type); with a date style, to_char in that style.</summary>
+        static List<Tok> Converts(List<Tok> t)
+        {
+            for (int i = t.Count - 2; i >= 0; i--)
+            {
+                if (!t[i].Is("CONVERT") || !t[i + 1].IsSym("(")) continue;
+                int end = Match(t, i + 1);
+                var parts = new List<List<Tok>> { new List<Tok>() };
+                int depth = 0;
+                for (int j = i + 2; j < end; j++)
+                {
+                    if (t[j].IsSym("(")) depth++;
+                    if (t[j].IsSym(")")) depth--;
+                    if (depth == 0 && t[j].IsSym(",")) { parts.Add(new List<Tok>()); continue; }
+                    parts[parts.Count - 1].Add(t[j]);
+                }
+                if (parts.Count < 2) continue;
+                var r = new List<Tok>();
+                string fmt;
+                bool styled = parts.Count > 2 && parts[2].Count == 1 && Styles.TryGetValue(parts[2][0].T, out fmt);
+                if (styled) r.AddRange(new[] { new Tok(TK.Word, "to_char"), new Tok(TK.Sym, "(") });
+                r.AddRange(new[] { new Tok(TK.Word, "CAST"), new Tok(TK.Sym, "("), new Tok(TK.Sym, "(") });
+                r.AddRange(parts[1]);
+                r.AddRange(new[] { new Tok(TK.Sym, ")"), new Tok(TK.Word, "AS") });
+                if (styled) r.Add(new Tok(TK.Word, "DATETIME")); else r.AddRange(parts[0]);
+                r.Add(new Tok(TK.Sym, ")"));
+                if (styled) { r.Add(new Tok(TK.Sym, ",")); r.Add(new Tok(TK.Str, Styles[parts[2][0].T])); r.Add(new Tok(TK.Sym, ")")); }
+                t = t.Take(i).Concat(r).Concat(t.Skip(end + 1)).ToList();
+            }
+            return t;
         }
 
         static string Join(List<string> o)
