@@ -100,6 +100,7 @@ namespace SqlServer
         MemoryStream buf = new MemoryStream();
         BinaryWriter w;
         public bool InProc;
+        readonly Dictionary<int, string> prepared = new Dictionary<int, string>();
 
         public Session(TcpClient c) { client = c; ns = c.GetStream(); w = new BinaryWriter(buf); }
 
@@ -275,6 +276,23 @@ namespace SqlServer
                     for (int i = 2; i < names.Count; i++) env[names[i].ToLowerInvariant()] = values[i];
                     new Executor(this, env).RunBatch(values[0] as string ?? "");
                 }
+                else if (proc == "sp_13" || proc == "sp_12")
+                {
+                    // sp_prepexec (handle, declarations, statement, values...) and sp_execute (handle, values...): a prepared command.
+                    int first = proc == "sp_13" ? 3 : 1;
+                    int handle;
+                    if (proc == "sp_13") { handle = prepared.Count + 1; prepared[handle] = values[2] as string ?? ""; }
+                    else handle = Convert.ToInt32(values[0]);
+                    var env = new Dictionary<string, object>();
+                    for (int i = first; i < names.Count; i++) env[names[i].ToLowerInvariant()] = values[i];
+                    new Executor(this, env).RunBatch(prepared[handle]);
+                    if (proc == "sp_13")
+                    {
+                        w.Write((byte)0xAC); w.Write((ushort)0); BVarChar(""); w.Write((byte)1); w.Write(0); w.Write((ushort)0);
+                        w.Write((byte)0x26); w.Write((byte)4); w.Write((byte)4); w.Write(handle);
+                    }
+                }
+                else if (proc == "sp_15") { }
                 else ex.Call(proc, names, values);
             }, 0xFE);
         }
