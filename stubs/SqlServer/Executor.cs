@@ -181,7 +181,7 @@ namespace SqlServer
             return k.K == TK.Str && System.Text.RegularExpressions.Regex.IsMatch(k.T, @"^\s*\d{1,2}:\d{2}(:\d{2}(\.\d+)?)?\s*$");
         }
 
-        void Query(List<Tok> t, bool send, Action<NpgsqlDataReader> read = null)
+        void Query(List<Tok> t, bool send, Action<NpgsqlDataReader> read = null, bool relinked = false)
         {
             env["@@rowcount"] = rowCount;
             env["@@trancount"] = s.Tx != null ? 1 : 0;
@@ -191,7 +191,7 @@ namespace SqlServer
             var vars = new List<string>();
             var others = new HashSet<string>();
             string sql = TSql.Translate(t, vars, env.ContainsKey, s.Database, others);
-            foreach (var o in others) Program.Link(s.Pg, o);
+            foreach (var o in others) Program.Link(s.Pg, o, false);
             var local = new Dictionary<string, string>();
             for (int i = 0; i < t.Count; i++)
             {
@@ -223,9 +223,16 @@ namespace SqlServer
                 if (s.Tx != null) new NpgsqlCommand("ROLLBACK TO SAVEPOINT tsql", s.Pg, s.Tx).ExecuteNonQuery();
                 // SQL Server reads a bare time literal ('09:45:00.000') as that time on 1900-01-01; PostgreSQL only
                 // takes it as a time, so where a datetime refused one the statement runs again with the date added.
+                // A table or column made in the other database since its tables were linked: link them afresh and run again.
+                if ((pe.SqlState == "42P01" || pe.SqlState == "42703") && others.Count > 0 && !relinked)
+                {
+                    foreach (var o in others) Program.Link(s.Pg, o, true);
+                    Query(t, send, read, true);
+                    return;
+                }
                 if (pe.SqlState == "22007" && t.Any(IsBareTime))
                 {
-                    Query(t.Select(k => IsBareTime(k) ? new Tok(TK.Str, "1900-01-01 " + k.T) : k).ToList(), send, read);
+                    Query(t.Select(k => IsBareTime(k) ? new Tok(TK.Str, "1900-01-01 " + k.T) : k).ToList(), send, read, relinked);
                     return;
                 }
                 Console.Error.WriteLine("[SqlServer] failed: " + sql);

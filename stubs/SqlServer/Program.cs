@@ -18,6 +18,7 @@ namespace SqlServer
     {
         public static string PgBase = "Host=127.0.0.1;Port=5432;Username=postgres;Password=postgres;";
         static readonly ConcurrentDictionary<string, bool> Ready = new ConcurrentDictionary<string, bool>();
+        static readonly ConcurrentDictionary<string, bool> Linked = new ConcurrentDictionary<string, bool>();
         public static readonly ConcurrentDictionary<string, string> Spelling = new ConcurrentDictionary<string, string>();
 
         static void Main(string[] args)
@@ -37,8 +38,9 @@ namespace SqlServer
         /// Makes the tables of database <paramref name="other"/> reachable from <paramref name="pg"/> as schema "other"
         /// (postgres_fdw foreign tables, imported afresh so new tables and columns show).
         /// </summary>
-        public static void Link(NpgsqlConnection pg, string other)
+        public static void Link(NpgsqlConnection pg, string other, bool again)
         {
+            if (!again && Linked.ContainsKey(pg.Database + "/" + other)) return;
             Open(other).Dispose();
             string q = "\"" + other.Replace("\"", "\"\"") + "\"";
             string srv = "\"srv_" + other.Replace("\"", "\"\"") + "\"";
@@ -49,6 +51,7 @@ namespace SqlServer
                     + "CREATE USER MAPPING IF NOT EXISTS FOR postgres SERVER " + srv + " OPTIONS (user 'postgres', password 'postgres');"
                     + "DROP SCHEMA IF EXISTS " + q + " CASCADE; CREATE SCHEMA " + q + ";"
                     + "IMPORT FOREIGN SCHEMA public FROM SERVER " + srv + " INTO " + q, pg).ExecuteNonQuery();
+            Linked[pg.Database + "/" + other] = true;
         }
 
         /// <summary>Opens the PostgreSQL database standing for a SQL Server database, creating it on first use.</summary>
