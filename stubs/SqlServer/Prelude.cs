@@ -73,6 +73,15 @@ CREATE OR REPLACE VIEW sys.views AS SELECT name, object_id, type, schema_id FROM
 CREATE OR REPLACE VIEW sys.columns AS SELECT a.attname::text COLLATE public.ci AS name, a.attrelid::int AS object_id, a.attnum::int AS column_id,
  (a.attidentity <> '') AS is_identity, (NOT a.attnotnull) AS is_nullable FROM pg_attribute a JOIN pg_class c ON c.oid = a.attrelid
  WHERE a.attnum > 0 AND NOT a.attisdropped AND c.relnamespace = 'public'::regnamespace;
+CREATE OR REPLACE VIEW sys.foreign_keys AS SELECT k.conname::text COLLATE public.ci AS name, k.oid::int AS object_id, k.conrelid::int AS parent_object_id,
+ k.confrelid::int AS referenced_object_id FROM pg_constraint k WHERE k.contype = 'f' AND k.connamespace = 'public'::regnamespace;
+CREATE OR REPLACE VIEW sys.foreign_key_columns AS SELECT k.oid::int AS constraint_object_id, k.conrelid::int AS parent_object_id, k.confrelid::int AS referenced_object_id
+ FROM pg_constraint k WHERE k.contype = 'f' AND k.connamespace = 'public'::regnamespace;
+CREATE OR REPLACE VIEW sys.key_constraints AS SELECT k.conname::text COLLATE public.ci AS name, k.oid::int AS object_id, k.conrelid::int AS parent_object_id,
+ (CASE k.contype WHEN 'p' THEN 'PK' ELSE 'UQ' END)::text AS type FROM pg_constraint k WHERE k.contype IN ('p', 'u') AND k.connamespace = 'public'::regnamespace;
+CREATE OR REPLACE VIEW sys.databases AS SELECT datname::text COLLATE public.ci AS name, oid::int AS database_id FROM pg_database WHERE NOT datistemplate;
+CREATE OR REPLACE FUNCTION public.object_id(n text, t text) RETURNS integer LANGUAGE sql STABLE AS 'SELECT public.object_id(n)';
+CREATE OR REPLACE FUNCTION public.object_name(i integer) RETURNS text LANGUAGE sql STABLE AS 'SELECT relname::text FROM pg_class WHERE oid = i::oid';
 CREATE TABLE IF NOT EXISTS sys.configurations (configuration_id int, name text, value int, minimum int, maximum int,
  value_in_use int, description text, is_dynamic boolean, is_advanced boolean);
 INSERT INTO sys.configurations SELECT 518, 'show advanced options', 0, 0, 1, 0, 'show advanced options', true, false
