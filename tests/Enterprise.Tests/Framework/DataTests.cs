@@ -9,7 +9,8 @@ namespace Enterprise.Tests.Framework
     {
         /// <summary>
         /// Creates the table, inserts a row with parameters, reads it back and asks GenerateID
-        /// for the next id, all through the DatabaseConnection facade.
+        /// for the next id (Writing stores it, Reading does not), all through the
+        /// DatabaseConnection facade; a failing insert gives 0 and changes nothing.
         /// </summary>
         private static void CrudAndGenerateId(DatabaseConnection db, string table, string paramPrefix)
         {
@@ -29,6 +30,11 @@ namespace Enterprise.Tests.Framework
 
             Assert.Equal(42, db.GenerateID(table, "ID", TypeGenerator.Writing));
             Assert.Equal(43, db.GenerateID(table, "ID", TypeGenerator.Writing));
+            Assert.Equal(44, db.GenerateID(table, "ID"));
+            Assert.Equal(44, db.GenerateID(table, "ID"));
+
+            Assert.Equal(0, db.TryExecuteNonQuery("INSERT INTO " + table + " (ID, NOME) VALUES (41, 'repetido')"));
+            Assert.Equal(1, db.GetDataTable("SELECT ID FROM " + table).Rows.Count);
         }
 
         [Fact]

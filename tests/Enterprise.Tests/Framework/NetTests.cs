@@ -20,8 +20,8 @@ namespace Enterprise.Tests.Framework
         }
 
         /// <summary>
-        /// Upload into a server folder, list it, download into a new local folder, then delete on
-        /// the server.
+        /// Upload into a server folder (a second upload without overwrite is refused), list it,
+        /// download into a new local folder, then delete on the server.
         /// </summary>
         [Fact]
         public void FtpHelperUploadsListsDownloadsAndDeletes()
@@ -37,6 +37,7 @@ namespace Enterprise.Tests.Framework
                 FtpHelper ftp = new FtpHelper("127.0.0.1:" + server.Port, "pdv", "pdv");
                 ftp.UploadFile(local + "\\carga.txt", "cargas/carga.txt", false, false);
                 Assert.Equal("produto;1;coca-cola\n", File.ReadAllText(root + "/cargas/carga.txt"));
+                Assert.Throws<ArgumentException>(() => ftp.UploadFile(local + "\\carga.txt", "cargas/carga.txt", false, false));
                 Assert.Contains("carga.txt", ftp.ListDirectory(ftp.GetAbsolutePath("cargas/")));
 
                 ftp.DownloadFile("cargas/carga.txt", local + "\\recebidos\\carga.txt", false, true);

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using Draberix.Framework.Core;
 using Draberix.Framework.Data;
 using Draberix.Framework.IO;
 using Draberix.Framework.Security;
@@ -13,7 +14,7 @@ namespace Enterprise.Tests.Framework
     {
         /// <summary>
         /// The database settings go to a readable XML file (the default format) in a folder that
-        /// does not exist yet, and come back equal.
+        /// does not exist yet, and come back equal; without overwrite the file is kept.
         /// </summary>
         [Fact]
         public void XmlFileHelperSavesAndLoadsSettings()
@@ -28,6 +29,9 @@ namespace Enterprise.Tests.Framework
             Assert.Equal("POSTGRE", back.Provider);
             Assert.Equal("pdv", back.Database);
             Assert.Equal("postgres", back.Password);
+
+            Assert.False(XmlFileHelper.TrySerialize(file, new DraberixDbSetting { Server = "outro" }, SerializeFormat.Xml, false));
+            Assert.Equal("127.0.0.1", XmlFileHelper.Deserialize<DraberixDbSetting>(file).Server);
         }
 
         [Fact]
