@@ -244,11 +244,13 @@ namespace Draberix.Framework.Net
             // Null or empty input is returned unchanged, without the server prefix.
             if ( String.IsNullOrEmpty(path) ) return path;
 
-            // Path.GetDirectoryName drops the last segment, and the added "\" makes the result end
-            // with a separator after GetAbsolutePath. For example, "a/b/c.txt" gives the directory
-            // of "a/b" with a trailing separator. A path that already ends in a separator keeps
-            // its last segment.
-            string dir = Path.GetDirectoryName(path);
+            // The last segment is dropped at the last separator, and the added "\" makes the
+            // result end with a separator after GetAbsolutePath. For example, "a/b/c.txt" gives the
+            // directory of "a/b" with a trailing separator. A path that already ends in a
+            // separator keeps its last segment. (Path.GetDirectoryName would fold the "//" of an
+            // absolute "ftp://" path on Mono.)
+            int lastSeparator = path.Replace('\\', '/').LastIndexOf('/');
+            string dir = lastSeparator < 0 ? "" : path.Substring(0, lastSeparator);
             dir += @"\";
 
             string res = GetAbsolutePath(dir);

@@ -20,22 +20,23 @@ namespace Enterprise.Tests.Framework
         }
 
         /// <summary>
-        /// Upload into a server folder (a second upload without overwrite is refused), list it,
-        /// download into a new local folder, then delete on the server.
+        /// Upload into a folder the server lacks (created on the way; a second upload without
+        /// overwrite is refused), list it, download into a new local folder, then delete on the
+        /// server.
         /// </summary>
         [Fact]
         public void FtpHelperUploadsListsDownloadsAndDeletes()
         {
             string root = Path.Combine(Path.GetTempPath(), "draberix_ftp_" + Guid.NewGuid().ToString("N"));
             string local = Path.Combine(Path.GetTempPath(), "draberix_ftplocal_" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(root + "/cargas");
+            Directory.CreateDirectory(root);
             Directory.CreateDirectory(local);
             File.WriteAllText(local + "/carga.txt", "produto;1;coca-cola\n");
 
             using (FtpTestServer server = new FtpTestServer(root))
             {
                 FtpHelper ftp = new FtpHelper("127.0.0.1:" + server.Port, "pdv", "pdv");
-                ftp.UploadFile(local + "\\carga.txt", "cargas/carga.txt", false, false);
+                ftp.UploadFile(local + "\\carga.txt", "cargas/carga.txt", false, true);
                 Assert.Equal("produto;1;coca-cola\n", File.ReadAllText(root + "/cargas/carga.txt"));
                 Assert.Throws<ArgumentException>(() => ftp.UploadFile(local + "\\carga.txt", "cargas/carga.txt", false, false));
                 Assert.Contains("carga.txt", ftp.ListDirectory(ftp.GetAbsolutePath("cargas/")));
