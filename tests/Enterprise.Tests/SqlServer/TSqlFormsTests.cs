@@ -23,7 +23,7 @@ namespace Enterprise.Tests.SqlServer
 
         internal static string Schema(string file)
         {
-            var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
+            var dir = new DirectoryInfo(Path.GetDirectoryName(typeof(TSqlFormsTests).Assembly.Location));
             while (!File.Exists(Path.Combine(dir.FullName, "database", file))) dir = dir.Parent;
             return File.ReadAllText(Path.Combine(dir.FullName, "database", file));
         }
@@ -31,7 +31,8 @@ namespace Enterprise.Tests.SqlServer
         internal static string LoadedDbsolus()
         {
             string db = "dbsolus_" + Run;
-            using (var c = Open(db)) new SqlCommand(Schema("dbsolus.sql"), c).ExecuteNonQuery();
+            lock (Run)
+                using (var c = Open(db)) new SqlCommand(Schema("dbsolus.sql"), c).ExecuteNonQuery();
             return db;
         }
 
