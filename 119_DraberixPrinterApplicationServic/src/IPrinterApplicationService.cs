@@ -28,10 +28,10 @@ namespace Draberix.Printer.Application.Services
         string FormatFontExpanded(string text);
         string FormatFontDefault(string text);
         /// <summary>
-        /// Writes the formatted result into formattedTextList by reference; bold and condensed
-        /// default to false, so only the expanded choice is required.
+        /// Writes the formatted result into formattedTextList by reference; expanded, bold and
+        /// condensed default to false.
         /// </summary>
-        void FormatPrint(ref string formattedTextList, List<string> textList, bool expanded, bool bold = false, bool condensed = false);
+        void FormatPrint(ref string formattedTextList, List<string> textList, bool expanded = false, bool bold = false, bool condensed = false);
         /// <summary>
         /// This overload adds the drawer command to the caller's list, so the drawer opens when
         /// that buffer is printed and not earlier.
@@ -45,11 +45,11 @@ namespace Draberix.Printer.Application.Services
     /// </summary>
     public interface IPrinterDevice
     {
-        Task<bool> Print(string text, string deviceName);
+        Task<bool> Print(string text, string deviceName = null);
         Task<bool> Print(byte[] data);
         Task<bool> Print(Models.ObjectPrinter text);
         void Guilhotine(int lines, ref List<string> textList);
-        Task SendPrintByteArray(byte[] textByteArray, string deviceName);
+        Task SendPrintByteArray(byte[] textByteArray, string deviceName = null);
         Task<bool> PrintQrCode(string text, string deviceName);
         Task<bool> PrintBarcode(string text, string deviceName);
         byte[] GenerateQrcodeAscii(string data);
@@ -60,6 +60,6 @@ namespace Draberix.Printer.Application.Services
         string FormatFontCondensed(string text);
         string FormatFontExpanded(string text);
         string FormatFontDefault(string text);
-        void FormatPrint(ref string formatedtextList, List<string> textList, bool expanded, bool bold = false, bool condensed = false);
+        void FormatPrint(ref string formatedtextList, List<string> textList, bool expanded = false, bool bold = false, bool condensed = false);
     }
 }

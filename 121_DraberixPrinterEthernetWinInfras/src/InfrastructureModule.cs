@@ -28,10 +28,10 @@ namespace Draberix.Printer.EthernetWin.Infrastructure
             // it never sees competing drivers.
             switch (_ethernetWinPrinterConfiguration.EthernetWinPrinterManufacturer)
 			{
-				case EthernetWinPrinterManufacturer.None:
+				case EthernetWinPrinterManufacturer.Default:
 					builder.RegisterType<DefaultPrinterService>().As<IEthernetWinPrinterService>().InstancePerLifetimeScope();
 					break;
-				case EthernetWinPrinterManufacturer.EscDaruma:
+				case EthernetWinPrinterManufacturer.Daruma:
 					builder.RegisterType<EscDarumaPrinterService>().As<IEthernetWinPrinterService>().InstancePerLifetimeScope();
 					break;
 				case EthernetWinPrinterManufacturer.Bematech:

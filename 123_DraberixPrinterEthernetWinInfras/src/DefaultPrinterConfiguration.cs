@@ -12,7 +12,7 @@ namespace Draberix.Printer.EthernetWin.Infrastructure.Default
     {
         public DefaultPrinterConfiguration()
         {
-            EthernetWinPrinterManufacturer = EthernetWinPrinterManufacturer.DEFAULT;
+            EthernetWinPrinterManufacturer = EthernetWinPrinterManufacturer.Default;
             GuilhotineLines = 1;
             PrinterName = "TANCA TP-650";
             CharactersNumberDefault = 48;

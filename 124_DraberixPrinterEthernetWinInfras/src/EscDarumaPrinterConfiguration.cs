@@ -12,7 +12,7 @@ namespace Draberix.Printer.EthernetWin.Infrastructure.EscDaruma
         /// </summary>
         public EscDarumaPrinterConfiguration()
         {
-            this.EthernetWinPrinterManufacturer = EthernetWinPrinterManufacturer.EscDaruma;
+            this.EthernetWinPrinterManufacturer = EthernetWinPrinterManufacturer.Daruma;
             this.GuilhotineLines = 1;
             this.PrinterName = "Daruma";
             this.WindowsPrinterName = "Daruma";

@@ -182,6 +182,11 @@ namespace Draberix.Printer.EthernetWin.Infrastructure.EscDaruma
             return Convert.ToChar(27).ToString() + Convert.ToChar(106).ToString() + Convert.ToChar(1).ToString();
         }
 
+        public string CloseCentering()
+        {
+            return Convert.ToChar(27).ToString() + Convert.ToChar(106).ToString() + Convert.ToChar(0).ToString();
+        }
+
 #pragma warning disable CA1416
         public virtual bool SendPrintByteArray(byte[] textByteArray)
         {

@@ -105,12 +105,12 @@ namespace Draberix.Printer.NanoSunmi.Application
                 }
                 // The first FormatPrint call appends to impressaoS, and later calls keep appending
                 // to the same string. Only the TOTAL block is passed with bold set.
-                this._device.FormatPrint(ref impressaoS, strLines, escAlign: false, escBold: false, pAddPrintCutEscape: true);
+                this._device.FormatPrint(ref impressaoS, strLines, false, false);
                 strLines = new List<string>()
                 {
                     "TOTAL R$: " + sale.TotalValue.ToString("#0.00")
                 };
-                this._device.FormatPrint(ref impressaoS, strLines, escAlign: false, escBold: true, pAddPrintCutEscape: true);
+                this._device.FormatPrint(ref impressaoS, strLines, false, true);
 
                 strLines = new List<string>();
                 if (!string.IsNullOrEmpty(sale.CouponQueryKey))
@@ -137,7 +137,7 @@ namespace Draberix.Printer.NanoSunmi.Application
                     strLines.Add(StringHelper.FillRl(barCode, this.PrinterConfiguration.CharactersNumberCondensed));
                     strLines.Add("");
 
-                    this._device.FormatPrint(ref impressaoS, strLines, escAlign: false, escBold: false, pAddPrintCutEscape: true);
+                    this._device.FormatPrint(ref impressaoS, strLines, false, false);
 
                     string dataHoraCancelamento = Convert.ToDateTime(sale.CouponEmissionDate).ToString("yyyyMMddHHmmss");
                     // QR payload fields: key | date and time as yyyyMMddHHmmss | CF-e total |
@@ -190,7 +190,7 @@ namespace Draberix.Printer.NanoSunmi.Application
                     strLines.Add(StringHelper.FillRl(barCode, this.PrinterConfiguration.CharactersNumberCondensed));
                     strLines.Add("");
 
-                    this._device.FormatPrint(ref impressaoS, strLines, escAlign: false, escBold: false, pAddPrintCutEscape: true);
+                    this._device.FormatPrint(ref impressaoS, strLines, false, false);
 
                     textByteArray = Encoding.UTF8.GetBytes(impressaoS);
 
@@ -224,7 +224,7 @@ namespace Draberix.Printer.NanoSunmi.Application
                     strLines.Add(StringHelper.FillRl("e PlayStore (Android)", PrinterConfiguration.CharactersNumberCondensed));
 
                     this.PrintFooter(headerInformation.Footer, false, ref strLines);
-                    this._device.FormatPrint(ref impressaoS, strLines, escAlign: false, escBold: false, pAddPrintCutEscape: true);
+                    this._device.FormatPrint(ref impressaoS, strLines, false, false);
 
                     textByteArray = Encoding.UTF8.GetBytes(impressaoS);
 
@@ -245,7 +245,7 @@ namespace Draberix.Printer.NanoSunmi.Application
                     // Non-SAT cancellation: the footer lines join strLines, which still holds the
                     // TOTAL line, and are formatted and sent as UTF-8 text with no QR.
                     this.PrintFooter(headerInformation.Footer, false, ref strLines);
-                    this._device.FormatPrint(ref impressaoS, strLines, escAlign: false, escBold: false, pAddPrintCutEscape: true);
+                    this._device.FormatPrint(ref impressaoS, strLines, false, false);
                     this._device.SendPrintByteArray(System.Text.Encoding.UTF8.GetBytes(impressaoS));
                 }
 

@@ -124,7 +124,7 @@ namespace Draberix.Printer.Infrastructure.Services
             PrinterParameters printerConfiguration)
         {
             var printerService = _printerInjectionService.ChoosePrinter(printerConfiguration);
-            return printerService.PrintMultipleListOrderCheck(headerInformation, orderCheck, orderCheckList).Result;
+            return printerService.PrintMultipleListOrderCheck(headerInformation, orderCheck, orderCheckList, null).Result;
         }
         
         public bool PrintItemTicket(HeaderInformation headerInformation, TicketModel ticketModel, PrinterParameters printerConfiguration)

@@ -1,0 +1,8 @@
+namespace Draberix.Printer.Application.Models
+{
+    public enum PositionPrinterText
+    {
+        Left,
+        Center
+    }
+}
