@@ -8,8 +8,6 @@ using Android.Hardware.Usb;
 using Draberix.Printer.Application.Services;
 using Draberix.Printer.Application.Models;
 using Draberix.Printer.Core.Helpers;
-using Android.Runtime;
-using Android.Content.Res;
 using Android.Graphics;
 
 namespace Draberix.Printer.AndroidUsb.Infrastructure
