@@ -11,10 +11,10 @@ namespace Draberix.TicketGate.Infrastructure.SolidTicketGate
     {
         public SolidTicketGateConfiguration()
         {
-            TicketGateManufacturer = TicketGateManufacturer.Solid;
-            Type = TicketGateFileFormat.XML;
+            TicketGateManufacturer = TicketGateManufacturer.SolidTicketGate;
+            Type = TicketGateFileFormat.Xml;
             TicketControlRule = TicketControlRuleOptions.NotUsed;
-            FileFormat = TicketGateFileFormat.XML;
+            FileFormat = TicketGateFileFormat.Xml;
             FileTransferPath = "";
             // Appended after every field of a PAK record, including the last one.
             EndOfField = "]";

@@ -34,10 +34,10 @@ namespace Draberix.TicketGate.Infrastructure.SolidTicketGate
             {
                 switch (_ticketGateConfiguration.Type)
                 {
-                    case TicketGateFileFormat.PAK:
+                    case TicketGateFileFormat.Pak:
                         result = SavePakSolidTicketGate(orderCheckData);
                         break;
-                    case TicketGateFileFormat.XML:
+                    case TicketGateFileFormat.Xml:
                         result = SaveXmlSolidTicketGate(orderCheckData);
                         break;
                 }

@@ -7,5 +7,6 @@ namespace Draberix.TicketGate.Application.Enum
     {
         OrderCheckAlwaysFree,
         OrderCheckAlwaysBlocked,
+        NotUsed,
     }
 }
