@@ -188,7 +188,7 @@ namespace Draberix.Kds.Infrastructure.Services
                 , quantidade = item.Quantity
                 , unidade = item.UnityAcronym
                 , datahora_inserido = saleOrder.InsertDateTime
-                , status = item.Status == Draberix.Kds.Application.SaleOrderItemStatus.Opened ? "AB" : "BT"
+                , status = item.Status == Draberix.Kds.Application.SaleOrderItemStatus.Open ? "AB" : "BT"
                 , codsetorkds = productMontitoCode
                 , id_referencia = item.OrderCheckItemId.ToString()
             }) > 0;
