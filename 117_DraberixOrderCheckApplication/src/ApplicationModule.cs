@@ -1,7 +1,7 @@
 using Autofac;
 using Draberix.OrderCheck.Application.Services;
 using Draberix.OrderCheck.Core.Helper;
-using Draberix.OrderCheck.Core.Validators;
+using Draberix.Solus.Pdv.Core.Validators;
 using Draberix.TicketGate.Application.Services;
 using Draberix.TicketGate.Infrastructure.Services;
 using System.Linq;

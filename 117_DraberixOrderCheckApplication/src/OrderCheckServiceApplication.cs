@@ -3,7 +3,7 @@ using Draberix.OrderCheck.Application.Enums;
 using Draberix.OrderCheck.Application.Model;
 using Draberix.OrderCheck.Application.RequestModels;
 using Draberix.OrderCheck.Application.Services;
-using Draberix.OrderCheck.Core.Validators;
+using Draberix.Solus.Pdv.Core.Validators;
 using System;
 using System.Collections.Generic;
 using System.Globalization;

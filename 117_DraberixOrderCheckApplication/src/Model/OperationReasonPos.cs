@@ -34,5 +34,30 @@ namespace Draberix.OrderCheck.Application.Model
         /// Refers to items by position, so reordering a tab's items changes which ones are meant.
         /// </summary>
         public List<int> ItemsIndex { get; set; }
+        public Guid OrderItemId { get; set; }
+        public string Reason { get; set; }
+        public string Comment { get; set; }
+        public bool ItemSelected { get; set; }
+        /// <summary>
+        /// Needed because declaring the other constructor removes the implicit parameterless one;
+        /// without it, new OperationReasonPos() would not compile.
+        /// </summary>
+        public OperationReasonPos()
+        {
+        }
+        /// <summary>
+        /// Argument order differs from the assignments: the second argument goes to Reason and the
+        /// third to Comment.
+        /// </summary>
+        public OperationReasonPos(Guid orderItemId, string commentReasonPOS, string commentPosJustification, bool itemSelected)
+        {
+            // A fresh Id on every call, so two reasons built from the same arguments are still
+            // distinct.
+            Id = Guid.NewGuid();
+            Reason = commentReasonPOS;
+            Comment = commentPosJustification;
+            ItemSelected = itemSelected;
+            OrderItemId = orderItemId;
+        }
     }
 }

@@ -1,5 +1,4 @@
 using Draberix.OrderCheck.Application.Enums;
-using Draberix.OrderCheck.Core.Entity;
 using System;
 using System.Collections.Generic;
 

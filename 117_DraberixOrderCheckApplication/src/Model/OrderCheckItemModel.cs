@@ -1,5 +1,4 @@
 using Draberix.OrderCheck.Application.Enums;
-using Draberix.OrderCheck.Core.Entity;
 using System;
 using System.Collections.Generic;
 
@@ -93,38 +92,5 @@ namespace Draberix.OrderCheck.Application.Model
         public DateTime TransferTime { get; set; }
         public Guid SellerCode { get; set; }
         public double DiscountValue { get; set; }
-    }
-
-    /// <summary>
-    /// Reason and free-text comment recorded for an operation on one order item.
-    /// </summary>
-    public class OperationReasonPos
-    {
-        public Guid Id { get; set; }
-        public Guid OrderItemId { get; set; }
-        public string Reason { get; set; }
-        public string Comment { get; set; }
-        public bool ItemSelected { get; set; }
-        /// <summary>
-        /// Needed because declaring the other constructor removes the implicit parameterless one;
-        /// without it, new OperationReasonPos() would not compile.
-        /// </summary>
-        public OperationReasonPos()
-        {
-        }
-        /// <summary>
-        /// Argument order differs from the assignments: the second argument goes to Reason and the
-        /// third to Comment.
-        /// </summary>
-        public OperationReasonPos(Guid orderItemId, string commentReasonPOS, string commentPosJustification, bool itemSelected)
-        {
-            // A fresh Id on every call, so two reasons built from the same arguments are still
-            // distinct.
-            Id = Guid.NewGuid();
-            Reason = commentReasonPOS;
-            Comment = commentPosJustification;
-            ItemSelected = itemSelected;
-            OrderItemId = orderItemId;
-        }
     }
 }

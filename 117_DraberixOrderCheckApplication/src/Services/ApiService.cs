@@ -1,10 +1,9 @@
 using Fusillade;
-using Draberix.OrderCheck.Core.Models;
-using Draberix.OrderCheck.Core.Services;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using RestSharp;
 using RestSharp.Serializers;
+using RestSharp.Deserializers;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;

@@ -1,5 +1,4 @@
 using Fusillade;
-using Draberix.OrderCheck.Core.Services;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Punchclock;

@@ -1,4 +1,3 @@
-using Draberix.OrderCheck.Core.Services;
 using System;
 using System.Net;
 using System.Threading.Tasks;

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Draberix.Printer.Application.Models;
+using Draberix.OrderCheck.Application.Model;
 
 namespace Draberix.OrderCheck.Application.Services
 {

@@ -4,6 +4,8 @@ using Draberix.Printer.Application.Models;
 using Draberix.Printer.Application.Services;
 using System.Collections.Generic;
 using System.Threading.Tasks;
+using OrderCheckModel = Draberix.OrderCheck.Application.Model.OrderCheckModel;
+using ServiceChargeModel = Draberix.OrderCheck.Application.Model.ServiceChargeModel;
 
 namespace Draberix.OrderCheck.Application.Services
 {

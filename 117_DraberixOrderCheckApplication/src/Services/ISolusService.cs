@@ -1,6 +1,5 @@
 using Draberix.OrderCheck.Application.Model;
 using Draberix.OrderCheck.Application.RequestModels;
-using Microsoft.AspNetCore.Mvc;
 using Refit;
 using System;
 using System.Collections.Generic;
@@ -26,7 +25,7 @@ namespace Draberix.OrderCheck.Application.Services
         /// </summary>
         [Headers("Accept: application/json")]
         [Post("/OrderCheckHistory")]
-        Task<HttpResponseMessage> SendOrderCheckMovement([FromBody] OrderCheckCloudRequestModel orderCheckRequest);
+        Task<HttpResponseMessage> SendOrderCheckMovement([Body] OrderCheckCloudRequestModel orderCheckRequest);
 
         [Headers("Accept: application/json")]
         [Get("/PosService/Printer/{companyId}")]

@@ -5,13 +5,14 @@ using Draberix.OrderCheck.Application.Enums;
 using Draberix.OrderCheck.Application.Model;
 using Draberix.OrderCheck.Application.RequestModels;
 using Draberix.OrderCheck.Core.Helper;
-using Draberix.OrderCheck.Core.Validators;
+using Draberix.Solus.Pdv.Core.Validators;
 using Microsoft.AspNetCore.SignalR.Client;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
+using Order = Draberix.OrderCheck.Application.Model.Order;
 
 namespace Draberix.OrderCheck.Application.Services
 {
@@ -466,7 +467,7 @@ namespace Draberix.OrderCheck.Application.Services
 
             var result = await _orderCheckServiceApplication.PostOrderCheckStatus(new OrderCheckStatusRequestModel
             {
-                Status = orderCheckStatus.Status,
+                Status = (Status)orderCheckStatus.Status,
                 HeadCount = orderCheckStatus.HeadCount,
                 IsBlocked = orderCheckStatus.IsBlocked,
                 OrderCheckCode = orderCheckStatus.OrderCheckCode,
@@ -594,7 +595,7 @@ namespace Draberix.OrderCheck.Application.Services
                         LastItemTime = orderCheckMovement.LastItemTime,
                         LimitReleased = orderCheckMovement.LimitReleased,
                         IsBlocked = orderCheckMovement.IsBlocked,
-                        Status = orderCheckMovement.Status,
+                        Status = (OrderCheckStatusType)orderCheckMovement.Status,
                         OrderCheckCode = orderCheckMovement.OrderCheckCode,
                         HeadCount = orderCheckMovement.HeadCount,
                         IsGroupCheck = orderCheckMovement.IsGroupCheck,
@@ -934,7 +935,7 @@ namespace Draberix.OrderCheck.Application.Services
                             LastItemTime = orderCheckMovement.LastItemTime,
                             LimitReleased = orderCheckMovement.LimitReleased,
                             IsBlocked = orderCheckMovement.IsBlocked,
-                            Status = orderCheckMovement.Status,
+                            Status = (OrderCheckStatusType)orderCheckMovement.Status,
                             OrderCheckCode = orderCheckMovement.OrderCheckCode,
                             HeadCount = orderCheckMovement.HeadCount,
                             IsGroupCheck = orderCheckMovement.IsGroupCheck,
