@@ -47,7 +47,7 @@ namespace Draberix.OrderCheck.Infrastructure.Services
                             OrderCheckCode = order.OrderCheckCode,
                             OrderCheckOpeningTime = DateTime.Now,
                             OrderCheckId = await _orderCheckService.GenerateOrderCheckId(),
-                            Status = Status.Opened
+                            Status = Status.Busy
                         };
 
                     var orderCheckMovementItems = orderCheckMovement.Items?.ToList() ??

@@ -1,5 +1,5 @@
 using Draberix.OrderCheck.Application.Services;
-using Draberix.Printer.Application.Models;
+using Draberix.OrderCheck.Application.Model;
 using System;
 using System.Collections.Generic;
 using System.IO;

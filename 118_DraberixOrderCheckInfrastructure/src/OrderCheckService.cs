@@ -9,7 +9,6 @@ using Fusillade;
 using Draberix.OrderCheck.Application.Model;
 using Draberix.OrderCheck.Application.RequestModels;
 using Draberix.OrderCheck.Application.Services;
-using Draberix.Printer.Application.Model;
 using Polly;
 using PrinterModel = Draberix.OrderCheck.Application.Model.PrinterModel;
 

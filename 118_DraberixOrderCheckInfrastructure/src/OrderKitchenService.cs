@@ -129,7 +129,7 @@ namespace Draberix.OrderCheck.Infrastructure.Services
                                         Barcode = item.ProductBarCode,
                                         Id = item.OrderCheckItemId,
                                         KitchenReferenceId = item.KitchenReferenceId,
-                                        KitchenStatus = KitchenOrderStatus.Normal,
+                                        KitchenStatus = KitchenOrderStatus.Open,
                                         Name = item.ProductShortName,
                                         ProductId = item.ProductId,
                                         Quantity = item.Quantity,
@@ -169,7 +169,7 @@ namespace Draberix.OrderCheck.Infrastructure.Services
                                         Barcode = item.ProductBarCode,
                                         Id = item.OrderCheckItemId,
                                         KitchenReferenceId = item.KitchenReferenceId,
-                                        KitchenStatus = KitchenOrderStatus.Normal,
+                                        KitchenStatus = KitchenOrderStatus.Open,
                                         Name = item.ProductShortName,
                                         ProductId = item.ProductId,
                                         Quantity = item.Quantity,
@@ -198,7 +198,7 @@ namespace Draberix.OrderCheck.Infrastructure.Services
                             orderCode.HasValue) ? $"Cartao: {package.OrderCheck.OrderCheckCode}  - Mesa: {package.OrderCheck.TableNumber}" :
                             (!package.OrderCheck.IsGroupCheck ? $"Cartão: {package.OrderCheck.OrderCheckCode}" : $"Mesa: {package.OrderCheck.OrderCheckCode}"))}";
                         orderKitchenPackage.OriginType = package.OrderCheck.IsGroupCheck ?
-                            OriginType.Table : OriginType.Bracelet;
+                            OriginType.Table : OriginType.OrderCheck;
                         orderKitchenPackage.MovementDate = package.OrderCheck.MovementDate;
                         orderKitchenPackage.Code = package.OrderCheck.OrderCheckCode;
                         orderKitchenPackage.Id = package.OrderCheck.OrderCheckId;

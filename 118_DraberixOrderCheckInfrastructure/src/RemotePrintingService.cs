@@ -82,7 +82,7 @@ namespace Draberix.OrderCheck.Infrastructure.Services
                                         packages.Add(new RemotePrintingPackage
                                         {
                                             Title = package.OrderCheck.TableNumber > 0 ? $"Cartao: {package.OrderCheck.OrderCheckCode}  - Mesa: {package.OrderCheck.TableNumber}" : !package.OrderCheck.IsGroupCheck ? $"Cartão: {package.OrderCheck.OrderCheckCode}" : $"Mesa: {package.OrderCheck.OrderCheckCode}",
-                                            PackageType = package.PackageType,
+                                            PackageType = package.PackageType.ToString(),
                                             Origin = printer.OrderOriginName,
                                             Printer = new PrinterModel()
                                             {
@@ -185,7 +185,7 @@ namespace Draberix.OrderCheck.Infrastructure.Services
                                         packages.Add(new RemotePrintingPackage
                                         {
                                             Title = package.OrderCheck.TableNumber > 0 ? $"Cartao: {package.OrderCheck.OrderCheckCode}  - Mesa: {package.OrderCheck.TableNumber}" : !package.OrderCheck.IsGroupCheck ? $"Cartão: {package.OrderCheck.OrderCheckCode}" : $"Mesa: {package.OrderCheck.OrderCheckCode}",
-                                            PackageType = package.PackageType,
+                                            PackageType = package.PackageType.ToString(),
                                             Origin = printer.OrderOriginName,
                                             Printer = new PrinterModel()
                                             {
@@ -300,7 +300,7 @@ namespace Draberix.OrderCheck.Infrastructure.Services
                                     packages.Add(new RemotePrintingPackage
                                     {
                                         Title = package.OrderCheck.TableNumber > 0 ? $"Cartao: {package.OrderCheck.OrderCheckCode}  - Mesa: {package.OrderCheck.TableNumber}" : !package.OrderCheck.IsGroupCheck ? $"Cartão: {package.OrderCheck.OrderCheckCode}" : $"Mesa: {package.OrderCheck.OrderCheckCode}",
-                                        PackageType = package.PackageType,
+                                        PackageType = package.PackageType.ToString(),
                                         Origin = printer.OrderOriginName,
                                         Printer = new PrinterModel()
                                         {
@@ -381,7 +381,7 @@ namespace Draberix.OrderCheck.Infrastructure.Services
                                     packages.Add(new RemotePrintingPackage
                                     {
                                         Title = package.OrderCheck.TableNumber > 0 ? $"Cartao: {package.OrderCheck.OrderCheckCode}  - Mesa: {package.OrderCheck.TableNumber}" : !package.OrderCheck.IsGroupCheck ? $"Cartão: {package.OrderCheck.OrderCheckCode}" : $"Mesa: {package.OrderCheck.OrderCheckCode}",
-                                        PackageType = package.PackageType,
+                                        PackageType = package.PackageType.ToString(),
                                         Origin = printer.OrderOriginName,
                                         Printer = new PrinterModel()
                                         {
@@ -772,11 +772,11 @@ namespace Draberix.OrderCheck.Infrastructure.Services
                 case Printer.Application.Enums.PrinterType.Ethernet:
                     // Windows and Ethernet use the same service; the Type set on the configuration
                     // tells them apart.
-                    return new PrinterService(p, logService: new LogService());
+                    return new PrinterService(p, logService: new Draberix.Printer.EthernetWin.Infrastructure.Services.LogService());
                 case Printer.Application.Enums.PrinterType.None:
                     return new NonePrinterService(p);
                 default:
-                    return new PrinterService(p, logService: new LogService());
+                    return new PrinterService(p, logService: new Draberix.Printer.EthernetWin.Infrastructure.Services.LogService());
             }
         }
         #endregion

@@ -2,14 +2,11 @@ using Draberix.Printer.Application.Enums;
 
 namespace Draberix.Printer.Application.Models
 {
-    public class PrinterConfiguration
+    /// <summary>
+    /// The printer with the widths and spacings its receipt layouts use.
+    /// </summary>
+    public class PrinterConfiguration : PrinterParameters
     {
-        public PrinterType Type { get; set; }
-        public string Host { get; set; }
-        public string Port { get; set; }
-        public string PrinterName { get; set; }
-        public string PrinterManufactor { get; set; }
-        public string WindowsPrinterName { get; set; }
         public int GuilhotineLines { get; set; }
         public int CharactersNumberDefault { get; set; }
         public int CharactersNumberCondensed { get; set; }

@@ -8,6 +8,8 @@ namespace Draberix.Printer.Application.Models
     /// </summary>
     public class RemotePrintingPackage
     {
+        /// <summary>Key the package is stored under while it waits to be printed.</summary>
+        public string Key { get; set; }
         public string Title { get; set; }
         public string PackageType { get; set; }
         public string Origin { get; set; }
