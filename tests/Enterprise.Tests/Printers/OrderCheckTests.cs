@@ -1,0 +1,166 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading.Tasks;
+using Akavache;
+using Autofac;
+using Draberix.OrderCheck.Application;
+using Draberix.OrderCheck.Application.Contracts;
+using Draberix.OrderCheck.Application.Model;
+using Draberix.OrderCheck.Application.RequestModels;
+using Draberix.OrderCheck.Application.Services;
+using Draberix.OrderCheck.Infrastructure;
+using LoopbackHttp;
+using Xunit;
+using Status = Draberix.OrderCheck.Application.Enums.Status;
+
+namespace Enterprise.Tests.Printers
+{
+    public class OrderCheckTests : IDisposable
+    {
+        private readonly RecordingHttpServer _erp = new RecordingHttpServer(FreePort());
+        private readonly IContainer _container;
+
+        public OrderCheckTests()
+        {
+            BlobCache.ApplicationName = "EnterpriseTests-OrderCheck-" + Guid.NewGuid().ToString("N");
+            var builder = new ContainerBuilder();
+            builder.RegisterModule(new ApplicationModule());
+            builder.RegisterModule(new InfrastructureModule());
+            builder.RegisterInstance<IApiService>(new LoopbackErp(_erp.Address + "api"));
+            builder.RegisterInstance<IConnectivityService>(new LoopbackOnly());
+            _container = builder.Build();
+        }
+
+        public void Dispose()
+        {
+            _container.Dispose();
+            _erp.Dispose();
+        }
+
+        private static int FreePort()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+
+        private static OrderCheckItemModel Item(string name, double value, int kitchenPort) => new OrderCheckItemModel
+        {
+            OrderCheckItemId = Guid.NewGuid(), ProductId = Guid.NewGuid(), ProductBarCode = "789" + name.Length, ProductShortName = name, ProductUnityAcronym = "UN",
+            Quantity = 1, SellValue = value, TotalValue = value, PrintOut = true,
+            Printers = new List<ProductPrinterModel>
+            {
+                new ProductPrinterModel { PrinterId = Guid.NewGuid(), PrinterName = "Cozinha", PrinterTypeName = "ETHERNET", PrinterModelName = "TANCA", IpAddress = "127.0.0.1", Port = kitchenPort, OrderOriginName = "Salao" },
+                new ProductPrinterModel { PrinterId = Guid.NewGuid(), PrinterName = "Tela", PrinterTypeName = "TELA", IpAddress = "http://127.0.0.1:5501", MonitorCode = 3, OrderOriginName = "Salao" }
+            }
+        };
+
+        [Fact]
+        public async Task OrderCheckIsOpenedFilledPaidAndClosedWithItsOrdersRelayed()
+        {
+            var app = _container.Resolve<IOrderCheckServiceApplication>();
+            var kitchenPrinter = new TcpListener(IPAddress.Loopback, 0);
+            kitchenPrinter.Start();
+            var kitchenPort = ((IPEndPoint)kitchenPrinter.LocalEndpoint).Port;
+            using (var kds = new RecordingHttpServer(5501))
+            {
+                try
+                {
+                    var printed = kitchenPrinter.AcceptTcpClientAsync();
+                    var opened = await app.PostOrderCheckMovement(new OrderCheckRequestModel
+                    {
+                        OrderCheck = new OrderCheckModel { CompanyId = 1, OrderCheckCode = 10, OrderCheckId = Guid.NewGuid(), Status = Status.Busy, HeadCount = 1, OrderCheckOpeningTime = DateTime.UtcNow, Items = new List<OrderCheckItemModel> { Item("Cafe", 5, kitchenPort) } },
+                        OringinName = "Salao", PosCode = "7", CreatedBy = "garcom", PackageType = PackageTypes.OrderCheck
+                    });
+                    Assert.True(opened.Sucess, opened.ErrorMessage);
+
+                    using (var client = await printed)
+                    using (var received = new MemoryStream())
+                    {
+                        await client.GetStream().CopyToAsync(received);
+                        Assert.Contains("Cafe", Encoding.UTF8.GetString(received.ToArray()));
+                    }
+                    Assert.True(kds.Requests.TryTake(out var kdsOrder, TimeSpan.FromSeconds(20)));
+                    Assert.Equal("/api/Kds/SaleOrder", kdsOrder.Path);
+                    Assert.Contains("Cafe", kdsOrder.Body);
+
+                    var current = await app.GetOrderCheckMovement(10);
+                    var added = await app.PostOrderCheckMovement(new OrderCheckRequestModel
+                    {
+                        OrderCheck = current, IsPosRequest = true, NewItems = new List<OrderCheckItemModel> { Item("Bolo", 8, kitchenPort) },
+                        OringinName = "Outro", PosCode = "7", PackageType = PackageTypes.OrderCheck
+                    });
+                    Assert.True(added.Sucess, added.ErrorMessage);
+                    Assert.Equal(13, (await app.GetOrderCheckMovement(10)).TotalValue);
+
+                    Assert.True(await app.PostOrderCheckStatus(new OrderCheckStatusRequestModel { OrderCheckCode = 10, HeadCount = 2, Observation = "janela" }));
+                    Assert.True(await app.PostOrderCheckPaymentList(new OrderCheckListRequestModel { OrderCheck = new OrderCheckModel { OrderCheckCode = 10 }, ServiceCharges = new List<ServiceChargeModel>() }));
+                    var paying = await app.GetOrderCheckMovement(10);
+                    Assert.Equal(Status.InPayment, paying.Status);
+                    Assert.Equal(2, paying.HeadCount);
+
+                    Assert.True(await app.PostHistoryOfOrderCheckMovement(new OrderCheckListRequestModel { OrderCheck = new OrderCheckModel { OrderCheckCode = 10, Status = Status.Closed } }));
+                    Assert.True(Received(_erp, n => n.Path == "/api/OrderCheckHistory" && n.Body.Contains("\"Status\":\"Closed\"") && n.Body.Contains("\"HeadCount\":2")));
+                }
+                finally
+                {
+                    kitchenPrinter.Stop();
+                }
+            }
+        }
+
+        [Fact]
+        public async Task OrderCheckStatusEventWritesTheTicketGateFile()
+        {
+            var folder = Path.Combine(Path.GetTempPath(), "ticketgate-" + Guid.NewGuid().ToString("N")) + Path.DirectorySeparatorChar;
+            Directory.CreateDirectory(folder);
+            _container.Resolve<ITicketGateConfigurationService>().FillConfiguration(folder);
+            var app = _container.Resolve<IOrderCheckServiceApplication>();
+            await app.PostOrderCheckMovement(new OrderCheckRequestModel { OrderCheck = new OrderCheckModel { CompanyId = 1, OrderCheckCode = 21, OrderCheckId = Guid.NewGuid(), Status = Status.Busy } });
+
+            Assert.True(await app.PostOrderCheckStatus(new OrderCheckStatusRequestModel { OrderCheckCode = 21, HeadCount = 1, UseTicketGate = true }));
+
+            var xml = File.ReadAllText(Path.Combine(folder, "21_C.xml"));
+            Assert.Contains("ID_COMANDA=\"0021\"", xml);
+            Assert.Contains("EVENTO=\"C\"", xml);
+        }
+
+        private static bool Received(RecordingHttpServer server, Func<RecordedRequest, bool> match)
+        {
+            while (server.Requests.TryTake(out var request, TimeSpan.FromSeconds(20)))
+            {
+                if (match(request)) return true;
+            }
+            return false;
+        }
+
+        /// <summary>The ERP API on the loopback stand-in.</summary>
+        private class LoopbackErp : IApiService
+        {
+            private readonly ISolusService _service;
+
+            public LoopbackErp(string address)
+            {
+                _service = Refit.RestService.For<ISolusService>(new HttpClient { BaseAddress = new Uri(address) });
+            }
+
+            public ISolusService Speculative => _service;
+            public ISolusService UserInitiated => _service;
+            public ISolusService Background => _service;
+        }
+
+        /// <summary>Only loopback servers are reachable here.</summary>
+        private class LoopbackOnly : IConnectivityService
+        {
+            public Task<bool> IsConnected() => Task.FromResult(true);
+        }
+    }
+}
