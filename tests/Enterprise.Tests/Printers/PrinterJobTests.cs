@@ -96,6 +96,32 @@ namespace Enterprise.Tests.Printers
         }
 
         [Fact]
+        public async Task EthernetPrinterServicePrintsThroughTheWindowsSpooler()
+        {
+            // The spooler stand-in sits beside the program; xunit runs a shadow copy of the assemblies.
+            var spooler = typeof(Draberix.Printer.EthernetWin.Application.Services.WinDriveService).Assembly.Location;
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "libwinspool.Drv.so"), Path.Combine(Path.GetDirectoryName(spooler), "libwinspool.Drv.so"), true);
+            var queue = "Caixa-" + Guid.NewGuid().ToString("N");
+            IPrinterService printer = new PrinterService(new PrinterConfiguration { Type = PrinterType.Windows, Host = queue, WindowsPrinterName = queue, PrinterManufactor = "DARUMA" }, new LogService());
+
+            Assert.True(await printer.PrintSale(Header(), Sale()));
+
+            Assert.Contains("Cupom Gerencial", File.ReadAllText(Path.Combine("/tmp/winspool", queue + ".prn")));
+        }
+
+        [Fact]
+        public async Task EthernetPrinterServiceReportsFailureWhenNoPrinterAnswers()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port.ToString();
+            listener.Stop();
+            IPrinterService printer = new PrinterService(new PrinterConfiguration { Type = PrinterType.Ethernet, Host = "127.0.0.1", Port = port, PrinterManufactor = "BEMATECH" }, new LogService());
+
+            Assert.False(await printer.PrintSale(Header(), Sale()));
+        }
+
+        [Fact]
         public async Task AndroidBluetoothLayoutHandsEachDocumentToTheDevice()
         {
             var device = new RecordingDevice();
