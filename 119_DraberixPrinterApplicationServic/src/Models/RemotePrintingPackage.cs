@@ -55,5 +55,26 @@ namespace Draberix.Printer.Application.Models
         public bool IsToGo { get; set; }
         public string PlatformCode { get; set; }
         public string TypeOfDelivery { get; set; }
+        public DateTime EmissionDate { get; set; }
+        public string ShortIntegrationId { get; set; }
+        public string CompanyName { get; set; }
+        public string CompanyDocument { get; set; }
+        public string CompanyAddress { get; set; }
+        public string CompanyAddressNeighborhood { get; set; }
+        public string CompanyAddressCity { get; set; }
+        public string CompanyAddressState { get; set; }
+        public string Terminal { get; set; }
+        public string CouponNumber { get; set; }
+        public string User { get; set; }
+        public string UserAddressLine1 { get; set; }
+        public string UserAddressNeighborhood { get; set; }
+        public string UserAddressDetails { get; set; }
+        public string UserAddressCity { get; set; }
+        public string UserAddressState { get; set; }
+        public string UserAddressPostalCode { get; set; }
+        public bool IsCopy { get; set; }
+        public int ProductImageType { get; set; }
+        public string Observations { get; set; }
+        public string PosOriginName { get; set; }
     }
 }

@@ -32,7 +32,7 @@ namespace Draberix.Printer.Application.Models
         public string ProtocoloAut { get; set; }
         public string QrCode { get; set; }
         public string UrlConsultaNfce { get; set; }
-        public double VlrTotalTributos { get; set; }
+        public decimal VlrTotalTributos { get; set; }
         public List<SaleItem> Items { get; set; }
         public List<PaymentForm> Payments { get; set; }
     }
