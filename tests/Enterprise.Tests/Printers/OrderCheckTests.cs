@@ -21,6 +21,13 @@ using Status = Draberix.OrderCheck.Application.Enums.Status;
 
 namespace Enterprise.Tests.Printers
 {
+    /// <summary>BlobCache.ApplicationName is process-wide: these tests run apart from every other class.</summary>
+    [CollectionDefinition("BlobCache alone", DisableParallelization = true)]
+    public class BlobCacheAlone
+    {
+    }
+
+    [Collection("BlobCache alone")]
     public class OrderCheckTests : IDisposable
     {
         private readonly RecordingHttpServer _erp = new RecordingHttpServer(FreePort());
@@ -41,6 +48,7 @@ namespace Enterprise.Tests.Printers
         {
             _container.Dispose();
             _erp.Dispose();
+            Directory.Delete(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), BlobCache.ApplicationName), true);
         }
 
         private static int FreePort()
@@ -131,6 +139,7 @@ namespace Enterprise.Tests.Printers
             var xml = File.ReadAllText(Path.Combine(folder, "21_C.xml"));
             Assert.Contains("ID_COMANDA=\"0021\"", xml);
             Assert.Contains("EVENTO=\"C\"", xml);
+            Directory.Delete(folder, true);
         }
 
         private static bool Received(RecordingHttpServer server, Func<RecordedRequest, bool> match)

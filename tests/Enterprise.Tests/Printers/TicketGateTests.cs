@@ -24,6 +24,7 @@ namespace Enterprise.Tests.Printers
             Assert.True(first.Success, first.Message);
             Assert.Equal("FSI+STG]0007]P]M]1]", File.ReadAllText(Path.Combine(folder, "7_P.pak")).Trim());
             Assert.False(repeated.Success);
+            Directory.Delete(folder, true);
         }
     }
 }
