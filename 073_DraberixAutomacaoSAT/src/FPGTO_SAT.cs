@@ -17,6 +17,11 @@ namespace Draberix.Automacao.SAT
         VALE_REFEICAO       = 11,
         VALE_PRESENTE       = 12,
         VALE_COMBUSTIVEL    = 13,
-        OUTROS              = 99
+        OUTROS              = 99,
+        DINHE = DINHEIRO,
+        CHEQU = CHEQUE,
+        CREDI = CARTAO_DE_CREDITO,
+        DEBIT = CARTAO_DE_DEBITO,
+        OUTRO = OUTROS
     }
 }

@@ -11,6 +11,8 @@ namespace Draberix.Automacao.SAT
         ACRESCVLR   = 3,
         ACRESCPERC  = 2,
         DESCVLR     = 1,
-        DESCPERC    = 0      
+        DESCPERC    = 0      ,
+        ADARE       = ACRESCVLR,
+        ADDES       = DESCVLR
     }
 }

@@ -10,5 +10,9 @@ namespace Draberix.Automacao.SAT
     {
         Arredondamento = 0, 
         Truncamento = 1, 
+        ATARR = Arredondamento,
+        ATTES = Truncamento,
+        IATAplicativo = 0,
+        IATContraCertificadora = 1,
     }
 }

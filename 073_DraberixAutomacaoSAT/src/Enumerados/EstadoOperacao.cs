@@ -9,6 +9,7 @@ namespace Draberix.Automacao.SAT.Enumerados
         BloqueioSefaz = 1,
         BloqueioContribuinte = 2,
         BloqueioAutomato = 3, // o SAT bloqueia automaticamente após um selfteste
-        BloqueioParaDesativacao = 4
+        BloqueioParaDesativacao = 4,
+        SAT_em_funcionamento_normal = DESBLOQUEADO
     }
 }
