@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using Draberix.Framework.IO.Taxation.SAT;
-using Draberix.Framework.IO.Taxation.SAT.Enums;
 using Draberix.Automacao.SAT;
 
 namespace Draberix.Automacao.SAT
