@@ -38,7 +38,7 @@ namespace Draberix.Automacao.ECF
             decimal result;
             RoundingRule rule;
 
-            rule = iat == IAT_IF.Truncamento ? RoundingRule.Truncate : RoundingRule.Round;
+            rule = iat == IAT_IF.Truncamento ? RoundingRule.Truncate : RoundingRule.AwayFromZero;
             result = valor.ToDecimal(qtdeDecimaisEcf, rule);
 
             return result;
@@ -131,10 +131,10 @@ namespace Draberix.Automacao.ECF
         /// </summary>
         protected Draberix.Framework.Core.RoundingRule RetornaRegraArredondTrunc(ICFGECF configuracao)
         {
-            var result = RoundingRule.Round;
+            var result = RoundingRule.AwayFromZero;
 
             if (configuracao != null)
-                result = configuracao.Iat == IAT_IF.Arredondamento ? RoundingRule.Round : RoundingRule.Truncate;
+                result = configuracao.Iat == IAT_IF.Arredondamento ? RoundingRule.AwayFromZero : RoundingRule.Truncate;
 
             return result;
         }
@@ -524,7 +524,7 @@ namespace Draberix.Automacao.ECF
         public static RoundingRule ConverteIAT_IFemRoundingRule(IAT_IF iatif)
         {
             RoundingRule retorno;
-            retorno = iatif == IAT_IF.Truncamento ? RoundingRule.Truncate : RoundingRule.Round;
+            retorno = iatif == IAT_IF.Truncamento ? RoundingRule.Truncate : RoundingRule.AwayFromZero;
             return retorno;
         }
 
