@@ -6,7 +6,9 @@ namespace Draberix.Automacao.ECF
     {
         Total,
 
-        Parcial
+        Parcial,
+
+        PARCIAL = Parcial
     }
 
     public enum CONTADOR_IF
@@ -67,7 +69,12 @@ namespace Draberix.Automacao.ECF
 
         DESCVLR = 1,
 
-        DESCPERC = 0
+        DESCPERC = 0,
+
+        ACRESCIMO_VLR = ACRESCVLR,
+        ACRESCIMO_PERC = ACRESCPERC,
+        DESCONTO_VLR = DESCVLR,
+        DESCONTO_PERC = DESCPERC
     }
 
     [Serializable]
@@ -75,7 +82,10 @@ namespace Draberix.Automacao.ECF
     {
         Arredondamento = 0,
 
-        Truncamento = 1
+        Truncamento = 1,
+
+        ISSQN = Truncamento,
+        Bloqueio = Arredondamento
     }
 
     /// <summary>
@@ -87,7 +97,9 @@ namespace Draberix.Automacao.ECF
     {
         Simplificada = 1,
 
-        Completa
+        Completa,
+
+        COMPLETA = Completa
     }
 
     /// <summary>

@@ -1,6 +1,4 @@
 using System.Security;
-using Draberix.Automacao.ECF.Delegates;
-using Draberix.Automacao.ECF.Enums;
 using Draberix.Automacao.ECF.Structs;
 using Draberix.Framework.IO;
 using Draberix.Framework.Core.TestTools;

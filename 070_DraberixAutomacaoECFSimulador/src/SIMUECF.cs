@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using Draberix.Framework.Core;
 using Draberix.Framework.Core.TestTools;
 using Draberix.Automacao.ECF.Structs;
-using Draberix.Automacao.ECF.Outra;
 using Draberix.Framework.IO;
 
 namespace Draberix.Automacao.ECF.Simulador
@@ -1915,6 +1914,26 @@ namespace Draberix.Automacao.ECF.Simulador
         public RetornoIF LeNumUltimoItemCupomFiscal(out int numItem)
         {
             numItem = 0;
+            RetornoIF _funcRetorno = new RetornoIF()
+            {
+                Retorno = RetornoIF.RetornaMensagem(1)
+            };
+            return _funcRetorno;
+        }
+
+        public RetornoIF LeVlrTotalUltimoItemCupomFiscal(out decimal vlrTotal)
+        {
+            vlrTotal = 0;
+            RetornoIF _funcRetorno = new RetornoIF()
+            {
+                Retorno = RetornoIF.RetornaMensagem(1)
+            };
+            return _funcRetorno;
+        }
+
+        public RetornoIF LeVlrTotalCupomFiscal(out decimal vlrTotal)
+        {
+            vlrTotal = 0;
             RetornoIF _funcRetorno = new RetornoIF()
             {
                 Retorno = RetornoIF.RetornaMensagem(1)
