@@ -450,7 +450,7 @@ namespace Draberix.Automacao.SAT
             XmlElement inf = (XmlElement)doc.DocumentElement.FirstChild;
             inf.SetAttribute("versaoDadosEnt", (versaoLayout == 0 ? 0.08M : versaoLayout).ToString(CultureInfo.InvariantCulture));
             XmlNode detalhamento = inf.SelectSingleNode("Detalhamento");
-            foreach (XmlElement det in detalhamento.SelectNodes("det"))
+            foreach (XmlElement det in detalhamento.SelectNodes("det").Cast<XmlElement>().ToList())
             {
                 XmlNode nItem = det.SelectSingleNode("nItem");
                 det.SetAttribute("nItem", nItem.InnerText);
@@ -468,7 +468,7 @@ namespace Draberix.Automacao.SAT
             XmlNode meios = inf.SelectSingleNode("pgto/MeiosPagamento");
             if (meios != null)
             {
-                foreach (XmlNode mp in meios.SelectNodes("MP"))
+                foreach (XmlNode mp in meios.SelectNodes("MP").Cast<XmlNode>().ToList())
                     meios.ParentNode.InsertBefore(mp, meios);
                 meios.ParentNode.RemoveChild(meios);
             }
