@@ -3,7 +3,6 @@ using System;
 using System.Text;
 using Draberix.Automacao.ECF.Sweda.Drivers;
 using Draberix.Automacao.ECF.Structs;
-using Draberix.Automacao.ECF.Enumeradores;
 using Draberix.Framework.IO;
 using System.IO;
 #endregion

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Text;
 using Draberix.Framework.Core;
 using Draberix.Framework.IO;
-using Draberix.Automacao.ECF.Enums;
 using Draberix.Automacao.ECF.Structs;
 using Draberix.Automacao.ECF.Sweda.Drivers;
 
@@ -920,6 +919,26 @@ namespace Draberix.Automacao.ECF.Sweda
             RetornoIF retorno = this.VendeItemCupomFiscal(codigoItem, descricao, unidade, aliquota, qtde, vlrUnitario, IAD_IF.AcresimoPercentual, 0.00M);
             return retorno;
         }
+        /// <summary>
+        /// The library gives the coupon's running total through ECF_SubTotal.
+        /// </summary>
+        public RetornoIF LeVlrTotalCupomFiscal(out decimal vlrTotal)
+        {
+            return LeVlrSubTotalCupomFiscal(out vlrTotal);
+        }
+
+        /// <summary>
+        /// The library gives only the number of the last item (ECF_UltimoItemVendido), not its value.
+        /// </summary>
+        public RetornoIF LeVlrTotalUltimoItemCupomFiscal(out decimal vlrTotal)
+        {
+            vlrTotal = 0.00M;
+            RetornoIF retorno = new RetornoIF();
+            retorno.Retorno = RetornoIF.RetornaMensagem(0);
+            retorno.Erros.Add(RetornoIF.RetornaMensagem(54));
+            return retorno;
+        }
+
         public RetornoIF LeVlrSubTotalCupomFiscal(out decimal vlrSubTotal)
         {
             RetornoIF retorno = new RetornoIF();

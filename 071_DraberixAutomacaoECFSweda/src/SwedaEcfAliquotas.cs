@@ -13,7 +13,6 @@ namespace Draberix.Automacao.ECF.Sweda
         /// Rate table used by ValidaAliquota. While it is null, the next call fills it through
         /// LeCadastroAliquotas.
         /// </summary>
-        public AliquotasIF aliquotas;
         #endregion
 
         #region Métodos Privados
