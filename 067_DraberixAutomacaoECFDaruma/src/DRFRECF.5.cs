@@ -13,15 +13,12 @@ namespace Draberix.Automacao.ECF.Daruma
     /// catches every exception and reports it in the returned RetornoIF, so callers get a defined
     /// value and never an exception.
     /// </summary>
-    [DraberixTestClass]
-    public class DRFRECF : ECF, IECF
+    public partial class DRFRECF : ECF, IECF
     {
         /// <summary>
         /// Supplies CaracterSeparador, which splits the rate list in
         /// LeTotalizadoresFiscaisDiaFiscal.
         /// </summary>
-        private DRFRCFGECF configuracao;
-        private string[] tnfs;
 
         public RetornoIF LeCadastroRelatoriosGerenciais(out string[] relatoriosGerenciais)
         {

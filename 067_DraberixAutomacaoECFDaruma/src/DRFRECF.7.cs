@@ -1,11 +1,10 @@
 using System;
 using System.Collections.Generic;
 using Draberix.Framework.Core;
-using Automacao;
 
 namespace Draberix.Automacao.ECF.Daruma
 {
-    public partial class DRFRECF : ECF.ECF, ECF.IECF
+    public partial class DRFRECF : ECF, IECF
     {
         #region "Metodos exportados pela interface IECF"
 
@@ -27,14 +26,14 @@ namespace Draberix.Automacao.ECF.Daruma
         /// <returns>
         /// Objeto do tipo 'RetornoIF'.
         /// </returns>
-        public Automacao.RetornoIF ImprimeSuprimento(decimal vlrSuprimento, int idxFormaPagto)
+        public RetornoIF ImprimeSuprimento(decimal vlrSuprimento, int idxFormaPagto)
         {
             int retorno = 0;
             // Every method that talks to the driver sits between EstruturaPastas(true, ...) and
             // EstruturaPastas(false, ...). The closing call comes after the catch, so it also runs
             // after a handled exception.
             EstruturaPastas(true, Constantes.DARUMA);
-            Automacao.RetornoIF saida = new Automacao.RetornoIF();
+            RetornoIF saida = new RetornoIF();
             // RetornaMensagem(-1) is a placeholder. It is returned only if nothing below assigns
             // saida.
             saida.Retorno = RetornoIF.RetornaMensagem(-1);
@@ -103,7 +102,7 @@ namespace Draberix.Automacao.ECF.Daruma
                 // ERRO_GRAVE_FALHA_DESCONHECIDA, keeps any errors already in Erros, and appends
                 // ERRO_ACESSO_ECF carrying the exception.
                 saida.Retorno = RetornoIF.RetornaMensagem((int)ErrosEPSON.MensagemRetornoIF.ERRO_GRAVE_FALHA_DESCONHECIDA);
-                saida.Erros.Add(Automacao.RetornoIF.RetornaMensagem((int)ErrosEPSON.MensagemRetornoIF.ERRO_ACESSO_ECF, ex));
+                saida.Erros.Add(RetornoIF.RetornaMensagem((int)ErrosEPSON.MensagemRetornoIF.ERRO_ACESSO_ECF, ex));
             }
             EstruturaPastas(false, Constantes.DARUMA);
             return saida;
@@ -121,11 +120,11 @@ namespace Draberix.Automacao.ECF.Daruma
         /// <returns>
         /// Objeto do tipo 'RetornoIF'.
         /// </returns>
-        public Automacao.RetornoIF ImprimeSangria(decimal vlrSangria)
+        public RetornoIF ImprimeSangria(decimal vlrSangria)
         {
             int retorno = 0;
             EstruturaPastas(true, Constantes.DARUMA);
-            Automacao.RetornoIF saida = new Automacao.RetornoIF();
+            RetornoIF saida = new RetornoIF();
             saida.Retorno = RetornoIF.RetornaMensagem(-1);
             try
             {
@@ -165,7 +164,7 @@ namespace Draberix.Automacao.ECF.Daruma
             catch (System.Exception ex)
             {
                 saida.Retorno = RetornoIF.RetornaMensagem((int)ErrosEPSON.MensagemRetornoIF.ERRO_GRAVE_FALHA_DESCONHECIDA);
-                saida.Erros.Add(Automacao.RetornoIF.RetornaMensagem((int)ErrosEPSON.MensagemRetornoIF.ERRO_ACESSO_ECF, ex));
+                saida.Erros.Add(RetornoIF.RetornaMensagem((int)ErrosEPSON.MensagemRetornoIF.ERRO_ACESSO_ECF, ex));
             }
             EstruturaPastas(false, Constantes.DARUMA);
             return saida;
@@ -191,11 +190,11 @@ namespace Draberix.Automacao.ECF.Daruma
         /// <returns>
         /// Objeto do tipo 'RetornoIF'.
         /// </returns>
-        public RetornoIF GeraMapaResumo(int cooi, out Structs.MapaResumoIF mapaResumo)
+        public RetornoIF GeraMapaResumo(int cooi, out MapaResumoIF mapaResumo)
         {
             // LeDadosUltimaRZ assigns mapaResumo through its out parameter, replacing the instance
             // created here.
-            mapaResumo = new Structs.MapaResumoIF();
+            mapaResumo = new MapaResumoIF();
             RetornoIF saida = LeDadosUltimaRZ(cooi,out mapaResumo);
             return saida;
         }
@@ -216,7 +215,7 @@ namespace Draberix.Automacao.ECF.Daruma
         /// <returns>
         /// Retorna a captura do status da emissão da Redução Z no formato de um objeto do tipo RetornoIF.
         /// </returns>
-        public Automacao.RetornoIF ImprimeReducaoZ(DateTime dataHora, out int cooi)
+        public RetornoIF ImprimeReducaoZ(DateTime dataHora, out int cooi)
         {
             RetornoIF retORG = new RetornoIF { Retorno = RetornoIF.RetornaMensagem(-1) };
             // cooi stays 0 when an exception is thrown before the COO is parsed.
@@ -255,18 +254,18 @@ namespace Draberix.Automacao.ECF.Daruma
             catch (System.Exception ex)
             {
                 retORG.Retorno = RetornoIF.RetornaMensagem((int)ErrosEPSON.MensagemRetornoIF.ERRO_GRAVE_FALHA_DESCONHECIDA);
-                retORG.Erros.Add(Automacao.RetornoIF.RetornaMensagem((int)ErrosEPSON.MensagemRetornoIF.ERRO_ACESSO_ECF, ex));
+                retORG.Erros.Add(RetornoIF.RetornaMensagem((int)ErrosEPSON.MensagemRetornoIF.ERRO_ACESSO_ECF, ex));
             }
             EstruturaPastas(false, Constantes.DARUMA);
             return retORG;
         }
 
-        public Automacao.RetornoIF ImprimeReducaoZ(DateTime dataHora, out Structs.MapaResumoIF mapaResumo)
+        public RetornoIF ImprimeReducaoZ(DateTime dataHora, out MapaResumoIF mapaResumo)
         {
             // The summary is built only after a successful reduction, from the COO read just
             // before it. Otherwise mapaResumo stays a new, empty MapaResumoIF.
             int cooi = 0;
-            mapaResumo = new Structs.MapaResumoIF();
+            mapaResumo = new MapaResumoIF();
             RetornoIF saida = ImprimeReducaoZ(dataHora, out cooi);
             if (saida.Retorno.Codigo == (int)ErrosEPSON.MensagemRetornoIF.SUCESSO)
             {
@@ -287,10 +286,10 @@ namespace Draberix.Automacao.ECF.Daruma
         /// <returns>
         /// Objeto do tipo 'RetornoIF'.
         /// </returns>
-        public Automacao.RetornoIF ImprimeConfiguracaoIF()
+        public RetornoIF ImprimeConfiguracaoIF()
         {
             int retorno = 0;
-            Automacao.RetornoIF saida = new Automacao.RetornoIF();
+            RetornoIF saida = new RetornoIF();
             saida.Retorno = RetornoIF.RetornaMensagem(-1);
             EstruturaPastas(true, Constantes.DARUMA);
             try
@@ -311,7 +310,7 @@ namespace Draberix.Automacao.ECF.Daruma
             catch (System.Exception ex)
             {
                 saida.Retorno = RetornoIF.RetornaMensagem((int)ErrosEPSON.MensagemRetornoIF.ERRO_GRAVE_FALHA_DESCONHECIDA);
-                saida.Erros.Add(Automacao.RetornoIF.RetornaMensagem((int)ErrosEPSON.MensagemRetornoIF.ERRO_ACESSO_ECF, ex));
+                saida.Erros.Add(RetornoIF.RetornaMensagem((int)ErrosEPSON.MensagemRetornoIF.ERRO_ACESSO_ECF, ex));
             }
             EstruturaPastas(false, Constantes.DARUMA);
             return saida;
@@ -329,9 +328,9 @@ namespace Draberix.Automacao.ECF.Daruma
         /// <returns>
         /// Objeto do tipo 'RetornoIF'.
         /// </returns>
-        public Automacao.RetornoIF AbreRGX()
+        public RetornoIF AbreRGX()
         {
-            Automacao.RetornoIF saida = new Automacao.RetornoIF();
+            RetornoIF saida = new RetornoIF();
             saida.Retorno = RetornoIF.RetornaMensagem(-1);
             EstruturaPastas(true, Constantes.DARUMA);
             int retorno = 0;
@@ -360,7 +359,7 @@ namespace Draberix.Automacao.ECF.Daruma
             catch (System.Exception ex)
             {
                 saida.Retorno = RetornoIF.RetornaMensagem((int)ErrosEPSON.MensagemRetornoIF.ERRO_GRAVE_FALHA_DESCONHECIDA);
-                saida.Erros.Add(Automacao.RetornoIF.RetornaMensagem((int)ErrosEPSON.MensagemRetornoIF.ERRO_ACESSO_ECF, ex));
+                saida.Erros.Add(RetornoIF.RetornaMensagem((int)ErrosEPSON.MensagemRetornoIF.ERRO_ACESSO_ECF, ex));
             }
             EstruturaPastas(false, Constantes.DARUMA);
             return saida;
@@ -378,9 +377,9 @@ namespace Draberix.Automacao.ECF.Daruma
         /// <returns>
         /// Objeto do tipo 'RetornoIF'.
         /// </returns>
-        public Automacao.RetornoIF AbreRG(string nomeRG)
+        public RetornoIF AbreRG(string nomeRG)
         {
-            Automacao.RetornoIF saida = new Automacao.RetornoIF();
+            RetornoIF saida = new RetornoIF();
             saida.Retorno = RetornoIF.RetornaMensagem(-1);
             EstruturaPastas(true, Constantes.DARUMA);
             int retorno = 0;
@@ -416,14 +415,14 @@ namespace Draberix.Automacao.ECF.Daruma
                     if (saida.Erros[0].Codigo == (int)ErrosEPSON.MensagemRetornoIF.FORMAS_PAGTO_NAO_CADASTRADAS)
                     {
                         saida.Erros.RemoveRange(0, 1);
-                        saida.Erros.Add(Automacao.RetornoIF.RetornaMensagem((int)ErrosEPSON.MensagemRetornoIF.ECF_REL_GERENCIANL_NAO_CONFIGURADO_CONSULTAR_RESPONSAVEL));
+                        saida.Erros.Add(RetornoIF.RetornaMensagem((int)ErrosEPSON.MensagemRetornoIF.ECF_REL_GERENCIANL_NAO_CONFIGURADO_CONSULTAR_RESPONSAVEL));
                     }
                 }
             }
             catch (System.Exception ex)
             {
                 saida.Retorno = RetornoIF.RetornaMensagem((int)ErrosEPSON.MensagemRetornoIF.ERRO_GRAVE_FALHA_DESCONHECIDA);
-                saida.Erros.Add(Automacao.RetornoIF.RetornaMensagem((int)ErrosEPSON.MensagemRetornoIF.ERRO_ACESSO_ECF, ex));
+                saida.Erros.Add(RetornoIF.RetornaMensagem((int)ErrosEPSON.MensagemRetornoIF.ERRO_ACESSO_ECF, ex));
             }
             EstruturaPastas(false, Constantes.DARUMA);
             return saida;
@@ -445,9 +444,9 @@ namespace Draberix.Automacao.ECF.Daruma
         /// <returns>
         /// Objeto do tipo 'RetornoIF'.
         /// </returns>
-        public Automacao.RetornoIF ImprimeTextoRG(string[] texto, bool impressaoRapida)
+        public RetornoIF ImprimeTextoRG(string[] texto, bool impressaoRapida)
         {
-            Automacao.RetornoIF saida = new Automacao.RetornoIF();
+            RetornoIF saida = new RetornoIF();
             saida.Retorno = RetornoIF.RetornaMensagem(-1);
             EstruturaPastas(true, Constantes.DARUMA);
             int retorno = 0;
@@ -571,7 +570,7 @@ namespace Draberix.Automacao.ECF.Daruma
             catch (System.Exception ex)
             {
                 saida.Retorno = RetornoIF.RetornaMensagem((int)ErrosEPSON.MensagemRetornoIF.ERRO_GRAVE_FALHA_DESCONHECIDA);
-                saida.Erros.Add(Automacao.RetornoIF.RetornaMensagem((int)ErrosEPSON.MensagemRetornoIF.ERRO_ACESSO_ECF, ex));
+                saida.Erros.Add(RetornoIF.RetornaMensagem((int)ErrosEPSON.MensagemRetornoIF.ERRO_ACESSO_ECF, ex));
             }
             EstruturaPastas(false, Constantes.DARUMA);
             return saida;
@@ -585,9 +584,9 @@ namespace Draberix.Automacao.ECF.Daruma
         /// <returns>
         /// Objeto do tipo 'RetornoIF'.
         /// </returns>
-        public Automacao.RetornoIF EncerraRG()
+        public RetornoIF EncerraRG()
         {
-            Automacao.RetornoIF saida = new Automacao.RetornoIF();
+            RetornoIF saida = new RetornoIF();
             saida.Retorno = RetornoIF.RetornaMensagem(-1);
             EstruturaPastas(true, Constantes.DARUMA);
             int retorno = 0;
@@ -609,7 +608,7 @@ namespace Draberix.Automacao.ECF.Daruma
             catch (System.Exception ex)
             {
                 saida.Retorno = RetornoIF.RetornaMensagem((int)ErrosEPSON.MensagemRetornoIF.ERRO_GRAVE_FALHA_DESCONHECIDA);
-                saida.Erros.Add(Automacao.RetornoIF.RetornaMensagem((int)ErrosEPSON.MensagemRetornoIF.ERRO_ACESSO_ECF, ex));
+                saida.Erros.Add(RetornoIF.RetornaMensagem((int)ErrosEPSON.MensagemRetornoIF.ERRO_ACESSO_ECF, ex));
             }
             EstruturaPastas(false, Constantes.DARUMA);
             return saida;
@@ -631,9 +630,9 @@ namespace Draberix.Automacao.ECF.Daruma
         /// <returns>
         /// Objeto do tipo 'RetornoIF'.
         /// </returns>
-        public Automacao.RetornoIF ImprimeRG(string nomeRG, string[] texto)
+        public RetornoIF ImprimeRG(string nomeRG, string[] texto)
         {
-            Automacao.RetornoIF saida = new Automacao.RetornoIF();
+            RetornoIF saida = new RetornoIF();
             saida.Retorno = RetornoIF.RetornaMensagem(-1);
             try
             {
@@ -653,7 +652,7 @@ namespace Draberix.Automacao.ECF.Daruma
             catch (System.Exception ex)
             {
                 saida.Retorno = RetornoIF.RetornaMensagem((int)ErrosEPSON.MensagemRetornoIF.ERRO_GRAVE_FALHA_DESCONHECIDA);
-                saida.Erros.Add(Automacao.RetornoIF.RetornaMensagem((int)ErrosEPSON.MensagemRetornoIF.ERRO_ACESSO_ECF, ex));
+                saida.Erros.Add(RetornoIF.RetornaMensagem((int)ErrosEPSON.MensagemRetornoIF.ERRO_ACESSO_ECF, ex));
             }
             return saida;
         }
@@ -674,9 +673,9 @@ namespace Draberix.Automacao.ECF.Daruma
         /// <returns>
         /// Objeto do tipo 'RetornoIF'.
         /// </returns>
-        public Automacao.RetornoIF ImprimeRG(string[] texto, bool impressaoRapida)
+        public RetornoIF ImprimeRG(string[] texto, bool impressaoRapida)
         {
-            Automacao.RetornoIF saida = new Automacao.RetornoIF();
+            RetornoIF saida = new RetornoIF();
             saida.Retorno = RetornoIF.RetornaMensagem(-1);
             try
             {
@@ -695,7 +694,7 @@ namespace Draberix.Automacao.ECF.Daruma
             catch (System.Exception ex)
             {
                 saida.Retorno = RetornoIF.RetornaMensagem((int)ErrosEPSON.MensagemRetornoIF.ERRO_GRAVE_FALHA_DESCONHECIDA);
-                saida.Erros.Add(Automacao.RetornoIF.RetornaMensagem((int)ErrosEPSON.MensagemRetornoIF.ERRO_ACESSO_ECF, ex));
+                saida.Erros.Add(RetornoIF.RetornaMensagem((int)ErrosEPSON.MensagemRetornoIF.ERRO_ACESSO_ECF, ex));
             }
             return saida;
         }
@@ -752,7 +751,7 @@ namespace Draberix.Automacao.ECF.Daruma
             catch (System.Exception ex)
             {
                 saidaCcf.Retorno = RetornoIF.RetornaMensagem((int)ErrosEPSON.MensagemRetornoIF.ERRO_GRAVE_FALHA_DESCONHECIDA);
-                saidaCcf.Erros.Add(Automacao.RetornoIF.RetornaMensagem((int)ErrosEPSON.MensagemRetornoIF.ERRO_ACESSO_ECF, ex));
+                saidaCcf.Erros.Add(RetornoIF.RetornaMensagem((int)ErrosEPSON.MensagemRetornoIF.ERRO_ACESSO_ECF, ex));
             }
             EstruturaPastas(false, Constantes.DARUMA);
             return saidaCcf;
@@ -778,13 +777,13 @@ namespace Draberix.Automacao.ECF.Daruma
         /// <returns>
         /// Retorna o resultado da solicitação ao ECF Daruma no formato de um objeto do tipo RetornoIF.
         /// </returns>
-        public Automacao.RetornoIF AbreCupomFiscal(ConsumidorIF consumidor, out int ccf, out int coo)
+        public RetornoIF AbreCupomFiscal(ConsumidorIF consumidor, out int ccf, out int coo)
         {
             ccf = 0;
             coo = 0;
             EstruturaPastas(true, Constantes.DARUMA);
             int retorno = 0;
-            Automacao.RetornoIF saida = new Automacao.RetornoIF();
+            RetornoIF saida = new RetornoIF();
             saida.Retorno = RetornoIF.RetornaMensagem(-1);
             try
             {
@@ -831,7 +830,7 @@ namespace Draberix.Automacao.ECF.Daruma
             catch (System.Exception ex)
             {
                 saida.Retorno = RetornoIF.RetornaMensagem((int)ErrosEPSON.MensagemRetornoIF.ERRO_GRAVE_FALHA_DESCONHECIDA);
-                saida.Erros.Add(Automacao.RetornoIF.RetornaMensagem((int)ErrosEPSON.MensagemRetornoIF.ERRO_ACESSO_ECF, ex));
+                saida.Erros.Add(RetornoIF.RetornaMensagem((int)ErrosEPSON.MensagemRetornoIF.ERRO_ACESSO_ECF, ex));
             }
             EstruturaPastas(false, Constantes.DARUMA);
             return saida;
@@ -853,9 +852,9 @@ namespace Draberix.Automacao.ECF.Daruma
         /// <returns>
         /// Retorna o resultado da solicitação ao ECF Daruma no formato de um objeto do tipo RetornoIF.
         /// </returns>
-        public Automacao.RetornoIF AbreCupomFiscal(out int ccf, out int coo)
+        public RetornoIF AbreCupomFiscal(out int ccf, out int coo)
         {
-            Automacao.RetornoIF saida = AbreCupomFiscal(null, out ccf, out coo);
+            RetornoIF saida = AbreCupomFiscal(null, out ccf, out coo);
             return saida;
         }
 
@@ -903,9 +902,9 @@ namespace Draberix.Automacao.ECF.Daruma
         /// <returns>
         /// Retorna o resultado da solicitação ao ECF Daruma no formato de um objeto do tipo RetornoIF.
         /// </returns>
-        public Automacao.RetornoIF VendeItemCupomFiscal(string codigoItem, string descricao, string unidade, string aliquota, decimal qtde, decimal vlrUnitario, Enums.ECF.IAD_IF indicadorAcresDesc, decimal vlrAcresDesc)
+        public RetornoIF VendeItemCupomFiscal(string codigoItem, string descricao, string unidade, string aliquota, decimal qtde, decimal vlrUnitario, IAD_IF indicadorAcresDesc, decimal vlrAcresDesc)
         {
-            Automacao.RetornoIF retORG = new RetornoIF();
+            RetornoIF retORG = new RetornoIF();
             retORG.Retorno = RetornoIF.RetornaMensagem(-1);
             int retorno = 0;
             EstruturaPastas(true, Constantes.DARUMA);
@@ -1003,7 +1002,7 @@ namespace Draberix.Automacao.ECF.Daruma
             catch (System.Exception ex)
             {
                 retORG.Retorno = RetornoIF.RetornaMensagem((int)ErrosEPSON.MensagemRetornoIF.ERRO_GRAVE_FALHA_DESCONHECIDA);
-                retORG.Erros.Add(Automacao.RetornoIF.RetornaMensagem((int)ErrosEPSON.MensagemRetornoIF.ERRO_ACESSO_ECF, ex));
+                retORG.Erros.Add(RetornoIF.RetornaMensagem((int)ErrosEPSON.MensagemRetornoIF.ERRO_ACESSO_ECF, ex));
             }
             EstruturaPastas(false, Constantes.DARUMA);
             return retORG;
@@ -1041,10 +1040,10 @@ namespace Draberix.Automacao.ECF.Daruma
         /// <returns>
         /// Retorna o resultado da solicitação ao ECF Daruma no formato de um objeto do tipo RetornoIF.
         /// </returns>
-        public Automacao.RetornoIF VendeItemCupomFiscal(string codigoItem, string descricao, string unidade, string aliquota, decimal qtde, decimal vlrUnitario)
+        public RetornoIF VendeItemCupomFiscal(string codigoItem, string descricao, string unidade, string aliquota, decimal qtde, decimal vlrUnitario)
         {
             // Passing enum value 0 and a zero amount always takes the plain sale path.
-            Automacao.RetornoIF saida = VendeItemCupomFiscal(codigoItem, descricao, unidade, aliquota, qtde, vlrUnitario, 0, decimal.Zero);
+            RetornoIF saida = VendeItemCupomFiscal(codigoItem, descricao, unidade, aliquota, qtde, vlrUnitario, 0, decimal.Zero);
             return saida;
         }
 
@@ -1064,9 +1063,29 @@ namespace Draberix.Automacao.ECF.Daruma
         /// <returns>
         /// Retorna o resultado da solicitação ao ECF Daruma no formato de um objeto do tipo RetornoIF.
         /// </returns>
-        public Automacao.RetornoIF LeVlrSubTotalCupomFiscal(out decimal vlrSubTotal)
+        /// <summary>
+        /// The coupon's running total is what LeVlrSubTotalCupomFiscal reads.
+        /// </summary>
+        public RetornoIF LeVlrTotalCupomFiscal(out decimal vlrTotal)
         {
-            Automacao.RetornoIF retORG = new RetornoIF();
+            return LeVlrSubTotalCupomFiscal(out vlrTotal);
+        }
+
+        /// <summary>
+        /// The vendor library gives no value of the last item sold.
+        /// </summary>
+        public RetornoIF LeVlrTotalUltimoItemCupomFiscal(out decimal vlrTotal)
+        {
+            vlrTotal = 0.00M;
+            RetornoIF retorno = new RetornoIF();
+            retorno.Retorno = RetornoIF.RetornaMensagem(0);
+            retorno.Erros.Add(RetornoIF.RetornaMensagem(54));
+            return retorno;
+        }
+
+        public RetornoIF LeVlrSubTotalCupomFiscal(out decimal vlrSubTotal)
+        {
+            RetornoIF retORG = new RetornoIF();
             retORG.Retorno = RetornoIF.RetornaMensagem(-1);
             int retorno = 0;
             vlrSubTotal = default(decimal);
@@ -1096,7 +1115,7 @@ namespace Draberix.Automacao.ECF.Daruma
             catch (System.Exception ex)
             {
                 retORG.Retorno = RetornoIF.RetornaMensagem((int)ErrosEPSON.MensagemRetornoIF.ERRO_GRAVE_FALHA_DESCONHECIDA);
-                retORG.Erros.Add(Automacao.RetornoIF.RetornaMensagem((int)ErrosEPSON.MensagemRetornoIF.ERRO_ACESSO_ECF, ex));
+                retORG.Erros.Add(RetornoIF.RetornaMensagem((int)ErrosEPSON.MensagemRetornoIF.ERRO_ACESSO_ECF, ex));
             }
             EstruturaPastas(false, Constantes.DARUMA);
             return retORG;
@@ -1114,9 +1133,9 @@ namespace Draberix.Automacao.ECF.Daruma
         /// <returns>
         /// Retorna o resultado da solicitação ao ECF Daruma no formato de um objeto do tipo RetornoIF.
         /// </returns>
-        public Automacao.RetornoIF LeVlrSaldoPagarCupomFiscal(out decimal vlrSaldoPagar)
+        public RetornoIF LeVlrSaldoPagarCupomFiscal(out decimal vlrSaldoPagar)
         {
-            Automacao.RetornoIF retORG = new RetornoIF();
+            RetornoIF retORG = new RetornoIF();
             retORG.Retorno = RetornoIF.RetornaMensagem(-1);
             int retorno = 0;
             vlrSaldoPagar = default(decimal);
@@ -1144,7 +1163,7 @@ namespace Draberix.Automacao.ECF.Daruma
             catch (System.Exception ex)
             {
                 retORG.Retorno = RetornoIF.RetornaMensagem((int)ErrosEPSON.MensagemRetornoIF.ERRO_GRAVE_FALHA_DESCONHECIDA);
-                retORG.Erros.Add(Automacao.RetornoIF.RetornaMensagem((int)ErrosEPSON.MensagemRetornoIF.ERRO_ACESSO_ECF, ex));
+                retORG.Erros.Add(RetornoIF.RetornaMensagem((int)ErrosEPSON.MensagemRetornoIF.ERRO_ACESSO_ECF, ex));
             }
             EstruturaPastas(false, Constantes.DARUMA);
             return retORG;
@@ -1162,9 +1181,9 @@ namespace Draberix.Automacao.ECF.Daruma
         /// <returns>
         /// Retorna o resultado da solicitação ao ECF Daruma no formato de um objeto do tipo RetornoIF.
         /// </returns>
-        public Automacao.RetornoIF LeVlrTrocoCupomFiscal(out decimal vlrTroco)
+        public RetornoIF LeVlrTrocoCupomFiscal(out decimal vlrTroco)
         {
-            Automacao.RetornoIF retORG = new RetornoIF();
+            RetornoIF retORG = new RetornoIF();
             retORG.Retorno = RetornoIF.RetornaMensagem(-1);
             int retorno = 0;
             vlrTroco = default(decimal);
@@ -1193,7 +1212,7 @@ namespace Draberix.Automacao.ECF.Daruma
             catch (System.Exception ex)
             {
                 retORG.Retorno = RetornoIF.RetornaMensagem((int)ErrosEPSON.MensagemRetornoIF.ERRO_GRAVE_FALHA_DESCONHECIDA);
-                retORG.Erros.Add(Automacao.RetornoIF.RetornaMensagem((int)ErrosEPSON.MensagemRetornoIF.ERRO_ACESSO_ECF, ex));
+                retORG.Erros.Add(RetornoIF.RetornaMensagem((int)ErrosEPSON.MensagemRetornoIF.ERRO_ACESSO_ECF, ex));
             }
             EstruturaPastas(false, Constantes.DARUMA);
             return retORG;
@@ -1211,9 +1230,9 @@ namespace Draberix.Automacao.ECF.Daruma
         /// <returns>
         /// Retorna o resultado da solicitação ao ECF Daruma no formato de um objeto do tipo RetornoIF.
         /// </returns>
-        public Automacao.RetornoIF LeNumUltimoItemCupomFiscal(out int numItem)
+        public RetornoIF LeNumUltimoItemCupomFiscal(out int numItem)
         {
-            Automacao.RetornoIF retORG = new RetornoIF();
+            RetornoIF retORG = new RetornoIF();
             retORG.Retorno = RetornoIF.RetornaMensagem(-1);
             int retorno = 0;
             numItem = 0;
@@ -1253,7 +1272,7 @@ namespace Draberix.Automacao.ECF.Daruma
             catch (System.Exception ex)
             {
                 retORG.Retorno = RetornoIF.RetornaMensagem((int)ErrosEPSON.MensagemRetornoIF.ERRO_GRAVE_FALHA_DESCONHECIDA);
-                retORG.Erros.Add(Automacao.RetornoIF.RetornaMensagem((int)ErrosEPSON.MensagemRetornoIF.ERRO_ACESSO_ECF, ex));
+                retORG.Erros.Add(RetornoIF.RetornaMensagem((int)ErrosEPSON.MensagemRetornoIF.ERRO_ACESSO_ECF, ex));
             }
             EstruturaPastas(false, Constantes.DARUMA);
             return retORG;

@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using System.Runtime.ExceptionServices;
 using Draberix.Framework.Core;
 using Draberix.Framework.Core.TestTools;
-using WinRegistry = Draberix.Framework.IO.WinRegistry;
 using DarumaFrameWork = Draberix.Automacao.ECF.Daruma.Drivers.DarumaFramework;
-using Draberix.Automacao.ECF.Internal;
 
 namespace Draberix.Automacao.ECF.Daruma
 {
