@@ -12,7 +12,7 @@ namespace Draberix.Automacao.ECF
     /// through RetornoIF: message 1 in Retorno when accepted, message 0 plus an entry in Erros when
     /// rejected. They catch exceptions and report them as error 2.
     /// </summary>
-    public class ECF
+    public partial class ECF
     {
         /// <summary>
         /// These match the fallbacks hard-coded in ValidaQtde and ValidaValorItem when the

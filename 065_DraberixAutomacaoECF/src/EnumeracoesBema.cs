@@ -8,7 +8,8 @@ namespace Draberix.Automacao.ECF
 
         Parcial,
 
-        PARCIAL = Parcial
+        PARCIAL = Parcial,
+        COMPLETO = Total
     }
 
     public enum CONTADOR_IF
@@ -74,7 +75,12 @@ namespace Draberix.Automacao.ECF
         ACRESCIMO_VLR = ACRESCVLR,
         ACRESCIMO_PERC = ACRESCPERC,
         DESCONTO_VLR = DESCVLR,
-        DESCONTO_PERC = DESCPERC
+        DESCONTO_PERC = DESCPERC,
+        Acrescimo = ACRESCVLR,
+        Acrescimo_Percentual = ACRESCPERC,
+        Desconto = DESCVLR,
+        Desconto_Percentual = DESCPERC,
+        D = DESCVLR
     }
 
     [Serializable]
@@ -85,7 +91,9 @@ namespace Draberix.Automacao.ECF
         Truncamento = 1,
 
         ISSQN = Truncamento,
-        Bloqueio = Arredondamento
+        Bloqueio = Arredondamento,
+        A = Arredondamento,
+        T = Truncamento
     }
 
     /// <summary>
@@ -99,7 +107,10 @@ namespace Draberix.Automacao.ECF
 
         Completa,
 
-        COMPLETA = Completa
+        COMPLETA = Completa,
+        MF = Simplificada,
+        Reduzida = Simplificada,
+        MFD = Completa
     }
 
     /// <summary>

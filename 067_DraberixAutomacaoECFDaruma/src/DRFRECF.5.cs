@@ -255,7 +255,7 @@ namespace Draberix.Automacao.ECF.Daruma
                                 var valores = descricao + acrescimo + cancelamento;
                                 // Here each value field is 13 characters wide. The record read by
                                 // LeDadosUltimaRZ uses 14.
-                                var listaTotalizadoresConvertidos = this.MontaListaTNFS(nomes, valores, numeroTNFs, 13);
+                                var listaTotalizadoresConvertidos = MontaListaTNFS(nomes, valores, numeroTNFs, 13);
                                 tnfs = ECF.ConverteListaTotalizadoresNaoFiscais(listaTotalizadoresConvertidos);
                             }
                         }
@@ -748,7 +748,7 @@ namespace Draberix.Automacao.ECF.Daruma
                         // for the same kind of data.
                         var numeroTNFs = retornoContadoresNaoFiscais;
                         var valores = retornoTotalizadoresNaoFiscais + retornoDescontoNaoFiscal + retornoAcrescimoNaoFiscal + retornoCancelamentoNaoFiscal;
-                        var tnfConvert = ECF.ConverteListaTotalizadoresNaoFiscais(this.MontaListaTNFS(nomes, valores, numeroTNFs, 14));
+                        var tnfConvert = ECF.ConverteListaTotalizadoresNaoFiscais(MontaListaTNFS(nomes, valores, numeroTNFs, 14));
                         cont.CON = tnfConvert;
                         mapaResumo.TotalizadoresNaoFiscais = tnfConvert;
 

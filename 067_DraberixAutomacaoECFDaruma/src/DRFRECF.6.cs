@@ -82,7 +82,7 @@ namespace Draberix.Automacao.ECF.Daruma
             {
                 // S1B3 equal to 0 gives 273, the code the chains require after the fiscal mode
                 // step. Any other value gives 274 and stops those chains.
-                int lsrNU_Retorno = this.RetornaStatusDaruma(DecodificacaoStatus.S1B3);
+                int lsrNU_Retorno = RetornaStatusDaruma(DecodificacaoStatus.S1B3);
 
                 if (lsrNU_Retorno == 0)
                 {
@@ -291,7 +291,7 @@ namespace Draberix.Automacao.ECF.Daruma
             {
                 // S6B1 equal to 0 gives 278, the code the chains expect after status 26. Any other
                 // value gives 184.
-                int lsrNU_Retorno = this.RetornaStatusDaruma(DecodificacaoStatus.S6B1);
+                int lsrNU_Retorno = RetornaStatusDaruma(DecodificacaoStatus.S6B1);
                 if (lsrNU_Retorno == 0)
                 {
                     lsrCO_Retorno.Retorno = RetornoIF.RetornaMensagem(278);
@@ -324,14 +324,14 @@ namespace Draberix.Automacao.ECF.Daruma
                 // S4B0 equal to 0 gives 265, and only then is S4B1 read. A 1 there turns 265 into
                 // 251, meaning present but running low. Any other S4B0 value gives 262 and S4B1 is
                 // not read.
-                int lsrNU_Retorno = this.RetornaStatusDaruma(DecodificacaoStatus.S4B0);
+                int lsrNU_Retorno = RetornaStatusDaruma(DecodificacaoStatus.S4B0);
 
                 if (lsrNU_Retorno == 0)
                 {
                     lsrCO_Retorno.Retorno = RetornoIF.RetornaMensagem(265);
 
                     //Pega o retorno se o papel comecou a acabar.
-                    int lsrNU_Retorno1 = this.RetornaStatusDaruma(DecodificacaoStatus.S4B1);
+                    int lsrNU_Retorno1 = RetornaStatusDaruma(DecodificacaoStatus.S4B1);
 
                     if (lsrNU_Retorno1 == 1)
                     {
@@ -415,7 +415,7 @@ namespace Draberix.Automacao.ECF.Daruma
             {
                 // S4B3 equal to 0 gives 302 and any other value gives 458. This method reads the
                 // bit directly, with no power test first.
-                lsrNU_Retorno = this.RetornaStatusDaruma(DecodificacaoStatus.S4B3);
+                lsrNU_Retorno = RetornaStatusDaruma(DecodificacaoStatus.S4B3);
 
                 if (lsrNU_Retorno == 0)
                 {
@@ -451,7 +451,7 @@ namespace Draberix.Automacao.ECF.Daruma
 
                 if (lsrCO_Retorno.Retorno.Codigo == 264)
                 {
-                    int lsrNU_Retorno = this.RetornaStatusDaruma(DecodificacaoStatus.S12B0);
+                    int lsrNU_Retorno = RetornaStatusDaruma(DecodificacaoStatus.S12B0);
 
                     if (lsrNU_Retorno == 1)
                     {

@@ -81,14 +81,14 @@ namespace Draberix.Automacao.ECF.Daruma
                                 RetornoIF retST = RetornaStatus((int)ErrosEPSON.StatusDaruma.StatusPapelDoCupomFiscal);
                                 if (retST.Retorno.Codigo != (int)ErrosEPSON.MensagemRetornoIF.ECF_FALTA_PAPEL)
                                 {
-                                    saida = ECF.ECF.ConverteRetornoStatusEmRetornoPadrao(retST);
+                                    saida = ECF.ConverteRetornoStatusEmRetornoPadrao(retST);
                                 }
                                 else
                                 {
                                     retST = RetornaStatus((int)ErrosEPSON.StatusDaruma.StatusMFAdicional);
                                     if (retST.Retorno.Codigo != (int)ErrosEPSON.MensagemRetornoIF.ECF_TIPO_PAGAMENTO_INEXISTENTE)
                                     {
-                                        saida = ECF.ECF.ConverteRetornoStatusEmRetornoPadrao(retST);
+                                        saida = ECF.ConverteRetornoStatusEmRetornoPadrao(retST);
                                     }
                                 }
                             }
@@ -149,14 +149,14 @@ namespace Draberix.Automacao.ECF.Daruma
                     RetornoIF retST = RetornaStatus((int)ErrosEPSON.StatusDaruma.StatusPapelDoCupomFiscal);
                     if (retST.Retorno.Codigo != (int)ErrosEPSON.MensagemRetornoIF.ECF_FALTA_PAPEL)
                     {
-                        saida = ECF.ECF.ConverteRetornoStatusEmRetornoPadrao(retST);
+                        saida = ECF.ConverteRetornoStatusEmRetornoPadrao(retST);
                     }
                     else
                     {
                         retST = RetornaStatus((int)ErrosEPSON.StatusDaruma.StatusMFAdicional);
                         if (retST.Retorno.Codigo != (int)ErrosEPSON.MensagemRetornoIF.ECF_TIPO_PAGAMENTO_INEXISTENTE)
                         {
-                            saida = ECF.ECF.ConverteRetornoStatusEmRetornoPadrao(retST);
+                            saida = ECF.ConverteRetornoStatusEmRetornoPadrao(retST);
                         }
                     }
                 }
@@ -247,7 +247,7 @@ namespace Draberix.Automacao.ECF.Daruma
                     RetornoIF retST = RetornaStatus((int)ErrosEPSON.StatusDaruma.StatusCaixaAberto);
                     if (retST.Retorno.Codigo != (int)ErrosEPSON.MensagemRetornoIF.ECF_CAIXA_FECHADO)
                     {
-                        retORG = ECF.ECF.ConverteRetornoStatusEmRetornoPadrao(retST);
+                        retORG = ECF.ConverteRetornoStatusEmRetornoPadrao(retST);
                     }
                 }
             }
@@ -303,7 +303,7 @@ namespace Draberix.Automacao.ECF.Daruma
                     RetornoIF retST = RetornaStatus((int)ErrosEPSON.StatusDaruma.StatusCaixaAberto);
                     if (retST.Retorno.Codigo != (int)ErrosEPSON.MensagemRetornoIF.ECF_CAIXA_FECHADO)
                     {
-                        saida = ECF.ECF.ConverteRetornoStatusEmRetornoPadrao(retST);
+                        saida = ECF.ConverteRetornoStatusEmRetornoPadrao(retST);
                     }
                 }
             }
@@ -344,14 +344,14 @@ namespace Draberix.Automacao.ECF.Daruma
                     RetornoIF retST = RetornaStatus((int)ErrosEPSON.StatusDaruma.StatusPapelDoCupomFiscal);
                     if (retST.Retorno.Codigo != (int)ErrosEPSON.MensagemRetornoIF.ECF_FALTA_PAPEL)
                     {
-                        saida = ECF.ECF.ConverteRetornoStatusEmRetornoPadrao(retST);
+                        saida = ECF.ConverteRetornoStatusEmRetornoPadrao(retST);
                     }
                     else
                     {
                         retST = RetornaStatus((int)ErrosEPSON.StatusDaruma.StatusMFAdicional);
                         if (retST.Retorno.Codigo != (int)ErrosEPSON.MensagemRetornoIF.ECF_TIPO_PAGAMENTO_INEXISTENTE)
                         {
-                            saida = ECF.ECF.ConverteRetornoStatusEmRetornoPadrao(retST);
+                            saida = ECF.ConverteRetornoStatusEmRetornoPadrao(retST);
                         }
                     }
                 }
@@ -395,14 +395,14 @@ namespace Draberix.Automacao.ECF.Daruma
                     RetornoIF retST = RetornaStatus((int)ErrosEPSON.StatusDaruma.StatusPapelDoCupomFiscal);
                     if (retST.Retorno.Codigo != (int)ErrosEPSON.MensagemRetornoIF.ECF_FALTA_PAPEL)
                     {
-                        saida = ECF.ECF.ConverteRetornoStatusEmRetornoPadrao(retST);
+                        saida = ECF.ConverteRetornoStatusEmRetornoPadrao(retST);
                     }
                     else
                     {
                         retST = RetornaStatus((int)ErrosEPSON.StatusDaruma.StatusMFAdicional);
                         if (retST.Retorno.Codigo != (int)ErrosEPSON.MensagemRetornoIF.ECF_TIPO_PAGAMENTO_INEXISTENTE)
                         {
-                            saida = ECF.ECF.ConverteRetornoStatusEmRetornoPadrao(retST);
+                            saida = ECF.ConverteRetornoStatusEmRetornoPadrao(retST);
                         }
                     }
                 }
@@ -469,14 +469,14 @@ namespace Draberix.Automacao.ECF.Daruma
                                 RetornoIF retST = RetornaStatus((int)ErrosEPSON.StatusDaruma.StatusPapelDoCupomFiscal);
                                 if (retST.Retorno.Codigo != (int)ErrosEPSON.MensagemRetornoIF.ECF_FALTA_PAPEL)
                                 {
-                                    saida = ECF.ECF.ConverteRetornoStatusEmRetornoPadrao(retST);
+                                    saida = ECF.ConverteRetornoStatusEmRetornoPadrao(retST);
                                 }
                                 else
                                 {
                                     retST = RetornaStatus((int)ErrosEPSON.StatusDaruma.StatusMFAdicional);
                                     if (retST.Retorno.Codigo != (int)ErrosEPSON.MensagemRetornoIF.ECF_TIPO_PAGAMENTO_INEXISTENTE)
                                     {
-                                        saida = ECF.ECF.ConverteRetornoStatusEmRetornoPadrao(retST);
+                                        saida = ECF.ConverteRetornoStatusEmRetornoPadrao(retST);
                                     }
                                 }
                             }
@@ -526,14 +526,14 @@ namespace Draberix.Automacao.ECF.Daruma
                                     RetornoIF retST = RetornaStatus((int)ErrosEPSON.StatusDaruma.StatusPapelDoCupomFiscal);
                                     if (retST.Retorno.Codigo != (int)ErrosEPSON.MensagemRetornoIF.ECF_FALTA_PAPEL)
                                     {
-                                        saida = ECF.ECF.ConverteRetornoStatusEmRetornoPadrao(retST);
+                                        saida = ECF.ConverteRetornoStatusEmRetornoPadrao(retST);
                                     }
                                     else
                                     {
                                         retST = RetornaStatus((int)ErrosEPSON.StatusDaruma.StatusMFAdicional);
                                         if (retST.Retorno.Codigo != (int)ErrosEPSON.MensagemRetornoIF.ECF_TIPO_PAGAMENTO_INEXISTENTE)
                                         {
-                                            saida = ECF.ECF.ConverteRetornoStatusEmRetornoPadrao(retST);
+                                            saida = ECF.ConverteRetornoStatusEmRetornoPadrao(retST);
                                         }
                                     }
                                     // In fast mode any failure that survives the status checks
@@ -553,14 +553,14 @@ namespace Draberix.Automacao.ECF.Daruma
                             RetornoIF retST = RetornaStatus((int)ErrosEPSON.StatusDaruma.StatusPapelDoCupomFiscal);
                             if (retST.Retorno.Codigo != (int)ErrosEPSON.MensagemRetornoIF.ECF_FALTA_PAPEL)
                             {
-                                saida = ECF.ECF.ConverteRetornoStatusEmRetornoPadrao(retST);
+                                saida = ECF.ConverteRetornoStatusEmRetornoPadrao(retST);
                             }
                             else
                             {
                                 retST = RetornaStatus((int)ErrosEPSON.StatusDaruma.StatusMFAdicional);
                                 if (retST.Retorno.Codigo != (int)ErrosEPSON.MensagemRetornoIF.ECF_TIPO_PAGAMENTO_INEXISTENTE)
                                 {
-                                    saida = ECF.ECF.ConverteRetornoStatusEmRetornoPadrao(retST);
+                                    saida = ECF.ConverteRetornoStatusEmRetornoPadrao(retST);
                                 }
                             }
                         }
@@ -601,7 +601,7 @@ namespace Draberix.Automacao.ECF.Daruma
                     RetornoIF retST = RetornaStatus((int)ErrosEPSON.StatusDaruma.StatusCaixaAberto);
                     if (retST.Retorno.Codigo != (int)ErrosEPSON.MensagemRetornoIF.ECF_CAIXA_FECHADO)
                     {
-                        saida = ECF.ECF.ConverteRetornoStatusEmRetornoPadrao(retST);
+                        saida = ECF.ConverteRetornoStatusEmRetornoPadrao(retST);
                     }
                 }
             }
@@ -815,14 +815,14 @@ namespace Draberix.Automacao.ECF.Daruma
                     RetornoIF retST = RetornaStatus((int)ErrosEPSON.StatusDaruma.StatusPapelDoCupomFiscal);
                     if (retST.Retorno.Codigo != (int)ErrosEPSON.MensagemRetornoIF.ECF_FALTA_PAPEL)
                     {
-                        saida = ECF.ECF.ConverteRetornoStatusEmRetornoPadrao(retST);
+                        saida = ECF.ConverteRetornoStatusEmRetornoPadrao(retST);
                     }
                     else
                     {
                         retST = RetornaStatus((int)ErrosEPSON.StatusDaruma.StatusMFAdicional);
                         if (retST.Retorno.Codigo != (int)ErrosEPSON.MensagemRetornoIF.ECF_TIPO_PAGAMENTO_INEXISTENTE)
                         {
-                            saida = ECF.ECF.ConverteRetornoStatusEmRetornoPadrao(retST);
+                            saida = ECF.ConverteRetornoStatusEmRetornoPadrao(retST);
                         }
                     }
                 }
@@ -944,14 +944,14 @@ namespace Draberix.Automacao.ECF.Daruma
                                         RetornoIF retST = RetornaStatus((int)ErrosEPSON.StatusDaruma.StatusCaixaAberto);
                                         if (retST.Retorno.Codigo != (int)ErrosEPSON.MensagemRetornoIF.ECF_CAIXA_FECHADO)
                                         {
-                                            retORG = ECF.ECF.ConverteRetornoStatusEmRetornoPadrao(retST);
+                                            retORG = ECF.ConverteRetornoStatusEmRetornoPadrao(retST);
                                         }
                                         else
                                         {
                                             retST = RetornaStatusCupomFiscal();
                                             if (retST.Retorno.Codigo != (int)ErrosEPSON.MensagemRetornoIF.ECF_ESPERANDO_FORMA_PGTO)
                                             {
-                                                retORG = ECF.ECF.ConverteRetornoStatusEmRetornoPadrao(retST);
+                                                retORG = ECF.ConverteRetornoStatusEmRetornoPadrao(retST);
                                             }
                                         }
                                     }
@@ -980,14 +980,14 @@ namespace Draberix.Automacao.ECF.Daruma
                                                 RetornoIF retST = RetornaStatus((int)ErrosEPSON.StatusDaruma.StatusCaixaAberto);
                                                 if (retST.Retorno.Codigo != (int)ErrosEPSON.MensagemRetornoIF.ECF_CAIXA_FECHADO)
                                                 {
-                                                    retORG = ECF.ECF.ConverteRetornoStatusEmRetornoPadrao(retST);
+                                                    retORG = ECF.ConverteRetornoStatusEmRetornoPadrao(retST);
                                                 }
                                                 else
                                                 {
                                                     retST = RetornaStatusCupomFiscal();
                                                     if (retST.Retorno.Codigo != (int)ErrosEPSON.MensagemRetornoIF.ECF_ESPERANDO_FORMA_PGTO)
                                                     {
-                                                        retORG = ECF.ECF.ConverteRetornoStatusEmRetornoPadrao(retST);
+                                                        retORG = ECF.ConverteRetornoStatusEmRetornoPadrao(retST);
                                                     }
                                                 }
                                             }
@@ -1108,7 +1108,7 @@ namespace Draberix.Automacao.ECF.Daruma
                     RetornoIF retST = RetornaStatus((int)ErrosEPSON.StatusDaruma.StatusCupomFiscal);
                     if (retST.Retorno.Codigo != (int)ErrosEPSON.MensagemRetornoIF.ECF_NAO_EM_CUPOM_FISCAL)
                     {
-                        retORG = ECF.ECF.ConverteRetornoStatusEmRetornoPadrao(retST);
+                        retORG = ECF.ConverteRetornoStatusEmRetornoPadrao(retST);
                     }
                 }
             }
@@ -1156,7 +1156,7 @@ namespace Draberix.Automacao.ECF.Daruma
                     RetornoIF retST = RetornaStatus(31);
                     if (retST.Retorno.Codigo != 267)
                     {
-                        retORG = ECF.ECF.ConverteRetornoStatusEmRetornoPadrao(retST);
+                        retORG = ECF.ConverteRetornoStatusEmRetornoPadrao(retST);
                     }
                 }
             }
@@ -1205,7 +1205,7 @@ namespace Draberix.Automacao.ECF.Daruma
                     RetornoIF retST = RetornaStatus(31);
                     if (retST.Retorno.Codigo != 267)
                     {
-                        retORG = ECF.ECF.ConverteRetornoStatusEmRetornoPadrao(retST);
+                        retORG = ECF.ConverteRetornoStatusEmRetornoPadrao(retST);
                     }
                 }
             }
@@ -1257,14 +1257,14 @@ namespace Draberix.Automacao.ECF.Daruma
                     RetornoIF retST = RetornaStatus((int)ErrosEPSON.StatusDaruma.StatusCupomFiscal);
                     if (retST.Retorno.Codigo != (int)ErrosEPSON.MensagemRetornoIF.ECF_NAO_EM_CUPOM_FISCAL)
                     {
-                        retORG = ECF.ECF.ConverteRetornoStatusEmRetornoPadrao(retST);
+                        retORG = ECF.ConverteRetornoStatusEmRetornoPadrao(retST);
                     }
                     else
                     {
                         retST = RetornaStatusCupomFiscal();
                         if (retST.Retorno.Codigo == (int)ErrosEPSON.MensagemRetornoIF.INICIADO_CUPOM_FISCAL_SEM_ITENS)
                         {
-                            retORG = ECF.ECF.ConverteRetornoStatusEmRetornoPadrao(retST);
+                            retORG = ECF.ConverteRetornoStatusEmRetornoPadrao(retST);
                         }
                     }
                 }
