@@ -9,7 +9,8 @@ namespace Draberix.Automacao.ECF
         Parcial,
 
         PARCIAL = Parcial,
-        COMPLETO = Total
+        COMPLETO = Total,
+        cPapel = Parcial
     }
 
     public enum CONTADOR_IF
@@ -80,7 +81,17 @@ namespace Draberix.Automacao.ECF
         Acrescimo_Percentual = ACRESCPERC,
         Desconto = DESCVLR,
         Desconto_Percentual = DESCPERC,
-        D = DESCVLR
+        D = DESCVLR,
+        AcrescimoValor = ACRESCVLR,
+        AcrescimoPorc = ACRESCPERC,
+        DescontoValor = DESCVLR,
+        DescontoPorc = DESCPERC,
+        PorSubTotalAcrescimo = ACRESCVLR,
+        PorSubTotalDesconto = DESCVLR,
+        iAc = ACRESCVLR,
+        sD = DESCVLR,
+        sAc = DESCVLR,
+        SemAcrescimoDesconto = DESCVLR
     }
 
     [Serializable]
@@ -110,7 +121,9 @@ namespace Draberix.Automacao.ECF
         COMPLETA = Completa,
         MF = Simplificada,
         Reduzida = Simplificada,
-        MFD = Completa
+        MFD = Completa,
+        Detalhada = Completa,
+        Alternativo = Simplificada
     }
 
     /// <summary>

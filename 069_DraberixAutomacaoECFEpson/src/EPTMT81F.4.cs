@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Epson;
 using Draberix.Framework.Core;
-using Draberix.Automacao.ECF.Epson.Configuracoes;
 using Draberix.Automacao.ECF.Structs;
 
 namespace Draberix.Automacao.ECF.Epson
