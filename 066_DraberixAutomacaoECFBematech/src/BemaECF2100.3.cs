@@ -3,16 +3,13 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using Draberix.Automacao.ECF;
-using Draberix.Automacao.ECF.PAF;
 using Draberix.Framework.IO;
 using Enumeracoes = Draberix.Automacao.ECF.Enumeracoes;
 using RetornoECF = Draberix.Automacao.ECF.Retorno;
-using MensagemECF = Draberix.Automacao.ECF.Mensagem;
 using RetornoIF = Draberix.Automacao.ECF.RetornoIF;
 using MensagemIF = Draberix.Automacao.ECF.MensagemIF;
 using Draberix.Framework.Core;
 using Draberix.Framework.Core.Helpers;
-using Draberix.Framework.Core.Extensions;
 using System.IO;
 
 namespace Draberix.Automacao.ECF.Bematech
