@@ -10,7 +10,8 @@ namespace Draberix.Automacao.ECF
 
         PARCIAL = Parcial,
         COMPLETO = Total,
-        cPapel = Parcial
+        cPapel = Parcial,
+        TOTAL = Total
     }
 
     public enum CONTADOR_IF
@@ -91,7 +92,13 @@ namespace Draberix.Automacao.ECF
         iAc = ACRESCVLR,
         sD = DESCVLR,
         sAc = DESCVLR,
-        SemAcrescimoDesconto = DESCVLR
+        SemAcrescimoDesconto = DESCVLR,
+        AcrescimoPercent = ACRESCPERC,
+        AcrescimoPercentual = ACRESCPERC,
+        DescontoPercent = DESCPERC,
+        DescontoPercentual = DESCPERC,
+        DESCONTO = DESCVLR,
+        ND = DESCVLR
     }
 
     [Serializable]

@@ -24,7 +24,7 @@ namespace Draberix.Automacao.ECF.Bematech
             aliq = aliq.AsString();
             // Rates are rounded up to two decimals, never truncated. For example, 7.125 rounds to
             // 7.13.
-            RoundingRule round = RoundingRule.Ceiling;
+            RoundingRule round = RoundingRule.AwayFromZero;
            
             switch (aliq)
             {

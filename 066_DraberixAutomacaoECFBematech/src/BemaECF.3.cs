@@ -788,7 +788,7 @@ namespace Draberix.Automacao.ECF.Bematech
                 // Tratamento de Avisos
                 if (retorno.Erros.Count > 0 && !retorno.Erros.Exists(e => e.Codigo == 258))
                 {
-                    RetornoIF retornoAux = this.RetornaStatus();
+                    RetornoIF retornoAux = this.RetornaStatus(eCodPortaCOM.IF_JSwitch);
                     if (retornoAux.Retorno.Codigo != (Int32)Avisos.ECF_RegistrosExcedidos)
                     {
                         retorno = ConverteRetornoStatusEmRetornoPadrao(retornoAux);

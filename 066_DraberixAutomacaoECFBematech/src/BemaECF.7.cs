@@ -1058,7 +1058,7 @@ namespace Draberix.Automacao.ECF.Bematech
 
                 if (result.Retorno.Codigo == (int)eRetornoEcf.EcfLigado)
                 {
-                    result = this.VerificaPortaCom(porta);
+                    result = VerificaPortaCom(porta);
 
                     if (result.Erros.Count == 0)
                     {

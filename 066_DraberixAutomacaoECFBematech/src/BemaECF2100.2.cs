@@ -654,9 +654,9 @@ namespace Draberix.Automacao.ECF.Bematech
                     // appended to the formatted text, and only 3 or more places are used exactly
                     // as formatted.
                     if (numDecValr > 2)
-                        strVlr = valor.ToDecimalFormat(_casasDecimais, RoundingRule.Commercial);
+                        strVlr = valor.ToDecimalFormat(_casasDecimais, RoundingRule.AwayFromZero);
                     else
-                        strVlr = valor.ToDecimalFormat(_casasDecimais, RoundingRule.Commercial) + "0";
+                        strVlr = valor.ToDecimalFormat(_casasDecimais, RoundingRule.AwayFromZero) + "0";
 
                     retorno.Retorno = RetornoIF.RetornaMensagem(1);
                 }
@@ -693,9 +693,9 @@ namespace Draberix.Automacao.ECF.Bematech
                     // Only an explicit 2 gets the extra "0". A 0 resolves to 3 places and is used
                     // as formatted.
                     if (_casasDecimais == 2)
-                        strQtde = qtde.ToDecimalFormat(_casasDecimais, RoundingRule.Commercial) + "0";
+                        strQtde = qtde.ToDecimalFormat(_casasDecimais, RoundingRule.AwayFromZero) + "0";
                     else
-                        strQtde = qtde.ToDecimalFormat(_casasDecimais, RoundingRule.Commercial);
+                        strQtde = qtde.ToDecimalFormat(_casasDecimais, RoundingRule.AwayFromZero);
 
                     retorno.Retorno = RetornoIF.RetornaMensagem(1);
                 }

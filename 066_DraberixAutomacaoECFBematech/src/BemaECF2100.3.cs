@@ -78,7 +78,7 @@ namespace Draberix.Automacao.ECF.Bematech
                     LeCadastroAliquotas(out aliquotasIF);
                     // The ref arguments let AdicionaTotalizadoresFiscais add to the taxed
                     // ICMS/ISSQN totals and replace aliquotasIF before it is copied into tfs.
-                    AliquotasIF aliquotasTotalizadas = this.AdicionaTotalizadoresFiscais(ref VlrIcmsTributado, ref VlrIssqnTributado, ref aliquotasIF);
+                    AliquotasIF aliquotasTotalizadas = AdicionaTotalizadoresFiscais(ref VlrIcmsTributado, ref VlrIssqnTributado, ref aliquotasIF);
 
                     decimal vlrVendaLiquida = ECF.CalculaVlrVendaLiquida(vlrVendaBruta, Cancelamentos, Descontos, VlrTotalIssqn, Sbtituicao, Isentos);
 
@@ -157,7 +157,7 @@ namespace Draberix.Automacao.ECF.Bematech
                     // catch reports RetornoInvalido.
                     string[] contTotalizadores = retorno86.ToString().Substring(0, 149).Split(',');
 
-                    listaTNF = this.MontaListaTNFS(contTotalizadores, ListaRetorno, cadastroTnfs,
+                    listaTNF = MontaListaTNFS(contTotalizadores, ListaRetorno, cadastroTnfs,
                                                 ECF.FormataDecimal(ListaRetorno[14]),
                                                 ECF.FormataDecimal(ListaRetorno[15]),
                                                 ECF.FormataDecimal(ListaRetorno[16]));

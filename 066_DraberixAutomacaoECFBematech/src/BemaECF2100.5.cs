@@ -620,7 +620,7 @@ namespace Draberix.Automacao.ECF.Bematech
 					if (retorno.Retorno.Codigo == 1)
 					{	decimal vlrCupom;
 						string vlrDescAcresFormatado;
-						string simbolo = this.RetornaSimboloDescAcres(iad);
+						string simbolo = RetornaSimboloDescAcres(iad);
 						this.LeVlrSubTotalCupomFiscal(out vlrCupom);
 						retorno = ValidaDescAcres(vlrDescAcres, simbolo, out vlrDescAcresFormatado);
 						if (retorno.Retorno.Codigo == 1)
@@ -994,7 +994,7 @@ namespace Draberix.Automacao.ECF.Bematech
 							// the surcharge or discount.
 							if (vlrAcresDesc > 0)
 							{	string vlrAcresdescFormatado;
-								string simbolo = this.RetornaSimboloDescAcres(iad);
+								string simbolo = RetornaSimboloDescAcres(iad);
 								string iat = simbolo.Remove(0, 1);
 								retorno = this.ValidaDescAcres(vlrAcresDesc, simbolo, out vlrAcresdescFormatado);
 								if (retorno.Retorno.Codigo == 1)

@@ -786,7 +786,7 @@ namespace Draberix.Automacao.ECF.Bematech
                     // date yields error 418 without touching the printer.
                     if (inicio <= final)
                     {
-                        ret = this.VerificaDiretorio(ref diretorio);
+                        ret = VerificaDiretorio(ref diretorio);
 
                         if (ret.Retorno.Codigo == 1)
                         {
@@ -1005,7 +1005,7 @@ namespace Draberix.Automacao.ECF.Bematech
                 ret = this.RetornaStatusDllFabricante();
                 if (ret.Retorno.Codigo == 263)
                 {
-                    ret = this.VerificaPortaCom(porta);
+                    ret = VerificaPortaCom(porta);
 
                     // Continues only when VerificaPortaCom reported no errors. Otherwise its
                     // result is returned as is.
@@ -1045,7 +1045,7 @@ namespace Draberix.Automacao.ECF.Bematech
                         }
                         leitor.Close();
                         File.Delete(path_arq);
-                        listaconteudo.Write(dir + "\\" + configuracao.NomeIni, true, Encoding.ASCII, true, true);
+                        FileHelper.Write(dir + "\\" + configuracao.NomeIni, listaconteudo, true, Encoding.ASCII, true, true);
                         retornoLeitura = true;
 
                         ret_api = BemaFi.Bematech_FI_AbrePortaSerial();

@@ -15,7 +15,7 @@ namespace Draberix.Automacao.ECF.Bematech
         /// </summary>
         private RetornoIF ValidaAliquota(ref string aliq)
         {
-            RetornoIF ret = new RetornoIF() { Retorno = BemaECF2100.RetornaMensagem(0) };
+            RetornoIF ret = new RetornoIF() { Retorno = RetornoIF.RetornaMensagem(0) };
             aliq = aliq.AsString();
 
             // Every formatted T and S rate uses this rounding to two decimals.
@@ -410,7 +410,7 @@ namespace Draberix.Automacao.ECF.Bematech
 
         private RetornoIF ValidaDescAcres(decimal valorDescAcres, string iad, out string strVlrDescAcres)
         {
-            RetornoIF ret = new RetornoIF() { Retorno = BemaECF2100.RetornaMensagem(0) };
+            RetornoIF ret = new RetornoIF() { Retorno = RetornoIF.RetornaMensagem(0) };
 
             strVlrDescAcres = valorDescAcres.AsString();
             if (valorDescAcres < 0) ret.Erros.Add(RetornoIF.RetornaMensagem(246));
@@ -460,7 +460,7 @@ namespace Draberix.Automacao.ECF.Bematech
         private static RetornoIF ValidaCodDescUnd(ref string cod, ref string desc, ref string und, string aliquota, string qtde, string vlrUnitario, BemaCFG configuracao)
         {
             RetornoIF ret = new RetornoIF();
-            ret.Retorno = RetornaMensagem(0);
+            ret.Retorno = RetornoIF.RetornaMensagem(0);
 
             // Because this is an else-if chain, only the first missing field is reported. Code is
             // checked first, then description, then unit.
@@ -497,7 +497,7 @@ namespace Draberix.Automacao.ECF.Bematech
                 }
 
                 // Success is set only when none of the three fields was missing.
-                ret.Retorno = RetornaMensagem(1);
+                ret.Retorno = RetornoIF.RetornaMensagem(1);
 
             }
 
@@ -507,7 +507,7 @@ namespace Draberix.Automacao.ECF.Bematech
         private RetornoIF ValidaFPGTO(int idxFpgto, out string fpgto)
         {
             RetornoIF ret = new RetornoIF();
-            ret.Retorno = RetornaMensagem(0);
+            ret.Retorno = RetornoIF.RetornaMensagem(0);
             fpgto = null;
 
             fpgto = fpgtos.GetValue(idxFpgto).AsString();
@@ -515,12 +515,12 @@ namespace Draberix.Automacao.ECF.Bematech
 
             if (!string.IsNullOrEmpty(fpgto))
             {
-                ret.Retorno = RetornaMensagem(1);
+                ret.Retorno = RetornoIF.RetornaMensagem(1);
                 return ret;
             }
             else
             {
-                ret.Erros.Add(RetornaMensagem(13));
+                ret.Erros.Add(RetornoIF.RetornaMensagem(13));
                 return ret;
             }
 
@@ -534,14 +534,14 @@ namespace Draberix.Automacao.ECF.Bematech
         private RetornoIF ValidaIndice(int indice, int maxLength, out string strIndice)
         {
             RetornoIF retorno = new RetornoIF();
-            retorno.Retorno = BemaECF2100.RetornaMensagem(0);
+            retorno.Retorno = RetornoIF.RetornaMensagem(0);
 
             // strIndice is the plain number without zero padding.
             strIndice = indice.AsString();
 
             if (strIndice.Length > maxLength || indice < 0)
             {
-                retorno.Erros.Add(BemaECF2100.RetornaMensagem(80));
+                retorno.Erros.Add(RetornoIF.RetornaMensagem(80));
             }
             else
             {
@@ -561,8 +561,8 @@ namespace Draberix.Automacao.ECF.Bematech
                 {
                     if (indice > itemNF.ToInt32())
                     {
-                        retorno.Erros.Add(RetornaMensagem(134));
-                        retorno.Retorno = RetornaMensagem(0);
+                        retorno.Erros.Add(RetornoIF.RetornaMensagem(134));
+                        retorno.Retorno = RetornoIF.RetornaMensagem(0);
                     }
                 }
             }
@@ -577,13 +577,13 @@ namespace Draberix.Automacao.ECF.Bematech
         private RetornoIF ValidaIndiceNF(int numItem, out string idxItem)
         {
             RetornoIF retorno = new RetornoIF();
-            retorno.Retorno = BemaECF2100.RetornaMensagem(1);
+            retorno.Retorno = RetornoIF.RetornaMensagem(1);
             idxItem = "000";
 
             if (numItem > UltimoItemNF)
             {
                 retorno.Erros.Add(RetornoIF.RetornaMensagem(134));
-                retorno.Retorno = BemaECF2100.RetornaMensagem(0);
+                retorno.Retorno = RetornoIF.RetornaMensagem(0);
             }
             else
             {
@@ -599,7 +599,7 @@ namespace Draberix.Automacao.ECF.Bematech
         {
             // The result stays at code -1 only if ValidaIndice throws before returning. Otherwise
             // it is replaced by the validation or printer result.
-            RetornoIF ret = new RetornoIF() { Retorno = BemaECF2100.RetornaMensagem(-1) };
+            RetornoIF ret = new RetornoIF() { Retorno = RetornoIF.RetornaMensagem(-1) };
             int retBema = 0;
             try
             {
@@ -619,8 +619,8 @@ namespace Draberix.Automacao.ECF.Bematech
             }
             catch (Exception er)
             {
-                ret.Retorno = RetornaMensagem(0);
-                ret.Erros.Add(BemaECF2100.RetornaMensagem(2, er));
+                ret.Retorno = RetornoIF.RetornaMensagem(0);
+                ret.Erros.Add(RetornoIF.RetornaMensagem(2, er));
             }
 
             return ret;
@@ -671,7 +671,7 @@ namespace Draberix.Automacao.ECF.Bematech
         private RetornoIF ValidaTnf(string tnf, out string idxTnf)
         {
             RetornoIF ret = new RetornoIF();
-            ret.Retorno = RetornaMensagem(0);
+            ret.Retorno = RetornoIF.RetornaMensagem(0);
             tnf = tnf.AsString();
             idxTnf = "-1";
 
@@ -681,24 +681,24 @@ namespace Draberix.Automacao.ECF.Bematech
                 // turns that into error 170.
                 int index = this.tnfs.ToList().FindIndex(p => p.Equals(tnf, StringComparison.OrdinalIgnoreCase));
                 ret = new RetornoIF();
-                ret.Retorno = RetornaMensagem(0);
+                ret.Retorno = RetornoIF.RetornaMensagem(0);
 
                 if (index == -1)
                 {
 
-                    ret.Erros.Add(BemaECF2100.RetornaMensagem(170));
+                    ret.Erros.Add(RetornoIF.RetornaMensagem(170));
                 }
                 else
                 {
                     // Printer totalizer numbers are one-based, so the first entry in tnfs is sent
                     // as "1". When nothing is found, idxTnf stays "-1".
                     idxTnf = (index + 1).ToString();
-                    ret.Retorno = RetornaMensagem(1);
+                    ret.Retorno = RetornoIF.RetornaMensagem(1);
                 }
             }
             catch
             {
-                ret.Erros.Add(BemaECF2100.RetornaMensagem(170));
+                ret.Erros.Add(RetornoIF.RetornaMensagem(170));
             }
 
             return ret;
@@ -707,7 +707,7 @@ namespace Draberix.Automacao.ECF.Bematech
         private RetornoIF CancelaAcrescimoDescontoItemCupomNaoFiscal(int numItem, bool cancelaAcrescimo)
         {
             RetornoIF ret = new RetornoIF();
-            ret.Retorno = RetornaMensagem(-1);
+            ret.Retorno = RetornoIF.RetornaMensagem(-1);
             int retBema = 0;
             try
             {
@@ -730,8 +730,8 @@ namespace Draberix.Automacao.ECF.Bematech
             }
             catch (Exception er)
             {
-                ret.Retorno = RetornaMensagem(0);
-                ret.Erros.Add(BemaECF2100.RetornaMensagem(2, er));
+                ret.Retorno = RetornoIF.RetornaMensagem(0);
+                ret.Erros.Add(RetornoIF.RetornaMensagem(2, er));
             }
 
             return ret;
@@ -777,7 +777,7 @@ namespace Draberix.Automacao.ECF.Bematech
 
         private static RetornoIF VerificaDiretorio(ref string diretorio)
         {
-            RetornoIF retorno = new RetornoIF() { Retorno = RetornaMensagem(-1) };
+            RetornoIF retorno = new RetornoIF() { Retorno = RetornoIF.RetornaMensagem(-1) };
 
             retorno.Retorno.Codigo = 1;
 
@@ -804,7 +804,7 @@ namespace Draberix.Automacao.ECF.Bematech
             }
             catch
             {
-                retorno.Retorno = BemaECF2100.RetornaMensagem(0);
+                retorno.Retorno = RetornoIF.RetornaMensagem(0);
                 retorno.Erros.Add(RetornoIF.RetornaMensagem(323));
             }
 
@@ -833,11 +833,11 @@ namespace Draberix.Automacao.ECF.Bematech
             {
                 // The outcome is carried only in the Retorno message code: 263 when all files are
                 // present, 247 otherwise. No entry is added to Erros.
-                retorno.Retorno = BemaECF2100.RetornaMensagem(263);
+                retorno.Retorno = RetornoIF.RetornaMensagem(263);
             }
             else
             {
-                retorno.Retorno = BemaECF2100.RetornaMensagem(247);
+                retorno.Retorno = RetornoIF.RetornaMensagem(247);
             }
 
             return retorno;
