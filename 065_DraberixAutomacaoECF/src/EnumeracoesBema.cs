@@ -11,7 +11,8 @@ namespace Draberix.Automacao.ECF
         PARCIAL = Parcial,
         COMPLETO = Total,
         cPapel = Parcial,
-        TOTAL = Total
+        TOTAL = Total,
+        CORTE_TOTAL = Total
     }
 
     public enum CONTADOR_IF
@@ -98,7 +99,8 @@ namespace Draberix.Automacao.ECF
         DescontoPercent = DESCPERC,
         DescontoPercentual = DESCPERC,
         DESCONTO = DESCVLR,
-        ND = DESCVLR
+        ND = DESCVLR,
+        AcresimoPercentual = ACRESCPERC
     }
 
     [Serializable]

@@ -23,6 +23,14 @@ namespace Draberix.Automacao.ECF
         /// </summary>
         public MensagemIF Aviso { get; set; }
 
+        /// <summary>Code names some drivers use for this table.</summary>
+        public const int STATUS_ECF_SEM_RETORNO_ECF = -1;
+        public const int ERRO = 0;
+        public const int SUCESSO = 1;
+        public const int TryCatchMsg = 2;
+        public const int SUCESSO_ECF_SEM_CCD_PENDENTE = 124;
+        public const int ERRO_ECF_SEM_CCD_PARA_SEGUNDA_VIA = 597;
+
         public RetornoIF()
         {
             // -1 matches no case, so a new result starts with "Retorno não identificado." and

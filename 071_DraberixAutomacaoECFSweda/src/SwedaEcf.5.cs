@@ -29,7 +29,7 @@ namespace Draberix.Automacao.ECF.Sweda
                     EstruturaPastas(true, "Sweda");
 
                     //desmembra os caracteres de desconto e acréscimo
-                    String[] simDescAcres = this.RetornaSimboloDescAcres(iad);
+                    String[] simDescAcres = RetornaSimboloDescAcres(iad);
 
                     string sVlrDescAcres;
                     // The two symbols are joined into the same two-character form used by the "A$"
@@ -573,7 +573,7 @@ namespace Draberix.Automacao.ECF.Sweda
                         }
                         else
                         {
-                            string[] simDescAcres = this.RetornaSimboloDescAcres(iad);
+                            string[] simDescAcres = RetornaSimboloDescAcres(iad);
 
                             string sVlrAcresDesc;
                             ret = this.ValidaDescAcres(vlrAcresDesc, simDescAcres[0] + simDescAcres[1], out sVlrAcresDesc);
