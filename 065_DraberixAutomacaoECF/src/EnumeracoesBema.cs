@@ -12,7 +12,9 @@ namespace Draberix.Automacao.ECF
         COMPLETO = Total,
         cPapel = Parcial,
         TOTAL = Total,
-        CORTE_TOTAL = Total
+        CORTE_TOTAL = Total,
+        CorteTotal = Total,
+        CorteParcial = Parcial
     }
 
     public enum CONTADOR_IF
@@ -100,7 +102,12 @@ namespace Draberix.Automacao.ECF
         DescontoPercentual = DESCPERC,
         DESCONTO = DESCVLR,
         ND = DESCVLR,
-        AcresimoPercentual = ACRESCPERC
+        AcresimoPercentual = ACRESCPERC,
+        NENHUM = DESCVLR,
+        ItemRegistroValAcrescido = ACRESCVLR,
+        ItemRegistroPercentAcrescido = ACRESCPERC,
+        ItemRegistroValDescontado = DESCVLR,
+        ItemRegistroPercentDescontado = DESCPERC
     }
 
     [Serializable]

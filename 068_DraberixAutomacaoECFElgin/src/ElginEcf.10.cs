@@ -38,8 +38,8 @@ namespace Draberix.Automacao.ECF.Elgin
 
                 if (total.Equals("0,0000"))
                 {
-                    retorno.Retorno = RetornoIF.RetornaMensagem(MensagemIF.Codigo.HouveFalhaNaExecucaoDoComando);
-                    retorno.Erros.Add(RetornoIF.RetornaMensagem(MensagemIF.Codigo.TotalZerado));
+                    retorno.Retorno = RetornoIF.RetornaMensagem(CodigoMensagemIF.HouveFalhaNaExecucaoDoComando);
+                    retorno.Erros.Add(RetornoIF.RetornaMensagem(CodigoMensagemIF.TotalZerado));
                 }
                 // Se o acrescimo e o desconto sao zero ou iguais entao nao ha
                 // acrescimo nem desconto a ser aplicado no cupom
@@ -87,8 +87,8 @@ namespace Draberix.Automacao.ECF.Elgin
                     // greater. A gross total of 10,00 with a net discount of 10,00 is rejected.
                     if (totalBruto.ToDecimal() <= vlrAcres || totalBruto.ToDecimal() <= vlrDesc)
                     {
-                        retorno.Erros.Add(RetornoIF.RetornaMensagem(MensagemIF.Codigo.AcrescimoOuDescontoEhMaiorOuIgualAoTotalDocumento));
-                        retorno.Retorno = RetornoIF.RetornaMensagem(MensagemIF.Codigo.HouveFalhaNaExecucaoDoComando);
+                        retorno.Erros.Add(RetornoIF.RetornaMensagem(CodigoMensagemIF.AcrescimoOuDescontoEhMaiorOuIgualAoTotalDocumento));
+                        retorno.Retorno = RetornoIF.RetornaMensagem(CodigoMensagemIF.HouveFalhaNaExecucaoDoComando);
                     }
                     else if (vlrAcres != 0)
                     {
@@ -116,10 +116,10 @@ namespace Draberix.Automacao.ECF.Elgin
                                 // empty non-linked station, the status result replaces the driver
                                 // result. If it does report an empty station, the driver error is
                                 // kept.
-                                if (!retorno.Erros.Exists(e => e.Codigo == (int)MensagemIF.Codigo.MovimentoCupomNaoIniciado))
+                                if (!retorno.Erros.Exists(e => e.Codigo == (int)CodigoMensagemIF.MovimentoCupomNaoIniciado))
                                 {
                                     RetornoIF retornoAux = RetornaStatus(27);
-                                    if (retornoAux.Retorno.Codigo != (int)MensagemIF.Codigo.ImpressoraNaoPossuiPapelNaEstacaoDeComprovanteNaoFiscalNaoVinculado)
+                                    if (retornoAux.Retorno.Codigo != (int)CodigoMensagemIF.ImpressoraNaoPossuiPapelNaEstacaoDeComprovanteNaoFiscalNaoVinculado)
                                     {
                                         retorno = ConverteRetornoStatusEmRetornoPadrao(retornoAux);
                                     }
@@ -131,8 +131,8 @@ namespace Draberix.Automacao.ECF.Elgin
             }
             catch (Exception exc)
             {
-                retorno.Retorno = RetornoIF.RetornaMensagem(MensagemIF.Codigo.HouveFalhaNaExecucaoDoComando);
-                retorno.Erros.Add(RetornoIF.RetornaMensagem(MensagemIF.Codigo.ExcecaoNaoEsperada, exc));
+                retorno.Retorno = RetornoIF.RetornaMensagem(CodigoMensagemIF.HouveFalhaNaExecucaoDoComando);
+                retorno.Erros.Add(RetornoIF.RetornaMensagem(CodigoMensagemIF.ExcecaoNaoEsperada, exc));
             }
 
             // Only the first driver error is translated here. It is removed and the replacement is
@@ -143,12 +143,12 @@ namespace Draberix.Automacao.ECF.Elgin
                 if (retorno.Erros[0].Codigo == 400)
                 {
                     retorno.Erros.RemoveRange(0, 1);
-                    retorno.Erros.Add(RetornoIF.RetornaMensagem(MensagemIF.Codigo.FormaPagamentoNaoIniciada)); //erro 443
+                    retorno.Erros.Add(RetornoIF.RetornaMensagem(CodigoMensagemIF.FormaPagamentoNaoIniciada)); //erro 443
                 }
                 else if(retorno.Erros[0].Codigo == 156)
                 {
                     retorno.Erros.RemoveRange(0, 1);
-                    retorno.Erros.Add(RetornoIF.RetornaMensagem(MensagemIF.Codigo.AcrescimoOuDescontoNaoInformado));
+                    retorno.Erros.Add(RetornoIF.RetornaMensagem(CodigoMensagemIF.AcrescimoOuDescontoNaoInformado));
                 }
             }
 
@@ -195,8 +195,8 @@ namespace Draberix.Automacao.ECF.Elgin
 
                         if (temItem.Equals("0"))
                         {
-                            retorno.Retorno = RetornoIF.RetornaMensagem(MensagemIF.Codigo.HouveFalhaNaExecucaoDoComando);
-                            retorno.Erros.Add(RetornoIF.RetornaMensagem(MensagemIF.Codigo.CupomNaoIniciado));
+                            retorno.Retorno = RetornoIF.RetornaMensagem(CodigoMensagemIF.HouveFalhaNaExecucaoDoComando);
+                            retorno.Erros.Add(RetornoIF.RetornaMensagem(CodigoMensagemIF.CupomNaoIniciado));
                         }
                         else
                         {
@@ -217,10 +217,10 @@ namespace Draberix.Automacao.ECF.Elgin
                             TrataRetorno(acao, out retorno);
                             if (retorno.Erros.Count > 0)
                             {
-                                if (!retorno.Erros.Exists(e => e.Codigo == (int)MensagemIF.Codigo.MovimentoCupomNaoIniciado))
+                                if (!retorno.Erros.Exists(e => e.Codigo == (int)CodigoMensagemIF.MovimentoCupomNaoIniciado))
                                 {
                                     RetornoIF retornoAux = RetornaStatus(27);
-                                    if (retornoAux.Retorno.Codigo != (int)MensagemIF.Codigo.ImpressoraNaoPossuiPapelNaEstacaoDeComprovanteNaoFiscalNaoVinculado)
+                                    if (retornoAux.Retorno.Codigo != (int)CodigoMensagemIF.ImpressoraNaoPossuiPapelNaEstacaoDeComprovanteNaoFiscalNaoVinculado)
                                     {
                                         retorno = ConverteRetornoStatusEmRetornoPadrao(retornoAux);
                                     }
@@ -237,20 +237,20 @@ namespace Draberix.Automacao.ECF.Elgin
                     if (retorno.Erros[0].Codigo == 443)
                     {
                         retorno.Erros.RemoveRange(0, 1);
-                        retorno.Erros.Add(RetornoIF.RetornaMensagem(MensagemIF.Codigo.TotalizarCupomNaoFiscal)); //erro 446
+                        retorno.Erros.Add(RetornoIF.RetornaMensagem(CodigoMensagemIF.TotalizarCupomNaoFiscal)); //erro 446
                     }
                     else if (retorno.Erros[0].Codigo == 134)
                     {
                         retorno.Erros.RemoveRange(0, 1);
-                        retorno.Erros.Add(RetornoIF.RetornaMensagem(MensagemIF.Codigo.TotalZerado));
+                        retorno.Erros.Add(RetornoIF.RetornaMensagem(CodigoMensagemIF.TotalZerado));
                     }
                 }
 
             }
             catch (Exception exc)
             {
-                retorno.Retorno = RetornoIF.RetornaMensagem(MensagemIF.Codigo.HouveFalhaNaExecucaoDoComando);
-                retorno.Erros.Add(RetornoIF.RetornaMensagem(MensagemIF.Codigo.ExcecaoNaoEsperada, exc));
+                retorno.Retorno = RetornoIF.RetornaMensagem(CodigoMensagemIF.HouveFalhaNaExecucaoDoComando);
+                retorno.Erros.Add(RetornoIF.RetornaMensagem(CodigoMensagemIF.ExcecaoNaoEsperada, exc));
             }
             // This runs after the catch. Code 400 is mapped to FormaPagamentoNaoIniciada and the
             // result is forced to a failure.
@@ -259,8 +259,8 @@ namespace Draberix.Automacao.ECF.Elgin
                 if (retorno.Erros[0].Codigo == 400)
                 {
                     retorno.Erros.RemoveRange(0, 1); 
-                    retorno.Retorno = RetornoIF.RetornaMensagem(MensagemIF.Codigo.HouveFalhaNaExecucaoDoComando);
-                    retorno.Erros.Add(RetornoIF.RetornaMensagem(MensagemIF.Codigo.FormaPagamentoNaoIniciada)); //erro 443
+                    retorno.Retorno = RetornoIF.RetornaMensagem(CodigoMensagemIF.HouveFalhaNaExecucaoDoComando);
+                    retorno.Erros.Add(RetornoIF.RetornaMensagem(CodigoMensagemIF.FormaPagamentoNaoIniciada)); //erro 443
                 }
             }
 
@@ -317,8 +317,8 @@ namespace Draberix.Automacao.ECF.Elgin
                 // Closing is refused when either the gross or the net total reads as zero.
                 if (totalBruto.Equals("0,0000") || total.Equals("0,0000"))
                 {
-                    retorno.Retorno = RetornoIF.RetornaMensagem(MensagemIF.Codigo.HouveFalhaNaExecucaoDoComando);
-                    retorno.Erros.Add(RetornoIF.RetornaMensagem(MensagemIF.Codigo.TotalZerado));
+                    retorno.Retorno = RetornoIF.RetornaMensagem(CodigoMensagemIF.HouveFalhaNaExecucaoDoComando);
+                    retorno.Erros.Add(RetornoIF.RetornaMensagem(CodigoMensagemIF.TotalZerado));
                 }
                 else
                 {
@@ -343,10 +343,10 @@ namespace Draberix.Automacao.ECF.Elgin
                     TrataRetorno(acao, out retorno);
                     if (retorno.Erros.Count > 0)
                     {
-                        if (!retorno.Erros.Exists(e => e.Codigo == (int)MensagemIF.Codigo.MovimentoCupomNaoIniciado))
+                        if (!retorno.Erros.Exists(e => e.Codigo == (int)CodigoMensagemIF.MovimentoCupomNaoIniciado))
                         {
                             RetornoIF retornoAux = RetornaStatus(27);
-                            if (retornoAux.Retorno.Codigo != (int)MensagemIF.Codigo.ImpressoraNaoPossuiPapelNaEstacaoDeComprovanteNaoFiscalNaoVinculado)
+                            if (retornoAux.Retorno.Codigo != (int)CodigoMensagemIF.ImpressoraNaoPossuiPapelNaEstacaoDeComprovanteNaoFiscalNaoVinculado)
                             {
                                 retorno = ConverteRetornoStatusEmRetornoPadrao(retornoAux);
                             }
@@ -356,8 +356,8 @@ namespace Draberix.Automacao.ECF.Elgin
             }
             catch (Exception exc)
             {
-                retorno.Retorno = RetornoIF.RetornaMensagem(MensagemIF.Codigo.HouveFalhaNaExecucaoDoComando);
-                retorno.Erros.Add(RetornoIF.RetornaMensagem(MensagemIF.Codigo.ExcecaoNaoEsperada, exc));
+                retorno.Retorno = RetornoIF.RetornaMensagem(CodigoMensagemIF.HouveFalhaNaExecucaoDoComando);
+                retorno.Erros.Add(RetornoIF.RetornaMensagem(CodigoMensagemIF.ExcecaoNaoEsperada, exc));
             }
 
             EstruturaPastas(false, "Elgin");
@@ -390,10 +390,10 @@ namespace Draberix.Automacao.ECF.Elgin
                 TrataRetorno(acao, out retorno);
                 if (retorno.Erros.Count > 0)
                 {
-                    if (!retorno.Erros.Exists(e => e.Codigo == (int)MensagemIF.Codigo.MovimentoCupomNaoIniciado))
+                    if (!retorno.Erros.Exists(e => e.Codigo == (int)CodigoMensagemIF.MovimentoCupomNaoIniciado))
                     {
                         RetornoIF retornoAux = RetornaStatus(27);
-                        if (retornoAux.Retorno.Codigo != (int)MensagemIF.Codigo.ImpressoraNaoPossuiPapelNaEstacaoDeComprovanteNaoFiscalNaoVinculado)
+                        if (retornoAux.Retorno.Codigo != (int)CodigoMensagemIF.ImpressoraNaoPossuiPapelNaEstacaoDeComprovanteNaoFiscalNaoVinculado)
                         {
                             retorno = ConverteRetornoStatusEmRetornoPadrao(retornoAux);
                         }
@@ -405,14 +405,14 @@ namespace Draberix.Automacao.ECF.Elgin
                     if (retorno.Erros[0].Codigo == 166)
                     {
                         retorno.Erros.RemoveRange(0, 1);
-                        retorno.Erros.Add(RetornoIF.RetornaMensagem(MensagemIF.Codigo.SemComprovanteNaoFiscal));
+                        retorno.Erros.Add(RetornoIF.RetornaMensagem(CodigoMensagemIF.SemComprovanteNaoFiscal));
                     }
                 }
             }
             catch (Exception exc)
             {
-                retorno.Retorno = RetornoIF.RetornaMensagem(MensagemIF.Codigo.HouveFalhaNaExecucaoDoComando);
-                retorno.Erros.Add(RetornoIF.RetornaMensagem(MensagemIF.Codigo.ExcecaoNaoEsperada, exc));
+                retorno.Retorno = RetornoIF.RetornaMensagem(CodigoMensagemIF.HouveFalhaNaExecucaoDoComando);
+                retorno.Erros.Add(RetornoIF.RetornaMensagem(CodigoMensagemIF.ExcecaoNaoEsperada, exc));
             }
 
             EstruturaPastas(false, "Elgin");
@@ -457,12 +457,12 @@ namespace Draberix.Automacao.ECF.Elgin
                             TrataRetorno(acao, out retorno);
                             if (retorno.Erros.Count > 0)
                             {
-                                if (!retorno.Erros.Exists(e => e.Codigo == (int)MensagemIF.Codigo.MovimentoCupomNaoIniciado))
+                                if (!retorno.Erros.Exists(e => e.Codigo == (int)CodigoMensagemIF.MovimentoCupomNaoIniciado))
                                 {
                                     // This uses status 30 and compares it with the linked-station
                                     // paper code. The non-linked methods use status 27 instead.
                                     RetornoIF retornoAux = RetornaStatus(30);
-                                    if (retornoAux.Retorno.Codigo != (int)MensagemIF.Codigo.ImpressoraNaoPossuiPapelNaEstacaoDeComprovanteNaoFiscalVinculado)
+                                    if (retornoAux.Retorno.Codigo != (int)CodigoMensagemIF.ImpressoraNaoPossuiPapelNaEstacaoDeComprovanteNaoFiscalVinculado)
                                     {
                                         retorno = ConverteRetornoStatusEmRetornoPadrao(retornoAux);
                                     }
@@ -474,8 +474,8 @@ namespace Draberix.Automacao.ECF.Elgin
             }
             catch (Exception exc)
             {
-                retorno.Retorno = RetornoIF.RetornaMensagem(MensagemIF.Codigo.HouveFalhaNaExecucaoDoComando);
-                retorno.Erros.Add(RetornoIF.RetornaMensagem(MensagemIF.Codigo.ExcecaoNaoEsperada, exc));
+                retorno.Retorno = RetornoIF.RetornaMensagem(CodigoMensagemIF.HouveFalhaNaExecucaoDoComando);
+                retorno.Erros.Add(RetornoIF.RetornaMensagem(CodigoMensagemIF.ExcecaoNaoEsperada, exc));
             }
 
             EstruturaPastas(false, "Elgin");
@@ -531,10 +531,10 @@ namespace Draberix.Automacao.ECF.Elgin
                     // The status check after a failure only happens in the split-text branch.
                     if (retorno.Erros.Count > 0)
                     {
-                        if (!retorno.Erros.Exists(e => e.Codigo == (int)MensagemIF.Codigo.MovimentoCupomNaoIniciado))
+                        if (!retorno.Erros.Exists(e => e.Codigo == (int)CodigoMensagemIF.MovimentoCupomNaoIniciado))
                         {
                             RetornoIF retornoAux = RetornaStatus(27);
-                            if (retornoAux.Retorno.Codigo != (int)MensagemIF.Codigo.ImpressoraNaoPossuiPapelNaEstacaoDeComprovanteNaoFiscalNaoVinculado)
+                            if (retornoAux.Retorno.Codigo != (int)CodigoMensagemIF.ImpressoraNaoPossuiPapelNaEstacaoDeComprovanteNaoFiscalNaoVinculado)
                             {
                                 retorno = ConverteRetornoStatusEmRetornoPadrao(retornoAux);
                             }
@@ -550,8 +550,8 @@ namespace Draberix.Automacao.ECF.Elgin
             }
             catch (Exception exc)
             {
-                retorno.Retorno = RetornoIF.RetornaMensagem(MensagemIF.Codigo.HouveFalhaNaExecucaoDoComando);
-                retorno.Erros.Add(RetornoIF.RetornaMensagem(MensagemIF.Codigo.ExcecaoNaoEsperada, exc));
+                retorno.Retorno = RetornoIF.RetornaMensagem(CodigoMensagemIF.HouveFalhaNaExecucaoDoComando);
+                retorno.Erros.Add(RetornoIF.RetornaMensagem(CodigoMensagemIF.ExcecaoNaoEsperada, exc));
             }
 
             EstruturaPastas(false, "Elgin");
@@ -579,10 +579,10 @@ namespace Draberix.Automacao.ECF.Elgin
                 TrataRetorno(acao, out retorno);
                 if (retorno.Erros.Count > 0)
                 {
-                    if (!retorno.Erros.Exists(e => e.Codigo == (int)MensagemIF.Codigo.MovimentoCupomNaoIniciado))
+                    if (!retorno.Erros.Exists(e => e.Codigo == (int)CodigoMensagemIF.MovimentoCupomNaoIniciado))
                     {
                         RetornoIF retornoAux = RetornaStatus(27);
-                        if (retornoAux.Retorno.Codigo != (int)MensagemIF.Codigo.ImpressoraNaoPossuiPapelNaEstacaoDeComprovanteNaoFiscalNaoVinculado)
+                        if (retornoAux.Retorno.Codigo != (int)CodigoMensagemIF.ImpressoraNaoPossuiPapelNaEstacaoDeComprovanteNaoFiscalNaoVinculado)
                         {
                             retorno = ConverteRetornoStatusEmRetornoPadrao(retornoAux);
                         }
@@ -591,8 +591,8 @@ namespace Draberix.Automacao.ECF.Elgin
             }
             catch (Exception exc)
             {
-                retorno.Retorno = RetornoIF.RetornaMensagem(MensagemIF.Codigo.HouveFalhaNaExecucaoDoComando);
-                retorno.Erros.Add(RetornoIF.RetornaMensagem(MensagemIF.Codigo.ExcecaoNaoEsperada, exc));
+                retorno.Retorno = RetornoIF.RetornaMensagem(CodigoMensagemIF.HouveFalhaNaExecucaoDoComando);
+                retorno.Erros.Add(RetornoIF.RetornaMensagem(CodigoMensagemIF.ExcecaoNaoEsperada, exc));
             }
 
             EstruturaPastas(false, "Elgin");
@@ -629,7 +629,7 @@ namespace Draberix.Automacao.ECF.Elgin
                 retorno = RetornaTipoUltimoDocumentoECF();
                 // When the last document is reported as UltimoComprovantePDVNaoEECFECF, nothing
                 // else runs and that result is returned as is.
-                if (retorno.Retorno.Codigo != (int)MensagemIF.Codigo.UltimoComprovantePDVNaoEECFECF)
+                if (retorno.Retorno.Codigo != (int)CodigoMensagemIF.UltimoComprovantePDVNaoEECFECF)
                 {
                     // A non-zero COO reverses through the EstornaCreditoDebito reading. The linked
                     // receipt is closed only when the driver returns 1. Otherwise the result stays
@@ -682,10 +682,10 @@ namespace Draberix.Automacao.ECF.Elgin
                     }
                     if (retorno.Erros.Count > 0)
                     {
-                        if (!retorno.Erros.Exists(e => e.Codigo == (int)MensagemIF.Codigo.MovimentoCupomNaoIniciado))
+                        if (!retorno.Erros.Exists(e => e.Codigo == (int)CodigoMensagemIF.MovimentoCupomNaoIniciado))
                         {
                             RetornoIF retornoAux = RetornaStatus(27);
-                            if (retornoAux.Retorno.Codigo != (int)MensagemIF.Codigo.ImpressoraNaoPossuiPapelNaEstacaoDeComprovanteNaoFiscalNaoVinculado)
+                            if (retornoAux.Retorno.Codigo != (int)CodigoMensagemIF.ImpressoraNaoPossuiPapelNaEstacaoDeComprovanteNaoFiscalNaoVinculado)
                             {
                                 retorno = ConverteRetornoStatusEmRetornoPadrao(retornoAux);
                             }
@@ -698,15 +698,15 @@ namespace Draberix.Automacao.ECF.Elgin
                         if (retorno.Erros[0].Codigo == 261)
                         {
                             retorno.Erros.RemoveRange(0, 1);
-                            retorno.Erros.Add(RetornoIF.RetornaMensagem(MensagemIF.Codigo.NaoEhPossivelConsultarDocCupomNaoFiscal));
+                            retorno.Erros.Add(RetornoIF.RetornaMensagem(CodigoMensagemIF.NaoEhPossivelConsultarDocCupomNaoFiscal));
                         }
                     }
                 }
             }
             catch (Exception exc)
             {
-                retorno.Retorno = RetornoIF.RetornaMensagem(MensagemIF.Codigo.HouveFalhaNaExecucaoDoComando);
-                retorno.Erros.Add(RetornoIF.RetornaMensagem(MensagemIF.Codigo.ExcecaoNaoEsperada,exc));
+                retorno.Retorno = RetornoIF.RetornaMensagem(CodigoMensagemIF.HouveFalhaNaExecucaoDoComando);
+                retorno.Erros.Add(RetornoIF.RetornaMensagem(CodigoMensagemIF.ExcecaoNaoEsperada,exc));
             }
 
             EstruturaPastas(false, "Elgin");
@@ -748,12 +748,12 @@ namespace Draberix.Automacao.ECF.Elgin
                 TrataRetorno(acao, out retorno);
                 if (retorno.Erros.Count > 0)
                 {
-                    if (!retorno.Erros.Exists(e => e.Codigo == (int)MensagemIF.Codigo.MovimentoCupomNaoIniciado))
+                    if (!retorno.Erros.Exists(e => e.Codigo == (int)CodigoMensagemIF.MovimentoCupomNaoIniciado))
                     {
                         // A second copy checks status 29 against the managerial-report station.
                         // This differs from the non-fiscal station used elsewhere.
                         RetornoIF retornoAux = RetornaStatus(29);
-                        if (retornoAux.Retorno.Codigo != (int)MensagemIF.Codigo.ImpressoraNaoPossuiPapelEstacaoDeRelatorioGerencial)
+                        if (retornoAux.Retorno.Codigo != (int)CodigoMensagemIF.ImpressoraNaoPossuiPapelEstacaoDeRelatorioGerencial)
                         {
                             retorno = ConverteRetornoStatusEmRetornoPadrao(retornoAux);
                         }
@@ -762,8 +762,8 @@ namespace Draberix.Automacao.ECF.Elgin
             }
             catch (Exception exc)
             {
-                retorno.Retorno = RetornoIF.RetornaMensagem(MensagemIF.Codigo.HouveFalhaNaExecucaoDoComando);
-                retorno.Erros.Add(RetornoIF.RetornaMensagem(MensagemIF.Codigo.ExcecaoNaoEsperada, exc));
+                retorno.Retorno = RetornoIF.RetornaMensagem(CodigoMensagemIF.HouveFalhaNaExecucaoDoComando);
+                retorno.Erros.Add(RetornoIF.RetornaMensagem(CodigoMensagemIF.ExcecaoNaoEsperada, exc));
             }
             if (retorno.Retorno.Codigo == 0)
             {
@@ -771,7 +771,7 @@ namespace Draberix.Automacao.ECF.Elgin
                 if (retorno.Erros[0].Codigo == 443)
                 {
                     retorno.Erros.RemoveRange(0, 1);
-                    retorno.Erros.Add(RetornoIF.RetornaMensagem(MensagemIF.Codigo.SegundaViaCupomNaoFiscal));
+                    retorno.Erros.Add(RetornoIF.RetornaMensagem(CodigoMensagemIF.SegundaViaCupomNaoFiscal));
                 }
             }
 
@@ -801,8 +801,8 @@ namespace Draberix.Automacao.ECF.Elgin
             }
             catch (Exception exc)
             {
-                retorno.Retorno = RetornoIF.RetornaMensagem(MensagemIF.Codigo.HouveFalhaNaExecucaoDoComando);
-                retorno.Erros.Add(RetornoIF.RetornaMensagem(MensagemIF.Codigo.ExcecaoNaoEsperada, exc));
+                retorno.Retorno = RetornoIF.RetornaMensagem(CodigoMensagemIF.HouveFalhaNaExecucaoDoComando);
+                retorno.Erros.Add(RetornoIF.RetornaMensagem(CodigoMensagemIF.ExcecaoNaoEsperada, exc));
             } 
                     
             return retorno;
@@ -832,8 +832,8 @@ namespace Draberix.Automacao.ECF.Elgin
             }
             catch (Exception exc)
             {
-                retorno.Retorno = RetornoIF.RetornaMensagem(MensagemIF.Codigo.HouveFalhaNaExecucaoDoComando);
-                retorno.Erros.Add(RetornoIF.RetornaMensagem(MensagemIF.Codigo.ExcecaoNaoEsperada, exc));
+                retorno.Retorno = RetornoIF.RetornaMensagem(CodigoMensagemIF.HouveFalhaNaExecucaoDoComando);
+                retorno.Erros.Add(RetornoIF.RetornaMensagem(CodigoMensagemIF.ExcecaoNaoEsperada, exc));
             } 
                     
             return retorno;
@@ -875,8 +875,8 @@ namespace Draberix.Automacao.ECF.Elgin
             }
             catch (Exception exc)
             {
-                retorno.Retorno = RetornoIF.RetornaMensagem(MensagemIF.Codigo.HouveFalhaNaExecucaoDoComando);
-                retorno.Erros.Add(RetornoIF.RetornaMensagem(MensagemIF.Codigo.ExcecaoNaoEsperada, exc));
+                retorno.Retorno = RetornoIF.RetornaMensagem(CodigoMensagemIF.HouveFalhaNaExecucaoDoComando);
+                retorno.Erros.Add(RetornoIF.RetornaMensagem(CodigoMensagemIF.ExcecaoNaoEsperada, exc));
                 return retorno;
             }
         }
@@ -984,17 +984,17 @@ namespace Draberix.Automacao.ECF.Elgin
                     // paper, status 33 is tried instead.
                     if (retorno.Erros.Count > 0)
                     {
-                        if (!retorno.Erros.Exists(e => e.Codigo == (int)MensagemIF.Codigo.MovimentoCupomNaoIniciado))
+                        if (!retorno.Erros.Exists(e => e.Codigo == (int)CodigoMensagemIF.MovimentoCupomNaoIniciado))
                         {
                             RetornoIF retornoAux = RetornaStatus(29);
-                            if (retornoAux.Retorno.Codigo != (int)MensagemIF.Codigo.ImpressoraNaoPossuiPapelEstacaoDeRelatorioGerencial)
+                            if (retornoAux.Retorno.Codigo != (int)CodigoMensagemIF.ImpressoraNaoPossuiPapelEstacaoDeRelatorioGerencial)
                             {
                                 retorno = ConverteRetornoStatusEmRetornoPadrao(retornoAux);
                             }
                             else
                             {
                                 retornoAux = RetornaStatus(33);
-                                if(retornoAux.Retorno.Codigo != (int)MensagemIF.Codigo.ImpressoraNaoPossuiPapelNasEstacoesDeRelatorioEComprovanteNaoFiscalNaoVinculado)
+                                if(retornoAux.Retorno.Codigo != (int)CodigoMensagemIF.ImpressoraNaoPossuiPapelNasEstacoesDeRelatorioEComprovanteNaoFiscalNaoVinculado)
                                 {
                                     retorno = ConverteRetornoStatusEmRetornoPadrao(retornoAux);
                                 }
@@ -1007,7 +1007,7 @@ namespace Draberix.Automacao.ECF.Elgin
                         if (retorno.Erros[0].Codigo == -1)
                         {
                             retorno.Erros.RemoveRange(0, 1);
-                            retorno.Erros.Add(RetornoIF.RetornaMensagem(MensagemIF.Codigo.ArquivoNaoGerado));
+                            retorno.Erros.Add(RetornoIF.RetornaMensagem(CodigoMensagemIF.ArquivoNaoGerado));
                         }
                     }
                 }
@@ -1015,14 +1015,14 @@ namespace Draberix.Automacao.ECF.Elgin
                 {
                     // A start date after the end date is rejected before the INI file or any
                     // output is touched.
-                    retorno.Retorno = RetornoIF.RetornaMensagem(MensagemIF.Codigo.HouveFalhaNaExecucaoDoComando);
-                    retorno.Erros.Add(RetornoIF.RetornaMensagem(MensagemIF.Codigo.DataIncialMaiorQueFINAL));
+                    retorno.Retorno = RetornoIF.RetornaMensagem(CodigoMensagemIF.HouveFalhaNaExecucaoDoComando);
+                    retorno.Erros.Add(RetornoIF.RetornaMensagem(CodigoMensagemIF.DataIncialMaiorQueFINAL));
                 }
             }
             catch (Exception exc)
             {
-                retorno.Retorno = RetornoIF.RetornaMensagem(MensagemIF.Codigo.HouveFalhaNaExecucaoDoComando);
-                retorno.Erros.Add(RetornoIF.RetornaMensagem(MensagemIF.Codigo.ExcecaoNaoEsperada, exc));
+                retorno.Retorno = RetornoIF.RetornaMensagem(CodigoMensagemIF.HouveFalhaNaExecucaoDoComando);
+                retorno.Erros.Add(RetornoIF.RetornaMensagem(CodigoMensagemIF.ExcecaoNaoEsperada, exc));
             }
 
             EstruturaPastas(false, "Elgin");
@@ -1044,8 +1044,8 @@ namespace Draberix.Automacao.ECF.Elgin
             }
             catch (Exception exc)
             {
-                retorno.Retorno = RetornoIF.RetornaMensagem(MensagemIF.Codigo.HouveFalhaNaExecucaoDoComando);
-                retorno.Erros.Add(RetornoIF.RetornaMensagem(MensagemIF.Codigo.ExcecaoNaoEsperada, exc));
+                retorno.Retorno = RetornoIF.RetornaMensagem(CodigoMensagemIF.HouveFalhaNaExecucaoDoComando);
+                retorno.Erros.Add(RetornoIF.RetornaMensagem(CodigoMensagemIF.ExcecaoNaoEsperada, exc));
             }
 
             EstruturaPastas(false, "Elgin");

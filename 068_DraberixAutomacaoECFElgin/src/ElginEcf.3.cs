@@ -23,7 +23,7 @@ namespace Draberix.Automacao.ECF.Elgin
 
             aliq = aliq.AsString();
 
-            RoundingRule roundingRule = RoundingRule.None;
+            RoundingRule roundingRule = RoundingRule.Truncate;
 
             switch (aliq)
             {

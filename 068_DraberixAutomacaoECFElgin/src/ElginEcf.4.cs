@@ -1,7 +1,6 @@
 using System;
 using System.Text;
 using System.Collections.Generic;
-using Draberix.Automacao.ECF.Common;
 using Draberix.Automacao.ECF.Elgin.Drivers;
 
 namespace Draberix.Automacao.ECF.Elgin
@@ -12,7 +11,6 @@ namespace Draberix.Automacao.ECF.Elgin
     /// </summary>
     public partial class ElginEcf : ECF, IECF
     {
-        public AliquotasIF aliquotas;
 
         #region Metodos base para tratamento de eventos e retornos de ERRO, AVISO e MÉTODOS EXECUTIVOS
 

@@ -20,7 +20,7 @@ namespace Draberix.Automacao.ECF.Elgin
         /// • Método heredado.
         /// • Permite capturar os dados dos totalizadores fiscais acumulados entre as RZs.
         /// </summary>
-        public override Draberix.Automacao.ECF.RetornoIF LeTotalizadoresFiscaisDiaFiscal(out Draberix.Automacao.ECF.TotalizadoresFiscaisIF tfs)
+        public Draberix.Automacao.ECF.RetornoIF LeTotalizadoresFiscaisDiaFiscal(out Draberix.Automacao.ECF.TotalizadoresFiscaisIF tfs)
         {
             RetornoIF retorno = new RetornoIF();
             retorno.Retorno = RetornoIF.RetornaMensagem(-1);
@@ -150,7 +150,7 @@ namespace Draberix.Automacao.ECF.Elgin
         /// <summary>
         /// Método heredado - Permite capturar os dados dos totalizadores não fiscais acumulados entre as RZ´s
         /// </summary>
-        public override Draberix.Automacao.ECF.RetornoIF LeTotalizadoresNaoFiscaisDiaFiscal(out Draberix.Automacao.ECF.TotalizadoresNaoFiscaisIF tnfs)
+        public Draberix.Automacao.ECF.RetornoIF LeTotalizadoresNaoFiscaisDiaFiscal(out Draberix.Automacao.ECF.TotalizadoresNaoFiscaisIF tnfs)
         {
             tnfs = new TotalizadoresNaoFiscaisIF();
             RetornoIF retorno = new RetornoIF();
@@ -209,7 +209,7 @@ namespace Draberix.Automacao.ECF.Elgin
 
                     totInfoCont = totInfoCont.Insert(totInfoCont.Length, ",");
 
-                    List<TotalizadorNaoFiscalIF> cicloLista = this.MontaListaTNFS(sb_TiposTN_Txt, totInfoCont, contadorNTF.ToString(), t, bpDesconto, bpCancelamento, bpAcrescimo);
+                    List<TotalizadorNaoFiscalIF> cicloLista = MontaListaTNFS(sb_TiposTN_Txt, totInfoCont, contadorNTF.ToString(), t, bpDesconto, bpCancelamento, bpAcrescimo);
                     tnfs = ConverteListaTotalizadoresNaoFiscais(cicloLista);
                     // This second TrataRetorno reflects the non-fiscal counters call and replaces
                     // the earlier result.
@@ -237,7 +237,7 @@ namespace Draberix.Automacao.ECF.Elgin
         /// • Método heredado - Retorna os dados de contadores do DAV e Cupom Fiscal da Norma Paulista.
         /// </summary>
         /// <param name="contadores"></param>
-        public override Draberix.Automacao.ECF.RetornoIF LeContadoresDiaFiscal(out Draberix.Automacao.ECF.ContadoresIF contadores)
+        public Draberix.Automacao.ECF.RetornoIF LeContadoresDiaFiscal(out Draberix.Automacao.ECF.ContadoresIF contadores)
         {
             contadores = new ContadoresIF();
             int s = 0;
@@ -381,7 +381,7 @@ namespace Draberix.Automacao.ECF.Elgin
         /// Método Elgin - Retorna a data atual da impressora juntamente com a hora.
         /// </summary>
         /// <param name="dataHoraIF"></param>
-        public override Draberix.Automacao.ECF.RetornoIF LeDataHoraIF(out DateTime dataHoraIF)
+        public Draberix.Automacao.ECF.RetornoIF LeDataHoraIF(out DateTime dataHoraIF)
         {
             int s = 0;
             dataHoraIF = DateTime.MinValue;
@@ -432,7 +432,7 @@ namespace Draberix.Automacao.ECF.Elgin
         /// Método Elgin - Retorna a data da última redução.
         /// </summary>
         /// <param name="dataHoraRZ"></param>
-        public override Draberix.Automacao.ECF.RetornoIF LeDataHoraReducaoZ(out DateTime dataHoraRZ)
+        public Draberix.Automacao.ECF.RetornoIF LeDataHoraReducaoZ(out DateTime dataHoraRZ)
         {
             // MinValue is what the caller gets on any failure or on a blank reply.
             dataHoraRZ = DateTime.MinValue;
@@ -478,7 +478,7 @@ namespace Draberix.Automacao.ECF.Elgin
         /// Método Elgin - Retorna a data do moviemento do dia fiscal atual.
         /// </summary>
         /// <param name="dataMovimentoDia"></param>
-        public override Draberix.Automacao.ECF.RetornoIF LeDataMovimentoDiaFiscal(out DateTime dataMovimentoDia)
+        public Draberix.Automacao.ECF.RetornoIF LeDataMovimentoDiaFiscal(out DateTime dataMovimentoDia)
         {
             int s = 0;
             dataMovimentoDia = DateTime.MinValue;
@@ -523,7 +523,7 @@ namespace Draberix.Automacao.ECF.Elgin
         /// • Retorna o valor do GT inicial existente na MF representado em decimal.
         /// </summary>
         /// <param name="vlrGrandeTotal"></param>
-        public override Draberix.Automacao.ECF.RetornoIF LeValorGrandeTotal(out decimal vlrGrandeTotal)
+        public Draberix.Automacao.ECF.RetornoIF LeValorGrandeTotal(out decimal vlrGrandeTotal)
         {
             vlrGrandeTotal = 0m;
             int s = 0;
@@ -563,7 +563,7 @@ namespace Draberix.Automacao.ECF.Elgin
         /// <summary>
         /// No printer call is made; this always reports success with a fixed text.
         /// </summary>
-        public override Draberix.Automacao.ECF.RetornoIF LeVersaoDll(out String versaoDll)
+        public Draberix.Automacao.ECF.RetornoIF LeVersaoDll(out String versaoDll)
         {
             RetornoIF retorno = new RetornoIF();
             versaoDll = "Informação inexistente";

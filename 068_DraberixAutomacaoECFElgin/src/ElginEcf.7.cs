@@ -4,6 +4,8 @@ using System.Text;
 using Draberix.Framework.Core;
 using Draberix.Framework.IO;
 
+using LmfMode = Draberix.Automacao.ECF.LMF_IF;
+
 namespace Draberix.Automacao.ECF.Elgin
 {
     public partial class ElginEcf : ECF, IECF

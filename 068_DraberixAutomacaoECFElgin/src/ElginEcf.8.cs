@@ -2,7 +2,6 @@ using System;
 using System.Text;
 using Draberix.Automacao.ECF.Elgin.Drivers;
 using Draberix.Automacao.ECF.Structs;
-using Draberix.Automacao.ECF.Enumeradores;
 using Draberix.Framework.Core;
 
 namespace Draberix.Automacao.ECF.Elgin
@@ -794,7 +793,7 @@ namespace Draberix.Automacao.ECF.Elgin
                                     {
                                         acreDesc = acreDesc.Replace('A', ' ').Replace('D', ' ').Trim();
                                         string aOuD = RetornaSimboloDescAcres(indicadorAcresDesc);
-                                        retornoECF = ValidaAcresDescItem(vlrAcresDesc, vlrUnitario, qtde, acreDesc, configuracao.IatMode, (int)configuracao.NumDecVlr);
+                                        retornoECF = ValidaAcresDescItem(vlrAcresDesc, vlrUnitario, qtde, acreDesc, configuracao.Iat, (int)configuracao.NumDecVlr);
                                         if (retornoECF.Retorno.Codigo == 1)
                                         {
 
@@ -872,6 +871,26 @@ namespace Draberix.Automacao.ECF.Elgin
         /// Efetua a leitura do sub-total do cupom fiscal na ECF
         /// </summary>
         /// <param name="vlrSubTotal">Valor do sub-total do cupom fiscal em aberto</param>        
+        /// <summary>
+        /// The coupon's running total is what LeVlrSubTotalCupomFiscal reads.
+        /// </summary>
+        public RetornoIF LeVlrTotalCupomFiscal(out decimal vlrTotal)
+        {
+            return LeVlrSubTotalCupomFiscal(out vlrTotal);
+        }
+
+        /// <summary>
+        /// The vendor library gives no value of the last item sold.
+        /// </summary>
+        public RetornoIF LeVlrTotalUltimoItemCupomFiscal(out decimal vlrTotal)
+        {
+            vlrTotal = 0.00M;
+            RetornoIF retorno = new RetornoIF();
+            retorno.Retorno = RetornoIF.RetornaMensagem(0);
+            retorno.Erros.Add(RetornoIF.RetornaMensagem(54));
+            return retorno;
+        }
+
         public RetornoIF LeVlrSubTotalCupomFiscal(out decimal vlrSubTotal)
         {
             RetornoIF retornoECF = new RetornoIF();

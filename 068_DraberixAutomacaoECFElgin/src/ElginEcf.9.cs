@@ -13,7 +13,6 @@ namespace Draberix.Automacao.ECF.Elgin
         /// Read for the guillotine settings (enable flag and cut mode) and for IatMode when
         /// non-fiscal item adjustments are validated.
         /// </summary>
-        private ElginEcfConfig configuracao;
 
         /// <summary>
         /// Applies a discount or surcharge to item numItem of the open fiscal receipt. The symbol
@@ -873,7 +872,7 @@ namespace Draberix.Automacao.ECF.Elgin
                             // is checked as "%". The check is made against the item value and
                             // configuracao.IatMode.
                             acresDesc = acresDesc.Remove(0, 1);
-                            retorno = ValidaAcresDescItemNaoFiscal(vlrAcresDesc, vlrFpgto, acresDesc, configuracao.IatMode);
+                            retorno = ValidaAcresDescItemNaoFiscal(vlrAcresDesc, vlrFpgto, acresDesc, configuracao.Iat);
                             if (retorno.Retorno.Codigo == 1)
                             {
                                 // The item is registered before the adjustment is sent. If the

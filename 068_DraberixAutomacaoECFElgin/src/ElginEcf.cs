@@ -18,7 +18,6 @@ namespace Draberix.Automacao.ECF.Elgin
         /// <summary>
         /// Lista com as aliquotas ICMS e ISSQN cadastradas no ECF.
         /// </summary>
-        public static List<string> listaAliquotasIcmsIssqn;
 
         /// <summary>
         /// Propriedade de ElginEcf para guardar as configurações do ECF

@@ -7,6 +7,8 @@ using Draberix.Automacao.ECF.Elgin.Drivers;
 using Draberix.Automacao.ECF.Structs;
 using Draberix.Framework.IO;
 
+using LmfMode = Draberix.Automacao.ECF.LMF_IF;
+
 namespace Draberix.Automacao.ECF.Elgin
 {
     /// <summary>
@@ -92,6 +94,9 @@ namespace Draberix.Automacao.ECF.Elgin
 
         //Iat (Arredondamento ou Truncamento)
         public IatMode IatMode { get; set; }
+
+        /// <summary>ICFGECF name of IatMode.</summary>
+        public IAT_IF Iat { get { return (IAT_IF)IatMode; } set { IatMode = (IatMode)value; } }
 
         //Tamanho Maximo Linha
         public int TamanhoMaxLinha

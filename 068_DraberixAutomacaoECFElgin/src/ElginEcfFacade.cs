@@ -8,6 +8,8 @@ using Draberix.Automacao.ECF;
 using Draberix.Automacao.ECF.Elgin.Drivers;
 using Draberix.Automacao.ECF.Structs;
 using Draberix.Framework.IO;
+using LmfMode = Draberix.Automacao.ECF.LMF_IF;
+
 namespace Draberix.Automacao.ECF.Elgin
 {
     /// <summary>
