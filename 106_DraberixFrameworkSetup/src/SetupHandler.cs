@@ -32,7 +32,7 @@ namespace Draberix.Framework.Setup
         private SetupType _setupType = SetupType.New;
         private List<String> _protectedFiles = new List<string>();
 
-        private WindowsRegistry _reg = new WindowsRegistry(RegistryHKEYtype.HKEY_LOCAL_MACHINE);
+        private WindowsRegistry _reg = new WindowsRegistry(RegistryHKEYtype.LOCAL_MACHINE);
         public BackgroundWorker Worker { get; set; }
 
         public SetupHandler()
@@ -63,8 +63,8 @@ namespace Draberix.Framework.Setup
         public String SystemDirectory
         {
             // Path.GetPathRoot turns C:\Windows\system32 into C:\, including the trailing
-            // separator.
-            get { return Path.GetPathRoot(Environment.SystemDirectory); }
+            // separator. The added separator gives "/" where the system directory is empty (Mono).
+            get { return Path.GetPathRoot(Environment.SystemDirectory + Path.DirectorySeparatorChar); }
         }
 
         public String TempSetup
@@ -443,7 +443,7 @@ namespace Draberix.Framework.Setup
             try
             {
                 string key = @"Software\" + pack.RegistryKey;
-                Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree(key);
+                Microsoft.Win32.Registry.LocalMachine.DeleteSubKeyTree(key);
             }
             catch (Exception ex)
             {
