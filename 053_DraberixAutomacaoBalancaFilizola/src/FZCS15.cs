@@ -1,6 +1,7 @@
 using Draberix.Automacao.Balanca.Enumerados;
 
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.IO.Ports;
  
@@ -76,7 +77,7 @@ namespace Draberix.Automacao.Balanca.Filizola
 					ret = new RetornoBP();
 					var portaCom = (PortaCOM)0;
 
-					Boolean result = porta.AsString().TryConvertTo(out portaCom);
+					Boolean result = porta.AsString().TryConvertTo(ref portaCom);
 					ret = VerificaPortaCOM(portaCom);
 
 					if (ret.Retorno.Codigo == (int)InfoBP.Sucesso)
@@ -237,6 +238,16 @@ namespace Draberix.Automacao.Balanca.Filizola
 			return ret;
 		}
 
+		#endregion
+		#region ExportaTXT
+
+		/// <summary>
+		/// O arquivo de produtos Filizola (CADTXT/SETORTXT) é o mesmo do FZPCSCALEBP.
+		/// </summary>
+		public virtual RetornoBP ExportaTXT(string diretorio, List<ProdutoArquivoTxt> produtos)
+		{
+			return new FZPCSCALEBP().ExportaTXT(diretorio, produtos);
+		}
 		#endregion
 	}
 }

@@ -130,7 +130,7 @@ namespace Draberix.Automacao.Balanca.Filizola
 					ret = new RetornoBP();
 					var portaCom = (PortaCOM)0;
 
-					Boolean result = porta.AsString().TryConvertTo(out portaCom);
+					Boolean result = porta.AsString().TryConvertTo(ref portaCom);
 
                     var x = (int)portaCom;
                     EstruturaPastas(true, "Filizola");

@@ -127,7 +127,7 @@ namespace Draberix.Automacao.Balanca.Toledo
                     retorno = new RetornoBP();
                     PortaCOM pc = default(PortaCOM);
                     //Transforma a string da porta em Enum
-                    porta.AsString().TryConvertTo<PortaCOM>(out pc);
+                    porta.AsString().TryConvertTo<PortaCOM>(ref pc);
                     retorno = VerificaPortaCOM(pc);
 
                     if (retorno.Retorno.Codigo == 1)
