@@ -1,4 +1,4 @@
-using Draberix.Functions.Records;
+
 using System;
 
 namespace ZENNETOR
