@@ -428,5 +428,15 @@ namespace Draberix.Automacao.Teclado.Gertec
             }
             return AlteraVelocidadeDisp(velocidade);
         }
+
+        /// <summary>
+        /// O redirecionamento USB é do teclado Smak; no Gertec não há o que redirecionar.
+        /// </summary>
+        public RetornoTEC RedirectUsbSmak()
+        {
+            RetornoTEC ret = new RetornoTEC();
+            ret.Retorno = RetornoTEC.RetornaMensagem(1);
+            return ret;
+        }
     }
 }

@@ -379,5 +379,15 @@ namespace Draberix.Automacao.Teclado.Gertec
             // One BackSpace call through ApagaLetra, sharing its folder handling and result rules.
             return ApagaLetra(1);
         }
+
+        /// <summary>
+        /// O redirecionamento USB é do teclado Smak; no Gertec não há o que redirecionar.
+        /// </summary>
+        public RetornoTEC RedirectUsbSmak()
+        {
+            RetornoTEC ret = new RetornoTEC();
+            ret.Retorno = RetornoTEC.RetornaMensagem(1);
+            return ret;
+        }
     }
 }
