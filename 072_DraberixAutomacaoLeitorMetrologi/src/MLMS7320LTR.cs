@@ -3,7 +3,6 @@ using System.Linq;
 using System.IO.Ports;
 using Draberix.Automacao.Leitor.Classes;
 using Draberix.Framework.Core;
-using Draberix.Framework.Core.Seguranca;
 using Draberix.Automacao.Leitor.Enumerados;
 
 namespace Draberix.Automacao.Leitor.Metrologic
