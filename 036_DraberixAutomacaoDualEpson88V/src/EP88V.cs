@@ -61,7 +61,7 @@ namespace Draberix.Automacao.Dual.Epson88V
                     aux = FormataCodeBarBmp(codigo);
 
                     status = ImpressaoDireta.EnviaStringImpressora(aux).ToInt16();
-                    TrataRetorno(status, ref retorno);
+                    TrataRetorno(status, out retorno);
                 }
                 else if (codigo.Tipo == TipoCodigoBarraDual.EAN8)
                 { //EAN8
@@ -79,7 +79,7 @@ namespace Draberix.Automacao.Dual.Epson88V
                     aux = FormataCodeBarBmp(codigo);
 
                     status = ImpressaoDireta.EnviaStringImpressora(aux).ToInt16();
-                    TrataRetorno(status, ref retorno);
+                    TrataRetorno(status, out retorno);
                 }
                 else if (codigo.Tipo == TipoCodigoBarraDual.CODABARRA)
                 {
@@ -96,7 +96,7 @@ namespace Draberix.Automacao.Dual.Epson88V
                     aux = FormataCodeBarBmp(codigo);
 
                     status = ImpressaoDireta.EnviaStringImpressora(aux).ToInt16();
-                    TrataRetorno(status, ref retorno);
+                    TrataRetorno(status, out retorno);
                 }
                 else if (codigo.Tipo == TipoCodigoBarraDual.CODE39)
                 {
@@ -119,7 +119,7 @@ namespace Draberix.Automacao.Dual.Epson88V
 
                     aux = FormataCodeBarBmp(codigo);
                     status = ImpressaoDireta.EnviaStringImpressora(aux).ToInt16();
-                    TrataRetorno(status, ref retorno);
+                    TrataRetorno(status, out retorno);
                 }
                 else
                 {
@@ -142,7 +142,7 @@ namespace Draberix.Automacao.Dual.Epson88V
 
                     aux = FormataCodeBarBmp(codigo);
                     status = ImpressaoDireta.EnviaStringImpressora(aux).ToInt16();
-                    TrataRetorno(status, ref retorno);
+                    TrataRetorno(status, out retorno);
                 }
 
                 // ESC @ resets the printer after any barcode send, even a failed one. Early
@@ -188,7 +188,7 @@ namespace Draberix.Automacao.Dual.Epson88V
                 if (aux.IsNotNullOrEmpty())
                 {
                     status = ImpressaoDireta.EnviaStringImpressora(aux).ToInt16();
-                    TrataRetorno(status, ref retorno);
+                    TrataRetorno(status, out retorno);
 
                     // Reset happens only after a QR send. Its own status is ignored.
                     ImpressaoDireta.EnviaStringImpressora(Convert.ToChar(27).ToString() + Convert.ToChar(64).ToString()).ToInt16(); //Inicializa impressora
@@ -245,7 +245,7 @@ namespace Draberix.Automacao.Dual.Epson88V
                 // GS V with m = 0 requests a full cut.
                 string corta = Convert.ToChar(29).ToString() + Convert.ToChar(86).ToString() + Convert.ToChar(0).ToString();
                 status = ImpressaoDireta.EnviaStringImpressora(corta).ToInt16();
-                TrataRetorno(status, ref retorno);
+                TrataRetorno(status, out retorno);
             }
             catch (Exception e)
             {
@@ -267,7 +267,7 @@ namespace Draberix.Automacao.Dual.Epson88V
             // Unlike the other commands, this one has no try/catch, so a send exception reaches
             // the caller.
             status = ImpressaoDireta.EnviaStringImpressora(comando).ToInt16();
-            TrataRetorno(status, ref retorno);
+            TrataRetorno(status, out retorno);
             return retorno;
         }
     }

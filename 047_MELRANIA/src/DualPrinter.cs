@@ -1,4 +1,5 @@
-using MELRANIA.Enumerados;
+using Draberix.Automacao.Dual.Enumerados;
+using Draberix.Framework.Windows.Enumerates;
 using MessagingToolkit.QRCode.Codec;
 using System;
 using System.Collections;
@@ -12,9 +13,9 @@ using System.Net;
 using System.Net.NetworkInformation;
 using System.Text;
 
-namespace MELRANIA
+namespace Draberix.Automacao.Dual
 {
-    public class DualPrinter
+    public class DUAL
     {
         #region Variaveis
 
@@ -119,7 +120,7 @@ namespace MELRANIA
             string returnStr = "";
             string inPath = Directory.GetCurrentDirectory() + "\\";
             string outName = "CodeBar";
-            ImageHelper imgHelper = new ImageHelper();
+            var imgHelper = new Draberix.Framework.Windows.Helpers.Image();
 
             CodeBarFormat codeFormat;
 
@@ -240,7 +241,7 @@ namespace MELRANIA
 
             string inPath = Directory.GetCurrentDirectory() + "\\";
             string outName = "QrCode";
-            ImageHelper imgHelper = new ImageHelper();
+            var imgHelper = new Draberix.Framework.Windows.Helpers.Image();
             imgHelper.GenerateQrCodeBmpDirectory(qrCode.Texto, tipotamanho, 0, inPath, outName);
 
             returnStr = GetStringBitmap(inPath + outName + ".bmp", true);

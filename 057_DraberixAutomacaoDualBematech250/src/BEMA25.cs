@@ -303,8 +303,8 @@ namespace Draberix.Automacao.Dual.Bematech2500
                     // The remaining buffer is sent here. Only this final send's code reaches
                     // TrataRetorno; codes from earlier batch sends are overwritten.
                     callret = ImpressaoDireta.EnviaStringImpressora(parattotal).ToInt16();
-                    TrataRetorno(callret, ref ret);
-                    TrataRetorno(callret, ref ret);
+                    TrataRetorno(callret, out ret);
+                    TrataRetorno(callret, out ret);
                 }            
             }
             catch(Exception e)
@@ -341,7 +341,7 @@ namespace Draberix.Automacao.Dual.Bematech2500
                     // from DFormataTexto resets state.
                     parattotal += this.DFormataTexto(texto);
                     callret = ( ImpressaoDireta.EnviaStringImpressora(parattotal).ToInt16());
-                    TrataRetorno(callret, ref ret);
+                    TrataRetorno(callret, out ret);
                 }
             }
             catch (Exception e)
@@ -395,7 +395,7 @@ namespace Draberix.Automacao.Dual.Bematech2500
                         {
                             str = FormataCodeBarBema(codigo);
                             callret = (ImpressaoDireta.EnviaStringImpressora(str).ToInt16());
-                            TrataRetorno(callret, ref ret);
+                            TrataRetorno(callret, out ret);
                         }
                     }
                     else if (codigo.Tipo.Equals(TipoCodigoBarraDual.EAN8))
@@ -413,7 +413,7 @@ namespace Draberix.Automacao.Dual.Bematech2500
                         {
                             str = FormataCodeBarBema(codigo);
                             callret = (ImpressaoDireta.EnviaStringImpressora(str).ToInt16());
-                            TrataRetorno(callret, ref ret);
+                            TrataRetorno(callret, out ret);
                         }
                     }
                     else if (codigo.Tipo.Equals(TipoCodigoBarraDual.ITF))
@@ -429,7 +429,7 @@ namespace Draberix.Automacao.Dual.Bematech2500
                         {
                             str = FormataCodeBarBema(codigo);
                             callret = (ImpressaoDireta.EnviaStringImpressora(str).ToInt16());
-                            TrataRetorno(callret, ref ret);
+                            TrataRetorno(callret, out ret);
                         }
                     }
                     else if (codigo.Tipo.Equals(TipoCodigoBarraDual.Code128))
@@ -454,7 +454,7 @@ namespace Draberix.Automacao.Dual.Bematech2500
                             {
                                 str = FormataCodeBarBema(codigo);
                                 callret = (ImpressaoDireta.EnviaStringImpressora(str).ToInt16());
-                                TrataRetorno(callret, ref ret);
+                                TrataRetorno(callret, out ret);
                             }
                         }
                     }
@@ -481,7 +481,7 @@ namespace Draberix.Automacao.Dual.Bematech2500
                             {
                                 str = FormataCodeBarBema(codigo);
                                 callret = (ImpressaoDireta.EnviaStringImpressora(str).ToInt16());
-                                TrataRetorno(callret, ref ret);
+                                TrataRetorno(callret, out ret);
                             }
                         }
                     }
@@ -534,7 +534,7 @@ namespace Draberix.Automacao.Dual.Bematech2500
                         if (stq.IsNotNullOrEmpty())
                         {
                             callret = ImpressaoDireta.EnviaStringImpressora(stq).ToInt16();
-                            TrataRetorno(callret, ref ret);
+                            TrataRetorno(callret, out ret);
                             // A reset follows the QR data so the centring set in FormataQrCodeBema
                             // does not carry over. Its return code is not checked.
                             ImpressaoDireta.EnviaStringImpressora(Convert.ToChar(27).ToString() + Convert.ToChar(64).ToString()).ToInt16();
@@ -604,7 +604,7 @@ namespace Draberix.Automacao.Dual.Bematech2500
                 string str = str =Convert.ToChar(27).ToString()+ Convert.ToChar(105).ToString();
                 callret = ImpressaoDireta.EnviaStringImpressora(str).ToInt16();
                 // The send result is mapped into ret by TrataRetorno; exceptions become error 2.
-                TrataRetorno(callret, ref ret);
+                TrataRetorno(callret, out ret);
             }
             catch (Exception e)
             {
@@ -631,7 +631,7 @@ namespace Draberix.Automacao.Dual.Bematech2500
             // There is no try/catch in this method. An exception from EnviaStringImpressora or
             // ToInt16 reaches the caller instead of being recorded in ret.
             callret = ( ImpressaoDireta.EnviaStringImpressora(str).ToInt16());
-            TrataRetorno(callret, ref ret);
+            TrataRetorno(callret, out ret);
 
             return ret;
         }//método SinalSonoro

@@ -78,7 +78,7 @@ namespace Draberix.Automacao.Dual.BematechEscPos
                     // The finished string starts with ESC 3 10, which sets the line spacing before
                     // any of the formatted text is printed.
                     short result = Convert.ToInt16(ImpressaoDireta.EnviaStringImpressora(strTexto));
-                    TrataRetorno(result, ref retorno);
+                    TrataRetorno(result, out retorno);
                 }
             }
             catch (System.Exception ex)
@@ -176,7 +176,7 @@ namespace Draberix.Automacao.Dual.BematechEscPos
             command.AddRange(new byte[1]); //NUL
             command.AddRange(new byte[1]); //NUL
             short result = Convert.ToInt16(ImpressaoDireta.EnviaByteImpressora(command.ToArray()));
-            TrataRetorno(result, ref retornoDual);
+            TrataRetorno(result, out retornoDual);
         }
     }
 }

@@ -84,7 +84,7 @@ namespace Draberix.Automacao.Dual.Elgin
 
                 rtn = Convert.ToInt16(ImpressaoDireta.EnviaStringImpressora(dados));
 
-                TrataRetorno(rtn, ref retorno);
+                TrataRetorno(rtn, out retorno);
             }
             catch (Exception ex)
             {
@@ -113,7 +113,7 @@ namespace Draberix.Automacao.Dual.Elgin
 
             rtn = Convert.ToInt16(ImpressaoDireta.EnviaStringImpressora(dados));
 
-            TrataRetorno(rtn, ref retorno);
+            TrataRetorno(rtn, out retorno);
 
             return retorno;
         }

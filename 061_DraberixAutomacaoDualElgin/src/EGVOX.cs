@@ -93,7 +93,7 @@ namespace Draberix.Automacao.Dual.Elgin
                             CodBar = FormataCodeBar(codigo);
                             //Envia os comandos geral
                             rtn = Convert.ToInt16(ImpressaoDireta.EnviaStringImpressora(CodBar));
-                            TrataRetorno(rtn, ref retorno);                          
+                            TrataRetorno(rtn, out retorno);                          
                         }
                     }
                     else if (codigo.Tipo.Equals(Enumerados.TipoCodigoBarraDual.UPCE))
@@ -111,7 +111,7 @@ namespace Draberix.Automacao.Dual.Elgin
                             CodBar = FormataCodeBar(codigo);
                             //Envia os comandos geral
                             rtn = Convert.ToInt16(ImpressaoDireta.EnviaStringImpressora(CodBar));
-                            TrataRetorno(rtn, ref retorno);                            
+                            TrataRetorno(rtn, out retorno);                            
                         }
                     }
                     else if (codigo.Tipo.Equals(Enumerados.TipoCodigoBarraDual.CODE128))
@@ -129,7 +129,7 @@ namespace Draberix.Automacao.Dual.Elgin
                             CodBar = FormataCodeBar(codigo);
                             //Envia os comandos geral
                             rtn = Convert.ToInt16(ImpressaoDireta.EnviaStringImpressora(CodBar));
-                            TrataRetorno(rtn, ref retorno);                            
+                            TrataRetorno(rtn, out retorno);                            
                         }
                     }
                     else if (codigo.Tipo.Equals(Enumerados.TipoCodigoBarraDual.CODE93))
@@ -155,7 +155,7 @@ namespace Draberix.Automacao.Dual.Elgin
                                 CodBar = FormataCodeBar(codigo);
                                 //Envia os comandos geral
                                 rtn = Convert.ToInt16(ImpressaoDireta.EnviaStringImpressora(CodBar));
-                                TrataRetorno(rtn, ref retorno);                                
+                                TrataRetorno(rtn, out retorno);                                
                             }
                         }
                     }
@@ -182,7 +182,7 @@ namespace Draberix.Automacao.Dual.Elgin
                                 CodBar = FormataCodeBar(codigo);
                                 //Envia os comandos geral
                                 rtn = Convert.ToInt16(ImpressaoDireta.EnviaStringImpressora(CodBar));
-                                TrataRetorno(rtn, ref retorno);                                
+                                TrataRetorno(rtn, out retorno);                                
                             }
                         }
                     }
@@ -235,7 +235,7 @@ namespace Draberix.Automacao.Dual.Elgin
                     {
                         //Envia os comandos geral
                         rtn = Convert.ToInt16(ImpressaoDireta.EnviaStringImpressora(QrCode));
-                        TrataRetorno(rtn, ref retorno);
+                        TrataRetorno(rtn, out retorno);
                     }
                     else
                     {
@@ -297,7 +297,7 @@ namespace Draberix.Automacao.Dual.Elgin
 
                     rtn = Convert.ToInt16(ImpressaoDireta.EnviaStringImpressora(dados));
 
-                    TrataRetorno(rtn, ref retorno);
+                    TrataRetorno(rtn, out retorno);
                 }
                 else
                     retorno.Retorno = RetornoDual.RetornaMensagem(1);
@@ -328,7 +328,7 @@ namespace Draberix.Automacao.Dual.Elgin
 
             rtn = Convert.ToInt16(ImpressaoDireta.EnviaStringImpressora(dados));
 
-            TrataRetorno(rtn, ref retorno);
+            TrataRetorno(rtn, out retorno);
 
             return retorno;
         }

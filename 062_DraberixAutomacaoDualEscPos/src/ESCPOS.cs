@@ -49,7 +49,7 @@ namespace Draberix.Automacao.Dual.EscPos
                     // two or more bytes on the wire.
                     envio += DFormataTexto(texto);
                     retornoimpressora = ImpressaoDireta.EnviaByteImpressora(Encoding.UTF8.GetBytes(envio)).ToInt16();
-                    TrataRetorno(retornoimpressora, ref fun);
+                    TrataRetorno(retornoimpressora, out fun);
                 }
             }
             catch (Exception ex)
@@ -111,7 +111,7 @@ namespace Draberix.Automacao.Dual.EscPos
                         retornoimpressora = ImpressaoDireta.EnviaByteImpressora(qr).ToInt16();
                         // The ESC @ that follows initializes the printer, which clears the
                         // centering so later output is not centered.
-                        TrataRetorno(retornoimpressora, ref fun);
+                        TrataRetorno(retornoimpressora, out fun);
                         
                         // formata para todas as opcoes seguintes
                         ImpressaoDireta.EnviaStringImpressora(Convert.ToChar(27).ToString() + Convert.ToChar(64).ToString());
@@ -169,7 +169,7 @@ namespace Draberix.Automacao.Dual.EscPos
                         {
                             impressao = FormataCodeBarDireto(codigo);
                             retornoimpressora = ImpressaoDireta.EnviaStringImpressora(impressao).ToInt16();
-                            TrataRetorno(retornoimpressora, ref fun);
+                            TrataRetorno(retornoimpressora, out fun);
                         }
                     }
 
@@ -189,7 +189,7 @@ namespace Draberix.Automacao.Dual.EscPos
                         {
                             impressao = FormataCodeBarDireto(codigo);
                             retornoimpressora = ImpressaoDireta.EnviaStringImpressora(impressao).ToInt16();
-                            TrataRetorno(retornoimpressora, ref fun);
+                            TrataRetorno(retornoimpressora, out fun);
                         }
                     }
                     else
@@ -208,7 +208,7 @@ namespace Draberix.Automacao.Dual.EscPos
                             // The ESC @ after this if/else runs on every non-empty input,
                             // including rejected codes, and its return value is discarded.
                             retornoimpressora = ImpressaoDireta.EnviaStringImpressora(impressao).ToInt16();
-                            TrataRetorno(retornoimpressora, ref fun);
+                            TrataRetorno(retornoimpressora, out fun);
                         }
                     }
                     //reseta a impressora
@@ -283,7 +283,7 @@ namespace Draberix.Automacao.Dual.EscPos
                 // ESC m is the ESC/POS partial-cut command.
                 byte[] guilhotina = new byte[] { 27, 109 };
                 retornoimpressora = ImpressaoDireta.EnviaByteImpressora(guilhotina).ToInt16();
-                TrataRetorno(retornoimpressora, ref fun);
+                TrataRetorno(retornoimpressora, out fun);
             }
             catch (Exception ex)
             {
@@ -302,7 +302,7 @@ namespace Draberix.Automacao.Dual.EscPos
             // Nothing here is wrapped in a try, so an exception from the send reaches the caller
             // instead of being reported as error 2.
             retornoimpressora = ImpressaoDireta.EnviaStringImpressora(impressao).ToInt16();
-            TrataRetorno(retornoimpressora, ref fun);
+            TrataRetorno(retornoimpressora, out fun);
             return fun;
         }
     }

@@ -56,7 +56,7 @@ namespace Draberix.Automacao.Dual.Sweda
                 // TrataRetorno.
                 string comando = Convert.ToChar(29).ToString() + Convert.ToChar(86).ToString() + Convert.ToChar(0).ToString();
                 ret = ImpressaoDireta.EnviaStringImpressora(comando).ToInt16();
-                TrataRetorno(ret, ref retorno);
+                TrataRetorno(ret, out retorno);
             }
             catch (Exception ex)
             {
@@ -73,7 +73,7 @@ namespace Draberix.Automacao.Dual.Sweda
             var comando = Convert.ToChar(30).ToString();
             // No try/catch here, so a send failure reaches the caller as an exception.
             ret = ImpressaoDireta.EnviaStringImpressora(comando).ToInt16();
-            TrataRetorno(ret, ref retorno);
+            TrataRetorno(ret, out retorno);
             return retorno;
         }
     }
