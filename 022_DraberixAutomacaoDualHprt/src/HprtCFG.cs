@@ -1,5 +1,4 @@
 using System;
-using Draberix.Framework.Core.Classes.Geral;
 
 namespace Draberix.Automacao.Dual.Hprt
 {

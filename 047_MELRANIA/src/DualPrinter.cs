@@ -20,6 +20,8 @@ namespace Draberix.Automacao.Dual
         #region Variaveis
 
         public static String marca = "";
+
+        public virtual Structs.ICFGDUAL Configuracao { get; set; }
         public class BitmapData
         {
             public System.Collections.BitArray Dots
@@ -447,7 +449,7 @@ namespace Draberix.Automacao.Dual
 
         public virtual String DFormataTexto(TextoDual texto)
         {
-            texto.Texto = texto.Texto.NormalizeAccentedChars();
+            texto.Texto = Draberix.Framework.Core.Helpers.StringHelper.NormalizeAccentedChars(texto.Texto);
             string returnStr = "";
             if (marca != "SWEDA") //Sweda não suporta modo de alinhamento
                 returnStr = Convert.ToChar(27).ToString() + Convert.ToChar(97).ToString() + Convert.ToChar(0).ToString();
@@ -512,7 +514,7 @@ namespace Draberix.Automacao.Dual
         public virtual String DFormataTexto(ArquivoTextoDual texto)
         {
             string returnStr = "";
-            texto.CaminhoCompleto = texto.CaminhoCompleto.NormalizeAccentedChars();
+            texto.CaminhoCompleto = Draberix.Framework.Core.Helpers.StringHelper.NormalizeAccentedChars(texto.CaminhoCompleto);
             if (texto.TamanhoFonteGeral.Equals(TamanhoTextoDual.Condensado))
             {
                 switch (texto.EstiloFonteGeral)
@@ -582,7 +584,7 @@ namespace Draberix.Automacao.Dual
             {
                 if (Doc.TipoDoc == TipoDocDual.Texto)
                 {
-                    text.Texto = Doc.Texto.NormalizeAccentedChars();
+                    text.Texto = Draberix.Framework.Core.Helpers.StringHelper.NormalizeAccentedChars(Doc.Texto);
                     text.Tamanho = Doc.TamanhoTexto;
                     text.EstiloFonte = Doc.EstiloFonteTexto;
                     text.Texto = text.FormataTexto();

@@ -5,7 +5,6 @@ namespace Draberix.Automacao.Dual.Bematech
     using Draberix.Framework.Core;
     using Draberix.Automacao.Dual.Enums;
     using Draberix.Automacao.Dual.Structs;
-    using Draberix.Framework.Properties.Message;
 
     /// <summary>
     /// Classe que implementa uma forma em a Interface Dual(Procedure), para definição de

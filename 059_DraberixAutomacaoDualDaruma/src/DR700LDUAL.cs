@@ -1,5 +1,4 @@
 using Draberix.Automacao.Dual.Structs;
-using Draberix.Automacao.Dual.Utils;
 using System.Collections.Generic;
 using Draberix.Automacao.Dual.Daruma.Drivers;
 

@@ -1,6 +1,5 @@
 using System;
 using Draberix.Automacao.Dual.Structs;
-using Draberix.Automacao.Dual.Utils;
 using System.IO;
 using Draberix.Framework.Core.TestTools;
 using Draberix.Framework.Core;

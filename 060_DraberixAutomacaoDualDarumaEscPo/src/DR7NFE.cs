@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using Draberix.Framework.IoC;
 using Draberix.Framework.Core;
 using Draberix.Automacao.Dual.Daruma;
 using Draberix.Automacao.Dual.Enumerados;

@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using Draberix.Automacao.Dual;
 using Draberix.Automacao.Dual.Enumerados;
 using Draberix.Automacao.Dual.Structs;
-using Draberix.Automacao.Dual.Api;
 
 namespace Draberix.Automacao.Dual.EscPos
 {

@@ -1,3 +1,4 @@
+using System;
 using Draberix.Automacao.Dual;
 using Draberix.Automacao.Dual.Structs;
 using System.IO;

@@ -4,7 +4,7 @@ namespace Draberix.Automacao.Dual.Enumerados
     public enum TipoCodigoBarraDual
     {
         CODE128, CODE128B, CODE39, CODE93, EAN13, EAN8, ITF, ITFC36, UPCA, UPCE, PDF417, CODABARRA,
-        Code128 = CODE128, Code39 = CODE39, Code93 = CODE93, Ean13 = EAN13, Ean8 = EAN8, UPC_A = UPCA, UPC_E = UPCE
+        Code128 = CODE128, Código128 = CODE128, Code39 = CODE39, Code93 = CODE93, Ean13 = EAN13, Ean8 = EAN8, UPC_A = UPCA, UPC_E = UPCE
     }
 
     public enum EstiloFonteTextoDual

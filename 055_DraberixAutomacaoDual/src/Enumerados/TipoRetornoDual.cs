@@ -56,3 +56,17 @@ namespace Draberix.Automacao.Dual.Enumerados
         Ok_pagina_verificada = 286
     }
 }
+
+namespace Draberix.Automacao.Dual.Enumerados
+{
+    /// <summary>
+    /// Códigos de RetornoDual usados pelos drivers ESC/POS Bematech.
+    /// </summary>
+    public enum ValorRetorno
+    {
+        Desconhecido = TipoRetornoDual.Padrão,
+        ERRO = TipoRetornoDual.Ex_erro_impressor,
+        ErroDesconhecido = TipoRetornoDual.Ex_erro_dll,
+        ErroSemElementos = TipoRetornoDual.Texto_invalido
+    }
+}
