@@ -1,0 +1,41 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Balancas;
+using Draberix.Automacao.Balanca;
+using Draberix.Automacao.Balanca.Toledo;
+using Xunit;
+
+namespace Enterprise.Tests.Devices1
+{
+    public class BalancaTests
+    {
+        [Fact]
+        public void ToledoExportWritesTheMgvItemFile()
+        {
+            var dir = Path.Combine(Path.GetTempPath(), "d1mgv" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            var produtos = new List<ProdutoArquivoTxt>
+            {
+                new ProdutoArquivoTxt { CodigoBarra = "2001230000000", CodigoSetor = 1, Etiqueta = 2, Unidade = "KG", PrecoVenda = 12.5M, DescricaoBalanca = "QUEIJO PRATO", InformacaoBalanca = "" }
+            };
+
+            var ret = new TLP05BP().ExportaTXT(dir, produtos);
+
+            Assert.Equal(1, ret.Retorno.Codigo);
+            var linhas = File.ReadAllLines(Path.Combine(dir, "TXITENS.TXT"));
+            Assert.Single(linhas);
+            Assert.StartsWith("01020001230", linhas[0]);
+            Assert.Contains("QUEIJO PRATO", linhas[0]);
+        }
+
+        [Fact]
+        public void LegacyEmulatedScaleGivesItsTestWeight()
+        {
+            Assert.True(PegarPeso.AbrirPorta(1, 3, _ModeloBalanca.Emulador));
+
+            Assert.True(PegarPeso.Capturar(out decimal peso));
+            Assert.Equal(1.752M, peso);
+        }
+    }
+}
