@@ -37,5 +37,26 @@ namespace Enterprise.Tests.Devices1
             Assert.True(PegarPeso.Capturar(out decimal peso));
             Assert.Equal(1.752M, peso);
         }
+        [Fact]
+        public void ToledoExeReportsAnIdleScaleThroughItsPipe()
+        {
+            var anterior = Directory.GetCurrentDirectory();
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            try
+            {
+                var balanca = new TLEXE();
+                balanca.AbreComunicacao("COM3");
+                decimal peso = 0;
+
+                var ret = balanca.PegaPeso(ref peso);
+
+                Assert.Equal(0M, peso);
+                Assert.Equal(5, Assert.Single(ret.Erros).Codigo);
+            }
+            finally
+            {
+                Directory.SetCurrentDirectory(anterior);
+            }
+        }
     }
 }
