@@ -16,6 +16,11 @@ namespace Draberix.Controls
         /// enums cannot map them.
         /// </summary>
         STATUS,
-        COD
+        COD,
+        // Names other screens use for the same column types.
+        NORMAL = STRING, Text = STRING,
+        INTEGER = INT,
+        NUMERIC = DECIMAL, Decimal = DECIMAL,
+        Boolean = STATUS
     }
 }

@@ -8,6 +8,7 @@ namespace Draberix.Controls
         DEFAULT,
         AMARELO,
         VERDE,
-        MARROM
+        MARROM,
+        Padrao = DEFAULT
     }
 }

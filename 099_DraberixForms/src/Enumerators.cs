@@ -2,7 +2,7 @@ using System.Windows.Forms;
 using Draberix.Database;
 using Draberix.Params;
 using Draberix.Models;
-using Draberix.LogEvents;
+using Draberix.Log_Events;
 using Draberix.Resources;
 
 namespace Draberix.Forms

@@ -5,25 +5,6 @@ using Draberix.Class;
 
 namespace Draberix.Forms
 {
-    public enum enmRegraPesquisa
-    {
-        IGUAL,
-        DIFERENTE,
-        ENTRE,
-        MAIOR_QUE,
-        MENOR_QUE,
-        MAIOR_IGUAL_QUE,
-        MENOR_IGUAL_QUE,
-        IS_NULL,
-        IS_NOT_NULL,
-        CONTEM,
-        NAO_CONTEM,
-        INCIA_COM,
-        TERMINA_COM,
-        NAO_INCIA_COM,
-        NAO_TERMINA_COM
-    }
-
     public static class SearchBaseCadastro
     {
         private static bool mostraInativo = true;

@@ -13,7 +13,7 @@ using Draberix.Models;
 using Draberix.Dialog;
 using Draberix.Forms.Properties;
 using Draberix.Controls;
-using Draberix.LogEvents;
+using Draberix.Log_Events;
 
 namespace Draberix.Forms
 {
