@@ -64,6 +64,9 @@ namespace Draberix.Database
             // _db then throws, except Status and Dispose.
             if (!P.Aborted)
             {
+                // As in the constructor that takes a password, the password of the file reaches the
+                // connection classes that read it through getPwdDb (Interbase, Odbc, OleDb...).
+                Connection.Base.setPwdDb(Pass);
                 Connect(GetTypeDatabase(Base), null, DataB, DataS, User, Pass);
             }
         }

@@ -15,13 +15,14 @@ public enum enmAutoTypeValue
     Decimal,
     Date,
     Letter,
+    DateTime,
     // Names other screens use for the same value types.
     None = Normal, tvString = Normal,
     Integer = Int, Inteiro = Int, Int16 = Int, tvInteger = Int, AsInteger = Int, AutoInteger = Int, cAT_ID = Int,
     OnlyNumbers = Int, Zeros = Int,
     Cash = Decimal, Currency = Decimal, Double_2Decimal_3Digits = Decimal, InsertFormatValue2Decimals = Decimal,
     Quantidade = Decimal, atNumeric = Decimal,
-    DateTime = Date, AsDateTime = Date, AutoDateTime = Date,
+    AsDateTime = DateTime, AutoDateTime = DateTime,
     UpperCase = Letter
 }
 }
