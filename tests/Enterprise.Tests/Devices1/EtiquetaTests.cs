@@ -1,0 +1,42 @@
+using System;
+using System.IO;
+using ETIQ;
+using Xunit;
+
+namespace Enterprise.Tests.Devices1
+{
+    public class EtiquetaTests
+    {
+        [Fact]
+        public void ZebraLabelIsPrintedFromItsTemplateToThePrinterPort()
+        {
+            string anterior = Directory.GetCurrentDirectory();
+            string porta = Path.Combine(Path.GetTempPath(), "d1etiq" + Guid.NewGuid().ToString("N") + ".prn");
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            try
+            {
+                Directory.CreateDirectory("Etiquetas");
+                File.WriteAllLines(Path.Combine("Etiquetas", "GONDOLA.zbrimp"), new[] { "# etiqueta de gondola", "DESCRICAO,1,30,30,10,20", "CODBARRA,0,60,2,50,20" });
+                var etiquetas = new Etiquetas(Etiquetas._TipoEtiqueta.Zebra);
+                etiquetas.Porta = porta;
+                etiquetas.Script = "GONDOLA";
+                var produto = new ETIQ_MOD.CfgEtiqueta();
+                produto.SetValor("DESCRICAO", "QUEIJO PRATO");
+                produto.SetValor("CODBARRA", "7891234567895");
+                etiquetas.Adicionar(2, produto);
+
+                Assert.True(etiquetas.Imprime());
+
+                string impresso = File.ReadAllText(porta);
+                Assert.Equal(2, impresso.Split(new[] { "^XA" }, StringSplitOptions.None).Length - 1);
+                Assert.Contains("^FO20,10^AA^FDQUEIJO PRATO^FS", impresso);
+                Assert.Contains("^FO20,50^BE,60^FD7891234567895^FS", impresso);
+                Assert.EndsWith("^XZ\r\n", impresso);
+            }
+            finally
+            {
+                Directory.SetCurrentDirectory(anterior);
+            }
+        }
+    }
+}
