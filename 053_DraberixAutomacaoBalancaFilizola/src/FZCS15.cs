@@ -239,6 +239,7 @@ namespace Draberix.Automacao.Balanca.Filizola
 		}
 
 		#endregion
+
 		#region ExportaTXT
 
 		/// <summary>

@@ -252,6 +252,7 @@ namespace Draberix.Automacao.Balanca.Filizola
 		}
 
 		#endregion
+
 		#region ExportaTXT
 
 		/// <summary>
