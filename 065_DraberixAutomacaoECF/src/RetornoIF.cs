@@ -31,6 +31,13 @@ namespace Draberix.Automacao.ECF
         public const int SUCESSO_ECF_SEM_CCD_PENDENTE = 124;
         public const int ERRO_ECF_SEM_CCD_PARA_SEGUNDA_VIA = 597;
 
+        /// <summary>Result codes the PDV compares TEF results with (0 failure, 1 success).</summary>
+        public enum enmRetornos
+        {
+            ERRO = 0,
+            ESTORNOOK = 1
+        }
+
         public RetornoIF()
         {
             // -1 matches no case, so a new result starts with "Retorno não identificado." and
