@@ -1,4 +1,5 @@
-using MELRANIA.Enumerados;
+using Draberix.Automacao.Dual.Enumerados;
+using Draberix.Framework.Windows.Enumerates;
 using MessagingToolkit.QRCode.Codec;
 using System;
 using System.Collections;
@@ -12,13 +13,15 @@ using System.Net;
 using System.Net.NetworkInformation;
 using System.Text;
 
-namespace MELRANIA
+namespace Draberix.Automacao.Dual
 {
-    public class DualPrinter
+    public class DUAL
     {
         #region Variaveis
 
         public static String marca = "";
+
+        public virtual Structs.ICFGDUAL Configuracao { get; set; }
         public class BitmapData
         {
             public System.Collections.BitArray Dots
@@ -119,7 +122,7 @@ namespace MELRANIA
             string returnStr = "";
             string inPath = Directory.GetCurrentDirectory() + "\\";
             string outName = "CodeBar";
-            ImageHelper imgHelper = new ImageHelper();
+            var imgHelper = new Draberix.Framework.Windows.Helpers.Image();
 
             CodeBarFormat codeFormat;
 
@@ -240,7 +243,7 @@ namespace MELRANIA
 
             string inPath = Directory.GetCurrentDirectory() + "\\";
             string outName = "QrCode";
-            ImageHelper imgHelper = new ImageHelper();
+            var imgHelper = new Draberix.Framework.Windows.Helpers.Image();
             imgHelper.GenerateQrCodeBmpDirectory(qrCode.Texto, tipotamanho, 0, inPath, outName);
 
             returnStr = GetStringBitmap(inPath + outName + ".bmp", true);
@@ -446,7 +449,7 @@ namespace MELRANIA
 
         public virtual String DFormataTexto(TextoDual texto)
         {
-            texto.Texto = texto.Texto.NormalizeAccentedChars();
+            texto.Texto = Draberix.Framework.Core.Helpers.StringHelper.NormalizeAccentedChars(texto.Texto);
             string returnStr = "";
             if (marca != "SWEDA") //Sweda não suporta modo de alinhamento
                 returnStr = Convert.ToChar(27).ToString() + Convert.ToChar(97).ToString() + Convert.ToChar(0).ToString();
@@ -511,7 +514,7 @@ namespace MELRANIA
         public virtual String DFormataTexto(ArquivoTextoDual texto)
         {
             string returnStr = "";
-            texto.CaminhoCompleto = texto.CaminhoCompleto.NormalizeAccentedChars();
+            texto.CaminhoCompleto = Draberix.Framework.Core.Helpers.StringHelper.NormalizeAccentedChars(texto.CaminhoCompleto);
             if (texto.TamanhoFonteGeral.Equals(TamanhoTextoDual.Condensado))
             {
                 switch (texto.EstiloFonteGeral)
@@ -581,7 +584,7 @@ namespace MELRANIA
             {
                 if (Doc.TipoDoc == TipoDocDual.Texto)
                 {
-                    text.Texto = Doc.Texto.NormalizeAccentedChars();
+                    text.Texto = Draberix.Framework.Core.Helpers.StringHelper.NormalizeAccentedChars(Doc.Texto);
                     text.Tamanho = Doc.TamanhoTexto;
                     text.EstiloFonte = Doc.EstiloFonteTexto;
                     text.Texto = text.FormataTexto();

@@ -6,7 +6,15 @@ namespace Draberix.Automacao.ECF
     {
         Total,
 
-        Parcial
+        Parcial,
+
+        PARCIAL = Parcial,
+        COMPLETO = Total,
+        cPapel = Parcial,
+        TOTAL = Total,
+        CORTE_TOTAL = Total,
+        CorteTotal = Total,
+        CorteParcial = Parcial
     }
 
     public enum CONTADOR_IF
@@ -67,7 +75,39 @@ namespace Draberix.Automacao.ECF
 
         DESCVLR = 1,
 
-        DESCPERC = 0
+        DESCPERC = 0,
+
+        ACRESCIMO_VLR = ACRESCVLR,
+        ACRESCIMO_PERC = ACRESCPERC,
+        DESCONTO_VLR = DESCVLR,
+        DESCONTO_PERC = DESCPERC,
+        Acrescimo = ACRESCVLR,
+        Acrescimo_Percentual = ACRESCPERC,
+        Desconto = DESCVLR,
+        Desconto_Percentual = DESCPERC,
+        D = DESCVLR,
+        AcrescimoValor = ACRESCVLR,
+        AcrescimoPorc = ACRESCPERC,
+        DescontoValor = DESCVLR,
+        DescontoPorc = DESCPERC,
+        PorSubTotalAcrescimo = ACRESCVLR,
+        PorSubTotalDesconto = DESCVLR,
+        iAc = ACRESCVLR,
+        sD = DESCVLR,
+        sAc = DESCVLR,
+        SemAcrescimoDesconto = DESCVLR,
+        AcrescimoPercent = ACRESCPERC,
+        AcrescimoPercentual = ACRESCPERC,
+        DescontoPercent = DESCPERC,
+        DescontoPercentual = DESCPERC,
+        DESCONTO = DESCVLR,
+        ND = DESCVLR,
+        AcresimoPercentual = ACRESCPERC,
+        NENHUM = DESCVLR,
+        ItemRegistroValAcrescido = ACRESCVLR,
+        ItemRegistroPercentAcrescido = ACRESCPERC,
+        ItemRegistroValDescontado = DESCVLR,
+        ItemRegistroPercentDescontado = DESCPERC
     }
 
     [Serializable]
@@ -75,7 +115,12 @@ namespace Draberix.Automacao.ECF
     {
         Arredondamento = 0,
 
-        Truncamento = 1
+        Truncamento = 1,
+
+        ISSQN = Truncamento,
+        Bloqueio = Arredondamento,
+        A = Arredondamento,
+        T = Truncamento
     }
 
     /// <summary>
@@ -87,7 +132,14 @@ namespace Draberix.Automacao.ECF
     {
         Simplificada = 1,
 
-        Completa
+        Completa,
+
+        COMPLETA = Completa,
+        MF = Simplificada,
+        Reduzida = Simplificada,
+        MFD = Completa,
+        Detalhada = Completa,
+        Alternativo = Simplificada
     }
 
     /// <summary>
