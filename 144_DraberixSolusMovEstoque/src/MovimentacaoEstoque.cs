@@ -109,7 +109,7 @@ namespace Draberix.Solus.MovEstoque
          // HRMOVIMENTO, separate from the date-only DTMOVIMENTO.
          dtMovimento = (dataMovimento.HasValue) ? dataMovimento.GetValueOrDefault() : this.db.DateTimeServer();
        SqlAssistant sqlAssistant = new SqlAssistant(this.db, "MOV_ESTOQUE");
-       sqlAssistant.AddField("DTMOVIMENTO", enmTypeDateField.onlyDate, dtMovimento);
+       sqlAssistant.AddField("DTMOVIMENTO", enmTypeDateField.Date, dtMovimento);
        sqlAssistant.AddField("CODBARRA", aCodBarra);
 
        if (aTipoMovimentacao == TipoMovimentacao.Entrada)
@@ -142,7 +142,7 @@ namespace Draberix.Solus.MovEstoque
        sqlAssistant.AddField("CODBARRA", aCodBarra);
        sqlAssistant.AddField("QTDE", aQtde);
        // DHALTER here uses the local machine clock, while the update path uses the server clock.
-       sqlAssistant.AddField("DHALTER", enmTypeDateField.dateAndTime, System.DateTime.Now);
+       sqlAssistant.AddField("DHALTER", enmTypeDateField.DateTime, System.DateTime.Now);
        sqlAssistant.AddField("CODUSUARIO", this.codigoUsuario);
 
        return sqlAssistant.Insert("IDCDESTOQUE");
@@ -155,7 +155,7 @@ namespace Draberix.Solus.MovEstoque
      {
        string comando = "UPDATE CDESTOQUE SET QTDE = ";
        DateTime atual = this.db.DateTimeServer();
-       string atualStr = this.dbu.QuotedStr(this.db.getDbDateValue(enmTypeDateField.dateAndTime, atual));
+       string atualStr = this.dbu.QuotedStr(this.db.getDbDateValue(enmTypeDateField.DateTime, atual));
 
        if (aTipo_Movimentacao == TipoMovimentacao.Entrada)
        {
