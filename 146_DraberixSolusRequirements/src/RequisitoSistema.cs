@@ -4,6 +4,7 @@ using Draberix.Forms;
 using Draberix.Solus;
 using Draberix.Class;
 using Draberix.Functions;
+using Draberix.Solus.Utils;
 using System.Windows.Forms;
 
 namespace Draberix.Solus.Requirements

@@ -6,7 +6,7 @@ namespace Draberix.Solus.Requirements
     /// Holds the SQL Server DDL text only; callers run it, and the foreign keys make order matter:
     /// drop municipalities, then states, then countries, and create in the reverse order.
     /// </summary>
-    sealed class Scripts
+    sealed partial class Scripts
     {
         #region Scripts Drop
         /// <summary>
