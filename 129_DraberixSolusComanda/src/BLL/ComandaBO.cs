@@ -18,6 +18,7 @@ using System.IO;
 using MobComDataTransfer;
 using Draberix.Serialization;
 using Draberix.Functions;
+using Draberix.Srv.Imp;
 using System.Threading;
 using System.Security.Cryptography;
 
@@ -745,13 +746,13 @@ namespace Draberix.Solus.Comanda.BLL
 
                     switch (tipoMontagem)
                     {
-                        case enmTipoMontagem.Padrao:
+                        case enmTipoMontagem.Correto:
                             precoVendaTemp = this.getPrecoVenda(item);
                             break;
-                        case enmTipoMontagem.MaiorPreco:
+                        case enmTipoMontagem.Maior:
                             precoVendaTemp = maiorPreco;
                             break;
-                        case enmTipoMontagem.MenorPreco:
+                        case enmTipoMontagem.Menor:
                             precoVendaTemp = menorPreco;
                             break;
                         default:
@@ -1174,7 +1175,7 @@ namespace Draberix.Solus.Comanda.BLL
             ret.Unidade = pedido.items[i].unidade;
             ret.Obs = xObs;
             ret.IdMontagem = pedido.items[i].idMontagem;
-            ret.Montado = pedido.items[i].idMontagem > 0 ? true : false;
+            ret.Flags.Montado = pedido.items[i].idMontagem > 0 ? true : false;
             ret.IdCombo = pedido.items[i].IdCombo;
             ret.NomeCombo = pedido.items[i].NomeCombo;
             ret.ObsCombo = pedido.items[i].ObsCombo;
