@@ -1067,9 +1067,9 @@ namespace Draberix.Solus.EnviaDadosPDV
                     Ast.AddField("VERSAO_SBECF", ConvertValue.ToString("VERSAO_SBECF", i, dsPARAM_NFP_PDV));
                     // The two date fields pass enmTypeDateField.DateTimeField, so SqlAssistant
                     // formats them with their time part.
-                    Ast.AddField("DH_FIRMWARE", enmTypeDateField.DateTimeField,
+                    Ast.AddField("DH_FIRMWARE", enmTypeDateField.DateTime,
                                  ConvertValue.ToDateTime("DH_FIRMWARE", i, dsPARAM_NFP_PDV));
-                    Ast.AddField("DH_CADASTRO", enmTypeDateField.DateTimeField,
+                    Ast.AddField("DH_CADASTRO", enmTypeDateField.DateTime,
                                  ConvertValue.ToDateTime("DH_CADASTRO", i, dsPARAM_NFP_PDV));
                     Ast.AddField("VERSAO_DLL", ConvertValue.ToString("VERSAO_DLL", i, dsPARAM_NFP_PDV));
                     Ast.AddField("DESCR_ISENTO", ConvertValue.ToString("DESCR_ISENTO", i, dsPARAM_NFP_PDV));
