@@ -444,7 +444,7 @@ namespace Draberix.Solus.GB
 
                             // A note is built whenever tipo_promocao is set, even if the date
                             // check failed.
-                            if (vlrDataPromo || TipoPromocao != EnmTipoPromocao.Nenhum) {
+                            if (vlrDataPromo || TipoPromocao != EnmTipoPromocao.DescontoSimples) {
 
                                 P.Obs = "";
                                 switch (TipoPromocao) {

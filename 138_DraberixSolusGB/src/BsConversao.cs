@@ -1,3 +1,4 @@
+using System;
 namespace Draberix.Solus.GB
 {
     public static class BsConversao
@@ -6,9 +7,9 @@ namespace Draberix.Solus.GB
         {
             Draberix.Framework.Core.RoundingRule roundingMode;
             if(iatsys == EnmIAT_SYS.Trunca)
-                roundingMode = Draberix.Framework.Core.RoundingRule.ToFloor;
+                roundingMode = Draberix.Framework.Core.RoundingRule.Truncate;
             else
-                roundingMode = Draberix.Framework.Core.RoundingRule.ToCeiling;
+                roundingMode = Draberix.Framework.Core.RoundingRule.AwayFromZero;
 
             return roundingMode;
         }

@@ -1,3 +1,4 @@
+using System;
 namespace Draberix.Solus.GB
 {
     public static class BsInterpretador

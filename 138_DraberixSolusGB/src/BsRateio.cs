@@ -78,7 +78,7 @@ namespace Draberix.Solus.GB
                                  * O sistema trunca o valor pois seu IAT de rateio neste caso é Encurtar, assim, se o valor a Ratear for 100
                                  * e Percentual de rateio for 30, o valor rateado não será 100 e sim 99.99
                                  * Sendo assim tem que forçar Arredondamento aqui */
-                                valor = ((totalLiquido * percentual) / 100).ToDecimal(2, RoundingRule.Arredonda);
+                                valor = ((totalLiquido * percentual) / 100).ToDecimal(2, RoundingRule.AwayFromZero);
                                 break;
                         }
 

@@ -1,3 +1,4 @@
+using System;
 using Draberix.Framework.Core;
 
 namespace Draberix.Solus.GB

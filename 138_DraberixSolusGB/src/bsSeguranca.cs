@@ -1,3 +1,4 @@
+using System;
 using Draberix.Framework.Security.Cryptography;
 
 namespace Draberix.Solus.GB
