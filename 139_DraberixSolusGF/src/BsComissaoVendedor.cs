@@ -1,3 +1,4 @@
+using System;
 using System.Data;
 using System.Collections.Generic;
 using System.Linq;
@@ -32,7 +33,7 @@ namespace Draberix.Solus.GF
                 // return an empty string.
                 switch (this.db.Provider)
                 {
-                    case Draberix.Framework.Data.DbConnectionProvider.OleDb:
+                    case Draberix.Framework.Data.DbConnectionProvider.Firebird:
                         DataSet ds = db.GetDataSet("select nome from cad_vendedor where id_vendedor = " + CodVend.ToString());
                         string IdRet = ds.GetCell<string>("nome");
                         return IdRet;

@@ -38,7 +38,7 @@ namespace Draberix.Solus.GF
         {
             db = Db;
             // Firebird connections use the PDV form of the queries.
-            tipoPesquisaBanco = (db.Provider == DbConnectionProvider.FirebirdSql ? EnmTipoPesquisaFinanceiro.Pdv : EnmTipoPesquisaFinanceiro.Draberix);
+            tipoPesquisaBanco = (db.Provider == DbConnectionProvider.Firebird ? EnmTipoPesquisaFinanceiro.Pdv : EnmTipoPesquisaFinanceiro.Servidor);
             idEmpresa = IdEmpresa;
             this.trataErro = trataErro;
             this.idFormaPgtoCredito = idFormaPgtoCredito;
@@ -103,9 +103,9 @@ namespace Draberix.Solus.GF
                 MdLancamento.IdLancTelas = retornaIdLanceTelas(stInicial.aOrigemLancamento);
                 MdLancamento.DtEmissao = stInicial.dtEmissao;
                 // truncar only changes how vlrTotal is cut to cents.
-                MdLancamento.VlrTotalBruto = stInicial.vlrTotal.ToDecimal(2, truncar ? RoundingRule.TruncateString : RoundingRule.AwayFromZero);                
+                MdLancamento.VlrTotalBruto = stInicial.vlrTotal.ToDecimal(2, truncar ? RoundingRule.Truncate : RoundingRule.AwayFromZero);                
                 MdLancamento.VlrDescAcreCond = 0;
-                MdLancamento.VlrRestante = stInicial.vlrTotal.ToDecimal(2, truncar ? RoundingRule.TruncateString : RoundingRule.AwayFromZero);
+                MdLancamento.VlrRestante = stInicial.vlrTotal.ToDecimal(2, truncar ? RoundingRule.Truncate : RoundingRule.AwayFromZero);
                 MdLancamento.CodLoja = stInicial.codLoja;
                 MdLancamento.CodUser = stInicial.codUser;
                 MdLancamento.VlrPago = 0;

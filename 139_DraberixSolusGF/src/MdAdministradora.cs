@@ -26,8 +26,8 @@ namespace Draberix.Solus.GF
         {
             // Db must not be null, since its Provider is read on the next line.
             db = Db;
-            // An OleDb connection selects the Pdv query; any other provider selects Erp.
-            tipoPesquisaBanco = db.Provider == DbConnectionProvider.OleDb ? EnmTipoPesquisaFinanceiro.Pdv : EnmTipoPesquisaFinanceiro.Erp;
+            // A Firebird (PDV) connection selects the Pdv query; any other provider selects Servidor.
+            tipoPesquisaBanco = db.Provider == DbConnectionProvider.Firebird ? EnmTipoPesquisaFinanceiro.Pdv : EnmTipoPesquisaFinanceiro.Servidor;
             // Loading happens during construction. Open has no try/catch, so a database error
             // reaches whoever calls new.
             this.Open(idEmpresa, oCodAdm);
