@@ -144,7 +144,7 @@ namespace SqlServer
                 cmd.CommandText = "SELECT name, minimum, maximum, value AS config_value, value_in_use AS run_value FROM sys.configurations"
                     + (values.Count == 1 ? " WHERE lower(name) LIKE lower($1) || '%'" : "") + " ORDER BY name";
                 if (values.Count == 1) cmd.Parameters.Add(TdsValue.Param(values[0]));
-                using (var rd = cmd.ExecuteReader()) s.Result(rd, x => x);
+                using (var rd = cmd.ExecuteReader()) s.Result(rd, x => null);
                 return;
             }
             throw new TSqlException(2812, "Could not find stored procedure '" + proc + "'.");
@@ -157,7 +157,31 @@ namespace SqlServer
             return v;
         }
 
-        void Query(List<Tok> t, bool send, Action<NpgsqlDataReader> read = null)
+        /// <summary>Keeps the spelling of the columns a CREATE/ALTER TABLE names as their comments, so results give names back as written.</summary>
+        void KeepSpelling(List<Tok> t)
+        {
+            int i = 2;
+            while (i + 1 < t.Count && t[i + 1].IsSym(".")) i += t[i + 2].IsSym(".") ? 3 : 2;
+            if (i >= t.Count || !(t[i].K == TK.Word || t[i].K == TK.Ident) || t[i].Is("dbo") && i + 1 < t.Count && t[i + 1].IsSym(".")) return;
+            string table = t[i].T.ToLowerInvariant();
+            var cols = new List<string>();
+            var cmd = new NpgsqlCommand("SELECT attname::text FROM pg_attribute WHERE attrelid = to_regclass(quote_ident($1)) AND attnum > 0 AND NOT attisdropped", s.Pg, s.Tx);
+            cmd.Parameters.Add(new NpgsqlParameter { Value = table });
+            using (var rd = cmd.ExecuteReader()) while (rd.Read()) cols.Add(rd.GetString(0));
+            foreach (var c in cols)
+            {
+                var k = t.FirstOrDefault(x => (x.K == TK.Word || x.K == TK.Ident) && x.T.ToLowerInvariant() == c);
+                if (k == null || k.T == c) continue;
+                new NpgsqlCommand("COMMENT ON COLUMN \"" + table.Replace("\"", "\"\"") + "\".\"" + c.Replace("\"", "\"\"") + "\" IS '" + k.T.Replace("'", "''") + "'", s.Pg, s.Tx).ExecuteNonQuery();
+            }
+        }
+
+        static bool IsBareTime(Tok k)
+        {
+            return k.K == TK.Str && System.Text.RegularExpressions.Regex.IsMatch(k.T, @"^\s*\d{1,2}:\d{2}(:\d{2}(\.\d+)?)?\s*$");
+        }
+
+        void Query(List<Tok> t, bool send, Action<NpgsqlDataReader> read = null, bool relinked = false)
         {
             env["@@rowcount"] = rowCount;
             env["@@trancount"] = s.Tx != null ? 1 : 0;
@@ -165,15 +189,21 @@ namespace SqlServer
             env["@@spid"] = 51;
             env["@@version"] = "Microsoft SQL Server 2012 (stand-in on PostgreSQL)";
             var vars = new List<string>();
-            string sql = TSql.Translate(t, vars, env.ContainsKey);
+            var others = new HashSet<string>();
+            string sql = TSql.Translate(t, vars, env.ContainsKey, s.Database, others);
+            foreach (var o in others) Program.Link(s.Pg, o, false);
             var local = new Dictionary<string, string>();
-            foreach (var k in t)
-                if (k.K == TK.Word || k.K == TK.Ident || k.K == TK.Str)
+            for (int i = 0; i < t.Count; i++)
+            {
+                var k = t[i];
+                if ((k.K == TK.Word || k.K == TK.Ident || k.K == TK.Str) && !(i + 1 < t.Count && t[i + 1].IsSym("(")))
                 {
-                    local[k.T.ToLowerInvariant()] = k.T;
+                    if (i == 0 || !t[i - 1].Is("AS") || !local.ContainsKey(k.T.ToLowerInvariant() + " as")) local[k.T.ToLowerInvariant()] = k.T;
+                    if (i > 0 && t[i - 1].Is("AS")) local[k.T.ToLowerInvariant() + " as"] = k.T;
                     if (k.K != TK.Str) Program.Spelling.TryAdd(k.T.ToLowerInvariant(), k.T);
                 }
-            Func<string, string> spell = n => local.TryGetValue(n, out var sp) || Program.Spelling.TryGetValue(n, out sp) ? sp : n;
+            }
+            Func<string, string> spell = n => local.TryGetValue(n + " as", out var sp) || local.TryGetValue(n, out sp) || Program.Spelling.TryGetValue(n, out sp) ? sp : null;
             var cmd = new NpgsqlCommand(sql, s.Pg, s.Tx);
             foreach (var v in vars) cmd.Parameters.Add(TdsValue.Param(env[v]));
             if (s.Tx != null) new NpgsqlCommand("SAVEPOINT tsql", s.Pg, s.Tx).ExecuteNonQuery();
@@ -185,11 +215,26 @@ namespace SqlServer
                     else if (rd.FieldCount > 0) { s.Result(rd, spell); rowCount = 0; }
                     else { rowCount = rd.RecordsAffected; if (send) s.Count(rd.RecordsAffected); }
                 }
+                if (t.Count > 2 && (t[0].Is("CREATE") || t[0].Is("ALTER")) && t[1].Is("TABLE")) KeepSpelling(t);
                 if (s.Tx != null) new NpgsqlCommand("RELEASE SAVEPOINT tsql", s.Pg, s.Tx).ExecuteNonQuery();
             }
-            catch (PostgresException)
+            catch (PostgresException pe)
             {
                 if (s.Tx != null) new NpgsqlCommand("ROLLBACK TO SAVEPOINT tsql", s.Pg, s.Tx).ExecuteNonQuery();
+                // SQL Server reads a bare time literal ('09:45:00.000') as that time on 1900-01-01; PostgreSQL only
+                // takes it as a time, so where a datetime refused one the statement runs again with the date added.
+                // A table or column made in the other database since its tables were linked: link them afresh and run again.
+                if ((pe.SqlState == "42P01" || pe.SqlState == "42703") && others.Count > 0 && !relinked)
+                {
+                    foreach (var o in others) Program.Link(s.Pg, o, true);
+                    Query(t, send, read, true);
+                    return;
+                }
+                if (pe.SqlState == "22007" && t.Any(IsBareTime))
+                {
+                    Query(t.Select(k => IsBareTime(k) ? new Tok(TK.Str, "1900-01-01 " + k.T) : k).ToList(), send, read, relinked);
+                    return;
+                }
                 Console.Error.WriteLine("[SqlServer] failed: " + sql);
                 throw;
             }

@@ -12,13 +12,23 @@ CREATE OR REPLACE FUNCTION public.tsql_bool_eq(boolean, integer) RETURNS boolean
 CREATE OR REPLACE FUNCTION public.tsql_bool_ne(boolean, integer) RETURNS boolean LANGUAGE sql IMMUTABLE AS 'SELECT $1 <> ($2 <> 0)';
 DO $$ BEGIN CREATE OPERATOR public.= (LEFTARG = boolean, RIGHTARG = integer, FUNCTION = public.tsql_bool_eq); EXCEPTION WHEN duplicate_function THEN NULL; END $$;
 DO $$ BEGIN CREATE OPERATOR public.<> (LEFTARG = boolean, RIGHTARG = integer, FUNCTION = public.tsql_bool_ne); EXCEPTION WHEN duplicate_function THEN NULL; END $$;
+CREATE OR REPLACE FUNCTION public.tsql_text_eq_int(text, integer) RETURNS boolean LANGUAGE sql IMMUTABLE AS
+ 'SELECT CASE WHEN $1 ~ ''^\s*[-+]?[0-9]+\s*$'' THEN $1::numeric = $2 ELSE false END';
+DO $$ BEGIN CREATE OPERATOR public.= (LEFTARG = text, RIGHTARG = integer, FUNCTION = public.tsql_text_eq_int); EXCEPTION WHEN duplicate_function THEN NULL; END $$;
+CREATE OR REPLACE FUNCTION public.tsql_time_ts(time) RETURNS timestamp LANGUAGE sql IMMUTABLE AS 'SELECT timestamp ''1900-01-01'' + $1';
+DO $$ BEGIN CREATE CAST (time AS timestamp) WITH FUNCTION public.tsql_time_ts(time) AS ASSIGNMENT; EXCEPTION WHEN duplicate_object THEN NULL; END $$;
 CREATE OR REPLACE FUNCTION public.tsql_ts_add(timestamp, timestamp) RETURNS timestamp LANGUAGE sql IMMUTABLE AS 'SELECT $1 + ($2 - timestamp ''1900-01-01'')';
+CREATE OR REPLACE FUNCTION public.tsql_text_eq_int(text, integer) RETURNS boolean LANGUAGE sql IMMUTABLE AS
+ 'SELECT CASE WHEN $1 ~ ''^\s*[-+]?[0-9]+\s*$'' THEN $1::numeric = $2 ELSE false END';
+DO $$ BEGIN CREATE OPERATOR public.= (LEFTARG = text, RIGHTARG = integer, FUNCTION = public.tsql_text_eq_int); EXCEPTION WHEN duplicate_function THEN NULL; END $$;
 CREATE OR REPLACE FUNCTION public.tsql_ts_addn(timestamp, integer) RETURNS timestamp LANGUAGE sql IMMUTABLE AS 'SELECT $1 + $2 * interval ''1 day''';
 CREATE OR REPLACE FUNCTION public.tsql_ts_subn(timestamp, integer) RETURNS timestamp LANGUAGE sql IMMUTABLE AS 'SELECT $1 - $2 * interval ''1 day''';
 DO $$ BEGIN CREATE OPERATOR public.+ (LEFTARG = text, RIGHTARG = text, FUNCTION = textcat); EXCEPTION WHEN duplicate_function THEN NULL; END $$;
 DO $$ BEGIN CREATE OPERATOR public.+ (LEFTARG = timestamp, RIGHTARG = timestamp, FUNCTION = public.tsql_ts_add); EXCEPTION WHEN duplicate_function THEN NULL; END $$;
 DO $$ BEGIN CREATE OPERATOR public.+ (LEFTARG = timestamp, RIGHTARG = integer, FUNCTION = public.tsql_ts_addn); EXCEPTION WHEN duplicate_function THEN NULL; END $$;
 DO $$ BEGIN CREATE OPERATOR public.- (LEFTARG = timestamp, RIGHTARG = integer, FUNCTION = public.tsql_ts_subn); EXCEPTION WHEN duplicate_function THEN NULL; END $$;
+CREATE OR REPLACE FUNCTION public.newid() RETURNS uuid LANGUAGE sql VOLATILE AS 'SELECT gen_random_uuid()';
+CREATE OR REPLACE FUNCTION public.replicate(text, integer) RETURNS text LANGUAGE sql IMMUTABLE AS 'SELECT repeat($1, $2)';
 CREATE OR REPLACE FUNCTION public.getdate() RETURNS timestamp LANGUAGE sql STABLE AS 'SELECT localtimestamp(3)::timestamp';
 CREATE OR REPLACE FUNCTION public.dateadd(u text, n double precision, d timestamp) RETURNS timestamp LANGUAGE sql IMMUTABLE AS
  'SELECT CASE WHEN u IN (''quarter'') THEN d + (trunc(n)::int * 3) * interval ''1 month'' ELSE d + (trunc(n)::int || '' '' || u)::interval END';
@@ -64,6 +74,15 @@ CREATE OR REPLACE VIEW sys.views AS SELECT name, object_id, type, schema_id FROM
 CREATE OR REPLACE VIEW sys.columns AS SELECT a.attname::text COLLATE public.ci AS name, a.attrelid::int AS object_id, a.attnum::int AS column_id,
  (a.attidentity <> '') AS is_identity, (NOT a.attnotnull) AS is_nullable FROM pg_attribute a JOIN pg_class c ON c.oid = a.attrelid
  WHERE a.attnum > 0 AND NOT a.attisdropped AND c.relnamespace = 'public'::regnamespace;
+CREATE OR REPLACE VIEW sys.foreign_keys AS SELECT k.conname::text COLLATE public.ci AS name, k.oid::int AS object_id, k.conrelid::int AS parent_object_id,
+ k.confrelid::int AS referenced_object_id FROM pg_constraint k WHERE k.contype = 'f' AND k.connamespace = 'public'::regnamespace;
+CREATE OR REPLACE VIEW sys.foreign_key_columns AS SELECT k.oid::int AS constraint_object_id, k.conrelid::int AS parent_object_id, k.confrelid::int AS referenced_object_id
+ FROM pg_constraint k WHERE k.contype = 'f' AND k.connamespace = 'public'::regnamespace;
+CREATE OR REPLACE VIEW sys.key_constraints AS SELECT k.conname::text COLLATE public.ci AS name, k.oid::int AS object_id, k.conrelid::int AS parent_object_id,
+ (CASE k.contype WHEN 'p' THEN 'PK' ELSE 'UQ' END)::text AS type FROM pg_constraint k WHERE k.contype IN ('p', 'u') AND k.connamespace = 'public'::regnamespace;
+CREATE OR REPLACE VIEW sys.databases AS SELECT datname::text COLLATE public.ci AS name, oid::int AS database_id FROM pg_database WHERE NOT datistemplate;
+CREATE OR REPLACE FUNCTION public.object_id(n text, t text) RETURNS integer LANGUAGE sql STABLE AS 'SELECT public.object_id(n)';
+CREATE OR REPLACE FUNCTION public.object_name(i integer) RETURNS text LANGUAGE sql STABLE AS 'SELECT relname::text FROM pg_class WHERE oid = i::oid';
 CREATE TABLE IF NOT EXISTS sys.configurations (configuration_id int, name text, value int, minimum int, maximum int,
  value_in_use int, description text, is_dynamic boolean, is_advanced boolean);
 INSERT INTO sys.configurations SELECT 518, 'show advanced options', 0, 0, 1, 0, 'show advanced options', true, false

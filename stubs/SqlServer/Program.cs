@@ -3,6 +3,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Numerics;
@@ -17,6 +18,7 @@ namespace SqlServer
     {
         public static string PgBase = "Host=127.0.0.1;Port=5432;Username=postgres;Password=postgres;";
         static readonly ConcurrentDictionary<string, bool> Ready = new ConcurrentDictionary<string, bool>();
+        static readonly ConcurrentDictionary<string, bool> Linked = new ConcurrentDictionary<string, bool>();
         public static readonly ConcurrentDictionary<string, string> Spelling = new ConcurrentDictionary<string, string>();
 
         static void Main(string[] args)
@@ -30,6 +32,26 @@ namespace SqlServer
                 var client = listener.AcceptTcpClient();
                 new Thread(() => new Session(client).Run()) { IsBackground = true }.Start();
             }
+        }
+
+        /// <summary>
+        /// Makes the tables of database <paramref name="other"/> reachable from <paramref name="pg"/> as schema "other"
+        /// (postgres_fdw foreign tables, imported afresh so new tables and columns show).
+        /// </summary>
+        public static void Link(NpgsqlConnection pg, string other, bool again)
+        {
+            if (!again && Linked.ContainsKey(pg.Database + "/" + other)) return;
+            Open(other).Dispose();
+            string q = "\"" + other.Replace("\"", "\"\"") + "\"";
+            string srv = "\"srv_" + other.Replace("\"", "\"\"") + "\"";
+            string lit = other.Replace("'", "''");
+            lock (Ready)
+                new NpgsqlCommand("CREATE EXTENSION IF NOT EXISTS postgres_fdw;"
+                    + "CREATE SERVER IF NOT EXISTS " + srv + " FOREIGN DATA WRAPPER postgres_fdw OPTIONS (host '127.0.0.1', port '5432', dbname '" + lit + "');"
+                    + "CREATE USER MAPPING IF NOT EXISTS FOR postgres SERVER " + srv + " OPTIONS (user 'postgres', password 'postgres');"
+                    + "DROP SCHEMA IF EXISTS " + q + " CASCADE; CREATE SCHEMA " + q + ";"
+                    + "IMPORT FOREIGN SCHEMA public FROM SERVER " + srv + " INTO " + q, pg).ExecuteNonQuery();
+            Linked[pg.Database + "/" + other] = true;
         }
 
         /// <summary>Opens the PostgreSQL database standing for a SQL Server database, creating it on first use.</summary>
@@ -81,6 +103,7 @@ namespace SqlServer
         MemoryStream buf = new MemoryStream();
         BinaryWriter w;
         public bool InProc;
+        readonly Dictionary<int, string> prepared = new Dictionary<int, string>();
 
         public Session(TcpClient c) { client = c; ns = c.GetStream(); w = new BinaryWriter(buf); }
 
@@ -256,6 +279,23 @@ namespace SqlServer
                     for (int i = 2; i < names.Count; i++) env[names[i].ToLowerInvariant()] = values[i];
                     new Executor(this, env).RunBatch(values[0] as string ?? "");
                 }
+                else if (proc == "sp_13" || proc == "sp_12")
+                {
+                    // sp_prepexec (handle, declarations, statement, values...) and sp_execute (handle, values...): a prepared command.
+                    int first = proc == "sp_13" ? 3 : 1;
+                    int handle;
+                    if (proc == "sp_13") { handle = prepared.Count + 1; prepared[handle] = values[2] as string ?? ""; }
+                    else handle = Convert.ToInt32(values[0]);
+                    var env = new Dictionary<string, object>();
+                    for (int i = first; i < names.Count; i++) env[names[i].ToLowerInvariant()] = values[i];
+                    new Executor(this, env).RunBatch(prepared[handle]);
+                    if (proc == "sp_13")
+                    {
+                        w.Write((byte)0xAC); w.Write((ushort)0); BVarChar(""); w.Write((byte)1); w.Write(0); w.Write((ushort)0);
+                        w.Write((byte)0x26); w.Write((byte)4); w.Write((byte)4); w.Write(handle);
+                    }
+                }
+                else if (proc == "sp_15") { }
                 else ex.Call(proc, names, values);
             }, 0xFE);
         }
@@ -347,6 +387,7 @@ namespace SqlServer
             for (int i = 0; i < n; i++)
             {
                 types[i] = rd.GetFieldType(i);
+                if (types[i] == typeof(TimeOnly)) types[i] = typeof(TimeSpan);
                 scales[i] = types[i] == typeof(decimal) && schema[i].NumericScale.HasValue && schema[i].NumericScale.Value < 39 ? schema[i].NumericScale.Value : 0;
             }
             var rows = new List<object[]>();
@@ -356,17 +397,32 @@ namespace SqlServer
                 for (int i = 0; i < n; i++)
                 {
                     row[i] = rd.IsDBNull(i) ? null : rd.GetValue(i);
+                    if (row[i] is TimeOnly to) row[i] = to.ToTimeSpan();
                     if (row[i] is decimal d) scales[i] = Math.Max(scales[i], (decimal.GetBits(d)[3] >> 16) & 0xFF);
                 }
                 rows.Add(row);
+            }
+            var names = new string[n];
+            for (int i = 0; i < n; i++) names[i] = rd.GetName(i);
+            rd.Close();
+            // A table's own column keeps the spelling it was created with (the stand-in keeps it as the column's comment).
+            var created = new Dictionary<string, string>();
+            var oids = schema.Where(c => c.TableOID != 0).Select(c => (long)c.TableOID).Distinct().ToArray();
+            if (oids.Length > 0)
+            {
+                var cmd = new NpgsqlCommand("SELECT attrelid::int8, attname::text, col_description(attrelid, attnum) FROM pg_attribute WHERE attrelid::int8 = ANY($1) AND attnum > 0", Pg, Tx);
+                cmd.Parameters.Add(new NpgsqlParameter { Value = oids });
+                using (var r = cmd.ExecuteReader())
+                    while (r.Read()) if (!r.IsDBNull(2)) created[r.GetInt64(0) + "/" + r.GetString(1)] = r.GetString(2);
             }
             w.Write((byte)0x81); w.Write((ushort)n);
             for (int i = 0; i < n; i++)
             {
                 w.Write(0); w.Write((ushort)0x0009);
                 TdsValue.WriteType(w, types[i], scales[i], Collation);
-                string name = rd.GetName(i);
-                name = name == "?column?" ? "" : spell(name);
+                string name = names[i];
+                if (schema[i].TableOID != 0 && schema[i].BaseColumnName == name && created.TryGetValue(schema[i].TableOID + "/" + name, out var sp)) name = sp;
+                else name = spell(name) ?? (schema[i].TableOID != 0 ? name : "");
                 if (name.Length > 128) name = name.Substring(0, 128);
                 BVarChar(name);
             }
