@@ -2,7 +2,7 @@ using Draberix.Class;
 using Draberix.Database;
 using Draberix.Dialog;
 using Draberix.Framework.Data;
-using Draberix.LogEvents;
+using Draberix.Log_Events;
 using Draberix.Models.Administration;
 using Draberix.Models.Administration.Models;
 using Draberix.Sql_Assistant.Core;

@@ -7,7 +7,7 @@ using Draberix.Controls;
 using Draberix.Framework.Core;
 using Draberix.Framework.Data;
 using Draberix.Serialization;
-using Draberix.LogEvents;
+using Draberix.Log_Events;
 
 namespace Draberix.Solus.EnviaCargaPDV {
 	public partial class EnviaCargaPDV	{

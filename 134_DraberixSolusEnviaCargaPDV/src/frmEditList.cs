@@ -1,4 +1,4 @@
-using Draberix.LogEvents;
+using Draberix.Log_Events;
 using System;
 using System.Windows.Forms;
 
