@@ -64,7 +64,7 @@ namespace Draberix.Solus
         { }
 
         public FindProd(DatabaseConnection aDatabase, dbUtils aDbUtils, bool aPermiteInativo, bool aPDVOff, int oIdTipoEstoque) :
-            this(aDatabase, aDbUtils, aPermiteInativo, aPDVOff, 0, -1, default(enmTipoImpRemota))
+            this(aDatabase, aDbUtils, aPermiteInativo, aPDVOff, oIdTipoEstoque, -1, default(enmTipoImpRemota))
         { }
 
         /// <summary>
@@ -207,13 +207,12 @@ namespace Draberix.Solus
         }
 
         /// <summary>
-        /// Offline only: it does nothing when PdvOff is false. It first runs a cheap existence
-        /// query and, only if that returns a row, runs the full data query for the same kind of
-        /// code. P is left untouched when nothing is found.
+        /// Online (CDPRODUTOS) or offline (CAD_PRODUTOS) as SqlBusca.PdvOff says. It first runs a
+        /// cheap existence query and, only if that returns a row, runs the full data query for the
+        /// same kind of code. P is left untouched when nothing is found.
         /// </summary>
         private void PesquisaDadosPdv(TipoPesquisa Tipo, string CodBarra, ref Prod P)
         {
-            if (SqlBusca.PdvOff)
             {
                 if (Tipo == TipoPesquisa.Alternativo)
                     Sql = SqlBusca.Alternativo(CodBarra);
@@ -284,7 +283,6 @@ namespace Draberix.Solus
                 // The stock type is kept in _SqlBusca, so it also applies to later lookups on this
                 // instance until it is set again.
                 SqlBusca.IdTipoEstoque = idTipoEstoque;
-                if (SqlBusca.PdvOff)
                 {
                     // Each later attempt runs only while no earlier one has filled P.CodBarra. The
                     // first match wins.
@@ -294,10 +292,6 @@ namespace Draberix.Solus
 
                     if (string.IsNullOrEmpty(P.CodBarra))
                         PesquisaDadosPdv(TipoPesquisa.ProdComum, CodBarra, ref P);
-                }
-                else
-                {
-                    PesquisaDadosServidor(CodBarra, ref P);
                 }
 
                 if (String.IsNullOrEmpty(P.CodBarra.Trim()))
