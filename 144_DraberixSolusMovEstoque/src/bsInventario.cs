@@ -32,7 +32,7 @@ namespace Draberix.Solus.Utils
                 return true;
 
             Executar("INSERT INTO INVENTARIO (ID_INVENTARIO, CODPROD, UNIDADE, VLRCUSTOUNIT, ESTOQUE, CSTICMS, ALIQICMS) " +
-                     "SELECT @INICIO + CODPROD, UNIDADE, ISNULL(PRECOCUSTO, 0), ISNULL(ESTOATU, 0), SITTRIB, ISNULL(PERCICMS, 0) " +
+                     "SELECT @INICIO + CODPROD, CODPROD, UNIDADE, ISNULL(PRECOCUSTO, 0), ISNULL(ESTOATU, 0), SITTRIB, ISNULL(PERCICMS, 0) " +
                      "FROM CDPRODUTOS WHERE CODPROD < @FIM - @INICIO", inicio, false);
             return true;
         }

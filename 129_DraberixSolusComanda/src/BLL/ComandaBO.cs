@@ -2139,7 +2139,7 @@ namespace Draberix.Solus.Comanda.BLL
 
             bool comandaVinculadaEmOutraMesa = dbConnection.SQL(String.Format(
                     "select top 1 1 from CMT_MESAS_COMANDAS where COD_COMANDA = {0}",
-                    codMesa
+                    codComanda
                 )).ToBool();
 
             if (comandaVinculadaEmOutraMesa)
