@@ -2,7 +2,15 @@ using System;
 using System.Data.SqlClient;
 using System.IO;
 using Draberix.Database;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Threading;
 using Draberix.Solus;
+using Draberix.Solus.Comanda;
+using Draberix.Solus.Comanda.ML;
+using Draberix.Solus.Comanda.Services;
+using Draberix.Solus.MapaMesa;
 using Draberix.Solus.MovEstoque;
 using Draberix.Solus.Param;
 using Xunit;
@@ -118,6 +126,63 @@ namespace Enterprise.Tests.ErpLibs
             Assert.Equal(13m, db.SQL("SELECT ESTOATU FROM MOV_ESTOQUE WHERE TIPO = 'A'").ToDecimal());
             // The month-end stock position was recorded before the first change of the main stock.
             Assert.Equal(10m, db.SQL("SELECT ESTOQUE FROM INVENTARIO WHERE CODPROD = 20").ToDecimal());
+        }
+
+        static void Item(DatabaseConnection db, int id, int comanda, string codbarra, decimal qtde, decimal total, int status, DateTime quando)
+        {
+            var inv = CultureInfo.InvariantCulture;
+            Exec(db, "INSERT INTO CMTCOMANDAVDA (ID, CODCOMANDA, CODBARRA, CODVENDEDOR, QTDE, PRECOVENDA, VLRTOTAL, STATUS, DATA, HORA, DTMOVTO) VALUES ("
+                + id + ", " + comanda + ", '" + codbarra + "', 1, " + qtde.ToString(inv) + ", " + (total / qtde).ToString(inv) + ", " + total.ToString(inv) + ", " + status
+                + ", '" + quando.ToString("yyyy-MM-dd") + "', '" + quando.ToString("HH:mm:ss") + "', '" + quando.ToString("yyyy-MM-dd") + "')");
+        }
+
+        // 129: a comanda is put on a table, its items read, one item transferred, the table sent to billing; the table
+        // statistics of 129 and 142 (Touch's map) count it.
+        [Fact]
+        public void ComandaOnTableItemsTransferAndBilling()
+        {
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("pt-BR");
+            var db = NewDb();
+            foreach (int cod in new[] { 10, 11, 20, 21 })
+                Exec(db, "INSERT INTO CMTCOMANDAS (CODCOMANDA, HABILITADO, STATUS) VALUES (" + cod + ", 'S', 0)");
+            var bo = new Facade(db, new Parametros(db)).comandaBO;
+
+            Assert.Equal(StatusMesa.Disponivel, bo.GetStatusComanda(10));
+            Assert.Equal("", bo.AdicionarComandaAMesa(10, 20));
+            Assert.Equal(StatusMesa.Aberta, bo.GetStatusComanda(10));
+            Assert.Equal(20, bo.GetCodigosComandasVinculadasByCodigoMesa(10).Single().CODCOMANDA);
+            // The same comanda cannot go on a second table.
+            Assert.Equal("A comanda informada já foi adicionada a outra mesa!", bo.AdicionarComandaAMesa(11, 20));
+            Assert.Empty(bo.GetCodigosComandasVinculadasByCodigoMesa(11));
+
+            Produto(db, 10, "7891000100103", "REFRIGERANTE LATA", 4.5m, 12);
+            Produto(db, 20, "7890000000200", "ARROZ 5KG", 25m, 10);
+            DateTime agora = db.DateTimeServer();
+            Item(db, 1, 10, "7891000100103", 2, 9m, 1, agora);
+            Item(db, 2, 10, "7890000000200", 1, 25m, 1, agora);
+            Assert.Equal(2, bo.GetItemsByCODCOMANDA(10).Count);
+            Assert.Equal(1, bo.GetCountMesasOcupadas());
+
+            // Transfer of item 2 to comanda 21: the item moves and the transfer is kept in its history table.
+            var item = bo.GetItemsByCODCOMANDA(10).Single(i => i.CODBARRA == "7890000000200");
+            Exec(db, "UPDATE CMTCOMANDAVDA SET CODCOMANDA = 21 WHERE ID = 2");
+            Assert.True(bo.gravaHistTransfItens(new List<mdItemTransferencia> { new mdItemTransferencia {
+                tipoItem = TipoItemComanda.Principal, idCmtComandaVda = 2, codBarra = item.CODBARRA, codComandaOrigem = 10, codComandaDestino = 21,
+                qtde = item.QTDE.Value, vlrTotal = item.VLRTOTAL.Value, data = agora, hora = agora, dhtransferencia = agora, descricao = "ARROZ 5KG" } }));
+            Assert.Single(bo.GetItemsByCODCOMANDA(10));
+            Assert.Equal(21, db.SQL("SELECT CODCOMANDA_DESTINO FROM CMTCOMANDAVDA_TRANSFERENCIA WHERE IDCMTCOMANDAVDA = 2").ToInt());
+
+            // The table goes to billing: it can no longer be used, and the comanda cannot leave it.
+            Assert.True(bo.setarStatusComanda(10, (int)StatusMesa.Cobranca));
+            bool pedePessoas;
+            Assert.Equal("Mesa em Cobrança", bo.VerificaStatusParaUtilizar(10, 0, out pedePessoas));
+
+            var ind = new bsINDICADORES(db);
+            Assert.Equal("2", ind.MesasAtivas());
+            Assert.Equal(34m, ind.ValorTotalMesasDataAtual());
+            // Only what was sold in the last hour counts; an item from two hours ago does not.
+            Item(db, 3, 11, "7890000000200", 1, 25m, 1, agora.AddHours(-2));
+            Assert.Equal(34m, ind.ValorTotalMesasUltimaHora());
         }
     }
 }
