@@ -21,6 +21,7 @@ namespace Enterprise.Tests.ErpLibs
     /// The ERP libraries as their callers use them, on a fresh DBSOLUS (database/dbsolus.sql) in the SQL Server
     /// stand-in on 127.0.0.1:1433. One class, so the static Dados.db of 145 is never shared between tests running at once.
     /// </summary>
+    [Collection("ErpLibs.Db")]
     public class ErpLibsTests
     {
         static string Schema(string file)
