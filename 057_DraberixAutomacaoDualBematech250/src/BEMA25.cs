@@ -360,7 +360,7 @@ namespace Draberix.Automacao.Dual.Bematech2500
         /// </summary>
         /// <param name="codigo">String contendo o código de barras de até 15 caracteres..</param>
         /// <returns>Um Objeto do tipo RetornoDual Contendo a informação sobre a execução do comando.</returns>
-        public override RetornoDual ImprimeCodigoBarras(Structs.CodigoBarraDual codigo)
+        public override RetornoDual ImprimeCodigoBarras(CodigoBarraDual codigo)
         {
             string str;
             bool retorno = true;
@@ -505,7 +505,7 @@ namespace Draberix.Automacao.Dual.Bematech2500
         /// </summary>
         /// <param name="qrCode">Texto a ser impresso a com suas devidas caracteristicas.</param>
         /// <returns>Retorno será um RetornoDual, contendo as informações de erro e retorno caso os mesmos ocorram...</returns>
-        public override RetornoDual ImprimeQrCode(Structs.QRCodeDual qrCode)
+        public override RetornoDual ImprimeQrCode(QRCodeDual qrCode)
         {
             RetornoDual ret =new RetornoDual();
             ret.Retorno = RetornoDual.RetornaMensagem(-1);
@@ -645,7 +645,7 @@ namespace Draberix.Automacao.Dual.Bematech2500
         /// </summary>
         /// <param name="qrCode">Caracteristica do Texto a ser impresso no QRCode.</param>
         /// <returns>Retorna o texto modificado de acordo com o Impressoão esperada.</returns>
-        private string FormataQrCodeBema(Structs.QRCodeDual qrCode)
+        private string FormataQrCodeBema(QRCodeDual qrCode)
         {
             // The prefix resets the printer and centres the output before the bitmap bytes. The
             // reset comes first, otherwise it would undo the centring.
@@ -689,7 +689,7 @@ namespace Draberix.Automacao.Dual.Bematech2500
         /// </summary>
         /// <param name="codBarra">Objetos do tipo CodigoBarraDual.</param>
         /// <returns>Retorna o texto formatado para a impressão do código de barras.</returns>
-        private string FormataCodeBarBema(Structs.CodigoBarraDual codBarra)
+        private string FormataCodeBarBema(CodigoBarraDual codBarra)
         {
             //cria uma string para armazenar o texto a ser impresso...
             string strtotalret = "";
