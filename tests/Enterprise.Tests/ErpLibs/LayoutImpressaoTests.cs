@@ -36,13 +36,20 @@ namespace Enterprise.Tests.ErpLibs
             par.Geral.Open();
             var layout = new LayoutImpressao.LayoutImpressao { Pacote = pacote, TipoSeparacaoProducao = enmTipoSeparacaoProducao.GENERO, TituloCabecalho = "PEDIDO", ParametrosGerais = par.Geral };
 
-            var gera = new GeraImpressao(db);
+            // The kitchen printer: a receipt printer on a port (a file here) through the DraberixW32 stand-in.
+            string porta = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "cozinha_" + Guid.NewGuid().ToString("N") + ".prn");
+            var gera = new GeraImpressao(db, new ZENNETOR.DLL_NF { Porta = porta }, false);
             Assert.True(gera.Impressao(layout));
-            string texto = string.Join("\n", gera.TextoImpressao);
-            Assert.Contains("PIZZA CALABRESA", texto);
-            Assert.Contains("SUCO LARANJA", texto);
-            // One ticket per genre: the header is printed twice.
-            Assert.Equal(2, gera.TextoImpressao.Count(l => l.Contains("PEDIDO")));
+            // One ticket per genre: each item on its own ticket, the order number on both.
+            Assert.Equal(2, gera.TextoImpressao.Count(l => l.StartsWith("Mesa: 000012")));
+            string impresso = "";
+            for (int i = 0; i < 100 && !(impresso.Contains("PIZZA CALABRESA") && impresso.Contains("SUCO LARANJA")); i++)
+            {
+                System.Threading.Thread.Sleep(100);
+                if (System.IO.File.Exists(porta)) impresso = System.IO.File.ReadAllText(porta, System.Text.Encoding.GetEncoding("ISO-8859-1"));
+            }
+            Assert.Contains("PIZZA CALABRESA", impresso);
+            Assert.Contains("SUCO LARANJA", impresso);
         }
     }
 }
