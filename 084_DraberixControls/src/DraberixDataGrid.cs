@@ -310,7 +310,10 @@ namespace Draberix.Controls
                         this.coluna.Alignment = this.GetAlingnment(this.listaColunas[a].TypeColumn);
                         this.ts.GridColumnStyles.Add(this.coluna);
                     }
-                    this.TableStyles.Add(this.ts);
+                    // The style stays in TableStyles from the first fill (Clear only empties its
+                    // columns); Mono's collection refuses the same style twice.
+                    if (!this.TableStyles.Contains(this.ts))
+                        this.TableStyles.Add(this.ts);
                     return true;
                 }
                 MessageBox.Show("Primeiro adiciona colunas ao controle!");

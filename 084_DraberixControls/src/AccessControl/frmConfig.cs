@@ -218,7 +218,9 @@ namespace Draberix.Controls.AccessControl
 			// imgAccess
 			// 
 			this.imgAccess.ImageSize = new System.Drawing.Size(16, 16);
-			this.imgAccess.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("imgAccess.ImageStream")));
+			// The image strip (imgAccess.ImageStream of frmConfig.resx) is not in the sources: four blank images
+			// (profile, user, and both selected) stand in for it.
+			this.imgAccess.Images.AddRange(new System.Drawing.Image[] { new System.Drawing.Bitmap(16, 16), new System.Drawing.Bitmap(16, 16), new System.Drawing.Bitmap(16, 16), new System.Drawing.Bitmap(16, 16) });
 			this.imgAccess.TransparentColor = System.Drawing.Color.Transparent;
 			// 
 			// panel6

@@ -1,0 +1,107 @@
+using System.Data;
+using System.Windows.Forms;
+using Draberix.Controls;
+using Draberix.Database;
+using Draberix.Forms;
+using Draberix.Models;
+using Draberix.Sql_Assistant;
+using Xunit;
+
+namespace Enterprise.Tests.OldStack
+{
+    /// <summary>An edit form of the register screen, as the ERP's own are written.</summary>
+    public class frmCadGrupoTeste : mdlBaseRegister
+    {
+        public talsatorTextBox txtDescricao = new talsatorTextBox();
+        public NoFilledControl Obrigatorios = new NoFilledControl();
+        private readonly DatabaseConnection _Db;
+
+        public frmCadGrupoTeste(DatabaseConnection db)
+        {
+            _Db = db;
+            txtDescricao.Name = "txtDescricao";
+            tbGeneral.Controls.Add(txtDescricao);
+            Obrigatorios.AddItem(txtDescricao, "Descrição", enmFilledControlAction.Focus);
+        }
+
+        public override void ToConfirm()
+        {
+            if (Obrigatorios.Locate())
+                return;
+            SqlAssistant sa = new SqlAssistant(_Db, "CDGRUPOS");
+            sa.AddField("DESCRICAO", txtDescricao.Text);
+            sa.AddField("INATIVO", false);
+            int id;
+            sa.Insert(out id, "CODGRUPO");
+            ID.CentralObject = id;
+            base.ToConfirm();
+        }
+    }
+
+    [Collection("OldStack")]
+    public class RegisterScreenTests
+    {
+        private readonly OldStackDb _Db;
+        public RegisterScreenTests(OldStackDb db) { _Db = db; }
+
+        [Fact]
+        public void ListsAndInsertsThroughTheConfiguredRegisterScreen()
+        {
+            DatabaseConnection db = _Db.Open();
+            db.ToModify("INSERT INTO CFG_BASECADASTRO (IDBASECADASTRO, NOMEFORMULARIO, NOMETABELA, STRINGSQL) VALUES (1, 'FRMCADGRUPOTESTE', 'CDGRUPOS', 'SELECT CODGRUPO, DESCRICAO, INATIVO FROM CDGRUPOS')");
+            db.ToModify("INSERT INTO CFG_BASECADASTROITENS VALUES (1, 1, 'Código', 'CODGRUPO', 'COD', 10, 'D', 'S')");
+            db.ToModify("INSERT INTO CFG_BASECADASTROITENS VALUES (2, 1, 'Descrição', 'DESCRICAO', 'VARCHAR', 40, 'E', 'N')");
+            db.ToModify("INSERT INTO CDGRUPOS (CODGRUPO, DESCRICAO, INATIVO) VALUES (500, 'HORTIFRUTI', 'N')");
+
+            frmCadGrupoTeste cadastro = new frmCadGrupoTeste(db);
+            int linhasAntes = -1, linhasDepois = -1;
+            string faltando = null;
+            Ui.WhenOpen(f => f is frmBaseCadastro, tela =>
+            {
+                ((ComboBox)Ui.Find(tela, "cmbCampos")).SelectedIndex = 1;
+                Ui.Find(tela, "cmbCriterio").Text = "%";
+                ((Button)Ui.Find(tela, "btnPesquisa")).PerformClick();
+                DataGrid grid = (DataGrid)Ui.Find(tela, "dgMain");
+                linhasAntes = ((DataTable)grid.DataSource).Rows.Count;
+
+                Ui.WhenOpen(f => f == cadastro, edicao =>
+                {
+                    cadastro.ToConfirm();               // description left blank: stays open
+                    faltando = cadastro.Obrigatorios.LastMsgLocate;
+                    cadastro.txtDescricao.Text = "FRIOS";
+                    cadastro.ToConfirm();
+                });
+                ((Button)Ui.Find(tela, "btnInserir")).PerformClick();
+
+                Ui.Find(tela, "cmbCriterio").Text = "%";
+                ((Button)Ui.Find(tela, "btnPesquisa")).PerformClick();
+                linhasDepois = ((DataTable)grid.DataSource).Rows.Count;
+                tela.Close();
+            });
+            BaseCadastro.Run(cadastro, db, "Grupos", false, false, Application.StartupPath);
+
+            Assert.Equal(enmStatusForm.Insert, cadastro.StatusForm);
+            Assert.Contains("Descrição", faltando);
+            Assert.Equal(linhasAntes + 1, linhasDepois);
+            Assert.Equal("FRIOS", db.SQL("SELECT DESCRICAO FROM CDGRUPOS WHERE CODGRUPO = " + cadastro.ID.ToInt()).ToString());
+        }
+
+        [Fact]
+        public void SearchSqlAppliesRuleAndInactiveFilter()
+        {
+            SearchBaseCadastro.MostraInativo = false;
+            try
+            {
+                string sql = SearchBaseCadastro.montaSqlPesquisa("CODGRUPO, DESCRICAO", "descricao", "cdgrupos", enmRegraPesquisa.INCIA_COM, "fri'o");
+                Assert.Contains("SELECT CODGRUPO, DESCRICAO FROM CDGRUPOS WHERE DESCRICAO", sql);
+                Assert.Contains("'FRI''O%'", sql);
+                Assert.Contains("AND INATIVO = 'N'", sql);
+                Assert.EndsWith("ORDER BY DESCRICAO", sql.Trim());
+            }
+            finally
+            {
+                SearchBaseCadastro.MostraInativo = true;
+            }
+        }
+    }
+}
