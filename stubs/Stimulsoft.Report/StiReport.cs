@@ -91,6 +91,10 @@ namespace Stimulsoft.Report
                     else
                         Dictionary.Databases.Add(new StiSqlDatabase(name, conn));
                 }
+                else if (type.EndsWith("Source") && !type.Contains("Sql"))
+                {
+                    Dictionary.DataSources.Add(new StiDataSource(name));
+                }
                 else if (type.EndsWith("Source"))
                 {
                     StiSqlSource source = new StiSqlSource(Child(e, "NameInSource") ?? "", name, Child(e, "SqlCommand") ?? "");

@@ -32,8 +32,10 @@ namespace Enterprise.Tests.OldStack
             });
 
             DatabaseConnection db = new DatabaseConnection();
+            string baseNoArquivo = ((Draberix.Class.ConvertValue)new Param(file, SerializeFormats.XML_Simple).Key("Base")).ToString();
+            File.Delete(file);
 
-            Assert.Equal("FIREBIRD", ((Draberix.Class.ConvertValue)new Param(file, SerializeFormats.XML_Simple).Key("Base")).ToString());
+            Assert.Equal("FIREBIRD", baseNoArquivo);
             Assert.True(db.ToModify("INSERT INTO CDGRUPOS (CODGRUPO, DESCRICAO, INATIVO) VALUES (" + db.GetNextIdFromTable("CDGRUPOS", "CODGRUPO") + ", 'BEBIDAS', 'N')"));
             int next = db.GetNextIdFromTable("CDGRUPOS", "CODGRUPO");
             Assert.True(next >= 2);

@@ -1,4 +1,5 @@
 using System.Data;
+using System.Reflection;
 using System.Windows.Forms;
 using Draberix.Controls;
 using Draberix.Database;
@@ -84,6 +85,36 @@ namespace Enterprise.Tests.OldStack
             Assert.Contains("Descrição", faltando);
             Assert.Equal(linhasAntes + 1, linhasDepois);
             Assert.Equal("FRIOS", db.SQL("SELECT DESCRICAO FROM CDGRUPOS WHERE CODGRUPO = " + cadastro.ID.ToInt()).ToString());
+        }
+
+        [Fact]
+        public void QueryWizardFindsAndReturnsTheChosenCode()
+        {
+            DatabaseConnection db = _Db.Open();
+            db.ToModify("INSERT INTO CDGRUPOS (CODGRUPO, DESCRICAO, INATIVO) VALUES (700, 'PADARIA', 'N')");
+            db.ToModify("INSERT INTO CDGRUPOS (CODGRUPO, DESCRICAO, INATIVO) VALUES (701, 'PADARIA', 'S')");
+
+            AdvancedQuery avq = new AdvancedQuery(db, "Teste", "PesquisaGrupo");
+            avq.Table = "CDGRUPOS";
+            avq.Sql = "SELECT CODGRUPO, DESCRICAO FROM CDGRUPOS";
+            avq.AditionalFilter = " INATIVO = 'N' ";
+            avq.AddColumn("Código", "CODGRUPO", 40, HorizontalAlignment.Right);
+            avq.AddColumn("Descrição", "DESCRICAO", 300, HorizontalAlignment.Left);
+            int linhas = -1;
+            Ui.WhenOpen(f => f == avq, f =>
+            {
+                avq.Query.cbCampo1.SelectedIndex = 1;
+                avq.Query.cbRegra1.SelectedIndex = 0;   // "="
+                avq.Query.txtCriterio1.Text = "PADARIA";
+                avq.Query.ToConsult();
+                DataGrid grade = (DataGrid)typeof(AdvancedQuery).GetField("GridConsulta", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(avq);
+                linhas = ((DataSet)grade.DataSource).Tables[0].Rows.Count;
+                avq.ToConfirm();
+            });
+
+            Assert.True(avq.Confirmed());
+            Assert.Equal(1, linhas);
+            Assert.Equal(700, avq.ID.ToInt());
         }
 
         [Fact]
