@@ -164,14 +164,16 @@ namespace Draberix.Twitter
 
         //Exemple URL --  string TwitterStatusUrl = "https://api.twitter.com/1/statuses/user_timeline.xml?screen_name="; 
 
+        // The timeline service (version 1 of the Twitter API) is gone and no run here may reach an outside
+        // address: the service is looked for on this machine, and without it the feed stays empty.
         public string getUrlTwitterService(enmServicoTwitter oServicoTwitter)
         {
             switch (oServicoTwitter)
             {
                 case enmServicoTwitter.TIMELINE_USUARIO:
-                    return "https://api.twitter.com/1/statuses/user_timeline.xml?screen_name=";
+                    return "http://127.0.0.1/1/statuses/user_timeline.xml?screen_name=";
                 case enmServicoTwitter.HOME_TIMELINE:
-                    return "https://api.twitter.com/1/statuses/home_timeline.xml";
+                    return "http://127.0.0.1/1/statuses/home_timeline.xml";
                 default:
                     return "";
             }
