@@ -157,7 +157,7 @@ namespace Draberix.Solus.GT
 				else
 				{
 					decimal num = this.VlrBase * this.CargaTributaria / 100;
-					num = num.ToDecimal(2, RoundingRule.TowardsNearestNumber);
+					num = num.ToDecimal(2, RoundingRule.AwayFromZero);
 					result = num;
 				}
 			}
@@ -252,7 +252,7 @@ namespace Draberix.Solus.GT
 						if (flag)
 						{
 							decimal num = vlrTotalTributos * 100 / this.VlrTotal;
-							num = num.ToDecimal(2, RoundingRule.TowardsNearestNumber);
+							num = num.ToDecimal(2, RoundingRule.AwayFromZero);
 							result = num;
 						}
 						else

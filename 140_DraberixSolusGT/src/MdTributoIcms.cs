@@ -1,3 +1,4 @@
+using System;
 using Draberix.Framework.Core;
 
 namespace Draberix.Solus.GT
@@ -40,7 +41,7 @@ namespace Draberix.Solus.GT
 		{
 			get
 			{
-				return (this.VlrBase * this.Aliquota.PercAliquota / 100).ToDecimal(2, RoundingRule.TowardsNearestNumber);
+				return (this.VlrBase * this.Aliquota.PercAliquota / 100).ToDecimal(2, RoundingRule.AwayFromZero);
 			}
 		}
 

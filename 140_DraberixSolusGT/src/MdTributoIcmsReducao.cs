@@ -1,3 +1,4 @@
+using System;
 using Draberix.Framework.Data;
 using Draberix.Framework.Core;
 
