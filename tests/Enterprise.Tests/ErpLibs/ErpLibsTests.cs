@@ -35,7 +35,9 @@ namespace Enterprise.Tests.ErpLibs
         internal static DatabaseConnection NewDb(string file = "dbsolus.sql")
         {
             string name = Path.GetFileNameWithoutExtension(file) + "_" + Guid.NewGuid().ToString("N").Substring(0, 10);
-            using (var c = new SqlConnection("Data Source=127.0.0.1,1433;Initial Catalog=" + name + ";User ID=sa;Password=sa;"))
+            // Idle pooled connections of the earlier tests' databases are given back, so the server keeps few open.
+            SqlConnection.ClearAllPools();
+            using (var c = new SqlConnection("Data Source=127.0.0.1,1433;Initial Catalog=" + name + ";User ID=sa;Password=sa;Pooling=false;"))
             {
                 c.Open();
                 new SqlCommand(Schema(file), c).ExecuteNonQuery();
