@@ -26,7 +26,7 @@ namespace Enterprise.Tests.ErpLibs
     {
         static string Schema(string file)
         {
-            var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
+            var dir = new DirectoryInfo(Path.GetDirectoryName(typeof(ErpLibsTests).Assembly.Location));
             while (!File.Exists(Path.Combine(dir.FullName, "database", file))) dir = dir.Parent;
             return File.ReadAllText(Path.Combine(dir.FullName, "database", file));
         }

@@ -100,7 +100,9 @@ namespace Enterprise.Tests.Printers
         {
             // The spooler stand-in sits beside the program; xunit runs a shadow copy of the assemblies.
             var spooler = typeof(Draberix.Printer.EthernetWin.Application.Services.WinDriveService).Assembly.Location;
-            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "libwinspool.Drv.so"), Path.Combine(Path.GetDirectoryName(spooler), "libwinspool.Drv.so"), true);
+            var built = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "libwinspool.Drv.so");
+            if (File.Exists(built) && Path.GetDirectoryName(built) != Path.GetDirectoryName(spooler))
+                File.Copy(built, Path.Combine(Path.GetDirectoryName(spooler), "libwinspool.Drv.so"), true);
             var queue = "Caixa-" + Guid.NewGuid().ToString("N");
             IPrinterService printer = new PrinterService(new PrinterConfiguration { Type = PrinterType.Windows, Host = queue, WindowsPrinterName = queue, PrinterManufactor = "DARUMA" }, new LogService());
 
