@@ -57,7 +57,7 @@ this._Tab.IDNOTA = Draberix.Class.ConvertValue.ToInt("IDNOTA", vDs);}
 			
 			this.sa.AddField("MOTIVO", this._Tab.MOTIVO);
 			
-			this.sa.AddField("DTTRANSACAO", enmTypeDateField.Sql, this.Tab.DTTRANSACAO);
+			this.sa.AddField("DTTRANSACAO", enmTypeDateField.DateTime, this.Tab.DTTRANSACAO);
 			
 			// IDNOTA is written only when positive, so a zero or negative value leaves the column
 			// out of the statement entirely.

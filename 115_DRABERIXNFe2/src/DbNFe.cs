@@ -3,7 +3,7 @@ namespace DRABERIX.NFe2
     /// <summary>
     /// Binds the Dados base type to one database connection; adds no members of its own.
     /// </summary>
-    public class DbNFe : Draberix.Serialization.Dados
+    public class DbNFe : Dados
     {
 
         public DbNFe(Draberix.Database.DatabaseConnection adb)

@@ -452,18 +452,6 @@ namespace DRABERIX.NFe2
         public int imposto_Id;
     }
 
-    public struct ralmefenDadosCobranca
-    {
-        /// <summary>
-        /// ralmefen_dup is a reference inside a struct, so copies of a ralmefenDadosCobranca share the same
-        /// list, and it is null until assigned.
-        /// </summary>
-        public int cobr_Id;
-        public int infNFe_Id;
-        public ralmefenDadosFatura ralmefen_fat;
-        public List<ralmefenDadosDuplicatas> ralmefen_dup;
-    }
-
     public struct ralmefenDadosCompra
     {
         public string NotaEmpenhoComprasPublicas;
@@ -485,50 +473,12 @@ namespace DRABERIX.NFe2
         public ralmefenDadosEnderecoDestinatario ralmefen_enderdest;
     }
 
-    public struct ralmefenDadosDet
-    {
-        public int det_Id;
-        public int NumeroItemNF;
-        public string InformacaoAdicionalProduto;
-        public int infNFe_Id;
-        public ralmefenDadosProduto ralmefen_prod;
-        public ralmefenDadosImpostos ralmefen_imposto;
-    }
-
-    /// <summary>
-    /// Structure para detalhes do XML
-    /// </summary>
-    /// <remarks>Em 01/02/2011</remarks>
-    public struct ralmefenDadosDetalhesNF
-    {
-        public int NFe_Id;
-        public int enviNFe_Id;
-        public string obsNota;
-        public ralmefenDadosInformacoesNFe ralmefen_infNfe;
-    }
-
     public struct ralmefenDadosDuplicatas
     {
         public string NumeroDuplicatas;
         public string DataVencimento;
         public string ValorDuplicata;
         public int cobr_Id;
-    }
-
-    public struct ralmefenDadosEmitenteNota
-    {
-        public int emit_Id;
-        public string CNPJ;
-        public string CPF;
-        public string RazaoSocial;
-        public string NomeFantasia;
-        public string InscricaoEstadual;
-        public string IEDoSubstitutoTributario;
-        public string InscricaoMunicipal;
-        public string CNAEFiscal;
-        public EnmRegimeTributario RegimeTributario;
-        public int infNFe_Id;
-        public ralmefenDadosEnderecoEmitente ralmefen_enderemit;
     }
 
     public struct ralmefenDadosEnderecoDestinatario

@@ -7,7 +7,6 @@ using Draberix.Class;
 using System.Security.Cryptography.X509Certificates;
 using System.Data;
 using Draberix.Functions;
-using Draberix.Functions.Data;
 using System.Windows.Forms;
 using DRABERIX.NFe2.CLASSES;
 using System.IO;

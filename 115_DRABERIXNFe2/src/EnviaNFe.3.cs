@@ -8,7 +8,6 @@ using DRABERIX.NFe2.CLASSES;
 using Draberix.Class;
 using Draberix.Serialization;
 using Draberix.Report;
-using Draberix.FrameWork;
 using Draberix.Database;
 using Draberix.Security;
 
@@ -19,7 +18,7 @@ namespace DRABERIX.NFe2
     /// writes an invoice's data to the company database. Each public method reports failure through
     /// its return value and an out message, not through exceptions.
     /// </summary>
-    public class EnviaNFe
+    public partial class EnviaNFe
     {
         private ConfigXml Config { get; set; }
        

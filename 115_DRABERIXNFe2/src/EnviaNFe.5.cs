@@ -4,17 +4,10 @@ using System.Xml;
 using System.IO;
 using System.Security.Cryptography.X509Certificates;
 using System.Security.Cryptography;
-using DRABERIX.NFe2.nfeStatusServico2;
-using DRABERIX.NFe2.nfeCancelamento2;
-using DRABERIX.NFe2.nfeInutilizacao2;
-using DRABERIX.NFe2.nfedadosMsg;
-using DRABERIX.NFe2.nfeRecepcao2;
-using DRABERIX.NFe2.nfeRetRecepcao2;
-using DRABERIX.NFe2.nfeRecepcaoEvento;
 using Draberix.Class;
 using System.Data;
 using System.Web;
-using Draberix.Functions.Utils;
+using static Draberix.Functions.Utils;
 
 namespace DRABERIX.NFe2
 {

@@ -117,8 +117,8 @@ namespace DRABERIX.NFe2
             sa.Table = "LOG_DB";
             sa.AddField("MSG", MsgLog);
             // Both columns take the same DateTime.Now, one as a date and one as a timestamp.
-            sa.AddField("DTLOG", Draberix.Database.enmTypeDateField.isDate, DateTime.Now);
-            sa.AddField("HRLOG", Draberix.Database.enmTypeDateField.isTimeStamp, DateTime.Now);
+            sa.AddField("DTLOG", Draberix.Database.enmTypeDateField.Date, DateTime.Now);
+            sa.AddField("HRLOG", Draberix.Database.enmTypeDateField.DateTime, DateTime.Now);
             int id;
             bool Ssim = sa.Insert(out id, "IDLOG");
         }

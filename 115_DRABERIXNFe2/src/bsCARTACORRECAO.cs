@@ -78,13 +78,13 @@ namespace DRABERIX.NFe2
             base.sa.Clear();
             base.sa.Table = "CARTACORRECAO";
             base.sa.AddField("CORRECAO", Tab.CORRECAO);
-            base.sa.AddField("DHREGEVENTO", enmTypeDateField.libFieldDate, Tab.DHREGEVENTO);
+            base.sa.AddField("DHREGEVENTO", enmTypeDateField.DateTime, Tab.DHREGEVENTO);
             base.sa.AddField("IDNOTA", Tab.IDNOTA);
             base.sa.AddField("PROTOCOLO", Tab.PROTOCOLO);
             base.sa.AddField("XML_ENVIO", Tab.XML_ENVIO);
             base.sa.AddField("XML_RESPOSTA", Tab.XML_RESPOSTA);
             base.sa.AddField("ORGAO", Tab.ORGAO);
-            base.sa.AddField("DHEVENTO", enmTypeDateField.libFieldDate, Tab.DHEVENTO);
+            base.sa.AddField("DHEVENTO", enmTypeDateField.DateTime, Tab.DHEVENTO);
             base.sa.AddField("TPEVENTO", Tab.TPEVENTO);
             base.sa.AddField("DESCEVENTO", Tab.DESCEVENTO);
             base.sa.AddField("NSEQEVENTO", Tab.NSEQEVENTO);

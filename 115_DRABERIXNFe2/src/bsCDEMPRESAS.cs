@@ -249,9 +249,8 @@ namespace DRABERIX.NFe2
         /// </summary>
         private bool abreConexao(string autenticacao)
         {
-            EnviaNFe ENFe = new EnviaNFe();
             base.db = GlobalNfe.getDbDraberix();
-            if (base.db.Status == Draberix.Database.enmDatabaseStatus.Ok)
+            if (base.db.Status == Draberix.Database.enmDatabaseStatus.Connected)
             {
                 return true;
             }
@@ -264,7 +263,7 @@ namespace DRABERIX.NFe2
         /// </summary>
         private void fechaConexao()
         {
-            if (base.db.Status == Draberix.Database.enmDatabaseStatus.Ok)
+            if (base.db.Status == Draberix.Database.enmDatabaseStatus.Connected)
             {
                 base.db.Conn.Close();
                 base.db.Dispose();

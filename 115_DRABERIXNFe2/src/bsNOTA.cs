@@ -105,9 +105,9 @@ namespace DRABERIX.NFe2
             sa.Table = "NOTA";
             sa.AddField("NRNOTA", Tab.NRNOTA);
             sa.AddField("NRSERIE", Tab.NRSERIE);
-            sa.AddField("DTEMISSAO",enmTypeDateField.Normal ,Tab.DTEMISSAO);
-            sa.AddField("DTMOVTO",enmTypeDateField.Normal ,Tab.DTMOVTO);
-            sa.AddField("HRMOVTO",enmTypeDateField.Hourly, Tab.HRMOVTO);
+            sa.AddField("DTEMISSAO",enmTypeDateField.Date ,Tab.DTEMISSAO);
+            sa.AddField("DTMOVTO",enmTypeDateField.Date ,Tab.DTMOVTO);
+            sa.AddField("HRMOVTO",enmTypeDateField.Time, Tab.HRMOVTO);
             sa.AddField("TIPOES", Tab.TIPOES);
             sa.AddField("FINALIDADE", Tab.FINALIDADE);
             sa.AddField("OBS", Tab.OBS);
@@ -136,7 +136,7 @@ namespace DRABERIX.NFe2
             sa.AddField("UFSAIDAEXPORTACAO", Tab.UFSAIDAEXPORTACAO);
             sa.AddField("LOCALEXPORTACAO", Tab.LOCALEXPORTACAO);
             sa.AddField("LOCALDESPACHO", Tab.LOCALDESPACHO);
-            sa.AddField("DATAHORACONTINGENCIA", enmTypeDateField.Normal, Tab.DATAHORACONTINGENCIA);
+            sa.AddField("DATAHORACONTINGENCIA", enmTypeDateField.Date, Tab.DATAHORACONTINGENCIA);
             sa.AddField("JUSTIFICATIVACONTINGENCIA", Tab.JUSTIFICATIVACONTINGENCIA);
 
             bool st = false;

@@ -171,24 +171,24 @@ namespace DRABERIX.NFe2.CLASSES
     /// Every part starts out as an empty object or list, so the getters never return null unless a
     /// setter assigns one.
     /// </summary>
-    private DRABERIX.NFe2.CLASSES.NOTA _nota = new DRABERIX.NFe2.CLASSES.NOTA();
-    private DRABERIX.NFe2.CLASSES.FATURA _fatura = new DRABERIX.NFe2.CLASSES.FATURA();
-    private DRABERIX.NFe2.CLASSES.DESTINATARIO _destinatario = new DRABERIX.NFe2.CLASSES.DESTINATARIO();
-    private DRABERIX.NFe2.CLASSES.TRANSPORTADORA _transportadora = new DRABERIX.NFe2.CLASSES.TRANSPORTADORA();
-    private DRABERIX.NFe2.CLASSES.TOTAL _total = new DRABERIX.NFe2.CLASSES.TOTAL();
+    private DRABERIX.NFe2.NOTA _nota = new DRABERIX.NFe2.NOTA();
+    private DRABERIX.NFe2.FATURA _fatura = new DRABERIX.NFe2.FATURA();
+    private DRABERIX.NFe2.DESTINATARIO _destinatario = new DRABERIX.NFe2.DESTINATARIO();
+    private DRABERIX.NFe2.TRANSPORTADORA _transportadora = new DRABERIX.NFe2.TRANSPORTADORA();
+    private DRABERIX.NFe2.TOTAL _total = new DRABERIX.NFe2.TOTAL();
     private List<DRABERIX.NFe2.CLASSES.DADOSPRODUTO> _dadosProduto = new List<DRABERIX.NFe2.CLASSES.DADOSPRODUTO>();
-    private List<DRABERIX.NFe2.CLASSES.DUPLICATA> _duplicata = new List<DRABERIX.NFe2.CLASSES.DUPLICATA>();
-    private List<DRABERIX.NFe2.CLASSES.FORMAPGTO> _pagamento = new List<DRABERIX.NFe2.CLASSES.FORMAPGTO>();
-    private List<DRABERIX.NFe2.CLASSES.REFECF> _refecf = new List<DRABERIX.NFe2.CLASSES.REFECF>();
-    private List<DRABERIX.NFe2.CLASSES.REFNF> _refnf = new List<DRABERIX.NFe2.CLASSES.REFNF>();
-    private DRABERIX.NFe2.CLASSES.RETIRADA _retirada = new DRABERIX.NFe2.CLASSES.RETIRADA();
-    private DRABERIX.NFe2.CLASSES.EMITENTE _emitente = new DRABERIX.NFe2.CLASSES.EMITENTE();
-    private DRABERIX.NFe2.CLASSES.ENTREGA _entrega = new DRABERIX.NFe2.CLASSES.ENTREGA();
+    private List<DRABERIX.NFe2.DUPLICATA> _duplicata = new List<DRABERIX.NFe2.DUPLICATA>();
+    private List<DRABERIX.NFe2.FORMAPGTO> _pagamento = new List<DRABERIX.NFe2.FORMAPGTO>();
+    private List<DRABERIX.NFe2.REFECF> _refecf = new List<DRABERIX.NFe2.REFECF>();
+    private List<DRABERIX.NFe2.REFNF> _refnf = new List<DRABERIX.NFe2.REFNF>();
+    private DRABERIX.NFe2.RETIRADA _retirada = new DRABERIX.NFe2.RETIRADA();
+    private DRABERIX.NFe2.EMITENTE _emitente = new DRABERIX.NFe2.EMITENTE();
+    private DRABERIX.NFe2.ENTREGA _entrega = new DRABERIX.NFe2.ENTREGA();
     private String _assinatura = "";
 
     public PACOTEENVIO() { }
 
-    public DRABERIX.NFe2.CLASSES.NOTA Nota
+    public DRABERIX.NFe2.NOTA Nota
     {
       get { return _nota; }
       set { _nota = value; }
@@ -200,67 +200,67 @@ namespace DRABERIX.NFe2.CLASSES
       set { _dadosProduto = value; }
     }
 
-    public List<DRABERIX.NFe2.CLASSES.DUPLICATA> Duplicata
+    public List<DRABERIX.NFe2.DUPLICATA> Duplicata
     {
       get { return _duplicata; }
       set { _duplicata = value; }
     }
 
-    public List<DRABERIX.NFe2.CLASSES.FORMAPGTO> FormasPgto
+    public List<DRABERIX.NFe2.FORMAPGTO> FormasPgto
     {
       get { return _pagamento; }
       set { _pagamento = value; }
     }
 
-    public DRABERIX.NFe2.CLASSES.FATURA Fatura
+    public DRABERIX.NFe2.FATURA Fatura
     {
       get { return _fatura; }
       set { _fatura = value; }
     }
 
-    public DRABERIX.NFe2.CLASSES.DESTINATARIO Destinatario
+    public DRABERIX.NFe2.DESTINATARIO Destinatario
     {
       get { return _destinatario; }
       set { _destinatario = value; }
     }
 
-    public DRABERIX.NFe2.CLASSES.TRANSPORTADORA Transportadora
+    public DRABERIX.NFe2.TRANSPORTADORA Transportadora
     {
       get { return _transportadora; }
       set { _transportadora = value; }
     }
 
-    public DRABERIX.NFe2.CLASSES.TOTAL Total
+    public DRABERIX.NFe2.TOTAL Total
     {
       get { return _total; }
       set { _total = value; }
     }
 
-    public List<DRABERIX.NFe2.CLASSES.REFNF> RefNF
+    public List<DRABERIX.NFe2.REFNF> RefNF
     {
       get { return _refnf; }
       set { _refnf = value; }
     }
 
-    public List<DRABERIX.NFe2.CLASSES.REFECF> RefECF
+    public List<DRABERIX.NFe2.REFECF> RefECF
     {
       get { return _refecf; }
       set { _refecf = value; }
     }
 
-    public DRABERIX.NFe2.CLASSES.RETIRADA Retirada
+    public DRABERIX.NFe2.RETIRADA Retirada
     {
       get { return _retirada; }
       set { _retirada = value; }
     }
 
-    public DRABERIX.NFe2.CLASSES.EMITENTE Emitente
+    public DRABERIX.NFe2.EMITENTE Emitente
     {
       get { return _emitente; }
       set { _emitente = value; }
     }
 
-    public DRABERIX.NFe2.CLASSES.ENTREGA Entrega
+    public DRABERIX.NFe2.ENTREGA Entrega
     {
       get { return _entrega; }
       set { _entrega = value; }
