@@ -1,4 +1,4 @@
-using DRABERIX.NFe20.http;
+using DRABERIX.NFe40.Classes.Estrutura;
 using DRABERIX.NFe40.Classes;
 using Draberix.Functions;
 using System;

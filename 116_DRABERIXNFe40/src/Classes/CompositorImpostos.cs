@@ -1,4 +1,3 @@
-using DraberixNFe40.Fillers;
 using DRABERIX.NFe40.Classes.Enumerados;
 using System;
 using System.Collections.Generic;

@@ -37,7 +37,13 @@ namespace DRABERIX.NFe40.Classes
         public enum TipoConsulta
         {
             recibo = 0,
-            chaveAcesso = 1
+            chaveAcesso = 1,
+            // Values of the note status (NOTA.CODSTATUSNFE) that Consulta compares with.
+            inutilizada = 2,
+            enviada = 4,
+            autorizada = 7,
+            emitecontingencialote = 10,
+            emitecontingenciasemlote = 12
         }
         private enum TipoWebService
         {

@@ -8,15 +8,8 @@ using Draberix.Functions;
 using DRABERIX.NFe40.Classes.CRUD;
 using DRABERIX.NFe40.Classes.CRUD.DADOS;
 using DRABERIX.NFe40.Classes.Enumerados;
-using DRABERIX.NFe40.Classes.Interfaces;
-using DRABERIX.NFe40.Classes.Retorno.RetInutilizacao;
 using DRABERIX.NFe40.LayoutsXml;
-using DRABERIX.NFe40.LayoutsXml.XmlNfePD2;
-using DRABERIX.NFe40.Properties;
-using DRABERIX.NFe40.wsAutorizacao;
-using DRABERIX.NFe40.wsPD;
 using DRABERIX.NFe40.wsRecepcaoEvento;
-using DRABERIX.NFe40.wsRetAutorizacao;
 using DRABERIX.NFe40.wsStatusServico;
 
 namespace DRABERIX.NFe40.Classes

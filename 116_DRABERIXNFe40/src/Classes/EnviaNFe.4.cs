@@ -20,6 +20,10 @@ using System.Text;
 using System.Xml;
 using System.Xml.Serialization;
 
+using DbNFe = DRABERIX.NFe40.Classes.CRUD.DbNFe;
+using GlobalNfe = DRABERIX.NFe40.Classes.CRUD.GlobalNfe;
+using DbNFekcms = DRABERIX.NFe40.Classes.CRUD.DbNFekcms;
+
 namespace DRABERIX.NFe40.Classes
 {
     public partial class EnviaNFe

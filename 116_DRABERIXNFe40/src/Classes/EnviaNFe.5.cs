@@ -16,6 +16,10 @@ using System.Linq;
 using System.Text;
 using System.Xml;
 
+using DbNFe = DRABERIX.NFe40.Classes.CRUD.DbNFe;
+using GlobalNfe = DRABERIX.NFe40.Classes.CRUD.GlobalNfe;
+using DbNFekcms = DRABERIX.NFe40.Classes.CRUD.DbNFekcms;
+
 namespace DRABERIX.NFe40.Classes
 {
     public partial class EnviaNFe
@@ -189,7 +193,7 @@ namespace DRABERIX.NFe40.Classes
             DataSet dsAmbiente = dbDraberix.Db.GetDataSet("SELECT AMBIENTE FROM CDEMPRESAS WHERE AUTENTICACAO = " + autenticacao.ToQuoted());
             string ambiente = dsAmbiente.Tables[0].Rows.Count > 0 ? dsAmbiente.GetCell<string>() : "";
             AppSettingsReader ar = new AppSettingsReader();
-            config.Ambiente = (Enumerados.TipoAmbiente)(ambiente.ToUpper() == "P" ? (int)Enumerados.TipoAmbiente.Producao : (int)Enumerados.TipoAmbiente.Homologacao);
+            config.Ambiente = (Enumerados.TipoAmbiente)(ambiente.ToUpper() == "P" ? (int)Enumerados.TipoAmbiente.producao : (int)Enumerados.TipoAmbiente.homologacao);
             // AppSettingsReader.GetValue throws when a key is missing from the application
             // configuration, so all six path keys must be present.
             config.DirectoryTemplates = ar.GetValue("pathTemplates", typeof(string)).ToString();
@@ -307,7 +311,7 @@ namespace DRABERIX.NFe40.Classes
             return aberto;
         }
 
-        private string geraTagEnviNfe(DRABERIX.NFe40.Classes.ConfigXml config, Int32 idLote, String conteudoNFe)
+        private string geraTagEnviNfe(DRABERIX.NFe40.ConfigXml config, Int32 idLote, String conteudoNFe)
         {
             XmlEnviNFe envioxml = new XmlEnviNFe(config);
             string Versao = envioxml.getVersao();

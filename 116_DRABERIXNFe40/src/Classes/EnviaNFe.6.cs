@@ -1,6 +1,5 @@
 using Draberix.Class;
 using Draberix.Framework.Data;
-using Draberix.Framework.Data.ADO;
 using Draberix.Framework.IO;
 using Draberix.Framework.Net;
 using Draberix.Report;
@@ -8,13 +7,16 @@ using Draberix.Security;
 using Draberix.Sql_Assistant;
 using DRABERIX.NFe2;
 using DRABERIX.NFe2.CLASSES;
-using DRABERIX.NFe40.Classes.Auxiliares;
 using DRABERIX.NFe40.Classes.CRUD;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
 using System.Data;
 using System.IO;
+
+using DbNFe = DRABERIX.NFe40.Classes.CRUD.DbNFe;
+using GlobalNfe = DRABERIX.NFe40.Classes.CRUD.GlobalNfe;
+using DbNFekcms = DRABERIX.NFe40.Classes.CRUD.DbNFekcms;
 
 namespace DRABERIX.NFe40.Classes
 {
@@ -564,7 +566,7 @@ namespace DRABERIX.NFe40.Classes
             if (idNota == 0)
             {
                 msg += " Não existem dados a serem removidos.\n Gravando dados da capa... ";
-                if (bsNOTA.Save(enmCrud.INSERT))
+                if (bsNOTA.Save(enmCrud.Insert))
                 {
                     success = true;
                     msg += " Gravação da capa realizada com sucesso! ";
@@ -584,7 +586,7 @@ namespace DRABERIX.NFe40.Classes
                 if (RevomeNota(nota.NRNOTA, idNota, dbNfe.Adb))
                 {
                     msg += " remoção realizada com sucesso.\n Gravando dados da capa... ";
-                    if (bsNOTA.Save(enmCrud.INSERT))
+                    if (bsNOTA.Save(enmCrud.Insert))
                     {
                         success = true;
                         msg += " Gravação da capa realizada com sucesso! ";
@@ -610,7 +612,7 @@ namespace DRABERIX.NFe40.Classes
             bsDESTINATARIO bsDESTINATARIO = new bsDESTINATARIO(dbNfe.Adb, dbNfe.Sa);
             cliente.IDNOTA = idNota;
             bsDESTINATARIO.Tab.Assign(cliente);
-            return bsDESTINATARIO.Save(enmCrud.INSERT);
+            return bsDESTINATARIO.Save(enmCrud.Insert);
         }
         private bool gravaDuplicatas(string autenticacao, List<NFe2.DUPLICATA> duplicatas, int idNota, DbNFe dbNfe)
         {
@@ -631,7 +633,7 @@ namespace DRABERIX.NFe40.Classes
             bsDUPLICATA bsDUPLICATA = new bsDUPLICATA(dbNfe.Adb, dbNfe.Sa);
             duplicata.IDNOTA = idNota;
             bsDUPLICATA.Tab.Assign(duplicata);
-            return bsDUPLICATA.Save(enmCrud.INSERT);
+            return bsDUPLICATA.Save(enmCrud.Insert);
         }
         private bool gravaFatura(string autenticacao, NFe2.FATURA fatura, int idNota, DbNFe dbNfe)
         {
@@ -641,7 +643,7 @@ namespace DRABERIX.NFe40.Classes
                 bsFATURA bsFATURA = new bsFATURA(dbNfe.Adb, dbNfe.Sa);
                 fatura.IDNOTA = idNota;
                 bsFATURA.Tab.Assign(fatura);
-                bool retFatura = bsFATURA.Save(enmCrud.INSERT);
+                bool retFatura = bsFATURA.Save(enmCrud.Insert);
                 return retFatura;
             }
             return true;
@@ -731,7 +733,7 @@ namespace DRABERIX.NFe40.Classes
             bsITEM bsITEM = new bsITEM(dbNfe.Adb, dbNfe.Sa);
             item.IDNOTA = idNota;
             bsITEM.Tab.Assign(item);
-            bool retITEM = bsITEM.Save(enmCrud.INSERT);
+            bool retITEM = bsITEM.Save(enmCrud.Insert);
             idItem = bsITEM.Tab.IDITEM;
             return retITEM;
         }
@@ -741,7 +743,7 @@ namespace DRABERIX.NFe40.Classes
             bsVEICULO bsVEICULO = new bsVEICULO(dbNfe.Adb, dbNfe.Sa);
             veiculo.ID_ITEM = idItem;
             bsVEICULO.Tab.Assign(veiculo);
-            bool retVeiculo = bsVEICULO.Save(enmCrud.INSERT);
+            bool retVeiculo = bsVEICULO.Save(enmCrud.Insert);
             return retVeiculo;
         }
 
@@ -774,7 +776,7 @@ namespace DRABERIX.NFe40.Classes
                 bsFORMAPGTO bsFormaPgto = new bsFORMAPGTO(dbNfe.Adb, dbNfe.Sa);
                 fpgto.IDNOTA = idNota;
                 bsFormaPgto.Tab.Assign(fpgto);
-                retFormaPgto = bsFormaPgto.Save(enmCrud.INSERT);
+                retFormaPgto = bsFormaPgto.Save(enmCrud.Insert);
             }
             catch (Exception)
             {
@@ -787,21 +789,21 @@ namespace DRABERIX.NFe40.Classes
             bsTOTAL bsTOTAL = new bsTOTAL(dbNfe.Adb, dbNfe.Sa);
             total.IDNOTA = idNota;
             bsTOTAL.Tab.Assign(total);
-            return bsTOTAL.Save(enmCrud.INSERT);
+            return bsTOTAL.Save(enmCrud.Insert);
         }
         private bool gravaTransportadora(string autenticacao, NFe2.TRANSPORTADORA transportadora, int idNota, DbNFe dbNfe)
         {
             bsTRANSPORTADORA bsTRANSPORTADORA = new bsTRANSPORTADORA(dbNfe.Adb, dbNfe.Sa);
             transportadora.IDNOTA = idNota;
             bsTRANSPORTADORA.Tab.Assign(transportadora);
-            return bsTRANSPORTADORA.Save(enmCrud.INSERT);
+            return bsTRANSPORTADORA.Save(enmCrud.Insert);
         }
         private bool gravaTributacao(string autenticacao, NFe2.TRIBUTACAO tributacao, int idItem, DbNFe dbNfe)
         {
             bsTRIBUTACAO bsTRIBUTACAO = new bsTRIBUTACAO(dbNfe.Adb, dbNfe.Sa);
             tributacao.IDITEM = idItem;
             bsTRIBUTACAO.Tab.Assign(tributacao);
-            return bsTRIBUTACAO.Save(enmCrud.INSERT);
+            return bsTRIBUTACAO.Save(enmCrud.Insert);
         }
         /// <summary>
         /// Entries with an empty NRCOO are skipped rather than saved as blank references. IDNOTA is
@@ -817,7 +819,7 @@ namespace DRABERIX.NFe40.Classes
                     bsREFECF bsREFECF = new bsREFECF(dbNfe.Adb, dbNfe.Sa);
                     bsREFECF.Tab.Assign(refe);
                     bsREFECF.Tab.IDNOTA = idNota;
-                    ret &= bsREFECF.Save(enmCrud.INSERT);
+                    ret &= bsREFECF.Save(enmCrud.Insert);
                 }
             }
             return ret;
@@ -836,7 +838,7 @@ namespace DRABERIX.NFe40.Classes
                     bsREFNF bsREFNF = new bsREFNF(dbNfe.Adb, dbNfe.Sa);
                     bsREFNF.Tab.Assign(refn);
                     bsREFNF.Tab.IDNOTA = idNota;
-                    ret &= bsREFNF.Save(enmCrud.INSERT);
+                    ret &= bsREFNF.Save(enmCrud.Insert);
                 }
             }
             return ret;

@@ -1,26 +1,22 @@
 using System;
 using System.Collections.Generic;
 using DRABERIX.NFe2;
-using DRABERIX.NFe3;
 using DRABERIX.NFe40.Classes.CRUD;
 using DRABERIX.NFe40.Classes.Enumerados;
 using DRABERIX.NFe40.Classes.Estrutura;
-using Draberix.Classes;
 using Draberix.Framework.IO;
 using Draberix.Functions;
 using Draberix.Sql_Assistant;
-using NfMail = DRABERIX.NFe2.NfMail;
 using System.ServiceModel;
 using System.Web.Services.Protocols;
 using System.Web.Services;
 using DRABERIX.NFe40.Classes.CRUD.DADOS;
-using DRABERIX.NFe40.Classes.XSD;
-using DRABERIX.NFe40.Services;
-using Draberix.Sql_Assistant.Builders;
-using DRABERIX.NFe40.Classes.XSD.distDFeInt;
-using DRABERIX.NFe40.Services.Sefaz_Nodes;
 using Newtonsoft.Json;
-using Impostos = DRABERIX.NFe40.Classes.CRUD.DADOS.Impostos;
+using Impostos = DRABERIX.NFe40.Classes.Impostos;
+
+using DbNFe = DRABERIX.NFe40.Classes.CRUD.DbNFe;
+using GlobalNfe = DRABERIX.NFe40.Classes.CRUD.GlobalNfe;
+using DbNFekcms = DRABERIX.NFe40.Classes.CRUD.DbNFekcms;
 
 namespace DRABERIX.NFe40.Classes
 {
@@ -308,7 +304,7 @@ namespace DRABERIX.NFe40.Classes
             }
         }
 
-        private void preencheDet(ref DadosEnviaNFe envi, PacoteEnvio pct, ref Impostos.Id IdImposto, DatabaseConnection dbNfe)
+        private void preencheDet(ref DadosEnviaNFe envi, PacoteEnvio pct, ref Impostos.Id IdImposto, Draberix.Framework.Data.DatabaseConnection dbNfe)
         {
             try
             {

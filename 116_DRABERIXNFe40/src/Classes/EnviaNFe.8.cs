@@ -8,6 +8,9 @@ using DRABERIX.NFe40.Classes.Estrutura;
 using Draberix.Class;
 using Draberix.Sql_Assistant;
 
+using DbNFe = DRABERIX.NFe40.Classes.CRUD.DbNFe;
+using DbNFekcms = DRABERIX.NFe40.Classes.CRUD.DbNFekcms;
+
 namespace DRABERIX.NFe40.Classes
 {
     public partial class EnviaNFe
@@ -232,15 +235,15 @@ namespace DRABERIX.NFe40.Classes
             // already had.
             switch (bsEmpresa.Tab.REGIME_TRIBUTACAO)
             {
-                case NFe2.EnmRegimeTributario.Normal:
+                case NFe2.EnmRegimeTributario.REGIME_NORMAL:
                     emit.regimeTributario = RegimeTributario.regimeNormal;
                     break;
 
-                case NFe2.EnmRegimeTributario.Simples:
+                case NFe2.EnmRegimeTributario.SIMPLES_NACIONAL:
                     emit.regimeTributario = RegimeTributario.simplesNacional;
                     break;
 
-                case NFe2.EnmRegimeTributario.SimplesExcedente:
+                case NFe2.EnmRegimeTributario.SIMPLES_NACIONAL_EXCESSO_RECEITA_BRUTA:
                     emit.regimeTributario = RegimeTributario.simplesNacionalExcessoReceitaBruta;
                     break;
             }

@@ -8,28 +8,15 @@ using Draberix.Serialization;
 using DRABERIX.NFe40.Classes.Estrutura;
 using Draberix.Sql_Assistant;
 using DRABERIX.NFe40.Classes.CRUD;
-using DRABERIX_Pedidos.BO;
-using DRABERIX_Pedidos.Dados.Interface.Banco;
-using DRABERIX_Pedidos.Dados.Class.Constantes;
-using Draberix.Sql_Assistant.Extensions;
-using Draberix.Sql_Assistant.Scope;
-using Draberix.Sql_Assistant.Structs.Sql;
-using DRABERIX_Pedidos.Dados.Interface;
-using NFeUtils;
-using Draberix.Serialization.Xml;
-using Draberix.Serialization.SanitizerXML;
 using DRABERIX.NFe40.Classes.Enumerados;
 using DRABERIX.NFe40.Classes.CRUD.DADOS;
-using NFeUtils.Config.Info;
-using NFeUtils.Config;
 using Draberix.Framework.Data;
-using Draberix.Framework.Core.Extensions;
-using ParseText = DRABERIX.NFe40.Classes.Constants.NFeParse;
 using Draberix.Framework.IO;
-using Draberix.Framework.Data.Exceptions;
-using Draberix.Framework.Data.Sql_Assistant.Interface;
-using Draberix.Pedido.Repository.Query.Firebird;
-using Draberix.Functions.Utils;
+using static Draberix.Functions.Utils;
+
+using DbNFe = DRABERIX.NFe40.Classes.CRUD.DbNFe;
+using GlobalNfe = DRABERIX.NFe40.Classes.CRUD.GlobalNfe;
+using DbNFekcms = DRABERIX.NFe40.Classes.CRUD.DbNFekcms;
 
 namespace DRABERIX.NFe40.Classes
 {
@@ -449,7 +436,7 @@ namespace DRABERIX.NFe40.Classes
         {
             // Intermediary data is filled only when the presence indicator is greater than
             // presencial. Otherwise intermed is left untouched.
-            if (pct.Nota.IndicadorPresenca > (int)IndicadorPresenca.presencial)
+            if (pct.Nota.IndicadorPresenca > (int)IndicadorPresencaConsumidor.presencial)
             {
                 intermed = new DadosIntermediador();
                 intermed.infNfeId = infnfeId;

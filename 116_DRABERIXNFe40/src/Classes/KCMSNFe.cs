@@ -1,3 +1,4 @@
+using DRABERIX.NFe40.Classes.Estrutura;
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;

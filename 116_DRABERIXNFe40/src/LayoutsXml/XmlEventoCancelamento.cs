@@ -3,17 +3,9 @@ using System;
 using System.Xml;
 using System.Security.Cryptography.X509Certificates;
 using DRABERIX.NFe40;
-using DRABERIX.NFe40.Functions;
 using DRABERIX.NFe40.Classes;
-using DRABERIX.NFe40.Classes.Informacoes.Cancelamento;
 using DRABERIX.NFe40.LayoutsXml;
-using DRABERIX.NFe40.Classes.Informacoes.Evento;
-using DRABERIX.Sql_Assistant;
-using DRABERIX.NFe40.Classes.Informacoes.Identificacao.Tipos;
 using DRABERIX.NFe40.LayoutsXml;
-using DRABERIX.NFe40.Classes.Informacoes.RetornoEvento;
-using DRABERIX.Framework.Tools;
-using DRABERIX.NFe40.Classes.XMLGeneralClass;
 using DRABERIX.NFe40.LayoutsXml;
 
 #endregion
@@ -32,7 +24,7 @@ namespace DRABERIX.NFe40.LayoutsXml
         /// <param name="cfg">Configurações utilizadas na classe.</param>
         /// <param name="x509Cert">Certificado usado na assinatura do XML.</param>
         public XmlEventoCancelamento(ConfigXml cfg, X509Certificate2 x509Cert)
-            : base(cfg,Enumerados.TipoArquivo.RecepcaoEventoCancelamento)
+            : base(cfg,Classes.Enumerados.TipoArquivo.RecepcaoEventoCancelamento)
         {
             // Reply values are read from the "evento" table of the returned document.
             ReturnTable = "evento";
@@ -74,7 +66,7 @@ namespace DRABERIX.NFe40.LayoutsXml
         }
 
         /// formatação do XML de retorno
-        public virtual SitRetorno Retorno(XmlDocument xml, Enumerados.TipoArquivo tipoTransacao, int idnota)
+        public virtual SitRetorno Retorno(XmlDocument xml, Classes.Enumerados.TipoArquivo tipoTransacao, int idnota)
         {
             try
             {
@@ -173,7 +165,7 @@ namespace DRABERIX.NFe40.LayoutsXml
             public envEvento(ConfigXml cfg)
             {
                 // Production maps to "1" and every other environment to "2".
-                this.Ambiente = cfg.Ambiente == Enumerados.TipoAmbiente.producao ? "1" : "2";
+                this.Ambiente = cfg.Ambiente == Classes.Enumerados.TipoAmbiente.producao ? "1" : "2";
                 // The batch and event layout version is fixed at 1.00, matching the version passed
                 // when the envelope is built.
                 this.Versao = "1.00";

@@ -1,3 +1,4 @@
+using System;
 using DRABERIX.NFe40.Classes;
 using System.Xml;
 using DRABERIX.NFe40.Classes.Enumerados;

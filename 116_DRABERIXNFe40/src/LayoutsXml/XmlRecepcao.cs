@@ -1,3 +1,4 @@
+using System;
 using DRABERIX.NFe40.Classes;
 using DRABERIX.NFe40.Classes.Enumerados;
 using DRABERIX.NFe40.Classes.Estrutura;

@@ -1,3 +1,4 @@
+using System;
 using System.Configuration;
 
 namespace DRABERIX.NFe40.Classes.CRUD

@@ -394,3 +394,30 @@ namespace DRABERIX.NFe40.Classes.Enumerados
         entradaSaidaFicta = 10
     }
 }
+
+namespace DRABERIX.NFe40.Classes.Enumerados
+{
+    /// <summary>
+    /// Note status stored in NOTA.CODSTATUSNFE (4 is written with the receipt, 7 is authorized, 8 cancelled,
+    /// 11 is stored with the denied flag).
+    /// </summary>
+    public enum StatusNFE
+    {
+        AguardandoRetorno = 4,
+        NFeRejeitada = 6,
+        Autorizado = 7,
+        CanceladoPelaSEFAZ = 8,
+        FalhaCancelamento = 9,
+        Denegado = 11
+    }
+
+    /// <summary>
+    /// Purposes of a note (finNFe) that are sent with no payment (tPag 90).
+    /// </summary>
+    public enum EntradaSaida
+    {
+        compra = 2,
+        ajuste = 3,
+        devolucao = 4
+    }
+}
