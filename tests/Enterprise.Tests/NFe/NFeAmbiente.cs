@@ -1,0 +1,177 @@
+using System;
+using System.Collections.Specialized;
+using System.Configuration;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Security.Cryptography.X509Certificates;
+using DRABERIX.NFe40.Classes;
+using DRABERIX.NFe40.Classes.CRUD.BSNFEKCMS;
+using DRABERIX.NFe40.Classes.Enumerados;
+using SefazNFe;
+using NewConnection = Draberix.Framework.Data.DatabaseConnection;
+
+namespace Enterprise.Tests.NFe
+{
+    /// <summary>
+    /// What the NF-e library finds on a server: the config database and the company's NF-e database on the SQL Server
+    /// stand-in, the app settings, the per-state web service file pointing at the state services stand-in on
+    /// 127.0.0.1, the schema/template files, and a self-signed company certificate (PFX, also in Mono's store).
+    /// </summary>
+    [Xunit.CollectionDefinition("NFe")]
+    public class NFeColecao : Xunit.ICollectionFixture<NFeAmbiente> { }
+
+    public sealed class NFeAmbiente : IDisposable
+    {
+        public static readonly string Run = Guid.NewGuid().ToString("N").Substring(0, 8);
+        public const string Autenticacao = "AUT-EMPRESA-1";
+        public const string Cnpj = "11222333000181";
+        public const string SenhaPfx = "senha123";
+
+        public string Pasta { get; } = Path.Combine(Path.GetTempPath(), "nfe" + Run);
+        public string BancoConfig { get; } = "nfekcms" + Run;
+        public string BancoNFe { get; } = "nfe" + Run;
+        public string Pfx { get; }
+        public X509Certificate2 Certificado { get; }
+        public SefazServer Sefaz { get; }
+
+        public NFeAmbiente()
+        {
+            Directory.CreateDirectory(Pasta);
+            string repo = AppDomain.CurrentDomain.BaseDirectory;
+            while (!Directory.Exists(Path.Combine(repo, "116_DRABERIXNFe40"))) repo = Path.GetDirectoryName(repo);
+            string schemas = Path.Combine(repo, "116_DRABERIXNFe40", "Schemas");
+
+            // Certificate: RSA 2048, self-signed, exported as PFX with a password, installed in the user's store.
+            Pfx = Path.Combine(Pasta, "empresa.pfx");
+            Shell("openssl req -x509 -newkey rsa:2048 -nodes -days 30 -subj \"/CN=EMPRESA TESTE LTDA:" + Cnpj + "\" -keyout " + Pasta + "/k.pem -out " + Pasta + "/c.pem");
+            Shell("openssl pkcs12 -export -keypbe PBE-SHA1-3DES -certpbe PBE-SHA1-3DES -macalg sha1 -inkey " + Pasta + "/k.pem -in " + Pasta + "/c.pem -passout pass:" + SenhaPfx + " -out " + Pfx);
+            Certificado = new X509Certificate2(Pfx, SenhaPfx, X509KeyStorageFlags.Exportable | X509KeyStorageFlags.PersistKeySet);
+            var store = new X509Store(StoreName.TrustedPeople, StoreLocation.CurrentUser);
+            store.Open(OpenFlags.ReadWrite);
+            store.Add(Certificado);
+            store.Close();
+
+            // State web services stand-in.
+            int porta = PortaLivre();
+            Sefaz = new SefazServer(porta);
+            Sefaz.Start();
+            var ws = new WebServicesNFe { PathCfg = Path.Combine(Pasta, "WebServicesNFe.xml") };
+            foreach (var amb in new[] { TipoAmbiente.homologacao, TipoAmbiente.producao })
+            {
+                var e = new WebServiceEstado { Ambiente = amb, Sigla = "SP", Estado = "SAO PAULO" };
+                string url = Sefaz.Prefix + "ws/";
+                e.WebServices.Recepcao = url + "NFeAutorizacao4.asmx";
+                e.WebServices.RetornoRecepcao = url + "NFeRetAutorizacao4.asmx";
+                e.WebServices.Inutilizacao = url + "NFeInutilizacao4.asmx";
+                e.WebServices.Consulta = url + "NFeConsultaProtocolo4.asmx";
+                e.WebServices.StatusServico = url + "NFeStatusServico4.asmx";
+                e.WebServices.ConsultaCadastro = url + "CadConsultaCadastro4.asmx";
+                e.WebServices.RecepcaoEvento = url + "NFeRecepcaoEvento4.asmx";
+                ws.Estados.Add(e);
+            }
+            ws.Save();
+
+            // Which schema and template each message uses.
+            var arqs = new ArquivosNFE { PathCfg = Path.Combine(Pasta, "ArquivosNFe.xml") };
+            arqs.Arquivos.Add(new ArqvNFE { TipoArquivo = TipoArquivo.StatusServico, ArquivoXSD = "consStatServ_v4.00.xsd", ArquivoTemplate = "consStatServ.xml" });
+            arqs.Save();
+
+            // Databases.
+            string sql = File.ReadAllText(Path.Combine(schemas, "nfe.sql"));
+            var cfg = new NewConnection("SqlServer", "127.0.0.1", BancoConfig, "sa", "sa");
+            var nfe = new NewConnection("SqlServer", "127.0.0.1", BancoNFe, "sa", "sa");
+            foreach (string cmd in sql.Split(';').Select(s => string.Join("\n", s.Split('\n').Where(l => !l.TrimStart().StartsWith("--")))).Where(s => s.Trim().Length > 0))
+            {
+                string t = cmd.Trim();
+                bool doConfig = new[] { "CDESTADOS", "CDMUNICIPIOS", "CDEMPRESAS", "LOG_DB" }.Any(x => t.StartsWith("CREATE TABLE " + x + " "));
+                (doConfig ? cfg : nfe).ExecuteNonQuery(t);
+            }
+            cfg.ExecuteNonQuery("INSERT INTO CDESTADOS (IDESTADO, SIGLA, NOME, CODIBGE) VALUES (35, 'SP', 'SAO PAULO', '35')");
+            cfg.ExecuteNonQuery("INSERT INTO CDMUNICIPIOS (IDMUNICIPIO, IDESTADO, NOME, CODIBGE) VALUES (3550308, 35, 'SAO PAULO', '3550308')");
+            cfg.ExecuteNonQuery("INSERT INTO CDEMPRESAS (IDEMPRESA, AUTENTICACAO, CNPJ, RAZAOSOCIAL, FANTASIA, IE, ENDERECO, NUMERO, BAIRRO, CEP, EMAIL, IDMUNICIPIO, DBNAME, AMBIENTE, REGIME_TRIBUTACAO, CAMINHO_CERTIFICADO, SENHA_CERTIFICADO) VALUES "
+                + "(1, '" + Autenticacao + "', '" + Cnpj + "', 'EMPRESA TESTE LTDA', 'EMPRESA TESTE', '111111111111', 'RUA A', '10', 'CENTRO', '01001000', 'empresa@127.0.0.1', 3550308, '" + BancoNFe + "', 'H', 3, '" + Pfx + "', '" + SenhaPfx + "')");
+
+            // App settings read by WebConfigDb and getConfigXml.
+            Configurar(new NameValueCollection
+            {
+                { "DbTypeCfg", "SqlServer" }, { "ServerCfg", "127.0.0.1" }, { "DatabaseCfg", BancoConfig }, { "UserCfg", "sa" }, { "PasswordCfg", "sa" },
+                { "DbTypeNfe", "SqlServer" }, { "ServerNfe", "127.0.0.1" }, { "UserNfe", "sa" }, { "PasswordNfe", "sa" }, { "ConsultaServico", "S" },
+                { "pathTemplates", schemas }, { "pathXSD", schemas }, { "pathConfigArquivosNFe", arqs.PathCfg }, { "pathConfigWS", ws.PathCfg },
+                { "arquivosNFe", Pasta }, { "pathReports", Pasta }, { "arquivosLogo", Pasta }
+            });
+        }
+
+        /// <summary>
+        /// Gives this process the appSettings a web.config would hold: a copy of its config file with the keys added
+        /// becomes the AppDomain's config file (Mono reads appSettings only from the file, so the config system is
+        /// started afresh). Dispose puts the original back.
+        /// </summary>
+        void Configurar(NameValueCollection valores)
+        {
+            var setup = (AppDomainSetup)typeof(AppDomain).GetProperty("SetupInformationNoCopy", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(AppDomain.CurrentDomain);
+            configOriginal = setup.ConfigurationFile;
+            var doc = new System.Xml.XmlDocument();
+            if (configOriginal != null && File.Exists(configOriginal)) doc.Load(configOriginal);
+            else doc.LoadXml("<?xml version=\"1.0\"?><configuration />");
+            var app = doc.DocumentElement.SelectSingleNode("appSettings") ?? doc.DocumentElement.AppendChild(doc.CreateElement("appSettings"));
+            foreach (string k in valores)
+            {
+                var add = doc.CreateElement("add");
+                add.SetAttribute("key", k);
+                add.SetAttribute("value", valores[k]);
+                app.AppendChild(add);
+            }
+            // The SOAP clients load System.Web, whose configuration manager takes over the config system when it
+            // starts; it is started first so the config set below is the one that stays.
+            new DRABERIX.NFe40.wsStatusServico.NFeStatusServico4().Dispose();
+            string copia = Path.Combine(Pasta, "app.config");
+            doc.Save(copia);
+            UsarConfig(setup, copia);
+        }
+
+        string configOriginal;
+
+        static void UsarConfig(AppDomainSetup setup, string arquivo)
+        {
+            setup.ConfigurationFile = arquivo;
+            var t = typeof(ConfigurationManager);
+            var sistema = t.Assembly.GetType("System.Configuration.ClientConfigurationSystem");
+            var campo = t.GetField("configSystem", BindingFlags.Static | BindingFlags.NonPublic);
+            if (sistema != null && campo != null)
+                campo.SetValue(null, Activator.CreateInstance(sistema, true));
+            else
+                ConfigurationManager.RefreshSection("appSettings");
+        }
+
+        static int PortaLivre()
+        {
+            var l = new TcpListener(IPAddress.Loopback, 0);
+            l.Start();
+            int p = ((IPEndPoint)l.LocalEndpoint).Port;
+            l.Stop();
+            return p;
+        }
+
+        static void Shell(string cmd)
+        {
+            var p = Process.Start(new ProcessStartInfo("/bin/bash", "-c \"" + cmd.Replace("\"", "\\\"") + "\"") { UseShellExecute = false, RedirectStandardError = true, RedirectStandardOutput = true });
+            p.StandardOutput.ReadToEnd();
+            string err = p.StandardError.ReadToEnd();
+            p.WaitForExit();
+            if (p.ExitCode != 0) throw new InvalidOperationException(cmd + ": " + err);
+        }
+
+        public NewConnection ConexaoNFe() => new NewConnection("SqlServer", "127.0.0.1", BancoNFe, "sa", "sa");
+
+        public void Dispose()
+        {
+            Sefaz.Dispose();
+            var setup = (AppDomainSetup)typeof(AppDomain).GetProperty("SetupInformationNoCopy", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(AppDomain.CurrentDomain);
+            UsarConfig(setup, configOriginal);
+        }
+    }
+}
