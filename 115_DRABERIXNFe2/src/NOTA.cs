@@ -68,7 +68,7 @@ namespace DRABERIX.NFe2
             AMBIENTE = tb.AMBIENTE;
             INFOADIC = tb.INFOADIC;
             INFOADICFISCO = tb.INFOADICFISCO;
-            REBOQUES = tb.REBOQUES;
+            if (tb.REBOQUES != null) REBOQUES = tb.REBOQUES;
             CONTRATO = tb.CONTRATO;
             PEDIDO = tb.PEDIDO;
             EMPENHO = tb.EMPENHO;

@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using DRABERIX.NFe40.Classes.Estrutura;
 using DRABERIX.NFe40.Classes;
 using Xunit;
 
@@ -26,6 +28,23 @@ namespace Enterprise.Tests.NFe
             Assert.Contains("nfeStatusServicoNF:consStatServ", amb.Sefaz.Recebidos.ToArray());
             var ret = amb.ConexaoNFe().GetDataSet("SELECT CODMOTIVO, MOTIVO FROM RETORNO_TRANSACAO WHERE CODMOTIVO = 107");
             Assert.Equal(1, ret.Tables[0].Rows.Count);
+        }
+
+        [Fact]
+        public void InutilizacaoSignsTheRangeAndStoresTheVoidedNumberWithItsProtocol()
+        {
+            var envia = new EnviaNFe();
+            var notas = new List<DadosInutilizacao> { new DadosInutilizacao { numero = 57, modelo = "55", serie = "1", justificativa = "Numeracao pulada por falha no sistema" } };
+            string msg, status;
+            bool ok = envia.Inutilizacao(NFeAmbiente.Autenticacao, ref notas, out msg, out status);
+
+            Assert.True(ok, msg);
+            Assert.Equal("102", status);
+            Assert.True(notas[0].retornoAutorizado);
+            var nota = amb.ConexaoNFe().GetDataSet("SELECT CODSTATUSNFE, NRPROTOCOL, MODELO FROM NOTA WHERE NRNOTA = 57 AND NRSERIE = 1").Tables[0];
+            Assert.Equal(8, Convert.ToInt32(nota.Rows[0]["CODSTATUSNFE"]));
+            Assert.Equal(notas[0].retornoProtocolo, nota.Rows[0]["NRPROTOCOL"]);
+            Assert.False(string.IsNullOrEmpty(notas[0].retornoProtocolo));
         }
     }
 }

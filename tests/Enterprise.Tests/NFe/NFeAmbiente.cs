@@ -78,6 +78,7 @@ namespace Enterprise.Tests.NFe
             // Which schema and template each message uses.
             var arqs = new ArquivosNFE { PathCfg = Path.Combine(Pasta, "ArquivosNFe.xml") };
             arqs.Arquivos.Add(new ArqvNFE { TipoArquivo = TipoArquivo.StatusServico, ArquivoXSD = "consStatServ_v4.00.xsd", ArquivoTemplate = "consStatServ.xml" });
+            arqs.Arquivos.Add(new ArqvNFE { TipoArquivo = TipoArquivo.Inutilizacao, ArquivoXSD = "inutNFe_v4.00.xsd", ArquivoTemplate = "inutNFe.xml" });
             arqs.Save();
 
             // Databases.
@@ -87,8 +88,9 @@ namespace Enterprise.Tests.NFe
             foreach (string cmd in sql.Split(';').Select(s => string.Join("\n", s.Split('\n').Where(l => !l.TrimStart().StartsWith("--")))).Where(s => s.Trim().Length > 0))
             {
                 string t = cmd.Trim();
-                bool doConfig = new[] { "CDESTADOS", "CDMUNICIPIOS", "CDEMPRESAS", "LOG_DB" }.Any(x => t.StartsWith("CREATE TABLE " + x + " "));
-                (doConfig ? cfg : nfe).ExecuteNonQuery(t);
+                bool doConfig = new[] { "CDESTADOS", "CDMUNICIPIOS", "CDEMPRESAS" }.Any(x => t.StartsWith("CREATE TABLE " + x + " "));
+                if (doConfig || t.StartsWith("CREATE TABLE LOG_DB ")) cfg.ExecuteNonQuery(t);
+                if (!doConfig) nfe.ExecuteNonQuery(t);
             }
             cfg.ExecuteNonQuery("INSERT INTO CDESTADOS (IDESTADO, SIGLA, NOME, CODIBGE) VALUES (35, 'SP', 'SAO PAULO', '35')");
             cfg.ExecuteNonQuery("INSERT INTO CDMUNICIPIOS (IDMUNICIPIO, IDESTADO, NOME, CODIBGE) VALUES (3550308, 35, 'SAO PAULO', '3550308')");
@@ -101,7 +103,7 @@ namespace Enterprise.Tests.NFe
                 { "DbTypeCfg", "SqlServer" }, { "ServerCfg", "127.0.0.1" }, { "DatabaseCfg", BancoConfig }, { "UserCfg", "sa" }, { "PasswordCfg", "sa" },
                 { "DbTypeNfe", "SqlServer" }, { "ServerNfe", "127.0.0.1" }, { "UserNfe", "sa" }, { "PasswordNfe", "sa" }, { "ConsultaServico", "S" },
                 { "pathTemplates", schemas }, { "pathXSD", schemas }, { "pathConfigArquivosNFe", arqs.PathCfg }, { "pathConfigWS", ws.PathCfg },
-                { "arquivosNFe", Pasta }, { "pathReports", Pasta }, { "arquivosLogo", Pasta }
+                { "arquivosNFe", Pasta + "/" }, { "pathReports", Pasta }, { "arquivosLogo", Pasta }
             });
         }
 
