@@ -46,5 +46,23 @@ namespace Enterprise.Tests.NFe
             Assert.Equal(notas[0].retornoProtocolo, nota.Rows[0]["NRPROTOCOL"]);
             Assert.False(string.IsNullOrEmpty(notas[0].retornoProtocolo));
         }
+
+        // A message without a required field (xJust) is refused by the library's schema check, with its own text.
+        [Fact]
+        public void ValidaXmlRefusesAMessageWithoutARequiredField()
+        {
+            string repo = AppDomain.CurrentDomain.BaseDirectory;
+            while (!System.IO.Directory.Exists(System.IO.Path.Combine(repo, "116_DRABERIXNFe40"))) repo = System.IO.Path.GetDirectoryName(repo);
+            string xsd = System.IO.Path.Combine(repo, "116_DRABERIXNFe40", "Schemas", "inutNFe_v4.00.xsd");
+            string sem = "<inutNFe xmlns=\"http://www.portalfiscal.inf.br/nfe\" versao=\"4.00\"><infInut Id=\"ID35261122233300018155001000000057000000057\"><tpAmb>2</tpAmb><xServ>INUTILIZAR</xServ>"
+                + "<cUF>35</cUF><ano>26</ano><CNPJ>11222333000181</CNPJ><mod>55</mod><serie>1</serie><nNFIni>57</nNFIni><nNFFin>57</nNFFin></infInut></inutNFe>";
+
+            var valida = new ValidaXml();
+            valida.validaXML(sem, xsd);
+
+            Assert.NotEmpty(valida.erros);
+            Assert.StartsWith("Campo com erro no xml:", valida.erros[0]);
+            Assert.Contains(valida.erros, e => e.Contains("Descrição do erro:"));
+        }
     }
 }
