@@ -1,8 +1,10 @@
 using System.Collections.Generic;
 using System.Xml.Serialization;
-using DRABERIX.NFe31.Classes.Enumerados;
+using DRABERIX.NFe40.Classes.Enumerados;
 using System.Xml;
 using Draberix.Serialization;
+
+using Classes = DRABERIX.NFe40.Classes;
 
 namespace DRABERIX.NFe31
 {

@@ -1,6 +1,8 @@
 using System.Xml.Serialization;
-using DRABERIX.NFe31.Classes.Enumerados;
+using DRABERIX.NFe40.Classes.Enumerados;
 using System.Xml.Schema;
+
+using Classes = DRABERIX.NFe40.Classes;
 
 namespace DRABERIX.NFe31
 {

@@ -72,7 +72,7 @@ this.CODIBGE = "";
 
             bool b = false;
 
-            if (tp == enmCrud.crInsert) {
+            if (tp == enmCrud.Insert) {
 
                 int cod;
                 // The key column is left out of the fields and filled from the value Insert

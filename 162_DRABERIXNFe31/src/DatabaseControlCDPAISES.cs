@@ -64,7 +64,7 @@ this.CODBACEN = "";
 
             bool b = false;
 
-            if (tp == enmCrud.crInsert) {
+            if (tp == enmCrud.Insert) {
 
                 int cod;
                 // IDPAIS is not among the fields. Insert returns the generated key through cod,

@@ -64,7 +64,7 @@ this.DESCRICAO = "";
 
             bool b = false;
 
-            if (tp == enmCrud.crInsert) {
+            if (tp == enmCrud.Insert) {
 
                 int cod;
                 // ORIGEM comes from Insert and is copied back into Tab, so any ORIGEM set before

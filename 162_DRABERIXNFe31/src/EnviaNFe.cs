@@ -15,7 +15,12 @@ using Draberix.Framework.Data;
 using Draberix.Framework.Net;
 using Draberix.Framework.Core;
 using Draberix.Report;
-using DRABERIX.NFe31.Lib;
+
+using DRABERIX.NFe40;
+using DRABERIX.NFe40.Classes.CRUD.BSNFEKCMS;
+using EnmRegimeTributario = DRABERIX.NFe40.Classes.EnmRegimeTributario;
+using clsAssinaturaDigital = DRABERIX.NFe40.Classes.clsAssinaturaDigital;
+using Classes = DRABERIX.NFe40.Classes;
 
 namespace DRABERIX.NFe31
 {
@@ -373,7 +378,7 @@ namespace DRABERIX.NFe31
                 RealizaAberturaWsSecretariaNFCe(pct.Emitente.UF, pct.Nota.Ambiente, dsCertificado.GetCell<string>("caminho_certificado_nfce"), dsCertificado.GetCell<string>("senha_certificado_nfce"), out wsMensagem);
                 LayoutsXml.XmlRecepcao layout = new LayoutsXml.XmlRecepcao(cfg);
                 msg = new string[] { "Layout criado." };
-                Classes.DadosEnviaNFe envi = preencheEstrutura(pct, idemit, cfg);
+                Classes.Estrutura.DadosEnviaNFe envi = preencheEstrutura(pct, idemit, cfg);
                 msg = new string[] { "Struct preenchido." };
                 layout.AddNota(envi);
                 msg = new string[] { "Struct adicionada ao xml." };
@@ -394,7 +399,7 @@ namespace DRABERIX.NFe31
                 string xml = stringWriter.ToString();
 
                 // Assina toda a NFE
-                clsAssinaturaDigital.Assinatura.Assinar(xml, Classes.Enumerados.NomesTabelas.infNFe.ToString(), cert);
+                clsAssinaturaDigital.Assinatura.AssinaXml(xml, Classes.Enumerados.NomesTabelas.infNFe.ToString(), cert);
                 msg = new string[] { "Assinatura realizada." };
                 // Atualiza o XML a ser enviado a SEFAZ
                 innerXML = clsAssinaturaDigital.Assinatura.XMLStringAssinado;
@@ -739,7 +744,7 @@ namespace DRABERIX.NFe31
             return retornoAutorizado;
         }
 
-        public bool InutilizacaoNFCe(string stringConnection, ref Classes.DadosInutilizacao nfce, string uf, string cnpj, string codIbge, out string msg,out string status, out Classes.RetornoInformacoes retornoInfo)
+        public bool InutilizacaoNFCe(string stringConnection, ref Classes.Estrutura.DadosInutilizacao nfce, string uf, string cnpj, string codIbge, out string msg,out string status, out Classes.RetornoInformacoes retornoInfo)
         {
             bool ret = false;
             msg = "";
@@ -781,7 +786,7 @@ namespace DRABERIX.NFe31
                 string CertificadoN = "";
                 CertificadoN = clsAssinaturaDigital.Certificado.BuscaNome(dsCertificado.GetCell<string>("CAMINHO_CERTIFICADO_NFCE"), dsCertificado.GetCell<string>("SENHA_CERTIFICADO_NFCE"));
 
-                LayoutsXml.XmlInutilizacao Xmlinut = new LayoutsXml.XmlInutilizacao(cfg, CertificadoN);
+                NFe40.LayoutsXml.XmlInutilizacao Xmlinut = new NFe40.LayoutsXml.XmlInutilizacao(cfg, clsAssinaturaDigital.Certificado.BuscaNome(CertificadoN));
                 Xmlinut.AddInutilizacao(PauxInut);
                 XmlDocument Xdoc = Xmlinut.getXml();
 
@@ -935,7 +940,7 @@ namespace DRABERIX.NFe31
                     // already cancelled, and any other value reports it cannot be cancelled.
                     if (xEvento == "A")
                     {
-                        LayoutsXml.XmlEventoCancelamento.envEvento Event = new LayoutsXml.XmlEventoCancelamento.envEvento(cfg);
+                        NFe40.LayoutsXml.XmlEventoCancelamento.envEvento Event = new NFe40.LayoutsXml.XmlEventoCancelamento.envEvento(cfg);
                         Event.CNPJ = removeCaracteres(dbSupervisor.GetDataSet("SELECT cnpj FROM IMP_CAD_EMPRESA ").GetCell<string>());
                         Event.ChaveAcesso = chaveAcesso;
                         Event.CPF = null;
@@ -961,7 +966,7 @@ namespace DRABERIX.NFe31
                         string certificadoN = "";
                         certificadoN = clsAssinaturaDigital.Certificado.BuscaNome(dsCertificado.GetCell<string>("caminho_certificado_nfce"), dsCertificado.GetCell<string>("senha_certificado_nfce")); ;
 
-                        LayoutsXml.XmlEventoCancelamento evento = new LayoutsXml.XmlEventoCancelamento(cfg, certificadoN);
+                        NFe40.LayoutsXml.XmlEventoCancelamento evento = new NFe40.LayoutsXml.XmlEventoCancelamento(cfg, clsAssinaturaDigital.Certificado.BuscaNome(certificadoN));
                         evento.AddCancelamento(Event);
                         string xmlCanc = evento.formaXml(Event.IdLote);
 
@@ -1497,7 +1502,7 @@ namespace DRABERIX.NFe31
         /// <param name="conteudoNFe"></param>
         private string geraTagEnviNfe(ConfigXml config, int idLote, string conteudoNFe)
         {
-            LayoutsXml.XmlEnviNFe EnviNFe = new LayoutsXml.XmlEnviNFe(config);
+            NFe40.LayoutsXml.XmlEnviNFe EnviNFe = new NFe40.LayoutsXml.XmlEnviNFe(config);
 
             string versao = EnviNFe.getVersao();
             // indSinc 1 requests synchronous processing, which is why RecepcaoNFCe reads the
@@ -2097,7 +2102,7 @@ namespace DRABERIX.NFe31
         /// Builds the structure LayoutsXml serialises. All internal ids are 1 because the structure
         /// holds a single note.
         /// </summary>
-        private Classes.DadosEnviaNFe preencheEstrutura(Classes.PacoteEnvio pct, int idnota, ConfigXml cfg)
+        private Classes.Estrutura.DadosEnviaNFe preencheEstrutura(Classes.PacoteEnvio pct, int idnota, ConfigXml cfg)
         {
 
             int EnviNfeId = 1;
@@ -2110,18 +2115,18 @@ namespace DRABERIX.NFe31
             int emitId = 1;
             int infAdicId = 1;
 
-            Classes.DadosEnviaNFe retorno;
+            Classes.Estrutura.DadosEnviaNFe retorno;
 
-            retorno = new Classes.DadosEnviaNFe();
-            retorno.nfe = new Classes.DadosDetalhesNF();
-            retorno.nfe.infNfe = new Classes.DadosInformacoesNFe();
-            retorno.nfe.infNfe.dest = new Classes.DadosDestinatarioNota();
-            retorno.nfe.infNfe.autorizadosXml = new List<Classes.DadosAutorizadosXML>();
-            retorno.nfe.infNfe.emit = new Classes.DadosEmitenteNota();
-            retorno.nfe.infNfe.ide = new Classes.DadosIdentificacaoNota();
-            retorno.nfe.infNfe.infAdic = new Classes.DadosInformacoesAdicionais();
-            retorno.nfe.infNfe.cobr = new Classes.DadosCobranca();
-            retorno.nfe.infNfe.compra = new Classes.DadosCompra();
+            retorno = new Classes.Estrutura.DadosEnviaNFe();
+            retorno.nfe = new Classes.Estrutura.DadosDetalhesNF();
+            retorno.nfe.infNfe = new Classes.Estrutura.DadosInformacoesNFe();
+            retorno.nfe.infNfe.dest = new Classes.Estrutura.DadosDestinatarioNota();
+            retorno.nfe.infNfe.autorizadosXml = new List<Classes.Estrutura.DadosAutorizadosXML>();
+            retorno.nfe.infNfe.emit = new Classes.Estrutura.DadosEmitenteNota();
+            retorno.nfe.infNfe.ide = new Classes.Estrutura.DadosIdentificacaoNota();
+            retorno.nfe.infNfe.infAdic = new Classes.Estrutura.DadosInformacoesAdicionais();
+            retorno.nfe.infNfe.cobr = new Classes.Estrutura.DadosCobranca();
+            retorno.nfe.infNfe.compra = new Classes.Estrutura.DadosCompra();
 
             Impostos.Id IdImp = new Impostos.Id();
                                    
@@ -2164,7 +2169,7 @@ namespace DRABERIX.NFe31
 
             preencheTotalNFCe(ref retorno.nfe.infNfe.total, infNFeId, totalId, pct);
                         
-            retorno.nfe.infNfe.transp = new Classes.DadosTransp();
+            retorno.nfe.infNfe.transp = new Classes.Estrutura.DadosTransp();
             retorno.nfe.infNfe.transp.transpId = transpId;
             retorno.nfe.infNfe.transp.infNFeId = infNFeId;
             retorno.nfe.infNfe.transp.modalidadeFrete = Classes.Enumerados.ModalidadeFrete.semFrete;
@@ -2178,7 +2183,7 @@ namespace DRABERIX.NFe31
         /// A recipient is built when a CPF or CNPJ is non-null. Empty strings still build one, with
         /// both documents set to null.
         /// </summary>
-        private void preencheDest(ref Classes.DadosDestinatarioNota dest, int destId, int infnfeId, Classes.PacoteEnvio env, Classes.Enumerados.TipoAmbiente ambiente)
+        private void preencheDest(ref Classes.Estrutura.DadosDestinatarioNota dest, int destId, int infnfeId, Classes.PacoteEnvio env, Classes.Enumerados.TipoAmbiente ambiente)
         {
             dest.infNfeId = infnfeId;
             dest.destId = destId;
@@ -2236,9 +2241,9 @@ namespace DRABERIX.NFe31
                 }
         }
 
-        private void preencheEnderDest(ref Classes.DadosDestinatarioNota dest, Classes.PacoteEnvio env)
+        private void preencheEnderDest(ref Classes.Estrutura.DadosDestinatarioNota dest, Classes.PacoteEnvio env)
         {
-            dest.enderDest = new Classes.DadosEnderecoDestinatario();
+            dest.enderDest = new Classes.Estrutura.DadosEnderecoDestinatario();
             
             dest.enderDest.bairro = env.Destinatario.Bairro.NormalizeAccentedCharacters();
             // The CEP keeps digits only and is padded to 8 digits, so "1234-567" becomes
@@ -2261,11 +2266,11 @@ namespace DRABERIX.NFe31
             dest.enderDest.uf = env.Destinatario.UF;
         }
 
-        private void preencheAutorizadosXML(ref List<Classes.DadosAutorizadosXML> envi, Classes.PacoteEnvio pct)
+        private void preencheAutorizadosXML(ref List<Classes.Estrutura.DadosAutorizadosXML> envi, Classes.PacoteEnvio pct)
         {
             if (!envi.IsNull() && envi.Count > 0)
             {
-                foreach (Classes.DadosAutorizadosXML aut in envi)
+                foreach (Classes.Estrutura.DadosAutorizadosXML aut in envi)
                 {
                     Classes.CRUD.DADOS.AutorizadosXml _itens = new Classes.CRUD.DADOS.AutorizadosXml();
                     _itens.NumDocumento = aut.numDocumento;
@@ -2276,13 +2281,13 @@ namespace DRABERIX.NFe31
             }
         }
 
-        private void preencheDet(ref Classes.DadosEnviaNFe envi, Classes.PacoteEnvio pct, ref Impostos.Id IdImposto)
+        private void preencheDet(ref Classes.Estrutura.DadosEnviaNFe envi, Classes.PacoteEnvio pct, ref Impostos.Id IdImposto)
         {
             try
             {
                 if (pct.Produto != null && pct.Produto.Count > 0)
                 {
-                    envi.nfe.infNfe.det = new List<Classes.DadosDet>();
+                    envi.nfe.infNfe.det = new List<Classes.Estrutura.DadosDet>();
 
                     for (int i = 0; i < pct.Produto.Count; i++)
                     {
@@ -2290,7 +2295,7 @@ namespace DRABERIX.NFe31
                         int iPed = (i + 1);
 
                         //criando o elemento <det>
-                        Classes.DadosDet det = new Classes.DadosDet();
+                        Classes.Estrutura.DadosDet det = new Classes.Estrutura.DadosDet();
                         det.detId = iPed;
                         det.infNfeId = envi.nfe.enviNfeId;
                         det.numItemNf = iPed;
@@ -2317,7 +2322,7 @@ namespace DRABERIX.NFe31
             }
         }
 
-        private void preencheImpostos(ref Classes.DadosDet det, Classes.CRUD.DADOS.Tributacao trib, int impostoId, ref Impostos.Id idImposto, string tipoES, string cfop, string crt, bool nfce)
+        private void preencheImpostos(ref Classes.Estrutura.DadosDet det, Classes.CRUD.DADOS.Tributacao trib, int impostoId, ref Impostos.Id idImposto, string tipoES, string cfop, string crt, bool nfce)
         {
             Impostos Imp = new Impostos();
             Imp.cfop = cfop;
@@ -2423,11 +2428,11 @@ namespace DRABERIX.NFe31
 
         }
 
-        private void preencheProd(ref Classes.DadosDet det, Classes.CRUD.DADOS.Produto env, int id, int ambiente)
+        private void preencheProd(ref Classes.Estrutura.DadosDet det, Classes.CRUD.DADOS.Produto env, int id, int ambiente)
         {
             
 
-            det.prod = new Classes.DadosProduto();
+            det.prod = new Classes.Estrutura.DadosProduto();
 
             det.informacaoAdicionalProduto = string.IsNullOrEmpty(env.InfoAdic.InfoComplementar) ? null : env.InfoAdic.InfoComplementar.NormalizeAccentedCharacters();
             det.prod.detId = det.detId;
@@ -2476,7 +2481,7 @@ namespace DRABERIX.NFe31
                 //Número de controle da Ficha de Conteúdo de Importação (FCI)
                 det.prod.numeroControleFCI = env.Importacao.NumFci.IsNullOrEmpty() ? null : env.Importacao.NumFci;
 
-                det.prod.detImportacao = new Classes.DadosImportacao();
+                det.prod.detImportacao = new Classes.Estrutura.DadosImportacao();
                 det.prod.detImportacao.diId = id;
                 det.prod.detImportacao.prodId = det.prod.Id;
                 det.prod.detImportacao.codigoExportador = env.Importacao.CodExportador;
@@ -2515,11 +2520,11 @@ namespace DRABERIX.NFe31
                     det.prod.detImportacao.vlrAfrmn = null;
                 }
                 //Para cada <Import> existir uma ou mais complementos de adições
-                det.prod.detImportacao.adicao = new List<Classes.DadosAdicao>();                
+                det.prod.detImportacao.adicao = new List<Classes.Estrutura.DadosAdicao>();                
                 foreach (Classes.CRUD.DADOS.Adicao add in env.Importacao.Adicao)
                 {                    
 
-                    Classes.DadosAdicao _da = new Classes.DadosAdicao();
+                    Classes.Estrutura.DadosAdicao _da = new Classes.Estrutura.DadosAdicao();
                     _da.codFabricanteEstrangeiro = add.CodFabricante;
                     _da.numAdicao = add.NumAdicao;
                     _da.numSequencialAdicao = add.NumSeqAdicao;
@@ -2538,7 +2543,7 @@ namespace DRABERIX.NFe31
             {
                 foreach (Classes.CRUD.DADOS.ItemExportacao exp in env.Exportacao)
                 {
-                    Classes.DadosItemExportacao _die = new Classes.DadosItemExportacao();
+                    Classes.Estrutura.DadosItemExportacao _die = new Classes.Estrutura.DadosItemExportacao();
                     _die.chaveAcesso = exp.ChaveAcesso;
                     _die.numDraw = exp.NumDrawback;
                     _die.numRegistro = exp.NumRegistro;
@@ -2547,9 +2552,9 @@ namespace DRABERIX.NFe31
             }
         }
 
-        private void preencheVeiculo(ref Classes.DadosDet det, Classes.CRUD.DADOS.Veiculo env, int iPed, int idItem)
+        private void preencheVeiculo(ref Classes.Estrutura.DadosDet det, Classes.CRUD.DADOS.Veiculo env, int iPed, int idItem)
         {
-            det.prod.veiculo = new Classes.DadosVeiculo();
+            det.prod.veiculo = new Classes.Estrutura.DadosVeiculo();
 
             det.prod.veiculo.prodId = idItem;
             det.prod.veiculo.anoFab = env.AnoFabricacao.ToString();
@@ -2578,7 +2583,7 @@ namespace DRABERIX.NFe31
             det.prod.veiculo.tracaoMax = env.Cmt;
         }
 
-        private void preencheEmitNFCe(Classes.PacoteEnvio pacote, ref Classes.DadosEmitenteNota emit, int emitId, int infnfeId)
+        private void preencheEmitNFCe(Classes.PacoteEnvio pacote, ref Classes.Estrutura.DadosEmitenteNota emit, int emitId, int infnfeId)
         {
 
             emit.emitId = emitId;
@@ -2603,9 +2608,9 @@ namespace DRABERIX.NFe31
             preencheEnderEmitNFCe(pacote, ref emit, emitId);
         }
 
-        private void preencheEnderEmitNFCe(Classes.PacoteEnvio pacote, ref Classes.DadosEmitenteNota emit, int idEmit)
+        private void preencheEnderEmitNFCe(Classes.PacoteEnvio pacote, ref Classes.Estrutura.DadosEmitenteNota emit, int idEmit)
         {
-            emit.enderEmit = new Classes.DadosEnderecoEmitente();
+            emit.enderEmit = new Classes.Estrutura.DadosEnderecoEmitente();
             emit.enderEmit.emitId = idEmit;
             emit.enderEmit.bairro = pacote.Emitente.Bairro;
             emit.enderEmit.cep = pacote.Emitente.Cep;
@@ -2620,7 +2625,7 @@ namespace DRABERIX.NFe31
             emit.enderEmit.uf = pacote.Emitente.UF;
         }
 
-        private void preencheIde(ref Classes.DadosIdentificacaoNota ide, int infnfeId, int ideId, Classes.PacoteEnvio pct, string chaveAcesso, int idnota)
+        private void preencheIde(ref Classes.Estrutura.DadosIdentificacaoNota ide, int infnfeId, int ideId, Classes.PacoteEnvio pct, string chaveAcesso, int idnota)
         {
             ide.ideId = ideId;
             ide.infNFeId = infnfeId;
@@ -2643,7 +2648,7 @@ namespace DRABERIX.NFe31
             ide.tipoDocumentoFiscal = pct.Nota.TipoEntradaSaida == "S" ? Classes.Enumerados.TipoDocFiscal.saida : Classes.Enumerados.TipoDocFiscal.entrada;
             // Emission type 9 marks offline contingency. Only then are the contingency time and
             // justification filled.
-            ide.formaEmissaoNfe = pct.Nota.TipoEmissao == 9 ? Classes.Enumerados.FormaEmissaoNFe.contingencia : Classes.Enumerados.FormaEmissaoNFe.normal;
+            ide.formaEmissaoNfe = pct.Nota.TipoEmissao == 9 ? Classes.Enumerados.FormaEmissaoNFe.contingenciaOffline : Classes.Enumerados.FormaEmissaoNFe.normal;
             ide.finalidadeDaEmissao = (Classes.Enumerados.FinalidadeEmissao)pct.Nota.FinalidadeEmissao;
             ide.processoEmissaoNfe = Classes.Enumerados.ProcessoEmissaoNFe.aplicativoContribuinte;
             // The check digit is the last character of the key. The "NFe" prefix in the argument
@@ -2654,12 +2659,12 @@ namespace DRABERIX.NFe31
             if (pct.Nota.TipoEmissao == 9)
             {
                 ide.dataHoraEntradaEmContigencia = pct.Nota.DataHoraEmissao.ToString("yyyy-MM-ddTHH:mm:sszzz");
-                ide.justificativaContigencia = pct.Nota.JustContingencia;
+                ide.justificativaContigencia = pct.Nota.JustificativaContingencia;
             }
 
         }
 
-        private void preencheInfAdic(ref Classes.DadosInformacoesAdicionais infAdic, int infnfeId, int ideId, Classes.PacoteEnvio pct)
+        private void preencheInfAdic(ref Classes.Estrutura.DadosInformacoesAdicionais infAdic, int infnfeId, int ideId, Classes.PacoteEnvio pct)
         {
             infAdic.infAdicId = ideId;
             infAdic.infNFeId = infnfeId;
@@ -2682,12 +2687,12 @@ namespace DRABERIX.NFe31
         /// <param name="infnfeId"></param>
         /// <param name="totalId"></param>
         /// <param name="pacote"></param>
-        private void preencheTotalNFCe(ref Classes.DadosTotalNota total, int infnfeId, int totalId, Classes.PacoteEnvio pacote)
+        private void preencheTotalNFCe(ref Classes.Estrutura.DadosTotalNota total, int infnfeId, int totalId, Classes.PacoteEnvio pacote)
          {
-             total = new Classes.DadosTotalNota();
+             total = new Classes.Estrutura.DadosTotalNota();
              total.infNFeId=infnfeId;
              total.totalId=totalId;
-             total.icmsTotal=new Classes.DadosIcmsTotal();
+             total.icmsTotal=new Classes.Estrutura.DadosIcmsTotal();
              total.icmsTotal.totalId=total.totalId;
              // Each total is formatted with 2 decimals when positive. Zero or negative values are
              // sent as "0.00".
@@ -2704,9 +2709,9 @@ namespace DRABERIX.NFe31
              
 
              // The interstate destination totals are always zero here.
-             total.icmsTotal.vlrFCPUfDest="0.00";           
-             total.icmsTotal.vlrIcmsUfDest="0.00"; 
-             total.icmsTotal.vlrIcmsUfRemet="0.00";
+             total.icmsTotal.vlrFCPUFDest="0.00";           
+             total.icmsTotal.vlrICMSUFDestinatario="0.00"; 
+             total.icmsTotal.vlrICMSUFRemetente="0.00";
 
              total.icmsTotal.vlrTotalFrete=pacote.Total.VlrFrete>0? pacote.Total.VlrFrete.ToString("0.00").Replace(",", "."):"0.00";
              total.icmsTotal.vlrTotalIpi=pacote.Total.VlrIpi>0? pacote.Total.VlrIpi.ToString("0.00").Replace(",", "."):"0.00";
@@ -2719,22 +2724,22 @@ namespace DRABERIX.NFe31
 
         }
 
-        private void preencheFormaPGTO(ref Classes.DadosEnviaNFe envi, Classes.PacoteEnvio pct, int idnota)
+        private void preencheFormaPGTO(ref Classes.Estrutura.DadosEnviaNFe envi, Classes.PacoteEnvio pct, int idnota)
         {
 
             try{
-                if (pct.FormaPgto != null && pct.FormaPgto.Count > 0)
+                if (pct.FormasPagto.FormaPgto != null && pct.FormasPagto.FormaPgto.Count > 0)
                 {
-                    envi.nfe.infNfe.fpgto = new List<Classes.DadosFormaPagamento>();
-                    for (int i = 0; i < pct.FormaPgto.Count; i++)
+                    envi.nfe.infNfe.fpgto = new List<Classes.Estrutura.DadosFormaPagamento>();
+                    for (int i = 0; i < pct.FormasPagto.FormaPgto.Count; i++)
                     {
                         int formaGTOid = (i + 1);
 
-                        Classes.DadosFormaPagamento formaPGTO = new Classes.DadosFormaPagamento();
+                        Classes.Estrutura.DadosFormaPagamento formaPGTO = new Classes.Estrutura.DadosFormaPagamento();
                         formaPGTO.fPgtoId = formaGTOid;
                         formaPGTO.infNFeId = envi.nfe.enviNfeId;
 
-                        auxPreencheFormaPGTO(ref formaPGTO, pct.FormaPgto[i], formaGTOid);
+                        auxPreencheFormaPGTO(ref formaPGTO, pct.FormasPagto.FormaPgto[i], formaGTOid);
 
                         envi.nfe.infNfe.fpgto.Add(formaPGTO);
                     }
@@ -2745,7 +2750,7 @@ namespace DRABERIX.NFe31
 
         }
 
-        private void auxPreencheFormaPGTO(ref Classes.DadosFormaPagamento formaPGTO, Classes.CRUD.DADOS.FormaPgto env, int id)
+        private void auxPreencheFormaPGTO(ref Classes.Estrutura.DadosFormaPagamento formaPGTO, Classes.CRUD.DADOS.FormaPgto env, int id)
         {
             // The payment code is padded to 2 digits, so "3" becomes "03". A zero amount becomes
             // null.

@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
-using DRABERIX.NFe31.Classes;
+using DRABERIX.NFe40.Classes;
+using DRABERIX.NFe40.Classes.Estrutura;
+
+using Classes = DRABERIX.NFe40.Classes;
 
 namespace DRABERIX.NFe31
 {

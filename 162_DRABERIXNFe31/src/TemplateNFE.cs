@@ -9,6 +9,8 @@ using Draberix.Framework.IO;
 using Draberix.Framework.Net;
 
 
+using enmTipoCampo = DRABERIX.NFe40.Classes.enmTipoCampo;
+
 namespace DRABERIX.NFe31
 {
     /// <summary>

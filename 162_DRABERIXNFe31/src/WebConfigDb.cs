@@ -1,3 +1,4 @@
+using System;
 using Draberix.Framework.Core;
 using System.Configuration;
 

@@ -36,7 +36,7 @@ namespace DRABERIX.NFe31
             sa.AddField("DESCRICAO", Tab.DESCRICAO);
 			sa.AddField("OBS", Tab.OBS);
             bool result = false;
-            if( tp == enmCrud.isInsert)
+            if( tp == enmCrud.Insert)
             {
                 int newID;
                 result = sa.Insert(out newID, "CODCFOP");

@@ -50,7 +50,7 @@ namespace DRABERIX.NFe31 {
 
             bool b = false;
 
-            if (tp == enmCrud.crInsert) {
+            if (tp == enmCrud.Insert) {
 
                 int cod;
                 // IDESTADO is not in the field list. Insert reports the new key through cod, and

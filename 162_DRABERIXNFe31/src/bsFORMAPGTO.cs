@@ -45,7 +45,7 @@ namespace DRABERIX.NFe31
 			sa.AddField("CODBANDEIRA", Tab.CODBANDEIRA);
 			sa.AddField("NUMEROAUTORIZACAO", Tab.NUMEROAUTORIZACAO);
             bool result = false;
-            if( tp == enmCrud.isInsert)
+            if( tp == enmCrud.Insert)
             {
                 result = sa.Insert();
             }

@@ -3,6 +3,8 @@ using System.Data;
 using System.Text.RegularExpressions;
 using Draberix.Class;
 
+using enmTipoCampo = DRABERIX.NFe40.Classes.enmTipoCampo;
+
 namespace DRABERIX.NFe31
 {
     /// <summary>

@@ -1,4 +1,4 @@
-using DRABERIX.NFe31.Classes.Enumerados;
+using DRABERIX.NFe40.Classes.Enumerados;
 
 namespace DRABERIX.NFe31.Classes
 {

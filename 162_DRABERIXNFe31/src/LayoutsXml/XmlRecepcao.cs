@@ -1,5 +1,11 @@
-using DRABERIX.NFe31.Classes;
-using DRABERIX.NFe31.Classes.Enumerados;
+using System;
+using DRABERIX.NFe40.Classes;
+using DRABERIX.NFe40.Classes.Estrutura;
+using DRABERIX.NFe40.Classes.Enumerados;
+
+using DRABERIX.NFe40;
+using clsAssinaturaDigital = DRABERIX.NFe40.Classes.clsAssinaturaDigital;
+using Classes = DRABERIX.NFe40.Classes;
 
 namespace DRABERIX.NFe31.LayoutsXml
 {
@@ -356,7 +362,7 @@ namespace DRABERIX.NFe31.LayoutsXml
                 System.Xml.XmlDocument docXML = new System.Xml.XmlDocument();
                 docXML = getXml();
                 //efetua a assinatura
-                clsAssinaturaDigital.Assinatura.Assinar(docXML.InnerXml, "infNFe",
+                clsAssinaturaDigital.Assinatura.AssinaXml(docXML.InnerXml, "infNFe",
                                                         clsAssinaturaDigital.Certificado.BuscaNome(nome));
                 // Replaces the document held by this object with the signed version.
                 this.docXml.LoadXml(clsAssinaturaDigital.Assinatura.XMLStringAssinado);

@@ -1,5 +1,9 @@
-using DRABERIX.NFe31.Classes;
-using DRABERIX.NFe31.Classes.Enumerados;
+using DRABERIX.NFe40.Classes;
+using DRABERIX.NFe40.Classes.Estrutura;
+using DRABERIX.NFe40.Classes.Enumerados;
+
+using DRABERIX.NFe40;
+using Classes = DRABERIX.NFe40.Classes;
 
 namespace DRABERIX.NFe31.LayoutsXml
 {

@@ -5,6 +5,8 @@ namespace DRABERIX.NFe40.Classes.Estrutura
     /// </summary>
     public class DadosCartoes
     {
+        public int formaPgtoId; // NFC-e 3.10 relation to its payment
+        public string tpIntegra;
         public string cnpjCredenciadora;
         public string bandeiraCartao;
         public string numeroAutorizacao;

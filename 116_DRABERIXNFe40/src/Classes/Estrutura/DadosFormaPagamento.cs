@@ -5,6 +5,7 @@ namespace DRABERIX.NFe40.Classes.Estrutura
     /// </summary>
     public class DadosFormaPagamento
     {
+        public int infNFeId; // NFC-e 3.10 relation to infNFe
         public string fPgto;
         public string vlrPgto;
         public string descPgto;

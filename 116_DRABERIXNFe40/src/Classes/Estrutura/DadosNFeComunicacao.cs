@@ -411,6 +411,7 @@ namespace DRABERIX.NFe40.Classes.Estrutura
     /// </summary>
     public class DadosIdentificacaoNota
     {
+        public Enumerados.FormaPagamento indiceCondicaoPagamento; // NFC-e 3.10 indPag
         public int ideId; //realacionamento com os dados dados xml
         public string uf;
         public string codigoNumericoNf;
@@ -460,6 +461,8 @@ namespace DRABERIX.NFe40.Classes.Estrutura
     /// </summary>
     public class DadosDetalhesNF
     {
+        
+        public DadosInfNFeSupl infNFeSupl; // NFC-e: QR-code group after infNFe
         public int nfeId;
         public int enviNfeId;
         public string obsNota; //observacao do pane
@@ -569,6 +572,7 @@ namespace DRABERIX.NFe40.Classes.Estrutura
     /// </summary>
     public class DadosInformacoesNFe
     {
+        public List<DadosFormaPagamento> fpgto; // NFC-e 3.10: payment groups directly under infNFe
         public int nfeId; //realacionamento com as tags anteriores
         public string versao;
         public int infNFeId; //realacionamento com as tags anteriores
@@ -602,6 +606,7 @@ namespace DRABERIX.NFe40.Classes.Estrutura
     /// </summary>
     public class DadosInutilizacao
     {
+        public string ambiente; // NFC-e: environment of the range to void
         public int numero;
         public string modelo;
         public string serie;
@@ -621,6 +626,7 @@ namespace DRABERIX.NFe40.Classes.Estrutura
     /// </summary>
     public class DadosIpi
     {
+        public string ipiClasseEnquadramento; // clEnq of layout 3.10
         public int ipiId;
         public string cnpjProdutorQuandoNaoEmitente;
         public string ipiCodSeloControle;
@@ -1082,5 +1088,13 @@ namespace DRABERIX.NFe40.Classes.Estrutura
         public string informacaoIpiDevolvido;
         public string valorIpi;
         public int issId;
+    }
+
+    /// <summary>
+    /// NFC-e supplementary group (infNFeSupl) carrying the QR-code text.
+    /// </summary>
+    public class DadosInfNFeSupl
+    {
+        public string qrCode;
     }
 }

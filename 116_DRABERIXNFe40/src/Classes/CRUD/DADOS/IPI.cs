@@ -63,6 +63,7 @@ namespace DRABERIX.NFe40.Classes.CRUD.DADOS
         /// Código de enquadramento ipi
         /// </summary>
         public string CodEnquadramentoIpi { get; set; }
+        public string CodClasseEnquadramentoIpi { get; set; }
         /// <summary>
         /// Data e hora de inserção
         /// </summary>

@@ -33,6 +33,7 @@ namespace DRABERIX.NFe40.Classes.CRUD.DADOS
         public int FinalidadeEmissao { get; set; }
         public int IndicadorConsumidorFinal { get; set; }
         public int IndicadorPresenca { get; set; }
+        public int IndicadorFormaPgto { get; set; }
         /// <summary>
         /// Intermediary flag used with the intermediary CNPJ and identifier below.
         /// </summary>
