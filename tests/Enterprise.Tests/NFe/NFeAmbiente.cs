@@ -47,13 +47,16 @@ namespace Enterprise.Tests.NFe
 
             // Certificate: RSA 2048, self-signed, exported as PFX with a password, installed in the user's store.
             Pfx = Path.Combine(Pasta, "empresa.pfx");
-            Shell("openssl req -x509 -newkey rsa:2048 -nodes -days 30 -subj \"/CN=EMPRESA TESTE LTDA:" + Cnpj + "\" -keyout " + Pasta + "/k.pem -out " + Pasta + "/c.pem");
+            Shell("openssl req -x509 -newkey rsa:2048 -nodes -days 30 -subj \"/CN=EMPRESA TESTE LTDA:" + Cnpj + "\" -addext keyUsage=digitalSignature -keyout " + Pasta + "/k.pem -out " + Pasta + "/c.pem");
             Shell("openssl pkcs12 -export -keypbe PBE-SHA1-3DES -certpbe PBE-SHA1-3DES -macalg sha1 -inkey " + Pasta + "/k.pem -in " + Pasta + "/c.pem -passout pass:" + SenhaPfx + " -out " + Pfx);
             Certificado = new X509Certificate2(Pfx, SenhaPfx, X509KeyStorageFlags.Exportable | X509KeyStorageFlags.PersistKeySet);
-            var store = new X509Store(StoreName.TrustedPeople, StoreLocation.CurrentUser);
-            store.Open(OpenFlags.ReadWrite);
-            store.Add(Certificado);
-            store.Close();
+            foreach (var local in new[] { StoreLocation.CurrentUser, StoreLocation.LocalMachine })
+            {
+                var store = new X509Store(StoreName.TrustedPeople, local);
+                store.Open(OpenFlags.ReadWrite);
+                store.Add(Certificado);
+                store.Close();
+            }
 
             // State web services stand-in.
             int porta = PortaLivre();

@@ -1,0 +1,107 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Security.Cryptography;
+using System.Text;
+using Draberix.Framework.IO;
+using DRABERIX.NFe31;
+using DRABERIX.NFe40.Classes.CRUD.BSNFEKCMS;
+using DRABERIX.NFe40.Classes.Enumerados;
+using Xunit;
+using NewConnection = Draberix.Framework.Data.DatabaseConnection;
+using Assinatura = DRABERIX.NFe40.Classes.clsAssinaturaDigital.Assinatura;
+
+namespace Enterprise.Tests.NFe
+{
+    /// <summary>NFC-e 3.10 (162) jobs through its EnviaNFe: the PDV's supervisor database names the NFC-e folder and certificate.</summary>
+    [Collection("NFe")]
+    public class NFCe31Tests
+    {
+        readonly NFeAmbiente amb;
+        readonly string conexao;
+        readonly string pasta;
+
+        public NFCe31Tests(NFeAmbiente amb)
+        {
+            this.amb = amb;
+            pasta = Path.Combine(amb.Pasta, "nfce");
+            string banco = "supervisor" + NFeAmbiente.Run;
+            conexao = "Provider=SQLOLEDB;User Id=sa;Password=sa;Data Source=127.0.0.1;Persist Security Info=True;Initial Catalog=" + banco;
+            if (Directory.Exists(pasta)) return;
+            Directory.CreateDirectory(pasta);
+            var db = new NewConnection("SqlServer", "127.0.0.1", banco, "sa", "sa");
+            db.ExecuteNonQuery("CREATE TABLE IMP_PARAM_PDV (dir_arq_nfce VARCHAR(255), caminho_certificado_nfce VARCHAR(255), senha_certificado_nfce VARCHAR(60))");
+            db.ExecuteNonQuery("INSERT INTO IMP_PARAM_PDV VALUES ('" + pasta + "', '" + amb.Pfx + "', '" + NFeAmbiente.SenhaPfx + "')");
+
+            var ws = new WebServicesNFe();
+            var e = new WebServiceEstado { Ambiente = TipoAmbiente.homologacao, Sigla = "SP", Estado = "SAO PAULO" };
+            e.WebServices.Recepcao = amb.Sefaz.Prefix + "ws/NfeAutorizacao.asmx";
+            e.WebServices.RetornoRecepcao = amb.Sefaz.Prefix + "ws/NfeRetAutorizacao.asmx";
+            e.WebServices.Inutilizacao = amb.Sefaz.Prefix + "ws/NfeInutilizacao2.asmx";
+            e.WebServices.StatusServico = amb.Sefaz.Prefix + "ws/NfeStatusServico2.asmx";
+            e.WebServices.RecepcaoEvento = amb.Sefaz.Prefix + "ws/RecepcaoEvento.asmx";
+            ws.Estados.Add(e);
+            Assert.True(XmlFileHelper.TrySerialize(Path.Combine(pasta, "WebServiceEstadosNFE_3.1.xml"), ws));
+            var consulta = new ArqWebServicesConsultaNFCe { Scripts = new List<Script> { new Script { Estado = "SP", Ambiente = 2, Url = amb.Sefaz.Prefix + "consulta", UrlQrCode = amb.Sefaz.Prefix + "qrcode" } } };
+            Assert.True(XmlFileHelper.TrySerialize(Path.Combine(pasta, "WebServicesConsultaNFCe.xml"), consulta));
+        }
+
+        /// <summary>An NFC-e as RecepcaoNFCe leaves it for a contingency send: signed infNFe inside enviNFe.</summary>
+        string NFCeAssinada(string chave, out string digest)
+        {
+            string nfe = "<NFe xmlns=\"http://www.portalfiscal.inf.br/nfe\"><infNFe Id=\"NFe" + chave + "\" versao=\"3.10\"><ide><cUF>35</cUF><cNF>00000057</cNF><natOp>VENDA</natOp>"
+                + "<mod>65</mod><serie>1</serie><nNF>57</nNF><tpEmis>9</tpEmis><tpAmb>2</tpAmb></ide><emit><CNPJ>" + NFeAmbiente.Cnpj + "</CNPJ><xNome>EMPRESA TESTE LTDA</xNome></emit>"
+                + "<total><ICMSTot><vNF>13.00</vNF></ICMSTot></total></infNFe></NFe>";
+            Assert.Equal(0, Assinatura.AssinaXml(nfe, "infNFe", amb.Certificado));
+            string assinada = Assinatura.XMLStringAssinado;
+            int i = assinada.IndexOf("<DigestValue>") + 13;
+            digest = assinada.Substring(i, assinada.IndexOf("</DigestValue>") - i);
+            return "<enviNFe xmlns=\"http://www.portalfiscal.inf.br/nfe\" versao=\"3.10\"><idLote>57</idLote><indSinc>1</indSinc>" + assinada + "</enviNFe>";
+        }
+
+        [Fact]
+        public void ContingencySendIsAuthorizedAndItsQrCodeStringCarriesTheCscHash()
+        {
+            string chave = "35261211222333000181650010000000579000000573";
+            string digest;
+            string xml = NFCeAssinada(chave, out digest);
+            var envia = new EnviaNFe();
+            string erro;
+            DRABERIX.NFe40.Classes.RetornoInformacoes ret;
+
+            Assert.True(envia.RecepcaoNFCeContingencia(xml, conexao, 2, "SP", out erro, out ret), erro);
+            Assert.False(string.IsNullOrEmpty(ret.ProtocoloAut));
+            Assert.Contains("nfeAutorizacaoLote:enviNFe", amb.Sefaz.Recebidos.ToArray());
+
+            var pct = new DRABERIX.NFe40.Classes.PacoteEnvio
+            {
+                Nota = new DRABERIX.NFe40.Classes.CRUD.DADOS.Nota { ChaveAcesso = chave, Ambiente = 2, DataHoraEmissao = new DateTime(2026, 12, 13, 10, 15, 0) },
+                Total = new DRABERIX.NFe40.Classes.CRUD.DADOS.Total { VlrTotal = 13m, VlrIcms = 1.62m },
+                Emitente = new DRABERIX.NFe40.Classes.CRUD.DADOS.Emitente { UF = "SP" }
+            };
+            string qr = envia.RetornaStringQrCode(pct, "123.456.789-09", digest, "1", "CSC0123456789");
+
+            Assert.StartsWith(amb.Sefaz.Prefix + "qrcode?chNFe=" + chave + "&nVersao=100&tpAmb=2&cDest=12345678909&dhEmi=", qr);
+            string consultaQr = qr.Substring(qr.IndexOf('?') + 1, qr.IndexOf("&cHashQRCode=") - qr.IndexOf('?') - 1);
+            Assert.EndsWith("&vNF=13.00&vICMS=1.62&digVal=" + BitConverter.ToString(Encoding.UTF8.GetBytes(digest)).Replace("-", "").ToLower() + "&cIdToken=000001", consultaQr);
+            string hash = BitConverter.ToString(SHA1.Create().ComputeHash(Encoding.UTF8.GetBytes(consultaQr + "CSC0123456789"))).Replace("-", "");
+            Assert.EndsWith("&cHashQRCode=" + hash, qr);
+            Assert.Equal(amb.Sefaz.Prefix + "consulta", envia.RetornaUrlConsultaNFCe(2, "SP"));
+        }
+
+        // A note the state refuses (signature that does not match) comes back as an error with the state's reason.
+        [Fact]
+        public void ContingencySendWithATamperedNoteIsRefusedWithTheStatesReason()
+        {
+            string digest;
+            string xml = NFCeAssinada("35261211222333000181650010000000589000000580", out digest).Replace("<vNF>13.00</vNF>", "<vNF>1.00</vNF>");
+            string erro;
+            DRABERIX.NFe40.Classes.RetornoInformacoes ret;
+
+            Assert.False(new EnviaNFe().RecepcaoNFCeContingencia(xml, conexao, 2, "SP", out erro, out ret));
+            Assert.Equal("Rejeicao: Assinatura difere do calculado", erro);
+            Assert.Contains("<cStat>297</cStat>", ret.XMLErro);
+        }
+    }
+}
