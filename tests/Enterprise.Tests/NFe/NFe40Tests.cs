@@ -64,5 +64,44 @@ namespace Enterprise.Tests.NFe
             Assert.StartsWith("Campo com erro no xml:", valida.erros[0]);
             Assert.Contains(valida.erros, e => e.Contains("Descrição do erro:"));
         }
+
+        [Fact]
+        public void GravaDadosNotaSavesTheNoteItsPartiesItemsAndTotals()
+        {
+            var pct = new PacoteEnvio
+            {
+                Nota = new DRABERIX.NFe40.Classes.CRUD.DADOS.Nota { NumDocumento = 901, Serie = "1", CodModeloDocumentoFiscal = "55", DataHoraEmissao = new DateTime(2026, 12, 13, 10, 0, 0), DataHoraUltimoMovto = new DateTime(2026, 12, 13, 10, 0, 0), NaturezaOperacao = "VENDA", TipoEntradaSaida = "S", FinalidadeEmissao = 1, TipoEmissao = 1, CodStatus = 1, DatahoraContingencia = new DateTime(1900, 1, 1), Info = new DRABERIX.NFe40.Classes.CRUD.DADOS.InfoAdic { InfoComplementar = "PEDIDO 77" } },
+                Compra = new DRABERIX.NFe40.Classes.CRUD.DADOS.Compra(),
+                Emitente = new DRABERIX.NFe40.Classes.CRUD.DADOS.Emitente { Cnpj = NFeAmbiente.Cnpj, RazaoSocial = "EMPRESA TESTE LTDA", UF = "SP" },
+                Destinatario = new DRABERIX.NFe40.Classes.CRUD.DADOS.Destinatario { Cnpj = "99888777000166", NomeCliente = "CLIENTE LTDA", UF = "SP", CodIbge = "3550308", CodBacen = "1058", Email = "cliente@127.0.0.1" },
+                Produto = new List<DRABERIX.NFe40.Classes.CRUD.DADOS.Produto>
+                {
+                    new DRABERIX.NFe40.Classes.CRUD.DADOS.Produto
+                    {
+                        Item = new DRABERIX.NFe40.Classes.CRUD.DADOS.Item { NumeroItem = 1, CodigoProduto = "101", Descricao = "REFRIGERANTE", Und = "UN", Qtde = 2, VlrUnit = 5m, VlrBruto = 10m, VlrLiquidoTotal = 10m },
+                        Tributacao = new DRABERIX.NFe40.Classes.CRUD.DADOS.Tributacao
+                        {
+                            CodCfop = "5102", CodNcm = "22021000",
+                            Icms = new DRABERIX.NFe40.Classes.CRUD.DADOS.Icms { CodTributacao = "00", ModalidadeBcIcms = "3", ModalidadeBcIcmsSt = "0", VlrBaseIcms = 10m, PercAliquotaIcms = 18m, VlrIcms = 1.8m },
+                            Ipi = new DRABERIX.NFe40.Classes.CRUD.DADOS.IPI { CodCstIpi = "53" }, Iss = new DRABERIX.NFe40.Classes.CRUD.DADOS.Iss(),
+                            Partilha = new DRABERIX.NFe40.Classes.CRUD.DADOS.Partilha { CodTributacao = "0", UFSt = "SP" }, Repasse = new DRABERIX.NFe40.Classes.CRUD.DADOS.Repasse()
+                        },
+                        InfoAdic = new DRABERIX.NFe40.Classes.CRUD.DADOS.InfoAdicItem()
+                    }
+                },
+                Total = new DRABERIX.NFe40.Classes.CRUD.DADOS.Total { VlrProdutosServicos = 10m, VlrTotal = 10m, VlrIcms = 1.8m, VlrBaseIcms = 10m, IssTot = new DRABERIX.NFe40.Classes.CRUD.DADOS.IssTotal() }
+            };
+            var db = new DRABERIX.NFe40.Classes.CRUD.DbNFe(amb.ConexaoNFe());
+            int idNota;
+            string[] msg;
+            bool ok = new EnviaNFe().gravaDadosNota(NFeAmbiente.Autenticacao, pct, out idNota, db, out msg);
+
+            Assert.True(ok, string.Join(" ", msg ?? new string[0]));
+            var con = amb.ConexaoNFe();
+            Assert.Equal(901, Convert.ToInt32(con.GetDataSet("SELECT NRNOTA FROM NOTA WHERE IDNOTA = " + idNota).Tables[0].Rows[0][0]));
+            Assert.Equal("CLIENTE LTDA", con.GetDataSet("SELECT RAZAOSOCIAL FROM DESTINATARIO WHERE IDNOTA = " + idNota).Tables[0].Rows[0][0]);
+            Assert.Equal("REFRIGERANTE", con.GetDataSet("SELECT DESCRICAO FROM ITEM WHERE IDNOTA = " + idNota).Tables[0].Rows[0][0]);
+            Assert.Equal(10m, Convert.ToDecimal(con.GetDataSet("SELECT VLRTOTAL FROM TOTAL WHERE IDNOTA = " + idNota).Tables[0].Rows[0][0]));
+        }
     }
 }
