@@ -47,18 +47,7 @@ namespace Enterprise.Tests.NFe
             Assert.True(XmlFileHelper.TrySerialize(Path.Combine(pasta, "WebServicesConsultaNFCe.xml"), consulta));
         }
 
-        /// <summary>An NFC-e as RecepcaoNFCe leaves it for a contingency send: signed infNFe inside enviNFe.</summary>
-        string NFCeAssinada(string chave, out string digest)
-        {
-            string nfe = "<NFe xmlns=\"http://www.portalfiscal.inf.br/nfe\"><infNFe Id=\"NFe" + chave + "\" versao=\"3.10\"><ide><cUF>35</cUF><cNF>00000057</cNF><natOp>VENDA</natOp>"
-                + "<mod>65</mod><serie>1</serie><nNF>57</nNF><tpEmis>9</tpEmis><tpAmb>2</tpAmb></ide><emit><CNPJ>" + NFeAmbiente.Cnpj + "</CNPJ><xNome>EMPRESA TESTE LTDA</xNome></emit>"
-                + "<total><ICMSTot><vNF>13.00</vNF></ICMSTot></total></infNFe></NFe>";
-            Assert.Equal(0, Assinatura.AssinaXml(nfe, "infNFe", amb.Certificado));
-            string assinada = Assinatura.XMLStringAssinado;
-            int i = assinada.IndexOf("<DigestValue>") + 13;
-            digest = assinada.Substring(i, assinada.IndexOf("</DigestValue>") - i);
-            return "<enviNFe xmlns=\"http://www.portalfiscal.inf.br/nfe\" versao=\"3.10\"><idLote>57</idLote><indSinc>1</indSinc>" + assinada + "</enviNFe>";
-        }
+        string NFCeAssinada(string chave, out string digest) => amb.NotaAssinada(chave, "65", "3.10", out digest);
 
         [Fact]
         public void ContingencySendIsAuthorizedAndItsQrCodeStringCarriesTheCscHash()

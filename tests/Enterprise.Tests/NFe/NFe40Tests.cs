@@ -103,5 +103,23 @@ namespace Enterprise.Tests.NFe
             Assert.Equal("REFRIGERANTE", con.GetDataSet("SELECT DESCRICAO FROM ITEM WHERE IDNOTA = " + idNota).Tables[0].Rows[0][0]);
             Assert.Equal(10m, Convert.ToDecimal(con.GetDataSet("SELECT VLRTOTAL FROM TOTAL WHERE IDNOTA = " + idNota).Tables[0].Rows[0][0]));
         }
+
+        [Fact]
+        public void ConsultaByAccessKeyTakesTheStatesProtocolAndMarksTheNoteAuthorized()
+        {
+            string chave = "35261211222333000181550010000009021000009020";
+            string nProt = amb.Autorizar(chave);
+            var con = amb.ConexaoNFe();
+            con.ExecuteNonQuery("INSERT INTO NOTA (IDNOTA, NRNOTA, NRSERIE, MODELO, CODSTATUSNFE, CHAVEACESSO, RECIBO) VALUES (9902, 902, 1, '55', 4, '" + chave + "', '351000000000001')");
+            string msg, chaveAcesso;
+
+            int status = new EnviaNFe().Consulta(NFeAmbiente.Autenticacao, "902", "1", EnviaNFe.TipoConsulta.chaveAcesso, out msg, out chaveAcesso);
+
+            Assert.Equal((int)EnviaNFe.TipoConsulta.autorizada, status);
+            Assert.Equal(chave, chaveAcesso);
+            var nota = con.GetDataSet("SELECT CODSTATUSNFE, NRPROTOCOL FROM NOTA WHERE IDNOTA = 9902").Tables[0].Rows[0];
+            Assert.Equal(7, Convert.ToInt32(nota["CODSTATUSNFE"]));
+            Assert.Equal(nProt, nota["NRPROTOCOL"]);
+        }
     }
 }

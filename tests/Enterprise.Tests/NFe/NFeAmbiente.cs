@@ -81,6 +81,7 @@ namespace Enterprise.Tests.NFe
             // Which schema and template each message uses.
             var arqs = new ArquivosNFE { PathCfg = Path.Combine(Pasta, "ArquivosNFe.xml") };
             arqs.Arquivos.Add(new ArqvNFE { TipoArquivo = TipoArquivo.StatusServico, ArquivoXSD = "consStatServ_v4.00.xsd", ArquivoTemplate = "consStatServ.xml" });
+            arqs.Arquivos.Add(new ArqvNFE { TipoArquivo = TipoArquivo.Consulta, ArquivoXSD = "consSitNFe_v4.00.xsd", ArquivoTemplate = "consSitNFe.xml" });
             arqs.Arquivos.Add(new ArqvNFE { TipoArquivo = TipoArquivo.Inutilizacao, ArquivoXSD = "inutNFe_v4.00.xsd", ArquivoTemplate = "inutNFe.xml" });
             arqs.Save();
 
@@ -168,6 +169,31 @@ namespace Enterprise.Tests.NFe
             string err = p.StandardError.ReadToEnd();
             p.WaitForExit();
             if (p.ExitCode != 0) throw new InvalidOperationException(cmd + ": " + err);
+        }
+
+        /// <summary>A note signed with the company certificate (the library's own signing), inside enviNFe.</summary>
+        public string NotaAssinada(string chave, string mod, string versao, out string digest)
+        {
+            string nfe = "<NFe xmlns=\"http://www.portalfiscal.inf.br/nfe\"><infNFe Id=\"NFe" + chave + "\" versao=\"" + versao + "\"><ide><cUF>35</cUF><cNF>00000057</cNF><natOp>VENDA</natOp>"
+                + "<mod>" + mod + "</mod><serie>1</serie><nNF>57</nNF><tpEmis>9</tpEmis><tpAmb>2</tpAmb></ide><emit><CNPJ>" + Cnpj + "</CNPJ><xNome>EMPRESA TESTE LTDA</xNome></emit>"
+                + "<total><ICMSTot><vNF>13.00</vNF></ICMSTot></total></infNFe></NFe>";
+            if (DRABERIX.NFe40.Classes.clsAssinaturaDigital.Assinatura.AssinaXml(nfe, "infNFe", Certificado) != 0)
+                throw new InvalidOperationException(DRABERIX.NFe40.Classes.clsAssinaturaDigital.Assinatura.mensagemResultado);
+            string assinada = DRABERIX.NFe40.Classes.clsAssinaturaDigital.Assinatura.XMLStringAssinado;
+            int i = assinada.IndexOf("<DigestValue>") + 13;
+            digest = assinada.Substring(i, assinada.IndexOf("</DigestValue>") - i);
+            return "<enviNFe xmlns=\"http://www.portalfiscal.inf.br/nfe\" versao=\"" + versao + "\"><idLote>57</idLote><indSinc>1</indSinc>" + assinada + "</enviNFe>";
+        }
+
+        /// <summary>Has the state authorize a note (sent as the PDV would have sent it) and returns the protocol.</summary>
+        public string Autorizar(string chave)
+        {
+            string digest;
+            string env = "<soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\"><soap:Body><nfeDadosMsg xmlns=\"http://www.portalfiscal.inf.br/nfe/wsdl/NFeAutorizacao4\">"
+                + NotaAssinada(chave, "55", "4.00", out digest) + "</nfeDadosMsg></soap:Body></soap:Envelope>";
+            var ret = new System.Xml.XmlDocument();
+            ret.LoadXml(Sefaz.Responder(env, "http://www.portalfiscal.inf.br/nfe/wsdl/NFeAutorizacao4/nfeAutorizacaoLote"));
+            return ret.GetElementsByTagName("nProt")[0].InnerText;
         }
 
         public NewConnection ConexaoNFe() => new NewConnection("SqlServer", "127.0.0.1", BancoNFe, "sa", "sa");
