@@ -121,5 +121,24 @@ namespace Enterprise.Tests.NFe
             Assert.Equal(7, Convert.ToInt32(nota["CODSTATUSNFE"]));
             Assert.Equal(nProt, nota["NRPROTOCOL"]);
         }
+
+        [Fact]
+        public void CancellationEventIsSignedRegisteredAndTheNoteMarkedCancelled()
+        {
+            string chave = "35261211222333000181550010000009031000009031";
+            string nProt = amb.Autorizar(chave);
+            var con = amb.ConexaoNFe();
+            con.ExecuteNonQuery("INSERT INTO NOTA (IDNOTA, NRNOTA, NRSERIE, MODELO, CODSTATUSNFE, CHAVEACESSO, NRPROTOCOL) VALUES (9903, 903, 1, '55', 7, '" + chave + "', '" + nProt + "')");
+            var evento = new EventoCancelamento { NrNota = 903, Serie = 1, Justificativa = "Cliente desistiu da compra apos a emissao" };
+            string msg, status;
+
+            bool ok = new EnviaNFe().EnviarEventoCancelamento(NFeAmbiente.Autenticacao, ref evento, out msg, out status);
+
+            Assert.True(ok, msg);
+            Assert.StartsWith("128 e 135", status);
+            Assert.Equal(110111, evento.TipoEvento);
+            Assert.False(string.IsNullOrEmpty(evento.Protocolo));
+            Assert.Equal(10, Convert.ToInt32(con.GetDataSet("SELECT CODSTATUSNFE FROM NOTA WHERE IDNOTA = 9903").Tables[0].Rows[0][0]));
+        }
     }
 }
