@@ -140,5 +140,24 @@ namespace Enterprise.Tests.NFe
             Assert.False(string.IsNullOrEmpty(evento.Protocolo));
             Assert.Equal(10, Convert.ToInt32(con.GetDataSet("SELECT CODSTATUSNFE FROM NOTA WHERE IDNOTA = 9903").Tables[0].Rows[0][0]));
         }
+
+        [Fact]
+        public void CorrectionLetterIsRegisteredAndStoredWithItsSequence()
+        {
+            string chave = "35261211222333000181550010000009041000009042";
+            string nProt = amb.Autorizar(chave);
+            var con = amb.ConexaoNFe();
+            con.ExecuteNonQuery("INSERT INTO NOTA (IDNOTA, NRNOTA, NRSERIE, MODELO, CODSTATUSNFE, CHAVEACESSO, NRPROTOCOL) VALUES (9904, 904, 1, '55', 7, '" + chave + "', '" + nProt + "')");
+            var carta = new EventoCartaCorrecao { NrNota = 904, Serie = 1, Correcao = "Endereco de entrega: Rua B, 20" };
+            string msg, status;
+
+            bool ok = new EnviaNFe().EnviarEventoCartaCorrecao(NFeAmbiente.Autenticacao, ref carta, out msg, out status);
+
+            Assert.True(ok, msg);
+            Assert.Contains("135", status);
+            var cc = con.GetDataSet("SELECT CORRECAO, NSEQEVENTO FROM CARTACORRECAO WHERE IDNOTA = 9904").Tables[0];
+            Assert.True(cc.Rows.Count == 1, msg);
+            Assert.Equal("Endereco de entrega: Rua B, 20", cc.Rows[0]["CORRECAO"]);
+        }
     }
 }

@@ -82,6 +82,7 @@ namespace Enterprise.Tests.NFe
             var arqs = new ArquivosNFE { PathCfg = Path.Combine(Pasta, "ArquivosNFe.xml") };
             arqs.Arquivos.Add(new ArqvNFE { TipoArquivo = TipoArquivo.StatusServico, ArquivoXSD = "consStatServ_v4.00.xsd", ArquivoTemplate = "consStatServ.xml" });
             arqs.Arquivos.Add(new ArqvNFE { TipoArquivo = TipoArquivo.RecepcaoEventoCancelamento, ArquivoXSD = "envEventoCancNFe_v1.00.xsd", ArquivoTemplate = "envEventoCancNFe.xml" });
+            arqs.Arquivos.Add(new ArqvNFE { TipoArquivo = TipoArquivo.RecepcaoEventoCCe, ArquivoXSD = "envCCe_v1.00.xsd", ArquivoTemplate = "envCCe.xml" });
             arqs.Arquivos.Add(new ArqvNFE { TipoArquivo = TipoArquivo.Consulta, ArquivoXSD = "consSitNFe_v4.00.xsd", ArquivoTemplate = "consSitNFe.xml" });
             arqs.Arquivos.Add(new ArqvNFE { TipoArquivo = TipoArquivo.Inutilizacao, ArquivoXSD = "inutNFe_v4.00.xsd", ArquivoTemplate = "inutNFe.xml" });
             arqs.Save();
