@@ -159,5 +159,29 @@ namespace Enterprise.Tests.NFe
             Assert.True(cc.Rows.Count == 1, msg);
             Assert.Equal("Endereco de entrega: Rua B, 20", cc.Rows[0]["CORRECAO"]);
         }
+
+        [Fact]
+        public void EnviaEmailNFeMailsTheAuthorizedXmlToTheRecipient()
+        {
+            using (var smtp = new SmtpOuvinte())
+            {
+                var cfg = new Draberix.Framework.Data.DatabaseConnection("SqlServer", "127.0.0.1", amb.BancoConfig, "sa", "sa");
+                cfg.ExecuteNonQuery("UPDATE CDEMPRESAS SET SMTP_CLIENT = '127.0.0.1', SMTP_USER = 'empresa@127.0.0.1', SMTP_PASSWORD = '', SMTP_PORT = " + smtp.Porta + ", SMTP_AUTHENTICATION = 0, SMTP_ENABLESSL = 0");
+                var con = amb.ConexaoNFe();
+                con.ExecuteNonQuery("INSERT INTO NOTA (IDNOTA, NRNOTA, NRSERIE, MODELO, CODSTATUSNFE, ARQUIVO_XML) VALUES (9905, 905, 1, '55', 7, 'NFe9905-procNFe.xml')");
+                con.ExecuteNonQuery("INSERT INTO DESTINATARIO (IDNOTA, RAZAOSOCIAL, EMAIL) VALUES (9905, 'CLIENTE LTDA', 'cliente@127.0.0.1')");
+                string pasta = System.IO.Path.Combine(amb.Pasta, NFeAmbiente.Cnpj, "RETORNO");
+                System.IO.Directory.CreateDirectory(pasta);
+                System.IO.File.WriteAllText(System.IO.Path.Combine(pasta, "NFe9905-procNFe.xml"), "<nfeProc versao=\"4.00\" />");
+                string erro;
+
+                bool enviado = new EnviaNFe().EnviaEmailNFe(NFeAmbiente.Autenticacao, "9905", out erro);
+
+                Assert.True(enviado, erro);
+                string mensagem = smtp.Mensagens.ToArray().Single();
+                Assert.Contains("cliente@127.0.0.1", mensagem);
+                Assert.Contains("NFe9905-procNFe.xml", mensagem);
+            }
+        }
     }
 }

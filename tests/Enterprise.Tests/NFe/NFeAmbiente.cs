@@ -94,7 +94,7 @@ namespace Enterprise.Tests.NFe
             foreach (string cmd in sql.Split(';').Select(s => string.Join("\n", s.Split('\n').Where(l => !l.TrimStart().StartsWith("--")))).Where(s => s.Trim().Length > 0))
             {
                 string t = cmd.Trim();
-                bool doConfig = new[] { "CDESTADOS", "CDMUNICIPIOS", "CDEMPRESAS" }.Any(x => t.StartsWith("CREATE TABLE " + x + " "));
+                bool doConfig = new[] { "CDESTADOS", "CDMUNICIPIOS", "CDEMPRESAS", "PARAM" }.Any(x => t.StartsWith("CREATE TABLE " + x + " "));
                 if (doConfig || t.StartsWith("CREATE TABLE LOG_DB ")) cfg.ExecuteNonQuery(t);
                 if (!doConfig) nfe.ExecuteNonQuery(t);
             }
