@@ -1,4 +1,3 @@
-using Draberix.Balance.Android.Application;
 using Draberix.Balance.Application.Enums;
 using Draberix.Balance.Application.Models;
 using Draberix.Balance.Application.Services;

@@ -1,7 +1,6 @@
 using Draberix.Payment.Application.Enums;
 using Draberix.Payment.Application.Models;
 using Draberix.Payment.Application.Services;
-using Draberix.Payment.Infrastructure.Services;
 using Draberix.Solus.Pdv.Application.Services;
 
 namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services

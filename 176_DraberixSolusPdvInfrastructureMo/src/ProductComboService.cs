@@ -5,7 +5,6 @@ using System.Reactive.Linq;
 using System.Threading.Tasks;
 using Akavache;
 using Fusillade;
-using Draberix.Solus.Pdv.Application.Extensions;
 using Draberix.Solus.Pdv.Application.Messages;
 using Draberix.Solus.Pdv.Application.Services;
 using Draberix.Solus.Pdv.Application.ViewModels.Models;

@@ -1,8 +1,6 @@
 using Fusillade;
 using Draberix.Solus.Pdv.Application.Messages;
-using Draberix.Solus.Pdv.Application.Resources;
 using Draberix.Solus.Pdv.Application.Services;
-using Draberix.Solus.Pdv.Application.Validators;
 using Draberix.Solus.Pdv.Application.ViewModels.Models;
 using Draberix.Solus.Pdv.Core.Messages;
 using Draberix.Solus.Pdv.Core.Validators;

@@ -1,4 +1,3 @@
-using Draberix.OrderCheck.Core.Models;
 using Draberix.Printer.Application.Models;
 using Draberix.Printer.Application.Services;
 using Draberix.Solus.Pdv.Application.Services;

@@ -1,24 +1,8 @@
 using Draberix.Printer.Application.Models;
-using Draberix.Printer.Application.Services.Interfaces;
-using Draberix.OrderCheck.Core.Entities;
-using Draberix.OrderCheck.Core.Repositories;
-using Draberix.OrderCheck.Core.Services;
-using Draberix.Printer.NanoGertec.Application.Services.Interfaces;
-using Draberix.Printer.NanoSunmi.Application.Services.Interfaces;
 using Draberix.OrderCheck.Application;
-using Draberix.OrderCheck.Application.Models;
-using Draberix.OrderCheck.Application.Models.Mongo;
 using Draberix.Payment.Application.Models;
-using Draberix.Payment.Application.Services.Interfaces;
-using Draberix.Solus.Pdv.Application.Caches;
-using Draberix.Solus.Pdv.Application.Data;
-using Draberix.Solus.Pdv.Application.Models;
 using Draberix.Solus.Pdv.Application.Services;
 using Draberix.Solus.Pdv.Application.ViewModels;
-using Draberix.Solus.Pdv.Core.Tasks;
-using Draberix.Solus.Pdv.Application.Enuns;
-using Draberix.Solus.Pdv.Application.ViewModels.Card;
-using Draberix.Solus.Pdv.Application.ViewModels.Dialogs.UserInterfaces;
 using Draberix.Solus.Pdv.Application.ViewModels.Models;
 using MvvmCross;
 using MvvmCross.Logging;
@@ -32,7 +16,6 @@ using Microsoft.WindowsAzure.Storage.Shared.Protocol;
 using Microsoft.WindowsAzure.Storage.Blob;
 using Polly;
 using Plugin.SimpleAudioPlayer.Abstractions;
-using Draberix.Solus.Pdv.Application.Services.Interfaces;
 using Newtonsoft.Json;
 
 namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Draberix.Solus.Pdv.Application.ViewModels.Models;
-using Draberix.Solus.Pdv.Application.ViewModels.Models.Enum.SaleRequest;
 using Newtonsoft.Json;
 using Draberix.Solus.Pdv.Application.Services;
 

@@ -1,5 +1,4 @@
 using System;
-using Draberix.Pdv.Nano.Services;
 using Draberix.Solus.Pdv.Application.Services;
 using Draberix.Solus.Pdv.Application.ViewModels;
 using Draberix.Solus.Pdv.Application.ViewModels.ModelsView;
@@ -12,7 +11,6 @@ using Xamarin.Forms.Xaml;
 using Telerik.XamarinForms.Input;
 using System.Dynamic;
 using Draberix.Solus.Pdv.Application.ViewModels.Models.OrderCheckModels;
-using Drawing;
 
 namespace Draberix.Pdv.Nano.Pages
 {

@@ -1,9 +1,4 @@
 using Draberix.Pdv.Nano.Mobile_Controls;
-using Draberix.Pdv.Nano.Mobile_Controls.Animations.Core.Interfaces;
-using Draberix.Pdv.Nano.Mobile_Controls.Animations.Easings;
-using Draberix.Pdv.Nano.Mobile_Controls.Animations.Views;
-using Draberix.Pdv.Nano.ViewModels;
-using Draberix.Solus.Pdv.Application.Interfaces;
 using Draberix.Solus.Pdv.Application.ViewModels;
 using Draberix.Solus.Pdv.Application.ViewModels.Models;
 using Draberix.Solus.Pdv.Application.ViewModels.ModelsView;

@@ -4,13 +4,9 @@ using MvvmCross.Forms.Views;
 using MvvmCross.Forms.Presenters.Attributes;
 using Draberix.Solus.Pdv.Application.Services;
 using Draberix.Solus.Pdv.Application.ViewModels;
-using Draberix.Solus.Pdv.Application.ViewModels.Archives.Interfaces;
 using Draberix.Solus.Pdv.Application.ViewModels.Models;
-using Draberix.Solus.Pdv.Application.ViewModels.Models.AbstractModels;
-using Draberix.Solus.Pdv.Application.ViewModels.Models.Appver360.Check;
 using Draberix.Solus.Pdv.Application.ViewModels.ModelsView;
 using Draberix.Solus.Pdv.Application.ViewModels.Enums;
-using Draberix.Solus.Pdv.Application.Services.Interfaces;
 
 namespace Draberix.Pdv.Nano.Pages
 {

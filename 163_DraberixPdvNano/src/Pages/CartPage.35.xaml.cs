@@ -1,4 +1,3 @@
-using Draberix.Solus.Pdv.Application.Services.Interfaces;
 using Draberix.Solus.Pdv.Application.ViewModels;
 using Draberix.Solus.Pdv.Application.ViewModels.Models;
 using Draberix.Solus.Pdv.Application.ViewModels.ModelsView;

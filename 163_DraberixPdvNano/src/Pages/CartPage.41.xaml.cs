@@ -3,7 +3,6 @@ using Xamarin.Forms.Xaml;
 using MvvmCross.Forms.Presenters.Attributes;
 using Draberix.Solus.Pdv.Application.ViewModels;
 using Draberix.Solus.Pdv.Application.ViewModels.Models;
-using Draberix.Pdv.Nano.Tools;
 
 namespace Draberix.Pdv.Nano.Pages
 {

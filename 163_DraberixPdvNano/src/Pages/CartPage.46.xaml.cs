@@ -1,4 +1,3 @@
-using Draberix.Pdv.Nano.Utils;
 using Draberix.Solus.Pdv.Application.ViewModels;
 using MvvmCross.Forms.Presenters.Attributes;
 using MvvmCross.Forms.Views;

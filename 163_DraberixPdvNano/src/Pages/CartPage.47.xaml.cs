@@ -3,7 +3,6 @@ using MvvmCross.Forms.Presenters.Attributes;
 using MvvmCross.Forms.Views;
 using Draberix.Solus.Pdv.Application.ViewModels;
 using MvvmCross;
-using Draberix.Solus.Pdv.Application.Interfaces.Logs;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Draberix.Solus.Pdv.Application.ViewModels.Models;

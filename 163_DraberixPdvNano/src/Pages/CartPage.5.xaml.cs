@@ -1,4 +1,3 @@
-using Draberix.Solus.Pdv.Application.Controls;
 using Draberix.Solus.Pdv.Application.ViewModels;
 using MvvmCross.Forms.Presenters.Attributes;
 using MvvmCross.Forms.Views;

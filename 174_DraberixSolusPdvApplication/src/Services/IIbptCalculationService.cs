@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using Draberix.Solus.Pdv.Core.DataServices.ApiClient.Interfaces;
 using Draberix.Solus.Pdv.Application.ViewModels.Models;
 
 namespace Draberix.Solus.Pdv.Application.Services

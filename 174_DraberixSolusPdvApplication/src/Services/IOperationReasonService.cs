@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using Draberix.Solus.Pdv.Application.ViewModels.Models;
 using Fusillade;
-using Draberix.Solus.Pdv.Core.Mvx.Services;
 
 namespace Draberix.Solus.Pdv.Application.Services
 {

@@ -3,6 +3,7 @@ using Draberix.Solus.Pdv.Application.ViewModels.Models;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Draberix.Payment.Application.Enums;
+using PaymentResult = Draberix.Payment.Application.Models.PaymentResult;
 
 namespace Draberix.Solus.Pdv.Application.Services
 {

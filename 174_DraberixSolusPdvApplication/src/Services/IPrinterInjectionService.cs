@@ -2,6 +2,7 @@ using Draberix.Printer.Application.Models;
 using Draberix.Printer.Application.Services;
 using Draberix.Printer.Application.Enums;
 using Draberix.Solus.Pdv.Application.ViewModels.Models;
+using PrinterModel = Draberix.Solus.Pdv.Application.ViewModels.Models.PrinterModel;
 
 namespace Draberix.Solus.Pdv.Application.Services
 {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using Draberix.Printer.Application.Models;
 using Draberix.Solus.Pdv.Application.ViewModels.Models;
+using PrinterModel = Draberix.Solus.Pdv.Application.ViewModels.Models.PrinterModel;
 
 namespace Draberix.Solus.Pdv.Application.Services
 {

@@ -6,7 +6,6 @@ namespace Draberix.Solus.Pdv.Application.Services
     using System.Collections.Generic;
     using System.Linq;
     using System.Threading.Tasks;
-    using Abstractions;
     using Erp.Hub.Model;
     using Microsoft.AspNetCore.SignalR.Client;
     using Solus.Pdv.Application.ViewModels.Models;

@@ -2,32 +2,16 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using Draberix.Payment.Application.Controllers;
-using Draberix.Payment.Application.Entities;
 using Draberix.Payment.Application.Enums;
 using Draberix.Payment.Application.Services;
-using Draberix.Printer.Application.ApplicationServices;
-using Draberix.Printer.Application.Entities;
-using Draberix.Printer.Application.Providers;
 using Draberix.Printer.Application.Services;
-using Draberix.Solus.Pdv.Application.Entities.Models;
-using Draberix.Solus.Pdv.Application.Extensions;
 using Draberix.Solus.Pdv.Application.Services;
-using Draberix.Solus.Pdv.Application.Utils;
 using Draberix.Solus.Pdv.Application.ViewModels.Models;
 using Microsoft.AspNetCore.SignalR.Client;
 using MvvmCross;
 using MvvmCross.Base;
 using MvvmCross.Logging;
 using Newtonsoft.Json;
-using PrintOutItemEntity = Draberix.Printer.Application.Entities.PrintOutItem;
-using PrintOutItemModel = Draberix.Solus.Pdv.Application.ViewModels.Models.PrintOutItem;
-using Draberix.Printer.Application.Entities.Models;
-using Draberix.Erp.Hub.Model.Models;
-using Draberix.Printer.Generic.DataSourceProviders;
-using Draberix.Printer.Generic.Models;
-using Draberix.Balance.Application.ApplicationServices;
-using Draberix.Solus.Pdv.Application.Entities.Exceptions;
 
 namespace Draberix.Solus.Pdv.Application.ViewModels
 {

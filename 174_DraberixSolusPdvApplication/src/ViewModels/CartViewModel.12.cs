@@ -11,16 +11,14 @@ using Draberix.Fiscal.Application.Model;
 using Draberix.Payment.Application;
 using Draberix.Printer.Application;
 using Draberix.Printer.Application.Models;
-using Draberix.Solus.Pdv.Application.Enums;
-using Draberix.Solus.Pdv.Application.Models;
 using Draberix.Solus.Pdv.Application.Services;
-using Draberix.Solus.Pdv.Application.ValidationAttributes;
 using Draberix.Solus.Pdv.Application.ViewModels.Models;
 using MvvmCross;
 using MvvmCross.Base;
 using MvvmCross.Commands;
-using MvvmCross.Exceptions;
 using MvvmCross.Plugin.Messenger;
+using ServiceChargeModel = Draberix.Solus.Pdv.Application.ViewModels.Models.ServiceChargeModel;
+using PrinterModel = Draberix.Solus.Pdv.Application.ViewModels.Models.PrinterModel;
 
 namespace Draberix.Solus.Pdv.Application.ViewModels
 {

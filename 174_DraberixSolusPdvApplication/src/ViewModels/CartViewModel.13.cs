@@ -3,21 +3,20 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Draberix.Erp.Hub.Model;
-using Draberix.Fiscal.Application.Extensions;
-using Draberix.Fiscal.Application.Models;
 using Draberix.Fiscal.Application.Services;
-using Draberix.OrderCheck.Application.Models;
 using Draberix.OrderCheck.Application.Services;
 using Draberix.Payment.Application.Models;
 using Draberix.Payment.Application.Services;
 using Draberix.Printer.Application.Models;
 using Draberix.Printer.Application.Services;
 using Draberix.Solus.Pdv.Application.ViewModels.Models;
-using Draberix.Solus.Pdv.Core.Constants.Extensions;
 using MvvmCross;
 using MvvmCross.Commands;
 using MvvmCross.ViewModels;
 using Newtonsoft.Json;
+using ServiceChargeModel = Draberix.Solus.Pdv.Application.ViewModels.Models.ServiceChargeModel;
+using ProductNote = Draberix.Solus.Pdv.Application.ViewModels.Models.ProductNote;
+using PrinterModel = Draberix.Solus.Pdv.Application.ViewModels.Models.PrinterModel;
 
 namespace Draberix.Solus.Pdv.Application.ViewModels
 {

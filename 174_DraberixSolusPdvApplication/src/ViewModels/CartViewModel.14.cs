@@ -298,7 +298,5 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
             // Setting this flag last shows the message and question that were set above.
             ApplicationError = true;
         }
-
-        public bool OrderCenterIsVisible { get; set; }
     }
 }

@@ -1,23 +1,9 @@
-using Draberix.Solus.Pdv.Application.Extensions;
-using Draberix.Solus.Pdv.Application.Interfaces;
-using Draberix.Solus.Pdv.Application.Interfaces.Repositories;
-using Draberix.Solus.Pdv.Application.Messengers;
-using Draberix.Solus.Pdv.Application.Providers.Store;
 using Draberix.Solus.Pdv.Application.Services;
-using Draberix.Solus.Pdv.Application.ViewModels.Extensions;
 using Draberix.Solus.Pdv.Application.ViewModels.Models;
-using Draberix.Solus.Pdv.Application.ViewModels.Models.Extension;
 using Draberix.Solus.Pdv.Application.ViewModels.Models.OrderCheckModels;
-using Draberix.Solus.Pdv.Application.ViewModels.Models.SyncModel;
 using Draberix.Solus.Pdv.Application.ViewModels.ModelsView;
-using Draberix.Solus.Pdv.Core.Print.Extensions;
-using Draberix.Solus.Pdv.Core.Print.Ticket;
-using Draberix.Solus.Pdv.Core.Print.Ticket.OrderCenter;
 using Draberix.Printer.Application;
 using Draberix.Printer.Application.Models;
-using Draberix.Printer.Application.Models.PrintHelp;
-using Draberix.Printer.Application.Models.Tickets;
-using Draberix.Printer.Application.Models.Tickets.PrintHelp;
 using MvvmCross;
 using MvvmCross.Base;
 using MvvmCross.Commands;
@@ -27,7 +13,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reactive.Linq;
 using System.Threading.Tasks;
-using static Draberix.Solus.Pdv.Application.ViewModels.Models.CardMapModel;
+using ServiceChargeModel = Draberix.Solus.Pdv.Application.ViewModels.Models.ServiceChargeModel;
+using PrinterModel = Draberix.Solus.Pdv.Application.ViewModels.Models.PrinterModel;
+using OrderCheckModel = Draberix.Solus.Pdv.Application.ViewModels.Models.OrderCheckModels.OrderCheckModel;
 
 namespace Draberix.Solus.Pdv.Application.ViewModels
 {
@@ -380,24 +368,6 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
             MenuToOrderCenterIsEnable = (OperationState.Company.OrderCenterConfig?.IsEnabled ?? false) &&
                 OperationState.Pos.IsOrderCenterEnabled && !OperationState.PosOnlyOrderCheck;
             MenuToOrderCheckMapIsEnable = (OperationState.Company.Parameterization?.IsOrderCheckEnabled ?? false) && !OrderCheckMapIsVisible;
-        }
-
-        /// <summary>
-        /// The base initialisation and the screen reset finish before this returns.
-        /// InitializeCartViewModel is started without being awaited, so IsLoading is cleared
-        /// elsewhere.
-        /// </summary>
-        public override async Task Initialize()
-        {
-            IsLoading = true;
-
-            await Task.Delay(5);
-
-            await base.Initialize();
-
-            PrepareViewModelInitialize();
-
-            Task.Run(() => InitializeCartViewModel().ConfigureAwait(false)).ConfigureAwait(false);
         }
         
         /// <summary>

@@ -1,27 +1,14 @@
 using MvvmCross.Base;
 using MvvmCross.Plugin.Messenger;
-using MvvmCross.Exceptions;
 using MvvmCross.IoC;
 using Draberix.Erp.Hub.Model;
-using Draberix.Payment.Application.Constants;
 using Draberix.Payment.Application.Models;
-using Draberix.Payment.Application.Services.PaymentManager;
-using Draberix.Printer.Application.Constants;
-using Draberix.Printer.Application.Interfaces.AnalyticPrintService;
-using Draberix.Printer.Application.Interfaces.CommonPrintService;
-using Draberix.Printer.Application.Interfaces.PrintService;
 using Draberix.Printer.Application.Models;
-using Draberix.Solus.Pdv.Application.Constants;
 using Draberix.Solus.Pdv.Application.Services;
 using Draberix.Solus.Pdv.Application.ViewModels.Enums;
 using Draberix.Solus.Pdv.Application.ViewModels.Models;
 using Draberix.Solus.Pdv.Application.ViewModels.Models.OrderCheckModels;
 using Draberix.Solus.Pdv.Application.ViewModels.ModelsView;
-using Draberix.Solus.Pdv.Application.ViewModels.Services;
-using Draberix.Solus.Pdv.Application.ViewModels.Services.ApiClient;
-using Draberix.Solus.Pdv.Application.Views;
-using Draberix.Solus.Pdv.Core.Constants;
-using Draberix.Solus.Pdv.Core.Models.Home;
 using Punchclock;
 using System;
 using System.Collections.Generic;
@@ -33,12 +20,10 @@ using MvvmCross;
 using MvvmCross.ViewModels;
 using static System.Environment;
 using MvvmCross.Commands;
-using Draberix.Solus.Pdv.Application.Consts;
-using Draberix.Solus.Pdv.Router;
-using Draberix.Payment.Application.Models.GenericParameter;
 using Refit;
-using Draberix.Fiscal.Application.Models;
-using Draberix.Fiscal.Application.Constants;
+using ServiceChargeModel = Draberix.Solus.Pdv.Application.ViewModels.Models.ServiceChargeModel;
+using PrinterModel = Draberix.Solus.Pdv.Application.ViewModels.Models.PrinterModel;
+using OrderCheckModel = Draberix.Solus.Pdv.Application.ViewModels.Models.OrderCheckModels.OrderCheckModel;
 
 namespace Draberix.Solus.Pdv.Application.ViewModels
 {

@@ -1,9 +1,7 @@
 namespace Draberix.Solus.Pdv.Application.ViewModels
 {
-    using Draberix.Solus.Pdv.Application.Enums;
     using Draberix.Solus.Pdv.Application.ViewModels.Enums;
     using Draberix.Solus.Pdv.Application.ViewModels.Models;
-    using Draberix.Solus.Pdv.Application.ViewModels.Models.BalancePayload;
     using MvvmCross;
     using MvvmCross.Base;
     using MvvmCross.Commands;

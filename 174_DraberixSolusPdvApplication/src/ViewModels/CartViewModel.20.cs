@@ -2,7 +2,6 @@ using Draberix.Solus.Pdv.Application.Services;
 using Draberix.Solus.Pdv.Application.ViewModels.Enums;
 using Draberix.Solus.Pdv.Application.ViewModels.Models;
 using MvvmCross.Commands;
-using Notification;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -19,7 +18,6 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
     {
         #region fields
 
-        private readonly ILogService _logService;
         private readonly IOperationStateService _operationStateService;
         private bool _additionApplied;
         private double _missingValue;
@@ -133,54 +131,6 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
 
         #region ViewModel properties
 
-        public CustomObservableCollection<MarketingClassificationModel> NavigationStack { get; set; }
-        public CustomObservableCollection<CartModel> CartItems { get; set; }
-        public CollaboratorModel CurrentOperatorPermission { get; set; }
-        public OperationStateModel OperationState { get; set; }
-
-        public CollaboratorPermissionType TypePermissionSelected { get; set; }
-
-        public bool OperatorPermissionIsVisible { get; set; }
-        public double PaymentTypValue { get; set; }
-        public string CartViewBackColor { get; set; }
-        public string OrderChecksTitle { get; set; }
-        public string QuestionMessage { get; set; }
-        public string Title { get; set; }
-        public string TypedMessage { get; set; }
-        public string PaymentTypedValue { get; set; }
-        public string UserName { get; set; }
-        public string Password { get; set; }
-        public bool ApplicationError { get; set; }
-        public bool CartViewIsVisible { get; set; }
-        public bool FilterAllClassifications { get; set; }
-        public bool FilterAllClassificationsIcon { get; set; }
-        public bool MenuToFiscalModeIsEnable { get; set; }
-        public bool MenuToOrderModeIsEnable { get; set; }
-        public bool OrderCheckMapIsVisible { get; set; }
-        public bool OrderCheckTitleIsVisible { get; set; }
-        public bool PaymentChoice { get; set; }
-        public bool PaymentChosen { get; set; }
-        public bool PaymentChooseOrConfirmed { get; set; }
-        public bool PaymentTermChoice { get; set; }
-        public bool PaymentTermChosen { get; set; }
-        public CustomObservableCollection<OrderCheckModels.OrderCheckModel> OrderChecksSelected { get; set; }
-        public OrderCheckAction OrderCheckAction { get; set; }
-        public bool DigitVisible { get; set; }
-        public bool MessageOrderCheckNotExists { get; set; }
-        public bool OrderChecksLinkedIsVisible { get; set; }
-        public int FilterIndex { get; set; }
-        public int TableNumber { get; set; }
-        public bool OrderCheckLinkIsEnable { get; set; }
-        public bool ChangeBlock { get; set; }
-        public bool ChangeExists { get; set; }
-        public bool ChangeNotExists { get; set; }
-        public bool ItemsChange { get; set; }
-        public bool OrderCheckIsVisible { get; set; }
-        public bool TableIslLinked { get; set; }
-        public bool CurrentOrderTablePasswordIsVisible { get; set; }
-        public bool MenuToOrderCenterIsEnable { get; set; }
-        public bool AlphaDigitVisible { get; set; }
-        public bool IsOrderCenterEnabled { get; set; }
 
         public CustomObservableCollection<PaymentModel> Payments
         {

@@ -1,7 +1,5 @@
 using Draberix.Solus.Pdv.Application.Services;
 using Draberix.Solus.Pdv.Application.ViewModels.Models;
-using Draberix.Solus.Pdv.Core.Collections;
-using Draberix.Solus.Pdv.Core.Extensions;
 using Draberix.Solus.Pdv.Core.Helpers;
 using System;
 using System.Collections.Generic;

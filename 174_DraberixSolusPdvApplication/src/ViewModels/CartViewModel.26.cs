@@ -2,19 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using Draberix.Solus.Pdv.Application.CrossCutting.Util;
-using Draberix.Solus.Pdv.Application.Repositories;
 using Draberix.Solus.Pdv.Application.Services;
 using Draberix.Solus.Pdv.Application.ViewModels.Models;
-using Draberix.Solus.Pdv.Application.ViewModels.Models.FiscalNotesModels;
 using Draberix.Solus.Pdv.Application.ViewModels.Models.OrderCheckModels;
 using MvvmCross.Commands;
 using MvvmCross.Navigation;
 using Refit;
 using System.Globalization;
-using Draberix.Solus.Pdv.Model;
-using Draberix.Solus.Pdv.Model.InputModels.FinancialMovements;
-using ModalView = Draberix.Solus.Pdv.Application.ViewModels.Models.ModalView;
 
 namespace Draberix.Solus.Pdv.Application.ViewModels
 {

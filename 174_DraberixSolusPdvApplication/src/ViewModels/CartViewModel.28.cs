@@ -1,18 +1,10 @@
-using Draberix.Printer.Application.Helpers;
 using MvvmCross.Commands;
 using MvvmCross.Logging;
-using MvvmCross.Plugin.Color;
 using MvvmCross.Plugin.Messenger;
 using Draberix.Solus.Pdv.Application.Services;
 using Draberix.Solus.Pdv.Application.ViewModels.Models;
-using Draberix.Solus.Pdv.Application.ViewModels.Models.ExpiredModels;
 using Draberix.Solus.Pdv.Application.ViewModels.Models.OrderCheckModels;
-using Draberix.Solus.Pdv.Application.ViewModels.Models.RemotePrintingModels;
-using Draberix.Solus.Pdv.Application.ViewModels.Models.ShoutoutModels;
-using Draberix.Solus.Pdv.Application.ViewModels.Models.VoucherModels;
 using Draberix.Solus.Pdv.Core;
-using Draberix.Solus.Payment.Domain;
-using Draberix.Solus.Payment.Service;
 using Newtonsoft.Json;
 using MvvmCross;
 using System;
@@ -20,11 +12,7 @@ using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using System.Linq;
 using System.Threading.Tasks;
-using Tmef.Application.Model.SalesChannel;
-using Tmef.Application.Service;
-using static Draberix.Solus.Payment.Helpers.Constants;
 using MvvmCross.Base;
-using Draberix.OrderCheck.Domain.Constants;
 
 namespace Draberix.Solus.Pdv.Application.ViewModels
 {

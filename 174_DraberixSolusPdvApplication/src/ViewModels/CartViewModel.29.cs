@@ -1,31 +1,18 @@
 using MvvmCross.Commands;
 using MvvmCross.Plugin.Messenger;
 using Draberix.Fiscal.Application;
-using Draberix.Fiscal.Model;
 using Draberix.Payment.Application;
-using Draberix.Payment.Model.Payment;
 using Draberix.Printer.Application;
-using Draberix.Solus.Pdv.Application.ViewModels.Custom;
-using Draberix.Solus.Pdv.Application.ViewModels.Extension;
-using Draberix.Solus.Pdv.Application.ViewModels.Helpers;
 using Draberix.Solus.Pdv.Application.ViewModels.Models;
 using Draberix.Solus.Pdv.Application.ViewModels.Models.OrderCheckModels;
 using Draberix.Solus.Pdv.Application.ViewModels.ModelsView;
-using Draberix.Solus.Pdv.Application.ViewModels.Services.Connection.Base;
-using Draberix.Solus.Pdv.Application.ViewModels.Services.Order.Lobby.ErpHub.Base;
 using Draberix.Solus.Pdv.Core;
-using Draberix.Solus.Pdv.Core.Enums;
 using Draberix.Solus.Pdv.Core.Helpers;
-using Draberix.Solus.Pdv.Core.Interfaces;
 using Draberix.Solus.Pdv.Core.Messages;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using Draberix.Erp.Hub.Model.Models.Models.Order.Request;
-using Draberix.Erp.Hub.Model.Models.Models.Order.Response;
-using Draberix.Solus.Pdv.Application.ViewModels.Services.Order.Lobby.ErpHub;
-using Draberix.Solus.Pdv.Core.Enums.Order;
 
 namespace Draberix.Solus.Pdv.Application.ViewModels
 {

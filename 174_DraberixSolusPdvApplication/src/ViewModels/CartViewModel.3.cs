@@ -6,7 +6,6 @@ using System.Threading.Tasks;
 using Draberix.Solus.Pdv.Application.Services;
 using Draberix.Solus.Pdv.Application.ViewModels.Enums;
 using Draberix.Solus.Pdv.Application.ViewModels.Models;
-using Draberix.Solus.Pdv.Application.ViewModels.Observer;
 using MvvmCross.Commands;
 
 namespace Draberix.Solus.Pdv.Application.ViewModels

@@ -1,8 +1,3 @@
-using Draberix.Solus.Pdv.Application.Converters;
-using Draberix.Solus.Pdv.Application.Helpers;
-using Draberix.Solus.Pdv.Application.Helpers.Enums;
-using Draberix.Solus.Pdv.Application.Resources;
-using Draberix.Solus.Pdv.Application.Resources.Dialog;
 using Draberix.Solus.Pdv.Application.Services;
 using Draberix.Solus.Pdv.Application.ViewModels.ModelsView;
 using Draberix.Solus.Pdv.Application.ViewModels.Models;
@@ -17,13 +12,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Timers;
-using Draberix.Solus.Pdv.Application.Factory;
 using System.Dynamic;
-using Draberix.Solus.Pdv.Application.Factory.PrintFactory;
-using Draberix.Solus.Pdv.Application.ViewModels.Models.FiscalMassiveModels;
-using Draberix.Printing;
-using Draberix.Solus.Pdv.Application.Services.PrintServices;
-using Microsoft.Extensions.DependencyInjection;
 
 namespace Draberix.Solus.Pdv.Application.ViewModels
 {

@@ -1,14 +1,5 @@
-using Draberix.Payment.Application.Model;
-using Draberix.Payment.Application.Repository;
-using Draberix.Payment.Application.Service;
-using Draberix.Printer.Application.Service;
-using Draberix.Solus.Pdv.Application.Extensions;
-using Draberix.Solus.Pdv.Application.Resources;
 using Draberix.Solus.Pdv.Application.Services;
 using Draberix.Solus.Pdv.Application.ViewModels.Models;
-using Draberix.Solus.Pdv.Application.ViewModels.ObserverMessages;
-using Draberix.Solus.Pdv.Core.Extensions;
-using Draberix.Solus.Pdv.Core.Localization;
 using MvvmCross;
 using MvvmCross.Base;
 using MvvmCross.Commands;

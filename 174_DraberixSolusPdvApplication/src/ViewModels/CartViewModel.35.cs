@@ -3,31 +3,16 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net.Http;
 using System.Threading.Tasks;
-using Draberix.Fiscal.Application.ViewModels;
-using Draberix.OrderCheck.Application.ViewModels;
-using Draberix.Payment.Application.Messages;
-using Draberix.Payment.Application.ViewModels;
-using Draberix.Payment.Application.ViewModels.Models.InputModels;
-using Draberix.Solus.Pdv.Application.Extensions;
 using Draberix.Solus.Pdv.Application.ViewModels.Models;
-using Draberix.Solus.Pdv.Application.ViewModels.Models.CartAdjustmentInputModels;
-using Draberix.Solus.Pdv.Application.ViewModels.Models.Message;
-using Draberix.Printer.Application.ViewModels;
 using Draberix.Solus.Pdv.Application.ViewModels.Models.OrderCheckModels;
 using Draberix.Solus.Pdv.Application.ViewModels.Enums;
-using Draberix.Solus.Pdv.Application.ViewModels.Models.PrintModels;
-using Draberix.Solus.Pdv.Core.OrderCheck;
 using Draberix.Solus.Pdv.Core;
 using MvvmCross;
 using MvvmCross.Commands;
 using MvvmCross.Navigation;
 using MvvmCross.Plugin.Messenger;
 using Newtonsoft.Json;
-using Draberix.Balance.Application.Messages;
-using Draberix.Solus.Pdv.Application.ViewModels.Models.SaleModels;
 using MvvmCross.Base;
-using Draberix.Erp.Hub.Model.NotificationHub.Requests;
-using Draberix.Erp.Hub.Model.NotificationHub.Ids;
 
 namespace Draberix.Solus.Pdv.Application.ViewModels
 {

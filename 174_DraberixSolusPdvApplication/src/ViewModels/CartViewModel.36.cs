@@ -1,19 +1,11 @@
-using Draberix.Balance.Application.ViewModels;
-using Draberix.OrderCheck.Application.Models;
-using Draberix.OrderCheck.Application.ViewModels;
 using Draberix.Payment.Application.Models;
-using Draberix.Printer.IO.Models;
-using Draberix.Solus.Pdv.Application.ViewModels.Events;
 using Draberix.Solus.Pdv.Application.ViewModels.Models;
-using Draberix.Solus.Pdv.Core.Extensions;
-using Draberix.Solus.Pdv.Core.Utils;
 using MvvmCross;
 using MvvmCross.Commands;
 using MvvmCross.Plugin.Messenger;
 using System;
 using System.Linq;
 using System.Threading.Tasks;
-using static Draberix.Solus.Pdv.Application.ViewModels.Enums.AccessProfileEnum;
 
 namespace Draberix.Solus.Pdv.Application.ViewModels
 {

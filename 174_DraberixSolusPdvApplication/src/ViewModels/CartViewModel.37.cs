@@ -10,6 +10,7 @@ using Draberix.Solus.Pdv.Application.ViewModels.Enums;
 using Draberix.Solus.Pdv.Application.ViewModels.Models;
 using Draberix.Solus.Pdv.Core.Helpers;
 using PaymentModel = Draberix.Solus.Pdv.Application.ViewModels.Models.PaymentModel;
+using PaymentResult = Draberix.Payment.Application.Models.PaymentResult;
 
 namespace Draberix.Solus.Pdv.Application.ViewModels
 {

@@ -11,20 +11,13 @@ using Draberix.Balance.Application.Models;
 using Draberix.Fiscal.Application;
 using Draberix.Printer.Application;
 using Draberix.Printer.Application.Models;
-using Draberix.Solus.Pdv.Application.Handlers;
-using Draberix.Solus.Pdv.Application.Messenger;
 using Draberix.Solus.Pdv.Application.Services;
 using Draberix.Solus.Pdv.Application.ViewModels.Models;
-using Draberix.Solus.Pdv.Application.ViewModels.Models.Balance;
-using Draberix.Solus.Pdv.Application.ViewModels.Models.Enums;
-using Draberix.Solus.Pdv.Application.ViewModels.Models.Receipt;
 using Draberix.Solus.Pdv.Core;
-using Draberix.Solus.Pdv.Core.Interfaces;
-using Draberix.Solus.Pdv.Core.Models;
 using Newtonsoft.Json;
-using IPrintingService = Draberix.Printer.Application.IPrintingService;
-using Draberix.Payment.Application.PaymentMedia;
 using MvvmCross.Commands;
+using ServiceChargeModel = Draberix.Solus.Pdv.Application.ViewModels.Models.ServiceChargeModel;
+using PrinterModel = Draberix.Solus.Pdv.Application.ViewModels.Models.PrinterModel;
 
 namespace Draberix.Solus.Pdv.Application.ViewModels
 {

@@ -1,19 +1,8 @@
-using Draberix.Balance.Application.ViewModels.Models;
-using Draberix.Balance.Enum;
-using Draberix.Erp.Hub.Model.Table;
 using Draberix.Fiscal.Application.Enums;
 using Draberix.Printer.Application.Enums;
-using Draberix.Printer.Application.Helpers;
-using Draberix.Printer.Application.Interface;
 using Draberix.Printer.Application.Services;
-using Draberix.Solus.Pdv.Application.Custom;
-using Draberix.Solus.Pdv.Application.Helpers;
-using Draberix.Solus.Pdv.Application.Handlers.Delegates;
-using Draberix.Solus.Pdv.Application.Handlers.Messages;
-using Draberix.Solus.Pdv.Application.Services.Interfaces;
 using Draberix.Solus.Pdv.Application.ViewModels.Models;
 using Draberix.Solus.Pdv.Application.ViewModels.Models.OrderCheckModels;
-using Draberix.Solus.Pdv.Core.Enums;
 using Draberix.Solus.Pdv.Core.Helpers;
 using MvvmCross;
 using MvvmCross.Commands;
@@ -32,7 +21,6 @@ using System.Timers;
 using Cart = Draberix.Solus.Pdv.Application.ViewModels.Models.CartModel;
 using System.Drawing;
 using System.IO;
-using Draberix.Solus.Pdv.Application.Factories;
 
 namespace Draberix.Solus.Pdv.Application.ViewModels
 {

@@ -8,8 +8,6 @@ using Draberix.OrderCheck.Application;
 using Draberix.Payment.Application;
 using Draberix.Printer.Application;
 using Draberix.Solus.Pdv.Application.ViewModels.Models;
-using Draberix.Solus.Pdv.Messages;
-using Draberix.Solus.Pdv.Shared;
 using MvvmCross;
 using MvvmCross.Commands;
 using MvvmCross.Plugin.Messenger;

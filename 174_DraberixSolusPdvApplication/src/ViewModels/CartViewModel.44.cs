@@ -6,27 +6,11 @@ using MvvmCross.Commands;
 using Microsoft.AspNetCore.SignalR.Client;
 using Newtonsoft.Json;
 using MvvmCross.ViewModels;
-using Draberix.Solus.Pdv.Application.Messenger;
 using Draberix.Solus.Pdv.Application.ViewModels.Models;
-using Draberix.Solus.Pdv.Application.Services.Interfaces;
 using System.Windows.Input;
-using Draberix.Solus.Pdv.Application.ViewModels.Models.DialogsReference;
-using Draberix.Solus.Pdv.Application.ViewModels.Models.Modals;
 using MvvmCross.Base;
 using MvvmCross;
-using Draberix.Solus.Pdv.Application.Services.Models.ApiClientResult;
-using Draberix.Solus.Pdv.Core.Payment;
-using Draberix.Payment.Application.Messages;
-using Draberix.Solus.Pdv.Core.Payment.Data.ViewModels.Request;
-using Draberix.Fiscal.Application.Messages;
-using Draberix.Solus.Pdv.Core.Fiscal;
-using Draberix.Printer.Application.Messages;
-using Draberix.Solus.Pdv.Core.Printer;
-using Draberix.Solus.Pdv.Application.ViewModels.Models.FinancialViewModels;
-using Draberix.Balance.Application.Messages;
-using Draberix.Solus.Pdv.Application.Extensions;
 using Draberix.Erp.Hub.Model;
-using Draberix.OrderCheck.Application.Messages;
 
 namespace Draberix.Solus.Pdv.Application.ViewModels
 {

@@ -8,37 +8,23 @@ using System.Threading.Tasks;
 using System.Timers;
 using Draberix.Balance.Application;
 using Draberix.Balance.Application.Services;
-using Draberix.Balance.Application.ViewModels.Models;
 using Draberix.Erp.Hub.Model;
-using Draberix.Erp.Hub.Model.BoardingSession;
-using Draberix.Erp.Hub.Model.BoardingSession.Entities;
 using Draberix.Fiscal.Application;
 using Draberix.Fiscal.Application.Services;
-using Draberix.Fiscal.Application.Services.NfceServices;
-using Draberix.Fiscal.Application.ViewModels;
 using Draberix.Payment.Application;
 using Draberix.Payment.Application.Services;
-using Draberix.Payment.Application.Services.RestServices;
-using Draberix.Payment.Application.ViewModels;
 using Draberix.Printer.Application;
 using Draberix.Printer.Application.Services;
-using Draberix.Printer.Application.ViewModels.Models;
 using Draberix.OrderCheck.Application;
 using Draberix.OrderCheck.Application.Services;
 using Draberix.Solus.Pdv.Application.Services;
-using Draberix.Solus.Pdv.Application.Services.NewFiscalCouponServices;
-using Draberix.Solus.Pdv.Application.Services.ProductServices;
-using Draberix.Solus.Pdv.Application.ViewModels.Helpers;
 using Draberix.Solus.Pdv.Application.ViewModels.Models;
-using Draberix.Solus.Pdv.Core.Helper;
 using Draberix.Solus.Pdv.Core.Helpers;
-using Draberix.Solus.Pdv.Core.Messenger;
 using MvvmCross;
 using MvvmCross.Base;
 using MvvmCross.ViewModels;
 using Newtonsoft.Json;
 using Refit;
-using CollectionExtensions = Akavache.CollectionExtensions;
 
 namespace Draberix.Solus.Pdv.Application.ViewModels
 {

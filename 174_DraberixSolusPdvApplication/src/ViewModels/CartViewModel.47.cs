@@ -1,8 +1,5 @@
-using Draberix.Solus.Pdv.Application.MvxCommands;
 using Draberix.Solus.Pdv.Application.Services;
 using Draberix.Solus.Pdv.Application.ViewModels.Models;
-using Draberix.Solus.Pdv.Application.ViewModels.Models.Enums;
-using Draberix.Solus.Pdv.Application.ViewModels.Parameters;
 using MvvmCross.Navigation;
 using System;
 using System.Collections.Generic;
@@ -12,14 +9,11 @@ using System.Threading.Tasks;
 using System.Reactive.Linq;
 using Draberix.Erp.Hub.Model;
 using Draberix.Printer.Application.Models;
-using Draberix.Solus.Pdv.Application.Helpers;
 using Microsoft.AspNetCore.SignalR.Client;
 using Newtonsoft.Json;
-using Constants = Draberix.Solus.Pdv.Application.Helpers.Constants;
-using ComboModel = Draberix.Printer.Application.Models.ComboModel;
 using MarketingClassificationModel = Draberix.Solus.Pdv.Application.ViewModels.Models.MarketingClassificationModel;
 using PrinterModel = Draberix.Solus.Pdv.Application.ViewModels.Models.PrinterModel;
-using Status = Draberix.Solus.Pdv.Application.ViewModels.Models.Enums.Status;
+using ServiceChargeModel = Draberix.Solus.Pdv.Application.ViewModels.Models.ServiceChargeModel;
 
 namespace Draberix.Solus.Pdv.Application.ViewModels
 {
@@ -157,39 +151,6 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
                 _logService.LogException(ex, OperationState.Pos.Code, "CartViewModel.CheckRemotePackagesError()");
             }
 
-        }
-
-        private async Task CheckNotificationUnprintedSalesError()
-        {
-            try
-            {
-                string unprintedNotes = "";
-                int index = 1;
-                // Asks only when more than three receipts went unprinted, and only while no other
-                // application error is showing, so an open dialog is never overwritten.
-                if(UnprintedSales.Count > 3 && !ApplicationError)
-                {
-                    foreach (var unprintedSale in UnprintedSales)
-                    {
-                        // Builds a comma-separated list of sale indexes, for example 12, 15, 18,
-                        // 21 for four sales.
-                        unprintedNotes += index == 1 ? unprintedSale.SaleIndex.ToString() : $", {unprintedSale.SaleIndex}";
-                        index++;
-                    }
-
-                    TypedMessage = $"Os cupons - {unprintedNotes} não foram impressos! \n Ao selecionar a opção 'NÃO' os cupons descritos não poderão ser impressos.";
-                    QuestionMessage = "Tentar imprimir cupons novamente?";
-                    ApplicationError = true;
-                    // Stops the timer so the same question is not raised again while the operator
-                    // answers it.
-                    TimerUnprintedSales.Stop(false);
-                }
-            }
-            catch (Exception ex)
-            {
-                IsLoading = false;
-                _logService.LogException(ex, OperationState.Pos.Code, "CartViewModel.CheckNotificationUnprintedSalesError()");
-            }
         }
     }
 }

@@ -4,24 +4,17 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading.Tasks;
 using Draberix.Fiscal.Application.Services;
-using Draberix.Printer.Application.Service;
-using Draberix.Solus.Pdv.Application.Config;
 using Draberix.Solus.Pdv.Application.ViewModels.Enums;
 using Draberix.Solus.Pdv.Application.ViewModels.Models;
-using Draberix.Solus.Pdv.Application.ViewModels.Services;
 using Draberix.Solus.Pdv.Core;
 using Draberix.Payment.Application.Services;
 using Microsoft.AspNetCore.SignalR.Client;
-using Draberix.Erp.Hub.Model.Enums;
 using System.Net.Http;
 using Newtonsoft.Json;
-using Draberix.Solus.Pdv.Application.Resources.Strings;
-using IMvxLog = Draberix.Solus.Pdv.Core.IMvxLog;
 using Draberix.Balance.Application.Services;
 using Draberix.OrderCheck.Application.Services;
 using System.Collections.Concurrent;
 using Refit;
-using Draberix.OrderCheck.Application.Services.Models;
 
 namespace Draberix.Solus.Pdv.Application.ViewModels
 {

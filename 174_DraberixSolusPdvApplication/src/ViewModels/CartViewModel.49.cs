@@ -3,27 +3,15 @@ using System.Collections.Generic;
 using System.ComponentModel.Design;
 using System.Linq;
 using System.Threading.Tasks;
-using Draberix.Balance.Application.Exceptions;
-using Draberix.OrderCheck.Application.Exceptions;
-using Draberix.OrderCheck.Models;
-using Draberix.Payment.Application.DTOs;
 using Draberix.Payment.Application.Services;
-using Draberix.Payment.Core;
 using Draberix.Printer.Application;
-using Draberix.Printer.Glui.DocumentPrinter;
-using Draberix.Solus.Pdv.Application.Helpers;
 using Draberix.Solus.Pdv.Application.Services;
-using Draberix.Solus.Pdv.Application.Services.Xml;
 using Draberix.Solus.Pdv.Application.ViewModels.Models;
 using Draberix.Solus.Pdv.Core;
-using Draberix.Solus.Pdv.Core.Enumerables;
-using Draberix.Solus.Pdv.Core.Logs;
-using Draberix.Solus.Pdv.Core.Models;
 using Draberix.Solus.Pdv.Core.Validators;
 using MvvmCross;
 using MvvmCross.Base;
 using MvvmCross.ViewModels;
-using UtilityComponents;
 
 namespace Draberix.Solus.Pdv.Application.ViewModels
 {

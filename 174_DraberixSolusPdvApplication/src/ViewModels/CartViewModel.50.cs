@@ -3,18 +3,11 @@ using Draberix.Balance.Application;
 using Draberix.Fiscal.Application;
 using Draberix.Payment.Application;
 using Draberix.Printer.Application;
-using Draberix.Solus.Pdv.Application.Constants;
-using Draberix.Solus.Pdv.Application.Extensions;
 using Draberix.Solus.Pdv.Application.Messages;
 using Draberix.Solus.Pdv.Application.Services;
 using Draberix.Solus.Pdv.Application.ViewModels.Enums;
 using Draberix.Solus.Pdv.Application.ViewModels.Models;
-using Draberix.Solus.Pdv.Application.ViewModels.Models.IntegrationMarketplace.Enum;
 using Draberix.Solus.Pdv.Application.ViewModels.Models.OrderCheckModels;
-using Draberix.Solus.Pdv.Core.Components;
-using Draberix.Solus.Pdv.Core.Enums;
-using Draberix.Solus.Pdv.Core.Extensions;
-using Draberix.Solus.Pdv.Services.Abstract;
 using MvvmCross;
 using MvvmCross.Base;
 using MvvmCross.Commands;
@@ -26,10 +19,7 @@ using System.ComponentModel.Design;
 using System.Data;
 using System.Linq;
 using System.Threading.Tasks;
-using static Draberix.Solus.Pdv.Application.ViewModels.Enums.DeliveryStatusEnum;
-using AppContext = Draberix.Solus.Pdv.Application.Models.AppContext;
 using Thread = System.Threading.Thread;
-using ViewResource = Draberix.Solus.Pdv.Application.Resources.Strings;
 
 namespace Draberix.Solus.Pdv.Application.ViewModels
 {

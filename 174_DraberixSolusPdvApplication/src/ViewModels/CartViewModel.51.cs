@@ -1,16 +1,5 @@
 using Draberix.Solus.Pdv.Application.Services;
-using Draberix.Solus.Pdv.Application.ValueConverter;
 using Draberix.Solus.Pdv.Application.ViewModels.Models;
-using Draberix.Solus.Pdv.Application.ViewModels.UserControls;
-using Draberix.Solus.Pdv.Application.ViewModels.Validations;
-using Draberix.Solus.Pdv.Core.Configuration;
-using Draberix.Solus.Pdv.Core.Logging;
-using Draberix.Solus.Pdv.Core.Database.Repository;
-using Draberix.Solus.Pdv.Core.EnumsCustom;
-using Draberix.Solus.Pdv.Core.ErpHub;
-using Draberix.Solus.Pdv.Core.Model;
-using Draberix.Solus.Pdv.Core.Repository;
-using Draberix.Payment.Application.Messenger;
 using MvvmCross;
 using MvvmCross.Base;
 using MvvmCross.Commands;
@@ -24,22 +13,12 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Timers;
-using Draberix.Printer.Application.ViewModels.Models;
 using Draberix.Printer.Application.Services;
 using Punchclock;
-using Draberix.Solus.Pdv.Application.Model;
-using Draberix.Fiscal.Application.Messenger;
-using Draberix.Solus.Pdv.Core.Parameters;
 using Newtonsoft.Json.Linq;
-using Draberix.OrderCheck.Application.Messenger;
-using Draberix.Payment.Application.ViewModels.Models;
-using Draberix.OrderCheck.Application.Extensions;
 using Draberix.OrderCheck.Application.Enums;
-using Draberix.Solus.Pdv.Core.Enums;
-using static Draberix.Solus.Pdv.Application.ViewModels.Models.OrderCheckModels;
 using CartModel = Draberix.Solus.Pdv.Application.ViewModels.Models.CartModel;
 using static Draberix.Solus.Pdv.Application.ViewModels.Models.ProductModel;
-using Draberix.Solus.Pdv.Core.ValueObjects;
 
 namespace Draberix.Solus.Pdv.Application.ViewModels
 {

@@ -1,13 +1,9 @@
-using Draberix.Solus.Pdv.Application.Exceptions;
 using Draberix.Solus.Pdv.Application.Services;
 using Draberix.Solus.Pdv.Application.ViewModels.Enums;
-using Draberix.Solus.Pdv.Application.ViewModels.HttpResult;
 using Draberix.Solus.Pdv.Application.ViewModels.Models;
 using Draberix.Solus.Pdv.Application.ViewModels.Models.OrderCheckModels;
 using Draberix.Solus.Pdv.Application.ViewModels.ModelsView;
-using Draberix.Solus.Pdv.Application.ViewModels.Results;
 using Draberix.Solus.Pdv.Core;
-using Draberix.Solus.Pdv.Core.Dtos.Payment;
 using MvvmCross.Base;
 using System;
 using System.Collections.Generic;

@@ -1,5 +1,3 @@
-using Draberix.Payment.Application.Abstractions;
-using Draberix.Solus.Pdv.Application.Abstractions;
 using Draberix.Solus.Pdv.Application.ViewModels.Models;
 using Draberix.Solus.Pdv.Application.ViewModels.Models.OrderCheckModels;
 using Draberix.Solus.Pdv.Core;

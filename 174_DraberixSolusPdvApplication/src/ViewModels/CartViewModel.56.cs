@@ -4,26 +4,15 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using Draberix.Printer.Application.Services;
-using Draberix.Solus.Pdv.Application.EnumArguments;
-using Draberix.Solus.Pdv.Application.Enums;
-using Draberix.Solus.Pdv.Application.Exceptions;
 using Draberix.Solus.Pdv.Application.Services;
 using Draberix.Solus.Pdv.Application.ViewModels.Models;
-using Draberix.Solus.Pdv.Application.ViewModels.Models.BalanceModels;
-using Draberix.Solus.Pdv.Application.ViewModels.Models.CouponModels;
 using Draberix.Solus.Pdv.Application.ViewModels.Models.OrderCheckModels;
-using Draberix.Solus.Pdv.Application.ViewModels.Models.Payment;
-using Draberix.Solus.Pdv.Application.ViewModels.Models.PreSalesModels;
-using Draberix.Solus.Pdv.Application.ViewModels.Models.Refund;
 using Draberix.Solus.Pdv.Core;
-using Draberix.Solus.Pdv.Core.Models;
-using Microsoft.Extensions.Logging;
 using MvvmCross;
 using MvvmCross.Commands;
 using MvvmCross.Plugin.Messenger;
 using MvvmCross.ViewModels;
 using Newtonsoft.Json;
-using SolusPos.Utils;
 
 namespace Draberix.Solus.Pdv.Application.ViewModels
 {

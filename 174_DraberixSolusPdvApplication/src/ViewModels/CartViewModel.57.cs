@@ -4,18 +4,11 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using Draberix.Payment.Application.Services.Implementations;
-using Draberix.Payment.Types;
-using Draberix.Solus.Pdv.Application.Enum;
 using Draberix.Solus.Pdv.Application.Services;
 using Draberix.Solus.Pdv.Application.ViewModels.Models;
 using Draberix.Solus.Pdv.Application.ViewModels.Models.OrderCheckModels;
-using Draberix.Solus.Pdv.Application.ViewModels.Models.TicketModels;
-using Draberix.Solus.Pdv.Application.ViewModels.Services;
 using Draberix.Solus.Pdv.Core;
-using Draberix.Solus.Pdv.Core.Enums;
 using MvvmCross.Commands;
-using PaymentType = Draberix.Solus.Pdv.Application.Enum.PaymentType;
 
 namespace Draberix.Solus.Pdv.Application.ViewModels
 {

@@ -14,34 +14,18 @@ using Punchclock;
 using Draberix.Balance.Application;
 using Draberix.Balance.Application.Models;
 using Draberix.Erp.Hub.Model;
-using Draberix.Erp.Hub.Model.Services;
 using Draberix.Fiscal.Application;
-using Draberix.Fiscal.Application.Models;
-using Draberix.Fiscal.Application.Models.Commands;
-using Draberix.Fiscal.Application.Models.Enums;
-using Draberix.Fiscal.Application.Models.Exceptions;
-using Draberix.Fiscal.Application.Models.Operations;
-using Draberix.Fiscal.Application.Models.Responses;
 using Draberix.OrderCheck.Application;
 using Draberix.Payment.Application;
-using Draberix.Payment.Application.Repositories;
-using Draberix.Payment.Application.Response;
 using Draberix.Payment.Application.Services;
-using Draberix.Payment.Application.ViewModels;
 using Draberix.Printer.Application;
 using Draberix.Printer.Application.Models;
-using Draberix.Printer.Application.Models.Enums;
-using Draberix.Printer.Application.Models.Exceptions;
-using Draberix.Solus.Pdv.Application.Request;
-using Draberix.Solus.Pdv.Application.Request.Contracts;
-using Draberix.Solus.Pdv.Application.Services.Contracts;
-using Draberix.Solus.Pdv.Application.Services.Contracts.Notifications;
-using Draberix.Solus.Pdv.Application.ViewModels.Extensions;
 using Draberix.Solus.Pdv.Application.ViewModels.Models;
 using Draberix.Solus.Pdv.Application.ViewModels.Models.OrderCheckModels;
 using Draberix.Solus.Pdv.Core;
-using Draberix.Solus.Pdv.Core.Extensions;
 using Refit;
+using ServiceChargeModel = Draberix.Solus.Pdv.Application.ViewModels.Models.ServiceChargeModel;
+using PrinterModel = Draberix.Solus.Pdv.Application.ViewModels.Models.PrinterModel;
 
 namespace Draberix.Solus.Pdv.Application.ViewModels
 {

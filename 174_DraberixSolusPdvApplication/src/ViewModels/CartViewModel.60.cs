@@ -7,16 +7,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using Draberix.Solus.Pdv.Application.Bll.Interfaces;
-using Draberix.Solus.Pdv.Application.Interface.Notification;
-using Draberix.Solus.Pdv.Application.Utils;
-using Draberix.Solus.Pdv.Application.Utils.Enumerators;
-using Draberix.Solus.Pdv.Application.ViewModels.Controls;
-using Draberix.Solus.Pdv.Application.ViewModels.Dialogs;
 using Draberix.Solus.Pdv.Application.ViewModels.Enums;
 using Draberix.Solus.Pdv.Application.ViewModels.Models;
 using Draberix.Solus.Pdv.Application.ViewModels.Models.OrderCheckModels;
-using Draberix.Solus.Pdv.Application.ViewModels.Payloads.OrderChecks;
 using Core = Draberix.Solus.Pdv.Core;
 
 namespace Draberix.Solus.Pdv.Application.ViewModels
@@ -329,38 +322,6 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
             await Task.Delay(5);
 
             return true;
-        }
-
-        /// <summary>
-        /// Busca comandas conectadas no servidor.
-        /// </summary>
-        /// <returns></returns>
-        private Task<List<OrderCheckModel>> FillOrderChecks()
-        {
-            // Runs on the thread pool so module checks and the service call stay off the UI
-            // thread.
-            return Task.Run(async () =>
-            {
-                var orderChecks = new List<OrderCheckModel>();
-
-                var checkCurrentModules = CheckCurrentModules();
-
-                await Task.Delay(5);
-
-                // When the modules check fails, the result is an empty list and the server is not
-                // contacted.
-                if (checkCurrentModules)
-                {
-                    // Checks the view model's token before calling the service. The call itself
-                    // gets a fresh token, so it cannot be cancelled once started.
-                    CancellationToken.ThrowIfCancellationRequested();
-
-                    orderChecks = (await _orderCheckService.ListOrderCheckWithStatusOpenOrClosing(
-                        new CancellationToken())).Result.ToList();
-                }
-
-                return orderChecks;
-            });
         }
 
         #endregion

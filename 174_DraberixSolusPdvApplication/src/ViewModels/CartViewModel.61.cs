@@ -5,7 +5,6 @@ using Status = Draberix.Solus.Pdv.Application.ViewModels.Models.OrderCheckModels
 using Draberix.Solus.Pdv.Application.ViewModels.Models;
 using System;
 using System.Collections.Generic;
-using Draberix.Solus.Pdv.Application.ViewModels.Models.Interfaces;
 
 namespace Draberix.Solus.Pdv.Application.ViewModels
 {

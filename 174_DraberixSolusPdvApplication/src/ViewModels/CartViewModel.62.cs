@@ -1,16 +1,8 @@
 #region Namespaces
 
-using Draberix.Solus.Pdv.Application.Events;
-using Draberix.Solus.Pdv.Application.Events.Interface;
-using Draberix.Solus.Pdv.Application.Extensions;
 using Draberix.Solus.Pdv.Application.Messages;
 using Draberix.Solus.Pdv.Application.Services;
-using Draberix.Solus.Pdv.Application.Services.Interface;
-using Draberix.Solus.Pdv.Application.Validations;
-using Draberix.Solus.Pdv.Application.Validations.Interface;
 using Draberix.Solus.Pdv.Application.ViewModels.Models;
-using Draberix.Solus.Pdv.Application.ViewModels.NotifyCollectionChanged;
-using Draberix.Solus.Pdv.Application.ViewModels.Utils;
 using MvvmCross;
 using MvvmCross.Base;
 using MvvmCross.Commands;

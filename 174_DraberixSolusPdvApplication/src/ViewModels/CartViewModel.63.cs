@@ -9,7 +9,6 @@ using MvvmCross.Base;
 using MvvmCross.Commands;
 using MvvmCross.Logging;
 using MvvmCross.ViewModels;
-using MvvmCross.Navigation.EventArguments;
 using MvvmCross;
 
 using Newtonsoft.Json;
@@ -17,11 +16,8 @@ using Newtonsoft.Json.Linq;
 
 using Draberix.Payment.Application.Models;
 using Draberix.Solus.Pdv.Core.Helpers;
-using Draberix.Solus.Pdv.Core.Settings;
 using Draberix.Solus.Pdv.Application.ViewModels.Models;
-using Draberix.Solus.Pdv.Application.ViewModels.Resources;
 using Draberix.Solus.Pdv.Application.Services;
-using Draberix.Solus.Pdv.Core.Enums;
 
 namespace Draberix.Solus.Pdv.Application.ViewModels
 {

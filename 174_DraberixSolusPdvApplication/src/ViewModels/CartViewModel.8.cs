@@ -1,26 +1,7 @@
-using Draberix.Payment.Application.Enum;
 using Draberix.Payment.Application.Services;
-using Draberix.Printer.Application.Enum;
-using Draberix.Solus.Pdv.Application.Enums;
-using Draberix.Solus.Pdv.Application.Interfaces.Report;
-using Draberix.Solus.Pdv.Application.Interfaces.Socket;
-using Draberix.Solus.Pdv.Application.Mappers;
-using Draberix.Solus.Pdv.Application.Mocks;
-using Draberix.Solus.Pdv.Application.Popups;
 using Draberix.Solus.Pdv.Application.Services;
-using Draberix.Solus.Pdv.Application.Validators;
-using Draberix.Solus.Pdv.Application.Validators.Fiscal.Contract;
-using Draberix.Solus.Pdv.Application.Validators.Postos;
-using Draberix.Solus.Pdv.Application.Validators.Postos.Contract;
-using Draberix.Solus.Pdv.Application.ViewModels.Cash;
 using Draberix.Solus.Pdv.Application.ViewModels.Models;
 using Draberix.Solus.Pdv.Application.ViewModels.Models.OrderCheckModels;
-using Draberix.Solus.Pdv.Application.ViewModels.Models.Session;
-using Draberix.Solus.Pdv.Core.Config;
-using Draberix.Solus.Pdv.Core.Extensions;
-using Draberix.Solus.Pdv.Core.Handlers;
-using Draberix.Solus.Pdv.Core.Logging;
-using Draberix.Solus.Pdv.Core.Services;
 using MvvmCross;
 using MvvmCross.Commands;
 using MvvmCross.Navigation;
@@ -32,10 +13,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using Microsoft.AspNetCore.SignalR.Client;
 using Draberix.Solus.Pdv.Application.ViewModels.Enums;
-using Draberix.Payment.Application.Model;
-using Draberix.Erp.Hub.Model.Printer;
-using Draberix.Solus.Pdv.Application.Handlers.Mocks;
-using Draberix.Printer.Application.Mock;
 
 namespace Draberix.Solus.Pdv.Application.ViewModels;
 

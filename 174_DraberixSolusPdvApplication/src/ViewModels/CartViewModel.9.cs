@@ -3,17 +3,10 @@ using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using System.Linq;
 using System.Threading.Tasks;
-using Draberix.Erp.Hub.Model.OrderCheck.Request;
-using Draberix.Payment.Application.ViewModels.Models;
-using Draberix.Printer.Application.ViewModels.Models;
 using Draberix.Solus.Pdv.Application.ViewModels.Models;
-using Draberix.Solus.Pdv.Core.Enum;
-using Draberix.Solus.Pdv.Core.EventModels;
 using Microsoft.AspNetCore.SignalR.Client;
 using MvvmCross.Commands;
-using static Draberix.Solus.Pdv.Core.Enum.EventHub;
 using ConsumerModel = Draberix.Solus.Pdv.Application.ViewModels.Models.ConsumerModel;
-using Draberix.Erp.Hub.Model.Balance.Enum;
 using MvvmCross;
 using System.Globalization;
 

@@ -701,55 +701,6 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
             }
         }
 
-        public async Task<List<OrderCheckModel>> FillOrderChecks()
-        {
-            var checkModels = new List<OrderCheckModel>();
-
-            // Returns an empty list, never null, when there are no registers or no open tabs.
-            var checkRegisterEnumirable = await _orderCheckService
-                .GetAllOrderChecks(OperationState.Company.SimplifiedId ?? 0,
-                    OperationState.Pos.Id ?? Guid.Empty, OperationState.UrlOrderCheckApi, OperationState.IsLocalOrderCheckService,
-                    OperationState.Company.Parameterization.IsEasyChoppEnabled);
-
-            var checkRegisterModels = checkRegisterEnumirable?.ToList();
-
-            if (checkRegisterModels == null || checkRegisterModels.Count < 1)
-            {
-                return checkModels;
-            }
-
-            // Only the first register's Id is used to look up open tabs. Any other registers
-            // returned are ignored here.
-            OperationState.CheckRegisterId = checkRegisterModels.FirstOrDefault()?.Id;
-
-            var checkOpenModel = await _orderCheckService
-                .GetOrderCheckOpen(OperationState.UrlOrderCheckApi, OperationState.CheckRegisterId, OperationState.IsLocalOrderCheckService);
-
-            if (checkOpenModel == null)
-            {
-                return checkModels;
-            }
-
-            // Loads each open tab one by one with its own server call. N open tabs mean N
-            // sequential requests.
-            foreach (var checkOpen in checkOpenModel)
-            {
-                var checkModel =
-                    await _orderCheckService.GetOrderCheckMovement(checkOpen, OperationState.UrlOrderCheckApi, OperationState.IsLocalOrderCheckService);
-
-                // CurrentOrderCheck is overwritten on every pass, even with null. After the loop
-                // it holds the last movement fetched, not a selected tab.
-                OperationState.CurrentOrderCheck = checkModel;
-
-                if (checkModel != null)
-                {
-                    checkModels.Add(checkModel);
-                }
-            }
-
-            return checkModels;
-        }
-
         #endregion
     }
 }

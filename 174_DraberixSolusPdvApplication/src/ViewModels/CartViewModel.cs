@@ -27,7 +27,6 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
         /// life of the instance and cannot be swapped after construction.
         /// </summary>
         private readonly ILogService _logService;
-        private readonly IOperationStateService _operationStateService;
         private readonly IOperatorPermissionService _operatorPermissionService;
         private readonly IPrinterModelService _printerModelService;
         private readonly IProductComboService _productComboService;
@@ -57,7 +56,6 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
         private bool _addCommaEnabled;
         private bool _addNumberEnabled;
         private bool _addRemoveItemCart;
-        private string _alertMessage;
         /// <summary>
         /// The unfiltered classification and product lists are kept beside their "Validated" and
         /// "ComboExclusiveValidated" counterparts, so a filter can be rebuilt from the full list
@@ -78,9 +76,6 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
         private bool _comboGrid;
         private bool _comboIsSelected;
         private bool _comboOk;
-        private ProductComboModel _comboSelected;
-
-        private DateTime _currentTime;
         private bool _digitQuantityItemCart;
         private bool _filterAllClassifications;
         private bool _filterAllClassificationsIcon;
@@ -88,15 +83,9 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
         private bool _nameFilteredProductIsVisible;
         private bool _productNameToFilterIsVisible;
         private bool _confirmProductNameToFilterIsVisible;
-        private string _foregroundMinQuantityStepCombo;
         private bool _goBackMarketingClassificationEnabled;
         private bool _goToPaymentEnabled;
-        private CartModel _itemCartModelSelected;
-        private OrderCheckItemModel _itemTransferSelected;
-        private ProductComboStepItem _itemCartComboModelSelected;
         private bool _itemIsNotComboOrComposition;
-        private string _itemObservation;
-        private int _maxTypeValueSize;
         private string _nameFilteredProduct;
         private string _productNameToFilter;
         private string _barcodeFilterProduct;
@@ -107,18 +96,9 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
         private bool _noCombo;
         private bool _noProducts;
         private string _openOrCloseCash;
-        private OperationStateModel _operationState;
         private string _operatorFirstName;
         private string _posNumber;
-        private CartModel _pressedProduct;
-        private ProductComboStep _productComboStep;
-        private ProductComboStep _currentAlterComboStep;
         private List<PromotionModel> _promotions;
-        /// <summary>
-        /// The quantity and cart totals are double rather than integer, which lets them hold
-        /// fractional amounts.
-        /// </summary>
-        private double _quantityItemSelected;
         private bool _quantityItemStepCombo;
         private string _questionMessage;
         private readonly IRemotePrintingService _remotePrintingService;
@@ -139,10 +119,6 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
         private bool _showOrderCheckMobileCart;
         private bool _showNotificationError;
         private bool _temporaryAlert;
-        private double _totalCartItems;
-        private double _totalCartValue;
-        private int _totalItemSelectedCurrentStep;
-        private int _totalItemSelectedCurrentAlterStep;
 
         private string _notificationErrorMessage;
         /// <summary>
@@ -155,29 +131,15 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
         private bool _finishedCombo;
         private bool _addObservationItemComboCart;
         private bool _logOutRequested;
-        private CollaboratorPermissionType _typePermissionSelected;
-
-        private bool _openOrCloseCashier;
         private string _title;
-        private bool _operatorPermissionIsVisible;
-        private CollaboratorModel _currentOperatorPermission;
 
         private string _userName;
         private string _password;
-        private bool _invalidLogin;
-        private bool _viewModelInitialize;
         private bool _operatorLoginEnabled;
-        private bool _openDrawerError;
-        private string _loginFailMessage;
-        private string _cpfCnPjValue;
         private bool _maskedCnPj;
-
-        private bool _consumerIsVisible;
-        private bool _configurationIsVisible;
         private bool _addNumberConsumerEnabled;
         private bool _backspaceConsumerEnabled;
         private bool _confirmOperationConsumerEnabled;
-        private string _cpfAdded;
         private bool _invalidDocument;
         private bool _isNotReadOnly;
         private bool _isNotReprocessingSales;
@@ -191,9 +153,6 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
         private bool _isPopupOpen;
         private bool _isOrderCheckPopupOpen;
         private string _orderModeColor;
-        private ProductNoteType _productNoteTypeCurrent;
-        private bool _productNoteIsSelected;
-        private ProductNote _productNoteSelected;
         private CustomObservableCollection<ProductNoteTypeObject> _productNoteTypeObserver;
         private bool _productNoteGridIsVisible;
         /// <summary>
@@ -215,7 +174,6 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
         private CustomObservableCollection<ServiceChargeModel> _serviceCharges;
         private ServiceChargeModel _selectServiceCharge;
         private double _tipToWaiterValue;
-        private bool _additionApplied;
         private bool _addSellPriceItemCart;
         private readonly IPaymentBaseService _paymentTefService;
         /// <summary>
@@ -278,7 +236,6 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
         private string _orderCheckTitle;
         private string _digitTitle;
         private string _warningMessage;
-        private string _cartViewBackColor;
 
         private string _fifthKeyboardText;
         private string _firstKeyboardText;
@@ -334,63 +291,14 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
         private bool _orderCheckIsVisible;
         private bool _menuOrderCheckIsVisible;
         private bool _menuMapOrderCheckIsVisible;
-
-        /// <summary>
-        /// The values still owed and already paid on the current sale are held as separate fields.
-        /// </summary>
-        private double _missingValue;
-        private double _totalPayments;
-
-        private double _promotionDiscount;
-        private bool _showObservation;
-        private string _observation;
-        private bool _applyDiscount;
-        private bool _applyDiscountItem;
-        private bool _applyTipToWaiter;
-        private bool _discountErrorIsVisible;
-        private string _discountErrorMessage;
-        private double _discount;
-        private double _subtotalValue;
-        private bool _promotionsExists;
-        private bool _percentageDiscount;
-        private string _discountTypeText;
-        private bool _discountApplied;
         private bool _initializeOk;
-        private bool _consumerVisible;
-        private List<CartItemPromotion> _currentPromotions;
-
-        private bool _paymentIsVisible;
-        private PaymentFormModel _selectPaymentForm;
-        private PaymentFormTermModel _selectPaymentTerm;
-
-        private bool _choosePaymentIsVisible;
-        private bool _choosePaymentTermIsVisible;
-        private PaymentFormGroupModel _currentSelectedPaymentFormGroup;
-        private double _totalCart;
-        private bool _paymentConfirmedIsVisible;
-        private bool _tipToWaiterIsVisible;
-
-        private bool _messageBoxError;
         private bool _paymentFailure;
         private bool _paymentFailureContainsTef;
         private bool _orderCenterSaleFailure;
         private bool _orderCenterPrintFailure;
-        private double _change;
-
-        private bool _tefMessage;
-        private bool _applicationTefError;
         private int _invoiceCount;
-
-        private bool _paymentFinishedIsVisible;
-
-        /// <summary>
-        /// The collections bound to lists on screen use CustomObservableCollection. Helper lists
-        /// that nothing binds to use List&lt;T&gt;.
-        /// </summary>
-        private CustomObservableCollection<PaymentModel> _payments;
         private CustomObservableCollection<OrderCheckModel> _currentOrderChecks;
         private CustomObservableCollection<OrderCheckMapModel> _currentOrderChecksMap;
-        private CustomObservableCollection<PaymentFormModel> _paymentForms;
         private CustomObservableCollection<CartModel> _cartItems;
 
         private bool _supplyIsVisible;
@@ -415,7 +323,6 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
         private OperationStateModel _oldOperationState;
         private CustomObservableCollection<CashierBalancePaymentFormModel> _cashierBalancingPayments;
         private CustomObservableCollection<CashierBalancePaymentFormModel> _cashierBalancingCustomerCreditPayments;
-        private string _toggleButtonIcon;
         private CustomObservableCollection<ProductComboStepItem> _cartComboItems;
         private CustomObservableCollection<ProductComboStepItem> _productsComboStepItemList;
         private CustomObservableCollection<ProductComboStepItem> _productsAlterComboStepItemList;
@@ -431,7 +338,6 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
         private string _messageNotForSale;
         private string _messageTableError;
         private string _messageSatCancel;
-        private List<SaleModel> _unprintedSales;
         private ITimerService _timerUnprintedSales;
         private CustomObservableCollection<OrderCheckModel> _orderChecksSelected;
         private CustomObservableCollection<CartModel> _cartItemsOrderCheckMap;
@@ -442,9 +348,6 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
         private bool _paymentChosen;
         private bool _paymentTermChoice;
         private bool _paymentTermChosen;
-        private double _paymentTypValue;
-        private double _typValue;
-        private double _addSellPriceTypValue;
         private bool _paymentTermEditIsVisible;
         private bool _paymentEditIsVisible;
         private string _typedIntValue;
@@ -452,8 +355,6 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
         private string _menuOrderCheckMapColor;
         private string _reprocessingSalesColor;
         private string _menuBottomColor;
-        private string _consumerNameCoupon;
-        private bool _consumerNameIsVisible;
         private string _consumerNameTypedValue;
 
         private bool _sellerPinErrorVisible;
@@ -461,7 +362,6 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
         private string _paymentConfirmText;
         private string _paymentConfirmTextWpf;
         private CustomObservableCollection<MarketingClassificationModel> _navigationStack;
-        private ProductNoteTypeObject _productNoteTypeObjectSelected;
         private CustomObservableCollection<ProductComboStep> _comboSteps;
         private bool _comboStepEditIsVisible;
         private CustomObservableCollection<ProductComboStepItem> _cartComboStepItems;
@@ -469,7 +369,6 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
         private bool _currentOrderTablePasswordIsVisible;
         private bool _currentOrderTablePasswordMobileIsVisible;
         private string _tablePasswordConsult;
-        private int _comboSelectedStepsCount;
         private OrderCheckAction _orderCheckAction;
 
         private bool _orderCenterIsVisible;
@@ -478,7 +377,6 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
         private bool _showNotificationOrderCenter;
 
         private string _orderCheckLink;
-        private string _numericConfirmContent;
 
         private bool _isEnableOrderCenterImport;
 
@@ -527,39 +425,16 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
         private CustomObservableCollection<OrderCheckItemModel> _observableOrderCheckItemsDestination;
         private bool _moveAllOrderCheckSourceIsEnabled;
         private bool _moveAllOrderCheckDestinationIsEnabled;
-        private bool _warningPaymentTransactionCloudIsVisible;
-        private bool _inProcessOfPaymentTransactionCloud;
         private bool _processPaymentCloudFailed;
         private string _paymentTransactionCloudId;
-        private string _nsuPaymentTransactionCloud;
         private readonly IPaymentTransactionApiHubService _paymentTransactionApiHubService;
         private bool _nfceContingencySalesIsEnable;
         private readonly IPaymentTransactionCloudApiService _paymentTransactionCloudApiService;
         private readonly ITimeZoneConverter _timeZoneConverter;
-        private bool _moneyChangeSugestionsIsVisible;
-        private CustomObservableCollection<string> _moneyChangeButtonList;
         private readonly INfCeContingencyService _nfCeContingencyService;
         private readonly IOperationEventService _operationEventService;
-        private string _showHideIcon;
-        private bool _confirmReprintSaleEnabled;
-        private string _modeReprintText;
-        private string _messageNothingForReprint;
-        private SaleModel _selectReprintSale;
-        private bool _reprintSalesVisible;
-
-        private bool _pdvMode;
-        private bool _menuPdvModeIsEnable;
-        private string _pdvModeIcon;
-        private string _pdvModeText;
-        private string _pdvModeColor;
-        private string _pdvModeBackground;
-
-        private bool _productFilterErrorIsVisible;
 
         private ProductModel _productConsummation;
-        private bool _consummationValueIsVisible;
-        private bool _hyperlinkAppStoreIsVisible;
-        private bool _hyperlinkPlatformIsVisible;
         private ProductModel _productCouvert;
         private double _couvertValue;
         private bool _isCouvertOnConsummationEnabled;

@@ -8,12 +8,12 @@ using System.Threading.Tasks;
 using Draberix.Printer.Application.Services;
 using Draberix.Solus.Pdv.Application.Services;
 using Draberix.Solus.Pdv.Application.ViewModels.Models;
-using Draberix.Solus.Pdv.Core.Utils;
 using Draberix.Solus.Pdv.Core.Validators;
 using MvvmCross;
 using MvvmCross.Base;
 using MvvmCross.Commands;
 using MvvmCross.Navigation;
+using ILogService = Draberix.Solus.Pdv.Application.Services.ILogService;
 
 namespace Draberix.Solus.Pdv.Application.ViewModels
 {

@@ -1,3 +1,4 @@
+using CompanyAddressesModel = Draberix.OrderCheck.Application.Model.CompanyAddressesModel;
 using System;
 using Newtonsoft.Json;
 

@@ -1,3 +1,5 @@
+using OrderCenterCustomerModel = Draberix.Erp.Hub.Model.OrderCenter.OrderCenterOrder.OrderCenterOrderCustomer;
+using OrderCenterAddressModel = Draberix.Erp.Hub.Model.OrderCenter.OrderCenterOrder.OrderCenterOrderAddress;
 using System;
 using System.Collections.Generic;
 

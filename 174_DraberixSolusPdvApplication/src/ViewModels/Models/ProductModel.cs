@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Draberix.Solus.Pdv.Core.Shared.Extensions;
 
 namespace Draberix.Solus.Pdv.Application.ViewModels.Models
 {

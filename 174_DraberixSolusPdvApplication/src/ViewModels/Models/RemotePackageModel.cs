@@ -1,4 +1,3 @@
-using Draberix.Solus.Pdv.Core.Domain;
 
 namespace Draberix.Solus.Pdv.Application.ViewModels.Models
 {

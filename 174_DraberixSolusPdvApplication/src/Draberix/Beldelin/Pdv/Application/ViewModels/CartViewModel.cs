@@ -1,25 +1,14 @@
 using System;
-using Draberix.Beldelin.Pdv.Application.Services;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using Draberix.Beldelin.Pdv.Application.ViewModels.Enums;
-using Draberix.Beldelin.Pdv.Application.ViewModels.Models;
 using MvvmCross;
 using System.Reactive.Concurrency;
 using Microsoft.AspNetCore.SignalR.Client;
 using MvvmCross.Commands;
 using static Draberix.Beldelin.Pdv.Application.Services.Funcoes;
-using Draberix.Beldelin.Pdv.Application.ViewModels.ModelsView;
 using MvvmCross.Plugin.Messenger;
-using Draberix.Pdv.Erp.UsecaseCustomer.Models.NoSqlModel;
-using Draberix.Beldelin.Pdv.Core.Hub.Client;
 using System.Runtime.CompilerServices;
-using Draberix.Beldelin.Pdv.Application.ViewModels.Interfaces;
-using Draberix.Beldelin.Pdv.Core.Helpers;
-using Draberix.Beldelin.Pdv.Core.Pdv;
-using Draberix.Beldelin.Pdv.Core.Util.Json;
-using Draberix.Beldelin.Pdv.Application.ViewModels.Parameter;
 
 namespace Draberix.Beldelin.Pdv.Application.ViewModels
 {
