@@ -21,5 +21,12 @@ namespace Draberix.Solus.Pdv.Application.Services
         /// calling the API.
         /// </summary>
         bool CheckCustomerCredit(double value, CustomerModel customer);
+        Task<CustomerModel> GetCustomer(string cardId, string bindedPosId, System.Guid companyId, string cacheKey);
+        Task<IEnumerable<CustomerModel>> GetLocalCustomers();
+        Task<IEnumerable<CustomerModel>> CheckLastIdUpdate(System.Guid companyId);
+        Task<bool> VerifyUpdate(CustomerModel lastUpdate);
+        Task<IEnumerable<CustomerModel>> GetCustomerByCompanyId(System.Guid companyId, int simplifiedId, System.Guid? lastId);
+        Task SaveCustomers(IEnumerable<CustomerModel> customers);
+        Task SaveLastIdUpdate(System.Guid companyId, System.Guid? lastId);
     }
 }

@@ -20,5 +20,9 @@ namespace Draberix.Solus.Pdv.Application.Services
         /// Records a failed SAT sale together with the sale that caused it.
         /// </summary>
         void LogSatSaleError(SaleModel sale, string posCode, string error);
+        /// <summary>
+        /// Text of the last error logged, shown to the operator when an operation fails.
+        /// </summary>
+        string SendMessageError { get; }
     }
 }

@@ -31,6 +31,14 @@ namespace Draberix.Solus.Pdv.Application.Services
         Task<bool> SaveOrderCheckHistoric(OrderCheckListRequestModel orderCheckListRequest, string apiAddress, bool localService);
 
         Task<bool> SaveOrderCheckStatus(OrderCheckStatusRequestModel orderCheckStatusRequest, string apiAddress, bool localService);
+        /// <summary>
+        /// Locks or unlocks the given checks on the order-check server; false when it can't be reached.
+        /// </summary>
+        Task<bool> LockOrUnlockOrderChecks(List<int> orderCheckCodes, string apiAddress);
+        /// <summary>
+        /// Order checks linked to the customer's cards.
+        /// </summary>
+        Task<List<OrderCheckModel>> FillOrderCheckMapConsumer(CustomerModel customer, string apiAddress, bool localService);
 
         Task<bool> SaveOrderCheckPaymentList(OrderCheckListRequestModel orderCheckListRequest, string apiAddress, bool localService);
 
@@ -49,7 +57,7 @@ namespace Draberix.Solus.Pdv.Application.Services
         /// The fillOrderCheck, cancel and close flags choose which action the order check is
         /// prepared for.
         /// </summary>
-        Task<OrderCheckModel> FillCurrentOrderCheck(OrderCheckModel orderCheck, List<ProductModel> products, IEnumerable<CartModel> cartItems, int companyId, Guid pointOfSaleId, string sellerLogin, bool fillOrderCheck, bool cancel, bool close);
+        Task<OrderCheckModel> FillCurrentOrderCheck(OrderCheckModel orderCheck, List<ProductModel> products, IEnumerable<CartModel> cartItems, int companyId, Guid pointOfSaleId, string sellerLogin, bool fillOrderCheck, bool cancel = false, bool close = false);
 
         /// <summary>
         /// Only the new items go in the request; printOut defaults to true so kitchen printing

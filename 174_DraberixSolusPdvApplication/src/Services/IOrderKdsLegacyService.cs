@@ -15,13 +15,13 @@ namespace Draberix.Solus.Pdv.Application.Services
         /// order.
         /// </summary>
         Task GenerateOrderKdsLegacyPackages(List<CartModel> items, List<PrinterModel> printers, PosModel pos,
-          CollaboratorModel currentOperator, string couponObservation, int couponNumber, bool isOrder, string password , OrderCheckModel  orderCheck);
+          CollaboratorModel currentOperator, string couponObservation, int couponNumber, bool isOrder, string password , OrderCheckModel  orderCheck = null);
 
         /// <summary>
         /// Same as above, for an order that came from the order center.
         /// </summary>
         Task GenerateOrderCenterKdsLegacyPackages(OrderCenterModel orderCenterOrder, List<PrinterModel> printers,
-          PosModel pos, CollaboratorModel currentOperator, string password);
+          PosModel pos, CollaboratorModel currentOperator = null, string password = null);
 
         /// <summary>
         /// Sends cancellation for the orders of a sale.

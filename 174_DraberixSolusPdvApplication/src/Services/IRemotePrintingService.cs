@@ -73,6 +73,11 @@ namespace Draberix.Solus.Pdv.Application.Services
         /// </summary>
         Task RetryRemotePrintingPackages();
 
+        /// <summary>
+        /// Remote printing packages of sales still waiting to be printed.
+        /// </summary>
+        Task<IEnumerable<Draberix.Solus.Pdv.Application.ViewModels.Models.RemotePrintingPackage>> GetUnprintedSalesPrintingPackage();
+
         Task RetryDeliveryPrintingPackages();
 
         Task RetryDeliveryRemotePackages();

@@ -14,7 +14,7 @@ namespace Draberix.Solus.Pdv.Application.Services
 
         Task ResetOperationStateSales();
 
-        Task<List<SaleModel>> GetLastSales(bool isOrderMode, bool isNfce, bool isReprocessingNfCe, bool isCredit = false);
+        Task<List<SaleModel>> GetLastSales(bool isOrderMode, bool isNfce, bool isReprocessingNfCe = false, bool isCredit = false);
 
         Task<SaleModel> GetCashierOpening(CashierOpeningModel currentCashierOpening, CompanyModel company, List<MovementTypeModel> movements);
 

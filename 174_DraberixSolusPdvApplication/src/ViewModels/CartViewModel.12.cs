@@ -19,6 +19,7 @@ using MvvmCross.Commands;
 using MvvmCross.Plugin.Messenger;
 using ServiceChargeModel = Draberix.Solus.Pdv.Application.ViewModels.Models.ServiceChargeModel;
 using PrinterModel = Draberix.Solus.Pdv.Application.ViewModels.Models.PrinterModel;
+using RemotePrintingPackage = Draberix.Solus.Pdv.Application.ViewModels.Models.RemotePrintingPackage;
 
 namespace Draberix.Solus.Pdv.Application.ViewModels
 {
@@ -295,11 +296,11 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
             {
                 // Packages are ordered oldest first, so FirstOrDefault below names the printer of
                 // the oldest pending package.
-                var packages = (await _remotePrintingService.GetSalesPrintingPackages())?.OrderBy(n => n.Package.CreatedOn).ToList();
+                var packages = (await _remotePrintingService.GetDeliveryPrintingPackages())?.OrderBy(n => n.Package.CreatedOn).ToList();
 
                 if (packages?.Count > 0 && OperationState.ShowOrderPackageError)
                 {
-                    RemotePackageModel<SalesOrder> lastOrderPackage = packages.FirstOrDefault();
+                    RemotePackageModel<DeliveryOrder> lastOrderPackage = packages.FirstOrDefault();
 
                     // Hiding and waiting one second before showing again lets the view re-trigger
                     // the alert when one is already visible.
@@ -399,7 +400,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
                 }
 
                 await Task.Delay(2000);
-                var remotePackages = (await _remotePrintingService.GetDeliveryRemotePrintingPackages())?.OrderBy(n => ((RemotePrintingPackage)n.Package).CreatedOn).ToList();
+                var remotePackages = (await _remotePrintingService.GetDeliveryRemotePrintingPackages())?.OrderBy(n => ((Draberix.Printer.Application.Models.RemotePrintingPackage)n.Package).CreatedOn).ToList();
 
                 // This second check also depends on ShowOrderPackageError, not on
                 // ShowRemotePrinterError.
@@ -415,7 +416,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
 
                     if (lastRemotePackage != null)
                     {
-                        NotificationErrorMessage = "Erro na impressora : " + ((RemotePrintingPackage)lastRemotePackage.Package).Printer.Name;
+                        NotificationErrorMessage = "Erro na impressora : " + ((Draberix.Printer.Application.Models.RemotePrintingPackage)lastRemotePackage.Package).Printer.Name;
                     }
 
                     ShowNotificationError = true;

@@ -16,6 +16,7 @@ using System.Threading.Tasks;
 using ServiceChargeModel = Draberix.Solus.Pdv.Application.ViewModels.Models.ServiceChargeModel;
 using PrinterModel = Draberix.Solus.Pdv.Application.ViewModels.Models.PrinterModel;
 using OrderCheckModel = Draberix.Solus.Pdv.Application.ViewModels.Models.OrderCheckModels.OrderCheckModel;
+using OrderCheckItemModel = Draberix.Solus.Pdv.Application.ViewModels.Models.OrderCheckModels.OrderCheckItemModel;
 
 namespace Draberix.Solus.Pdv.Application.ViewModels
 {

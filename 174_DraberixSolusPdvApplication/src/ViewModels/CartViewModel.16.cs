@@ -481,146 +481,6 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
             return RemotePrinterSelected != null;
         }
 
-        /// <summary>
-        /// Adds a composition item to the cart. The item is shown with a "+ " prefix and copies the
-        /// product fields. It merges into a matching row or is appended with a one-based index.
-        /// </summary>
-        private async void AddItemCompositionToCart(ProductModel product)
-        {
-            var newCartItem = new CartModel
-            {
-                ProductCode = product.ProductCode,
-                Name = $"+ {product.Name}",
-                UnitPrice = product.Price,
-                Quantity = product.Quantity,
-                Notes = product.Notes,
-                Barcode = product.Barcode,
-                Ncm = product.Ncm,
-                ProductPackage = product.ProductPackage,
-                CategoryDescription = product.CategoryDescription,
-                CompositionGroupCode = product.CompositionGroupCode,
-                AmountMinSelection = product.AmountMinSelection,
-                AmountMaxSelection = product.AmountMaxSelection,
-                Composition = product.Composition,
-                Favorite = product.Favorite,
-                OrderBy = product.OrderBy,
-                PrintGroupCode = product.PrintGroupCode,
-                ReplicateCompositionGroup = product.ReplicateCompositionGroup,
-                IsFractional = product.IsFractional,
-                ProductGroupCode = product.ProductGroupCode,
-                TaxRate = product.TaxRate,
-                ProductStocks = product.ProductStocks,
-                IpiRate = product.IpiRate,
-                IcmsRate = product.IcmsRate,
-                PisRate = product.PisRate,
-                PisCofinsType = product.PisCofinsType,
-                CofinsRate = product.CofinsRate,
-                OriginType = product.OriginType,
-                TaxationType = product.TaxationType,
-                IsNotStock = product.IsNotStock,
-                ProductType = product.Type,
-                MainProductCode = product.MainProductCode,
-            };
-
-            newCartItem.Quantity = product.Quantity;
-            // Totals must be computed before the service charges below, because percentage charges
-            // on items are based on TotalPrice.
-            newCartItem.UpdateItemTotals(newCartItem.UnitPrice, newCartItem.TaxRate);
-            newCartItem.IsOfInterest = false;
-            foreach (var scharge in ServiceCharges)
-            {
-                // Charges on items store either a fixed amount or a percentage of the item total.
-                // For example, a TotalPrice of 20 with a Value of 10 gives 2.
-                if (scharge.ApplyOnItems)
-                {
-                    newCartItem.ServiceCharges.Add(new CartModelServiceCharge
-                    {
-                        ServiceChargeEnum = scharge.Name,
-                        ServiceChargeName = scharge.Name,
-                        ServiceChargeCode = scharge.ServiceChargeCode,
-                        ServiceChargeType = scharge.Type,
-                        Value = scharge.Type == ServiceChargeAppDto.ServiceChargeType.Monetary
-                            ? scharge.Value
-                            : newCartItem.TotalPrice * (scharge.Value / 100),
-                        Selected = scharge.StartAutomatic
-                    });
-                }
-
-                // Charges at order level use the product price times the quantity. For example, a
-                // price of 5, a quantity of 3 and a Value of 10 give 1.5. They are added to the
-                // first order of the cart item.
-                if (scharge.IsService)
-                {
-                    newCartItem.Orders.FirstOrDefault().ServiceCharges.Add(new OrderServiceChargesModel{ ServiceChargeEnum = scharge.Name, ServiceChargeCode = scharge.ServiceChargeCode, ServiceChargeType = scharge.Type, Value = scharge.Type == ServiceChargeAppDto.ServiceChargeType.Monetary ? scharge.Value : (product.Price * product.Quantity) * (scharge.Value / 100), Selected = scharge.StartAutomatic});
-                }
-                if (scharge.IsCouvert)
-                {
-                    newCartItem.Orders.FirstOrDefault().ServiceCharges.Add(new OrderServiceChargesModel { ServiceChargeEnum = scharge.Name, ServiceChargeCode = scharge.ServiceChargeCode, ServiceChargeType = scharge.Type, Value = scharge.Type == ServiceChargeAppDto.ServiceChargeType.Monetary ? scharge.Value : (product.Price * product.Quantity) * (scharge.Value / 100), Selected = scharge.StartAutomatic });
-                }
-
-            }
-
-            // Fields of the product bound to the view are updated on the main thread.
-            await MvxIoCProvider.Instance.Resolve<IMvxMainThreadAsyncDispatcher>().ExecuteOnMainThreadAsync(() =>
-            {
-                product.IsOfInterest = false;
-                product.CartQuantity = product.Quantity;
-                product.ServiceCharges = ServiceCharges;
-            });
-
-            // A null cart is created lazily so the first item can be added.
-            if (CartItems == null)
-            {
-                CartItems = new ObservableCollection<CartModel>();
-            }
-
-
-            // A merge only happens when a row with the same product and print group has an empty,
-            // non-null composition. A null composition never matches, so such an item is always
-            // appended.
-            if (CartItems.Any(x => x.ProductCode == newCartItem.ProductCode && x.PrintGroupCode == newCartItem.PrintGroupCode && x.Composition?.Length == 0))
-            {
-                var index = CartItems.IndexOf(CartItems.First(l =>
-                    l.ProductCode == newCartItem.ProductCode && l.PrintGroupCode == newCartItem.PrintGroupCode));
-
-                CartItems[index].UpdateQuantity(newCartItem.Quantity);
-                CartItems[index].UpdateObservations(newCartItem.Notes);
-                CartItems[index].IsOfInterest = product.IsOfInterest;
-
-                await MvxIoCProvider.Instance.Resolve<IMvxMainThreadAsyncDispatcher>().ExecuteOnMainThreadAsync(() =>
-                {
-                    // A merged quantity of zero or less removes the row. Otherwise the row is
-                    // replaced by the new item. Both changes to the collection run on the main
-                    // thread.
-                    if (CartItems[index].Quantity <= 0)
-                    {
-                        CartItems.RemoveAt(index);
-                    }
-                    else
-                    {
-                        CartItems[index] = newCartItem;
-                    }
-                });
-            }
-            else
-            {
-                // The index is one-based. For example, with 3 rows the new row gets 4. The first
-                // item of the first order gets the same index.
-                newCartItem.Index = CartItems.Count + 1;
-                newCartItem.Orders.FirstOrDefault().Items.FirstOrDefault().Index = CartItems.Count + 1;
-                
-                await MvxIoCProvider.Instance.Resolve<IMvxMainThreadAsyncDispatcher>().ExecuteOnMainThreadAsync(() =>
-                {
-                    CartItems.Add(newCartItem);
-                    product.IsOfInterest = false;
-                    // Other listeners are told about the new row only when a row is appended, not
-                    // when it is merged.
-                    MvxIoCProvider.Instance.Resolve<IMvxMessenger>().Publish(new AddItemToCartMessage(this, newCartItem, true));
-                });
-
-            }
-        }
-
 
 
         /// <summary>
@@ -714,8 +574,8 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
             // With no current ticket, or with a code below 1, the state becomes OrderCart. A
             // ticket with a real code opens the Cart state.
             OperationState.Status = OperationState.CurrentOrderCheck != null
-                ? OperationState.CurrentOrderCheck.OrderCheckCode < 1 ? OperationStateStatus.OrderCart : OperationStateStatus.Cart
-                : OperationStateStatus.OrderCart;
+                ? OperationState.CurrentOrderCheck.OrderCheckCode < 1 ? OperationStateStatus.CartOrder : OperationStateStatus.Cart
+                : OperationStateStatus.CartOrder;
 
             // The state is saved before the map is hidden, so a reload starts in the new mode.
             await System.Threading.Tasks.Task.Run(() => _operationStateService.SaveOperationState(OperationState).ConfigureAwait(false)).ConfigureAwait(false);
@@ -941,8 +801,6 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
                 NeedToFillOrdercheckMovimentData = true;
                 Printers = new ObservableCollection<PrinterModel>();
 
-                // After the unlock, the manual payment method processes a payment with no balance.
-                var resultNoBalance = await _paymentManagerService.ManualPaymentMethod.ProcessNoBalancePayment().ConfigureAwait(false);
                 IsLoading = false;
 
                 WarningMessage = "Mesa(s) desbloqueada(s) com sucesso!";
@@ -950,7 +808,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
                 // The thread is blocked for two seconds so the success message stays visible
                 // before the panel closes.
                 System.Threading.Tasks.Task.Delay(2000).Wait();
-                await ExecuteCancelCommand();
+                ExecuteCancelCommand();
             }
             IsLoading = false;
         }

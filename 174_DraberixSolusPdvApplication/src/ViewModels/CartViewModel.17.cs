@@ -28,7 +28,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
                         await _orderCheckService.GetOrderCheckMovement(code, OperationState.UrlOrderCheckApi, OperationState.IsLocalOrderCheckService);
                     // The updated consumption value is added to both totals before the values are
                     // copied, so the map shows the service totals plus that amount.
-                    var itens = GetUpdatedConsummationValue(orderLinked);
+                    var itens = GetUpdatedConsummationValue(orderLinked, OperationState.CurrentOrderChecks);
                     orderLinked.TotalValue += itens;
                     orderLinked.SubTotalValue += itens;
                     // Movements whose code is zero or below are skipped and do not count toward
@@ -115,7 +115,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
         /// <summary>
         /// Returns true whenever the service reports success, even if it returned no items.
         /// </summary>
-        public async Task<bool> FillSelectedOrderChecksItems(bool isMultiple, bool isPrepareOrderCheck = false)
+        public async Task<bool> FillSelectedOrderChecksItems(bool isMultiple = false, bool isPrepareOrderCheck = false)
         {
             if (isMultiple)
             {

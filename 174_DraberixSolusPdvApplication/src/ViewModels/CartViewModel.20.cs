@@ -3,6 +3,7 @@ using Draberix.Solus.Pdv.Application.ViewModels.Enums;
 using Draberix.Solus.Pdv.Application.ViewModels.Models;
 using MvvmCross.Commands;
 using System;
+using OrderCheckModels = Draberix.Solus.Pdv.Application.ViewModels.Models.OrderCheckModels;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;

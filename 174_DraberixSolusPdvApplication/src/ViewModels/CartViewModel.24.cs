@@ -15,7 +15,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
         /// </summary>
         public async Task CalculateTotalFormsOfPayment()
         {
-            await LoadFillSales(needCustomerCredit: false);
+            await LoadFillSales(isCashierClosureCustomerCredit: false);
 
             var openingCashierValue = OperationState.CurrentCashierOpening.Value;
             var totalCashSupply = OperationState.CurrentSupplies?.Sum(n => n.Value) ?? 0;
@@ -91,7 +91,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
         {
             // This loads the sales with customer credit, which fill CurrentSalesCustomerCredit,
             // before that collection is summed below.
-            await LoadFillSales(needCustomerCredit: true);
+            await LoadFillSales(isCashierClosureCustomerCredit: true);
 
             var openingCashierValue = OperationState.CurrentCashierOpening.Value;
             var totalCashSupply = OperationState.CurrentSupplies?.Sum(n => n.Value) ?? 0;
@@ -247,7 +247,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
                 // On any failure, the error is logged and the screen is returned to the cart view.
                 // OpenCashier and the opening/closing label are not touched here, and IsLoading is
                 // still cleared.
-                _logService.LogException(ex, OperationState.Pos.Code, $"{nameof(CashierBalancingViewModel)}.{nameof(SaveCashierBalancing)}()");
+                _logService.LogException(ex, OperationState.Pos.Code, $"{nameof(CartViewModel)}.{nameof(SaveCashierBalancing)}()");
 
                 ConfirmationReportedValue = false;
                 ShowKeyBoardBalancingPayments = false;

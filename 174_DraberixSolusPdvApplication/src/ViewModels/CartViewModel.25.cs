@@ -72,7 +72,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
         /// regular sales only update the counters and leave CurrentSales untouched. The credit
         /// branch ignores prepare. A null result from the service changes nothing.
         /// </summary>
-        public async Task LoadFillSales(bool isCashierClosureCustomerCredit, bool prepare = false)
+        public async Task LoadFillSales(bool isCashierClosureCustomerCredit = false, bool prepare = false)
         {
             var vendas = await _saleService.GetOperationStateSales();
 
@@ -140,14 +140,13 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
                         currentSaleItems.AddRange(sale.Items);;
                     }
 
-                    return currentSaleItems.Select(s => new
+                    return currentSaleItems.GroupBy(s => new
                     {
                         MarketingClassificationId = s.MarketingClassificationId,
                         ProductId = s.ProductId,
                         SellValue = s.SellValue,
                         s.IsCombo
                     })
-                    .GroupBy(s => s)
                     .Select(y => new ItemCashierClosure
                     {
                         Description = string.IsNullOrEmpty(y.FirstOrDefault()?.ProductShortName) ? y.FirstOrDefault()?.ProductName : y.FirstOrDefault()?.ProductShortName,
@@ -169,14 +168,13 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
                     currentSaleItems.AddRange(sale.Items);
                 }
 
-                return currentSaleItems.Select(s => new
+                return currentSaleItems.GroupBy(s => new
                 {
                     MarketingClassificationId = s.MarketingClassificationId,
                     ProductId = s.ProductId,
                     SellValue = s.SellValue,
                     s.IsCombo
                 })
-                .GroupBy(s => s)
                 .Select(y => new ItemCashierClosure
                 {
                     Description = string.IsNullOrEmpty(y.FirstOrDefault()?.ProductShortName) ? y.FirstOrDefault()?.ProductName : y.FirstOrDefault()?.ProductShortName,

@@ -422,7 +422,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
 
                 var requestModel = _orderCheckService.FillOrderCheckRequest(OperationState.CurrentOrderCheck, null, OperationState.PrinterModels.FirstOrDefault(n => n.IsPrintingMaster), OperationState.Pos.OrderOriginName, OperationState.Company.TradingName, OperationState.Pos.Code, OperationState.CurrentCollaborator.OperatorLogin, !string.IsNullOrEmpty(OperationState.Company.Parameterization.TicketGateModelId), OperationState.Company.Parameterization.IsEasyChoppEnabled, OperationState.Company.Parameterization.IsPosPaidEasyChoppEnabled, false);
 
-                await _orderCheckService.SaveOrderCheckOpen(requestModel, OperationState.Company.SimplifiedId.GetValueOrDefault(), OperationState.Pos.Id ?? Guid.Empty, OperationState.UrlOrderCheckApi, IsLocalOrderCheckService: OperationState.IsLocalOrderCheckService);
+                await _orderCheckService.SaveOrderCheckOpen(requestModel, OperationState.Company.SimplifiedId.GetValueOrDefault(), OperationState.Pos.Id ?? Guid.Empty, OperationState.UrlOrderCheckApi, null, OperationState.IsLocalOrderCheckService);
 
                 // For example, item totals of 10.125 and 5 give 15.12 under ToEven rounding.
                 TotalCartValue = Math.Abs(Math.Round(CartItems.Sum(n => n.TotalValue), 2, MidpointRounding.ToEven));
@@ -562,13 +562,13 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
 
                 OperationState.CurrentOrderCheck = await _orderCheckService.GetOrderCheckMovement(OperationState.CurrentOrderCheck.OrderCheckCode, OperationState.UrlOrderCheckApi, OperationState.IsLocalOrderCheckService);
 
-                var requestModel = _orderCheckService.FillOrderCheckRequest(OperationState.CurrentOrderCheck, null, OperationState.PrinterModels.FirstOrDefault(n => n.IsPrintingMaster), customerId: Customer.Id);
+                var requestModel = _orderCheckService.FillOrderCheckRequest(OperationState.CurrentOrderCheck, null, OperationState.PrinterModels.FirstOrDefault(n => n.IsPrintingMaster), OperationState.Pos.OrderOriginName, OperationState.Company.TradingName, OperationState.Pos.Code, OperationState.CurrentCollaborator.OperatorLogin, !string.IsNullOrEmpty(OperationState.Company.Parameterization.TicketGateModelId), OperationState.Company.Parameterization.IsEasyChoppEnabled, OperationState.Company.Parameterization.IsPosPaidEasyChoppEnabled, false);
 
                 // The card id is chosen by the order check's code, so the later save ties that
                 // card to the check.
                 OperationState.CurrentCustomerCardId = Customer.Cards.FirstOrDefault(n => n.OrderCheckNumber == OperationState.CurrentOrderCheck.OrderCheckCode)?.Id;
 
-                await _orderCheckService.SaveOrderCheckOpen(requestModel, OperationState.Company.SimplifiedId.GetValueOrDefault(), OperationState.Pos.Id.GetValueOrDefault(), OperationState.UrlOrderCheckApi, OperationState.CurrentCustomerCardId, OperationState.IsLocalOrderCheckService);
+                await _orderCheckService.SaveOrderCheckOpen(requestModel, OperationState.Company.SimplifiedId.GetValueOrDefault(), OperationState.Pos.Id.GetValueOrDefault(), OperationState.UrlOrderCheckApi, OperationState.CurrentCustomerCardId?.ToString(), OperationState.IsLocalOrderCheckService);
 
                 TotalCartValue = Math.Abs(Math.Round(CartItems.Sum(n => n.TotalValue), 2, MidpointRounding.ToEven));
 
@@ -592,7 +592,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
 
                 // When OperationState.Customers is null the Any(...) == false test fails, so the
                 // check is rejected.
-                return OperationState.Customers?.Any(n => n?.Cards?.Any(c => c?.OrderCheckNumber == OperationState.CurrentOrderCheck.OrderCheckCode) == true) == false && OperationState.CurrentOrderCheck.Status == OrderCheckStatusType.Opened && !OperationState.CurrentOrderCheck.IsGroupCheck && (OperationState.CurrentOrderCheck.TableNumber == null || OperationState.CurrentOrderCheck.TableNumber == 0);
+                return OperationState.Customers?.Any(n => n?.Cards?.Any(c => c?.OrderCheckNumber == OperationState.CurrentOrderCheck.OrderCheckCode) == true) == false && OperationState.CurrentOrderCheck.Status == Models.OrderCheckModels.Status.Open && !OperationState.CurrentOrderCheck.IsGroupCheck && (OperationState.CurrentOrderCheck.TableNumber == null || OperationState.CurrentOrderCheck.TableNumber == 0);
             }
 
             return false;

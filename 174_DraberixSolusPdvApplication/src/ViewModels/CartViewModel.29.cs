@@ -426,7 +426,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
         /// </summary>
         private async Task ExecuteConfirmOrderCheckSourceCommand()
         {
-            await TransferOrderCheckService.LoadOrderCheckSource(OrderCheckSource.OrderCheckCode, false);
+            await LoadOrderCheckSource(OrderCheckSource.OrderCheckCode, false);
         }
         /// <summary>
         /// Loads the destination side through TransferOrderCheckService, using the code of the
@@ -435,7 +435,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
         /// </summary>
         private async Task ExecuteConfirmOrderCheckDestinationCommand()
         {
-            await TransferOrderCheckService.LoadOrderChecksDestination(OrderCheckDestination.OrderCheckCode, false);
+            await LoadOrderChecksDestination(OrderCheckDestination.OrderCheckCode, false);
            
         }
         #endregion Métodos

@@ -209,7 +209,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
         {
             // Reference holds a MarketingClassificationModel for classification items and a
             // ProductModel otherwise; the casts below depend on Type matching that.
-            if (item.Type == ProductItemType.MarketingClassification)
+            if (item.Type == CartItemModel.CartItemType.MarketingClassification)
             {
                 var classification = (MarketingClassificationModel)item.Reference;
                 NavigateToMarketingClassification(classification);

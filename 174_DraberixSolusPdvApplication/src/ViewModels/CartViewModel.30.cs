@@ -51,11 +51,10 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
                     var orderCheckRequestModel = _orderCheckService.FillOrderCheckRequest(OrderCheckSource, null, OperationState.PrinterModels?.FirstOrDefault(n => n.Id == OperationState.Pos.PrinterId),
                         OperationState.Pos.OrderOriginName, OperationState.Company.TradingName,
                         OperationState.Pos.Code, OperationState.Pos.AskSeller.GetValueOrDefault() ? OperationState.CurrentSeller?.OperatorLogin : OperationState.CurrentCollaborator.OperatorLogin,
-                        !string.IsNullOrEmpty(OperationState.Company.Parameterization.TicketGateModelId), OperationState.Company.Parameterization.IsEasyChoppEnabled, OperationState.Company.Parameterization.IsPosPaidEasyChoppEnabled,
-                        operation:true);
+                        !string.IsNullOrEmpty(OperationState.Company.Parameterization.TicketGateModelId), OperationState.Company.Parameterization.IsEasyChoppEnabled, OperationState.Company.Parameterization.IsPosPaidEasyChoppEnabled);
                     // This branch runs only when at least one live item remains, so the tab stays
                     // open with its recalculated values.
-                    success = await _orderCheckService.SaveOrderCheck(orderCheckRequestModel, OperationState.UrlOrderCheckApi, OperationState.IsLocalOrderCheckService, calculeValues:true);
+                    success = await _orderCheckService.SaveOrderCheck(orderCheckRequestModel, OperationState.UrlOrderCheckApi, OperationState.IsLocalOrderCheckService);
                 }
                 else if (OrderCheckSource.Status == ViewModels.Models.OrderCheckModels.Status.Open && OrderCheckSource.OrderCheckOpeningTime == DateTime.MinValue)
                 {
@@ -78,7 +77,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
                         OperationState.Company.DocumentNumber,
                         OperationState.Pos.Code, OperationState.Pos.AskSeller.GetValueOrDefault() ? OperationState.CurrentSeller?.OperatorLogin : OperationState.CurrentCollaborator.OperatorLogin,
                         OperationState.Pos.AskSeller.GetValueOrDefault() ? OperationState.CurrentSeller?.Name : OperationState.CurrentCollaborator.Name, OperationState.ServiceCharges,
-                        proccesOrderItems: false, !string.IsNullOrEmpty(OperationState.Company.Parameterization.TicketGateModelId), OperationState.Company.Parameterization.IsEasyChoppEnabled, OperationState.Company.Parameterization.IsPosPaidEasyChoppEnabled);
+                        false, !string.IsNullOrEmpty(OperationState.Company.Parameterization.TicketGateModelId), OperationState.Company.Parameterization.IsEasyChoppEnabled, OperationState.Company.Parameterization.IsPosPaidEasyChoppEnabled);
                     success = await _orderCheckService.SaveOrderCheckHistoric(orderCheckRequestModel, OperationState.UrlOrderCheckApi, OperationState.IsLocalOrderCheckService);
                 }
 
@@ -130,7 +129,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
                         OperationState.Company.DocumentNumber,
                         OperationState.Pos.Code, OperationState.Pos.AskSeller.GetValueOrDefault() ? OperationState.CurrentSeller?.OperatorLogin : OperationState.CurrentCollaborator.OperatorLogin,
                         OperationState.Pos.AskSeller.GetValueOrDefault() ? OperationState.CurrentSeller?.Name : OperationState.CurrentCollaborator.Name, OperationState.ServiceCharges,
-                        proccesOrderItems: false, !string.IsNullOrEmpty(OperationState.Company.Parameterization.TicketGateModelId), OperationState.Company.Parameterization.IsEasyChoppEnabled, OperationState.Company.Parameterization.IsPosPaidEasyChoppEnabled);
+                        false, !string.IsNullOrEmpty(OperationState.Company.Parameterization.TicketGateModelId), OperationState.Company.Parameterization.IsEasyChoppEnabled, OperationState.Company.Parameterization.IsPosPaidEasyChoppEnabled);
                     success = await _orderCheckService.SaveOrderCheckHistoric(orderCheckRequestModel, OperationState.UrlOrderCheckApi, OperationState.IsLocalOrderCheckService);
                 }
 

@@ -6,6 +6,7 @@ using MvvmCross.Plugin.Messenger;
 using System;
 using System.Linq;
 using System.Threading.Tasks;
+using PaymentResult = Draberix.Payment.Application.Models.PaymentResult;
 
 namespace Draberix.Solus.Pdv.Application.ViewModels
 {

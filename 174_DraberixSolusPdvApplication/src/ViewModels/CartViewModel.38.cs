@@ -83,18 +83,10 @@ public partial class CartViewModel : BaseViewModel<OperationStateModel>,
         => _operationStateService.SaveOperationState(OperationState)
             .ConfigureAwait(false);
 
-    private ConfiguredTaskAwaitable<bool> SendInfoToSitef()
-        => SetInfoToSitefService()
-            .ConfigureAwait(false);
-
     private void LoadOrderCheckData()
     {
         LoadData();
     }
-
-    private ConfiguredTaskAwaitable<bool> LoadOrderCheckMap()
-        => FillOrderCheckMap("")
-            .ConfigureAwait(false);
 
     private void PaymentTransactionApiRun()
         => _paymentTransactionApiHubService.Run(OperationState.Pos.Id?.ToString() ?? "",

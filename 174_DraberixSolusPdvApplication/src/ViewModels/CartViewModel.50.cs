@@ -124,7 +124,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
         /// Switches between fiscal sale (Cart) and order taking (CartOrder). If payment has
         /// finished, only the status changes and the screen is not reloaded.
         /// </summary>
-        private async Task ChangeSaleMode(bool isFiscalModeSelected)
+        private async Task ExecuteChangeFiscalModeCommand(bool isFiscalModeSelected)
         {
             NeedToFillOrdercheckMovimentData = !IsPosNano();
             IsLoading = true;

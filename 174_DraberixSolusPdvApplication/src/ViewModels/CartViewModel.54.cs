@@ -307,7 +307,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
                                     // The installment count comes from the selected term and
                                     // defaults to 1 when there is no term or it has no
                                     // installments.
-                                    var paymentTerm = this.PaymentTerms?.FirstOrDefault(x => x.PaymentTermId.Equals(this.SelectPaymentTerm?.PaymentTermId));
+                                    var paymentTerm = this.PaymentTerms?.FirstOrDefault(x => x.Id.Equals(this.SelectPaymentTerm?.PaymentTermId));
 
                                     var paymentTransactionRequest = new PaymentTransactionCloudRequestModel
                                     {
@@ -388,7 +388,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
                                     IsSemParar = this.CurrentSelectedPaymentFormGroup.IsSemParar,
                                     PaymentTypeName = this.SelectPaymentForm.PaymentTypeName,
                                     Installments = this.SelectPaymentTerm == null ? null : this.PaymentTerms?
-                                                    .FirstOrDefault(i => i.PaymentTermId == this.SelectPaymentTerm.PaymentTermId)?.Installments?.Select(i => new PaymentTermInstallmentModel
+                                                    .FirstOrDefault(i => i.Id == this.SelectPaymentTerm.PaymentTermId)?.Installments?.Select(i => new PaymentTermInstallmentModel
                                                     {
                                                         Id = i.Id,
                                                         DueDay = i.DueDay,
@@ -1060,7 +1060,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
                                                     this.OperationState.ClosingOrderCheckByNameList.Remove(this.OperationState.CurrentOrderCheck.OrderCheckCode);
                                                     this.OperationState.CurrentOrderChecks?.Remove(this.OperationState.CurrentOrderChecks.First(
                                                         t => t.OrderCheckCode == this.OperationState.CurrentOrderCheck.OrderCheckCode));
-                                                    this.CurrentOrderChecksMap?.Remove(this.CurrentOrderChecksMap.First(t => t.Code == this.OperationState.CurrentOrderCheck.OrderCheckCode));
+                                                    this.CurrentOrderChecksMap?.Remove(this.CurrentOrderChecksMap.First(t => t.OrderCheckCode == this.OperationState.CurrentOrderCheck.OrderCheckCode));
                                                     this.CurrentOrderChecks?.Remove(this.CurrentOrderChecks.First(t => t.OrderCheckCode == this.OperationState.CurrentOrderCheck.OrderCheckCode));
                                                     this.OrderCheckModelList?.Remove(this.OrderCheckModelList.First(t => t.OrderCheckCode == this.OperationState.CurrentOrderCheck.OrderCheckCode));
                                                 }
@@ -1211,7 +1211,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
                                             this.OperationState.ClosingOrderCheckByNameList.Remove(this.OperationState.CurrentOrderCheck.OrderCheckCode);
                                             this.OperationState.CurrentOrderChecks?.Remove(this.OperationState.CurrentOrderChecks.First(
                                                 t => t.OrderCheckCode == this.OperationState.CurrentOrderCheck.OrderCheckCode));
-                                            this.CurrentOrderChecksMap?.Remove(this.CurrentOrderChecksMap.First(t => t.Code == this.OperationState.CurrentOrderCheck.OrderCheckCode));
+                                            this.CurrentOrderChecksMap?.Remove(this.CurrentOrderChecksMap.First(t => t.OrderCheckCode == this.OperationState.CurrentOrderCheck.OrderCheckCode));
                                             this.CurrentOrderChecks?.Remove(this.CurrentOrderChecks.First(t => t.OrderCheckCode == this.OperationState.CurrentOrderCheck.OrderCheckCode));
                                             this.OrderCheckModelList?.Remove(this.OrderCheckModelList.First(t => t.OrderCheckCode == this.OperationState.CurrentOrderCheck.OrderCheckCode));
                                         }

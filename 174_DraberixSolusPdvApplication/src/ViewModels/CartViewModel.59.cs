@@ -29,7 +29,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
         /// Builds an audit record of the permission currently in TypePermissionSelected, so that
         /// property must be set before this runs.
         /// </summary>
-        private async Task SaveEvent()
+        private async Task ExecuteSaveOperationEvent()
         {
             var idOrderChecks = new List<int>();
             // Only a positive check code is recorded; a null current check or a code of zero
@@ -83,7 +83,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
         /// Applies the current note type to the matching note, on the selected combo item when
         /// combo observation mode is on and it holds the note, else on the selected cart item.
         /// </summary>
-        private async Task ProcessAddComboItemNote(ProductNote obj)
+        private async Task ExecuteSelectNote(ProductNote obj)
         {
             // A null note is ignored without touching command state.
             if (obj is null)
@@ -108,36 +108,6 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
             // Refreshes whether add/remove can run, since marking a note can change that.
             CanExecuteAddOrRemoveItemCommand();
             await Task.Delay(1);
-        }
-
-        /// <summary>
-        /// With isMultiple the title names the table whose associated checks are unlocked;
-        /// otherwise it names the single check or table.
-        /// </summary>
-        private async Task UnlockCurrentOrderForSolusAppCommand(bool isMultiple = false)
-        {
-            IsLoading = false;
-            // Set first so the permission check, the saved event and the log all carry the unlock
-            // permission.
-            TypePermissionSelected = CollaboratorPermissionType.CanUnlockOrderCheck;
-            if (!isMultiple)
-                Title = "Desbloquear " + ((OperationState.CurrentOrderCheck.IsGroupCheck ? "Mesa: " : "Comanda: ") + OperationState.CurrentOrderCheck?.OrderCheckCode);
-            else
-                Title = string.Format("Desbloquear  Comandas associadas a Mesa: {0}", OperationState.CurrentOrderCheck?.OrderCheckCode);
-            // Without the permission the permission prompt is shown and no event, log or unlock
-            // alert happens.
-            if (!await _operatorPermissionService.CheckTheOperatorPermission(OperationState.CurrentCollaborator, TypePermissionSelected))
-            {
-                OperatorPermissionIsVisible = true;
-                IsLoading = false;
-                return;
-            }
-
-            // The audit event is written before the unlock alert is shown.
-            await ExecuteSaveOperationEvent();
-
-            _logService.LogOperatorPermission(TypePermissionSelected.ToString(), OperationState.Pos.Code, OperationState.CurrentCollaborator.OperatorLogin);
-            ShowAlertUnlockCurrentOrder();
         }
     }
 }

@@ -83,7 +83,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
         /// Always returns true; the TEF handlers are attached and the service started only when TEF
         /// is enabled and no service error is flagged.
         /// </summary>
-        private async Task<bool> AllowTefIntegration()
+        private async Task<bool> SetInfoToSitefService()
         {
             if (OperationState.TefIsEnabled && !OperationState.TefServiceError)
             {

@@ -402,7 +402,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
                 // Uses OperationState.Pos.Code, so this logs only when a register was already set
                 // on the state.
                 _logService.LogException(ex, OperationState.Pos.Code,
-                    $"{nameof(PointofSaleViewModel)}.{nameof(ExecuteConfirmPdvCommand)}()");
+                    $"{nameof(ChooseCompanyViewModel)}.{nameof(ExecuteConfirmPdvCommand)}()");
             }
         }
 
@@ -469,7 +469,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
             catch (Exception ex)
             {
                 _logService.LogException(ex, OperationState?.Pos?.Code,
-                    $"{nameof(CompanyViewModel)}.{nameof(ExecuteConfirmCompanyCommand)}()");
+                    $"{nameof(ChooseCompanyViewModel)}.{nameof(ExecuteConfirmCompanyCommand)}()");
             }
         }
 

@@ -14,6 +14,7 @@ using MvvmCross.Base;
 using MvvmCross.Commands;
 using MvvmCross.Navigation;
 using ILogService = Draberix.Solus.Pdv.Application.Services.ILogService;
+using IPrinterInjectionService = Draberix.Solus.Pdv.Application.Services.IPrinterInjectionService;
 
 namespace Draberix.Solus.Pdv.Application.ViewModels
 {
@@ -696,8 +697,8 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
             {
                 await _syncManagerService.RunSyncManager(OperationState.Company.Id ?? Guid.Empty,
                     OperationState.Company.SimplifiedId ?? 0,
-                    true, isNfceInstalled: OperationState.Pos.IsNfceInstalled == true,
-                    posIntCode: OperationState.Pos.IntCode ?? 0).ConfigureAwait(false);
+                    true, false, OperationState.Pos.IsNfceInstalled == true,
+                    OperationState.Pos.IntCode ?? 0).ConfigureAwait(false);
             }
         }
         /// <summary>
@@ -707,7 +708,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
         /// </summary>
         private void CheckOpeningDate()
         {
-            if (OperationState.CurrentCashierOpening != null && OperationState.CurrentCashierOpening.Status == CashierOpeningStatuses.Open)
+            if (OperationState.CurrentCashierOpening != null && OperationState.CurrentCashierOpening.Status == CashierOpeningModel.CashierStatus.Open)
             {
                 DateTime currentDate = DateTime.Now.Date;
                 DateTime openingDate = OperationState.CurrentCashierOpening.OpeningDateTime;

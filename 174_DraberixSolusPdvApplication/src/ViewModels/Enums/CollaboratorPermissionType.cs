@@ -21,6 +21,8 @@ namespace Draberix.Solus.Pdv.Application.ViewModels.Enums
         CanCancelOrderCheckItem,
         CanReleaseDiscount,
         CanReleaseDiscountItem,
-        CanPosWaiter
+        CanPosWaiter,
+        CanTransferTable,
+        CanRegisterComands
     }
 }

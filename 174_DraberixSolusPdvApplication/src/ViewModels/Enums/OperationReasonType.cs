@@ -13,6 +13,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels.Enums
         DiscontSale,
         DiscountOrder,
         DiscountItem,
-        Transfer
+        Transfer,
+        BlockOrderCheck
     }
 }

@@ -696,5 +696,9 @@ namespace Draberix.Solus.Pdv.Application.ViewModels.Models
             }
         }
         #endregion
+        /// <summary>
+        /// Sets the quantity of the line; the caller sets the total.
+        /// </summary>
+        public void SetQuantity(double quantity) => Quantity = quantity;
     }
 }

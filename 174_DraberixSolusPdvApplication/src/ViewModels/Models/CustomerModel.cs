@@ -24,6 +24,10 @@ namespace Draberix.Solus.Pdv.Application.ViewModels.Models
             public string CardId { get; set; }
             public int? OrderCheckNumber { get; set; }
             public DateTime? AddedOn { get; set; }
+            public bool IsVoided { get; set; }
         }
+        public double CreditBalance { get; set; }
+        public bool IsGiftCardConsumer { get; set; }
+        public List<OrderCheckModels.OrderCheckModel> OrderCheckMap { get; set; }
     }
 }

@@ -8,5 +8,10 @@ namespace Draberix.Solus.Pdv.Application.ViewModels.Models
     /// </summary>
     public class OperationReasonModel
     {
+        public Guid OperationReasonId { get; set; }
+        public string Code { get; set; }
+        public string Name { get; set; }
+        public string Description { get; set; }
+        public bool AllowStockMovement { get; set; }
     }
 }

@@ -255,5 +255,12 @@ namespace Draberix.Solus.Pdv.Application.ViewModels.Models
         public string PlatformName { get; set; }
 
         public List<int> ClosingOrderCheckByNameList { get; set; }
+        public ConsumerModel Consumer { get; set; }
+        public Guid? CurrentCustomerCardId { get; set; }
+        public List<PrinterModel> CurrentInternetConnectionPrinters { get; set; }
+        public bool IsTableOrder { get; set; }
+        public PrinterModel RemotePrinterSelected { get; set; }
+        public ProductBalanceResultModel ResultProductBalance { get; set; }
+        public bool ShowUnprintedSalesError { get; set; }
     }
 }

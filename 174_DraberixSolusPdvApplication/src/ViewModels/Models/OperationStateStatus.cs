@@ -12,6 +12,13 @@ namespace Draberix.Solus.Pdv.Application.ViewModels.Models
         OrderCheckClose,
         OrderCenter,
         PasswordGenerator,
-        OrderCheckAlphaDigit
+        OrderCheckAlphaDigit,
+        OrderCheckMode,
+        SellingMode,
+        OrderCheckMapFilter,
+        Cashiers,
+        ClosedDay,
+        Supply,
+        CloseOrder
     }
 }

@@ -51,5 +51,6 @@ namespace Draberix.Solus.Pdv.Application.ViewModels.Models
         public bool IsOmieIntegrationEnabled { get; set; }
         public bool IsEasyChoppEnabled { get; set; }
         public bool IsPosPaidEasyChoppEnabled { get; set; }
+        public bool IsCustomerFidelity { get; set; }
     }
 }

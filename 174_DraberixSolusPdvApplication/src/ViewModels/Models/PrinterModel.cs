@@ -26,5 +26,8 @@ namespace Draberix.Solus.Pdv.Application.ViewModels.Models
         /// When true, each item prints on its own ticket.
         /// </summary>
         public bool? PrintIndividual { get; set; }
+        public bool IsPdv { get; set; }
+        public bool IsPrintingMaster { get; set; }
+        public bool PrinterDefault { get; set; }
     }
 }

@@ -8,6 +8,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels.Models
         COM,
         SEM,
         MUITO,
-        POUCO
+        POUCO,
+        SimpleProductNote
     }
 }

@@ -212,6 +212,8 @@ namespace Draberix.Solus.Pdv.Application.ViewModels.Models.OrderCheckModels
         }
 
         public List<OperationReasonPos> OperationReasons { get; set; }
+        public bool IsPosOnlyOrderCheck { get; set; }
+        public int NumPeople { get; set; }
     }
 
 }

@@ -11,6 +11,10 @@ namespace Draberix.Solus.Pdv.Application.ViewModels.Models.OrderCheckModels
         Idle,
         Closed,
         Canceled,
-        Transferred
+        Transferred,
+        New,
+        Open,
+        InputPos,
+        Blocked
     }
 }

@@ -5,12 +5,13 @@ using System.Threading.Tasks;
 using MvvmCross;
 using System.Reactive.Concurrency;
 using Microsoft.AspNetCore.SignalR.Client;
+using Draberix.Solus.Pdv.Application.ViewModels.Enums;
+using Draberix.Solus.Pdv.Application.ViewModels.Models;
 using MvvmCross.Commands;
-using static Draberix.Beldelin.Pdv.Application.Services.Funcoes;
 using MvvmCross.Plugin.Messenger;
 using System.Runtime.CompilerServices;
 
-namespace Draberix.Beldelin.Pdv.Application.ViewModels
+namespace Draberix.Solus.Pdv.Application.ViewModels
 {
     public partial class CartViewModel : BaseViewModel<OperationStateModel>,
         IObserver<IEnumerable<ProductComboModel>>,
