@@ -141,7 +141,7 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
             // path.
             Mvx.IoCProvider.Resolve<IMvxMessenger>().Publish(new LoadingMessage(this)
             {
-                Entity = Entity.Colaboradores,
+                Entity = Entity.Collaborator,
                 MessageType = MessageType.Success
             });
 

@@ -1,3 +1,4 @@
+using CompanyAddressesModel = Draberix.OrderCheck.Application.Model.CompanyAddressesModel;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -118,7 +119,7 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
             // for point-of-sale loading. Only Initial is sent if the call below throws.
             _messenger.Publish(new LoadingMessage(this)
             {
-                Entity = Entity.PointOfSale,
+                Entity = Entity.PosConfiguration,
                 MessageType = MessageType.Initial
             });
             // Up to 5 retries after the first attempt, waiting 2^retry seconds: 2, 4, 8, 16 and 32
@@ -205,7 +206,7 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
 
             _messenger.Publish(new LoadingMessage(this)
             {
-                Entity = Entity.PointOfSale,
+                Entity = Entity.PosConfiguration,
                 MessageType = MessageType.Final
             });
 

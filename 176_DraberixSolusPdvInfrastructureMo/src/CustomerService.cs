@@ -158,6 +158,75 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
             return customerValue > value;
         }
 
+        /// <summary>
+        /// Customer owning the card, from the local customers; it is kept in the cache under cacheKey.
+        /// </summary>
+        public async Task<CustomerModel> GetCustomer(string cardId, string bindedPosId, Guid companyId, string cacheKey)
+        {
+            var customers = await GetLocalCustomers();
+            var customer = customers?.FirstOrDefault(n => n.Cards?.Any(c => c.CardId == cardId) == true);
+            if (customer != null)
+                await BlobCache.UserAccount.InsertObject(cacheKey, customer);
+            return customer;
+        }
+
+        public async Task<IEnumerable<CustomerModel>> GetLocalCustomers()
+        {
+            var cache = BlobCache.UserAccount;
+            var keys = await cache.GetAllKeys().FirstOrDefaultAsync();
+            if (keys == null || !keys.Contains("customers"))
+                return new List<CustomerModel>();
+            return await cache.GetObject<List<CustomerModel>>("customers").FirstOrDefaultAsync();
+        }
+
+        /// <summary>
+        /// The last customer id stored by the previous update, as a one-element list (empty before the first update).
+        /// </summary>
+        public async Task<IEnumerable<CustomerModel>> CheckLastIdUpdate(Guid companyId)
+        {
+            var cache = BlobCache.UserAccount;
+            var key = $"customers.lastId.{companyId}";
+            var keys = await cache.GetAllKeys().FirstOrDefaultAsync();
+            if (keys == null || !keys.Contains(key))
+                return new List<CustomerModel>();
+            return new List<CustomerModel> { new CustomerModel { Id = await cache.GetObject<Guid?>(key).FirstOrDefaultAsync() } };
+        }
+
+        /// <summary>
+        /// An update runs only while online.
+        /// </summary>
+        public Task<bool> VerifyUpdate(CustomerModel lastUpdate) => _connectivityService.IsConnected();
+
+        /// <summary>
+        /// Customers of the company newer than the last stored id (the API lists the newest first).
+        /// </summary>
+        public async Task<IEnumerable<CustomerModel>> GetCustomerByCompanyId(Guid companyId, int simplifiedId, Guid? lastId)
+        {
+            var customers = await GetRemoteCustomersAsync(Priority.UserInitiated, simplifiedId);
+            return lastId == null ? customers : customers?.TakeWhile(n => n.Id != lastId).ToList();
+        }
+
+        /// <summary>
+        /// Merges the customers into the local list by id.
+        /// </summary>
+        public async Task SaveCustomers(IEnumerable<CustomerModel> customers)
+        {
+            if (customers == null)
+                return;
+            var local = (await GetLocalCustomers())?.ToList() ?? new List<CustomerModel>();
+            foreach (var customer in customers)
+            {
+                local.RemoveAll(n => n.Id != null && n.Id == customer.Id);
+                local.Add(customer);
+            }
+            await BlobCache.UserAccount.InsertObject("customers", local);
+        }
+
+        public async Task SaveLastIdUpdate(Guid companyId, Guid? lastId)
+        {
+            await BlobCache.UserAccount.InsertObject($"customers.lastId.{companyId}", lastId);
+        }
+
         public async Task PostLinkOrderCheck(int companyId, string cardId, int OrderCheckCode)
         {
             await _apiService.UserInitiated.SendLinkOrderCheck(new PosLinkOrderCheckRequest

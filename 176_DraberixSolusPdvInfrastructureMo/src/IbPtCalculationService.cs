@@ -24,7 +24,7 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
 
             var federalIbpt = new FiscalIbpt
             {
-                FiscalType = FiscalTypeIbpt.Federal,
+                FiscalType = FiscalTypeIbpt.FederalNational,
                 IcmsOrigin = Convert.ToInt32(saleItem.FiscalRule?.FiscalScenarioCstOriginCode),
                 ProductValue = saleItem.TotalValue,
                 TaxBurden = saleItem.NcmFederalTax.GetValueOrDefault()
@@ -34,7 +34,7 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
 
             var importIbpt = new FiscalIbpt
             {
-                FiscalType = FiscalTypeIbpt.Import,
+                FiscalType = FiscalTypeIbpt.FederalImported,
                 IcmsOrigin = Convert.ToInt32(saleItem.FiscalRule?.FiscalScenarioCstOriginCode),
                 ProductValue = saleItem.TotalValue,
                 TaxBurden = saleItem.NcmImportTax.GetValueOrDefault()
@@ -107,10 +107,10 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
 
                         switch (fiscalIbpt.FiscalType)
                         {
-                            case FiscalTypeIbpt.Federal:
+                            case FiscalTypeIbpt.FederalNational:
                                 fiscalIbPt.FederalTaxValue += fiscalIbpt.TaxValue;
                                 break;
-                            case FiscalTypeIbpt.Import:
+                            case FiscalTypeIbpt.FederalImported:
                                 fiscalIbPt.FederalTaxValue += fiscalIbpt.TaxValue;
                                 break;
                             case FiscalTypeIbpt.State:
@@ -155,10 +155,10 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
         {
             switch (fiscalIbPt.FiscalType)
             {
-                case FiscalTypeIbpt.Federal:
+                case FiscalTypeIbpt.FederalNational:
                     fiscalIbPt.TaxBurden = fiscalIbPt.National ? fiscalIbPt.TaxBurden : 0;
                     break;
-                case FiscalTypeIbpt.Import:
+                case FiscalTypeIbpt.FederalImported:
                     fiscalIbPt.TaxBurden = fiscalIbPt.National ? 0 : fiscalIbPt.TaxBurden;
                     break;
             }

@@ -6,13 +6,15 @@ using System.Collections.Generic;
 namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
 {
     /// <summary>
-    /// Every method has an empty body, so calls are accepted and discarded. Nothing is written, and
-    /// none of the arguments is read.
+    /// Nothing is written; only the text of the last exception is kept for SendMessageError.
     /// </summary>
     public class LogService : ILogService
     {
+        public string SendMessageError { get; private set; }
+
         public void LogException(Exception exception, string posCode, string methodName)
         {
+            SendMessageError = exception?.Message;
         }
 
         public void LogProduct(List<LogProductModel> invalidProducts, string posCode)
@@ -29,6 +31,7 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
 
         public void LogException(string error, string methodName)
         {
+            SendMessageError = error;
         }
     }
 }

@@ -28,9 +28,14 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
         /// response returns false and leaves AccessToken as it was. On success it returns true even
         /// when access_token is absent, and AccessToken becomes null.
         /// </summary>
+        /// <summary>
+        /// Address of the OAuth token service; the host points it at its server.
+        /// </summary>
+        public static string AuthAddress { get; set; } = "https://auth-tenant.example";
+
         public Task<bool> DoLogin(string email, string password)
         {
-            var client = new RestClient("https://auth-tenant.example/oauth/token");
+            var client = new RestClient(AuthAddress + "/oauth/token");
             var request = new RestRequest(Method.POST);
             request.AddHeader("content-type", "application/json");
 
@@ -62,6 +67,22 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
         }
 
         public string PosBindId { get; set; }
+
+        /// <summary>
+        /// Asks the sign-in service to send the password change e-mail.
+        /// </summary>
+        public Task ForgotPassword(string email)
+        {
+            var client = new RestClient(AuthAddress + "/dbconnections/change_password");
+            var request = new RestRequest(Method.POST);
+            var body = new JObject
+            {
+                ["client_id"] = ClientId,
+                ["email"] = email
+            };
+            request.AddParameter("application/json", body.ToString(Formatting.None), ParameterType.RequestBody);
+            return client.ExecuteAsync(request);
+        }
 
         /// <summary>
         /// Waits one second, then returns the first collaborator whose decrypted PIN exactly equals

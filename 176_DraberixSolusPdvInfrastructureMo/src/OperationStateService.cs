@@ -59,7 +59,7 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
                     CompanyId = operationState.Company.SimplifiedId,
                     MovementDate = cashier.MovementDate,
                     PointOfSaleId = operationState.Pos.Id ?? Guid.Empty,
-                    Status = CashierOpeningModel.CashierStatus.OPENED,
+                    Status = CashierOpeningModel.CashierStatus.Open,
                     Value = cashier.TotalValue,
                 };
             }

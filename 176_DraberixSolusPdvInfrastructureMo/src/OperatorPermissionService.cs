@@ -15,42 +15,42 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
         {
             switch (collaboratorPermissionType)
             {
-                case CollaboratorPermissionType.APPLY_DISCOUNT_SALE_ITEM:
+                case CollaboratorPermissionType.CanApplyDiscountItem:
                     return Task.FromResult(collaborator.CanApplyDiscount ?? false);
                 // Item and total discounts share CanApplyDiscount, so one cannot be granted
                 // without the other.
-                case CollaboratorPermissionType.APPLY_DISCOUNT_SALE_TOTAL:
+                case CollaboratorPermissionType.CanApplyDiscount:
                     return Task.FromResult(collaborator.CanApplyDiscount ?? false);
-                case CollaboratorPermissionType.CANCEL_COUPON:
+                case CollaboratorPermissionType.CanCancelCoupon:
                     return Task.FromResult(collaborator.CanCancelCoupon ?? false);
-                case CollaboratorPermissionType.CLOSE_CASHIER:
+                case CollaboratorPermissionType.CanCloseCash:
                     return Task.FromResult(collaborator.CanCloseCash ?? false);
-                case CollaboratorPermissionType.CASH_OPENING:
+                case CollaboratorPermissionType.CanOpenCash:
                     return Task.FromResult(collaborator.CanOpenCash ?? false);
-                case CollaboratorPermissionType.REGISTER_SUPPLY:
+                case CollaboratorPermissionType.CanSupply:
                     return Task.FromResult(collaborator.CanSupply ?? false);
-                case CollaboratorPermissionType.REGISTER_WITHDRAWAL:
+                case CollaboratorPermissionType.CanWithdraw:
                     return Task.FromResult(collaborator.CanWithdraw ?? false);
                 // Liquidity withdrawal is gated by the close-cash flag, not CanWithdraw.
                 case CollaboratorPermissionType.REGISTER_WITHDRAWAL_LIQUIDITY:
                     return Task.FromResult(collaborator.CanCloseCash ?? false);
-                case CollaboratorPermissionType.CANCEL_ORDER_CHECK:
+                case CollaboratorPermissionType.CanCancelOrderCheck:
                     return Task.FromResult(collaborator.CanCancelOrderCheck ?? false);
-                case CollaboratorPermissionType.TRANSFER_ORDER_CHECK:
+                case CollaboratorPermissionType.CanTransferOrderCheck:
                     return Task.FromResult(collaborator.CanTransferOrderCheck ?? false);
-                case CollaboratorPermissionType.BLOCK_ORDER_CHECK:
+                case CollaboratorPermissionType.CanBlockOrderCheck:
                     return Task.FromResult(collaborator.CanBlockOrderCheck ?? false);
                 // Unblocking reuses CanBlockOrderCheck, so whoever can block can also unblock.
-                case CollaboratorPermissionType.UNBLOCK_ORDER_CHECK:
+                case CollaboratorPermissionType.CanUnlockOrderCheck:
                     return Task.FromResult(collaborator.CanBlockOrderCheck ?? false);
-                case CollaboratorPermissionType.CANCEL_ORDER_CHECK_ITEM:
+                case CollaboratorPermissionType.CanCancelOrderCheckItem:
                     return Task.FromResult(collaborator.CanCancelOrderCheckItem ?? false);
                 // Moving a single item is gated by the same flag as moving a whole check.
-                case CollaboratorPermissionType.TRANSFER_ORDER_CHECK_SALE_ITEM:
+                case CollaboratorPermissionType.CanTransferOrderCheckItem:
                     return Task.FromResult(collaborator.CanTransferOrderCheck ?? false);
-                case CollaboratorPermissionType.RELEASE_DISCOUNT_SALE_ITEM:
+                case CollaboratorPermissionType.CanReleaseDiscountItem:
                     return Task.FromResult(collaborator.CanReleaseDiscount ?? false);
-                case CollaboratorPermissionType.RELEASE_DISCOUNT_SALE_TOTAL:
+                case CollaboratorPermissionType.CanReleaseDiscount:
                     return Task.FromResult(collaborator.CanReleaseDiscount ?? false);
                 // Subscription item cancellation is allowed for every collaborator without reading
                 // any flag.

@@ -132,7 +132,7 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
                                 IsCombo = n.IsCombo,
                                 ItemId = n.ItemId,
                                 KitchenReferenceId = n.KitchenReferenceId,
-                                KichenStatus = n.KitchenStatus ==  Draberix.OrderCheck.Application.Enums.KitchenStatus.Prepared ? KichenStatus.Prepared : KichenStatus.NotPrepared,
+                                KichenStatus = n.KitchenStatus ==  Draberix.OrderCheck.Application.Enums.KitchenStatus.Ready ? KichenStatus.Ready : KichenStatus.Preparing,
                                 MarketingClassificationId = n.MarketingClassificationId,
                                 NcmCode = n.NcmCode,
                                 Observation = n.Observation,
@@ -365,7 +365,7 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
                                     SubstitutionIcmsMargin = n.ProductFiscalRule?.SubstitutionIcmsMargin,
                                     SubstitutionIcmsReduction = n.ProductFiscalRule?.SubstitutionIcmsReduction
                                 },
-                                KichenStatus = n.KitchenStatus == Draberix.OrderCheck.Application.Enums.KitchenStatus.Prepared ? KichenStatus.Prepared : KichenStatus.NotPrepared,
+                                KichenStatus = n.KitchenStatus == Draberix.OrderCheck.Application.Enums.KitchenStatus.Ready ? KichenStatus.Ready : KichenStatus.Preparing,
                                 IsActive = !n.IsCanceled,
                                 Printers = n.Printers?.Select(p => new Application.ViewModels.Models.ProductPrinter()
                                 {
@@ -599,7 +599,7 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
                                             SubstitutionIcmsReduction = i.ProductFiscalRule?.SubstitutionIcmsReduction
                                         },
                                         IsActive = !i.IsCanceled,
-                                        KichenStatus = i.KitchenStatus == Draberix.OrderCheck.Application.Enums.KitchenStatus.Prepared ? KichenStatus.Prepared : KichenStatus.NotPrepared,
+                                        KichenStatus = i.KitchenStatus == Draberix.OrderCheck.Application.Enums.KitchenStatus.Ready ? KichenStatus.Ready : KichenStatus.Preparing,
                                         ProductNotes = i.ProductNotes?.Select(pn => new Application.ViewModels.Models.ProductNote()
                                         {
                                             ProductNoteName = pn.ProductNoteName,
@@ -870,10 +870,10 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
                             ItemId = n.ItemId,
                             KitchenReferenceId = n.KitchenReferenceId,
                             KitchenStatus = n.KichenStatus == null
-                                ? KitchenStatus.NotPrepared
-                                : (n.KichenStatus == Application.ViewModels.Models.OrderCheckModels.KichenStatus.Prepared
-                                    ? KitchenStatus.Prepared
-                                    : KitchenStatus.NotPrepared),
+                                ? KitchenStatus.Preparing
+                                : (n.KichenStatus == Application.ViewModels.Models.OrderCheckModels.KichenStatus.Ready
+                                    ? KitchenStatus.Ready
+                                    : KitchenStatus.Preparing),
                             MarketingClassificationId = n.MarketingClassificationId ?? Guid.Empty,
                             NcmCode = n.NcmCode,
                             Observation = n.Observation,
@@ -1004,7 +1004,7 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
                     IsCombo = m.IsCombo,
                     ItemId = m.ItemId,
                     KitchenReferenceId = m.KitchenReferenceId,
-                    KitchenStatus = m.KichenStatus == null ? KitchenStatus.NotPrepared : (m.KichenStatus == Application.ViewModels.Models.OrderCheckModels.KichenStatus.Prepared ? KitchenStatus.Prepared : KitchenStatus.NotPrepared),
+                    KitchenStatus = m.KichenStatus == null ? KitchenStatus.Preparing : (m.KichenStatus == Application.ViewModels.Models.OrderCheckModels.KichenStatus.Ready ? KitchenStatus.Ready : KitchenStatus.Preparing),
                     MarketingClassificationId = m.MarketingClassificationId ?? Guid.Empty,
                     NcmCode = m.NcmCode,
                     Observation = m.Observation,
@@ -1198,7 +1198,7 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
                             IsCombo = n.IsCombo,
                             ItemId = n.ItemId,
                             KitchenReferenceId = n.KitchenReferenceId,
-                            KitchenStatus = n.KichenStatus == null ? KitchenStatus.NotPrepared : (n.KichenStatus == Application.ViewModels.Models.OrderCheckModels.KichenStatus.Prepared ? KitchenStatus.Prepared : KitchenStatus.NotPrepared),
+                            KitchenStatus = n.KichenStatus == null ? KitchenStatus.Preparing : (n.KichenStatus == Application.ViewModels.Models.OrderCheckModels.KichenStatus.Ready ? KitchenStatus.Ready : KitchenStatus.Preparing),
                             MarketingClassificationId = n.MarketingClassificationId ?? Guid.Empty,
                             NcmCode = n.NcmCode,
                             Observation = n.Observation,
@@ -1327,17 +1327,9 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
         /// </summary>
         private Draberix.OrderCheck.Application.Enums.Status ConvertStatus(Application.ViewModels.Models.OrderCheckModels.Status status)
         {
-            switch (status)
-            {
-                case Application.ViewModels.Models.OrderCheckModels.Status.Open: return Draberix.OrderCheck.Application.Enums.Status.Open;
-                case Application.ViewModels.Models.OrderCheckModels.Status.Closed: return Draberix.OrderCheck.Application.Enums.Status.Closed;
-                case Application.ViewModels.Models.OrderCheckModels.Status.Paid: return Draberix.OrderCheck.Application.Enums.Status.Paid;
-                case Application.ViewModels.Models.OrderCheckModels.Status.Cancelled: return Draberix.OrderCheck.Application.Enums.Status.Cancelled;
-                case Application.ViewModels.Models.OrderCheckModels.Status.Processing: return Draberix.OrderCheck.Application.Enums.Status.Processing;
-                case Application.ViewModels.Models.OrderCheckModels.Status.ClosedWithErrror: return Draberix.OrderCheck.Application.Enums.Status.ClosedWithErrror;
-                case Application.ViewModels.Models.OrderCheckModels.Status.VerifyProgress: return Draberix.OrderCheck.Application.Enums.Status.VerifyProgress;
-                default: return Draberix.OrderCheck.Application.Enums.Status.Open;
-            }
+            // Both enums name their values alike, so the value is matched by name.
+            return Enum.TryParse(status.ToString(), out Draberix.OrderCheck.Application.Enums.Status converted) ? converted : Draberix.OrderCheck.Application.Enums.Status.Closed;
+        
         }
 
         /// <summary>
@@ -1345,17 +1337,9 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
         /// </summary>
         private Draberix.OrderCheck.Application.Enums.OperationReasonType ConvertOperationReasonType(OperationReasonType operationReasonType)
         {
-            switch (operationReasonType)
-            {
-                case OperationReasonType.Cancellation: return Draberix.OrderCheck.Application.Enums.OperationReasonType.Cancellation;
-                case OperationReasonType.Transference: return Draberix.OrderCheck.Application.Enums.OperationReasonType.Transference;
-                case OperationReasonType.TableClosing: return Draberix.OrderCheck.Application.Enums.OperationReasonType.TableClosing;
-                case OperationReasonType.CloseWithError: return Draberix.OrderCheck.Application.Enums.OperationReasonType.CloseWithError;
-                case OperationReasonType.PaymentCancellation: return Draberix.OrderCheck.Application.Enums.OperationReasonType.PaymentCancellation;
-                case OperationReasonType.Join: return Draberix.OrderCheck.Application.Enums.OperationReasonType.Join;
-                case OperationReasonType.NewOrder: return Draberix.OrderCheck.Application.Enums.OperationReasonType.NewOrder;
-                default: return Draberix.OrderCheck.Application.Enums.OperationReasonType.Join;
-            }
+            // Both enums name their values alike, so the value is matched by name.
+            return Enum.TryParse(operationReasonType.ToString(), out Draberix.OrderCheck.Application.Enums.OperationReasonType converted) ? converted : Draberix.OrderCheck.Application.Enums.OperationReasonType.Transfer;
+        
         }
 
         /// <summary>
@@ -1363,17 +1347,9 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
         /// </summary>
         private Application.ViewModels.Models.OrderCheckModels.Status ConvertStatus(Draberix.OrderCheck.Application.Enums.Status status)
         {
-            switch (status)
-            {
-                case Draberix.OrderCheck.Application.Enums.Status.Open: return Application.ViewModels.Models.OrderCheckModels.Status.Open;
-                case Draberix.OrderCheck.Application.Enums.Status.Closed: return Application.ViewModels.Models.OrderCheckModels.Status.Closed;
-                case Draberix.OrderCheck.Application.Enums.Status.Paid: return Application.ViewModels.Models.OrderCheckModels.Status.Paid;
-                case Draberix.OrderCheck.Application.Enums.Status.Cancelled: return Application.ViewModels.Models.OrderCheckModels.Status.Cancelled;
-                case Draberix.OrderCheck.Application.Enums.Status.Processing: return Application.ViewModels.Models.OrderCheckModels.Status.Processing;
-                case Draberix.OrderCheck.Application.Enums.Status.ClosedWithErrror: return Application.ViewModels.Models.OrderCheckModels.Status.ClosedWithErrror;
-                case Draberix.OrderCheck.Application.Enums.Status.VerifyProgress: return Application.ViewModels.Models.OrderCheckModels.Status.VerifyProgress;
-                default: return Application.ViewModels.Models.OrderCheckModels.Status.Open;
-            }
+            // Both enums name their values alike, so the value is matched by name.
+            return Enum.TryParse(status.ToString(), out Application.ViewModels.Models.OrderCheckModels.Status converted) ? converted : Application.ViewModels.Models.OrderCheckModels.Status.Open;
+        
         }
 
         /// <summary>
@@ -1381,17 +1357,9 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
         /// </summary>
         private OperationReasonType ConvertOperationReasonType(Draberix.OrderCheck.Application.Enums.OperationReasonType operationReasonType)
         {
-            switch (operationReasonType)
-            {
-                case Draberix.OrderCheck.Application.Enums.OperationReasonType.Cancellation: return OperationReasonType.Cancellation;
-                case Draberix.OrderCheck.Application.Enums.OperationReasonType.Transference: return OperationReasonType.Transference;
-                case Draberix.OrderCheck.Application.Enums.OperationReasonType.TableClosing: return OperationReasonType.TableClosing;
-                case Draberix.OrderCheck.Application.Enums.OperationReasonType.CloseWithError: return OperationReasonType.CloseWithError;
-                case Draberix.OrderCheck.Application.Enums.OperationReasonType.PaymentCancellation: return OperationReasonType.PaymentCancellation;
-                case Draberix.OrderCheck.Application.Enums.OperationReasonType.Join: return OperationReasonType.Join;
-                case Draberix.OrderCheck.Application.Enums.OperationReasonType.NewOrder: return OperationReasonType.NewOrder;
-                default: return OperationReasonType.Join;
-            }
+            // Both enums name their values alike, so the value is matched by name.
+            return Enum.TryParse(operationReasonType.ToString(), out OperationReasonType converted) ? converted : OperationReasonType.Transfer;
+        
         }
     }
 }

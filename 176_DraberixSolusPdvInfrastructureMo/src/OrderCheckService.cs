@@ -609,6 +609,26 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
             return await _orderCheckDataService.SaveOrderCheckStatus(orderCheckStatusRequest, apiAddress, localService);
         }
 
+        public async Task<bool> LockOrUnlockOrderChecks(List<int> orderCheckCodes, string apiAddress)
+        {
+            var result = true;
+            foreach (var code in orderCheckCodes ?? new List<int>())
+                result &= await SaveOrderCheckStatus(FillOrderCheckStatusRequest(code, Status.Available, false, false), apiAddress, false);
+            return result;
+        }
+
+        public async Task<List<OrderCheckModel>> FillOrderCheckMapConsumer(CustomerModel customer, string apiAddress, bool localService)
+        {
+            var orderChecks = new List<OrderCheckModel>();
+            foreach (var code in customer?.Cards?.Where(n => n.OrderCheckNumber > 0).Select(n => n.OrderCheckNumber.GetValueOrDefault()) ?? Enumerable.Empty<int>())
+            {
+                var orderCheck = await GetOrderCheckMovement(code, apiAddress, localService);
+                if (orderCheck != null)
+                    orderChecks.Add(orderCheck);
+            }
+            return orderChecks;
+        }
+
         /// <summary>
         /// Opens a ticket. Only a NotFound ticket gets a new id, opening time and password; the
         /// point of sale is set on every call.

@@ -5,6 +5,7 @@ using Draberix.Solus.Pdv.Application.ViewModels.Models;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
+using PaymentResult = Draberix.Payment.Application.Models.PaymentResult;
 
 namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
 {

@@ -7,6 +7,7 @@ using Draberix.Solus.Pdv.Application.ViewModels.Models;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
+using FiscalResult = Draberix.Solus.Pdv.Application.ViewModels.Models.FiscalResult;
 
 namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
 {
@@ -103,13 +104,13 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
 
             return result;
         }
-        public async Task<FiscalResult> CancelSale(CompanyModel company, 
+        public async Task<Draberix.Fiscal.Application.Model.FiscalResult> CancelSale(CompanyModel company, 
             PosModel pos, 
             string accessKey,
             string clientCpfCnPj)
         {
             // Without an access key the fiscal flags are cleared, so the setup below gives
-            // FiscalType.FiscalNone.
+            // FiscalType.None.
             if (string.IsNullOrEmpty(accessKey) && (pos.IsSatDeviceInstalled == true || pos.IsDraberixServiceInstalled == true || pos.IsNfceInstalled == true))
             {
                 pos.IsSatDeviceInstalled = false;
@@ -122,7 +123,7 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
             if (!string.IsNullOrEmpty(accessKey) && pos.IsSatDeviceInstalled != true && pos.IsDraberixServiceInstalled != true &&
                 pos.IsNfceInstalled != true)
             {
-                return new FiscalResult
+                return new Draberix.Fiscal.Application.Model.FiscalResult
                 {
                     Completed = false,
                     Code = -1,
@@ -158,9 +159,9 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
             _fiscalConfiguration.CompanyId = company.Id.HasValue ? company.Id.GetValueOrDefault() : System.Guid.Empty;
             _fiscalConfiguration.CnpjSoftwareHouse = null;
             _fiscalConfiguration.FiscalType = pos.IsDraberixServiceInstalled.GetValueOrDefault() ?
-                FiscalType.FiscalDraberixService : pos.IsSatDeviceInstalled.GetValueOrDefault() ?
-                FiscalType.FiscalSatDevice : pos.IsNfceInstalled.GetValueOrDefault() ?
-                FiscalType.FiscalNfce : FiscalType.FiscalNone;
+                FiscalType.NetworkService : pos.IsSatDeviceInstalled.GetValueOrDefault() ?
+                FiscalType.Sat : pos.IsNfceInstalled.GetValueOrDefault() ?
+                FiscalType.Nfce : FiscalType.None;
             _fiscalConfiguration.PdvNumber = pos.Code;
             _fiscalConfiguration.SatSignatureAc = pos.SatDeviceSignAc;
             _fiscalConfiguration.SatActivationCode = pos.SatDeviceActivationCode;

@@ -156,12 +156,11 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
             var remotePrintingPackage = new Printer.Application.Models.RemotePrintingPackage
             {
                 Title = package.Title,
-                PackageType = package.PackageType,
+                PackageType = package.PackageType.ToString(),
                 CreatedBy = package.CreatedBy,
                 CreatedOn = package.CreatedOn,
                 MovementDate = package.MovementDate,
                 OperatorId = package.OperatorId,
-                OrderOriginId = package.OrderOriginId,
                 Origin = package.Origin,
                 PosCode = package.PosCode,
                 PosName = package.PosName,
@@ -338,7 +337,7 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
                 ProtocoloAut = sale.NfceReturn?.ProtocoloAut,
                 QrCode = sale.NfceReturn?.QrCode,
                 UrlConsultaNfce = sale.NfceReturn?.UrlConsultaNFCe,
-                VlrTotalTributos = sale.NfceReturn?.VlrTotalTributos ?? 0,
+                VlrTotalTributos = (double)(sale.NfceReturn?.VlrTotalTributos ?? 0),
                 IbptMessage = sale.IbptMessage,
                 PasswordOrder = sale.PasswordOrder,
                 OrderCheckCodes = sale.OrderCheckCodes,

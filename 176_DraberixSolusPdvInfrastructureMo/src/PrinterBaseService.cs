@@ -3,6 +3,7 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
     using Draberix.Printer.Application.Models;
     using Draberix.Printer.Application.Services;
     using Draberix.Solus.Pdv.Application.Services;
+    using IPrinterInjectionService = Draberix.Solus.Pdv.Application.Services.IPrinterInjectionService;
     using System.Collections.Generic;
     using System.Threading.Tasks;
 

@@ -13,6 +13,8 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
     using Draberix.Solus.Pdv.Application.Printer;
     using Draberix.Solus.Pdv.Application.Services;
     using Draberix.Solus.Pdv.Application.ViewModels.Models;
+    using IPrinterInjectionService = Draberix.Solus.Pdv.Application.Services.IPrinterInjectionService;
+    using PrinterModel = Draberix.Solus.Pdv.Application.ViewModels.Models.PrinterModel;
     using MvvmCross;
     using System;
 
@@ -56,7 +58,7 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
                 // EthernetWin builds its service straight from the configuration, without asking
                 // the chooser for a device.
                 case PrinterType.EthernetWin:
-                    return new PrinterService(printerConfiguration, new LogService());
+                    return new PrinterService(printerConfiguration, new Draberix.Printer.EthernetWin.Infrastructure.Services.LogService());
 
                 case PrinterType.None:
                     return new NonePrinterService(printerConfiguration);

@@ -114,7 +114,7 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
             // Publishes an Error loading message even after a successful fetch.
             _messenger.Publish(new LoadingMessage(this)
             {
-                Entity = Entity.Printers,
+                Entity = Entity.Printer,
                 MessageType = MessageType.Error
             });
 

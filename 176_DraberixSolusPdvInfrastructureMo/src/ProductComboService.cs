@@ -120,7 +120,7 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
             });
 
             // Published only after a successful server fetch.
-            _messenger.Publish(new LoadingMessage(this) { Entity = Entity.ProductsCombo, MessageType = MessageType.Loaded });
+            _messenger.Publish(new LoadingMessage(this) { Entity = Entity.Combo, MessageType = MessageType.Loaded });
 
             return model;
         }

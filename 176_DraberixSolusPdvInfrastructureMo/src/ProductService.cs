@@ -168,7 +168,7 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
             // Finish is published whether the data came from the server, the cache or neither.
             _messenger.Publish(new LoadingMessage(this)
             {
-                Entity = Entity.MARKETINGCLASSIFICATION,
+                Entity = Entity.MarketingClassification,
                 MessageType = Application.Messages.MessageType.Finish
             });
 
@@ -316,7 +316,7 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
             // Finish is published whether the data came from the server, the cache or neither.
             _messenger.Publish(new LoadingMessage(this)
             {
-                Entity = Entity.PRODUCT,
+                Entity = Entity.Product,
                 MessageType = Application.Messages.MessageType.Finish,
             });
 

@@ -295,7 +295,7 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
                 // indicator always closes; the offline return above publishes nothing.
                 _messenger.Publish(new LoadingMessage(this)
                 {
-                    Entity = Entity.Promotion,
+                    Entity = Entity.Promotions,
                     MessageType = MessageType.Closing
                 });
 
@@ -305,7 +305,7 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
             {
                 _messenger.Publish(new LoadingMessage(this)
                 {
-                    Entity = Entity.Promotion,
+                    Entity = Entity.Promotions,
                     MessageType = MessageType.Closing
                 });
                 // On any error an empty list is returned, which the cache will store in place of

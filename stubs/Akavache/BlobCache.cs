@@ -122,7 +122,7 @@ namespace Akavache
     }
 
     /// <summary>Typed objects over IBlobCache, stored as JSON; GetAllObjects finds them by the type they were inserted with.</summary>
-    public static class JsonSerializationMixin
+    public static partial class JsonSerializationMixin
     {
         public static IObservable<Unit> InsertObject<T>(this IBlobCache blobCache, string key, T value, DateTimeOffset? absoluteExpiration = null)
         {

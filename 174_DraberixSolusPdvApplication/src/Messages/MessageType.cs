@@ -6,6 +6,15 @@ namespace Draberix.Solus.Pdv.Application.Messages
     public enum MessageType
     {
         Start,
-        Finish
+        Finish,
+        Initial,
+        Final,
+        Loaded,
+        Saving,
+        StartLoading,
+        StopLoading,
+        Success,
+        Error,
+        Closing
     }
 }

@@ -23,6 +23,8 @@ namespace Draberix.Solus.Pdv.Application.ViewModels.Enums
         CanReleaseDiscountItem,
         CanPosWaiter,
         CanTransferTable,
-        CanRegisterComands
+        CanRegisterComands,
+        REGISTER_WITHDRAWAL_LIQUIDITY,
+        CANCEL_ITEM_SUBSCRIPTION
     }
 }

@@ -6,6 +6,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels.Models
     public enum KitchenOrderStatus
     {
         Open,
-        Released
+        Released,
+        WaitingPrint
     }
 }

@@ -8,6 +8,8 @@ namespace Draberix.Solus.Pdv.Application.ViewModels.Models
         Coupon,
         Table,
         OrderCheck,
-        PosOrder
+        PosOrder,
+        IfoodOrder,
+        TEF
     }
 }

@@ -10,6 +10,8 @@ namespace Draberix.Solus.Pdv.Application.ViewModels.Models
         Goomer,
         Menu,
         OrderCheck,
-        Pos
+        Pos,
+        Kitchen,
+        PlatformOrder
     }
 }

@@ -6,6 +6,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels.Models.OrderCheckModels
     public enum KichenStatus
     {
         Preparing,
-        Ready
+        Ready,
+        NotSent
     }
 }

@@ -15,6 +15,8 @@ namespace Draberix.Solus.Pdv.Application.ViewModels.Models.OrderCheckModels
         New,
         Open,
         InputPos,
-        Blocked
+        Blocked,
+        NotClosed,
+        NotFound
     }
 }
