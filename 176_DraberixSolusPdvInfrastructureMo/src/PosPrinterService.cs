@@ -337,7 +337,7 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
                 ProtocoloAut = sale.NfceReturn?.ProtocoloAut,
                 QrCode = sale.NfceReturn?.QrCode,
                 UrlConsultaNfce = sale.NfceReturn?.UrlConsultaNFCe,
-                VlrTotalTributos = (double)(sale.NfceReturn?.VlrTotalTributos ?? 0),
+                VlrTotalTributos = sale.NfceReturn?.VlrTotalTributos ?? 0,
                 IbptMessage = sale.IbptMessage,
                 PasswordOrder = sale.PasswordOrder,
                 OrderCheckCodes = sale.OrderCheckCodes,
