@@ -13,6 +13,7 @@ namespace MvvmCross.IoC
         void RegisterSingleton<TInterface>(TInterface theObject) where TInterface : class;
         void RegisterSingleton<TInterface>(Func<TInterface> theConstructor) where TInterface : class;
         void RegisterType<TFrom, TTo>() where TFrom : class where TTo : class, TFrom;
+        void RegisterType(Type tFrom, Type tTo);
         void LazyConstructAndRegisterSingleton<TFrom, TTo>() where TFrom : class where TTo : class, TFrom;
         T IoCConstruct<T>() where T : class;
         object IoCConstruct(Type type);
@@ -38,6 +39,13 @@ namespace MvvmCross.IoC
                 _resolvers.TryGetValue(type, out resolver);
             if (resolver != null)
                 return resolver();
+            if (type.IsGenericType)
+            {
+                lock (_resolvers)
+                    _resolvers.TryGetValue(type.GetGenericTypeDefinition(), out resolver);
+                if (resolver != null)
+                    return IoCConstruct(((Type)resolver()).MakeGenericType(type.GetGenericArguments()));
+            }
             if (!type.IsInterface && !type.IsAbstract)
                 return IoCConstruct(type);
             throw new InvalidOperationException("No IoC registration for " + type.FullName);
@@ -66,6 +74,13 @@ namespace MvvmCross.IoC
         {
             lock (_resolvers)
                 _resolvers[typeof(TFrom)] = () => IoCConstruct(typeof(TTo));
+        }
+
+        /// <summary>Registers a type, or an open generic type whose closed forms are built on demand.</summary>
+        public void RegisterType(Type tFrom, Type tTo)
+        {
+            lock (_resolvers)
+                _resolvers[tFrom] = tFrom.IsGenericTypeDefinition ? (Func<object>)(() => tTo) : () => IoCConstruct(tTo);
         }
 
         public void LazyConstructAndRegisterSingleton<TFrom, TTo>() where TFrom : class where TTo : class, TFrom
