@@ -32,7 +32,7 @@ namespace Enterprise.Tests.Mobile
             var company = new CompanyModel
             {
                 Id = CompanyId, SimplifiedId = 7, Name = "Loja Centro", TradingName = "Loja Centro", DocumentNumber = "11222333000181",
-                TaxRegimeName = "SIMPLES NACIONAL", IsActive = true, Parameterization = new ParameterizationModel(),
+                TaxRegimeName = "SIMPLES NACIONAL", IsActive = true, Parameterization = new ParameterizationModel { IsOrderCheckEnabled = false },
                 MainAddress = new Draberix.OrderCheck.Application.Model.CompanyAddressesModel { AddressLine1 = "Rua A", AddressNumber = "10", CityName = "Cidade", StateAcronym = "SP", ZipCode = "01000-000" },
                 OrderCenterConfig = new PosCompanyOrderCenterConfig()
             };
@@ -43,7 +43,45 @@ namespace Enterprise.Tests.Mobile
             });
             host.Server.Set("PosService/Company/" + CompanyId, company);
             host.Server.Set("PosService/PointOfSale/7/Available", new[] { new PosModel { Id = PosId, Code = "3", Name = "Caixa 3" } });
+
+            var encryption = new Draberix.Solus.Pdv.Core.Validators.EncryptionValidator();
+            host.Server.Set("PosService/Collaborator/7", new[]
+            {
+                new CollaboratorModel { Id = Guid.NewGuid(), Name = "Maria", OperatorLogin = "maria", CanSell = true, CanOpenCash = true, CanCloseCash = true, CanSupply = true, CanWithdraw = true, CanCancelCoupon = true,
+                    OperatorPassword = Convert.ToBase64String(encryption.Compress(encryption.GenerateHash("4321"))) }
+            });
+            var cashGroup = Guid.NewGuid();
+            host.Server.Set("PosService/PaymentFormGroup/7", new[] { new PaymentFormGroupModel { Id = cashGroup, Name = "Dinheiro" } });
+            host.Server.Set("PosService/paymentForm/7", new[]
+            {
+                new PaymentFormModel { Id = Guid.NewGuid(), Name = "Dinheiro", PaymentTypeName = "Dinheiro", Groups = new[] { new PaymentFormGroupItem { Id = Guid.NewGuid(), PaymentFormGroupId = cashGroup, PaymentFormGroupName = "Dinheiro" } } }
+            });
+            host.Server.Set("PosService/MovementType/7", new[] { new MovementTypeModel { Id = Guid.NewGuid(), Code = "1", Name = "Venda" } });
             return host;
+        }
+
+        /// <summary>Administrator login, company choice and POS binding: the operator login screen opens.</summary>
+        private static async Task<OperatorLoginViewModel> BindPos(NanoHost host)
+        {
+            await host.Start();
+            var login = host.WaitFor<AdministratorLoginViewModel>();
+            login.Email = "admin@loja.example";
+            login.Password = "Senha123";
+            await login.DoLoginCommand.ExecuteAsync();
+            var choose = host.WaitFor<ChooseCompanyViewModel>();
+            await choose.ConfirmCompanyCommand.ExecuteAsync(choose.Companies.First(n => n.SimplifiedId == 7));
+            return host.WaitFor<OperatorLoginViewModel>();
+        }
+
+        /// <summary>Operator login with the operator's password; the warning of a POS without SAT/NFC-e is confirmed.</summary>
+        private static async Task<CartViewModel> OperatorLogin(NanoHost host, OperatorLoginViewModel operatorLogin)
+        {
+            operatorLogin.Username = "maria";
+            operatorLogin.Password = "4321";
+            await operatorLogin.DoLoginCommand.ExecuteAsync();
+            if (operatorLogin.WarningAlert)
+                await operatorLogin.ConfirmWarningCommand.ExecuteAsync();
+            return host.WaitFor<CartViewModel>();
         }
 
         [Fact]
@@ -66,6 +104,30 @@ namespace Enterprise.Tests.Mobile
                 var bind = JObject.Parse(host.Server.Posted("PosService/PointOfSale/Bind").Single().Body);
                 Assert.Equal(PosId, (Guid)bind["PointOfSaleId"]);
                 Assert.False(string.IsNullOrEmpty((string)bind["BindedPosId"]));
+            }
+        }
+
+        [Fact]
+        public async Task OperatorLogsInWithPassword_AndTheCartOpens()
+        {
+            using (var host = Store())
+            {
+                var cart = await OperatorLogin(host, await BindPos(host));
+                Assert.Equal("maria", cart.OperationState.CurrentCollaborator.OperatorLogin);
+            }
+        }
+
+        [Fact]
+        public async Task WrongOperatorPassword_IsRefused()
+        {
+            using (var host = Store())
+            {
+                var operatorLogin = await BindPos(host);
+                operatorLogin.Username = "maria";
+                operatorLogin.Password = "9999";
+                await operatorLogin.DoLoginCommand.ExecuteAsync();
+                Assert.True(operatorLogin.HasInvalidLogin);
+                Assert.IsType<OperatorLoginViewModel>(host.Navigation.CurrentViewModel);
             }
         }
     }

@@ -7,6 +7,7 @@ using System.Reflection;
 using System.Threading;
 using System.Threading.Tasks;
 using Akavache;
+using Autofac;
 using Draberix.Balance.Application.Enums;
 using Draberix.Balance.Application.Models;
 using Draberix.Balance.Application.Services;
@@ -43,6 +44,22 @@ namespace Enterprise.Tests.Mobile
             MobileSetup.RegisterServices(Mvx.IoCProvider, Server.Address + "/api");
             Mvx.IoCProvider.RegisterSingleton<IPrinterChooser>(Printer);
             Mvx.IoCProvider.RegisterSingleton<IBalanceChooser>(new HostScale());
+
+            // The in-app order-check menu service runs on the OrderCheck service's libraries (117/118),
+            // registered as their modules do (classes under the interfaces they implement).
+            var orderCheckLibraries = new Lazy<IContainer>(() =>
+            {
+                var orderCheck = new ContainerBuilder();
+                orderCheck.RegisterAssemblyTypes(typeof(Draberix.OrderCheck.Application.ApplicationModule).Assembly, typeof(Draberix.OrderCheck.Infrastructure.InfrastructureModule).Assembly,
+                        typeof(Draberix.Solus.Pdv.Core.Validators.EncryptionValidator).Assembly)
+                    .Where(n => n.IsClass && !n.IsAbstract && !n.IsGenericTypeDefinition && !typeof(Autofac.Module).IsAssignableFrom(n))
+                    .AsImplementedInterfaces();
+                orderCheck.RegisterGeneric(typeof(Draberix.OrderCheck.Infrastructure.Services.QueryRepositoryService<>)).As(typeof(Draberix.OrderCheck.Core.Infrastructure.IQueryRepository<>));
+                orderCheck.RegisterGeneric(typeof(Draberix.OrderCheck.Infrastructure.Services.DataRepositoryService<>)).As(typeof(Draberix.OrderCheck.Core.Infrastructure.IPersistRepository<>));
+                return orderCheck.Build();
+            });
+            Mvx.IoCProvider.RegisterSingleton(() => orderCheckLibraries.Value.Resolve<Draberix.OrderCheck.Application.Services.IMenuService>());
+            Mvx.IoCProvider.RegisterSingleton(() => orderCheckLibraries.Value.Resolve<Draberix.OrderCheck.Application.Contracts.IOrderCheckServiceApplication>());
 
             App = new PdvApp();
             App.Initialize();
