@@ -371,6 +371,19 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
             MenuToOrderCheckMapIsEnable = (OperationState.Company.Parameterization?.IsOrderCheckEnabled ?? false) && !OrderCheckMapIsVisible;
         }
         
+        public override async Task Initialize()
+        {
+            IsLoading = true;
+
+            await Task.Delay(5);
+
+            await base.Initialize();
+
+            PrepareViewModelInitialize();
+
+            Task.Run(() => InitializeCartViewModel().ConfigureAwait(false)).ConfigureAwait(false);
+        }
+        
         /// <summary>
         /// MvvmCross calls Prepare before Initialize, so OperationState must be assigned here for
         /// PrepareViewModelInitialize to use.

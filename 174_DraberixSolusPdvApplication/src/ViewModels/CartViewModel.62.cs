@@ -28,7 +28,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
        INotificationScreen<string>
     {
 
-        public override async Task Initialize()
+        private async Task InitializeCartViewModel()
         {
             // The busy flag stays up through start-up and is cleared on both the success and error
             // paths.

@@ -39,7 +39,7 @@ namespace Enterprise.Tests.Mobile
             host.Server.Set("PosService/Company", new[]
             {
                 new CompanyModelView { Id = CompanyId, SimplifiedId = 7, Name = "Loja Centro", TradingName = "Loja Centro", IsActive = true },
-                new CompanyModelView { Id = Guid.NewGuid(), SimplifiedId = 8, Name = "Loja Norte", TradingName = "Loja Norte", IsActive = true }
+                new CompanyModelView { Id = Guid.NewGuid(), SimplifiedId = 8, Name = "Loja Norte", TradingName = "Loja Norte" }
             });
             host.Server.Set("PosService/Company/" + CompanyId, company);
             host.Server.Set("PosService/PointOfSale/7/Available", new[] { new PosModel { Id = PosId, Code = "3", Name = "Caixa 3" } });
@@ -56,7 +56,12 @@ namespace Enterprise.Tests.Mobile
             {
                 new PaymentFormModel { Id = Guid.NewGuid(), Name = "Dinheiro", PaymentTypeName = "Dinheiro", Groups = new[] { new PaymentFormGroupItem { Id = Guid.NewGuid(), PaymentFormGroupId = cashGroup, PaymentFormGroupName = "Dinheiro" } } }
             });
-            host.Server.Set("PosService/MovementType/7", new[] { new MovementTypeModel { Id = Guid.NewGuid(), Code = "1", Name = "Venda" } });
+            host.Server.Set("PosService/Products/7", new[]
+            {
+                new ProductModel { Id = Guid.NewGuid(), Name = "Cafe", ShortName = "Cafe", ProductTypeName = "Produto", MainBarcode = "7891000100103", MainPrice = new ProductPriceModel { Sell = 4.5 }, MainFiscalRule = new ProductFiscalRuleModel() }
+            });
+            host.Server.Set("PosService/MovementType/7", new[] { "100", "101", "102", "103", "104", "200", "204", "211" }
+                .Select(code => new MovementTypeModel { Id = Guid.NewGuid(), Code = code, Name = "Movimento " + code }).ToArray());
             return host;
         }
 
@@ -114,6 +119,26 @@ namespace Enterprise.Tests.Mobile
             {
                 var cart = await OperatorLogin(host, await BindPos(host));
                 Assert.Equal("maria", cart.OperationState.CurrentCollaborator.OperatorLogin);
+            }
+        }
+
+        [Fact]
+        public async Task OperatorOpensTheCashier_AndTheOpeningIsPosted()
+        {
+            using (var host = Store())
+            {
+                var cart = await OperatorLogin(host, await BindPos(host));
+                await cart.InitializeTask.TaskCompleted;
+                if (!cart.CashierOpeningIsVisible)
+                    await cart.GoToCashierOpenOrCloseCommand.ExecuteAsync();
+                Assert.True(cart.CashierOpeningIsVisible);
+                cart.TypedValue = "100";
+                await cart.ConfirmOperationCommand.ExecuteAsync();
+
+                Assert.Equal(CashierOpeningModel.CashierStatus.Open, cart.OperationState.CurrentCashierOpening.Status);
+                NanoHost.Until(() => host.Server.Posted("PosService/Sale").Any());
+                var opening = JObject.Parse(host.Server.Posted("PosService/Sale").First().Body);
+                Assert.Equal(100, (double)opening["TotalValue"]);
             }
         }
 
