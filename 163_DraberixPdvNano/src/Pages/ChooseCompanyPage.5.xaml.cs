@@ -6,7 +6,6 @@ using Xamarin.Forms.Xaml;
 
 namespace Draberix.Pdv.Nano.Pages
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     [MvxContentPagePresentation(WrapInNavigationPage = false)]
     public partial class ChooseCompanyPage : MvxContentPage<ChooseCompanyViewModel>
     {

@@ -26,7 +26,7 @@ namespace Draberix.Pdv.Nano.Pages
             const string lightIconFont = "Font Awesome 6 Pro-Light-300.otf#Font Awesome 6 Pro Light";
             object Resource(string key) => Application.Current.Resources[key];
 
-            Resources.Add("IndexToColorConverterGrid", new AlternationColorConverter { EvenColor = (Color)Resource("Gray2"), OddColor = Color.White });
+            Resources.Add("IndexToColorConverterGrid", new IndexToColorConverter { EvenColor = (Color)Resource("Gray2"), OddColor = Color.White });
 
             var rootGrid = new Grid();
 

@@ -8,7 +8,6 @@ using Xamarin.Forms.Xaml;
 namespace Draberix.Pdv.Nano.Pages
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
-    [XamlFilePath("Pages\\LoadCachePage.xaml")]
     [MvxContentPagePresentation(WrapInNavigationPage = false)]
     public partial class LoadCachePage : MvxContentPage<LoadCacheViewModel>
     {

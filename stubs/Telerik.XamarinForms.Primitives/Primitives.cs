@@ -1,0 +1,20 @@
+// Stands in for Telerik.XamarinForms.Primitives: RadPopup shows its content while IsOpen.
+using Xamarin.Forms;
+
+namespace Telerik.XamarinForms.Primitives
+{
+    public class RadPopup : ContentView
+    {
+        public static readonly BindableProperty IsOpenProperty = BindableProperty.Create(nameof(IsOpen), typeof(bool), typeof(RadPopup), false,
+            propertyChanged: (b, o, n) => ((RadPopup)b).IsVisible = (bool)n);
+        public static readonly BindableProperty IsModalProperty = BindableProperty.Create(nameof(IsModal), typeof(bool), typeof(RadPopup), false);
+
+        public RadPopup()
+        {
+            IsVisible = false;
+        }
+
+        public bool IsOpen { get => (bool)GetValue(IsOpenProperty); set => SetValue(IsOpenProperty, value); }
+        public bool IsModal { get => (bool)GetValue(IsModalProperty); set => SetValue(IsModalProperty, value); }
+    }
+}
