@@ -4,7 +4,6 @@ namespace Draberix.Pdv.Nano.Android
 {
 	// Aapt generates this file!
 	/// <summary>Aapt generated resources</summary>
-	[global::System.CodeDom.Compiler.GeneratedCodeAttribute("Xamarin.Android.Build.Tasks", "13.2.2.120")]
 	public partial class Resource
 	{
 		static Resource()
