@@ -42,7 +42,7 @@ namespace Enterprise.Tests.Mobile
                 new CompanyModelView { Id = Guid.NewGuid(), SimplifiedId = 8, Name = "Loja Norte", TradingName = "Loja Norte" }
             });
             host.Server.Set("PosService/Company/" + CompanyId, company);
-            host.Server.Set("PosService/PointOfSale/7/Available", new[] { new PosModel { Id = PosId, Code = "3", Name = "Caixa 3" } });
+            host.Server.Set("PosService/PointOfSale/7/Available", new[] { new PosModel { Id = PosId, Code = "3", Name = "Caixa 3", IsPaymentModeConfigured = false } });
 
             var encryption = new Draberix.Solus.Pdv.Core.Validators.EncryptionValidator();
             host.Server.Set("PosService/Collaborator/7", new[]
@@ -129,6 +129,7 @@ namespace Enterprise.Tests.Mobile
             {
                 var cart = await OperatorLogin(host, await BindPos(host));
                 await cart.InitializeTask.TaskCompleted;
+                if (cart.InitializeTask.InnerException != null) throw new Exception("INIT", cart.InitializeTask.InnerException);
                 if (!cart.CashierOpeningIsVisible)
                     await cart.GoToCashierOpenOrCloseCommand.ExecuteAsync();
                 Assert.True(cart.CashierOpeningIsVisible);
