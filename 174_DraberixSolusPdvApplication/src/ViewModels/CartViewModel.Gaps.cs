@@ -58,6 +58,9 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
                 return;
 
             CartItems ??= new CustomObservableCollection<CartModel>();
+            // Without a seller asked for by PIN the operator sells, as on the order-check path.
+            if (OperationState.Pos.AskSeller != true)
+                OperationState.CurrentSeller ??= OperationState.CurrentCollaborator;
             AddToCart(product);
             ProductSelected = null;
             await RefreshValues();
@@ -232,9 +235,16 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
                 OperationState.Pos.Code, OperationState.Pos.PosVersion, OperationState.CurrentCollaborator.OperatorLogin, OperationState.CurrentSale.Items);
 
         /// <summary>
-        /// After the sale is posted, the cart starts over for the next sale.
+        /// The completed sale is stored and, while the connection limit allows, sent to the API at once
+        /// (as the order-center sale does); the finished screen then shows.
         /// </summary>
-        private Task OnCompleteSale() => ResetOperationState();
+        private async Task OnCompleteSale()
+        {
+            await _saleService.SaveSale(OperationState.CurrentSale);
+            if (await CheckConnectionLimit() && !OperationState.ReprocessingSales)
+                await _syncManagerService.RunSyncManager(OperationState.Company.Id ?? Guid.Empty, OperationState.Company.SimplifiedId.GetValueOrDefault(), false, true,
+                    OperationState.Pos.IsNfceInstalled.GetValueOrDefault(), OperationState.Pos.IntCode.GetValueOrDefault());
+        }
 
         /// <summary>
         /// Checks the CPF/CNPJ of the customer read from the card before the customer is used.

@@ -51,7 +51,7 @@ namespace Enterprise.Tests.Mobile
                     OperatorPassword = Convert.ToBase64String(encryption.Compress(encryption.GenerateHash("4321"))) }
             });
             var cashGroup = Guid.NewGuid();
-            host.Server.Set("PosService/PaymentFormGroup/7", new[] { new PaymentFormGroupModel { Id = cashGroup, Name = "Dinheiro" } });
+            host.Server.Set("PosService/PaymentFormGroup/7", new[] { new PaymentFormGroupModel { Id = cashGroup, Name = "Dinheiro", AllowTef = false } });
             host.Server.Set("PosService/paymentForm/7", new[]
             {
                 new PaymentFormModel { Id = Guid.NewGuid(), Name = "Dinheiro", PaymentTypeName = "Dinheiro", Groups = new[] { new PaymentFormGroupItem { Id = Guid.NewGuid(), PaymentFormGroupId = cashGroup, PaymentFormGroupName = "Dinheiro" } } }
@@ -137,9 +137,38 @@ namespace Enterprise.Tests.Mobile
                 await cart.ConfirmOperationCommand.ExecuteAsync();
 
                 Assert.Equal(CashierOpeningModel.CashierStatus.Open, cart.OperationState.CurrentCashierOpening.Status);
-                NanoHost.Until(() => host.Server.Posted("PosService/Sale").Any());
+                host.Until(() => host.Server.Posted("PosService/Sale").Any(), "cashier opening posted");
                 var opening = JObject.Parse(host.Server.Posted("PosService/Sale").First().Body);
                 Assert.Equal(100, (double)opening["TotalValue"]);
+            }
+        }
+
+        [Fact]
+        public async Task SaleByBarcode_PaidInCash_IsPosted()
+        {
+            using (var host = Store())
+            {
+                var cart = await OperatorLogin(host, await BindPos(host));
+                await cart.InitializeTask.TaskCompleted;
+                await cart.GoToCashierOpenOrCloseCommand.ExecuteAsync();
+                cart.TypedValue = "100";
+                await cart.ConfirmOperationCommand.ExecuteAsync();
+
+                cart.BarcodeFilterProduct = "7891000100103";
+                host.Until(() => cart.CurrentItems?.Count == 1, "product found by barcode");
+                await cart.SelectItemCommand.ExecuteAsync(cart.CurrentItems.Single());
+                host.Until(() => cart.CartItems?.Count == 1, "product in the cart");
+                Assert.Equal(4.5, cart.TotalCartValue);
+
+                await cart.GoToPaymentCommand.ExecuteAsync();
+                await cart.AddPaymentCommand.ExecuteAsync(cart.PaymentGroups.First());
+                cart.PaymentTypedValue = "4.5";
+                cart.TypedValue = "4.5";
+                await cart.ConfirmOperationCommand.ExecuteAsync();
+
+                host.Until(() => host.Server.Posted("PosService/Sale").Count() == 2, "sale posted");
+                var sale = JObject.Parse(host.Server.Posted("PosService/Sale").Last().Body);
+                Assert.Equal(4.5, (double)sale["TotalValue"]);
             }
         }
 

@@ -89,13 +89,14 @@ namespace Enterprise.Tests.Mobile
                 + "; requests: " + string.Join(", ", Server.Received.Select(n => n.Method + " " + n.Path)));
         }
 
-        public static void Until(Func<bool> condition, int seconds = 20)
+        public void Until(Func<bool> condition, string what, int seconds = 20)
         {
             var until = DateTime.Now.AddSeconds(seconds);
             while (!condition())
             {
                 if (DateTime.Now > until)
-                    throw new TimeoutException("condition not met");
+                    throw new TimeoutException(what + " not reached; last error: " + Mvx.IoCProvider.Resolve<Draberix.Solus.Pdv.Application.Services.ILogService>().SendMessageError
+                        + "; requests: " + string.Join(", ", Server.Received.Select(n => n.Method + " " + n.Path)));
                 Thread.Sleep(50);
             }
         }
