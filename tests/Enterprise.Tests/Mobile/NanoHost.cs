@@ -38,7 +38,7 @@ namespace Enterprise.Tests.Mobile
         public NanoHost()
         {
             Server = new PosServiceServer();
-            Device.PlatformServices = new HostPlatformServices();
+            Device.PlatformServices = Platform;
             MvxIoCProvider.ClearAllSingletons();
             LoginService.AuthAddress = Server.Address;
             MobileSetup.RegisterServices(Mvx.IoCProvider, Server.Address + "/api");
@@ -68,6 +68,7 @@ namespace Enterprise.Tests.Mobile
         }
 
         public PosServiceServer Server { get; }
+        public HostPlatformServices Platform { get; } = new HostPlatformServices();
         public PdvApp App { get; }
         public IMvxNavigationService Navigation { get; }
         public HostPrinterChooser Printer { get; } = new HostPrinterChooser();
@@ -101,7 +102,14 @@ namespace Enterprise.Tests.Mobile
             }
         }
 
-        public void Dispose() => Server.Dispose();
+        /// <summary>Stops the API and lets the app's background work end before the store is emptied for the next run.</summary>
+        public void Dispose()
+        {
+            Platform.StopTimers();
+            Server.Dispose();
+            Thread.Sleep(2000);
+            BlobCache.UserAccount.InvalidateAll().Wait();
+        }
     }
 
     /// <summary>The head's printer choice: every printer type prints on the Bluetooth inner printer, recorded here.</summary>
@@ -160,10 +168,23 @@ namespace Enterprise.Tests.Mobile
         public void OpenUriAction(Uri uri) { }
         public void QuitApplication() { }
 
+        private readonly List<Timer> _timers = new List<Timer>();
+        private bool _stopped;
+
         public void StartTimer(TimeSpan interval, Func<bool> callback)
         {
             Timer timer = null;
-            timer = new Timer(_ => { if (!callback()) timer.Dispose(); }, null, interval, interval);
+            timer = new Timer(_ => { if (_stopped || !callback()) timer.Dispose(); }, null, interval, interval);
+            lock (_timers)
+                _timers.Add(timer);
+        }
+
+        /// <summary>The head is closing: the app's timers stop.</summary>
+        public void StopTimers()
+        {
+            _stopped = true;
+            lock (_timers)
+                _timers.ForEach(n => n.Dispose());
         }
     }
 }
