@@ -53,6 +53,9 @@ namespace PosService
 
         public void AddUser(string email, string password) => _users[email] = password;
 
+        /// <summary>While down, every API route answers 503 (the API cannot be reached).</summary>
+        public bool Down { get; set; }
+
         /// <summary>Takes the device binding back: the device's next call is refused.</summary>
         public void Unbind(string device) => _devices.TryRemove(device, out _);
 
@@ -116,6 +119,9 @@ namespace PosService
             }
             if (request.Path.Equals("dbconnections/change_password", StringComparison.OrdinalIgnoreCase))
                 return (200, "\"sent\"");
+
+            if (Down)
+                return (503, string.Empty);
 
             // The API answers a bound device (Device header) or a signed-in user (Bearer token).
             var authorized = request.Device != null

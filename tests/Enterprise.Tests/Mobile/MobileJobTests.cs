@@ -173,6 +173,42 @@ namespace Enterprise.Tests.Mobile
         }
 
         [Fact]
+        public async Task PosWhoseBindingWasTakenBack_IsSentToTheAdministratorLogin()
+        {
+            using (var host = Store())
+            {
+                await BindPos(host);
+                var device = host.Server.Posted("PosService/PointOfSale/Bind").Select(n => (string)JObject.Parse(n.Body)["BindedPosId"]).Single();
+                host.Server.Unbind(device);
+
+                await host.Navigation.Navigate<MainViewModel>();
+                var main = (MainViewModel)host.Navigation.CurrentViewModel;
+                host.WaitFor<AdministratorLoginViewModel>();
+                Assert.Equal("POS Desvinculado.Redirecionando...", main.MsgErrorPos);
+            }
+        }
+
+        [Fact]
+        public async Task PosOfflineForMoreThanEightDays_IsBlocked()
+        {
+            using (var host = Store())
+            {
+                await BindPos(host);
+                var states = MvvmCross.Mvx.IoCProvider.Resolve<Draberix.Solus.Pdv.Application.Services.IOperationStateService>();
+                var state = await states.LoadOperationState();
+                state.LastConnectionDateTime = DateTime.Now.AddDays(-9);
+                await states.SaveOperationState(state);
+                host.Server.Down = true;
+
+                await host.Navigation.Navigate<MainViewModel>();
+                var main = (MainViewModel)host.Navigation.CurrentViewModel;
+                host.Until(() => main.WarningAlert, "offline warning");
+                Assert.StartsWith("Tempo Limite de 8 dias", main.WarningMessage);
+                Assert.IsType<MainViewModel>(host.Navigation.CurrentViewModel);
+            }
+        }
+
+        [Fact]
         public async Task WrongOperatorPassword_IsRefused()
         {
             using (var host = Store())
