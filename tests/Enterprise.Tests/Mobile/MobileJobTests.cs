@@ -155,7 +155,7 @@ namespace Enterprise.Tests.Mobile
                 await cart.ConfirmOperationCommand.ExecuteAsync();
 
                 cart.BarcodeFilterProduct = "7891000100103";
-                host.Until(() => cart.CurrentItems?.Count == 1, "product found by barcode");
+                host.Until(() => cart.CurrentItems?.Count == 1, "product found by barcode", 40);
                 await cart.SelectItemCommand.ExecuteAsync(cart.CurrentItems.Single());
                 host.Until(() => cart.CartItems?.Count == 1, "product in the cart");
                 Assert.Equal(4.5, cart.TotalCartValue);

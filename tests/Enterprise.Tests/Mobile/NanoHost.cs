@@ -107,7 +107,7 @@ namespace Enterprise.Tests.Mobile
         {
             Platform.StopTimers();
             Server.Dispose();
-            Thread.Sleep(2000);
+            Thread.Sleep(4000);
             BlobCache.UserAccount.InvalidateAll().Wait();
         }
     }
