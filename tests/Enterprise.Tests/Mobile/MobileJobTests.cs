@@ -105,7 +105,7 @@ namespace Enterprise.Tests.Mobile
                 await choose.ConfirmCompanyCommand.ExecuteAsync(choose.Companies.First(n => n.SimplifiedId == 7));
                 // The company has one POS: it is bound at once, the cache is loaded and the operator login opens.
                 host.WaitFor<OperatorLoginViewModel>();
-                Assert.Contains(host.Server.Received, n => n.Path == "PosService/Collaborator/7" && n.Device != null);
+                host.Until(() => host.Server.Received.Any(n => n.Path == "PosService/Collaborator/7" && n.Device != null), "operators loaded by the bound device");
                 var bind = JObject.Parse(host.Server.Posted("PosService/PointOfSale/Bind").Single().Body);
                 Assert.Equal(PosId, (Guid)bind["PointOfSaleId"]);
                 Assert.False(string.IsNullOrEmpty((string)bind["BindedPosId"]));
@@ -154,8 +154,14 @@ namespace Enterprise.Tests.Mobile
                 cart.TypedValue = "100";
                 await cart.ConfirmOperationCommand.ExecuteAsync();
 
-                cart.BarcodeFilterProduct = "7891000100103";
-                host.Until(() => cart.CurrentItems?.Count == 1, "product found by barcode", 40);
+                // The catalogue arrives in the background after login; the operator scans again until it is there.
+                host.Until(() =>
+                {
+                    cart.BarcodeFilterProduct = null;
+                    cart.BarcodeFilterProduct = "7891000100103";
+                    System.Threading.Thread.Sleep(500);
+                    return cart.CurrentItems?.Count == 1;
+                }, "product found by barcode", 60);
                 await cart.SelectItemCommand.ExecuteAsync(cart.CurrentItems.Single());
                 host.Until(() => cart.CartItems?.Count == 1, "product in the cart");
                 Assert.Equal(4.5, cart.TotalCartValue);

@@ -73,7 +73,11 @@ namespace Enterprise.Tests.Mobile
         public IMvxNavigationService Navigation { get; }
         public HostPrinterChooser Printer { get; } = new HostPrinterChooser();
 
-        public Task Start() => ((MvxNavigationService)Navigation).Navigate(App.StartViewModelType);
+        public Task Start()
+        {
+            BlobCache.UserAccount.InvalidateAll().Wait();
+            return ((MvxNavigationService)Navigation).Navigate(App.StartViewModelType);
+        }
 
         /// <summary>Waits until the shown view model is of the given type.</summary>
         public T WaitFor<T>(int seconds = 20) where T : class, IMvxViewModel
