@@ -5,7 +5,6 @@ using System.Reactive.Linq;
 using System.Threading.Tasks;
 using Akavache;
 using Fusillade;
-using Draberix.Solus.Pdv.Application.Extensions;
 using Draberix.Solus.Pdv.Application.Messages;
 using Draberix.Solus.Pdv.Application.Services;
 using Draberix.Solus.Pdv.Application.ViewModels.Models;
@@ -121,7 +120,7 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
             });
 
             // Published only after a successful server fetch.
-            _messenger.Publish(new LoadingMessage(this) { Entity = Entity.ProductsCombo, MessageType = MessageType.Loaded });
+            _messenger.Publish(new LoadingMessage(this) { Entity = Entity.Combo, MessageType = MessageType.Loaded });
 
             return model;
         }

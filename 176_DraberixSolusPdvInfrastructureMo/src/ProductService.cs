@@ -1,8 +1,6 @@
 using Fusillade;
 using Draberix.Solus.Pdv.Application.Messages;
-using Draberix.Solus.Pdv.Application.Resources;
 using Draberix.Solus.Pdv.Application.Services;
-using Draberix.Solus.Pdv.Application.Validators;
 using Draberix.Solus.Pdv.Application.ViewModels.Models;
 using Draberix.Solus.Pdv.Core.Messages;
 using Draberix.Solus.Pdv.Core.Validators;
@@ -170,7 +168,7 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
             // Finish is published whether the data came from the server, the cache or neither.
             _messenger.Publish(new LoadingMessage(this)
             {
-                Entity = Entity.MARKETINGCLASSIFICATION,
+                Entity = Entity.MarketingClassification,
                 MessageType = Application.Messages.MessageType.Finish
             });
 
@@ -318,7 +316,7 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
             // Finish is published whether the data came from the server, the cache or neither.
             _messenger.Publish(new LoadingMessage(this)
             {
-                Entity = Entity.PRODUCT,
+                Entity = Entity.Product,
                 MessageType = Application.Messages.MessageType.Finish,
             });
 

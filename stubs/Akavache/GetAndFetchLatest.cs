@@ -7,7 +7,7 @@ using System.Threading.Tasks;
 
 namespace Akavache
 {
-    public static class GetAndFetchLatestMixin
+    public static partial class JsonSerializationMixin
     {
         public static IObservable<T> GetAndFetchLatest<T>(this IBlobCache blobCache, string key, Func<Task<T>> fetchFunc, Func<DateTimeOffset, bool> fetchPredicate = null, DateTimeOffset? absoluteExpiration = null, bool shouldInvalidateOnError = false, Func<T, bool> cacheValidationPredicate = null)
         {

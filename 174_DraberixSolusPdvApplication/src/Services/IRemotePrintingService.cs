@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using Draberix.Printer.Application.Models;
 using Draberix.Solus.Pdv.Application.ViewModels.Models;
+using PrinterModel = Draberix.Solus.Pdv.Application.ViewModels.Models.PrinterModel;
 
 namespace Draberix.Solus.Pdv.Application.Services
 {
@@ -71,6 +72,11 @@ namespace Draberix.Solus.Pdv.Application.Services
         /// succeeds.
         /// </summary>
         Task RetryRemotePrintingPackages();
+
+        /// <summary>
+        /// Remote printing packages of sales still waiting to be printed.
+        /// </summary>
+        Task<IEnumerable<Draberix.Solus.Pdv.Application.ViewModels.Models.RemotePrintingPackage>> GetUnprintedSalesPrintingPackage();
 
         Task RetryDeliveryPrintingPackages();
 

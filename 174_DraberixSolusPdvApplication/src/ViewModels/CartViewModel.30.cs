@@ -4,23 +4,10 @@ using System.Linq;
 using System.Threading.Tasks;
 using Draberix.Payment.Application.Services;
 using Draberix.Printer.Application.Services;
-using Draberix.Solus.Pdv.Application.Bindables;
-using Draberix.Solus.Pdv.Application.Commands.SaveLocalSale;
-using Draberix.Solus.Pdv.Application.Constants;
-using Draberix.Solus.Pdv.Application.Events;
-using Draberix.Solus.Pdv.Application.Extensions;
-using Draberix.Solus.Pdv.Application.Handlers.SaveLocalSale;
-using Draberix.Solus.Pdv.Application.Helpers;
-using Draberix.Solus.Pdv.Application.Printing;
 using Draberix.Solus.Pdv.Application.Services;
-using Draberix.Solus.Pdv.Application.ViewModels.Interfaces;
 using Draberix.Solus.Pdv.Application.ViewModels.Models;
-using Draberix.Solus.Pdv.Application.ViewModels.Models.Commands;
-using Draberix.Solus.Pdv.Application.ViewModels.Models.Fiscal;
 using Draberix.Solus.Pdv.Application.ViewModels.Models.OrderCheckModels;
 using Draberix.Solus.Pdv.Core;
-using Draberix.Solus.Pdv.Core.Shared.Enums;
-using Draberix.Solus.Pdv.Infrastructure.Extensions;
 using MvvmCross.Base;
 using MvvmCross.Commands;
 using MvvmCross.Plugin.Messenger;
@@ -64,11 +51,10 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
                     var orderCheckRequestModel = _orderCheckService.FillOrderCheckRequest(OrderCheckSource, null, OperationState.PrinterModels?.FirstOrDefault(n => n.Id == OperationState.Pos.PrinterId),
                         OperationState.Pos.OrderOriginName, OperationState.Company.TradingName,
                         OperationState.Pos.Code, OperationState.Pos.AskSeller.GetValueOrDefault() ? OperationState.CurrentSeller?.OperatorLogin : OperationState.CurrentCollaborator.OperatorLogin,
-                        !string.IsNullOrEmpty(OperationState.Company.Parameterization.TicketGateModelId), OperationState.Company.Parameterization.IsEasyChoppEnabled, OperationState.Company.Parameterization.IsPosPaidEasyChoppEnabled,
-                        operation:true);
+                        !string.IsNullOrEmpty(OperationState.Company.Parameterization.TicketGateModelId), OperationState.Company.Parameterization.IsEasyChoppEnabled, OperationState.Company.Parameterization.IsPosPaidEasyChoppEnabled);
                     // This branch runs only when at least one live item remains, so the tab stays
                     // open with its recalculated values.
-                    success = await _orderCheckService.SaveOrderCheck(orderCheckRequestModel, OperationState.UrlOrderCheckApi, OperationState.IsLocalOrderCheckService, calculeValues:true);
+                    success = await _orderCheckService.SaveOrderCheck(orderCheckRequestModel, OperationState.UrlOrderCheckApi, OperationState.IsLocalOrderCheckService);
                 }
                 else if (OrderCheckSource.Status == ViewModels.Models.OrderCheckModels.Status.Open && OrderCheckSource.OrderCheckOpeningTime == DateTime.MinValue)
                 {
@@ -91,7 +77,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
                         OperationState.Company.DocumentNumber,
                         OperationState.Pos.Code, OperationState.Pos.AskSeller.GetValueOrDefault() ? OperationState.CurrentSeller?.OperatorLogin : OperationState.CurrentCollaborator.OperatorLogin,
                         OperationState.Pos.AskSeller.GetValueOrDefault() ? OperationState.CurrentSeller?.Name : OperationState.CurrentCollaborator.Name, OperationState.ServiceCharges,
-                        proccesOrderItems: false, !string.IsNullOrEmpty(OperationState.Company.Parameterization.TicketGateModelId), OperationState.Company.Parameterization.IsEasyChoppEnabled, OperationState.Company.Parameterization.IsPosPaidEasyChoppEnabled);
+                        false, !string.IsNullOrEmpty(OperationState.Company.Parameterization.TicketGateModelId), OperationState.Company.Parameterization.IsEasyChoppEnabled, OperationState.Company.Parameterization.IsPosPaidEasyChoppEnabled);
                     success = await _orderCheckService.SaveOrderCheckHistoric(orderCheckRequestModel, OperationState.UrlOrderCheckApi, OperationState.IsLocalOrderCheckService);
                 }
 
@@ -143,7 +129,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
                         OperationState.Company.DocumentNumber,
                         OperationState.Pos.Code, OperationState.Pos.AskSeller.GetValueOrDefault() ? OperationState.CurrentSeller?.OperatorLogin : OperationState.CurrentCollaborator.OperatorLogin,
                         OperationState.Pos.AskSeller.GetValueOrDefault() ? OperationState.CurrentSeller?.Name : OperationState.CurrentCollaborator.Name, OperationState.ServiceCharges,
-                        proccesOrderItems: false, !string.IsNullOrEmpty(OperationState.Company.Parameterization.TicketGateModelId), OperationState.Company.Parameterization.IsEasyChoppEnabled, OperationState.Company.Parameterization.IsPosPaidEasyChoppEnabled);
+                        false, !string.IsNullOrEmpty(OperationState.Company.Parameterization.TicketGateModelId), OperationState.Company.Parameterization.IsEasyChoppEnabled, OperationState.Company.Parameterization.IsPosPaidEasyChoppEnabled);
                     success = await _orderCheckService.SaveOrderCheckHistoric(orderCheckRequestModel, OperationState.UrlOrderCheckApi, OperationState.IsLocalOrderCheckService);
                 }
 

@@ -1,16 +1,5 @@
 using Draberix.Solus.Pdv.Application.Services;
-using Draberix.Solus.Pdv.Application.ValueConverter;
 using Draberix.Solus.Pdv.Application.ViewModels.Models;
-using Draberix.Solus.Pdv.Application.ViewModels.UserControls;
-using Draberix.Solus.Pdv.Application.ViewModels.Validations;
-using Draberix.Solus.Pdv.Core.Configuration;
-using Draberix.Solus.Pdv.Core.Logging;
-using Draberix.Solus.Pdv.Core.Database.Repository;
-using Draberix.Solus.Pdv.Core.EnumsCustom;
-using Draberix.Solus.Pdv.Core.ErpHub;
-using Draberix.Solus.Pdv.Core.Model;
-using Draberix.Solus.Pdv.Core.Repository;
-using Draberix.Payment.Application.Messenger;
 using MvvmCross;
 using MvvmCross.Base;
 using MvvmCross.Commands;
@@ -20,26 +9,17 @@ using MvvmCross.Plugin.Messenger;
 using MvvmCross.ViewModels;
 using Newtonsoft.Json;
 using System;
+using OrderCheckModels = Draberix.Solus.Pdv.Application.ViewModels.Models.OrderCheckModels;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Timers;
-using Draberix.Printer.Application.ViewModels.Models;
 using Draberix.Printer.Application.Services;
 using Punchclock;
-using Draberix.Solus.Pdv.Application.Model;
-using Draberix.Fiscal.Application.Messenger;
-using Draberix.Solus.Pdv.Core.Parameters;
 using Newtonsoft.Json.Linq;
-using Draberix.OrderCheck.Application.Messenger;
-using Draberix.Payment.Application.ViewModels.Models;
-using Draberix.OrderCheck.Application.Extensions;
 using Draberix.OrderCheck.Application.Enums;
-using Draberix.Solus.Pdv.Core.Enums;
-using static Draberix.Solus.Pdv.Application.ViewModels.Models.OrderCheckModels;
 using CartModel = Draberix.Solus.Pdv.Application.ViewModels.Models.CartModel;
 using static Draberix.Solus.Pdv.Application.ViewModels.Models.ProductModel;
-using Draberix.Solus.Pdv.Core.ValueObjects;
 
 namespace Draberix.Solus.Pdv.Application.ViewModels
 {
@@ -84,7 +64,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
                         // The current check is sent only when its code is positive. Otherwise only
                         // the list of codes is saved. When the POS asks for a seller, the seller's
                         // login and name are used, else the collaborator's.
-                        await _orderCheckService.SaveOrderCheckPaymentList(_orderCheckService.FillOrderCheckListRequest(OperationState.CurrentOrderCheck?.OrderCheckCode > 0 ? OperationState.CurrentOrderCheck : null, orderCheckCodes, null, OperationState.Company.TradingName, OperationState.Company.DocumentNumber, OperationState.Pos.Code, OperationState.Pos.AskSeller ? OperationState.CurrentSeller?.OperatorLogin : OperationState.CurrentCollaborator.OperatorLogin, OperationState.Pos.AskSeller ? OperationState.CurrentSeller?.Name : OperationState.CurrentCollaborator.Name, OperationState.ServiceCharges, false, !string.IsNullOrEmpty(OperationState.Company.Parameterization.TicketGateModelId), OperationState.Company.Parameterization.IsEasyChoppEnabled, OperationState.Company.Parameterization.IsPosPaidEasyChoppEnabled), OperationState.UrlOrderCheckApi, OperationState.IsLocalOrderCheckService);
+                        await _orderCheckService.SaveOrderCheckPaymentList(_orderCheckService.FillOrderCheckListRequest(OperationState.CurrentOrderCheck?.OrderCheckCode > 0 ? OperationState.CurrentOrderCheck : null, orderCheckCodes, null, OperationState.Company.TradingName, OperationState.Company.DocumentNumber, OperationState.Pos.Code, OperationState.Pos.AskSeller == true ? OperationState.CurrentSeller?.OperatorLogin : OperationState.CurrentCollaborator.OperatorLogin, OperationState.Pos.AskSeller == true ? OperationState.CurrentSeller?.Name : OperationState.CurrentCollaborator.Name, OperationState.ServiceCharges, false, !string.IsNullOrEmpty(OperationState.Company.Parameterization.TicketGateModelId), OperationState.Company.Parameterization.IsEasyChoppEnabled, OperationState.Company.Parameterization.IsPosPaidEasyChoppEnabled), OperationState.UrlOrderCheckApi, OperationState.IsLocalOrderCheckService);
 
                         // The cart collection is rebuilt on the main thread and the call is not
                         // awaited, so the steps after it can run before the cart is filled.
@@ -108,9 +88,9 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
                     {
                         // The last argument is true only when Items is non-null and empty. A null
                         // Items list gives null <= 0, which is false in C#.
-                        OperationState.CurrentOrderCheck = await _orderCheckService.FillCurrentOrderCheck(OperationState.CurrentOrderCheck, OperationState.AllProducts, CartItemsCurrentOrderCheck, OperationState.Company.SimplifiedId ?? 0, OperationState.Pos.Id ?? Guid.Empty, OperationState.Pos.AskSeller ? OperationState.CurrentSeller?.OperatorLogin : OperationState.CurrentCollaborator.OperatorLogin, OperationState.CurrentOrderCheck.Items?.Count <= 0);
+                        OperationState.CurrentOrderCheck = await _orderCheckService.FillCurrentOrderCheck(OperationState.CurrentOrderCheck, OperationState.AllProducts, CartItemsCurrentOrderCheck, OperationState.Company.SimplifiedId ?? 0, OperationState.Pos.Id ?? Guid.Empty, OperationState.Pos.AskSeller == true ? OperationState.CurrentSeller?.OperatorLogin : OperationState.CurrentCollaborator.OperatorLogin, OperationState.CurrentOrderCheck.Items?.Count <= 0);
 
-                        await _orderCheckService.SaveOrderCheckPaymentList(_orderCheckService.FillOrderCheckListRequest(OperationState.CurrentOrderCheck, new List<int>(), null, OperationState.Company.TradingName, OperationState.Company.DocumentNumber, OperationState.Pos.Code, OperationState.Pos.AskSeller ? OperationState.CurrentSeller?.OperatorLogin : OperationState.CurrentCollaborator.OperatorLogin, OperationState.Pos.AskSeller ? OperationState.CurrentSeller?.Name : OperationState.CurrentCollaborator.Name, OperationState.ServiceCharges, false, !string.IsNullOrEmpty(OperationState.Company.Parameterization.TicketGateModelId), OperationState.Company.Parameterization.IsEasyChoppEnabled, OperationState.Company.Parameterization.IsPosPaidEasyChoppEnabled), OperationState.UrlOrderCheckApi, OperationState.IsLocalOrderCheckService);
+                        await _orderCheckService.SaveOrderCheckPaymentList(_orderCheckService.FillOrderCheckListRequest(OperationState.CurrentOrderCheck, new List<int>(), null, OperationState.Company.TradingName, OperationState.Company.DocumentNumber, OperationState.Pos.Code, OperationState.Pos.AskSeller == true ? OperationState.CurrentSeller?.OperatorLogin : OperationState.CurrentCollaborator.OperatorLogin, OperationState.Pos.AskSeller == true ? OperationState.CurrentSeller?.Name : OperationState.CurrentCollaborator.Name, OperationState.ServiceCharges, false, !string.IsNullOrEmpty(OperationState.Company.Parameterization.TicketGateModelId), OperationState.Company.Parameterization.IsEasyChoppEnabled, OperationState.Company.Parameterization.IsPosPaidEasyChoppEnabled), OperationState.UrlOrderCheckApi, OperationState.IsLocalOrderCheckService);
 
                         OperationState.CurrentOrderCheck.OrderCheckClousingTime = DateTime.Now;
                         OperationState.CurrentOrderCheck.Historic = true;
@@ -124,7 +104,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
                         {
                             // Unlike the payment-list save above, this passes the POS printer and
                             // true for the flag that follows ServiceCharges.
-                            await _orderCheckService.SaveOrderCheckHistoric( _orderCheckService.FillOrderCheckListRequest(OperationState.CurrentOrderCheck, new List<int>(), OperationState.PrinterModels?.FirstOrDefault(n => n.Id == OperationState.Pos.PrinterId), OperationState.Company.TradingName, OperationState.Company.DocumentNumber, OperationState.Pos.Code, OperationState.Pos.AskSeller ? OperationState.CurrentSeller?.OperatorLogin : OperationState.CurrentCollaborator.OperatorLogin, OperationState.Pos.AskSeller ? OperationState.CurrentSeller?.Name : OperationState.CurrentCollaborator.Name, OperationState.ServiceCharges, true, !string.IsNullOrEmpty(OperationState.Company.Parameterization.TicketGateModelId), OperationState.Company.Parameterization.IsEasyChoppEnabled, OperationState.Company.Parameterization.IsPosPaidEasyChoppEnabled), OperationState.UrlOrderCheckApi, OperationState.IsLocalOrderCheckService);
+                            await _orderCheckService.SaveOrderCheckHistoric( _orderCheckService.FillOrderCheckListRequest(OperationState.CurrentOrderCheck, new List<int>(), OperationState.PrinterModels?.FirstOrDefault(n => n.Id == OperationState.Pos.PrinterId), OperationState.Company.TradingName, OperationState.Company.DocumentNumber, OperationState.Pos.Code, OperationState.Pos.AskSeller == true ? OperationState.CurrentSeller?.OperatorLogin : OperationState.CurrentCollaborator.OperatorLogin, OperationState.Pos.AskSeller == true ? OperationState.CurrentSeller?.Name : OperationState.CurrentCollaborator.Name, OperationState.ServiceCharges, true, !string.IsNullOrEmpty(OperationState.Company.Parameterization.TicketGateModelId), OperationState.Company.Parameterization.IsEasyChoppEnabled, OperationState.Company.Parameterization.IsPosPaidEasyChoppEnabled), OperationState.UrlOrderCheckApi, OperationState.IsLocalOrderCheckService);
 
                             // Clearing the current check and seller here makes the move-to-cart
                             // test below fail, so the flow falls through to refreshing the map.
@@ -256,7 +236,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
                         
                         // GetValueOrDefault gives 0 and Guid.Empty for missing ids, the same as
                         // the ?? fallbacks on the detail path.
-                        OperationState.CurrentOrderCheck = await _orderCheckService.FillCurrentOrderCheck(OperationState.CurrentOrderCheck, OperationState.AllProducts, CartItemsOrderCheckMap, OperationState.Company.SimplifiedId.GetValueOrDefault(), OperationState.Pos.Id.GetValueOrDefault(), OperationState.Pos.AskSeller ? OperationState.CurrentSeller?.OperatorLogin : OperationState.CurrentCollaborator.OperatorLogin, OperationState.CurrentOrderCheck.Items?.Count <= 0);
+                        OperationState.CurrentOrderCheck = await _orderCheckService.FillCurrentOrderCheck(OperationState.CurrentOrderCheck, OperationState.AllProducts, CartItemsOrderCheckMap, OperationState.Company.SimplifiedId.GetValueOrDefault(), OperationState.Pos.Id.GetValueOrDefault(), OperationState.Pos.AskSeller == true ? OperationState.CurrentSeller?.OperatorLogin : OperationState.CurrentCollaborator.OperatorLogin, OperationState.CurrentOrderCheck.Items?.Count <= 0);
 
                         OperationState.CurrentOrderCheck.OrderCheckClousingTime = DateTime.Now;
                         OperationState.CurrentOrderCheck.Historic = true;
@@ -269,7 +249,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
                         {
                             // On this path the linked codes are archived along with the check. A
                             // null list becomes an empty one.
-                            await _orderCheckService.SaveOrderCheckHistoric(_orderCheckService.FillOrderCheckListRequest(OperationState.CurrentOrderCheck, OperationState.CurrentOrderCheck.OrderCheckCodesLinked ?? new List<int>(), OperationState.PrinterModels?.FirstOrDefault(n => n.Id == OperationState.Pos.PrinterId), OperationState.Company.TradingName, OperationState.Company.DocumentNumber, OperationState.Pos.Code, OperationState.Pos.AskSeller ? OperationState.CurrentSeller?.OperatorLogin : OperationState.CurrentCollaborator.OperatorLogin, OperationState.Pos.AskSeller ? OperationState.CurrentSeller?.Name : OperationState.CurrentCollaborator.Name, OperationState.ServiceCharges, true, !string.IsNullOrEmpty(OperationState.Company.Parameterization.TicketGateModelId), OperationState.Company.Parameterization.IsEasyChoppEnabled, OperationState.Company.Parameterization.IsPosPaidEasyChoppEnabled), OperationState.UrlOrderCheckApi, OperationState.IsLocalOrderCheckService);
+                            await _orderCheckService.SaveOrderCheckHistoric(_orderCheckService.FillOrderCheckListRequest(OperationState.CurrentOrderCheck, OperationState.CurrentOrderCheck.OrderCheckCodesLinked ?? new List<int>(), OperationState.PrinterModels?.FirstOrDefault(n => n.Id == OperationState.Pos.PrinterId), OperationState.Company.TradingName, OperationState.Company.DocumentNumber, OperationState.Pos.Code, OperationState.Pos.AskSeller == true ? OperationState.CurrentSeller?.OperatorLogin : OperationState.CurrentCollaborator.OperatorLogin, OperationState.Pos.AskSeller == true ? OperationState.CurrentSeller?.Name : OperationState.CurrentCollaborator.Name, OperationState.ServiceCharges, true, !string.IsNullOrEmpty(OperationState.Company.Parameterization.TicketGateModelId), OperationState.Company.Parameterization.IsEasyChoppEnabled, OperationState.Company.Parameterization.IsPosPaidEasyChoppEnabled), OperationState.UrlOrderCheckApi, OperationState.IsLocalOrderCheckService);
 
                             CartItemsOrderCheckMap = new CustomObservableCollection<CartModel>();
                             OperationState.CurrentOrderCheck = null;

@@ -21,6 +21,10 @@ namespace Draberix.Solus.Pdv.Application.ViewModels.Enums
         CanCancelOrderCheckItem,
         CanReleaseDiscount,
         CanReleaseDiscountItem,
-        CanPosWaiter
+        CanPosWaiter,
+        CanTransferTable,
+        CanRegisterComands,
+        REGISTER_WITHDRAWAL_LIQUIDITY,
+        CANCEL_ITEM_SUBSCRIPTION
     }
 }

@@ -1,0 +1,231 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using Draberix.Solus.Pdv.Application.ViewModels;
+using Draberix.Solus.Pdv.Application.ViewModels.Models;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace Enterprise.Tests.Mobile
+{
+    [CollectionDefinition("Mobile", DisableParallelization = true)]
+    public class MobileCollection
+    {
+    }
+
+    /// <summary>
+    /// The jobs of the Pdv Nano app, through its view models as the pages bind them, on the host
+    /// example (NanoHost) and the loopback /PosService stand-in.
+    /// </summary>
+    [Collection("Mobile")]
+    public class MobileJobTests
+    {
+        private static readonly Guid CompanyId = Guid.Parse("11111111-1111-1111-1111-111111111111");
+        private static readonly Guid PosId = Guid.Parse("22222222-2222-2222-2222-222222222222");
+
+        /// <summary>The ERP's data for one store with two companies and one POS.</summary>
+        private static NanoHost Store()
+        {
+            var host = new NanoHost();
+            host.Server.AddUser("admin@loja.example", "Senha123");
+            var company = new CompanyModel
+            {
+                Id = CompanyId, SimplifiedId = 7, Name = "Loja Centro", TradingName = "Loja Centro", DocumentNumber = "11222333000181",
+                TaxRegimeName = "SIMPLES NACIONAL", IsActive = true, Parameterization = new ParameterizationModel { IsOrderCheckEnabled = false },
+                MainAddress = new Draberix.OrderCheck.Application.Model.CompanyAddressesModel { AddressLine1 = "Rua A", AddressNumber = "10", CityName = "Cidade", StateAcronym = "SP", ZipCode = "01000-000" },
+                OrderCenterConfig = new PosCompanyOrderCenterConfig()
+            };
+            host.Server.Set("PosService/Company", new[]
+            {
+                new CompanyModelView { Id = CompanyId, SimplifiedId = 7, Name = "Loja Centro", TradingName = "Loja Centro", IsActive = true },
+                new CompanyModelView { Id = Guid.NewGuid(), SimplifiedId = 8, Name = "Loja Norte", TradingName = "Loja Norte" }
+            });
+            host.Server.Set("PosService/Company/" + CompanyId, company);
+            host.Server.Set("PosService/PointOfSale/7/Available", new[] { new PosModel { Id = PosId, Code = "3", Name = "Caixa 3", IsPaymentModeConfigured = false } });
+
+            var encryption = new Draberix.Solus.Pdv.Core.Validators.EncryptionValidator();
+            host.Server.Set("PosService/Collaborator/7", new[]
+            {
+                new CollaboratorModel { Id = Guid.NewGuid(), Name = "Maria", OperatorLogin = "maria", CanSell = true, CanOpenCash = true, CanCloseCash = true, CanSupply = true, CanWithdraw = true, CanCancelCoupon = true,
+                    OperatorPassword = Convert.ToBase64String(encryption.Compress(encryption.GenerateHash("4321"))) }
+            });
+            var cashGroup = Guid.NewGuid();
+            host.Server.Set("PosService/PaymentFormGroup/7", new[] { new PaymentFormGroupModel { Id = cashGroup, Name = "Dinheiro", AllowTef = false } });
+            host.Server.Set("PosService/paymentForm/7", new[]
+            {
+                new PaymentFormModel { Id = Guid.NewGuid(), Name = "Dinheiro", PaymentTypeName = "Dinheiro", Groups = new[] { new PaymentFormGroupItem { Id = Guid.NewGuid(), PaymentFormGroupId = cashGroup, PaymentFormGroupName = "Dinheiro" } } }
+            });
+            host.Server.Set("PosService/Products/7", new[]
+            {
+                new ProductModel { Id = Guid.NewGuid(), Name = "Cafe", ShortName = "Cafe", ProductTypeName = "Produto", MainBarcode = "7891000100103", MainPrice = new ProductPriceModel { Sell = 4.5 }, MainFiscalRule = new ProductFiscalRuleModel() }
+            });
+            host.Server.Set("PosService/MovementType/7", new[] { "100", "101", "102", "103", "104", "200", "204", "211" }
+                .Select(code => new MovementTypeModel { Id = Guid.NewGuid(), Code = code, Name = "Movimento " + code }).ToArray());
+            return host;
+        }
+
+        /// <summary>Administrator login, company choice and POS binding: the operator login screen opens.</summary>
+        private static async Task<OperatorLoginViewModel> BindPos(NanoHost host)
+        {
+            await host.Start();
+            var login = host.WaitFor<AdministratorLoginViewModel>();
+            login.Email = "admin@loja.example";
+            login.Password = "Senha123";
+            await login.DoLoginCommand.ExecuteAsync();
+            var choose = host.WaitFor<ChooseCompanyViewModel>();
+            await choose.ConfirmCompanyCommand.ExecuteAsync(choose.Companies.First(n => n.SimplifiedId == 7));
+            return host.WaitFor<OperatorLoginViewModel>();
+        }
+
+        /// <summary>Operator login with the operator's password; the warning of a POS without SAT/NFC-e is confirmed.</summary>
+        private static async Task<CartViewModel> OperatorLogin(NanoHost host, OperatorLoginViewModel operatorLogin)
+        {
+            operatorLogin.Username = "maria";
+            operatorLogin.Password = "4321";
+            await operatorLogin.DoLoginCommand.ExecuteAsync();
+            if (operatorLogin.WarningAlert)
+                await operatorLogin.ConfirmWarningCommand.ExecuteAsync();
+            return host.WaitFor<CartViewModel>();
+        }
+
+        [Fact]
+        public async Task AdministratorLogsIn_ChoosesCompany_AndBindsThePos()
+        {
+            using (var host = Store())
+            {
+                await host.Start();
+                var login = host.WaitFor<AdministratorLoginViewModel>();
+                login.Email = "admin@loja.example";
+                login.Password = "Senha123";
+                await login.DoLoginCommand.ExecuteAsync();
+
+                var choose = host.WaitFor<ChooseCompanyViewModel>();
+                Assert.Equal(2, choose.Companies.Count);
+                await choose.ConfirmCompanyCommand.ExecuteAsync(choose.Companies.First(n => n.SimplifiedId == 7));
+                // The company has one POS: it is bound at once, the cache is loaded and the operator login opens.
+                host.WaitFor<OperatorLoginViewModel>();
+                host.Until(() => host.Server.Received.Any(n => n.Path == "PosService/Collaborator/7" && n.Device != null), "operators loaded by the bound device");
+                var bind = JObject.Parse(host.Server.Posted("PosService/PointOfSale/Bind").Single().Body);
+                Assert.Equal(PosId, (Guid)bind["PointOfSaleId"]);
+                Assert.False(string.IsNullOrEmpty((string)bind["BindedPosId"]));
+            }
+        }
+
+        [Fact]
+        public async Task OperatorLogsInWithPassword_AndTheCartOpens()
+        {
+            using (var host = Store())
+            {
+                var cart = await OperatorLogin(host, await BindPos(host));
+                Assert.Equal("maria", cart.OperationState.CurrentCollaborator.OperatorLogin);
+            }
+        }
+
+        [Fact]
+        public async Task OperatorOpensTheCashier_AndTheOpeningIsPosted()
+        {
+            using (var host = Store())
+            {
+                var cart = await OperatorLogin(host, await BindPos(host));
+                await cart.InitializeTask.TaskCompleted;
+                if (cart.InitializeTask.InnerException != null) throw new Exception("INIT", cart.InitializeTask.InnerException);
+                if (!cart.CashierOpeningIsVisible)
+                    await cart.GoToCashierOpenOrCloseCommand.ExecuteAsync();
+                Assert.True(cart.CashierOpeningIsVisible);
+                cart.TypedValue = "100";
+                await cart.ConfirmOperationCommand.ExecuteAsync();
+
+                Assert.Equal(CashierOpeningModel.CashierStatus.Open, cart.OperationState.CurrentCashierOpening.Status);
+                host.Until(() => host.Server.Posted("PosService/Sale").Any(), "cashier opening posted");
+                var opening = JObject.Parse(host.Server.Posted("PosService/Sale").First().Body);
+                Assert.Equal(100, (double)opening["TotalValue"]);
+            }
+        }
+
+        [Fact]
+        public async Task SaleByBarcode_PaidInCash_IsPosted()
+        {
+            using (var host = Store())
+            {
+                var cart = await OperatorLogin(host, await BindPos(host));
+                await cart.InitializeTask.TaskCompleted;
+                await cart.GoToCashierOpenOrCloseCommand.ExecuteAsync();
+                cart.TypedValue = "100";
+                await cart.ConfirmOperationCommand.ExecuteAsync();
+
+                // The catalogue arrives in the background after login; the operator scans again until it is there.
+                host.Until(() =>
+                {
+                    cart.BarcodeFilterProduct = null;
+                    cart.BarcodeFilterProduct = "7891000100103";
+                    System.Threading.Thread.Sleep(500);
+                    return cart.CurrentItems?.Count == 1;
+                }, "product found by barcode", 60);
+                await cart.SelectItemCommand.ExecuteAsync(cart.CurrentItems.Single());
+                host.Until(() => cart.CartItems?.Count == 1, "product in the cart");
+                Assert.Equal(4.5, cart.TotalCartValue);
+
+                await cart.GoToPaymentCommand.ExecuteAsync();
+                await cart.AddPaymentCommand.ExecuteAsync(cart.PaymentGroups.First());
+                cart.PaymentTypedValue = "4.5";
+                cart.TypedValue = "4.5";
+                await cart.ConfirmOperationCommand.ExecuteAsync();
+
+                host.Until(() => host.Server.Posted("PosService/Sale").Count() == 2, "sale posted");
+                var sale = JObject.Parse(host.Server.Posted("PosService/Sale").Last().Body);
+                Assert.Equal(4.5, (double)sale["TotalValue"]);
+            }
+        }
+
+        [Fact]
+        public async Task PosWhoseBindingWasTakenBack_IsSentToTheAdministratorLogin()
+        {
+            using (var host = Store())
+            {
+                await BindPos(host);
+                var device = host.Server.Posted("PosService/PointOfSale/Bind").Select(n => (string)JObject.Parse(n.Body)["BindedPosId"]).Single();
+                host.Server.Unbind(device);
+
+                await host.Navigation.Navigate<MainViewModel>();
+                var main = (MainViewModel)host.Navigation.CurrentViewModel;
+                host.WaitFor<AdministratorLoginViewModel>();
+                Assert.Equal("POS Desvinculado.Redirecionando...", main.MsgErrorPos);
+            }
+        }
+
+        [Fact]
+        public async Task PosOfflineForMoreThanEightDays_IsBlocked()
+        {
+            using (var host = Store())
+            {
+                await BindPos(host);
+                var states = MvvmCross.Mvx.IoCProvider.Resolve<Draberix.Solus.Pdv.Application.Services.IOperationStateService>();
+                var state = await states.LoadOperationState();
+                state.LastConnectionDateTime = DateTime.Now.AddDays(-9);
+                await states.SaveOperationState(state);
+                host.Server.Down = true;
+
+                await host.Navigation.Navigate<MainViewModel>();
+                var main = (MainViewModel)host.Navigation.CurrentViewModel;
+                host.Until(() => main.WarningAlert, "offline warning");
+                Assert.StartsWith("Tempo Limite de 8 dias", main.WarningMessage);
+                Assert.IsType<MainViewModel>(host.Navigation.CurrentViewModel);
+            }
+        }
+
+        [Fact]
+        public async Task WrongOperatorPassword_IsRefused()
+        {
+            using (var host = Store())
+            {
+                var operatorLogin = await BindPos(host);
+                operatorLogin.Username = "maria";
+                operatorLogin.Password = "9999";
+                await operatorLogin.DoLoginCommand.ExecuteAsync();
+                Assert.True(operatorLogin.HasInvalidLogin);
+                Assert.IsType<OperatorLoginViewModel>(host.Navigation.CurrentViewModel);
+            }
+        }
+    }
+}
