@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Runtime.InteropServices;
 using ETIQ;
 using Xunit;
 
@@ -7,12 +8,17 @@ namespace Enterprise.Tests.Devices1
 {
     public class EtiquetaTests
     {
+        [DllImport("libdl.so.2")]
+        private static extern IntPtr dlopen(string arquivo, int modo);
+
         [Fact]
         public void ZebraLabelIsPrintedFromItsTemplateToThePrinterPort()
         {
             string anterior = Directory.GetCurrentDirectory();
             string porta = Path.Combine(Path.GetTempPath(), "d1etiq" + Guid.NewGuid().ToString("N") + ".prn");
             Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            // The test assemblies run from a shadow copy: load the printer-port library from beside them.
+            dlopen(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DraberixW32.dll"), 2);
             try
             {
                 Directory.CreateDirectory("Etiquetas");
