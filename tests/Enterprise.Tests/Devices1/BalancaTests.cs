@@ -8,6 +8,7 @@ using Xunit;
 
 namespace Enterprise.Tests.Devices1
 {
+    [Collection("Devices1 serial")]
     public class BalancaTests
     {
         [Fact]

@@ -10,6 +10,7 @@ using Xunit;
 
 namespace Enterprise.Tests.Devices1
 {
+    [Collection("Devices1 serial")]
     public class DualTests
     {
         [Fact]

@@ -6,6 +6,7 @@ using Xunit;
 
 namespace Enterprise.Tests.Devices1
 {
+    [Collection("Devices1 serial")]
     public class EtiquetaTests
     {
         [DllImport("libdl.so.2")]
