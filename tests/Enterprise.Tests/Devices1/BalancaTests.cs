@@ -42,7 +42,7 @@ namespace Enterprise.Tests.Devices1
         public void ToledoExeReportsAnIdleScaleThroughItsPipe()
         {
             var anterior = Directory.GetCurrentDirectory();
-            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            Directory.SetCurrentDirectory(Path.GetDirectoryName(typeof(BalancaTests).Assembly.Location));
             try
             {
                 var balanca = new TLEXE();

@@ -17,9 +17,9 @@ namespace Enterprise.Tests.Devices1
         {
             string anterior = Directory.GetCurrentDirectory();
             string porta = Path.Combine(Path.GetTempPath(), "d1etiq" + Guid.NewGuid().ToString("N") + ".prn");
-            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            Directory.SetCurrentDirectory(Path.GetDirectoryName(typeof(EtiquetaTests).Assembly.Location));
             // The test assemblies run from a shadow copy: load the printer-port library from beside them.
-            dlopen(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DraberixW32.dll"), 2);
+            dlopen(Path.Combine(Path.GetDirectoryName(typeof(EtiquetaTests).Assembly.Location), "DraberixW32.dll"), 2);
             try
             {
                 Directory.CreateDirectory("Etiquetas");

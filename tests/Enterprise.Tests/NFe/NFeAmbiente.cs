@@ -41,7 +41,7 @@ namespace Enterprise.Tests.NFe
         public NFeAmbiente()
         {
             Directory.CreateDirectory(Pasta);
-            string repo = AppDomain.CurrentDomain.BaseDirectory;
+            string repo = Path.GetDirectoryName(typeof(NFeAmbiente).Assembly.Location);
             while (!Directory.Exists(Path.Combine(repo, "116_DRABERIXNFe40"))) repo = Path.GetDirectoryName(repo);
             string schemas = Path.Combine(repo, "116_DRABERIXNFe40", "Schemas");
 

@@ -21,7 +21,7 @@ namespace Enterprise.Tests.OldStack
             // Reports are read from <program>\Reports\<base type>\.
             string pasta = Path.Combine(Application.StartupPath, "Reports", "INTERBASE");
             Directory.CreateDirectory(pasta);
-            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "OldStack", "Clientes.mrt"), Path.Combine(pasta, "Clientes.mrt"), true);
+            File.Copy(Path.Combine(Path.GetDirectoryName(typeof(ReportTests).Assembly.Location), "OldStack", "Clientes.mrt"), Path.Combine(pasta, "Clientes.mrt"), true);
             string pdf = Path.Combine(Path.GetTempPath(), "oldstack_" + Guid.NewGuid().ToString("N") + ".pdf");
             string erro = null;
             Ui.WhenOpen(f => f.GetType().Name.Contains("MessageBox"), f => { erro = f.Text; f.Close(); });
