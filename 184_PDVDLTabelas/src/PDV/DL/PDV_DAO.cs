@@ -5,6 +5,7 @@ using PDV.DL.Tabelas;
 using Draberix.Framework.Data;
 using Draberix.Database;
 using Draberix.Framework.Handling;
+using DatabaseConnection = Draberix.Framework.Data.DatabaseConnection;
 
 namespace PDV.DL
 {
