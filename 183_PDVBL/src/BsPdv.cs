@@ -1,4 +1,5 @@
 using Draberix.Database;
+using DatabaseConnection = Draberix.Framework.Data.DatabaseConnection;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -8,7 +9,6 @@ using Draberix.Framework.Core.Reflection;
 using Draberix.Framework.Handling;
 using Draberix.Framework.Log;
 using Draberix.Framework.Windows;
-using Draberix.AppServer;
 using LayoutImpressao;
 using System.Timers;
 using Draberix.Sql_Assistant;
@@ -25,13 +25,7 @@ using Draberix.Automacao.TEF;
 using Akavache;
 using static Akavache.BlobCache;
 using System.Reactive.Disposables;
-using Draberix.Solus.FindProd;
-using PDV.DLO.JsonGenerica;
 using System.Data.SqlClient;
-using PDV.BL.RecargaVirtual;
-using Rv.Wrapper;
-using Draberix.RecargaVirtual.Wrapper;
-using PDV.BL.Classes.GeraImpressao;
 using Draberix.Solus.Comanda;
 using Draberix.Automacao.Teclado;
 using Draberix.Automacao.Balanca;
@@ -149,7 +143,7 @@ namespace PDV.BL
         public static AssemblyData AssExe { get; set; }
         public static string AssFileVersion { get; set; }
         public static Draberix.Solus.Param.Parametros par;
-        public static Draberix.Solus.FindProd.FindProd FProd;
+        public static Draberix.Solus.FindProd FProd;
         public static ExceptionHandler TrataErro { get; set; }
         public static LogWriter Log { get; set; }
         public static DatabaseConnection dbServer { get; set; }

@@ -11,7 +11,6 @@ using Draberix.Framework.IO;
 using Draberix.Automacao.ECF;
 using PDV.BL.Enumerados;
 using PDV.BL;
-using Draberix.Solus.Comanda.BL;
 using PDV.DL;
 using PDV.DL.Tabelas;
 using Draberix.Framework.Log;

@@ -2,7 +2,6 @@ using Draberix.Automacao.ECF;
 using Draberix.Automacao.SAT;
 using Draberix.Automacao.Dual;
 using Draberix.Automacao.TEF;
-using PDV.DL.ToSynoza;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -13,9 +12,7 @@ using System.Web.Services.Description;
 using PDV.DL.Tabelas;
 using Draberix.Solus.GT.SatCFe;
 using Draberix.Solus.GT;
-using Draberix.Database.VelloDM;
 using Draberix.Solus.GF;
-using Draberix.Srv.Imp.Modelo.Comum;
 using Draberix.Framework.Data;
 
 namespace PDV.BL

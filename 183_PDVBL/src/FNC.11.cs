@@ -5,10 +5,8 @@ using System.Linq;
 using Draberix.Automacao.Dual;
 using Draberix.Framework.IO;
 using Draberix.Solus.Param;
-using Draberix.Solus.GF.DL;
 using PDV.BL.Classes;
 using Draberix.Framework.Core;
-using Draberix.Framework.Core.Security;
 
 
 namespace PDV.BL

@@ -3,7 +3,6 @@ using Draberix.Framework.IO;
 using Draberix.Solus.Comanda;
 using Draberix.Solus.GT;
 using PDV.DL.Tabelas;
-using SqlAssist;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -15,8 +14,6 @@ namespace PDV.BL
     public partial class FNC
     {
         # region Delegaes
-        public static Action<object> SetaFrmPagamentoDisplayTL_UI; // Actions das Matrizes de campos impressão do UI
-        public static Func<ParamPedeDesconto, decimal> VlrDesconto;
         #endregion
 
         #region Treinamento

@@ -1,11 +1,9 @@
-using DRABERIX.NFe4._0;
 using Draberix.Automacao.Balanca;
 using Draberix.Framework.Data;
 using Draberix.Framework.IO;
 using Draberix.Framework.Log;
 using Draberix.Automacao.Teclado;
 using Draberix.Solus.Comanda;
-using Draberix.Solus.Comanda.Layouts;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -15,7 +13,6 @@ using System.Reactive.Linq;
 using System.Text;
 using System.Threading.Tasks;
 using Akavache;
-using Akavache.Sqlite3;
 using Draberix.Automacao.TEF.Classes;
 
 using Draberix.Automacao.SAT;
@@ -459,23 +456,6 @@ namespace PDV.BL
         }
 
 
-        public async static Task GravarArquivoSqlLiteAsync<T>(string tabela, T arquivo) where T : PDV.BL.Classes.ArquivoPdv, new()
-        {
-            // Each call replaces the shared BlobCache.UserAccount with a cache in its own file,
-            // named by the trimmed table name plus ".sqlite", so any later call through
-            // UserAccount works on whichever file was opened last. This is why every synchronous
-            // wrapper takes _lock.
-            BlobCache.UserAccount = new SQLitePersistentBlobCache(tabela.TrimEnd() + ".sqlite");
-
-            //aguarda inserção do registro no cach
-            DateTime time = bsPdv.PDVDAO.RetornaDataHoraBd();
-            // The key is the tick count of the database time. Akavache replaces an entry stored
-            // under an existing key, so two records written at the same tick keep only the later
-            // one.
-            await BlobCache.UserAccount.InsertObject(time.Ticks.ToString(), arquivo);
-
-        }
-
         public static bool GravarArquivoSqlLite<T>(string tabela, T arquivo) where T : PDV.BL.Classes.ArquivoPdv, new()
         {
             bool result = false;
@@ -511,17 +491,6 @@ namespace PDV.BL
 
         #region ConfigPDV
 
-        public static async Task<T> LerObjetoSqlLiteAsync<T>(string tabela) where T : new()
-        {
-            T arquivo = new T();
-            BlobCache.UserAccount = new SQLitePersistentBlobCache(tabela.TrimEnd() + ".sqlite");
-            // Settings objects are stored under a key equal to the trimmed table name, which is
-            // the same key GravarObjetoSqlLiteAsync writes. If nothing is stored under that key,
-            // Akavache throws KeyNotFoundException and the new T() above is discarded.
-            arquivo = await BlobCache.UserAccount.GetObject<T>(tabela.TrimEnd());
-            return arquivo;
-        }
-
         public static T LerObjetoSqlLite<T>(string tabela) where T : new()
         {
 
@@ -537,15 +506,6 @@ namespace PDV.BL
                 task.Wait();
             }
             return result;
-        }
-
-        public async static Task GravarObjetoSqlLiteAsync<T>(string tabela, T objeto) where T : new()
-        {
-            BlobCache.UserAccount = new SQLitePersistentBlobCache(tabela.TrimEnd() + ".sqlite");
-
-            //aguarda inserção do registro no cach
-            await BlobCache.UserAccount.InsertObject(tabela.TrimEnd(), objeto);
-
         }
 
         /// <summary>

@@ -5,24 +5,15 @@ using System.IO;
 using System.Windows;
 using System.Xml;
 using Draberix.Framework.Core;
-using PDV.DAO;
 using Draberix.Framework.Data;
 using Draberix.Framework.IO;
 using Draberix.Solus.GB;
 using Draberix.Automacao.TEF;
 using System.Data;
-using PDV.DL.Empresas;
-using PDV.DL.Payments;
 using System.ServiceModel;
-using PDV.Imp.Servico;
-using Draberix.Framework.MasterBlock;
 using PDV.DL.Tabelas;
 using System.Net.NetworkInformation;
-using PDV.DL.Tables;
 using Draberix.Solus.GT;
-using Draberix.Solus.GT.DAO;
-using Draberix.Solus.GT.VDL;
-using Draberix.Solus.GT.VDL.DFE;
 
 namespace PDV.BL
 {

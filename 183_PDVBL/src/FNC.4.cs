@@ -10,7 +10,6 @@ using Draberix.Solus;
 using Draberix.Solus.GB;
 using Draberix.Solus.Param;
 using Draberix.Sql_Assistant;
-using PDV.BL.Classes.GeraImpressao;
 using PDV.DL;
 
 using BgDatabaseConnection = Draberix.Database.DatabaseConnection;

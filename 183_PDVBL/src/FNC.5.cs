@@ -7,22 +7,13 @@ using Draberix.Framework.Windows;
 using Draberix.Framework.Windows.Enumerates;
 using Draberix.Solus.GB;
 using Draberix.Solus.GT.SatCFe;
-using Draberix.Solus.GT.SatCFe.EstruturaDados;
 using PDV.BL;
 using PDV.BL.Classes;
 using PDV.DL.Tabelas;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
-using Draberix.Automacao.Balanca.Engine;
-using Draberix.Automacao.TEF.Engine;
-using Draberix.Solus.GT.Escpos;
 using static PDV.BL.bsPdv;
-using PDV.BL.EstruturaDados.TotalECF;
-using Draberix.Framework.Data.Enumeradores;
-using PDV.BL.EstruturaDados.TitulosAReceber;
-using Draberix.Solus.GB.ByBarMed;
-using PDV.BL.EstruturaDados;
 
 namespace PDV.BL
 {

@@ -1,24 +1,9 @@
 using Draberix.Framework.Core;
-using Draberix.Framework.Data.SqlServer;
-using Draberix.Framework.Data.SqlServer.Conversions;
 using Draberix.Framework.Handling;
 using Draberix.Framework.Log;
-using Draberix.Solus.Comanda.Bl.Migracao;
 using Draberix.Srv.Imp;
 using PDV.BL.Classes;
-using PDV.BL.ClassesDie.Comanda;
-using PDV.BL.Contratos;
-using PDV.BL.ExtensionMethods;
-using PDV.BL.Impressao;
-using PDV.BL.TESTES;
 using PDV.DL;
-using PDV.DL.Conversoes;
-using PDV.DL.Dao;
-using PDV.DL.DTO;
-using PDV.DL.Enums;
-using PDV.DL.EventNotifiers;
-using PDV.DL.ExtensionMethods;
-using PDV.Impressao.BL;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -29,7 +14,6 @@ namespace PDV.BL
 {
     public partial class FNC
     {
-        public static Action<string, string,string> MostrarEtapa;
 
         /// <summary>
         /// Utilizada para imprimir A via fora do Layout NFCe onde os itens nao puderam ser Impressos Devido ao layout ter sido Entregue impresso em Pdf fora do ECF

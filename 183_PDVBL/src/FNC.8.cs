@@ -9,7 +9,6 @@ using Draberix.Automacao.Dual;
 using Draberix.Automacao.Dual.Enumerados;
 using Draberix.Automacao.Dual.Tanca;
 using Draberix.Automacao.ECF;
-using Draberix.Automacao.Impressora;
 using Draberix.Automacao.Leitor;
 using Draberix.Automacao.Teclado;
 using Draberix.Automacao.TEF;
@@ -18,19 +17,15 @@ using Draberix.Database;
 using Draberix.Framework.Data;
 using Draberix.Framework.Handling;
 using Draberix.Framework.Log;
-using Draberix.Framework.Windows.Management.Support;
-using Draberix.Functions.Utils;
-using Draberix.NFe4._0;
 using Draberix.Solus.Comanda;
-using Draberix.Solus.FindProd;
 using Draberix.Solus.GB;
 using Draberix.Solus.GF;
 using Draberix.Solus.GT;
 using Draberix.Solus.GT.SatCFe;
 using Draberix.Sql_Assistant;
 using PDV.DL;
-using Solus.Comanda.BL;
 using SAT = Draberix.Automacao.SAT;
+using MdPisCofins = Draberix.Solus.GT.MdPisCofins;
 
 namespace PDV.BL
 {

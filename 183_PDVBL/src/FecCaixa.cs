@@ -1,4 +1,3 @@
-using Draberix.Solus.PDV;
 using PDV.DL;
 using System;
 using System.Collections.Generic;

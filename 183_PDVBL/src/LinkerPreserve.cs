@@ -1,4 +1,3 @@
-using Akavache.Sqlite3;
 
 namespace PDV.BL {
 

@@ -1,6 +1,5 @@
 using Draberix.Framework.Data;
 using Draberix.Solus.GB;
-using Draberix.Solus.PDV;
 using PDV.DL;
 using System;
 

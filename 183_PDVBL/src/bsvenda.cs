@@ -12,10 +12,7 @@ using PDV.DL;
 using Draberix.Automacao.ECF;
 using Draberix.Automacao.SAT;
 using Draberix.Automacao.Dual;
-using Draberix.Automacao.Balanca.Invariavel;
-using Draberix.Framework.Windows.HelpersControls;
 using Draberix.ElsaVo.Business;
-using Draberix.Solus.GT.ChaveAcesso;
 
 namespace PDV.BL
 {

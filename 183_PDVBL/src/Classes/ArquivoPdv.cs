@@ -6,11 +6,9 @@ using System.Xml.Serialization;
 using PDV.BL.Classes.TabelasArquivo;
 using Draberix.Solus.Param;
 using Draberix.Solus.GF;
-using PDV.DL.Classes.Sql;
 
 using PDV.BL.Enumerados;
 using Draberix.Framework.IO;
-using Draberix.Solus.FindProd;
 
 namespace PDV.BL.Classes
 {

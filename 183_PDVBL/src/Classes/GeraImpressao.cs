@@ -1,4 +1,5 @@
 using Draberix.Database;
+using DatabaseConnection = Draberix.Framework.Data.DatabaseConnection;
 using Draberix.Srv.Imp;
 using System;
 using System.Collections.Generic;
@@ -11,7 +12,6 @@ using Draberix.Automacao.Dual.Enumerados;
 using Draberix.Framework.Windows.Management;
 using LayoutImpressao;
 using System.Globalization;
-using PDV.BL.Classes.Old;
 using System.Data.SqlClient;
 using Draberix.Solus.Comanda;
 using PDV.BL.Classes;

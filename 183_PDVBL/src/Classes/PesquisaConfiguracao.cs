@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 using PDV.BL.Enumerados;
 using Draberix.Framework.Windows;
-using Draberix.Framework.Extensions;
 
 namespace PDV.BL.Classes
 {

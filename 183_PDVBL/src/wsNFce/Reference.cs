@@ -1,3 +1,5 @@
+using OrigemMercadoria = DRABERIX.NFe40.Classes.Enumerados.OrigemMercadoria;
+using MotivoDesoneracaoIcms = DRABERIX.NFe40.Classes.Enumerados.MotivoDesoneracaoIcms;
 namespace PDV.BL.wsNFce {
     /// <remarks/>
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.7.2102.0")]
