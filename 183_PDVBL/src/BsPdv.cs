@@ -1,4 +1,6 @@
 using Draberix.Database;
+using Draberix.Framework.Core;
+using Draberix.Framework.Windows.Enumerates;
 using DatabaseConnection = Draberix.Framework.Data.DatabaseConnection;
 using System;
 using System.Collections.Generic;

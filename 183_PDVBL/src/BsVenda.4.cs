@@ -9,7 +9,6 @@ using Draberix.Framework.Handling;
 using Draberix.Solus.Param;
 using Draberix.Automacao.Leitor;
 using System.Linq;
-using EntityObjectComanda = Draberix.Solus.Comanda.ObjetoComanda.EntityObjectComanda;
 using Draberix.Framework.Windows;
 using PDV.DL;
 using Draberix.Solus.GF;

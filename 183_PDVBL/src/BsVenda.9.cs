@@ -22,7 +22,6 @@ using System.Net.NetworkInformation;
 using System.Windows.Threading;
 using Draberix.Automacao.TEF.Classes;
 using System.ServiceModel;
-using cad_sit_trib = PDV.DL.Tabelas.cad_sit_trib;
 using System.Xml.XPath;
 using System.Security.Cryptography.X509Certificates;
 using System.Xml.Serialization;

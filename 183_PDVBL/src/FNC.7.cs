@@ -25,7 +25,7 @@ using System.Windows.Forms;
 using System.Windows.Media;
 using DataTable = System.Data.DataTable;
 using Formatting = System.Xml.Formatting;
-using LocalFileStorage = PDV.BL.SqlLiteModels.LocalFileStorage;
+using PDV.BL.SqlLiteModels;
 using Point = System.Drawing.Point;
 
 namespace PDV.BL
