@@ -523,8 +523,8 @@ namespace PDV.BL
             vendaCnf.cancelado = 0;
             vendaCnf.cod_pdv = bsPdv.Pdv.CodPdv.Trim();
             vendaCnf.coo = coo;
-            vendaCnf.data_movto = this.bsPdv.AberturaCx.DataMovto;
-            vendaCnf.datahora_alteracao = this.bsPdv.dbLocal.GetDateTimeServer();
+            vendaCnf.data_movto = bsPdv.AberturaCx.DataMovto;
+            vendaCnf.datahora_alteracao = bsPdv.dbLocal.GetDateTimeServer();
             // Uses the emission time captured when the receipt was opened, not the server time
             // used for datahora_alteracao.
             vendaCnf.datahora_emissao = this.datahora_emissao_cupom;
@@ -547,7 +547,7 @@ namespace PDV.BL
             }
             vendaCnf.gnf = this.gnf;
             vendaCnf.id_empresa = bsPdv.Empresa.IdEmpresa;
-            vendaCnf.id_operador_caixa = this.bsPdv.OperadorCaixa.IdOperador;
+            vendaCnf.id_operador_caixa = bsPdv.OperadorCaixa.IdOperador;
             vendaCnf.num_serie_ecf = bsPdv.Pdv.NumSerieEcf;
             vendaCnf.encerrado = 0;
             
@@ -555,7 +555,7 @@ namespace PDV.BL
 
             if (abertura)
             {
-                vendaCnf.datahora_insercao = this.bsPdv.dbLocal.GetDateTimeServer();
+                vendaCnf.datahora_insercao = bsPdv.dbLocal.GetDateTimeServer();
                 int pk = 0;
                 bRetorno = bsPdv.PDVDAO.InsereVendaCnf(vendaCnf, ref pk);
                 this.IdPdvVendaCnf = pk;
@@ -592,14 +592,14 @@ namespace PDV.BL
             bool bRetorno = false;
             itensCnf = new pdv_venda_cnf_item();
 
-            DateTime dataHoraServidor = this.bsPdv.dbLocal.GetDateTimeServer();
+            DateTime dataHoraServidor = bsPdv.dbLocal.GetDateTimeServer();
             itensCnf.cancelado = prod.cancelado;
             // data_movto uses the system time, while the other dates use the database server time.
             itensCnf.data_movto = FNC.RetornaDataHoraSistema();
             itensCnf.datahora_alteracao = dataHoraServidor;
             itensCnf.datahora_emissao = dataHoraServidor;
             itensCnf.datahora_insercao = dataHoraServidor;
-            itensCnf.id_empresa = this.bsPdv.Empresa.IdEmpresa;
+            itensCnf.id_empresa = bsPdv.Empresa.IdEmpresa;
             itensCnf.id_pdv_venda_cnf = this.IdPdvVendaCnf;
             // Always 1, because each receipt carries one item.
             itensCnf.numero_item = 1;
@@ -629,7 +629,7 @@ namespace PDV.BL
         {
             bool bRetorno = false;
 
-            DateTime dataHoraServidor = this.bsPdv.dbLocal.GetDateTimeServer();
+            DateTime dataHoraServidor = bsPdv.dbLocal.GetDateTimeServer();
             itensCnf.datahora_alteracao = dataHoraServidor;
             itensCnf.id_pdv_venda_cnf_item = prod.IdPdvVendaCnfItem;
             itensCnf.vlr_acrescimo = prod.VlrAcrescimo;
@@ -671,7 +671,7 @@ namespace PDV.BL
                 vendaCnfPgto.datahora_emissao = formasPgto[i].DataHoraEmissao;
                 vendaCnfPgto.datahora_insercao = dtAtual;
                 vendaCnfPgto.id_administradora = formasPgto[i].IDAdministradora;
-                vendaCnfPgto.id_empresa = this.bsPdv.Empresa.IdEmpresa;
+                vendaCnfPgto.id_empresa = bsPdv.Empresa.IdEmpresa;
                 vendaCnfPgto.id_forma_pgto = formasPgto[i].CodForma;
                 vendaCnfPgto.id_pdv_venda_cnf = this.IdPdvVendaCnf;
                 vendaCnfPgto.vlr_pago = formasPgto[i].ValorForma;
@@ -722,7 +722,7 @@ namespace PDV.BL
                         pagtoCond.datahora_insercao = dtAtual;
                         pagtoCond.id_pdv_venda_cnf = this.IdPdvVendaCnf;
                         pagtoCond.id_pdv_venda_cnf_pgto = pk;
-                        pagtoCond.id_empresa = this.bsPdv.Empresa.IdEmpresa;
+                        pagtoCond.id_empresa = bsPdv.Empresa.IdEmpresa;
                         pagtoCond.num_parcela = formasPgto[i].CondPagto.ObjParcelas[j].NumParcelas.ToInt16();
                         // A cheque with an account supplies the instalment value. Otherwise the
                         // financed instalment value is used.

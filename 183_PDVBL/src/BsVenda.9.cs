@@ -101,7 +101,7 @@ namespace PDV.BL
 
             arq.CnfItem = cnfItem;
 
-            DateTime dtEmissao = this.bsPdv.PDVDAO.RetornaDataHoraBd();
+            DateTime dtEmissao = bsPdv.PDVDAO.RetornaDataHoraBd();
             // When formasPgto is empty, arq.CnfPgto stays null.
             if (formasPgto.Count > 0)
             {
@@ -156,7 +156,7 @@ namespace PDV.BL
                 else
                 {
                     arqPdvCnfPgto.TEFBandeira = null;
-                    arqPdvCnfPgto.TEFDatahoraTransacao = this.bsPdv.VendaPdv.datahora_emissao_cupom.ToShortDateTimeString();
+                    arqPdvCnfPgto.TEFDatahoraTransacao = bsPdv.VendaPdv.datahora_emissao_cupom.ToShortDateTimeString();
                     arqPdvCnfPgto.TEFDescontoRedeCielo = 0;
                     arqPdvCnfPgto.TefNsuHost = null;
                     arqPdvCnfPgto.TEFNsuSitef = null;
@@ -176,8 +176,8 @@ namespace PDV.BL
                 foreach (MdParcela p in item.CondPagto.ObjParcelas)
                 {
                     ArqPdvCnfPgtoCond x = new ArqPdvCnfPgtoCond();
-                    x.DatahoraAlteracao = this.bsPdv.VendaPdv.datahora_emissao_cupom.ToShortDateTimeString();
-                    x.DatahoraInsercao = this.bsPdv.VendaPdv.datahora_emissao_cupom.ToShortDateTimeString();
+                    x.DatahoraAlteracao = bsPdv.VendaPdv.datahora_emissao_cupom.ToShortDateTimeString();
+                    x.DatahoraInsercao = bsPdv.VendaPdv.datahora_emissao_cupom.ToShortDateTimeString();
                     x.DataVcto = p.DtVencimento.ToShortDateString();
                     x.IdCondicao = item.CondPagto.CodCondPagto;
                     x.NumParcela = p.NrSequenciaParcela;
@@ -212,7 +212,7 @@ namespace PDV.BL
                     // the installment total.
                     x.LancFin.VlrSemTxAdm = p.ObjCheque != null && p.ObjCheque.Valor > 0 ? p.ObjCheque.Valor : p.VlrTotalParcela;
 
-                    x.LancFin.codPDV = this.bsPdv.Pdv.CodPdv;
+                    x.LancFin.codPDV = bsPdv.Pdv.CodPdv;
                     // This depends on cnf being filled above, since the customer comes from the
                     // receipt header.
                     x.LancFin.IdCliente = cnf.IdCliente;
@@ -227,8 +227,8 @@ namespace PDV.BL
                 foreach (MdParcelaAdm p in item.CondPagto.ObjParcelasAdm)
                 {
                     ArqPdvCnfPgtoCond x = new ArqPdvCnfPgtoCond();
-                    x.DatahoraAlteracao = this.bsPdv.VendaPdv.datahora_emissao_cupom.ToShortDateTimeString();
-                    x.DatahoraInsercao = this.bsPdv.VendaPdv.datahora_emissao_cupom.ToShortDateTimeString();
+                    x.DatahoraAlteracao = bsPdv.VendaPdv.datahora_emissao_cupom.ToShortDateTimeString();
+                    x.DatahoraInsercao = bsPdv.VendaPdv.datahora_emissao_cupom.ToShortDateTimeString();
                     x.DataVcto = p.DtVenc.ToShortDateString();
                     x.IdCondicao = item.CondPagto.CodCondPagto;
                     x.NumParcela = 0;
@@ -247,7 +247,7 @@ namespace PDV.BL
                     x.LancFin.VlrTit = p.VlrParcela;
                     x.LancFin.VlrSemTxAdm = p.VlrParcela;
 
-                    x.LancFin.codPDV = this.bsPdv.Pdv.CodPdv;
+                    x.LancFin.codPDV = bsPdv.Pdv.CodPdv;
                     x.LancFin.IdCliente = 0;
                     x.LancFin.percJuros = 0;
 
