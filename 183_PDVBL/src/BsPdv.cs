@@ -2043,7 +2043,7 @@ namespace PDV.BL
 
                 // idPdvRz is set by InsereRz, and every child row carries it as id_pdv_rz.
                 int idPdvRz = 0;
-                retorno = PDVDAO.InsereRz(rz, ref idPdvRz);
+                retorno = PDVDAO.InsereRz(rz, out idPdvRz);
 
                 if (retorno)
                 {

@@ -772,7 +772,7 @@ namespace PDV.BL
             // IdPdvVendaCf and IdDbPdv. Later calls update the row identified by those ids.
             if (abertura)
             {
-                ok = bsPdv.PDVDAO.InsereVendaCf(vendaCf, ref insertedIdVendaCf);
+                ok = bsPdv.PDVDAO.InsereVendaCf(vendaCf, out insertedIdVendaCf);
                 IdPdvVendaCf = insertedIdVendaCf;
                 IdDbPdv = insertedIdVendaCf;
             }

@@ -88,7 +88,7 @@ namespace PDV.BL
 
             // id is filled with the new item's key. It becomes the link for the tax row and for
             // later updates.
-            e = bsPdv.PDVDAO.InsereVendaCfItem(item, ref id);
+            e = bsPdv.PDVDAO.InsereVendaCfItem(item, out id);
 
             if (!e)
             {
@@ -385,7 +385,7 @@ namespace PDV.BL
 
                 // id receives the key of the new payment row, and the instalment rows below point
                 // to it.
-                e = bsPdv.PDVDAO.InsereVendaCfPgto(pgto, ref id);
+                e = bsPdv.PDVDAO.InsereVendaCfPgto(pgto, out id);
 
                 if (!e)
                 {

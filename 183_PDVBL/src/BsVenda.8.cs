@@ -66,7 +66,7 @@ namespace PDV.BL
                 if (bsPdv.Pdv.UsaLeitor)
                 {
                     string dh = "";
-                    bsPdv.LEITORBLO.It_leitor.LePorta(ref dh);
+                    bsPdv.LEITORBLO.It_leitor.LePorta(out dh);
                 }
                 #endregion
 
@@ -557,7 +557,7 @@ namespace PDV.BL
             {
                 vendaCnf.datahora_insercao = bsPdv.dbLocal.GetDateTimeServer();
                 int pk = 0;
-                bRetorno = bsPdv.PDVDAO.InsereVendaCnf(vendaCnf, ref pk);
+                bRetorno = bsPdv.PDVDAO.InsereVendaCnf(vendaCnf, out pk);
                 this.IdPdvVendaCnf = pk;
             }
             else
@@ -615,7 +615,7 @@ namespace PDV.BL
             itensCnf.vlr_liquido_total = prod.VlrVenda;
 
             int pk = 0;
-            bRetorno = bsPdv.PDVDAO.InsereVendaCnfItem(itensCnf, ref pk);
+            bRetorno = bsPdv.PDVDAO.InsereVendaCnfItem(itensCnf, out pk);
             produtoCNF.IdPdvVendaCnfItem = pk;
             if (!bRetorno)
             {
@@ -704,7 +704,7 @@ namespace PDV.BL
                 }
 
                 int pk = 0;
-                bRetorno = bsPdv.PDVDAO.InsereVendaCnfPgto(vendaCnfPgto, ref pk);
+                bRetorno = bsPdv.PDVDAO.InsereVendaCnfPgto(vendaCnfPgto, out pk);
 
                 if (!bRetorno)
                 {

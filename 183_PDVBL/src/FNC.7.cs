@@ -235,7 +235,7 @@ namespace PDV.BL
             Int32 ind = 0;
             // This reassigns retorno, so the ERRO check below tests the pending-transaction query
             // when the reversal succeeded, and the reversal result otherwise.
-            retorno = bsPdv.TEFBLO.It_tef.RetornaTransacoesPendentes(transTef.TransacaoTef.Data, CodigoDaVenda.ToInt32(), ref ind);
+            retorno = bsPdv.TEFBLO.It_tef.RetornaTransacoesPendentes(transTef.TransacaoTef.Data, CodigoDaVenda.ToInt32(), out ind);
 
             // The reversal counts as done only when the pending query reports the transaction as
             // not confirmed. Every other outcome returns false.

@@ -751,7 +751,7 @@ namespace PDV.BL
 
                     if (retornoSat.Retorno.Codigo == 1)
                     {
-                        retornoSat = bsPdv.SATBLO.It_sat.ConsultaStatus(ref status);
+                        retornoSat = bsPdv.SATBLO.It_sat.ConsultaStatus(out status);
                     }
 
                     if (retornoSat.Retorno.Codigo == 1)

@@ -2231,7 +2231,7 @@ namespace PDV.BL
             vdaCF.id_empresa = bsPdv.Empresa.IdEmpresa;
             vdaCF.id_operador_caixa = bsPdv.AberturaCx.IdOperadorCaixa;
 
-            retorno = bsPdv.PDVDAO.InsereVendaCf(vdaCF, ref id_pdv_venda_cf);
+            retorno = bsPdv.PDVDAO.InsereVendaCf(vdaCF, out id_pdv_venda_cf);
 
             if (!retorno)
                 bsPdv.ExibirTelaMsg(bsPdv.MSG_TITULO_PDV, new List<string> {"Erro ao gravar no banco de dados"});

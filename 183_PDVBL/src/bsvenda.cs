@@ -605,7 +605,7 @@ namespace PDV.BL
                     if (bsPdv.Pdv.UsaLeitor)
                     {
                         string sRetornoLeitor = "";
-                        bsPdv.LEITORBLO.It_leitor.LePorta(ref sRetornoLeitor);
+                        bsPdv.LEITORBLO.It_leitor.LePorta(out sRetornoLeitor);
                     }
 
                     //Abre o cupom comparando se o retorno é igual a 1-executado com sucesso / 118-cupom ja foi aberto
@@ -753,7 +753,7 @@ namespace PDV.BL
                     if (bsPdv.Pdv.UsaLeitor)
                     {
                         string sRetornoLeitor = "";
-                        bsPdv.LEITORBLO.It_leitor.LePorta(ref sRetornoLeitor);
+                        bsPdv.LEITORBLO.It_leitor.LePorta(out sRetornoLeitor);
                     }
                 }
                 else
