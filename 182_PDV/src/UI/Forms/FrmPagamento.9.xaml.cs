@@ -27,18 +27,6 @@ namespace PDV.UI.Forms
         /// </summary>
         public static List<BsCheque> ChequesList = new List<BsCheque>();
 
-        public class VisualListaPgto
-        {
-            public decimal vlrSubTotal { get;set;}
-            public decimal vlrTotalDesconto { get; set; }
-            public decimal vlrTotalAcrescimo { get; set; }
-            public decimal vlrTaxaServico { get; set; }
-            public decimal vlrTroco { get; set; }
-            public decimal vlrPago { get; set; }
-            public decimal vlrTotal { get; set; }
-            public List<string> msgPromo { get; set; }
-        }
-
         /// <summary>
         /// Matches a condition against the CodCond at index _contaFormaPgtoPedido of
         /// bsPdv.listaDadosFormaImp; an index outside that list throws on each call.
