@@ -289,7 +289,7 @@ namespace PDV.BL
             return REFERENCIA_ExibirTelaPermissaoOperador3(idxItem, titulo, tipoAcesso, permiteEsc, mensagem, transparente);
         }
 
-        public static bool ExibirTelaPergunta(string titulo, string msg, bool btnSimFocus)
+        public static bool ExibirTelaPergunta(string titulo, string msg, bool btnSimFocus = true)
         {
            
             return REFERENCIA_ExibirTelaPergunta(titulo, msg, btnSimFocus);

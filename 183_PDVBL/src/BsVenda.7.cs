@@ -461,7 +461,7 @@ namespace PDV.BL
                 // operator-action files, no send is started here.
                 ok = FNC.GravarArquivoSqlLite(arqPdv);
 
-                if (!ok) bsPdv.ExibirTelaMsg(80);
+                if (!ok) bsPdv.ExibirTelaMsg(80, -1);
             }
 
             catch (Exception ex)
@@ -509,7 +509,7 @@ namespace PDV.BL
 
             ok = FNC.GravarArquivoSqlLite(arq);
 
-            if (!ok) bsPdv.ExibirTelaMsg(80);
+            if (!ok) bsPdv.ExibirTelaMsg(80, -1);
             else
                 FNC.ExecutaPdvArq.Invoke("send");
 
@@ -537,7 +537,7 @@ namespace PDV.BL
 
             ok = FNC.GravarArquivoSqlLite(arq);
 
-            if (!ok) bsPdv.ExibirTelaMsg(80);
+            if (!ok) bsPdv.ExibirTelaMsg(80, -1);
             else
                 FNC.ExecutaPdvArq.Invoke("");
 

@@ -45,7 +45,7 @@ namespace PDV.BL
                         bsPdv.TECBLO.ExibirTexto("Imprimindo documento...", "Aguarde");
                     }
                     // The payment display message is skipped in training mode.
-                    if (!bsPdv.Status.ModoTreinamentoAtivo)
+                    if (!Status.ModoTreinamentoAtivo)
                         SetaFrmPagamentoDisplayTL_UI("Imprimindo documento...");
 
                     Draberix.Automacao.Dual.RetornoDual retorno = new Draberix.Automacao.Dual.RetornoDual();

@@ -633,7 +633,7 @@ namespace PDV.BL
                 //Verifica se foi criado a instancia do sat
                 if (!bsPdv.SATBLO.It_sat.IsNull())
                 {
-                    Status status = new Status();
+                    Draberix.Automacao.SAT.Status status = new Draberix.Automacao.SAT.Status();
 
                     // The stored activation code is decrypted here. The switch below replaces it
                     // for the listed CNPJs, while the emulator branch keeps it.

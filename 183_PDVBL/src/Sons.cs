@@ -1,6 +1,7 @@
 using System.Reflection;
 using Draberix.Framework.Windows.Management;
 using System.IO;
+using Draberix.Functions;
 
 namespace PDV.BL
 {
@@ -24,7 +25,7 @@ namespace PDV.BL
             string pasta = string.IsNullOrEmpty(_ass.Location) ? "" : Path.GetDirectoryName(_ass.Location);
             if (System.IO.File.Exists(pasta + "\\" + ArqSom))
             {
-                som.Play(pasta + "\\" + ArqSom);
+                Sound.Play(pasta + "\\" + ArqSom);
             }
         }
 

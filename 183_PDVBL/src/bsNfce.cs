@@ -1824,7 +1824,7 @@ namespace PDV.BL
 
             if (!retorno)
             {
-                bsPdv.ExibirTelaMsg(87);
+                bsPdv.ExibirTelaMsg(87, -1);
             }
             else if (retorno && !atualiza)
             {
@@ -1868,7 +1868,7 @@ namespace PDV.BL
 
             if (!retorno)
             {
-                bsPdv.ExibirTelaMsg(87);
+                bsPdv.ExibirTelaMsg(87, -1);
             }
         }
 
@@ -2253,7 +2253,7 @@ namespace PDV.BL
 
                 if (!retorno)
                 {
-                    bsPdv.ExibirTelaMsg(87);
+                    bsPdv.ExibirTelaMsg(87, -1);
                 }
             }
 

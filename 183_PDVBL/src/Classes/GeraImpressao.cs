@@ -1,5 +1,5 @@
 using Draberix.Database;
-using DatabaseConnection = Draberix.Framework.Data.DatabaseConnection;
+using DatabaseConnection = Draberix.Database.DatabaseConnection;
 using Draberix.Srv.Imp;
 using System;
 using System.Collections.Generic;
