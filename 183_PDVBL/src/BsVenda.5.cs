@@ -44,7 +44,7 @@ namespace PDV.BL
                     // deletes the same record. The value is read from the column named MAX, which
                     // is the name the database gives an unaliased MAX aggregate. Adding an alias
                     // to the query would break this read.
-                    var id_pdv_venda = dtUlTOrdem.Rows[0]["MAX"].ToString().ToInt();
+                    var id_pdv_venda = dtUlTOrdem.Rows[0]["MAX"].ToString().ToInt32();
 
                     do
                     {
@@ -90,7 +90,7 @@ namespace PDV.BL
                                         if (coocurrent != 0 && !retornoCorrige && retornoCo.Erros.Count == 0)
                                         {
                                             DataTable dt2 = bsPdv.dbLocal.GetDataTable(" SELECT COO AS COO FROM PDV_VENDA_CF WHERE ID_PDV_VENDA_CF = (SELECT MAX(ID_PDV_VENDA_CF) FROM PDV_VENDA_CF)");
-                                            var cooantt = dt2.Rows[0]["COO"].ToString().ToInt();
+                                            var cooantt = dt2.Rows[0]["COO"].ToString().ToInt32();
                                             if (coocurrent > cooantt)
                                             {
                                                 if (CancelaCupomBanco(id_pdv_venda))

@@ -259,7 +259,7 @@ namespace PDV.BL
             }
 
             //Cria container e grava arquivos
-            retorno =  this.FNC.GravarArquivoSqlLite(arq);
+            retorno =  FNC.GravarArquivoSqlLite(arq);
             return retorno;
         }
 

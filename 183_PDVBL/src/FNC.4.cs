@@ -55,14 +55,14 @@ public partial class FNC
         {
           if (bsPdv.dbLegacy != null)
           {
-            bsPdv.par = new Parametros(bsPdv.dbLegacyComanda);
+            bsPdv.par = new Draberix.Solus.Param.Parametros(bsPdv.dbLegacyComanda);
             bsPdv.par.Vendas.Open();
             bsPdv.par.Pdv.Open();
             bsPdv.par.PdvGeral.Open();
             bsPdv.par.Financeiro.Open();
             bsPdv.par.Geral.Open();
             bsPdv.FProd = new FindProd(bsPdv.dbLegacyComanda, bsPdv.dbu);
-            bsPdv.paramCouvertConsumacao = new ParamCouvertConsumacao();
+            bsPdv.paramCouvertConsumacao = new PDV.BL.Classes.GeraImpressao.ParamCouvertConsumacao();
             bsPdv.paramCouvertConsumacao.incluiCouvert = bsPdv.Parametros.IncluiCouvertConsumacao.ToBool();
             bsPdv.paramCouvertConsumacao.usaConsumacao = bsPdv.Parametros.UsaConsumacao.ToBool();
             // Loaded only when a barcode is configured. A failed lookup leaves the product null,

@@ -116,7 +116,7 @@ namespace PDV.BL
                             // columns from the widest value in the sale. Column widths must be
                             // known before any item line is written, so this pass cannot be merged
                             // with the printing loop.
-                            foreach (PDV.DAO.Entidades.Produto prod in bsPdv.VendaPdv.listaProd)
+                            foreach (Produto prod in bsPdv.VendaPdv.listaProd)
                             {
                                 // This overwrites DescricaoPDV on the sale's own product object,
                                 // so the cleaned text is what the second loop prints.
@@ -171,7 +171,7 @@ namespace PDV.BL
                             // each item takes one line; above it, code and description go on one
                             // line and the figures on the next.
                             TamCampoProd = TamNomeProd + TamCod + TamQtd + TamVlrUn + 2 + TamVlrItem + 4 + 4;
-                            foreach (PDV.DAO.Entidades.Produto prod in bsPdv.VendaPdv.listaProd)
+                            foreach (Produto prod in bsPdv.VendaPdv.listaProd)
                             {
                                 // Inactive items and fee items with a zero fee are skipped.
                                 // NumItem counts only printed items, so numbering has no gaps.

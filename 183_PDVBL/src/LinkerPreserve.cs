@@ -14,7 +14,7 @@ namespace PDV.BL {
         /// </summary>
         static LinkerPreserve ()
         {
-            throw new System.Exception (typeof (Akavache.Sqlite3.SQLitePersistentBlobCache).FullName);
+            throw new System.Exception (typeof (Akavache.SQLitePersistentBlobCache).FullName);
         }
     }
 }
