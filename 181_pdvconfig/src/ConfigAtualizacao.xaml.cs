@@ -1,4 +1,3 @@
-using Draberix.Windows.WinForm;
 using System;
 using System.Windows;
 using System.Windows.Controls;

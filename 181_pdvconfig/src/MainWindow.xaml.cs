@@ -2,8 +2,6 @@ using Draberix.Framework.Data;
 using Draberix.Framework.Handling;
 using Draberix.Framework.IO;
 using Draberix.Solus.GB;
-using Draberix.Solus.Windows.Business;
-using Draberix.Windows.WinForm;
 using Microsoft.Win32;
 using PDV.BL;
 using System.Windows;

@@ -1,4 +1,3 @@
-using PDV.Models.LayoutImpressao;
 using PDV.UI.Forms.ModeloVisual;
 using Draberix.Framework.Core.Util;
 using System;
@@ -7,7 +6,6 @@ using System.Diagnostics;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
-using PDV.UI.Resources.Lang;
 using PDV.BL;
 
 namespace PDV

@@ -14,7 +14,6 @@ using PDV.DL.Tabelas;
 using Draberix.Database;
 using System.Windows;
 using Draberix.Automacao.TEF;
-using Draberix.Framework.Update;
 using Draberix.Controls;
 using Draberix.Automacao.Leitor;
 using Draberix.Automacao.Teclado;

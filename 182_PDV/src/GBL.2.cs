@@ -12,7 +12,6 @@ using Draberix.Solus.GB;
 using static PDV.BL.bsPdv;
 using Draberix.Framework.Windows.Enumerates;
 using PDV.UI.Helpers.Enumerates;
-using PDV.BL.Helpers;
 using Draberix.Automacao.Balanca;
 using Draberix.Framework.Windows;
 using Draberix.Solus.GF;

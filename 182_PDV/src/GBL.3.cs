@@ -1,5 +1,4 @@
 using Draberix.Automacao.TEF.Classes;
-using Draberix.Automacao.TEF.Enumerates;
 using Draberix.Framework.Core;
 using Draberix.Solus.GB;
 using Draberix.Solus.GF;

@@ -11,7 +11,6 @@ using Draberix.Framework.Windows;
 using Draberix.Framework.Windows.Management;
 using PDV.BL.Enumerados;
 using Draberix.Framework.IO;
-using Draberix.Framework.Data.Entity;
 using Draberix.Framework.Data;
 using Draberix.Database;
 using Draberix.Framework.Handling;

@@ -3,7 +3,6 @@ namespace PDV
     using Draberix.Automacao.Leitor.Classes;
     using Draberix.Automacao.TEF.Classes;
     using PDV.BL;
-    using PDV.SRV.Comum.Classes;
     using PDV.UI.Forms;
     using System;
     using System.Collections.Generic;

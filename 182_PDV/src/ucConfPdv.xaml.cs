@@ -4,7 +4,6 @@ using Draberix.Automacao.SAT;
 using Draberix.Automacao.TEF;
 using PDV.BL;
 using PDV.UI.Forms;
-using PDV.UI.Resources.Lang;
 using System.Windows.Controls;
 using System.Windows.Interop;
 

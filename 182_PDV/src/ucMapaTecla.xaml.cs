@@ -1,6 +1,5 @@
 using PDV.BL;
 using PDV.UI.Helpers;
-using PDV.UI.Resources.Lang;
 using System.Windows.Controls;
 
 namespace PDV

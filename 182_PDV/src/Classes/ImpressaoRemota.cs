@@ -11,7 +11,6 @@ using Draberix.Srv.Imp;
 using Draberix.Serialization;
 using Draberix.Framework.IO;
 using System.IO;
-using PDV.SRV;
 using Draberix.Framework.Core;
 using PDV.UI;
 using Draberix.Solus.Comanda;

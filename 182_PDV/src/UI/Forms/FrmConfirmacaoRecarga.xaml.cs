@@ -1,12 +1,10 @@
 using PDV.BL;
-using PDV.BL.Business;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
 using System.Windows;
 using System.Windows.Input;
-using PDV.UI.HelperComponents;
 
 namespace PDV.UI.Forms
 {

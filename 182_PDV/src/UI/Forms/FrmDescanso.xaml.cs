@@ -1,7 +1,5 @@
 using Draberix.Solus.Financeiro;
 using PDV.BL;
-using PDV.DL.ModelControl;
-using PDV.UI.Info;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

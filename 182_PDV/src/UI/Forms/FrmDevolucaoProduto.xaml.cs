@@ -3,7 +3,6 @@ using Draberix.Framework.Windows.Enumerates;
 using Draberix.Serialization;
 using PDV.BL;
 using PDV.BL.Classes;
-using PDV.UI.Classes;
 using PDV.UI.Forms.ModeloVisual;
 using System;
 using System.Collections.Generic;

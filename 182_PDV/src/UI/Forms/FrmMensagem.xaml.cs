@@ -3,10 +3,8 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
-using PDV.CONTROLLER;
 using PDV.BL;
 using Draberix.Automacao.TEF;
-using PDV.Properties;
 
 namespace PDV.UI.Forms
 {

@@ -1,6 +1,4 @@
 using PDV.BL;
-using PDV.BL.Util;
-using PDV.UI.Controles.Venda;
 using System.Windows.Input;
 
 namespace PDV.UI.Forms

@@ -9,13 +9,9 @@ namespace PDV.UI.Forms {
     using System.Windows.Input;
 
     using PDV.UI;
-    using PDV.UI.BarraInfo;
-    using PDV.UI.DisplayTeclado;
     using PDV.UI.Information;
     using PDV.BL;
 
-    using PDVTEF;
-    using PDV.UI.Forms.TEF;
     using Draberix.Srv.Imp;
     using Draberix.Automacao.ECF;
     using Draberix.Automacao.Dual;

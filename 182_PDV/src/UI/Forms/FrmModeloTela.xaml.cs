@@ -1,7 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using PDV.CONTROLLER;
-using PDV.DAO.Entidades;
 using PDV.BL;
 
 namespace PDV.UI.Forms

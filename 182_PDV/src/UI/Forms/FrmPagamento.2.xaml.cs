@@ -19,7 +19,6 @@ using Akavache.Sqlite3;
 using System.Reactive.Linq;
 using System.Windows.Resources;
 using System.Windows.Interop;
-using Draberix.Framework.Security.Permissions;
 using System.Windows.Input.Manipulations;
 using Draberix.Database;
 using Draberix.Automacao.Balanca;
@@ -29,8 +28,6 @@ using ZENNETOR;
 using System.Drawing.Text;
 using Draberix.Framework.Windows.Controls;
 using Draberix.Framework.Data;
-using Draberix.Security.BusinessHandlers;
-using PDV.BL.GD;
 
 namespace PDV.UI.Forms
 {

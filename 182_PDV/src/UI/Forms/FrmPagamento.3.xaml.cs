@@ -12,16 +12,11 @@ using System.Xml.Serialization;
 using Draberix.Automacao.TEF.Classes;
 using PDV.DL.Tabelas;
 using PDV.UI.Forms;
-using Draberix.Framework.Windows.Classes;
 using Draberix.Framework.Windows;
 using Draberix.Solus.Param;
-using Draberix.Solus.FindProd;
 using Draberix.Framework.IO;
 using Draberix.Framework.Core;
 using System.Windows.Threading;
-using Draberix.Framework.Update;
-using Draberix.Automacao.SAT.Classes;
-using Draberix.Framework.Windows.Update.Classes;
 using Draberix.Security;
 
 namespace PDV.UI.Forms

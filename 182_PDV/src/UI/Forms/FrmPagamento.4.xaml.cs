@@ -1,10 +1,7 @@
 using PDV.BL;
 using Draberix.Framework.Core;
-using PDV.BL.bsTef;
 using Draberix.Solus;
 using Draberix.Solus.GB;
-using PDV.BO;
-using PDV.UI.DataServices;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -15,7 +12,6 @@ using Draberix.Automacao.ECF;
 using Draberix.Automacao.SAT;
 using Draberix.Automacao.TEF;
 using Draberix.Automacao.Dual;
-using PDV.BL.Class;
 using Draberix.Class;
 using PDV.Classes;
 using Draberix.Framework.Windows.Management;

@@ -5,8 +5,6 @@ using Draberix.Solus.GB;
 using Draberix.Solus.GF;
 using PDV.BL;
 using PDV.BL.Classes;
-using PDV.UI.Code;
-using PDV.UI.UserControls;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -7,7 +7,6 @@ using System.Windows.Documents;
 using System.Windows.Input;
 using System.Data;
 using Except = PDV.BL.FNC;
-using DRABERIX.comp;
 using Adm = PDV.BL.bsAdm;
 using Vend = PDV.BL.bsVendas;
 using Pdv = PDV.BL.bsPdv;
@@ -28,7 +27,6 @@ using teclado = Draberix.Automacao.Teclado;
 using tef = Draberix.Automacao.TEF;
 using balanca = Draberix.Automacao.Balanca;
 using leitor = Draberix.Automacao.Leitor;
-using PDV.BL.Automacao;
 using Draberix.Database;
 using Draberix.Framework.Data;
 

@@ -5,7 +5,6 @@ using PDV.DL.Tabelas;
 using PDV.BL;
 using PDV.UI.Information;
 using System.Windows.Threading;
-using PDV.UI.StaticData;
 using PDV.BL.Classes;
 using Draberix.Solus.GF;
 using Draberix.Framework.Windows;

@@ -5,8 +5,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 
-using Draberix.Framework.Core.Classes;
-using Draberix.Framework.Core.Extensions;
 
 using PDV.UI.Helpers.Enumerates;
 

@@ -1,10 +1,7 @@
 using Draberix.Framework.Core;
 using Draberix.Solus.GB;
 using PDV.BL;
-using PDV.BL.Util;
-using PDV.UI.Controles.Venda;
 using PDV.UI.Forms;
-using PDV.UI.TEF;
 using System;
 using System.ComponentModel;
 using System.Threading;

@@ -14,8 +14,6 @@ using Draberix.Framework.IO;
 using PDV.BL;
 using PDV.BL.Classes;
 using PDV.BL.Enumerados;
-using PDV.UI.Componentes;
-using PDV.UI.Componentes2;
 
 namespace PDV.UI.Forms
 {

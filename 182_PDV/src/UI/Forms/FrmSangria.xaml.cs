@@ -11,7 +11,6 @@ using System.Linq;
 using Draberix.Security;
 using System.Windows;
 using System.Windows.Input;
-using PDV.Arq.Helper;
 using PDV.BL.Classes.TabelasArquivo;
 using Draberix.Framework.Data;
 

@@ -20,9 +20,6 @@ using Draberix.Automacao.TEF.Enumerados;
 using Draberix.Framework.Data;
 using Draberix.Framework.IO;
 using Draberix.Framework.Core.Helpers;
-using Draberix.Framework.Update;
-using Draberix.Framework.Update.Properties;
-using Draberix.Framework.Windows.Update;
 
 namespace PDV.UI.Forms
 {

@@ -2,7 +2,6 @@
 
 using Draberix.Framework.Handling;
 using Draberix.Framework.Windows;
-using Draberix.Framework.Windows.UI;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

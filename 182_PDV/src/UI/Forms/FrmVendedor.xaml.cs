@@ -8,7 +8,6 @@ using PDV.DL.Tabelas;
 using PDV.UI.Helpers;
 using PDV.UI.Forms;
 using PDV.BL;
-using PDV.UI.Common;
 using System.ComponentModel;
 using Draberix.Security;
 using PDV.BL.Enumerados;

@@ -12,9 +12,7 @@ using PDV.DL.Tabelas;
 using System.Windows.Media;
 using System.Linq;
 using System.Windows.Input;
-using PDV.BL.Helpers;
 using System.Windows.Controls;
-using PDV.Dependencia;
 using static PDV.BL.bsPdv;
 using DisplayInputMode = PDV.UI.Helpers.Enumerates.DisplayInputMode;
 

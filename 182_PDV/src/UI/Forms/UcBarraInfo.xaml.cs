@@ -5,7 +5,6 @@ using System.Linq.Expressions;
 using System.Windows;
 using PDV.DL.Tabelas;
 using Draberix.Database;
-using Config;
 using System.Windows.Threading;
 using System.ComponentModel.DataAnnotations;
 using Draberix.Framework.IO;

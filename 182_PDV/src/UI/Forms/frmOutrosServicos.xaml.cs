@@ -1,17 +1,11 @@
 using Akavache;
-using Draberix.Balanca;
-using Draberix.Database.Business;
 using Draberix.Framework.Core;
-using Draberix.Framework.Windows.Update;
-using Draberix.FrameworkV5;
 using Draberix.Printer;
 using Draberix.ElsaVo.Business;
 using PDV.BL;
 using PDV.BL.Classes;
-using PDV.BL.Enumeradores;
 using PDV.DL;
 using PDV.DL.Tabelas;
-using Prilalin.IntegracaoXml.Models;
 using System;
 using System.Collections.Generic;
 using System.Data;

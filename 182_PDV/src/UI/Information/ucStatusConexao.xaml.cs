@@ -1,5 +1,4 @@
 using PDV.BL;
-using PDV.UI.Resources.Lang;
 using System;
 using System.CodeDom;
 using System.Threading;
