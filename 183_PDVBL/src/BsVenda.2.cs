@@ -76,7 +76,7 @@ namespace PDV.BL
                             // resUnid is the part of the quantity lost when it is converted with 0
                             // decimal places. A whole quantity such as 2 leaves 0. Any non-zero
                             // remainder blocks the sale when the product is a package.
-                            decimal resUnid = prod.produto.QtdeVenda - BsConversao.ConverteValor(prod.produto.QtdeVenda, 0);
+                            decimal resUnid = prod.produto.QtdeVenda - BsConversao.ConverteValor(prod.produto.QtdeVenda, 0, Draberix.Solus.GB.EnmIAT_SYS.Trunca);
                             if (prod.produto.Embalagem)
                             {
                                 if (resUnid != 0)

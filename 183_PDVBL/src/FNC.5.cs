@@ -536,7 +536,7 @@ namespace PDV.BL
             //A converção deve ser efetuada antes de tratar vlrbruto
             if (P.VlrPrecoVenda != 0)
             {
-                P.VlrPrecoVenda = BsConversao.ConverteValor(P.VlrPrecoVenda, bsPdv.SYS_NUM_DEC_VLR);
+                P.VlrPrecoVenda = BsConversao.ConverteValor(P.VlrPrecoVenda, bsPdv.SYS_NUM_DEC_VLR, bsPdv.SYS_REGRA_IAT);
             }
             //converte a quantidade para arredondamento e contas de arredondamento, apenas Qtde, para Kg já é feito cálculo pelo valor total
             if (P.QtdeVenda != 0)
@@ -549,7 +549,7 @@ namespace PDV.BL
                 }
                 else
                 {
-                    P.QtdeVenda = BsConversao.ConverteValor(P.QtdeVenda, bsPdv.SYS_NUM_DEC_QTDE);
+                    P.QtdeVenda = BsConversao.ConverteValor(P.QtdeVenda, bsPdv.SYS_NUM_DEC_QTDE, bsPdv.SYS_REGRA_IAT);
                 }
             }
             //Se tiver preenchido (R$ 0,00), guarda o valor do VLR Bruto informado pelo usuario em uma variavel temporária, para posterior comparação e correção da quantidade

@@ -456,7 +456,7 @@ namespace PDV.BL
         /// <param name="condensado"> Indica se o texto a ser impresso deve ser impresso em fonte condensada</param>
         /// <param name="acionaGuilhotina"> Indica se a guilhotina deve ser acionada após a impressão</param>
         /// <returns> Lista com as impressoes da fila</returns>
-        public static System.Collections.Generic.List<TextoDual> MontaImpressao(System.Collections.Generic.List<TextoDual> listImp, System.Collections.Generic.List<string> Texto, bool observacaoCupom, bool negrito = false, bool condensado = false, bool acionaGuilhotina = false)
+        public static System.Collections.Generic.List<TextoDual> MontaImpressao(System.Collections.Generic.List<TextoDual> listImp, System.Collections.Generic.List<string> Texto, bool observacaoCupom = false, bool negrito = false, bool condensado = false, bool acionaGuilhotina = false)
         {
             // When the shared list is still null, the listImp passed in is replaced by a new list,
             // so the caller's entries are not carried over.

@@ -1005,7 +1005,7 @@ namespace PDV.BL
                         if (Status.ModoTreinamentoAtivo)
                         {
                             decimal valorImposto;
-                            bsPdv.VendaPdv.mensagemOlhoNoImposto = FNC.calculaImpostosIbpt(out valorImposto);
+                            FNC.calculaImpostosIbpt(out bsPdv.VendaPdv.mensagemOlhoNoImposto, out valorImposto);
                         }
 
                         if (bsPdv.Parametros.SolicitaImpressaoExtratoCFe)

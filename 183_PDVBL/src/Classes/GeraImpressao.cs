@@ -1511,7 +1511,7 @@ namespace PDV.BL.Classes
 
                         // Keeps one representative item per distinct CodGenero. Each run then
                         // prints the matching items in their original order.
-                        var distinctGeneros = oImpressaoOriginal.Pacote.Items.Distinct(
+                        var distinctGeneros = LayoutImpressao.Generic.Distinct(oImpressaoOriginal.Pacote.Items, 
                                     (x, y) => x.CodGenero == y.CodGenero);
 
                         // With an empty item list there are no groups, and the method returns
@@ -1535,7 +1535,7 @@ namespace PDV.BL.Classes
                             return false;
                         }
                     case LayoutImpressao.enmTipoSeparacaoProducao.PorGeneroGrupo:
-                        var distinctGenerosGrupo = oImpressaoOriginal.Pacote.Items.Distinct(
+                        var distinctGenerosGrupo = LayoutImpressao.Generic.Distinct(oImpressaoOriginal.Pacote.Items, 
                                 (x, y) => x.CodGenero == y.CodGenero &&
                                         x.CodGrupo == y.CodGrupo);
 
