@@ -263,7 +263,7 @@ namespace PDV.BL
                                             // times VlrPrecoVenda at 2 decimals, truncated or
                                             // rounded per SYS_REGRA_IAT. For example, 3 × 1.999 =
                                             // 5.997 shows 5.99 when truncating and 6.00 otherwise.
-                                            var valorTotalBrutoVendaAnterior = (bsPdv.VendaPdv.listaProd[bsPdv.VendaPdv.listaProd.Count - 1].produto.QtdeVenda * bsPdv.VendaPdv.listaProd[bsPdv.VendaPdv.listaProd.Count - 1].produto.VlrPrecoVenda).ToDecimal(2, bsPdv.SYS_REGRA_IAT == EnmIAT_SYS.TRUNCAR ? RoundingRule.Truncate : RoundingRule.General);
+                                            var valorTotalBrutoVendaAnterior = (bsPdv.VendaPdv.listaProd[bsPdv.VendaPdv.listaProd.Count - 1].produto.QtdeVenda * bsPdv.VendaPdv.listaProd[bsPdv.VendaPdv.listaProd.Count - 1].produto.VlrPrecoVenda).ToDecimal(2, bsPdv.SYS_REGRA_IAT == EnmIAT_SYS.Trunca ? RoundingRule.Truncate : RoundingRule.AwayFromZero);
                                             bsPdv.TECBLO.LimpaDisplay();
                                             bsPdv.TECBLO.ExibirProduto(bsPdv.VendaPdv.listaProd[bsPdv.VendaPdv.listaProd.Count - 1].produto.Descricao, bsPdv.VendaPdv.vendaCf.vlr_subtotal, valorTotalBrutoVendaAnterior);
                                         }
@@ -308,7 +308,7 @@ namespace PDV.BL
                                         {
                                             // This restore uses VlrBruto as the unit value, not
                                             // VlrPrecoVenda.
-                                            var valorTotalBrutoVendaAnterior = (bsPdv.VendaPdv.listaProd[bsPdv.VendaPdv.listaProd.Count - 1].produto.QtdeVenda * bsPdv.VendaPdv.listaProd[bsPdv.VendaPdv.listaProd.Count - 1].produto.VlrBruto).ToDecimal(2, bsPdv.SYS_REGRA_IAT == EnmIAT_SYS.TRUNCAR ? RoundingRule.Truncate : RoundingRule.General);
+                                            var valorTotalBrutoVendaAnterior = (bsPdv.VendaPdv.listaProd[bsPdv.VendaPdv.listaProd.Count - 1].produto.QtdeVenda * bsPdv.VendaPdv.listaProd[bsPdv.VendaPdv.listaProd.Count - 1].produto.VlrBruto).ToDecimal(2, bsPdv.SYS_REGRA_IAT == EnmIAT_SYS.Trunca ? RoundingRule.Truncate : RoundingRule.AwayFromZero);
                                             bsPdv.TECBLO.LimparLinha(1);
                                             bsPdv.TECBLO.LimparLinha(2);
                                             bsPdv.TECBLO.ExibirProduto(bsPdv.VendaPdv.listaProd[bsPdv.VendaPdv.listaProd.Count - 1].produto.Descricao, bsPdv.VendaPdv.vendaCf.vlr_subtotal, valorTotalBrutoVendaAnterior);
@@ -524,7 +524,7 @@ namespace PDV.BL
                                     decimal vlrUnit = produto.produto.VlrPrecoVenda;
                                     // The keypad shows the line total, quantity times price,
                                     // rounded like the other display values.
-                                    vlrUnit = (produto.produto.QtdeVenda * produto.produto.VlrPrecoVenda).ToDecimal(2, bsPdv.SYS_REGRA_IAT == EnmIAT_SYS.TRUNCAR ? RoundingRule.Truncate : RoundingRule.General);
+                                    vlrUnit = (produto.produto.QtdeVenda * produto.produto.VlrPrecoVenda).ToDecimal(2, bsPdv.SYS_REGRA_IAT == EnmIAT_SYS.Trunca ? RoundingRule.Truncate : RoundingRule.AwayFromZero);
 
                                     bsPdv.TECBLO.LimpaDisplay();
                                     bsPdv.TECBLO.ExibirProduto(produto.produto.Descricao, bsPdv.VendaPdv.vendaCf.vlr_subtotal, vlrUnit);
@@ -553,7 +553,7 @@ namespace PDV.BL
                         }
                         else
                         {
-                            var valorTotalBrutoVendaAnterior = (bsPdv.VendaPdv.listaProd[bsPdv.VendaPdv.listaProd.Count - 1].produto.QtdeVenda * bsPdv.VendaPdv.listaProd[bsPdv.VendaPdv.listaProd.Count - 1].produto.VlrBruto).ToDecimal(2, bsPdv.SYS_REGRA_IAT == EnmIAT_SYS.TRUNCAR ? RoundingRule.Truncate : RoundingRule.General);
+                            var valorTotalBrutoVendaAnterior = (bsPdv.VendaPdv.listaProd[bsPdv.VendaPdv.listaProd.Count - 1].produto.QtdeVenda * bsPdv.VendaPdv.listaProd[bsPdv.VendaPdv.listaProd.Count - 1].produto.VlrBruto).ToDecimal(2, bsPdv.SYS_REGRA_IAT == EnmIAT_SYS.Trunca ? RoundingRule.Truncate : RoundingRule.AwayFromZero);
                             bsPdv.TECBLO.LimpaDisplay();
                             bsPdv.TECBLO.ExibirProduto(bsPdv.VendaPdv.listaProd[bsPdv.VendaPdv.listaProd.Count - 1].produto.Descricao, bsPdv.VendaPdv.vendaCf.vlr_subtotal, valorTotalBrutoVendaAnterior);
                         }

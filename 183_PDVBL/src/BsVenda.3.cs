@@ -159,7 +159,7 @@ namespace PDV.BL
                                     // The value shown is quantity times VlrBruto at two decimals.
                                     // For example, 3 × 0.333 = 0.999 gives 1.00 when rounding and
                                     // 0.99 when truncating.
-                                    decimal valorUltimoItem = (bsPdv.VendaPdv.listaProd[bsPdv.VendaPdv.listaProd.Count - 1].produto.QtdeVenda * bsPdv.VendaPdv.listaProd[bsPdv.VendaPdv.listaProd.Count - 1].produto.VlrBruto).ToDecimal(2, (bsPdv.SYS_REGRA_IAT == EnmIAT_SYS.Arredonda) ? RoundingRule.Round : RoundingRule.RoundDown);
+                                    decimal valorUltimoItem = (bsPdv.VendaPdv.listaProd[bsPdv.VendaPdv.listaProd.Count - 1].produto.QtdeVenda * bsPdv.VendaPdv.listaProd[bsPdv.VendaPdv.listaProd.Count - 1].produto.VlrBruto).ToDecimal(2, (bsPdv.SYS_REGRA_IAT == EnmIAT_SYS.Arredonda) ? RoundingRule.AwayFromZero : RoundingRule.Truncate);
                                     bsPdv.TECBLO.LimpaDisplay();
                                     bsPdv.TECBLO.ExibirProduto(bsPdv.VendaPdv.listaProd[bsPdv.VendaPdv.listaProd.Count - 1].produto.Descricao, bsPdv.VendaPdv.vendaCf.vlr_subtotal, valorUltimoItem);
                                 }
@@ -347,7 +347,7 @@ namespace PDV.BL
                             produto.produto.PercComissao = percComissao;
                             // Example: VlrBruto 50.00 at 3% gives 1.50. The number of decimals
                             // comes from SYS_NUM_DEC_VLR.
-                            produto.produto.VlrComissao = (produto.produto.VlrBruto * (percComissao / 100)).ToDecimal(bsPdv.SYS_NUM_DEC_VLR, (bsPdv.SYS_REGRA_IAT == EnmIAT_SYS.Arredonda) ? RoundingRule.Round : RoundingRule.RoundDown);
+                            produto.produto.VlrComissao = (produto.produto.VlrBruto * (percComissao / 100)).ToDecimal(bsPdv.SYS_NUM_DEC_VLR, (bsPdv.SYS_REGRA_IAT == EnmIAT_SYS.Arredonda) ? RoundingRule.AwayFromZero : RoundingRule.Truncate);
                         }
                     }
                     else
@@ -433,7 +433,7 @@ namespace PDV.BL
                 valortotal = produto.QtdeVenda * produto.VlrPrecoVenda;
                 // For example, 1.5 × 3.333 = 4.9995 gives 5.00 when rounding and 4.99 when
                 // truncating.
-                valortotal = valortotal.ToDecimal(2, (bsPdv.SYS_REGRA_IAT == EnmIAT_SYS.Arredonda) ? RoundingRule.Round : RoundingRule.RoundDown);
+                valortotal = valortotal.ToDecimal(2, (bsPdv.SYS_REGRA_IAT == EnmIAT_SYS.Arredonda) ? RoundingRule.AwayFromZero : RoundingRule.Truncate);
                 // Plain ToString is used here, unlike the ToDecimalFormat calls used for the other
                 // values.
                 mensagem += valortotal.ToString().PadLeft(12, ' ');
@@ -456,7 +456,7 @@ namespace PDV.BL
                 mensagem += bsPdv.SYS_REGRA_IAT == EnmIAT_SYS.Arredonda ? "   A   " : "   T   ";
                 decimal valortotal = 0.00M;
                 valortotal = produto.QtdeVenda * produto.VlrPrecoVenda;
-                valortotal = valortotal.ToDecimal(2, (bsPdv.SYS_REGRA_IAT == EnmIAT_SYS.Arredonda) ? RoundingRule.Round : RoundingRule.RoundDown);
+                valortotal = valortotal.ToDecimal(2, (bsPdv.SYS_REGRA_IAT == EnmIAT_SYS.Arredonda) ? RoundingRule.AwayFromZero : RoundingRule.Truncate);
                 mensagem += valortotal.ToString().PadLeft(12, ' ');
             }
         }

@@ -52,7 +52,7 @@ namespace PDV.BL
         {
             get
             {
-                VlrPrecoVenda = ConvertType.ToDecimal(VlrPrecoVenda, bsPdv.SYS_NUM_DEC_VLR, bsPdv.SYS_REGRA_IAT == EnmIAT_SYS.ABNT ? Draberix.Framework.Core.RoundingRule.ToEven : Draberix.Framework.Core.RoundingRule.Ariredondar);
+                VlrPrecoVenda = ConvertType.ToDecimal(VlrPrecoVenda, bsPdv.SYS_NUM_DEC_VLR, bsPdv.SYS_REGRA_IAT == EnmIAT_SYS.ABNT ? Draberix.Framework.Core.RoundingRule.ToEven : Draberix.Framework.Core.RoundingRule.AwayFromZero);
                 // Separators follow the current culture. With two decimals the mask is "#,##0.00",
                 // so 1234.5 shows as 1,234.50 under an English culture.
                 string s = VlrPrecoVenda.ToString(mask);
@@ -66,7 +66,7 @@ namespace PDV.BL
         {
             get
             {
-                VlrPrecoPromo = ConvertType.ToDecimal(VlrPrecoPromo, bsPdv.SYS_NUM_DEC_VLR, bsPdv.SYS_REGRA_IAT == EnmIAT_SYS.ABNT ? Draberix.Framework.Core.RoundingRule.ToEven : Draberix.Framework.Core.RoundingRule.Ariredondar);
+                VlrPrecoPromo = ConvertType.ToDecimal(VlrPrecoPromo, bsPdv.SYS_NUM_DEC_VLR, bsPdv.SYS_REGRA_IAT == EnmIAT_SYS.ABNT ? Draberix.Framework.Core.RoundingRule.ToEven : Draberix.Framework.Core.RoundingRule.AwayFromZero);
                 
                 string s = VlrPrecoPromo.ToString(mask);
 

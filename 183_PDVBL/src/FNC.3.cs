@@ -616,7 +616,7 @@ namespace PDV.BL
                         //Se alíquota menor que 10%, concatena um "0" antes do valor da alíquota
                         if (aliq < 10)
                             resultado += "0";
-                        resultado = resultado + aliq.ToDecimalFormat(2, Draberix.Framework.Core.RoundingRule.Normal).ToString() + "%";
+                        resultado = resultado + aliq.ToDecimalFormat(2, Draberix.Framework.Core.RoundingRule.AwayFromZero).ToString() + "%";
                     }
                 }
                 else

@@ -579,7 +579,7 @@ namespace PDV.BL
             {
                 if (VlrProduto == 0)
                 {
-                    P.VlrBruto = bsPdv.PedeValor("Valor total do item: ", 2, NumberType.monetary, Draberix.Framework.Core.RoundingRule.Down, true, 0, true, true, "", "Informe o valor:", "");
+                    P.VlrBruto = bsPdv.PedeValor("Valor total do item: ", 2, NumberType.monetary, Draberix.Framework.Core.RoundingRule.Truncate, true, 0, true, true, "", "Informe o valor:", "");
                     if (P.VlrBruto > 0)
                     {
                         QtdeInfo = true;
@@ -724,7 +724,7 @@ namespace PDV.BL
             // asked for, and a zero answer rejects the item.
             if (P.VlrPrecoVenda == 0 && !P.Embalagem)
             {
-                P.VlrPrecoVenda = bsPdv.PedeValor("Produto sem preço", 2, NumberType.monetary, Draberix.Framework.Core.RoundingRule.Round, true, 0, true, true, "", "Informe o valor:", "");
+                P.VlrPrecoVenda = bsPdv.PedeValor("Produto sem preço", 2, NumberType.monetary, Draberix.Framework.Core.RoundingRule.AwayFromZero, true, 0, true, true, "", "Informe o valor:", "");
                 if (P.VlrPrecoVenda == 0)
                 {
                     if (bsPdv.Pdv.UsaTecladoReduzido && bsPdv.Pdv.ItTeclado != "PCAT")
@@ -832,7 +832,7 @@ namespace PDV.BL
 
             // Under the ARREDONDAMENTO rule the typed quantity is rounded away from zero. Under
             // any other rule it is truncated. The gross value is recomputed without rounding.
-            if (bsPdv.SYS_REGRA_IAT == EnmIAT_SYS.ARREDONDAMENTO)
+            if (bsPdv.SYS_REGRA_IAT == EnmIAT_SYS.Arredonda)
             {
                 P.QtdeVenda =
                    bsPdv.PedeValor(
@@ -844,7 +844,7 @@ namespace PDV.BL
             {
                 P.QtdeVenda =
                     bsPdv.PedeValor(
-                        "Informe a Quantidade", bsPdv.SYS_NUM_DEC_QTDE, NumberType.monetary, Draberix.Framework.Core.RoundingRule.Down,
+                        "Informe a Quantidade", bsPdv.SYS_NUM_DEC_QTDE, NumberType.monetary, Draberix.Framework.Core.RoundingRule.Truncate,
                         false, 0.001m, true, true, "", "Quantidade: ", xlabelQtde
                     );
             }

@@ -71,9 +71,9 @@ namespace PDV.BL
                         foreach (_FormaPGTO forma in bsPdv.VendaPdv.FormasList)
                         {
                             if (vI == 0)
-                                S.Add("Pagamento...: " + forma.Descricao.Fill(' ', 20, FillingAlignment.Left) + " - " + forma.ValorPago.ToString("#,##0.00"));
+                                S.Add("Pagamento...: " + forma.Descricao.Fill(' ', 20, FillingAlignment.ToRight) + " - " + forma.ValorPago.ToString("#,##0.00"));
                             else
-                                S.Add("              " + forma.Descricao.Fill(' ', 20, FillingAlignment.Left) + " - " + forma.ValorPago.ToString("#,##0.00"));
+                                S.Add("              " + forma.Descricao.Fill(' ', 20, FillingAlignment.ToRight) + " - " + forma.ValorPago.ToString("#,##0.00"));
 
                             vI++;
                         }
@@ -83,9 +83,9 @@ namespace PDV.BL
                         foreach (_FormaPGTO forma in bsPdv.VendaPdv.FormasList)
                         {
                             if (vI == 0)
-                                S.Add("Pgto...: " + forma.Descricao.Fill(' ', 13, FillingAlignment.Left) + " - " + forma.ValorPago.ToString("#,##0.00"));
+                                S.Add("Pgto...: " + forma.Descricao.Fill(' ', 13, FillingAlignment.ToRight) + " - " + forma.ValorPago.ToString("#,##0.00"));
                             else
-                                S.Add("         " + forma.Descricao.Fill(' ', 13, FillingAlignment.Left) + " - " + forma.ValorPago.ToString("#,##0.00"));
+                                S.Add("         " + forma.Descricao.Fill(' ', 13, FillingAlignment.ToRight) + " - " + forma.ValorPago.ToString("#,##0.00"));
 
                             vI++;
                         }
@@ -102,12 +102,12 @@ namespace PDV.BL
                         var ZZXXX = nMaxByFonte == 48 ? 18 : 12;
                         var ZZXXY = nMaxByFonte == 48 ? 10 : 8;
                         var ZZ3 = nMaxByFonte == 48 ? 30 : 24;
-                        S.Add("QTDE.".Fill(' ', 6, FillingAlignment.Left) + "UNID.".Fill(' ', 6, FillingAlignment.Left) + "DESCRICAO".Fill(' ', ZZXXX, FillingAlignment.Left) + "VALOR".Fill(' ', ZZXXY));
+                        S.Add("QTDE.".Fill(' ', 6, FillingAlignment.ToRight) + "UNID.".Fill(' ', 6, FillingAlignment.ToRight) + "DESCRICAO".Fill(' ', ZZXXX, FillingAlignment.ToRight) + "VALOR".Fill(' ', ZZXXY));
                         foreach (var prod in bsPdv.VendaPdv.listaProd)
                         {
                             if (!prod.Inativo)
                             {
-                                S.Add(prod.produto.QtdeVenda.ToString().Fill(' ', 6, FillingAlignment.Left) + prod.produto.UndVenda.Fill(' ', 6, FillingAlignment.Left) + prod.produto.DescricaoPDV.Fill(' ', ZZXXX, FillingAlignment.Left) + prod.produto.VlrBruto.ToString("#,##0.00").Fill(' ', ZZXXY));
+                                S.Add(prod.produto.QtdeVenda.ToString().Fill(' ', 6, FillingAlignment.ToRight) + prod.produto.UndVenda.Fill(' ', 6, FillingAlignment.ToRight) + prod.produto.DescricaoPDV.Fill(' ', ZZXXX, FillingAlignment.ToRight) + prod.produto.VlrBruto.ToString("#,##0.00").Fill(' ', ZZXXY));
                             }
                         }
                         decimal nTotal = 0;
@@ -119,7 +119,7 @@ namespace PDV.BL
                             }
                         }
                         S.Add(" ");
-                        S.Add("TOTAL:".Fill('.', ZZ3, FillingAlignment.Left) + nTotal.ToString("#,##0.00").Fill(' ', ZZXXY));
+                        S.Add("TOTAL:".Fill('.', ZZ3, FillingAlignment.ToRight) + nTotal.ToString("#,##0.00").Fill(' ', ZZXXY));
                     }
                     S.Add(vStr100);
                 }

@@ -15,7 +15,7 @@ namespace PDV.BL
             PercDescMaxPermitido = decimal.Zero;
             // Two decimal places unless the caller overrides it.
             qtdeCasasDecimais = 2;
-            rule = bsPdv.SYS_REGRA_IAT == Draberix.Solus.GB.EnmIAT_SYS.IAT ? RoundingRule.Down : RoundingRule.Normal;
+            rule = bsPdv.SYS_REGRA_IAT == Draberix.Solus.GB.EnmIAT_SYS.IAT ? RoundingRule.Truncate : RoundingRule.AwayFromZero;
             vlrDescontoAplicado = decimal.Zero;
             percDescontoAplicado = decimal.Zero;
             valor = decimal.Zero;

@@ -578,7 +578,7 @@ namespace PDV.BL
                     }
                     prod.Item.CodigoProduto = produto.Prod.IdProduto.ToString();
                     prod.Item.Descricao = produto.Prod.DescricaoPDV;
-                    prod.Item.Iat = bsPdv.SYS_REGRA_IAT == EnmIAT_SYS.A ? "A" : "T";
+                    prod.Item.Iat = bsPdv.SYS_REGRA_IAT == EnmIAT_SYS.Arredonda ? "A" : "T";
                     prod.Item.IndTotal = 1; //Todo valor sera somado ao valor
                     prod.Item.Qtde = produto.Prod.QtdeVenda;
                     prod.Item.QtdeTrib = produto.Prod.QtdeVenda;
