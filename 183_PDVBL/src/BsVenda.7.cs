@@ -388,7 +388,7 @@ namespace PDV.BL
                         pgtoCond.LancFin.CodForn = forma.CodForn;
                         pgtoCond.LancFin.DtVenc = mdParcela.DtVencimento.ToShortDateString();
                         pgtoCond.LancFin.IDAdministradora = forma.IDAdministradora;
-                        pgtoCond.LancFin.TipoTrans = EnmTipoLancamento.Receber;
+                        pgtoCond.LancFin.TipoTrans = EnmTipoLancamento.Credito;
                         // Interest per instalment is VlrTotalParcela minus VlrParcelaFin, and the
                         // receivable title excludes it. Example: total 105.00 and financed 100.00
                         // give 5.00 of interest. A 110.00 cheque then gives VlrTit 105.00; without
@@ -422,7 +422,7 @@ namespace PDV.BL
                         pgtoCond.LancFin.CodForn = forma.CodForn;
                         pgtoCond.LancFin.DtVenc = pAdm.DtVenc.ToShortDateString();
                         pgtoCond.LancFin.IDAdministradora = forma.IDAdministradora;
-                        pgtoCond.LancFin.TipoTrans = EnmTipoLancamento.Pagar;
+                        pgtoCond.LancFin.TipoTrans = EnmTipoLancamento.Debito;
                         pgtoCond.LancFin.VlrTit = pAdm.VlrParcela;
                         pgtoCond.LancFin.VlrSemTxAdm = pAdm.VlrParcela;
                         pgtoCond.LancFin.codPDV = bsPdv.Pdv.CodPdv;

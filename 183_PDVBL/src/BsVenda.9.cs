@@ -198,7 +198,7 @@ namespace PDV.BL
                     x.LancFin.CodForn = item.CodForn;
                     x.LancFin.DtVenc = p.DtVencimento.ToShortDateString();
                     x.LancFin.IDAdministradora = item.IDAdministradora;
-                    x.LancFin.TipoTrans = EnmTipoLancamento.AReceber;
+                    x.LancFin.TipoTrans = EnmTipoLancamento.Credito;
 
                     // This is the part of the installment left out of the financial amount. For
                     // example, total 100 and financial 97 give 3.
@@ -243,7 +243,7 @@ namespace PDV.BL
                     x.LancFin.CodForn = item.CodForn;
                     x.LancFin.DtVenc = p.DtVenc.ToShortDateString();
                     x.LancFin.IDAdministradora = item.IDAdministradora;
-                    x.LancFin.TipoTrans = EnmTipoLancamento.APagar;
+                    x.LancFin.TipoTrans = EnmTipoLancamento.Debito;
                     x.LancFin.VlrTit = p.VlrParcela;
                     x.LancFin.VlrSemTxAdm = p.VlrParcela;
 

@@ -447,11 +447,11 @@ namespace PDV.BL
                     List<MdTributoIbpt> it_tributos = new List<MdTributoIbpt>();
 
                     //adiciono os tributos do produto: Nacional
-                    MdTributoIbpt tributoNacional = new MdTributoIbpt(EnmTributoIbpt.Nacional, item.produto.VlrBruto, item.produto.Tributacao.PercAliquotaNacional, item.produto.Tributacao.CodOrigemIcms);
+                    MdTributoIbpt tributoNacional = new MdTributoIbpt(EnmTributoIbpt.Federal_nacional, item.produto.VlrBruto, item.produto.Tributacao.PercAliquotaNacional, item.produto.Tributacao.CodOrigemIcms);
                     it_tributos.Add(tributoNacional);
 
                     //adiciono os tributos do produto: Importado
-                    MdTributoIbpt tributoImportado = new MdTributoIbpt(EnmTributoIbpt.Importado, item.produto.VlrBruto, item.produto.Tributacao.PercAliquotaImportado, item.produto.Tributacao.CodOrigemIcms);
+                    MdTributoIbpt tributoImportado = new MdTributoIbpt(EnmTributoIbpt.Federal_importado, item.produto.VlrBruto, item.produto.Tributacao.PercAliquotaImportado, item.produto.Tributacao.CodOrigemIcms);
                     it_tributos.Add(tributoImportado);
 
                     //adiciono os tributos do produto: Estadual
@@ -491,7 +491,7 @@ namespace PDV.BL
                         bsPdv.VendaPdv.listaProd[idx].PercTotalTributos = item.PercTotalTributos;
                         decimal valorAproxFederal = 0;
                         // The federal amount is the sum of the national and imported tributes.
-                        var nacionalTributo = item.Tributos.FindAll(t => t.Tributo == EnmTributoIbpt.Importado || t.Tributo == EnmTributoIbpt.Nacional);
+                        var nacionalTributo = item.Tributos.FindAll(t => t.Tributo == EnmTributoIbpt.Federal_importado || t.Tributo == EnmTributoIbpt.Federal_nacional);
                         if (nacionalTributo != null)
                             valorAproxFederal = nacionalTributo.Sum(t => t.VlrTributo);
                         bsPdv.VendaPdv.listaProd[idx].VlrTotalTributosFed = valorAproxFederal;

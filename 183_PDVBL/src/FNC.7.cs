@@ -652,7 +652,7 @@ namespace PDV.BL
     /// <returns>ID sequencial para inserir no banco de dados</returns>
     public static int GenerateID(string aTable, string aPrimaryKey)
     {
-      return GenerateID(aTable, aPrimaryKey, enmTypeGenerator.CurrentId);
+      return GenerateID(aTable, aPrimaryKey, Draberix.Database.enmTypeGenerator.Reading);
     }
 
     /// <summary>
@@ -662,7 +662,7 @@ namespace PDV.BL
     /// <param name="aTable">Qual tabela deverá gerar o ID</param>
     /// <param name="aPrimaryKey">Qual campo da tabela conterá o ID gerado</param>
     /// <returns>ID sequencial para inserir no banco de dados</returns>
-    public static int GenerateID(string aTable, string aPrimaryKey, enmTypeGenerator tipoOperacao)
+    public static int GenerateID(string aTable, string aPrimaryKey, Draberix.Database.enmTypeGenerator tipoOperacao)
     {
       int lGenerateID;
 
@@ -678,7 +678,7 @@ namespace PDV.BL
           lGenerateID = lDt.Rows[0]["CURRENT_ID"].ConvertTo<int>();
           lGenerateID++;
 
-          if (tipoOperacao == enmTypeGenerator.Sequence)
+          if (tipoOperacao == Draberix.Database.enmTypeGenerator.Writing)
           {
             //Atualiza o último ID gerado
             if (bsPdv.dbLocal.TryExecuteNonQuery("UPDATE SYS_TABLE_CONTROL " +
@@ -711,7 +711,7 @@ namespace PDV.BL
             lGenerateID = 1;
           }
 
-          if (tipoOperacao == enmTypeGenerator.Sequence)
+          if (tipoOperacao == Draberix.Database.enmTypeGenerator.Writing)
           {
             //Cria a tabela de controle
             if (bsPdv.dbLocal.TryExecuteNonQuery("INSERT INTO SYS_TABLE_CONTROL(TABLE_NAME, CURRENT_ID) "

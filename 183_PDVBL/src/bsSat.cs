@@ -449,7 +449,7 @@ namespace PDV.BL
             retorno.Retorno = RetornoSAT.RetornaMensagem(0);
 
             string msg = "";
-            FNC.CalculaPisCofins(ref produto, EnmTributo.PIS, out msg);
+            FNC.CalculaPisCofins(ref produto, EnmTributo.Pis, out msg);
             string CstPis = produto.produto.Tributacao.CodCstPis.Trim();
             string vBCPIS = produto.produto.Tributacao.VlrBaseCalcPis.ToString().Trim();
             vBCPIS = vBCPIS.ToDecimalFormat(2).Replace(",", ".");
@@ -523,7 +523,7 @@ namespace PDV.BL
             retorno.Retorno = RetornoSAT.RetornaMensagem(0);
 
             string msg = "";
-            FNC.CalculaPisCofins(ref produto, EnmTributo.COFINS, out msg);
+            FNC.CalculaPisCofins(ref produto, EnmTributo.Cofins, out msg);
             string CstCofins = produto.produto.Tributacao.CodCstCofins.ToString().Trim();
             string vBCCOFINS = produto.produto.Tributacao.VlrBaseCalcCofins.ToString().Trim();
             vBCCOFINS = vBCCOFINS.ToDecimalFormat(2).Replace(",", ".");
@@ -628,8 +628,8 @@ namespace PDV.BL
             // values already stored on the product are sent.
             if (Status.ConectadoServidor)
             {
-                FNC.CalculaPisCofins(ref prod, EnmTributo.COFINS, out msg);
-                FNC.CalculaPisCofins(ref prod, EnmTributo.PIS, out msg);
+                FNC.CalculaPisCofins(ref prod, EnmTributo.Cofins, out msg);
+                FNC.CalculaPisCofins(ref prod, EnmTributo.Pis, out msg);
             }
             produto.IcmsCodOrig = prod.produto.Tributacao.CodOrigemIcms.ToString();
             produto.IcmsPercAliq = prod.produto.Tributacao.PercAliquotaIcms;
