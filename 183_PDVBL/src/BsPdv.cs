@@ -399,7 +399,7 @@ namespace PDV.BL
             return REFERENCIA_PedeValor3(titulo, qtdCasaDecimal, nType, rule, permiteEsc, subTitulo, textoSolicitacao, mensagem);
         }
 
-        public static decimal PedeValor(string titulo, int qtdCasaDecimal, NumberType nType, RoundingRule rule, bool permiteTroco, decimal vlrMinPermitido, bool permiteAlterarVlr, bool permiteEsc, string subTitulo, string textoSolicitacao, string mensagem, Boolean transparente)
+        public static decimal PedeValor(string titulo, int qtdCasaDecimal, NumberType nType, RoundingRule rule, bool permiteTroco, decimal vlrMinPermitido, bool permiteAlterarVlr, bool permiteEsc, string subTitulo, string textoSolicitacao, string mensagem, Boolean transparente = false)
         {
             // The delegate receives permiteEsc in the fifth slot and permiteTroco in the eighth,
             // the reverse of this method's parameter order. The assigned handler must follow the

@@ -637,7 +637,7 @@ namespace PDV.BL
 
                     // The stored activation code is decrypted here. The switch below replaces it
                     // for the listed CNPJs, while the emulator branch keeps it.
-                    string codigoAtivacao = bsPdv.Pdv.CodAtivacaoSat.Decriptar();
+                    string codigoAtivacao = bsSeguranca.Decriptar(bsPdv.Pdv.CodAtivacaoSat);
                     IAT_SAT iat = bsPdv.SYS_REGRA_IAT == EnmIAT_SYS.IAT_Contra_CERTICAMARA
                         ? IAT_SAT.IATContraCertificadora
                         : IAT_SAT.IATAplicativo;

@@ -241,7 +241,7 @@ namespace PDV.BL
                             for (int i = 0; i < oLinhas.Count; i++)
                             {
                                 oTextos.Add(new TextoDual());
-                                oTextos[i].Tamanho = Enumerados.TamanhoTextoDual.Normal;
+                                oTextos[i].Tamanho = Draberix.Automacao.Dual.Enumerados.TamanhoTextoDual.Normal;
                             }
 
                             oRetorno = bsPdv.DUALBLO.It_ecnf.ImprimeTexto(oTextos);
