@@ -415,9 +415,9 @@ namespace PDV.BL
                             // Printer item numbers are 1-based, so the list index is shifted by
                             // one.
                             if (tipoDesconto == TipoAplicacao.Percentual)
-                                ret = bsPdv.ECFBLO.It_ecf.LancaDescAcresItemCupomFiscal(IdxItem + 1, IAD_IF.PERCENTUAL, parameters.percDescontoAplicado);
+                                ret = bsPdv.ECFBLO.It_ecf.LancaDescAcresItemCupomFiscal(IdxItem + 1, IAD_IF.DESCONTO_PERC, parameters.percDescontoAplicado);
                             else if (tipoDesconto == TipoAplicacao.Valor)
-                                ret = bsPdv.ECFBLO.It_ecf.LancaDescAcresItemCupomFiscal(IdxItem + 1, IAD_IF.VALOR, parameters.vlrDescontoAplicado);
+                                ret = bsPdv.ECFBLO.It_ecf.LancaDescAcresItemCupomFiscal(IdxItem + 1, IAD_IF.DESCONTO_VLR, parameters.vlrDescontoAplicado);
 
                             // Result codes other than 0 and 1 leave the item and the grid
                             // untouched.
@@ -509,7 +509,7 @@ namespace PDV.BL
             var ret = new RetornoIF();
             var ok = true;
 
-            ret = bsPdv.ECFBLO.It_ecf.LancaDescAcresItemCupomFiscal(idItem, IAD_IF.VALOR, vlrDesc);
+            ret = bsPdv.ECFBLO.It_ecf.LancaDescAcresItemCupomFiscal(idItem, IAD_IF.DESCONTO_VLR, vlrDesc);
             if (ret.Retorno.Codigo == 0)
             {
                 bsPdv.VendaPdv.listaProd[idItem - 1].VlrDesconto = 0;

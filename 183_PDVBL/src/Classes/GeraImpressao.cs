@@ -1293,9 +1293,9 @@ namespace PDV.BL.Classes
                         string strDesc2 = "";
                         // Outside the Detalhado style, descriptions longer than 20 characters are
                         // split at 20. Only the Normal style prints the remainder; other styles
-                        // print the first 20 characters alone. Detalhado prints the full text at
+                        // print the first 20 characters alone. Reduzido prints the full text at
                         // normal size in 40 columns.
-                        if (strDesc.Length > 20 && oImpressao.EstiloImpItem != LayoutImpressao.Layout.EstiloLayoutImpressao.Detalhado)
+                        if (strDesc.Length > 20 && oImpressao.EstiloImpItem != LayoutImpressao.Layout.EstiloLayoutImpressao.Reduzido)
                         {
                             strDesc = PacoteImpressao.Items[i].DescricaoPDV.Substring(0, 20);
                             strDesc2 = PacoteImpressao.Items[i].DescricaoPDV.Substring(20);
@@ -1303,10 +1303,10 @@ namespace PDV.BL.Classes
 
                         switch (oImpressao.EstiloImpItem)
                         {
-                            case LayoutImpressao.Layout.EstiloLayoutImpressao.Detalhado:
+                            case LayoutImpressao.Layout.EstiloLayoutImpressao.Reduzido:
                                 Imprimir(strDesc.FillToLeft(' ', 40));
                                 break;
-                            case LayoutImpressao.Layout.EstiloLayoutImpressao.Normal:
+                            case LayoutImpressao.Layout.EstiloLayoutImpressao.Extendido:
                                 ImprimirExtendido(strDesc.FillToLeft(' ', 20));
                                 if (!String.IsNullOrEmpty(strDesc2))
                                 {
@@ -1337,7 +1337,7 @@ namespace PDV.BL.Classes
                         // Montado parts carry a 4-column "1/N" prefix, so the first description
                         // line is cut at 16 characters to keep 4 + 16 = 20 columns. The rest goes
                         // to a second line only in the Normal style.
-                        if (strDesc.Length > 16 && oImpressao.EstiloImpItem != LayoutImpressao.Layout.EstiloLayoutImpressao.Detalhado)
+                        if (strDesc.Length > 16 && oImpressao.EstiloImpItem != LayoutImpressao.Layout.EstiloLayoutImpressao.Reduzido)
                         {
                             strDesc = PacoteImpressao.Items[i].DescricaoPDV.Substring(0, 16);
                             strDesc2 = PacoteImpressao.Items[i].DescricaoPDV.Substring(16);
@@ -1345,10 +1345,10 @@ namespace PDV.BL.Classes
 
                         switch (oImpressao.EstiloImpItem)
                         {
-                            case LayoutImpressao.Layout.EstiloLayoutImpressao.Detalhado:
+                            case LayoutImpressao.Layout.EstiloLayoutImpressao.Reduzido:
                                 Imprimir(montagem.FillToLeft(' ', 4) + strDesc.FillToLeft(' ', 32));
                                 break;
-                            case LayoutImpressao.Layout.EstiloLayoutImpressao.Normal:
+                            case LayoutImpressao.Layout.EstiloLayoutImpressao.Extendido:
                                 ImprimirExtendido(montagem.FillToLeft(' ', 4) + strDesc.FillToLeft(' ', 16));
                                 if (!String.IsNullOrEmpty(strDesc2))
                                 {
@@ -1373,7 +1373,7 @@ namespace PDV.BL.Classes
                         // of the prefixed text.
                         PacoteImpressao.Items[i].Obs = "** Obs.: " + PacoteImpressao.Items[i].Obs;
 
-                        var colunasPorLinha = oImpressao.EstiloImpItem == LayoutImpressao.Layout.EstiloLayoutImpressao.Detalhado ? 40 : 20;
+                        var colunasPorLinha = oImpressao.EstiloImpItem == LayoutImpressao.Layout.EstiloLayoutImpressao.Reduzido ? 40 : 20;
 
                         // Splits the prefixed note into chunks of 40 columns in Detalhado and 20
                         // otherwise. For example, "** Obs.: sem cebola" is 19 characters and fits
@@ -1393,7 +1393,7 @@ namespace PDV.BL.Classes
                         {
                             switch (oImpressao.EstiloImpItem)
                             {
-                                case LayoutImpressao.Layout.EstiloLayoutImpressao.Detalhado:
+                                case LayoutImpressao.Layout.EstiloLayoutImpressao.Reduzido:
                                     Imprimir(Obs);
                                     break;
                                 default:
@@ -1507,7 +1507,7 @@ namespace PDV.BL.Classes
 
                 switch (oImpressao.TipoSeparacaoProducao)
                 {
-                    case LayoutImpressao.enmTipoSeparacaoProducao.PorGenero:
+                    case LayoutImpressao.enmTipoSeparacaoProducao.GENERO:
 
                         // Keeps one representative item per distinct CodGenero. Each run then
                         // prints the matching items in their original order.
@@ -1534,7 +1534,7 @@ namespace PDV.BL.Classes
                         {
                             return false;
                         }
-                    case LayoutImpressao.enmTipoSeparacaoProducao.PorGeneroGrupo:
+                    case LayoutImpressao.enmTipoSeparacaoProducao.GRUPO:
                         var distinctGenerosGrupo = LayoutImpressao.Generic.Distinct(oImpressaoOriginal.Pacote.Items, 
                                 (x, y) => x.CodGenero == y.CodGenero &&
                                         x.CodGrupo == y.CodGrupo);
