@@ -1,4 +1,7 @@
 using Draberix.Database;
+using Draberix.Framework.Core;
+using Draberix.Framework.Windows.Enumerates;
+using DatabaseConnection = Draberix.Framework.Data.DatabaseConnection;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -8,7 +11,6 @@ using Draberix.Framework.Core.Reflection;
 using Draberix.Framework.Handling;
 using Draberix.Framework.Log;
 using Draberix.Framework.Windows;
-using Draberix.AppServer;
 using LayoutImpressao;
 using System.Timers;
 using Draberix.Sql_Assistant;
@@ -25,13 +27,7 @@ using Draberix.Automacao.TEF;
 using Akavache;
 using static Akavache.BlobCache;
 using System.Reactive.Disposables;
-using Draberix.Solus.FindProd;
-using PDV.DLO.JsonGenerica;
 using System.Data.SqlClient;
-using PDV.BL.RecargaVirtual;
-using Rv.Wrapper;
-using Draberix.RecargaVirtual.Wrapper;
-using PDV.BL.Classes.GeraImpressao;
 using Draberix.Solus.Comanda;
 using Draberix.Automacao.Teclado;
 using Draberix.Automacao.Balanca;
@@ -149,7 +145,7 @@ namespace PDV.BL
         public static AssemblyData AssExe { get; set; }
         public static string AssFileVersion { get; set; }
         public static Draberix.Solus.Param.Parametros par;
-        public static Draberix.Solus.FindProd.FindProd FProd;
+        public static Draberix.Solus.FindProd FProd;
         public static ExceptionHandler TrataErro { get; set; }
         public static LogWriter Log { get; set; }
         public static DatabaseConnection dbServer { get; set; }
@@ -293,7 +289,7 @@ namespace PDV.BL
             return REFERENCIA_ExibirTelaPermissaoOperador3(idxItem, titulo, tipoAcesso, permiteEsc, mensagem, transparente);
         }
 
-        public static bool ExibirTelaPergunta(string titulo, string msg, bool btnSimFocus)
+        public static bool ExibirTelaPergunta(string titulo, string msg, bool btnSimFocus = true)
         {
            
             return REFERENCIA_ExibirTelaPergunta(titulo, msg, btnSimFocus);
@@ -403,7 +399,7 @@ namespace PDV.BL
             return REFERENCIA_PedeValor3(titulo, qtdCasaDecimal, nType, rule, permiteEsc, subTitulo, textoSolicitacao, mensagem);
         }
 
-        public static decimal PedeValor(string titulo, int qtdCasaDecimal, NumberType nType, RoundingRule rule, bool permiteTroco, decimal vlrMinPermitido, bool permiteAlterarVlr, bool permiteEsc, string subTitulo, string textoSolicitacao, string mensagem, Boolean transparente)
+        public static decimal PedeValor(string titulo, int qtdCasaDecimal, NumberType nType, RoundingRule rule, bool permiteTroco, decimal vlrMinPermitido, bool permiteAlterarVlr, bool permiteEsc, string subTitulo, string textoSolicitacao, string mensagem, Boolean transparente = false)
         {
             // The delegate receives permiteEsc in the fifth slot and permiteTroco in the eighth,
             // the reverse of this method's parameter order. The assigned handler must follow the
@@ -2047,7 +2043,7 @@ namespace PDV.BL
 
                 // idPdvRz is set by InsereRz, and every child row carries it as id_pdv_rz.
                 int idPdvRz = 0;
-                retorno = PDVDAO.InsereRz(rz, ref idPdvRz);
+                retorno = PDVDAO.InsereRz(rz, out idPdvRz);
 
                 if (retorno)
                 {

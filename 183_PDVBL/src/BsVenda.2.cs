@@ -76,7 +76,7 @@ namespace PDV.BL
                             // resUnid is the part of the quantity lost when it is converted with 0
                             // decimal places. A whole quantity such as 2 leaves 0. Any non-zero
                             // remainder blocks the sale when the product is a package.
-                            decimal resUnid = prod.produto.QtdeVenda - BsConversao.ConverteValor(prod.produto.QtdeVenda, 0);
+                            decimal resUnid = prod.produto.QtdeVenda - BsConversao.ConverteValor(prod.produto.QtdeVenda, 0, Draberix.Solus.GB.EnmIAT_SYS.Trunca);
                             if (prod.produto.Embalagem)
                             {
                                 if (resUnid != 0)
@@ -263,7 +263,7 @@ namespace PDV.BL
                                             // times VlrPrecoVenda at 2 decimals, truncated or
                                             // rounded per SYS_REGRA_IAT. For example, 3 × 1.999 =
                                             // 5.997 shows 5.99 when truncating and 6.00 otherwise.
-                                            var valorTotalBrutoVendaAnterior = (bsPdv.VendaPdv.listaProd[bsPdv.VendaPdv.listaProd.Count - 1].produto.QtdeVenda * bsPdv.VendaPdv.listaProd[bsPdv.VendaPdv.listaProd.Count - 1].produto.VlrPrecoVenda).ToDecimal(2, bsPdv.SYS_REGRA_IAT == EnmIAT_SYS.TRUNCAR ? RoundingRule.Truncate : RoundingRule.General);
+                                            var valorTotalBrutoVendaAnterior = (bsPdv.VendaPdv.listaProd[bsPdv.VendaPdv.listaProd.Count - 1].produto.QtdeVenda * bsPdv.VendaPdv.listaProd[bsPdv.VendaPdv.listaProd.Count - 1].produto.VlrPrecoVenda).ToDecimal(2, bsPdv.SYS_REGRA_IAT == EnmIAT_SYS.Trunca ? RoundingRule.Truncate : RoundingRule.AwayFromZero);
                                             bsPdv.TECBLO.LimpaDisplay();
                                             bsPdv.TECBLO.ExibirProduto(bsPdv.VendaPdv.listaProd[bsPdv.VendaPdv.listaProd.Count - 1].produto.Descricao, bsPdv.VendaPdv.vendaCf.vlr_subtotal, valorTotalBrutoVendaAnterior);
                                         }
@@ -308,7 +308,7 @@ namespace PDV.BL
                                         {
                                             // This restore uses VlrBruto as the unit value, not
                                             // VlrPrecoVenda.
-                                            var valorTotalBrutoVendaAnterior = (bsPdv.VendaPdv.listaProd[bsPdv.VendaPdv.listaProd.Count - 1].produto.QtdeVenda * bsPdv.VendaPdv.listaProd[bsPdv.VendaPdv.listaProd.Count - 1].produto.VlrBruto).ToDecimal(2, bsPdv.SYS_REGRA_IAT == EnmIAT_SYS.TRUNCAR ? RoundingRule.Truncate : RoundingRule.General);
+                                            var valorTotalBrutoVendaAnterior = (bsPdv.VendaPdv.listaProd[bsPdv.VendaPdv.listaProd.Count - 1].produto.QtdeVenda * bsPdv.VendaPdv.listaProd[bsPdv.VendaPdv.listaProd.Count - 1].produto.VlrBruto).ToDecimal(2, bsPdv.SYS_REGRA_IAT == EnmIAT_SYS.Trunca ? RoundingRule.Truncate : RoundingRule.AwayFromZero);
                                             bsPdv.TECBLO.LimparLinha(1);
                                             bsPdv.TECBLO.LimparLinha(2);
                                             bsPdv.TECBLO.ExibirProduto(bsPdv.VendaPdv.listaProd[bsPdv.VendaPdv.listaProd.Count - 1].produto.Descricao, bsPdv.VendaPdv.vendaCf.vlr_subtotal, valorTotalBrutoVendaAnterior);
@@ -524,7 +524,7 @@ namespace PDV.BL
                                     decimal vlrUnit = produto.produto.VlrPrecoVenda;
                                     // The keypad shows the line total, quantity times price,
                                     // rounded like the other display values.
-                                    vlrUnit = (produto.produto.QtdeVenda * produto.produto.VlrPrecoVenda).ToDecimal(2, bsPdv.SYS_REGRA_IAT == EnmIAT_SYS.TRUNCAR ? RoundingRule.Truncate : RoundingRule.General);
+                                    vlrUnit = (produto.produto.QtdeVenda * produto.produto.VlrPrecoVenda).ToDecimal(2, bsPdv.SYS_REGRA_IAT == EnmIAT_SYS.Trunca ? RoundingRule.Truncate : RoundingRule.AwayFromZero);
 
                                     bsPdv.TECBLO.LimpaDisplay();
                                     bsPdv.TECBLO.ExibirProduto(produto.produto.Descricao, bsPdv.VendaPdv.vendaCf.vlr_subtotal, vlrUnit);
@@ -553,7 +553,7 @@ namespace PDV.BL
                         }
                         else
                         {
-                            var valorTotalBrutoVendaAnterior = (bsPdv.VendaPdv.listaProd[bsPdv.VendaPdv.listaProd.Count - 1].produto.QtdeVenda * bsPdv.VendaPdv.listaProd[bsPdv.VendaPdv.listaProd.Count - 1].produto.VlrBruto).ToDecimal(2, bsPdv.SYS_REGRA_IAT == EnmIAT_SYS.TRUNCAR ? RoundingRule.Truncate : RoundingRule.General);
+                            var valorTotalBrutoVendaAnterior = (bsPdv.VendaPdv.listaProd[bsPdv.VendaPdv.listaProd.Count - 1].produto.QtdeVenda * bsPdv.VendaPdv.listaProd[bsPdv.VendaPdv.listaProd.Count - 1].produto.VlrBruto).ToDecimal(2, bsPdv.SYS_REGRA_IAT == EnmIAT_SYS.Trunca ? RoundingRule.Truncate : RoundingRule.AwayFromZero);
                             bsPdv.TECBLO.LimpaDisplay();
                             bsPdv.TECBLO.ExibirProduto(bsPdv.VendaPdv.listaProd[bsPdv.VendaPdv.listaProd.Count - 1].produto.Descricao, bsPdv.VendaPdv.vendaCf.vlr_subtotal, valorTotalBrutoVendaAnterior);
                         }

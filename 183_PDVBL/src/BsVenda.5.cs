@@ -11,7 +11,6 @@ using Draberix.Framework.IO;
 using Draberix.Automacao.ECF;
 using PDV.BL.Enumerados;
 using PDV.BL;
-using Draberix.Solus.Comanda.BL;
 using PDV.DL;
 using PDV.DL.Tabelas;
 using Draberix.Framework.Log;
@@ -45,7 +44,7 @@ namespace PDV.BL
                     // deletes the same record. The value is read from the column named MAX, which
                     // is the name the database gives an unaliased MAX aggregate. Adding an alias
                     // to the query would break this read.
-                    var id_pdv_venda = dtUlTOrdem.Rows[0]["MAX"].ToString().ToInt();
+                    var id_pdv_venda = dtUlTOrdem.Rows[0]["MAX"].ToString().ToInt32();
 
                     do
                     {
@@ -91,7 +90,7 @@ namespace PDV.BL
                                         if (coocurrent != 0 && !retornoCorrige && retornoCo.Erros.Count == 0)
                                         {
                                             DataTable dt2 = bsPdv.dbLocal.GetDataTable(" SELECT COO AS COO FROM PDV_VENDA_CF WHERE ID_PDV_VENDA_CF = (SELECT MAX(ID_PDV_VENDA_CF) FROM PDV_VENDA_CF)");
-                                            var cooantt = dt2.Rows[0]["COO"].ToString().ToInt();
+                                            var cooantt = dt2.Rows[0]["COO"].ToString().ToInt32();
                                             if (coocurrent > cooantt)
                                             {
                                                 if (CancelaCupomBanco(id_pdv_venda))
@@ -416,9 +415,9 @@ namespace PDV.BL
                             // Printer item numbers are 1-based, so the list index is shifted by
                             // one.
                             if (tipoDesconto == TipoAplicacao.Percentual)
-                                ret = bsPdv.ECFBLO.It_ecf.LancaDescAcresItemCupomFiscal(IdxItem + 1, IAD_IF.PERCENTUAL, parameters.percDescontoAplicado);
+                                ret = bsPdv.ECFBLO.It_ecf.LancaDescAcresItemCupomFiscal(IdxItem + 1, IAD_IF.DESCONTO_PERC, parameters.percDescontoAplicado);
                             else if (tipoDesconto == TipoAplicacao.Valor)
-                                ret = bsPdv.ECFBLO.It_ecf.LancaDescAcresItemCupomFiscal(IdxItem + 1, IAD_IF.VALOR, parameters.vlrDescontoAplicado);
+                                ret = bsPdv.ECFBLO.It_ecf.LancaDescAcresItemCupomFiscal(IdxItem + 1, IAD_IF.DESCONTO_VLR, parameters.vlrDescontoAplicado);
 
                             // Result codes other than 0 and 1 leave the item and the grid
                             // untouched.
@@ -510,7 +509,7 @@ namespace PDV.BL
             var ret = new RetornoIF();
             var ok = true;
 
-            ret = bsPdv.ECFBLO.It_ecf.LancaDescAcresItemCupomFiscal(idItem, IAD_IF.VALOR, vlrDesc);
+            ret = bsPdv.ECFBLO.It_ecf.LancaDescAcresItemCupomFiscal(idItem, IAD_IF.DESCONTO_VLR, vlrDesc);
             if (ret.Retorno.Codigo == 0)
             {
                 bsPdv.VendaPdv.listaProd[idItem - 1].VlrDesconto = 0;
@@ -773,7 +772,7 @@ namespace PDV.BL
             // IdPdvVendaCf and IdDbPdv. Later calls update the row identified by those ids.
             if (abertura)
             {
-                ok = bsPdv.PDVDAO.InsereVendaCf(vendaCf, ref insertedIdVendaCf);
+                ok = bsPdv.PDVDAO.InsereVendaCf(vendaCf, out insertedIdVendaCf);
                 IdPdvVendaCf = insertedIdVendaCf;
                 IdDbPdv = insertedIdVendaCf;
             }

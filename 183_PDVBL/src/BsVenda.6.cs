@@ -5,14 +5,11 @@ using Draberix.Database;
 using Draberix.Framework.Core;
 using Draberix.Framework.Data;
 using Draberix.Framework.Windows;
-using Draberix.Solus.FindProd;
 using Draberix.Solus.GB;
 using Draberix.Solus.GF;
 using Draberix.Solus.GT;
 using Draberix.Solus.GT.SatCFe;
-using Draberix.Solus.GT.SatCFe.Enumerados;
 using LayoutImpressao;
-using PDV.BL.Tipos;
 using PDV.DL;
 using PDV.DL.Tabelas;
 using Prilalin.IntegracaoXml;
@@ -91,7 +88,7 @@ namespace PDV.BL
 
             // id is filled with the new item's key. It becomes the link for the tax row and for
             // later updates.
-            e = bsPdv.PDVDAO.InsereVendaCfItem(item, ref id);
+            e = bsPdv.PDVDAO.InsereVendaCfItem(item, out id);
 
             if (!e)
             {
@@ -388,7 +385,7 @@ namespace PDV.BL
 
                 // id receives the key of the new payment row, and the instalment rows below point
                 // to it.
-                e = bsPdv.PDVDAO.InsereVendaCfPgto(pgto, ref id);
+                e = bsPdv.PDVDAO.InsereVendaCfPgto(pgto, out id);
 
                 if (!e)
                 {

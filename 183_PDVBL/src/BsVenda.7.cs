@@ -388,7 +388,7 @@ namespace PDV.BL
                         pgtoCond.LancFin.CodForn = forma.CodForn;
                         pgtoCond.LancFin.DtVenc = mdParcela.DtVencimento.ToShortDateString();
                         pgtoCond.LancFin.IDAdministradora = forma.IDAdministradora;
-                        pgtoCond.LancFin.TipoTrans = EnmTipoLancamento.Receber;
+                        pgtoCond.LancFin.TipoTrans = EnmTipoLancamento.Credito;
                         // Interest per instalment is VlrTotalParcela minus VlrParcelaFin, and the
                         // receivable title excludes it. Example: total 105.00 and financed 100.00
                         // give 5.00 of interest. A 110.00 cheque then gives VlrTit 105.00; without
@@ -422,7 +422,7 @@ namespace PDV.BL
                         pgtoCond.LancFin.CodForn = forma.CodForn;
                         pgtoCond.LancFin.DtVenc = pAdm.DtVenc.ToShortDateString();
                         pgtoCond.LancFin.IDAdministradora = forma.IDAdministradora;
-                        pgtoCond.LancFin.TipoTrans = EnmTipoLancamento.Pagar;
+                        pgtoCond.LancFin.TipoTrans = EnmTipoLancamento.Debito;
                         pgtoCond.LancFin.VlrTit = pAdm.VlrParcela;
                         pgtoCond.LancFin.VlrSemTxAdm = pAdm.VlrParcela;
                         pgtoCond.LancFin.codPDV = bsPdv.Pdv.CodPdv;
@@ -461,7 +461,7 @@ namespace PDV.BL
                 // operator-action files, no send is started here.
                 ok = FNC.GravarArquivoSqlLite(arqPdv);
 
-                if (!ok) bsPdv.ExibirTelaMsg(80);
+                if (!ok) bsPdv.ExibirTelaMsg(80, -1);
             }
 
             catch (Exception ex)
@@ -509,7 +509,7 @@ namespace PDV.BL
 
             ok = FNC.GravarArquivoSqlLite(arq);
 
-            if (!ok) bsPdv.ExibirTelaMsg(80);
+            if (!ok) bsPdv.ExibirTelaMsg(80, -1);
             else
                 FNC.ExecutaPdvArq.Invoke("send");
 
@@ -537,7 +537,7 @@ namespace PDV.BL
 
             ok = FNC.GravarArquivoSqlLite(arq);
 
-            if (!ok) bsPdv.ExibirTelaMsg(80);
+            if (!ok) bsPdv.ExibirTelaMsg(80, -1);
             else
                 FNC.ExecutaPdvArq.Invoke("");
 

@@ -11,41 +11,27 @@ using Draberix.Framework.Core;
 using PDV.BL.Classes;
 using Draberix.Automacao.SAT;
 using Draberix.Solus.GT;
-using Draberix.Automacao.SAT.Classes;
-using Draberix.Automacao.SAT.SAT.CFeEnvioSAT;
 using Draberix.Solus.GF;
 using Draberix.Automacao.Balanca;
-using Draberix.Automacao.Balanca.Classes;
 using PDV.DL.Tabelas;
 using Draberix.Framework.Windows;
 using Draberix.Framework.Windows.Management;
 using Draberix.Automacao;
 using Draberix.Solus.GT.SatCFe;
-using Draberix.Solus.GT.CupomFiscalEletronico;
 using System.Net.NetworkInformation;
-using PDV.BL._DelegadosEventHandlers;
 using System.Windows.Threading;
 using Draberix.Automacao.TEF.Classes;
 using System.ServiceModel;
-using Draberix.Solus.FindProd;
-using cad_sit_trib = PDV.DL.Tabelas.cad_sit_trib;
 using System.Xml.XPath;
 using System.Security.Cryptography.X509Certificates;
 using System.Xml.Serialization;
-using Draberix.Automacao.ECF.Classes;
-using Draberix.Automacao.Dual.Filizola;
 using Prilalin.IntegracaoXml;
 using Draberix.Automacao.Dual;
 using System.Data.SqlClient;
-using Draberix.Solus.GF.Receber.Classes;
-using Draberix.Framework.Windows.Controles;
 using System.ServiceModel.Configuration;
 using Akavache;
 using System.Reactive.Linq;
-using LayoutImpressao.Relatorios.PDV;
 using Draberix.Srv.Imp;
-using Draberix.Solus.Comanda.Integracao;
-using Draberix.Solus.Comanda.DL.Tabelas;
 
 namespace PDV.BL
 {
@@ -115,7 +101,7 @@ namespace PDV.BL
 
             arq.CnfItem = cnfItem;
 
-            DateTime dtEmissao = this.bsPdv.PDVDAO.RetornaDataHoraBd();
+            DateTime dtEmissao = bsPdv.PDVDAO.RetornaDataHoraBd();
             // When formasPgto is empty, arq.CnfPgto stays null.
             if (formasPgto.Count > 0)
             {
@@ -170,7 +156,7 @@ namespace PDV.BL
                 else
                 {
                     arqPdvCnfPgto.TEFBandeira = null;
-                    arqPdvCnfPgto.TEFDatahoraTransacao = this.bsPdv.VendaPdv.datahora_emissao_cupom.ToShortDateTimeString();
+                    arqPdvCnfPgto.TEFDatahoraTransacao = bsPdv.VendaPdv.datahora_emissao_cupom.ToShortDateTimeString();
                     arqPdvCnfPgto.TEFDescontoRedeCielo = 0;
                     arqPdvCnfPgto.TefNsuHost = null;
                     arqPdvCnfPgto.TEFNsuSitef = null;
@@ -190,8 +176,8 @@ namespace PDV.BL
                 foreach (MdParcela p in item.CondPagto.ObjParcelas)
                 {
                     ArqPdvCnfPgtoCond x = new ArqPdvCnfPgtoCond();
-                    x.DatahoraAlteracao = this.bsPdv.VendaPdv.datahora_emissao_cupom.ToShortDateTimeString();
-                    x.DatahoraInsercao = this.bsPdv.VendaPdv.datahora_emissao_cupom.ToShortDateTimeString();
+                    x.DatahoraAlteracao = bsPdv.VendaPdv.datahora_emissao_cupom.ToShortDateTimeString();
+                    x.DatahoraInsercao = bsPdv.VendaPdv.datahora_emissao_cupom.ToShortDateTimeString();
                     x.DataVcto = p.DtVencimento.ToShortDateString();
                     x.IdCondicao = item.CondPagto.CodCondPagto;
                     x.NumParcela = p.NrSequenciaParcela;
@@ -212,7 +198,7 @@ namespace PDV.BL
                     x.LancFin.CodForn = item.CodForn;
                     x.LancFin.DtVenc = p.DtVencimento.ToShortDateString();
                     x.LancFin.IDAdministradora = item.IDAdministradora;
-                    x.LancFin.TipoTrans = EnmTipoLancamento.AReceber;
+                    x.LancFin.TipoTrans = EnmTipoLancamento.Credito;
 
                     // This is the part of the installment left out of the financial amount. For
                     // example, total 100 and financial 97 give 3.
@@ -226,7 +212,7 @@ namespace PDV.BL
                     // the installment total.
                     x.LancFin.VlrSemTxAdm = p.ObjCheque != null && p.ObjCheque.Valor > 0 ? p.ObjCheque.Valor : p.VlrTotalParcela;
 
-                    x.LancFin.codPDV = this.bsPdv.Pdv.CodPdv;
+                    x.LancFin.codPDV = bsPdv.Pdv.CodPdv;
                     // This depends on cnf being filled above, since the customer comes from the
                     // receipt header.
                     x.LancFin.IdCliente = cnf.IdCliente;
@@ -241,8 +227,8 @@ namespace PDV.BL
                 foreach (MdParcelaAdm p in item.CondPagto.ObjParcelasAdm)
                 {
                     ArqPdvCnfPgtoCond x = new ArqPdvCnfPgtoCond();
-                    x.DatahoraAlteracao = this.bsPdv.VendaPdv.datahora_emissao_cupom.ToShortDateTimeString();
-                    x.DatahoraInsercao = this.bsPdv.VendaPdv.datahora_emissao_cupom.ToShortDateTimeString();
+                    x.DatahoraAlteracao = bsPdv.VendaPdv.datahora_emissao_cupom.ToShortDateTimeString();
+                    x.DatahoraInsercao = bsPdv.VendaPdv.datahora_emissao_cupom.ToShortDateTimeString();
                     x.DataVcto = p.DtVenc.ToShortDateString();
                     x.IdCondicao = item.CondPagto.CodCondPagto;
                     x.NumParcela = 0;
@@ -257,11 +243,11 @@ namespace PDV.BL
                     x.LancFin.CodForn = item.CodForn;
                     x.LancFin.DtVenc = p.DtVenc.ToShortDateString();
                     x.LancFin.IDAdministradora = item.IDAdministradora;
-                    x.LancFin.TipoTrans = EnmTipoLancamento.APagar;
+                    x.LancFin.TipoTrans = EnmTipoLancamento.Debito;
                     x.LancFin.VlrTit = p.VlrParcela;
                     x.LancFin.VlrSemTxAdm = p.VlrParcela;
 
-                    x.LancFin.codPDV = this.bsPdv.Pdv.CodPdv;
+                    x.LancFin.codPDV = bsPdv.Pdv.CodPdv;
                     x.LancFin.IdCliente = 0;
                     x.LancFin.percJuros = 0;
 
@@ -273,7 +259,7 @@ namespace PDV.BL
             }
 
             //Cria container e grava arquivos
-            retorno =  this.FNC.GravarArquivoSqlLite(arq);
+            retorno =  FNC.GravarArquivoSqlLite(arq);
             return retorno;
         }
 

@@ -7,22 +7,13 @@ using Draberix.Framework.Windows;
 using Draberix.Framework.Windows.Enumerates;
 using Draberix.Solus.GB;
 using Draberix.Solus.GT.SatCFe;
-using Draberix.Solus.GT.SatCFe.EstruturaDados;
 using PDV.BL;
 using PDV.BL.Classes;
 using PDV.DL.Tabelas;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
-using Draberix.Automacao.Balanca.Engine;
-using Draberix.Automacao.TEF.Engine;
-using Draberix.Solus.GT.Escpos;
 using static PDV.BL.bsPdv;
-using PDV.BL.EstruturaDados.TotalECF;
-using Draberix.Framework.Data.Enumeradores;
-using PDV.BL.EstruturaDados.TitulosAReceber;
-using Draberix.Solus.GB.ByBarMed;
-using PDV.BL.EstruturaDados;
 
 namespace PDV.BL
 {
@@ -545,7 +536,7 @@ namespace PDV.BL
             //A converção deve ser efetuada antes de tratar vlrbruto
             if (P.VlrPrecoVenda != 0)
             {
-                P.VlrPrecoVenda = BsConversao.ConverteValor(P.VlrPrecoVenda, bsPdv.SYS_NUM_DEC_VLR);
+                P.VlrPrecoVenda = BsConversao.ConverteValor(P.VlrPrecoVenda, bsPdv.SYS_NUM_DEC_VLR, bsPdv.SYS_REGRA_IAT);
             }
             //converte a quantidade para arredondamento e contas de arredondamento, apenas Qtde, para Kg já é feito cálculo pelo valor total
             if (P.QtdeVenda != 0)
@@ -558,7 +549,7 @@ namespace PDV.BL
                 }
                 else
                 {
-                    P.QtdeVenda = BsConversao.ConverteValor(P.QtdeVenda, bsPdv.SYS_NUM_DEC_QTDE);
+                    P.QtdeVenda = BsConversao.ConverteValor(P.QtdeVenda, bsPdv.SYS_NUM_DEC_QTDE, bsPdv.SYS_REGRA_IAT);
                 }
             }
             //Se tiver preenchido (R$ 0,00), guarda o valor do VLR Bruto informado pelo usuario em uma variavel temporária, para posterior comparação e correção da quantidade
@@ -588,7 +579,7 @@ namespace PDV.BL
             {
                 if (VlrProduto == 0)
                 {
-                    P.VlrBruto = bsPdv.PedeValor("Valor total do item: ", 2, NumberType.monetary, Draberix.Framework.Core.RoundingRule.Down, true, 0, true, true, "", "Informe o valor:", "");
+                    P.VlrBruto = bsPdv.PedeValor("Valor total do item: ", 2, NumberType.monetary, Draberix.Framework.Core.RoundingRule.Truncate, true, 0, true, true, "", "Informe o valor:", "");
                     if (P.VlrBruto > 0)
                     {
                         QtdeInfo = true;
@@ -733,7 +724,7 @@ namespace PDV.BL
             // asked for, and a zero answer rejects the item.
             if (P.VlrPrecoVenda == 0 && !P.Embalagem)
             {
-                P.VlrPrecoVenda = bsPdv.PedeValor("Produto sem preço", 2, NumberType.monetary, Draberix.Framework.Core.RoundingRule.Round, true, 0, true, true, "", "Informe o valor:", "");
+                P.VlrPrecoVenda = bsPdv.PedeValor("Produto sem preço", 2, NumberType.monetary, Draberix.Framework.Core.RoundingRule.AwayFromZero, true, 0, true, true, "", "Informe o valor:", "");
                 if (P.VlrPrecoVenda == 0)
                 {
                     if (bsPdv.Pdv.UsaTecladoReduzido && bsPdv.Pdv.ItTeclado != "PCAT")
@@ -841,7 +832,7 @@ namespace PDV.BL
 
             // Under the ARREDONDAMENTO rule the typed quantity is rounded away from zero. Under
             // any other rule it is truncated. The gross value is recomputed without rounding.
-            if (bsPdv.SYS_REGRA_IAT == EnmIAT_SYS.ARREDONDAMENTO)
+            if (bsPdv.SYS_REGRA_IAT == EnmIAT_SYS.Arredonda)
             {
                 P.QtdeVenda =
                    bsPdv.PedeValor(
@@ -853,7 +844,7 @@ namespace PDV.BL
             {
                 P.QtdeVenda =
                     bsPdv.PedeValor(
-                        "Informe a Quantidade", bsPdv.SYS_NUM_DEC_QTDE, NumberType.monetary, Draberix.Framework.Core.RoundingRule.Down,
+                        "Informe a Quantidade", bsPdv.SYS_NUM_DEC_QTDE, NumberType.monetary, Draberix.Framework.Core.RoundingRule.Truncate,
                         false, 0.001m, true, true, "", "Quantidade: ", xlabelQtde
                     );
             }

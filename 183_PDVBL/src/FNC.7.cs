@@ -8,43 +8,11 @@ using Draberix.Database;
 using Draberix.Framework.Handling;
 using Draberix.Framework.IO;
 using Draberix.Framework.Log;
-using Draberix.Framework.Windows.Forms;
 using Draberix.Framework.Windows.Management;
 using Draberix.ElsaVo.Business;
-using Draberix.ElsaVo.Entity;
-using Draberix.ElsaVo.WebService;
-using Draberix.Rv.IntegracaoXml.Classes;
-using Draberix.Rv.IntegracaoXml.Delegate;
-using Draberix.Rv.IntegracaoXml.Entity;
-using Draberix.Rv.IntegracaoXml.Entity.Model;
-using Draberix.Solus.Comanda.Entity.Model;
 using Draberix.Solus.Entity;
-using Draberix.Solus.Entity.Enums;
-using Draberix.Solus.FindProd.Entity;
-using Draberix.Solus.Findprod.Entity;
-using Draberix.Solus.Param.Business;
-using Draberix.Solus.Param.Entity.Model;
-using Draberix.Solus.Pdv.Core.DL.Entity.Model;
-using Draberix.Solus.Pdv.Core.DL.Persistence;
-using Draberix.Solus.PermissaoUsuario.Entity;
-using Draberix.Solus.PermissaoUsuario.Entity.Enums;
-using Draberix.Solus.PermissaoUsuario.Persistence;
-using Draberix.Srv.Conversor.Delegate;
-using Draberix.Srv.Conversor.Entity;
-using Draberix.Srv.Conversor.Entity.Enums;
-using Draberix.Srv.Conversor.Entity.Interface;
-using Draberix.Srv.Conversor.Entity.Model;
-using Draberix.Srv.Conversor.Entity.Model.Response;
-using Draberix.Srv.Conversor.Utilities;
 using Draberix.Srv.Imp;
-using Draberix.Srv.Restful.Client;
-using Draberix.Srv.Restful.Log.Entity.Model;
-using NFe.Servicos.Ctr.Acoes;
-using NFe.Servicos.Parametros;
-using PDV.BL.SqlLiteModels;
-using PDV.BL.SqlLiteModels.ParametrosPdv;
 using PDV.DL;
-using PDV.DL.CargaPDV;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -57,7 +25,7 @@ using System.Windows.Forms;
 using System.Windows.Media;
 using DataTable = System.Data.DataTable;
 using Formatting = System.Xml.Formatting;
-using LocalFileStorage = PDV.BL.SqlLiteModels.LocalFileStorage;
+using PDV.BL.SqlLiteModels;
 using Point = System.Drawing.Point;
 
 namespace PDV.BL
@@ -267,7 +235,7 @@ namespace PDV.BL
             Int32 ind = 0;
             // This reassigns retorno, so the ERRO check below tests the pending-transaction query
             // when the reversal succeeded, and the reversal result otherwise.
-            retorno = bsPdv.TEFBLO.It_tef.RetornaTransacoesPendentes(transTef.TransacaoTef.Data, CodigoDaVenda.ToInt32(), ref ind);
+            retorno = bsPdv.TEFBLO.It_tef.RetornaTransacoesPendentes(transTef.TransacaoTef.Data, CodigoDaVenda.ToInt32(), out ind);
 
             // The reversal counts as done only when the pending query reports the transaction as
             // not confirmed. Every other outcome returns false.
@@ -684,7 +652,7 @@ namespace PDV.BL
     /// <returns>ID sequencial para inserir no banco de dados</returns>
     public static int GenerateID(string aTable, string aPrimaryKey)
     {
-      return GenerateID(aTable, aPrimaryKey, enmTypeGenerator.CurrentId);
+      return GenerateID(aTable, aPrimaryKey, Draberix.Database.enmTypeGenerator.Reading);
     }
 
     /// <summary>
@@ -694,7 +662,7 @@ namespace PDV.BL
     /// <param name="aTable">Qual tabela deverá gerar o ID</param>
     /// <param name="aPrimaryKey">Qual campo da tabela conterá o ID gerado</param>
     /// <returns>ID sequencial para inserir no banco de dados</returns>
-    public static int GenerateID(string aTable, string aPrimaryKey, enmTypeGenerator tipoOperacao)
+    public static int GenerateID(string aTable, string aPrimaryKey, Draberix.Database.enmTypeGenerator tipoOperacao)
     {
       int lGenerateID;
 
@@ -710,7 +678,7 @@ namespace PDV.BL
           lGenerateID = lDt.Rows[0]["CURRENT_ID"].ConvertTo<int>();
           lGenerateID++;
 
-          if (tipoOperacao == enmTypeGenerator.Sequence)
+          if (tipoOperacao == Draberix.Database.enmTypeGenerator.Writing)
           {
             //Atualiza o último ID gerado
             if (bsPdv.dbLocal.TryExecuteNonQuery("UPDATE SYS_TABLE_CONTROL " +
@@ -743,7 +711,7 @@ namespace PDV.BL
             lGenerateID = 1;
           }
 
-          if (tipoOperacao == enmTypeGenerator.Sequence)
+          if (tipoOperacao == Draberix.Database.enmTypeGenerator.Writing)
           {
             //Cria a tabela de controle
             if (bsPdv.dbLocal.TryExecuteNonQuery("INSERT INTO SYS_TABLE_CONTROL(TABLE_NAME, CURRENT_ID) "

@@ -9,7 +9,6 @@ using Draberix.Automacao.Dual;
 using Draberix.Automacao.Dual.Enumerados;
 using Draberix.Automacao.Dual.Tanca;
 using Draberix.Automacao.ECF;
-using Draberix.Automacao.Impressora;
 using Draberix.Automacao.Leitor;
 using Draberix.Automacao.Teclado;
 using Draberix.Automacao.TEF;
@@ -18,19 +17,15 @@ using Draberix.Database;
 using Draberix.Framework.Data;
 using Draberix.Framework.Handling;
 using Draberix.Framework.Log;
-using Draberix.Framework.Windows.Management.Support;
-using Draberix.Functions.Utils;
-using Draberix.NFe4._0;
 using Draberix.Solus.Comanda;
-using Draberix.Solus.FindProd;
 using Draberix.Solus.GB;
 using Draberix.Solus.GF;
 using Draberix.Solus.GT;
 using Draberix.Solus.GT.SatCFe;
 using Draberix.Sql_Assistant;
 using PDV.DL;
-using Solus.Comanda.BL;
 using SAT = Draberix.Automacao.SAT;
+using MdPisCofins = Draberix.Solus.GT.MdPisCofins;
 
 namespace PDV.BL
 {
@@ -461,7 +456,7 @@ namespace PDV.BL
         /// <param name="condensado"> Indica se o texto a ser impresso deve ser impresso em fonte condensada</param>
         /// <param name="acionaGuilhotina"> Indica se a guilhotina deve ser acionada após a impressão</param>
         /// <returns> Lista com as impressoes da fila</returns>
-        public static System.Collections.Generic.List<TextoDual> MontaImpressao(System.Collections.Generic.List<TextoDual> listImp, System.Collections.Generic.List<string> Texto, bool observacaoCupom, bool negrito = false, bool condensado = false, bool acionaGuilhotina = false)
+        public static System.Collections.Generic.List<TextoDual> MontaImpressao(System.Collections.Generic.List<TextoDual> listImp, System.Collections.Generic.List<string> Texto, bool observacaoCupom = false, bool negrito = false, bool condensado = false, bool acionaGuilhotina = false)
         {
             // When the shared list is still null, the listImp passed in is replaced by a new list,
             // so the caller's entries are not carried over.

@@ -1,24 +1,15 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using PDV.UTL;
-using PDV.CONTROLES.DISPLAYTL;
-using PDV.CONTROLES.Util;
-using PDV.DAO.Entidades;
 using System.Windows.Controls;
-using PDV.BL.Controle;
 using System.Windows;
 using System.Windows.Media.Animation;
 using System.Windows.Threading;
 using System.Drawing.Printing;
 using LayoutImpressao;
-using Draberix.Sql_Assistant.Entites;
 using Draberix.Sql_Assistant;
-using Draberix.Framework.Core.Data;
 using Draberix.Framework.Handling;
 using Draberix.Framework.Log;
-using Draberix.Solus.FindProd.Entity;
-using PDV.DAO.Integracao;
 using Draberix.Database;
 using Draberix.Automacao.Dual;
 using Draberix.Automacao.Leitor;
@@ -125,7 +116,7 @@ namespace PDV.BL
                             // columns from the widest value in the sale. Column widths must be
                             // known before any item line is written, so this pass cannot be merged
                             // with the printing loop.
-                            foreach (PDV.DAO.Entidades.Produto prod in bsPdv.VendaPdv.listaProd)
+                            foreach (Produto prod in bsPdv.VendaPdv.listaProd)
                             {
                                 // This overwrites DescricaoPDV on the sale's own product object,
                                 // so the cleaned text is what the second loop prints.
@@ -180,7 +171,7 @@ namespace PDV.BL
                             // each item takes one line; above it, code and description go on one
                             // line and the figures on the next.
                             TamCampoProd = TamNomeProd + TamCod + TamQtd + TamVlrUn + 2 + TamVlrItem + 4 + 4;
-                            foreach (PDV.DAO.Entidades.Produto prod in bsPdv.VendaPdv.listaProd)
+                            foreach (Produto prod in bsPdv.VendaPdv.listaProd)
                             {
                                 // Inactive items and fee items with a zero fee are skipped.
                                 // NumItem counts only printed items, so numbering has no gaps.

@@ -633,11 +633,11 @@ namespace PDV.BL
                 //Verifica se foi criado a instancia do sat
                 if (!bsPdv.SATBLO.It_sat.IsNull())
                 {
-                    Status status = new Status();
+                    Draberix.Automacao.SAT.Status status = new Draberix.Automacao.SAT.Status();
 
                     // The stored activation code is decrypted here. The switch below replaces it
                     // for the listed CNPJs, while the emulator branch keeps it.
-                    string codigoAtivacao = bsPdv.Pdv.CodAtivacaoSat.Decriptar();
+                    string codigoAtivacao = bsSeguranca.Decriptar(bsPdv.Pdv.CodAtivacaoSat);
                     IAT_SAT iat = bsPdv.SYS_REGRA_IAT == EnmIAT_SYS.IAT_Contra_CERTICAMARA
                         ? IAT_SAT.IATContraCertificadora
                         : IAT_SAT.IATAplicativo;
@@ -751,7 +751,7 @@ namespace PDV.BL
 
                     if (retornoSat.Retorno.Codigo == 1)
                     {
-                        retornoSat = bsPdv.SATBLO.It_sat.ConsultaStatus(ref status);
+                        retornoSat = bsPdv.SATBLO.It_sat.ConsultaStatus(out status);
                     }
 
                     if (retornoSat.Retorno.Codigo == 1)

@@ -12,10 +12,7 @@ using PDV.DL;
 using Draberix.Automacao.ECF;
 using Draberix.Automacao.SAT;
 using Draberix.Automacao.Dual;
-using Draberix.Automacao.Balanca.Invariavel;
-using Draberix.Framework.Windows.HelpersControls;
 using Draberix.ElsaVo.Business;
-using Draberix.Solus.GT.ChaveAcesso;
 
 namespace PDV.BL
 {
@@ -244,7 +241,7 @@ namespace PDV.BL
                             for (int i = 0; i < oLinhas.Count; i++)
                             {
                                 oTextos.Add(new TextoDual());
-                                oTextos[i].Tamanho = Enumerados.TamanhoTextoDual.Normal;
+                                oTextos[i].Tamanho = Draberix.Automacao.Dual.Enumerados.TamanhoTextoDual.Normal;
                             }
 
                             oRetorno = bsPdv.DUALBLO.It_ecnf.ImprimeTexto(oTextos);
@@ -608,7 +605,7 @@ namespace PDV.BL
                     if (bsPdv.Pdv.UsaLeitor)
                     {
                         string sRetornoLeitor = "";
-                        bsPdv.LEITORBLO.It_leitor.LePorta(ref sRetornoLeitor);
+                        bsPdv.LEITORBLO.It_leitor.LePorta(out sRetornoLeitor);
                     }
 
                     //Abre o cupom comparando se o retorno é igual a 1-executado com sucesso / 118-cupom ja foi aberto
@@ -756,7 +753,7 @@ namespace PDV.BL
                     if (bsPdv.Pdv.UsaLeitor)
                     {
                         string sRetornoLeitor = "";
-                        bsPdv.LEITORBLO.It_leitor.LePorta(ref sRetornoLeitor);
+                        bsPdv.LEITORBLO.It_leitor.LePorta(out sRetornoLeitor);
                     }
                 }
                 else
