@@ -1,0 +1,187 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using DRABERIX.NFe40.Classes.Estrutura;
+using DRABERIX.NFe40.Classes;
+using Xunit;
+
+namespace Enterprise.Tests.NFe
+{
+    /// <summary>NF-e 4.00 (116) jobs through EnviaNFe, against the state services stand-in and the SQL Server stand-in.</summary>
+    [Collection("NFe")]
+    public class NFe40Tests
+    {
+        readonly NFeAmbiente amb;
+        public NFe40Tests(NFeAmbiente amb) { this.amb = amb; }
+
+        [Fact]
+        public void StatusServicoAsksTheStateAndStoresTheAnswer()
+        {
+            var envia = new EnviaNFe();
+            bool servicoOK, bancoLocalizado;
+            string msg;
+            bool gravou = envia.StatusServico(NFeAmbiente.Autenticacao, out servicoOK, out bancoLocalizado, out msg);
+
+            Assert.True(bancoLocalizado, msg);
+            Assert.True(servicoOK, msg);
+            Assert.True(gravou, msg);
+            Assert.Contains("nfeStatusServicoNF:consStatServ", amb.Sefaz.Recebidos.ToArray());
+            var ret = amb.ConexaoNFe().GetDataSet("SELECT CODMOTIVO, MOTIVO FROM RETORNO_TRANSACAO WHERE CODMOTIVO = 107");
+            Assert.Equal(1, ret.Tables[0].Rows.Count);
+        }
+
+        [Fact]
+        public void InutilizacaoSignsTheRangeAndStoresTheVoidedNumberWithItsProtocol()
+        {
+            var envia = new EnviaNFe();
+            var notas = new List<DadosInutilizacao> { new DadosInutilizacao { numero = 57, modelo = "55", serie = "1", justificativa = "Numeracao pulada por falha no sistema" } };
+            string msg, status;
+            bool ok = envia.Inutilizacao(NFeAmbiente.Autenticacao, ref notas, out msg, out status);
+
+            Assert.True(ok, msg);
+            Assert.Equal("102", status);
+            Assert.True(notas[0].retornoAutorizado);
+            var nota = amb.ConexaoNFe().GetDataSet("SELECT CODSTATUSNFE, NRPROTOCOL, MODELO FROM NOTA WHERE NRNOTA = 57 AND NRSERIE = 1").Tables[0];
+            Assert.Equal(8, Convert.ToInt32(nota.Rows[0]["CODSTATUSNFE"]));
+            Assert.Equal(notas[0].retornoProtocolo, nota.Rows[0]["NRPROTOCOL"]);
+            Assert.False(string.IsNullOrEmpty(notas[0].retornoProtocolo));
+        }
+
+        // A message without a required field (xJust) is refused by the library's schema check, with its own text.
+        [Fact]
+        public void ValidaXmlRefusesAMessageWithoutARequiredField()
+        {
+            string repo = AppDomain.CurrentDomain.BaseDirectory;
+            while (!System.IO.Directory.Exists(System.IO.Path.Combine(repo, "116_DRABERIXNFe40"))) repo = System.IO.Path.GetDirectoryName(repo);
+            string xsd = System.IO.Path.Combine(repo, "116_DRABERIXNFe40", "Schemas", "inutNFe_v4.00.xsd");
+            string sem = "<inutNFe xmlns=\"http://www.portalfiscal.inf.br/nfe\" versao=\"4.00\"><infInut Id=\"ID35261122233300018155001000000057000000057\"><tpAmb>2</tpAmb><xServ>INUTILIZAR</xServ>"
+                + "<cUF>35</cUF><ano>26</ano><CNPJ>11222333000181</CNPJ><mod>55</mod><serie>1</serie><nNFIni>57</nNFIni><nNFFin>57</nNFFin></infInut></inutNFe>";
+
+            var valida = new ValidaXml();
+            valida.validaXML(sem, xsd);
+
+            Assert.NotEmpty(valida.erros);
+            Assert.StartsWith("Campo com erro no xml:", valida.erros[0]);
+            Assert.Contains(valida.erros, e => e.Contains("Descrição do erro:"));
+        }
+
+        [Fact]
+        public void GravaDadosNotaSavesTheNoteItsPartiesItemsAndTotals()
+        {
+            var pct = new PacoteEnvio
+            {
+                Nota = new DRABERIX.NFe40.Classes.CRUD.DADOS.Nota { NumDocumento = 901, Serie = "1", CodModeloDocumentoFiscal = "55", DataHoraEmissao = new DateTime(2026, 12, 13, 10, 0, 0), DataHoraUltimoMovto = new DateTime(2026, 12, 13, 10, 0, 0), NaturezaOperacao = "VENDA", TipoEntradaSaida = "S", FinalidadeEmissao = 1, TipoEmissao = 1, CodStatus = 1, DatahoraContingencia = new DateTime(1900, 1, 1), Info = new DRABERIX.NFe40.Classes.CRUD.DADOS.InfoAdic { InfoComplementar = "PEDIDO 77" } },
+                Compra = new DRABERIX.NFe40.Classes.CRUD.DADOS.Compra(),
+                Emitente = new DRABERIX.NFe40.Classes.CRUD.DADOS.Emitente { Cnpj = NFeAmbiente.Cnpj, RazaoSocial = "EMPRESA TESTE LTDA", UF = "SP" },
+                Destinatario = new DRABERIX.NFe40.Classes.CRUD.DADOS.Destinatario { Cnpj = "99888777000166", NomeCliente = "CLIENTE LTDA", UF = "SP", CodIbge = "3550308", CodBacen = "1058", Email = "cliente@127.0.0.1" },
+                Produto = new List<DRABERIX.NFe40.Classes.CRUD.DADOS.Produto>
+                {
+                    new DRABERIX.NFe40.Classes.CRUD.DADOS.Produto
+                    {
+                        Item = new DRABERIX.NFe40.Classes.CRUD.DADOS.Item { NumeroItem = 1, CodigoProduto = "101", Descricao = "REFRIGERANTE", Und = "UN", Qtde = 2, VlrUnit = 5m, VlrBruto = 10m, VlrLiquidoTotal = 10m },
+                        Tributacao = new DRABERIX.NFe40.Classes.CRUD.DADOS.Tributacao
+                        {
+                            CodCfop = "5102", CodNcm = "22021000",
+                            Icms = new DRABERIX.NFe40.Classes.CRUD.DADOS.Icms { CodTributacao = "00", ModalidadeBcIcms = "3", ModalidadeBcIcmsSt = "0", VlrBaseIcms = 10m, PercAliquotaIcms = 18m, VlrIcms = 1.8m },
+                            Ipi = new DRABERIX.NFe40.Classes.CRUD.DADOS.IPI { CodCstIpi = "53" }, Iss = new DRABERIX.NFe40.Classes.CRUD.DADOS.Iss(),
+                            Partilha = new DRABERIX.NFe40.Classes.CRUD.DADOS.Partilha { CodTributacao = "0", UFSt = "SP" }, Repasse = new DRABERIX.NFe40.Classes.CRUD.DADOS.Repasse()
+                        },
+                        InfoAdic = new DRABERIX.NFe40.Classes.CRUD.DADOS.InfoAdicItem()
+                    }
+                },
+                Total = new DRABERIX.NFe40.Classes.CRUD.DADOS.Total { VlrProdutosServicos = 10m, VlrTotal = 10m, VlrIcms = 1.8m, VlrBaseIcms = 10m, IssTot = new DRABERIX.NFe40.Classes.CRUD.DADOS.IssTotal() }
+            };
+            var db = new DRABERIX.NFe40.Classes.CRUD.DbNFe(amb.ConexaoNFe());
+            int idNota;
+            string[] msg;
+            bool ok = new EnviaNFe().gravaDadosNota(NFeAmbiente.Autenticacao, pct, out idNota, db, out msg);
+
+            Assert.True(ok, string.Join(" ", msg ?? new string[0]));
+            var con = amb.ConexaoNFe();
+            Assert.Equal(901, Convert.ToInt32(con.GetDataSet("SELECT NRNOTA FROM NOTA WHERE IDNOTA = " + idNota).Tables[0].Rows[0][0]));
+            Assert.Equal("CLIENTE LTDA", con.GetDataSet("SELECT RAZAOSOCIAL FROM DESTINATARIO WHERE IDNOTA = " + idNota).Tables[0].Rows[0][0]);
+            Assert.Equal("REFRIGERANTE", con.GetDataSet("SELECT DESCRICAO FROM ITEM WHERE IDNOTA = " + idNota).Tables[0].Rows[0][0]);
+            Assert.Equal(10m, Convert.ToDecimal(con.GetDataSet("SELECT VLRTOTAL FROM TOTAL WHERE IDNOTA = " + idNota).Tables[0].Rows[0][0]));
+        }
+
+        [Fact]
+        public void ConsultaByAccessKeyTakesTheStatesProtocolAndMarksTheNoteAuthorized()
+        {
+            string chave = "35261211222333000181550010000009021000009020";
+            string nProt = amb.Autorizar(chave);
+            var con = amb.ConexaoNFe();
+            con.ExecuteNonQuery("INSERT INTO NOTA (IDNOTA, NRNOTA, NRSERIE, MODELO, CODSTATUSNFE, CHAVEACESSO, RECIBO) VALUES (9902, 902, 1, '55', 4, '" + chave + "', '351000000000001')");
+            string msg, chaveAcesso;
+
+            int status = new EnviaNFe().Consulta(NFeAmbiente.Autenticacao, "902", "1", EnviaNFe.TipoConsulta.chaveAcesso, out msg, out chaveAcesso);
+
+            Assert.Equal((int)EnviaNFe.TipoConsulta.autorizada, status);
+            Assert.Equal(chave, chaveAcesso);
+            var nota = con.GetDataSet("SELECT CODSTATUSNFE, NRPROTOCOL FROM NOTA WHERE IDNOTA = 9902").Tables[0].Rows[0];
+            Assert.Equal(7, Convert.ToInt32(nota["CODSTATUSNFE"]));
+            Assert.Equal(nProt, nota["NRPROTOCOL"]);
+        }
+
+        [Fact]
+        public void CancellationEventIsSignedRegisteredAndTheNoteMarkedCancelled()
+        {
+            string chave = "35261211222333000181550010000009031000009031";
+            string nProt = amb.Autorizar(chave);
+            var con = amb.ConexaoNFe();
+            con.ExecuteNonQuery("INSERT INTO NOTA (IDNOTA, NRNOTA, NRSERIE, MODELO, CODSTATUSNFE, CHAVEACESSO, NRPROTOCOL) VALUES (9903, 903, 1, '55', 7, '" + chave + "', '" + nProt + "')");
+            var evento = new EventoCancelamento { NrNota = 903, Serie = 1, Justificativa = "Cliente desistiu da compra apos a emissao" };
+            string msg, status;
+
+            bool ok = new EnviaNFe().EnviarEventoCancelamento(NFeAmbiente.Autenticacao, ref evento, out msg, out status);
+
+            Assert.True(ok, msg);
+            Assert.StartsWith("128 e 135", status);
+            Assert.Equal(110111, evento.TipoEvento);
+            Assert.False(string.IsNullOrEmpty(evento.Protocolo));
+            Assert.Equal(10, Convert.ToInt32(con.GetDataSet("SELECT CODSTATUSNFE FROM NOTA WHERE IDNOTA = 9903").Tables[0].Rows[0][0]));
+        }
+
+        [Fact]
+        public void CorrectionLetterIsRegisteredAndStoredWithItsSequence()
+        {
+            string chave = "35261211222333000181550010000009041000009042";
+            string nProt = amb.Autorizar(chave);
+            var con = amb.ConexaoNFe();
+            con.ExecuteNonQuery("INSERT INTO NOTA (IDNOTA, NRNOTA, NRSERIE, MODELO, CODSTATUSNFE, CHAVEACESSO, NRPROTOCOL) VALUES (9904, 904, 1, '55', 7, '" + chave + "', '" + nProt + "')");
+            var carta = new EventoCartaCorrecao { NrNota = 904, Serie = 1, Correcao = "Endereco de entrega: Rua B, 20" };
+            string msg, status;
+
+            bool ok = new EnviaNFe().EnviarEventoCartaCorrecao(NFeAmbiente.Autenticacao, ref carta, out msg, out status);
+
+            Assert.True(ok, msg);
+            Assert.Contains("135", status);
+            var cc = con.GetDataSet("SELECT CORRECAO, NSEQEVENTO FROM CARTACORRECAO WHERE IDNOTA = 9904").Tables[0];
+            Assert.True(cc.Rows.Count == 1, msg);
+            Assert.Equal("Endereco de entrega: Rua B, 20", cc.Rows[0]["CORRECAO"]);
+        }
+
+        [Fact]
+        public void EnviaEmailNFeMailsTheAuthorizedXmlToTheRecipient()
+        {
+            using (var smtp = new SmtpOuvinte())
+            {
+                var cfg = new Draberix.Framework.Data.DatabaseConnection("SqlServer", "127.0.0.1", amb.BancoConfig, "sa", "sa");
+                cfg.ExecuteNonQuery("UPDATE CDEMPRESAS SET SMTP_CLIENT = '127.0.0.1', SMTP_USER = 'empresa@127.0.0.1', SMTP_PASSWORD = '', SMTP_PORT = " + smtp.Porta + ", SMTP_AUTHENTICATION = 0, SMTP_ENABLESSL = 0");
+                var con = amb.ConexaoNFe();
+                con.ExecuteNonQuery("INSERT INTO NOTA (IDNOTA, NRNOTA, NRSERIE, MODELO, CODSTATUSNFE, ARQUIVO_XML) VALUES (9905, 905, 1, '55', 7, 'NFe9905-procNFe.xml')");
+                con.ExecuteNonQuery("INSERT INTO DESTINATARIO (IDNOTA, RAZAOSOCIAL, EMAIL) VALUES (9905, 'CLIENTE LTDA', 'cliente@127.0.0.1')");
+                string pasta = System.IO.Path.Combine(amb.Pasta, NFeAmbiente.Cnpj, "RETORNO");
+                System.IO.Directory.CreateDirectory(pasta);
+                System.IO.File.WriteAllText(System.IO.Path.Combine(pasta, "NFe9905-procNFe.xml"), "<nfeProc versao=\"4.00\" />");
+                string erro;
+
+                bool enviado = new EnviaNFe().EnviaEmailNFe(NFeAmbiente.Autenticacao, "9905", out erro);
+
+                Assert.True(enviado, erro);
+                string mensagem = smtp.Mensagens.ToArray().Single();
+                Assert.Contains("cliente@127.0.0.1", mensagem);
+                Assert.Contains("NFe9905-procNFe.xml", mensagem);
+            }
+        }
+    }
+}
