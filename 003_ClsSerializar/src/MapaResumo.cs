@@ -65,6 +65,14 @@ namespace ClsSerializar
         /// Sets the base totals and TA..TP to zero. The NF and Acrescimo fields are already zero by
         /// struct default.
         /// </summary>
+        /// <summary>
+        /// Copies every field of mapa (ReducaoZ builds on it).
+        /// </summary>
+        public MapaResumo(MapaResumo mapa)
+        {
+            foreach (var campo in typeof(MapaResumo).GetFields()) campo.SetValue(this, campo.GetValue(mapa));
+        }
+
         public MapaResumo()
         {
             Total.Bruto             = 0;

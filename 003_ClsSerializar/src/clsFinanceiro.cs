@@ -15,7 +15,9 @@ namespace ClsSerializar
         public enum _TipoTrans
         {
             Credito,
-            Debito
+            Debito,
+            Caixa,
+            Banco
         }
         public int Banco = 0;
         public string Agencia = "";

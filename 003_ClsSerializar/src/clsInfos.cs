@@ -90,6 +90,7 @@ namespace ClsSerializar
         public Int32 CodMovimento = 0;
         public Int32 Coo = 0;
         public Int32 Serie = 0;
+        public Int32 CodImpSAT = 0;
         public DateTime DtHrAtual = DateTime.Now;
         public DateTime DtMovto = DateTime.Now;
     }

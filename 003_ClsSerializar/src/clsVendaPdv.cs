@@ -148,6 +148,8 @@ namespace ClsSerializar
         /// Verifica se tem desconto para preencher a tela
         /// </summary>
         public Decimal PerDesc = 0;
+        public Decimal TaxaServico = 0;
+        public Decimal PercComissao = 0;
         /// <summary>
         /// Atributo que acumula o total da compra com 
         /// acréscimo e desconto para pagamento

@@ -6,24 +6,13 @@ using System.Text;
 using Draberix.Framework.Data;
 using Draberix.Framework.Core;
 
-using Draberix.Solus.Serv.DataMapping;
 using System.Windows.Forms;
 using System.Data.SqlClient;
 
-using Draberix.Framework.Handling.Exceptions;
 
 using Draberix.Framework.Log;
 using System.ServiceModel;
-using Draberix.Configuracao.DraberixDB;
-using Draberix.Solus.FindProd.Utils;
-using Draberix.Solus.FindProd.Helpers;
-using Draberix.Solus.FindProd.Configuracao;
-using Draberix.Solus.Serv;
-using Metodos;
 using Draberix.Framework.Handling;
-using Draberix.Solus.GB.Utils;
-using EquipamentoMaper = Draberix.Solus.Serv.DataMapping.EquipamentoMaper;
-using Draberix.Solus.GB.Helpers;
 
 namespace Integrador.TiposServico.DBSolusAntigo
 {

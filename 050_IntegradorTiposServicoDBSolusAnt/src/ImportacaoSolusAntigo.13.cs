@@ -9,7 +9,6 @@ using Draberix.Framework.Core;
 using Draberix.Framework.Data;
 using Draberix.Framework.IO;
 using Draberix.Framework.Windows.Management;
-using Draberix.Solus.FindProd;
 using Draberix.Solus.GB;
 
 #endregion

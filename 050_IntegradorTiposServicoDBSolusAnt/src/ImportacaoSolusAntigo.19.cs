@@ -2,14 +2,9 @@ using System;
 using System.Text;
 using System.Data;
 using System.Globalization;
-using Draberix.Class.Empresas;
 using Draberix.Framework.Core;
 using Draberix.Framework.Data;
 using Draberix.Framework.Handling;
-using Draberix.Solus.FindProd;
-using Draberix.Solus.FindProd.Class.Servico;
-using TextBoxExtenders = Draberix.Framework.Windows.Management.TextBoxExtenders;
-using DataBaseFunctions = Draberix.Solus.FindProd.DataBaseFunctions;
 namespace Integrador.TiposServico.DBSolusAntigo
 {
     public partial class ImportacaoSolusAntigo

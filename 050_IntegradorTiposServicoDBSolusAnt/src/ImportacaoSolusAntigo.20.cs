@@ -1,6 +1,5 @@
 namespace Integrador.TiposServico.DBSolusAntigo
 {
-    using Integrador.Business;
     using Draberix.Framework.Core;
     using Draberix.Framework.Data;
     using Draberix.Framework.Handling;
@@ -10,7 +9,6 @@ namespace Integrador.TiposServico.DBSolusAntigo
     using System.Text;
     using System.Linq;
     using System.ServiceModel;
-    using Draberix.Solus.GB.Service;
     using Draberix.Framework.Windows.Management;
 
     public partial class ImportacaoSolusAntigo
@@ -451,7 +449,7 @@ namespace Integrador.TiposServico.DBSolusAntigo
 
         private void ValidaNcm(string etapa)
         {
-            if (_dtExterno.IsNotNull())
+            if (!_dtExterno.IsNull())
             {
                 int i = 0; int total = _dtExterno.Rows.Count;
                 foreach (DataRow dr in _dtExterno.Rows)

@@ -3,7 +3,6 @@ using System.Data;
 using System.Text;
 using Draberix.Framework.Core;
 using Draberix.Framework.Data;
-using Draberix.Framework.IO.Text;
 using Draberix.Framework.Log;
 using Draberix.Framework.Windows.Management;
 using Draberix.Framework.Handling;

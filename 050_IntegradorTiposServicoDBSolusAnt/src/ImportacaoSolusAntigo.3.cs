@@ -5,12 +5,9 @@ using System.Text;
 using Draberix.Framework.Data;
 using Draberix.Class;
 using System.IO;
-using Integrador.ClassesIntegracao;
 using ClsSerializar;
 using Draberix.Framework.IO;
 using Draberix.Framework.Core;
-using Draberix.Solus.Class;
-using Draberix.Solus.FindProd;
 using System.Data;
 using System.Data.SqlClient;
 

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Data;
 using Draberix.Framework.Core;
 using Draberix.Framework.Data;
-using Draberix.Framework.Extensions;
 using System.Windows.Forms;
 
 namespace Integrador.TiposServico.DBSolusAntigo

@@ -14,8 +14,6 @@ using System.Data.SqlClient;
 using System.Data.Sql;
 using Draberix.Framework.Windows.Management;
 
-using Integrador.BD;
-using Integrador.Caixa;
 
 
 namespace Integrador.TiposServico.DBSolusAntigo

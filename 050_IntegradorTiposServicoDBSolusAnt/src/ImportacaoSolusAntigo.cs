@@ -4,18 +4,13 @@ using System.Collections.Generic;
 using System.Data;
 using Draberix.Framework.Data;
 using Draberix.Framework.Handling;
-using Draberix.Solus.Integrador;
 
-using Draberix.Class.Produto;
-using Draberix.Class.Config;
 
 
 using ClsSerializar;
 using System.ServiceModel;
 
 using System.Linq;
-using Draberix.Class.SindicatoProduto;
-using Draberix.Class.LanveTecProduto;
 
 namespace Integrador.TiposServico.DBSolusAntigo
 {
@@ -228,7 +223,7 @@ namespace Integrador.TiposServico.DBSolusAntigo
         /// A message containing "timeout" stops the whole import instead of being recorded against
         /// one record, so it is not counted in _errorCount.
         /// </summary>
-        private void TratarRelatorioErros(string tipo, string id, string desc, Exception ex, string valorExibicao)
+        private void TratarRelatorioErros(string tipo, string id, string desc, Exception ex, string valorExibicao = "")
         {
             if (ex.Message.ToLower().Contains("timeout"))
             {

@@ -5,12 +5,10 @@ using System.Text;
 using Draberix.Framework.Data;
 using Draberix.Framework.IO;
 using System.Data;
-using Integrador.TiposServico.IntegracaoHelper;
 using Draberix.Framework.Handling;
 using ClsSerializar;
 using System.ServiceModel;
 using Draberix.Framework.Core;
-using CAPI = ClsConstantesAssinaturaDigitalNFCe;
 
 namespace Integrador.TiposServico.DBSolusAntigo
 {

@@ -7,19 +7,13 @@ using System.Data;
 using System.Data.SqlClient;
 
 using Draberix.Framework.Data;
-using Draberix.Framework.SOA;
 using System.Windows.Forms;
 using Draberix.Framework.Windows;
 using Draberix.Framework.IO;
 using Draberix.Framework.Handling;
 using Draberix.Framework.Core;
 using Draberix.Framework.Windows.Management;
-using Draberix.Framework.TExtensions;
-using Draberix.Framework.Math.Core;
 using Draberix.Framework.Log;
-using Draberix.Framework.DataFormatting;
-using Draberix.Framework.KcWindows;
-using Draberix.Framework.Windows.Management.TExtensions;
 using Draberix.Class;
 
 namespace Integrador.TiposServico.DBSolusAntigo {

@@ -1,12 +1,10 @@
 using Draberix.Framework.Data;
 using Draberix.Framework.Windows.Management;
-using Draberix.Solus.ServicosSynoza.SAT;
 using System;
 using System.Collections.Generic;
 using System.Data;
 using Draberix.Framework.IO;
 using System.Text;
-using SystemBckp;
 using Draberix.Framework.Log;
 
 namespace Integrador.TiposServico.DBSolusAntigo

@@ -52,7 +52,7 @@ namespace Integrador.TiposServico.DBSolusAntigo
                         EnviarMensagem(ex.Message);
                     }
 
-                    Draberix.Framework.Handling.Globals.Handle(ex);
+                    Integrador.Globals.Handle(ex);
                 }
             }
         }
@@ -62,7 +62,7 @@ namespace Integrador.TiposServico.DBSolusAntigo
             if (!string.IsNullOrEmpty(log))
             {
                 EnviarMensagem(log);
-                Draberix.Framework.Handling.Globals.Log(log);
+                Integrador.Globals.Log(log);
             }
         }
 
@@ -87,7 +87,7 @@ namespace Integrador.TiposServico.DBSolusAntigo
             import.TratamentoReducaoMemoriaUtilizadaSQL = this.TratamentoReducaoMemoriaUtilizadaSQL;
 
             bool pararSistema = false;
-            bool retorno = import.Importar(dtUltimoProcesso, out pararSistema);
+            bool retorno = import.Importar(dtUltimoProcesso, ref pararSistema);
         
             if (pararSistema)
                 this.AcPararServico();

@@ -3,7 +3,7 @@ namespace Integrador.TiposServico.DBSolusAntigo
     /// <summary>
     /// Adds a settable integer ID to ClsSerializar.MapaResumo.
     /// </summary>
-    public class ReducaoZ : ClsSerializar.MapaResumo
+    public partial class ReducaoZ : ClsSerializar.MapaResumo
     {
         public int ID
         {

@@ -3,7 +3,7 @@ namespace Integrador.TiposServico.DBSolusAntigo
     /// <summary>
     /// Adds a settable integer ID to ClsSerializar._VendaPDV.
     /// </summary>
-    public class VendaPDV : ClsSerializar._VendaPDV
+    public partial class VendaPDV : ClsSerializar._VendaPDV
     {
         public int ID
         {

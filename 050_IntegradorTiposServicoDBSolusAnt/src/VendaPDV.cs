@@ -4,7 +4,7 @@ using Draberix.Solus;
 
 namespace Integrador.TiposServico.DBSolusAntigo
 {
-    public class VendaPDV : _VendaPDV
+    public partial class VendaPDV : _VendaPDV
     {
         /// <summary>
         /// Hides _VendaPDV.Start with new, so it runs only through a VendaPDV reference. It does
