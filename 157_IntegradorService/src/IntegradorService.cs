@@ -68,7 +68,7 @@ namespace Integrador.Service
                 // date.
                 switch (_param.TipoServico)
                 {
-                    case TipoIntegrador.DBSolusAntigo:
+                    case TipoIntegrador.DbSolusAntigo:
 
                         //Cria o Spv de acordo com tipo de Intgração
                         if (_spv.IsNull())
@@ -152,7 +152,7 @@ namespace Integrador.Service
 
                 switch (_param.TipoServico)
                 {
-                    case TipoIntegrador.DBSolusAntigo:
+                    case TipoIntegrador.DbSolusAntigo:
 
                         //Cria o Spv de acordo com tipo de Intgração
                         if (_spv.IsNull())

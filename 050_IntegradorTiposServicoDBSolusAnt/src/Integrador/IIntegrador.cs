@@ -35,6 +35,7 @@ namespace Integrador
     {       
         Action<string, bool> EnviarMsg { get; set; }
         Action<int, string> EditarMsg { get; set; }
+        Action<System.Data.DataSet> EnviarDataSet { get; set; }
         Action<double, double, string> AtualizarBarraProgresso { get; set; }
         Action AcPararServico { get; set; }
         Action<string, bool> AcExibirMsgIntegrador { get; set; }
