@@ -1,7 +1,4 @@
 using Draberix.Framework.Core;
-using Draberix.Solus.Kernel.Painel;
-using Draberix.Solus.SRV.BL;
-using Draberix.Solus.SRV.BL.Services;
 using System;
 
 namespace Draberix.Solus.SRV.Host {

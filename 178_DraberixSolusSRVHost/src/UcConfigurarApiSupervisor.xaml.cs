@@ -5,7 +5,6 @@ using System.Windows;
 using System.Windows.Controls;
 using Draberix.Framework.Windows;
 using Draberix.Solus.GB;
-using Draberix.Solus.GB.Service;
 using Draberix.Solus.Windows;
 using Draberix.Framework.Core;
 using Draberix.Solus.SRV.Host;

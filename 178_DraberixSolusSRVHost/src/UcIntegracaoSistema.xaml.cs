@@ -1,8 +1,5 @@
 using Draberix.Framework.Data;
 using Draberix.Framework.Log;
-using Draberix.Solus.Kernel.Painel;
-using Draberix.Solus.SRV.BL;
-using Kernel.Painel;
 using System;
 using System.ServiceProcess;
 using System.Windows;

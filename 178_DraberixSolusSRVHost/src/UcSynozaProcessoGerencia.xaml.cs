@@ -1,9 +1,7 @@
 using Draberix.Framework.Core;
 using Draberix.Framework.Data;
 using Draberix.Framework.Handling;
-using Draberix.Integrador;
 using Draberix.Solus.Windows;
-using Draberix.Solus.Windows.View;
 using PDV.BL;
 using PDV.BL.Classes;
 using PDV.SYNOZA;

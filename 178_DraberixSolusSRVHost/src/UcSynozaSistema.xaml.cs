@@ -1,10 +1,8 @@
 using Draberix.Framework.Core;
 using Draberix.Framework.Data;
-using Draberix.Framework.Data.Providers.MySql;
 using Draberix.Framework.Windows;
 using Draberix.Framework.Windows.Handling;
 using Draberix.Framework.Windows.Management;
-using Draberix.Solus.Win.Core;
 using System;
 using System.Windows;
 using System.Windows.Controls;
