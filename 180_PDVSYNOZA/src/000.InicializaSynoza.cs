@@ -17,9 +17,7 @@ using System.Data.Common;
 using Draberix.Framework.Core;
 using Draberix.Solus.GF;
 using System.Runtime.InteropServices;
-using Rv.Query;
 using Draberix.Solus.Entity;
-using Draberix.Framework.Extensoes;
 
 namespace PDV.SYNOZA
 {

@@ -8,20 +8,14 @@ using System.Reactive.Threading.Tasks;
 using System.Runtime.Serialization.Json;
 using Akavache;
 using Draberix.Framework.Data;
-using Draberix.Framework.Data.DataAccess.Handling;
 using Draberix.Framework.Handling;
 using Draberix.Framework.Log;
 using Draberix.Framework.Windows.Handling;
-using Draberix.Solus.Base;
 using Draberix.Solus.GF;
 using Draberix.Solus.GT;
-using DRABERIX.NFe4._0;
-using DRABERIX.NFe4._0.Plugin.Sefaz;
 using Microsoft.VisualBasic;
 using PDV.BL;
 using PDV.BL.Classes;
-using PDV.BL.Service;
-using PDV.SYNOZA.Comandas;
 using Prilalin.IntegracaoXml;
 using System.IO.Ports;
 using System.Threading;
@@ -398,11 +392,6 @@ namespace PDV.SYNOZA
             this.ProcessaAcaoOperador(arquivo, nomeArq, false);
         }
 
-        public async Task GravarArquivoSqlLiteAsync<T>(string nomeRegistro, T arquivo) where T : ArquivoPdv, new()
-        {
-            var resultado = await Task.Run(() => GravaArquivoSqlLite(nomeRegistro, arquivo));
-        }
-
         public bool GravaArquivoSqlLite<T>(string nomeRegistro, T arquivo) where T : ArquivoPdv, new()
         {
             var result = false;
@@ -411,7 +400,7 @@ namespace PDV.SYNOZA
                 lock (_lock)
                     Task.Run(() =>
                     {
-                        result = true;
+                        result = GravarArquivoSqlLite(nomeRegistro, arquivo).Result;
                     }).Wait();
 
             return result;

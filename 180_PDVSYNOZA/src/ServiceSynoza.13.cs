@@ -7,7 +7,6 @@ using Draberix.Solus.GB;
 using Draberix.Solus.GT;
 using PDV.BL;
 using PDV.BL.Classes;
-using PDV.BL.Utils;
 using System;
 using System.Collections.Generic;
 using System.Data;

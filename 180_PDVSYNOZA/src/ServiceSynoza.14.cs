@@ -5,8 +5,6 @@ using System.Xml;
 using System.Linq;
 using System.Collections.Generic;
 using Draberix.Framework.Data;
-using Draberix.Framework.Reflection;
-using Draberix.Framework.Extensions;
 using DRABERIX.NFe40.Classes;
 
 using PDV.BL;

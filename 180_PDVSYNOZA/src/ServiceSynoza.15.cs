@@ -6,7 +6,6 @@ using System;
 using System.Data.SqlClient;
 using System.Linq;
 using System.Runtime.Serialization.Json;
-using Draberix.Framework.Win.Handling.Dialogs;
 using Draberix.Framework.Data;
 using System.Windows;
 using System.Windows.Forms;
@@ -15,8 +14,6 @@ using Newtonsoft.Json;
 using Microsoft.Win32;
 using System.IO.Ports;
 using Prilalin.IntegracaoXml;
-using DRABERIX.NFe40.Classes.Protocolo;
-using DRABERIX.NFe40.Classes.CRUD.SQL;
 
 namespace PDV.SYNOZA
 {
@@ -144,7 +141,7 @@ namespace PDV.SYNOZA
             try
             {
                 DatabaseConnection conn = Conexao();
-                foreach (Produto prod in pct.Produto)
+                foreach (PDV.BL.Produto prod in pct.Produto)
                 {
                     sql = "insert into venda_nfce_item (id_venda_nfce, id_venda_nfce_item, cod_prod, cod_ean, descricao_prod, ncm, nve, extipi, cfop, und, quantidade, vlr_unitario, vlr_prod, cod_ean_trib, und_trib, qtd_trib, vlr_unit_trib, vlr_frete, vlr_seguro, vlr_desconto, vlr_outro, ind_total, cest) values (@id_venda_nfce, @id_venda_nfce_item, @cod_prod, @cod_ean, @descricao_prod, @ncm, @nve, @extipi, @cfop, @und, @quantidade, @vlr_unitario, @vlr_prod, @cod_ean_trib, @und_trib, @qtd_trib, @vlr_unit_trib, @vlr_frete, @vlr_seguro, @vlr_desconto, @vlr_outro, @ind_total, @cest) ";
 
@@ -211,7 +208,7 @@ namespace PDV.SYNOZA
         /// Writes the ICMS, PIS and COFINS row for one item. It needs both the sale id and the item
         /// id taken by the caller, and it takes its own new id for the tax row.
         /// </summary>
-        private bool GravaNFCeItemTributacao(Produto prod, long id, long idItem)
+        private bool GravaNFCeItemTributacao(PDV.BL.Produto prod, long id, long idItem)
         {
             String sql = "";
             try

@@ -11,16 +11,12 @@ using System.IO;
 using System.Xml.Serialization;
 using System.Xml.Schema;
 using Draberix.Framework.Handling;
-using Draberix.NFe;
 using Prilalin.IntegracaoXml;
 using System.Collections.Generic;
 using Draberix.Framework.Windows.Handling;
-using Draberix.NFe.RegimeTributario;
-using FirebirdSql.Data.FirebirdClient.Services;
 using PDV.BL.Classes;
 using Draberix.Framework.IO;
 using System.Transactions;
-using PDV.BL.Enum;
 using PDV.SYNOZA.ClassesIntegracao;
 
 namespace PDV.SYNOZA

@@ -1,9 +1,6 @@
 using Akavache;
 using PDV.BL;
 using PDV.BL.Classes;
-using PDV.SYNOZA.Handle;
-using PDV.SYNOZA.Handle.Json;
-using Prilalin.IntegracaoXml.Json;
 using System;
 using System.Collections.Generic;
 using System.Data.SqlTypes;

@@ -5,8 +5,6 @@ using System.Reactive.Linq;
 using System.Linq;
 using System.Linq.Expressions;
 using Draberix.Framework.Core;
-using Draberix.Framework.Handling.WebService;
-using Draberix.Framework.Handling.Extensions;
 using PDV.BL;
 using PDV.BL.Classes;
 using PDV.SYNOZA.ClassesIntegracao;

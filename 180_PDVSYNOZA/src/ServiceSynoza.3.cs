@@ -1,26 +1,6 @@
 using Draberix.Framework.Data;
 using Draberix.Framework.Handling;
-using LORVINIA.Esetup.db;
-using LORVINIA.Esetup.file;
 using PDV.BL;
-using PDV.CONTROLER.Entidades.Cadastro;
-using PDV.CONTROLER.Entidades.Instalacao;
-using PDV.CONTROLER.Funcoes;
-using PDV.UTIL;
-using PDV.VIEW.ADM.Atualizacao;
-using PDV.VIEW.ADM.Imp;
-using PDV.VIEW.ADM.Sincronismo;
-using PDV.VIEW.COMPLIST.DAO;
-using PDV.VIEW.COMPLIST.ENTITY;
-using PDV.VIEW.DAO;
-using PDV.VIEW.ENTIDADE;
-using PDV.VIEW.FUNC;
-using PDV.VIEW.FUNC.NFCe;
-using PDV.VIEW.Sincronismo;
-using PDV.VIEW.Sincronismo.INTEG;
-using PDV.VIEW.SQL;
-using PDV.VIEW.VO;
-using SATCFe;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -29,7 +9,6 @@ using System.Linq;
 using System.Reactive;
 using System.Reactive.Linq;
 using System.Reactive.Concurrency;
-using Winthor_Server_NFE.NotaFiscal;
 
 namespace PDV.SYNOZA
 {

@@ -15,7 +15,6 @@ using System.Data;
 using System.IO;
 using System.Linq;
 using System.Xml.Linq;
-using PDV.BL.Classes.XmlClasses;
 using Draberix.Framework.Windows.Management;
 using Akavache;
 using System.Reactive.Linq;

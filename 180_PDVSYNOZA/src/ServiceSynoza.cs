@@ -1,9 +1,7 @@
 using Draberix.Framework.Data;
 using Draberix.Framework.Handling;
 using Draberix.Framework.IO;
-using Draberix.Framework.Log.Entities;
 using Draberix.Framework.Windows.Handling;
-using Draberix.Solus.Firebird;
 using PDV.BL;
 using System;
 using System.Collections.Generic;
