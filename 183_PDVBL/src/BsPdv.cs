@@ -1,4 +1,6 @@
 using Draberix.Database;
+using Draberix.Framework.Core;
+using Draberix.Framework.Windows.Enumerates;
 using DatabaseConnection = Draberix.Framework.Data.DatabaseConnection;
 using System;
 using System.Collections.Generic;
@@ -287,7 +289,7 @@ namespace PDV.BL
             return REFERENCIA_ExibirTelaPermissaoOperador3(idxItem, titulo, tipoAcesso, permiteEsc, mensagem, transparente);
         }
 
-        public static bool ExibirTelaPergunta(string titulo, string msg, bool btnSimFocus)
+        public static bool ExibirTelaPergunta(string titulo, string msg, bool btnSimFocus = true)
         {
            
             return REFERENCIA_ExibirTelaPergunta(titulo, msg, btnSimFocus);
@@ -2041,7 +2043,7 @@ namespace PDV.BL
 
                 // idPdvRz is set by InsereRz, and every child row carries it as id_pdv_rz.
                 int idPdvRz = 0;
-                retorno = PDVDAO.InsereRz(rz, ref idPdvRz);
+                retorno = PDVDAO.InsereRz(rz, out idPdvRz);
 
                 if (retorno)
                 {

@@ -25,7 +25,7 @@ using System.Windows.Forms;
 using System.Windows.Media;
 using DataTable = System.Data.DataTable;
 using Formatting = System.Xml.Formatting;
-using LocalFileStorage = PDV.BL.SqlLiteModels.LocalFileStorage;
+using PDV.BL.SqlLiteModels;
 using Point = System.Drawing.Point;
 
 namespace PDV.BL
@@ -235,7 +235,7 @@ namespace PDV.BL
             Int32 ind = 0;
             // This reassigns retorno, so the ERRO check below tests the pending-transaction query
             // when the reversal succeeded, and the reversal result otherwise.
-            retorno = bsPdv.TEFBLO.It_tef.RetornaTransacoesPendentes(transTef.TransacaoTef.Data, CodigoDaVenda.ToInt32(), ref ind);
+            retorno = bsPdv.TEFBLO.It_tef.RetornaTransacoesPendentes(transTef.TransacaoTef.Data, CodigoDaVenda.ToInt32(), out ind);
 
             // The reversal counts as done only when the pending query reports the transaction as
             // not confirmed. Every other outcome returns false.

@@ -1824,7 +1824,7 @@ namespace PDV.BL
 
             if (!retorno)
             {
-                bsPdv.ExibirTelaMsg(87);
+                bsPdv.ExibirTelaMsg(87, -1);
             }
             else if (retorno && !atualiza)
             {
@@ -1868,7 +1868,7 @@ namespace PDV.BL
 
             if (!retorno)
             {
-                bsPdv.ExibirTelaMsg(87);
+                bsPdv.ExibirTelaMsg(87, -1);
             }
         }
 
@@ -2231,7 +2231,7 @@ namespace PDV.BL
             vdaCF.id_empresa = bsPdv.Empresa.IdEmpresa;
             vdaCF.id_operador_caixa = bsPdv.AberturaCx.IdOperadorCaixa;
 
-            retorno = bsPdv.PDVDAO.InsereVendaCf(vdaCF, ref id_pdv_venda_cf);
+            retorno = bsPdv.PDVDAO.InsereVendaCf(vdaCF, out id_pdv_venda_cf);
 
             if (!retorno)
                 bsPdv.ExibirTelaMsg(bsPdv.MSG_TITULO_PDV, new List<string> {"Erro ao gravar no banco de dados"});
@@ -2253,7 +2253,7 @@ namespace PDV.BL
 
                 if (!retorno)
                 {
-                    bsPdv.ExibirTelaMsg(87);
+                    bsPdv.ExibirTelaMsg(87, -1);
                 }
             }
 

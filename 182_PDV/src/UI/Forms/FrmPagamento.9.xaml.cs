@@ -5,7 +5,6 @@ using PDV.DL.Tabelas;
 using PDV.BL;
 using PDV.UI.Information;
 using System.Windows.Threading;
-using PDV.UI.StaticData;
 using PDV.BL.Classes;
 using Draberix.Solus.GF;
 using Draberix.Framework.Windows;
@@ -26,18 +25,6 @@ namespace PDV.UI.Forms
         /// Static, so one list is shared by every payment window and outlives each instance.
         /// </summary>
         public static List<BsCheque> ChequesList = new List<BsCheque>();
-
-        public class VisualListaPgto
-        {
-            public decimal vlrSubTotal { get;set;}
-            public decimal vlrTotalDesconto { get; set; }
-            public decimal vlrTotalAcrescimo { get; set; }
-            public decimal vlrTaxaServico { get; set; }
-            public decimal vlrTroco { get; set; }
-            public decimal vlrPago { get; set; }
-            public decimal vlrTotal { get; set; }
-            public List<string> msgPromo { get; set; }
-        }
 
         /// <summary>
         /// Matches a condition against the CodCond at index _contaFormaPgtoPedido of
