@@ -141,7 +141,7 @@ namespace PDV.SYNOZA
             try
             {
                 DatabaseConnection conn = Conexao();
-                foreach (PDV.BL.Produto prod in pct.Produto)
+                foreach (DRABERIX.NFe40.Classes.CRUD.DADOS.Produto prod in pct.Produto)
                 {
                     sql = "insert into venda_nfce_item (id_venda_nfce, id_venda_nfce_item, cod_prod, cod_ean, descricao_prod, ncm, nve, extipi, cfop, und, quantidade, vlr_unitario, vlr_prod, cod_ean_trib, und_trib, qtd_trib, vlr_unit_trib, vlr_frete, vlr_seguro, vlr_desconto, vlr_outro, ind_total, cest) values (@id_venda_nfce, @id_venda_nfce_item, @cod_prod, @cod_ean, @descricao_prod, @ncm, @nve, @extipi, @cfop, @und, @quantidade, @vlr_unitario, @vlr_prod, @cod_ean_trib, @und_trib, @qtd_trib, @vlr_unit_trib, @vlr_frete, @vlr_seguro, @vlr_desconto, @vlr_outro, @ind_total, @cest) ";
 
@@ -208,7 +208,7 @@ namespace PDV.SYNOZA
         /// Writes the ICMS, PIS and COFINS row for one item. It needs both the sale id and the item
         /// id taken by the caller, and it takes its own new id for the tax row.
         /// </summary>
-        private bool GravaNFCeItemTributacao(PDV.BL.Produto prod, long id, long idItem)
+        private bool GravaNFCeItemTributacao(DRABERIX.NFe40.Classes.CRUD.DADOS.Produto prod, long id, long idItem)
         {
             String sql = "";
             try
