@@ -51,7 +51,7 @@ namespace Enterprise.Tests.NFe
         [Fact]
         public void ValidaXmlRefusesAMessageWithoutARequiredField()
         {
-            string repo = Path.GetDirectoryName(typeof(NFeAmbiente).Assembly.Location);
+            string repo = System.IO.Path.GetDirectoryName(typeof(NFeAmbiente).Assembly.Location);
             while (!System.IO.Directory.Exists(System.IO.Path.Combine(repo, "116_DRABERIXNFe40"))) repo = System.IO.Path.GetDirectoryName(repo);
             string xsd = System.IO.Path.Combine(repo, "116_DRABERIXNFe40", "Schemas", "inutNFe_v4.00.xsd");
             string sem = "<inutNFe xmlns=\"http://www.portalfiscal.inf.br/nfe\" versao=\"4.00\"><infInut Id=\"ID35261122233300018155001000000057000000057\"><tpAmb>2</tpAmb><xServ>INUTILIZAR</xServ>"
