@@ -1,7 +1,7 @@
 using Draberix.Database;
 using Draberix.Functions;
 using Draberix.Class;
-using Draberix.LogEvents;
+using Draberix.Log_Events;
 using Draberix.Solus.Structs;
 using Draberix.Solus.BasePesquisa;
 

@@ -6,7 +6,7 @@ namespace Draberix.Solus
     using Draberix.Controls.kcMask;
     using Draberix.Dialog;
     using Draberix.Forms;
-    using Draberix.LogEvents;
+    using Draberix.Log_Events;
     using Draberix.Models;
     using Draberix.Params.Sped;
     using Draberix.Solus.dbControls;

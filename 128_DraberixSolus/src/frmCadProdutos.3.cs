@@ -9,7 +9,7 @@ using System.Xml.XPath;
 using Draberix.Class;
 using Draberix.Database;
 using Draberix.Dialog;
-using Draberix.LogEvents;
+using Draberix.Log_Events;
 using Draberix.Models;
 using Draberix.Security;
 using Draberix.Solus.Entity;

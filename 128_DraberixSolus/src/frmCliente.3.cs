@@ -14,7 +14,7 @@ using Draberix.Controls;
 using Draberix.Forms;
 using Draberix.Help;
 using Draberix.Security;
-using Draberix.LogEvents;
+using Draberix.Log_Events;
 using Draberix.Dialog;
 using Draberix.Solus.Entity;
 using Draberix.Solus.Clientes;
