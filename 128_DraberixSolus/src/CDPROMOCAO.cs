@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Draberix.Functions;
+using Draberix.Solus.Enums;
 
 namespace Draberix.Solus
 {

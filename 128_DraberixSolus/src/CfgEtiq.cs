@@ -21,10 +21,10 @@ namespace Draberix.Solus
         {
             // Reg is static, so each new instance reloads Register.xml and replaces the settings
             // seen by every instance.
-            Reg = new Param("Register.xml");
+            Reg = new Draberix.Params.Param("Register.xml");
         }
 
-        private static Param Reg { get; set; }
+        private static Draberix.Params.Param Reg { get; set; }
 
         /// <summary>
         /// Static and shared by all instances; CarregaScripts reads its file extension, so

@@ -35,3 +35,4 @@ namespace Draberix.Solus.SinalPlaca { }
 namespace Draberix.Solus.Modulos.CAD.Produto { }
 namespace Draberix.Solus.SolusEtiqueta.Functions { }
 namespace Draberix.Solus.SolusEtiqueta.View { }
+namespace Global { }

@@ -6,6 +6,7 @@ using Draberix.Controls;
 using Draberix.Database;
 using Draberix.Dialog;
 using Draberix.Sql_Assistant;
+using static Draberix.Solus.Enums.enmProdutos;
 using Draberix.Models;
 using Draberix.Forms;
 

@@ -17,7 +17,7 @@ using Draberix.Functions;
 
 using Draberix.Solus;
 using Draberix.Solus.Structs;
-using Draberix.Solus.FindProd;
+using static Draberix.Solus.FindProd;
 using Draberix.Solus.Requirements;
 using Draberix.Solus.Data;
 using MasterPDV.Data;

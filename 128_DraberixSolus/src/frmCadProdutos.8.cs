@@ -9,7 +9,7 @@ using Draberix.Serialization;
 using Draberix.Solus.Comanda;
 using Draberix.Solus.Data;
 using Draberix.Solus.Entity;
-using Draberix.Solus.FindProd;
+using static Draberix.Solus.FindProd;
 using Draberix.Solus.MovEstoque;
 using Ope.App;
 using Draberix.Controls;

@@ -16,7 +16,7 @@ using Draberix.Sql_Assistant;
 using Draberix.Sql_Assistant.ClassesEspeciais;
 using Draberix.Solus.Data;
 using Draberix.Solus.Entity;
-using Draberix.Solus.FindProd;
+using static Draberix.Solus.FindProd;
 using Draberix.Solus.Requirements;
 using Draberix.Solus.Comanda;
 using Draberix.Solus.MovEstoque;

@@ -5,7 +5,7 @@ using Draberix.Controls;
 using Draberix.Models;
 using Draberix.Solus;
 using Draberix.Solus.dbControls;
-using Draberix.Solus.FindProd;
+using static Draberix.Solus.FindProd;
 using Draberix.Solus.Properties;
 using ProgressODoom;
 

@@ -25,7 +25,6 @@ using ZenraTix;
 using Draberix.Solus.dbControls;
 using Draberix.Sql_Assistant;
 using Control = System.Windows.Forms.Control;
-using Cursors = Draberix.Class.Cursors;
 
 #endregion
 

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using FinanceiroBL.Comissao;
+using static Draberix.Solus.Financeiro.FinanceiroBL.Comissao;
 
 namespace Draberix.Solus.Financeiro.ML
 {
