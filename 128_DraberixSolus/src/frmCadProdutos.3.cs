@@ -16,6 +16,7 @@ using Draberix.Solus.Entity;
 using Draberix.Sql_Assistant;
 
 using ProgressODoom;
+using Draberix.Solus.dbControls;
 using Draberix.Solus.Enums;
 
 namespace Draberix.Solus

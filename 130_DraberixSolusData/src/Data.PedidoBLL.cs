@@ -9,10 +9,10 @@ using Draberix.Class;
 using Draberix.Serialization;
 using Draberix.Log_Events;
 using Balancas;
-using Draberix.Solus.FindProd;
+using static Draberix.Solus.FindProd;
 using Draberix.Solus.MovEstoque;
 using Draberix.Solus.Structs;
-using Draberix.Solus.Financeiro.FinanceiroBL;
+using static Draberix.Solus.Financeiro.FinanceiroBL;
 using Draberix.Solus.Financeiro.ML;
 using Draberix.Sql_Assistant;
 

@@ -6,7 +6,7 @@ using Draberix.Class;
 using Draberix.Solus;
 using Draberix.Solus.Param;
 using System.Windows.Forms;
-using Draberix.Solus.FindProd;
+using static Draberix.Solus.FindProd;
 using System.Data;
 
 namespace Draberix.Solus.Data

@@ -23,7 +23,7 @@ namespace Draberix.Solus.Financeiro.ML
         /// Unlike the lists above, the sale items and salespeople start as null. They must be
         /// assigned before they are read.
         /// </summary>
-        private static List<ML.Prod> _objItensVenda;
+        private static List<Prod> _objItensVenda;
         private static List<_VendedorComissao> _objVendedores;
         /// <summary>
         /// Single shared instances. A caller holding a reference keeps the old object when another
@@ -279,7 +279,7 @@ namespace Draberix.Solus.Financeiro.ML
         /// <summary>
         /// Returns null until a sale's item list is assigned.
         /// </summary>
-        public static List<ML.Prod> ObjItensVenda { get { return _objItensVenda; } set { _objItensVenda = value; } }
+        public static List<Prod> ObjItensVenda { get { return _objItensVenda; } set { _objItensVenda = value; } }
         public static decimal VlrCreditoCliente { get { return _vlrCreditoCliente; } set { _vlrCreditoCliente = value; } }
         public static decimal VlrPagoComCreditos
         {
