@@ -67,7 +67,7 @@ namespace Draberix.Solus
             sa.AddField("DTDESBLOQUEIO", enmTypeDateField.DateTime, Global.Dados.db.DateTimeServer());
             sa.AddField("TIPOBLOQUEIO", Tab.TIPOBLOQUEIO);
             bool retorno = false;
-            if ( tp == enmCrud.insert )            
+            if ( tp == enmCrud.Insert )            
             {
                 sa.Clear();
                 sa.Table = "HISTORICOBLOQCLI";

@@ -16,7 +16,7 @@ namespace Draberix.Solus
             get
             {
                 // Truncar_Vlr_Prod picks the rounding mode applied to each item's share.
-                return Global.Dados.par.Vendas.Truncar_Vlr_Prod ? enmCalcType.USA : enmCalcType.BRString;
+                return Global.Dados.par.Vendas.Truncar_Vlr_Prod ? enmCalcType.Truncate : enmCalcType.Round;
             }
         }
 
@@ -45,7 +45,7 @@ namespace Draberix.Solus
                         decimal vlrRateio = 0;
                         // The fraction is kept to 30 decimals so that rounding happens once, per
                         // item, to 2 decimals.
-                        percDistribuicao = Convert.ToDecimal(ConvertValue.ToDecimal(valorRateio / VlrTotalItens, enmCalcType.USA, 30));
+                        percDistribuicao = Convert.ToDecimal(ConvertValue.ToDecimal(valorRateio / VlrTotalItens, enmCalcType.Truncate, 30));
                         int maiorItem = 0;
                         decimal maiorVlr = 0;
                         decimal vlrRateioTotal = 0;

@@ -76,7 +76,7 @@ namespace Draberix.Solus
                     sa.Table = "CDPRODUTOLOTEVALIDADE";
                     sa.AddField("CODPROD", CodProduto);
                     sa.AddField("LOTE", r[0].ToString());
-                    sa.AddField("DTVALIDADE", Draberix.Sql_Assistant.enmTypeDateField.DATE, System.Convert.ToDateTime(r[1]));
+                    sa.AddField("DTVALIDADE", Draberix.Sql_Assistant.enmTypeDateField.Date, System.Convert.ToDateTime(r[1]));
                     sa.AddField("QTDE", System.Convert.ToDecimal(r[2]));
                     sa.Insert();
                 }

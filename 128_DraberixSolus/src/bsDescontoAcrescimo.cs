@@ -188,15 +188,15 @@ namespace Draberix.Solus
                             // Example: 10.00 over a total of 200.00 gives 5 (percent). A zero
                             // total makes this divide by zero, which the catch logs.
                             percRateio = Totalizadores.Count > 0 ? vlrRateio * 100 / VlrTotal : 0;
-                            percRateio = Convert.ToDecimal(ConvertValue.ToDecimal(percRateio, enmCalcType.USA, 14)); 
+                            percRateio = Convert.ToDecimal(ConvertValue.ToDecimal(percRateio, enmCalcType.Truncate, 14)); 
                             break;
                         case tipoValorRateio.PERCENT:
                             percRateio = ValorOuPercentual;
                             // Example: 5 becomes 0.05, so a total of 200.00 gives 10.00, and it is
                             // stored back as 5 to match value mode.
-                            percRateio = Convert.ToDecimal(ConvertValue.ToDecimal(percRateio / 100, enmCalcType.USA, 14)); 
+                            percRateio = Convert.ToDecimal(ConvertValue.ToDecimal(percRateio / 100, enmCalcType.Truncate, 14)); 
                             vlrRateio = VlrTotal * (decimal)(percRateio);
-                            vlrRateio = Convert.ToDecimal(ConvertValue.ToDecimal(vlrRateio, enmCalcType.USA, 2));
+                            vlrRateio = Convert.ToDecimal(ConvertValue.ToDecimal(vlrRateio, enmCalcType.Truncate, 2));
                             percRateio = percRateio * 100;
                             break;
                     }

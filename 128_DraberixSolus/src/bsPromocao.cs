@@ -49,7 +49,7 @@ namespace Draberix.Solus
         {
             try
             {
-                String datasql = Global.Dados.dbu.QuotedStr(Global.Dados.db.getDbDateValue(enmTypeDateField.DateTimeServer,
+                String datasql = Global.Dados.dbu.QuotedStr(Global.Dados.db.getDbDateValue(enmTypeDateField.DateTime,
                     Global.Dados.db.DateTimeServer()));
                 String whereCondicao = "";
 
@@ -271,14 +271,14 @@ namespace Draberix.Solus
                 sa.Table = "CDPROMOCAO";
                 // The date is passed through getDbDateValue so it is written in the server's date
                 // format.
-                sa.AddField("DATAATE", Global.Dados.db.getDbDateValue(enmTypeDateField.DateTimeServer, dtFimProrrogacao));
+                sa.AddField("DATAATE", Global.Dados.db.getDbDateValue(enmTypeDateField.DateTime, dtFimProrrogacao));
                 bool atualiza = sa.Update(" WHERE CODPROMO = " + codPromo.ToString());
 
                 if (atualiza)
                 {
                     sa.Clear();
                     sa.Table = "CDPROMOCAOITEM";
-                    sa.AddField("DATAATE", Global.Dados.db.getDbDateValue(enmTypeDateField.DateTimeServer, dtFimProrrogacao));
+                    sa.AddField("DATAATE", Global.Dados.db.getDbDateValue(enmTypeDateField.DateTime, dtFimProrrogacao));
                     // Items get the same end date as the header, so the date checks, which read
                     // the item dates, see the extension.
                     atualiza &= sa.Update(" WHERE CODPROMO = " + codPromo.ToString());
@@ -483,7 +483,7 @@ namespace Draberix.Solus
             try
             {
                 //obtem data e hora atual do sistema
-                String data = Global.Dados.db.getDbDateValue(enmTypeDateField.DateTimeServer, Global.Dados.db.DateTimeServer());
+                String data = Global.Dados.db.getDbDateValue(enmTypeDateField.DateTime, Global.Dados.db.DateTimeServer());
                 String hora = Global.Dados.db.getDbDateValue(enmTypeDateField.Time, Global.Dados.db.DateTimeServer());
 
                 string sqlItens = "";
@@ -574,7 +574,7 @@ namespace Draberix.Solus
                 {
                     promocao = lstProdsRemovidos[0].CODPROMO;
                     //obtem data e hora atual do sistema
-                    String data = Global.Dados.db.getDbDateValue(enmTypeDateField.DateTimeServer, Global.Dados.db.DateTimeServer());
+                    String data = Global.Dados.db.getDbDateValue(enmTypeDateField.DateTime, Global.Dados.db.DateTimeServer());
                     String hora = Global.Dados.db.getDbDateValue(enmTypeDateField.Time, Global.Dados.db.DateTimeServer());
 
                     bool pertenceAPromocao = false;
@@ -665,7 +665,7 @@ namespace Draberix.Solus
             {
                 strModificado = " WHERE I.CODPROMO = " + codPromo.ToString();
 
-                String datasql = Global.Dados.dbu.QuotedStr(Global.Dados.db.getDbDateValue(enmTypeDateField.DateTimeServer,
+                String datasql = Global.Dados.dbu.QuotedStr(Global.Dados.db.getDbDateValue(enmTypeDateField.DateTime,
                     Global.Dados.db.DateTimeServer()));
 
                 String comandoSql = @" SELECT I.ID, P.CODPROMO, I.DATAATE, I.DATADE, I.CODBARRA, I.DESCRICAO, I.PRECOPROMO, I.PROMO_SEM_VENC, P.OBS, 
@@ -734,7 +734,7 @@ namespace Draberix.Solus
             try
             {
                 String whereCondicao = "";
-                string dataAtualSql = Global.Dados.dbu.QuotedStr(Global.Dados.db.getDbDateValue(enmTypeDateField.DateTimeServer, Global.Dados.db.DateTimeServer()));
+                string dataAtualSql = Global.Dados.dbu.QuotedStr(Global.Dados.db.getDbDateValue(enmTypeDateField.DateTime, Global.Dados.db.DateTimeServer()));
 
                 switch (tipoPromo)
                 {
@@ -830,7 +830,7 @@ namespace Draberix.Solus
             {
                 int codPromocao = -1;
                 String datasql =
-                    Global.Dados.dbu.QuotedStr(Global.Dados.db.getDbDateValue(enmTypeDateField.DateTimeServer, Global.Dados.db.DateTimeServer()));
+                    Global.Dados.dbu.QuotedStr(Global.Dados.db.getDbDateValue(enmTypeDateField.DateTime, Global.Dados.db.DateTimeServer()));
 
                 String whereCondicao = @" WHERE P.STATUS = 'AB' AND ((I.DATADE <= " + datasql + @" AND I.DATAATE >=  " + datasql +
                     @" AND (I.STATUS = 'AB' OR I.STATUS IS NULL)) OR (I.PROMO_SEM_VENC = 'S' AND I.DATADE <= " + datasql + ")) " +
@@ -1004,12 +1004,12 @@ namespace Draberix.Solus
                 sa.Table = "CDPROMOCAO";
                 // An open-ended promotion is saved with a null DATAATE. The items still receive
                 // Tab.DATAATE below, together with PROMO_SEM_VENC so that queries can ignore it.
-                sa.AddField("DATADE",enmTypeDateField.DateTimeServer, Tab.DATADE);
+                sa.AddField("DATADE",enmTypeDateField.DateTime, Tab.DATADE);
 
                 if (Tab.PROMO_SEM_VENC)
                     sa.AddField("DATAATE", (String)null);
                 else
-                    sa.AddField("DATAATE",enmTypeDateField.DateTimeServer, Tab.DATAATE);
+                    sa.AddField("DATAATE",enmTypeDateField.DateTime, Tab.DATAATE);
 
                 sa.AddField("OBS", Tab.OBS);
                 sa.AddField("STATUS", Tab.STATUS);
@@ -1020,7 +1020,7 @@ namespace Draberix.Solus
 
                 bool atualiza;
 
-                if (tp == enmCrud.Create)
+                if (tp == enmCrud.Insert)
                 {
                     // For a new promotion, the generated CODPROMO is written back to Tab before
                     // the items are saved, because the items need it as their foreign key.
@@ -1052,7 +1052,7 @@ namespace Draberix.Solus
                             promocaoItem[i].STATUS = Tab.STATUS;
                             bsCDPROMOCAOITEM b = new bsCDPROMOCAOITEM(db, sa);
                             b.Tab.Assign(promocaoItem[i]);
-                            atualiza &= b.Save(enmCrud.Create);
+                            atualiza &= b.Save(enmCrud.Insert);
                         }
                     }
                 }

@@ -85,13 +85,13 @@ namespace Draberix.Solus
 
             sa.AddField("CODTRIB", _Tab.codTrib);
             sa.AddField("CODCFOP", _Tab.codCfop);
-            sa.AddField("DTALTER", enmTypeDateField.DATE, _Tab.dtalter);
-            sa.AddField("HRALTER", enmTypeDateField.TIME, _Tab.hralter);
+            sa.AddField("DTALTER", enmTypeDateField.Date, _Tab.dtalter);
+            sa.AddField("HRALTER", enmTypeDateField.Time, _Tab.hralter);
             sa.AddField("CODUSUARIO", _Tab.codusuario);
             sa.AddField("INATIVO", _Tab.inativo);
 
             // Any mode other than INSERT is saved as an update of the current IDREGRA.
-            if (tp == enmCrud.INSERT)
+            if (tp == enmCrud.Insert)
                 return sa.Insert();
             else
                 return sa.Update(" where IDREGRA = " + _Tab.idRegra.ToString());

@@ -28,8 +28,8 @@ namespace Draberix.Solus
 
         // Server time, not the workstation clock, stamps when the adjustment was logged.
         DateTime dhServerNow = Global.Dados.db.DateTimeServer();
-        string QPar_siData = Global.Dados.dbu.QuotedStr(Global.Dados.db.getDbDateValue(enmTypeDateField.FieldDate, dhServerNow));
-        string QPar_siHora = Global.Dados.dbu.QuotedStr(Global.Dados.db.getDbDateValue(enmTypeDateField.FieldTime, dhServerNow));
+        string QPar_siData = Global.Dados.dbu.QuotedStr(Global.Dados.db.getDbDateValue(enmTypeDateField.Date, dhServerNow));
+        string QPar_siHora = Global.Dados.dbu.QuotedStr(Global.Dados.db.getDbDateValue(enmTypeDateField.Time, dhServerNow));
 
         //regsitro atualizacoes de preco (pai)
         SQL.Append("INSERT INTO REAJUSTES_PRECOS(IDREAJUSTES_PRECOS, CODBARRA, IDREF, IDLANCTELAS, ");
@@ -64,8 +64,8 @@ namespace Draberix.Solus
         SQL.Append(QPar_siHora + ", ");
         // Change date and time come from the item, unlike the adjustment stamp taken from the
         // server.
-        SQL.Append(Global.Dados.dbu.QuotedStr(Global.Dados.db.getDbDateValue(enmTypeDateField.FieldDate, ri.DhAlteracao)) + ", ");
-        SQL.Append(Global.Dados.dbu.QuotedStr(Global.Dados.db.getDbDateValue(enmTypeDateField.FieldTime, ri.DhAlteracao)) + ", ");
+        SQL.Append(Global.Dados.dbu.QuotedStr(Global.Dados.db.getDbDateValue(enmTypeDateField.Date, ri.DhAlteracao)) + ", ");
+        SQL.Append(Global.Dados.dbu.QuotedStr(Global.Dados.db.getDbDateValue(enmTypeDateField.Time, ri.DhAlteracao)) + ", ");
         if (ri.TipoAlteracao == enmTipoAlteracao.OffLine)
         {
           SQL.Append(Global.Dados.dbu.QuotedStr("OFF") + ", ");
@@ -87,7 +87,7 @@ namespace Draberix.Solus
         // insert.
         while (++i <= 100)
         {
-          IdReajustes_Precos = Global.Dados.dbu.GeneratorID("REAJUSTES_PRECOS", "IDREAJUSTES_PRECOS", enmTypeGenerator.Integer);
+          IdReajustes_Precos = Global.Dados.dbu.GeneratorID("REAJUSTES_PRECOS", "IDREAJUSTES_PRECOS", enmTypeGenerator.Writing);
           if (Global.Dados.db.ToModify(String.Format(SQL.ToString(), IdReajustes_Precos)))
           {
             bRet = true;

@@ -161,8 +161,8 @@ namespace Draberix.Solus
                         // The change date and time are set on every row, even when no other field
                         // is checked. A confirmation with nothing ticked still touches every
                         // listed product.
-                        sqlitem.AddField("DTALTER", Draberix.Database.enmTypeDateField.dbDate, DateTime.Now);
-                        sqlitem.AddField("HRALTER", Draberix.Database.enmTypeDateField.dbTime, DateTime.Now);
+                        sqlitem.AddField("DTALTER", Draberix.Database.enmTypeDateField.Date, DateTime.Now);
+                        sqlitem.AddField("HRALTER", Draberix.Database.enmTypeDateField.Time, DateTime.Now);
 
                         // These credit and revenue-nature codes are written only when their box is
                         // ticked and their text box was enabled at confirmation.

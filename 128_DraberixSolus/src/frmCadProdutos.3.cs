@@ -198,9 +198,9 @@ namespace Draberix.Solus
                     sql.AddField("CODSUBGRUPO", this.txtSubGrupo.AsInt);
                     sql.AddField(
                     "DTCADAST",
-                    enmTypeDateField.ToSQLServer,
+                    enmTypeDateField.DateTime,
                     ConvertValue.ToDateTime(this.lblDtCadastro.Text));
-                    sql.AddField("DTALTER", enmTypeDateField.ToSQLServer, dataHoraAlteracao);
+                    sql.AddField("DTALTER", enmTypeDateField.DateTime, dataHoraAlteracao);
                     sql.AddField("CODFABRIC", this.txtCodFabr.Text);
                     sql.AddField("UNIDADE", this.txtUnidade.Text);
                     sql.AddField("UNDCOMPRA", this.txtUndCompra.Text);
@@ -246,8 +246,8 @@ namespace Draberix.Solus
                     sql.AddField("PERCTAXA_SERV", this.txtPctTaxaServico.AsDecimal);
                     sql.AddField("IDCDTIPOCOFINS", this.txtCofins.AsInt);
                     sql.AddField("IDCDTIPOPIS", this.txtPis.AsInt);
-                    sql.AddField("DTALTERPRECO", enmTypeDateField.ToSQLServer, dataHoraAlteracao);
-                    sql.AddField("DTVALIDPRECO", enmTypeDateField.ToSQLServer, dataHoraAlteracao);
+                    sql.AddField("DTALTERPRECO", enmTypeDateField.DateTime, dataHoraAlteracao);
+                    sql.AddField("DTVALIDPRECO", enmTypeDateField.DateTime, dataHoraAlteracao);
 
                     // QTDEETIQ is included only when lot printing applies. Otherwise the column is
                     // left out of the statement.
@@ -265,8 +265,8 @@ namespace Draberix.Solus
                     sql.AddField("CODGRUPOFISCAL", this.txtCodGrupoFiscal.Text);
                     sql.AddField("PERCALIQSUBTRIB", this.txtPercSubTribMVA.AsDecimal);
                     sql.AddField("PERCALIQSUBTRIBNF", this.txtPercAliqSubTribNF.AsDecimal);
-                    sql.AddField("HRALTER", enmTypeDateField.ToSQLTime, dataHoraAlteracao);
-                    sql.AddField("HRALTERPRECO", enmTypeDateField.ToSQLTime, dataHoraAlteracao);
+                    sql.AddField("HRALTER", enmTypeDateField.Time, dataHoraAlteracao);
+                    sql.AddField("HRALTERPRECO", enmTypeDateField.Time, dataHoraAlteracao);
                     sql.AddField("PRODAUX", chkProdutoAux.Checked);
                     sql.AddField("PRODGERAAUX", chkProdutoGeraAux.Checked);
 					sql.AddField("PESAVEL", chkPesavel.Checked);
@@ -474,8 +474,8 @@ namespace Draberix.Solus
                                     sql.Clear();
                                     sql.AddField("BARRA", ItensCodAlternativo[z].CodAlter);
                                     sql.AddField("CODBARRA", this.txtCodBarra.Text);
-                                    sql.AddField("DTALTER", enmTypeDateField.ToSQLServer, DateTime.Now);
-                                    sql.AddField("HRALTER", enmTypeDateField.ToSQLTime, DateTime.Now);
+                                    sql.AddField("DTALTER", enmTypeDateField.DateTime, DateTime.Now);
+                                    sql.AddField("HRALTER", enmTypeDateField.Time, DateTime.Now);
                                     select &= sql.Insert("CODALTERNATIVO");
                                 }
                             }
@@ -523,8 +523,8 @@ namespace Draberix.Solus
                                         sql.AddField("CODBARRA_EMBAL", this.txtCodBarra.Text);
                                         sql.AddField("CODBARRA_PROD", ItensEmbalComposicao[e].CodBarra);
                                         sql.AddField("QTDE", ItensEmbalComposicao[e].Qtde);
-                                        sql.AddField("DTALTER", enmTypeDateField.ToSQLServer, DateTime.Now);
-                                        sql.AddField("HRALTER", enmTypeDateField.ToSQLTime, DateTime.Now);
+                                        sql.AddField("DTALTER", enmTypeDateField.DateTime, DateTime.Now);
+                                        sql.AddField("HRALTER", enmTypeDateField.Time, DateTime.Now);
                                         select &= sql.Insert("CODEMBAL");
                                     }
                                 }
@@ -545,8 +545,8 @@ namespace Draberix.Solus
                                         sql.AddField("PRECOCUSTO", ItensEmbalComposicao[e].VlrCusto);
                                         sql.AddField("PERC_DESC", ItensEmbalComposicao[e].PercDesc);
                                         sql.AddField("SUBTOTAL", ItensEmbalComposicao[e].SubTotal);
-                                        sql.AddField("DTALTER", enmTypeDateField.ToSQLServer, DateTime.Now);
-                                        sql.AddField("HRALTER", enmTypeDateField.ToSQLTime, DateTime.Now);
+                                        sql.AddField("DTALTER", enmTypeDateField.DateTime, DateTime.Now);
+                                        sql.AddField("HRALTER", enmTypeDateField.Time, DateTime.Now);
                                         select &= sql.Insert("CODCOMPOSICAO");
                                     }
                                 }
@@ -568,8 +568,8 @@ namespace Draberix.Solus
                                     sql.AddField("CODBARRA_GERADOR", this.txtCodBarra.Text);
                                     sql.AddField("CODBARRA_AUXILIAR", this.ItensAuxiliares[e].CodBarraAuxiliar);
                                     sql.AddField("QTDE", this.ItensAuxiliares[e].Qtde);
-                                    sql.AddField("DTALTER", enmTypeDateField.ToSQLServer, DateTime.Now);
-                                    sql.AddField("HRALTER", enmTypeDateField.ToSQLTime, DateTime.Now);
+                                    sql.AddField("DTALTER", enmTypeDateField.DateTime, DateTime.Now);
+                                    sql.AddField("HRALTER", enmTypeDateField.Time, DateTime.Now);
                                     select &= sql.Insert();
                                 }
                             }

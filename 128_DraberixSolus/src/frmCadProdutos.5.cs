@@ -28,7 +28,7 @@ namespace Draberix.Solus
 					// Zero means the product has no group yet, so a new value is drawn from the
 					// CODSIMILAR generator.
 					if (intCodSimilar == 0)
-						intCodSimilar = Global.Dados.dbu.GeneratorID("CODSIMILAR", "CODSIMILAR", enmTypeGenerator.Generator);
+						intCodSimilar = Global.Dados.dbu.GeneratorID("CODSIMILAR", "CODSIMILAR", enmTypeGenerator.Writing);
 					
 					// The product itself is written first so it belongs to the same group as the
 					// items queued after it.
@@ -118,8 +118,8 @@ namespace Draberix.Solus
 				// instead.
 				DateTime dt = Global.Dados.db.DateTimeServer();
 				
-				string dtField = Global.Dados.dbu.QuotedStr(Global.Dados.db.getDbDateValue(enmTypeDateField.DateOnly, dt));
-				string hrField = Global.Dados.dbu.QuotedStr(Global.Dados.db.getDbDateValue(enmTypeDateField.TimeOnly, dt));
+				string dtField = Global.Dados.dbu.QuotedStr(Global.Dados.db.getDbDateValue(enmTypeDateField.Date, dt));
+				string hrField = Global.Dados.dbu.QuotedStr(Global.Dados.db.getDbDateValue(enmTypeDateField.Time, dt));
 				
 				// With an empty stock list nothing is deleted or moved, so existing stock rows
 				// remain.
@@ -138,7 +138,7 @@ namespace Draberix.Solus
 							SQL.AddField("IDCDTIPOESTOQUE", EstoqueAtual[f].IdCdTipoEstoque);
 							SQL.AddField("CODBARRA", aCodBarra);
 							SQL.AddField("QTDE", EstoqueAtual[f].Qtde);
-							SQL.AddField("DHALTER", enmTypeDateField.DateOnly, DateTime.Now);
+							SQL.AddField("DHALTER", enmTypeDateField.Date, DateTime.Now);
 							SQL.AddField("CODUSUARIO", Usr.Codigo);
 									
 							SQL.Insert("IDCDESTOQUE");
@@ -270,10 +270,10 @@ namespace Draberix.Solus
 									SQL.AddField("PRECOVEND", txtPrecoVenda.AsDecimal);
 									SQL.AddField("MARGBRUT", txtMargBruta.AsDecimal);
 									SQL.AddField("MARGPARAM", txtMargParam.AsDecimal);
-									SQL.AddField("DTALTER", enmTypeDateField.DateOnly, DataSistema);
-									SQL.AddField("DTALTERPRECO", enmTypeDateField.DateOnly, DataSistema);
-									SQL.AddField("HRALTER", enmTypeDateField.TimeOnly, DataSistema);
-									SQL.AddField("HRALTERPRECO", enmTypeDateField.TimeOnly, DataSistema);
+									SQL.AddField("DTALTER", enmTypeDateField.Date, DataSistema);
+									SQL.AddField("DTALTERPRECO", enmTypeDateField.Date, DataSistema);
+									SQL.AddField("HRALTER", enmTypeDateField.Time, DataSistema);
+									SQL.AddField("HRALTERPRECO", enmTypeDateField.Time, DataSistema);
 									
 									RETORNO = SQL.Update("WHERE CODBARRA = " + CodBarra);
 								}

@@ -178,7 +178,7 @@ namespace Draberix.Solus
                 lblDtCadastro.Text = ConvertValue.ToDateTime(DateTime.Now).ToString("dd/MM/yyyy");
                 // The product code is reserved up front with the Pre generator mode, so it can be
                 // shown before the record is saved.
-                lblCod.Text = Global.Dados.dbu.GeneratorID("CDPRODUTOS", "CODPROD", enmTypeGenerator.Pre).ToString();
+                lblCod.Text = Global.Dados.dbu.GeneratorID("CDPRODUTOS", "CODPROD", enmTypeGenerator.Reading).ToString();
 
                 if (Global.Dados.par.Geral.GeraCodigoBarrasAutomatico)
                 {

@@ -98,7 +98,4 @@ namespace Draberix.Solus
         public string Descricao { get; set; }
     }
 
-    public class TextBoxDraberix : Draberix.Controls.talsatorTextBox
-    {
-    }
 }

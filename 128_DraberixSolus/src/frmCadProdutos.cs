@@ -3,6 +3,7 @@ using Draberix.Models;
 using System;
 using System.Drawing;
 using System.Windows.Forms;
+using TextBoxDraberix = Draberix.Controls.talsatorTextBox;
 
 namespace Draberix.Solus
 {

@@ -130,8 +130,8 @@ namespace Draberix.Solus
 
         protected override void CamposExtras(SqlAssistant sa)
         {
-            sa.AddField("DTALTER", enmTypeDateField.DATE, DateTime.Now);
-            sa.AddField("HRALTER", enmTypeDateField.TIME, DateTime.Now);
+            sa.AddField("DTALTER", enmTypeDateField.Date, DateTime.Now);
+            sa.AddField("HRALTER", enmTypeDateField.Time, DateTime.Now);
             sa.AddField("CODUSUARIO", codUsuario);
         }
     }
@@ -150,7 +150,7 @@ namespace Draberix.Solus
         protected override void CamposExtras(SqlAssistant sa)
         {
             if (StatusForm == enmStatusForm.Insert) sa.AddField("STATUS", "AB");
-            sa.AddField("DTALTER", enmTypeDateField.DATE, DateTime.Now);
+            sa.AddField("DTALTER", enmTypeDateField.Date, DateTime.Now);
         }
     }
 }

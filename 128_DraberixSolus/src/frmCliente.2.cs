@@ -244,7 +244,7 @@ namespace Draberix.Solus
             try
             {
                 codcli = (Global.Dados.dbu.GeneratorID("CDCLIENTES",
-                    "CODCLI", enmTypeGenerator.tgPrimaryKey));
+                    "CODCLI", enmTypeGenerator.Writing));
             }
             catch (Exception e)
             {
@@ -1012,7 +1012,7 @@ namespace Draberix.Solus
                     dep.Tab.CODCLI = codCli;
                     dep.Tab.CODDEPENDENTES = listaDependentes[i].CodDependente;
                     dep.Tab.CODTIPODEPENDENTE = listaDependentes[i].TipoDependente.CODDEPENDENTE;
-                    dep.Save(enmCrud.insert);
+                    dep.Save(enmCrud.Insert);
                 }
                 //INATIVAR OU ATIVAR DEPENDENTES
                 if (mudou)

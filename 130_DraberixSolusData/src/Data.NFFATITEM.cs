@@ -470,7 +470,7 @@ namespace Draberix.Solus.Data
             // The date goes through the FieldDateShort form rather than the plain overload used
             // for the other fields. What reaches the column depends on that format, not on the
             // full DateTime held in DTEMISSAO.
-            sql.AddField("DTEMISSAO", enmTypeDateField.FieldDateShort, DTEMISSAO);
+            sql.AddField("DTEMISSAO", enmTypeDateField.Date, DTEMISSAO);
             sql.AddField("CODBARRA", CODBARRA);
             sql.AddField("DESCRICAO", DESCRICAO);
             sql.AddField("UNIDADE", UNIDADE);

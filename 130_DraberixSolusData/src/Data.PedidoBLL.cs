@@ -298,7 +298,7 @@ namespace Draberix.Solus.Data
                 sa.Table = "PEDIDO";
                 sa.AddField("CODPEDIDO", _Tab.CODPEDIDO);
                 sa.AddField("DESCRICAO_MODELO", _Tab.DESCRICAO_MODELO);
-                if (tp == enmCrud.Include)
+                if (tp == enmCrud.Insert)
                 {
                     sa.AddField("DTEMISSAO", enmTypeDateField.Date, _Tab.DTEMISSAO);
                     sa.AddField("HREMISSAO", enmTypeDateField.Time, _Tab.HREMISSAO);
@@ -396,7 +396,7 @@ namespace Draberix.Solus.Data
                 {
                     sa.AddField("CODCLI", _Tab.CODCLI);
 
-                    if (tp == enmCrud.Include)
+                    if (tp == enmCrud.Insert)
                     {
                         // On insert the previous-client list starts as the current client; on
                         // update it is merged through getListaClientesAnteriores, which must run
@@ -410,7 +410,7 @@ namespace Draberix.Solus.Data
                     sa.AddField("CODCLI_ANTERIOR", _Tab.CODCLI_ANTERIOR);
                 }
 
-                if (tp == enmCrud.Include)
+                if (tp == enmCrud.Insert)
                 {
                     int cod = 0;
                     if (sa.Insert(out cod, "CODPEDIDO"))
@@ -427,7 +427,7 @@ namespace Draberix.Solus.Data
                             PedidoItens[i].Tab.CODPEDIDO = cod;
                             PedidoItens[i].Tab.SETATRIBDIFERIMENTO = this._Tab.CONJUNTODIFEREICMS
                                                                      && PedidoItens[i].Tab.DIFEREICMS;
-                            ret = PedidoItens[i].Save(enmCrud.Include);
+                            ret = PedidoItens[i].Save(enmCrud.Insert);
 
                             if (ret)
                             {
@@ -438,7 +438,7 @@ namespace Draberix.Solus.Data
                                 {
                                     this.AlterarEstoqueComplemento(bs.Tab.CODBARRA
                                                                , bs.Tab.QUANTIDADE
-                                                               , enmCrud.Include 
+                                                               , enmCrud.Insert 
                                                                , TipoMovimentacao.AdicionaEstoque);
                                 }
                             }
@@ -478,7 +478,7 @@ namespace Draberix.Solus.Data
                                 {
                                     this.AlterarEstoqueComplemento(ConvertValue.ToString("CODBARRA", n, dsComplemento),
                                                        ConvertValue.ToDecimal("QUANTIDADE", n, dsComplemento),
-                                                       enmCrud.Include, TipoMovimentacao.SubtraiEstoque);
+                                                       enmCrud.Insert, TipoMovimentacao.SubtraiEstoque);
                                 }
                             }
                         }
@@ -495,7 +495,7 @@ namespace Draberix.Solus.Data
                             PedidoItens[i].Tab.CODPEDIDO = this.Tab.CODPEDIDO;
                             PedidoItens[i].Tab.SETATRIBDIFERIMENTO = this._Tab.CONJUNTODIFEREICMS
                                                                      && PedidoItens[i].Tab.DIFEREICMS;
-                            ret = PedidoItens[i].Save(enmCrud.Include);
+                            ret = PedidoItens[i].Save(enmCrud.Insert);
 
                             if (ret)
                             {
@@ -506,7 +506,7 @@ namespace Draberix.Solus.Data
                                 {
                                     this.AlterarEstoqueComplemento(bs.Tab.CODBARRA
                                                                , bs.Tab.QUANTIDADE
-                                                               , enmCrud.Include
+                                                               , enmCrud.Insert
                                                                , TipoMovimentacao.AdicionaEstoque);
                                 }
                             }
@@ -1080,7 +1080,7 @@ namespace Draberix.Solus.Data
                     bool lancServico = verificaSeLancaServico(codigoBarra);
                     if (lancServico)
                     {
-                        string[] obs = new string[7]{tipoDeCrud == enmCrud.Include ? "Emissão " : 
+                        string[] obs = new string[7]{tipoDeCrud == enmCrud.Insert ? "Emissão " : 
                                                     (tipoDeCrud == enmCrud.Update) ? "Alteração " : "",
                                                     "Complemento do Pedido: ",
                                                     this.Tab.CODPEDIDO.ToString(),
@@ -1120,14 +1120,14 @@ namespace Draberix.Solus.Data
                     bool lancServico = verificaSeLancaServico(item.Tab.CODBARRA);
 
                     //criando uma observação para o movimento do estoque.
-                    string[] obs = new string[7]{tipoDeCrud == enmCrud.Include ? "Emissão " : 
+                    string[] obs = new string[7]{tipoDeCrud == enmCrud.Insert ? "Emissão " : 
                                                     (tipoDeCrud == enmCrud.Update) ? "Alteração " : "",
                                                     "Pedido: ",
                                                     this.Tab.CODPEDIDO.ToString(),
                                                     " - Cliente: ", this.Tab.CODCLI.ToString(),
                                                     " - Data: ", db.DateTimeServer().ToString("dd/MM/yyyy")};
 
-                if (lancServico && tipoDeCrud == enmCrud.Include)
+                if (lancServico && tipoDeCrud == enmCrud.Insert)
                 {
                     //alterando estoque
                     Alterar_Estoque(item.Tab.CODBARRA, item.Tab.QTDE, String.Concat(obs), TipoMovimentacao.AdicionaEstoque);

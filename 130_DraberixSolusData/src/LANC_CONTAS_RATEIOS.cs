@@ -137,14 +137,14 @@ namespace Draberix.Solus.Data
             sa.AddField("IDCUSTO", _Tab.IDCUSTO);
             sa.AddField("IDPLANOCONTAS", _Tab.IDPLANOCONTAS);
             sa.AddField("VLRRATEIO", _Tab.VLRRATEIO);
-            sa.AddField("DTALTER", enmTypeDateField.onlyda, _Tab.DTALTER);
-            sa.AddField("HRALTER", enmTypeDateField.onlyhr, _Tab.HRALTER);
+            sa.AddField("DTALTER", enmTypeDateField.Date, _Tab.DTALTER);
+            sa.AddField("HRALTER", enmTypeDateField.Time, _Tab.HRALTER);
             sa.AddField("IDSERVER", _Tab.IDSERVER);
             sa.AddField("ENVIADO", _Tab.ENVIADO);
 
             // Any mode other than insert updates the row that matches the current key. Insert does
             // not send the key column.
-            if (tp == enmCrud.ins)
+            if (tp == enmCrud.Insert)
                 return sa.Insert("IDLANCCONTASRATEIOS");
             else
                 return sa.Update(" where IDLANCCONTASRATEIOS = " + _Tab.IDLANCCONTASRATEIOS);

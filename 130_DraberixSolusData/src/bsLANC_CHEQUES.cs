@@ -61,8 +61,8 @@ public class bsLANC_CHEQUES : mdlCrud
 		base.sa.AddField("AGENCIA",_Tab.AGENCIA);
 		base.sa.AddField("CTACORRENTE",_Tab.CTACORRENTE);
 		base.sa.AddField("NRCHEQUE",_Tab.NRCHEQUE);
-		base.sa.AddField("DTALTER",Draberix.Database.enmTypeDateField.TypeDate,_Tab.DTALTER);
-		base.sa.AddField("HRALTER",Draberix.Database.enmTypeDateField.TypeTime,_Tab.HRALTER);
+		base.sa.AddField("DTALTER",Draberix.Database.enmTypeDateField.Date,_Tab.DTALTER);
+		base.sa.AddField("HRALTER",Draberix.Database.enmTypeDateField.Time,_Tab.HRALTER);
 		base.sa.AddField("IDSERVER",_Tab.IDSERVER);
 		base.sa.AddField("ENVIADO",_Tab.ENVIADO);
 		if (tp == enmCrud.Insert)

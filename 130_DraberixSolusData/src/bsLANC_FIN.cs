@@ -170,7 +170,7 @@ namespace Draberix.Solus.Data
 
                     // The remainder is only inserted after the paid part was saved. If that save
                     // fails, nothing new is written.
-                    if (this.Save(enmCrud.Editar))
+                    if (this.Save(enmCrud.Update))
                     {
                         bsResto.Tab.STATUS = "AB";
                         bsResto.Tab.DTVENC = dataVcto; //atualiza com a nova data de vcto
@@ -180,14 +180,14 @@ namespace Draberix.Solus.Data
                         // For example, if VlrPagar is 150 and 100 is paid, the new entry is opened
                         // for 50 with its adjustments cleared, so CalcBaixa starts fresh on it.
                         bsResto.Tab.VLRTITULO = this.VlrPagar - VlrBaixa;
-                        return bsResto.Save(enmCrud.Novo);                        
+                        return bsResto.Save(enmCrud.Insert);                        
                     }
                 }
                 else //pagto total
                 {
                     this.Tab.VLRPAGO = VlrBaixa;
                     this.Tab.STATUS = "BT";
-                    return this.Save(enmCrud.Editar);
+                    return this.Save(enmCrud.Update);
                 }
                 return false;
             }
@@ -319,7 +319,7 @@ namespace Draberix.Solus.Data
             sa.AddField("CODUSUARIO", _Tab.CODUSER);
             Boolean ret = false;
 
-            if (tp == enmCrud.Novo)
+            if (tp == enmCrud.Insert)
             {
                 int NewId = 0;
                 ret = sa.Insert(out NewId, "IDLANCFIN");

@@ -220,7 +220,7 @@ namespace Draberix.Solus.Data
 
                 // Any value other than Inclui is treated as an update of the row that already has
                 // this key.
-                if (tp == Draberix.Sql_Assistant.enmCrud.Inclui) //Inclui
+                if (tp == Draberix.Sql_Assistant.enmCrud.Insert) //Inclui
                     status = base.sa.Insert(out cd, "CODPEDIDOITEM");
                 else //Altera
                 {
@@ -238,7 +238,7 @@ namespace Draberix.Solus.Data
                     foreach (bsPEDIDOITEMCOMPLEMENTO itemC in _Tab.PEDIDOITEMCOMPLEMENTOS)
                     {
                         itemC.Tab.CODPEDIDOITEM = cd;
-                        itemC.Save(Draberix.Sql_Assistant.enmCrud.Inclui);
+                        itemC.Save(Draberix.Sql_Assistant.enmCrud.Insert);
                     }
                 }
 

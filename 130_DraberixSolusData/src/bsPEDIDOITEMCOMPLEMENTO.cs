@@ -121,7 +121,7 @@ namespace Draberix.Solus.Data
                 sa.AddField("PRECOTOTAL", Tab.PRECOTOTAL);
                 sa.AddField("DESCRICAO", Tab.DESCRICAO);
 
-                if (tp == enmCrud.cInsert)
+                if (tp == enmCrud.Insert)
                 {
                     Tab.SALVOU = sa.Insert("CODPEDIDOITEMCOMPLEMENTO");
                 }

@@ -129,8 +129,8 @@ namespace Draberix.Solus.Data
             sa.AddField("NRCHEQUE", this.NRCHEQUE);
             // Date and time of the change go to separate columns, and both stamps default to
             // construction time.
-            sa.AddField("DTALTER", enmTypeDateField.onlyda, this.DTALTER);
-            sa.AddField("HRALTER", enmTypeDateField.onlyhr, this.HRALTER);
+            sa.AddField("DTALTER", enmTypeDateField.Date, this.DTALTER);
+            sa.AddField("HRALTER", enmTypeDateField.Time, this.HRALTER);
             sa.AddField("IDSERVER", this.IDSERVER);
             sa.AddField("ENVIADO", this.ENVIADO);
             return sa.Insert("IDLANCCHEQUES");

@@ -145,8 +145,8 @@ namespace Draberix.Solus.Data
             sa.AddField("VLRRATEIO", this.VLRRATEIO);
             // One DateTime type feeds two columns: DTALTER keeps only the date part and HRALTER
             // only the time part.
-            sa.AddField("DTALTER", enmTypeDateField.onlyda, this.DTALTER);
-            sa.AddField("HRALTER", enmTypeDateField.onlyhr, this.HRALTER);
+            sa.AddField("DTALTER", enmTypeDateField.Date, this.DTALTER);
+            sa.AddField("HRALTER", enmTypeDateField.Time, this.HRALTER);
             sa.AddField("IDSERVER", this.IDSERVER);
             sa.AddField("ENVIADO", this.ENVIADO);
             return sa.Insert("IDLANCRATEIOS");

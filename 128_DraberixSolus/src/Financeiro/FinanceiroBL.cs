@@ -29,8 +29,8 @@ namespace Draberix.Solus.Financeiro
                     dbUtils dbu = new dbUtils(db);
 
                     DateTime hoje = db.DateTimeServer();
-                    String Data = dbu.QuotedStr(db.getDbDateValue(enmTypeDateField.DateValue, hoje));
-                    String hora = dbu.QuotedStr(db.getDbDateValue(enmTypeDateField.TimeValue, hoje));
+                    String Data = dbu.QuotedStr(db.getDbDateValue(enmTypeDateField.Date, hoje));
+                    String hora = dbu.QuotedStr(db.getDbDateValue(enmTypeDateField.Time, hoje));
 
                     Decimal somaLancFin = db.SQL(" SELECT SUM(VLRTITULO) FROM LANC_FIN WHERE TIPOTRANS = 'C'  AND CODCLI = " + CodCli.ToString() + " AND STATUS = 'AB'").ToDecimal();
                     Decimal valorSaldo = db.SQL("SELECT LIMITECRED FROM CDCLIENTES WHERE CODCLI = " + CodCli.ToString()).ToDecimal() - somaLancFin;
@@ -70,8 +70,8 @@ namespace Draberix.Solus.Financeiro
                 {
                     dbUtils dbu = new dbUtils(db);
                     DateTime hoje = db.DateTimeServer();
-                    String Data = dbu.QuotedStr(db.getDbDateValue(enmTypeDateField.DateValue, hoje));
-                    String hora = dbu.QuotedStr(db.getDbDateValue(enmTypeDateField.TimeValue, hoje));
+                    String Data = dbu.QuotedStr(db.getDbDateValue(enmTypeDateField.Date, hoje));
+                    String hora = dbu.QuotedStr(db.getDbDateValue(enmTypeDateField.Time, hoje));
                     // This is a relative update: vlrDebitar is subtracted from the stored value,
                     // so calling it twice debits twice. A negative vlrDebitar increases the
                     // balance. The amount uses a dot as the decimal separator for the SQL text.
@@ -173,7 +173,7 @@ namespace Draberix.Solus.Financeiro
             string tREPTLT = tLancTelas ? "L.IDLANCTELAS IN (" : "";
             // The date range is inclusive on both ends (BETWEEN). It is built only when EmPeriodo
             // is set; VencDe and VencAte are ignored otherwise.
-            string tREPT = st.EmPeriodo ? " (L.DTVENC BETWEEN " + st.dbu.QuotedStr(st.db.getDbDateValue(enmTypeDateField.DateValue, st.VencDe)) + " AND " + st.dbu.QuotedStr(st.db.getDbDateValue(enmTypeDateField.DateValue, st.VencAte)) + ")" : "";
+            string tREPT = st.EmPeriodo ? " (L.DTVENC BETWEEN " + st.dbu.QuotedStr(st.db.getDbDateValue(enmTypeDateField.Date, st.VencDe)) + " AND " + st.dbu.QuotedStr(st.db.getDbDateValue(enmTypeDateField.Date, st.VencAte)) + ")" : "";
             string tempScriptStatus = "";
 
             string SQL = _SQLSTR_SELECT;

@@ -64,14 +64,14 @@ namespace Draberix.Solus.Financeiro.BLL
             // The server clock is read once, so DTENTRADA and DTALTER carry the same date in every
             // row this call builds.
             var dtAtual = Global.Dados.db.DateTimeServer();
-            string dataAtual      = Global.Dados.dbu.QuotedStr(Global.Dados.db.getDbDateValue(Database.enmTypeDateField.ValidarDtInicial, dtAtual));
-            string horarioAtual   = Global.Dados.dbu.QuotedStr(Global.Dados.db.getDbDateValue(Database.enmTypeDateField.ConverterDateParaStringHora,dtAtual));
+            string dataAtual      = Global.Dados.dbu.QuotedStr(Global.Dados.db.getDbDateValue(Database.enmTypeDateField.Date, dtAtual));
+            string horarioAtual   = Global.Dados.dbu.QuotedStr(Global.Dados.db.getDbDateValue(Database.enmTypeDateField.Time,dtAtual));
 
             // The loop body always returns on its first pass, so the generator is called once and
             // the method only returns true. The false return is never reached.
             while (tentativas++ < 100)
             {
-                Parc.IdLancamento = Global.Dados.dbu.GeneratorID("LANC_FIN", "IDLANCFIN", Database.enmTypeGenerator.INCREMENT);
+                Parc.IdLancamento = Global.Dados.dbu.GeneratorID("LANC_FIN", "IDLANCFIN", Database.enmTypeGenerator.Writing);
 
                 // The fee is only taken off credit (receivable) instalments; debit instalments
                 // keep their full value.
@@ -133,10 +133,10 @@ namespace Draberix.Solus.Financeiro.BLL
                     (TipoTrans == Financeiro.DO.TipoTransEnum.Debito ? Global.Dados.dbu.QuotedStr("D") : Global.Dados.dbu.QuotedStr("C")) + ", " +
                     Global.Dados.dbu.QuotedStr(sStatus) + ", " +
                     dataAtual + ", " +
-                    Global.Dados.dbu.QuotedStr(Global.Dados.db.getDbDateValue(Database.enmTypeDateField.ValidarDtInicial, Parc.DtEmissao)) + ", " +
-                    Global.Dados.dbu.QuotedStr(Global.Dados.db.getDbDateValue(Database.enmTypeDateField.ValidarDtInicial, Parc.DtVencimento)) + ", " +
-                    Global.Dados.dbu.QuotedStr(Global.Dados.db.getDbDateValue(Database.enmTypeDateField.ValidarDtInicial, Parc.DtVencimento)) + ", " +
-                    (sStatus == "BT" ? Global.Dados.dbu.QuotedStr(Global.Dados.db.getDbDateValue(Database.enmTypeDateField.ValidarDtInicial, Parc.DtEmissao)) : "null") + ", " +
+                    Global.Dados.dbu.QuotedStr(Global.Dados.db.getDbDateValue(Database.enmTypeDateField.Date, Parc.DtEmissao)) + ", " +
+                    Global.Dados.dbu.QuotedStr(Global.Dados.db.getDbDateValue(Database.enmTypeDateField.Date, Parc.DtVencimento)) + ", " +
+                    Global.Dados.dbu.QuotedStr(Global.Dados.db.getDbDateValue(Database.enmTypeDateField.Date, Parc.DtVencimento)) + ", " +
+                    (sStatus == "BT" ? Global.Dados.dbu.QuotedStr(Global.Dados.db.getDbDateValue(Database.enmTypeDateField.Date, Parc.DtEmissao)) : "null") + ", " +
                     Math.Round(Parc.ValorParcela, Global.Dados.par.Geral.DigitsPrecoVenda).ToString().Replace(",", ".") + ", " +
                     sValorPago + ", " +
                     Math.Round(Parc.ValorParcela, Global.Dados.par.Geral.DigitsPrecoVenda).ToString().Replace(",", ".") + ", " +
@@ -164,13 +164,13 @@ namespace Draberix.Solus.Financeiro.BLL
         {
             int Tentativas = 0;
             var dtAtual = Global.Dados.db.DateTimeServer();
-            string sData = Global.Dados.dbu.QuotedStr(Global.Dados.db.getDbDateValue(Database.enmTypeDateField.ValidarDtInicial, dtAtual));
-            string sHora = Global.Dados.dbu.QuotedStr(Global.Dados.db.getDbDateValue(Database.enmTypeDateField.ConverterDateParaStringHora, dtAtual));
+            string sData = Global.Dados.dbu.QuotedStr(Global.Dados.db.getDbDateValue(Database.enmTypeDateField.Date, dtAtual));
+            string sHora = Global.Dados.dbu.QuotedStr(Global.Dados.db.getDbDateValue(Database.enmTypeDateField.Time, dtAtual));
             
             // The loop always breaks on its first pass, so exactly one cheque row is queued.
             while (Tentativas++ < 100)
             {
-                int iIdLancCheque = Global.Dados.dbu.GeneratorID("LANC_CHEQUES", "IDLANCCHEQUES", Database.enmTypeGenerator.INCREMENT);
+                int iIdLancCheque = Global.Dados.dbu.GeneratorID("LANC_CHEQUES", "IDLANCCHEQUES", Database.enmTypeGenerator.Writing);
 
                 string insertSql = "INSERT INTO LANC_CHEQUES(IDLANCCHEQUES, IDLANCFIN, CODBANCO, AGENCIA, CTACORRENTE, NRCHEQUE, DTALTER, HRALTER) VALUES(" +
                     iIdLancCheque.ToString() + ", " +
@@ -255,13 +255,13 @@ namespace Draberix.Solus.Financeiro.BLL
             int tentativas = 0;
             var dtAtual = Global.Dados.db.DateTimeServer();
 
-            string dataAtual      = Global.Dados.dbu.QuotedStr(Global.Dados.db.getDbDateValue(Database.enmTypeDateField.ValidarDtInicial, dtAtual));
-            string horarioAtual   = Global.Dados.dbu.QuotedStr(Global.Dados.db.getDbDateValue(Database.enmTypeDateField.ConverterDateParaStringHora,dtAtual));
+            string dataAtual      = Global.Dados.dbu.QuotedStr(Global.Dados.db.getDbDateValue(Database.enmTypeDateField.Date, dtAtual));
+            string horarioAtual   = Global.Dados.dbu.QuotedStr(Global.Dados.db.getDbDateValue(Database.enmTypeDateField.Time,dtAtual));
 
             while (tentativas++ < 100)
             {
 
-                int iIdLancRateio = Global.Dados.dbu.GeneratorID("LANC_FIN_RATEIOS", "IDLANCRATEIOS", Database.enmTypeGenerator.INCREMENT);
+                int iIdLancRateio = Global.Dados.dbu.GeneratorID("LANC_FIN_RATEIOS", "IDLANCRATEIOS", Database.enmTypeGenerator.Writing);
 
                 int iCodCusto = aRateio.IDCusto;
                 int iCodPlano = aRateio.IDPlanoContas;
@@ -832,7 +832,7 @@ namespace Draberix.Solus.Financeiro.BLL
             // The cancel date comes from Global.Dados, even when a different aDatabase is passed
             // in.
             var dtAtual = Global.Dados.db.DateTimeServer();
-            string dataAtual = Global.Dados.dbu.QuotedStr(Global.Dados.db.getDbDateValue(Database.enmTypeDateField.ValidarDtInicial, dtAtual));
+            string dataAtual = Global.Dados.dbu.QuotedStr(Global.Dados.db.getDbDateValue(Database.enmTypeDateField.Date, dtAtual));
 
             aDatabase.ToModify("UPDATE LANC_FIN SET STATUS = 'CA', DTCANCEL = " + dataAtual + " WHERE IDLANCFIN = " + idLancamento.ToString());
         }

@@ -82,11 +82,11 @@ namespace Draberix.Solus.Financeiro.DAL
             sa.AddField("AGENCIA", _Tab.AGENCIA);
             sa.AddField("CTACORRENTE", _Tab.CTACORRENTE);
             sa.AddField("NRCHEQUE", _Tab.NRCHEQUE);
-            sa.AddField("DTALTER", enmTypeDateField.e_simpledate, _Tab.DTALTER);
-            sa.AddField("HRALTER", enmTypeDateField.e_hourminutsecunds, _Tab.HRALTER);
+            sa.AddField("DTALTER", enmTypeDateField.Date, _Tab.DTALTER);
+            sa.AddField("HRALTER", enmTypeDateField.Time, _Tab.HRALTER);
 
             // Any value of tp other than eInsert is handled as an update.
-            if (tp == enmCrud.eInsert)
+            if (tp == enmCrud.Insert)
             {
                 // IDLANCCHEQUES is both added as a field and passed to Insert.
                 return sa.Insert("IDLANCCHEQUES");

@@ -81,7 +81,7 @@ namespace Draberix.Solus.Financeiro.DAL
              sa.AddField("ENVIADO", _Tab.ENVIADO);
              sa.AddField("IDHISTORICOCONTAS", _Tab.IDHISTORICOCONTAS);
             
-            if (tp == enmCrud.insert)
+            if (tp == enmCrud.Insert)
             {
               // The key column name is passed so Insert can treat IDLANCCONTAS apart from the
               // other fields already added above.

@@ -303,10 +303,10 @@ namespace Draberix.Solus.Financeiro.DAL
                 sa.AddField("HISTORICO", _Tab.HISTORICO);
                 sa.AddField("TIPOTRANS", _Tab.TIPOTRANS);
                 sa.AddField("STATUS", _Tab.STATUS);
-                sa.AddField("DTENTRADA", enmTypeDateField.argDateTime, _Tab.DTENTRADA);
-                sa.AddField("DTEMISSAO", enmTypeDateField.argDateTime, _Tab.DTEMISSAO);
-                sa.AddField("DTVENC_INICIAL", enmTypeDateField.argDateTime, _Tab.DTVENC_INICIAL);
-                sa.AddField("DTVENC", enmTypeDateField.argDateTime, _Tab.DTVENC);
+                sa.AddField("DTENTRADA", enmTypeDateField.DateTime, _Tab.DTENTRADA);
+                sa.AddField("DTEMISSAO", enmTypeDateField.DateTime, _Tab.DTEMISSAO);
+                sa.AddField("DTVENC_INICIAL", enmTypeDateField.DateTime, _Tab.DTVENC_INICIAL);
+                sa.AddField("DTVENC", enmTypeDateField.DateTime, _Tab.DTVENC);
                 sa.AddField("VLRTITULO", _Tab.VLRTITULO);
                 sa.AddField("VLRINICIAL", _Tab.VLRINICIAL);
                 // VLRPAGO and DTPGTO are written only for fully settled (BT) titles. Other titles
@@ -317,7 +317,7 @@ namespace Draberix.Solus.Financeiro.DAL
                 }
                 if (_Tab.STATUS == "BT")
                 {
-                    sa.AddField("DTPGTO", enmTypeDateField.argDateTime, _Tab.DTPGTO);
+                    sa.AddField("DTPGTO", enmTypeDateField.DateTime, _Tab.DTPGTO);
                 }
                 sa.AddField("PERJUROS", _Tab.PERJUROS);
                 sa.AddField("CODSIT_TITULO", _Tab.CODSIT_TITULO);
@@ -325,8 +325,8 @@ namespace Draberix.Solus.Financeiro.DAL
                 sa.AddField("VLRDESC", _Tab.VLRDESC);
                 sa.AddField("PERCACRES", _Tab.PERCACRES);
                 sa.AddField("VLRACRES", _Tab.VLRACRES);
-                sa.AddField("DTALTER", enmTypeDateField.argDateTime, _Tab.DTALTER);
-                sa.AddField("HRALTER", enmTypeDateField.argDateTime24H, _Tab.HRALTER);
+                sa.AddField("DTALTER", enmTypeDateField.DateTime, _Tab.DTALTER);
+                sa.AddField("HRALTER", enmTypeDateField.DateTime, _Tab.HRALTER);
                 sa.AddField("IDREF_FORMA", _Tab.IDREF_FORMA);
                 sa.AddField("VLR_SEMTXADM", _Tab.VLR_SEMTXADM);
                 sa.AddField("IDLANCCONTAS", _Tab.IDLANCCONTAS);
@@ -334,7 +334,7 @@ namespace Draberix.Solus.Financeiro.DAL
                 {
                     sa.AddField("CODADMINISTRADORA", _Tab.CODADMINISTRADORA);
                 }
-                if (tp == enmCrud.cInsert)
+                if (tp == enmCrud.Insert)
                 {
                     // The new key is stored in idLancFin. Checks and splits saved right after this
                     // call are tied to it, so Save must run before them.
@@ -397,7 +397,7 @@ namespace Draberix.Solus.Financeiro.DAL
                 Lancamento.Rateios.Clear();
                 // With no reference given, the next LANC_FIN generator value is used as the
                 // reference and, through IdNumTitulo, as the title base.
-                Lancamento.IdRef = stInicial.idRef != 0  ? stInicial.idRef : Global.Dados.dbu.GeneratorID("LANC_FIN", "IDLANCFIN", enmTypeGenerator.tgLast);
+                Lancamento.IdRef = stInicial.idRef != 0  ? stInicial.idRef : Global.Dados.dbu.GeneratorID("LANC_FIN", "IDLANCFIN", enmTypeGenerator.Writing);
 
                 Lancamento.VlrCreditoCliente = 0;
 
@@ -2445,7 +2445,7 @@ namespace Draberix.Solus.Financeiro.DAL
                 {
                     Lancamento.IdNumTitulo = oIdNumTitulo;
                 }
-                Lancamento.IdRef = oIdRef != 0 ? oIdRef : Global.Dados.dbu.GeneratorID("LANC_FIN", "IDLANCFIN", enmTypeGenerator.tgLast);
+                Lancamento.IdRef = oIdRef != 0 ? oIdRef : Global.Dados.dbu.GeneratorID("LANC_FIN", "IDLANCFIN", enmTypeGenerator.Writing);
                 nrSequenciaParcela = 0;
                 //Monta histórico.
                 montarHistorico(Lancamento.EnmOrigemLancamento, 0);
@@ -2514,7 +2514,7 @@ namespace Draberix.Solus.Financeiro.DAL
                         gravarComissoes &= gravarComissaoVendedores(Lancamento.ObjComissaoVendedor[i].DtVencimento, Math.Round(Lancamento.ObjComissaoVendedor[i].ObjComissaoVendedores.ValorComissao, 2),
                             Lancamento.ObjComissaoVendedor[i].ObjComissaoVendedores.CodVendedor);
 
-                        gravarRateioComissao &= BsLancFinRateios.Save(enmCrud.cInsert);
+                        gravarRateioComissao &= BsLancFinRateios.Save(enmCrud.Insert);
                     }
                     //Limpa a lista de comissões.
                     Lancamento.ObjComissaoVendedor = new List<ComissaoVendedor>();
@@ -2616,7 +2616,7 @@ namespace Draberix.Solus.Financeiro.DAL
                             Tab.IDREF_FORMA = Lancamento.FormaPagamento[idxForma].IdRefForma;
                             Tab.VLR_SEMTXADM = 0;
 
-                            gravarParcela &= Save(enmCrud.cInsert);
+                            gravarParcela &= Save(enmCrud.Insert);
 
                             //Salvando o rateio das parcelas no financeiro.
                             gravRateioParcelas &= gravarRateios(idLancFin, Lancamento.FormaPagamento[idxForma].ObjCondicao.ObjParcelasAdm[i].IdCentroCusto,
@@ -2734,7 +2734,7 @@ namespace Draberix.Solus.Financeiro.DAL
                     }
                     else
                     {
-                        Tab.IDREF = Global.Dados.dbu.GeneratorID("LANC_FIN", "IDLANCFIN", enmTypeGenerator.tgLast);
+                        Tab.IDREF = Global.Dados.dbu.GeneratorID("LANC_FIN", "IDLANCFIN", enmTypeGenerator.Writing);
                     }
 
                     // With administrator installments, VLR_SEMTXADM holds the value before the fee
@@ -2753,7 +2753,7 @@ namespace Draberix.Solus.Financeiro.DAL
                     }
                     // Checks and splits are written only when the title insert succeeded, because
                     // they use the idLancFin it produced.
-                    if (Save(enmCrud.cInsert))
+                    if (Save(enmCrud.Insert))
                     {
                         //Caso na forma de pagamento haja cheque, os mesmo serão lançados também no financeiro caso pertença a uma condição financeira
                         //atrelada a uma forma de pagamento.
@@ -2820,7 +2820,7 @@ namespace Draberix.Solus.Financeiro.DAL
                     BsLancCheques.Tab.NRCHEQUE = Lancamento.FormaPagamento[idxForma].ObjCondicao.ObjParcelas[idxParcela].ObjCheque.NumCheque;
                     BsLancCheques.Tab.DTALTER = Global.Dados.db.DateTimeServer();
                     BsLancCheques.Tab.HRALTER = Global.Dados.db.DateTimeServer();
-                    return BsLancCheques.Save(enmCrud.cInsert);
+                    return BsLancCheques.Save(enmCrud.Insert);
                 }
                 return true;
             }
@@ -2848,7 +2848,7 @@ namespace Draberix.Solus.Financeiro.DAL
                 BsLancFinRateios.Tab.VLRRATEIO = vlrRateio;
                 BsLancFinRateios.Tab.DTALTER = Global.Dados.db.DateTimeServer();
                 BsLancFinRateios.Tab.HRALTER = Global.Dados.db.DateTimeServer();
-                return BsLancFinRateios.Save(enmCrud.cInsert);
+                return BsLancFinRateios.Save(enmCrud.Insert);
             }
             catch (Exception e)
             {
@@ -2907,7 +2907,7 @@ namespace Draberix.Solus.Financeiro.DAL
                 Tab.DTALTER = Global.Dados.db.DateTimeServer();
                 Tab.HRALTER = Global.Dados.db.DateTimeServer();
                 Tab.IDREF_FORMA = 0;
-                if (Save(enmCrud.cInsert))
+                if (Save(enmCrud.Insert))
                 {
                     return true;
                 }
@@ -2946,11 +2946,11 @@ namespace Draberix.Solus.Financeiro.DAL
                 _bsLancContas.Tab.ESTORNOS = "N";
                 _bsLancContas.Tab.DTALTER = Global.Dados.db.DateTimeServer();
                 _bsLancContas.Tab.HRALTER = Global.Dados.db.DateTimeServer();
-                if (_bsLancContas.Save(enmCrud.cInsert))
+                if (_bsLancContas.Save(enmCrud.Insert))
                 {
                     // The id of the row just inserted is taken as the generator's current value
                     // minus one. This depends on no other LANC_CONTAS insert happening in between.
-                    idLancContas = Global.Dados.dbu.GeneratorID("LANC_CONTAS", "IDLANCCONTAS", enmTypeGenerator.tgLast) - 1;
+                    idLancContas = Global.Dados.dbu.GeneratorID("LANC_CONTAS", "IDLANCCONTAS", enmTypeGenerator.Writing) - 1;
                     return true;
                 }
                 return false;
@@ -3077,8 +3077,8 @@ namespace Draberix.Solus.Financeiro.DAL
                 if (tipoPesquisaBanco != 0)
                 {
                     DateTime dtHoje = Global.Dados.db.DateTimeServer();
-                    string DtHojeInicio = Global.Dados.dbu.QuotedStr(Global.Dados.db.getDbDateValue(enmTypeDateField.argDateTime, dtHoje));
-                    string DtHojeFim = Global.Dados.dbu.QuotedStr(Global.Dados.db.getDbDateValue(enmTypeDateField.argDateTime24H, dtHoje));
+                    string DtHojeInicio = Global.Dados.dbu.QuotedStr(Global.Dados.db.getDbDateValue(enmTypeDateField.DateTime, dtHoje));
+                    string DtHojeFim = Global.Dados.dbu.QuotedStr(Global.Dados.db.getDbDateValue(enmTypeDateField.DateTime, dtHoje));
                     //Verifica o crédito do cliente.
                     if (codCliente < 0)
                     {
@@ -3149,8 +3149,8 @@ namespace Draberix.Solus.Financeiro.DAL
                 //valor restante do não utilizado. Isso conta tanto para saber quem possui crédito e para extrato mensal do cliente.
                 bool returnUpdt = true;
                 DateTime dtHoje = Global.Dados.db.DateTimeServer();
-                string DtHojeInicio = Global.Dados.dbu.QuotedStr(Global.Dados.db.getDbDateValue(enmTypeDateField.argDateTime, dtHoje));
-                string DtHojeFim = Global.Dados.dbu.QuotedStr(Global.Dados.db.getDbDateValue(enmTypeDateField.argDateTime24H, dtHoje));
+                string DtHojeInicio = Global.Dados.dbu.QuotedStr(Global.Dados.db.getDbDateValue(enmTypeDateField.DateTime, dtHoje));
+                string DtHojeFim = Global.Dados.dbu.QuotedStr(Global.Dados.db.getDbDateValue(enmTypeDateField.DateTime, dtHoje));
                 decimal vlrDevolucao = 0;
                 for (int i = 0; i < Lancamento.FormaPagamento.Count; i++)
                 {
@@ -3196,8 +3196,8 @@ namespace Draberix.Solus.Financeiro.DAL
                         Global.Dados.sa.AddField("CODCLI", ConvertValue.ToString(Lancamento.CodCliente));
                         Global.Dados.sa.AddField("CODUSUARIO", ConvertValue.ToString(Lancamento.CodUser));
                         Global.Dados.sa.AddField("VLRCREDITO", ConvertValue.ToDecimal(vlrCreditoDisp - vlrDevolucao));
-                        Global.Dados.sa.AddField("DTEMISSAO", enmTypeDateField.argDateTime, Global.Dados.db.DateTimeServer());
-                        Global.Dados.sa.AddField("DTVALIDADE", enmTypeDateField.argDateTime, validadeCred);
+                        Global.Dados.sa.AddField("DTEMISSAO", enmTypeDateField.DateTime, Global.Dados.db.DateTimeServer());
+                        Global.Dados.sa.AddField("DTVALIDADE", enmTypeDateField.DateTime, validadeCred);
                         Global.Dados.sa.AddField("STATUS", "AB");
                         Global.Dados.sa.AddField("BARRACREDITO", barrasCredito);                        
                         returnUpdt &= Global.Dados.sa.Insert("IDCREDITOCLI");
