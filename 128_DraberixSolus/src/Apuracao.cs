@@ -152,7 +152,7 @@ namespace Draberix.Solus
               // and the method returns false, which makes the caller insert.
               if (Global.Dados.db.BaseType == enmTypeDatabase.SqlServer.ToString())
                   sqlE = "SELECT IDPRODUTOS_APURACAO FROM PRODUTOS_APURACAO WHERE MONTH(DT_INICIO) = "+vMesInicio+" AND YEAR(DT_INICIO) = "+vAnoInicio;
-              else if (Global.Dados.db.BaseType == enmTypeDatabase.Firebird.ToString())
+              else if (Global.Dados.db.BaseType == enmTypeDatabase.Interbase.ToString())
                   sqlE = "SELECT IDPRODUTOS_APURACAO FROM PRODUTOS_APURACAO WHERE EXTRACT(MONTH FROM DT_INICIO) = "+vMesInicio+" AND EXTRACT(YEAR FROM DT_INICIO) = "+vAnoInicio;
 
               if (sqlE != "")

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Draberix.Functions;
-using Draberix.Solus.Enums;
 
 namespace Draberix.Solus
 {

@@ -32,7 +32,7 @@ namespace Draberix.Solus
         /// A new entry is a simple discount until TipoPromocao is set, and the buy and pay
         /// quantities stay zero.
         /// </summary>
-        private enmTipoPromocao tipo_promocao = enmTipoPromocao.DescontoSimples;
+        private Enums.enmTipoPromocao tipo_promocao = Enums.enmTipoPromocao.DescontoSimples;
         /// <summary>
         /// Decimal quantities allow fractional amounts, e.g. for products sold by weight.
         /// </summary>
@@ -123,7 +123,7 @@ namespace Draberix.Solus
         }
 
         //Tipo de Promoção ou Desconto
-        public enmTipoPromocao TipoPromocao
+        public Enums.enmTipoPromocao TipoPromocao
         {
             get { return tipo_promocao; }
             set { tipo_promocao = value; }

@@ -55,7 +55,7 @@ namespace Draberix.Solus
             bool retorno = false;
             enmTipoExpiracaoCardFidelidade tipoExpiracao = Global.Dados.par.Geral.TipoExpiracaoCartaoFidelidade;
 
-            if (tipoExpiracao == enmTipoExpiracaoCardFidelidade.POR_DATA)
+            if (tipoExpiracao == enmTipoExpiracaoCardFidelidade.DATA)
             {
                 // The server clock is used, not the local one, so every terminal compares against
                 // the same time.

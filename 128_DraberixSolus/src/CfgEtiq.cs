@@ -95,19 +95,19 @@ namespace Draberix.Solus
             switch (Index)
             {
                 case 0:
-                    tp = ETIQ.Etiquetas._TipoEtiqueta.ModeloEtiqueta;
+                    tp = ETIQ.Etiquetas._TipoEtiqueta.Eltron;
                     break;
                 case 1:
-                    tp = ETIQ.Etiquetas._TipoEtiqueta.ModeloZPL;
+                    tp = ETIQ.Etiquetas._TipoEtiqueta.Zebra;
                     break;
                 case 2:
-                    tp = ETIQ.Etiquetas._TipoEtiqueta.ModeloDPL;
+                    tp = ETIQ.Etiquetas._TipoEtiqueta.DataMax;
                     break;
                 case 3:
-                    tp = ETIQ.Etiquetas._TipoEtiqueta.ModeloCPCL;
+                    tp = ETIQ.Etiquetas._TipoEtiqueta.Eltron2;
                     break;
                 case 4:
-                    tp = ETIQ.Etiquetas._TipoEtiqueta.ModeloHankook;
+                    tp = ETIQ.Etiquetas._TipoEtiqueta.TSC;
                     break;
                 default:
                     break;

@@ -76,7 +76,7 @@ namespace Draberix.Solus
                     sa.Table = "CDPRODUTOLOTEVALIDADE";
                     sa.AddField("CODPROD", CodProduto);
                     sa.AddField("LOTE", r[0].ToString());
-                    sa.AddField("DTVALIDADE", Draberix.Sql_Assistant.enmTypeDateField.Date, System.Convert.ToDateTime(r[1]));
+                    sa.AddField("DTVALIDADE", Draberix.Database.enmTypeDateField.Date, System.Convert.ToDateTime(r[1]));
                     sa.AddField("QTDE", System.Convert.ToDecimal(r[2]));
                     sa.Insert();
                 }
@@ -92,4 +92,10 @@ namespace Draberix.Solus
         public decimal percDesc;
         public decimal percAcres;
     }
+}
+
+namespace Draberix.Solus
+{
+    /// <summary>Where a promotion stands against today's date.</summary>
+    public enum enmTipoPromocao { NENHUMA, VIGENTE, VENCIDA, FUTURA }
 }

@@ -7,7 +7,7 @@ using Draberix.Dialog;
 
 namespace Draberix.Solus
 {
-    public enum enmTipoAlteracao { Nenhuma }
+    public enum enmTipoAlteracao { Nenhuma, OnLine, OffLine }
 
     public class ralmefenReajustePrecosItem
     {
@@ -45,6 +45,7 @@ namespace Draberix.Solus
 
     public class totalizadorRateio
     {
+        public int indiceOrdenacao;
         public string codTotalizador;
         public decimal vlrTotal;
         public decimal percRateado;
@@ -173,6 +174,52 @@ namespace Draberix.Solus
 
 namespace Draberix.Solus.CRUD
 {
-    /// <summary>The customer block history row of the entity set, under the name bsHISTORICOBLOQCLI uses.</summary>
-    public class HISTORICOBLOQCLI : Draberix.Solus.Entity.Entities.DBSOLUS.HISTORICOBLOQCLI { }
+    /// <summary>A row of HISTORICOBLOQCLI (customer block/unblock history).</summary>
+    public class HISTORICOBLOQCLI
+    {
+        public int IDHISTORICOBLOQCLI;
+        public int CODCLI;
+        public DateTime DTBLOQUEIO;
+        public DateTime DTDESBLOQUEIO;
+        public string MOTIVOBLOQUEIO;
+        public int TIPOBLOQUEIO;
+
+        public void Assign(HISTORICOBLOQCLI tb)
+        {
+            IDHISTORICOBLOQCLI = tb.IDHISTORICOBLOQCLI; CODCLI = tb.CODCLI; DTBLOQUEIO = tb.DTBLOQUEIO;
+            DTDESBLOQUEIO = tb.DTDESBLOQUEIO; MOTIVOBLOQUEIO = tb.MOTIVOBLOQUEIO; TIPOBLOQUEIO = tb.TIPOBLOQUEIO;
+        }
+    }
+}
+
+namespace Draberix.Solus
+{
+    /// <summary>Reads one CDPROMOCAOITEM row into Tab.</summary>
+    public class bsCDPROMOCAOITEM : Draberix.Sql_Assistant.mdlCrud
+    {
+        public CDPROMOCAOITEM Tab = new CDPROMOCAOITEM();
+
+        public bsCDPROMOCAOITEM(DatabaseConnection adb, Draberix.Sql_Assistant.SqlAssistant asa) : base(adb, asa) { }
+
+        public override void Open(int id)
+        {
+            DataSet ds = db.AsDataset("SELECT * FROM CDPROMOCAOITEM WHERE ID = " + id.ToString());
+            if (ds.Tables.Count > 0 && ds.Tables[0].Rows.Count > 0)
+            {
+                Tab.IDITEM = ConvertValue.ToInt("ID", ds);
+                Tab.CODPROMO = ConvertValue.ToInt("CODPROMO", ds);
+                Tab.CODBARRA = ConvertValue.ToString("CODBARRA", ds);
+                Tab.STATUS = ConvertValue.ToString("STATUS", ds);
+                Tab.DATADE = ConvertValue.ToDateTime("DATADE", ds);
+                Tab.DATAATE = ConvertValue.ToDateTime("DATAATE", ds);
+                Tab.PRECOPROMOCIONAL = ConvertValue.ToDecimal("PRECOPROMO", ds);
+                Tab.PROMO_SEM_VENC = ConvertValue.ToString("PROMO_SEM_VENC", ds) == "S";
+            }
+        }
+
+        public override bool Save(Draberix.Sql_Assistant.enmCrud tp)
+        {
+            return false;
+        }
+    }
 }

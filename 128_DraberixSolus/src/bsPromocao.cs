@@ -703,7 +703,7 @@ namespace Draberix.Solus
                         aItem.PERCENTUAL = ConvertValue.ToDecimal("PERCENTUAL", i, qryPromocao);
                         // TipoPromocao is cast straight to enmTipoPromocao without a range check,
                         // so an unknown stored number becomes an unnamed enum value.
-                        aItem.TipoPromocao = (enmTipoPromocao)ConvertValue.ToInt("TipoPromocao", i, qryPromocao);
+                        aItem.TipoPromocao = (Enums.enmTipoPromocao)ConvertValue.ToInt("TipoPromocao", i, qryPromocao);
                         aItem.QuantidadePagar = ConvertValue.ToDecimal("QuantidadePagar", i, qryPromocao);
                         aItem.QuantidadeLevar = ConvertValue.ToDecimal("QuantidadeLevar", i, qryPromocao);
                         aItem.PRECO_SE_LEVAR_2 = ConvertValue.ToDecimal("PRECO_SE_LEVAR_2", i, qryPromocao);

@@ -43,7 +43,7 @@ namespace Draberix.Solus
                 query.AddColumn("Classificação", "CLASSIFICACAO", 230);
                 // The rate column uses the quantity digit mask, so it shows as many decimals as
                 // that setting allows.
-                query.AddColumn("% IPI", "PERCIPI", 60, HorizontalAlignment.Right, this.RetMascara(Global.Dados.par.Geral.DigitsQtde));
+                query.AddColumn("% IPI", "PERCIPI", 60, HorizontalAlignment.Right, RetMascara(Global.Dados.par.Geral.DigitsQtde));
 
                 if (query.Confirmed())
                 {
@@ -220,7 +220,7 @@ namespace Draberix.Solus
                 query.AddColumn("Código", "CODALIQ", 60);
                 query.AddColumn("Descrição", "DESCRCAD", 230);
                 query.AddColumn("Descr. ECF", "DESCRECF", 60);
-                query.AddColumn("Percentual", "PERCENTUAL", 100, HorizontalAlignment.Right, this.RetMascara(Global.Dados.par.Geral.DigitsQtde));
+                query.AddColumn("Percentual", "PERCENTUAL", 100, HorizontalAlignment.Right, RetMascara(Global.Dados.par.Geral.DigitsQtde));
                 if (query.Confirmed())
                 {
                     cod = ConvertValue.ToInt(query.ID.ToInt());

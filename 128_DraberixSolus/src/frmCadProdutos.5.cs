@@ -6,7 +6,6 @@ using Draberix.Controls;
 using Draberix.Database;
 using Draberix.Dialog;
 using Draberix.Sql_Assistant;
-using static Draberix.Solus.Enums.enmProdutos;
 using Draberix.Models;
 using Draberix.Forms;
 
@@ -163,7 +162,7 @@ namespace Draberix.Solus
 							if (StatusForm == enmStatusForm.dbInsert) {
 								// On insert the whole quantity is moved from zero: -5 subtracts 5,
 								// 5 adds 5.
-								Solus.MovEstoque.TipoMovimentacao TipoMov = (EstoqueAtualValue < 0) ? Solus.MovEstoque.TipoMovimentacao.Subtrair : Solus.MovEstoque.TipoMovimentacao.Somar;
+								Solus.MovEstoque.TipoMovimentacao TipoMov = (EstoqueAtualValue < 0) ? Solus.MovEstoque.TipoMovimentacao.Saida : Solus.MovEstoque.TipoMovimentacao.Entrada;
 								decimal QtdeMov = Math.Abs(EstoqueAtualValue);
 								string ObsME = "Criação do cadastro do produto: " + aCodBarra + " - Data: " + dt.ToString("dd/MM/yyyy");
 								
@@ -174,7 +173,7 @@ namespace Draberix.Solus
 								decimal AntigoEstoque = Global.Dados.db.SQL("SELECT ESTOATU FROM CDPRODUTOS WHERE CODBARRA = " + Global.Dados.dbu.QuotedStr(aCodBarra)).ToDecimal();
 
 								if (AntigoEstoque != EstoqueAtualValue) {
-									Solus.MovEstoque.TipoMovimentacao TipoMov = (EstoqueAtualValue < AntigoEstoque) ? Solus.MovEstoque.TipoMovimentacao.Subtrair : Solus.MovEstoque.TipoMovimentacao.Somar;
+									Solus.MovEstoque.TipoMovimentacao TipoMov = (EstoqueAtualValue < AntigoEstoque) ? Solus.MovEstoque.TipoMovimentacao.Saida : Solus.MovEstoque.TipoMovimentacao.Entrada;
 									decimal QtdeMov = Math.Abs((EstoqueAtualValue - AntigoEstoque));
 									string ObsME = "Alteração do produto: " + aCodBarra + " - pelo cadastro de produtos - Data: " + dt.ToString("dd/MM/yyyy");
 									

@@ -3,6 +3,15 @@ namespace Draberix.Solus
     // Control fields of the product screen: InitializeComponent (frmCadProdutos.designer.cs and its pieces) creates them, their declarations were not among the files.
     public partial class frmCadProdutos
     {
+        /// <summary>The lookups the product screen opens from its code fields.</summary>
+        private enum enmPesquisa
+        {
+            Genero, Grupo, SubGrupo, Familia, Setor, SetorKDS, Loja, Unidade, UndCompra, TipoProduto, TipoFechamento,
+            NCM, CEST, CFOPENTRADA, CFOPSAIDA, ICMS, ICMS_ECF, ICMS_NF, IPI, PIS, COFINS, ModeloTributacao,
+            TributacaoRegimeNormal, TributacaoSimplesNacional, CSTPIS_VENDA, CSTPIS_COMPRA, CSTCOFINS_VENDA, CSTCOFINS_COMPRA,
+            NATRECEITAPIS, NATRECEITACOFINS, BASECALCCREDPIS, BASECALCCREDCOFINS, TIPOCREDAPURPERIODOPIS, TIPOCREDAPURPERIODOCOFINS
+        }
+
         private System.Windows.Forms.TabPage tbBalancas;
         private System.Windows.Forms.Label lblValidadeDias;
         private System.Windows.Forms.Label lblDescrSetor;
