@@ -35,7 +35,7 @@ namespace Draberix.Solus.EnviaCargaPDV
 				DtUltimoEnvioDado = dtCriaCarga.ToString();
 				// The load start date is formatted for the database once, before any query, and is
 				// used only by the start-marker update.
-				var data_carga = dbConn.getDbDateValue(Draberix.Database.enmTypeDateField.DateTimeField, DtInicio);
+				var data_carga = dbConn.getDbDateValue(Draberix.Database.enmTypeDateField.DateTime, DtInicio);
 				String dtInicioUltimoEnvioDado = "";
 				String dtUltimoEnvioRecebido = "";
 				String dtUltimoEnvioDado = "";
