@@ -30,6 +30,13 @@ namespace Draberix.Solus
             Item(mov, "Alteração em lote", delegate { using (frmAlteracaoLote f = new frmAlteracaoLote(Sls.codEmpresa)) f.ShowDialog(); });
             Item(mov, "Consultar produtos", delegate { Consultar.Produto(Global.Dados.par.Compras.IdCdTipoEstoque, 0); });
 
+            ToolStripMenuItem pdv = new ToolStripMenuItem("PDV");
+            Item(pdv, "Enviar carga aos PDVs", delegate
+            {
+                if (new Draberix.Solus.EnviaCargaPDV.EnviaCargaPDV(Global.Dados.db, Global.Dados.dbu, Global.Dados.sa).Processa(DateTime.Now))
+                    Draberix.Dialog.Msg.Information("Carga enviada.");
+            });
+
             ToolStripMenuItem rel = new ToolStripMenuItem("Relatórios");
             Draberix.Report.Reports.MontarMenu(ref rel);
 
@@ -38,7 +45,7 @@ namespace Draberix.Solus
             Item(sis, "Sair", delegate { Close(); });
             sis.DropDownItems.AddRange(GetUtilMenu());
 
-            menu.Items.AddRange(new ToolStripItem[] { cad, mov, rel, sis });
+            menu.Items.AddRange(new ToolStripItem[] { cad, mov, pdv, rel, sis });
             MainMenuStrip = menu;
             Controls.Add(menu);
             UserLogged(login.Usuario);
