@@ -439,7 +439,7 @@ namespace Draberix.Solus.Data
                                     this.AlterarEstoqueComplemento(bs.Tab.CODBARRA
                                                                , bs.Tab.QUANTIDADE
                                                                , enmCrud.Insert 
-                                                               , TipoMovimentacao.AdicionaEstoque);
+                                                               , TipoMovimentacao.Entrada);
                                 }
                             }
                         }
@@ -478,7 +478,7 @@ namespace Draberix.Solus.Data
                                 {
                                     this.AlterarEstoqueComplemento(ConvertValue.ToString("CODBARRA", n, dsComplemento),
                                                        ConvertValue.ToDecimal("QUANTIDADE", n, dsComplemento),
-                                                       enmCrud.Insert, TipoMovimentacao.SubtraiEstoque);
+                                                       enmCrud.Insert, TipoMovimentacao.Saida);
                                 }
                             }
                         }
@@ -507,7 +507,7 @@ namespace Draberix.Solus.Data
                                     this.AlterarEstoqueComplemento(bs.Tab.CODBARRA
                                                                , bs.Tab.QUANTIDADE
                                                                , enmCrud.Insert
-                                                               , TipoMovimentacao.AdicionaEstoque);
+                                                               , TipoMovimentacao.Entrada);
                                 }
                             }
                         }
@@ -964,7 +964,7 @@ namespace Draberix.Solus.Data
 
         private void calculaComissaoItem(decimal valorCalcular, int codVendedor)
         {           
-            if(par.Vendas.TipoComissao == Draberix.Solus.Param.enmTipoComissao.VENDEDOR)
+            if(par.Vendas.TipoComissao == Draberix.Solus.Param.enmTipoComissao.Vendedor)
             {
                 // In salesperson mode the rate comes from the salesperson and replaces the product
                 // rate.
@@ -1130,7 +1130,7 @@ namespace Draberix.Solus.Data
                 if (lancServico && tipoDeCrud == enmCrud.Insert)
                 {
                     //alterando estoque
-                    Alterar_Estoque(item.Tab.CODBARRA, item.Tab.QTDE, String.Concat(obs), TipoMovimentacao.AdicionaEstoque);
+                    Alterar_Estoque(item.Tab.CODBARRA, item.Tab.QTDE, String.Concat(obs), TipoMovimentacao.Entrada);
                 }
                 else if(lancServico && tipoDeCrud == enmCrud.Update 
                          && item.Tab.QTDE != item.QuantidadeAnterior)
@@ -1139,11 +1139,11 @@ namespace Draberix.Solus.Data
                     // removed item (QTDE 0) then only has its old quantity subtracted.
                     if (item.Tab.QTDE != 0)
                     {
-                        Alterar_Estoque(item.Tab.CODBARRA, item.Tab.QTDE, String.Concat(obs), TipoMovimentacao.AdicionaEstoque);
+                        Alterar_Estoque(item.Tab.CODBARRA, item.Tab.QTDE, String.Concat(obs), TipoMovimentacao.Entrada);
                     }
                     if (item.QuantidadeAnterior != 0)
                     {
-                        Alterar_Estoque(item.Tab.CODBARRA, item.QuantidadeAnterior, String.Concat(obs), TipoMovimentacao.SubtraiEstoque);
+                        Alterar_Estoque(item.Tab.CODBARRA, item.QuantidadeAnterior, String.Concat(obs), TipoMovimentacao.Saida);
                     }
                 }
                 }
@@ -1172,7 +1172,7 @@ namespace Draberix.Solus.Data
 
                     if (lancServico)
                     { //alterando estoque
-                        Alterar_Estoque(codbarra, quantidade, obs, TipoMovimentacao.AdicionaEstoque);
+                        Alterar_Estoque(codbarra, quantidade, obs, TipoMovimentacao.Entrada);
                     }
                 }
             }
