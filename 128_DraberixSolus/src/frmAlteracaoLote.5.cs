@@ -9,141 +9,8 @@ namespace Draberix.Solus
     public partial class frmAlteracaoLote : System.Windows.Forms.Form
     {
         #region [.CONTROLS.]
-        private System.Windows.Forms.TabControl tcAlteracaoLote;
-        private System.Windows.Forms.TabPage tbProdutos;
-        private System.Windows.Forms.Button btnConfirmar;
-        private System.Windows.Forms.Button btnCancelar;
-        private System.Windows.Forms.CheckBox cbVitrine;
-        private System.Windows.Forms.CheckBox cbPublicaWeb;
-        private System.Windows.Forms.CheckBox cbUtilizaPDA;
-        private System.Windows.Forms.CheckBox cbProdAux;
-        private System.Windows.Forms.CheckBox cbInativo;
-        private System.Windows.Forms.CheckBox cbCelular;
-        private System.Windows.Forms.CheckBox cbPegarPeso;
-        private System.Windows.Forms.CheckBox cbCombustivel;
-        private System.Windows.Forms.CheckBox cbImprimirEtiq;
-        private System.Windows.Forms.CheckBox cbServico;
-        private System.Windows.Forms.CheckBox cbPesavel;        
-        private Draberix.Controls.talsatorTextBox txtCodTipoPis;
-        private System.Windows.Forms.CheckBox cbTipoPis;
-        private Draberix.Controls.talsatorTextBox txtCodTipoCofins;
-        private System.Windows.Forms.CheckBox cbTipoCofins;
-        private Draberix.Controls.talsatorTextBox txtCodTributacao;
-        private System.Windows.Forms.CheckBox cbTributacao;
-        private Draberix.Controls.talsatorTextBox txtIPI;
-        private System.Windows.Forms.CheckBox cbIPI;
-        private Draberix.Controls.talsatorTextBox txtCodAliq;
-        private System.Windows.Forms.CheckBox cbAliq;
-        private Draberix.Controls.talsatorTextBox txtCodAliqNF;
-        private System.Windows.Forms.CheckBox cbAliqNf;
-        private Draberix.Controls.talsatorTextBox txtCodFamilia;
-        private System.Windows.Forms.CheckBox cbFamilia;
-        private Draberix.Controls.talsatorTextBox txtCodSetorBalanca;
-        private System.Windows.Forms.CheckBox cbBalancaSetor;
-        private Draberix.Controls.talsatorTextBox txtCodTipoProduto;
-        private System.Windows.Forms.CheckBox cbTipoProduto;
-        private Draberix.Controls.talsatorTextBox txtCodUndCompra;
-        private System.Windows.Forms.CheckBox cbUndCompra;
-        private Draberix.Controls.talsatorTextBox txtCodUnidade;
-        private System.Windows.Forms.CheckBox cbUnidade;
-        private Draberix.Controls.talsatorTextBox txtCodSubGrupo;
-        private System.Windows.Forms.CheckBox cbSubGrupo;
-        private Draberix.Controls.talsatorTextBox txtCodGrupo;
-        private System.Windows.Forms.CheckBox cbGrupo;
-        private Draberix.Controls.talsatorTextBox txtCodGenero;
-        private System.Windows.Forms.CheckBox cbGenero;
-        private Draberix.Controls.talsatorListview lstProdutos;
-        private System.Windows.Forms.ProgressBar pbPercent;
-        private Draberix.Controls.talsatorTextBox txtMargemParam;
-        private System.Windows.Forms.CheckBox cbMargemParam;
-        private Draberix.Controls.talsatorTextBox txtCorredor;
-        private System.Windows.Forms.CheckBox cbCorredor;
-        private Draberix.Controls.talsatorTextBox txtCFOP;
-        private System.Windows.Forms.CheckBox cbCFOP;
-        private System.Windows.Forms.CheckBox cbGeraProdAux;
-        private System.Windows.Forms.CheckBox cbPedeReceita;
-        private System.Windows.Forms.CheckBox cbPedeNRSerie;
-        private System.Windows.Forms.CheckBox cbCodGrupoFiscal;
-        private Draberix.Controls.talsatorTextBox txtCodAliquotaECF;
-        private System.Windows.Forms.CheckBox cbAliquotaECF;
-        private Draberix.Controls.talsatorTextBox txtPercMVA;
-        private System.Windows.Forms.CheckBox cbSubTribMVA;
-        private Draberix.Controls.talsatorTextBox txtTipoSubTrib;
-        private System.Windows.Forms.CheckBox cbTipoSubtrib;
-        private Draberix.Controls.talsatorTextBox txtGrupoFiscal;
-        private Draberix.Controls.talsatorTextBox txtPercSubTribNF;
-        private System.Windows.Forms.CheckBox cbSubTribNF;
-        private Draberix.Controls.talsatorTextBox txtCodNCM;
-        private System.Windows.Forms.CheckBox chkCodNcm;
-        private Draberix.Controls.talsatorTextBox txtCodTributacaoSimplesNacional;
-        private System.Windows.Forms.CheckBox cbTributacaoSimplesNacional;
-        private Draberix.Controls.talsatorTextBox txtCstCofinsCodVenda;
-        private System.Windows.Forms.CheckBox chkCstCofinsVenda;
-        private Draberix.Controls.talsatorTextBox txtCstPisCodVenda;
-        private System.Windows.Forms.CheckBox chkCstPisVenda;
-        private System.Windows.Forms.Button btnTipoCredApurPis;
-        private System.Windows.Forms.Label lblDescTipoCredApurPis;
-        private Draberix.Controls.talsatorTextBox txtIdTipoCredApurPis;
-        private System.Windows.Forms.Button btnBaseCalcCredPis;
-        private System.Windows.Forms.Label lblDescBaseCalcCredPis;
-        private Draberix.Controls.talsatorTextBox txtIdBaseCalcCredPis;
-        private System.Windows.Forms.CheckBox chkNaturezaReceitaPis;
-        private System.Windows.Forms.CheckBox chkTipoCredApurPis;
-        private System.Windows.Forms.CheckBox chkBaseCalcCredPis;
-        private Draberix.Controls.talsatorTextBox txtIdNaturezaReceitaPis;
-        private Draberix.Controls.talsatorTextBox txtPercPis;
-        private System.Windows.Forms.CheckBox chkPercPis;
-        private Draberix.Controls.talsatorTextBox txtPercCofins;
-        private System.Windows.Forms.CheckBox chkPercCofins;
-        private Draberix.Controls.talsatorTextBox txtIdNaturezaReceitaCofins;
-        private System.Windows.Forms.Button btnTipoCredApurCofins;
-        private System.Windows.Forms.Label lblDescTipoCredApurCofins;
-        private Draberix.Controls.talsatorTextBox txtIdTipoCredApurCofins;
-        private System.Windows.Forms.Button btnBaseCalcCredCofins;
-        private System.Windows.Forms.CheckBox chkBaseCalcCredCofins;
-        private System.Windows.Forms.Label lblDescBaseCalcCredCofins;
-        private System.Windows.Forms.CheckBox chkTipoCredApurCofins;
-        private Draberix.Controls.talsatorTextBox txtIdBaseCalcCredCofins;
-        private System.Windows.Forms.CheckBox chkNaturezaReceitaCofins;
-        private Draberix.Controls.talsatorTextBox txtExcNcm;
-        private System.Windows.Forms.CheckBox chkExcNcm;
-        private Draberix.Controls.talsatorTextBox txtCfopEntrada;
-        private System.Windows.Forms.CheckBox chkCfopEntrada;
-        private System.Windows.Forms.CheckBox chkCstCofinsCompra;
-        private Draberix.Controls.talsatorTextBox txtCstCofinsCodCompra;
-        private System.Windows.Forms.CheckBox chkCstPisCompra;
-        private Draberix.Controls.talsatorTextBox txtCstPisCodCompra;
-        private System.Windows.Forms.CheckBox chkProdInativo;
-        private Draberix.Controls.talsatorTextBox txtPercCofinsCompra;
-        private System.Windows.Forms.CheckBox chkPercCofinsCompra;
-        private Draberix.Controls.talsatorTextBox txtPercPisCompra;
-        private System.Windows.Forms.CheckBox chkPercPisCompra;
-        private System.Windows.Forms.CheckBox chkDifereICMS;
-        private Draberix.Controls.talsatorTextBox txtComissao;
-        private System.Windows.Forms.CheckBox chkComissao;
-        private Draberix.Controls.talsatorTextBox txtPercRedBCIcms;
-        private System.Windows.Forms.CheckBox cbRedBCIcms;
-        private System.Windows.Forms.CheckBox cbRedBCST;
-        private Draberix.Controls.talsatorTextBox txtPercRedBCST;
-        private Draberix.Controls.talsatorTextBox txtImpRemota;
-        private System.Windows.Forms.CheckBox chkImpRemota;
-        private Draberix.Controls.talsatorTextBox txtTaxaServico;
-        private System.Windows.Forms.CheckBox cbTaxaServico;
-        private Draberix.Controls.talsatorTextBox txtCodCest;
-        private System.Windows.Forms.CheckBox chkCodCest;
-        private Draberix.Controls.talsatorTextBox txtMargemBruta;
-        private System.Windows.Forms.CheckBox cbMargemBruta;
         #endregion
 
-        private bool Gravou = false;
-        bool apuraCredPisCofinsEmpresa = false;
-        private System.Windows.Forms.CheckBox chkFCPST;
-        private System.Windows.Forms.CheckBox chkFCP;
-        private Draberix.Controls.talsatorTextBox txtFCPST;
-        private Draberix.Controls.talsatorTextBox txtFCP;
-        private System.Windows.Forms.CheckBox cbSeparaUnidades;
-        private talsatorTextBox txtCreditoIcms;
-        private CheckBox cbCreditoIcms;
         
         /// <summary>
         /// Runs the batch update after the user confirms. Each listed product gets one UPDATE on
@@ -294,8 +161,8 @@ namespace Draberix.Solus
                         // The change date and time are set on every row, even when no other field
                         // is checked. A confirmation with nothing ticked still touches every
                         // listed product.
-                        sqlitem.AddField("DTALTER", Draberix.Database.enmTypeDateField.dbDate, DateTime.Now);
-                        sqlitem.AddField("HRALTER", Draberix.Database.enmTypeDateField.dbTime, DateTime.Now);
+                        sqlitem.AddField("DTALTER", Draberix.Database.enmTypeDateField.Date, DateTime.Now);
+                        sqlitem.AddField("HRALTER", Draberix.Database.enmTypeDateField.Time, DateTime.Now);
 
                         // These credit and revenue-nature codes are written only when their box is
                         // ticked and their text box was enabled at confirmation.

@@ -9,10 +9,10 @@ using Draberix.Class;
 using Draberix.Serialization;
 using Draberix.Log_Events;
 using Balancas;
-using Draberix.Solus.FindProd;
+using static Draberix.Solus.FindProd;
 using Draberix.Solus.MovEstoque;
 using Draberix.Solus.Structs;
-using Draberix.Solus.Financeiro.FinanceiroBL;
+using static Draberix.Solus.Financeiro.FinanceiroBL;
 using Draberix.Solus.Financeiro.ML;
 using Draberix.Sql_Assistant;
 
@@ -298,7 +298,7 @@ namespace Draberix.Solus.Data
                 sa.Table = "PEDIDO";
                 sa.AddField("CODPEDIDO", _Tab.CODPEDIDO);
                 sa.AddField("DESCRICAO_MODELO", _Tab.DESCRICAO_MODELO);
-                if (tp == enmCrud.Include)
+                if (tp == enmCrud.Insert)
                 {
                     sa.AddField("DTEMISSAO", enmTypeDateField.Date, _Tab.DTEMISSAO);
                     sa.AddField("HREMISSAO", enmTypeDateField.Time, _Tab.HREMISSAO);
@@ -396,7 +396,7 @@ namespace Draberix.Solus.Data
                 {
                     sa.AddField("CODCLI", _Tab.CODCLI);
 
-                    if (tp == enmCrud.Include)
+                    if (tp == enmCrud.Insert)
                     {
                         // On insert the previous-client list starts as the current client; on
                         // update it is merged through getListaClientesAnteriores, which must run
@@ -410,7 +410,7 @@ namespace Draberix.Solus.Data
                     sa.AddField("CODCLI_ANTERIOR", _Tab.CODCLI_ANTERIOR);
                 }
 
-                if (tp == enmCrud.Include)
+                if (tp == enmCrud.Insert)
                 {
                     int cod = 0;
                     if (sa.Insert(out cod, "CODPEDIDO"))
@@ -427,7 +427,7 @@ namespace Draberix.Solus.Data
                             PedidoItens[i].Tab.CODPEDIDO = cod;
                             PedidoItens[i].Tab.SETATRIBDIFERIMENTO = this._Tab.CONJUNTODIFEREICMS
                                                                      && PedidoItens[i].Tab.DIFEREICMS;
-                            ret = PedidoItens[i].Save(enmCrud.Include);
+                            ret = PedidoItens[i].Save(enmCrud.Insert);
 
                             if (ret)
                             {
@@ -438,8 +438,8 @@ namespace Draberix.Solus.Data
                                 {
                                     this.AlterarEstoqueComplemento(bs.Tab.CODBARRA
                                                                , bs.Tab.QUANTIDADE
-                                                               , enmCrud.Include 
-                                                               , TipoMovimentacao.AdicionaEstoque);
+                                                               , enmCrud.Insert 
+                                                               , TipoMovimentacao.Entrada);
                                 }
                             }
                         }
@@ -478,7 +478,7 @@ namespace Draberix.Solus.Data
                                 {
                                     this.AlterarEstoqueComplemento(ConvertValue.ToString("CODBARRA", n, dsComplemento),
                                                        ConvertValue.ToDecimal("QUANTIDADE", n, dsComplemento),
-                                                       enmCrud.Include, TipoMovimentacao.SubtraiEstoque);
+                                                       enmCrud.Insert, TipoMovimentacao.Saida);
                                 }
                             }
                         }
@@ -495,7 +495,7 @@ namespace Draberix.Solus.Data
                             PedidoItens[i].Tab.CODPEDIDO = this.Tab.CODPEDIDO;
                             PedidoItens[i].Tab.SETATRIBDIFERIMENTO = this._Tab.CONJUNTODIFEREICMS
                                                                      && PedidoItens[i].Tab.DIFEREICMS;
-                            ret = PedidoItens[i].Save(enmCrud.Include);
+                            ret = PedidoItens[i].Save(enmCrud.Insert);
 
                             if (ret)
                             {
@@ -506,8 +506,8 @@ namespace Draberix.Solus.Data
                                 {
                                     this.AlterarEstoqueComplemento(bs.Tab.CODBARRA
                                                                , bs.Tab.QUANTIDADE
-                                                               , enmCrud.Include
-                                                               , TipoMovimentacao.AdicionaEstoque);
+                                                               , enmCrud.Insert
+                                                               , TipoMovimentacao.Entrada);
                                 }
                             }
                         }
@@ -964,7 +964,7 @@ namespace Draberix.Solus.Data
 
         private void calculaComissaoItem(decimal valorCalcular, int codVendedor)
         {           
-            if(par.Vendas.TipoComissao == Draberix.Solus.Param.enmTipoComissao.VENDEDOR)
+            if(par.Vendas.TipoComissao == Draberix.Solus.Param.enmTipoComissao.Vendedor)
             {
                 // In salesperson mode the rate comes from the salesperson and replaces the product
                 // rate.
@@ -1080,7 +1080,7 @@ namespace Draberix.Solus.Data
                     bool lancServico = verificaSeLancaServico(codigoBarra);
                     if (lancServico)
                     {
-                        string[] obs = new string[7]{tipoDeCrud == enmCrud.Include ? "Emissão " : 
+                        string[] obs = new string[7]{tipoDeCrud == enmCrud.Insert ? "Emissão " : 
                                                     (tipoDeCrud == enmCrud.Update) ? "Alteração " : "",
                                                     "Complemento do Pedido: ",
                                                     this.Tab.CODPEDIDO.ToString(),
@@ -1120,17 +1120,17 @@ namespace Draberix.Solus.Data
                     bool lancServico = verificaSeLancaServico(item.Tab.CODBARRA);
 
                     //criando uma observação para o movimento do estoque.
-                    string[] obs = new string[7]{tipoDeCrud == enmCrud.Include ? "Emissão " : 
+                    string[] obs = new string[7]{tipoDeCrud == enmCrud.Insert ? "Emissão " : 
                                                     (tipoDeCrud == enmCrud.Update) ? "Alteração " : "",
                                                     "Pedido: ",
                                                     this.Tab.CODPEDIDO.ToString(),
                                                     " - Cliente: ", this.Tab.CODCLI.ToString(),
                                                     " - Data: ", db.DateTimeServer().ToString("dd/MM/yyyy")};
 
-                if (lancServico && tipoDeCrud == enmCrud.Include)
+                if (lancServico && tipoDeCrud == enmCrud.Insert)
                 {
                     //alterando estoque
-                    Alterar_Estoque(item.Tab.CODBARRA, item.Tab.QTDE, String.Concat(obs), TipoMovimentacao.AdicionaEstoque);
+                    Alterar_Estoque(item.Tab.CODBARRA, item.Tab.QTDE, String.Concat(obs), TipoMovimentacao.Entrada);
                 }
                 else if(lancServico && tipoDeCrud == enmCrud.Update 
                          && item.Tab.QTDE != item.QuantidadeAnterior)
@@ -1139,11 +1139,11 @@ namespace Draberix.Solus.Data
                     // removed item (QTDE 0) then only has its old quantity subtracted.
                     if (item.Tab.QTDE != 0)
                     {
-                        Alterar_Estoque(item.Tab.CODBARRA, item.Tab.QTDE, String.Concat(obs), TipoMovimentacao.AdicionaEstoque);
+                        Alterar_Estoque(item.Tab.CODBARRA, item.Tab.QTDE, String.Concat(obs), TipoMovimentacao.Entrada);
                     }
                     if (item.QuantidadeAnterior != 0)
                     {
-                        Alterar_Estoque(item.Tab.CODBARRA, item.QuantidadeAnterior, String.Concat(obs), TipoMovimentacao.SubtraiEstoque);
+                        Alterar_Estoque(item.Tab.CODBARRA, item.QuantidadeAnterior, String.Concat(obs), TipoMovimentacao.Saida);
                     }
                 }
                 }
@@ -1172,7 +1172,7 @@ namespace Draberix.Solus.Data
 
                     if (lancServico)
                     { //alterando estoque
-                        Alterar_Estoque(codbarra, quantidade, obs, TipoMovimentacao.AdicionaEstoque);
+                        Alterar_Estoque(codbarra, quantidade, obs, TipoMovimentacao.Entrada);
                     }
                 }
             }
