@@ -6,6 +6,11 @@ namespace Draberix.Solus.MidiaIndoor
 
     public enum TabelaPrecoGridItemType { Cabecalho, ProdutoComum, ProdutoEmPromocao }
 
+    /// <summary>Zone number of a grid's media and news (cod_zona).</summary>
+    public enum Zona { Zona1 = 1, Zona2 = 2, Zona3 = 3, Zona4 = 4 }
+
+    public enum eZona { Um = 1, Dois = 2, Tres = 3, Quatro = 4 }
+
     public enum TipoMidia
     {
         Noticia,

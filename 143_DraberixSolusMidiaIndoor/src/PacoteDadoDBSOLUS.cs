@@ -53,7 +53,7 @@ namespace Draberix.Solus.MidiaIndoor
                         // The server clock, formatted by the connection, is embedded in the
                         // promotion query so that "current" means the database's date and not the
                         // workstation's.
-                        string dtCarga = conn.getDbDateValue(enmTypeDateField.Datetime, conn.DateTimeServer());
+                        string dtCarga = conn.getDbDateValue(enmTypeDateField.DateTime, conn.DateTimeServer());
                         DataSet dsProdutos = conn.AsDataset("select * from cdprodutos where inativo = 'N' and usamidia = 'S'");
 
                         // A promotion line counts when the header is open ('AB') and either both
@@ -375,8 +375,8 @@ namespace Draberix.Solus.MidiaIndoor
                                             sa.AddField("descricao", linha.descricao);
                                             sa.AddField("inativo", linha.inativo);
                                             sa.AddField("preco_promo", linha.preco_promo);
-                                            sa.AddField("preco_promo_ate", enmTypeDateField.dbDate, linha.preco_promo_ate);
-                                            sa.AddField("preco_promo_de", enmTypeDateField.dbDate, linha.preco_promo_de);
+                                            sa.AddField("preco_promo_ate", enmTypeDateField.Date, linha.preco_promo_ate);
+                                            sa.AddField("preco_promo_de", enmTypeDateField.Date, linha.preco_promo_de);
                                             sa.AddField("preco_venda", linha.preco_venda);
                                             sa.AddField("unidade", linha.unidade);
                                             int pkInserido = 0;
@@ -441,8 +441,8 @@ namespace Draberix.Solus.MidiaIndoor
                                             sa.AddField("descricao", linha.descricao.ToString());
                                             sa.AddField("inativo", linha.inativo);
                                             sa.AddField("preco_promo", linha.preco_promo);
-                                            sa.AddField("preco_promo_ate", enmTypeDateField.dbDate, linha.preco_promo_ate);
-                                            sa.AddField("preco_promo_de", enmTypeDateField.dbDate, linha.preco_promo_de);
+                                            sa.AddField("preco_promo_ate", enmTypeDateField.Date, linha.preco_promo_ate);
+                                            sa.AddField("preco_promo_de", enmTypeDateField.Date, linha.preco_promo_de);
                                             sa.AddField("preco_venda", linha.preco_venda);
                                             sa.AddField("unidade", linha.unidade.ToString());
                                             int pkInserido = 0;
@@ -464,8 +464,8 @@ namespace Draberix.Solus.MidiaIndoor
                                             sa.AddField("cod_loja", prod.cod_loja);
                                             sa.AddField("descricao", prod.descricao.ToString());
                                             sa.AddField("preco_promo", prod.preco_promo);
-                                            sa.AddField("preco_promo_ate", enmTypeDateField.dbDate, prod.preco_promo_ate);
-                                            sa.AddField("preco_promo_de", enmTypeDateField.dbDate, prod.preco_promo_de);
+                                            sa.AddField("preco_promo_ate", enmTypeDateField.Date, prod.preco_promo_ate);
+                                            sa.AddField("preco_promo_de", enmTypeDateField.Date, prod.preco_promo_de);
                                             sa.AddField("preco_venda", prod.preco_venda);
                                             sa.AddField("unidade", prod.unidade.ToString());
                                             moveProgress(++step);
@@ -813,7 +813,7 @@ namespace Draberix.Solus.MidiaIndoor
                                 DateTime dataProcesso = Global.db.DateTimeServer();
                                 SqlAssistant updateData = new SqlAssistant(Global.db);
                                 updateData.Table = "cfg_modulo";
-                                updateData.AddField("dt_ultima_importacao_pacote", enmTypeDateField.dbDate, dataProcesso);
+                                updateData.AddField("dt_ultima_importacao_pacote", enmTypeDateField.Date, dataProcesso);
                                 String sqlAtualizacaoDatas = updateData.BuildUpdate();
                                 // The success message depends only on whether this date update
                                 // succeeded. The row writes above do not affect it.

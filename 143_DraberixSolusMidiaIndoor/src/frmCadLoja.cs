@@ -116,7 +116,7 @@ namespace Draberix.Solus.MidiaIndoor
               // A single server time is read so that, on insert, dh_cadastro and dh_alteracao are
               // identical.
               DateTime current_date = Global.db.DateTimeServer();
-              sa.AddField("dh_alteracao", enmTypeDateField.dbDateTime, current_date);
+              sa.AddField("dh_alteracao", enmTypeDateField.DateTime, current_date);
 
               sa.AddField("cod_loja", txtCodigo.AsInt);
               sa.AddField("nome_loja", txtNome.Text);
@@ -127,7 +127,7 @@ namespace Draberix.Solus.MidiaIndoor
               if (StatusForm == Draberix.Models.enmStatusForm.fsInsert)
               {
                  // Only inserts set dh_cadastro, so an edit keeps the original creation time.
-                 sa.AddField("dh_cadastro", enmTypeDateField.dbDateTime, current_date);
+                 sa.AddField("dh_cadastro", enmTypeDateField.DateTime, current_date);
                  success = sa.Insert(out new_id, "id_cad_loja");
                  // Stores the inserted ID so the base form and callers see the new record.
                  ID.CentralObject = new_id;
@@ -302,7 +302,7 @@ namespace Draberix.Solus.MidiaIndoor
             this.txtDataCadastro.AsDecimal = 0M;
             this.txtDataCadastro.AutoTypeValue = Draberix.Controls.enmAutoTypeValue.AsDateTime;
             this.txtDataCadastro.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-            this.txtDataCadastro.DateFormat = Draberix.Controls.enmDateFormat.dfDateTime;
+            this.txtDataCadastro.DateFormat = Draberix.Controls.enmDateFormat.ddMMyyyyHHmmss;
             this.txtDataCadastro.DestacaValorNegativo = false;
             this.txtDataCadastro.Enabled = false;
             this.txtDataCadastro.Location = new System.Drawing.Point(16, 127);
@@ -330,7 +330,7 @@ namespace Draberix.Solus.MidiaIndoor
             this.txtDataAlteracao.AsDecimal = 0M;
             this.txtDataAlteracao.AutoTypeValue = Draberix.Controls.enmAutoTypeValue.AsDateTime;
             this.txtDataAlteracao.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-            this.txtDataAlteracao.DateFormat = Draberix.Controls.enmDateFormat.dfDateTime;
+            this.txtDataAlteracao.DateFormat = Draberix.Controls.enmDateFormat.ddMMyyyyHHmmss;
             this.txtDataAlteracao.DestacaValorNegativo = false;
             this.txtDataAlteracao.Enabled = false;
             this.txtDataAlteracao.Location = new System.Drawing.Point(146, 127);

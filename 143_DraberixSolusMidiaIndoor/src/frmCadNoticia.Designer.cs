@@ -194,7 +194,7 @@ namespace Draberix.Solus.MidiaIndoor
             this.txtDataAlteracao.AutoTypeValue = Draberix.Controls.enmAutoTypeValue.DateTime;
             this.txtDataAlteracao.BackColor = System.Drawing.SystemColors.Window;
             this.txtDataAlteracao.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-            this.txtDataAlteracao.DateFormat = Draberix.Controls.enmDateFormat.DateTime;
+            this.txtDataAlteracao.DateFormat = Draberix.Controls.enmDateFormat.ddMMyyyyHHmmss;
             this.txtDataAlteracao.DestacaValorNegativo = false;
             this.txtDataAlteracao.Enabled = false;
             this.txtDataAlteracao.Location = new System.Drawing.Point(146, 417);
@@ -227,7 +227,7 @@ namespace Draberix.Solus.MidiaIndoor
             this.txtDataCadastro.AutoTypeValue = Draberix.Controls.enmAutoTypeValue.DateTime;
             this.txtDataCadastro.BackColor = System.Drawing.SystemColors.Window;
             this.txtDataCadastro.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-            this.txtDataCadastro.DateFormat = Draberix.Controls.enmDateFormat.DateTime;
+            this.txtDataCadastro.DateFormat = Draberix.Controls.enmDateFormat.ddMMyyyyHHmmss;
             this.txtDataCadastro.DestacaValorNegativo = false;
             this.txtDataCadastro.Enabled = false;
             this.txtDataCadastro.Location = new System.Drawing.Point(16, 417);

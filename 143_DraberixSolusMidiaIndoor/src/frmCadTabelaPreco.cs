@@ -676,7 +676,7 @@ namespace Draberix.Solus.MidiaIndoor
                     // A single server time is used for both dh_alteracao and, on insert,
                     // dh_cadastro, so a new record gets identical values in both.
                     DateTime datahoje = Global.db.DateTimeServer();
-                    cad_tabela_preco.AddField("dh_alteracao", enmTypeDateField.Now, datahoje);
+                    cad_tabela_preco.AddField("dh_alteracao", enmTypeDateField.DateTime, datahoje);
                     cad_tabela_preco.AddField("nome", txtNome.Text);
                     cad_tabela_preco.AddField("inativo", chkInativo.Checked);
                     // The picker's checkbox state is stored on its own, so the time text is kept
@@ -751,7 +751,7 @@ namespace Draberix.Solus.MidiaIndoor
                     // nothing after the header is written.
                     if (this.StatusForm == enmStatusForm.New)
                     {
-                        cad_tabela_preco.AddField("dh_cadastro", enmTypeDateField.Now, datahoje);
+                        cad_tabela_preco.AddField("dh_cadastro", enmTypeDateField.DateTime, datahoje);
                         ok = cad_tabela_preco.Insert(out id_cad_tabela_preco, "id_cad_tabela_preco");
                         // The inserted id is stored in ID before any child rows are written,
                         // because every later delete and insert reads this.ID.ToInt().
@@ -2353,7 +2353,7 @@ namespace Draberix.Solus.MidiaIndoor
             this.txtDataAlteracao.AutoTypeValue = Draberix.Controls.enmAutoTypeValue.AutoDateTime;
             this.txtDataAlteracao.BackColor = System.Drawing.SystemColors.Window;
             this.txtDataAlteracao.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-            this.txtDataAlteracao.DateFormat = Draberix.Controls.enmDateFormat.dd_MM_yyyy_HH_mm_ss;
+            this.txtDataAlteracao.DateFormat = Draberix.Controls.enmDateFormat.ddMMyyyyHHmmss;
             this.txtDataAlteracao.DestacaValorNegativo = false;
             this.txtDataAlteracao.Enabled = false;
             this.txtDataAlteracao.Location = new System.Drawing.Point(146, 417);
@@ -2386,7 +2386,7 @@ namespace Draberix.Solus.MidiaIndoor
             this.txtDataCadastro.AutoTypeValue = Draberix.Controls.enmAutoTypeValue.AutoDateTime;
             this.txtDataCadastro.BackColor = System.Drawing.SystemColors.Window;
             this.txtDataCadastro.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-            this.txtDataCadastro.DateFormat = Draberix.Controls.enmDateFormat.dd_MM_yyyy_HH_mm_ss;
+            this.txtDataCadastro.DateFormat = Draberix.Controls.enmDateFormat.ddMMyyyyHHmmss;
             this.txtDataCadastro.DestacaValorNegativo = false;
             this.txtDataCadastro.Enabled = false;
             this.txtDataCadastro.Location = new System.Drawing.Point(16, 417);

@@ -15,6 +15,7 @@ using Draberix.Functions;
 using System.Reflection;
 using System.Linq;
 
+using Draberix.Beldelin.MidiaIndoor;
 namespace Draberix.Solus.MidiaIndoor
 {
     public partial class ucGradePrincipal : UserControl

@@ -172,14 +172,14 @@ namespace Draberix.Solus.MidiaIndoor
                             // This is the same list object as Grade.tabela_cad_produtos, not a
                             // copy. The removals below use it up, so a second pass of the price
                             // list would find no products left.
-                            List<Models.tabela_cad_produto> listProdutos = Grade.tabela_cad_produtos;
+                            List<tabela_cad_produto> listProdutos = Grade.tabela_cad_produtos;
 
                             for (int i = 0; i < Grade.generos.Count; i++)
                             {
                                 tabela_cad_genero g = Grade.generos[i];
                                 if (!g.inativo)
                                 {
-                                    List<Models.tabela_cad_produto> produtosGenero =
+                                    List<tabela_cad_produto> produtosGenero =
                                         listProdutos.FindAll(p => p.cod_genero == g.cod_genero
                                             && p.cod_grupo == 0 && p.cod_subgrupo == 0);
 
@@ -203,7 +203,7 @@ namespace Draberix.Solus.MidiaIndoor
                                         ExibirItensVisuais(produtosGenero);
                                     }
 
-                                    List<Models.tabela_cad_grupo> grupos = Grade.grupos.FindAll(grp => grp.cod_genero == g.cod_genero);
+                                    List<tabela_cad_grupo> grupos = Grade.grupos.FindAll(grp => grp.cod_genero == g.cod_genero);
                                     if (grupos.Count > 0)
                                     {
                                         for (int k = 0; k < grupos.Count; k++)
@@ -211,7 +211,7 @@ namespace Draberix.Solus.MidiaIndoor
                                             tabela_cad_grupo grupo = grupos[k];
                                             if (!grupo.inativo)
                                             {
-                                                List<Models.tabela_cad_produto> produtosGrupo
+                                                List<tabela_cad_produto> produtosGrupo
                                                     = listProdutos.FindAll(p => p.cod_genero == g.cod_genero
                                                         && p.cod_grupo == grupo.cod_grupo
                                                         && p.cod_subgrupo == 0);
@@ -234,7 +234,7 @@ namespace Draberix.Solus.MidiaIndoor
                                                     ExibirItensVisuais(produtosGrupo);
                                                 }
 
-                                                List<Models.tabela_cad_subgrupo> subgrupos
+                                                List<tabela_cad_subgrupo> subgrupos
                                                     = Grade.subgrupos.FindAll(p => p.cod_genero == g.cod_genero
                                                         && p.cod_grupo == grupo.cod_grupo);
 
@@ -245,7 +245,7 @@ namespace Draberix.Solus.MidiaIndoor
                                                         tabela_cad_subgrupo subgrupo = subgrupos[w];
                                                         if (!subgrupo.inativo)
                                                         {
-                                                            List<Models.tabela_cad_produto> produtosSubGrupo
+                                                            List<tabela_cad_produto> produtosSubGrupo
                                                                 = listProdutos.FindAll(p => p.cod_genero == g.cod_genero
                                                                     && p.cod_grupo == grupo.cod_grupo
                                                                     && p.cod_subgrupo == subgrupo.cod_subgrupo);

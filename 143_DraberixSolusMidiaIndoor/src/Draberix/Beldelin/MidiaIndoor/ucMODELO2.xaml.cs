@@ -15,6 +15,7 @@ using System.Threading;
 using System.Windows.Threading;
 using WPFMediaKit.DirectShow.MediaPlayers;
 
+using Draberix.Solus.MidiaIndoor;
 namespace Draberix.Beldelin.MidiaIndoor
 {
     /// <summary>

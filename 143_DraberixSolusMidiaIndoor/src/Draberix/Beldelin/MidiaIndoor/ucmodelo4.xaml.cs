@@ -26,6 +26,7 @@ using Argotic.Core;
 using Argotic.Syndication;
 using Microsoft.WindowsAPICodePack.Shell;
 using Draberix.Beldelin.MidiaIndoor.db;
+using Draberix.Solus.MidiaIndoor;
 namespace Draberix.Beldelin.MidiaIndoor
 {
     public partial class ucMODELO4 : UserControl

@@ -1,0 +1,44 @@
+using System;
+using System.Windows;
+
+namespace Draberix.Solus.MidiaIndoor
+{
+    /// <summary>
+    /// Start of the price board: the main window is Global.mainInstance/primaryInstance, the Access
+    /// database (DB_TABELA_DIGITAL.mdb beside the program) is opened, the module settings read, and
+    /// the full-screen grid player shown. "App.exe frmCadGenero" (any register form's name) opens
+    /// that WinForms register by itself instead.
+    /// </summary>
+    public class App : Application
+    {
+        [STAThread]
+        public static void Main(string[] args)
+        {
+            if (args.Length > 0)
+                Program.Cadastro(args[0]);
+            else
+                Iniciar();
+        }
+
+        static void Iniciar()
+        {
+            App app = new App();
+            Window main = new Window { Title = "Mídia Indoor", WindowState = WindowState.Maximized };
+            Global.mainInstance = main;
+            Global.primaryInstance = main;
+            Global.db = Global.CriaDatabaseConnection();
+            Global.CarregarConfiguracao();
+            main.Loaded += (s, e) => new ucFullScreenGrade(main).Show();
+            app.Run(main);
+        }
+    }
+
+    static class Program
+    {
+        public static void Cadastro(string form)
+        {
+            System.Windows.Forms.Application.EnableVisualStyles();
+            System.Windows.Forms.Application.Run((System.Windows.Forms.Form)Activator.CreateInstance(Type.GetType("Draberix.Solus.MidiaIndoor." + form, true)));
+        }
+    }
+}
