@@ -11,16 +11,7 @@ namespace Draberix.Solus.MidiaIndoor
     /// </summary>
     public class App : Application
     {
-        [STAThread]
-        public static void Main(string[] args)
-        {
-            if (args.Length > 0)
-                Program.Cadastro(args[0]);
-            else
-                Iniciar();
-        }
-
-        static void Iniciar()
+        public static void Iniciar()
         {
             App app = new App();
             Window main = new Window { Title = "Mídia Indoor", WindowState = WindowState.Maximized };
@@ -35,6 +26,15 @@ namespace Draberix.Solus.MidiaIndoor
 
     static class Program
     {
+        [STAThread]
+        public static void Main(string[] args)
+        {
+            if (args.Length > 0)
+                Cadastro(args[0]);
+            else
+                App.Iniciar();
+        }
+
         public static void Cadastro(string form)
         {
             System.Windows.Forms.Application.EnableVisualStyles();
