@@ -178,7 +178,7 @@ namespace Draberix.Delivery.Ifood.API.Controllers
             string bodyResponse = "";
             try
             {
-                if (!this._deliveryServiceApplication.PrintSaleOrder(request.IFoodCode, ref bodyResponse, "IFOOD", chargePaymentReport: true).Result)
+                if (!this._deliveryServiceApplication.PrintSaleOrder(request.IFoodCode, ref bodyResponse, "IFOOD", true).Result)
                     return BadRequest(bodyResponse);
             }
             catch (Exception ex)

@@ -1,0 +1,3 @@
+// Namespaces the controllers name whose types stand elsewhere.
+namespace Draberix.Delivery.Ifood.API.Responses { }
+namespace Draberix.Delivery.Ifood.Domain.Entities { }
