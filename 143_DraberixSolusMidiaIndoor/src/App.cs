@@ -32,7 +32,14 @@ namespace Draberix.Solus.MidiaIndoor
             if (args.Length > 0)
                 Cadastro(args[0]);
             else
-                App.Iniciar();
+                Player();
+        }
+
+        // Kept apart from Main so the WinForms registers start without loading WPF.
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        static void Player()
+        {
+            App.Iniciar();
         }
 
         public static void Cadastro(string form)

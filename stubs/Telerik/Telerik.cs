@@ -7,8 +7,10 @@ using System.Windows.Markup;
 namespace Telerik.WinControls.UI
 {
     /// <summary>A DateTimePicker whose empty value is NullDate.</summary>
-    public class RadDateTimePicker : System.Windows.Forms.DateTimePicker
+    public class RadDateTimePicker : System.Windows.Forms.DateTimePicker, System.ComponentModel.ISupportInitialize
     {
+        public void BeginInit() { }
+        public void EndInit() { }
         public DateTime NullDate { get; set; }
         public DateTime? NullableValue
         {
