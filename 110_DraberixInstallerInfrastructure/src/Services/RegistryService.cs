@@ -22,7 +22,7 @@ namespace Draberix.Installer.Infrastructure.Services
             var registryKey = RegistryKey.OpenBaseKey (RegistryHive.LocalMachine, bit);
             // Creates the subkey if it is missing. Every value is stored as REG_SZ, so ints arrive
             // as their text. Writing to HKLM usually needs admin rights.
-            registryKey.CreateSubKey (KeyName)?.SetValue (valueName, value, RegistryValueKind.String);
+            registryKey.CreateSubKey (KeyName)?.SetValue (valueName, Convert.ToString (value), RegistryValueKind.String);
             registryKey.Close ( );
         }
 
