@@ -45,7 +45,9 @@ namespace Draberix.Solus.MidiaIndoor
         public static void Cadastro(string form)
         {
             System.Windows.Forms.Application.EnableVisualStyles();
-            System.Windows.Forms.Application.Run((System.Windows.Forms.Form)Activator.CreateInstance(Type.GetType("Draberix.Solus.MidiaIndoor." + form, true)));
+            var cadastro = (System.Windows.Forms.Form)Activator.CreateInstance(Type.GetType("Draberix.Solus.MidiaIndoor." + form, true));
+            Global.primaryInstance = cadastro;
+            System.Windows.Forms.Application.Run(cadastro);
         }
     }
 }

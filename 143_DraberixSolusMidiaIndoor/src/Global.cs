@@ -28,8 +28,8 @@ public static class Global
 
     public static Action thStopThreads;
 
-    public static Window mainInstance;
-    public static Window primaryInstance;
+    public static System.Windows.Threading.DispatcherObject mainInstance;
+    public static object primaryInstance;
 
     public static cfg_modulo ConfiguracaoSistema;
 

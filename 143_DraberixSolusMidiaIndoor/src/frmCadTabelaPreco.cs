@@ -307,7 +307,7 @@ namespace Draberix.Solus.MidiaIndoor
             {
                 cmbFonteFamiliaCabecalho.Text = family.Name;
             }
-            else
+            else if (familyName != "Tw Cen MT Condensed")
             {
                 SelecionarValorComboCabecalhoFonteFamilia("Tw Cen MT Condensed");
             }
@@ -325,7 +325,7 @@ namespace Draberix.Solus.MidiaIndoor
             {
                 cmbFonteFamiliaProduto.Text = family.Name;
             }
-            else
+            else if (familyName != "Tw Cen MT Condensed")
             {
                 SelecionarValorComboProdutoFonteFamilia("Tw Cen MT Condensed");
             }
