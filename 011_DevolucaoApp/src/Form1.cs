@@ -364,7 +364,7 @@ namespace DevolucaoApp
                     if (base.StatusForm == enmStatusForm.Insert)
                     {
                         bs.Tab.STATUS = "AB";
-                        bs.Tab.DHCADASTRO = ConvertValue.ToDateTime(Global.Db.getDbDateValue(enmTypeDateField.dfDateTime, DateTime.Now));
+                        bs.Tab.DHCADASTRO = ConvertValue.ToDateTime(Global.Db.getDbDateValue(enmTypeDateField.DateTime, DateTime.Now));
                         bs.Tab.DHALTER = bs.Tab.DHCADASTRO;
                         salvocorreto = bs.Save(Draberix.Sql_Assistant.enmCrud.Insert);
                     }
@@ -372,7 +372,7 @@ namespace DevolucaoApp
                     {
                         // Only DHALTER is refreshed on update. On insert, DHALTER starts equal to
                         // DHCADASTRO.
-                        bs.Tab.DHALTER = ConvertValue.ToDateTime(Global.Db.getDbDateValue(enmTypeDateField.dfDateTime, DateTime.Now));
+                        bs.Tab.DHALTER = ConvertValue.ToDateTime(Global.Db.getDbDateValue(enmTypeDateField.DateTime, DateTime.Now));
                         salvocorreto = bs.Save(Draberix.Sql_Assistant.enmCrud.Update);
                     }
 

@@ -98,14 +98,14 @@ namespace DevolucaoApp
             // SqlAss null.
             if (Global.Db != null)
             {
-                if (Global.Db.Status == enmDatabaseStatus.Available)
+                if (Global.Db.Status == enmDatabaseStatus.Connected)
                 {
                     Draberix.Solus.Sls.Inicialize(Db);
                     Global.Dbu = new dbUtils(Global.Db);
                     Global.SqlAss = new SqlAssistant(Db);
                 }
             }
-            return Global.Db != null && Global.Db.Status == enmDatabaseStatus.Available;
+            return Global.Db != null && Global.Db.Status == enmDatabaseStatus.Connected;
         }
 
         public static void CarregarParametros()

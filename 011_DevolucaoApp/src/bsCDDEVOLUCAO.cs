@@ -63,13 +63,13 @@ namespace DevolucaoApp
             base.sa.Clear();
             base.sa.Table = "CDDEVOLUCAO";
             base.sa.AddField("OBS", Tab.OBS);
-            base.sa.AddField("DHCADASTRO", enmTypeDateField.SQLFormat, Tab.DHCADASTRO);
-            base.sa.AddField("DHALTER", enmTypeDateField.SQLFormat, Tab.DHALTER);
+            base.sa.AddField("DHCADASTRO", enmTypeDateField.DateTime, Tab.DHCADASTRO);
+            base.sa.AddField("DHALTER", enmTypeDateField.DateTime, Tab.DHALTER);
             base.sa.AddField("STATUS", Tab.STATUS);
 
             bool ret = false;
 
-            if (tp == enmCrud.INSERT)
+            if (tp == enmCrud.Insert)
             {
                 int lastId = 0;
                 // The generated key is written back into Tab so that the item lines below and any
@@ -93,7 +93,7 @@ namespace DevolucaoApp
                     // The header key is copied onto each line before insert, so after an INSERT
                     // the lines point to the id just returned.
                     Itens[i].Tab.CODDEVOLUCAO = Tab.CODDEVOLUCAO;
-                    Itens[i].Save(enmCrud.INSERT);
+                    Itens[i].Save(enmCrud.Insert);
                 }
             }
 

@@ -64,7 +64,7 @@ namespace DevolucaoApp
 
             bool ret = false;
 
-            if (tp == enmCrud.INSERT)
+            if (tp == enmCrud.Insert)
             {
                 int lastId = 0;
                 ret = base.sa.Insert(out lastId, "CODDEVOLUCAOITEM");
