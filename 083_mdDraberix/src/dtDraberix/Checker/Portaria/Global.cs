@@ -1,6 +1,5 @@
 using System;
 using Draberix.Database;
-using Draberix.Solus.Comanda.BS;
 using Draberix.Sql_Assistant;
 using Draberix.Log_Events;
 using Draberix.Class;
@@ -36,7 +35,7 @@ namespace dtDraberix.Checker.Portaria
                 DateTime dt = verificaDataMovimento();
                 bsHistorico = new bsHISTORICOCOMANDA(dados.db, dt);
 
-                return dados.db.Status == Draberix.Database.enmDatabaseStatus.Open;
+                return dados.db.Status == Draberix.Database.enmDatabaseStatus.Connected;
             }
             else return false;
         }

@@ -106,11 +106,11 @@ namespace dtDraberix.Checker.Portaria
                     Global.dados.sqa.AddField("CEPENTRG", _objMdCdClientes.CEPENTRG);
                     Global.dados.sqa.AddField("ESTADOENTRG", _objMdCdClientes.ESTADOENTRG);
                     Global.dados.sqa.AddField("CIDADEENTRG", _objMdCdClientes.CIDADEENTRG);
-                    // The three date fields are passed with the DateNow field type together with
+                    // The three date fields are passed with the Date field type together with
                     // the model's value.
-                    Global.dados.sqa.AddField("DTCADAST", Draberix.Database.enmTypeDateField.DateNow, _objMdCdClientes.DTCADAST);
-                    Global.dados.sqa.AddField("DTALTER", Draberix.Database.enmTypeDateField.DateNow, _objMdCdClientes.DTALTER);
-                    Global.dados.sqa.AddField("DTNASC", Draberix.Database.enmTypeDateField.DateNow, _objMdCdClientes.DTNASC);
+                    Global.dados.sqa.AddField("DTCADAST", Draberix.Database.enmTypeDateField.Date, _objMdCdClientes.DTCADAST);
+                    Global.dados.sqa.AddField("DTALTER", Draberix.Database.enmTypeDateField.Date, _objMdCdClientes.DTALTER);
+                    Global.dados.sqa.AddField("DTNASC", Draberix.Database.enmTypeDateField.Date, _objMdCdClientes.DTNASC);
                     Global.dados.sqa.AddField("RENDA", _objMdCdClientes.RENDA);
                     Global.dados.sqa.AddField("CARGO", _objMdCdClientes.CARGO);
                     Global.dados.sqa.AddField("EMPRESA", _objMdCdClientes.EMPRESA);
@@ -130,8 +130,8 @@ namespace dtDraberix.Checker.Portaria
                     Global.dados.sqa.AddField("INATIVO",_objMdCdClientes.INATIVO);
                     // DTALTER is added a second time here, after being added above with the same
                     // arguments.
-                    Global.dados.sqa.AddField("DTALTER", Draberix.Database.enmTypeDateField.DateNow, _objMdCdClientes.DTALTER);
-                    Global.dados.sqa.AddField("HRALTER", Draberix.Database.enmTypeDateField.TimeNow, _objMdCdClientes.HRALTER);
+                    Global.dados.sqa.AddField("DTALTER", Draberix.Database.enmTypeDateField.Date, _objMdCdClientes.DTALTER);
+                    Global.dados.sqa.AddField("HRALTER", Draberix.Database.enmTypeDateField.Time, _objMdCdClientes.HRALTER);
                     Global.dados.sqa.AddField("IDSERVER", _objMdCdClientes.IDSERVER);
                     Global.dados.sqa.AddField("ENVIADO", _objMdCdClientes.ENVIADO);
                     Global.dados.sqa.AddField("DATAVALCARD", _objMdCdClientes.DATAVALCARD);

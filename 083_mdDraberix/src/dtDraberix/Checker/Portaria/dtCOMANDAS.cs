@@ -1,10 +1,8 @@
 using System;
 using System.Linq;
 using System.Data;
-using Draberix.Solus.Comanda.DT;
 using Draberix.Solus.Comanda.ML;
 using Draberix.Database;
-using Draberix.Solus.Comanda.BS;
 using mdDraberix.Checker.Portaria;                   
 using Draberix.Sql_Assistant;
 using Draberix.Checker.Historico;
@@ -143,12 +141,12 @@ namespace dtDraberix.Checker.Portaria
             if (_objmdHistoricoBLoqCli.DTBLOQUEIO != null)
             {
                 DateTime dtBloq = Draberix.Class.ConvertValue.ToDateTime(this._objmdHistoricoBLoqCli.DTBLOQUEIO);
-                Global.dados.sqa.AddField("DTBLOQUEIO", Draberix.Database.enmTypeDateField.DateNow, dtBloq);
+                Global.dados.sqa.AddField("DTBLOQUEIO", Draberix.Database.enmTypeDateField.Date, dtBloq);
             }
             if (_objmdHistoricoBLoqCli.DTDESBLOQUEIO != null)
             {
                 DateTime dtBloq = Draberix.Class.ConvertValue.ToDateTime(this._objmdHistoricoBLoqCli.DTDESBLOQUEIO);
-                Global.dados.sqa.AddField("DTDESBLOQUEIO", Draberix.Database.enmTypeDateField.DateNow, dtBloq);
+                Global.dados.sqa.AddField("DTDESBLOQUEIO", Draberix.Database.enmTypeDateField.Date, dtBloq);
             }
 
             Global.dados.sqa.AddField("MOTIVOBLOQUEIO", _objmdHistoricoBLoqCli.MOTIVOBLOQUEIO);
