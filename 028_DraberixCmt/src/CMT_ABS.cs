@@ -98,6 +98,9 @@ namespace Draberix.Cmt
         PEDE_SENHA_CANCELAMENTO = 8,
         CONFIRMA_CANCELAMENTO = 9,
         PESQUISA_PRODUTO = 10,
+        // Steps named by the other terminal drivers (006-009, 188).
+        PegaVendedor, PegaComanda, DigitandoComanda, EntraValorVenda, ConfirmaPreco, Consulta,
+        AguardandoImpressao, SenhaSupervisor, PesoRemoto, ENTRADA_ACT, ENVIO
     }
 
     public enum enmStatusTerminal
@@ -106,7 +109,10 @@ namespace Draberix.Cmt
         Desabilitado,
         Conectado,
         Desconectado,
-        Erro_de_configuração
+        Erro_de_configuração,
+        // Names the other terminal drivers (006-009, 188) use.
+        CONECTADO = Conectado, NaoConectado = Desconectado, ERRO_CONFIGURACAO = Erro_de_configuração,
+        Conectar, Aguardando, Erro, comErro = Erro, ErroIpPorta, ERRO_CONEXAO, MensagemCheckInvalida
     }
 
     public class CfgTerminal

@@ -2,7 +2,6 @@ using Draberix.Class;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using MDL = Draberix.Cmt.Modelo;
 
 
 namespace Draberix.Cmt
