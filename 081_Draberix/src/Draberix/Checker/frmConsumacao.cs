@@ -8,7 +8,7 @@ using Draberix.Class;
 using Draberix.Dialog;
 using Draberix.Sql_Assistant;
 using Draberix.Controls;
-using mdDraberix.Checker;
+using mdDraberix.Checker.Portaria;
 using bsDraberix.Checker;
 using dtDraberix.Checker;
 

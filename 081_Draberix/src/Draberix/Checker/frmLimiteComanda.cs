@@ -10,9 +10,7 @@ using Draberix.Dialog;
 using Draberix.Sql_Assistant;
 using Draberix.Checker;
 using Draberix.Database;
-using Draberix.Database.Base;
 using Draberix.Models;
-using Draberix.Database.Querys;
 
 namespace Draberix.Checker
 {

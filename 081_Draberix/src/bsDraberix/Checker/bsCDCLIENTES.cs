@@ -1,6 +1,6 @@
 using System.Data;
 
-using mdDraberix.Checker;
+using mdDraberix.Checker.Portaria;
 
 using dtDraberix.Checker;
 

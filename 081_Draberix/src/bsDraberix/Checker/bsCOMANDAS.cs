@@ -11,7 +11,7 @@ using Draberix.Solus.Entity.Entities.DBSOLUS;
 using Draberix.Solus.Param;
 using Draberix.Sql_Assistant;
 using dtDraberix.Checker;
-using mdDraberix.Checker;
+using mdDraberix.Checker.Portaria;
 
 namespace bsDraberix.Checker
 {

@@ -4,7 +4,7 @@ using System.Data;
 using Draberix.Sql_Assistant;
 using Draberix.Class;
 
-using mdDraberix.Checker;
+using mdDraberix.Checker.Portaria;
 using dtDraberix.Checker;
 using System.Collections.Generic;
 

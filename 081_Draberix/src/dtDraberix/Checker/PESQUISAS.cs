@@ -1,7 +1,7 @@
 using System;
 using System.Data;
 
-using mdDraberix.Checker;
+using mdDraberix.Checker.Portaria;
 
 namespace dtDraberix.Checker
 {

@@ -3,7 +3,7 @@ using System.Data;
 using Draberix.Class;
 using Draberix.Database;
 using Draberix.Sql_Assistant;
-using mdDraberix.Checker;
+using mdDraberix.Checker.Portaria;
 using Draberix.Log_Events;
 
 namespace dtDraberix.Checker

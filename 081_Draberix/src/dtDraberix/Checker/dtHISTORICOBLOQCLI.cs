@@ -4,7 +4,7 @@ using Draberix.Class;
 using System.Data;
 using Draberix.Database;
 using Draberix.Sql_Assistant;
-using mdDraberix.Checker;
+using mdDraberix.Checker.Portaria;
 
 namespace dtDraberix.Checker
 {
