@@ -32,8 +32,11 @@ namespace Enterprise.Tests.OldStack
             SqlAssistant sa = new SqlAssistant(_Db, "CDGRUPOS");
             sa.AddField("DESCRICAO", txtDescricao.Text);
             sa.AddField("INATIVO", false);
-            int id;
-            sa.Insert(out id, "CODGRUPO");
+            int id = ID.ToInt();
+            if (StatusForm == enmStatusForm.Update)
+                sa.Update(" WHERE CODGRUPO = " + id);
+            else
+                sa.Insert(out id, "CODGRUPO");
             ID.CentralObject = id;
             base.ToConfirm();
         }
@@ -46,7 +49,7 @@ namespace Enterprise.Tests.OldStack
         public RegisterScreenTests(OldStackDb db) { _Db = db; }
 
         [Fact]
-        public void ListsAndInsertsThroughTheConfiguredRegisterScreen()
+        public void ListsInsertsAndEditsThroughTheConfiguredRegisterScreen()
         {
             DatabaseConnection db = _Db.Open();
             db.ToModify("INSERT INTO CFG_BASECADASTRO (IDBASECADASTRO, NOMEFORMULARIO, NOMETABELA, STRINGSQL) VALUES (1, 'FRMCADGRUPOTESTE', 'CDGRUPOS', 'SELECT CODGRUPO, DESCRICAO, INATIVO FROM CDGRUPOS')");
@@ -57,6 +60,8 @@ namespace Enterprise.Tests.OldStack
             frmCadGrupoTeste cadastro = new frmCadGrupoTeste(db);
             int linhasAntes = -1, linhasDepois = -1;
             string faltando = null;
+            enmStatusForm statusEdicao = enmStatusForm.None;
+            int idEdicao = -1;
             Ui.WhenOpen(f => f is frmBaseCadastro, tela =>
             {
                 ((ComboBox)Ui.Find(tela, "cmbCampos")).SelectedIndex = 1;
@@ -76,15 +81,28 @@ namespace Enterprise.Tests.OldStack
 
                 Ui.Find(tela, "cmbCriterio").Text = "%";
                 ((Button)Ui.Find(tela, "btnPesquisa")).PerformClick();
-                linhasDepois = ((DataTable)grid.DataSource).Rows.Count;
+                DataTable linhas = (DataTable)grid.DataSource;
+                linhasDepois = linhas.Rows.Count;
+
+                grid.CurrentRowIndex = linhas.Rows.IndexOf(linhas.Select("[Código] = 500")[0]);
+                Ui.WhenOpen(f => f == cadastro, edicao =>
+                {
+                    statusEdicao = cadastro.StatusForm;
+                    idEdicao = cadastro.ID.ToInt();
+                    cadastro.txtDescricao.Text = "HORTIFRUTIGRANJEIROS";
+                    cadastro.ToConfirm();
+                });
+                ((Button)Ui.Find(tela, "btnEditar")).PerformClick();
                 tela.Close();
             });
             BaseCadastro.Run(cadastro, db, "Grupos", false, false, Application.StartupPath);
 
-            Assert.Equal(enmStatusForm.Insert, cadastro.StatusForm);
+            Assert.Equal(enmStatusForm.Update, statusEdicao);
+            Assert.Equal(500, idEdicao);
+            Assert.Equal("HORTIFRUTIGRANJEIROS", db.SQL("SELECT DESCRICAO FROM CDGRUPOS WHERE CODGRUPO = 500").ToString());
             Assert.Contains("Descrição", faltando);
             Assert.Equal(linhasAntes + 1, linhasDepois);
-            Assert.Equal("FRIOS", db.SQL("SELECT DESCRICAO FROM CDGRUPOS WHERE CODGRUPO = " + cadastro.ID.ToInt()).ToString());
+            Assert.Equal(1, db.SQL("SELECT COUNT(*) FROM CDGRUPOS WHERE DESCRICAO = 'FRIOS'").ToInt());
         }
 
         [Fact]
