@@ -324,6 +324,13 @@ namespace Draberix.Solus
             return retOk;
 
         }
+
+        /// <summary>The sign-in shown over a start screen, which is repainted while the dialog is up.</summary>
+        public bool Logar(Form aFormSplash)
+        {
+            FormSplash = aFormSplash;
+            return Show();
+        }
     }
 
     /// <summary>

@@ -46,7 +46,6 @@ namespace Draberix.Checker
         static void Rg_OnToConsult(ref int Code)
         {
             S = new frmCadastroClientes(mainAccess);
-            S.TipoCrud = enmCrud.Consulta;
             // Code is passed by reference so the register receives whatever code this call leaves
             // in it.
             CADASTRO.TelaDados(ref Code, "Primeiro selecione um registro para consultar!", S, enmStatusForm.Consulta);
@@ -56,7 +55,7 @@ namespace Draberix.Checker
         static void Rg_OnUpdate(ref int Code)
         {
             S = new frmCadastroClientes(mainAccess);
-            S.TipoCrud = enmCrud.Consulta;
+            S.TipoCrud = enmCrud.Update;
             CADASTRO.TelaDados(ref Code, "Primeiro selecione um registro para alterar!", S, enmStatusForm.Alterar);
             S.Dispose();
         }

@@ -58,7 +58,7 @@ namespace Draberix.Checker
                 {
                     // The login object needs the open connection, so it is only created once
                     // conectaBanco succeeds.
-                    bsDraberix.Checker.FNC.SlsLgn = new Draberix.Solus.bsLoginSolus.Login(dtDraberix.Checker.Global.dados.db, dtDraberix.Checker.Global.dados.dbu);
+                    bsDraberix.Checker.FNC.SlsLgn = new Draberix.Solus.CustomLogin(dtDraberix.Checker.Global.dados.db, dtDraberix.Checker.Global.dados.dbu);
                     splashScreen.Empresa(bsDraberix.Checker.FNC.strNomeEmpresa);
                     splashScreen.AddProgress("Verificando Pré-Requisitos do Sistema...");
                     if (SolusApplication.VerificarPreRequisitoSistema(dtDraberix.Checker.Global.dados.db) == false)

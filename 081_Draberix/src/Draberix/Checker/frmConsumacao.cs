@@ -355,8 +355,8 @@ namespace Draberix.Checker
             // 
             // btnConfirmar
             // 
-            ((Draberix.Models.mdlBaseSimpleDialog)this).btnConfirmar.Location = new System.Drawing.Point(213, 406);
-            ((Draberix.Models.mdlBaseSimpleDialog)this).btnConfirmar.TabIndex = 1;
+            this.btnConfirmar.Location = new System.Drawing.Point(213, 406);
+            this.btnConfirmar.TabIndex = 1;
             // 
             // groupBox1
             // 
@@ -560,7 +560,7 @@ namespace Draberix.Checker
             this.Load += new System.EventHandler(this.frmConsumacao_Load);
             this.Controls.SetChildIndex(this.groupBox1, 0);
             this.Controls.SetChildIndex(this.btnCancelar, 0);
-            this.Controls.SetChildIndex(((Draberix.Models.mdlBaseSimpleDialog)this).btnConfirmar, 0);
+            this.Controls.SetChildIndex(this.btnConfirmar, 0);
             this.Controls.SetChildIndex(this.gridComandas, 0);
             this.groupBox1.ResumeLayout(false);
             this.groupBox1.PerformLayout();

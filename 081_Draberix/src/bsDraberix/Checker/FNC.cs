@@ -2,7 +2,7 @@ using System;
 using System.Runtime.InteropServices;
 
 using dtDraberix.Checker;
-using Draberix.Solus.bsLoginSolus;
+using CustomLogin = Draberix.Solus.CustomLogin;
 
 namespace bsDraberix.Checker
 {
@@ -15,7 +15,7 @@ namespace bsDraberix.Checker
         public static int CodUser = 0;
         public static string strNomeEmpresa = "";
         public static DateTime DtMovto;
-        public static Login SlsLgn;
+        public static CustomLogin SlsLgn;
 
         [DllImport("WebCam.DLL", EntryPoint = "CapturarFoto")]
         public static extern bool CapturarFoto(int DriverIndex, string PathGravacao);

@@ -223,7 +223,7 @@ namespace bsDraberix.Checker
                 retorno.idCmtComandaVda = item.ID;
                 retorno.qtde = (item.QTDE.HasValue) ? item.QTDE.Value : 0;
                 retorno.vlrTotal = (item.VLRTOTAL.HasValue) ? item.VLRTOTAL.Value : 0;
-                retorno.tipoItem = TipoItemComanda.NORMAL;
+                retorno.tipoItem = TipoItemComanda.Principal;
                 return retorno;
             }
             catch
@@ -248,7 +248,7 @@ namespace bsDraberix.Checker
                 retorno.idCmtComandaVda = item.ID;
                 retorno.qtde = (item.QTDE.HasValue) ? item.QTDE.Value : 0;
                 retorno.vlrTotal = (item.VLRTOTAL.HasValue) ? item.VLRTOTAL.Value : 0;
-                retorno.tipoItem = TipoItemComanda.CRITICA;
+                retorno.tipoItem = TipoItemComanda.Auxiliar;
                 return retorno;
             }
             catch

@@ -72,7 +72,7 @@ namespace dtDraberix.Checker
                     Global.dados.sqa.AddField("FONE", _objMdCdClientes.FONE);
                     Global.dados.sqa.AddField("CELULAR", _objMdCdClientes.CELULAR);
                     Global.dados.sqa.AddField("OBS", _objMdCdClientes.OBS);
-                    Global.dados.sqa.AddField("DTNASC", enmTypeDateField.DateOnly, _objMdCdClientes.DTNASC);
+                    Global.dados.sqa.AddField("DTNASC", enmTypeDateField.Date, _objMdCdClientes.DTNASC);
                     Global.dados.sqa.AddField("BLOQCLI", _objMdCdClientes.BLOQCLI);
                     Global.dados.sqa.AddField("MOTBLOQCLI", _objMdCdClientes.MOTBLOQCLI);
                     Global.dados.sqa.AddField("INATIVO", _objMdCdClientes.INATIVO);
@@ -80,8 +80,8 @@ namespace dtDraberix.Checker
                     // One server-time read feeds both DTALTER and HRALTER, so the date and time
                     // always belong to the same instant.
                     DateTime dtTime =  Global.dados.db.DateTimeServer();
-                    Global.dados.sqa.AddField( "DTALTER"  , enmTypeDateField.DateOnly , dtTime);
-                    Global.dados.sqa.AddField( "HRALTER"  ,enmTypeDateField.OnlyTime , dtTime);
+                    Global.dados.sqa.AddField( "DTALTER"  , enmTypeDateField.Date , dtTime);
+                    Global.dados.sqa.AddField( "HRALTER"  ,enmTypeDateField.Time , dtTime);
                     // A CODCOMANDA of 0 means no tab and is stored as NULL, not 0.
                     if (_objMdCdClientes.CODCOMANDA!=0)
                         Global.dados.sqa.AddField("CODCOMANDA", _objMdCdClientes.CODCOMANDA);
@@ -92,7 +92,7 @@ namespace dtDraberix.Checker
                     {
                         // DTCADAST is set only on insert, so updates keep the original
                         // registration date.
-                        Global.dados.sqa.AddField("DTCADAST", enmTypeDateField.DateOnly, dtTime);
+                        Global.dados.sqa.AddField("DTCADAST", enmTypeDateField.Date, dtTime);
                         int codGeradoInsert;
                         bool resultado = Global.dados.sqa.Insert(out codGeradoInsert, "CODCLI");
                         // The generated key is written back, so a later Update on this object

@@ -52,12 +52,12 @@ namespace dtDraberix.Checker
             if(_objmdHistoricoBLoqCli.DTBLOQUEIO != null)
             {
                 DateTime dtBlq = ConvertValue.ToDateTime(_objmdHistoricoBLoqCli.DTBLOQUEIO);
-                Global.dados.sqa.AddField("DTBLOQUEIO", enmTypeDateField.DateOnly, dtBlq);
+                Global.dados.sqa.AddField("DTBLOQUEIO", enmTypeDateField.Date, dtBlq);
             }
             if (_objmdHistoricoBLoqCli.DTDESBLOQUEIO != null)
             {
                 DateTime dtDesblq = ConvertValue.ToDateTime(_objmdHistoricoBLoqCli.DTDESBLOQUEIO);
-                Global.dados.sqa.AddField("DTDESBLOQUEIO", enmTypeDateField.DateOnly, dtDesblq);
+                Global.dados.sqa.AddField("DTDESBLOQUEIO", enmTypeDateField.Date, dtDesblq);
             }
             Global.dados.sqa.AddField("MOTIVOBLOQUEIO", _objmdHistoricoBLoqCli.MOTIVOBLOQUEIO);
             // TIPOBLOQUEIO is always stored as 1 here.

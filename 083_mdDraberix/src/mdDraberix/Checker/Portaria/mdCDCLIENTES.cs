@@ -21,6 +21,7 @@ namespace mdDraberix.Checker.Portaria {
   public string IE {get { return _IE; } set {_IE =value;}}
   public string CPF {get { return _CPF; } set {_CPF =value;}}
   public string RG {get { return _RG; } set {_RG =value;}}
+  public string DOCESTRANGEIRO {get { return _DOCESTRANGEIRO; } set {_DOCESTRANGEIRO =value;}}
   public string ENDERECO {get { return _ENDERECO; } set {_ENDERECO =value;}}
   public string COMPLEMENTO {get { return _COMPLEMENTO; } set {_COMPLEMENTO =value;}}
   public string BAIRRO {get { return _BAIRRO; } set {_BAIRRO =value;}}
@@ -109,6 +110,7 @@ namespace mdDraberix.Checker.Portaria {
    private string _IE = "";
    private string _CPF = "";
    private string _RG = "";
+   private string _DOCESTRANGEIRO = "";
    private string _ENDERECO = "";
    private string _COMPLEMENTO = "";
    private string _BAIRRO = "";

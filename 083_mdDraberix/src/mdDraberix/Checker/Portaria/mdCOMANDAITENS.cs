@@ -8,6 +8,7 @@ namespace mdDraberix.Checker.Portaria {
     public string ID {get { return _ID; } set {_ID =value;}}
     public int CODCOMANDA {get { return _CODCOMANDA; } set {_CODCOMANDA =value;}}
     public string CODBARRA {get { return _CODBARRA; } set {_CODBARRA =value;}}
+    public string Descricao {get { return _Descricao; } set {_Descricao =value;}}
     public int CODVENDEDOR {get { return _CODVENDEDOR; } set {_CODVENDEDOR =value;}}
     public DateTime DATA {get { return _DATA; } set {_DATA =value;}}
     public int TERMINAL {get { return _TERMINAL; } set {_TERMINAL =value;}}
@@ -26,6 +27,7 @@ namespace mdDraberix.Checker.Portaria {
     private string _ID = "";
     private int _CODCOMANDA = 0;
     private string _CODBARRA = "";
+    private string _Descricao = "";
     private int _CODVENDEDOR = 0;
     /// <summary>
     /// Unlike the customer record, unset dates here are DateTime.MinValue, not the construction
