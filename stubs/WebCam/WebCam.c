@@ -1,21 +1,21 @@
 /* Stand-in for the native WebCam.DLL (CapturarFoto: one still from the capture driver, saved to a file).
    One idle camera on driver 0: its frame is a generated 320x240 picture (a grey gradient), written as a
-   bitmap to the path given; Windows back-slashes in the path are read as folder separators. */
+   JPEG (libjpeg) to the path given; Windows back-slashes in the path are read as folder separators. */
 #include <stdio.h>
 #include <string.h>
 #include <stdlib.h>
-
-static void le16(unsigned char *p, unsigned v) { p[0] = v & 0xff; p[1] = (v >> 8) & 0xff; }
-static void le32(unsigned char *p, unsigned v) { le16(p, v & 0xffff); le16(p + 2, v >> 16); }
+#include <jpeglib.h>
 
 int CapturarFoto(int DriverIndex, const char *PathGravacao)
 {
     enum { W = 320, H = 240 };
-    unsigned char cab[54] = { 'B', 'M' };
+    struct jpeg_compress_struct cinfo;
+    struct jpeg_error_mgr jerr;
     unsigned char linha[W * 3];
+    JSAMPROW row = linha;
     char *caminho;
     FILE *f;
-    int x, y;
+    int x;
 
     if (DriverIndex != 0 || PathGravacao == NULL || *PathGravacao == 0)
         return 0;
@@ -26,15 +26,22 @@ int CapturarFoto(int DriverIndex, const char *PathGravacao)
     free(caminho);
     if (f == NULL)
         return 0;
-    le32(cab + 2, 54 + W * H * 3); le32(cab + 10, 54); le32(cab + 14, 40);
-    le32(cab + 18, W); le32(cab + 22, H); le16(cab + 26, 1); le16(cab + 28, 24);
-    le32(cab + 34, W * H * 3);
-    fwrite(cab, 1, sizeof cab, f);
-    for (y = 0; y < H; y++)
+    cinfo.err = jpeg_std_error(&jerr);
+    jpeg_create_compress(&cinfo);
+    jpeg_stdio_dest(&cinfo, f);
+    cinfo.image_width = W;
+    cinfo.image_height = H;
+    cinfo.input_components = 3;
+    cinfo.in_color_space = JCS_RGB;
+    jpeg_set_defaults(&cinfo);
+    jpeg_start_compress(&cinfo, TRUE);
+    while (cinfo.next_scanline < H)
     {
         for (x = 0; x < W; x++)
-            memset(linha + x * 3, (x + y) * 255 / (W + H), 3);
-        fwrite(linha, 1, sizeof linha, f);
+            memset(linha + x * 3, (x + cinfo.next_scanline) * 255 / (W + H), 3);
+        jpeg_write_scanlines(&cinfo, &row, 1);
     }
+    jpeg_finish_compress(&cinfo);
+    jpeg_destroy_compress(&cinfo);
     return fclose(f) == 0;
 }

@@ -13,7 +13,13 @@ namespace Enterprise.Tests.Tools
     public class DevolucaoTests
     {
         /// <summary>A fresh DBSOLUS copy (database/dbsolus.sql, found from this source file) in the SQL Server stand-in.</summary>
-        static DatabaseConnection NewDb([CallerFilePath] string src = "")
+        static DatabaseConnection NewDb()
+        {
+            return new DatabaseConnection("SQLSERVER", NewDbName(), "127.0.0.1", "sa", "sa");
+        }
+
+        /// <summary>Makes the copy and gives its name (the tools' programs connect from the name, as from their arguments).</summary>
+        internal static string NewDbName([CallerFilePath] string src = "")
         {
             string sql = File.ReadAllText(Path.Combine(Path.GetDirectoryName(src), "../../../database/dbsolus.sql"));
             string name = "dbsolus_" + Guid.NewGuid().ToString("N").Substring(0, 10);
@@ -22,7 +28,7 @@ namespace Enterprise.Tests.Tools
                 c.Open();
                 new SqlCommand(sql, c).ExecuteNonQuery();
             }
-            return new DatabaseConnection("SQLSERVER", name, "127.0.0.1", "sa", "sa");
+            return name;
         }
 
         // 011: a product return with its item is saved as Form1 saves it and read back as the edit form opens it.

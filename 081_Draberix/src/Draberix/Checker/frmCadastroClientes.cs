@@ -105,7 +105,8 @@ namespace Draberix.Checker
         {
             if (!File.Exists(arquivo))
                 return;
-            using (Image img = Image.FromFile(arquivo))
+            using (FileStream fs = File.OpenRead(arquivo))
+            using (Image img = Image.FromStream(fs))
                 picFoto.Image = new Bitmap(img);
         }
 
