@@ -67,11 +67,11 @@ namespace Draberix.Config
             sa.AddField("DESCRICAO", Tab.DESCRICAO);
             // The date and the time come from the database server clock, not the local machine,
             // and are stored in separate columns.
-            sa.AddField("DTALTER", db.getDbDateValue(enmTypeDateField.dtdfDate, db.DateTimeServer()));
-            sa.AddField("HRALTER", db.getDbDateValue(enmTypeDateField.dtdfTime, db.DateTimeServer()));
+            sa.AddField("DTALTER", db.getDbDateValue(enmTypeDateField.Date, db.DateTimeServer()));
+            sa.AddField("HRALTER", db.getDbDateValue(enmTypeDateField.Time, db.DateTimeServer()));
             // The current login must be a bsLoginSolus.CustomLogin, or this cast throws
             // InvalidCastException.
-            sa.AddField("CODUSUARIO", ((bsLoginSolus.CustomLogin)Global.Db.SlsLgn).CodUsuario);
+            sa.AddField("CODUSUARIO", ((CustomLogin)Global.Db.SlsLgn).CodUsuario);
 
             Boolean ret = false;
             if (tp == enmCrud.Insert) // inserir

@@ -26,10 +26,10 @@ namespace Draberix.Config
             {
                 // The cached connection is replaced when it has never been set or its status is no
                 // longer OK, so each form gets a live connection when one can be found.
-                if ((_conn.IsNull()) || (_conn.Status != enmDatabaseStatus.OK))
+                if ((_conn.IsNull()) || (_conn.Status != enmDatabaseStatus.Connected))
                 {
                     _conn = Global.Db.Dados.FindDbSupervisorPdv();
-                    if (_conn.Status != enmDatabaseStatus.OK)
+                    if (_conn.Status != enmDatabaseStatus.Connected)
                     {
                         // Only a warning is shown, so the failed connection is still returned and
                         // handed to the form.
@@ -117,7 +117,7 @@ namespace Draberix.Config
             {
                 // If no OK connection is found, the method silently does nothing.
                 DatabaseConnection conn = Global.Db.Dados.FindDbIntegracao();
-                if (!conn.IsNull() && conn.Status == enmDatabaseStatus.OK)
+                if (!conn.IsNull() && conn.Status == enmDatabaseStatus.Connected)
                 {
                     // conecta com o banco cloud e localiza no cad_sat
                     DataSet ds1 = conn.AsDataset("select * from cad_sat");

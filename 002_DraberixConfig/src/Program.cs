@@ -35,13 +35,13 @@ namespace Draberix.Config
                     frm.Icon = DRABERIX.Config.Properties.Resources.CFG;
                     AssemblyInfo entryAssemblyInfo = new AssemblyInfo();
                     frm.Exibir(7, entryAssemblyInfo.Title, "Versão " + entryAssemblyInfo.Version
-                        , entryAssemblyInfo.Product, Resources.SplashCFG, true);
+                        , entryAssemblyInfo.Product, DRABERIX.Config.Properties.Resources.SplashCFG, true);
                     frm.Update();
                     frm.AddProgress("Conectando banco de dados...");
                     // Building _Db opens the connection and reads the company data. Failures here
                     // are not caught locally; the finally block still disposes the splash form.
                     Global.Db = new _Db(Args);
-                    bolEnNBD = (Global.Db.Dados.Status == Database.enmDatabaseStatus.Open);
+                    bolEnNBD = (Global.Db.Dados.Status == Database.enmDatabaseStatus.Connected);
                     if (bolEnNBD)
                     {
                         //Verificando instalação

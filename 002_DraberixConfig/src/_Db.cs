@@ -11,7 +11,7 @@ namespace Draberix.Config
         public Parametros Par;
         public dbUtils dbu;
         public SqlAssistant Ast;
-        public Draberix.Solus.bsLoginSolus.LoginAdm SlsLgn;
+        public Draberix.Solus.LoginAdm SlsLgn;
         public string cnpjEmpresa;
 
         /// <summary>
@@ -41,7 +41,7 @@ namespace Draberix.Config
 
             dbu = new dbUtils(Dados);
             Ast = new SqlAssistant(Dados);
-            SlsLgn = new Draberix.Solus.bsLoginSolus.LoginAdm(Dados, dbu);
+            SlsLgn = new Draberix.Solus.LoginAdm(Dados, dbu);
             Par.Synoza.Open();
             // Runs while the object is still being built, so a missing EMPRESA row for CODLOJA 1
             // or a closed connection surfaces here, inside the constructor.
