@@ -1,0 +1,80 @@
+using System.Windows.Forms;
+using Draberix.Config;
+using Draberix.Database;
+using Draberix.Models;
+using Enterprise.Tests.OldStack;
+using Xunit;
+
+namespace Enterprise.Tests.Tools
+{
+    /// <summary>The CFG (002) behind its login and licence check, connected as Program.Main connects it (_Db).</summary>
+    [Collection("ErpLibs.Db")]
+    public class ConfigTests
+    {
+        static DatabaseConnection Conecta()
+        {
+            Global.Db = new _Db(new[] { "SQLSERVER", DevolucaoTests.NewDbName(), "127.0.0.1", "sa", "sa" });
+            return Global.Db.Dados;
+        }
+
+        // The main window's menu opens the registers; a company is inserted from the register and then edited.
+        [Fact]
+        public void CompanyInsertedAndEdited()
+        {
+            var db = Conecta();
+            using (var main = new frmPrincipal())
+            {
+                main.Show();
+                Assert.Contains("Cadastros", ((MenuStrip)Ui.Find(main, "menuPrincipal")).Items[0].Text);
+            }
+            Ui.WhenOpen(f => f is frmCadEmpresa, f =>
+            {
+                Ui.Find(f, "txtRAZAOSOCIAL").Text = "LOJA DOIS";
+                Ui.Find(f, "txtCNPJ").Text = "11222333000181";
+                ((mdlBase)f).ToConfirm();
+            });
+            int cod;
+            CadEmpr.Rg_OnInsert(out cod);
+            Assert.NotEqual(0, cod);
+            Ui.WhenOpen(f => f is frmCadEmpresa, f =>
+            {
+                Assert.Equal("LOJA DOIS", Ui.Find(f, "txtRAZAOSOCIAL").Text);
+                Ui.Find(f, "txtFANTASIA").Text = "DOIS";
+                ((mdlBase)f).ToConfirm();
+            });
+            Assert.Equal(cod, Global.Run(cod, enmStatusForm.Edit, new frmCadEmpresa()));
+            Assert.Equal("DOIS", db.SQL("SELECT FANTASIA FROM EMPRESA WHERE CODLOJA = '" + cod + "'").ToString());
+        }
+
+        // A register's edit form refuses to save with its first field empty.
+        [Fact]
+        public void TefWithoutDescriptionRefused()
+        {
+            var db = Conecta();
+            Ui.WhenOpen(f => f is frmCadTef, f =>
+            {
+                Ui.WhenOpen(m => m.GetType().Name.Contains("MessageBox"), m => { m.Close(); f.Close(); });
+                ((mdlBase)f).ToConfirm();
+            });
+            Assert.Equal(0, Global.Run(new frmCadTef()));
+            Assert.Equal(0, db.SQL("SELECT COUNT(*) FROM CDTEF").ToInt());
+        }
+
+        // A tab justification is saved with the user signed in.
+        [Fact]
+        public void JustificationSavedWithUser()
+        {
+            var db = Conecta();
+            Draberix.Solus.Usr.Codigo = 7;
+            Ui.WhenOpen(f => f is frmCadJustificativaComanda, f =>
+            {
+                Ui.Find(f, "txtDescricao").Text = "Cliente desistiu";
+                ((mdlBase)f).ToConfirm();
+            });
+            int cod;
+            CadJustificativaComanda.OnInsert(out cod);
+            Assert.NotEqual(0, cod);
+            Assert.Equal(7, db.SQL("SELECT CODUSUARIO FROM CMTCOMANDAJUSTIFICATIVAS WHERE IDCMTCOMANDAJUSTIFICATIVAS = " + cod).ToInt());
+        }
+    }
+}
