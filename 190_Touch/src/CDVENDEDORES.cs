@@ -114,7 +114,7 @@ public class bsCDVENDEDORES : Draberix.Sql_Assistant.mdlCrud{
             sa.AddField("DIA_PGTO" ,_Tab.DIA_PGTO);
             sa.AddField("SENHA" ,_Tab.SENHA);
        
-            if ( tp == Draberix.Sql_Assistant.enmCrud.insert ){
+            if ( tp == Draberix.Sql_Assistant.enmCrud.Insert ){
                 return sa.Insert("CODVENDEDOR");
             }
             else{

@@ -79,7 +79,7 @@ public class bsCMTCOMANDAS : mdlCrud
 
         // CODCOMANDA is never sent as a field. Insert names it as the key column and update uses
         // it in the where clause, so Tab.CODCOMANDA must hold the row's key before an update.
-        if (tp == enmCrud.ecInsert)
+        if (tp == enmCrud.Insert)
         {
             return sa.Insert("CODCOMANDA");
         }

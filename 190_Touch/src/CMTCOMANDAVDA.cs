@@ -189,7 +189,7 @@ public class bsCMTCOMANDAVDA : mdlCrud
         sa.AddField("IDMONTAGEM", 0);
         sa.AddField("NRPESSOAS", _Tab.NUMPESSOAS);
 
-        if (tp == enmCrud.ecInsert)
+        if (tp == enmCrud.Insert)
         {
             int vID = 0;
             // On success the new ID goes into Tab.ID so a later Update targets that row. On

@@ -131,7 +131,7 @@ public class bsCMTCOMANDAVDAAUX : Draberix.Sql_Assistant.mdlCrud{
             sa.AddField("CODOPERADOR" ,_Tab.CODOPERADOR);
             sa.AddField("CODCLIENTE" ,_Tab.CODCLIENTE);
             sa.AddField("DATA" ,_Tab.DATA.ToString());
-            sa.AddField("HORA" ,Draberix.Database.enmTypeDateField.onlyTime,_Tab.HORA);
+            sa.AddField("HORA" ,Draberix.Database.enmTypeDateField.Time,_Tab.HORA);
             sa.AddField("TERMINAL" ,_Tab.TERMINAL);
             sa.AddField("STATUS" ,_Tab.STATUS);
             sa.AddField("QTDE" ,_Tab.QTDE);
@@ -140,7 +140,7 @@ public class bsCMTCOMANDAVDAAUX : Draberix.Sql_Assistant.mdlCrud{
             sa.AddField("BAIXADO" ,_Tab.BAIXADO);
             sa.AddField("CODVENDEDOR" ,_Tab.CODVENDEDOR);
        
-            if ( tp == Draberix.Sql_Assistant.enmCrud.insert ){
+            if ( tp == Draberix.Sql_Assistant.enmCrud.Insert ){
                 return sa.Insert("ID");
             }
             else{

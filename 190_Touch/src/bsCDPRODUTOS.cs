@@ -204,7 +204,7 @@ public class bsCDPRODUTOS : Draberix.Sql_Assistant.mdlCrud{
             sa.AddField("PERCALIQSUBTRIB", _Tab.PERCALIQSUBTRIB);
             sa.AddField("TIPOSUBTRIB", _Tab.TIPOSUBTRIB);
          
-            if ( tp == Draberix.Sql_Assistant.enmCrud.insert ){
+            if ( tp == Draberix.Sql_Assistant.enmCrud.Insert ){
                 return sa.Insert("CODBARRA");
             }
             else{

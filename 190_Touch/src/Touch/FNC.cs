@@ -2,12 +2,10 @@ using System;
 using System.Data;
 using System.Windows.Forms;
 using Draberix.Class;
-using Draberix.Controls.SGrid;
 using Draberix.Forms;
 using Draberix.Models;
 using Draberix.Security;
 using Draberix.Serialization;
-using Draberix.Serialization.Models;
 using LayoutImpressao;
 using Draberix.Params;
 using Draberix.Solus;
@@ -15,7 +13,6 @@ using Draberix.Solus.Comanda;
 using Draberix.Solus.MapaMesa;
 using Draberix.Controls;
 using Draberix.Solus.Param;
-using Draberix.LogEvents;
 using Draberix.Srv.Imp;
 
 namespace Touch

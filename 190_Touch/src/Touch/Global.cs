@@ -13,8 +13,8 @@ using Draberix.Solus.Param;
 using Draberix.Dialog;
 using Draberix.Security;
 using Draberix.Class;
-using LayoutImpressao.GeraImpressao;
 using Draberix.Solus.Comanda.BLL;
+using static LayoutImpressao.GeraImpressao;
 
 
 namespace Touch
@@ -24,7 +24,7 @@ namespace Touch
     {
         public static _dB dB;
 
-        public static Param Config = new Param(Application.StartupPath + " \\cfgPRILANO.xml");
+        public static Param Config = new Param(Application.StartupPath + "\\cfgPRILANO.xml");
         public static LogEvents logEvt = new LogEvents();
         public static bool usaPrecoWeb = false;
         public static bool HabilitaBotoes = false;

@@ -7,10 +7,8 @@ using Draberix.Serialization;
 using Draberix.Functions;
 using System.IO;
 using System.Data;
-using Draberix.Solus.IT_Balanca;
 using Draberix.Solus.MapaMesa;
 using Draberix.Log_Events;
-using Draberix.Controls.SqlQueries;
 using Draberix.Params;
 using Draberix.Srv.Imp;
 

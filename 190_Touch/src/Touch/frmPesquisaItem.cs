@@ -1,3 +1,4 @@
+using Draberix.Controls;
 using Draberix.Database;
 using Draberix.Forms;
 using Draberix.Functions;
@@ -1140,7 +1141,7 @@ namespace Touch
                     vlrSolic = 0;
                     dResult = FNC.SolicitarValor(this, "Quantidade :", Global.dB.par.Geral.DigitsQtde, true, out vlrSolic);
                     if (dResult == DialogResult.OK)
-                        peso = Draberix.Class.ConvertValue.ToDecimal(vlrSolic, Draberix.Class.enmCalcType.NotRound, Global.dB.par.Geral.DigitsQtde);
+                        peso = Draberix.Class.ConvertValue.ToDecimal(vlrSolic, Draberix.Class.enmCalcType.Truncate, Global.dB.par.Geral.DigitsQtde);
                     else
                         continuarFluxo = false;
                 }
@@ -1247,7 +1248,7 @@ namespace Touch
                     vlrSolic = 0;
                     dResult = FNC.SolicitarValor(this, "Preço (R$) :", Global.dB.par.Geral.DigitsPrecoVenda, true, out vlrSolic);
                     if (dResult == DialogResult.OK)
-                        P.VlrVenda = Draberix.Class.ConvertValue.ToDecimal(vlrSolic, Draberix.Class.enmCalcType.NotRound, Global.dB.par.Geral.DigitsPrecoVenda);
+                        P.VlrVenda = Draberix.Class.ConvertValue.ToDecimal(vlrSolic, Draberix.Class.enmCalcType.Truncate, Global.dB.par.Geral.DigitsPrecoVenda);
                     else
                         return;
                 }
@@ -1296,7 +1297,7 @@ namespace Touch
                                     // Cancelling a component's price stops the remaining
                                     // components. Components already added stay on the order.
                                     if (dResult == DialogResult.OK) {
-                                        prodTemp.VlrVenda = Draberix.Class.ConvertValue.ToDecimal(vlrSolic, Draberix.Class.enmCalcType.NotRound, Global.dB.par.Geral.DigitsPrecoVenda);
+                                        prodTemp.VlrVenda = Draberix.Class.ConvertValue.ToDecimal(vlrSolic, Draberix.Class.enmCalcType.Truncate, Global.dB.par.Geral.DigitsPrecoVenda);
                                         if (prodTemp.Qtde > 1 && prodTemp.Flags.SeparaUnidades && !prodTemp.Flags.Pesavel)
                                             ExplodirItensVenda(prodTemp);//Inserir Item de forma avulsa, com quantidade explodida.
                                         else
@@ -1631,7 +1632,7 @@ namespace Touch
                         if (Global.dB.par.Vendas.Truncar_Vlr_Prod)
                             comanda.Tab.VLRTOTAL = Draberix.Class.ConvertValue.ToDecimal((comanda.Tab.PRECOVENDA * comanda.Tab.QTDE), Draberix.Class.enmCalcType.Truncate, 2);
                         else
-                            comanda.Tab.VLRTOTAL = Draberix.Class.ConvertValue.ToDecimal((comanda.Tab.PRECOVENDA * comanda.Tab.QTDE), Draberix.Class.enmCalcType.NotRound, 2);
+                            comanda.Tab.VLRTOTAL = Draberix.Class.ConvertValue.ToDecimal((comanda.Tab.PRECOVENDA * comanda.Tab.QTDE), Draberix.Class.enmCalcType.Truncate, 2);
                         // Auxiliary products are written to CMTCOMANDAVDAAUX instead of the main
                         // sale table, copying the values already set on comanda.Tab.
                         if (!prod.Flags.ProdAuxiliar) {
@@ -1673,7 +1674,7 @@ namespace Touch
                     // When remote printing is configured and fails, the rows inserted in this call
                     // are deleted. It then returns false so the order stays on screen to be sent
                     // again. The local printing path goes on to return true.
-                    if (Global.dB.par.Geral.TipoImpRemota != opcTipoImpRemota.nenhuma) {
+                    if (Global.dB.par.Geral.TipoImpRemota != Draberix.Solus.Param.enmTipoImpRemota.NENHUMA) {
                         if (Cab.Items.Count > 0) {
                             if (!imp.imprimeRemota(Cab)) {
                                 if (ids.Count > 0)
@@ -1747,7 +1748,7 @@ namespace Touch
                                 // places.
                                 string[] verifica = frmCodBar.Qtde.ToString().Split(',');
                                 if (verifica.Length > 1) {
-                                    decimal qtde = Draberix.Class.ConvertValue.ToDecimal(frmCodBar.Qtde, Draberix.Class.enmCalcType.NotRound, Global.dB.par.Geral.DigitsQtde);
+                                    decimal qtde = Draberix.Class.ConvertValue.ToDecimal(frmCodBar.Qtde, Draberix.Class.enmCalcType.Truncate, Global.dB.par.Geral.DigitsQtde);
                                     AdicionaPedItem(produtoPesquisa, qtde, false);
                                 }
                                 else {
@@ -2013,11 +2014,11 @@ namespace Touch
             int idx = lstMontagens.FindIndex(m => m.idxMontagem == idxMontagem);
             if (idx != -1) {
                 switch (Global.dB.par.Vendas.PedidoTipoMontagemItem) {
-                    case Draberix.Solus.Param.enmTipoMontagem.precoOriginal:
+                    case Draberix.Solus.Param.enmTipoMontagem.Correto:
                         return Draberix.Class.ConvertValue.Trunc(precoVda, 2);
-                    case Draberix.Solus.Param.enmTipoMontagem.maiorPreco:
+                    case Draberix.Solus.Param.enmTipoMontagem.Maior:
                         return Draberix.Class.ConvertValue.Trunc(lstMontagens[idx].maiorPreco, 2);
-                    case Draberix.Solus.Param.enmTipoMontagem.menorPreco:
+                    case Draberix.Solus.Param.enmTipoMontagem.Menor:
                         return Draberix.Class.ConvertValue.Trunc(lstMontagens[idx].menorPreco, 2);
                     default:
                         return 0;
@@ -2292,7 +2293,7 @@ namespace Touch
             DialogResult dResult;
             dResult = FNC.SolicitarValor(this, "Quantidade :", Global.dB.par.Geral.DigitsQtde, true, out vlrSolic);
             if (dResult == DialogResult.OK) {
-                vlrSolic = Draberix.Class.ConvertValue.ToDecimal(vlrSolic, Draberix.Class.enmCalcType.NotRound, Global.dB.par.Geral.DigitsQtde);
+                vlrSolic = Draberix.Class.ConvertValue.ToDecimal(vlrSolic, Draberix.Class.enmCalcType.Truncate, Global.dB.par.Geral.DigitsQtde);
                 ResetaMontagem();
                 decimal valor = Math.Floor(vlrSolic);
                 decimal subtracao = valor - vlrSolic;

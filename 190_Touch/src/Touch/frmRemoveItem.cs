@@ -3,6 +3,7 @@ using Draberix.Functions;
 using Draberix.Serialization;
 using Draberix.Solus;
 using System;
+using Draberix.Controls;
 using System.Data;
 using System.IO;
 using System.Windows.Forms;
@@ -216,7 +217,7 @@ namespace Touch
                                 // marked row. Each pass writes a new file holding every item added
                                 // so far, so the third marked row produces a file with three
                                 // items.
-                                Srl.Serialize(Directory.GetCurrentDirectory() + "\\" + nomeArq, cancel, SerializeFormats.xml);
+                                Srl.Serialize(Directory.GetCurrentDirectory() + "\\" + nomeArq, cancel, SerializeFormats.Xml);
                                 Files.Move(Directory.GetCurrentDirectory() + "\\" + nomeArq, idGarcon);
 
                                 // PARAM_TOUCH.REMOVE_VDA chooses between deleting the sale row and

@@ -1,4 +1,5 @@
 using System;
+using Draberix.Controls;
 using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
@@ -639,7 +640,7 @@ namespace Touch
 
                                     // In the remote branch nothing changes status here. Only the
                                     // local branch moves the items and the table to 3.
-                                    if (Global.dB.par.Geral.TipoImpRemota != TipoImpRemota.Nenhuma)
+                                    if (Global.dB.par.Geral.TipoImpRemota != Draberix.Solus.Param.enmTipoImpRemota.NENHUMA)
                                     {
                                         frmImpressaoRemota form = new frmImpressaoRemota();
                                         form.TopMost = Global.TopMostForm;
@@ -970,7 +971,7 @@ namespace Touch
         /// </summary>
         private void btnMapaMesas_MouseUp(object sender, MouseEventArgs e)
         {
-            frmMapa frm = new frmMapa(Global.dB.Dados, Global.dB.par.Touch.UsaIndicadoresMapaMesa, Global.tituloMesaComanda);
+            frmMapa frm = new frmMapa();
             frm.TopMost = Global.TopMostForm;
             frm.ShowDialog();
         }

@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using System.Drawing;
 using Draberix.Controls;
-using Draberix.Solus.Response;
 
 namespace Touch
 {
@@ -208,7 +207,7 @@ namespace Touch
                                             bsCVV.Tab.PRECOVENDA = vlrTotal;
                                             bsCVV.Tab.VLRTOTAL = vlrTotal;
                                             bsCVV.Tab.NUMPESSOAS = 1;
-                                            bsCVV.Save(Draberix.Sql_Assistant.enmCrud.Save);
+                                            bsCVV.Save(Draberix.Sql_Assistant.enmCrud.Insert);
                                         }
                                     }
                                     else
