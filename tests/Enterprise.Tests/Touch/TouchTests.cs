@@ -6,6 +6,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using Draberix.Controls;
 using Draberix.Database;
+using Draberix.Solus;
 using Touch;
 using Xunit;
 
@@ -38,11 +39,14 @@ namespace Enterprise.Tests.Touch
             Exec("INSERT INTO PARAM_GERAL (TIPO_IMP_REMOTA, PATH_IMP_REMOTA, DIGITS_QTDE, DIGITS_VENDA) VALUES ('N', '" + pastaRemota + "', 3, 2)");
             Exec("INSERT INTO PARAM_TOUCH (IT_NF, PORTA_IMPRESSAO, REMOVE_VDA) VALUES ('IT_PRTNF', '" + porta + "', 'N')");
             Exec("INSERT INTO CDUNIDADES (UNIDADE, PERMFRACIONAR) VALUES ('UN', 'N')");
-            Exec("INSERT INTO CDPRODUTOS (CODPROD, CODBARRA, DESCRICAO, DESCRNF, UNIDADE, PRECOVEND, INATIVO, COMPOSICAO, EMBALAGEM, PESAVEL, CODGENERO) VALUES (10, '789001', 'PIZZA CALABRESA', 'PIZZA CALABRESA', 'UN', 30, 'N', 'N', 'N', 'N', 1)");
-            Exec("INSERT INTO CDPRODUTOS (CODPROD, CODBARRA, DESCRICAO, DESCRNF, UNIDADE, PRECOVEND, INATIVO, COMPOSICAO, EMBALAGEM, PESAVEL, CODGENERO) VALUES (11, '789002', 'SUCO LARANJA', 'SUCO LARANJA', 'UN', 8, 'N', 'N', 'N', 'N', 2)");
+            Exec("INSERT INTO CDTRIBUTACAO (CODTRIB, SITTRIB, DESCRICAO, ORIGEM) VALUES (1, '00', 'TRIBUTADO', '0')");
+            Exec("INSERT INTO CDALIQUOTA (CODALIQ, DESCRECF, PERCENTUAL) VALUES (1, 'T18', 18)");
+            Exec("INSERT INTO CDNCM (IDNCM, CODNCM) VALUES (1, '21069090')");
+            Exec("INSERT INTO CDPRODUTOS (CODPROD, CODBARRA, DESCRICAO, DESCRNF, UNIDADE, PRECOVEND, INATIVO, COMPOSICAO, EMBALAGEM, PESAVEL, CODGENERO, CODTRIB, CODALIQ, IDNCM) VALUES (10, '789001', 'PIZZA CALABRESA', 'PIZZA CALABRESA', 'UN', 30, 'N', 'N', 'N', 'N', 1, 1, 1, 1)");
+            Exec("INSERT INTO CDPRODUTOS (CODPROD, CODBARRA, DESCRICAO, DESCRNF, UNIDADE, PRECOVEND, INATIVO, COMPOSICAO, EMBALAGEM, PESAVEL, CODGENERO, CODTRIB, CODALIQ, IDNCM) VALUES (11, '789002', 'SUCO LARANJA', 'SUCO LARANJA', 'UN', 8, 'N', 'N', 'N', 'N', 2, 1, 1, 1)");
             foreach (int mesa in new[] { 5, 6 })
                 Exec("INSERT INTO CMTCOMANDAS (CODCOMANDA, HABILITADO, STATUS) VALUES (" + mesa + ", 'S', 2)");
-            Global.dB = new _dB(new[] { "SQLSERVER", nome, "127.0.0.1", "sa", "sa" });
+            global::Touch.Global.dB = new _dB(new[] { "SQLSERVER", nome, "127.0.0.1", "sa", "sa" });
         }
 
         void Exec(string sql)
@@ -67,6 +71,11 @@ namespace Enterprise.Tests.Touch
                     }
                     else if (f is frmMensagem)
                         f.DialogResult = DialogResult.OK;
+                    else if (f is frmObservacao)
+                    {
+                        f.Controls.OfType<TextBox>().Single().Text = "SEM CEBOLA";
+                        f.Controls.OfType<Button>().Single(b => b.Text == "OK").PerformClick();
+                    }
                     else if (f is frmPergunta pergunta)
                     {
                         pergunta.SouN = true;
@@ -102,6 +111,54 @@ namespace Enterprise.Tests.Touch
             Chamar(mapa, "mostraMesasEmUso");
             var mesas = Campo<ListView>(mapa, "listMesas").Items.Cast<ListViewItem>().Select(i => i.Text).ToList();
             Assert.Equal(new[] { "5" }, mesas);
+        }
+    
+
+        static string Impresso(string porta, params string[] esperados)
+        {
+            string impresso = "";
+            for (int i = 0; i < 100 && !esperados.All(impresso.Contains); i++)
+            {
+                System.Threading.Thread.Sleep(100);
+                if (File.Exists(porta)) impresso = File.ReadAllText(porta, System.Text.Encoding.GetEncoding("ISO-8859-1"));
+            }
+            return impresso;
+        }
+
+        /// <summary>An order screen on table 5 (waiter 1) with the given products added as the waiter picks them.</summary>
+        frmPesquisaItem Pedido(params string[] codBarras)
+        {
+            var tela = new frmPesquisaItem();
+            Campo<Label>(tela, "lblMesa").Text = "5";
+            Campo<Label>(tela, "lblGarcom").Text = "1";
+            foreach (string codBarra in codBarras)
+            {
+                Prod p = new Prod();
+                var find = new FindProd(db, new dbUtils(db));
+                Assert.True(find.BuscaProduto(ref p, codBarra), find.GetMsgError());
+                Chamar(tela, "AdicionaPedItem", p, 1m, false);
+            }
+            return tela;
+        }
+
+        // Job: add an item with an observation and send the order: recorded on the table, printed in the kitchen.
+        [Fact]
+        public void AddItemWithObservationIsRecordedAndPrinted()
+        {
+            Exec("UPDATE CMTCOMANDAS SET STATUS = 1 WHERE CODCOMANDA = 5");
+            var tela = Pedido("789001");
+            var lista = Campo<ListView>(tela, "ListaPedido");
+            Assert.NotEqual(IntPtr.Zero, lista.Handle);
+            lista.Items[0].Selected = true;
+            using (Responder())
+                Chamar(tela, "btnObservacao_MouseUp", null, null);
+            Assert.Equal("SEM CEBOLA", lista.Items[0].SubItems[4].Text);
+
+            Assert.True((bool)Chamar(tela, "FecharPedido"));
+            Assert.Equal(30m, db.SQL("SELECT VLRTOTAL FROM CMTCOMANDAVDA WHERE CODCOMANDA = 5 AND CODBARRA = '789001' AND STATUS = 1").ToDecimal());
+            string impresso = Impresso(porta, "PIZZA CALABRESA", "SEM CEBOLA");
+            Assert.Contains("PIZZA CALABRESA", impresso);
+            Assert.Contains("SEM CEBOLA", impresso);
         }
     }
 }
