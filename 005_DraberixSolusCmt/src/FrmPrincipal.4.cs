@@ -7,8 +7,6 @@ using System.Windows.Forms;
 using MobComDataTransfer;
 using Draberix.Class;
 using Draberix.Sql_Assistant;
-using Draberix.Solus.Producao.Class;
-using Absoluto;
 using Draberix.Framework.Data;
 using Draberix.Framework.Handling;
 using Draberix.Class;
@@ -131,7 +129,7 @@ namespace Draberix.Solus.Cmt
             {
                 _handlerOutput.WriteInWindows = true;
             }
-            _trataErro.AddDraberixHandlerPolicies(_handlerOutput);
+            _trataErro.AddDraberixHandlerPolicies(_handlerOutput, null);
             _trataErro.Settings.POLICY = "Base";
 
             return _trataErro;

@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Draberix.Cmt;
-using Draberix.Solus.FindProd;
 using System.Threading;
-using Draberix.Framework.Data.StudioSQL;
 using Draberix.Functions;
 using LayoutImpressao;
 using Draberix.Dialog;
@@ -13,8 +11,6 @@ using Draberix.Solus.Param;
 using Draberix.Class;
 using Draberix.Models;
 using ZENNETOR;
-using CMT_Solus.Functions;
-using Draberix.Solus.Comanda._Forms;
 using Balancas;
 namespace Draberix.Solus.Cmt
 {
@@ -407,7 +403,7 @@ namespace Draberix.Solus.Cmt
                 var Sql = "SELECT STATUS FROM CMTCOMANDAS WHERE CODCOMANDA = " + IdCmd.ToString();
                 // True only when the stored STATUS equals EmCobranca. Errors return false, which
                 // lets the sale proceed.
-                return Gbl.Dados.Db.SQL(Sql).ToInt() == (int)enmStatusComanda.EmCobranca;
+                return Gbl.Dados.Db.SQL(Sql).ToInt() == (int)Draberix.Solus.Comanda.StatusMesa.Cobranca;
             }
             catch
             {
@@ -492,7 +488,7 @@ namespace Draberix.Solus.Cmt
                             {
                                 Gbl.Dados.SqlAst.Table = "CMTCOMANDAVDAAUX";
                             }
-                            Gbl.Dados.SqlAst.AddField("STATUS", (int)enmStatusCmdProduto.Cancelado);
+                            Gbl.Dados.SqlAst.AddField("STATUS", (int)Draberix.Solus.Comanda.StatusItemComanda.Cancelado);
                             // Cancels every row of the split group for this tab, not only the row
                             // whose ID is in TAG.
                             Gbl.Dados.SqlAst.Update("WHERE IDSEPARAUND = '" + idSeparaUnd + "' AND CODCOMANDA = '" + CfgTerminais[Term].Comanda + "'");
@@ -512,7 +508,7 @@ namespace Draberix.Solus.Cmt
                             {
                                 Gbl.Dados.SqlAst.Table = "CMTCOMANDAVDAAUX";
                             }
-                            Gbl.Dados.SqlAst.AddField("STATUS", (int)enmStatusCmdProduto.Cancelado);
+                            Gbl.Dados.SqlAst.AddField("STATUS", (int)Draberix.Solus.Comanda.StatusItemComanda.Cancelado);
                             // Cancelling only changes STATUS. The row stays in the table, and the
                             // in-memory item is not removed here.
                             Gbl.Dados.SqlAst.Update("WHERE ID = " + Tag);
@@ -601,7 +597,7 @@ namespace Draberix.Solus.Cmt
                                 Gbl.Dados.SqlAst.AddField("HORA", Draberix.Database.enmTypeDateField.Time, dh);
                                 Gbl.Dados.SqlAst.AddField("DTMOVTO", Draberix.Database.enmTypeDateField.Date, dtMovto);
                                 Gbl.Dados.SqlAst.AddField("TERMINAL", Terminais[Term].Clt.NrTerminal);
-                                Gbl.Dados.SqlAst.AddField("STATUS", (int)enmStatusCmdProduto.Valido);
+                                Gbl.Dados.SqlAst.AddField("STATUS", (int)Draberix.Solus.Comanda.StatusItemComanda.Utilizando);
                                 Gbl.Dados.SqlAst.AddField("PRECOVENDA", ((ProdSerialized)CfgTerminais[Term].Items[UltIdx]).VlrVenda);
                                 Gbl.Dados.SqlAst.AddField("QTDE", 1);
                                 Gbl.Dados.SqlAst.AddField("VLRTOTAL", (((ProdSerialized)CfgTerminais[Term].Items[UltIdx]).VlrVenda));
@@ -630,7 +626,7 @@ namespace Draberix.Solus.Cmt
                                 Gbl.Dados.SqlAst.AddField("HORA", Draberix.Database.enmTypeDateField.Time, dh);
                                 Gbl.Dados.SqlAst.AddField("DTMOVTO", Draberix.Database.enmTypeDateField.Date, dtMovto);
                                 Gbl.Dados.SqlAst.AddField("TERMINAL", Terminais[Term].Clt.NrTerminal);
-                                Gbl.Dados.SqlAst.AddField("STATUS", (int)enmStatusCmdProduto.Valido);
+                                Gbl.Dados.SqlAst.AddField("STATUS", (int)Draberix.Solus.Comanda.StatusItemComanda.Utilizando);
                                 Gbl.Dados.SqlAst.AddField("PRECOVENDA", ((ProdSerialized)CfgTerminais[Term].Items[UltIdx]).VlrVenda);
                                 Gbl.Dados.SqlAst.AddField("QTDE", fracionario);
                                 Gbl.Dados.SqlAst.AddField("VLRTOTAL", (((ProdSerialized)CfgTerminais[Term].Items[UltIdx]).VlrVenda * fracionario));
@@ -661,7 +657,7 @@ namespace Draberix.Solus.Cmt
                             Gbl.Dados.SqlAst.AddField("HORA", Draberix.Database.enmTypeDateField.Time, dh);
                             Gbl.Dados.SqlAst.AddField("DTMOVTO", Draberix.Database.enmTypeDateField.Date, dtMovto);
                             Gbl.Dados.SqlAst.AddField("TERMINAL", Terminais[Term].Clt.NrTerminal);
-                            Gbl.Dados.SqlAst.AddField("STATUS", (int)enmStatusCmdProduto.Valido);
+                            Gbl.Dados.SqlAst.AddField("STATUS", (int)Draberix.Solus.Comanda.StatusItemComanda.Utilizando);
                             Gbl.Dados.SqlAst.AddField("PRECOVENDA", ((ProdSerialized)CfgTerminais[Term].Items[UltIdx]).VlrVenda);
                             Gbl.Dados.SqlAst.AddField("QTDE", ((ProdSerialized)CfgTerminais[Term].Items[UltIdx]).Qtde);
                             Gbl.Dados.SqlAst.AddField("VLRTOTAL", ((ProdSerialized)CfgTerminais[Term].Items[UltIdx]).VlrTotal);
@@ -671,7 +667,7 @@ namespace Draberix.Solus.Cmt
                             ((ProdSerialized)CfgTerminais[Term].Items[UltIdx]).TAG = Tag;
                         }
                         // Any item written puts the tab back into the Aberta status.
-                        Gbl.Dados.Db.ToModify("UPDATE CMTCOMANDAS SET STATUS = " + (int)enmStatusComanda.Aberta + " WHERE CODCOMANDA = " + CfgTerminais[Term].Comanda.ToString());
+                        Gbl.Dados.Db.ToModify("UPDATE CMTCOMANDAS SET STATUS = " + (int)Draberix.Solus.Comanda.StatusMesa.Aberta + " WHERE CODCOMANDA = " + CfgTerminais[Term].Comanda.ToString());
                     }
                 }
             }
@@ -689,7 +685,7 @@ namespace Draberix.Solus.Cmt
                 // in CMTCOMANDAVDAAUX are not counted. Any error returns 0.
                 var Sql =
                     " SELECT SUM(VLRTOTAL) FROM CMTCOMANDAVDA " +
-                    " WHERE STATUS = " + (int)(enmStatusCmdProduto.Valido) +
+                    " WHERE STATUS = " + (int)(Draberix.Solus.Comanda.StatusItemComanda.Utilizando) +
                     " AND CODCOMANDA = " + CfgTerminais[Term].Comanda.ToString();
                 return Gbl.Dados.Db.SQL(Sql).ToDecimal();
             }

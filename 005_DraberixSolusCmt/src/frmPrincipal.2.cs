@@ -9,18 +9,12 @@ using Draberix.Sql_Assistant;
 using Draberix.Security;
 using Draberix.Dialog;
 using Draberix.Cmt;
-using CMD = Draberix.Cmt.ReceiveCommand;
 using Draberix.Functions;
 using Draberix.Class;
-using Draberix.Costumer_Class;
 using Draberix.Srv.Imp;
 using LayoutImpressao;
 using Balancas;
-using BalancasStar;
 using MobComDataTransfer;
-using Draberix.Sql_Assistant.Keys;
-using Draberix.Class.Receita;
-using Draberix.Class.Composicao;
 using Draberix.KDS;
 
 namespace Draberix.Solus.Cmt
@@ -338,14 +332,14 @@ namespace Draberix.Solus.Cmt
                 {
                     bsImpRemota impRemota = new bsImpRemota(Gbl.Dados.Db);
                     Solus.Param.enmTipoImpRemota tipoImpRemota = impRemota.getParamTipoImpRemota();
-                    if (tipoImpRemota == Solus.Param.enmTipoImpRemota.PorProduto)
+                    if (tipoImpRemota == Solus.Param.enmTipoImpRemota.SIMPLES)
                     {
                         for (int idx = 0; idx < Items.Count; idx++)
                         {
                             Items[idx].ImpRemota = impRemota.getImpRemota(Items[idx].CodProd);
                         }
                     }
-                    else if (tipoImpRemota == Solus.Param.enmTipoImpRemota.PorContextoDePrograma)
+                    else if (tipoImpRemota == Solus.Param.enmTipoImpRemota.MULTIPLA)
                     {
                         if (Origem.IdCdOrigem > 0)
                         {

@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using System.Collections.Generic;
 using Draberix.Class;
-using Draberix.Solus.FindProd;
 using Draberix.Controls;
 using XmlConvert = System.Xml.XmlConvert;
 using System.IO;
@@ -45,14 +44,14 @@ namespace Draberix.Solus.Cmt
                     enmTipoImpRemota tipoImpressora = bsImpRemota.getParamTipoImpRemota();
                     // In fractioned mode the printer depends only on the product code. In standard
                     // mode it also depends on the origin and the comanda.
-                    if (tipoImpressora == enmTipoImpRemota.fracionada)
+                    if (tipoImpressora == enmTipoImpRemota.SIMPLES)
                     {
                         for (int i = 0; i < aCncCmd.Items.Count; i++)
                         {
                             aCncCmd.Items[i].ImpRemota = bsImpRemota.getImpRemota(aCncCmd.Items[i].CodProd);
                         }
                     }
-                    else if (tipoImpressora == enmTipoImpRemota.padrao)
+                    else if (tipoImpressora == enmTipoImpRemota.MULTIPLA)
                     {
                         if (aCncCmd.Origem.IdCdOrigem > 0)
                         {
@@ -660,7 +659,7 @@ namespace Draberix.Solus.Cmt
 
             mdImpRemota impressora;
 
-            if (tipoImpressora == enmTipoImpRemota.fracionada)
+            if (tipoImpressora == enmTipoImpRemota.SIMPLES)
                 impressora = ImpRemota.getImpRemota(codProd).FirstOrDefault();
             else
                 impressora = ImpRemota.getImpRemota(codProd, idOrigem, comanda).FirstOrDefault();

@@ -391,5 +391,5 @@ namespace Balancas
 
         #endregion
     }
-    public enum _ModeloBalanca { Toledo8217 = 0, Toledo2096 = 1, Filizola = 2, FilizolaCS = 3, FlizolaCS155G = 6, FilizolaMFC = 4, FilizolaBP = 5, Emulador = 99, Toledo8217EXE = 7 }
+    public enum _ModeloBalanca { NENHUM = -1, Toledo8217 = 0, Toledo2096 = 1, Filizola = 2, FilizolaCS = 3, FlizolaCS155G = 6, FilizolaMFC = 4, FilizolaBP = 5, Emulador = 99, Toledo8217EXE = 7 }
 }
