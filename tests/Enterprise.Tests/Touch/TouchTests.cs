@@ -25,15 +25,7 @@ namespace Enterprise.Tests.Touch
 
         public TouchTests()
         {
-            string nome = "touch_" + Guid.NewGuid().ToString("N").Substring(0, 10);
-            var dir = new DirectoryInfo(Path.GetDirectoryName(typeof(TouchTests).Assembly.Location));
-            while (!File.Exists(Path.Combine(dir.FullName, "database", "dbsolus.sql"))) dir = dir.Parent;
-            SqlConnection.ClearAllPools();
-            using (var c = new SqlConnection("Data Source=127.0.0.1,1433;Initial Catalog=" + nome + ";User ID=sa;Password=sa;Pooling=false;"))
-            {
-                c.Open();
-                new SqlCommand(File.ReadAllText(Path.Combine(dir.FullName, "database", "dbsolus.sql")), c).ExecuteNonQuery();
-            }
+            string nome = NovaBase("database/dbsolus.sql");
             db = new DatabaseConnection("SQLSERVER", nome, "127.0.0.1", "sa", "sa");
             Directory.CreateDirectory(pastaRemota);
             Exec("INSERT INTO PARAM_GERAL (TIPO_IMP_REMOTA, PATH_IMP_REMOTA, DIGITS_QTDE, DIGITS_VENDA) VALUES ('N', '" + pastaRemota + "', 3, 2)");
@@ -49,13 +41,29 @@ namespace Enterprise.Tests.Touch
             global::Touch.Global.dB = new _dB(new[] { "SQLSERVER", nome, "127.0.0.1", "sa", "sa" });
         }
 
+        /// <summary>A fresh database in the SQL Server stand-in, loaded from these schema files of the repository.</summary>
+        internal static string NovaBase(params string[] esquemas)
+        {
+            string nome = "touch_" + Guid.NewGuid().ToString("N").Substring(0, 10);
+            var dir = new DirectoryInfo(Path.GetDirectoryName(typeof(TouchTests).Assembly.Location));
+            while (!File.Exists(Path.Combine(dir.FullName, "database", "dbsolus.sql"))) dir = dir.Parent;
+            SqlConnection.ClearAllPools();
+            using (var c = new SqlConnection("Data Source=127.0.0.1,1433;Initial Catalog=" + nome + ";User ID=sa;Password=sa;Pooling=false;"))
+            {
+                c.Open();
+                foreach (string esquema in esquemas)
+                    new SqlCommand(File.ReadAllText(Path.Combine(dir.FullName, esquema)), c).ExecuteNonQuery();
+            }
+            return nome;
+        }
+
         void Exec(string sql)
         {
             Assert.True(db.ToModify(sql), db.LastError + "\n" + sql);
         }
 
         /// <summary>Answers the touch dialogs as they open: the keypad with the next typed value, messages with OK, questions with Sim.</summary>
-        static Timer Responder(params string[] digitados)
+        internal static Timer Responder(params string[] digitados)
         {
             int proximo = 0;
             var timer = new Timer { Interval = 200 };
@@ -87,14 +95,14 @@ namespace Enterprise.Tests.Touch
             return timer;
         }
 
-        static object Chamar(object tela, string metodo, params object[] args)
+        internal static object Chamar(object tela, string metodo, params object[] args)
         {
             var m = tela.GetType().GetMethods(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)
                 .Single(x => x.Name == metodo && x.GetParameters().Length == args.Length);
             return m.Invoke(tela, args);
         }
 
-        static T Campo<T>(object tela, string nome)
+        internal static T Campo<T>(object tela, string nome)
         {
             return (T)tela.GetType().GetField(nome, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(tela);
         }
@@ -114,7 +122,7 @@ namespace Enterprise.Tests.Touch
         }
     
 
-        static string Impresso(string porta, params string[] esperados)
+        internal static string Impresso(string porta, params string[] esperados)
         {
             string impresso = "";
             for (int i = 0; i < 100 && !esperados.All(impresso.Contains); i++)
