@@ -136,6 +136,7 @@ namespace Touch
                 layout.Observacao = Global.dB.par.PdvGeral.MsgPromoEmissaoLista;
                 layout.ExibeLugares = Global.dB.par.PdvGeral.ComandaImprimirPorLugarMesa;
                 layout.Pacote = pctFechamento;
+                layout.TipoImpressao = pctFechamento.TipoImpressao;
                 layout.ImprimeSinalSonoro = false;
 
                 LayoutImpressao.GeraImpressao gera = new GeraImpressao(Global.dB.Dados, itObjNf.IT_NF, false);

@@ -25,7 +25,7 @@ namespace Enterprise.Tests.Touch
 
         public TouchTests()
         {
-            string nome = NovaBase("database/dbsolus.sql");
+            string nome = NovaBase("database/dbsolus.sql", "190_Touch/touch.sql");
             db = new DatabaseConnection("SQLSERVER", nome, "127.0.0.1", "sa", "sa");
             Directory.CreateDirectory(pastaRemota);
             Exec("INSERT INTO PARAM_GERAL (TIPO_IMP_REMOTA, PATH_IMP_REMOTA, DIGITS_QTDE, DIGITS_VENDA) VALUES ('N', '" + pastaRemota + "', 3, 2)");
@@ -36,6 +36,8 @@ namespace Enterprise.Tests.Touch
             Exec("INSERT INTO CDNCM (IDNCM, CODNCM) VALUES (1, '21069090')");
             Exec("INSERT INTO CDPRODUTOS (CODPROD, CODBARRA, DESCRICAO, DESCRNF, UNIDADE, PRECOVEND, INATIVO, COMPOSICAO, EMBALAGEM, PESAVEL, CODGENERO, CODTRIB, CODALIQ, IDNCM) VALUES (10, '789001', 'PIZZA CALABRESA', 'PIZZA CALABRESA', 'UN', 30, 'N', 'N', 'N', 'N', 1, 1, 1, 1)");
             Exec("INSERT INTO CDPRODUTOS (CODPROD, CODBARRA, DESCRICAO, DESCRNF, UNIDADE, PRECOVEND, INATIVO, COMPOSICAO, EMBALAGEM, PESAVEL, CODGENERO, CODTRIB, CODALIQ, IDNCM) VALUES (11, '789002', 'SUCO LARANJA', 'SUCO LARANJA', 'UN', 8, 'N', 'N', 'N', 'N', 2, 1, 1, 1)");
+            Exec("INSERT INTO CDCOLABORADORES (IDCDCOLABORADORES, NOME) VALUES (1, 'JOAO')");
+            Exec("INSERT INTO CDVENDEDORES (CODVENDEDOR, IDCDCOLABORADORES, INATIVO) VALUES (7, 1, 'N')");
             foreach (int mesa in new[] { 5, 6 })
                 Exec("INSERT INTO CMTCOMANDAS (CODCOMANDA, HABILITADO, STATUS) VALUES (" + mesa + ", 'S', 2)");
             global::Touch.Global.dB = new _dB(new[] { "SQLSERVER", nome, "127.0.0.1", "sa", "sa" });
@@ -167,6 +169,80 @@ namespace Enterprise.Tests.Touch
             string impresso = Impresso(porta, "PIZZA CALABRESA", "SEM CEBOLA");
             Assert.Contains("PIZZA CALABRESA", impresso);
             Assert.Contains("SEM CEBOLA", impresso);
+        }
+    
+
+        /// <summary>Table 5 in use with a pizza (30.00) recorded by waiter 7.</summary>
+        void MesaComPizza()
+        {
+            Exec("UPDATE CMTCOMANDAS SET STATUS = 1 WHERE CODCOMANDA = 5");
+            Exec("INSERT INTO CMTCOMANDAVDA (ID, CODCOMANDA, CODBARRA, CODVENDEDOR, QTDE, PRECOVENDA, VLRTOTAL, STATUS, DATA, HORA, DTMOVTO) VALUES (1, 5, '789001', 7, 1, 30, 30, 1, '2026-12-13', '12:00:00', '2026-12-13')");
+        }
+
+        /// <summary>Marks the first item of a touch list as the waiter taps it.</summary>
+        static void Marcar(object tela, string lista, string metodo)
+        {
+            var itens = Campo<ListView>(tela, lista);
+            Assert.NotEqual(IntPtr.Zero, itens.Handle);
+            itens.Items[0].Selected = true;
+            Chamar(tela, metodo);
+        }
+
+        // Job: remove an item from a table: it is cancelled and a cancellation packet goes to the remote print folder.
+        [Fact]
+        public void RemoveItemCancelsItAndSendsTheCancellation()
+        {
+            MesaComPizza();
+            var tela = new frmRemoveItem { Owner = new Form() };
+            using (Responder("5"))
+                Chamar(tela, "PedeNumMesa", false);
+            Marcar(tela, "listItensOrigem", "marcarDesmarcarItem");
+            using (Responder())
+                Chamar(tela, "RemoveItens");
+            Assert.Equal(0, db.SQL("SELECT STATUS FROM CMTCOMANDAVDA WHERE ID = 1").ToInt());
+            Assert.Single(Directory.GetFiles(pastaRemota, "CNC_*_PRILANO.xml"));
+        }
+
+        // Job: transfer an item to another table; the emptied table becomes available.
+        [Fact]
+        public void TransferItemMovesItToTheOtherTable()
+        {
+            MesaComPizza();
+            Exec("UPDATE CMTCOMANDAS SET STATUS = 1 WHERE CODCOMANDA = 6");
+            var tela = new frmTranferirItens { Owner = new Form() };
+            Campo<TextBox>(tela, "txtMesaOrigem").Text = "5";
+            Campo<TextBox>(tela, "txtMesaDestino").Text = "6";
+            Chamar(tela, "InserirItensLista");
+            Marcar(tela, "listItensOrigem", "marcaDesmarca");
+            using (Responder())
+                Chamar(tela, "confirmar");
+            Assert.Equal(6, db.SQL("SELECT CODCOMANDA FROM CMTCOMANDAVDA WHERE ID = 1").ToInt());
+            Assert.Equal(2, db.SQL("SELECT STATUS FROM CMTCOMANDAS WHERE CODCOMANDA = 5").ToInt());
+        }
+
+        // Job: the table summary shows its total; the table list is printed and the table goes to billing.
+        [Fact]
+        public void TableSummaryAndListPrint()
+        {
+            MesaComPizza();
+            var resumo = new frmResumoMesa { Owner = new Form() };
+            resumo.lblNumMesa.Text = "5";
+            Chamar(resumo, "preencheResumo");
+            Assert.Equal(30m.ToString("#,##0.00"), Campo<Label>(resumo, "lblTotal").Text);
+
+            // The list layout last chosen (Register.xml): the fast-kitchen one. The default layout's UNION of '' with a
+            // DATETIME column is not handled by the SQL Server stand-in yet.
+            global::Touch.Global.tipoImpressao = Draberix.Solus.Comanda.enmTipoImpressao.CozinhaRapida;
+            // database/dbsolus.sql gives CMTCOMANDAVDA a DESCRNF column, which makes 155's "ORDER BY DESCRNF" (of
+            // CDPRODUTOS) ambiguous; the list query is run on the table as the ERP has it (reported).
+            Exec("ALTER TABLE CMTCOMANDAVDA DROP COLUMN DESCRNF");
+            using (Responder("5", "2", "7"))
+                Chamar(new frmTouch(), "emitirLista");
+            Assert.Equal(3, db.SQL("SELECT STATUS FROM CMTCOMANDAS WHERE CODCOMANDA = 5").ToInt());
+            Assert.Equal(3, db.SQL("SELECT STATUS FROM CMTCOMANDAVDA WHERE ID = 1").ToInt());
+            string lista = Impresso(porta, "PIZZA CALABRE", "Vlr por Pessoa    : 15.00");
+            Assert.Contains("PIZZA CALABRE 1.0000     30.00     30.00", lista);
+            Assert.Contains("Vlr por Pessoa    : 15.00", lista);
         }
     }
 }
