@@ -153,6 +153,7 @@ namespace Touch
             Button btnGravar = new Button { Text = "Gravar", Bounds = new Rectangle(130, 280, 140, 50) };
             btnGravar.Click += btnGravar_Click;
             Controls.Add(btnGravar);
+            AcceptButton = btnGravar;
         }
 
         private void btnGravar_Click(object sender, EventArgs e)
