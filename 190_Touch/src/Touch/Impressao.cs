@@ -7,10 +7,8 @@ using Draberix.Serialization;
 using Draberix.Functions;
 using System.IO;
 using System.Data;
-using Draberix.Solus.IT_Balanca;
 using Draberix.Solus.MapaMesa;
 using Draberix.Log_Events;
-using Draberix.Controls.SqlQueries;
 using Draberix.Params;
 using Draberix.Srv.Imp;
 
@@ -138,6 +136,7 @@ namespace Touch
                 layout.Observacao = Global.dB.par.PdvGeral.MsgPromoEmissaoLista;
                 layout.ExibeLugares = Global.dB.par.PdvGeral.ComandaImprimirPorLugarMesa;
                 layout.Pacote = pctFechamento;
+                layout.TipoImpressao = pctFechamento.TipoImpressao;
                 layout.ImprimeSinalSonoro = false;
 
                 LayoutImpressao.GeraImpressao gera = new GeraImpressao(Global.dB.Dados, itObjNf.IT_NF, false);
