@@ -28,5 +28,25 @@ namespace Draberix.Framework.Windows.Management
         public static string GetSafeThreadId() { return Safe(() => Thread.CurrentThread.ManagedThreadId.ToString()); }
         public static string GetSafeMachineName() { return Safe(() => Environment.MachineName); }
         public static string GetSafeUserName() { return Safe(() => Environment.UserName); }
+
+        /// <summary>
+        /// When the current session began: the start time of its earliest process still running.
+        /// Null when no process start time can be read.
+        /// </summary>
+        public static DateTime? GetLastLoginToMachine()
+        {
+            DateTime? inicio = null;
+            int sessao = Process.GetCurrentProcess().SessionId;
+            foreach (var p in Process.GetProcesses())
+            {
+                try
+                {
+                    if (p.SessionId == sessao && (inicio == null || p.StartTime < inicio))
+                        inicio = p.StartTime;
+                }
+                catch (Exception) { }
+            }
+            return inicio;
+        }
     }
 }

@@ -41,6 +41,14 @@ namespace Draberix.Solus
             btnCancelar.Click += delegate { ToCancel(); };
         }
 
+        /// <summary>
+        /// Asks for an administrator's sign-in (as CustomLogin does); true once one is accepted.
+        /// </summary>
+        public static bool Login(DatabaseConnection adb)
+        {
+            return new CustomLogin(adb, new dbUtils(adb), null, "Login", true).Show();
+        }
+
         protected override void OnLoad(EventArgs e)
         {
             base.OnLoad(e);

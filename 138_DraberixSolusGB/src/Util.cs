@@ -81,4 +81,33 @@ namespace Draberix.Framework.Core.Util
             return true;
         }
     }
+
+    /// <summary>
+    /// Installed .NET Framework 4.5+ version, from the "Release" value under NDP\v4\Full in the registry.
+    /// </summary>
+    public static class Utils
+    {
+        private static readonly int[] Releases = { 528040, 461808, 461308, 460798, 394802, 394254, 393295, 379893, 378675, 378389 };
+        private static readonly string[] Versoes = { "4.8", "4.7.2", "4.7.1", "4.7", "4.6.2", "4.6.1", "4.6", "4.5.2", "4.5.1", "4.5" };
+
+        /// <summary>The version name of a release number (the highest version it reaches); "" below 4.5.</summary>
+        public static string GetDotVersion(int release)
+        {
+            for (int i = 0; i < Releases.Length; i++)
+                if (release >= Releases[i])
+                    return Versoes[i];
+            return "";
+        }
+
+        /// <summary>True when the installed release is at least minRelease; current names the installed version.</summary>
+        public static bool CheckFor45DotVersion(int minRelease, out string current)
+        {
+            using (var chave = Microsoft.Win32.RegistryKey.OpenBaseKey(Microsoft.Win32.RegistryHive.LocalMachine, Microsoft.Win32.RegistryView.Registry32).OpenSubKey(@"SOFTWARE\Microsoft\NET Framework Setup\NDP\v4\Full\"))
+            {
+                int release = chave?.GetValue("Release") is int r ? r : 0;
+                current = GetDotVersion(release);
+                return release >= minRelease;
+            }
+        }
+    }
 }

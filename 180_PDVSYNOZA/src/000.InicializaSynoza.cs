@@ -257,7 +257,7 @@ namespace PDV.SYNOZA
         /// <param name="msg"></param>
         private static void GravaLogAviso(string msg)
         {
-            GravaLog(TraceLogEventType.WARNING, msg);
+            GravaLog(TraceLogEventType.Warning, msg);
         }
         /// <summary>
         /// deixando pronto p/ gravar o Log
@@ -265,7 +265,7 @@ namespace PDV.SYNOZA
         /// <param name="msg"></param>
         private static void GravaLogInfo(string msg)
         {
-            GravaLog(TraceLogEventType.INFO, msg);
+            GravaLog(TraceLogEventType.Information, msg);
         }
 
         /// <summary>
@@ -677,7 +677,7 @@ namespace PDV.SYNOZA
             }
             else
             {
-                RetornaCondicao(tabela, 0, ref listaIds2);
+                RetornaCondicao(tabela, 0, out listaIds2);
             }
 
             // Delete commands come from the complete table after inactive rows are gone, so

@@ -244,7 +244,7 @@ namespace PDV.SYNOZA
                 // nothing is rethrown. The caller learns of the problem only through the return
                 // value.
                 this.TrataExcecao(ex, Erro, true);
-                this.GravaLogAviso(Erro);
+                GravaLogAviso(Erro);
             }
             return ret;
         }
@@ -433,7 +433,7 @@ namespace PDV.SYNOZA
             {
                 string Erro = "Exceção ao gravar as formas de pagamento do arquivo de venda de cupom fiscal " + nomeArquivo + ".";
                 this.TrataExcecao(ex, Erro, true);
-                this.GravaLogAviso(Erro);
+                GravaLogAviso(Erro);
             }
 
             return ret;
@@ -727,7 +727,7 @@ namespace PDV.SYNOZA
                                  // A failed cheque insert makes the method return false, but the
                                  // title row is already written. idLancFintitulo keeps its id, so
                                  // the caller still links the installment to the title.
-                                 ret &= bsFinanCheque.Insert(chequeIde, ref key);
+                                 ret &= bsFinanCheque.Insert(chequeIde, out key);
 
                                  if (!ret)
                                  {

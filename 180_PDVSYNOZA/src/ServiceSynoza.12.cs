@@ -306,6 +306,15 @@ namespace PDV.SYNOZA
             TrataExcecao(exception, "base", msg, !_mostraErroTela, gravaMsg);
         }
 
+        /// <summary>
+        /// The form the tax calculation calls: with apenasGravarLog the error is only logged, never shown.
+        /// There is no alert level in the service, so ignorarNivelAlerta changes nothing.
+        /// </summary>
+        private void TrataExcecao(Exception exception, string msg, bool apenasGravarLog, bool ignorarNivelAlerta)
+        {
+            TrataExcecao(exception, "base", msg, !apenasGravarLog);
+        }
+
         private void TrataExcecao(Exception exception, string security, string msg, bool exibeException = true, bool gravaMsg = true)
         {
             if (!(exception is System.Threading.ThreadAbortException))
@@ -713,8 +722,8 @@ namespace PDV.SYNOZA
                         result, nomeArq,
                         arquivo,
                         reprocessamento: reprocessamento,
-                        jatemPreVenda: jatemPreVenda,
-                        alertaFiscal: false);
+                        processado: jatemPreVenda,
+                        excecao: false);
                     break;
                 }
                 else
@@ -729,8 +738,8 @@ namespace PDV.SYNOZA
                             result, nomeArq,
                             arquivo,
                             reprocessamento: reprocessamento,
-                            jatemPreVenda: jatemPreVenda,
-                            alertaFiscal: false);
+                            processado: jatemPreVenda,
+                            excecao: false);
                         break;
                     }
                 }
@@ -761,8 +770,8 @@ namespace PDV.SYNOZA
                         result, nomeArq,
                         arquivo,
                         reprocessamento: reprocessamento,
-                        jatemPreVenda: jatemPreVenda,
-                        alertaFiscal: false);
+                        processado: jatemPreVenda,
+                        excecao: false);
                     break;
                 }
                 else
@@ -777,8 +786,8 @@ namespace PDV.SYNOZA
                             result, nomeArq,
                             arquivo,
                             reprocessamento: reprocessamento,
-                            jatemPreVenda: jatemPreVenda,
-                            alertaFiscal: false);
+                            processado: jatemPreVenda,
+                            excecao: false);
                         break;
                     }
                 }
@@ -807,8 +816,8 @@ namespace PDV.SYNOZA
                         result, nomeArq,
                         arquivo,
                         reprocessamento: reprocessamento,
-                        jatemPreVenda: jatemPreVenda,
-                        alertaFiscal: false);
+                        processado: jatemPreVenda,
+                        excecao: false);
                     break;
                 }
                 else
@@ -823,8 +832,8 @@ namespace PDV.SYNOZA
                             result, nomeArq,
                             arquivo,
                             reprocessamento: reprocessamento,
-                            jatemPreVenda: jatemPreVenda,
-                            alertaFiscal: false);
+                            processado: jatemPreVenda,
+                            excecao: false);
                         break;
                     }
                 }

@@ -451,26 +451,26 @@ namespace PDV.SYNOZA {
                 if (!string.IsNullOrEmpty(msg))
                     msgErro.Add(msg);
                 if (!string.IsNullOrEmpty(item.CodClasseEnquadramentoIpi)) {
-                    ipi.ClasseEnquadramento = bsIpi.CarregaClasseEnquadramento(item.CodClasseEnquadramentoIpi, ref msg);
+                    ipi.ClasseEnquadramento = bsIpi.CarregaClasseEnquadramento(item.CodClasseEnquadramentoIpi, out msg);
                     if (!string.IsNullOrEmpty(msg))
                         msgErro.Add(msg);
                 } else
                     ipi.ClasseEnquadramento = new MdClasseEnquadramentoIpi();
                 if (!string.IsNullOrEmpty(item.CodEnquadramentoIpi)) {
-                    ipi.Enquadramento = bsIpi.CarregaEnquadramento(item.CodEnquadramentoIpi, ref msg);
+                    ipi.Enquadramento = bsIpi.CarregaEnquadramento(item.CodEnquadramentoIpi, out msg);
                     if (!string.IsNullOrEmpty(msg))
                         msgErro.Add(msg);
                 } else
                     ipi.Enquadramento = new MdEnquadramentoIpi();
                 if (!string.IsNullOrEmpty(item.CodSeloControleIpi)) {
-                    ipi.SeloControle = bsIpi.CarregaSeloControle(item.CodSeloControleIpi, ref msg);
+                    ipi.SeloControle = bsIpi.CarregaSeloControle(item.CodSeloControleIpi, out msg);
                     if (!string.IsNullOrEmpty(msg))
                         msgErro.Add(msg);
                 } else
                     ipi.SeloControle = new MdSeloControleIpi();
                 ipi.Tributo = new MdTributo();
                 ipi.Tributo.VlrBase = VlrLiquidoTotal;
-                ipi.Tributo.Aliquota = bsIpi.CarregaAliquotaIpi(item.IdAliquotaIpi, ref msg);
+                ipi.Tributo.Aliquota = bsIpi.CarregaAliquotaIpi(item.IdAliquotaIpi, out msg);
                 if (!string.IsNullOrEmpty(msg))
                     msgErro.Add(msg);
                 return ipi;
@@ -505,7 +505,7 @@ namespace PDV.SYNOZA {
                 }
                 if (ipi != null) {
                     string msg = null;
-                    ipi = bsIpi.Calcular(ipi, ref msg);
+                    ipi = bsIpi.Calcular(ipi, out msg);
                     if (!string.IsNullOrEmpty(msg))
                         msgErro += "\n" + msg;
                     else
@@ -549,7 +549,7 @@ namespace PDV.SYNOZA {
                 if (iss.Cfop != null && iss.Cfop.TributadoIss) {
                     iss.Tributo = new MdTributoIss();
                     iss.Tributo.VlrBase = VlrLiquidoTotal;
-                    iss.Tributo.Aliquota = bsIss.CarregaAliquotaIss(item.CodTotParcial, ref msg);
+                    iss.Tributo.Aliquota = bsIss.CarregaAliquotaIss(item.CodTotParcial, out msg);
                     if (!string.IsNullOrEmpty(msg))
                         msgErro.Add(msg);
                     return iss;
@@ -583,7 +583,7 @@ namespace PDV.SYNOZA {
                 }
                 if (iss != null && iss.Cfop.TributadoIss) {
                     string msg = null;
-                    iss = bsIss.Calcular(iss, ref msg);
+                    iss = bsIss.Calcular(iss, out msg);
                     if (!string.IsNullOrEmpty(msg))
                         msgErro += "\n" + msg;
                     else

@@ -77,7 +77,7 @@ namespace PDV.SYNOZA
         
             retorno = true;
             msg = "";
-            Draberix.ElsaVo.Business.clsRetornoCargaTabelas obRV = new Draberix.ElsaVo.Business.clsRetornoCargaTabelas(Conexao(), ref msg);
+            Draberix.ElsaVo.Business.clsRetornoCargaTabelas obRV = new Draberix.ElsaVo.Business.clsRetornoCargaTabelas(Conexao(), out msg);
 
             // Any message from the constructor marks failure. The object is still returned, but
             // without the PDV fields set.
@@ -108,7 +108,7 @@ namespace PDV.SYNOZA
             bool retorno = false;
             Draberix.ElsaVo.Business.clsRetornoCargaTabelas objRV = instanciarRV(out msg, out retorno);
             if (retorno)
-                return objRV.TrataRetorno(xmlRet, ref msg);
+                return objRV.TrataRetorno(xmlRet, out msg);
             else
                 return false;
 
@@ -144,16 +144,16 @@ namespace PDV.SYNOZA
            
                 // The return values of these two calls are not checked, and persistence runs
                 // regardless. Their messages are collected in msgRetorno.
-                objRV.recebeXml_TransacaoCargadeTabelas(ref xmlRetorno, ref msgRetorno);
-                objRV.preencheObjetosCargaDeTabelas(xmlRetorno, ref msgRetorno);
+                objRV.recebeXml_TransacaoCargadeTabelas(out xmlRetorno, out msgRetorno);
+                objRV.preencheObjetosCargaDeTabelas(xmlRetorno, out msgRetorno);
                 // Operators, products and states are persisted in that order, each only if the
                 // previous one succeeded.
-                retorno = objRV.persisteOperadoras(ref msgOpe);
+                retorno = objRV.persisteOperadoras(out msgOpe);
                 if (retorno)
                 {
-                    retorno = objRV.persisteProdutos(ref msgProd);
+                    retorno = objRV.persisteProdutos(out msgProd);
                     if (retorno)
-                        retorno = objRV.persisteEstadosAtuantes(ref msgEstados);
+                        retorno = objRV.persisteEstadosAtuantes(out msgEstados);
                 }
 
                 msg = msgRetorno + Environment.NewLine + msgOpe + Environment.NewLine + msgProd + Environment.NewLine + msgEstados + Environment.NewLine + msgRetorno2;
@@ -184,16 +184,16 @@ namespace PDV.SYNOZA
 
                 Draberix.ElsaVo.Business.clsVariaveis_Globais objVar = default(Draberix.ElsaVo.Business.clsVariaveis_Globais);
 
-                retorno = obRV.recebeXml_TransacaoRecargaOnline(produto, ref xmlRetorno, ref msg, ref objVar);
+                retorno = obRV.recebeXml_TransacaoRecargaOnline(produto, out xmlRetorno, out msg, out objVar);
                 if (retorno)
                 {
-                    if (obRV.preencheObjetoRecarga(xmlRetorno, ref msg, ref nsu, ref infoRecarga))
+                    if (obRV.preencheObjetoRecarga(xmlRetorno, out msg, out nsu, out infoRecarga))
                     {
                         // The product code is set on the top-up record before it is persisted.
                         obRV.objRecarga.produto = produto.codigoProduto;
 
                         infoRecarga.Add(objVar.loja_primaria);
-                        if (obRV.persistirRecargas(ref msg))
+                        if (obRV.persistirRecargas(out msg))
                         {
                             /*  
                              sempre passa e mostra na tela que a compra foi realizada com exito  
@@ -231,7 +231,7 @@ namespace PDV.SYNOZA
 
                 XmlDocument xmlRetorno = new XmlDocument();
 
-                retorno = obRV.recebeXml_ConfirmacaoRecarga(codCompra, codRetorno, ref xmlRetorno, ref msg);
+                retorno = obRV.recebeXml_ConfirmacaoRecarga(codCompra, codRetorno, out xmlRetorno, out msg);
                 if (retorno)
                 {
                     // A return code of 1 cancels the top-up, and any other code confirms it. Both

@@ -41,6 +41,7 @@ using MenuItem = System.Windows.Controls.MenuItem;
 using MessageBox = System.Windows.MessageBox;
 using MouseEventArgs = System.Windows.Forms.MouseEventArgs;
 using Window = System.Windows.Window;
+using DatabaseConnection = Draberix.Database.DatabaseConnection;
 
 namespace Concentrador
 {
