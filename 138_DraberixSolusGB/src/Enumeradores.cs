@@ -25,7 +25,10 @@ namespace Draberix.Solus.GB
         /// <summary>
         /// O Campo será arredondado quando adequado.
         /// </summary>
-        Arredonda
+        Arredonda,
+
+        // Names the till (PDV.BL) gives these rules.
+        IAT = Trunca, ADTES = Trunca, IAT_Contra_CERTICAMARA = Trunca, ABNT = Arredonda, EXATO_PARA_TODOS = Arredonda
     }
 
     /// <summary>
@@ -78,7 +81,10 @@ namespace Draberix.Solus.GB
         /// <summary>
         /// Enumerador para Produto.
         /// </summary>
-        Produto
+        Produto,
+
+        // Names the till (PDV.BL) gives them: cod_tipo_comissao "P" is Percentual.
+        Percentual = Produto, Fixo = Vendedor
     }
 
     /// <summary>

@@ -188,5 +188,21 @@ namespace Draberix.Solus.GT
             this.Tributacao = new MdTributacaoIcms(null);
             this.Cfop = new MdCfop(null);
         }
+
+        /// <summary>
+        /// The last three are the ST values; this ICMS model has no ST part (the callers pass 0).
+        /// </summary>
+        public MdValoresIcms(MdOrigemIcms origem, MdTributacaoIcms tributacao, MdCfop cfop, decimal vlrBaseIntegral,
+            decimal percAliquotaIcms, decimal percAliquotaRedBcIcms, decimal percAliquotaIcmsDeson,
+            decimal percMvaSt, decimal percAliquotaIcmsSt, decimal percAliquotaRedBcIcmsSt)
+        {
+            this.Origem = origem;
+            this.Tributacao = tributacao;
+            this.Cfop = cfop;
+            this.VlrBaseIntegral = vlrBaseIntegral;
+            this.PercAliquotaIcms = percAliquotaIcms;
+            this.PercAliquotaRedBcIcms = percAliquotaRedBcIcms;
+            this.PercAliquotaIcmsDeson = percAliquotaIcmsDeson;
+        }
     }
 }

@@ -13,6 +13,14 @@ namespace PDV.BL
 
         public IBP It_balanca => it_balanca;
 
+        // Model codes (cad_pdv.it_balanca) FNC.realizaPesagem reads its weight rules by; the loads
+        // (134, 050) make none of them yet.
+        public string TOLEDO_POWER_4100 => "TLPOWER4100";
+        public string TOLEDO_PRIX_3_FIT => "TLPRIX3FIT";
+        public string TOLEDO_COMPRA_MAIS => "TLCOMPRAMAIS";
+        public string FILIZOLA_ID09 => "FZID09";
+        public string TOLEDO_PRIX_4_EVOLUTION => "TLPRIX4EVO";
+
         /// <summary>
         /// Codes match exactly and case-sensitively. An unknown or null code leaves It_balanca null
         /// and the brand unchanged, so check It_balanca after calling.

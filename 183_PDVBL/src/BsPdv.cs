@@ -2673,7 +2673,7 @@ namespace PDV.BL
         /// </summary>
         public static void CapturaExibeAvisoEcf(RetornoIF retIf)
         {
-            if (System.Object.ReferenceEquals(retIf.Aviso, null).IsFalse())
+            if (!System.Object.ReferenceEquals(retIf.Aviso, null))
             {
                 if (!((retIf.Aviso.Codigo == 250) ||
                       (retIf.Aviso.Codigo == Retorno.ematECF_Menor_que_5_Linhas_para_fim_da_fita_de_papel)))

@@ -45,10 +45,26 @@ namespace PDV.BL
     public enum TipoAplicacao : int { Valor, Percentual, Cancelado, Pre };
 
     public enum TipoComissao { Vendedor, Produto }
+
+    /// <summary>IECF.RetornaStatus requests the sale sends (the numbers its log lines name).</summary>
+    public enum eStatusECF { GAVETA_ABERTA = 14, CUPOM_ABERTO = 22 }
+
+    /// <summary>IDUAL.RetornaStatus requests (the numbers the log lines name).</summary>
+    public static class StatusDUAL
+    {
+        public const int tcpDUAL_ECNF_Operacao_Nao_Fiscal_Permitida = 7;
+        public const int tcpDUAL_ECNF_Estado_Dispositivo = 9;
+    }
 }
 
 namespace PDV.BL.Enumerados
 {
+    /// <summary>Return codes of the ECF/SAT message tables (RetornoIF, RetornoSAT).</summary>
+    public enum eRetornosECF { TID_INEXISTENTE = Draberix.Automacao.ECF.RetornoIF.STATUS_ECF_SEM_RETORNO_ECF, EXECUTADO_COM_SUCESSO = 1 }
+
+    /// <summary>Return codes of the RetornoDual message table.</summary>
+    public enum RetornosMsgDUAL { GAVETA_ABERTA = (int)Draberix.Automacao.Dual.Enumerados.TipoRetornoDual.Ok_gaveta_aberta }
+
     /// <summary>
     /// Tipos de comparação.
     /// </summary>

@@ -280,7 +280,7 @@ namespace PDV.BL
                     // Only the last digit is checked, against the digit computed from the rest.
                     // The method returns the same string when it passes and null in every other
                     // case.
-                    string strCalculo = CodBarra.getDigitoVerificador(codEan);
+                    string strCalculo = Draberix.Functions.Utils.CodBarra.getDigitoVerificador(codEan);
 
                     if (digVerificador == strCalculo)
                     {

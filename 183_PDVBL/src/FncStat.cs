@@ -55,6 +55,28 @@ namespace PDV.BL
         /// Reads a weight from the configured scale while input is blocked. qtd is set to zero
         /// before the try, so it holds a value even if polling throws.
         /// </summary>
+        /// <summary>Waits between two scale polls (realizaPesagem runs on a worker task).</summary>
+        private static void DoEventsWait(int milissegundos)
+        {
+            System.Threading.Thread.Sleep(milissegundos);
+        }
+
+        private static decimal MathFloorTrunc(decimal valor, int casas)
+        {
+            return Draberix.Framework.Core.Helpers.DecimalHelper.Truncate(valor, casas);
+        }
+
+        /// <summary>
+        /// Rounds to casas decimals, up (away from zero) only when the next digit is above limite.
+        /// </summary>
+        private static decimal MathRounds(decimal valor, int casas, int limite)
+        {
+            decimal fator = (decimal)Math.Pow(10, casas);
+            decimal truncado = Decimal.Truncate(valor * fator);
+            int digito = (int)Math.Abs(Decimal.Truncate((valor * fator - truncado) * 10));
+            return (digito > limite ? truncado + Math.Sign(valor) : truncado) / fator;
+        }
+
         private static RetornoBP realizaPesagem(out decimal qtd)
         {
             BlockInput(true);
@@ -83,14 +105,15 @@ namespace PDV.BL
                         iTentativas++;
                         DoEventsWait(100);
 
-                        var iQtdTemp = tempBalanca.PesoAtual(bsPdv.Pdv.PortaBalanca);
+                        decimal iQtdTemp = 0;
+                        tempBalanca.PegaPeso(ref iQtdTemp);
 
                         var iQtdCompara = MathFloorTrunc(iQtdTemp, 2);
                         const decimal iReducao = 0.50M;
                         // For this scale class the comparison value comes from MathRounds instead
                         // of truncation. That changes which readings pass the equality tests
                         // below.
-                        if (tempBalanca is BalancaToledoPrix3)
+                        if (tempBalanca is TLPRIX3BP)
                         {
                             iQtdCompara = MathRounds(iQtdTemp, 2, 4);
                         }

@@ -371,7 +371,7 @@ namespace PDV.BL
                 // character; a null description skips it.
                 if (formaPgto.CodFormapgto == "99" && pagto.Descricao?.Length > 1)
                 {
-                    formaPgto.DescricaoFormapgto = pagto.Descricao;
+                    formaPgto.DescrFormapgto = pagto.Descricao;
                 }
 
                 lista.Add(formaPgto);

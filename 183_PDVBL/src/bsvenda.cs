@@ -355,7 +355,7 @@ namespace PDV.BL
             }
             catch (Exception erro)
             {
-                erro.TratarErro();
+                FNC.TratarErro(erro);
                 return "";
             }
         }
@@ -473,7 +473,7 @@ namespace PDV.BL
                         //Exibi mensagem de erro que o CPF está inválido como exibido no antigo(solus 2010 pdv cupom não fiscal) e forca a tela de identificação do cliente
                         if (bsPdv.Pdv.UsaTecladoReduzido)
                         {
-                            bsPdv.TECBLO.ExibirTexto("CPF/CNPJ invalido", "Pressione <ESC> para continuar".ReduzTexto());
+                            bsPdv.TECBLO.ExibirTexto("CPF/CNPJ invalido", FNC.ReduzTexto("Pressione <ESC> para continuar", true));
                         }
                         bsPdv.ExibirTelaMsg(bsPdv.MSG_TITULO_PDV, new List<string>() { "CPF/CNPJ inválido" });
                         Identificado = bsPdv.IdentificaConsumidor(false, true);
@@ -484,7 +484,7 @@ namespace PDV.BL
                         //Exibi mensagem de erro que o CPF está inválido como exibido no antigo(solus 2010 pdv cupom não fiscal) e forca a tela de identificação do cliente
                         if (bsPdv.Pdv.UsaTecladoReduzido)
                         {
-                            bsPdv.TECBLO.ExibirTexto("CPF/CNPJ invalido", "Pressione <ESC> para continuar".ReduzTexto());
+                            bsPdv.TECBLO.ExibirTexto("CPF/CNPJ invalido", FNC.ReduzTexto("Pressione <ESC> para continuar", true));
                         }
                         bsPdv.ExibirTelaMsg(bsPdv.MSG_TITULO_PDV, new List<string>() { "CPF/CNPJ inválido" });
                         Identificado = bsPdv.IdentificaConsumidor(false, true);

@@ -51,6 +51,11 @@ namespace System
             return ObjectHelper.IsNull(self);
         }
 
+        public static bool IsNotNull(this object self)
+        {
+            return !ObjectHelper.IsNull(self);
+        }
+
         /// <summary>
         /// Copia un objeto de un tipo a otro
         /// </summary>

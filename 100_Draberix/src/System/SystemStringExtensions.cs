@@ -931,7 +931,7 @@ namespace System
         /// <summary>
         /// Replaces the specified values with a new Value.
         /// </summary>
-        public static string Replace(this string value, string newValue, string[] oldValues)
+        public static string Replace(this string value, string newValue, params string[] oldValues)
         {
             return StringFormatter.Replace(value, newValue, oldValues);
         }

@@ -11,6 +11,7 @@
         /// </summary>
         public string Protocolo { get; set; }
         public string Justificativa { get; set; }
+        public string ChaveAcesso { get; set; }
         public void SetaPropriedades(EventoCancelamento tb)
         {
             Protocolo = tb.Protocolo;

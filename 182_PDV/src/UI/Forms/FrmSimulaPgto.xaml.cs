@@ -279,13 +279,13 @@ namespace PDV.UI.Forms {
                             // line; other keypads put it at the end of the first. In both branches
                             // ReduzTexto applies only to the literal, so the value is never
                             // shortened.
-                            bsPdv.TECBLO.ExibirTexto("O VLR DEVE SER MENOR OU IGUAL A".ReduzTexto(), 1);
-                            bsPdv.TECBLO.ExibirTexto(vlrRest + " FAVOR DETERMINAR OUTRO VALOR".ReduzTexto(), 2);
+                            bsPdv.TECBLO.ExibirTexto(FNC.ReduzTexto("O VLR DEVE SER MENOR OU IGUAL A", true), 1);
+                            bsPdv.TECBLO.ExibirTexto(vlrRest + FNC.ReduzTexto(" FAVOR DETERMINAR OUTRO VALOR", true), 2);
 
                         } else {
 
-                            bsPdv.TECBLO.ExibirTexto("O VLR DEVE SER MENOR OU IGUAL A ".ReduzTexto() + vlrRest, 1);
-                            bsPdv.TECBLO.ExibirTexto("FAVOR DETERMINAR OUTRO VALOR".ReduzTexto(), 2);
+                            bsPdv.TECBLO.ExibirTexto(FNC.ReduzTexto("O VLR DEVE SER MENOR OU IGUAL A ", true) + vlrRest, 1);
+                            bsPdv.TECBLO.ExibirTexto(FNC.ReduzTexto("FAVOR DETERMINAR OUTRO VALOR", true), 2);
                         }
                     }
                     string ms1 = string.Format("O valor bruto da simulação deve ser menor ou igual a {0}.\n" + "Favor determinar outro valor.",

@@ -12,6 +12,7 @@ namespace DRABERIX.NFe40.Classes.CRUD.DADOS
         public int IdFormapgto { get; set; }
         public string CodFormapgto { get; set; }
         public decimal VlrFormapgto { get; set; }
+        public decimal VlrRecebidoCliente { get; set; }
         public string DescrFormapgto { get; set; }
         public int TipoIntegracao { get; set; }
         public string CnpjCredenciadora { get; set; }

@@ -55,5 +55,12 @@ namespace DRABERIX.NFe40.Classes.CRUD.DADOS
         /// Additional information may be null when the invoice has none.
         /// </summary>
         public InfoAdic Info { get; set; }        
+
+        /// <summary>NFC-e supplementary group (infNFeSupl); the till sends it empty.</summary>
+        public InformacoesSuplementares InfoSupl { get; set; }
+    }
+
+    public class InformacoesSuplementares
+    {
     }
 }
