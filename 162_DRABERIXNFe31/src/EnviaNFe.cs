@@ -21,6 +21,7 @@ using DRABERIX.NFe40.Classes.CRUD.BSNFEKCMS;
 using EnmRegimeTributario = DRABERIX.NFe40.Classes.EnmRegimeTributario;
 using clsAssinaturaDigital = DRABERIX.NFe40.Classes.clsAssinaturaDigital;
 using Classes = DRABERIX.NFe40.Classes;
+using EventoCancelamento = DRABERIX.NFe40.Classes.EventoCancelamento;
 
 namespace DRABERIX.NFe31
 {

@@ -450,9 +450,9 @@ namespace PDV.SYNOZA
             {
                 if (dbcon != null)
                 {
-                    // Only RECEITA entries get an installment row in exp_pdv_venda_cf_pgto_cond.
+                    // Only Credito (revenue) entries get an installment row in exp_pdv_venda_cf_pgto_cond.
                     // Any other type writes just the financial title and has no row to link it to.
-                    if (item.LancFin.TipoTrans == EnmTipoLancamento.RECEITA)
+                    if (item.LancFin.TipoTrans == EnmTipoLancamento.Credito)
                     {
                         dbcmd = new DatabaseCommand(dbcon)
                         {
@@ -568,7 +568,7 @@ namespace PDV.SYNOZA
                      // tipo is 1 for RECEITA and 2 for anything else. It sits inside cod_titulo,
                      // so income and expense titles of the same receipt and installment get
                      // different codes.
-                     var tipo = (financeiro.TipoTrans == EnmTipoLancamento.RECEITA) ? 1 : 2;
+                     var tipo = (financeiro.TipoTrans == EnmTipoLancamento.Credito) ? 1 : 2;
 
                      var pdv = financeiro.codPDV.Replace(" ", "");
 
@@ -668,7 +668,7 @@ namespace PDV.SYNOZA
                      dbcmd.Parameters["historico"] = historico;
                      // RECEITA titles are stored as "C" and every other type as "D", the same
                      // split used for tipo above.
-                     dbcmd.Parameters["tipo_pgto"] = (financeiro.TipoTrans == EnmTipoLancamento.RECEITA) ? "C" : "D";
+                     dbcmd.Parameters["tipo_pgto"] = (financeiro.TipoTrans == EnmTipoLancamento.Credito) ? "C" : "D";
                      // An open title is stored as "AB" with no payment date and vlr_pago 0.
                      // Otherwise it is stored as "BT", paid at the server time for its full
                      // VlrTit.

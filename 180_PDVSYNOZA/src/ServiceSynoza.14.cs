@@ -9,6 +9,7 @@ using DRABERIX.NFe40.Classes;
 
 using PDV.BL;
 using DRABERIX.NFe40.Classes.CRUD;
+using EnviaNFe = DRABERIX.NFe31.EnviaNFe;
 using Draberix.Framework.IO;
 using Microsoft.VisualBasic.Devices;
 using System.Threading;
@@ -494,7 +495,7 @@ namespace PDV.SYNOZA
 			retornoInformacoes = new RetornoInformacoes();
 
 			DatabaseConnection dbcon = Conexao();
-			IDataSet ds = dbcon.GetDataSet("select dir_arq_nfce from imp_param_pdv");
+			DataSet ds = dbcon.GetDataSet("select dir_arq_nfce from imp_param_pdv");
 			string caminhoBase = ds.GetCell<string>();
 			string caminho = caminhoBase + "\\" + chaveAcesso.Substring(2, 2) + "\\" + chaveAcesso.Substring(4, 2) + "\\PDV" + codPDV.Trim() + "\\OffLine\\";
 			string[] paths = Directory.GetFiles(caminho);
@@ -611,9 +612,9 @@ namespace PDV.SYNOZA
 			{
 				if (blnOK = ConexaoInternet())
 				{
-					// dadosNotas is passed as out, so the series and number used below come from
-					// the voiding call, not from the caller.
-					blnOK = nfce.InutilizacaoNFCe(_strConnexao, out dadosNotas, uf, cnpj, codIbge, out msg, out status, out retornoInformacoes);
+					// dadosNotas is passed by ref, so the series and number used below are the ones
+					// the voiding call leaves in it.
+					blnOK = nfce.InutilizacaoNFCe(_strConnexao, ref dadosNotas, uf, cnpj, codIbge, out msg, out status, out retornoInformacoes);
 
 					if (blnOK)
 					{
@@ -669,7 +670,7 @@ namespace PDV.SYNOZA
 			try
 			{
 				DatabaseConnection dbcon = Conexao();
-				IDataSet ds = dbcon.GetDataSet("select dir_arq_nfce from imp_param_pdv");
+				DataSet ds = dbcon.GetDataSet("select dir_arq_nfce from imp_param_pdv");
 				string caminho = ds.GetCell<string>();
 				if (caminho.IsNullOrEmpty())
 				{

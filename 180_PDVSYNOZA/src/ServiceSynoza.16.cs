@@ -706,8 +706,8 @@ namespace PDV.SYNOZA
                     // rateia desconto entre os itens se existir
                     if (arq100.Cf.VlrDescontoTotal > 0)
                     {
-                        BsRateio bsRateio = new BsRateio(EnmModoRateio.ModoAutomatico);
-                        bsRateio.Ratear(EnmTipoValorRateio.Desconto, arq100.Cf.VlrDescontoTotal, 2, ref lstprodrateio);
+                        BsRateio bsRateio = new BsRateio(EnmModoRateio.PadraoSistema, EnmIAT_SYS.Arredonda);
+                        bsRateio.Ratear(EnmTipoValorRateio.Valor, arq100.Cf.VlrDescontoTotal, 2, ref lstprodrateio);
                         int i = 0;
                         // lstprodrateio gets exactly one entry per item added to CfItem, in the
                         // same order, so index i points at the matching item. Adding to one list

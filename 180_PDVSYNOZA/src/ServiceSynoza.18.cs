@@ -230,7 +230,7 @@ namespace PDV.SYNOZA
                     _msgInf = "";
                     _msgExcecao = "";
                     var c = await userBlobCache.GetObject<Arquivo107>(item);
-                    if (Grava_Pdv_Venda_Cnf_It(c, out _))
+                    if (Grava_Pdv_Cancelamento(c))
                     {
                         await userBlobCache.Invalidate(item);
                         await userBlobCache.Flush();

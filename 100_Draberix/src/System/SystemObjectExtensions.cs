@@ -149,6 +149,21 @@ namespace System
             return ConvertType.ConvertTo<T>(obj);
         }
 
+        /// <summary>
+        /// The value as a DateTime (a database cell, for example); defaultValue when it is null, DBNull or not a date.
+        /// </summary>
+        public static DateTime ToDateTimeOrDefault(this object obj, DateTime defaultValue)
+        {
+            try
+            {
+                return obj == null || obj is DBNull ? defaultValue : Convert.ToDateTime(obj);
+            }
+            catch (Exception)
+            {
+                return defaultValue;
+            }
+        }
+
         
         #endregion
 
