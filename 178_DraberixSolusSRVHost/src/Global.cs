@@ -62,7 +62,7 @@ namespace Draberix.Solus.SRV.Host
                 // Both properties get the same WindowExceptionHandler instance, so TratarErro and
                 // TratarErroW produce the same output. bsPdv receives it too, so its errors go to
                 // the same place.
-                tratadorJanela = tratador = DefineTrataErro();                
+                tratador = tratadorJanela = DefineTrataErro();                
                 bsPdv.TrataErro = tratador;
             }
             catch

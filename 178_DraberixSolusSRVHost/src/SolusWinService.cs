@@ -727,7 +727,7 @@ namespace Draberix.Solus.SRV.Host
                         conf.Tipo = db.Provider.AsString();
                         conf.Servidor = db.ServerName;
                         conf.Senha = db.UserPassword;
-                        conf.Porta = (Int32)db.ServerPort;
+                        conf.Porta = db.ServerPort;
                         conf.Nome = db.DatabaseName;
                         conf.Usuario = db.UserName;
                         svcItgServer.EnviarMsg = new Action<string, bool>(this.MostraMsg);

@@ -303,7 +303,7 @@ namespace Draberix.Solus.SRV.Host
 
 
 
-                            int IdEmpresa = DbCon.InsereEmpresaPadraoBanco();
+                            int IdEmpresa = Draberix.Solus.GB.BsEmpresa.InsereEmpresaPadraoBanco(DbCon);
 
                             string query = " select * from param_integrador ";
                             DataSet ds = DbCon.GetDataSet(query);
@@ -489,7 +489,7 @@ namespace Draberix.Solus.SRV.Host
 
                         // This runs before the row check, so it is called even when an existing
                         // param_synoza row makes the method return early.
-                        int IdEmpresa = DbCon.InsereEmpresaPadraoBanco();
+                        int IdEmpresa = Draberix.Solus.GB.BsEmpresa.InsereEmpresaPadraoBanco(DbCon);
 
                         string query = " select * from param_synoza ";
                         DataTable dt = DbCon.GetDataTable(query);

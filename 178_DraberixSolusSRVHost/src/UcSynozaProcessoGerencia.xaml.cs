@@ -482,9 +482,9 @@ namespace Draberix.Solus.SRV.Host
 
 
                     var servico = new ServiceSynoza();
-                    // The service gets the connection string of DbCon.DefaultConnection, not a
-                    // connection from GetConexao.
-                    servico.StringConexao(this.DbCon.DefaultConnection.ConnectionString);
+                    // The service gets the connection string of DbCon, not a connection from
+                    // GetConexao.
+                    servico.StringConexao(this.DbCon.ConnectionString);
                     servico.SetIdEmpresa(this.IdEmpresa);
                     // Messages from the service go to the not-processed list, labelled with
                     // TituloEtapa and TextoEtapa. The loops below set these before each call.
