@@ -57,6 +57,10 @@ namespace Draberix.Framework.Core
         Error = 16,
         Question = 32,
         Warning = 48,
-        Information = 64
+        Information = 64,
+        /// <summary>
+        /// A successful outcome (the Concentrador's green status line); no Windows icon has this value.
+        /// </summary>
+        Success
     }
 }
