@@ -9,3 +9,67 @@ CREATE TABLE imp_cad_justificativas_cancelamento (
     datahora_alteracao DATETIME,
     cod_usuario INT
 );
+
+-- Ids handed out by DatabaseConnection.GenerateID (101).
+IF OBJECT_ID(N'sys_table_control') IS NULL
+CREATE TABLE sys_table_control (
+    table_name VARCHAR(100),
+    current_id BIGINT
+);
+
+-- Parameters read by BsParametro (138 Param_DAO) for the Synoza service and the Integrador.
+IF OBJECT_ID(N'param_synoza') IS NULL
+CREATE TABLE param_synoza (
+    id_empresa INT,
+    dir_arq_servidor VARCHAR(255),
+    integra_pdv_solus INT,
+    integra_pdv_frg INT
+);
+
+IF OBJECT_ID(N'param_integrador') IS NULL
+CREATE TABLE param_integrador (
+    id_empresa INT,
+    tipo_bd_externo VARCHAR(20),
+    servidor_bd_externo VARCHAR(100),
+    nome_bd_externo VARCHAR(100),
+    usuario_bd_externo VARCHAR(100),
+    senha_bd_externo VARCHAR(255)
+);
+
+IF OBJECT_ID(N'param_srv') IS NULL
+CREATE TABLE param_srv (
+    id_empresa INT
+);
+
+IF OBJECT_ID(N'imp_param_pdv') IS NULL
+CREATE TABLE imp_param_pdv (
+    id_empresa INT,
+    dir_arq_nfce VARCHAR(255)
+);
+
+-- Cash withdrawals received from the tills (ServiceSynoza Grava_Pdv_Sangria).
+IF OBJECT_ID(N'exp_pdv_sangria') IS NULL
+CREATE TABLE exp_pdv_sangria (
+    id_empresa INT,
+    id_pdv_sangria BIGINT,
+    cod_pdv INT,
+    id_operador_caixa INT,
+    datahora_emissao DATETIME,
+    data_movto DATETIME,
+    vlr_total NUMERIC(15,2),
+    datahora_insercao DATETIME,
+    datahora_alteracao DATETIME,
+    obs VARCHAR(255)
+);
+
+IF OBJECT_ID(N'exp_pdv_sangria_pgto') IS NULL
+CREATE TABLE exp_pdv_sangria_pgto (
+    id_empresa INT,
+    id_pdv_sangria_pgto BIGINT,
+    id_pdv_sangria BIGINT,
+    id_forma_pgto INT,
+    valor NUMERIC(15,2),
+    datahora_emissao DATETIME,
+    datahora_insercao DATETIME,
+    datahora_alteracao DATETIME
+);

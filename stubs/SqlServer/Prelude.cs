@@ -83,6 +83,9 @@ CREATE OR REPLACE VIEW sys.key_constraints AS SELECT k.conname::text COLLATE pub
 CREATE OR REPLACE VIEW sys.databases AS SELECT datname::text COLLATE public.ci AS name, oid::int AS database_id FROM pg_database WHERE NOT datistemplate;
 CREATE OR REPLACE FUNCTION public.object_id(n text, t text) RETURNS integer LANGUAGE sql STABLE AS 'SELECT public.object_id(n)';
 CREATE OR REPLACE FUNCTION public.object_name(i integer) RETURNS text LANGUAGE sql STABLE AS 'SELECT relname::text FROM pg_class WHERE oid = i::oid';
+CREATE OR REPLACE FUNCTION public.db_id() RETURNS integer LANGUAGE sql STABLE AS 'SELECT oid::int FROM pg_database WHERE datname = current_database()';
+CREATE OR REPLACE VIEW sys.dm_db_index_usage_stats AS SELECT public.db_id() AS database_id, relid::int AS object_id, NULL::timestamp AS last_user_update
+ FROM pg_stat_user_tables WHERE n_tup_ins + n_tup_upd + n_tup_del > 0;
 CREATE TABLE IF NOT EXISTS sys.configurations (configuration_id int, name text, value int, minimum int, maximum int,
  value_in_use int, description text, is_dynamic boolean, is_advanced boolean);
 INSERT INTO sys.configurations SELECT 518, 'show advanced options', 0, 0, 1, 0, 'show advanced options', true, false
