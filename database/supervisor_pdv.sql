@@ -21,6 +21,15 @@ CREATE TABLE sys_table_control (
 IF OBJECT_ID(N'param_synoza') IS NULL
 CREATE TABLE param_synoza (
     id_empresa INT,
+    ativo INT,
+    url_srv_synoza VARCHAR(255),
+    tempo_maximo_processo INT,
+    tempo_espera_processo INT,
+    envia_carga_dado INT,
+    envia_carga_parametro INT,
+    envia_carga_produto INT,
+    refazer_carga_dados INT,
+    refazer_carga_parametros INT,
     dir_arq_servidor VARCHAR(255),
     integra_pdv_solus INT,
     integra_pdv_frg INT
@@ -29,6 +38,7 @@ CREATE TABLE param_synoza (
 IF OBJECT_ID(N'param_integrador') IS NULL
 CREATE TABLE param_integrador (
     id_empresa INT,
+    ativo INT,
     tipo_bd_externo VARCHAR(20),
     servidor_bd_externo VARCHAR(100),
     nome_bd_externo VARCHAR(100),
@@ -38,7 +48,8 @@ CREATE TABLE param_integrador (
 
 IF OBJECT_ID(N'param_srv') IS NULL
 CREATE TABLE param_srv (
-    id_empresa INT
+    id_empresa INT,
+    ativo INT
 );
 
 IF OBJECT_ID(N'imp_param_pdv') IS NULL
@@ -70,6 +81,18 @@ CREATE TABLE exp_pdv_sangria_pgto (
     id_forma_pgto INT,
     valor NUMERIC(15,2),
     datahora_emissao DATETIME,
+    datahora_insercao DATETIME,
+    datahora_alteracao DATETIME
+);
+
+-- The company imported from the ERP; "Provisório" until the first integration (BsEmpresa, SolusWinService).
+IF OBJECT_ID(N'imp_cad_empresa') IS NULL
+CREATE TABLE imp_cad_empresa (
+    id_empresa INT,
+    razao_social VARCHAR(100),
+    fantasia VARCHAR(100),
+    cnpj VARCHAR(20),
+    ie VARCHAR(20),
     datahora_insercao DATETIME,
     datahora_alteracao DATETIME
 );

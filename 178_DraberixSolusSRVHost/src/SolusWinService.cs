@@ -37,7 +37,7 @@ namespace Draberix.Solus.SRV.Host
         public AssemblyData Ass { get => ass; set => ass = value; }
         public Action AcPararServico { get; set; }
 
-        public Action<string> AcExibirMsg { get; set; }
+        public Action<string> AcExibirMsg { get; set; } = delegate { };
 
         public Action<string, bool> AcExibirMsgIntegrador { get; set; }
 
@@ -53,8 +53,10 @@ namespace Draberix.Solus.SRV.Host
 
         public Action<string> AddItem;
         public Action<int, string> EditItem;
-        public Action<bool, bool> EditIcon;
-        public Action<bool, bool> EditIconSynoza;
+        // The Windows service and the console have no tray icon: these (and AcExibirMsg) do nothing
+        // until the Concentrador's control hands on its own.
+        public Action<bool, bool> EditIcon = delegate { };
+        public Action<bool, bool> EditIconSynoza = delegate { };
         public Action<string, bool> AddItemBotao;
         public Action<string, string, string> AddItem2;
         public Action<int> NextProcessMessage;
@@ -898,6 +900,10 @@ namespace Draberix.Solus.SRV.Host
 
             try
             {
+                // The Windows service and the console start here without the host controls, which
+                // otherwise set up the log and the error handler.
+                Global.DefinirLog();
+                Global.DefinirTrataErro();
                 ass = new AssemblyData(ReflectionAssembly.GetEntryAssembly());
 
                 try

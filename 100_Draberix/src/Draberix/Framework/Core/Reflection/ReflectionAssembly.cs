@@ -46,8 +46,8 @@ namespace Draberix.Framework.Core.Reflection
         }
 
         /// <summary>
-        /// Loads the assembly from the main module file of the process; returns null if that file
-        /// is not a managed assembly or cannot be loaded.
+        /// Loads the assembly from the main module file of the process; when that file is not a
+        /// managed assembly (a runtime host), the runtime's entry assembly, which may be null.
         /// </summary>
         public static Assembly GetEntryAssembly()
         {
@@ -57,7 +57,11 @@ namespace Draberix.Framework.Core.Reflection
             {
                 entryAss = System.Reflection.Assembly.LoadFile(p.MainModule.FileName);
             }
-            catch { }
+            catch
+            {
+                // Under a runtime host (mono) the main module is the host itself, not the program.
+                entryAss = System.Reflection.Assembly.GetEntryAssembly();
+            }
             return entryAss;
         }
 
