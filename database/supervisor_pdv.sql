@@ -96,3 +96,13 @@ CREATE TABLE imp_cad_empresa (
     datahora_insercao DATETIME,
     datahora_alteracao DATETIME
 );
+
+-- The tills known to the server (ServiceSynoza.PDVInstalado, the till loads).
+IF OBJECT_ID(N'imp_cad_pdv') IS NULL
+CREATE TABLE imp_cad_pdv (
+    id_empresa INT,
+    cod_pdv INT,
+    descricao VARCHAR(100),
+    datahora_insercao DATETIME,
+    datahora_alteracao DATETIME
+);

@@ -39,5 +39,20 @@ namespace Enterprise.Tests.PdvServer
             Assert.False(File.Exists(arquivo));
             Assert.NotEmpty(Directory.GetFiles(dir + "Processado", "102_003_000123.xml", SearchOption.AllDirectories));
         }
+
+        // A till asks whether it is installed: only a code registered in imp_cad_pdv is accepted.
+        [Fact]
+        public void UnknownTillCodeIsNotInstalled()
+        {
+            string db = "supervisor_pdv_pdv_" + Run;
+            ConcentradorTests.Exec(db, SqlServer.TSqlFormsTests.Schema("supervisor_pdv.sql"));
+            ConcentradorTests.Exec(db, "INSERT INTO imp_cad_pdv (id_empresa, cod_pdv, descricao) VALUES (1, 3, 'CAIXA 3')");
+
+            var servico = new ServiceSynoza();
+            servico.StringConexao("Data Source=" + ConcentradorTests.Server + ";Initial Catalog=" + db + ";User ID=sa;Password=sa;");
+
+            Assert.True(servico.PDVInstalado("3"));
+            Assert.False(servico.PDVInstalado("99"));
+        }
     }
 }
