@@ -51,6 +51,11 @@ namespace System
             return ObjectHelper.IsNull(self);
         }
 
+        public static bool IsNotNull(this object self)
+        {
+            return !ObjectHelper.IsNull(self);
+        }
+
         /// <summary>
         /// Copia un objeto de un tipo a otro
         /// </summary>
@@ -142,6 +147,21 @@ namespace System
         {
             // Generic form of ConvertTo, which returns the result already typed as T.
             return ConvertType.ConvertTo<T>(obj);
+        }
+
+        /// <summary>
+        /// The value as a DateTime (a database cell, for example); defaultValue when it is null, DBNull or not a date.
+        /// </summary>
+        public static DateTime ToDateTimeOrDefault(this object obj, DateTime defaultValue)
+        {
+            try
+            {
+                return obj == null || obj is DBNull ? defaultValue : Convert.ToDateTime(obj);
+            }
+            catch (Exception)
+            {
+                return defaultValue;
+            }
         }
 
         
