@@ -1,5 +1,6 @@
 using Draberix.Solus.Entity;
 using System;
+using Draberix.Models;
 using System.Linq;
 using System.Reflection;
 using System.Text;

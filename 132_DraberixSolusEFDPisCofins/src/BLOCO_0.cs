@@ -1,9 +1,13 @@
 using System;
+using Draberix.Models;
 using System.Collections.Generic;
 using System.Linq;
 using Draberix.Solus.Entity.Entities.DBSOLUS;
 using System.Diagnostics;
 using Draberix.Solus.Entity.Entities.DBSOLUS.SAF;
+using NFENTRADA = Draberix.Solus.Entity.Entities.DBSOLUS.SAF.NFENTRADA;
+using NFFAT = Draberix.Solus.Entity.Entities.DBSOLUS.SAF.NFFAT;
+using PLANO_CONTAS = Draberix.Solus.Entity.Entities.DBSOLUS.SAF.PLANO_CONTAS;
 using Draberix.Solus.EFD.PisCofins.BLL.Rules;
 using Draberix.Class;
 

@@ -1,7 +1,6 @@
 using System;
+using Draberix.Models;
 using System.Collections.Generic;
-using Globals = Draberix.Solus.Entity.Globals;
-using RAttribute = Draberix.Solus.Entity.RAttribute;
 using System.Linq;
 using Draberix.Solus.Entity.Entities.DBSOLUS.SAF;
 using Draberix.Solus.Entity.Entities.DBSOLUS.SAF;

@@ -1,6 +1,7 @@
 using Draberix.Solus.EFD.PisCofins;
 using Draberix.Solus.EFD.PisCofins.BLL;
 using System;
+using Draberix.Models;
 using System.Collections.Generic;
 using System.Linq;
 

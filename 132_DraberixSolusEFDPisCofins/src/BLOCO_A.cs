@@ -1,4 +1,5 @@
 using System;
+using Draberix.Models;
 using System.Collections.Generic;
 using System.Data.OleDb;
 using System.Data.SqlClient;
@@ -8,6 +9,8 @@ using Draberix.Class;
 using Draberix.Solus.EFD.PisCofins.BLL.Rules;
 using Draberix.Solus.Entity.Entities.DBSOLUS;
 using Draberix.Solus.Entity.Entities.DBSOLUS.SAF;
+using NFENTRADA = Draberix.Solus.Entity.Entities.DBSOLUS.SAF.NFENTRADA;
+using NFENTRADAITEM = Draberix.Solus.Entity.Entities.DBSOLUS.SAF.NFENTRADAITEM;
 
 namespace Draberix.Solus.EFD.PisCofins
 {

@@ -1,4 +1,5 @@
 using System;
+using Draberix.Models;
 using Draberix.ExtensionMethods;
 using Draberix.Functions;
 

@@ -1,4 +1,5 @@
 using System;
+using Draberix.Models;
 
 namespace Draberix.Solus.EFD.PisCofins
 {
@@ -24,7 +25,7 @@ namespace Draberix.Solus.EFD.PisCofins
             /// Non-nullable decimal, so a struct that was never set writes 0 here, not an empty
             /// field.
             /// </summary>
-            [RAttribute(FieldType.Numeric, furo: 2)]
+            [RAttribute(FieldType.Numeric, qtdeCasaDecimal: 2)]
             public decimal VL_TOT_ITEM
             {
                 get { return _VL_TOT_ITEM; }
@@ -135,7 +136,7 @@ namespace Draberix.Solus.EFD.PisCofins
             /// follow can be left null when they do not apply.
             /// </summary>
             private decimal _VL_ITEM;
-            [RAttribute(FieldType.Numeric, furo: 2)]
+            [RAttribute(FieldType.Numeric, qtdeCasaDecimal: 2)]
             public decimal VL_ITEM
             {
                 get
@@ -153,7 +154,7 @@ namespace Draberix.Solus.EFD.PisCofins
             /// Nullable, so null (field not informed) stays distinct from 0 (a zero discount).
             /// </summary>
             private decimal? _VL_DESC;
-            [RAttribute(FieldType.Numeric, furo: 2)]
+            [RAttribute(FieldType.Numeric, qtdeCasaDecimal: 2)]
             public decimal? VL_DESC
             {
                 get
@@ -168,7 +169,7 @@ namespace Draberix.Solus.EFD.PisCofins
             }
 
             private decimal? _VL_BC_PIS;
-            [RAttribute(FieldType.Numeric, furo: 2)]
+            [RAttribute(FieldType.Numeric, qtdeCasaDecimal: 2)]
             public decimal? VL_BC_PIS
             {
                 get
@@ -183,11 +184,11 @@ namespace Draberix.Solus.EFD.PisCofins
             }
 
             /// <summary>
-            /// The only rate field with both an explicit size (8) and furo: 4. Its siblings pass
+            /// The only rate field with both an explicit size (8) and qtdeCasaDecimal: 4. Its siblings pass
             /// only furo.
             /// </summary>
             private decimal? _ALIQ_PIS;
-            [RAttribute(FieldType.Numeric, 8, furo: 4)]
+            [RAttribute(FieldType.Numeric, 8, qtdeCasaDecimal: 4)]
             public decimal? ALIQ_PIS
             {
                 get
@@ -202,11 +203,11 @@ namespace Draberix.Solus.EFD.PisCofins
             }
 
             /// <summary>
-            /// furo: 3 here, while the value fields use 2 and the quantity rate uses 4. Keep the
+            /// qtdeCasaDecimal: 3 here, while the value fields use 2 and the quantity rate uses 4. Keep the
             /// same furo when copying these fields to another record.
             /// </summary>
             private decimal? _QUANT_BC_PIS;
-            [RAttribute(FieldType.Numeric, furo: 3)]
+            [RAttribute(FieldType.Numeric, qtdeCasaDecimal: 3)]
             public decimal? QUANT_BC_PIS
             {
                 get
@@ -221,7 +222,7 @@ namespace Draberix.Solus.EFD.PisCofins
             }
 
             private decimal? _ALIQ_PIS_QUANT;
-            [RAttribute(FieldType.Numeric, furo: 4)]
+            [RAttribute(FieldType.Numeric, qtdeCasaDecimal: 4)]
             public decimal? ALIQ_PIS_QUANT
             {
                 get
@@ -236,7 +237,7 @@ namespace Draberix.Solus.EFD.PisCofins
             }
 
             private decimal? _VL_PIS;
-            [RAttribute(FieldType.Numeric, furo: 2)]
+            [RAttribute(FieldType.Numeric, qtdeCasaDecimal: 2)]
             public decimal? VL_PIS
             {
                 get
@@ -361,7 +362,7 @@ namespace Draberix.Solus.EFD.PisCofins
             /// Non-nullable, so it writes 0 when unset.
             /// </summary>
             private decimal _VL_ITEM;
-            [RAttribute(FieldType.Numeric, furo: 2)]
+            [RAttribute(FieldType.Numeric, qtdeCasaDecimal: 2)]
             public decimal VL_ITEM
             {
                 get
@@ -380,7 +381,7 @@ namespace Draberix.Solus.EFD.PisCofins
             /// to 0.
             /// </summary>
             private decimal? _VL_DESC;
-            [RAttribute(FieldType.Numeric, furo: 2)]
+            [RAttribute(FieldType.Numeric, qtdeCasaDecimal: 2)]
             public decimal? VL_DESC
             {
                 get
@@ -395,7 +396,7 @@ namespace Draberix.Solus.EFD.PisCofins
             }
 
             private decimal? _VL_BC_COFINS;
-            [RAttribute(FieldType.Numeric, furo: 2)]
+            [RAttribute(FieldType.Numeric, qtdeCasaDecimal: 2)]
             public decimal? VL_BC_COFINS
             {
                 get
@@ -410,10 +411,10 @@ namespace Draberix.Solus.EFD.PisCofins
             }
 
             /// <summary>
-            /// Explicit size 8 with furo: 4, matching ALIQ_PIS in RC191.
+            /// Explicit size 8 with qtdeCasaDecimal: 4, matching ALIQ_PIS in RC191.
             /// </summary>
             private decimal? _ALIQ_COFINS;
-            [RAttribute(FieldType.Numeric, 8, furo: 4)]
+            [RAttribute(FieldType.Numeric, 8, qtdeCasaDecimal: 4)]
             public decimal? ALIQ_COFINS
             {
                 get
@@ -428,10 +429,10 @@ namespace Draberix.Solus.EFD.PisCofins
             }
 
             /// <summary>
-            /// furo: 3, matching QUANT_BC_PIS in RC191.
+            /// qtdeCasaDecimal: 3, matching QUANT_BC_PIS in RC191.
             /// </summary>
             private decimal? _QUANT_BC_COFINS;
-            [RAttribute(FieldType.Numeric, furo: 3)]
+            [RAttribute(FieldType.Numeric, qtdeCasaDecimal: 3)]
             public decimal? QUANT_BC_COFINS
             {
                 get
@@ -446,7 +447,7 @@ namespace Draberix.Solus.EFD.PisCofins
             }
 
             private decimal? _ALIQ_COFINS_QUANT;
-            [RAttribute(FieldType.Numeric, furo: 4)]
+            [RAttribute(FieldType.Numeric, qtdeCasaDecimal: 4)]
             public decimal? ALIQ_COFINS_QUANT
             {
                 get
@@ -461,7 +462,7 @@ namespace Draberix.Solus.EFD.PisCofins
             }
 
             private decimal? _VL_COFINS;
-            [RAttribute(FieldType.Numeric, furo: 2)]
+            [RAttribute(FieldType.Numeric, qtdeCasaDecimal: 2)]
             public decimal? VL_COFINS
             {
                 get
@@ -640,7 +641,7 @@ namespace Draberix.Solus.EFD.PisCofins
             /// <summary>
             /// Nullable, so an unset import value stays null instead of 0.
             /// </summary>
-            [RAttribute(FieldType.Numeric, furo: 2)]
+            [RAttribute(FieldType.Numeric, qtdeCasaDecimal: 2)]
             public decimal? VL_PIS_IMP
             {
                 get
@@ -655,7 +656,7 @@ namespace Draberix.Solus.EFD.PisCofins
             }
 
             private decimal? _VL_COFINS_IMP;
-            [RAttribute(FieldType.Numeric, furo: 2)]
+            [RAttribute(FieldType.Numeric, qtdeCasaDecimal: 2)]
             public decimal? VL_COFINS_IMP
             {
                 get
@@ -807,7 +808,7 @@ namespace Draberix.Solus.EFD.PisCofins
             /// VL_DOC and VL_DOC_CANC are non-nullable. An unset value writes 0.
             /// </summary>
             private decimal _VL_DOC;
-            [RAttribute(FieldType.Numeric, furo: 2)]
+            [RAttribute(FieldType.Numeric, qtdeCasaDecimal: 2)]
             public decimal VL_DOC
             {
                 get
@@ -822,7 +823,7 @@ namespace Draberix.Solus.EFD.PisCofins
             }
 
             private decimal _VL_DOC_CANC;
-            [RAttribute(FieldType.Numeric, furo: 2)]
+            [RAttribute(FieldType.Numeric, qtdeCasaDecimal: 2)]
             public decimal VL_DOC_CANC
             {
                 get
@@ -911,7 +912,7 @@ namespace Draberix.Solus.EFD.PisCofins
             }
 
             private decimal _VL_ITEM;
-            [RAttribute(FieldType.Numeric, furo: 2)]
+            [RAttribute(FieldType.Numeric, qtdeCasaDecimal: 2)]
             public decimal VL_ITEM
             {
                 get
@@ -926,7 +927,7 @@ namespace Draberix.Solus.EFD.PisCofins
             }
 
             private decimal? _VL_BC_PIS;
-            [RAttribute(FieldType.Numeric, furo: 2)]
+            [RAttribute(FieldType.Numeric, qtdeCasaDecimal: 2)]
             public decimal? VL_BC_PIS
             {
                 get
@@ -941,7 +942,7 @@ namespace Draberix.Solus.EFD.PisCofins
             }
 
             private decimal? _ALIQ_PIS;
-            [RAttribute(FieldType.Numeric, 8, furo: 4)]
+            [RAttribute(FieldType.Numeric, 8, qtdeCasaDecimal: 4)]
             public decimal? ALIQ_PIS
             {
                 get
@@ -956,7 +957,7 @@ namespace Draberix.Solus.EFD.PisCofins
             }
 
             private decimal? _QUANT_BC_PIS;
-            [RAttribute(FieldType.Numeric, furo: 3)]
+            [RAttribute(FieldType.Numeric, qtdeCasaDecimal: 3)]
             public decimal? QUANT_BC_PIS
             {
                 get
@@ -971,7 +972,7 @@ namespace Draberix.Solus.EFD.PisCofins
             }
 
             private decimal? _ALIQ_PIS_QUANT;
-            [RAttribute(FieldType.Numeric, furo: 4)]
+            [RAttribute(FieldType.Numeric, qtdeCasaDecimal: 4)]
             public decimal? ALIQ_PIS_QUANT
             {
                 get
@@ -990,7 +991,7 @@ namespace Draberix.Solus.EFD.PisCofins
             /// left blank.
             /// </summary>
             private decimal _VL_PIS;
-            [RAttribute(FieldType.Numeric, furo: 2)]
+            [RAttribute(FieldType.Numeric, qtdeCasaDecimal: 2)]
             public decimal VL_PIS
             {
                 get
@@ -1092,7 +1093,7 @@ namespace Draberix.Solus.EFD.PisCofins
             }
 
             private decimal _VL_ITEM;
-            [RAttribute(FieldType.Numeric, furo: 2)]
+            [RAttribute(FieldType.Numeric, qtdeCasaDecimal: 2)]
             public decimal VL_ITEM
             {
                 get
@@ -1107,7 +1108,7 @@ namespace Draberix.Solus.EFD.PisCofins
             }
 
             private decimal? _VL_BC_COFINS;
-            [RAttribute(FieldType.Numeric, furo: 2)]
+            [RAttribute(FieldType.Numeric, qtdeCasaDecimal: 2)]
             public decimal? VL_BC_COFINS
             {
                 get
@@ -1122,7 +1123,7 @@ namespace Draberix.Solus.EFD.PisCofins
             }
 
             private decimal? _ALIQ_COFINS;
-            [RAttribute(FieldType.Numeric, 8, furo: 4)]
+            [RAttribute(FieldType.Numeric, 8, qtdeCasaDecimal: 4)]
             public decimal? ALIQ_COFINS
             {
                 get
@@ -1137,7 +1138,7 @@ namespace Draberix.Solus.EFD.PisCofins
             }
 
             private decimal? _QUANT_BC_COFINS;
-            [RAttribute(FieldType.Numeric, furo: 3)]
+            [RAttribute(FieldType.Numeric, qtdeCasaDecimal: 3)]
             public decimal? QUANT_BC_COFINS
             {
                 get
@@ -1152,7 +1153,7 @@ namespace Draberix.Solus.EFD.PisCofins
             }
 
             private decimal? _ALIQ_COFINS_QUANT;
-            [RAttribute(FieldType.Numeric, furo: 4)]
+            [RAttribute(FieldType.Numeric, qtdeCasaDecimal: 4)]
             public decimal? ALIQ_COFINS_QUANT
             {
                 get
@@ -1170,7 +1171,7 @@ namespace Draberix.Solus.EFD.PisCofins
             /// Non-nullable, matching VL_PIS in RC381, so an unset value writes 0.
             /// </summary>
             private decimal _VL_COFINS;
-            [RAttribute(FieldType.Numeric, furo: 2)]
+            [RAttribute(FieldType.Numeric, qtdeCasaDecimal: 2)]
             public decimal VL_COFINS
             {
                 get
@@ -1343,7 +1344,7 @@ namespace Draberix.Solus.EFD.PisCofins
             }
 
             private decimal _VL_DOC;
-            [RAttribute(FieldType.Numeric, furo: 2)]
+            [RAttribute(FieldType.Numeric, qtdeCasaDecimal: 2)]
             public decimal VL_DOC
             {
                 get
@@ -1410,7 +1411,7 @@ namespace Draberix.Solus.EFD.PisCofins
             }
 
             private decimal _VL_ITEM;
-            [RAttribute(FieldType.Numeric, furo: 2)]
+            [RAttribute(FieldType.Numeric, qtdeCasaDecimal: 2)]
             public decimal VL_ITEM
             {
                 get
@@ -1425,7 +1426,7 @@ namespace Draberix.Solus.EFD.PisCofins
             }
 
             private decimal? _VL_DESC;
-            [RAttribute(FieldType.Numeric, furo: 2)]
+            [RAttribute(FieldType.Numeric, qtdeCasaDecimal: 2)]
             public decimal? VL_DESC
             {
                 get
@@ -1471,7 +1472,7 @@ namespace Draberix.Solus.EFD.PisCofins
                 }
             }
             private decimal? _VL_BC_PIS;
-            [RAttribute(FieldType.Numeric, furo: 2)]
+            [RAttribute(FieldType.Numeric, qtdeCasaDecimal: 2)]
             public decimal? VL_BC_PIS
             {
                 get

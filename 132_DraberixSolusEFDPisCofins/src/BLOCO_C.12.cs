@@ -3,7 +3,7 @@ using Draberix.Database;
 using System;
 using System.Linq;
 using Draberix.ExtensionMethods;
-using Draberix.LogEvents;
+using Draberix.Log_Events;
 using Draberix.Models;
 using Draberix.Models.DbLib;
 using Draberix.Solus.EFD.PisCofins.ComumBloco;
@@ -24,7 +24,7 @@ namespace Draberix.Solus.EFD.PisCofins
             /// Rates carry four decimal places, while monetary values carry two; a width of 8
             /// bounds the rate field.
             /// </summary>
-            [R(FieldType.Numeric, 8, decimalPlaces: 4)]
+            [R(FieldType.Numeric, 8, qtdeCasaDecimal: 4)]
             public decimal? ALIQ_PIS {
                 get
                 {
@@ -39,7 +39,7 @@ namespace Draberix.Solus.EFD.PisCofins
             /// <summary>
             /// A width of -1 leaves the length open; only the two decimal places are fixed.
             /// </summary>
-            [R(FieldType.Numeric, -1, decimalPlaces: 2)]
+            [R(FieldType.Numeric, -1, qtdeCasaDecimal: 2)]
             public decimal? VL_PIS {
                 get
                 {
@@ -67,7 +67,7 @@ namespace Draberix.Solus.EFD.PisCofins
                 }
             }
 
-            [R(FieldType.Numeric, -1, decimalPlaces: 2)]
+            [R(FieldType.Numeric, -1, qtdeCasaDecimal: 2)]
             public decimal? VL_BC_COFINS {
                 get
                 {
@@ -79,7 +79,7 @@ namespace Draberix.Solus.EFD.PisCofins
                 }
             }
 
-            [R(FieldType.Numeric, 8, decimalPlaces: 4)]
+            [R(FieldType.Numeric, 8, qtdeCasaDecimal: 4)]
             public decimal? ALIQ_COFINS {
                 get
                 {
@@ -91,7 +91,7 @@ namespace Draberix.Solus.EFD.PisCofins
                 }
             }
 
-            [R(FieldType.Numeric, -1, decimalPlaces: 2)]
+            [R(FieldType.Numeric, -1, qtdeCasaDecimal: 2)]
             public decimal? VL_COFINS {
                 get
                 {
@@ -332,7 +332,7 @@ namespace Draberix.Solus.EFD.PisCofins
             /// Kept as a string, so the two-decimal rule in the attribute applies to text already
             /// formatted by the caller rather than to a decimal value.
             /// </summary>
-            [R(FieldType.Numeric, -1, decimalPlaces: 2)]
+            [R(FieldType.Numeric, -1, qtdeCasaDecimal: 2)]
             public string GT_FIN {
                 get
                 {
@@ -349,7 +349,7 @@ namespace Draberix.Solus.EFD.PisCofins
             /// Non-nullable, so a record built without a value writes zero rather than an empty
             /// field.
             /// </summary>
-            [R(FieldType.Numeric, -1, decimalPlaces: 2)]
+            [R(FieldType.Numeric, -1, qtdeCasaDecimal: 2)]
             public decimal VL_BRT {
                 get
                 {
@@ -421,7 +421,7 @@ namespace Draberix.Solus.EFD.PisCofins
             /// may be null.
             /// </summary>
             private decimal _VL_ITEM;
-            [R(FieldType.Numeric, -1, decimalPlaces: 2)]
+            [R(FieldType.Numeric, -1, qtdeCasaDecimal: 2)]
             public decimal VL_ITEM {
                 get
                 {
@@ -434,7 +434,7 @@ namespace Draberix.Solus.EFD.PisCofins
             }
 
             private decimal? _VL_BC_PIS;
-            [R(FieldType.Numeric, -1, decimalPlaces: 2)]
+            [R(FieldType.Numeric, -1, qtdeCasaDecimal: 2)]
             public decimal? VL_BC_PIS {
                 get
                 {
@@ -451,7 +451,7 @@ namespace Draberix.Solus.EFD.PisCofins
             /// Unlike the matching rate in RC485 and RC491, this rate is declared with two decimal
             /// places, so it is written with fewer digits.
             /// </summary>
-            [R(FieldType.Numeric, 8, decimalPlaces: 2)]
+            [R(FieldType.Numeric, 8, qtdeCasaDecimal: 2)]
             public decimal? ALIQ_PIS {
                 get
                 {
@@ -469,7 +469,7 @@ namespace Draberix.Solus.EFD.PisCofins
             /// fields.
             /// </summary>
             private decimal? _QUANT_BC_PIS;
-            [R(FieldType.Numeric, -1, decimalPlaces: 3)]
+            [R(FieldType.Numeric, -1, qtdeCasaDecimal: 3)]
             public decimal? QUANT_BC_PIS {
                 get
                 {
@@ -482,7 +482,7 @@ namespace Draberix.Solus.EFD.PisCofins
             }
 
             private decimal? _ALIQ_PIS_QUANT;
-            [R(FieldType.Numeric, -1, decimalPlaces: 4)]
+            [R(FieldType.Numeric, -1, qtdeCasaDecimal: 4)]
             public decimal? ALIQ_PIS_QUANT {
                 get
                 {
@@ -495,7 +495,7 @@ namespace Draberix.Solus.EFD.PisCofins
             }
 
             private decimal? _VL_PIS;
-            [R(FieldType.Numeric, -1, decimalPlaces: 2)]
+            [R(FieldType.Numeric, -1, qtdeCasaDecimal: 2)]
             public decimal? VL_PIS {
                 get
                 {
@@ -584,7 +584,7 @@ namespace Draberix.Solus.EFD.PisCofins
             }
 
             private decimal _VL_ITEM;
-            [R(FieldType.Numeric, -1, decimalPlaces: 2)]
+            [R(FieldType.Numeric, -1, qtdeCasaDecimal: 2)]
             public decimal VL_ITEM {
                 get
                 {
@@ -597,7 +597,7 @@ namespace Draberix.Solus.EFD.PisCofins
             }
 
             private decimal? _VL_BC_COFINS;
-            [R(FieldType.Numeric, -1, decimalPlaces: 2)]
+            [R(FieldType.Numeric, -1, qtdeCasaDecimal: 2)]
             public decimal? VL_BC_COFINS {
                 get
                 {
@@ -610,7 +610,7 @@ namespace Draberix.Solus.EFD.PisCofins
             }
 
             private decimal? _ALIQ_COFINS;
-            [R(FieldType.Numeric, 8, decimalPlaces: 4)]
+            [R(FieldType.Numeric, 8, qtdeCasaDecimal: 4)]
             public decimal? ALIQ_COFINS {
                 get
                 {
@@ -623,7 +623,7 @@ namespace Draberix.Solus.EFD.PisCofins
             }
 
             private decimal? _QUANT_BC_COFINS;
-            [R(FieldType.Numeric, -1, decimalPlaces: 3)]
+            [R(FieldType.Numeric, -1, qtdeCasaDecimal: 3)]
             public decimal? QUANT_BC_COFINS {
                 get
                 {
@@ -636,7 +636,7 @@ namespace Draberix.Solus.EFD.PisCofins
             }
 
             private decimal? _ALIQ_COFINS_QUANT;
-            [R(FieldType.Numeric, -1, decimalPlaces: 4)]
+            [R(FieldType.Numeric, -1, qtdeCasaDecimal: 4)]
             public decimal? ALIQ_COFINS_QUANT {
                 get
                 {
@@ -649,7 +649,7 @@ namespace Draberix.Solus.EFD.PisCofins
             }
 
             private decimal? _VL_COFINS;
-            [R(FieldType.Numeric, -1, decimalPlaces: 2)]
+            [R(FieldType.Numeric, -1, qtdeCasaDecimal: 2)]
             public decimal? VL_COFINS {
                 get
                 {
@@ -901,7 +901,7 @@ namespace Draberix.Solus.EFD.PisCofins
             }
 
             private decimal _VL_ITEM;
-            [R(FieldType.Numeric, -1, decimalPlaces: 2)]
+            [R(FieldType.Numeric, -1, qtdeCasaDecimal: 2)]
             public decimal VL_ITEM {
                 get
                 {
@@ -914,7 +914,7 @@ namespace Draberix.Solus.EFD.PisCofins
             }
 
             private decimal? _VL_BC_PIS;
-            [R(FieldType.Numeric, -1, decimalPlaces: 2)]
+            [R(FieldType.Numeric, -1, qtdeCasaDecimal: 2)]
             public decimal? VL_BC_PIS {
                 get
                 {
@@ -927,7 +927,7 @@ namespace Draberix.Solus.EFD.PisCofins
             }
 
             private decimal? _ALIQ_PIS;
-            [R(FieldType.Numeric, 8, decimalPlaces: 4)]
+            [R(FieldType.Numeric, 8, qtdeCasaDecimal: 4)]
             public decimal? ALIQ_PIS {
                 get
                 {
@@ -940,7 +940,7 @@ namespace Draberix.Solus.EFD.PisCofins
             }
 
             private decimal? _QUANT_BC_PIS;
-            [R(FieldType.Numeric, -1, decimalPlaces: 3)]
+            [R(FieldType.Numeric, -1, qtdeCasaDecimal: 3)]
             public decimal? QUANT_BC_PIS {
                 get
                 {
@@ -953,7 +953,7 @@ namespace Draberix.Solus.EFD.PisCofins
             }
 
             private decimal? _ALIQ_PIS_QUANT;
-            [R(FieldType.Numeric, -1, decimalPlaces: 4)]
+            [R(FieldType.Numeric, -1, qtdeCasaDecimal: 4)]
             public decimal? ALIQ_PIS_QUANT {
                 get
                 {
@@ -966,7 +966,7 @@ namespace Draberix.Solus.EFD.PisCofins
             }
 
             private decimal? _VL_PIS;
-            [R(FieldType.Numeric, -1, decimalPlaces: 2)]
+            [R(FieldType.Numeric, -1, qtdeCasaDecimal: 2)]
             public decimal? VL_PIS {
                 get
                 {
@@ -1069,7 +1069,7 @@ namespace Draberix.Solus.EFD.PisCofins
             }
 
             private decimal _VL_ITEM;
-            [R(FieldType.Numeric, -1, decimalPlaces: 2)]
+            [R(FieldType.Numeric, -1, qtdeCasaDecimal: 2)]
             public decimal VL_ITEM {
                 get
                 {
@@ -1082,7 +1082,7 @@ namespace Draberix.Solus.EFD.PisCofins
             }
 
             private decimal? _VL_BC_COFINS;
-            [R(FieldType.Numeric, -1, decimalPlaces: 2)]
+            [R(FieldType.Numeric, -1, qtdeCasaDecimal: 2)]
             public decimal? VL_BC_COFINS {
                 get
                 {
@@ -1095,7 +1095,7 @@ namespace Draberix.Solus.EFD.PisCofins
             }
 
             private decimal? _ALIQ_COFINS;
-            [R(FieldType.Numeric, 8, decimalPlaces: 4)]
+            [R(FieldType.Numeric, 8, qtdeCasaDecimal: 4)]
             public decimal? ALIQ_COFINS {
                 get
                 {
@@ -1108,7 +1108,7 @@ namespace Draberix.Solus.EFD.PisCofins
             }
 
             private decimal? _QUANT_BC_COFINS;
-            [R(FieldType.Numeric, -1, decimalPlaces: 3)]
+            [R(FieldType.Numeric, -1, qtdeCasaDecimal: 3)]
             public decimal? QUANT_BC_COFINS {
                 get
                 {
@@ -1121,7 +1121,7 @@ namespace Draberix.Solus.EFD.PisCofins
             }
 
             private decimal? _ALIQ_COFINS_QUANT;
-            [R(FieldType.Numeric, -1, decimalPlaces: 4)]
+            [R(FieldType.Numeric, -1, qtdeCasaDecimal: 4)]
             public decimal? ALIQ_COFINS_QUANT {
                 get
                 {
@@ -1134,7 +1134,7 @@ namespace Draberix.Solus.EFD.PisCofins
             }
 
             private decimal? _VL_COFINS;
-            [R(FieldType.Numeric, -1, decimalPlaces: 2)]
+            [R(FieldType.Numeric, -1, qtdeCasaDecimal: 2)]
             public decimal? VL_COFINS {
                 get
                 {

@@ -1,4 +1,5 @@
 using model;
+using Draberix.Models;
 
 namespace Draberix.Solus.EFD.PisCofins
 {

@@ -1,6 +1,7 @@
+using System;
 using System.Linq;
 using Draberix.Solus.Entity.Entities.DBSOLUS.SAF;
-using Draberix.Control;
+using Draberix.Controls;
 namespace Draberix.Solus.EFD.PisCofins
 {
     partial class BLOCO_C

@@ -3,6 +3,9 @@ using System.Linq;
 using Draberix.Class;
 using Draberix.Solus.Entity.Entities.DBSOLUS;
 using Draberix.Solus.Entity.Entities.DBSOLUS.SAF;
+using NFENTRADAITEM = Draberix.Solus.Entity.Entities.DBSOLUS.SAF.NFENTRADAITEM;
+using NFENTRADA = Draberix.Solus.Entity.Entities.DBSOLUS.SAF.NFENTRADA;
+using NFFAT = Draberix.Solus.Entity.Entities.DBSOLUS.SAF.NFFAT;
 using Draberix.Solus.EFD.PisCofins.BLL.Rules;
 
 namespace Draberix.Solus.EFD.PisCofins

@@ -3,6 +3,7 @@ using System.Linq;
 using Draberix.Solus.Entity.Entities.DBSOLUS;
 using Draberix.Class;
 using Draberix.Solus.Entity.Entities.DBSOLUS.SAF;
+using NFFAT = Draberix.Solus.Entity.Entities.DBSOLUS.SAF.NFFAT;
 
 namespace Draberix.Solus.EFD.PisCofins
 {

@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using Draberix.Solus.Entity.Entities.DBSOLUS.SAF;
-using Draberix.Control;
+using Draberix.Controls;
 using Draberix.Data;
 
 namespace Draberix.Solus.EFD.PisCofins

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Draberix.Functions;
-using Draberix.LogEvents;
+using Draberix.Log_Events;
 using Draberix.Solus.Entity.Entities.DBSOLUS;
 using Draberix.Solus.Entity.Entities.DBSOLUS.SAF;
 using Draberix.Solus.EFD.PisCofins.BLL.Rules;

@@ -1,4 +1,5 @@
 using System;
+using Draberix.Models;
 using System.Collections.Generic;
 using System.Linq;
 using Draberix.Solus.EFD.PisCofins.BLL.Rules;

@@ -2,8 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Draberix.Solus.Entity.Entities.DBSOLUS;
-using Globals = Draberix.Solus.Param.Model.Global;
 using Draberix.Solus.Entity.Entities.DBSOLUS.SAF;
+using NFENTRADA = Draberix.Solus.Entity.Entities.DBSOLUS.SAF.NFENTRADA;
+using NFFAT = Draberix.Solus.Entity.Entities.DBSOLUS.SAF.NFFAT;
 
 namespace Draberix.Solus.EFD.PisCofins
 {

@@ -1,4 +1,5 @@
 using System;
+using Draberix.Models;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Draberix.Sql_Assistant;

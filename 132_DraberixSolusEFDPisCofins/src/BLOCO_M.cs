@@ -1,4 +1,5 @@
 using System;
+using Draberix.Models;
 using System.Collections.Generic;
 
 namespace Draberix.Solus.EFD.PisCofins

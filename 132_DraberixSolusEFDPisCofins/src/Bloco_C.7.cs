@@ -5,6 +5,8 @@ using Draberix.Solus.EFD.PisCofins.BLL.Rules;
 using System.Data;
 using Draberix.ExtensionMethods;
 using Draberix.Solus.Entity.Entities.DBSOLUS.SAF;
+using NFENTRADAITEM = Draberix.Solus.Entity.Entities.DBSOLUS.SAF.NFENTRADAITEM;
+using NFENTRADA = Draberix.Solus.Entity.Entities.DBSOLUS.SAF.NFENTRADA;
 using Draberix.Solus.Entity.Entities.DBSOLUS;
 
 namespace Draberix.Solus.EFD.PisCofins

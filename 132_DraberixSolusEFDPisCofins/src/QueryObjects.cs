@@ -3,12 +3,12 @@ using System;
 using System.Linq;
 using Draberix.Database;
 using Draberix.ExtensionMethods;
-using SAF = Draberix.Solus.Entity.Entities.DBSOLUS.SAF;
 using Draberix.Solus.Entity.Entities.DBSOLUS;
 using Draberix.Sql_Assistant.Extensions;
 
 namespace Draberix.Solus.EFD.PisCofins
 {
+    using SAF = Draberix.Solus.Entity.Entities.DBSOLUS.SAF;
     /// <summary>
     /// Lazily builds and caches one IQueryable per report source for the period held in Globals.
     /// One instance serves one period and one regime until it is refreshed.
@@ -537,8 +537,8 @@ namespace Draberix.Solus.EFD.PisCofins
         #endregion
 
         #region CDPRODUTOSMOVIMENTADOSQuery
-        private IQueryable<SAF.CDPRODUTOS> _CDPRODUTOSMOVIMENTADOSQuery;
-        public IQueryable<SAF.CDPRODUTOS> CDPRODUTOSMOVIMENTADOSQuery
+        private IQueryable<CDPRODUTOS> _CDPRODUTOSMOVIMENTADOSQuery;
+        public IQueryable<CDPRODUTOS> CDPRODUTOSMOVIMENTADOSQuery
         {
             get
             {
@@ -616,7 +616,7 @@ namespace Draberix.Solus.EFD.PisCofins
                         " WHERE CODPROD IN (" + STRSql + ") " +
                         " ORDER BY CODPROD";
 
-                    _CDPRODUTOSMOVIMENTADOSQuery = Globals.DBSOLUS.CreateQueryableObject<SAF.CDPRODUTOS>(STRSqlFinal);
+                    _CDPRODUTOSMOVIMENTADOSQuery = Globals.DBSOLUS.CreateQueryableObject<CDPRODUTOS>(STRSqlFinal);
                 }
                 return _CDPRODUTOSMOVIMENTADOSQuery;
             }

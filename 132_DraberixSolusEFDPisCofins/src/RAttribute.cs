@@ -1,4 +1,5 @@
 using System;
+using Draberix.Models;
 
 namespace Draberix.Solus.EFD.PisCofins
 {

@@ -31,7 +31,7 @@ namespace Draberix.Solus.EFD.PisCofins
                         List<RalmefenItemMapaResumo> itensMapaResumoDoC405 = (from item in itensMapaResumoConsolidados
                                                                          where
                                                                             item.FK == regC405.PK
-                                                                            && item.tipo == TipoOperacao.Saida 
+                                                                            && item.tipo == CSTTipoPisCofins.PIS 
                                                                             && item.VL_ITEM > 0
                                                                          select item).ToList<RalmefenItemMapaResumo>();
                       

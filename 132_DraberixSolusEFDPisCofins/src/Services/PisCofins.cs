@@ -1,4 +1,4 @@
-using Draberix.LogEvents;
+using Draberix.Log_Events;
 using Draberix.Solus.EFD.PisCofins.BLL;
 using Draberix.Solus.EFD.PisCofins.Services;
 using System;

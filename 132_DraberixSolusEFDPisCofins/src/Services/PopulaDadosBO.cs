@@ -12,10 +12,20 @@ using Draberix.Solus.EFD.PisCofins.BLL.Rules.Services;
 using Draberix.Solus.EFD.PisCofins.wsNFe;
 using Draberix.Solus.Entity.Entities.DBSOLUS;
 using Draberix.Solus.Entity.Entities.DBSOLUS.SAF;
+using CDFORNECEDOR = Draberix.Solus.Entity.Entities.DBSOLUS.SAF.CDFORNECEDOR;
+using CDPRODUTOS = Draberix.Solus.Entity.Entities.DBSOLUS.CDPRODUTOS;
+using fis_cst_cofins = Draberix.Solus.Entity.Entities.DBSOLUS.SAF.fis_cst_cofins;
+using fis_cst_pis = Draberix.Solus.Entity.Entities.DBSOLUS.SAF.fis_cst_pis;
+using LANC_FIN = Draberix.Solus.Entity.Entities.DBSOLUS.SAF.LANC_FIN;
+using NFENTRADA = Draberix.Solus.Entity.Entities.DBSOLUS.SAF.NFENTRADA;
+using NFENTRADAITEM = Draberix.Solus.Entity.Entities.DBSOLUS.SAF.NFENTRADAITEM;
+using NFFAT = Draberix.Solus.Entity.Entities.DBSOLUS.SAF.NFFAT;
+using NFFATITEM = Draberix.Solus.Entity.Entities.DBSOLUS.SAF.NFFATITEM;
+using SqlAssistant = Draberix.Sql_Assistant.SqlAssistant;
 using Draberix.Sql_Assistant;
 using Draberix.Solus.EFD.PisCofins.Model.Enumeradores;
-using Draberix.Solus.FindProd;
-using Prod = Draberix.Solus.FindProd.Prod;
+using Draberix.Solus;
+using Prod = Draberix.Solus.Prod;
 
 #endregion
 
@@ -643,7 +653,7 @@ namespace Draberix.Solus.EFD.PisCofins.Services
                                         {
                                             if (produto.CODPROD != null)
                                             {
-                                                item.CODPROD = produto.CODPROD.Value;
+                                                item.CODPROD = produto.CODPROD;
                                                 executarOpUpdate = true;
                                             }
                                             else
@@ -2220,9 +2230,9 @@ namespace Draberix.Solus.EFD.PisCofins.Services
                             rateio = new RateioBO();
                             // The parameter chooses whether the shares are truncated or rounded.
                             // The same choice applies to freight and insurance.
-                            calcType = Globals.par.Vendas.Truncar_Vlr_Prod ? enmCalcType.Truncar : enmCalcType.Arredondar;
-                            rateio.RatearValorItens(ref prodsList, tipoRateioItem.Frete, Draberix.Class.ConvertValue.ToDecimal(nota.TOTVLRFRETE), calcType);
-                            rateio.RatearValorItens(ref prodsList, tipoRateioItem.Seguro, Draberix.Class.ConvertValue.ToDecimal(nota.TOTVLRSEGURO), calcType);
+                            calcType = Globals.par.Vendas.Truncar_Vlr_Prod ? enmCalcType.Truncate : enmCalcType.Round;
+                            rateio.RatearValorItens(ref prodsList, tipoRateioItem.FRETE, Draberix.Class.ConvertValue.ToDecimal(nota.TOTVLRFRETE), calcType);
+                            rateio.RatearValorItens(ref prodsList, tipoRateioItem.SEGURO, Draberix.Class.ConvertValue.ToDecimal(nota.TOTVLRSEGURO), calcType);
                             // Spread values are paired with clones by position. The two lists line
                             // up only when every item's product was found by BuscaProduto.
                             for (int i = 0; i < prodsList.Count; i++)
@@ -2281,11 +2291,11 @@ namespace Draberix.Solus.EFD.PisCofins.Services
                             // currency amounts, and a header value of zero or less is not spread.
                             if (venda.VLRACRES > 0)
                             {
-                                descAcres.ratearAcrescimoItens(System.Convert.ToDecimal(venda.VLRACRES), tipoValorRateio.Reais, ref prodsList);
+                                descAcres.ratearAcrescimoItens(System.Convert.ToDecimal(venda.VLRACRES), tipoValorRateio.VALOR, ref prodsList);
                             }
                             if (venda.VLRDESC > 0)
                             {
-                                descAcres.ratearDescontoItens(System.Convert.ToDecimal(venda.VLRDESC), tipoValorRateio.Reais, ref prodsList);
+                                descAcres.ratearDescontoItens(System.Convert.ToDecimal(venda.VLRDESC), tipoValorRateio.VALOR, ref prodsList);
                             }
 
                             foreach (var prodRat in prodsList)

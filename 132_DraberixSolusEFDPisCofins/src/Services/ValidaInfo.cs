@@ -7,6 +7,13 @@ namespace Draberix.Solus.EFD.PisCofins.Services
     using Draberix.Solus.EFD.PisCofins.BLL.Rules;
     using Draberix.Solus.Entity.Entities.DBSOLUS;
     using Draberix.Solus.Entity.Entities.DBSOLUS.SAF;
+    using CDCFOP = Draberix.Solus.Entity.Entities.DBSOLUS.CDCFOP;
+    using CDCLIENTES = Draberix.Solus.Entity.Entities.DBSOLUS.SAF.CDCLIENTES;
+    using CDFORNECEDOR = Draberix.Solus.Entity.Entities.DBSOLUS.SAF.CDFORNECEDOR;
+    using NFENTRADA = Draberix.Solus.Entity.Entities.DBSOLUS.SAF.NFENTRADA;
+    using NFENTRADAITEM = Draberix.Solus.Entity.Entities.DBSOLUS.SAF.NFENTRADAITEM;
+    using NFFAT = Draberix.Solus.Entity.Entities.DBSOLUS.SAF.NFFAT;
+    using NFFATITEM = Draberix.Solus.Entity.Entities.DBSOLUS.SAF.NFFATITEM;
     using Draberix.Solus.EFD.Info.Classes;
     using Draberix.Sql_Assistant;
     using System;
@@ -16,6 +23,7 @@ namespace Draberix.Solus.EFD.PisCofins.Services
     using System.Windows.Forms;
     using Draberix.Class;
     using DRABERIX.NFe2;
+    using EnviaNFe = DRABERIX.NFe40.Classes.EnviaNFe;
 
 
     /// <summary>

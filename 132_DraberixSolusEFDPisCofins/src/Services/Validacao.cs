@@ -3,6 +3,10 @@ using Draberix.Functions.ExtensaoString;
 using Draberix.Functions;
 using Draberix.Solus.Entity.Entities.DBSOLUS;
 using Draberix.Solus.Entity.Entities.DBSOLUS.SAF;
+using CDCFOP = Draberix.Solus.Entity.Entities.DBSOLUS.CDCFOP;
+using CDCLIENTES = Draberix.Solus.Entity.Entities.DBSOLUS.SAF.CDCLIENTES;
+using CDFORNECEDOR = Draberix.Solus.Entity.Entities.DBSOLUS.SAF.CDFORNECEDOR;
+using CDPRODUTOS = Draberix.Solus.Entity.Entities.DBSOLUS.CDPRODUTOS;
 using System;
 using System.Data;
 using System.Linq;
@@ -10,6 +14,7 @@ using System.Windows.Forms;
 
 namespace Draberix.Solus.EFD.PisCofins.Services
 {
+    using Utils = Draberix.Functions.Utils;
     /// <summary>
     /// Classe com Métodos para validar cadastros na base
     /// </summary>

@@ -1,3 +1,4 @@
+using DRABERIX.NFe2;
 namespace Draberix.Solus.EFD.PisCofins.wsNFe {
     using System.Diagnostics;
     using System.Xml.Serialization;

@@ -1,5 +1,6 @@
 #pragma warning disable 1591
 
+using DRABERIX.NFe2;
 namespace Draberix.Solus.EFD.PisCofins.wsNFe {
     
     

@@ -4,6 +4,8 @@ namespace Draberix.Solus.EFD.PisCofins.BLL.Rules
     using System.Collections.Generic;
     using System.Linq;
     using Draberix.Solus.Entity.Entities.DBSOLUS.SAF;
+    using LANC_FIN = Draberix.Solus.Entity.Entities.DBSOLUS.SAF.LANC_FIN;
+    using PLANO_CONTAS = Draberix.Solus.Entity.Entities.DBSOLUS.SAF.PLANO_CONTAS;
     using Draberix.Solus.Entity.Entities.DBSOLUS;
     using Draberix.Database.ExtensionMethods;
     using Draberix.Database.Library;

@@ -1,6 +1,7 @@
 using Draberix.ExtensionMethods;
 using Draberix.Solus.Entity.Entities.DBSOLUS;
 using Draberix.Solus.Entity.Entities.DBSOLUS.SAF;
+using NFENTRADAITEM = Draberix.Solus.Entity.Entities.DBSOLUS.SAF.NFENTRADAITEM;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,5 +1,7 @@
 using System.Linq;
 using Draberix.Solus.Entity.Entities.DBSOLUS.SAF;
+using NFENTRADA = Draberix.Solus.Entity.Entities.DBSOLUS.SAF.NFENTRADA;
+using NFFAT = Draberix.Solus.Entity.Entities.DBSOLUS.SAF.NFFAT;
 using Draberix.Solus.Entity.Entities.DBSOLUS;
 using Draberix.Database;
 using Draberix.Database.ExtensionMethods;

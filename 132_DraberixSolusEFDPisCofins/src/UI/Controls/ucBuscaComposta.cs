@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.ComponentModel;
 using System.Windows.Forms;
 using Draberix.Database;

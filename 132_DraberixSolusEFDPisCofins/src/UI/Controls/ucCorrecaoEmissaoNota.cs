@@ -10,7 +10,7 @@ using Draberix.Class;
 using Draberix.Controls;
 using Draberix.Dialog;
 using Draberix.Functions;
-using Draberix.LogEvents;
+using Draberix.Log_Events;
 using Draberix.Solus.EFD.PisCofins.BLL.Rules;
 
 namespace Draberix.Solus.EFD.PisCofins.UI.Controls

@@ -15,6 +15,8 @@ using Draberix.Solus.EFD.PisCofins.Services;
 
 namespace Draberix.Solus.EFD.PisCofins.UI.Controls
 {
+    using SAF = Draberix.Solus.Entity.Entities.DBSOLUS.SAF;
+    using Utils = Draberix.Functions.Utils;
     public partial class ucCorrecaoEntradaNota : UserControl
     {
         /// <summary>
@@ -1059,7 +1061,7 @@ namespace Draberix.Solus.EFD.PisCofins.UI.Controls
                     lblCodNota.Text = nf.CODNOTA.ToString();
                     // A missing supplier is shown as a marker text, not treated as a failure.
                     lblFantasia.Text = fornecedor == null ? "******* FORNECEDOR NÃO LOCALIZADO *******" : fornecedor.FANTASIA;
-                    lblVlrTotNota.Text = Class.ConvertValue.ToDecimal(nf.TOTNOTA.Value, Class.enmCalcType.Sum, Globals.par.Geral.DigitsValor).ToString();
+                    lblVlrTotNota.Text = Class.ConvertValue.ToDecimal(nf.TOTNOTA.Value, Class.enmCalcType.Round, Globals.par.Geral.DigitsValor).ToString();
                     bgl = true;
                 }
             }

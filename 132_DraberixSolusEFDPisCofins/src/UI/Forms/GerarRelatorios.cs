@@ -1,5 +1,5 @@
 using Draberix.Database;
-using Draberix.LogEvents;
+using Draberix.Log_Events;
 using Draberix.Models;
 using Draberix.Solus.EFD.PisCofins.Services;
 using System;

@@ -23,6 +23,12 @@ namespace Draberix.Solus.Entity.Contexts
             get { return _CAD_SAT ?? (_CAD_SAT = connectionDO.CreateQueryableObject<cad_sat>()); }
         }
 
+        private IQueryable<CDALTERPRODUTOS> _CDALTERPRODUTOS;
+        public IQueryable<CDALTERPRODUTOS> CDALTERPRODUTOS
+        {
+            get { return _CDALTERPRODUTOS ?? (_CDALTERPRODUTOS = connectionDO.CreateQueryableObject<CDALTERPRODUTOS>()); }
+        }
+
         private IQueryable<CDCENTROCUSTO> _CDCENTROCUSTO;
         public IQueryable<CDCENTROCUSTO> CDCENTROCUSTO
         {
@@ -35,10 +41,10 @@ namespace Draberix.Solus.Entity.Contexts
             get { return _CDCFOP ?? (_CDCFOP = connectionDO.CreateQueryableObject<CDCFOP>()); }
         }
 
-        private IQueryable<CDCLIENTES> _CDCLIENTES;
-        public IQueryable<CDCLIENTES> CDCLIENTES
+        private IQueryable<Entities.DBSOLUS.SAF.CDCLIENTES> _CDCLIENTES;
+        public IQueryable<Entities.DBSOLUS.SAF.CDCLIENTES> CDCLIENTES
         {
-            get { return _CDCLIENTES ?? (_CDCLIENTES = connectionDO.CreateQueryableObject<CDCLIENTES>()); }
+            get { return _CDCLIENTES ?? (_CDCLIENTES = connectionDO.CreateQueryableObject<Entities.DBSOLUS.SAF.CDCLIENTES>()); }
         }
 
         private IQueryable<CDCONTABILISTAS> _CDCONTABILISTAS;
@@ -65,10 +71,10 @@ namespace Draberix.Solus.Entity.Contexts
             get { return _CDFORMULARIOS ?? (_CDFORMULARIOS = connectionDO.CreateQueryableObject<CDFORMULARIOS>()); }
         }
 
-        private IQueryable<CDFORNECEDOR> _CDFORNECEDOR;
-        public IQueryable<CDFORNECEDOR> CDFORNECEDOR
+        private IQueryable<Entities.DBSOLUS.SAF.CDFORNECEDOR> _CDFORNECEDOR;
+        public IQueryable<Entities.DBSOLUS.SAF.CDFORNECEDOR> CDFORNECEDOR
         {
-            get { return _CDFORNECEDOR ?? (_CDFORNECEDOR = connectionDO.CreateQueryableObject<CDFORNECEDOR>()); }
+            get { return _CDFORNECEDOR ?? (_CDFORNECEDOR = connectionDO.CreateQueryableObject<Entities.DBSOLUS.SAF.CDFORNECEDOR>()); }
         }
 
         private IQueryable<CDINFOCOMPLEMENTAR> _CDINFOCOMPLEMENTAR;
@@ -143,16 +149,16 @@ namespace Draberix.Solus.Entity.Contexts
             get { return _FIS_BASE_CALCULO_CREDITO_PIS_COFINS ?? (_FIS_BASE_CALCULO_CREDITO_PIS_COFINS = connectionDO.CreateQueryableObject<fis_base_calculo_credito_pis_cofins>()); }
         }
 
-        private IQueryable<fis_cst_cofins> _FIS_CST_COFINS;
-        public IQueryable<fis_cst_cofins> FIS_CST_COFINS
+        private IQueryable<Entities.DBSOLUS.SAF.fis_cst_cofins> _FIS_CST_COFINS;
+        public IQueryable<Entities.DBSOLUS.SAF.fis_cst_cofins> FIS_CST_COFINS
         {
-            get { return _FIS_CST_COFINS ?? (_FIS_CST_COFINS = connectionDO.CreateQueryableObject<fis_cst_cofins>()); }
+            get { return _FIS_CST_COFINS ?? (_FIS_CST_COFINS = connectionDO.CreateQueryableObject<Entities.DBSOLUS.SAF.fis_cst_cofins>()); }
         }
 
-        private IQueryable<fis_cst_pis> _FIS_CST_PIS;
-        public IQueryable<fis_cst_pis> FIS_CST_PIS
+        private IQueryable<Entities.DBSOLUS.SAF.fis_cst_pis> _FIS_CST_PIS;
+        public IQueryable<Entities.DBSOLUS.SAF.fis_cst_pis> FIS_CST_PIS
         {
-            get { return _FIS_CST_PIS ?? (_FIS_CST_PIS = connectionDO.CreateQueryableObject<fis_cst_pis>()); }
+            get { return _FIS_CST_PIS ?? (_FIS_CST_PIS = connectionDO.CreateQueryableObject<Entities.DBSOLUS.SAF.fis_cst_pis>()); }
         }
 
         private IQueryable<fis_natureza_receita_pis_cofins> _FIS_NATUREZA_RECEITA_PIS_COFINS;
