@@ -1,0 +1,167 @@
+using System;
+using System.Collections.Generic;
+using System.Data.SqlClient;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using Draberix.Database;
+using Draberix.Forms;
+using Draberix.Solus.EFD.PisCofins;
+using Draberix.Solus.EFD.PisCofins.BLL.Rules;
+using Draberix.Solus.Entity.Entities.DBSOLUS.SAF;
+using Xunit;
+
+namespace Enterprise.Tests.Efd
+{
+    /// <summary>
+    /// 132's EFD-Contribuições generator on a fresh DBSOLUS (database/dbsolus.sql) in the SQL Server stand-in,
+    /// run as GeradorSped's last step runs it (PisCofins.GerarArquivoDigital with the step items), in pt-BR as the ERP runs.
+    /// </summary>
+    [Collection("Efd.Globals")]
+    public class EfdTests
+    {
+        const string Dados = @"
+UPDATE EMPRESA SET RAZAOSOCIAL = 'MERCADO EXEMPLO LTDA', CNPJ = '11.222.333/0001-81', ESTADO = 'SP', CODIBGE_MUNICIPIO = '3550308', REGIME_TRIBUTACAO = 3, REGIME_INCIDENCIA = 'LRNC', IE = '110042490114' WHERE CODLOJA = '1';
+INSERT INTO CDCFOP (CODCFOP, NATUREZA, TIPOES, TIPOOPERACAO) VALUES ('5102', 'VENDA', 'S', 'D');
+INSERT INTO FIS_CST_PIS (id_fis_cst_pis, cod_cst_pis, descricao, tipoes, tipooperacao) VALUES (1, '01', 'TRIBUTAVEL', 'S', 'D');
+INSERT INTO FIS_CST_COFINS (id_fis_cst_cofins, cod_cst_cofins, descricao, tipoes, tipooperacao) VALUES (1, '01', 'TRIBUTAVEL', 'S', 'D');
+INSERT INTO fis_doc_icms (id_fis_doc_icms, cod_doc_icms, descricao, modelo) VALUES (55, '55', 'NF-E', '55');
+INSERT INTO CDFORMULARIOS (CODFORM, MODELO, SERIE, id_fis_doc_icms) VALUES (1, '55', '1', 55);
+INSERT INTO CDUNIDADES (UNIDADE, DESCRICAO) VALUES ('UN', 'UNIDADE');
+INSERT INTO CDPRODUTOS (CODPROD, CODBARRA, DESCRICAO, UNIDADE, CODTIPOPRODUTO, CODCSTPIS, CODCSTCOFINS, PERCPIS, PERCCOFINS, INATIVO) VALUES (10, '7890000000010', 'ARROZ 5KG', 'UN', 0, 1, 1, 1.65, 7.6, 'N');
+INSERT INTO CDCLIENTES (CODCLI, RAZAOSOCIAL, FANTASIA, CNPJ, TIPOJURFIS) VALUES (5, 'CLIENTE EXEMPLO SA', 'CLIENTE', '33.000.167/0001-01', 'J');
+INSERT INTO NFFAT (IDNFFAT, CODNOTA, CODFORM, SERIE, TIPOES, DTEMISSAO, DTSAIDA, CODCLI, NOMECLI, CODCFOP, STATUS, CODSTATUSNFE, CODFINALIDADENFE, CHAVEACESSO, TOTVLRNOTA, TOTVLRMERCADORIAS, TOTVLRDESC, TOTVLRPIS, TOTVLRCOFINS, GEROUNFE) VALUES (1, 123, 1, '1', 'S', '2024-01-10', '2024-01-10', 5, 'CLIENTE EXEMPLO SA', '5102', 'OK', 1, 1, '35240111222333000181550010000001231000001230', 100, 100, 0, 1.65, 7.6, 'S');
+INSERT INTO NFFATITEM (IDNFFATITEM, IDNFFAT, CODBARRA, DESCRICAO, UNIDADE, QTDE, PRECOVEND, VLRTOTAL, CODCFOP, CODPROD, CSTPIS, CSTCOFINS, BASEPIS, BASECOFINS, PERCPIS, PERCCOFINS, VLRPIS, VLRCOFINS) VALUES (1, 1, '7890000000010', 'ARROZ 5KG', 'UN', 4, 25, 100, '5102', 10, 1, 1, 100, 100, 1.65, 7.6, 1.65, 7.6);
+";
+
+        static readonly string[] Etapas =
+        {
+            "Escriturando Bloco 0", "Escriturando Bloco A", "Escriturando Bloco C", "Escriturando Bloco D", "Escriturando Bloco F",
+            "Escriturando Bloco M", "Escriturando Bloco 1", "Escriturando Bloco 9", "Finalizando Escrituração", "Gerando Arquivo TXT"
+        };
+
+        static string Schema()
+        {
+            var dir = new DirectoryInfo(Path.GetDirectoryName(typeof(EfdTests).Assembly.Location));
+            while (!File.Exists(Path.Combine(dir.FullName, "database", "dbsolus.sql"))) dir = dir.Parent;
+            return File.ReadAllText(Path.Combine(dir.FullName, "database", "dbsolus.sql"));
+        }
+
+        /// <summary>A fresh DBSOLUS with the given rows, handed to the generator as GeradorSped hands it (Globals, period of January 2024).</summary>
+        static DatabaseConnection NovaBase(string dados)
+        {
+            string name = "efd_" + Guid.NewGuid().ToString("N").Substring(0, 10);
+            SqlConnection.ClearAllPools();
+            using (var c = new SqlConnection("Data Source=127.0.0.1,1433;Initial Catalog=" + name + ";User ID=sa;Password=sa;Pooling=false;"))
+            {
+                c.Open();
+                new SqlCommand(Schema(), c).ExecuteNonQuery();
+                new SqlCommand(dados, c).ExecuteNonQuery();
+            }
+            var db = new DatabaseConnection("SQLSERVER", name, "127.0.0.1", "sa", "sa");
+            Assert.Equal(enmDatabaseStatus.Connected, db.Status);
+            Globals.db = db;
+            Globals.dbu = new dbUtils(db);
+            Globals.par = new Draberix.Solus.Param.Parametros(db);
+            Globals.CodLoJa = 1;
+            Globals.DtInicial = new DateTime(2024, 1, 1);
+            Globals.DtFinal = new DateTime(2024, 1, 31);
+            Globals.DBSOLUSQueries.Refresh();
+            return db;
+        }
+
+        /// <summary>Runs the generation on a form's thread, closing the generator's closing message as the user would.</summary>
+        static List<ucItemList> Gerar(DatabaseConnection db, out Exception erro)
+        {
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("pt-BR");
+            var itens = Etapas.Select(e => new ucItemList(6, e, DockStyle.Top, "", null, true)).ToList();
+            Exception falha = null;
+            using (var form = new Form())
+            {
+                form.Shown += delegate
+                {
+                    var fecha = new System.Windows.Forms.Timer { Interval = 200 };
+                    fecha.Tick += delegate
+                    {
+                        foreach (Form f in Application.OpenForms)
+                            if (f != form && f.Visible && f.GetType().Name.Contains("MessageBox")) { f.Close(); return; }
+                    };
+                    fecha.Start();
+                    var efd = new Draberix.Solus.EFD.PisCofins.Services.PisCofins(db);
+                    efd.OutInstaceForm = form;
+                    try { efd.GerarArquivoDigital(itens, n => { }); }
+                    catch (Exception ex) { falha = ex; }
+                    fecha.Stop();
+                    form.Close();
+                };
+                Application.Run(form);
+            }
+            erro = falha;
+            return itens;
+        }
+
+        static string Arquivo()
+        {
+            return Path.Combine(Application.StartupPath, "Arquivos", "EFD", "ESCRITURACAO_EFD_PIS_COFINS_240101_240131_11222333000181.txt");
+        }
+
+        // Job: the EFD-Contribuições file of a period with a company, a product, a customer and an issued note.
+        [Fact]
+        public void GeraArquivoComBlocos0C9()
+        {
+            if (File.Exists(Arquivo())) File.Delete(Arquivo());
+            Exception erro;
+            Gerar(NovaBase(Dados), out erro);
+            Assert.Null(erro);
+
+            string[] linhas = File.ReadAllLines(Arquivo());
+            Assert.Equal("|0000|006|0|||01012024|31012024|MERCADO EXEMPLO LTDA|11222333000181|SP|3550308||00|0|", linhas[0]);
+            Assert.Contains("|0150|1|CLIENTE EXEMPLO SA|0|||||||0|||", linhas);
+            string c100 = linhas.Single(l => l.StartsWith("|C100|"));
+            Assert.StartsWith("|C100|1|0|1|55|00|1|123|35240111222333000181550010000001231000001230|10012024|10012024|100,00|", c100);
+            Assert.StartsWith("|C170|1|10|ARROZ 5KG|4,00|UN|100,00|", linhas.Single(l => l.StartsWith("|C170|")));
+
+            // Closing records count what the file holds.
+            int blocoC = linhas.Count(l => l.StartsWith("|C"));
+            Assert.Equal("|C990|" + blocoC + "|", linhas.Single(l => l.StartsWith("|C990|")));
+            Assert.Contains("|9900|C100|1|", linhas);
+            Assert.Equal("|9999|" + linhas.Length + "|", linhas.Last());
+        }
+
+        // A period without company data: block 0 stops the run (its step is marked failed) and no file is written.
+        [Fact]
+        public void SemEmpresaParaNoBloco0()
+        {
+            if (File.Exists(Arquivo())) File.Delete(Arquivo());
+            Exception erro;
+            Gerar(NovaBase("DELETE FROM EMPRESA;"), out erro);
+            Assert.IsType<NullReferenceException>(erro);
+            Assert.Empty(Directory.Exists(Path.GetDirectoryName(Arquivo())) ? Directory.GetFiles(Path.GetDirectoryName(Arquivo()), "*_240101_240131_*") : new string[0]);
+        }
+
+        // CST rules the records and validations rest on: code, entry/exit kind, credit.
+        [Fact]
+        public void RegrasDeCst()
+        {
+            CST.SetDataSourcePIS(new List<fis_cst_pis>
+            {
+                new fis_cst_pis { id_fis_cst_pis = 1, cod_cst_pis = "01", tipoes = "S", tipooperacao = "D" },
+                new fis_cst_pis { id_fis_cst_pis = 50, cod_cst_pis = "50", tipoes = "E", tipooperacao = "C" },
+                new fis_cst_pis { id_fis_cst_pis = 99, cod_cst_pis = "99", tipoes = "", tipooperacao = "D" }
+            }.AsQueryable());
+            Assert.Equal("50", CST.GetCodCST(50, CSTTipoPisCofins.PIS));
+            Assert.Equal("", CST.GetCodCST(7, CSTTipoPisCofins.PIS));
+            Assert.Equal(CSTTipoES.OperacoesEntrada, CST.GetTipoES(50, CSTTipoPisCofins.PIS));
+            Assert.Equal(CSTTipoES.OperacoesSaida, CST.GetTipoES(1, CSTTipoPisCofins.PIS));
+            Assert.Equal(CSTTipoES.Ambos, CST.GetTipoES(99, CSTTipoPisCofins.PIS));
+            Assert.Equal(CSTTipoES.Nenhum, CST.GetTipoES(5, CSTTipoPisCofins.PIS));
+            Assert.True(CST.CSTGeraCredito(50, CSTTipoPisCofins.PIS));
+            Assert.False(CST.CSTGeraCredito(1, CSTTipoPisCofins.PIS));
+        }
+    }
+
+    [CollectionDefinition("Efd.Globals")]
+    public class EfdCollection { }
+}
