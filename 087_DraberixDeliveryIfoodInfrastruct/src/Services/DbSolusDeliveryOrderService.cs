@@ -128,7 +128,7 @@ namespace Draberix.Delivery.Ifood.Infrastructure.Services
 
             switch (type)
             {
-                case DeliveryPrintType.Neworder:
+                case DeliveryPrintType.Normal:
                     pctImpressao.IfoodCodigo = deliveryOrder.IFoodShortCode;
                     pctImpressao.Titulo = "PEDIDO";
                     break;
@@ -320,8 +320,8 @@ namespace Draberix.Delivery.Ifood.Infrastructure.Services
             // Both the fee and the discount are spread over the items in proportion to cost.
             // listaProd is built in the same order as Items, so index i maps back to the same item
             // below.
-            acres.ratearAcrescimoItens(valorAcrescimo, tipoValorRateio.trCusto, ref listaProd);
-            acres.ratearDescontoItens(deliveryOrder.DiscountValue, tipoValorRateio.trCusto, ref listaProd);
+            acres.ratearAcrescimoItens(valorAcrescimo, tipoValorRateio.VALOR, ref listaProd);
+            acres.ratearDescontoItens(deliveryOrder.DiscountValue, tipoValorRateio.VALOR, ref listaProd);
 
             for (int i = 0; i < deliveryOrder.Items.Count; i++)
             {
@@ -563,7 +563,7 @@ namespace Draberix.Delivery.Ifood.Infrastructure.Services
                 }
                 //Gerar impressão remota
                 PctImpressao pctImpressao;
-                pctImpressao = GeneratesRemotePackage(deliveryOrder, DeliveryPrintType.Neworder).Result;
+                pctImpressao = GeneratesRemotePackage(deliveryOrder, DeliveryPrintType.Normal).Result;
 
                 SendRemotePackage(pctImpressao, true);
 
@@ -823,10 +823,10 @@ namespace Draberix.Delivery.Ifood.Infrastructure.Services
                 HRALTER = paramTime,
                 CODCLI = deliveryOrder.ClientCode,
                 CODCLI_ANTERIOR = deliveryOrder.ClientCode,
-                DOCCLI_IFOOD = deliveryOrder.Client.DOCCLI_IFOOD.GetLeft(20),
-                ENDERECO = deliveryOrder.Client.ENDERECO.GetLeft(60),
-                COMPLEMENTO = (deliveryOrder.Client.NRCASA + " -" + deliveryOrder.Client.COMPLEMENTO).GetLeft(400),
-                BAIRRO = deliveryOrder.Client.BAIRRO.GetLeft(40),
+                DOCCLI_IFOOD = Core.StringExtension.GetLeft(deliveryOrder.Client.DOCCLI_IFOOD, 20),
+                ENDERECO = Core.StringExtension.GetLeft(deliveryOrder.Client.ENDERECO, 60),
+                COMPLEMENTO = Core.StringExtension.GetLeft((deliveryOrder.Client.NRCASA + " -" + deliveryOrder.Client.COMPLEMENTO), 400),
+                BAIRRO = Core.StringExtension.GetLeft(deliveryOrder.Client.BAIRRO, 40),
                 CEP = deliveryOrder.Client.CEP,
                 ESTADO = deliveryOrder.Client.ESTADO,
                 CIDADE = deliveryOrder.Client.CIDADE,
@@ -931,7 +931,7 @@ namespace Draberix.Delivery.Ifood.Infrastructure.Services
                 });
 
             var assistant = new SqlAssistant(Db);
-            var finLan = new bsLANC_FINANCEIRO(Db, assistant, DbUtils, enmTipoPesquisaFinanceiro.tpPedido);
+            var finLan = new bsLANC_FINANCEIRO(Db, assistant, DbUtils, enmTipoPesquisaFinanceiro.SERVIDOR);
             // Financial entries tied to this order are cancelled under origin "P" before stock is
             // returned.
             CancelarLancamento.Start(Db, DbUtils, deliveryOrder.Code, "P");
@@ -1175,11 +1175,11 @@ namespace Draberix.Delivery.Ifood.Infrastructure.Services
                 // The quantity is rounded to 3 decimals before multiplying. The product is then
                 // truncated or rounded to 2 decimals. For example, 3.99 × 1.2345 uses 1.235,
                 // giving 4.92765, which is 4.92 truncated or 4.93 rounded.
-                newVlr = (precoVenda * Math.Round(aQtde, 3)).ToDecimal(enmCalcType.cTrunc, 2);
+                newVlr = (precoVenda * Math.Round(aQtde, 3)).ToDecimal(enmCalcType.Truncate, 2);
             }
             else
             {
-                newVlr = (precoVenda * Math.Round(aQtde, 3)).ToDecimal(enmCalcType.cRound, 2);
+                newVlr = (precoVenda * Math.Round(aQtde, 3)).ToDecimal(enmCalcType.Round, 2);
             }
 
             return newVlr;
@@ -1414,13 +1414,13 @@ namespace Draberix.Delivery.Ifood.Infrastructure.Services
             try
             {
                 var assistant = new SqlAssistant(Db);
-                var finLan = new bsLANC_FINANCEIRO(Db, assistant, DbUtils, enmTipoPesquisaFinanceiro.tpPedido);
+                var finLan = new bsLANC_FINANCEIRO(Db, assistant, DbUtils, enmTipoPesquisaFinanceiro.SERVIDOR);
 
                 // The receivable covers the full order total for store 1, with the unsplit product
                 // list as the sale items.
                 var inicLancarFin = new ralmefenInicialLancaFinanceiro()
                 {
-                    aOrigemLancamento = enmOrigemLancamento.ltPdv,
+                    aOrigemLancamento = enmOrigemLancamento.PEDIDO,
                     codLoja = 1,
                     codUser = deliveryOrder.OperatorCode,
                     dtEmissao = GetServerDateTime(),
@@ -1429,7 +1429,7 @@ namespace Draberix.Delivery.Ifood.Infrastructure.Services
                     IndiceCondicaoPagamento = 0,
                     ItensVenda = Listprod,
                     oCodCliForn = deliveryOrder.ClientCode,
-                    oTipoLancamento = enmTipoLancamento.otContasReceber,
+                    oTipoLancamento = enmTipoLancamento.CREDITO,
                     vlrTotal = deliveryOrder.TotalValue
                 };
 
