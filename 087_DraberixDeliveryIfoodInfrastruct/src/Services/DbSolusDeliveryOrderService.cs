@@ -953,7 +953,7 @@ namespace Draberix.Delivery.Ifood.Infrastructure.Services
             var userName = arrCon[1].Substring(arrCon[1].IndexOf('=') + 1);
             var password = arrCon[2].Substring(arrCon[2].IndexOf('=') + 1);
 
-            Db = new DatabaseConnection("SqlServer", serverName, databaseName, userName, password);
+            Db = new DatabaseConnection("SqlServer", databaseName, serverName, userName, password);
         }
 
         public DateTime GetServerDateTime()
