@@ -42,7 +42,9 @@ namespace Enterprise.Tests.Mobile
                 new CompanyModelView { Id = Guid.NewGuid(), SimplifiedId = 8, Name = "Loja Norte", TradingName = "Loja Norte" }
             });
             host.Server.Set("PosService/Company/" + CompanyId, company);
-            host.Server.Set("PosService/PointOfSale/7/Available", new[] { new PosModel { Id = PosId, Code = "3", Name = "Caixa 3", IsPaymentModeConfigured = false } });
+            var printerId = Guid.NewGuid();
+            host.Server.Set("PosService/PointOfSale/7/Available", new[] { new PosModel { Id = PosId, Code = "3", Name = "Caixa 3", IsPaymentModeConfigured = false, IsPrinterInstalled = true, PrinterId = printerId } });
+            host.Server.Set("PosService/Printer/7", new[] { new PrinterModel { Id = printerId, Name = "Interna", PrinterTypeName = "Android Bluetooth", WindowsPrinterName = "InnerPrinter" } });
 
             var encryption = new Draberix.Solus.Pdv.Core.Validators.EncryptionValidator();
             host.Server.Set("PosService/Collaborator/7", new[]
@@ -58,7 +60,7 @@ namespace Enterprise.Tests.Mobile
             });
             host.Server.Set("PosService/Products/7", new[]
             {
-                new ProductModel { Id = Guid.NewGuid(), Name = "Cafe", ShortName = "Cafe", ProductTypeName = "Produto", MainBarcode = "7891000100103", MainPrice = new ProductPriceModel { Sell = 4.5 }, MainFiscalRule = new ProductFiscalRuleModel() }
+                new ProductModel { Id = Guid.NewGuid(), Name = "Cafe", ShortName = "Cafe", ProductUnitAcronym = "UN", ProductTypeName = "Produto", MainBarcode = "7891000100103", MainPrice = new ProductPriceModel { Sell = 4.5 }, MainFiscalRule = new ProductFiscalRuleModel() }
             });
             host.Server.Set("PosService/MovementType/7", new[] { "100", "101", "102", "103", "104", "200", "204", "211" }
                 .Select(code => new MovementTypeModel { Id = Guid.NewGuid(), Code = code, Name = "Movimento " + code }).ToArray());
@@ -175,6 +177,8 @@ namespace Enterprise.Tests.Mobile
                 host.Until(() => host.Server.Posted("PosService/Sale").Count() == 2, "sale posted");
                 var sale = JObject.Parse(host.Server.Posted("PosService/Sale").Last().Body);
                 Assert.Equal(4.5, (double)sale["TotalValue"]);
+                // The receipt is printed on the POS printer.
+                host.Until(() => { lock (host.Printer.Device.Printed) return host.Printer.Device.Printed.Any(n => n.Contains("4,50") || n.Contains("4.50")); }, "receipt printed");
             }
         }
 
