@@ -538,7 +538,8 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
             await Task.Delay(5);
             // With no payment forms the closure goes ahead with no confirmation step. A null list
             // skips this branch, because null < 1 is false.
-            if (_cashierClosure.CashierBalancingPaymentForms?.Count < 1)
+            // A second confirm, once the reported values are shown, closes the cashier.
+            if (_cashierClosure.CashierBalancingPaymentForms?.Count < 1 || ConfirmationReportedValue)
             {
                 await ConfirmClosure();
                 return;

@@ -146,6 +146,34 @@ namespace Enterprise.Tests.Mobile
         }
 
         [Fact]
+        public async Task OpenedCashier_IsClosed_AndTheBalancingIsPosted()
+        {
+            using (var host = Store())
+            {
+                var cart = await OperatorLogin(host, await BindPos(host));
+                await cart.InitializeTask.TaskCompleted;
+                if (!cart.CashierOpeningIsVisible)
+                    await cart.GoToCashierOpenOrCloseCommand.ExecuteAsync();
+                cart.TypedValue = "50";
+                await cart.ConfirmOperationCommand.ExecuteAsync();
+                Assert.Equal(CashierOpeningModel.CashierStatus.Open, cart.OperationState.CurrentCashierOpening.Status);
+
+                // The operator reports the cash in the till, sees the reported values and confirms them.
+                await cart.GoToCashierOpenOrCloseCommand.ExecuteAsync();
+                Assert.True(cart.CashierClosureIsVisible);
+                cart.TreatmentValuesCommand.Execute();
+                await cart.ConfirmTotalPaymentForm.ExecuteAsync();
+                Assert.True(cart.ConfirmationReportedValue);
+                await cart.ConfirmTotalPaymentForm.ExecuteAsync();
+
+                host.Until(() => host.Server.Posted("PosService/CashierBalancing").Any(), "cashier balancing posted");
+                Assert.Equal(CashierOpeningModel.CashierStatus.Close, cart.OperationState.CurrentCashierOpening.Status);
+                lock (host.Printer.Device.Printed)
+                    Assert.NotEmpty(host.Printer.Device.Printed);
+            }
+        }
+
+        [Fact]
         public async Task SaleByBarcode_PaidInCash_IsPosted()
         {
             using (var host = Store())
