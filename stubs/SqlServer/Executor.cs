@@ -235,6 +235,12 @@ namespace SqlServer
                     Query(t.Select(k => IsBareTime(k) ? new Tok(TK.Str, "1900-01-01 " + k.T) : k).ToList(), send, read, relinked);
                     return;
                 }
+                // SQL Server reads '' as a datetime of 1900-01-01 (a UNION of '' with a datetime column): likewise, run again so.
+                if (pe.SqlState == "22007" && pe.MessageText.EndsWith("\"\"") && t.Any(k => k.K == TK.Str && k.T == ""))
+                {
+                    Query(t.Select(k => k.K == TK.Str && k.T == "" ? new Tok(TK.Str, "1900-01-01") : k).ToList(), send, read, relinked);
+                    return;
+                }
                 Console.Error.WriteLine("[SqlServer] failed: " + sql);
                 throw;
             }

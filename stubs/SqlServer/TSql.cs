@@ -207,7 +207,7 @@ namespace SqlServer
         /// <summary>Rewrites a T-SQL statement; variables become $n parameters, their names listed in order.</summary>
         public static string Translate(List<Tok> src, List<string> vars, Func<string, bool> knownVar, string db = null, HashSet<string> otherDbs = null)
         {
-            var t = Converts(StripNames(src, db, otherDbs));
+            var t = Cases(Converts(StripNames(src, db, otherDbs)));
             var o = new List<string>();
             var stack = new List<Frame> { new Frame { Kind = "top" } };
             bool ddl = t.Count > 1 && (t[0].Is("CREATE") || t[0].Is("ALTER")) && t[1].Is("TABLE");
@@ -351,6 +351,52 @@ namespace SqlServer
                 t = t.Take(i).Concat(r).Concat(t.Skip(end + 1)).ToList();
             }
             return t;
+        }
+
+        /// <summary>T-SQL types a CASE by precedence: where one branch is a number, text branches turn into numbers (tsql_num).</summary>
+        static List<Tok> Cases(List<Tok> t)
+        {
+            for (int c = t.Count - 1; c >= 0; c--)
+            {
+                if (!t[c].Is("CASE")) continue;
+                var vals = Branches(t, c);
+                if (!vals.Any(v => Numeric(t, v[0], v[1])) || vals.All(v => Numeric(t, v[0], v[1]))) continue;
+                for (int v = vals.Count - 1; v >= 0; v--)
+                {
+                    if (Numeric(t, vals[v][0], vals[v][1])) continue;
+                    t.Insert(vals[v][1], new Tok(TK.Sym, ")"));
+                    t.InsertRange(vals[v][0], new[] { new Tok(TK.Word, "tsql_num"), new Tok(TK.Sym, "(") });
+                }
+            }
+            return t;
+        }
+
+        /// <summary>The [start, end) token ranges of the THEN and ELSE values of the CASE at t[c].</summary>
+        static List<int[]> Branches(List<Tok> t, int c)
+        {
+            var vals = new List<int[]>();
+            int depth = 0, st = -1;
+            for (int j = c + 1; j < t.Count; j++)
+            {
+                var k = t[j];
+                bool top = depth == 0;
+                if (k.IsSym("(") || k.Is("CASE")) depth++;
+                else if (k.IsSym(")") || k.Is("END")) depth--;
+                if (!top) continue;
+                if (st >= 0 && (k.Is("WHEN") || k.Is("ELSE") || k.Is("END"))) { vals.Add(new[] { st, j }); st = -1; }
+                if (k.Is("THEN") || k.Is("ELSE")) st = j + 1;
+                if (k.Is("END")) break;
+            }
+            return vals;
+        }
+
+        /// <summary>A number, a tsql_num(...), or a (parenthesised) CASE with such a branch.</summary>
+        static bool Numeric(List<Tok> t, int a, int b)
+        {
+            while (b - a > 2 && t[a].IsSym("(") && Match(t, a) == b - 1) { a++; b--; }
+            if (b - a == 1 && t[a].K == TK.Num || b - a == 2 && t[a].IsSym("-") && t[a + 1].K == TK.Num) return true;
+            if (t[a].Is("tsql_num") && Match(t, a + 1) == b - 1) return true;
+            return t[a].Is("CASE") && Branches(t, a).Any(v => Numeric(t, v[0], v[1]));
         }
 
         static string Join(List<string> o)

@@ -32,7 +32,7 @@ namespace Enterprise.Tests.PdvServer
 
         // FNC.PrepararBancoIntegracao: the supervisor's old keys go (none here), the ERP's out-of-range values are
         // clamped and the tax origin is filled from the tax situation.
-        [Fact(Skip = "SQL Server stand-in: the CDTRIBUTACAO update's CASE mixes SUBSTRING (text) with 0 (int), which T-SQL types as int and PostgreSQL refuses")]
+        [Fact]
         public void PreparesAFreshIntegrationDatabase()
         {
             string solus = "dbsolus_prep_" + Run, supervisor = "supervisor_pdv_prep_" + Run;
