@@ -43,7 +43,11 @@ CREATE TABLE param_integrador (
     servidor_bd_externo VARCHAR(100),
     nome_bd_externo VARCHAR(100),
     usuario_bd_externo VARCHAR(100),
-    senha_bd_externo VARCHAR(255)
+    senha_bd_externo VARCHAR(255),
+    datahora_importacao DATETIME,
+    datahora_exportacao DATETIME,
+    datahora_importacao_dados DATETIME,
+    datahora_importacao_produtos DATETIME
 );
 
 IF OBJECT_ID(N'param_srv') IS NULL

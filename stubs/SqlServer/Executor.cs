@@ -235,10 +235,12 @@ namespace SqlServer
                     Query(t.Select(k => IsBareTime(k) ? new Tok(TK.Str, "1900-01-01 " + k.T) : k).ToList(), send, read, relinked);
                     return;
                 }
-                // SQL Server reads '' as a datetime of 1900-01-01 (a UNION of '' with a datetime column): likewise, run again so.
-                if (pe.SqlState == "22007" && pe.MessageText.EndsWith("\"\"") && t.Any(k => k.K == TK.Str && k.T == ""))
+                // SQL Server reads a blank string as 1900-01-01 for a datetime and 0 for an integer (a UNION of '' with a
+                // datetime column, ISNULL(int column, ' ')): where PostgreSQL refused one, the statement runs again so.
+                bool ints = pe.SqlState == "22P02" && System.Text.RegularExpressions.Regex.IsMatch(pe.MessageText, "type (integer|smallint|bigint):");
+                if ((pe.SqlState == "22007" || ints) && System.Text.RegularExpressions.Regex.IsMatch(pe.MessageText, ": \"\\s*\"$") && t.Any(k => k.K == TK.Str && k.T.Trim() == ""))
                 {
-                    Query(t.Select(k => k.K == TK.Str && k.T == "" ? new Tok(TK.Str, "1900-01-01") : k).ToList(), send, read, relinked);
+                    Query(t.Select(k => k.K == TK.Str && k.T.Trim() == "" ? new Tok(TK.Str, ints ? "0" : "1900-01-01") : k).ToList(), send, read, relinked);
                     return;
                 }
                 Console.Error.WriteLine("[SqlServer] failed: " + sql);

@@ -206,5 +206,19 @@ namespace Enterprise.Tests.SqlServer
                 Assert.Equal(0, (int)new SqlCommand("SELECT COUNT(*) FROM IDCONTROL", c).ExecuteScalar());
             }
         }
+
+        // T-SQL's data-type precedence where PostgreSQL would refuse: 155's layout UNION of '' with a datetime, 010's CASE
+        // of SUBSTRING with 0, 050's ISNULL(int column, ' ') and its join of an int column with a varchar one.
+        [Fact]
+        public void MixedTypesFollowPrecedence()
+        {
+            using (var c = Open(LoadedDbsolus()))
+            {
+                Assert.Equal(new DateTime(1900, 1, 1), new SqlCommand("SELECT '' AS DTHR FROM EMPRESA UNION ALL SELECT GETDATE() AS DTHR ORDER BY 1", c).ExecuteScalar());
+                Assert.Equal(1, new SqlCommand("SELECT CASE WHEN LEN(CODLOJA) = 1 THEN SUBSTRING(CODLOJA, 1, 1) ELSE 0 END FROM EMPRESA", c).ExecuteScalar());
+                Assert.Equal(0, new SqlCommand("SELECT ISNULL(REGIME_TRIBUTACAO, ' ') FROM EMPRESA", c).ExecuteScalar());
+                Assert.Equal(1, new SqlCommand("SELECT COUNT(*) FROM EMPRESA WHERE 1 = CODLOJA", c).ExecuteScalar());
+            }
+        }
     }
 }
