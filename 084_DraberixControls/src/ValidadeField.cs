@@ -4,7 +4,7 @@ using System.Windows.Forms;
 namespace Draberix.Controls
 {
     /// <summary>
-    /// Required-field check of the correction screens: Add(control, caption, missing) for each field,
+    /// Required-field check of the register forms and correction screens: Add(control, caption, missing) for each field,
     /// Exec(title, ..) tells the user which are missing, focuses the first and returns true when any is.
     /// </summary>
     public class ValidadeField
