@@ -64,7 +64,7 @@ namespace Enterprise.Tests.Touch
             Assert.True(db.ToModify(sql), db.LastError + "\n" + sql);
         }
 
-        /// <summary>Answers the touch dialogs as they open: the keypad with the next typed value, messages with OK, questions with Sim.</summary>
+        /// <summary>Answers the touch dialogs as they open: the keypad with the next typed value, messages and the remote printer choice with OK, questions with Sim.</summary>
         internal static Timer Responder(params string[] digitados)
         {
             int proximo = 0;
@@ -86,6 +86,8 @@ namespace Enterprise.Tests.Touch
                         f.Controls.OfType<TextBox>().Single().Text = "SEM CEBOLA";
                         f.Controls.OfType<Button>().Single(b => b.Text == "OK").PerformClick();
                     }
+                    else if (f is frmImpressaoRemota)
+                        f.Controls.OfType<Button>().Single(b => b.Text == "OK").PerformClick();
                     else if (f is frmPergunta pergunta)
                     {
                         pergunta.SouN = true;
