@@ -12,6 +12,7 @@ namespace Enterprise.Tests.Touch
     /// <summary>
     /// Remote printing: 190 Touch writes its packets (IMP/FHM) to PARAM_GERAL.PATH_IMP_REMOTA; the 005 CMT server
     /// picks them up there and prints them on the port of the product's printer (CDIMP_REMOTA), or on the KDS.
+    /// The CMT form is not connected here: its print timer's tick is called as the timer would.
     /// </summary>
     [Collection("ErpLibs.Db")]
     public class RemotaTests
@@ -103,6 +104,29 @@ namespace Enterprise.Tests.Touch
             Assert.Contains("PIZZA CALABRE", lista);
             Assert.Contains("Vlr por Pessoa    : 15.00", lista);
             Assert.Equal(3, db.SQL("SELECT STATUS FROM CMTCOMANDAS WHERE CODCOMANDA = 5").ToInt());
+        }
+
+        // Job: an item removed on Touch is cancelled in the kitchen: the server prints the cancellation packet.
+        [Fact]
+        public void RemovedItemIsCancelledByTheServerInTheKitchen()
+        {
+            Assert.True(db.ToModify("INSERT INTO CMTCOMANDAVDA (ID, CODCOMANDA, CODBARRA, CODVENDEDOR, QTDE, PRECOVENDA, VLRTOTAL, STATUS, DATA, HORA, DTMOVTO) VALUES (1, 5, '789001', 7, 1, 30, 30, 1, '2026-12-13', '12:00:00', '2026-12-13')"), db.LastError);
+            var tela = new frmRemoveItem { Owner = new Form() };
+            using (TouchTests.Responder("5"))
+                TouchTests.Chamar(tela, "PedeNumMesa", false);
+            var itens = TouchTests.Campo<ListView>(tela, "listItensOrigem");
+            Assert.NotEqual(IntPtr.Zero, itens.Handle);
+            itens.Items[0].Selected = true;
+            TouchTests.Chamar(tela, "marcarDesmarcarItem");
+            using (TouchTests.Responder())
+                TouchTests.Chamar(tela, "RemoveItens");
+            Assert.Single(Directory.GetFiles(pasta, "CNC_*_PRILANO.xml"));
+
+            TouchTests.Chamar(cmt, "tmrImpressao_Tick", null, EventArgs.Empty);
+            Assert.Empty(Directory.GetFiles(pasta, "*.xml"));
+            string impresso = TouchTests.Impresso(cozinha, "CANCELAMENTO", "PIZZA CALABRESA");
+            Assert.Contains("***CANCELAMENTO***", impresso);
+            Assert.Contains("PIZZA CALABRESA", impresso);
         }
     }
 }
