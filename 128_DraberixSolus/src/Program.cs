@@ -63,5 +63,11 @@ namespace Draberix.Solus
         {
             return new Draberix.Solus.Requirements.RequisitoSistema(db).ChecarRequisitoAtendido();
         }
+
+        /// <summary>The help page on the SPED fields of the registers.</summary>
+        public static void AbrirBrowserLinkSped()
+        {
+            Draberix.Help.WebHelp.ShowHelp("Sped.htm");
+        }
     }
 }

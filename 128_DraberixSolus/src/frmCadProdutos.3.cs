@@ -111,7 +111,7 @@ namespace Draberix.Solus
 
             String msg = "";
 
-            var regime = Draberix.Solus.Entity.Empresa.GetCodRegimeTributario(
+            var regime = Draberix.Solus.Empresa.GetCodRegimeTributario(
             Sls.codEmpresa);
 
             // Regime 1 validates with the CSOSN code and every other regime uses the CST code. On

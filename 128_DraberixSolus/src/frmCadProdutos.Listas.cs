@@ -58,6 +58,7 @@ namespace Draberix.Solus
     {
         public string CodBarraAuxiliar { get; set; }
         public decimal Qtde { get; set; }
+        public bool PermiteFracionar { get; set; }
     }
 
     public class lstVinculadas

@@ -338,7 +338,7 @@ namespace Draberix.Solus
                 {
                     if (txtCNPJ.OriginalText != "")
                     {
-                        result = Utils.ValidCNPJ(txtCNPJ.Text);
+                        result = Functions.Utils.ValidCNPJ(txtCNPJ.Text);
                     }
 
                     if (!result)
@@ -373,7 +373,7 @@ namespace Draberix.Solus
                 {
                     if (txtcpf.OriginalText != "")
                     {
-                        result = Utils.ValidCPF(txtcpf.Text);
+                        result = Functions.Utils.ValidCPF(txtcpf.Text);
                     }
 
                     if (!result)
@@ -1011,7 +1011,7 @@ namespace Draberix.Solus
                     bsCDCLIENTEDEPENDENTE dep = new bsCDCLIENTEDEPENDENTE(Global.Dados.db, Global.Dados.sa);
                     dep.Tab.CODCLI = codCli;
                     dep.Tab.CODDEPENDENTES = listaDependentes[i].CodDependente;
-                    dep.Tab.CODTIPODEPENDENTE = listaDependentes[i].TipoDependente.CODDEPENDENTE;
+                    dep.Tab.CODTIPODEPENDENTE = listaDependentes[i].TipoDependente.CODTIPODEPENDENTE;
                     dep.Save(enmCrud.Insert);
                 }
                 //INATIVAR OU ATIVAR DEPENDENTES

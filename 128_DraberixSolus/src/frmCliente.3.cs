@@ -1047,7 +1047,7 @@ namespace Draberix.Solus
             0,
             0});
             this.txtDtValidadeCartao.AutoTypeValue = Draberix.Controls.enmAutoTypeValue.Date;
-            this.txtDtValidadeCartao.DateFormat = Draberix.Controls.enmDateFormat.dd_mm_yyyy;
+            this.txtDtValidadeCartao.DateFormat = Draberix.Controls.enmDateFormat.ddMMyyyy;
             this.txtDtValidadeCartao.DestacaValorNegativo = false;
             this.txtDtValidadeCartao.ForeColor = System.Drawing.Color.Black;
             this.txtDtValidadeCartao.Location = new System.Drawing.Point(152, 109);

@@ -639,7 +639,7 @@ namespace Draberix.Solus
                         // Utils.ValidIE expects for a state.
                         string estado = cmbUFCliente.Text;
                         string textoIE = txtIE.Text;
-                        bool validIE = Utils.ValidIE(textoIE, estado);
+                        bool validIE = Functions.Utils.ValidIE(textoIE, estado);
 
                         return validIE;
                     }
