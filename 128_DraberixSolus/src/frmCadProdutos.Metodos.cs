@@ -195,14 +195,14 @@ namespace Draberix.Solus
 
         private void atualizaPromocao()
         {
-            DataSet ds = Global.Dados.db.AsDataset("SELECT P.IDPROMOCAO, P.DTFINAL, I.PRECOPROMO FROM CDPROMOCAO P INNER JOIN CDPROMOCAOITEM I ON (I.IDPROMOCAO = P.IDPROMOCAO) WHERE I.CODBARRA = "
-                + Global.Dados.dbu.QuotedStr(txtCodBarra.Text) + " AND P.DTFINAL >= " + Global.Dados.dbu.QuotedStr(DateTime.Today.ToString("yyyy-MM-dd")));
+            DataSet ds = Global.Dados.db.AsDataset("SELECT CODPROMO, DATAATE, PRECOPROMO, PROMO_SEM_VENC FROM CDPROMOCAOITEM WHERE CODBARRA = "
+                + Global.Dados.dbu.QuotedStr(txtCodBarra.Text) + " AND (PROMO_SEM_VENC = 'S' OR DATAATE >= " + Global.Dados.dbu.QuotedStr(Global.Dados.db.getDbDateValue(enmTypeDateField.Date, DateTime.Today)) + ")");
             produtoEmPromocao = ds != null && ds.Tables.Count > 0 && ds.Tables[0].Rows.Count > 0;
-            groupBox1.Visible = produtoEmPromocao;
+            lblIdPromo.Visible = lblVctoPromo.Visible = lblPrecoPromo.Visible = produtoEmPromocao;
             if (produtoEmPromocao)
             {
-                lblIdPromo.Text = ConvertValue.ToString("IDPROMOCAO", ds);
-                lblVctoPromo.Text = ConvertValue.ToDateTime("DTFINAL", ds).ToString("dd/MM/yyyy");
+                lblIdPromo.Text = ConvertValue.ToString("CODPROMO", ds);
+                lblVctoPromo.Text = ConvertValue.ToString("PROMO_SEM_VENC", ds) == "S" ? "" : ConvertValue.ToDateTime("DATAATE", ds).ToString("dd/MM/yyyy");
                 lblPrecoPromo.Text = ConvertValue.ToDecimal("PRECOPROMO", ds).ToString("N2");
             }
         }
@@ -632,11 +632,11 @@ namespace Draberix.Solus
         private void CarregaAuxiliares()
         {
             ItensAuxiliares.Clear();
-            DataSet ds = Global.Dados.db.AsDataset("SELECT A.CODBARRA_AUX, A.QTDE, U.PERMFRACIONAR FROM CDPRODUTOSAUX A LEFT JOIN CDPRODUTOS P ON (P.CODBARRA = A.CODBARRA_AUX) LEFT JOIN CDUNIDADES U ON (U.UNIDADE = P.UNIDADE) WHERE A.CODBARRA = "
+            DataSet ds = Global.Dados.db.AsDataset("SELECT A.CODBARRA_AUXILIAR, A.QTDE, U.PERMFRACIONAR FROM CDAUXILIAR A LEFT JOIN CDPRODUTOS P ON (P.CODBARRA = A.CODBARRA_AUXILIAR) LEFT JOIN CDUNIDADES U ON (U.UNIDADE = P.UNIDADE) WHERE A.CODBARRA_GERADOR = "
                 + Global.Dados.dbu.QuotedStr(txtCodBarra.Text));
             if (ds != null && ds.Tables.Count > 0)
                 for (int i = 0; i < ds.Tables[0].Rows.Count; i++)
-                    ItensAuxiliares.Add(new lstItensAuxiliares { CodBarraAuxiliar = ConvertValue.ToString("CODBARRA_AUX", i, ds), Qtde = ConvertValue.ToDecimal("QTDE", i, ds), PermiteFracionar = ConvertValue.ToBool("PERMFRACIONAR", i, ds) });
+                    ItensAuxiliares.Add(new lstItensAuxiliares { CodBarraAuxiliar = ConvertValue.ToString("CODBARRA_AUXILIAR", i, ds), Qtde = ConvertValue.ToDecimal("QTDE", i, ds), PermiteFracionar = ConvertValue.ToBool("PERMFRACIONAR", i, ds) });
             PreencherListaAuxiliares();
         }
 
@@ -770,9 +770,9 @@ namespace Draberix.Solus
             cmbImpRemotasSimples.SelectedIndex = 0;
         }
 
-        private string GetCodImpRemotaFromList(int index)
+        private int GetCodImpRemotaFromList(int index)
         {
-            return index >= 0 && index < ImpressorasRemotas.Count ? ImpressorasRemotas[index].CodImp_Remota : "";
+            return index >= 0 && index < ImpressorasRemotas.Count ? ConvertValue.ToInt(ImpressorasRemotas[index].CodImp_Remota) : 0;
         }
 
         private void CarregaOrigensImpressoras()
@@ -782,11 +782,11 @@ namespace Draberix.Solus
             cmbImpRemotasSimples.SelectedIndex = idx + 1;
 
             ListOrigemImpressoras.Clear();
-            DataSet ds = Global.Dados.db.AsDataset("SELECT O.IDORIGEM, O.CODIMP_REMOTA, I.DESCRICAO FROM CDPRODUTOORIGEM O LEFT JOIN CDIMP_REMOTA I ON (I.CODIMP_REMOTA = O.CODIMP_REMOTA) WHERE O.CODPROD = " + Global.Dados.dbu.QuotedStr(GetCodProd()));
+            DataSet ds = Global.Dados.db.AsDataset("SELECT O.IDCDORIGEM, O.CODIMP_REMOTA, I.DESCRICAO FROM CDPRODUTOORIGEM O LEFT JOIN CDIMP_REMOTA I ON (I.CODIMP_REMOTA = O.CODIMP_REMOTA) WHERE O.CODPROD = " + Global.Dados.dbu.QuotedStr(GetCodProd()));
             if (ds != null && ds.Tables.Count > 0)
                 for (int i = 0; i < ds.Tables[0].Rows.Count; i++)
                 {
-                    int idOrigem = ConvertValue.ToInt("IDORIGEM", i, ds);
+                    int idOrigem = ConvertValue.ToInt("IDCDORIGEM", i, ds);
                     strOrigensImp origem = listOrigens.FirstOrDefault(o => o.IdOrigem == idOrigem);
                     ListOrigemImpressoras.Add(new clsImpOrigens
                     {

@@ -23,11 +23,11 @@ namespace Draberix.Solus
         {
             EncontrarTipoDependente();
             SelecionaTipoCli(0);
-            dsetPaises = Global.Dados.db.AsDataset("SELECT IDPAIS, NOME FROM CDPAISES ORDER BY NOME");
+            dsetPaises = Global.Dados.db.AsDataset("SELECT IDPAISES, DESCRICAO FROM CDPAISES ORDER BY DESCRICAO");
             paises.Clear();
             if (dsetPaises != null && dsetPaises.Tables.Count > 0)
                 foreach (DataRow r in dsetPaises.Tables[0].Rows)
-                    paises.Add(new Structs.ralmefenPais(Convert.ToInt32(r["IDPAIS"]), Convert.ToString(r["NOME"])));
+                    paises.Add(new Structs.ralmefenPais(Convert.ToInt32(r["IDPAISES"]), Convert.ToString(r["DESCRICAO"])));
             cmbPaises.DisplayMember = "NOME";
             cmbPaises.ValueMember = "IDPAIS";
             cmbPaises.DataSource = paises;

@@ -26,7 +26,10 @@ namespace Draberix.Solus
             Item(cad, "Tipos de produto", CadTipo_Produto.Cadastrar);
             Item(cad, "Documentos de transporte", delegate { CadTransporte.Cadastrar(Sls.codEmpresa, Global.Dados.db, Usr.Codigo); });
 
+            Item(cad, "Clientes", CadClientes);
+
             ToolStripMenuItem mov = new ToolStripMenuItem("Produtos");
+            Item(mov, "Cadastro de produtos", CadProdutos);
             Item(mov, "Alteração em lote", delegate { using (frmAlteracaoLote f = new frmAlteracaoLote(Sls.codEmpresa)) f.ShowDialog(); });
             Item(mov, "Consultar produtos", delegate { Consultar.Produto(Global.Dados.par.Compras.IdCdTipoEstoque, 0); });
 
@@ -37,6 +40,9 @@ namespace Draberix.Solus
                     Draberix.Dialog.Msg.Information("Carga enviada.");
             });
 
+            ToolStripMenuItem efd = new ToolStripMenuItem("EFD");
+            // EFD-Contribuições (132 GeradorSped): its entry goes here.
+
             ToolStripMenuItem rel = new ToolStripMenuItem("Relatórios");
             Draberix.Report.Reports.MontarMenu(ref rel);
 
@@ -45,10 +51,44 @@ namespace Draberix.Solus
             Item(sis, "Sair", delegate { Close(); });
             sis.DropDownItems.AddRange(GetUtilMenu());
 
-            menu.Items.AddRange(new ToolStripItem[] { cad, mov, pdv, rel, sis });
+            menu.Items.AddRange(new ToolStripItem[] { cad, mov, pdv, efd, rel, sis });
             MainMenuStrip = menu;
             Controls.Add(menu);
             UserLogged(login.Usuario);
+        }
+
+        /// <summary>Product register: the list of CDPRODUTOS, inserting and editing through frmCadProdutos.</summary>
+        public static void CadProdutos()
+        {
+            Draberix.Forms.Register rg = new Draberix.Forms.Register(Global.Dados.db);
+            rg.AddColumn("Código", "CODPROD", 70, HorizontalAlignment.Right);
+            rg.AddColumn("Código de barras", "CODBARRA", 120);
+            rg.AddColumn("Descrição", "DESCRICAO", 300);
+            rg.AddColumn("Preço venda", "PRECOVEND", 90, HorizontalAlignment.Right);
+            rg.AddColumn("Inativo", "INATIVO", 60, HorizontalAlignment.Center);
+            rg.SQL = "SELECT CODPROD, CODBARRA, DESCRICAO, PRECOVEND, INATIVO FROM CDPRODUTOS ";
+            rg.PrimaryKey = "CODPROD";
+            rg.Text = "Cadastro de produtos";
+            rg.OnInsert += delegate (out int Code) { using (frmCadProdutos f = new frmCadProdutos()) Code = Global.Run(f); };
+            rg.OnUpdate += delegate (ref int Code) { using (frmCadProdutos f = new frmCadProdutos()) Global.TelaDados(ref Code, "Primeiro selecione um registro para alterar", f); };
+            rg.Show();
+        }
+
+        /// <summary>Customer register: the list of CDCLIENTES, inserting and editing through frmCliente.</summary>
+        public static void CadClientes()
+        {
+            Draberix.Forms.Register rg = new Draberix.Forms.Register(Global.Dados.db);
+            rg.AddColumn("Código", "CODCLI", 70, HorizontalAlignment.Right);
+            rg.AddColumn("Razão social", "RAZAOSOCIAL", 300);
+            rg.AddColumn("CPF", "CPF", 110);
+            rg.AddColumn("CNPJ", "CNPJ", 130);
+            rg.AddColumn("Inativo", "INATIVO", 60, HorizontalAlignment.Center);
+            rg.SQL = "SELECT CODCLI, RAZAOSOCIAL, CPF, CNPJ, INATIVO FROM CDCLIENTES ";
+            rg.PrimaryKey = "CODCLI";
+            rg.Text = "Cadastro de clientes";
+            rg.OnInsert += delegate (out int Code) { using (frmCliente f = new frmCliente()) Code = Global.Run(f); };
+            rg.OnUpdate += delegate (ref int Code) { using (frmCliente f = new frmCliente()) Global.TelaDados(ref Code, "Primeiro selecione um registro para alterar", f); };
+            rg.Show();
         }
 
         private static void Item(ToolStripMenuItem pai, string texto, Action acao)

@@ -1,0 +1,191 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Reflection;
+using System.Windows.Forms;
+using Draberix.Controls;
+using Draberix.Database;
+using Draberix.Models;
+using Draberix.Solus;
+using Enterprise.Tests.OldStack;
+using Xunit;
+
+namespace Enterprise.Tests.Erp
+{
+    /// <summary>
+    /// The ERP back office (128) as the program joins it: Global.Conecta on a fresh DBSOLUS (database/dbsolus.sql) in the
+    /// SQL Server stand-in, sign-in through CustomLogin/frmLogin, and the screens opened as the main menu opens them
+    /// (Global.Run / Global.TelaDados). Message boxes are answered as a user would and their texts kept.
+    /// </summary>
+    [Collection("Erp.Db")]
+    public class ErpTests
+    {
+        static readonly List<string> Mensagens = new List<string>();
+
+        /// <summary>Opens the database as Program.Main does (the 5 start arguments) and signs in the first-run user.</summary>
+        static DatabaseConnection Abre()
+        {
+            DatabaseConnection db = Enterprise.Tests.ErpLibs.ErpLibsTests.NewDb();
+            Global.Conecta(new[] { "SQLSERVER", db.Database, "127.0.0.1", "sa", "sa" });
+            Exec("INSERT INTO EMPRESA (CODLOJA, FANTASIA, RAZAOSOCIAL, CNPJ, ESTADO, REGIME_TRIBUTACAO) VALUES (1, 'LOJA 1', 'LOJA 1 LTDA', '11222333000181', 'SP', 3)");
+            Usr.Codigo = -1;
+            Usr.Loja.Codigo = 1;
+            Usr.Loja.Descricao = "LOJA 1";
+            Sls.Inicialize(Global.Dados.db);
+            Global.Dados.par.Geral.Open();
+            Global.Dados.par.Compras.Open();
+            return Global.Dados.db;
+        }
+
+        static void Exec(string sql)
+        {
+            Assert.True(Global.Dados.db.ToModify(sql), Global.Dados.db.LastError + "\n" + sql);
+        }
+
+        static object Valor(string sql)
+        {
+            return Global.Dados.db.SQL(sql).CentralObject;
+        }
+
+        /// <summary>Answers every message box as soon as it shows (Yes/OK), keeping its text.</summary>
+        static Timer Responde()
+        {
+            Mensagens.Clear();
+            Timer t = new Timer { Interval = 100 };
+            DateTime limite = DateTime.Now.AddSeconds(30);
+            t.Tick += delegate
+            {
+                if (DateTime.Now > limite)
+                {
+                    // A window nobody answers: note it and close it, so the test fails instead of hanging.
+                    foreach (Form f in new List<Form>(Application.OpenForms.Cast()))
+                        if (f.Visible && f.Modal) { Mensagens.Add("aberta: " + f.GetType().Name + " " + f.Text); f.Close(); }
+                }
+                foreach (Form f in new List<Form>(Application.OpenForms.Cast()))
+                    if (f.Visible && f.GetType().Name == "MessageBoxForm")
+                    {
+                        FieldInfo txt = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+                        Mensagens.Add(txt != null ? Convert.ToString(txt.GetValue(f)) : f.Text);
+                        f.DialogResult = DialogResult.Yes;
+                        f.Close();
+                    }
+            };
+            t.Start();
+            return t;
+        }
+
+        static T C<T>(object form, string nome)
+        {
+            return (T)form.GetType().GetField(nome, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(form);
+        }
+
+        /// <summary>Types a value into a field and leaves it, as the user does (its Leave handler looks the code up).</summary>
+        static void Txt(object form, string nome, string valor)
+        {
+            C<Control>(form, nome).Text = valor;
+            MethodInfo sai = form.GetType().GetMethod(nome + "_Leave", BindingFlags.NonPublic | BindingFlags.Instance);
+            if (sai != null) sai.Invoke(form, new object[] { form, EventArgs.Empty });
+        }
+
+        // Start: the first-run user signs in only while USR_USERS is empty; a wrong password is refused and the
+        // dialog comes back with its warning.
+        [Fact]
+        public void PrimeiroAcessoEntraESenhaErradaVolta()
+        {
+            Abre();
+            int telas = 0;
+            Action<Form> preenche = null;
+            preenche = tela =>
+            {
+                telas++;
+                Ui.Find(tela, "txtUsuario").Text = "DRABERIX";
+                Ui.Find(tela, "txtSenha").Text = telas == 1 ? "errada" : "15995";
+                if (telas == 1) Ui.WhenOpen(f => f is frmLogin && f != tela, preenche);
+                ((Button)tela.AcceptButton).PerformClick();
+            };
+            Ui.WhenOpen(f => f is frmLogin, preenche);
+            CustomLogin login = new CustomLogin(Global.Dados.db, Global.Dados.dbu);
+            Assert.True(login.Show());
+            Assert.Equal(2, telas);
+            Assert.Equal(-1, login.CodUsuario);
+            Assert.Equal(1, login.Loja.Codigo);
+        }
+
+        static void Referencias()
+        {
+            Exec("INSERT INTO CDGENEROS (CODGENERO, DESCRICAO, INATIVO) VALUES (1, 'ALIMENTOS', 'N')");
+            Exec("INSERT INTO CDGRUPOS (IDGRUPO, CODGRUPO, GRUPO, CODGENERO, INATIVO) VALUES (1, 1, 'MERCEARIA', 1, 'N')");
+            Exec("INSERT INTO CDUNIDADES (UNIDADE, DESCRICAO, PERMFRACIONAR, INATIVO) VALUES ('UN', 'UNIDADE', 'N', 'N')");
+            Exec("INSERT INTO CDTIPOPRODUTO (CODTIPOPRODUTO, DESCRICAO, VENDE, INATIVO) VALUES (1, 'REVENDA', 'S', 'N')");
+            Exec("INSERT INTO CDTRIBUTACAO (CODTRIB, DESCRICAO, ORIGEM, SITTRIB, SIMPLESNACIONAL) VALUES (1, 'TRIBUTADA', '0', '000', 'N')");
+            Exec("INSERT INTO CDALIQUOTA (CODALIQ, DESCRCAD, DESCRECF, PERCENTUAL, INATIVO) VALUES (1, 'ICMS 18%', 'T18', 18, 'N')");
+            Exec("INSERT INTO CDCFOP (CODCFOP, NATUREZA, TIPOES, INATIVO) VALUES (5102, 'VENDA', 'S', 'N')");
+            Exec("INSERT INTO CDCFOP (CODCFOP, NATUREZA, TIPOES, INATIVO) VALUES (1102, 'COMPRA', 'E', 'N')");
+            Exec("INSERT INTO CDNCM (IDNCM, CODNCM, DESCRICAO, INATIVO) VALUES (1, '19053100', 'BISCOITOS', 'N')");
+            Exec("INSERT INTO FIS_CST_PIS (ID_FIS_CST_PIS, DESCRICAO, COD_CST_PIS) VALUES (1, 'TRIBUTAVEL', '01')");
+            Exec("INSERT INTO FIS_CST_COFINS (ID_FIS_CST_COFINS, DESCRICAO, COD_CST_COFINS) VALUES (1, 'TRIBUTAVEL', '01')");
+        }
+
+        // Product register: saving without the description is refused by the form's own check; then it is
+        // registered with prices and taxes, edited, and found again by barcode (137 FindProd).
+        [Fact]
+        public void ProdutoCadastraAlteraEncontra()
+        {
+            Abre();
+            Referencias();
+            Timer respostas = Responde();
+            int codigo = 0;
+            string recusa = null;
+            frmCadProdutos novo = new frmCadProdutos();
+            Ui.WhenOpen(f => f == novo, tela => { try {
+                Txt(tela, "txtCodBarra", "7891234567895");
+                Txt(tela, "txtDescrPDV", "BISCOITO");
+                Txt(tela, "txtGenero", "1"); Txt(tela, "txtGrupo", "1");
+                Txt(tela, "txtUnidade", "UN"); Txt(tela, "txtQtdEmbalagem", "1");
+                Txt(tela, "txtCodTipo", "1");
+                Txt(tela, "txtPrecoCusto", "2.00"); Txt(tela, "txtPrecoVenda", "3.50");
+                Txt(tela, "txtCfop", "5102"); Txt(tela, "txtCfopEntrada", "1102"); Txt(tela, "txtCodNCM", "19053100");
+                Txt(tela, "txtTributacao", "1"); Txt(tela, "txtAliqProduto", "1"); Txt(tela, "txtNF", "1"); Txt(tela, "txtECF", "1");
+                Txt(tela, "txtCstCodPisVenda", "1"); Txt(tela, "txtCstCodPisCompra", "1");
+                Txt(tela, "txtCstCodCofinsVenda", "1"); Txt(tela, "txtCstCodCofinsCompra", "1");
+                novo.ToConfirm();                                   // description empty: refused
+                recusa = string.Join("|", Mensagens);
+                Txt(tela, "txtDescricao", "BISCOITO MAISENA 200G");
+                novo.ToConfirm();
+            } catch (Exception ex) { Mensagens.Add(ex.ToString()); novo.Close(); } });
+            codigo = Global.Run(novo);
+            Assert.True(recusa != null, string.Join(" | ", Mensagens));
+            Assert.Contains("Descrição", recusa);
+            Assert.True(codigo != 0, string.Join(" | ", Mensagens));
+            Assert.Equal("BISCOITO MAISENA 200G", Convert.ToString(Valor("SELECT DESCRICAO FROM CDPRODUTOS WHERE CODBARRA = '7891234567895'")));
+
+            frmCadProdutos edicao = new frmCadProdutos();
+            string lida = null;
+            Ui.WhenOpen(f => f == edicao, tela =>
+            {
+                lida = C<Control>(tela, "txtDescricao").Text;
+                Txt(tela, "txtPrecoVenda", "3.99");
+                edicao.ToConfirm();
+            });
+            int cod = codigo;
+            Global.TelaDados(ref cod, "", edicao);
+            respostas.Stop();
+            Assert.Equal("BISCOITO MAISENA 200G", lida);
+
+            Prod p = new Prod();
+            Assert.True(new FindProd(Global.Dados.db, Global.Dados.dbu).BuscaProduto(ref p, "7891234567895"));
+            Assert.True(p.VlrVenda == 3.99m, p.VlrVenda + " " + string.Join(" | ", Mensagens));
+        }
+    }
+
+    [CollectionDefinition("Erp.Db", DisableParallelization = true)]
+    public class ErpCollection { }
+
+    static class FormsExt
+    {
+        public static IEnumerable<Form> Cast(this FormCollection forms)
+        {
+            foreach (Form f in forms) yield return f;
+        }
+    }
+}
