@@ -189,7 +189,8 @@ namespace Draberix.Solus
             if (ImageChanged && pbFoto.Image != null && PathDirCliente() != "")
             {
                 Directory.CreateDirectory(PathDirCliente());
-                pbFoto.Image.Save(PathImgCliente(), System.Drawing.Imaging.ImageFormat.Jpeg);
+                using (FileStream foto = File.Create(PathImgCliente()))
+                    pbFoto.Image.Save(foto, System.Drawing.Imaging.ImageFormat.Jpeg);
             }
             base.ToConfirm();
         }

@@ -176,6 +176,77 @@ namespace Enterprise.Tests.Erp
             Assert.True(new FindProd(Global.Dados.db, Global.Dados.dbu).BuscaProduto(ref p, "7891234567895"));
             Assert.True(p.VlrVenda == 3.99m, p.VlrVenda + " " + string.Join(" | ", Mensagens));
         }
+
+        /// <summary>Answers the next InputBox (088 frmInputBox) with a text.</summary>
+        static void Responde(string texto)
+        {
+            Ui.WhenOpen(f => f.GetType().Name == "frmInputBox", f =>
+            {
+                C<Control>(f, "txtText").Text = texto;
+                f.GetType().GetMethod("ToConfirm").Invoke(f, null);
+            });
+        }
+
+        static void Clica(object form, string handler)
+        {
+            form.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { form, EventArgs.Empty });
+        }
+
+        // Customer register: a customer with a dependant and a photo taken from the webcam (189 ZenraTix on the
+        // AForge stand-in), then blocked and unblocked, which leaves one closed row in the block history.
+        [Fact]
+        public void ClienteComDependenteFotoEBloqueio()
+        {
+            Abre();
+            string fotos = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "erpfotos_" + Guid.NewGuid().ToString("N").Substring(0, 6));
+            Exec(Convert.ToInt32(Valor("SELECT COUNT(*) FROM PARAM_GERAL")) == 0
+                ? "INSERT INTO PARAM_GERAL (PATH_IMG_CLIENTES) VALUES ('" + fotos + "')"
+                : "UPDATE PARAM_GERAL SET PATH_IMG_CLIENTES = '" + fotos + "'");
+            Exec("INSERT INTO CDTIPOCLIENTE (CODTIPOCLI, DESCRICAO) VALUES (1, 'VAREJO')");
+            Exec("INSERT INTO CDTIPODEPENDENTE (CODTIPODEPENDENTE, DESCRICAO, INATIVO) VALUES (1, 'FILHO', 'N')");
+            Exec("INSERT INTO CDCLIENTES (CODCLI, RAZAOSOCIAL, TIPOJURFIS, INATIVO) VALUES (10, 'JOAO FILHO', 'F', 'N')");
+            Timer respostas = Responde();
+
+            frmCliente novo = new frmCliente();
+            Ui.WhenOpen(f => f == novo, tela => { try {
+                ((ComboBox)C<Control>(tela, "cmbTipoPessoa")).SelectedIndex = 0;
+                Txt(tela, "txtRazaoSocial", "MARIA DA SILVA");
+                Txt(tela, "txtcpf", "52998224725");
+                Txt(tela, "txtEndereco", "RUA A"); Txt(tela, "txtNrCasa", "10"); Txt(tela, "txtBairro", "CENTRO");
+                C<Control>(tela, "cmbUFCliente").Text = "SP"; C<Control>(tela, "cmbMunicipioCliente").Text = "SAO PAULO";
+                Txt(tela, "txtCodDependente", "10");
+                Clica(tela, "btnAdicionarDependente_Click");
+                System.Threading.Thread.Sleep(300);
+                Application.DoEvents();
+                Clica(tela, "btnCapturar_Click");
+                novo.ToConfirm();
+            } catch (Exception ex) { Mensagens.Add(ex.ToString()); novo.Close(); } });
+            int codigo = Global.Run(novo);
+            Assert.True(codigo != 0, string.Join(" | ", Mensagens));
+            Assert.Equal("MARIA DA SILVA", Convert.ToString(Valor("SELECT RAZAOSOCIAL FROM CDCLIENTES WHERE CODCLI = " + codigo)));
+            Assert.Equal(10, Convert.ToInt32(Valor("SELECT CODDEPENDENTES FROM CDCLIENTEDEPENDENTE WHERE CODCLI = " + codigo)));
+            Assert.True(System.IO.Directory.Exists(fotos), string.Join(" | ", Mensagens));
+            Assert.Single(System.IO.Directory.GetFiles(fotos, "CODCLI(" + codigo + ").jpg"));
+
+            frmCliente edicao = new frmCliente();
+            Ui.WhenOpen(f => f == edicao, tela => { try {
+                CheckBox bloq = C<CheckBox>(tela, "chkBloquearCliente");
+                Responde("SEM PAGAMENTO");
+                bloq.Checked = true;
+                Clica(tela, "chkBloquearCliente_Click");
+                bloq.Checked = false;
+                Clica(tela, "chkBloquearCliente_Click");
+                edicao.ToConfirm();
+            } catch (Exception ex) { Mensagens.Add(ex.ToString()); edicao.Close(); } });
+            int cod = codigo;
+            Global.TelaDados(ref cod, "", edicao);
+            respostas.Stop();
+            DataSet h = Global.Dados.db.AsDataset("SELECT MOTIVOBLOQUEIO, DTDESBLOQUEIO FROM HISTORICOBLOQCLI WHERE CODCLI = " + codigo);
+            Assert.True(h.Tables[0].Rows.Count == 1, string.Join(" | ", Mensagens));
+            Assert.Equal("SEM PAGAMENTO", Convert.ToString(h.Tables[0].Rows[0]["MOTIVOBLOQUEIO"]));
+            Assert.NotEqual(DBNull.Value, h.Tables[0].Rows[0]["DTDESBLOQUEIO"]);
+            Assert.Equal("N", Convert.ToString(Valor("SELECT BLOQCLI FROM CDCLIENTES WHERE CODCLI = " + codigo)));
+        }
     }
 
     [CollectionDefinition("Erp.Db", DisableParallelization = true)]
