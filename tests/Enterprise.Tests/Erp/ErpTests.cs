@@ -247,6 +247,41 @@ namespace Enterprise.Tests.Erp
             Assert.NotEqual(DBNull.Value, h.Tables[0].Rows[0]["DTDESBLOQUEIO"]);
             Assert.Equal("N", Convert.ToString(Valor("SELECT BLOQCLI FROM CDCLIENTES WHERE CODCLI = " + codigo)));
         }
+
+        // A small register (categories): insert and edit through its edit form as the register screen opens it
+        // (CadCategoria.Rg_OnInsert / Global.TelaDados), then the list query of the register shows the row.
+        [Fact]
+        public void CategoriaInsereAlteraLista()
+        {
+            Abre();
+            Timer respostas = Responde();
+            Ui.WhenOpen(f => f is frmCadCategoria, tela =>
+            {
+                TextBox[] campos = C<TextBox[]>(tela, "campos");
+                campos[0].Text = "BEBIDAS"; campos[1].Text = "0";
+                ((frmCadCategoria)tela).ToConfirm();
+            });
+            int codigo;
+            CadCategoria.Rg_OnInsert(out codigo);
+            Assert.True(codigo != 0, string.Join(" | ", Mensagens));
+
+            frmCadCategoria edicao = new frmCadCategoria();
+            string lida = null;
+            Ui.WhenOpen(f => f == edicao, tela =>
+            {
+                TextBox[] campos = C<TextBox[]>(tela, "campos");
+                lida = campos[0].Text;
+                campos[0].Text = "BEBIDAS FRIAS";
+                edicao.ToConfirm();
+            });
+            int cod = codigo;
+            Global.TelaDados(ref cod, "", edicao);
+            respostas.Stop();
+            Assert.Equal("BEBIDAS", lida);
+            DataSet lista = Global.Dados.db.AsDataset("SELECT IDCATEGORIA, DESCRICAO, CASE INATIVO WHEN 1 THEN 'S' ELSE 'N' END AS INATIVO FROM CDCATEGORIA");
+            Assert.Equal("BEBIDAS FRIAS", Convert.ToString(lista.Tables[0].Rows[0]["DESCRICAO"]));
+            Assert.Equal("N", Convert.ToString(lista.Tables[0].Rows[0]["INATIVO"]));
+        }
     }
 
     [CollectionDefinition("Erp.Db", DisableParallelization = true)]
