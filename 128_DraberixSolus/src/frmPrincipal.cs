@@ -41,7 +41,8 @@ namespace Draberix.Solus
             });
 
             ToolStripMenuItem efd = new ToolStripMenuItem("EFD");
-            // EFD-Contribuições (132 GeradorSped): its entry goes here.
+            // 132 references 128, so its screen is opened by name (132's build puts its dlls beside the program).
+            Item(efd, "EFD-Contribuições (PIS/COFINS)", delegate { using (Form f = (Form)Activator.CreateInstance(Type.GetType("Draberix.Solus.EFD.PisCofins.UI.Forms.GeradorSped, Draberix.Solus.EFD.PisCofins", true), Global.Dados.db, Global.Dados.par, Sls.codEmpresa)) f.ShowDialog(); });
 
             ToolStripMenuItem rel = new ToolStripMenuItem("Relatórios");
             Draberix.Report.Reports.MontarMenu(ref rel);

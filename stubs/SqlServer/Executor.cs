@@ -203,7 +203,7 @@ namespace SqlServer
                     if (k.K != TK.Str) Program.Spelling.TryAdd(k.T.ToLowerInvariant(), k.T);
                 }
             }
-            Func<string, string> spell = n => local.TryGetValue(n + " as", out var sp) || local.TryGetValue(n, out sp) || Program.Spelling.TryGetValue(n, out sp) ? sp : null;
+            Func<string, string> spell = n => local.TryGetValue(n.ToLowerInvariant() + " as", out var sp) || local.TryGetValue(n.ToLowerInvariant(), out sp) || Program.Spelling.TryGetValue(n.ToLowerInvariant(), out sp) ? sp : null;
             var cmd = new NpgsqlCommand(sql, s.Pg, s.Tx);
             foreach (var v in vars) cmd.Parameters.Add(TdsValue.Param(env[v]));
             if (s.Tx != null) new NpgsqlCommand("SAVEPOINT tsql", s.Pg, s.Tx).ExecuteNonQuery();

@@ -79,7 +79,7 @@ namespace Enterprise.Tests.Touch
         }
 
         // Job: the item whose printer is the KDS goes to the kitchen display tables, on that printer's monitor.
-        [Fact(Skip = "SQL Server stand-in: a quoted alias after a function call (112's \"isnull(CODSETORKDS,0) as 'CODSETORKDS'\") comes back unnamed")]
+        [Fact]
         public void TouchOrderItemOfTheKdsPrinterGoesToTheKds()
         {
             PedidoTouch();
