@@ -11,7 +11,6 @@ using System.Data;
 using System.Linq;
 using System.Threading;
 using System.Windows;
-using static PDV.SAT.BL.bslSATAtoCFe;
 
 namespace PDV
 {

@@ -71,7 +71,7 @@ namespace PDV
         public static FrmMenuOperacao FrmMenuOperacaoREF = null;
         public static FrmMenu FrmMenuREF = null;
 
-        public static List<ModeloVisual.ModeloProdutoVenda> listaModeloProdMontagem = new List<ModeloVisual.ModeloProdutoVenda>();
+        public static List<UI.Forms.ModeloVisual.ModeloProdutoVenda> listaModeloProdMontagem = new List<UI.Forms.ModeloVisual.ModeloProdutoVenda>();
         public static bool SairPdv = true;
         public static FrmMenuComanda FrmMenuComanda = null;
         public static bool ComandaVinculada = false;

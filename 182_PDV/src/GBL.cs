@@ -7,7 +7,6 @@ using System.Windows.Threading;
 using System.Windows.Controls;
 using System.IO;
 using PDV.UI.Forms;
-using PDV.Arq;
 using PDV.BL;
 using PDV.DL;
 using Draberix.Framework.Windows.Controls;

@@ -49,6 +49,12 @@ namespace PDV.BL
     /// <summary>IECF.RetornaStatus requests the sale sends (the numbers its log lines name).</summary>
     public enum eStatusECF { GAVETA_ABERTA = 14, CUPOM_ABERTO = 22 }
 
+    /// <summary>
+    /// Closing a coupon: the status request (CF 22 / CNF 23) and the answer telling it is no longer
+    /// open (122 "CF não aberto" / 123 "CNF não aberto").
+    /// </summary>
+    public enum EnmStatus { CF_ENCERRANDO = 22, CNF_ENCERRANDO = 23, CF_ENCERRADO = 122, CNF_ENCERRADO = 123 }
+
     /// <summary>IDUAL.RetornaStatus requests (the numbers the log lines name).</summary>
     public static class StatusDUAL
     {

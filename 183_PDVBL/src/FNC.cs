@@ -111,7 +111,8 @@ namespace PDV.BL
         /// <summary>
         /// Exibe a tela com as simulações para pagamento
         /// </summary>
-        public static Func<cad_forma_pgto, decimal, bool, bool, Window, MdCondicaoPgto> ExibeTelaSimulacaoPgto;
+        // The owner is typed DependencyObject (WindowsBase) so FNC loads where WPF is absent (Mono); the screens pass their Window.
+        public static Func<cad_forma_pgto, decimal, bool, bool, DependencyObject, MdCondicaoPgto> ExibeTelaSimulacaoPgto;
 
         /// <summary>
         /// Exibe a tela com as formas de pagamento para pagamento

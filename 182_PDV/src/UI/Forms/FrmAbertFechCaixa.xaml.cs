@@ -14,7 +14,6 @@ using PDV.BL;
 using PDV.BL.Classes;
 using PDV.BL.Classes.TabelasArquivo;
 using PDV.DL.Tabelas;
-using PDV.Arq;
 using Draberix.Framework.IO;
 using Draberix.Framework.Windows.Enumerates;
 using PDV.UI.Helpers.Enumerates;

@@ -15,7 +15,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
-using WinFormsKey = Draberix.Framework.Windows.WinFormsKey;
+using WinFormsKey = Draberix.Framework.Windows.Enumerates.WinFormsKey;
 
 namespace PDV.UI.Forms
 {

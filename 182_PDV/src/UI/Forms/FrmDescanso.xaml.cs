@@ -1,4 +1,3 @@
-using Draberix.Solus.Financeiro;
 using PDV.BL;
 using System;
 using System.Collections.Generic;

@@ -14,7 +14,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Input;
-using WinFormsKey = Draberix.Framework.Windows.WinFormsKey;
+using WinFormsKey = Draberix.Framework.Windows.Enumerates.WinFormsKey;
 
 namespace PDV.UI.Forms
 {

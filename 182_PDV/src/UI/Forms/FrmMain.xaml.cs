@@ -120,7 +120,7 @@ namespace PDV.UI.Forms
                 bsPdv.REFERENCIA_IdentificaConsumidor = GBL.IdentificaConsumidor;
                 FNC.ExibeTelaPagamento = GBL.ExibeTelaPagamento;
                 
-                FNC.ExibeTelaSimulacaoPgto = GBL.ExibeTelaSimulacaoPpgto;
+                FNC.ExibeTelaSimulacaoPgto = (forma, valor, semCond, transparente, owner) => GBL.ExibeTelaSimulacaoPpgto(forma, valor, semCond, transparente, (Window)owner);
                 FNC.ExibeListaFormaPgto = GBL.ExibeListaFormaPgto;
                 FNC.ExibeListaAdministradoras = GBL.ExibeListaAdministradoras;
                 FNC.ExibeTelaCheque = GBL.ExibeTelaCheque;

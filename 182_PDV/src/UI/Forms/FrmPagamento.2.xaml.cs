@@ -15,7 +15,6 @@ using System.Diagnostics;
 using System.Data;
 using System.Windows.Markup;
 using Draberix.Framework.Windows;
-using Akavache.Sqlite3;
 using System.Reactive.Linq;
 using System.Windows.Resources;
 using System.Windows.Interop;

@@ -15,7 +15,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Threading;
-using static Draberix.Solus.GB.GbFnc;
 
 namespace PDV.UI.Forms
 {

@@ -1,4 +1,3 @@
-using Akavache.Sqlite3;
 using Draberix.Framework.Core;
 using Draberix.Framework.Handling;
 using PDV.BL;

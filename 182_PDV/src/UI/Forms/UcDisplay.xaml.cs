@@ -9,9 +9,6 @@ using Draberix.Framework.Windows.Controls;
 using Draberix.Framework.Windows.Enumerates;
 using System.Drawing;
 using PDV.UI.Helpers.Enumerates;
-using System.SystemDecimalExtensions;
-using System.SystemObjectExtensions;
-using System.SystemStringExtensions;
 
 namespace PDV.UI.Forms {
 

@@ -1,6 +1,5 @@
 using Akavache;
 using Draberix.Framework.Core;
-using Draberix.Printer;
 using Draberix.ElsaVo.Business;
 using PDV.BL;
 using PDV.BL.Classes;
@@ -15,8 +14,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
 using static PDV.BL.bsPdv;
-using static PDV.BL.Teclado;
-using static PDV.DL.DL_MENU;
 
 namespace PDV.UI.Forms
 {

@@ -21,17 +21,4 @@ namespace PDV.UI.Forms
             InitializeComponent();
         }
     }
-
-    /// <summary>
-    /// Holds one timestamp; GBL creates it with the current time.
-    /// </summary>
-    public class SimpleClass
-    {
-        public SimpleClass(DateTime _Data)
-        {
-            Data = _Data;
-        }
-
-        public DateTime Data { get; set; }
-    }
 }

@@ -1,5 +1,4 @@
-using System.SystemDecimalExtensions;
-using System.SystemObjectExtensions;
+using System;
 
 namespace PDV.UI.Forms.ModeloVisual
 {

@@ -1,6 +1,4 @@
 using System;
-using System.SystemDecimalExtensions;
-using System.SystemStringExtensions;
 
 namespace PDV.UI.Forms.ModeloVisual {
 

@@ -1,6 +1,5 @@
 using PDV.BL;
 using System;
-using System.SystemDecimalExtensions;
 
 namespace PDV.UI.Forms.ModeloVisual {
   /// <summary>

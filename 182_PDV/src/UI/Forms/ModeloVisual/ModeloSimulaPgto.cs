@@ -1,4 +1,4 @@
-using System.SystemDecimalExtensions;
+using System;
 
 namespace PDV.UI.Forms.ModeloVisual
 {
