@@ -1,0 +1,175 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Runtime.CompilerServices;
+using Draberix.Framework.Data;
+using Draberix.Solus.GB;
+using PDV.BL;
+using PDV.DL;
+using PDV.DL.Tabelas;
+using Xunit;
+
+namespace Enterprise.Tests.Pdv
+{
+    /// <summary>
+    /// The till's jobs through its business layer (183) and PDV_DAO (184) on a local Firebird
+    /// database made from database/dbpdv.sql, wired as FrmMain/FrmSplashScreen wire them. The
+    /// screens (182, WPF) do not run here: each test makes the calls its screen makes.
+    /// </summary>
+    public class PdvTests
+    {
+        private readonly List<string> mensagens = new List<string>();
+
+        /// <summary>As the splash does: error handler, local database from pdvconfig values, DAO, ids.</summary>
+        private void AbrePdv(string nome)
+        {
+            string file = Enterprise.Tests.Framework.FirebirdDatabase.Create(nome);
+            DatabaseConnection db = new DatabaseConnection("FIREBIRD", "127.0.0.1", file, "SYSDBA", "masterkey");
+            foreach (string comando in File.ReadAllText(Schema()).Split(';'))
+                if (comando.Contains("CREATE TABLE"))
+                    db.ExecuteNonQuery(comando);
+
+            FNC.DefinirTrataErro();
+            ArquivoConfigPdv config = new ArquivoConfigPdv
+            {
+                LocalDbProviderName = "FIREBIRD", LocalDbHostName = "127.0.0.1", LocalDbName = file,
+                LocalDbUserName = "SYSDBA", LocalDbPassword = bsSeguranca.Encriptar("masterkey")
+            };
+            Assert.True(FNC.TentarConectarDbLocal(config));
+            FNC.InstanciarDAO();
+            PDV_DAO.GeraID = FNC.GenerateID;
+            bsPdv.REFERENCIA_ExibirTelaMsg11 = msgs => mensagens.AddRange(msgs);
+
+            bsPdv.Pdv = new CadPdv { IdEmpresa = 1, CodPdv = "001" };
+            bsPdv.Parametros = new ParamPdv();
+            bsPdv.OperadorCaixa = new CadOperadorCaixa { IdOperador = 7 };
+        }
+
+        private static string Schema([CallerFilePath] string src = "")
+        {
+            return Path.Combine(Path.GetDirectoryName(src), "../../../database/dbpdv.sql");
+        }
+
+        /// <summary>
+        /// Opening (FrmAbertFechCaixa with FrmSuprimento): the opening float is a suprimento, the
+        /// opening row points at it, and AberturaCx is reloaded from the stored row.
+        /// </summary>
+        [Fact]
+        public void AbreCaixaComSuprimentoInicial()
+        {
+            AbrePdv("pdv_abertura");
+            DateTime agora = FNC.RetornaDataHoraSistema();
+            pdv_suprimento suprimento = new pdv_suprimento
+            {
+                cod_pdv = "001", data_movto = agora, datahora_emissao = agora, datahora_insercao = agora,
+                datahora_alteracao = agora, id_empresa = 1, id_operador_caixa = 7, vlr_total = 100m
+            };
+            int idSuprimento;
+            Assert.True(bsPdv.PDVDAO.InsereSuprimento(suprimento, out idSuprimento));
+            Assert.True(bsPdv.PDVDAO.InsereSuprimentoPgto(new pdv_suprimento_pgto { id_pdv_suprimento = idSuprimento, id_empresa = 1, id_forma_pgto = 1, valor = 100m, datahora_emissao = agora, datahora_insercao = agora, datahora_alteracao = agora }));
+
+            pdv_abertura_caixa abertura = new pdv_abertura_caixa
+            {
+                cod_pdv = "001", data_movto = agora, datahora_emissao = agora, datahora_insercao = bsPdv.PDVDAO.RetornaDataHoraBd(),
+                datahora_alteracao = agora, id_empresa = 1, id_operador_caixa = 7, id_pdv_suprimento = idSuprimento
+            };
+            int idAbertura;
+            Assert.True(bsPdv.PDVDAO.InsereAberturaCaixa(abertura, out idAbertura));
+            Assert.True(idAbertura > 0);
+
+            pdv_abertura_caixa ultima = bsPdv.PDVDAO.CarregaUltimaAberturaCaixa("001");
+            Assert.Equal(idAbertura, ultima.id_pdv_abertura_caixa);
+            Assert.Equal(idSuprimento, ultima.id_pdv_suprimento);
+            Assert.Equal(7, ultima.id_operador_caixa);
+        }
+
+        /// <summary>
+        /// A till that is closed refuses the scanned item with its own message, before any lookup.
+        /// </summary>
+        [Fact]
+        public void CaixaFechadoRecusaVenda()
+        {
+            AbrePdv("pdv_fechado");
+            Status.CaixaFechado = true;
+            try
+            {
+                BsVenda venda = new BsVenda { CodBarra = "7891000100103", Qtde = 1 };
+                bsPdv.VendaPdv = venda;
+                Assert.False(venda.VendeProdutoPDV(false, false, false));
+                Assert.Contains("O Caixa está fechado.", mensagens);
+            }
+            finally
+            {
+                Status.CaixaFechado = false;
+            }
+        }
+
+        /// <summary>
+        /// Sangria (FrmSangria) and suprimento (FrmSuprimento): the header takes its id from
+        /// SYS_TABLE_CONTROL and the payment-form row is linked to it.
+        /// </summary>
+        [Fact]
+        public void SangriaESuprimento()
+        {
+            AbrePdv("pdv_sangria");
+            DateTime agora = FNC.RetornaDataHoraSistema();
+            pdv_sangria sangria = new pdv_sangria
+            {
+                cod_pdv = "001", data_movto = agora, datahora_emissao = agora, datahora_insercao = agora,
+                datahora_alteracao = agora, id_empresa = 1, id_operador_caixa = 7, vlr_total = 30m, obs = "troco"
+            };
+            Assert.True(bsPdv.PDVDAO.InsereSangria(ref sangria));
+            Assert.True(sangria.id_pdv_sangria > 0);
+            Assert.True(bsPdv.PDVDAO.InsereSangriaPgto(new pdv_sangria_pgto { id_pdv_sangria = sangria.id_pdv_sangria, id_empresa = 1, id_forma_pgto = 1, valor = 30m, datahora_emissao = agora, datahora_insercao = agora, datahora_alteracao = agora }));
+
+            int idSuprimento;
+            Assert.True(bsPdv.PDVDAO.InsereSuprimento(new pdv_suprimento { cod_pdv = "001", data_movto = agora, datahora_emissao = agora, datahora_insercao = agora, datahora_alteracao = agora, id_empresa = 1, id_operador_caixa = 7, vlr_total = 20m }, out idSuprimento));
+            Assert.True(bsPdv.PDVDAO.InsereSuprimentoPgto(new pdv_suprimento_pgto { id_pdv_suprimento = idSuprimento, id_empresa = 1, id_forma_pgto = 1, valor = 20m, datahora_emissao = agora, datahora_insercao = agora, datahora_alteracao = agora }));
+
+            Assert.Equal(30m, bsPdv.dbLocal.GetDataSet("select sum(p.valor) from pdv_sangria s inner join pdv_sangria_pgto p on s.id_pdv_sangria = p.id_pdv_sangria where s.cod_pdv = '001'").GetCell<decimal>(0));
+            Assert.Equal(20m, bsPdv.dbLocal.GetDataSet("select sum(p.valor) from pdv_suprimento s inner join pdv_suprimento_pgto p on s.id_pdv_suprimento = p.id_pdv_suprimento where s.cod_pdv = '001'").GetCell<decimal>(0));
+        }
+
+        /// <summary>
+        /// Closing (FrmAbertFechCaixa.GravaFechamento): the header with the totals, then one row per
+        /// payment form under its id; the last closing is read back by the till code.
+        /// </summary>
+        [Fact]
+        public void FechaCaixaComTotaisPorForma()
+        {
+            AbrePdv("pdv_fechamento");
+            DateTime agora = FNC.RetornaDataHoraSistema();
+            pdv_fech_caixa fechamento = new pdv_fech_caixa
+            {
+                cod_pdv = "001", datahora_emissao = agora, datahora_insercao = agora, data_movto = agora, id_empresa = 1,
+                id_operador_caixa = 7, vlr_abertura = 100m, vlr_total_sangria = 30m, vlr_total_suprimento = 20m, vlr_total_venda = 15.5m
+            };
+            int idFechamento;
+            Assert.True(bsPdv.PDVDAO.InsereFechCaixa(fechamento, out idFechamento));
+            int idPgto;
+            Assert.True(bsPdv.PDVDAO.InsereFechCaixaPgto(new pdv_fech_caixa_pgto { id_pdv_fech_caixa = idFechamento, id_empresa = 1, id_forma_pgto = 1, vlr_calculado = 105.5m, vlr_informado = 105.5m, vlr_total_venda_forma = 15.5m, datahora_emissao = agora, datahora_insercao = agora, datahora_alteracao = agora }, out idPgto));
+
+            pdv_fech_caixa ultimo = bsPdv.PDVDAO.CarregaUltimoFechamentoCaixa("001");
+            Assert.Equal(idFechamento, ultimo.id_pdv_fech_caixa);
+            Assert.Equal(15.5m, ultimo.vlr_total_venda);
+            Assert.Equal(105.5m, bsPdv.dbLocal.GetDataSet("select vlr_informado from pdv_fech_caixa_pgto where id_pdv_fech_caixa = " + idFechamento).GetCell<decimal>(0));
+        }
+
+        /// <summary>
+        /// A barcode no product carries is refused with the code and the lookup's message, and
+        /// nothing is sold.
+        /// </summary>
+        [Fact]
+        public void CodigoDeBarrasDesconhecidoRecusado()
+        {
+            AbrePdv("pdv_barra");
+            Status.CaixaFechado = false;
+            Status.VendaTotalizada = false;
+            BsVenda venda = new BsVenda { CodBarra = "7890000000000", Qtde = 1 };
+            bsPdv.VendaPdv = venda;
+            Assert.False(venda.VendeProdutoPDV(false, false, false));
+            Assert.Contains("7890000000000", mensagens);
+            Assert.Empty(venda.listaProd);
+        }
+    }
+}
