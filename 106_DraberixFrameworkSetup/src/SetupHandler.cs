@@ -793,5 +793,72 @@ namespace Draberix.Framework.Setup
                 FileHelper.TryDelete(file);
             }
         }
+
+        /// <summary>
+        /// Set by CheckPrevAppInFolder when the install folder holds another version of the
+        /// application; the setup window may change it. When set, CreateBackupFolderPrevius keeps
+        /// a copy of that version in BackupFolderPrevius.
+        /// </summary>
+        public Boolean BackupPrevVers { get; set; }
+
+        public String BackupFolderPrevius { get; set; }
+
+        /// <summary>
+        /// Copies the install folder to BackupFolderPrevius when BackupPrevVers is set.
+        /// </summary>
+        public void CreateBackupFolderPrevius()
+        {
+            if (BackupPrevVers)
+                CopyFilesRecursively(_installFolder, BackupFolderPrevius);
+        }
+
+        /// <summary>
+        /// Looks for the executable in the install folder. installedVersion gets its file version
+        /// ("" when it is not there), and BackupPrevVers is set when that version differs from
+        /// the one being installed.
+        /// </summary>
+        public void CheckPrevAppInFolder(String executableName, String version, out String installedVersion)
+        {
+            installedVersion = "";
+            BackupPrevVers = false;
+            try
+            {
+                if (!Directory.Exists(_installFolder))
+                    return;
+
+                String file = GetFolderStructure(_installFolder).FirstOrDefault(f => Path.GetFileName(f).ToLower() == executableName.ToLower());
+                if (file != null)
+                {
+                    installedVersion = FileVersionInfo.GetVersionInfo(file).FileVersion.AsString();
+                    BackupPrevVers = installedVersion != version;
+                }
+            }
+            catch (Exception ex)
+            {
+                Globals.Handler.Handle(ex);
+            }
+        }
+
+        /// <summary>
+        /// True when the pdvconfig.xml of the install folder is missing or still names the cloud
+        /// server database, so the config tool must be run to point it at supervisor_pdv.
+        /// </summary>
+        public Boolean AtualizaArqConfSupervisor()
+        {
+            try
+            {
+                String arquivo = Path.Combine(_installFolder, "pdvconfig.xml");
+                if (!File.Exists(arquivo))
+                    return true;
+
+                System.Xml.Linq.XElement nomeBanco = System.Xml.Linq.XDocument.Load(arquivo).Descendants("ServerDbName").FirstOrDefault();
+                return nomeBanco != null && nomeBanco.Value.ToLower().Contains("cloud");
+            }
+            catch (Exception ex)
+            {
+                Globals.Handler.Handle(ex);
+                return false;
+            }
+        }
     }
 }
