@@ -480,7 +480,7 @@ namespace PDV.Arq
         {
             HandlerOutput handlerOut = new HandlerOutput { WriteInTextFile = true };
             _winHandler = new ExceptionHandler();
-            _winHandler.AddDraberixHandlerPolicies(handlerOut);
+            _winHandler.AddDraberixHandlerPolicies(handlerOut, null);
             _winHandler.Settings.POLICY = "Base";
             Handler = _winHandler;
         }
@@ -1021,7 +1021,7 @@ namespace PDV.Arq
 
                 if (criaNovaConexao)
                 {
-                    FNC.ConectaServicoSynoza(bsPdv.ArqConfigPdv.UrlSrvSynoza, ref servicoSynoza, ref ex);
+                    FNC.ConectaServicoSynoza(bsPdv.ArqConfigPdv.UrlSrvSynoza, out servicoSynoza, out ex);
                 }
 
                 if (ex == null)
