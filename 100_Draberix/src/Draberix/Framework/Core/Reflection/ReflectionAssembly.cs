@@ -46,8 +46,9 @@ namespace Draberix.Framework.Core.Reflection
         }
 
         /// <summary>
-        /// Loads the assembly from the main module file of the process; returns null if that file
-        /// is not a managed assembly or cannot be loaded.
+        /// Loads the assembly from the main module file of the process. Where that file is not a
+        /// managed assembly (the runtime's own program, as under Mono) the runtime's entry
+        /// assembly is taken; null when there is none.
         /// </summary>
         public static Assembly GetEntryAssembly()
         {
@@ -57,7 +58,7 @@ namespace Draberix.Framework.Core.Reflection
             {
                 entryAss = System.Reflection.Assembly.LoadFile(p.MainModule.FileName);
             }
-            catch { }
+            catch { entryAss = System.Reflection.Assembly.GetEntryAssembly(); }
             return entryAss;
         }
 
