@@ -23,7 +23,7 @@ namespace Enterprise.Tests.PdvApps
         /// param_pdv.dir_arq_local are copied to dir_arq_servidor and kept in the local bkpfiles
         /// folder.
         /// </summary>
-        [Fact(Skip = "Waits on the pdv branch: 183's FNC must load under Mono (its field ExibeTelaSimulacaoPgto names the WPF Window) and database/dbpdv.sql must land")]
+        [Fact]
         public void MovesEventFilesToTheServerFolderWithoutSynoza()
         {
             string dir = Path.Combine(Path.GetTempPath(), "pdvarq_" + Guid.NewGuid().ToString("N")) + "/";

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using Draberix.Framework.IO;
 using Draberix.Solus.GB;
 using PDV.BL;
 using Xunit;
@@ -15,9 +14,7 @@ namespace Enterprise.Tests.PdvApps
     {
         /// <summary>
         /// pdvconfig saves the settings of its form (Globals.SalvaArquivo) as pdvconfig.xml in the
-        /// current directory, and the till's ArquivoConfigPdv reads them back as
-        /// FNC.CarregarArqConfigPdv does (FNC itself does not load under Mono yet: its field
-        /// ExibeTelaSimulacaoPgto names the WPF Window).
+        /// current directory, and the till reads them back with FNC.CarregarArqConfigPdv.
         /// </summary>
         [Fact]
         public void SavesPdvConfigXmlThatTheTillLoads()
@@ -46,10 +43,12 @@ namespace Enterprise.Tests.PdvApps
                 Assert.True(pdvconfig.Globals.SalvaArquivo());
                 Assert.True(File.Exists(Path.Combine(dir, "pdvconfig.xml")));
 
-                ArquivoConfigPdv lido = XmlFileHelper.TryDeserialize<ArquivoConfigPdv>(Directory.GetCurrentDirectory() + @"\pdvconfig.xml", Draberix.Framework.Core.SerializeFormat.Xml);
-                Assert.Equal("7", lido.CodigoPdv);
-                Assert.Equal("supervisor_pdv", lido.ServerDbName);
-                Assert.Equal("segredo", bsSeguranca.Decriptar(lido.ServerDbPassword));
+                bsPdv.ArqConfigPdv = null;
+                bsPdv.DiretorioArqConfigPdv = Directory.GetCurrentDirectory();
+                Assert.True(FNC.CarregarArqConfigPdv());
+                Assert.Equal("7", bsPdv.ArqConfigPdv.CodigoPdv);
+                Assert.Equal("supervisor_pdv", bsPdv.ArqConfigPdv.ServerDbName);
+                Assert.Equal("segredo", bsSeguranca.Decriptar(bsPdv.ArqConfigPdv.ServerDbPassword));
             }
             finally
             {
