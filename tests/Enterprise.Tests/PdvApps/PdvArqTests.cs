@@ -40,9 +40,11 @@ namespace Enterprise.Tests.PdvApps
             Process.Start("ln", "-s " + cliente + " " + dir + "lib/libfbembed.so").WaitForExit();
 
             string file = dir + "dbpdv.fdb";
-            string embutido = "User=SYSDBA;Password=masterkey;Database=" + file + ";ServerType=1;ClientLibrary=" + cliente;
-            FbConnection.CreateDatabase(embutido, 4096, true, true);
-            using (FbConnection con = new FbConnection(embutido))
+            // Made through the server (an embedded engine in the test host would keep the file locked).
+            Process.Start("chmod", "777 " + dir).WaitForExit();
+            string servidor = "User=SYSDBA;Password=masterkey;Database=" + file + ";DataSource=127.0.0.1;Port=3050";
+            FbConnection.CreateDatabase(servidor, 4096, true, true);
+            using (FbConnection con = new FbConnection(servidor))
             {
                 con.Open();
                 string tabela = File.ReadAllText(Schema()).Split(';').First(c => c.Contains("CREATE TABLE PARAM_PDV "));
