@@ -53,6 +53,7 @@ namespace SqlServer
                 env[t[1].T.ToLowerInvariant()] = Scalar(q);
                 return;
             }
+            if ((u == "CREATE" || u == "ALTER") && t.Count > 2 && (t[1].Is("PROC") || t[1].Is("PROCEDURE"))) { CreateProcedure(t, u == "ALTER"); return; }
             if (u == "EXEC" || u == "EXECUTE" || u.StartsWith("SP_")) { Exec(t); return; }
             if (u == "RECONFIGURE" || u == "PRINT" || u == "GO" || u == "RETURN") return;
             if (u == "USE") { s.Use(t[1].T); return; }
@@ -90,6 +91,27 @@ namespace SqlServer
             }
         }
 
+        /// <summary>CREATE/ALTER PROCEDURE name @a type, ... AS body: the parameter names and the T-SQL body are kept in tsql_info.procedures, where EXEC finds them.</summary>
+        void CreateProcedure(List<Tok> t, bool alter)
+        {
+            int i = 2;
+            while (i + 2 < t.Count && t[i + 1].IsSym(".")) i += 2;
+            string name = t[i].T.ToLowerInvariant();
+            var pars = new List<string>();
+            int depth = 0;
+            for (i++; i < t.Count && !(depth == 0 && t[i].Is("AS")); i++)
+            {
+                if (t[i].IsSym("(")) depth++;
+                if (t[i].IsSym(")")) depth--;
+                if (t[i].K == TK.Var && (pars.Count == 0 || t[i - 1].IsSym(",") || t[i - 1].IsSym("("))) pars.Add(t[i].T.ToLowerInvariant());
+            }
+            string body = string.Join(" ", t.Skip(i + 1).Select(k => k.K == TK.Str ? "'" + k.T.Replace("'", "''") + "'" : k.K == TK.Ident ? "[" + k.T.Replace("]", "]]") + "]" : k.T));
+            var cmd = new NpgsqlCommand(alter ? "UPDATE tsql_info.procedures SET params = $2, body = $3 WHERE name = $1"
+                : "INSERT INTO tsql_info.procedures (name, params, body) VALUES ($1, $2, $3)", s.Pg, s.Tx);
+            foreach (var v in new[] { name, string.Join(",", pars), body }) cmd.Parameters.Add(new NpgsqlParameter { Value = v });
+            cmd.ExecuteNonQuery();
+        }
+
         void Exec(List<Tok> t)
         {
             int i = t[0].Is("EXEC") || t[0].Is("EXECUTE") ? 1 : 0;
@@ -119,7 +141,7 @@ namespace SqlServer
             Call(proc, names, values);
         }
 
-        /// <summary>Runs a stored procedure by name: sp_executesql and sp_configure are the ones the project calls.</summary>
+        /// <summary>Runs a stored procedure by name: sp_executesql and sp_configure, or one made by CREATE PROCEDURE.</summary>
         public void Call(string proc, List<string> names, List<object> values)
         {
             string p = proc.Substring(proc.LastIndexOf('.') + 1).Trim('[', ']').ToLowerInvariant();
@@ -147,7 +169,16 @@ namespace SqlServer
                 using (var rd = cmd.ExecuteReader()) s.Result(rd, x => null);
                 return;
             }
-            throw new TSqlException(2812, "Could not find stored procedure '" + proc + "'.");
+            var find = new NpgsqlCommand("SELECT params, body FROM tsql_info.procedures WHERE name = $1", s.Pg, s.Tx);
+            find.Parameters.Add(new NpgsqlParameter { Value = p });
+            string[] pars = null;
+            string body = null;
+            using (var rd = find.ExecuteReader()) if (rd.Read()) { pars = rd.GetString(0).Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries); body = rd.GetString(1); }
+            if (body == null) throw new TSqlException(2812, "Could not find stored procedure '" + proc + "'.");
+            // A user procedure: its body runs here with its parameters as variables, given by name or in order.
+            var args = pars.ToDictionary(x => x, x => (object)null);
+            for (int i = 0; i < names.Count && i < values.Count; i++) args[names[i] != "" ? names[i].ToLowerInvariant() : pars[i]] = values[i];
+            new Executor(s, args).RunBatch(body);
         }
 
         object Scalar(List<Tok> t)

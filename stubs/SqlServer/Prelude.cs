@@ -53,8 +53,10 @@ CREATE OR REPLACE FUNCTION public.month(timestamp) RETURNS integer LANGUAGE sql 
 CREATE OR REPLACE FUNCTION public.day(timestamp) RETURNS integer LANGUAGE sql IMMUTABLE AS 'SELECT extract(day FROM $1)::int';
 CREATE OR REPLACE FUNCTION public.tsql_name(n text) RETURNS text LANGUAGE sql IMMUTABLE AS
  'SELECT lower(regexp_replace(replace(replace(n, ''['', ''''), '']'', ''''), ''^.*\.'', ''''))';
+CREATE TABLE IF NOT EXISTS tsql_info.procedures (id serial, name text PRIMARY KEY, params text, body text);
 CREATE OR REPLACE FUNCTION public.object_id(n text) RETURNS integer LANGUAGE sql STABLE AS
- 'SELECT c.oid::int FROM pg_class c WHERE c.relnamespace = ''public''::regnamespace AND c.relkind IN (''r'', ''v'') AND lower(c.relname) = public.tsql_name(n) LIMIT 1';
+ 'SELECT COALESCE((SELECT c.oid::int FROM pg_class c WHERE c.relnamespace = ''public''::regnamespace AND c.relkind IN (''r'', ''v'') AND lower(c.relname) = public.tsql_name(n) LIMIT 1),
+  (SELECT -id FROM tsql_info.procedures WHERE name = public.tsql_name(n)))';
 CREATE OR REPLACE FUNCTION public.tsql_identity_seq(n text) RETURNS text LANGUAGE sql STABLE AS
  'SELECT pg_get_serial_sequence(quote_ident(c.relname), a.attname) FROM pg_attribute a JOIN pg_class c ON c.oid = a.attrelid
   WHERE c.relnamespace = ''public''::regnamespace AND lower(c.relname) = public.tsql_name(n) AND a.attidentity <> '''' LIMIT 1';

@@ -145,6 +145,13 @@ namespace SqlServer
                 }
                 return node;
             }
+            if ((t[i].Is("CREATE") || t[i].Is("ALTER")) && i + 1 < t.Count && (t[i + 1].Is("PROC") || t[i + 1].Is("PROCEDURE")))
+            {
+                // As in SQL Server, a procedure's body runs to the end of the batch.
+                var body = t.Skip(i).TakeWhile(k => !k.Is("GO")).ToList();
+                i += body.Count;
+                return new Node { Tokens = body };
+            }
             return new Node { Tokens = ReadUntil(t, ref i, false) };
         }
 
