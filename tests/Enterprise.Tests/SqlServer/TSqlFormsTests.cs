@@ -158,22 +158,22 @@ namespace Enterprise.Tests.SqlServer
         {
             using (var c = Open(LoadedDbsolus()))
             {
-                new SqlCommand("CREATE TABLE [Pedido] ([ID] INT IDENTITY(1,1) PRIMARY KEY, [Nome] NVARCHAR(60), [Data] DATETIME, [Hora] DATETIME, [Valor] NUMERIC(15,2), [Ativo] BIT)", c).ExecuteNonQuery();
-                var ins = new SqlCommand("INSERT INTO PEDIDO (NOME, DATA, HORA, VALOR, ATIVO) VALUES (@nome, @data, @hora, @valor, @ativo); SELECT SCOPE_IDENTITY()", c);
+                new SqlCommand("CREATE TABLE [PedidoTeste] ([ID] INT IDENTITY(1,1) PRIMARY KEY, [Nome] NVARCHAR(60), [Data] DATETIME, [Hora] DATETIME, [Valor] NUMERIC(15,2), [Ativo] BIT)", c).ExecuteNonQuery();
+                var ins = new SqlCommand("INSERT INTO PEDIDOTESTE (NOME, DATA, HORA, VALOR, ATIVO) VALUES (@nome, @data, @hora, @valor, @ativo); SELECT SCOPE_IDENTITY()", c);
                 ins.Parameters.AddWithValue("@nome", "Ana");
                 ins.Parameters.AddWithValue("@data", new DateTime(2026, 12, 13));
                 ins.Parameters.AddWithValue("@hora", new DateTime(1900, 1, 1, 10, 30, 0));
                 ins.Parameters.AddWithValue("@valor", 12.5m);
                 ins.Parameters.AddWithValue("@ativo", true);
                 Assert.Equal(1, Convert.ToInt32(ins.ExecuteScalar()));
-                Assert.Equal(1, new SqlCommand("EXECUTE sp_executesql N'INSERT INTO Pedido (Nome, Valor) VALUES (@n, @v)', N'@n nvarchar(10), @v int', @n = N'Bia', @v = 3", c).ExecuteNonQuery());
+                Assert.Equal(1, new SqlCommand("EXECUTE sp_executesql N'INSERT INTO PedidoTeste (Nome, Valor) VALUES (@n, @v)', N'@n nvarchar(10), @v int', @n = N'Bia', @v = 3", c).ExecuteNonQuery());
                 Assert.Equal(2, Convert.ToInt32(new SqlCommand("SELECT @@IDENTITY", c).ExecuteScalar()));
-                string ident = " if (select count(*) from [PEDIDO] ) <=0 "
-                    + " if(select ident_current('PEDIDO')) <= 1 select 0;    else select ident_current('PEDIDO')  else select ident_current('PEDIDO') ";
+                string ident = " if (select count(*) from [PEDIDOTESTE] ) <=0 "
+                    + " if(select ident_current('PEDIDOTESTE')) <= 1 select 0;    else select ident_current('PEDIDOTESTE')  else select ident_current('PEDIDOTESTE') ";
                 Assert.Equal(2, Convert.ToInt32(new SqlCommand(ident, c).ExecuteScalar()));
 
                 var sel = new SqlCommand("SELECT [ID], nome + ' - ' + ISNULL(CAST(Valor AS VARCHAR(20)), '') AS Rotulo, CAST(Data AS DATETIME) + CAST(Hora AS DATETIME) AS Quando, "
-                    + "Valor, Ativo FROM dbsolus_" + Run + "..PEDIDO WHERE Data < GETDATE() + 1 AND ID = @id", c);
+                    + "Valor, Ativo FROM dbsolus_" + Run + "..PEDIDOTESTE WHERE Data < GETDATE() + 1 AND ID = @id", c);
                 sel.Parameters.AddWithValue("@id", 1);
                 using (var r = sel.ExecuteReader())
                 {
@@ -184,10 +184,10 @@ namespace Enterprise.Tests.SqlServer
                     Assert.True(r.GetBoolean(4));
                     Assert.Equal("ID", r.GetName(0));
                 }
-                var upd = new SqlCommand("UPDATE Pedido SET Valor = @v WHERE Ativo = 1", c);
+                var upd = new SqlCommand("UPDATE PedidoTeste SET Valor = @v WHERE Ativo = 1", c);
                 upd.Parameters.AddWithValue("@v", 20m);
                 Assert.Equal(1, upd.ExecuteNonQuery());
-                Assert.Equal(1, new SqlCommand("select count(*) from " + LoadedDbsolus() + ".INFORMATION_SCHEMA.TABLES where TABLE_NAME='Pedido'", c).ExecuteScalar());
+                Assert.Equal(1, new SqlCommand("select count(*) from " + LoadedDbsolus() + ".INFORMATION_SCHEMA.TABLES where TABLE_NAME='PedidoTeste'", c).ExecuteScalar());
             }
         }
 
