@@ -10,7 +10,10 @@ namespace Enterprise.Tests.Framework
     /// The Framework's FIREBIRD provider opens files with ServerType=1 (embedded), whose client
     /// library is named "fbembed"; on Linux Firebird 3 that engine is libfbclient.so.2 with its
     /// Engine12 plugin, so the name is mapped once here, as fbembed.dll ships beside the program
-    /// on Windows.
+    /// on Windows. That client gets a configuration of its own (FIREBIRD, read when the library
+    /// loads) whose providers reach the files through the server that .ci/run starts (Loopback,
+    /// which logs in as ISC_USER), so no embedded engine runs in the test host beside the
+    /// server's attachments to the same files: that mix stalled the test run.
     /// </summary>
     internal static class FirebirdDatabase
     {
@@ -23,6 +26,12 @@ namespace Enterprise.Tests.Framework
         {
             if (!mapped && Type.GetType("Mono.Runtime") != null)
             {
+                string root = Path.Combine(Path.GetTempPath(), "fbclient_tests");
+                Directory.CreateDirectory(root);
+                File.WriteAllText(Path.Combine(root, "firebird.conf"), "Providers = Remote, Loopback\n");
+                Environment.SetEnvironmentVariable("FIREBIRD", root);
+                Environment.SetEnvironmentVariable("ISC_USER", "SYSDBA");
+                Environment.SetEnvironmentVariable("ISC_PASSWORD", "masterkey");
                 mono_dllmap_insert(IntPtr.Zero, "fbembed", null, "libfbclient.so.2", null);
                 mapped = true;
             }

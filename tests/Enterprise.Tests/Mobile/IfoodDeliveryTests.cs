@@ -1,8 +1,9 @@
 using System;
-using System.Configuration;
+using System.IO;
+using System.Runtime.CompilerServices;
+using System.Xml;
 using System.Data.SqlClient;
 using System.Net.Http;
-using System.Reflection;
 using System.Text;
 using Dapper;
 using Draberix.Delivery.Ifood.API;
@@ -30,13 +31,16 @@ namespace Enterprise.Tests.Mobile
                 c.Execute("CREATE TABLE CDPRODUTOS (CODBARRA VARCHAR(20), DESCRICAO VARCHAR(60), INATIVO VARCHAR(1))");
                 c.Execute("INSERT INTO EMPRESA VALUES (1)");
                 c.Execute("INSERT INTO PARAM_VENDAS VALUES (@h, 'N', 'N', 'N')", new { h = TimeSpan.FromHours(6) });
-                c.Execute("INSERT INTO PARAM_GERAL VALUES (@p)", new { p = System.IO.Path.GetTempPath() });
+                c.Execute("INSERT INTO PARAM_GERAL VALUES (@p)", new { p = Path.GetTempPath() });
                 c.Execute("INSERT INTO CDPRODUTOS VALUES ('1', 'PIZZA', 'N')");
             }
-            // The settings App.config gives the service, in the field order 087 reads; no hub address, so no hub.
-            string original = UseAppSettings("SqlServerConnectionString", "Persist Security Info=False;User ID=sa;Password=sa;Initial Catalog=" + db + ";Encrypt=False;Data Source=127.0.0.1");
-
-            var service = new Service();
+            // The service's own config with this database, in the field order 087 reads; no hub address, so no hub.
+            // It runs in an application domain of its own, from its own folder, as in its own process (its OWIN
+            // start loads every assembly of the folder, and Web API looks for controllers in each).
+            string bin = Bin();
+            string config = ServiceConfig(bin, "Persist Security Info=False;User ID=sa;Password=sa;Initial Catalog=" + db + ";Encrypt=False;Data Source=127.0.0.1");
+            AppDomain domain = AppDomain.CreateDomain("ifood", null, new AppDomainSetup { ApplicationBase = bin, ConfigurationFile = config });
+            var service = (Service)domain.CreateInstanceAndUnwrap(typeof(Service).Assembly.FullName, typeof(Service).FullName);
             service.StartService(new string[0]);
             try
             {
@@ -54,44 +58,26 @@ namespace Enterprise.Tests.Mobile
             finally
             {
                 service.StopService();
-                UseConfigFile(original);
+                AppDomain.Unload(domain);
             }
         }
 
-        /// <summary>A copy of this process's config file with the key added becomes its config file; gives back the old one's path.</summary>
-        static string UseAppSettings(string key, string value)
+        static string Bin([CallerFilePath] string src = "")
         {
-            string original = Setup().ConfigurationFile;
-            var doc = new System.Xml.XmlDocument();
-            if (original != null && System.IO.File.Exists(original)) doc.Load(original);
-            else doc.LoadXml("<?xml version=\"1.0\"?><configuration />");
-            var app = doc.DocumentElement.SelectSingleNode("appSettings") ?? doc.DocumentElement.AppendChild(doc.CreateElement("appSettings"));
-            var add = doc.CreateElement("add");
-            add.SetAttribute("key", key);
-            add.SetAttribute("value", value);
-            app.AppendChild(add);
-            string copy = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "ifood_" + Guid.NewGuid().ToString("N") + ".config");
+            return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(src), "../../../085_DraberixDeliveryIfoodAPI/bin/Debug/"));
+        }
+
+        /// <summary>A copy of the service's config file with the connection string and without the hub; gives back its path.</summary>
+        static string ServiceConfig(string bin, string connectionString)
+        {
+            var doc = new XmlDocument();
+            doc.Load(Path.Combine(bin, "Draberix.Delivery.Ifood.API.exe.config"));
+            doc.SelectSingleNode("//appSettings/add[@key='SqlServerConnectionString']/@value").Value = connectionString;
+            XmlNode hub = doc.SelectSingleNode("//appSettings/add[@key='IfoodServiceUrl']");
+            hub.ParentNode.RemoveChild(hub);
+            string copy = Path.Combine(Path.GetTempPath(), "ifood_" + Guid.NewGuid().ToString("N") + ".config");
             doc.Save(copy);
-            UseConfigFile(copy);
-            return original;
-        }
-
-        static AppDomainSetup Setup()
-        {
-            return (AppDomainSetup)typeof(AppDomain).GetProperty("SetupInformationNoCopy", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(AppDomain.CurrentDomain);
-        }
-
-        /// <summary>Mono reads appSettings only from the file, so the config system is started afresh.</summary>
-        static void UseConfigFile(string file)
-        {
-            Setup().ConfigurationFile = file;
-            var t = typeof(ConfigurationManager);
-            var system = t.Assembly.GetType("System.Configuration.ClientConfigurationSystem");
-            var field = t.GetField("configSystem", BindingFlags.Static | BindingFlags.NonPublic);
-            if (system != null && field != null)
-                field.SetValue(null, Activator.CreateInstance(system, true));
-            else
-                ConfigurationManager.RefreshSection("appSettings");
+            return copy;
         }
     }
 }

@@ -47,6 +47,19 @@ namespace Enterprise.Tests.Tools
         }
 
         // A register's edit form refuses to save with its first field empty.
+        [Fact]
+        public void TefWithoutDescriptionRefused()
+        {
+            var db = Conecta();
+            Ui.WhenOpen(f => f is frmCadTef, f =>
+            {
+                Ui.WhenOpen(m => m.GetType().Name.Contains("MessageBox"), m => { m.Close(); f.Close(); });
+                ((mdlBase)f).ToConfirm();
+            });
+            Assert.Equal(0, Global.Run(new frmCadTef()));
+            Assert.Equal(0, db.SQL("SELECT COUNT(*) FROM CDTEF").ToInt());
+        }
+
         // A tab justification is saved with the user signed in.
         [Fact]
         public void JustificationSavedWithUser()

@@ -47,6 +47,8 @@ namespace Enterprise.Tests.Touch
         internal static string NovaBase(params string[] esquemas)
         {
             string nome = "touch_" + Guid.NewGuid().ToString("N").Substring(0, 10);
+            // Query errors are logged, as when Touch and the CMT start (115's NF-e calls, run earlier in this host, make them throw).
+            Draberix.Database.DataBaseLog.ShowErros = false;
             var dir = new DirectoryInfo(Path.GetDirectoryName(typeof(TouchTests).Assembly.Location));
             while (!File.Exists(Path.Combine(dir.FullName, "database", "dbsolus.sql"))) dir = dir.Parent;
             SqlConnection.ClearAllPools();

@@ -1,0 +1,83 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using Draberix.Framework.IO;
+using Draberix.Solus.GB;
+using FirebirdSql.Data.FirebirdClient;
+using PDV.BL;
+using Xunit;
+
+namespace Enterprise.Tests.PdvApps
+{
+    public class PdvArqTests
+    {
+        private static string Schema([CallerFilePath] string src = "")
+        {
+            return Path.Combine(Path.GetDirectoryName(src), "../../../database/dbpdv.sql");
+        }
+
+        /// <summary>
+        /// pdv.arq as the till starts it, with ServiceSynoza down (no upload): the event files of
+        /// param_pdv.dir_arq_local are copied to dir_arq_servidor and kept in the local bkpfiles
+        /// folder.
+        /// </summary>
+        [Fact]
+        public void MovesEventFilesToTheServerFolderWithoutSynoza()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "pdvarq_" + Guid.NewGuid().ToString("N")) + "/";
+            Directory.CreateDirectory(dir + "arq");
+            Directory.CreateDirectory(dir + "srv");
+            Directory.CreateDirectory(dir + "lib");
+            File.WriteAllText(dir + "arq/000001.100", "venda");
+            File.WriteAllText(dir + "arq/000002.102", "sangria");
+
+            // Firebird 3's client library is also its embedded engine, which the program opens
+            // under the name fbembed.
+            string cliente = new[] { "/usr/lib/x86_64-linux-gnu", "/usr/lib/aarch64-linux-gnu", "/usr/lib64", "/usr/lib" }
+                .Select(d => Path.Combine(d, "libfbclient.so.2")).First(File.Exists);
+            Process.Start("ln", "-s " + cliente + " " + dir + "lib/libfbembed.so").WaitForExit();
+
+            // Made as the Framework tests make theirs; the child process inherits the client settings
+            // that send its fbembed connections through the server.
+            string file = Enterprise.Tests.Framework.FirebirdDatabase.Create("pdvarq");
+            string servidor = "User=SYSDBA;Password=masterkey;Database=" + file + ";DataSource=127.0.0.1;Port=3050";
+            using (FbConnection con = new FbConnection(servidor))
+            {
+                con.Open();
+                string tabela = File.ReadAllText(Schema()).Split(';').First(c => c.Contains("CREATE TABLE PARAM_PDV "));
+                new FbCommand(tabela, con).ExecuteNonQuery();
+                FbCommand insere = new FbCommand("INSERT INTO PARAM_PDV (ID_EMPRESA, ID_PARAM_PDV, DIR_ARQ_LOCAL, DIR_ARQ_SERVIDOR) VALUES (@emp, @id, @local, @srv)", con);
+                insere.Parameters.AddWithValue("@emp", 1);
+                insere.Parameters.AddWithValue("@id", 1);
+                insere.Parameters.AddWithValue("@local", dir + "arq/");
+                insere.Parameters.AddWithValue("@srv", dir + "srv/");
+                insere.ExecuteNonQuery();
+            }
+            FbConnection.ClearAllPools();
+
+            XmlFileHelper.Serialize(dir + "pdvconfig.xml", new ArquivoConfigPdv
+            {
+                CodigoPdv = "1", IdEmpresa = 1, UrlSrvSynoza = "net.tcp://127.0.0.1:1/ServiceSynoza",
+                LocalDbProviderName = "Firebird", LocalDbHostName = "localhost", LocalDbName = file,
+                LocalDbUserName = "SYSDBA", LocalDbPassword = bsSeguranca.Encriptar("masterkey")
+            });
+
+            ProcessStartInfo psi = new ProcessStartInfo("mono", "\"" + typeof(PDV.Arq.Program).Assembly.Location + "\"")
+            {
+                WorkingDirectory = dir, UseShellExecute = false
+            };
+            psi.EnvironmentVariables["MONO_IOMAP"] = "all";
+            psi.EnvironmentVariables["LD_LIBRARY_PATH"] = dir + "lib";
+            psi.EnvironmentVariables["XDG_DATA_HOME"] = dir + "share";
+            using (Process arq = Process.Start(psi))
+                Assert.True(arq.WaitForExit(120000));
+
+            Assert.Equal("venda", File.ReadAllText(dir + "srv/000001.100"));
+            Assert.Equal("sangria", File.ReadAllText(dir + "srv/000002.102"));
+            Assert.True(File.Exists(dir + "arq/bkpfiles/000001.100"));
+            Assert.False(File.Exists(dir + "arq/000001.100"));
+        }
+    }
+}
