@@ -353,10 +353,10 @@ namespace Draberix.Config
             // SINTEGRA. The combo items must keep this order.
             switch (Global.Db.Par.Pdv.TipoGeraNfp)
             {
-                case enmGeraArqNfp.NFP:
+                case enmGeraArqNfp.Sistema:
                     this.cmbSintegra.SelectedIndex = 1;
                     break;
-                case enmGeraArqNfp.SINTEGRA:
+                case enmGeraArqNfp.Impressora:
                     this.cmbSintegra.SelectedIndex = 2;
                     break;
                 default:

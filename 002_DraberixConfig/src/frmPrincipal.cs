@@ -25,6 +25,7 @@ namespace Draberix.Config
             pdv.DropDownItems.Add("ECF", null, delegate { FrmCadEcf.Cadastrar(); });
             pdv.DropDownItems.Add("Teclados", null, delegate { CadTeclado.Cadastrar(); });
             pdv.DropDownItems.Add("NFP do PDV", null, delegate { CadNfpPdv.Cadastrar(); });
+            pdv.DropDownItems.Add("Parâmetros do PDV", null, delegate { ParametrosPdv(); });
 
             ToolStripMenuItem cmt = new ToolStripMenuItem("Comandas");
             cmt.DropDownItems.Add("Comutadoras", null, delegate { CadComutadoras.Cadastrar(); });
@@ -37,6 +38,20 @@ namespace Draberix.Config
             menu.Items.AddRange(new ToolStripItem[] { cad, pdv, cmt, sis });
             MainMenuStrip = menu;
             Controls.Add(menu);
+        }
+
+        /// <summary>The tills' parameters (PARAM_PDV): the register list opens frmParamPdv to insert or edit one.</summary>
+        public static void ParametrosPdv()
+        {
+            Draberix.Forms.Register Rg = new Draberix.Forms.Register(Global.Db.Dados);
+            Rg.Text = "Parâmetros do PDV";
+            Rg.AddColumn("PDV", "PDV", 90);
+            Rg.AddColumn("Descrição", "DESCRICAO", 300);
+            Rg.SQL = "SELECT PDV, DESCRICAO FROM PARAM_PDV";
+            Rg.PrimaryKey = "PDV";
+            Rg.OnInsert += delegate (out int Code) { Code = Global.Run(new frmParamPdv()); };
+            Rg.OnUpdate += delegate (ref int Code) { Global.TelaDados(ref Code, "Primeiro selecione um PDV para alterar", new frmParamPdv()); };
+            Rg.Show();
         }
     }
 }

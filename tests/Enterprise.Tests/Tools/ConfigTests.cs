@@ -76,5 +76,31 @@ namespace Enterprise.Tests.Tools
             Assert.NotEqual(0, cod);
             Assert.Equal(7, db.SQL("SELECT CODUSUARIO FROM CMTCOMANDAJUSTIFICATIVAS WHERE IDCMTCOMANDAJUSTIFICATIVAS = " + cod).ToInt());
         }
+    
+
+        // Till parameters: a new PDV is saved from frmParamPdv, then opened again with its values loaded and edited.
+        [Fact]
+        public void PdvParametersSavedAndLoaded()
+        {
+            var db = Conecta();
+            Ui.WhenOpen(f => f is frmParamPdv, f =>
+            {
+                Assert.Equal("1", Ui.Find(f, "txtPDV").Text);
+                Ui.Find(f, "txtDescr").Text = "CAIXA 1";
+                ((CheckBox)Ui.Find(f, "chkHabilitaComanda")).Checked = true;
+                ((mdlBase)f).ToConfirm();
+            });
+            Assert.Equal(1, Global.Run(new frmParamPdv()));
+            Ui.WhenOpen(f => f is frmParamPdv, f =>
+            {
+                Assert.Equal("CAIXA 1", Ui.Find(f, "txtDescr").Text);
+                Assert.True(((CheckBox)Ui.Find(f, "chkHabilitaComanda")).Checked);
+                Ui.Find(f, "txtPortaImpressao").Text = "COM2";
+                ((mdlBase)f).ToConfirm();
+            });
+            Assert.Equal(1, Global.Run(1, enmStatusForm.Edit, new frmParamPdv()));
+            Assert.Equal("COM2", db.SQL("SELECT PORTA_IMPRESSAO FROM PARAM_PDV WHERE PDV = 1").ToString());
+            Assert.Equal(1, db.SQL("SELECT COUNT(*) FROM PARAM_PDV").ToInt());
+        }
     }
 }
