@@ -123,6 +123,25 @@ namespace Enterprise.Tests.NFe
         }
 
         [Fact]
+        public void ReceiptQueryOfASentLotTakesTheStatesProtocolAndMarksTheNoteAuthorized()
+        {
+            string chave = "35261211222333000181550010000009061000009064";
+            string recibo = amb.Autorizar(chave, true);
+            var con = amb.ConexaoNFe();
+            con.ExecuteNonQuery("INSERT INTO NOTA (IDNOTA, NRNOTA, NRSERIE, MODELO, CODSTATUSNFE, CHAVEACESSO, RECIBO) VALUES (9906, 906, 1, '55', 4, '" + chave + "', '" + recibo + "')");
+            string msg, chaveAcesso;
+
+            int status = new EnviaNFe().Consulta(NFeAmbiente.Autenticacao, "906", "1", EnviaNFe.TipoConsulta.recibo, out msg, out chaveAcesso);
+
+            Assert.True(status == (int)EnviaNFe.TipoConsulta.autorizada, msg);
+            Assert.Equal(chave, chaveAcesso);
+            Assert.Contains("nfeRetAutorizacaoLote:consReciNFe", amb.Sefaz.Recebidos.ToArray());
+            var nota = con.GetDataSet("SELECT CODSTATUSNFE, NRPROTOCOL FROM NOTA WHERE IDNOTA = 9906").Tables[0].Rows[0];
+            Assert.Equal(7, Convert.ToInt32(nota["CODSTATUSNFE"]));
+            Assert.Equal(amb.Autorizar(chave), nota["NRPROTOCOL"]);
+        }
+
+        [Fact]
         public void CancellationEventIsSignedRegisteredAndTheNoteMarkedCancelled()
         {
             string chave = "35261211222333000181550010000009031000009031";

@@ -84,6 +84,7 @@ namespace Enterprise.Tests.NFe
             arqs.Arquivos.Add(new ArqvNFE { TipoArquivo = TipoArquivo.RecepcaoEventoCancelamento, ArquivoXSD = "envEventoCancNFe_v1.00.xsd", ArquivoTemplate = "envEventoCancNFe.xml" });
             arqs.Arquivos.Add(new ArqvNFE { TipoArquivo = TipoArquivo.RecepcaoEventoCCe, ArquivoXSD = "envCCe_v1.00.xsd", ArquivoTemplate = "envCCe.xml" });
             arqs.Arquivos.Add(new ArqvNFE { TipoArquivo = TipoArquivo.Consulta, ArquivoXSD = "consSitNFe_v4.00.xsd", ArquivoTemplate = "consSitNFe.xml" });
+            arqs.Arquivos.Add(new ArqvNFE { TipoArquivo = TipoArquivo.RetRecepcao, ArquivoXSD = "consReciNFe_v4.00.xsd", ArquivoTemplate = "consReciNFe.xml" });
             arqs.Arquivos.Add(new ArqvNFE { TipoArquivo = TipoArquivo.Inutilizacao, ArquivoXSD = "inutNFe_v4.00.xsd", ArquivoTemplate = "inutNFe.xml" });
             arqs.Save();
 
@@ -187,15 +188,15 @@ namespace Enterprise.Tests.NFe
             return "<enviNFe xmlns=\"http://www.portalfiscal.inf.br/nfe\" versao=\"" + versao + "\"><idLote>57</idLote><indSinc>1</indSinc>" + assinada + "</enviNFe>";
         }
 
-        /// <summary>Has the state authorize a note (sent as the PDV would have sent it) and returns the protocol.</summary>
-        public string Autorizar(string chave)
+        /// <summary>Has the state authorize a note (sent as the PDV would have sent it) and returns the protocol, or the receipt of the lot when sent asynchronously.</summary>
+        public string Autorizar(string chave, bool assincrono = false)
         {
             string digest;
             string env = "<soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\"><soap:Body><nfeDadosMsg xmlns=\"http://www.portalfiscal.inf.br/nfe/wsdl/NFeAutorizacao4\">"
-                + NotaAssinada(chave, "55", "4.00", out digest) + "</nfeDadosMsg></soap:Body></soap:Envelope>";
+                + NotaAssinada(chave, "55", "4.00", out digest).Replace("<indSinc>1</indSinc>", assincrono ? "<indSinc>0</indSinc>" : "<indSinc>1</indSinc>") + "</nfeDadosMsg></soap:Body></soap:Envelope>";
             var ret = new System.Xml.XmlDocument();
             ret.LoadXml(Sefaz.Responder(env, "http://www.portalfiscal.inf.br/nfe/wsdl/NFeAutorizacao4/nfeAutorizacaoLote"));
-            return ret.GetElementsByTagName("nProt")[0].InnerText;
+            return ret.GetElementsByTagName(assincrono ? "nRec" : "nProt")[0].InnerText;
         }
 
         public NewConnection ConexaoNFe() => new NewConnection("SqlServer", "127.0.0.1", BancoNFe, "sa", "sa");
