@@ -33,6 +33,17 @@ namespace Enterprise.Tests.NFe
             var db = new NewConnection("SqlServer", "127.0.0.1", banco, "sa", "sa");
             db.ExecuteNonQuery("CREATE TABLE IMP_PARAM_PDV (dir_arq_nfce VARCHAR(255), caminho_certificado_nfce VARCHAR(255), senha_certificado_nfce VARCHAR(60))");
             db.ExecuteNonQuery("INSERT INTO IMP_PARAM_PDV VALUES ('" + pasta + "', '" + amb.Pfx + "', '" + NFeAmbiente.SenhaPfx + "')");
+            db.ExecuteNonQuery("CREATE TABLE IMP_CAD_EMPRESA (uf VARCHAR(2), cnpj VARCHAR(18))");
+            db.ExecuteNonQuery("INSERT INTO IMP_CAD_EMPRESA VALUES ('SP', '11.222.333/0001-81')");
+            string repo = Path.GetDirectoryName(typeof(NFeAmbiente).Assembly.Location);
+            while (!Directory.Exists(Path.Combine(repo, "116_DRABERIXNFe40"))) repo = Path.GetDirectoryName(repo);
+            Directory.CreateDirectory(Path.Combine(pasta, "XSD", "v3.1"));
+            Directory.CreateDirectory(Path.Combine(pasta, "Template", "v3.1"));
+            File.Copy(Path.Combine(repo, "116_DRABERIXNFe40", "Schemas", "envEventoCancNFe_v1.00.xsd"), Path.Combine(pasta, "XSD", "v3.1", "envEventoCancNFe_v1.00.xsd"));
+            File.Copy(Path.Combine(repo, "116_DRABERIXNFe40", "Schemas", "envEventoCancNFe.xml"), Path.Combine(pasta, "Template", "v3.1", "envEventoCancNFe.xml"));
+            var arqs = new ArquivosNFE { PathCfg = Path.Combine(pasta, "ArquivosNFE_3.1.xml") };
+            arqs.Arquivos.Add(new ArqvNFE { TipoArquivo = TipoArquivo.RecepcaoEventoCancelamento, ArquivoXSD = "envEventoCancNFe_v1.00.xsd", ArquivoTemplate = "envEventoCancNFe.xml" });
+            arqs.Save();
 
             var ws = new WebServicesNFe();
             var e = new WebServiceEstado { Ambiente = TipoAmbiente.homologacao, Sigla = "SP", Estado = "SAO PAULO" };
@@ -77,6 +88,22 @@ namespace Enterprise.Tests.NFe
             string hash = BitConverter.ToString(SHA1.Create().ComputeHash(Encoding.UTF8.GetBytes(consultaQr + "CSC0123456789"))).Replace("-", "");
             Assert.EndsWith("&cHashQRCode=" + hash, qr);
             Assert.Equal(amb.Sefaz.Prefix + "consulta", envia.RetornaUrlConsultaNFCe(2, "SP"));
+        }
+
+        [Fact]
+        public void CancellationOfAnAuthorizedNFCeIsSignedRegisteredAndTakesTheEventProtocol()
+        {
+            string chave = "35261211222333000181650010000000599000000596";
+            string nProt = amb.Autorizar(chave);
+            var evento = new DRABERIX.NFe40.Classes.EventoCancelamento { ChaveAcesso = chave, Protocolo = nProt, Status = "A", Orgao = 35, Justificativa = "Cliente desistiu da compra apos a emissao" };
+            string msg;
+            DRABERIX.NFe40.Classes.RetornoInformacoes ret;
+
+            Assert.True(new EnviaNFe().EnviarEventoCancelamentoNFCe(conexao, "2", ref evento, out msg, out ret), msg);
+            Assert.StartsWith("135 - ", evento.Status);
+            Assert.Equal(110111, evento.TipoEvento);
+            Assert.NotEqual(nProt, evento.Protocolo);
+            Assert.Contains("<chNFe>" + chave + "</chNFe>", ret.XMLEnvio);
         }
 
         // A note the state refuses (signature that does not match) comes back as an error with the state's reason.

@@ -7,6 +7,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
+using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 using DRABERIX.NFe40.Classes;
 using DRABERIX.NFe40.Classes.CRUD.BSNFEKCMS;
@@ -54,9 +55,18 @@ namespace Enterprise.Tests.NFe
             {
                 var store = new X509Store(StoreName.TrustedPeople, local);
                 store.Open(OpenFlags.ReadWrite);
+                store.RemoveRange(store.Certificates.Find(X509FindType.FindBySubjectDistinguishedName, Certificado.Subject, false));   // left by an aborted run
                 store.Add(Certificado);
                 store.Close();
             }
+            // Mono's machine store keeps the private key apart, in the key container named after the hash of the
+            // certificate's to-be-signed part (by its signature hash, SHA-256 here).
+            byte[] der = Certificado.RawData;
+            int tam, ini = CabecalhoDer(der, 0, out tam), cab = CabecalhoDer(der, ini, out tam);
+            chaveLoja = new CspParameters { KeyContainerName = BitConverter.ToString(System.Security.Cryptography.SHA256.Create().ComputeHash(der, ini, cab + tam)).Replace("-", ""), Flags = CspProviderFlags.UseMachineKeyStore };
+            var chave = new RSACryptoServiceProvider(chaveLoja);
+            chave.ImportParameters(((RSA)Certificado.PrivateKey).ExportParameters(true));
+            chave.PersistKeyInCsp = true;   // saves the key held now (set before the import it saves a new one)
 
             // State web services stand-in.
             int porta = PortaLivre();
@@ -143,6 +153,15 @@ namespace Enterprise.Tests.NFe
         }
 
         string configOriginal;
+        readonly CspParameters chaveLoja;
+
+        static int CabecalhoDer(byte[] d, int i, out int tam)
+        {
+            int n = d[i + 1];
+            tam = n < 0x80 ? n : 0;
+            for (int k = 0; n >= 0x80 && k < (n & 0x7f); k++) tam = tam * 256 + d[i + 2 + k];
+            return n < 0x80 ? 2 : 2 + (n & 0x7f);
+        }
 
         static void UsarConfig(AppDomainSetup setup, string arquivo)
         {
@@ -204,6 +223,14 @@ namespace Enterprise.Tests.NFe
         public void Dispose()
         {
             Sefaz.Dispose();
+            new RSACryptoServiceProvider(chaveLoja) { PersistKeyInCsp = false }.Clear();
+            foreach (var local in new[] { StoreLocation.CurrentUser, StoreLocation.LocalMachine })
+            {
+                var store = new X509Store(StoreName.TrustedPeople, local);
+                store.Open(OpenFlags.ReadWrite);
+                store.Remove(Certificado);
+                store.Close();
+            }
             var setup = (AppDomainSetup)typeof(AppDomain).GetProperty("SetupInformationNoCopy", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(AppDomain.CurrentDomain);
             UsarConfig(setup, configOriginal);
         }
