@@ -7,6 +7,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
+using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 using DRABERIX.NFe40.Classes;
 using DRABERIX.NFe40.Classes.CRUD.BSNFEKCMS;
@@ -54,9 +55,18 @@ namespace Enterprise.Tests.NFe
             {
                 var store = new X509Store(StoreName.TrustedPeople, local);
                 store.Open(OpenFlags.ReadWrite);
+                store.RemoveRange(store.Certificates.Find(X509FindType.FindBySubjectDistinguishedName, Certificado.Subject, false));   // left by an aborted run
                 store.Add(Certificado);
                 store.Close();
             }
+            // Mono's machine store keeps the private key apart, in the key container named after the hash of the
+            // certificate's to-be-signed part (by its signature hash, SHA-256 here).
+            byte[] der = Certificado.RawData;
+            int tam, ini = CabecalhoDer(der, 0, out tam), cab = CabecalhoDer(der, ini, out tam);
+            chaveLoja = new CspParameters { KeyContainerName = BitConverter.ToString(System.Security.Cryptography.SHA256.Create().ComputeHash(der, ini, cab + tam)).Replace("-", ""), Flags = CspProviderFlags.UseMachineKeyStore };
+            var chave = new RSACryptoServiceProvider(chaveLoja);
+            chave.ImportParameters(((RSA)Certificado.PrivateKey).ExportParameters(true));
+            chave.PersistKeyInCsp = true;   // saves the key held now (set before the import it saves a new one)
 
             // State web services stand-in.
             int porta = PortaLivre();
@@ -84,6 +94,7 @@ namespace Enterprise.Tests.NFe
             arqs.Arquivos.Add(new ArqvNFE { TipoArquivo = TipoArquivo.RecepcaoEventoCancelamento, ArquivoXSD = "envEventoCancNFe_v1.00.xsd", ArquivoTemplate = "envEventoCancNFe.xml" });
             arqs.Arquivos.Add(new ArqvNFE { TipoArquivo = TipoArquivo.RecepcaoEventoCCe, ArquivoXSD = "envCCe_v1.00.xsd", ArquivoTemplate = "envCCe.xml" });
             arqs.Arquivos.Add(new ArqvNFE { TipoArquivo = TipoArquivo.Consulta, ArquivoXSD = "consSitNFe_v4.00.xsd", ArquivoTemplate = "consSitNFe.xml" });
+            arqs.Arquivos.Add(new ArqvNFE { TipoArquivo = TipoArquivo.RetRecepcao, ArquivoXSD = "consReciNFe_v4.00.xsd", ArquivoTemplate = "consReciNFe.xml" });
             arqs.Arquivos.Add(new ArqvNFE { TipoArquivo = TipoArquivo.Inutilizacao, ArquivoXSD = "inutNFe_v4.00.xsd", ArquivoTemplate = "inutNFe.xml" });
             arqs.Save();
 
@@ -142,6 +153,15 @@ namespace Enterprise.Tests.NFe
         }
 
         string configOriginal;
+        readonly CspParameters chaveLoja;
+
+        static int CabecalhoDer(byte[] d, int i, out int tam)
+        {
+            int n = d[i + 1];
+            tam = n < 0x80 ? n : 0;
+            for (int k = 0; n >= 0x80 && k < (n & 0x7f); k++) tam = tam * 256 + d[i + 2 + k];
+            return n < 0x80 ? 2 : 2 + (n & 0x7f);
+        }
 
         static void UsarConfig(AppDomainSetup setup, string arquivo)
         {
@@ -187,15 +207,15 @@ namespace Enterprise.Tests.NFe
             return "<enviNFe xmlns=\"http://www.portalfiscal.inf.br/nfe\" versao=\"" + versao + "\"><idLote>57</idLote><indSinc>1</indSinc>" + assinada + "</enviNFe>";
         }
 
-        /// <summary>Has the state authorize a note (sent as the PDV would have sent it) and returns the protocol.</summary>
-        public string Autorizar(string chave)
+        /// <summary>Has the state authorize a note (sent as the PDV would have sent it) and returns the protocol, or the receipt of the lot when sent asynchronously.</summary>
+        public string Autorizar(string chave, bool assincrono = false)
         {
             string digest;
             string env = "<soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\"><soap:Body><nfeDadosMsg xmlns=\"http://www.portalfiscal.inf.br/nfe/wsdl/NFeAutorizacao4\">"
-                + NotaAssinada(chave, "55", "4.00", out digest) + "</nfeDadosMsg></soap:Body></soap:Envelope>";
+                + NotaAssinada(chave, "55", "4.00", out digest).Replace("<indSinc>1</indSinc>", assincrono ? "<indSinc>0</indSinc>" : "<indSinc>1</indSinc>") + "</nfeDadosMsg></soap:Body></soap:Envelope>";
             var ret = new System.Xml.XmlDocument();
             ret.LoadXml(Sefaz.Responder(env, "http://www.portalfiscal.inf.br/nfe/wsdl/NFeAutorizacao4/nfeAutorizacaoLote"));
-            return ret.GetElementsByTagName("nProt")[0].InnerText;
+            return ret.GetElementsByTagName(assincrono ? "nRec" : "nProt")[0].InnerText;
         }
 
         public NewConnection ConexaoNFe() => new NewConnection("SqlServer", "127.0.0.1", BancoNFe, "sa", "sa");
@@ -203,6 +223,14 @@ namespace Enterprise.Tests.NFe
         public void Dispose()
         {
             Sefaz.Dispose();
+            new RSACryptoServiceProvider(chaveLoja) { PersistKeyInCsp = false }.Clear();
+            foreach (var local in new[] { StoreLocation.CurrentUser, StoreLocation.LocalMachine })
+            {
+                var store = new X509Store(StoreName.TrustedPeople, local);
+                store.Open(OpenFlags.ReadWrite);
+                store.Remove(Certificado);
+                store.Close();
+            }
             var setup = (AppDomainSetup)typeof(AppDomain).GetProperty("SetupInformationNoCopy", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(AppDomain.CurrentDomain);
             UsarConfig(setup, configOriginal);
         }
