@@ -448,7 +448,7 @@ namespace Draberix.Solus.EnviaProdPDV
             {
                 DateTime DtAtual = Fnc._db.DateTimeServer();
 
-                string ComandoSQL = Fnc._dbu.QuotedStr(Fnc._db.getDbDateValue(enmTypeDateField.ISO, DtAtual));
+                string ComandoSQL = Fnc._dbu.QuotedStr(Fnc._db.getDbDateValue(enmTypeDateField.DateTime, DtAtual));
                 string SQlAlter = "UPDATE CFG_SYNOZA " +
                     "SET DH_ALTER_PROD = " + ComandoSQL;
                 bool ok = Fnc._db.ToModify(SQlAlter);
@@ -470,8 +470,8 @@ namespace Draberix.Solus.EnviaProdPDV
             bool ok = false;
             try
             {
-                string atual = Fnc._db.getDbDateValue(enmTypeDateField.ISO, Fnc._db.DateTimeServer());
-                string menor = Fnc._db.getDbDateValue(enmTypeDateField.ISO, this.DtAnterior);
+                string atual = Fnc._db.getDbDateValue(enmTypeDateField.DateTime, Fnc._db.DateTimeServer());
+                string menor = Fnc._db.getDbDateValue(enmTypeDateField.DateTime, this.DtAnterior);
                 string DH_INICIO_ULTIMO_ENVIO_PROD_INTEGRACAO = "";
                 string DH_ULTIMO_ENVIO_PROD_RECEBIDO_INTEGRACAO = "";
                 string DTULTIMOENVIOPROD = "";
@@ -2851,5 +2851,13 @@ namespace Draberix.Solus.EnviaProdPDV
                 _errorCount++;
             }
         }
+    
+        private class DataProdutos
+        {
+            public int id { get; set; }
+            public DateTime alter { get; set; }
+            public DateTime alterPrecoVenda { get; set; }
+        }
     }
+
 }

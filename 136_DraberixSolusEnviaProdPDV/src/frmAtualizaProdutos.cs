@@ -68,7 +68,7 @@ namespace Draberix.Solus.EnviaProdPDV {
 
                                         if (teste.GetCell<int>() > 0) {
                                             EnviaProdutoPDV envio = new EnviaProdutoPDV(dtAlterProd.Value, dbu, db, Progresso, exibirFrm);
-                                            envio.CargaProdutosSupervisorPdv();
+                                            envio.CargaProdutosSupervisorPdv(new int[0]);
                                         }
 
                                         // An empty string from ValidaDados means the product
