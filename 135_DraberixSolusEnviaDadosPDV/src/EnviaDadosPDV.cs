@@ -131,13 +131,13 @@ namespace Draberix.Solus.EnviaDadosPDV
                                ? ProcessaCFG_PDV() & ProcessaCFG_VDA() & ProcessaEMPRESA() &
                                  ProcessaPARAM_NFP_GERAL() & ProcessaPARAM_NFP_PDV()
                                : true);
-                // Copies are made before the writer is closed below.
+                // The writer is closed first, so the copies hold the whole script.
+                CloseArqScript();
                 geraArquivoPdvs();
 
                 // Cleared here and not at the start, so the configuration tables were already
                 // included in this run's script.
                 OnOpen = false;
-                CloseArqScript();
 
                 // A run that wrote no lines leaves an empty file, and that file is removed.
                 if (File.ReadAllLines(FilePath).Length == 0)

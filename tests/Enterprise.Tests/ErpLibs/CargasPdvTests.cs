@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using Draberix.Class;
 using Draberix.Database;
 using Draberix.Sql_Assistant;
 using Draberix.Solus.EnviaDadosPDV;
