@@ -46,6 +46,7 @@ namespace Draberix.Delivery.Ifood.API.Controllers
                 EmissionDate = emissionDate,
                 DeliveryDateTime = deliveryDate,
                 Type = deliveryOrderRequest.Type,
+                PlatformCode = "IFOOD",
                 Client = new DeliveryOrderClient()
                 {
                     CODCLI_IFOOD = deliveryOrderRequest.Client.CODCLI_IFOOD,

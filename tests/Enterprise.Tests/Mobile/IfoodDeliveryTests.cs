@@ -59,6 +59,56 @@ namespace Enterprise.Tests.Mobile
             {
                 service.StopService();
                 AppDomain.Unload(domain);
+                File.Delete(config);
+            }
+        }
+
+        [Fact]
+        public void AnOrderForAKnownProductIsSavedWithItsItems()
+        {
+            // A fresh DBSOLUS from database/dbsolus.sql with one product, its rate and a payment form.
+            string db = "ifood_" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            string remote = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), db)).FullName;
+            using (var c = new SqlConnection("Data Source=127.0.0.1;Initial Catalog=" + db + ";User ID=sa;Password=sa;Pooling=false"))
+            {
+                c.Execute(File.ReadAllText(Path.Combine(Bin(), "../../../database/dbsolus.sql")));
+                c.Execute("UPDATE EMPRESA SET ID_EMPRESA = 1");
+                c.Execute("INSERT INTO PARAM_VENDAS (HRMOVTO, PED_LANC_FIN, PED_ALTER_ESTQ, TRUNCAR_VLR_PROD) VALUES (@h, 'N', 'N', 'N')", new { h = TimeSpan.FromHours(6) });
+                c.Execute("INSERT INTO PARAM_GERAL (PATH_IMP_REMOTA) VALUES (@p)", new { p = remote });
+                c.Execute("INSERT INTO CDALIQUOTA (CODALIQ, DESCRECF, PERCENTUAL) VALUES (1, 'T18', 18)");
+                c.Execute("INSERT INTO CDPRODUTOS (CODPROD, CODBARRA, DESCRICAO, INATIVO, PRECOVEND, CODALIQ, UNIDADE) VALUES (7, '1', 'PIZZA', 'N', 5, 1, 'UN')");
+                c.Execute("INSERT INTO CDFORMAPGTO (CODFORMA, DESCRICAO) VALUES (1, 'DINHEIRO')");
+            }
+            string bin = Bin();
+            string config = ServiceConfig(bin, "Persist Security Info=False;User ID=sa;Password=sa;Initial Catalog=" + db + ";Encrypt=False;Data Source=127.0.0.1");
+            AppDomain domain = AppDomain.CreateDomain("ifood", null, new AppDomainSetup { ApplicationBase = bin, ConfigurationFile = config });
+            var service = (Service)domain.CreateInstanceAndUnwrap(typeof(Service).Assembly.FullName, typeof(Service).FullName);
+            service.StartService(new string[0]);
+            try
+            {
+                string order = "{\"IFoodCode\":\"B2\",\"IFoodShortCode\":\"2\",\"EmissionDate\":\"2026-12-13T12:00:00Z\",\"EmissionTime\":\"2026-12-13T12:00:00Z\",\"TotalValue\":15,\"Type\":\"DELIVERY\","
+                    + "\"Client\":{\"CODCLI_IFOOD\":\"77\",\"RAZAOSOCIAL\":\"ANA\"},\"Items\":[{\"BarCode\":\"1\",\"Quantity\":3,\"SellPrice\":5}],"
+                    + "\"DeliveryOrderPaymentsRequest\":[{\"Name\":\"DINHEIRO\",\"Value\":15,\"TotalPaid\":20,\"IsOnlinePayment\":false}]}";
+                using (var http = new HttpClient { Timeout = TimeSpan.FromSeconds(60) })
+                {
+                    var answer = http.PostAsync("http://localhost:5500/api/Delivery/SaveOrder", new StringContent(order, Encoding.UTF8, "application/json")).Result;
+                    string body = answer.Content.ReadAsStringAsync().Result;
+                    Assert.True(answer.IsSuccessStatusCode, body);
+                }
+                using (var c = new SqlConnection("Data Source=127.0.0.1;Initial Catalog=" + db + ";User ID=sa;Password=sa;Pooling=false"))
+                {
+                    Assert.Equal(15m, c.QueryFirst<decimal>("SELECT VLRTOTAL FROM PEDIDO WHERE CODPEDIDO_IFOOD = 'B2'"));
+                    Assert.Equal(3m, c.QueryFirst<decimal>("SELECT I.QTDE FROM PEDIDOITEM I INNER JOIN PEDIDO P ON P.CODPEDIDO = I.CODPEDIDO WHERE P.CODPEDIDO_IFOOD = 'B2' AND I.CODPROD = 7"));
+                }
+                // The kitchen print package went to the remote print folder.
+                Assert.Single(Directory.GetFiles(remote, "PED_*.xml"));
+            }
+            finally
+            {
+                service.StopService();
+                AppDomain.Unload(domain);
+                File.Delete(config);
+                Directory.Delete(remote, true);
             }
         }
 
