@@ -173,40 +173,66 @@ namespace Enterprise.Tests.Mobile
             }
         }
 
+        /// <summary>The cashier is opened and the product scanned by barcode is sold in cash.</summary>
+        private static async Task SellInCash(NanoHost host, CartViewModel cart)
+        {
+            await cart.InitializeTask.TaskCompleted;
+            await cart.GoToCashierOpenOrCloseCommand.ExecuteAsync();
+            cart.TypedValue = "100";
+            await cart.ConfirmOperationCommand.ExecuteAsync();
+
+            // The catalogue arrives in the background after login; the operator scans again until it is there.
+            host.Until(() =>
+            {
+                cart.BarcodeFilterProduct = null;
+                cart.BarcodeFilterProduct = "7891000100103";
+                System.Threading.Thread.Sleep(500);
+                return cart.CurrentItems?.Count == 1;
+            }, "product found by barcode", 60);
+            await cart.SelectItemCommand.ExecuteAsync(cart.CurrentItems.Single());
+            host.Until(() => cart.CartItems?.Count == 1, "product in the cart");
+            Assert.Equal(4.5, cart.TotalCartValue);
+
+            await cart.GoToPaymentCommand.ExecuteAsync();
+            await cart.AddPaymentCommand.ExecuteAsync(cart.PaymentGroups.First());
+            cart.PaymentTypedValue = "4.5";
+            cart.TypedValue = "4.5";
+            await cart.ConfirmOperationCommand.ExecuteAsync();
+
+            host.Until(() => host.Server.Posted("PosService/Sale").Count() == 2, "sale posted");
+        }
+
         [Fact]
         public async Task SaleByBarcode_PaidInCash_IsPosted()
         {
             using (var host = Store())
             {
                 var cart = await OperatorLogin(host, await BindPos(host));
-                await cart.InitializeTask.TaskCompleted;
-                await cart.GoToCashierOpenOrCloseCommand.ExecuteAsync();
-                cart.TypedValue = "100";
-                await cart.ConfirmOperationCommand.ExecuteAsync();
-
-                // The catalogue arrives in the background after login; the operator scans again until it is there.
-                host.Until(() =>
-                {
-                    cart.BarcodeFilterProduct = null;
-                    cart.BarcodeFilterProduct = "7891000100103";
-                    System.Threading.Thread.Sleep(500);
-                    return cart.CurrentItems?.Count == 1;
-                }, "product found by barcode", 60);
-                await cart.SelectItemCommand.ExecuteAsync(cart.CurrentItems.Single());
-                host.Until(() => cart.CartItems?.Count == 1, "product in the cart");
-                Assert.Equal(4.5, cart.TotalCartValue);
-
-                await cart.GoToPaymentCommand.ExecuteAsync();
-                await cart.AddPaymentCommand.ExecuteAsync(cart.PaymentGroups.First());
-                cart.PaymentTypedValue = "4.5";
-                cart.TypedValue = "4.5";
-                await cart.ConfirmOperationCommand.ExecuteAsync();
-
-                host.Until(() => host.Server.Posted("PosService/Sale").Count() == 2, "sale posted");
+                await SellInCash(host, cart);
                 var sale = JObject.Parse(host.Server.Posted("PosService/Sale").Last().Body);
                 Assert.Equal(4.5, (double)sale["TotalValue"]);
                 // The receipt is printed on the POS printer.
                 host.Until(() => { lock (host.Printer.Device.Printed) return host.Printer.Device.Printed.Any(n => n.Contains("4,50") || n.Contains("4.50")); }, "receipt printed");
+            }
+        }
+
+        [Fact]
+        public async Task LastSale_IsCancelled_AndTheCancellationIsPosted()
+        {
+            using (var host = Store())
+            {
+                var cart = await OperatorLogin(host, await BindPos(host));
+                await SellInCash(host, cart);
+
+                // The operator picks the sale from the last sales and confirms; no cancel reasons are set up for the store.
+                await cart.GoToChooseSaleToCancelCommand.ExecuteAsync();
+                Assert.True(cart.CancelSaleIsVisible);
+                cart.SelectSale = cart.LastSales.Single();
+                await cart.ConfirmSale.ExecuteAsync(true);
+
+                host.Until(() => !cart.CancelSaleIsVisible, "cancel dialog closed");
+                Assert.True(cart.LastSales.Single().IsCancelled);
+                host.Until(() => host.Server.Posted("PosService/Sale").Any(n => (bool)JObject.Parse(n.Body)["IsCancelled"]), "cancelled sale posted");
             }
         }
 
