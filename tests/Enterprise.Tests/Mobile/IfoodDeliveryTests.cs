@@ -73,10 +73,10 @@ namespace Enterprise.Tests.Mobile
             {
                 c.Execute(File.ReadAllText(Path.Combine(Bin(), "../../../database/dbsolus.sql")));
                 c.Execute("UPDATE EMPRESA SET ID_EMPRESA = 1");
-                c.Execute("INSERT INTO PARAM_VENDAS (HRMOVTO, PED_LANC_FIN, PED_ALTER_ESTQ, TRUNCAR_VLR_PROD) VALUES (@h, 'N', 'N', 'N')", new { h = TimeSpan.FromHours(6) });
+                c.Execute("INSERT INTO PARAM_VENDAS (HRMOVTO, PED_LANC_FIN, PED_ALTER_ESTQ, TRUNCAR_VLR_PROD) VALUES (@h, 'N', 'S', 'N')", new { h = TimeSpan.FromHours(6) });
                 c.Execute("INSERT INTO PARAM_GERAL (PATH_IMP_REMOTA) VALUES (@p)", new { p = remote });
                 c.Execute("INSERT INTO CDALIQUOTA (CODALIQ, DESCRECF, PERCENTUAL) VALUES (1, 'T18', 18)");
-                c.Execute("INSERT INTO CDPRODUTOS (CODPROD, CODBARRA, DESCRICAO, INATIVO, PRECOVEND, CODALIQ, UNIDADE) VALUES (7, '1', 'PIZZA', 'N', 5, 1, 'UN')");
+                c.Execute("INSERT INTO CDPRODUTOS (CODPROD, CODBARRA, DESCRICAO, INATIVO, PRECOVEND, CODALIQ, UNIDADE, ESTOATU) VALUES (7, '1', 'PIZZA', 'N', 5, 1, 'UN', 10)");
                 c.Execute("INSERT INTO CDFORMAPGTO (CODFORMA, DESCRICAO) VALUES (1, 'DINHEIRO')");
             }
             string bin = Bin();
@@ -99,6 +99,9 @@ namespace Enterprise.Tests.Mobile
                 {
                     Assert.Equal(15m, c.QueryFirst<decimal>("SELECT VLRTOTAL FROM PEDIDO WHERE CODPEDIDO_IFOOD = 'B2'"));
                     Assert.Equal(3m, c.QueryFirst<decimal>("SELECT I.QTDE FROM PEDIDOITEM I INNER JOIN PEDIDO P ON P.CODPEDIDO = I.CODPEDIDO WHERE P.CODPEDIDO_IFOOD = 'B2' AND I.CODPROD = 7"));
+                    // The stock goes down by the quantity sold, with its movement.
+                    Assert.Equal(7m, c.QueryFirst<decimal>("SELECT ESTOATU FROM CDPRODUTOS WHERE CODBARRA = '1'"));
+                    Assert.Equal("S", c.QueryFirst<string>("SELECT TIPO FROM MOV_ESTOQUE WHERE CODBARRA = '1'"));
                 }
                 // The kitchen print package went to the remote print folder.
                 Assert.Single(Directory.GetFiles(remote, "PED_*.xml"));
