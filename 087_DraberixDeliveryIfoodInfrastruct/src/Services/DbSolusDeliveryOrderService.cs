@@ -1415,6 +1415,8 @@ namespace Draberix.Delivery.Ifood.Infrastructure.Services
             {
                 var assistant = new SqlAssistant(Db);
                 var finLan = new bsLANC_FINANCEIRO(Db, assistant, DbUtils, enmTipoPesquisaFinanceiro.SERVIDOR);
+                if (Global.Dados.par == null)
+                    Global.Dados.par = new Draberix.Solus.Param.Parametros(Db);
 
                 // The receivable covers the full order total for store 1, with the unsplit product
                 // list as the sale items.
