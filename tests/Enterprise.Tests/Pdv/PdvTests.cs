@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Runtime.CompilerServices;
 using Draberix.Framework.Data;
 using Draberix.Solus.GB;
+using Draberix.Solus.GF;
 using PDV.BL;
 using PDV.DL;
 using PDV.DL.Tabelas;
@@ -16,7 +18,7 @@ namespace Enterprise.Tests.Pdv
     /// database made from database/dbpdv.sql, wired as FrmMain/FrmSplashScreen wire them. The
     /// screens (182, WPF) do not run here: each test makes the calls its screen makes.
     /// </summary>
-    public class PdvTests
+    public class PdvTests : IDisposable
     {
         private readonly List<string> mensagens = new List<string>();
 
@@ -43,6 +45,63 @@ namespace Enterprise.Tests.Pdv
             bsPdv.Pdv = new CadPdv { IdEmpresa = 1, CodPdv = "001" };
             bsPdv.Parametros = new ParamPdv();
             bsPdv.OperadorCaixa = new CadOperadorCaixa { IdOperador = 7 };
+        }
+
+        /// <summary>A product as the ERP sends it to the till: product, barcode and its taxation.</summary>
+        private static void CadastraProduto(string codBarra, decimal preco)
+        {
+            bsPdv.dbLocal.ExecuteNonQuery("insert into cad_produto (id_empresa, id_produto, descricao, und_venda, vlr_preco_venda, pesavel, embalagem, separa_unidade, solicita_num_serie, solicita_num_receita, solicita_cliente, permite_fraciona, vende_pelo_total, tributado_iss) values (1, 10, 'ARROZ 1KG', 'UN', " + preco.ToString(System.Globalization.CultureInfo.InvariantCulture) + ", 0, 0, 0, 0, 0, 0, 1, 0, 0)");
+            bsPdv.dbLocal.ExecuteNonQuery("insert into cad_produto_codbarra (id_empresa, id_produto, cod_barra, principal) values (1, 10, '" + codBarra + "', 1)");
+            bsPdv.dbLocal.ExecuteNonQuery("insert into cad_produto_tributacao (id_empresa, id_produto, cod_tot_parcial, cod_tributacao, cod_cfop, cod_ncm) values (1, 10, 'F1', '060', '5405', '10063021')");
+        }
+
+        /// <summary>FrmVenda: the scanned barcode opens the sale (header row) and sells the item (item row).</summary>
+        private BsVenda VendeItem(string nome)
+        {
+            LigaTelaVenda(nome);
+            CadastraProduto("7891000100103", 5.25m);
+            BsVenda venda = new BsVenda { CodBarra = "7891000100103", Qtde = 2 };
+            bsPdv.VendaPdv = venda;
+            Assert.True(venda.VendeProdutoPDV(false, false, false), string.Join("|", mensagens));
+            return venda;
+        }
+
+        /// <summary>The screen callbacks FrmMain hands to the BL, the company and the opening; Dispose clears them.</summary>
+        private void LigaTelaVenda(string nome)
+        {
+            AbrePdv(nome);
+            FNC.DefinirLog();
+            bsPdv.REFERENCIA_SetaGridHoraOperVenda = (hora, oper, venda) => { };
+            bsPdv.REFERENCIA_AtualizaVendaUI = () => bsPdv.VendaPdv.vlr_subtotal = bsPdv.VendaPdv.listaProd.FindAll(p => !p.Inativo).Sum(p => p.produto.VlrBruto);
+            bsPdv.REFERENCIA_SetaVendedor_UI = nome2 => { };
+            bsPdv.REFERENCIA_AtualizaGridVolumeSubtotal = (idx, cancelado, desconto, obs) => { };
+            bsPdv.REFERENCIA_ExibirTelaProcesso = (titulo, msgs) => { };
+            bsPdv.REFERENCIA_FechaTelaProcesso = () => { };
+            bsPdv.Empresa = new CadEmpresa { IdEmpresa = 1 };
+            bsPdv.AberturaCx = new AberturaCaixa { IdEmpresa = 1, Codpdv = "001", IdOperadorCaixa = 7, DataMovto = DateTime.Today };
+            Status.CaixaFechado = false;
+            Status.VendaTotalizada = false;
+        }
+
+        public void Dispose()
+        {
+            bsPdv.REFERENCIA_SetaGridHoraOperVenda = null;
+            bsPdv.REFERENCIA_AtualizaVendaUI = null;
+            bsPdv.REFERENCIA_SetaVendedor_UI = null;
+            bsPdv.REFERENCIA_AtualizaGridVolumeSubtotal = null;
+            bsPdv.REFERENCIA_ExibirTelaProcesso = null;
+            bsPdv.REFERENCIA_FechaTelaProcesso = null;
+            bsPdv.REFERENCIA_ExibirTelaPermissaoOperador = null;
+            bsPdv.REFERENCIA_ExibirTelaPermissaoOperador3 = null;
+            bsPdv.REFERENCIA_ExibirTelaJustificativaCancelamento = null;
+            bsPdv.REFERENCIA_PedeValor5 = null;
+            bsPdv.REFERENCIA_ExibirTelaPergunta = null;
+            bsPdv.REFERENCIA_ExibirTelaMsg1 = null;
+            bsPdv.REFERENCIA_ExibirTelaMsg6 = null;
+            bsPdv.ECFBLO = null;
+            bsPdv.Log = null;
+            Status.EmProcessoVenda = false;
+            FNC.CupomAberto(false);
         }
 
         private static string Schema([CallerFilePath] string src = "")
@@ -170,6 +229,79 @@ namespace Enterprise.Tests.Pdv
             Assert.False(venda.VendeProdutoPDV(false, false, false));
             Assert.Contains("7890000000000", mensagens);
             Assert.Empty(venda.listaProd);
+        }
+
+        /// <summary>
+        /// A sale (FrmVenda, then FrmPagamento.FecharCupom and FinalizaVenda): the scanned barcode
+        /// opens the sale and stores the item, the cash payment and the closed header are written.
+        /// </summary>
+        [Fact]
+        public void VendaEmDinheiro()
+        {
+            BsVenda venda = VendeItem("pdv_venda");
+            Assert.Equal(10.5m, venda.vlr_subtotal);
+
+            venda.FormasList.Add(new _FormaPGTO { CodForma = 1, Descricao = "DINHEIRO", ValorPago = 20m, ValorForma = 10.5m, DataHoraEmissao = DateTime.Now, CondPagto = new MdCondicaoPgto() });
+            Assert.True(venda.GravaVendaCf(false));
+            foreach (Produto prod in venda.listaProd)
+                Assert.True(venda.AtualizaItemVenda(prod));
+            venda.GravaPgtoVenda(venda.FormasList, false);
+
+            Assert.Equal(10.5m, bsPdv.dbLocal.GetDataSet("select vlr_total from pdv_venda_cf where id_pdv_venda_cf = " + venda.IdPdvVendaCf).GetCell<decimal>(0));
+            Assert.Equal(2m, bsPdv.dbLocal.GetDataSet("select qtde from pdv_venda_cf_item where id_pdv_venda_cf = " + venda.IdPdvVendaCf).GetCell<decimal>(0));
+            Assert.Equal(10.5m, bsPdv.dbLocal.GetDataSet("select vlr_pago from pdv_venda_cf_pgto where id_pdv_venda_cf = " + venda.IdPdvVendaCf).GetCell<decimal>(0));
+        }
+
+        /// <summary>
+        /// Cancelling an item (FrmVenda, key CodCancProduto): with the supervisor's permission and a
+        /// justification the item row is flagged cancelled and the item leaves the subtotal.
+        /// </summary>
+        [Fact]
+        public void CancelaItemComJustificativa()
+        {
+            BsVenda venda = VendeItem("pdv_canc_item");
+            bsPdv.REFERENCIA_ExibirTelaPermissaoOperador3 = (idx, titulo, acesso, esc, msg, transp) => true;
+            bsPdv.REFERENCIA_ExibirTelaJustificativaCancelamento = (min, titulo) => "cliente desistiu";
+            Assert.True(BsVenda.CancelaItem(0, ""));
+            Assert.True(venda.listaProd[0].Inativo);
+            Assert.Equal(1, bsPdv.dbLocal.GetDataSet("select cancelado from pdv_venda_cf_item where id_pdv_venda_cf = " + venda.IdPdvVendaCf).GetCell<int>(0));
+        }
+
+        /// <summary>
+        /// Cancelling a sale (GBL, key CodCancCupom → BsVenda.CancelaCupom) on a till without a
+        /// fiscal printer: the number asked for is the last sale; header and items are flagged.
+        /// </summary>
+        [Fact]
+        public void CancelaVenda()
+        {
+            BsVenda venda = VendeItem("pdv_canc_venda");
+            Assert.True(venda.GravaVendaCf(false));
+            bsPdv.REFERENCIA_ExibirTelaPermissaoOperador = (titulo, acesso, esc, transp) => true;
+            bsPdv.REFERENCIA_PedeValor5 = (titulo, sub, texto, msg, transp, valor, minimo) => valor;
+            bsPdv.REFERENCIA_ExibirTelaJustificativaCancelamento = (min, titulo) => "erro de digitacao";
+            Assert.True(venda.CancelaCupom());
+            Assert.Equal(1, bsPdv.dbLocal.GetDataSet("select cancelado from pdv_venda_cf where id_pdv_venda_cf = " + venda.IdPdvVendaCf).GetCell<int>(0));
+            Assert.Equal(1, bsPdv.dbLocal.GetDataSet("select cancelado from pdv_venda_cf_item where id_pdv_venda_cf = " + venda.IdPdvVendaCf).GetCell<int>(0));
+        }
+
+        /// <summary>
+        /// Z reduction (FrmMenuGerencia.ReducaoZ → bsPdv.EmitirRZ) on the ECF simulator the splash
+        /// loads: once confirmed, the Z is printed and recorded in PARAM_LOCAL; the simulator gives
+        /// no summary map, so the operator is told so and declines the retry.
+        /// </summary>
+        [Fact]
+        public void ReducaoZNoSimulador()
+        {
+            LigaTelaVenda("pdv_rz");
+            bsPdv.dbLocal.ExecuteNonQuery("insert into param_local (srv_ativo) values (0)");
+            bsPdv.ECFBLO = new BsEcf { exibeEmulador = false };
+            bsPdv.ECFBLO.CarregarDriver(null);
+            bsPdv.REFERENCIA_ExibirTelaMsg1 = (titulo, msgs) => mensagens.AddRange(msgs);
+            bsPdv.REFERENCIA_ExibirTelaMsg6 = (titulo, erros) => { };
+            bsPdv.REFERENCIA_ExibirTelaPergunta = (titulo, msg, sim) => !msg.Contains("Tentar novamente");
+            Assert.True(bsPdv.EmitirRZ(false));
+            Assert.Equal(1, bsPdv.dbLocal.GetDataSet("select count(*) from param_local where coo_inicial_ultima_z is not null").GetCell<int>(0));
+            Assert.Contains(mensagens, m => m.Contains("Número do ECF = 0"));
         }
     }
 }
