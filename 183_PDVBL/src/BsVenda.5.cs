@@ -685,7 +685,7 @@ namespace PDV.BL
         }
 
         #endregion
-        public bool GravaVendaCf(bool abertura)
+        public bool GravaVendaCf(bool abertura = false)
         {
             int insertedIdVendaCf = 0;
             bool ok = false;

@@ -242,7 +242,7 @@ namespace Enterprise.Tests.Pdv
             Assert.Equal(10.5m, venda.vlr_subtotal);
 
             venda.FormasList.Add(new _FormaPGTO { CodForma = 1, Descricao = "DINHEIRO", ValorPago = 20m, ValorForma = 10.5m, DataHoraEmissao = DateTime.Now, CondPagto = new MdCondicaoPgto() });
-            Assert.True(venda.GravaVendaCf(false));
+            Assert.True(venda.GravaVendaCf());
             foreach (Produto prod in venda.listaProd)
                 Assert.True(venda.AtualizaItemVenda(prod));
             venda.GravaPgtoVenda(venda.FormasList, false);
@@ -275,7 +275,7 @@ namespace Enterprise.Tests.Pdv
         public void CancelaVenda()
         {
             BsVenda venda = VendeItem("pdv_canc_venda");
-            Assert.True(venda.GravaVendaCf(false));
+            Assert.True(venda.GravaVendaCf());
             bsPdv.REFERENCIA_ExibirTelaPermissaoOperador = (titulo, acesso, esc, transp) => true;
             bsPdv.REFERENCIA_PedeValor5 = (titulo, sub, texto, msg, transp, valor, minimo) => valor;
             bsPdv.REFERENCIA_ExibirTelaJustificativaCancelamento = (min, titulo) => "erro de digitacao";
