@@ -69,7 +69,15 @@ INSERT INTO NFFATITEM (IDNFFATITEM, IDNFFAT, CODBARRA, DESCRICAO, UNIDADE, QTDE,
             Globals.DtInicial = new DateTime(2024, 1, 1);
             Globals.DtFinal = new DateTime(2024, 1, 31);
             Globals.DBSOLUSQueries.Refresh();
+            LimpaCst();
             return db;
+        }
+
+        /// <summary>The CST rules keep their tables in statics: a fresh base reads its own, and no test leaves its rows behind.</summary>
+        static void LimpaCst()
+        {
+            foreach (var f in new[] { "_DataSourcePIS", "_DataSourceCOFINS" })
+                typeof(CST).GetField(f, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
         }
 
         /// <summary>Runs the generation on a form's thread, closing the generator's closing message as the user would.</summary>
@@ -130,6 +138,44 @@ INSERT INTO NFFATITEM (IDNFFATITEM, IDNFFAT, CODBARRA, DESCRICAO, UNIDADE, QTDE,
             Assert.Equal("|9999|" + linhas.Length + "|", linhas.Last());
         }
 
+        const string Entrada = @"
+INSERT INTO CDCFOP (CODCFOP, NATUREZA, TIPOES, TIPOOPERACAO) VALUES ('1102', 'COMPRA', 'E', 'C');
+INSERT INTO FIS_CST_PIS (id_fis_cst_pis, cod_cst_pis, descricao, tipoes, tipooperacao) VALUES (50, '50', 'CREDITO', 'E', 'C');
+INSERT INTO FIS_CST_COFINS (id_fis_cst_cofins, cod_cst_cofins, descricao, tipoes, tipooperacao) VALUES (50, '50', 'CREDITO', 'E', 'C');
+INSERT INTO CDFORNECEDOR (CODFORN, TIPOJURFIS, RAZAOSOCIAL, CNPJ, ESTADO, CODIBGE_MUNICIPIO, CODPAIS, INATIVO) VALUES (7, 'J', 'DISTRIBUIDORA EXEMPLO', '33.000.167/0001-01', 'SP', '3550308', 1058, 'N');
+INSERT INTO CDPRODUTOS (CODPROD, CODBARRA, DESCRICAO, UNIDADE, CODTIPOPRODUTO, CODCSTPIS, CODCSTCOFINS, PERCPIS, PERCCOFINS, INATIVO) VALUES (20, '7890000000020', 'FEIJAO 1KG', 'UN', 0, 50, 50, 1.65, 7.6, 'N');
+INSERT INTO NFENTRADA (IDENF, CODNOTA, CODFORN, CODLOJA, CODCFOP, DTEMISSAO, DTENTRADA, TOTNOTA, VLRDESC, VLRFRETE, VLRSEGURO, VLRDESPACES, SERIE, STATUS_NF, CODFORM, CHAVEACESSO, id_fis_doc_icms, bloco_efd_pis_cofins, TOTPISCRED, TOTCOFINSCRED) VALUES (1, 456, 7, 1, '1102', '2024-01-05', '2024-01-06', 60, 0, 0, 0, 0, '1', 'OK', 1, '35240133000167000101550010000004561000004560', 55, 'C', 0.99, 4.56);
+INSERT INTO NFENTRADAITEM (IDENFITENS, IDENF, CODBARRA, DESCRNF, QTDE, PRECOVENDA, QTDETOTAL, UNIDADE, VLRTOTAL, CODPROD, CODTIPOPRODUTO, CFOP_ENTRADA, CSTPIS, CSTCOFINS, BASEPISCRED, VLRPISCRED, PERCPISCRED, BASECOFINSCRED, VLRCOFINSCRED, PERCCOFINSCRED, BASEPIS, BASECOFINS) VALUES (1, 1, '7890000000020', 'FEIJAO 1KG', 6, 10, 6, 'UN', 60, 20, 0, 1102, 50, 50, 60, 0.99, 1.65, 60, 4.56, 7.6, 60, 60);
+";
+
+        // Job: an entry note giving credit stands in C100/C170 as an entry from its supplier (0150), with its PIS/COFINS
+        // credit, and every product the period moves has its 0200 row.
+        [Fact]
+        public void NotaDeEntradaGeraCredito()
+        {
+            if (File.Exists(Arquivo())) File.Delete(Arquivo());
+            var db = NovaBase(Dados + Entrada);
+            // The SQL stand-in answers FIS_CST_PIS/COFINS' lower-case tipooperacao in another table's spelling
+            // (TIPOOPERACAO), so the CST rows are handed to the rules as the base holds them.
+            CST.SetDataSourcePIS(new List<fis_cst_pis> { new fis_cst_pis { id_fis_cst_pis = 1, cod_cst_pis = "01", tipoes = "S", tipooperacao = "D" }, new fis_cst_pis { id_fis_cst_pis = 50, cod_cst_pis = "50", tipoes = "E", tipooperacao = "C" } }.AsQueryable());
+            CST.SetDataSourceCOFINS(new List<fis_cst_cofins> { new fis_cst_cofins { id_fis_cst_cofins = 1, cod_cst_cofins = "01", tipoes = "S", tipooperacao = "D" }, new fis_cst_cofins { id_fis_cst_cofins = 50, cod_cst_cofins = "50", tipoes = "E", tipooperacao = "C" } }.AsQueryable());
+            Exception erro;
+            Gerar(db, out erro);
+            Assert.Null(erro);
+
+            string[] linhas = File.ReadAllLines(Arquivo());
+            Assert.Contains("|0150|1|DISTRIBUIDORA EXEMPLO|0|||||||0|||", linhas);
+            Assert.Contains("|0200|10|ARROZ 5KG|7890000000010||UN|99||||||", linhas);
+            Assert.Contains("|0200|20|FEIJAO 1KG|7890000000020||UN|99||||||", linhas);
+            string c100 = linhas.Single(l => l.StartsWith("|C100|0|"));
+            Assert.StartsWith("|C100|0|1|1|55|00|1|456|35240133000167000101550010000004561000004560|05012024|06012024|60,00|", c100);
+            Assert.EndsWith("|0,99|4,56|0|0|", c100);
+            Assert.Contains("|C170|1|20|FEIJAO 1KG|6,00|UN|60,00|0|||1102||||||||||||||50|60,00|1,6500|||0,99|50|60,00|7,6000|||4,56||", linhas);
+            Assert.Contains("|9900|0200|2|", linhas);
+            Assert.Contains("|9900|C170|2|", linhas);
+            LimpaCst();
+        }
+
         // A period without company data: block 0 stops the run (its step is marked failed) and no file is written.
         [Fact]
         public void SemEmpresaParaNoBloco0()
@@ -159,6 +205,7 @@ INSERT INTO NFFATITEM (IDNFFATITEM, IDNFFAT, CODBARRA, DESCRICAO, UNIDADE, QTDE,
             Assert.Equal(CSTTipoES.Nenhum, CST.GetTipoES(5, CSTTipoPisCofins.PIS));
             Assert.True(CST.CSTGeraCredito(50, CSTTipoPisCofins.PIS));
             Assert.False(CST.CSTGeraCredito(1, CSTTipoPisCofins.PIS));
+            LimpaCst();
         }
     }
 
