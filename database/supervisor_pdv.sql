@@ -32,7 +32,13 @@ CREATE TABLE param_synoza (
     refazer_carga_parametros INT,
     dir_arq_servidor VARCHAR(255),
     integra_pdv_solus INT,
-    integra_pdv_frg INT
+    integra_pdv_frg INT,
+    datahora_alteracao DATETIME,
+    datahora_carga_dados DATETIME,
+    datahora_carga_parametro DATETIME,
+    datahora_carga_produto DATETIME,
+    datahora_insercao DATETIME,
+    processo_automatico BIT
 );
 
 IF OBJECT_ID(N'param_integrador') IS NULL
@@ -47,7 +53,13 @@ CREATE TABLE param_integrador (
     datahora_importacao DATETIME,
     datahora_exportacao DATETIME,
     datahora_importacao_dados DATETIME,
-    datahora_importacao_produtos DATETIME
+    datahora_importacao_produtos DATETIME,
+    cod_integrador VARCHAR(50),
+    tipo_servico VARCHAR(50),
+    tempo_espera_processo INT,
+    tempo_maximo_processo INT,
+    porta_bd_externo VARCHAR(10),
+    url_srv_integrador VARCHAR(255)
 );
 
 IF OBJECT_ID(N'param_srv') IS NULL
@@ -59,7 +71,66 @@ CREATE TABLE param_srv (
 IF OBJECT_ID(N'imp_param_pdv') IS NULL
 CREATE TABLE imp_param_pdv (
     id_empresa INT,
-    dir_arq_nfce VARCHAR(255)
+    dir_arq_nfce VARCHAR(255),
+    ass_ac_sat VARCHAR(255),
+    cod_barra_compl_consumacao VARCHAR(255),
+    cod_barra_compl_couvert VARCHAR(255),
+    cod_seg_contribuinte_nfce VARCHAR(255),
+    cod_tipo_montagem_produto VARCHAR(255),
+    datahora_alteracao DATETIME,
+    datahora_insercao DATETIME,
+    define_limite_mesa BIT,
+    dir_arq_balanca VARCHAR(255),
+    dir_arq_cfe VARCHAR(255),
+    dir_arq_cfe_local VARCHAR(255),
+    dir_arq_impressao VARCHAR(255),
+    dir_arq_local VARCHAR(255),
+    dir_arq_nfce_local VARCHAR(255),
+    dir_arq_nfp VARCHAR(255),
+    dir_arq_nfp_local VARCHAR(255),
+    hora_min_fech_caixa VARCHAR(255),
+    id_forma_pgto_1 INT,
+    id_forma_pgto_2 INT,
+    id_forma_pgto_3 INT,
+    id_forma_pgto_4 INT,
+    id_param_geral INT,
+    id_param_pdv INT,
+    id_tef INT,
+    imprime_fech_caixa_cego BIT,
+    imprime_mesa_lugar BIT,
+    imprime_valores_fech_dia BIT,
+    inclui_couvert_consumacao BIT,
+    info_adic_nfce VARCHAR(255),
+    just_contingencia_nfce VARCHAR(255),
+    msg_adicional_sat VARCHAR(255),
+    msg_cabecalho_nf VARCHAR(255),
+    msg_promo_ecf VARCHAR(255),
+    msg_promo_emissao_lista VARCHAR(255),
+    msg_rodape_nf VARCHAR(255),
+    nr_vias_comprovante_venda INT,
+    num_digito_balanca INT,
+    num_digito_qtde INT,
+    num_digito_vlr INT,
+    permite_red_z_caixa_aberto BIT,
+    regra_iat VARCHAR(255),
+    rgb_componente VARCHAR(255),
+    rgb_formulario VARCHAR(255),
+    senha_numero_digitos_pdv INT,
+    senha_numero_digitos_senha INT,
+    solicita_impressao_extrato_cfe BIT,
+    solicita_vendedor BIT,
+    tam_min_descricao_item INT,
+    tipo_contingencia_nfce VARCHAR(255),
+    tipo_fech_caixa_cego VARCHAR(255),
+    tipo_impressao_extrato_cfe VARCHAR(255),
+    tipo_nfce VARCHAR(255),
+    usa_consumacao BIT,
+    usa_mesa BIT,
+    usa_tipo_fech_caixa_cego BIT,
+    verifica_fech_impressora BIT,
+    verifica_limite_saldo_cliente BIT,
+    vlr_max_peso_balanca NUMERIC(15,4),
+    vlr_max_sangria NUMERIC(15,4)
 );
 
 -- Cash withdrawals received from the tills (ServiceSynoza Grava_Pdv_Sangria).
@@ -74,7 +145,8 @@ CREATE TABLE exp_pdv_sangria (
     vlr_total NUMERIC(15,2),
     datahora_insercao DATETIME,
     datahora_alteracao DATETIME,
-    obs VARCHAR(255)
+    obs VARCHAR(255),
+    gerou_arq_pdv BIT
 );
 
 IF OBJECT_ID(N'exp_pdv_sangria_pgto') IS NULL
@@ -98,7 +170,22 @@ CREATE TABLE imp_cad_empresa (
     cnpj VARCHAR(20),
     ie VARCHAR(20),
     datahora_insercao DATETIME,
-    datahora_alteracao DATETIME
+    datahora_alteracao DATETIME,
+    bairro VARCHAR(255),
+    cep VARCHAR(255),
+    cod_bacen VARCHAR(255),
+    cod_ibge VARCHAR(255),
+    complemento VARCHAR(255),
+    email VARCHAR(255),
+    ibpt_chave VARCHAR(255),
+    ibpt_opcao_layout VARCHAR(255),
+    im VARCHAR(255),
+    logradouro VARCHAR(255),
+    municipio VARCHAR(255),
+    numero_contato VARCHAR(255),
+    numero_endereco VARCHAR(255),
+    regime_tributacao VARCHAR(255),
+    uf VARCHAR(255)
 );
 
 -- The tills known to the server (ServiceSynoza.PDVInstalado, the till loads).
@@ -108,5 +195,349 @@ CREATE TABLE imp_cad_pdv (
     cod_pdv INT,
     descricao VARCHAR(100),
     datahora_insercao DATETIME,
-    datahora_alteracao DATETIME
+    datahora_alteracao DATETIME,
+    altera_status_mesa BIT,
+    altera_status_mesa_aux BIT,
+    ambiente_nfce VARCHAR(255),
+    bloqueia_mesa BIT,
+    bloqueia_mesa_fechar BIT,
+    cancela_mesa BIT,
+    comando_inicia_dual VARCHAR(255),
+    consulta_mesa BIT,
+    dir_img VARCHAR(255),
+    emite_lista_mesa BIT,
+    emite_resumo_venda_itens BIT,
+    fecha_mesa BIT,
+    fecha_pdv_mesa_aberta BIT,
+    gera_arq_nfp_auto BIT,
+    gera_mesa BIT,
+    id_teclado INT,
+    imprime_comprovante_dual BIT,
+    it_balanca INT,
+    it_dual INT,
+    it_ecf INT,
+    it_leitor INT,
+    it_teclado INT,
+    letreiro_espera VARCHAR(255),
+    mesa_imprime_lista_local BIT,
+    mesa_imprime_remoto BIT,
+    mesa_obriga_senha_vendedor BIT,
+    num_linha_esp_dual INT,
+    obriga_num_pessoa_mesa BIT,
+    ordem_resumo_venda_itens VARCHAR(255),
+    porta_balanca VARCHAR(255),
+    porta_dual VARCHAR(255),
+    porta_ecf VARCHAR(255),
+    porta_leitor VARCHAR(255),
+    porta_pinpad VARCHAR(255),
+    taxa_atu_display VARCHAR(255),
+    tempo_espera INT,
+    tipo_gaveta INT,
+    transfere_mesa BIT,
+    usa_balanca BIT,
+    usa_dual BIT,
+    usa_ecf BIT,
+    usa_ecopag BIT,
+    usa_elsavo BIT,
+    usa_gaveta BIT,
+    usa_impressao_remota_venda BIT,
+    usa_indicador_mapa_mesa BIT,
+    usa_leitor BIT,
+    usa_mapa_mesa BIT,
+    usa_mesa BIT,
+    usa_nfce BIT,
+    usa_preco_tela_pesagem BIT,
+    usa_recarga_tef BIT,
+    usa_saque_tef BIT,
+    usa_sat BIT,
+    usa_taxa_embarque_tef BIT,
+    usa_taxa_servico_tef BIT,
+    usa_tef BIT,
+    usa_tef_rede_cielo_premia BIT,
+    usa_tela_pesagem BIT,
+    velocidade_dual INT,
+    velocidade_ecf INT,
+    vlr_max_item NUMERIC(15,4)
+);
+
+-- Integrador (050) import: the ERP's registers staged for the till loads (ImportacaoSupervisorPdv).
+IF OBJECT_ID(N'imp_cad_administradora') IS NULL
+CREATE TABLE imp_cad_administradora (
+    datahora_alteracao DATETIME,
+    datahora_insercao DATETIME,
+    descricao VARCHAR(255),
+    id_administradora INT,
+    id_empresa INT,
+    id_forma_pgto INT,
+    id_tef INT,
+    verifica_dados_cliente BIT
+);
+
+IF OBJECT_ID(N'imp_cad_cliente') IS NULL
+CREATE TABLE imp_cad_cliente (
+    bairro VARCHAR(255),
+    cartao_bloqueado BIT,
+    cep VARCHAR(255),
+    cliente_bloqueado BIT,
+    cnpj VARCHAR(255),
+    cod_bacen VARCHAR(255),
+    cod_ibge VARCHAR(255),
+    complemento VARCHAR(255),
+    cpf VARCHAR(255),
+    data_val_cartao VARCHAR(255),
+    datahora_alteracao DATETIME,
+    datahora_insercao DATETIME,
+    fantasia VARCHAR(255),
+    id_cliente INT,
+    id_empresa INT,
+    ie VARCHAR(255),
+    logradouro VARCHAR(255),
+    municipio VARCHAR(255),
+    nome VARCHAR(255),
+    num_cartao INT,
+    numero_contato VARCHAR(255),
+    numero_endereco VARCHAR(255),
+    rg VARCHAR(255),
+    senha_cartao VARCHAR(255),
+    sexo VARCHAR(255),
+    uf VARCHAR(255),
+    vlr_saldo NUMERIC(15,4)
+);
+
+IF OBJECT_ID(N'imp_cad_cond_pgto') IS NULL
+CREATE TABLE imp_cad_cond_pgto (
+    datahora_alteracao DATETIME,
+    datahora_insercao DATETIME,
+    descricao VARCHAR(255),
+    id_cond_pgto INT,
+    id_empresa INT
+);
+
+IF OBJECT_ID(N'imp_cad_cond_pgto_parcela') IS NULL
+CREATE TABLE imp_cad_cond_pgto_parcela (
+    datahora_alteracao DATETIME,
+    datahora_insercao DATETIME,
+    dia_vcto INT,
+    id_cond_pgto INT,
+    id_empresa INT,
+    num_parcela INT
+);
+
+IF OBJECT_ID(N'imp_cad_forma_cond_pgto') IS NULL
+CREATE TABLE imp_cad_forma_cond_pgto (
+    datahora_alteracao DATETIME,
+    datahora_insercao DATETIME,
+    id_cond_pgto INT,
+    id_empresa INT,
+    id_forma_pgto INT,
+    perc_acrescimo NUMERIC(15,4),
+    perc_desconto NUMERIC(15,4)
+);
+
+IF OBJECT_ID(N'imp_cad_forma_pgto') IS NULL
+CREATE TABLE imp_cad_forma_pgto (
+    datahora_alteracao DATETIME,
+    descricao VARCHAR(255),
+    id_empresa INT,
+    id_forma_pgto INT,
+    imprime_comprovante BIT,
+    imprime_contra_vale BIT,
+    indice_pgto_ecf INT,
+    lanca_titulo_receber_baixado BIT,
+    usa_tef BIT,
+    verifica_dados_cliente BIT,
+    vlr_taxa_pgto NUMERIC(15,4)
+);
+
+IF OBJECT_ID(N'imp_cad_operador_caixa') IS NULL
+CREATE TABLE imp_cad_operador_caixa (
+    datahora_alteracao DATETIME,
+    datahora_insercao DATETIME,
+    id_empresa INT,
+    id_operador INT,
+    nome VARCHAR(255),
+    permite_abertura_gaveta BIT,
+    permite_abrir_mapa_mesa BIT,
+    permite_acesso_gerencia BIT,
+    permite_alter_pdv BIT,
+    permite_aplica_desconto BIT,
+    permite_bloquear_mesa BIT,
+    permite_canc_cupom_fiscal BIT,
+    permite_canc_especial BIT,
+    permite_canc_item BIT,
+    permite_cancelar_item_mesa BIT,
+    permite_cancelar_mesa BIT,
+    permite_desconto_item BIT,
+    permite_fech_dia BIT,
+    permite_fech_pdv BIT,
+    permite_libera_cliente BIT,
+    permite_libera_desconto BIT,
+    permite_outros_servicos BIT,
+    permite_sair_mesa BIT,
+    permite_transferir_mesa BIT,
+    senha VARCHAR(255)
+);
+
+IF OBJECT_ID(N'imp_cad_produto') IS NULL
+CREATE TABLE imp_cad_produto (
+    auxiliar BIT,
+    cod_fabric VARCHAR(255),
+    composicao BIT,
+    datahora_alteracao DATETIME,
+    datahora_insercao DATETIME,
+    descricao VARCHAR(255),
+    descricao_genero VARCHAR(255),
+    descricao_grupo VARCHAR(255),
+    descricao_subgrupo VARCHAR(255),
+    embalagem BIT,
+    gera_auxiliar BIT,
+    id_empresa INT,
+    id_genero INT,
+    id_grupo INT,
+    id_produto INT,
+    id_subgrupo INT,
+    id_tipo_fech_produto INT,
+    id_tipo_produto INT,
+    informa_fech_cego BIT,
+    nome_tipo_fech_produto VARCHAR(255),
+    pega_peso BIT,
+    perc_comissao NUMERIC(15,4),
+    perc_desconto_max NUMERIC(15,4),
+    perc_taxa_servico NUMERIC(15,4),
+    permite_fraciona BIT,
+    pesavel BIT,
+    separa_unidade BIT,
+    solicita_cliente BIT,
+    solicita_num_receita BIT,
+    solicita_num_serie BIT,
+    tributado_iss BIT,
+    und_compra VARCHAR(255),
+    und_venda VARCHAR(255),
+    vende_pelo_total BIT,
+    vlr_preco_custo NUMERIC(15,4),
+    vlr_preco_venda NUMERIC(15,4)
+);
+
+IF OBJECT_ID(N'imp_cad_produto_codbarra') IS NULL
+CREATE TABLE imp_cad_produto_codbarra (
+    cod_barra VARCHAR(255),
+    datahora_alteracao DATETIME,
+    id_empresa INT,
+    principal BIT
+);
+
+IF OBJECT_ID(N'imp_cad_produto_embalagem') IS NULL
+CREATE TABLE imp_cad_produto_embalagem (
+    cod_barra_item VARCHAR(255),
+    datahora_alteracao DATETIME,
+    datahora_insercao DATETIME,
+    id_empresa INT,
+    id_produto INT,
+    id_produto_item INT,
+    qtde NUMERIC(15,4)
+);
+
+IF OBJECT_ID(N'imp_cad_teclado') IS NULL
+CREATE TABLE imp_cad_teclado (
+    cod_adiciona_cliente VARCHAR(255),
+    cod_adiciona_obs VARCHAR(255),
+    cod_adiciona_obs_produto VARCHAR(255),
+    cod_adiciona_produto VARCHAR(255),
+    cod_alt VARCHAR(255),
+    cod_alter_pdv VARCHAR(255),
+    cod_backspace VARCHAR(255),
+    cod_canc_cupom_fiscal VARCHAR(255),
+    cod_canc_especial VARCHAR(255),
+    cod_canc_produto VARCHAR(255),
+    cod_cinco VARCHAR(255),
+    cod_comanda VARCHAR(255),
+    cod_consulta_preco VARCHAR(255),
+    cod_ctrl VARCHAR(255),
+    cod_desconto VARCHAR(255),
+    cod_desconto_item VARCHAR(255),
+    cod_dois VARCHAR(255),
+    cod_dois_pontos VARCHAR(255),
+    cod_enter VARCHAR(255),
+    cod_esc VARCHAR(255),
+    cod_fech_pdv VARCHAR(255),
+    cod_forma_pgto_1 VARCHAR(255),
+    cod_forma_pgto_2 VARCHAR(255),
+    cod_forma_pgto_3 VARCHAR(255),
+    cod_forma_pgto_4 VARCHAR(255),
+    cod_forma_pgto_outros VARCHAR(255),
+    cod_gaveta VARCHAR(255),
+    cod_gerencia VARCHAR(255),
+    cod_identifica_consumidor VARCHAR(255),
+    cod_importa_pedido VARCHAR(255),
+    cod_montagem VARCHAR(255),
+    cod_nove VARCHAR(255),
+    cod_oito VARCHAR(255),
+    cod_outros_servicos VARCHAR(255),
+    cod_quatro VARCHAR(255),
+    cod_reconecta_banco_servidor VARCHAR(255),
+    cod_seis VARCHAR(255),
+    cod_seta_baixo VARCHAR(255),
+    cod_seta_cima VARCHAR(255),
+    cod_sete VARCHAR(255),
+    cod_solicita_vendedor VARCHAR(255),
+    cod_tres VARCHAR(255),
+    cod_um VARCHAR(255),
+    cod_vezes VARCHAR(255),
+    cod_virgula VARCHAR(255),
+    cod_zero VARCHAR(255),
+    datahora_alteracao DATETIME,
+    datahora_insercao DATETIME,
+    descricao VARCHAR(255),
+    id_empresa INT,
+    id_teclado INT
+);
+
+IF OBJECT_ID(N'imp_cad_tef') IS NULL
+CREATE TABLE imp_cad_tef (
+    cod_loja VARCHAR(255),
+    datahora_alteracao DATETIME,
+    datahora_insercao DATETIME,
+    id_empresa INT,
+    id_tef INT,
+    msg_pinpad VARCHAR(255),
+    nome VARCHAR(255),
+    servidor_ip VARCHAR(255)
+);
+
+IF OBJECT_ID(N'imp_cad_vendedor') IS NULL
+CREATE TABLE imp_cad_vendedor (
+    datahora_alteracao DATETIME,
+    datahora_insercao DATETIME,
+    id_empresa INT,
+    id_vendedor INT,
+    nome VARCHAR(255),
+    perc_comissao NUMERIC(15,4),
+    senha VARCHAR(255),
+    sexo VARCHAR(255)
+);
+
+IF OBJECT_ID(N'imp_promocao') IS NULL
+CREATE TABLE imp_promocao (
+    data_final DATETIME,
+    data_inicio DATETIME,
+    datahora_alteracao DATETIME,
+    datahora_insercao DATETIME,
+    id_empresa INT,
+    id_promocao INT,
+    obs VARCHAR(255),
+    sem_data_final BIT
+);
+
+IF OBJECT_ID(N'imp_promocao_item') IS NULL
+CREATE TABLE imp_promocao_item (
+    datahora_alteracao DATETIME,
+    datahora_insercao DATETIME,
+    descricao_produto VARCHAR(255),
+    id_empresa INT,
+    id_produto INT,
+    id_promocao INT,
+    id_promocao_item INT,
+    perc_desconto NUMERIC(15,4),
+    vlr_preco_promo NUMERIC(15,4),
+    vlr_preco_venda NUMERIC(15,4)
 );
