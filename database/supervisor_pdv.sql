@@ -541,3 +541,583 @@ CREATE TABLE imp_promocao_item (
     vlr_preco_promo NUMERIC(15,4),
     vlr_preco_venda NUMERIC(15,4)
 );
+
+-- Till movements received by ServiceSynoza (Grava*) and read back by the Integrador's export (ExportacaoSolusAntigo).
+IF OBJECT_ID(N'exp_pdv_abertura_caixa') IS NULL
+CREATE TABLE exp_pdv_abertura_caixa (
+    cod_pdv INT,
+    data_movto DATETIME,
+    datahora_alteracao DATETIME,
+    datahora_emissao DATETIME,
+    datahora_insercao DATETIME,
+    gerou_arq_pdv BIT,
+    id_empresa INT,
+    id_operador_caixa INT,
+    id_pdv_abertura_caixa INT,
+    id_pdv_suprimento INT
+);
+
+IF OBJECT_ID(N'exp_pdv_acoes') IS NULL
+CREATE TABLE exp_pdv_acoes (
+    cod_pdv INT,
+    datahora_autorizacao DATETIME,
+    descricao_acao VARCHAR(255),
+    id_acao INT,
+    id_operador INT,
+    info_adicional VARCHAR(255)
+);
+
+IF OBJECT_ID(N'exp_pdv_fech_caixa') IS NULL
+CREATE TABLE exp_pdv_fech_caixa (
+    cod_pdv INT,
+    data_movto DATETIME,
+    datahora_alteracao DATETIME,
+    datahora_emissao DATETIME,
+    datahora_insercao DATETIME,
+    id_empresa INT,
+    id_operador_caixa INT,
+    id_pdv_fech_caixa INT,
+    num_total_canc_venda VARCHAR(255),
+    vlr_abertura NUMERIC(15,4),
+    vlr_informado_caixa NUMERIC(15,4),
+    vlr_total_acrescimo_venda NUMERIC(15,4),
+    vlr_total_canc_item NUMERIC(15,4),
+    vlr_total_canc_venda NUMERIC(15,4),
+    vlr_total_contra_vale NUMERIC(15,4),
+    vlr_total_desconto_venda NUMERIC(15,4),
+    vlr_total_recarga_celular NUMERIC(15,4),
+    vlr_total_sangria NUMERIC(15,4),
+    vlr_total_suprimento NUMERIC(15,4),
+    vlr_total_venda NUMERIC(15,4),
+    vlr_troco NUMERIC(15,4),
+    vlr_troco_recarga NUMERIC(15,4)
+);
+
+IF OBJECT_ID(N'exp_pdv_fech_caixa_itens_vendidos') IS NULL
+CREATE TABLE exp_pdv_fech_caixa_itens_vendidos (
+    estoque_atual_fech NUMERIC(15,4),
+    id_empresa INT,
+    id_pdv_fech_caixa INT,
+    id_produto INT,
+    quantidade NUMERIC(15,4)
+);
+
+IF OBJECT_ID(N'exp_pdv_fech_caixa_pgto') IS NULL
+CREATE TABLE exp_pdv_fech_caixa_pgto (
+    datahora_alteracao DATETIME,
+    datahora_emissao DATETIME,
+    datahora_insercao DATETIME,
+    descricao VARCHAR(255),
+    id_administradora INT,
+    id_empresa INT,
+    id_forma_pgto INT,
+    id_pdv_fech_caixa INT,
+    id_pdv_fech_caixa_pgto INT,
+    vlr_calculado NUMERIC(15,4),
+    vlr_informado NUMERIC(15,4),
+    vlr_recarga NUMERIC(15,4),
+    vlr_sangria NUMERIC(15,4),
+    vlr_suprimento NUMERIC(15,4),
+    vlr_total_venda_forma NUMERIC(15,4)
+);
+
+IF OBJECT_ID(N'exp_pdv_fech_caixa_produto') IS NULL
+CREATE TABLE exp_pdv_fech_caixa_produto (
+    datahora_alteracao DATETIME,
+    datahora_insercao DATETIME,
+    id_empresa INT,
+    id_pdv_fech_caixa INT,
+    id_pdv_fech_caixa_produto INT,
+    id_produto INT,
+    qtde_calculado NUMERIC(15,4),
+    qtde_informado NUMERIC(15,4)
+);
+
+IF OBJECT_ID(N'exp_pdv_fech_caixa_tipo') IS NULL
+CREATE TABLE exp_pdv_fech_caixa_tipo (
+    datahora_alteracao DATETIME,
+    datahora_insercao DATETIME,
+    id_empresa INT,
+    id_pdv_fech_caixa INT,
+    id_pdv_fech_caixa_tipo INT,
+    id_tipo_fech_produto INT,
+    qtde_calculado NUMERIC(15,4),
+    qtde_informado NUMERIC(15,4)
+);
+
+IF OBJECT_ID(N'exp_pdv_rz') IS NULL
+CREATE TABLE exp_pdv_rz (
+    cod_pdv INT,
+    data_movto DATETIME,
+    datahora_alteracao DATETIME,
+    datahora_emissao DATETIME,
+    datahora_insercao DATETIME,
+    id_empresa INT,
+    id_operador_caixa INT,
+    id_pdv_rz INT,
+    num_serie_ecf VARCHAR(255),
+    vlr_gt_final NUMERIC(15,4),
+    vlr_gt_inicio NUMERIC(15,4),
+    vlr_icms_acrescimo NUMERIC(15,4),
+    vlr_icms_canc NUMERIC(15,4),
+    vlr_icms_desconto NUMERIC(15,4),
+    vlr_icms_total NUMERIC(15,4),
+    vlr_icms_total_tributado NUMERIC(15,4),
+    vlr_iof_total NUMERIC(15,4),
+    vlr_issqn_acrescimo NUMERIC(15,4),
+    vlr_issqn_canc NUMERIC(15,4),
+    vlr_issqn_desconto NUMERIC(15,4),
+    vlr_issqn_total NUMERIC(15,4),
+    vlr_issqn_total_tributado NUMERIC(15,4),
+    vlr_opnf_acrescimo NUMERIC(15,4),
+    vlr_opnf_canc NUMERIC(15,4),
+    vlr_opnf_desconto NUMERIC(15,4),
+    vlr_opnf_total NUMERIC(15,4),
+    vlr_venda_bruto NUMERIC(15,4),
+    vlr_venda_liquido NUMERIC(15,4)
+);
+
+IF OBJECT_ID(N'exp_pdv_rz_con') IS NULL
+CREATE TABLE exp_pdv_rz_con (
+    contador INT,
+    datahora_alteracao DATETIME,
+    datahora_insercao DATETIME,
+    id_empresa INT,
+    id_pdv_rz INT,
+    id_pdv_rz_con INT,
+    nome VARCHAR(255)
+);
+
+IF OBJECT_ID(N'exp_pdv_rz_contador') IS NULL
+CREATE TABLE exp_pdv_rz_contador (
+    cbc VARCHAR(255),
+    cbp VARCHAR(255),
+    ccf INT,
+    cdc VARCHAR(255),
+    cfc VARCHAR(255),
+    cfd VARCHAR(255),
+    cmv VARCHAR(255),
+    cnc VARCHAR(255),
+    coo_final VARCHAR(255),
+    coo_inicio VARCHAR(255),
+    cro INT,
+    crz INT,
+    crz_restante VARCHAR(255),
+    cvc VARCHAR(255),
+    datahora_alteracao DATETIME,
+    datahora_insercao DATETIME,
+    gnf INT,
+    grg VARCHAR(255),
+    id_empresa INT,
+    id_pdv_rz INT,
+    id_pdv_rz_contador INT,
+    ncn VARCHAR(255),
+    nfc VARCHAR(255)
+);
+
+IF OBJECT_ID(N'exp_pdv_rz_crg') IS NULL
+CREATE TABLE exp_pdv_rz_crg (
+    cer VARCHAR(255),
+    datahora_alteracao DATETIME,
+    datahora_insercao DATETIME,
+    id_empresa INT,
+    id_pdv_rz INT,
+    id_pdv_rz_crg INT,
+    nome VARCHAR(255)
+);
+
+IF OBJECT_ID(N'exp_pdv_rz_totalizador') IS NULL
+CREATE TABLE exp_pdv_rz_totalizador (
+    base_calculo NUMERIC(15,4),
+    cod_tot_parcial VARCHAR(255),
+    datahora_alteracao DATETIME,
+    datahora_insercao DATETIME,
+    id_empresa INT,
+    id_pdv_rz INT,
+    id_pdv_rz_totalizador INT,
+    nome VARCHAR(255),
+    valor NUMERIC(15,4)
+);
+
+IF OBJECT_ID(N'exp_pdv_suprimento') IS NULL
+CREATE TABLE exp_pdv_suprimento (
+    cod_pdv INT,
+    data_movto DATETIME,
+    datahora_alteracao DATETIME,
+    datahora_emissao DATETIME,
+    datahora_insercao DATETIME,
+    gerou_arq_pdv BIT,
+    id_empresa INT,
+    id_operador_caixa INT,
+    id_pdv_suprimento INT,
+    vlr_total NUMERIC(15,4)
+);
+
+IF OBJECT_ID(N'exp_pdv_suprimento_pgto') IS NULL
+CREATE TABLE exp_pdv_suprimento_pgto (
+    datahora_alteracao DATETIME,
+    datahora_emissao DATETIME,
+    datahora_insercao DATETIME,
+    id_empresa INT,
+    id_forma_pgto INT,
+    id_pdv_suprimento INT,
+    id_pdv_suprimento_pgto INT,
+    valor NUMERIC(15,4)
+);
+
+IF OBJECT_ID(N'exp_pdv_venda_cf') IS NULL
+CREATE TABLE exp_pdv_venda_cf (
+    cancelado INT,
+    ccf INT,
+    cod_comanda INT,
+    cod_devolucao INT,
+    cod_pdv INT,
+    coo INT,
+    data_movto DATETIME,
+    datahora_alteracao DATETIME,
+    datahora_emissao DATETIME,
+    datahora_insercao DATETIME,
+    doc_cliente VARCHAR(255),
+    gerou_arq_pdv BIT,
+    id_cliente INT,
+    id_dbpdv INT,
+    id_empresa INT,
+    id_operador_caixa INT,
+    id_pdv_venda_cf INT,
+    modelo_doc VARCHAR(255),
+    nome_cliente VARCHAR(255),
+    num_serie_eqpto VARCHAR(255),
+    processado BIT,
+    treinamento INT,
+    update_venda_fiscal BIT,
+    vlr_acrescimo NUMERIC(15,4),
+    vlr_acrescimo_total NUMERIC(15,4),
+    vlr_base_icms NUMERIC(15,4),
+    vlr_cofins NUMERIC(15,4),
+    vlr_desconto NUMERIC(15,4),
+    vlr_desconto_total NUMERIC(15,4),
+    vlr_icms NUMERIC(15,4),
+    vlr_ipi NUMERIC(15,4),
+    vlr_pis NUMERIC(15,4),
+    vlr_subtotal NUMERIC(15,4),
+    vlr_total NUMERIC(15,4),
+    vlr_total_tributos NUMERIC(15,4),
+    vlr_total_tributos_est NUMERIC(15,4),
+    vlr_total_tributos_fed NUMERIC(15,4),
+    vlr_total_tributos_mun NUMERIC(15,4)
+);
+
+IF OBJECT_ID(N'exp_pdv_venda_cf_item') IS NULL
+CREATE TABLE exp_pdv_venda_cf_item (
+    cancelado INT,
+    cartao_promocao VARCHAR(255),
+    cod_barra VARCHAR(255),
+    cod_barra_embalagem VARCHAR(255),
+    cod_comanda INT,
+    cod_montagem INT,
+    cod_pedido INT,
+    data_movto DATETIME,
+    datahora_alteracao DATETIME,
+    datahora_emissao DATETIME,
+    datahora_insercao DATETIME,
+    descr_num_serie VARCHAR(255),
+    descr_receita VARCHAR(255),
+    descricao VARCHAR(255),
+    iat VARCHAR(255),
+    id_embalagem INT,
+    id_empresa INT,
+    id_genero INT,
+    id_grupo INT,
+    id_pdv_venda_cf INT,
+    id_pdv_venda_cf_item INT,
+    id_produto INT,
+    id_subgrupo INT,
+    id_vendedor INT,
+    importado VARCHAR(255),
+    justificativa_cancelamento VARCHAR(255),
+    numero_item INT,
+    qtde NUMERIC(15,4),
+    qtde_devolvida NUMERIC(15,4),
+    und VARCHAR(255),
+    vlr_acrescimo NUMERIC(15,4),
+    vlr_acrescimo_total NUMERIC(15,4),
+    vlr_bruto NUMERIC(15,4),
+    vlr_comissao NUMERIC(15,4),
+    vlr_custo NUMERIC(15,4),
+    vlr_desconto NUMERIC(15,4),
+    vlr_desconto_total NUMERIC(15,4),
+    vlr_liquido NUMERIC(15,4),
+    vlr_liquido_total NUMERIC(15,4),
+    vlr_unit NUMERIC(15,4)
+);
+
+IF OBJECT_ID(N'exp_pdv_venda_cf_item_tributacao') IS NULL
+CREATE TABLE exp_pdv_venda_cf_item_tributacao (
+    cod_cest VARCHAR(255),
+    cod_cfop VARCHAR(255),
+    cod_classe_enquadramento_ipi VARCHAR(255),
+    cod_cst_cofins VARCHAR(255),
+    cod_cst_ipi VARCHAR(255),
+    cod_cst_pis VARCHAR(255),
+    cod_enquadramento_ipi VARCHAR(255),
+    cod_natureza_receita_cofins VARCHAR(255),
+    cod_natureza_receita_pis VARCHAR(255),
+    cod_ncm VARCHAR(255),
+    cod_origem_icms VARCHAR(255),
+    cod_selo_controle_ipi VARCHAR(255),
+    cod_tipo_produto_sped VARCHAR(255),
+    cod_tot_parcial VARCHAR(255),
+    cod_tributacao VARCHAR(255),
+    datahora_alteracao DATETIME,
+    datahora_insercao DATETIME,
+    excecao_tipi VARCHAR(255),
+    id_empresa INT,
+    id_pdv_venda_cf INT,
+    id_pdv_venda_cf_item INT,
+    perc_aliquota_cofins NUMERIC(15,4),
+    perc_aliquota_icms NUMERIC(15,4),
+    perc_aliquota_ipi NUMERIC(15,4),
+    perc_aliquota_iss NUMERIC(15,4),
+    perc_aliquota_pis NUMERIC(15,4),
+    perc_total_tributos NUMERIC(15,4),
+    qtde_selo_controle_ipi NUMERIC(15,4),
+    vlr_base_cofins NUMERIC(15,4),
+    vlr_base_icms NUMERIC(15,4),
+    vlr_base_ipi NUMERIC(15,4),
+    vlr_base_iss NUMERIC(15,4),
+    vlr_base_pis NUMERIC(15,4),
+    vlr_cofins NUMERIC(15,4),
+    vlr_icms NUMERIC(15,4),
+    vlr_ipi NUMERIC(15,4),
+    vlr_iss NUMERIC(15,4),
+    vlr_pis NUMERIC(15,4),
+    vlr_total_tributos NUMERIC(15,4),
+    vlr_total_tributos_est NUMERIC(15,4),
+    vlr_total_tributos_fed NUMERIC(15,4),
+    vlr_total_tributos_mun NUMERIC(15,4)
+);
+
+IF OBJECT_ID(N'exp_pdv_venda_cf_item_tributacao_sat') IS NULL
+CREATE TABLE exp_pdv_venda_cf_item_tributacao_sat (
+    id_pdv_venda_cf INT,
+    id_pdv_venda_cf_item INT,
+    valiq_prod_cofins NUMERIC(15,4),
+    valiq_prod_pis NUMERIC(15,4)
+);
+
+IF OBJECT_ID(N'exp_pdv_venda_cf_nfce') IS NULL
+CREATE TABLE exp_pdv_venda_cf_nfce (
+    ambiente INT,
+    chave_acesso VARCHAR(255),
+    datahora_alteracao DATETIME,
+    datahora_autorizacao DATETIME,
+    datahora_insercao DATETIME,
+    endereco_destinatario VARCHAR(255),
+    id_pdv_venda_cf INT,
+    numero VARCHAR(255),
+    protocolo_autorizacao VARCHAR(255),
+    qtde_itens NUMERIC(15,4),
+    serie VARCHAR(255),
+    status VARCHAR(255),
+    versao_aplic_sefaz VARCHAR(255),
+    vlr_base_icms NUMERIC(15,4),
+    vlr_base_icms_st NUMERIC(15,4),
+    vlr_icms_deson NUMERIC(15,4),
+    vlr_icms_st NUMERIC(15,4)
+);
+
+IF OBJECT_ID(N'exp_pdv_venda_cf_nfce_emitente') IS NULL
+CREATE TABLE exp_pdv_venda_cf_nfce_emitente (
+    cnpj VARCHAR(255),
+    datahora_alteracao DATETIME,
+    datahora_insercao DATETIME,
+    endereco_completo VARCHAR(255),
+    id_pdv_venda_cf INT,
+    ie VARCHAR(255),
+    razao_social VARCHAR(255)
+);
+
+IF OBJECT_ID(N'exp_pdv_venda_cf_pedido') IS NULL
+CREATE TABLE exp_pdv_venda_cf_pedido (
+    datahora_alteracao DATETIME,
+    datahora_insercao DATETIME,
+    id_empresa INT,
+    id_pdv_venda_cf INT,
+    id_pedido_venda INT
+);
+
+IF OBJECT_ID(N'exp_pdv_venda_cf_pedido_pgto_renegociado') IS NULL
+CREATE TABLE exp_pdv_venda_cf_pedido_pgto_renegociado (
+    cod_pedido INT,
+    id_administradora INT,
+    id_forma_cond_pgto INT,
+    id_forma_pgto INT,
+    id_pdv_venda_cf INT,
+    id_pedido_venda_pgto_renegociado INT,
+    vlr_forma_pgto NUMERIC(15,4)
+);
+
+IF OBJECT_ID(N'exp_pdv_venda_cf_pgto') IS NULL
+CREATE TABLE exp_pdv_venda_cf_pgto (
+    cnpj VARCHAR(255),
+    datahora_alteracao DATETIME,
+    datahora_emissao DATETIME,
+    datahora_insercao DATETIME,
+    id_administradora INT,
+    id_cond_pgto INT,
+    id_empresa INT,
+    id_forma_pgto INT,
+    id_fornecedor INT,
+    id_pdv_venda_cf INT,
+    id_pdv_venda_cf_pgto INT,
+    perc_taxa_adm NUMERIC(15,4),
+    tef INT,
+    tef_bandeira VARCHAR(255),
+    tef_datahora_transacao VARCHAR(255),
+    tef_desconto_rede_cielo VARCHAR(255),
+    tef_nsu_host VARCHAR(255),
+    tef_nsu_sitef VARCHAR(255),
+    tef_rede VARCHAR(255),
+    tef_tipo_pgto VARCHAR(255),
+    tef_vlr_saque VARCHAR(255),
+    tef_vlr_taxa_embarque VARCHAR(255),
+    tef_vlr_taxa_servico VARCHAR(255),
+    vlr_acrescimo NUMERIC(15,4),
+    vlr_pago NUMERIC(15,4),
+    vlr_recebido NUMERIC(15,4),
+    vlr_troco NUMERIC(15,4)
+);
+
+IF OBJECT_ID(N'exp_pdv_venda_cf_pgto_cond') IS NULL
+CREATE TABLE exp_pdv_venda_cf_pgto_cond (
+    data_vcto DATETIME,
+    datahora_alteracao DATETIME,
+    datahora_insercao DATETIME,
+    id_empresa INT,
+    id_lanc_fin_titulo INT,
+    id_pdv_venda_cf INT,
+    id_pdv_venda_cf_pgto INT,
+    id_pdv_venda_cf_pgto_cond INT,
+    num_parcela INT,
+    vlr_parcela NUMERIC(15,4)
+);
+
+IF OBJECT_ID(N'exp_pdv_venda_cf_sat') IS NULL
+CREATE TABLE exp_pdv_venda_cf_sat (
+    assinatura_qrcode VARCHAR(255),
+    assinatura_qrcode_canc VARCHAR(255),
+    chave_acesso VARCHAR(255),
+    chave_acesso_canc VARCHAR(255),
+    datahora_canc DATETIME,
+    id_pdv_venda_cf INT,
+    ncfe VARCHAR(255),
+    nserie_sat VARCHAR(255),
+    vbc_iss NUMERIC(15,4),
+    vcofins_iss NUMERIC(15,4),
+    vcofins_st NUMERIC(15,4),
+    vcofinsst_iss NUMERIC(15,4),
+    viss NUMERIC(15,4),
+    vpis_iss NUMERIC(15,4),
+    vpis_st NUMERIC(15,4),
+    vpisst_iss NUMERIC(15,4)
+);
+
+IF OBJECT_ID(N'exp_pdv_venda_cnf') IS NULL
+CREATE TABLE exp_pdv_venda_cnf (
+    cancelado INT,
+    cod_pdv INT,
+    con INT,
+    coo INT,
+    data_movto DATETIME,
+    datahora_alteracao DATETIME,
+    datahora_emissao DATETIME,
+    datahora_insercao DATETIME,
+    doc_cliente VARCHAR(255),
+    gerou_arq_pdv BIT,
+    gnf INT,
+    id_cliente INT,
+    id_empresa INT,
+    id_operador_caixa INT,
+    id_pdv_venda_cnf INT,
+    nome_cliente VARCHAR(255),
+    num_serie_ecf VARCHAR(255),
+    processado BIT,
+    vlr_acrescimo NUMERIC(15,4),
+    vlr_acrescimo_total NUMERIC(15,4),
+    vlr_desconto NUMERIC(15,4),
+    vlr_desconto_total NUMERIC(15,4),
+    vlr_subtotal NUMERIC(15,4),
+    vlr_total NUMERIC(15,4)
+);
+
+IF OBJECT_ID(N'exp_pdv_venda_cnf_item') IS NULL
+CREATE TABLE exp_pdv_venda_cnf_item (
+    cancelado INT,
+    data_movto DATETIME,
+    datahora_alteracao DATETIME,
+    datahora_emissao DATETIME,
+    datahora_insercao DATETIME,
+    id_empresa INT,
+    id_pdv_venda_cnf INT,
+    id_pdv_venda_cnf_item INT,
+    numero_item INT,
+    totalizador VARCHAR(255),
+    vlr_acrescimo NUMERIC(15,4),
+    vlr_acrescimo_total NUMERIC(15,4),
+    vlr_bruto NUMERIC(15,4),
+    vlr_desconto NUMERIC(15,4),
+    vlr_desconto_total NUMERIC(15,4),
+    vlr_liquido NUMERIC(15,4),
+    vlr_liquido_total NUMERIC(15,4)
+);
+
+IF OBJECT_ID(N'exp_pdv_venda_cnf_pgto') IS NULL
+CREATE TABLE exp_pdv_venda_cnf_pgto (
+    cnpj VARCHAR(255),
+    datahora_alteracao DATETIME,
+    datahora_emissao DATETIME,
+    datahora_insercao DATETIME,
+    id_administradora INT,
+    id_empresa INT,
+    id_forma_pgto INT,
+    id_fornecedor INT,
+    id_pdv_venda_cnf INT,
+    id_pdv_venda_cnf_pgto INT,
+    perc_taxa_adm NUMERIC(15,4),
+    tef INT,
+    tef_bandeira VARCHAR(255),
+    tef_datahora_transacao VARCHAR(255),
+    tef_desconto_rede_cielo VARCHAR(255),
+    tef_nsu_host VARCHAR(255),
+    tef_nsu_sitef VARCHAR(255),
+    tef_tipo_pgto VARCHAR(255),
+    tef_vlr_saque VARCHAR(255),
+    tef_vlr_taxa_embarque VARCHAR(255),
+    tef_vlr_taxa_servico VARCHAR(255),
+    vlr_acrescimo NUMERIC(15,4),
+    vlr_pago NUMERIC(15,4),
+    vlr_recebido NUMERIC(15,4),
+    vlr_troco NUMERIC(15,4)
+);
+
+IF OBJECT_ID(N'exp_pdv_venda_cnf_pgto_cond') IS NULL
+CREATE TABLE exp_pdv_venda_cnf_pgto_cond (
+    data_vcto DATETIME,
+    datahora_alteracao DATETIME,
+    datahora_insercao DATETIME,
+    id_empresa INT,
+    id_lanc_fin_titulo INT,
+    id_pdv_venda_cnf INT,
+    id_pdv_venda_cnf_pgto INT,
+    id_pdv_venda_cnf_pgto_cond INT,
+    num_parcela INT,
+    vlr_parcela NUMERIC(15,4)
+);
+
+IF OBJECT_ID(N'exp_pdv_venda_vendedores_gorjeta') IS NULL
+CREATE TABLE exp_pdv_venda_vendedores_gorjeta (
+    cod_vendedor INT,
+    id_pdv_venda_cf INT,
+    id_pdv_venda_vendedores_gorjeta INT,
+    vlr_gorjeta_rateado NUMERIC(15,4)
+);
