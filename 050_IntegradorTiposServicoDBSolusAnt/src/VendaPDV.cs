@@ -7,11 +7,12 @@ namespace Integrador.TiposServico.DBSolusAntigo
     public partial class VendaPDV : _VendaPDV
     {
         /// <summary>
-        /// Hides _VendaPDV.Start with new, so it runs only through a VendaPDV reference. It does
-        /// not call the base Start.
+        /// Hides _VendaPDV.Start with new, so it runs only through a VendaPDV reference. The base
+        /// Start creates the parts first.
         /// </summary>
         public new void Start()
         {
+            base.Start();
             //não deixar alterar os valores para evitar setar padrões para os valores abaixo.
             Valores.TaxaServico = 0;
             Valores.PercComissao = 0;

@@ -65,5 +65,22 @@ namespace Enterprise.Tests.PdvServer
             Assert.Equal("MERCADO MODELO LTDA", ConcentradorTests.Scalar(supervisor, "SELECT razao_social FROM imp_cad_empresa WHERE cnpj = '11222333000181'"));
             Assert.Contains("Cadastro de TEF", msgs);
         }
+
+        // Export: a till's withdrawal received into exp_pdv_sangria goes back to the ERP as a VDA file in CFG_SYNOZA's folder.
+        [Fact]
+        public void ExportsATillWithdrawalToTheSynozaFolder()
+        {
+            string solus = "dbsolus_exp_" + Run, supervisor = "supervisor_pdv_exp_" + Run;
+            string pasta = Path.Combine(Path.GetTempPath(), "synoza_exp_" + Run);
+            Directory.CreateDirectory(pasta);
+            ConcentradorTests.Exec(solus, SqlServer.TSqlFormsTests.Schema("dbsolus.sql"));
+            ConcentradorTests.Exec(solus, "INSERT INTO CFG_SYNOZA (PASTA_SERVER) VALUES ('" + pasta + "'); INSERT INTO PARAM_PDV (PDV, PDV_LOJA) VALUES (3, '1')");
+            ConcentradorTests.Exec(supervisor, SqlServer.TSqlFormsTests.Schema("supervisor_pdv.sql"));
+            ConcentradorTests.Exec(supervisor, "INSERT INTO imp_cad_pdv (id_empresa, cod_pdv) VALUES (1, 3); INSERT INTO exp_pdv_sangria (id_empresa, id_pdv_sangria, cod_pdv, id_operador_caixa, datahora_emissao, data_movto, vlr_total) VALUES (1, 10, 3, 7, '2026-12-13 10:15:00', '2026-12-13', 150)");
+
+            string msgs = RodaIntegrador(solus, supervisor, s => s.Exportar("SOLUS"));
+
+            Assert.True(Directory.GetFiles(pasta, "*", SearchOption.AllDirectories).Length > 0, msgs);
+        }
     }
 }
