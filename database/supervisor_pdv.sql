@@ -146,7 +146,7 @@ CREATE TABLE exp_pdv_sangria (
     datahora_insercao DATETIME,
     datahora_alteracao DATETIME,
     obs VARCHAR(255),
-    gerou_arq_pdv BIT
+    gerou_arq_pdv INT
 );
 
 IF OBJECT_ID(N'exp_pdv_sangria_pgto') IS NULL
@@ -257,7 +257,8 @@ CREATE TABLE imp_cad_pdv (
     usa_tela_pesagem BIT,
     velocidade_dual INT,
     velocidade_ecf INT,
-    vlr_max_item NUMERIC(15,4)
+    vlr_max_item NUMERIC(15,4),
+    num_ecf INT
 );
 
 -- Integrador (050) import: the ERP's registers staged for the till loads (ImportacaoSupervisorPdv).
@@ -550,7 +551,7 @@ CREATE TABLE exp_pdv_abertura_caixa (
     datahora_alteracao DATETIME,
     datahora_emissao DATETIME,
     datahora_insercao DATETIME,
-    gerou_arq_pdv BIT,
+    gerou_arq_pdv INT,
     id_empresa INT,
     id_operador_caixa INT,
     id_pdv_abertura_caixa INT,
@@ -746,7 +747,7 @@ CREATE TABLE exp_pdv_suprimento (
     datahora_alteracao DATETIME,
     datahora_emissao DATETIME,
     datahora_insercao DATETIME,
-    gerou_arq_pdv BIT,
+    gerou_arq_pdv INT,
     id_empresa INT,
     id_operador_caixa INT,
     id_pdv_suprimento INT,
@@ -778,7 +779,7 @@ CREATE TABLE exp_pdv_venda_cf (
     datahora_emissao DATETIME,
     datahora_insercao DATETIME,
     doc_cliente VARCHAR(255),
-    gerou_arq_pdv BIT,
+    gerou_arq_pdv INT,
     id_cliente INT,
     id_dbpdv INT,
     id_empresa INT,
@@ -787,9 +788,9 @@ CREATE TABLE exp_pdv_venda_cf (
     modelo_doc VARCHAR(255),
     nome_cliente VARCHAR(255),
     num_serie_eqpto VARCHAR(255),
-    processado BIT,
+    processado INT,
     treinamento INT,
-    update_venda_fiscal BIT,
+    update_venda_fiscal INT,
     vlr_acrescimo NUMERIC(15,4),
     vlr_acrescimo_total NUMERIC(15,4),
     vlr_base_icms NUMERIC(15,4),
@@ -848,7 +849,8 @@ CREATE TABLE exp_pdv_venda_cf_item (
     vlr_desconto_total NUMERIC(15,4),
     vlr_liquido NUMERIC(15,4),
     vlr_liquido_total NUMERIC(15,4),
-    vlr_unit NUMERIC(15,4)
+    vlr_unit NUMERIC(15,4),
+    perc_comissao NUMERIC(15,4)
 );
 
 IF OBJECT_ID(N'exp_pdv_venda_cf_item_tributacao') IS NULL
@@ -1033,7 +1035,7 @@ CREATE TABLE exp_pdv_venda_cnf (
     datahora_emissao DATETIME,
     datahora_insercao DATETIME,
     doc_cliente VARCHAR(255),
-    gerou_arq_pdv BIT,
+    gerou_arq_pdv INT,
     gnf INT,
     id_cliente INT,
     id_empresa INT,
@@ -1041,7 +1043,7 @@ CREATE TABLE exp_pdv_venda_cnf (
     id_pdv_venda_cnf INT,
     nome_cliente VARCHAR(255),
     num_serie_ecf VARCHAR(255),
-    processado BIT,
+    processado INT,
     vlr_acrescimo NUMERIC(15,4),
     vlr_acrescimo_total NUMERIC(15,4),
     vlr_desconto NUMERIC(15,4),

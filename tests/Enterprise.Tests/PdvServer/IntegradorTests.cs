@@ -66,7 +66,8 @@ namespace Enterprise.Tests.PdvServer
             Assert.Contains("Cadastro de TEF", msgs);
         }
 
-        // Export: a till's withdrawal received into exp_pdv_sangria goes back to the ERP as a VDA file in CFG_SYNOZA's folder.
+        // Export: every step runs, and a till's withdrawal received into exp_pdv_sangria goes back to the ERP as a VDA file
+        // in CFG_SYNOZA's folder.
         [Fact]
         public void ExportsATillWithdrawalToTheSynozaFolder()
         {
@@ -80,7 +81,8 @@ namespace Enterprise.Tests.PdvServer
 
             string msgs = RodaIntegrador(solus, supervisor, s => s.Exportar("SOLUS"));
 
-            Assert.True(Directory.GetFiles(pasta, "*", SearchOption.AllDirectories).Length > 0, msgs);
+            Assert.NotEmpty(Directory.GetFiles(pasta, "*.vda", SearchOption.AllDirectories));
+            Assert.DoesNotContain("Erro", msgs);
         }
     }
 }
