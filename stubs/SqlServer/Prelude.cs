@@ -34,6 +34,7 @@ CREATE OR REPLACE FUNCTION public.tsql_num(text) RETURNS integer LANGUAGE sql IM
 CREATE OR REPLACE FUNCTION public.newid() RETURNS uuid LANGUAGE sql VOLATILE AS 'SELECT gen_random_uuid()';
 CREATE OR REPLACE FUNCTION public.replicate(text, integer) RETURNS text LANGUAGE sql IMMUTABLE AS 'SELECT repeat($1, $2)';
 CREATE OR REPLACE FUNCTION public.getdate() RETURNS timestamp LANGUAGE sql STABLE AS 'SELECT localtimestamp(3)::timestamp';
+CREATE OR REPLACE FUNCTION public.sysdatetime() RETURNS timestamp LANGUAGE sql STABLE AS 'SELECT localtimestamp';
 CREATE OR REPLACE FUNCTION public.dateadd(u text, n double precision, d timestamp) RETURNS timestamp LANGUAGE sql IMMUTABLE AS
  'SELECT CASE WHEN u IN (''quarter'') THEN d + (trunc(n)::int * 3) * interval ''1 month'' ELSE d + (trunc(n)::int || '' '' || u)::interval END';
 CREATE OR REPLACE FUNCTION public.datediff(u text, a timestamp, b timestamp) RETURNS integer LANGUAGE sql IMMUTABLE AS $f$

@@ -20,13 +20,6 @@ namespace Enterprise.Tests.PdvServer
             // Columns the Integrador reads from DBSOLUS that database/dbsolus.sql does not carry yet.
             ConcentradorTests.Exec(solus, SqlServer.TSqlFormsTests.Schema("../tests/Enterprise.Tests/PdvServer/dbsolus_integrador.sql"));
             ConcentradorTests.Exec(supervisor, SqlServer.TSqlFormsTests.Schema("supervisor_pdv.sql"));
-            // The SQL Server stand-in has no SYSDATETIME() yet (the Integrador's inserts call it): given here on its PostgreSQL side.
-            foreach (string db in new[] { solus, supervisor })
-                using (var pg = new Npgsql.NpgsqlConnection("Host=127.0.0.1;Username=postgres;Password=postgres;Database=" + db))
-                {
-                    pg.Open();
-                    new Npgsql.NpgsqlCommand("CREATE OR REPLACE FUNCTION public.sysdatetime() RETURNS timestamp LANGUAGE sql STABLE AS 'SELECT localtimestamp'", pg).ExecuteNonQuery();
-                }
             ConcentradorTests.Exec(supervisor, "INSERT INTO param_integrador (id_empresa, ativo, cod_integrador, tipo_servico, tipo_bd_externo, servidor_bd_externo, nome_bd_externo, usuario_bd_externo, senha_bd_externo) VALUES (1, 1, 'SOLUS', 'DbSolusAntigo', 'SqlServer', '" + ConcentradorTests.Server + "', '" + solus + "', 'sa', '" + bsSeguranca.Encriptar("sa") + "')");
             string dir = Path.Combine(Path.GetTempPath(), "integrador_" + Guid.NewGuid().ToString("N").Substring(0, 8));
             Directory.CreateDirectory(dir);
