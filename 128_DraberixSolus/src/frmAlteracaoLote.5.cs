@@ -64,10 +64,10 @@ namespace Draberix.Solus
                     for (int i = 0; i <= lstProdutos.Items.Count - 1; i++)
                     {
                         string codBarra = lstProdutos.Items[i].Text;
-                        // The sale price comes from the list's column 29. The bulk margin uses it
+                        // The sale price comes from the list's column 30. The bulk margin uses it
                         // as the base, so this column index must match the list layout built in
                         // InicializaListaProdutos.
-                        decimal precoVenda = Draberix.Class.ConvertValue.ToDecimal(lstProdutos.Items[i].SubItems[29].Text);
+                        decimal precoVenda = Draberix.Class.ConvertValue.ToDecimal(lstProdutos.Items[i].SubItems[30].Text);
 
                         // Update repaints the bar at once. The loop runs on the UI thread, so
                         // without it the bar would not move until the whole batch had finished.

@@ -282,6 +282,42 @@ namespace Enterprise.Tests.Erp
             Assert.Equal("BEBIDAS FRIAS", Convert.ToString(lista.Tables[0].Rows[0]["DESCRICAO"]));
             Assert.Equal("N", Convert.ToString(lista.Tables[0].Rows[0]["INATIVO"]));
         }
+        // Batch change (menu "Alteração em lote"): products picked through the product search, then a 10% gross
+        // margin and the inactive flag set on all of them at once; a product left out of the selection keeps its price.
+        [Fact]
+        public void AlteracaoEmLoteMargemEInativo()
+        {
+            Abre();
+            Exec("INSERT INTO CDPRODUTOS (CODPROD, CODBARRA, DESCRICAO, PRECOVEND, INATIVO) VALUES (1, '111', 'SUCO UVA', 10, 'N')");
+            Exec("INSERT INTO CDPRODUTOS (CODPROD, CODBARRA, DESCRICAO, PRECOVEND, INATIVO) VALUES (2, '222', 'SUCO LARANJA', 40, 'N')");
+            Exec("INSERT INTO CDPRODUTOS (CODPROD, CODBARRA, DESCRICAO, PRECOVEND, INATIVO) VALUES (3, '333', 'ARROZ', 20, 'N')");
+            Timer respostas = Responde();
+            int listados = 0;
+            Ui.WhenOpen(f => f is frmAlteracaoLote, tela => { try {
+                Ui.WhenOpen(f => f is frmPesqProduto, pesq =>
+                {
+                    pesq.Controls[0].Text = "SUCO";
+                    ((Button)pesq.Controls[2]).PerformClick();
+                    ((Button)pesq.Controls[3]).PerformClick();
+                });
+                Clica(tela, "btnAdicionar_Click");
+                listados = C<ListView>(tela, "lstProdutos").Items.Count;
+                C<CheckBox>(tela, "cbMargemBruta").Checked = true;
+                C<Control>(tela, "txtMargemBruta").Text = "10";
+                CheckBox inativo = C<CheckBox>(tela, "cbInativo");
+                tela.GetType().GetMethod("cb_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tela, new object[] { inativo, EventArgs.Empty });
+                tela.GetType().GetMethod("cb_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tela, new object[] { inativo, EventArgs.Empty });
+                Clica(tela, "btnConfirmar_Click");
+            } catch (Exception ex) { Mensagens.Add(ex.ToString()); } tela.Close(); });
+            using (frmAlteracaoLote f = new frmAlteracaoLote(Sls.codEmpresa)) f.ShowDialog();
+            respostas.Stop();
+            Assert.True(listados == 2, listados + " " + string.Join(" | ", Mensagens));
+            Assert.Contains("Operação realizada com sucesso!", Mensagens);
+            Assert.Equal(11m, Convert.ToDecimal(Valor("SELECT PRECOVEND FROM CDPRODUTOS WHERE CODBARRA = '111'")));
+            Assert.Equal(44m, Convert.ToDecimal(Valor("SELECT PRECOVEND FROM CDPRODUTOS WHERE CODBARRA = '222'")));
+            Assert.Equal(20m, Convert.ToDecimal(Valor("SELECT PRECOVEND FROM CDPRODUTOS WHERE CODBARRA = '333'")));
+            Assert.Equal("S", Convert.ToString(Valor("SELECT INATIVO FROM CDPRODUTOS WHERE CODBARRA = '222'")));
+        }
     }
 
     [CollectionDefinition("Erp.Db", DisableParallelization = true)]
