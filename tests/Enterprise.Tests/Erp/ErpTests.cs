@@ -318,6 +318,35 @@ namespace Enterprise.Tests.Erp
             Assert.Equal(20m, Convert.ToDecimal(Valor("SELECT PRECOVEND FROM CDPRODUTOS WHERE CODBARRA = '333'")));
             Assert.Equal("S", Convert.ToString(Valor("SELECT INATIVO FROM CDPRODUTOS WHERE CODBARRA = '222'")));
         }
+        // Financial posting of a sale: the entry is started for the order (bsLANC_FINANCEIRO.iniciar), its payment
+        // screen takes one payment form for the whole amount and saves; the receivable lands in LANC_FIN.
+        [Fact]
+        public void LancamentoFinanceiroDaVenda()
+        {
+            Abre();
+            Exec("INSERT INTO CDFORMAPGTO (CODFORMA, DESCRICAO) VALUES (1, 'DINHEIRO')");
+            Exec("INSERT INTO CDCONDPGTO (CODCOND, DESCRICAO, QTDPARC, VENC1) VALUES (1, '30 DIAS', 1, 30)");
+            Exec("INSERT INTO CDCONDFORMA (CODFORMA, CODCOND, DESC_COMISSAO, PERACRESC, PERDESC) VALUES (1, 1, 0, 0, 0)");
+            Exec("INSERT INTO CDCLIENTES (CODCLI, RAZAOSOCIAL, TIPOJURFIS, INATIVO) VALUES (10, 'JOAO', 'F', 'N')");
+            Timer respostas = Responde();
+            var fin = new Draberix.Solus.Financeiro.DAL.bsLANC_FINANCEIRO(Global.Dados.db, Global.Dados.sa, Global.Dados.dbu, Draberix.Solus.Financeiro.DAL.enmTipoPesquisaFinanceiro.SERVIDOR);
+            Assert.True(fin.iniciar(new Draberix.Solus.Financeiro.DAL.ralmefenInicialLancaFinanceiro
+            {
+                aOrigemLancamento = Draberix.Solus.Financeiro.DO.enmOrigemLancamento.PEDIDO, codLoja = 1, codUser = -1,
+                dtEmissao = DateTime.Today, idNumTitulo = "", idRef = 55, oCodCliForn = 10,
+                oTipoLancamento = Draberix.Solus.Financeiro.DO.enmTipoLancamento.CREDITO, vlrTotal = 100m
+            }));
+            Ui.WhenOpen(f => f is Draberix.Solus.Financeiro.UI.frmLancaFinanceiroCredito, tela => { try {
+                tela.GetType().GetMethod("Adicionar", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tela, null);
+                tela.GetType().GetMethod("Confirmar", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tela, null);
+            } catch (Exception ex) { Mensagens.Add(ex.ToString()); tela.Close(); } });
+            bool lancou = fin.lancar(true);
+            respostas.Stop();
+            Assert.True(lancou, Global.Dados.db.LastError + " " + string.Join(" | ", Mensagens));
+            DataSet t = Global.Dados.db.AsDataset("SELECT CODFORMA, VLRTITULO FROM LANC_FIN WHERE IDREF = 55 AND CODCLI = 10");
+            Assert.True(t.Tables[0].Rows.Count == 1, "linhas " + t.Tables[0].Rows.Count + " " + string.Join(" | ", Mensagens));
+            Assert.Equal(100m, Convert.ToDecimal(t.Tables[0].Rows[0]["VLRTITULO"]));
+        }
     }
 
     [CollectionDefinition("Erp.Db", DisableParallelization = true)]

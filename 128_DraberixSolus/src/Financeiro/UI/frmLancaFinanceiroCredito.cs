@@ -111,7 +111,7 @@ namespace Draberix.Solus.Financeiro.UI
         private void Confirmar()
         {
             string msg = "";
-            if (gravaAoConfirmar && gravaLancamento != null && !gravaLancamento(0, out msg))
+            if (gravaAoConfirmar && gravaLancamento != null && !gravaLancamento(Lancamento.IdRef, out msg))
             {
                 Msg.Error(msg);
                 return;
