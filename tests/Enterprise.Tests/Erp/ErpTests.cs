@@ -347,6 +347,23 @@ namespace Enterprise.Tests.Erp
             Assert.True(t.Tables[0].Rows.Count == 1, "linhas " + t.Tables[0].Rows.Count + " " + string.Join(" | ", Mensagens));
             Assert.Equal(100m, Convert.ToDecimal(t.Tables[0].Rows[0]["VLRTITULO"]));
         }
+        // Loyalty card: the points of a sale's items (product points x quantity, the product as the sale finds it)
+        // are added to the customer's card on top of what it held.
+        [Fact]
+        public void CartaoFidelidadeSomaPontosDaVenda()
+        {
+            Abre();
+            Referencias();
+            Exec("INSERT INTO CDPRODUTOS (CODPROD, CODBARRA, DESCRICAO, PRECOVEND, INATIVO, PONTOS, CODGENERO, CODGRUPO, UNIDADE, CODTIPOPRODUTO, CODTRIB, CODALIQ, CODALIQNF, CODALIQECF, CODCFOP, IDNCM) " +
+                "VALUES (1, '111', 'SUCO UVA', 10, 'N', 3, 1, 1, 'UN', 1, 1, 1, 1, 1, 5102, 1)");
+            Exec("INSERT INTO CDCLIENTES (CODCLI, RAZAOSOCIAL, TIPOJURFIS, INATIVO, PONTOS) VALUES (10, 'JOAO', 'F', 'N', 4)");
+            Prod p = new Prod();
+            Assert.True(new FindProd(Global.Dados.db, Global.Dados.dbu).BuscaProduto(ref p, "111"));
+            p.Qtde = 2;
+            CartaoFidelidade cartao = new CartaoFidelidade(Global.Dados.db);
+            Assert.True(cartao.somarPontosCliente(10, CartaoFidelidade.GetTotalPontuacaoItens(new List<Prod> { p })));
+            Assert.Equal(10, cartao.getPontuacaoAtualCliente(10));
+        }
     }
 
     [CollectionDefinition("Erp.Db", DisableParallelization = true)]
