@@ -364,6 +364,22 @@ namespace Enterprise.Tests.Erp
             Assert.True(cartao.somarPontosCliente(10, CartaoFidelidade.GetTotalPontuacaoItens(new List<Prod> { p })));
             Assert.Equal(10, cartao.getPontuacaoAtualCliente(10));
         }
+        // Promotions: a product in a running promotion is found with its promotional price; once the promotion is
+        // closed the product is no longer in promotion.
+        [Fact]
+        public void PromocaoVigenteEEncerrada()
+        {
+            Abre();
+            Exec("INSERT INTO CDPROMOCAO (CODPROMO, DESCRICAO, STATUS, OBS) VALUES (7, 'NATAL', 'AB', '')");
+            Exec("INSERT INTO CDPROMOCAOITEM (ID, CODPROMO, CODBARRA, DESCRICAO, STATUS, DATADE, DATAATE, PRECOPROMO, PROMO_SEM_VENC) " +
+                "VALUES (1, 7, '111', 'SUCO UVA', 'AB', '2000-01-01', '2099-12-31', 8.5, 'N')");
+            bsPromocao promocoes = new bsPromocao(Global.Dados.db);
+            CDPROMOCAO promo = null;
+            Assert.True(promocoes.produtoEmPromocao("111", ref promo));
+            Assert.Equal(8.5m, promo.ITENS[0].PRECOPROMOCIONAL);
+            Assert.True(promocoes.encerrarPromocao(7));
+            Assert.False(promocoes.produtoEmPromocao("111", ref promo));
+        }
     }
 
     [CollectionDefinition("Erp.Db", DisableParallelization = true)]
