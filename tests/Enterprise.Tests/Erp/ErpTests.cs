@@ -282,6 +282,104 @@ namespace Enterprise.Tests.Erp
             Assert.Equal("BEBIDAS FRIAS", Convert.ToString(lista.Tables[0].Rows[0]["DESCRICAO"]));
             Assert.Equal("N", Convert.ToString(lista.Tables[0].Rows[0]["INATIVO"]));
         }
+        // Batch change (menu "Alteração em lote"): products picked through the product search, then a 10% gross
+        // margin and the inactive flag set on all of them at once; a product left out of the selection keeps its price.
+        [Fact]
+        public void AlteracaoEmLoteMargemEInativo()
+        {
+            Abre();
+            Exec("INSERT INTO CDPRODUTOS (CODPROD, CODBARRA, DESCRICAO, PRECOVEND, INATIVO) VALUES (1, '111', 'SUCO UVA', 10, 'N')");
+            Exec("INSERT INTO CDPRODUTOS (CODPROD, CODBARRA, DESCRICAO, PRECOVEND, INATIVO) VALUES (2, '222', 'SUCO LARANJA', 40, 'N')");
+            Exec("INSERT INTO CDPRODUTOS (CODPROD, CODBARRA, DESCRICAO, PRECOVEND, INATIVO) VALUES (3, '333', 'ARROZ', 20, 'N')");
+            Timer respostas = Responde();
+            int listados = 0;
+            Ui.WhenOpen(f => f is frmAlteracaoLote, tela => { try {
+                Ui.WhenOpen(f => f is frmPesqProduto, pesq =>
+                {
+                    pesq.Controls[0].Text = "SUCO";
+                    ((Button)pesq.Controls[2]).PerformClick();
+                    ((Button)pesq.Controls[3]).PerformClick();
+                });
+                Clica(tela, "btnAdicionar_Click");
+                listados = C<ListView>(tela, "lstProdutos").Items.Count;
+                C<CheckBox>(tela, "cbMargemBruta").Checked = true;
+                C<Control>(tela, "txtMargemBruta").Text = "10";
+                CheckBox inativo = C<CheckBox>(tela, "cbInativo");
+                tela.GetType().GetMethod("cb_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tela, new object[] { inativo, EventArgs.Empty });
+                tela.GetType().GetMethod("cb_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tela, new object[] { inativo, EventArgs.Empty });
+                Clica(tela, "btnConfirmar_Click");
+            } catch (Exception ex) { Mensagens.Add(ex.ToString()); } tela.Close(); });
+            using (frmAlteracaoLote f = new frmAlteracaoLote(Sls.codEmpresa)) f.ShowDialog();
+            respostas.Stop();
+            Assert.True(listados == 2, listados + " " + string.Join(" | ", Mensagens));
+            Assert.Contains("Operação realizada com sucesso!", Mensagens);
+            Assert.Equal(11m, Convert.ToDecimal(Valor("SELECT PRECOVEND FROM CDPRODUTOS WHERE CODBARRA = '111'")));
+            Assert.Equal(44m, Convert.ToDecimal(Valor("SELECT PRECOVEND FROM CDPRODUTOS WHERE CODBARRA = '222'")));
+            Assert.Equal(20m, Convert.ToDecimal(Valor("SELECT PRECOVEND FROM CDPRODUTOS WHERE CODBARRA = '333'")));
+            Assert.Equal("S", Convert.ToString(Valor("SELECT INATIVO FROM CDPRODUTOS WHERE CODBARRA = '222'")));
+        }
+        // Financial posting of a sale: the entry is started for the order (bsLANC_FINANCEIRO.iniciar), its payment
+        // screen takes one payment form for the whole amount and saves; the receivable lands in LANC_FIN.
+        [Fact]
+        public void LancamentoFinanceiroDaVenda()
+        {
+            Abre();
+            Exec("INSERT INTO CDFORMAPGTO (CODFORMA, DESCRICAO) VALUES (1, 'DINHEIRO')");
+            Exec("INSERT INTO CDCONDPGTO (CODCOND, DESCRICAO, QTDPARC, VENC1) VALUES (1, '30 DIAS', 1, 30)");
+            Exec("INSERT INTO CDCONDFORMA (CODFORMA, CODCOND, DESC_COMISSAO, PERACRESC, PERDESC) VALUES (1, 1, 0, 0, 0)");
+            Exec("INSERT INTO CDCLIENTES (CODCLI, RAZAOSOCIAL, TIPOJURFIS, INATIVO) VALUES (10, 'JOAO', 'F', 'N')");
+            Timer respostas = Responde();
+            var fin = new Draberix.Solus.Financeiro.DAL.bsLANC_FINANCEIRO(Global.Dados.db, Global.Dados.sa, Global.Dados.dbu, Draberix.Solus.Financeiro.DAL.enmTipoPesquisaFinanceiro.SERVIDOR);
+            Assert.True(fin.iniciar(new Draberix.Solus.Financeiro.DAL.ralmefenInicialLancaFinanceiro
+            {
+                aOrigemLancamento = Draberix.Solus.Financeiro.DO.enmOrigemLancamento.PEDIDO, codLoja = 1, codUser = -1,
+                dtEmissao = DateTime.Today, idNumTitulo = "", idRef = 55, oCodCliForn = 10,
+                oTipoLancamento = Draberix.Solus.Financeiro.DO.enmTipoLancamento.CREDITO, vlrTotal = 100m
+            }));
+            Ui.WhenOpen(f => f is Draberix.Solus.Financeiro.UI.frmLancaFinanceiroCredito, tela => { try {
+                tela.GetType().GetMethod("Adicionar", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tela, null);
+                tela.GetType().GetMethod("Confirmar", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tela, null);
+            } catch (Exception ex) { Mensagens.Add(ex.ToString()); tela.Close(); } });
+            bool lancou = fin.lancar(true);
+            respostas.Stop();
+            Assert.True(lancou, Global.Dados.db.LastError + " " + string.Join(" | ", Mensagens));
+            DataSet t = Global.Dados.db.AsDataset("SELECT CODFORMA, VLRTITULO FROM LANC_FIN WHERE IDREF = 55 AND CODCLI = 10");
+            Assert.True(t.Tables[0].Rows.Count == 1, "linhas " + t.Tables[0].Rows.Count + " " + string.Join(" | ", Mensagens));
+            Assert.Equal(100m, Convert.ToDecimal(t.Tables[0].Rows[0]["VLRTITULO"]));
+        }
+        // Loyalty card: the points of a sale's items (product points x quantity, the product as the sale finds it)
+        // are added to the customer's card on top of what it held.
+        [Fact]
+        public void CartaoFidelidadeSomaPontosDaVenda()
+        {
+            Abre();
+            Referencias();
+            Exec("INSERT INTO CDPRODUTOS (CODPROD, CODBARRA, DESCRICAO, PRECOVEND, INATIVO, PONTOS, CODGENERO, CODGRUPO, UNIDADE, CODTIPOPRODUTO, CODTRIB, CODALIQ, CODALIQNF, CODALIQECF, CODCFOP, IDNCM) " +
+                "VALUES (1, '111', 'SUCO UVA', 10, 'N', 3, 1, 1, 'UN', 1, 1, 1, 1, 1, 5102, 1)");
+            Exec("INSERT INTO CDCLIENTES (CODCLI, RAZAOSOCIAL, TIPOJURFIS, INATIVO, PONTOS) VALUES (10, 'JOAO', 'F', 'N', 4)");
+            Prod p = new Prod();
+            Assert.True(new FindProd(Global.Dados.db, Global.Dados.dbu).BuscaProduto(ref p, "111"));
+            p.Qtde = 2;
+            CartaoFidelidade cartao = new CartaoFidelidade(Global.Dados.db);
+            Assert.True(cartao.somarPontosCliente(10, CartaoFidelidade.GetTotalPontuacaoItens(new List<Prod> { p })));
+            Assert.Equal(10, cartao.getPontuacaoAtualCliente(10));
+        }
+        // Promotions: a product in a running promotion is found with its promotional price; once the promotion is
+        // closed the product is no longer in promotion.
+        [Fact]
+        public void PromocaoVigenteEEncerrada()
+        {
+            Abre();
+            Exec("INSERT INTO CDPROMOCAO (CODPROMO, DESCRICAO, STATUS, OBS) VALUES (7, 'NATAL', 'AB', '')");
+            Exec("INSERT INTO CDPROMOCAOITEM (ID, CODPROMO, CODBARRA, DESCRICAO, STATUS, DATADE, DATAATE, PRECOPROMO, PROMO_SEM_VENC) " +
+                "VALUES (1, 7, '111', 'SUCO UVA', 'AB', '2000-01-01', '2099-12-31', 8.5, 'N')");
+            bsPromocao promocoes = new bsPromocao(Global.Dados.db);
+            CDPROMOCAO promo = null;
+            Assert.True(promocoes.produtoEmPromocao("111", ref promo));
+            Assert.Equal(8.5m, promo.ITENS[0].PRECOPROMOCIONAL);
+            Assert.True(promocoes.encerrarPromocao(7));
+            Assert.False(promocoes.produtoEmPromocao("111", ref promo));
+        }
     }
 
     [CollectionDefinition("Erp.Db", DisableParallelization = true)]
