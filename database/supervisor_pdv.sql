@@ -302,7 +302,11 @@ CREATE TABLE imp_cad_cliente (
     senha_cartao VARCHAR(255),
     sexo VARCHAR(255),
     uf VARCHAR(255),
-    vlr_saldo NUMERIC(15,4)
+    vlr_saldo NUMERIC(15,4),
+    vlr_credito_limite NUMERIC(15,4),
+    email VARCHAR(255),
+    dia_vcto_fat_card INT,
+    perc_desc NUMERIC(15,4)
 );
 
 IF OBJECT_ID(N'imp_cad_cond_pgto') IS NULL
@@ -376,7 +380,9 @@ CREATE TABLE imp_cad_operador_caixa (
     permite_outros_servicos BIT,
     permite_sair_mesa BIT,
     permite_transferir_mesa BIT,
-    senha VARCHAR(255)
+    senha VARCHAR(255),
+    permite_renegociar_pedido INT,
+    permite_acesso_menu_operacao INT
 );
 
 IF OBJECT_ID(N'imp_cad_produto') IS NULL
@@ -1166,78 +1172,4 @@ CREATE TABLE carga_pdv (
     datahora_insercao DATETIME,
     datahora_alteracao DATETIME,
     carga_autorizada INT
-);
-IF OBJECT_ID(N'imp_cad_cliente') IS NULL
-CREATE TABLE imp_cad_cliente (
-    id_empresa INT,
-    id_cliente INT,
-    fantasia VARCHAR(255),
-    cartao_bloqueado INT,
-    cliente_bloqueado INT,
-    num_cartao VARCHAR(255),
-    vlr_saldo NUMERIC(15,4),
-    vlr_credito_limite NUMERIC(15,4),
-    data_val_cartao DATETIME,
-    senha_cartao VARCHAR(255),
-    datahora_alteracao DATETIME,
-    nome VARCHAR(255),
-    sexo VARCHAR(255),
-    cnpj VARCHAR(255),
-    ie VARCHAR(255),
-    cpf VARCHAR(255),
-    rg VARCHAR(255),
-    email VARCHAR(255),
-    cod_bacen VARCHAR(255),
-    uf VARCHAR(255),
-    municipio VARCHAR(255),
-    cep VARCHAR(255),
-    bairro VARCHAR(255),
-    logradouro VARCHAR(255),
-    numero_contato VARCHAR(255),
-    complemento VARCHAR(255),
-    datahora_insercao DATETIME,
-    numero_endereco VARCHAR(255),
-    cod_ibge VARCHAR(255),
-    dia_vcto_fat_card INT,
-    perc_desc NUMERIC(15,4)
-);
-IF OBJECT_ID(N'imp_cad_vendedor') IS NULL
-CREATE TABLE imp_cad_vendedor (
-    id_empresa INT,
-    id_vendedor INT,
-    senha VARCHAR(255),
-    perc_comissao NUMERIC(15,4),
-    datahora_insercao DATETIME,
-    datahora_alteracao DATETIME,
-    nome VARCHAR(255)
-);
-IF OBJECT_ID(N'imp_cad_operador_caixa') IS NULL
-CREATE TABLE imp_cad_operador_caixa (
-    id_empresa INT,
-    id_operador INT,
-    nome VARCHAR(255),
-    senha VARCHAR(255),
-    permite_fech_pdv INT,
-    permite_fech_dia INT,
-    permite_canc_item INT,
-    permite_canc_cupom_fiscal INT,
-    permite_canc_especial INT,
-    permite_abertura_gaveta INT,
-    permite_aplica_desconto INT,
-    permite_desconto_item INT,
-    permite_libera_desconto INT,
-    permite_libera_cliente INT,
-    permite_acesso_gerencia INT,
-    permite_outros_servicos INT,
-    permite_abrir_mapa_mesa INT,
-    permite_cancelar_mesa INT,
-    permite_transferir_mesa INT,
-    permite_cancelar_item_mesa INT,
-    permite_bloquear_mesa INT,
-    permite_sair_mesa INT,
-    datahora_insercao DATETIME,
-    datahora_alteracao DATETIME,
-    permite_alter_pdv INT,
-    permite_renegociar_pedido INT,
-    permite_acesso_menu_operacao INT
 );
