@@ -202,7 +202,7 @@ namespace SqlServer
             foreach (var c in cols)
             {
                 var k = t.FirstOrDefault(x => (x.K == TK.Word || x.K == TK.Ident) && x.T.ToLowerInvariant() == c);
-                if (k == null || k.T == c) continue;
+                if (k == null) continue;
                 new NpgsqlCommand("COMMENT ON COLUMN \"" + table.Replace("\"", "\"\"") + "\".\"" + c.Replace("\"", "\"\"") + "\" IS '" + k.T.Replace("'", "''") + "'", s.Pg, s.Tx).ExecuteNonQuery();
             }
         }
@@ -264,6 +264,13 @@ namespace SqlServer
                 if (pe.SqlState == "22007" && t.Any(IsBareTime))
                 {
                     Query(t.Select(k => IsBareTime(k) ? new Tok(TK.Str, "1900-01-01 " + k.T) : k).ToList(), send, read, relinked);
+                    return;
+                }
+                var timed = vars.Distinct().Where(v => env[v] is string x && IsBareTime(new Tok(TK.Str, x))).ToList();
+                if (pe.SqlState == "22007" && timed.Count > 0)
+                {
+                    foreach (var v in timed) env[v] = "1900-01-01 " + env[v];
+                    try { Query(t, send, read, relinked); } finally { foreach (var v in timed) env[v] = ((string)env[v]).Substring(11); }
                     return;
                 }
                 // SQL Server reads a blank string as 1900-01-01 for a datetime and 0 for an integer (a UNION of '' with a

@@ -410,10 +410,10 @@ namespace SqlServer
             var oids = schema.Where(c => c.TableOID != 0).Select(c => (long)c.TableOID).Distinct().ToArray();
             if (oids.Length > 0)
             {
-                var cmd = new NpgsqlCommand("SELECT attrelid::int8, attname::text, col_description(attrelid, attnum) FROM pg_attribute WHERE attrelid::int8 = ANY($1) AND attnum > 0", Pg, Tx);
+                var cmd = new NpgsqlCommand("SELECT attrelid::int8, attname::text, col_description(attrelid, attnum), attnum FROM pg_attribute WHERE attrelid::int8 = ANY($1) AND attnum > 0", Pg, Tx);
                 cmd.Parameters.Add(new NpgsqlParameter { Value = oids });
                 using (var r = cmd.ExecuteReader())
-                    while (r.Read()) if (!r.IsDBNull(2)) created[r.GetInt64(0) + "/" + r.GetString(1)] = r.GetString(2);
+                    while (r.Read()) if (!r.IsDBNull(2)) created[r.GetInt64(0) + "/" + r.GetInt16(3) + "/" + r.GetString(1)] = r.GetString(2);
             }
             w.Write((byte)0x81); w.Write((ushort)n);
             for (int i = 0; i < n; i++)
@@ -421,7 +421,7 @@ namespace SqlServer
                 w.Write(0); w.Write((ushort)0x0009);
                 TdsValue.WriteType(w, types[i], scales[i], Collation);
                 string name = names[i];
-                if (schema[i].TableOID != 0 && schema[i].BaseColumnName == name && created.TryGetValue(schema[i].TableOID + "/" + name, out var sp)) name = sp;
+                if (schema[i].TableOID != 0 && created.TryGetValue(schema[i].TableOID + "/" + schema[i].ColumnAttributeNumber + "/" + name, out var sp)) name = sp;
                 else name = spell(name) ?? (schema[i].TableOID != 0 ? name : "");
                 if (name.Length > 128) name = name.Substring(0, 128);
                 BVarChar(name);

@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Data.SqlClient;
 using System.IO;
+using System.Linq;
 using Xunit;
 
 namespace Enterprise.Tests.SqlServer
@@ -220,5 +221,33 @@ namespace Enterprise.Tests.SqlServer
                 Assert.Equal(1, new SqlCommand("SELECT COUNT(*) FROM EMPRESA WHERE 1 = CODLOJA", c).ExecuteScalar());
             }
         }
-    }
+            // SELECT * gives a table's columns as it declared them (FIS_CST_PIS: descricao), and ISNULL takes its first
+        // argument's type (ISNULL(NOMETECLADO, 0) on a varchar column).
+        [Fact]
+        public void ColumnsKeepTheirTablesSpellingAndIsnullTakesTheFirstType()
+        {
+            using (var c = Open(LoadedDbsolus()))
+            {
+                Assert.Contains("descricao", Table(c, "SELECT * FROM FIS_CST_PIS").Columns.Cast<DataColumn>().Select(k => k.ColumnName));
+                new SqlCommand("INSERT INTO CDTECLADO (NOMETECLADO) VALUES (NULL)", c).ExecuteNonQuery();
+                Assert.Equal("0", new SqlCommand("SELECT ISNULL(NOMETECLADO, 0) FROM CDTECLADO", c).ExecuteScalar());
+            }
+        }
+
+        // 087's HRALTER = DateTime.Now.ToString("HH:mm:ss") into a DATETIME column, and LIKE on sys.databases names.
+        [Fact]
+        public void TimeOnlyStringsAreDatetimesAndLikeIgnoresCase()
+        {
+            using (var c = Open(LoadedDbsolus()))
+            {
+                new SqlCommand("CREATE TABLE HORAS (HRALTER DATETIME)", c).ExecuteNonQuery();
+                var cmd = new SqlCommand("INSERT INTO HORAS (HRALTER) VALUES (@HRALTER)", c);
+                cmd.Parameters.AddWithValue("@HRALTER", "17:25:13");
+                cmd.ExecuteNonQuery();
+                Assert.Equal(new DateTime(1900, 1, 1, 17, 25, 13), new SqlCommand("SELECT HRALTER FROM HORAS", c).ExecuteScalar());
+                Assert.Equal(c.Database.ToLowerInvariant(), new SqlCommand("SELECT name FROM sys.databases WHERE name LIKE '%DBSOLUS_" + Run + "%'", c).ExecuteScalar());
+                Assert.Equal(1, new SqlCommand("SELECT COUNT(*) FROM sys.databases WHERE name = 'DBSOLUS_" + Run + "'", c).ExecuteScalar());
+            }
+        }
+}
 }
