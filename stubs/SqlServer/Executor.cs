@@ -166,7 +166,7 @@ namespace SqlServer
                 cmd.CommandText = "SELECT name, minimum, maximum, value AS config_value, value_in_use AS run_value FROM sys.configurations"
                     + (values.Count == 1 ? " WHERE lower(name) LIKE lower($1) || '%'" : "") + " ORDER BY name";
                 if (values.Count == 1) cmd.Parameters.Add(TdsValue.Param(values[0]));
-                using (var rd = cmd.ExecuteReader()) s.Result(rd, x => null);
+                using (var rd = cmd.ExecuteReader()) s.Result(rd, (x, any) => null);
                 return;
             }
             var find = new NpgsqlCommand("SELECT params, body FROM tsql_info.procedures WHERE name = $1", s.Pg, s.Tx);
@@ -234,7 +234,7 @@ namespace SqlServer
                     if (k.K != TK.Str) Program.Spelling.TryAdd(k.T.ToLowerInvariant(), k.T);
                 }
             }
-            Func<string, string> spell = n => local.TryGetValue(n.ToLowerInvariant() + " as", out var sp) || local.TryGetValue(n.ToLowerInvariant(), out sp) || Program.Spelling.TryGetValue(n.ToLowerInvariant(), out sp) ? sp : null;
+            Func<string, bool, string> spell = (n, any) => local.TryGetValue(n.ToLowerInvariant() + " as", out var sp) || local.TryGetValue(n.ToLowerInvariant(), out sp) || any && Program.Spelling.TryGetValue(n.ToLowerInvariant(), out sp) ? sp : null;
             var cmd = new NpgsqlCommand(sql, s.Pg, s.Tx);
             foreach (var v in vars) cmd.Parameters.Add(TdsValue.Param(env[v]));
             if (s.Tx != null) new NpgsqlCommand("SAVEPOINT tsql", s.Pg, s.Tx).ExecuteNonQuery();

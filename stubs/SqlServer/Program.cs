@@ -378,7 +378,7 @@ namespace SqlServer
         }
 
         /// <summary>Sends one result set: COLMETADATA, its rows, and a DONE carrying the row count.</summary>
-        public void Result(NpgsqlDataReader rd, Func<string, string> spell)
+        public void Result(NpgsqlDataReader rd, Func<string, bool, string> spell)
         {
             int n = rd.FieldCount;
             var types = new Type[n];
@@ -421,8 +421,10 @@ namespace SqlServer
                 w.Write(0); w.Write((ushort)0x0009);
                 TdsValue.WriteType(w, types[i], scales[i], Collation);
                 string name = names[i];
-                if (schema[i].TableOID != 0 && created.TryGetValue(schema[i].TableOID + "/" + schema[i].ColumnAttributeNumber + "/" + name, out var sp)) name = sp;
-                else name = spell(name) ?? (schema[i].TableOID != 0 ? name : "");
+                // As written in the statement; else (SELECT *) as its table declared it; else as spelled elsewhere.
+                string sp = spell(name, false);
+                if (sp == null && schema[i].TableOID != 0 && created.TryGetValue(schema[i].TableOID + "/" + schema[i].ColumnAttributeNumber + "/" + name, out var c)) sp = c;
+                name = sp ?? spell(name, true) ?? (schema[i].TableOID != 0 ? name : "");
                 if (name.Length > 128) name = name.Substring(0, 128);
                 BVarChar(name);
             }

@@ -73,12 +73,6 @@ INSERT INTO NFFATITEM (IDNFFATITEM, IDNFFAT, CODBARRA, DESCRICAO, UNIDADE, QTDE,
             return db;
         }
 
-        static void CstDaBase()
-        {
-            CST.SetDataSourcePIS(new List<fis_cst_pis> { new fis_cst_pis { id_fis_cst_pis = 1, cod_cst_pis = "01", tipoes = "S", tipooperacao = "D" }, new fis_cst_pis { id_fis_cst_pis = 50, cod_cst_pis = "50", tipoes = "E", tipooperacao = "C" } }.AsQueryable());
-            CST.SetDataSourceCOFINS(new List<fis_cst_cofins> { new fis_cst_cofins { id_fis_cst_cofins = 1, cod_cst_cofins = "01", tipoes = "S", tipooperacao = "D" }, new fis_cst_cofins { id_fis_cst_cofins = 50, cod_cst_cofins = "50", tipoes = "E", tipooperacao = "C" } }.AsQueryable());
-        }
-
         /// <summary>The CST rules keep their tables in statics: a fresh base reads its own, and no test leaves its rows behind.</summary>
         static void LimpaCst()
         {
@@ -161,9 +155,6 @@ INSERT INTO NFENTRADAITEM (IDENFITENS, IDENF, CODBARRA, DESCRNF, QTDE, PRECOVEND
         {
             if (File.Exists(Arquivo())) File.Delete(Arquivo());
             var db = NovaBase(Dados + Entrada);
-            // The SQL stand-in answers FIS_CST_PIS/COFINS' lower-case tipooperacao in another table's spelling
-            // (TIPOOPERACAO), so the CST rows are handed to the rules as the base holds them.
-            CstDaBase();
             Exception erro;
             Gerar(db, out erro);
             Assert.Null(erro);
