@@ -73,7 +73,7 @@ namespace Enterprise.Tests.Mobile
             {
                 c.Execute(File.ReadAllText(Path.Combine(Bin(), "../../../database/dbsolus.sql")));
                 c.Execute("UPDATE EMPRESA SET ID_EMPRESA = 1");
-                c.Execute("INSERT INTO PARAM_VENDAS (HRMOVTO, PED_LANC_FIN, PED_ALTER_ESTQ, TRUNCAR_VLR_PROD) VALUES (@h, 'N', 'S', 'N')", new { h = TimeSpan.FromHours(6) });
+                c.Execute("INSERT INTO PARAM_VENDAS (HRMOVTO, PED_LANC_FIN, PED_ALTER_ESTQ, TRUNCAR_VLR_PROD) VALUES (@h, 'S', 'S', 'N')", new { h = TimeSpan.FromHours(6) });
                 c.Execute("INSERT INTO PARAM_GERAL (PATH_IMP_REMOTA) VALUES (@p)", new { p = remote });
                 c.Execute("INSERT INTO CDALIQUOTA (CODALIQ, DESCRECF, PERCENTUAL) VALUES (1, 'T18', 18)");
                 c.Execute("INSERT INTO CDPRODUTOS (CODPROD, CODBARRA, DESCRICAO, INATIVO, PRECOVEND, CODALIQ, UNIDADE, ESTOATU) VALUES (7, '1', 'PIZZA', 'N', 5, 1, 'UN', 10)");
@@ -102,6 +102,9 @@ namespace Enterprise.Tests.Mobile
                     // The stock goes down by the quantity sold, with its movement.
                     Assert.Equal(7m, c.QueryFirst<decimal>("SELECT ESTOATU FROM CDPRODUTOS WHERE CODBARRA = '1'"));
                     Assert.Equal("S", c.QueryFirst<string>("SELECT TIPO FROM MOV_ESTOQUE WHERE CODBARRA = '1'"));
+                    // The new customer is created, and the order's receivable (PED_LANC_FIN = 'S') is written for it.
+                    int codcli = c.QueryFirst<int>("SELECT CODCLI FROM CDCLIENTES WHERE CODCLI_IFOOD = '77' AND RAZAOSOCIAL = 'ANA'");
+                    Assert.Equal(15m, c.QueryFirst<decimal>("SELECT F.VLRTITULO FROM LANC_FIN F INNER JOIN PEDIDO P ON P.CODPEDIDO = F.IDREF WHERE P.CODPEDIDO_IFOOD = 'B2' AND F.CODCLI = @codcli", new { codcli }));
                 }
                 // The kitchen print package went to the remote print folder.
                 Assert.Single(Directory.GetFiles(remote, "PED_*.xml"));
