@@ -9,14 +9,21 @@ using System.Text;
 using System.Threading.Tasks;
 using Akavache;
 using Autofac;
+using Autofac.Integration.WebApi;
+using Draberix.OrderCheck.API;
 using Draberix.OrderCheck.Application;
 using Draberix.OrderCheck.Application.Contracts;
 using Draberix.OrderCheck.Application.Model;
 using Draberix.OrderCheck.Application.RequestModels;
 using Draberix.OrderCheck.Application.Services;
 using Draberix.OrderCheck.Infrastructure;
+using Draberix.Solus.Pdv.Core.Helpers;
+using Draberix.Solus.Pdv.Core.Validators;
+using Draberix.Solus.Pdv.Infrastructure.Mobile.Services;
 using LoopbackHttp;
+using Microsoft.Owin.Hosting;
 using Xunit;
+using AppOrderCheck = Draberix.Solus.Pdv.Application.ViewModels.Models.OrderCheckModels;
 using Status = Draberix.OrderCheck.Application.Enums.Status;
 
 namespace Enterprise.Tests.Printers
@@ -41,6 +48,7 @@ namespace Enterprise.Tests.Printers
             builder.RegisterModule(new InfrastructureModule());
             builder.RegisterInstance<IApiService>(new LoopbackErp(_erp.Address + "api"));
             builder.RegisterInstance<IConnectivityService>(new LoopbackOnly());
+            builder.RegisterApiControllers(typeof(Startup).Assembly);
             _container = builder.Build();
         }
 
@@ -140,6 +148,39 @@ namespace Enterprise.Tests.Printers
             Assert.Contains("ID_COMANDA=\"0021\"", xml);
             Assert.Contains("EVENTO=\"C\"", xml);
             Directory.Delete(folder, true);
+        }
+
+        [Fact]
+        public async Task TheMobilePosOpensAnOrderCheckThroughTheServiceApi()
+        {
+            string address = "http://127.0.0.1:" + FreePort();
+            Startup.Container = _container;
+            try
+            {
+                using (WebApp.Start<Startup>(address))
+                {
+                    // The mobile POS's own order-check service on its remote path (localService = false), as CartViewModel opens a check.
+                    var mobile = new OrderCheckService(new EncryptionValidator(), new DistinctPropertyValidator(), new OrderCheckDataService(null, new TimeZoneConverter()));
+                    var check = new AppOrderCheck.OrderCheckModel
+                    {
+                        OrderCheckCode = 30, Status = AppOrderCheck.Status.NotFound, HeadCount = 2,
+                        Items = new List<AppOrderCheck.OrderCheckItemModel> { new AppOrderCheck.OrderCheckItemModel { OrderCheckItemId = Guid.NewGuid(), ProductId = Guid.NewGuid(), ProductShortName = "Suco", Quantity = 1, SellValue = 6, TotalValue = 6 } }
+                    };
+                    var request = mobile.FillOrderCheckRequest(check, null, null, "Salao", "Loja", "7", "garcom", false, false, false, false);
+
+                    Assert.True(await mobile.SaveOrderCheckOpen(request, 1, Guid.NewGuid(), address, null, false));
+
+                    var opened = await mobile.GetOrderCheckMovement(30, address, false);
+                    Assert.True(opened.ResultOk);
+                    Assert.Equal(30, opened.OrderCheckCode);
+                    Assert.Equal(2, opened.HeadCount);
+                    Assert.Equal("Suco", Assert.Single(opened.Items).ProductShortName);
+                }
+            }
+            finally
+            {
+                Startup.Container = null;
+            }
         }
 
         private static bool Received(RecordingHttpServer server, Func<RecordedRequest, bool> match)
