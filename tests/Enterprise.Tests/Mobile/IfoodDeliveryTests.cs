@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Xml;
 using System.Data.SqlClient;
@@ -18,11 +19,13 @@ namespace Enterprise.Tests.Mobile
     [Collection("Mobile")]
     public class IfoodDeliveryTests
     {
+        const string SqlServer = "127.0.0.1";
+
         [Fact]
         public void AnOrderForAnUnknownProductIsRefusedWithTheServiceMessage()
         {
             string db = "ifood_" + Guid.NewGuid().ToString("N").Substring(0, 8);
-            using (var c = new SqlConnection("Data Source=127.0.0.1;Initial Catalog=" + db + ";User ID=sa;Password=sa;Pooling=false"))
+            using (var c = new SqlConnection("Data Source=" + SqlServer + ";Initial Catalog=" + db + ";User ID=sa;Password=sa;Pooling=false"))
             {
                 c.Execute("CREATE TABLE EMPRESA (ID_EMPRESA INT)");
                 c.Execute("CREATE TABLE PARAM_VENDAS (HRMOVTO TIME, PED_LANC_FIN VARCHAR(1), PED_ALTER_ESTQ VARCHAR(1), TRUNCAR_VLR_PROD VARCHAR(1))");
@@ -38,7 +41,7 @@ namespace Enterprise.Tests.Mobile
             // It runs in an application domain of its own, from its own folder, as in its own process (its OWIN
             // start loads every assembly of the folder, and Web API looks for controllers in each).
             string bin = Bin();
-            string config = ServiceConfig(bin, "Persist Security Info=False;User ID=sa;Password=sa;Initial Catalog=" + db + ";Encrypt=False;Data Source=127.0.0.1");
+            string config = ServiceConfig(bin, "Persist Security Info=False;User ID=sa;Password=sa;Initial Catalog=" + db + ";Encrypt=False;Data Source=" + SqlServer);
             AppDomain domain = AppDomain.CreateDomain("ifood", null, new AppDomainSetup { ApplicationBase = bin, ConfigurationFile = config });
             var service = (Service)domain.CreateInstanceAndUnwrap(typeof(Service).Assembly.FullName, typeof(Service).FullName);
             service.StartService(new string[0]);
@@ -63,42 +66,25 @@ namespace Enterprise.Tests.Mobile
             }
         }
 
+        const string OrderB2 = "{\"IFoodCode\":\"B2\",\"IFoodShortCode\":\"2\",\"EmissionDate\":\"2026-12-13T12:00:00Z\",\"EmissionTime\":\"2026-12-13T12:00:00Z\",\"TotalValue\":15,\"Type\":\"DELIVERY\","
+            + "\"Client\":{\"CODCLI_IFOOD\":\"77\",\"RAZAOSOCIAL\":\"ANA\"},\"Items\":[{\"BarCode\":\"1\",\"Quantity\":3,\"SellPrice\":5}],"
+            + "\"DeliveryOrderPaymentsRequest\":[{\"Name\":\"DINHEIRO\",\"Value\":15,\"TotalPaid\":20,\"IsOnlinePayment\":false}]}";
+
         [Fact]
         public void AnOrderForAKnownProductIsSavedWithItsItems()
         {
-            // A fresh DBSOLUS from database/dbsolus.sql with one product, its rate and a payment form.
-            string db = "ifood_" + Guid.NewGuid().ToString("N").Substring(0, 8);
-            string remote = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), db)).FullName;
-            using (var c = new SqlConnection("Data Source=127.0.0.1;Initial Catalog=" + db + ";User ID=sa;Password=sa;Pooling=false"))
+            using (var service = new RunningService())
             {
-                c.Execute(File.ReadAllText(Path.Combine(Bin(), "../../../database/dbsolus.sql")));
-                c.Execute("UPDATE EMPRESA SET ID_EMPRESA = 1");
-                c.Execute("INSERT INTO PARAM_VENDAS (HRMOVTO, PED_LANC_FIN, PED_ALTER_ESTQ, TRUNCAR_VLR_PROD) VALUES (@h, 'S', 'S', 'N')", new { h = TimeSpan.FromHours(6) });
-                c.Execute("INSERT INTO PARAM_GERAL (PATH_IMP_REMOTA) VALUES (@p)", new { p = remote });
-                c.Execute("INSERT INTO CDALIQUOTA (CODALIQ, DESCRECF, PERCENTUAL) VALUES (1, 'T18', 18)");
-                c.Execute("INSERT INTO CDPRODUTOS (CODPROD, CODBARRA, DESCRICAO, INATIVO, PRECOVEND, CODALIQ, UNIDADE, ESTOATU) VALUES (7, '1', 'PIZZA', 'N', 5, 1, 'UN', 10)");
-                c.Execute("INSERT INTO CDFORMAPGTO (CODFORMA, DESCRICAO) VALUES (1, 'DINHEIRO')");
-            }
-            string bin = Bin();
-            string config = ServiceConfig(bin, "Persist Security Info=False;User ID=sa;Password=sa;Initial Catalog=" + db + ";Encrypt=False;Data Source=127.0.0.1");
-            AppDomain domain = AppDomain.CreateDomain("ifood", null, new AppDomainSetup { ApplicationBase = bin, ConfigurationFile = config });
-            var service = (Service)domain.CreateInstanceAndUnwrap(typeof(Service).Assembly.FullName, typeof(Service).FullName);
-            service.StartService(new string[0]);
-            try
-            {
-                string order = "{\"IFoodCode\":\"B2\",\"IFoodShortCode\":\"2\",\"EmissionDate\":\"2026-12-13T12:00:00Z\",\"EmissionTime\":\"2026-12-13T12:00:00Z\",\"TotalValue\":15,\"Type\":\"DELIVERY\","
-                    + "\"Client\":{\"CODCLI_IFOOD\":\"77\",\"RAZAOSOCIAL\":\"ANA\"},\"Items\":[{\"BarCode\":\"1\",\"Quantity\":3,\"SellPrice\":5}],"
-                    + "\"DeliveryOrderPaymentsRequest\":[{\"Name\":\"DINHEIRO\",\"Value\":15,\"TotalPaid\":20,\"IsOnlinePayment\":false}]}";
-                using (var http = new HttpClient { Timeout = TimeSpan.FromSeconds(60) })
-                {
-                    var answer = http.PostAsync("http://localhost:5500/api/Delivery/SaveOrder", new StringContent(order, Encoding.UTF8, "application/json")).Result;
-                    string body = answer.Content.ReadAsStringAsync().Result;
-                    Assert.True(answer.IsSuccessStatusCode, body);
-                }
-                using (var c = new SqlConnection("Data Source=127.0.0.1;Initial Catalog=" + db + ";User ID=sa;Password=sa;Pooling=false"))
+                service.Post("SaveOrder", OrderB2);
+                using (var c = service.Connect())
                 {
                     Assert.Equal(15m, c.QueryFirst<decimal>("SELECT VLRTOTAL FROM PEDIDO WHERE CODPEDIDO_IFOOD = 'B2'"));
                     Assert.Equal(3m, c.QueryFirst<decimal>("SELECT I.QTDE FROM PEDIDOITEM I INNER JOIN PEDIDO P ON P.CODPEDIDO = I.CODPEDIDO WHERE P.CODPEDIDO_IFOOD = 'B2' AND I.CODPROD = 7"));
+                    // The payment is recorded under the store's own form (DINHEIRO), with what was handed over.
+                    var payment = c.QueryFirst("SELECT F.CODFORMA, F.VLRFORMAPGTO, F.VLRFORMAPGTO_USER FROM PEDIDOFORMAPGTO F INNER JOIN PEDIDO P ON P.CODPEDIDO = F.CODPEDIDO WHERE P.CODPEDIDO_IFOOD = 'B2'");
+                    Assert.Equal(1, (int)payment.CODFORMA);
+                    Assert.Equal(15m, (decimal)payment.VLRFORMAPGTO);
+                    Assert.Equal(20m, (decimal)payment.VLRFORMAPGTO_USER);
                     // The stock goes down by the quantity sold, with its movement.
                     Assert.Equal(7m, c.QueryFirst<decimal>("SELECT ESTOATU FROM CDPRODUTOS WHERE CODBARRA = '1'"));
                     Assert.Equal("S", c.QueryFirst<string>("SELECT TIPO FROM MOV_ESTOQUE WHERE CODBARRA = '1'"));
@@ -107,14 +93,108 @@ namespace Enterprise.Tests.Mobile
                     Assert.Equal(15m, c.QueryFirst<decimal>("SELECT F.VLRTITULO FROM LANC_FIN F INNER JOIN PEDIDO P ON P.CODPEDIDO = F.IDREF WHERE P.CODPEDIDO_IFOOD = 'B2' AND F.CODCLI = @codcli", new { codcli }));
                 }
                 // The kitchen print package went to the remote print folder.
-                Assert.Single(Directory.GetFiles(remote, "PED_*.xml"));
+                Assert.Single(Directory.GetFiles(service.Remote, "PED_*.xml"));
             }
-            finally
+        }
+
+        [Fact]
+        public void ASavedOrderIsCancelled_ItsStockComesBackAndItsReceivableIsCancelled()
+        {
+            using (var service = new RunningService())
             {
-                service.StopService();
-                AppDomain.Unload(domain);
-                File.Delete(config);
-                Directory.Delete(remote, true);
+                service.Post("SaveOrder", OrderB2);
+                service.Post("CancelOrder", OrderB2);
+                using (var c = service.Connect())
+                {
+                    Assert.Equal("CA", c.QueryFirst<string>("SELECT STATUS FROM PEDIDO WHERE CODPEDIDO_IFOOD = 'B2'"));
+                    Assert.Equal("CA", c.QueryFirst<string>("SELECT I.STATUS FROM PEDIDOITEM I INNER JOIN PEDIDO P ON P.CODPEDIDO = I.CODPEDIDO WHERE P.CODPEDIDO_IFOOD = 'B2'"));
+                    Assert.Equal(10m, c.QueryFirst<decimal>("SELECT ESTOATU FROM CDPRODUTOS WHERE CODBARRA = '1'"));
+                    Assert.Equal(3m, c.QueryFirst<decimal>("SELECT QTDE FROM MOV_ESTOQUE WHERE CODBARRA = '1' AND TIPO = 'E'"));
+                    Assert.Equal("CA", c.QueryFirst<string>("SELECT F.STATUS FROM LANC_FIN F INNER JOIN PEDIDO P ON P.CODPEDIDO = F.IDREF WHERE P.CODPEDIDO_IFOOD = 'B2'"));
+                }
+                // The kitchen gets the cancellation.
+                Assert.Contains(Directory.GetFiles(service.Remote, "PED_*.xml"), n => File.ReadAllText(n).Contains("CANC. PEDIDO"));
+            }
+        }
+
+        [Fact]
+        public void ASavedOrderIsPrintedAgain()
+        {
+            using (var service = new RunningService())
+            {
+                service.Post("SaveOrder", OrderB2);
+                service.Post("PrintOrder", "{\"IFoodCode\":\"B2\"}");
+                var printed = Directory.GetFiles(service.Remote, "PED_*.xml").Select(File.ReadAllText).ToList();
+                Assert.Equal(2, printed.Count);
+                Assert.Contains(printed, n => n.Contains("REIMP. PEDIDO") && n.Contains("PIZZA"));
+            }
+        }
+
+        [Fact]
+        public void UpdateOrderAnswersForASavedOrder_AndRefusesAnUnknownOne()
+        {
+            using (var service = new RunningService())
+            {
+                service.Post("SaveOrder", OrderB2);
+                service.Post("UpdateOrder", OrderB2);
+                var unknown = service.Post("UpdateOrder", OrderB2.Replace("\"B2\"", "\"Z9\""), 400);
+                Assert.Contains("Pedido Ifood 'Z9' não foi encontrado.", unknown);
+            }
+        }
+
+        /// <summary>
+        /// The service as Program.Main starts it, on a fresh DBSOLUS (database/dbsolus.sql) with one product, its rate and
+        /// a payment form, and a remote print folder of its own.
+        /// </summary>
+        sealed class RunningService : IDisposable
+        {
+            readonly string _db = "ifood_" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            readonly string _config;
+            readonly AppDomain _domain;
+            readonly Service _service;
+
+            public RunningService()
+            {
+                Remote = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), _db)).FullName;
+                using (var c = Connect())
+                {
+                    c.Execute(File.ReadAllText(Path.Combine(Bin(), "../../../database/dbsolus.sql")));
+                    c.Execute("UPDATE EMPRESA SET ID_EMPRESA = 1");
+                    c.Execute("INSERT INTO PARAM_VENDAS (HRMOVTO, PED_LANC_FIN, PED_ALTER_ESTQ, TRUNCAR_VLR_PROD) VALUES (@h, 'S', 'S', 'N')", new { h = TimeSpan.FromHours(6) });
+                    c.Execute("INSERT INTO PARAM_GERAL (PATH_IMP_REMOTA) VALUES (@p)", new { p = Remote });
+                    c.Execute("INSERT INTO CDALIQUOTA (CODALIQ, DESCRECF, PERCENTUAL) VALUES (1, 'T18', 18)");
+                    c.Execute("INSERT INTO CDPRODUTOS (CODPROD, CODBARRA, DESCRICAO, INATIVO, PRECOVEND, CODALIQ, UNIDADE, ESTOATU) VALUES (7, '1', 'PIZZA', 'N', 5, 1, 'UN', 10)");
+                    c.Execute("INSERT INTO CDFORMAPGTO (CODFORMA, DESCRICAO) VALUES (1, 'DINHEIRO')");
+                }
+                string bin = Bin();
+                _config = ServiceConfig(bin, "Persist Security Info=False;User ID=sa;Password=sa;Initial Catalog=" + _db + ";Encrypt=False;Data Source=" + SqlServer);
+                _domain = AppDomain.CreateDomain("ifood", null, new AppDomainSetup { ApplicationBase = bin, ConfigurationFile = _config });
+                _service = (Service)_domain.CreateInstanceAndUnwrap(typeof(Service).Assembly.FullName, typeof(Service).FullName);
+                _service.StartService(new string[0]);
+            }
+
+            public string Remote { get; }
+
+            public SqlConnection Connect() => new SqlConnection("Data Source=" + SqlServer + ";Initial Catalog=" + _db + ";User ID=sa;Password=sa;Pooling=false");
+
+            /// <summary>POSTs to api/Delivery/{action} and checks the answer's status; gives back its body.</summary>
+            public string Post(string action, string json, int status = 200)
+            {
+                using (var http = new HttpClient { Timeout = TimeSpan.FromSeconds(60) })
+                {
+                    var answer = http.PostAsync("http://localhost:5500/api/Delivery/" + action, new StringContent(json, Encoding.UTF8, "application/json")).Result;
+                    string body = answer.Content.ReadAsStringAsync().Result;
+                    Assert.True(status == (int)answer.StatusCode, action + ": " + body);
+                    return body;
+                }
+            }
+
+            public void Dispose()
+            {
+                _service.StopService();
+                AppDomain.Unload(_domain);
+                File.Delete(_config);
+                Directory.Delete(Remote, true);
             }
         }
 

@@ -24,15 +24,16 @@ namespace Enterprise.Tests.Mobile
         private static readonly Guid CompanyId = Guid.Parse("11111111-1111-1111-1111-111111111111");
         private static readonly Guid PosId = Guid.Parse("22222222-2222-2222-2222-222222222222");
 
-        /// <summary>The ERP's data for one store with two companies and one POS.</summary>
-        private static NanoHost Store()
+        /// <summary>The ERP's data for one store with two companies and one POS (with tef, a SiTef POS with a card payment form).</summary>
+        private static NanoHost Store(bool tef = false)
         {
             var host = new NanoHost();
             host.Server.AddUser("admin@loja.example", "Senha123");
             var company = new CompanyModel
             {
                 Id = CompanyId, SimplifiedId = 7, Name = "Loja Centro", TradingName = "Loja Centro", DocumentNumber = "11222333000181",
-                TaxRegimeName = "SIMPLES NACIONAL", IsActive = true, Parameterization = new ParameterizationModel { IsOrderCheckEnabled = false },
+                TaxRegimeName = "SIMPLES NACIONAL", IsActive = true, Parameterization = new ParameterizationModel { IsOrderCheckEnabled = false,
+                    PaymentModeConfigs = tef ? new[] { new ParameterizationPaymentModeConfig { PaymentModeName = "SiTef", IpAddress = "127.0.0.1", Identifier = "42" } } : null },
                 MainAddress = new Draberix.OrderCheck.Application.Model.CompanyAddressesModel { AddressLine1 = "Rua A", AddressNumber = "10", CityName = "Cidade", StateAcronym = "SP", ZipCode = "01000-000" },
                 OrderCenterConfig = new PosCompanyOrderCenterConfig()
             };
@@ -43,7 +44,8 @@ namespace Enterprise.Tests.Mobile
             });
             host.Server.Set("PosService/Company/" + CompanyId, company);
             var printerId = Guid.NewGuid();
-            host.Server.Set("PosService/PointOfSale/7/Available", new[] { new PosModel { Id = PosId, Code = "3", Name = "Caixa 3", IsPaymentModeConfigured = false, IsPrinterInstalled = true, PrinterId = printerId } });
+            host.Server.Set("PosService/PointOfSale/7/Available", new[] { new PosModel { Id = PosId, Code = "3", Name = "Caixa 3", IsPaymentModeConfigured = tef, IsPrinterInstalled = true, PrinterId = printerId,
+                PaymentModeName = tef ? "SiTef" : null, PinpadPort = tef ? 1 : (int?)null } });
             host.Server.Set("PosService/Printer/7", new[] { new PrinterModel { Id = printerId, Name = "Interna", PrinterTypeName = "Android Bluetooth", WindowsPrinterName = "InnerPrinter" } });
 
             var encryption = new Draberix.Solus.Pdv.Core.Validators.EncryptionValidator();
@@ -53,10 +55,12 @@ namespace Enterprise.Tests.Mobile
                     OperatorPassword = Convert.ToBase64String(encryption.Compress(encryption.GenerateHash("4321"))) }
             });
             var cashGroup = Guid.NewGuid();
-            host.Server.Set("PosService/PaymentFormGroup/7", new[] { new PaymentFormGroupModel { Id = cashGroup, Name = "Dinheiro", AllowTef = false } });
+            var cardGroup = Guid.NewGuid();
+            host.Server.Set("PosService/PaymentFormGroup/7", new[] { new PaymentFormGroupModel { Id = cashGroup, Name = "Dinheiro", AllowTef = false }, new PaymentFormGroupModel { Id = cardGroup, Name = "Cartao", AllowTef = true } });
             host.Server.Set("PosService/paymentForm/7", new[]
             {
-                new PaymentFormModel { Id = Guid.NewGuid(), Name = "Dinheiro", PaymentTypeName = "Dinheiro", Groups = new[] { new PaymentFormGroupItem { Id = Guid.NewGuid(), PaymentFormGroupId = cashGroup, PaymentFormGroupName = "Dinheiro" } } }
+                new PaymentFormModel { Id = Guid.NewGuid(), Name = "Dinheiro", PaymentTypeName = "Dinheiro", Groups = new[] { new PaymentFormGroupItem { Id = Guid.NewGuid(), PaymentFormGroupId = cashGroup, PaymentFormGroupName = "Dinheiro" } } },
+                new PaymentFormModel { Id = Guid.NewGuid(), Name = "Credito", PaymentTypeName = "Cartão de Crédito", Groups = new[] { new PaymentFormGroupItem { Id = Guid.NewGuid(), PaymentFormGroupId = cardGroup, PaymentFormGroupName = "Cartao" } } }
             });
             host.Server.Set("PosService/Products/7", new[]
             {
@@ -173,8 +177,8 @@ namespace Enterprise.Tests.Mobile
             }
         }
 
-        /// <summary>The cashier is opened and the product scanned by barcode is sold in cash.</summary>
-        private static async Task SellInCash(NanoHost host, CartViewModel cart)
+        /// <summary>The cashier is opened and the product scanned by barcode is sold, paid with the given payment group.</summary>
+        private static async Task Sell(NanoHost host, CartViewModel cart, string paymentGroup = "Dinheiro")
         {
             await cart.InitializeTask.TaskCompleted;
             await cart.GoToCashierOpenOrCloseCommand.ExecuteAsync();
@@ -194,7 +198,7 @@ namespace Enterprise.Tests.Mobile
             Assert.Equal(4.5, cart.TotalCartValue);
 
             await cart.GoToPaymentCommand.ExecuteAsync();
-            await cart.AddPaymentCommand.ExecuteAsync(cart.PaymentGroups.First());
+            await cart.AddPaymentCommand.ExecuteAsync(cart.PaymentGroups.First(n => n.Name == paymentGroup));
             cart.PaymentTypedValue = "4.5";
             cart.TypedValue = "4.5";
             await cart.ConfirmOperationCommand.ExecuteAsync();
@@ -208,11 +212,27 @@ namespace Enterprise.Tests.Mobile
             using (var host = Store())
             {
                 var cart = await OperatorLogin(host, await BindPos(host));
-                await SellInCash(host, cart);
+                await Sell(host, cart);
                 var sale = JObject.Parse(host.Server.Posted("PosService/Sale").Last().Body);
                 Assert.Equal(4.5, (double)sale["TotalValue"]);
                 // The receipt is printed on the POS printer.
                 host.Until(() => { lock (host.Printer.Device.Printed) return host.Printer.Device.Printed.Any(n => n.Contains("4,50") || n.Contains("4.50")); }, "receipt printed");
+            }
+        }
+
+        [Fact]
+        public async Task SaleByBarcode_PaidByCardThroughSiTef_IsConfirmedAndPosted()
+        {
+            using (var host = Store(tef: true))
+            {
+                var cart = await OperatorLogin(host, await BindPos(host));
+                await Sell(host, cart, "Cartao");
+                var payment = JObject.Parse(host.Server.Posted("PosService/Sale").Last().Body)["PaymentForms"].Single();
+                Assert.Equal(4.5, (double)payment["Value"]);
+                Assert.False(string.IsNullOrEmpty((string)payment["CdNsu"]));
+                Assert.Equal("VISA", (string)payment["AdministratorTefName"]);
+                // The card transaction was confirmed to the SiTef host once the sale was complete (TransactionDone).
+                Assert.Equal(0, (int)payment["TefTransaction"]["TransactionStatus"]);
             }
         }
 
@@ -222,7 +242,7 @@ namespace Enterprise.Tests.Mobile
             using (var host = Store())
             {
                 var cart = await OperatorLogin(host, await BindPos(host));
-                await SellInCash(host, cart);
+                await Sell(host, cart);
 
                 // The operator picks the sale from the last sales and confirms; no cancel reasons are set up for the store.
                 await cart.GoToChooseSaleToCancelCommand.ExecuteAsync();

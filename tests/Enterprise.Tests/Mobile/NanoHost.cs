@@ -10,7 +10,13 @@ using Akavache;
 using Autofac;
 using Draberix.Balance.Application.Enums;
 using Draberix.Balance.Application.Models;
+using Draberix.Automacao.TEF.Classes;
+using Draberix.Automacao.TEF.Enumerados;
+using Draberix.Automacao.TEF.SoftwareExpress;
 using Draberix.Balance.Application.Services;
+using Draberix.Payment.Application.Enums;
+using Draberix.Payment.Application.Models;
+using Draberix.Solus.Pdv.Application.Services;
 using Draberix.Printer.AndroidBluetooth.Infrastructure;
 using Draberix.Printer.Application.Enums;
 using Draberix.Printer.Application.Services;
@@ -44,6 +50,7 @@ namespace Enterprise.Tests.Mobile
             MobileSetup.RegisterServices(Mvx.IoCProvider, Server.Address + "/api");
             Mvx.IoCProvider.RegisterSingleton<IPrinterChooser>(Printer);
             Mvx.IoCProvider.RegisterSingleton<IBalanceChooser>(new HostScale());
+            Mvx.IoCProvider.RegisterSingleton<Draberix.Solus.Pdv.Application.Services.IPaymentBaseService>(Tef);
 
             // The in-app order-check menu service runs on the OrderCheck service's libraries (117/118),
             // registered as their modules do (classes under the interfaces they implement).
@@ -72,6 +79,7 @@ namespace Enterprise.Tests.Mobile
         public PdvApp App { get; }
         public IMvxNavigationService Navigation { get; }
         public HostPrinterChooser Printer { get; } = new HostPrinterChooser();
+        public HostTef Tef { get; } = new HostTef();
 
         public Task Start()
         {
@@ -144,6 +152,79 @@ namespace Enterprise.Tests.Mobile
                 Printed.Add(System.Text.Encoding.UTF8.GetString(textByteArray));
             return Task.CompletedTask;
         }
+    }
+
+    /// <summary>
+    /// The head's TEF (the library's own IPaymentBaseService throws on this platform): SiTef through the
+    /// project's SiTef client (080 CliSiTef) on the CliSiTef32I stand-in, with an idle PIN pad.
+    /// </summary>
+    public class HostTef : IPaymentBaseService
+    {
+        private readonly CliSiTef _tef = new CliSiTef();
+        private PaymentTransaction _transaction = new PaymentTransaction();
+
+        public HostTef()
+        {
+            _tef.InformaOperador = n => PaymentConfiguration.MessagesFromTef?.Invoke(n);
+            _tef.InformaOperadorCliente = n => PaymentConfiguration.MessagesFromTef?.Invoke(n);
+        }
+
+        public PinPadConfiguration PinPadConfiguration { get; set; } = new PinPadConfiguration();
+        public PaymentConfiguration PaymentConfiguration { get; set; } = new PaymentConfiguration();
+        public bool IsPaymentsTefServerAvailable { get; set; }
+        public bool ServiceError { get; set; }
+        public string MessageError { get; set; }
+
+        private static Task<PaymentResult> Result(RetornoTEF retorno)
+        {
+            var error = retorno.Erros.FirstOrDefault();
+            return Task.FromResult(new PaymentResult { ReturnMessage = new ReturnMessage { Code = retorno.Retorno.Codigo, Message = error?.Mensagem ?? retorno.Retorno.Mensagem } });
+        }
+
+        public Task<bool> CheckListTef(int pinPadPort, int qtdPaymentGroupForm) => Task.FromResult(true);
+
+        public Task<PaymentResult> InitPaymentTef(int companyId, string cnpj, string posCode, int pinPadPort, string IpAddress, int storeCode, bool initializeTefServer = true)
+        {
+            PinPadConfiguration.Port = pinPadPort;
+            var retorno = _tef.ConfiguraTef(IpAddress, storeCode.ToString("00000000"), "SP" + posCode.PadLeft(6, '0'), new ConfiguracaoTEF { Porta = (PortaPinPad)pinPadPort });
+            IsPaymentsTefServerAvailable = retorno.Retorno.Codigo == 1;
+            return Result(retorno);
+        }
+
+        public Task<PaymentResult> CheckPaymentTefConnection() => Result(_tef.VerificaConexaoSitef());
+        public Task<PaymentResult> CheckPinPad() => Result(_tef.VerificaPresencaPinPad());
+        public Task<PaymentResult> GetPinPadInfo() => Result(_tef.VerificaPresencaPinPad());
+
+        public Task<PaymentResult> StartPayment(PaymentType paymentType, decimal value, string operationOrderCode, DateTime taxDateTime, string operatorId)
+        {
+            var retorno = _tef.IniciaFuncaoTef(paymentType == PaymentType.DebitCard ? 2 : paymentType == PaymentType.CreditCard ? 3 : 0, value, long.Parse(operationOrderCode), taxDateTime, operatorId, "");
+            TransacaoTEF transacao = null;
+            if (retorno.Retorno.Codigo == 1)
+                retorno = _tef.IniciaTransacaoSiTef(0, ref transacao);
+            _transaction = transacao == null ? new PaymentTransaction() : new PaymentTransaction
+            {
+                Approved = true, TefUniqueSequentialNumber = transacao.NsuHost, Administrator = transacao.Administradora ?? "", PaymentOption = transacao.TipoPagamento,
+                Date = taxDateTime, InformedValue = transacao.ValorInformado, BillOfSaleClientCopy = transacao.TextoViaCliente, BillOfSaleStoreCopy = transacao.TextoViaLoja
+            };
+            return Result(retorno);
+        }
+
+        public PaymentTransaction GetCurrentTransaction() => _transaction;
+
+        public Task<PaymentResult> ConfirmPayment(bool isCancel, string operationOrderCode, DateTime taxDateTime)
+            => Result(_tef.FinalizaTransacaoTef((short)(isCancel ? 0 : 1), long.Parse(operationOrderCode), taxDateTime));
+
+        public Task<PaymentResult> ManagementMenuTransactions(string operationOrderCode) => throw new NotSupportedException();
+        public Task<PaymentResult> ManagementMenuCardTransactions(string operationOrderCode, decimal amountValue) => throw new NotSupportedException();
+        public Task<PaymentResult> RequestPreviousField() => throw new NotSupportedException();
+        public Task<PaymentResult> RequestPreviousMenu() => Result(_tef.RetornaMenu(ref _none));
+        public Task ReversePayment() => Result(_tef.CancelaTransacao());
+        public Task<bool> SendAnswerToQuestion(string answer) => Task.FromResult(false);
+        public Task<List<Draberix.Solus.Pdv.Application.ViewModels.Models.ComPortInfoModel>> GetComPorts() => Task.FromResult(new List<Draberix.Solus.Pdv.Application.ViewModels.Models.ComPortInfoModel>());
+        public Task<bool> CheckProcessRunning(List<Draberix.Solus.Pdv.Application.ViewModels.Models.ProcessInfoModel> processToCheckList, string prefix = null) => Task.FromResult(false);
+        public string GetCurrentIpAddress() => "127.0.0.1";
+
+        private TransacaoTEF _none;
     }
 
     /// <summary>The head's scale: an idle scale with nothing on the plate.</summary>
