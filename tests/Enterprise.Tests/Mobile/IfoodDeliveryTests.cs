@@ -98,6 +98,26 @@ namespace Enterprise.Tests.Mobile
         }
 
         [Fact]
+        public void AnOrderPaidByCardOnDelivery_IsRecordedUnderTheStoreCardFormWithItsBrand()
+        {
+            using (var service = new RunningService())
+            {
+                using (var c = service.Connect())
+                {
+                    c.Execute("INSERT INTO CDFORMAPGTO (CODFORMA, DESCRICAO) VALUES (2, 'CARTAO')");
+                    c.Execute("INSERT INTO CDADMINISTRADORAS (CODADMINISTRADORA, INATIVO, CODFORMAPGTO, NOME) VALUES (3, 'N', 2, 'VISA')");
+                }
+                service.Post("SaveOrder", OrderB2.Replace("{\"Name\":\"DINHEIRO\",\"Value\":15,\"TotalPaid\":20,", "{\"Name\":\"VISA (MÁQUINA)\",\"Value\":15,\"TotalPaid\":15,"));
+                using (var c = service.Connect())
+                {
+                    var payment = c.QueryFirst("SELECT F.CODFORMA, F.CODADMINISTRADORA FROM PEDIDOFORMAPGTO F INNER JOIN PEDIDO P ON P.CODPEDIDO = F.CODPEDIDO WHERE P.CODPEDIDO_IFOOD = 'B2'");
+                    Assert.Equal(2, (int)payment.CODFORMA);
+                    Assert.Equal(3, (int)payment.CODADMINISTRADORA);
+                }
+            }
+        }
+
+        [Fact]
         public void ASavedOrderIsCancelled_ItsStockComesBackAndItsReceivableIsCancelled()
         {
             using (var service = new RunningService())
