@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Runtime.CompilerServices;
+using System.Windows.Forms;
+using Draberix.Automacao.TEF.Classes;
 using Draberix.Framework.Data;
 using Draberix.Solus.GB;
 using Draberix.Solus.GF;
@@ -99,7 +101,13 @@ namespace Enterprise.Tests.Pdv
             bsPdv.REFERENCIA_ExibirTelaMsg1 = null;
             bsPdv.REFERENCIA_ExibirTelaMsg6 = null;
             bsPdv.ECFBLO = null;
+            bsPdv.TEFBLO = null;
+            bsPdv.DUALBLO = null;
+            bsPdv.ListImpDual = null;
             bsPdv.Log = null;
+            Form rolo = Application.OpenForms["FrmEmulador"];
+            if (rolo != null)
+                rolo.Dispose();
             Status.EmProcessoVenda = false;
             FNC.CupomAberto(false);
         }
@@ -302,6 +310,52 @@ namespace Enterprise.Tests.Pdv
             Assert.True(bsPdv.EmitirRZ(false));
             Assert.Equal(1, bsPdv.dbLocal.GetDataSet("select count(*) from param_local where coo_inicial_ultima_z is not null").GetCell<int>(0));
             Assert.Contains(mensagens, m => m.Contains("Número do ECF = 0"));
+        }
+
+        /// <summary>
+        /// Card payment (splash: cad_tef → ConfiguraTef; FrmTef: IniciaFuncaoTef/IniciaTransacaoSiTef on
+        /// the SiTef client; FrmPagamento: the transaction on the payment form, the sale rows,
+        /// ConfirmarTransTef and ImprimeCCDDual) with the till's printer on the DUAL emulator.
+        /// </summary>
+        [Fact]
+        public void PagamentoCartaoTefComComprovanteNoEmulador()
+        {
+            BsVenda venda = VendeItem("pdv_tef");
+            bsPdv.Pdv.UsaTef = true;
+            bsPdv.Pdv.UsaDual = true;
+            bsPdv.Pdv.ItDual = "EMULADOR";
+            bsPdv.DUALBLO = new BsDual();
+            bsPdv.DUALBLO.CarregarDriver(bsPdv.Pdv.ItDual);
+            bsPdv.dbLocal.ExecuteNonQuery("insert into cad_tef (id_empresa, id_tef, nome, servidor_ip, cod_loja, msg_pinpad) values (1, 1, 'SITEF', '127.0.0.1', '00000000', 'DRABERIX')");
+
+            FNC.ComunicaTef();
+            bsPdv.Tef = FNC.Converte(bsPdv.PDVDAO.CarregaCadTef().First());
+            Assert.Equal(1, bsPdv.TEFBLO.It_tef.ConfiguraTef(bsPdv.Tef.ServidorIp, bsPdv.Tef.CodLoja, "SP000183", new ConfiguracaoTEF()).Retorno.Codigo);
+            venda.coo = 183;
+            DateTime agora = FNC.RetornaDataHoraSistema();
+            Assert.Equal(1, bsPdv.TEFBLO.It_tef.IniciaFuncaoTef(3, venda.vlr_subtotal, venda.coo, agora, "OPERADOR", "[10;29;31;42]").Retorno.Codigo);
+            TransacaoTEF transacao = null;
+            Assert.Equal(1, bsPdv.TEFBLO.It_tef.IniciaTransacaoSiTef(0, ref transacao).Retorno.Codigo);
+
+            _FormaPGTO forma = new _FormaPGTO { CodForma = 3, Descricao = "CARTAO CREDITO", UsaTef = true, ValorPago = transacao.ValorInformado, ValorForma = 10.5m, DataHoraEmissao = agora, CondPagto = new MdCondicaoPgto(), TransacaoTef = transacao };
+            venda.FormasList.Add(forma);
+            Assert.True(venda.GravaVendaCf());
+            venda.GravaPgtoVenda(venda.FormasList, false);
+            Assert.Equal("C", bsPdv.dbLocal.GetDataSet("select tef_tipo_pgto from pdv_venda_cf_pgto where id_pdv_venda_cf = " + venda.IdPdvVendaCf).GetCell<string>(0));
+
+            int pendentes;
+            bsPdv.TEFBLO.It_tef.RetornaTransacoesPendentes(agora, venda.coo, out pendentes);
+            Assert.Equal(1, pendentes);
+            Assert.Equal(1, bsPdv.TEFBLO.It_tef.FinalizaTransacaoTef(1, venda.coo, FNC.RetornaDataHoraSistema()).Retorno.Codigo);
+            bsPdv.TEFBLO.It_tef.RetornaTransacoesPendentes(agora, venda.coo, out pendentes);
+            Assert.Equal(0, pendentes);
+
+            List<string> comprovante = FNC.AvancoLinhasDual(new List<string> { "COMPROVANTE DE CREDITO OU DEBITO", forma.Descricao, forma.TransacaoTef.TextoViaCliente });
+            bsPdv.ListImpDual = FNC.MontaImpressao(bsPdv.ListImpDual, comprovante, false, false, false, false);
+            Assert.Equal(1, FNC.Imprimir(bsPdv.ListImpDual, true).Retorno.Codigo);
+            string papel = Application.OpenForms["FrmEmulador"].Controls["papel"].Text;
+            Assert.Contains("CARTAO CREDITO", papel);
+            Assert.Contains("10,50", papel);
         }
     }
 }
