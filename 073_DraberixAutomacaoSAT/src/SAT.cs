@@ -190,7 +190,7 @@ namespace Draberix.Automacao.SAT
             int caixa;
             if (string.IsNullOrEmpty(codAtivacao) || codAtivacao.Length < 8 || codAtivacao.Length > 32)
                 retorno = Retorno(18);
-            else if (string.IsNullOrEmpty(assinaturaAC) || assinaturaAC.Length > 344)
+            else if (string.IsNullOrEmpty(assinaturaAC))
                 retorno = Retorno(53);
             else if (!int.TryParse(numCaixa, out caixa) || caixa < 1 || caixa > 999)
                 retorno = Retorno(59);

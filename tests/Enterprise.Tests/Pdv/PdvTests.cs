@@ -23,6 +23,8 @@ namespace Enterprise.Tests.Pdv
     public class PdvTests : IDisposable
     {
         private readonly List<string> mensagens = new List<string>();
+        private readonly string dataHome = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
+        private readonly string nomeCache = Akavache.BlobCache.ApplicationName;
 
         /// <summary>As the splash does: error handler, local database from pdvconfig values, DAO, ids.</summary>
         private void AbrePdv(string nome)
@@ -40,6 +42,11 @@ namespace Enterprise.Tests.Pdv
                 LocalDbUserName = "SYSDBA", LocalDbPassword = bsSeguranca.Encriptar("masterkey")
             };
             Assert.True(FNC.TentarConectarDbLocal(config));
+            config.CodigoPdv = "001";
+            bsPdv.ArqConfigPdv = config;
+            // The movement queue (Akavache stand-in) goes to a folder of these tests.
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(Path.GetTempPath(), "enterprise-pdv-tests"));
+            Akavache.BlobCache.ApplicationName = "DraberixPdv8";
             FNC.InstanciarDAO();
             PDV_DAO.GeraID = FNC.GenerateID;
             bsPdv.REFERENCIA_ExibirTelaMsg11 = msgs => mensagens.AddRange(msgs);
@@ -100,11 +107,17 @@ namespace Enterprise.Tests.Pdv
             bsPdv.REFERENCIA_ExibirTelaPergunta = null;
             bsPdv.REFERENCIA_ExibirTelaMsg1 = null;
             bsPdv.REFERENCIA_ExibirTelaMsg6 = null;
+            bsPdv.REFERENCIA_ExibirTelaMsg7 = null;
+            bsPdv.TECBLO = null;
             bsPdv.ECFBLO = null;
             bsPdv.TEFBLO = null;
             bsPdv.DUALBLO = null;
             bsPdv.ListImpDual = null;
             bsPdv.Log = null;
+            bsPdv.ArqConfigPdv = null;
+            bsPdv.SATBLO = null;
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", dataHome);
+            Akavache.BlobCache.ApplicationName = nomeCache;
             Form rolo = Application.OpenForms["FrmEmulador"];
             if (rolo != null)
                 rolo.Dispose();
@@ -356,6 +369,55 @@ namespace Enterprise.Tests.Pdv
             string papel = Application.OpenForms["FrmEmulador"].Controls["papel"].Text;
             Assert.Contains("CARTAO CREDITO", papel);
             Assert.Contains("10,50", papel);
+        }
+
+        /// <summary>
+        /// Sale through SAT (splash: FNC.ComunicaSat on the emulator the till falls back to;
+        /// FrmPagamento.FecharCupom: the sale rows, then SATBLO.VendaSat): the CF-e is issued, its
+        /// number and key land on the sale row and the extract is printed on the DUAL emulator (the
+        /// emulator takes no Code128 over 15 characters, so the key's barcodes are refused there).
+        /// </summary>
+        [Fact]
+        public void VendaPeloSatComExtratoNoEmulador()
+        {
+            BsVenda venda = VendeItem("pdv_sat");
+            string pasta = Path.Combine(Path.GetTempPath(), "pdv_sat_cfe");
+            bsPdv.dbLocal.ExecuteNonQuery("insert into param_local (srv_ativo, venda_emitiu_cupom_fiscal) values (0, 1)");
+            bsPdv.Pdv.UsaSat = true;
+            bsPdv.Pdv.ItSAT = "Emulador";
+            bsPdv.Pdv.CodAtivacaoSat = bsSeguranca.Encriptar("12345678");
+            bsPdv.Pdv.UsaDual = true;
+            bsPdv.Pdv.ItDual = "EMULADOR";
+            bsPdv.Parametros.DirArqCfeLocal = pasta;
+            bsPdv.Parametros.TipoImpressaoExtratoCFe = 'C';
+            bsPdv.Parametros.NumDigitoVlr = 2;
+            bsPdv.Parametros.MsgCabecalhoNf = "MERCADO TESTE";
+            bsPdv.Parametros.MsgRodapeNf = "";
+            bsPdv.REFERENCIA_ExibirTelaPergunta = (titulo, msg, sim) => true;
+            bsPdv.REFERENCIA_ExibirTelaMsg1 = (titulo, msgs) => mensagens.AddRange(msgs);
+            bsPdv.REFERENCIA_ExibirTelaMsg7 = (titulo, erros) => mensagens.AddRange(erros.Select(e => e.Mensagem));
+            bsPdv.TECBLO = new BsTeclado(new CadTeclado());
+            bsPdv.DUALBLO = new BsDual();
+            bsPdv.DUALBLO.CarregarDriver(bsPdv.Pdv.ItDual);
+            Assert.Equal(1, FNC.ComunicaSat().Retorno.Codigo);
+
+            venda.FormasList.Add(new _FormaPGTO { CodForma = 1, Descricao = "DINHEIRO", ValorPago = 20m, ValorForma = 10.5m, DataHoraEmissao = DateTime.Now, CondPagto = new MdCondicaoPgto() });
+            venda.Valores.Pagar = 10.5m;
+            Assert.True(venda.GravaVendaCf());
+            foreach (Produto prod in venda.listaProd)
+            {
+                venda.AtualizaItemVenda(prod);
+                venda.AtualizaItemTributacaoVenda(prod);
+            }
+            venda.GravaPgtoVenda(venda.FormasList, false);
+            Assert.Equal(1, bsPdv.SATBLO.VendaSat(venda, bsPdv.Empresa, new List<string>(), true).Retorno.Codigo);
+
+            Assert.True(venda.coo > 0);
+            Assert.Equal(44, bsPdv.dbLocal.GetDataSet("select chave_acesso from pdv_venda_cf where id_pdv_venda_cf = " + venda.IdPdvVendaCf).GetCell<string>(0).Length);
+            string papel = Application.OpenForms["FrmEmulador"].Controls["papel"].Text;
+            Assert.Contains("ARROZ 1KG", papel);
+            Assert.Contains("CFE EMITIDO COM EMULADOR", papel);
+            Directory.Delete(pasta, true);
         }
     }
 }
