@@ -955,6 +955,7 @@ namespace Draberix.Automacao.ECF.Simulador
         public RetornoIF LeInformacaoIF(out InformacaoIF infoIF)
         {
             infoIF = new InformacaoIF();
+            infoIF.NumEcf = 1;
             RetornoIF _funcRetorno = new RetornoIF();
             _funcRetorno.Retorno = RetornoIF.RetornaMensagem(1);
             return _funcRetorno;
@@ -1091,6 +1092,11 @@ namespace Draberix.Automacao.ECF.Simulador
         public RetornoIF LeDadosUltimaRZ(int cooInicial, out MapaResumoIF mapaResumo)
         {
             mapaResumo = new MapaResumoIF();
+            InformacaoIF info;
+            LeInformacaoIF(out info);
+            mapaResumo.Ecf = info;
+            mapaResumo.DataMovimentoDiaFiscal = DateTime.Today;
+            mapaResumo.Contadores.COOi = cooInicial;
 
             RetornoIF _funcRetorno = new RetornoIF()
             {
@@ -1110,7 +1116,7 @@ namespace Draberix.Automacao.ECF.Simulador
 
         public RetornoIF LeNumEcf(out int num)
         {
-            num = 0;
+            num = 1;
             RetornoIF _funcRetorno = new RetornoIF();
             _funcRetorno.Retorno = RetornoIF.RetornaMensagem(1);
             return _funcRetorno;
@@ -1616,8 +1622,8 @@ namespace Draberix.Automacao.ECF.Simulador
 
             GravarTXT("Gerar Mapa ... ");
 
-            // The map comes entirely from LeDadosUltimaRZ, which returns an empty MapaResumoIF;
-            // the one assigned above is replaced.
+            // The map comes entirely from LeDadosUltimaRZ (ECF number 1, today's fiscal day, the
+            // starting COO); the one assigned above is replaced.
             RetornoIF _funcRetorno = LeDadosUltimaRZ(cooi, out mapaResumo);
             return _funcRetorno;
         }

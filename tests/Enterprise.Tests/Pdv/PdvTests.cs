@@ -122,7 +122,8 @@ namespace Enterprise.Tests.Pdv
             if (rolo != null)
                 rolo.Dispose();
             Status.EmProcessoVenda = false;
-            FNC.CupomAberto(false);
+            if (bsPdv.VendaPdv != null)
+                FNC.CupomAberto(false);
         }
 
         private static string Schema([CallerFilePath] string src = "")
@@ -307,11 +308,11 @@ namespace Enterprise.Tests.Pdv
 
         /// <summary>
         /// Z reduction (FrmMenuGerencia.ReducaoZ → bsPdv.EmitirRZ) on the ECF simulator the splash
-        /// loads: once confirmed, the Z is printed and recorded in PARAM_LOCAL; the simulator gives
-        /// no summary map, so the operator is told so and declines the retry.
+        /// loads: once confirmed, the Z is printed and recorded in PARAM_LOCAL, and the summary map
+        /// (GeraMapaResumo) is stored as a PDV_RZ row and dated in PARAM_LOCAL.
         /// </summary>
         [Fact]
-        public void ReducaoZNoSimulador()
+        public void ReducaoZComMapaResumoNoSimulador()
         {
             LigaTelaVenda("pdv_rz");
             bsPdv.dbLocal.ExecuteNonQuery("insert into param_local (srv_ativo) values (0)");
@@ -322,7 +323,9 @@ namespace Enterprise.Tests.Pdv
             bsPdv.REFERENCIA_ExibirTelaPergunta = (titulo, msg, sim) => !msg.Contains("Tentar novamente");
             Assert.True(bsPdv.EmitirRZ(false));
             Assert.Equal(1, bsPdv.dbLocal.GetDataSet("select count(*) from param_local where coo_inicial_ultima_z is not null").GetCell<int>(0));
-            Assert.Contains(mensagens, m => m.Contains("Número do ECF = 0"));
+            Assert.DoesNotContain(mensagens, m => m.Contains("Número do ECF"));
+            Assert.Equal(DateTime.Today, bsPdv.dbLocal.GetDataSet("select data_ultimo_mapa from param_local").GetCell<DateTime>(0));
+            Assert.Equal(1, bsPdv.dbLocal.GetDataSet("select count(*) from pdv_rz").GetCell<int>(0));
         }
 
         /// <summary>
