@@ -422,5 +422,29 @@ namespace Enterprise.Tests.Pdv
             Assert.Contains("CFE EMITIDO COM EMULADOR", papel);
             Directory.Delete(pasta, true);
         }
+
+        /// <summary>
+        /// Return (vale-troca) used as payment: the voucher is looked up and closed by the WPF screens
+        /// (frmOutrosServicos, GBL.FecharDevolucao); through 183 the sale that uses only part of it
+        /// prints the exchange voucher with the credit left (FrmPagamento.FecharCupom).
+        /// </summary>
+        [Fact]
+        public void ValeTrocaComSaldoImpresso()
+        {
+            BsVenda venda = VendeItem("pdv_vale_troca");
+            bsPdv.Pdv.UsaDual = true;
+            bsPdv.Pdv.ItDual = "EMULADOR";
+            bsPdv.DUALBLO = new BsDual();
+            bsPdv.DUALBLO.CarregarDriver(bsPdv.Pdv.ItDual);
+            venda.cadClienteVenda.Nome = "CLIENTE";
+            venda.Devolucao = new PDV.BL.Classes.DadosDevolucao { Codigo = 5, ValorRestanteOperacao = 30m, ValorNecessarioOperacao = venda.vlr_subtotal };
+
+            List<string> comprovante = FNC.ComprovanteValeTroca();
+            bsPdv.ListImpDual = FNC.MontaImpressao(bsPdv.ListImpDual, comprovante, false, false, false, true);
+            Assert.Equal(1, FNC.Imprimir(bsPdv.ListImpDual, true).Retorno.Codigo);
+            string papel = Application.OpenForms["FrmEmulador"].Controls["papel"].Text;
+            Assert.Contains("Numero......: 5", papel);
+            Assert.Contains("Valor......: " + 19.5m.ToString("#,##0.00"), papel);
+        }
     }
 }
