@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Runtime.CompilerServices;
+using System.Windows.Forms;
+using Draberix.Automacao.TEF.Classes;
 using Draberix.Framework.Data;
 using Draberix.Solus.GB;
 using Draberix.Solus.GF;
@@ -21,6 +23,8 @@ namespace Enterprise.Tests.Pdv
     public class PdvTests : IDisposable
     {
         private readonly List<string> mensagens = new List<string>();
+        private readonly string dataHome = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
+        private readonly string nomeCache = Akavache.BlobCache.ApplicationName;
 
         /// <summary>As the splash does: error handler, local database from pdvconfig values, DAO, ids.</summary>
         private void AbrePdv(string nome)
@@ -38,6 +42,11 @@ namespace Enterprise.Tests.Pdv
                 LocalDbUserName = "SYSDBA", LocalDbPassword = bsSeguranca.Encriptar("masterkey")
             };
             Assert.True(FNC.TentarConectarDbLocal(config));
+            config.CodigoPdv = "001";
+            bsPdv.ArqConfigPdv = config;
+            // The movement queue (Akavache stand-in) goes to a folder of these tests.
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(Path.GetTempPath(), "enterprise-pdv-tests"));
+            Akavache.BlobCache.ApplicationName = "DraberixPdv8";
             FNC.InstanciarDAO();
             PDV_DAO.GeraID = FNC.GenerateID;
             bsPdv.REFERENCIA_ExibirTelaMsg11 = msgs => mensagens.AddRange(msgs);
@@ -98,10 +107,23 @@ namespace Enterprise.Tests.Pdv
             bsPdv.REFERENCIA_ExibirTelaPergunta = null;
             bsPdv.REFERENCIA_ExibirTelaMsg1 = null;
             bsPdv.REFERENCIA_ExibirTelaMsg6 = null;
+            bsPdv.REFERENCIA_ExibirTelaMsg7 = null;
+            bsPdv.TECBLO = null;
             bsPdv.ECFBLO = null;
+            bsPdv.TEFBLO = null;
+            bsPdv.DUALBLO = null;
+            bsPdv.ListImpDual = null;
             bsPdv.Log = null;
+            bsPdv.ArqConfigPdv = null;
+            bsPdv.SATBLO = null;
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", dataHome);
+            Akavache.BlobCache.ApplicationName = nomeCache;
+            Form rolo = Application.OpenForms["FrmEmulador"];
+            if (rolo != null)
+                rolo.Dispose();
             Status.EmProcessoVenda = false;
-            FNC.CupomAberto(false);
+            if (bsPdv.VendaPdv != null)
+                FNC.CupomAberto(false);
         }
 
         private static string Schema([CallerFilePath] string src = "")
@@ -286,11 +308,11 @@ namespace Enterprise.Tests.Pdv
 
         /// <summary>
         /// Z reduction (FrmMenuGerencia.ReducaoZ → bsPdv.EmitirRZ) on the ECF simulator the splash
-        /// loads: once confirmed, the Z is printed and recorded in PARAM_LOCAL; the simulator gives
-        /// no summary map, so the operator is told so and declines the retry.
+        /// loads: once confirmed, the Z is printed and recorded in PARAM_LOCAL, and the summary map
+        /// (GeraMapaResumo) is stored as a PDV_RZ row and dated in PARAM_LOCAL.
         /// </summary>
         [Fact]
-        public void ReducaoZNoSimulador()
+        public void ReducaoZComMapaResumoNoSimulador()
         {
             LigaTelaVenda("pdv_rz");
             bsPdv.dbLocal.ExecuteNonQuery("insert into param_local (srv_ativo) values (0)");
@@ -301,7 +323,128 @@ namespace Enterprise.Tests.Pdv
             bsPdv.REFERENCIA_ExibirTelaPergunta = (titulo, msg, sim) => !msg.Contains("Tentar novamente");
             Assert.True(bsPdv.EmitirRZ(false));
             Assert.Equal(1, bsPdv.dbLocal.GetDataSet("select count(*) from param_local where coo_inicial_ultima_z is not null").GetCell<int>(0));
-            Assert.Contains(mensagens, m => m.Contains("Número do ECF = 0"));
+            Assert.DoesNotContain(mensagens, m => m.Contains("Número do ECF"));
+            Assert.Equal(DateTime.Today, bsPdv.dbLocal.GetDataSet("select data_ultimo_mapa from param_local").GetCell<DateTime>(0));
+            Assert.Equal(1, bsPdv.dbLocal.GetDataSet("select count(*) from pdv_rz").GetCell<int>(0));
+        }
+
+        /// <summary>
+        /// Card payment (splash: cad_tef → ConfiguraTef; FrmTef: IniciaFuncaoTef/IniciaTransacaoSiTef on
+        /// the SiTef client; FrmPagamento: the transaction on the payment form, the sale rows,
+        /// ConfirmarTransTef and ImprimeCCDDual) with the till's printer on the DUAL emulator.
+        /// </summary>
+        [Fact]
+        public void PagamentoCartaoTefComComprovanteNoEmulador()
+        {
+            BsVenda venda = VendeItem("pdv_tef");
+            bsPdv.Pdv.UsaTef = true;
+            bsPdv.Pdv.UsaDual = true;
+            bsPdv.Pdv.ItDual = "EMULADOR";
+            bsPdv.DUALBLO = new BsDual();
+            bsPdv.DUALBLO.CarregarDriver(bsPdv.Pdv.ItDual);
+            bsPdv.dbLocal.ExecuteNonQuery("insert into cad_tef (id_empresa, id_tef, nome, servidor_ip, cod_loja, msg_pinpad) values (1, 1, 'SITEF', '127.0.0.1', '00000000', 'DRABERIX')");
+
+            FNC.ComunicaTef();
+            bsPdv.Tef = FNC.Converte(bsPdv.PDVDAO.CarregaCadTef().First());
+            Assert.Equal(1, bsPdv.TEFBLO.It_tef.ConfiguraTef(bsPdv.Tef.ServidorIp, bsPdv.Tef.CodLoja, "SP000183", new ConfiguracaoTEF()).Retorno.Codigo);
+            venda.coo = 183;
+            DateTime agora = FNC.RetornaDataHoraSistema();
+            Assert.Equal(1, bsPdv.TEFBLO.It_tef.IniciaFuncaoTef(3, venda.vlr_subtotal, venda.coo, agora, "OPERADOR", "[10;29;31;42]").Retorno.Codigo);
+            TransacaoTEF transacao = null;
+            Assert.Equal(1, bsPdv.TEFBLO.It_tef.IniciaTransacaoSiTef(0, ref transacao).Retorno.Codigo);
+
+            _FormaPGTO forma = new _FormaPGTO { CodForma = 3, Descricao = "CARTAO CREDITO", UsaTef = true, ValorPago = transacao.ValorInformado, ValorForma = 10.5m, DataHoraEmissao = agora, CondPagto = new MdCondicaoPgto(), TransacaoTef = transacao };
+            venda.FormasList.Add(forma);
+            Assert.True(venda.GravaVendaCf());
+            venda.GravaPgtoVenda(venda.FormasList, false);
+            Assert.Equal("C", bsPdv.dbLocal.GetDataSet("select tef_tipo_pgto from pdv_venda_cf_pgto where id_pdv_venda_cf = " + venda.IdPdvVendaCf).GetCell<string>(0));
+
+            int pendentes;
+            bsPdv.TEFBLO.It_tef.RetornaTransacoesPendentes(agora, venda.coo, out pendentes);
+            Assert.Equal(1, pendentes);
+            Assert.Equal(1, bsPdv.TEFBLO.It_tef.FinalizaTransacaoTef(1, venda.coo, FNC.RetornaDataHoraSistema()).Retorno.Codigo);
+            bsPdv.TEFBLO.It_tef.RetornaTransacoesPendentes(agora, venda.coo, out pendentes);
+            Assert.Equal(0, pendentes);
+
+            List<string> comprovante = FNC.AvancoLinhasDual(new List<string> { "COMPROVANTE DE CREDITO OU DEBITO", forma.Descricao, forma.TransacaoTef.TextoViaCliente });
+            bsPdv.ListImpDual = FNC.MontaImpressao(bsPdv.ListImpDual, comprovante, false, false, false, false);
+            Assert.Equal(1, FNC.Imprimir(bsPdv.ListImpDual, true).Retorno.Codigo);
+            string papel = Application.OpenForms["FrmEmulador"].Controls["papel"].Text;
+            Assert.Contains("CARTAO CREDITO", papel);
+            Assert.Contains("10,50", papel);
+        }
+
+        /// <summary>
+        /// Sale through SAT (splash: FNC.ComunicaSat on the emulator the till falls back to;
+        /// FrmPagamento.FecharCupom: the sale rows, then SATBLO.VendaSat): the CF-e is issued, its
+        /// number and key land on the sale row and the extract is printed on the DUAL emulator (the
+        /// emulator takes no Code128 over 15 characters, so the key's barcodes are refused there).
+        /// </summary>
+        [Fact]
+        public void VendaPeloSatComExtratoNoEmulador()
+        {
+            BsVenda venda = VendeItem("pdv_sat");
+            string pasta = Path.Combine(Path.GetTempPath(), "pdv_sat_cfe");
+            bsPdv.dbLocal.ExecuteNonQuery("insert into param_local (srv_ativo, venda_emitiu_cupom_fiscal) values (0, 1)");
+            bsPdv.Pdv.UsaSat = true;
+            bsPdv.Pdv.ItSAT = "Emulador";
+            bsPdv.Pdv.CodAtivacaoSat = bsSeguranca.Encriptar("12345678");
+            bsPdv.Pdv.UsaDual = true;
+            bsPdv.Pdv.ItDual = "EMULADOR";
+            bsPdv.Parametros.DirArqCfeLocal = pasta;
+            bsPdv.Parametros.TipoImpressaoExtratoCFe = 'C';
+            bsPdv.Parametros.NumDigitoVlr = 2;
+            bsPdv.Parametros.MsgCabecalhoNf = "MERCADO TESTE";
+            bsPdv.Parametros.MsgRodapeNf = "";
+            bsPdv.REFERENCIA_ExibirTelaPergunta = (titulo, msg, sim) => true;
+            bsPdv.REFERENCIA_ExibirTelaMsg1 = (titulo, msgs) => mensagens.AddRange(msgs);
+            bsPdv.REFERENCIA_ExibirTelaMsg7 = (titulo, erros) => mensagens.AddRange(erros.Select(e => e.Mensagem));
+            bsPdv.TECBLO = new BsTeclado(new CadTeclado());
+            bsPdv.DUALBLO = new BsDual();
+            bsPdv.DUALBLO.CarregarDriver(bsPdv.Pdv.ItDual);
+            Assert.Equal(1, FNC.ComunicaSat().Retorno.Codigo);
+
+            venda.FormasList.Add(new _FormaPGTO { CodForma = 1, Descricao = "DINHEIRO", ValorPago = 20m, ValorForma = 10.5m, DataHoraEmissao = DateTime.Now, CondPagto = new MdCondicaoPgto() });
+            venda.Valores.Pagar = 10.5m;
+            Assert.True(venda.GravaVendaCf());
+            foreach (Produto prod in venda.listaProd)
+            {
+                venda.AtualizaItemVenda(prod);
+                venda.AtualizaItemTributacaoVenda(prod);
+            }
+            venda.GravaPgtoVenda(venda.FormasList, false);
+            Assert.Equal(1, bsPdv.SATBLO.VendaSat(venda, bsPdv.Empresa, new List<string>(), true).Retorno.Codigo);
+
+            Assert.True(venda.coo > 0);
+            Assert.Equal(44, bsPdv.dbLocal.GetDataSet("select chave_acesso from pdv_venda_cf where id_pdv_venda_cf = " + venda.IdPdvVendaCf).GetCell<string>(0).Length);
+            string papel = Application.OpenForms["FrmEmulador"].Controls["papel"].Text;
+            Assert.Contains("ARROZ 1KG", papel);
+            Assert.Contains("CFE EMITIDO COM EMULADOR", papel);
+            Directory.Delete(pasta, true);
+        }
+
+        /// <summary>
+        /// Return (vale-troca) used as payment: the voucher is looked up and closed by the WPF screens
+        /// (frmOutrosServicos, GBL.FecharDevolucao); through 183 the sale that uses only part of it
+        /// prints the exchange voucher with the credit left (FrmPagamento.FecharCupom).
+        /// </summary>
+        [Fact]
+        public void ValeTrocaComSaldoImpresso()
+        {
+            BsVenda venda = VendeItem("pdv_vale_troca");
+            bsPdv.Pdv.UsaDual = true;
+            bsPdv.Pdv.ItDual = "EMULADOR";
+            bsPdv.DUALBLO = new BsDual();
+            bsPdv.DUALBLO.CarregarDriver(bsPdv.Pdv.ItDual);
+            venda.cadClienteVenda.Nome = "CLIENTE";
+            venda.Devolucao = new PDV.BL.Classes.DadosDevolucao { Codigo = 5, ValorRestanteOperacao = 30m, ValorNecessarioOperacao = venda.vlr_subtotal };
+
+            List<string> comprovante = FNC.ComprovanteValeTroca();
+            bsPdv.ListImpDual = FNC.MontaImpressao(bsPdv.ListImpDual, comprovante, false, false, false, true);
+            Assert.Equal(1, FNC.Imprimir(bsPdv.ListImpDual, true).Retorno.Codigo);
+            string papel = Application.OpenForms["FrmEmulador"].Controls["papel"].Text;
+            Assert.Contains("Numero......: 5", papel);
+            Assert.Contains("Valor......: " + 19.5m.ToString("#,##0.00"), papel);
         }
     }
 }
