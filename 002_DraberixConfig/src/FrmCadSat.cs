@@ -131,7 +131,7 @@ namespace Draberix.Config
                             // alimenta a base local com os SAT's do cloud
                             string sql =
                                 "insert into cad_sat values(" +
-                                                (row.GetCell("id_empresa"))?.ToString() + ", '" +//id_empresa
+                                                (row.GetCell("id_empresa"))?.ToString() + ", " + (row.GetCell("id_sat"))?.ToString() + ", '" +//id_empresa, id_sat
                                                 TextoSql(row.GetCell("marca")) + "', '" +
                                                 TextoSql(row.GetCell("modelo")) + "', '" +
                                                 TextoSql(row.GetCell("modo_sat")) + "', '" +
