@@ -191,6 +191,7 @@ namespace Draberix.ElsaVo.Business
 
                     HttpWebResponse objResponse = (HttpWebResponse)objRequest.GetResponse();
                     string retorno_xml = new StreamReader(objResponse.GetResponseStream(), encode).ReadToEnd();
+                    objResponse.Close();
 
                     string status = objResponse.StatusCode.ToString();
 
