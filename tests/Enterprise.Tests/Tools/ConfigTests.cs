@@ -1,3 +1,7 @@
+using System;
+using System.Data.SqlClient;
+using System.Globalization;
+using System.Threading;
 using System.Windows.Forms;
 using Draberix.Config;
 using Draberix.Database;
@@ -101,6 +105,29 @@ namespace Enterprise.Tests.Tools
             Assert.Equal(1, Global.Run(1, enmStatusForm.Edit, new frmParamPdv()));
             Assert.Equal("COM2", db.SQL("SELECT PORTA_IMPRESSAO FROM PARAM_PDV WHERE PDV = 1").ToString());
             Assert.Equal(1, db.SQL("SELECT COUNT(*) FROM PARAM_PDV").ToInt());
+        }
+
+        // The SAT register first copies the SAT units of the cloud (integration) database linked to this one when it has none.
+        [Fact]
+        public void SatRegisterCopiesTheCloudUnits()
+        {
+            var cultura = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("pt-BR");
+            try
+            {
+                var db = Conecta();
+                string nuvem = "sat_cloud_" + Guid.NewGuid().ToString("N").Substring(0, 10);
+                using (var c = new SqlConnection("Data Source=127.0.0.1,1433;Initial Catalog=" + nuvem + ";User ID=sa;Password=sa;Pooling=false;"))
+                {
+                    c.Open();
+                    new SqlCommand("CREATE TABLE param_integrador (nome_bd_externo VARCHAR(100)); INSERT INTO param_integrador VALUES ('" + db.Database + "');"
+                        + "CREATE TABLE cad_sat (id_empresa INT, id_sat INT, marca VARCHAR(255), modelo VARCHAR(255), modo_sat VARCHAR(255), cod_ativacao VARCHAR(255), num_serie VARCHAR(255), it_sat VARCHAR(255), inativo BIT, datahora_insercao DATETIME, datahora_alteracao DATETIME, assinatura_ac VARCHAR(4000));"
+                        + "INSERT INTO cad_sat VALUES (1, 3, 'ELGIN', 'SMART', 'PRODUCAO', '12345678', '900004019', 'ELGIN', 0, '2026-12-13 10:00:00', '2026-12-13 10:00:00', 'ASSINATURA')", c).ExecuteNonQuery();
+                }
+                FrmCadSat.VerificaSatCloud();
+                Assert.Equal("900004019", db.SQL("SELECT NUM_SERIE FROM CAD_SAT WHERE ID_SAT = 3").ToString());
+            }
+            finally { Thread.CurrentThread.CurrentCulture = cultura; }
         }
     }
 }
