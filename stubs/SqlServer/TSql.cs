@@ -214,7 +214,7 @@ namespace SqlServer
         /// <summary>Rewrites a T-SQL statement; variables become $n parameters, their names listed in order.</summary>
         public static string Translate(List<Tok> src, List<string> vars, Func<string, bool> knownVar, string db = null, HashSet<string> otherDbs = null)
         {
-            var t = Cases(Converts(StripNames(src, db, otherDbs)));
+            var t = Cases(Converts(UpdateFrom(StripNames(src, db, otherDbs))));
             var o = new List<string>();
             var stack = new List<Frame> { new Frame { Kind = "top" } };
             bool ddl = t.Count > 1 && (t[0].Is("CREATE") || t[0].Is("ALTER")) && t[1].Is("TABLE");
@@ -359,6 +359,61 @@ namespace SqlServer
                 t = t.Take(i).Concat(r).Concat(t.Skip(end + 1)).ToList();
             }
             return t;
+        }
+
+        /// <summary>
+        /// UPDATE a SET a.c = v FROM T AS a [INNER] JOIN U b ON x ... [WHERE w]: PostgreSQL names the target table
+        /// after UPDATE and takes the other tables in FROM, their join conditions in WHERE
+        /// (UPDATE T AS a SET c = v FROM U b WHERE x AND (w)). Other forms stay as written.
+        /// </summary>
+        static List<Tok> UpdateFrom(List<Tok> t)
+        {
+            if (t.Count < 4 || !t[0].Is("UPDATE") || t[1].K != TK.Word || !t[2].Is("SET")) return t;
+            int from = -1, where = t.Count, depth = 0;
+            for (int j = 3; j < t.Count; j++)
+            {
+                if (t[j].IsSym("(")) depth++;
+                else if (t[j].IsSym(")")) depth--;
+                else if (depth == 0 && from < 0 && t[j].Is("FROM")) from = j;
+                else if (depth == 0 && from >= 0 && t[j].Is("WHERE")) { where = j; break; }
+            }
+            if (from < 0 || from + 2 >= where) return t;
+            int k = from + 2;
+            if (t[k].Is("AS")) k++;
+            if (k >= where || !t[k].Is(t[1].T)) return t;
+            var tables = new List<Tok>();
+            var conds = new List<Tok>();
+            for (k++; k < where; )
+            {
+                if (t[k].Is("INNER")) k++;
+                if (k >= where || !t[k].Is("JOIN")) return t;
+                int on = ++k;
+                while (on < where && !t[on].Is("ON")) on++;
+                int end = on + 1;
+                for (depth = 0; end < where && !(depth == 0 && (t[end].Is("INNER") || t[end].Is("JOIN") || t[end].Is("LEFT") || t[end].Is("RIGHT") || t[end].Is("FULL") || t[end].Is("CROSS"))); end++)
+                    depth += t[end].IsSym("(") ? 1 : t[end].IsSym(")") ? -1 : 0;
+                if (on >= where || end < where && !(t[end].Is("INNER") || t[end].Is("JOIN"))) return t;
+                if (tables.Count > 0) { tables.Add(new Tok(TK.Sym, ",")); conds.Add(new Tok(TK.Word, "AND")); }
+                tables.AddRange(t.Skip(k).Take(on - k));
+                conds.Add(new Tok(TK.Sym, "(")); conds.AddRange(t.Skip(on + 1).Take(end - on - 1)); conds.Add(new Tok(TK.Sym, ")"));
+                k = end;
+            }
+            var r = new List<Tok> { t[0], t[from + 1], new Tok(TK.Word, "AS"), t[1], t[2] };
+            for (int j = 3; j < from; j++)
+            {
+                if (t[j].Is(t[1].T) && j + 1 < from && t[j + 1].IsSym(".") && (t[j - 1].Is("SET") || t[j - 1].IsSym(","))) { j++; continue; }
+                r.Add(t[j]);
+            }
+            if (tables.Count > 0) { r.Add(new Tok(TK.Word, "FROM")); r.AddRange(tables); }
+            if (conds.Count > 0 || where < t.Count) r.Add(new Tok(TK.Word, "WHERE"));
+            r.AddRange(conds);
+            if (where < t.Count)
+            {
+                if (conds.Count > 0) { r.Add(new Tok(TK.Word, "AND")); r.Add(new Tok(TK.Sym, "(")); }
+                r.AddRange(t.Skip(where + 1));
+                if (conds.Count > 0) r.Add(new Tok(TK.Sym, ")"));
+            }
+            return r;
         }
 
         /// <summary>T-SQL types a CASE by precedence: where one branch is a number, text branches turn into numbers (tsql_num).</summary>
