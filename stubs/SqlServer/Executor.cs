@@ -207,6 +207,18 @@ namespace SqlServer
             }
         }
 
+        /// <summary>The blank string parameters of a statement that PostgreSQL types as integers.</summary>
+        List<string> BlankInts(string sql, List<string> vars)
+        {
+            var blank = vars.Where(v => env[v] is string x && x.Trim() == "").ToList();
+            if (blank.Count == 0) return blank;
+            new NpgsqlCommand("PREPARE tsql_probe AS " + sql, s.Pg, s.Tx).ExecuteNonQuery();
+            string[] types;
+            try { types = (string[])new NpgsqlCommand("SELECT parameter_types::text[] FROM pg_prepared_statements WHERE name = 'tsql_probe'", s.Pg, s.Tx).ExecuteScalar(); }
+            finally { new NpgsqlCommand("DEALLOCATE tsql_probe", s.Pg, s.Tx).ExecuteNonQuery(); }
+            return blank.Where(v => types[vars.IndexOf(v)] == "integer" || types[vars.IndexOf(v)] == "smallint" || types[vars.IndexOf(v)] == "bigint").ToList();
+        }
+
         static bool IsBareTime(Tok k)
         {
             return k.K == TK.Str && System.Text.RegularExpressions.Regex.IsMatch(k.T, @"^\s*\d{1,2}:\d{2}(:\d{2}(\.\d+)?)?\s*$");
@@ -224,12 +236,16 @@ namespace SqlServer
             string sql = TSql.Translate(t, vars, env.ContainsKey, s.Database, others);
             foreach (var o in others) Program.Link(s.Pg, o, false);
             var local = new Dictionary<string, string>();
+            // A name written in a WHERE/ON/GROUP BY/HAVING/ORDER BY clause names no result column (SELECT * keeps the declared names).
+            bool clause = false;
             for (int i = 0; i < t.Count; i++)
             {
                 var k = t[i];
+                if (k.Is("WHERE") || k.Is("ON") || k.Is("GROUP") || k.Is("HAVING") || k.Is("ORDER")) clause = true;
+                else if (k.Is("SELECT")) clause = false;
                 if ((k.K == TK.Word || k.K == TK.Ident || k.K == TK.Str) && !(i + 1 < t.Count && t[i + 1].IsSym("(")))
                 {
-                    if (i == 0 || !t[i - 1].Is("AS") || !local.ContainsKey(k.T.ToLowerInvariant() + " as")) local[k.T.ToLowerInvariant()] = k.T;
+                    if (!clause && (i == 0 || !t[i - 1].Is("AS") || !local.ContainsKey(k.T.ToLowerInvariant() + " as"))) local[k.T.ToLowerInvariant()] = k.T;
                     if (i > 0 && t[i - 1].Is("AS")) local[k.T.ToLowerInvariant() + " as"] = k.T;
                     if (k.K != TK.Str) Program.Spelling.TryAdd(k.T.ToLowerInvariant(), k.T);
                 }
@@ -279,6 +295,15 @@ namespace SqlServer
                 if ((pe.SqlState == "22007" || ints) && System.Text.RegularExpressions.Regex.IsMatch(pe.MessageText, ": \"\\s*\"$") && t.Any(k => k.K == TK.Str && k.T.Trim() == ""))
                 {
                     Query(t.Select(k => k.K == TK.Str && k.T.Trim() == "" ? new Tok(TK.Str, ints ? "0" : "1900-01-01") : k).ToList(), send, read, relinked);
+                    return;
+                }
+                // The same for blank string parameters: the ones PostgreSQL reads as integers get 0.
+                var zeros = ints && System.Text.RegularExpressions.Regex.IsMatch(pe.MessageText, ": \"\\s*\"$") ? BlankInts(sql, vars) : new List<string>();
+                if (zeros.Count > 0)
+                {
+                    var before = zeros.ToDictionary(v => v, v => env[v]);
+                    foreach (var v in zeros) env[v] = "0";
+                    try { Query(t, send, read, relinked); } finally { foreach (var v in zeros) env[v] = before[v]; }
                     return;
                 }
                 Console.Error.WriteLine("[SqlServer] failed: " + sql);
