@@ -156,6 +156,34 @@ namespace SefazNFe
             return "";
         }
 
+        /// <summary>
+        /// The groups a note cannot go without, and its access key against the fields it is made of (cUF, year and
+        /// month of dhEmi, CNPJ, mod, serie, nNF, tpEmis, cNF, cDV) with its modulo-11 check digit.
+        /// </summary>
+        static string ConfereNota(XmlElement inf, string chave)
+        {
+            string falta = new[] { "ide", "emit", "det", "total", "transp", "pag" }.FirstOrDefault(g => !inf.ChildNodes.OfType<XmlElement>().Any(e => e.LocalName == g));
+            if (falta != null)
+                return "Rejeicao: Falha no Schema XML da NFe (grupo " + falta + " ausente)";
+            XmlElement ide = inf.ChildNodes.OfType<XmlElement>().First(e => e.LocalName == "ide");
+            string dhEmi = Valor(ide, "dhEmi");
+            string emitente = Valor(inf.ChildNodes.OfType<XmlElement>().First(e => e.LocalName == "emit"), "CNPJ");
+            string montada = Valor(ide, "cUF") + (dhEmi.Length >= 7 ? dhEmi.Substring(2, 2) + dhEmi.Substring(5, 2) : "") + emitente.PadLeft(14, '0') + Valor(ide, "mod")
+                + Valor(ide, "serie").PadLeft(3, '0') + Valor(ide, "nNF").PadLeft(9, '0') + Valor(ide, "tpEmis") + Valor(ide, "cNF").PadLeft(8, '0') + Valor(ide, "cDV");
+            if (chave.Length != 44 || montada != chave)
+                return "Rejeicao: Chave de Acesso difere da concatenacao dos campos correspondentes";
+            int soma = 0, peso = 2;
+            for (int i = 42; i >= 0; i--)
+            {
+                soma += (chave[i] - '0') * peso;
+                peso = peso == 9 ? 2 : peso + 1;
+            }
+            int dv = soma % 11 < 2 ? 0 : 11 - soma % 11;
+            if (dv != chave[43] - '0')
+                return "Rejeicao: Chave de Acesso com digito verificador invalido";
+            return "";
+        }
+
         string StatusServico(XmlElement m)
         {
             return "<retConsStatServ versao=\"" + m.GetAttribute("versao") + "\" xmlns=\"" + NsNFe + "\"><tpAmb>" + Valor(m, "tpAmb")
@@ -168,10 +196,17 @@ namespace SefazNFe
             XmlElement inf = nfe.ChildNodes.OfType<XmlElement>().First(e => e.LocalName == "infNFe");
             string chave = inf.GetAttribute("Id").Replace("NFe", "");
             string digVal = Valor(nfe, "DigestValue");
+            string cStat = "297";
             string erro = ConfereAssinatura(nfe);
-            if (chave.Length != 44)
-                erro = "Rejeicao: Chave de Acesso invalida";
-            string cStat = erro == "" ? "100" : "297";
+            if (erro == "")
+            {
+                cStat = "225";
+                erro = ConfereNota(inf, chave);
+                if (erro.StartsWith("Rejeicao: Chave"))
+                    cStat = "502";
+            }
+            if (erro == "")
+                cStat = "100";
             string xMotivo = erro == "" ? "Autorizado o uso da NF-e" : erro;
             string nProt = "";
             if (erro == "")

@@ -178,7 +178,7 @@ namespace DRABERIX.NFe40.Classes
                 string innerXML = Assinatura.XMLStringAssinado;
 
                 ValidaXml validaNFE = new ValidaXml();
-                validaNFE.validaXML(innerXML, Config.DirectoryXsd);
+                validaNFE.validaXML(innerXML, Config.DirectoryXsd.Replace('\\', Path.DirectorySeparatorChar));
                 if (validaNFE.erros.Count > 0)
                 {
                     msg = validaNFE.erros.ToArray();
@@ -187,7 +187,7 @@ namespace DRABERIX.NFe40.Classes
                 }
                 gravaXmlEnvioNfe(autenticacao, innerXML, chaveAcesso, idNota.ToString(), draberixDb, db);
 
-                string envio = geraTagEnviNfe(Config, envi.idLote, innerXML);
+                string envio = geraTagEnviNfe(getConfigXml(autenticacao, draberixDb), envi.idLote, innerXML);
                 XmlDocument xmlEnvio = new XmlDocument();
                 xmlEnvio.LoadXml(envio);
                 string retStr = autorizacao.nfeAutorizacaoLote(xmlEnvio.CloneNode(true)).OuterXml;

@@ -45,8 +45,8 @@ namespace DRABERIX.NFe40.Classes
                 //Criar objeto para leitura dos dados do arquivo XML
                 XmlValidatingReader reader = new XmlValidatingReader(new XmlTextReader(stream));
 
-                //Não resolver entidades externas
-                reader.XmlResolver = null;
+                //Não resolver entidades externas (a resolver that may open nothing: Mono's reader skips the schemas when it has none)
+                reader.XmlResolver = new XmlSecureResolver(new XmlUrlResolver(), new System.Security.PermissionSet(System.Security.Permissions.PermissionState.None));
 
                 //Criamos as Schemas
                 XmlSchemaCollection myschema = new XmlSchemaCollection();

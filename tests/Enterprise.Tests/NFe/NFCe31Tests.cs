@@ -63,7 +63,7 @@ namespace Enterprise.Tests.NFe
         [Fact]
         public void ContingencySendIsAuthorizedAndItsQrCodeStringCarriesTheCscHash()
         {
-            string chave = "35261211222333000181650010000000579000000573";
+            string chave = "35261211222333000181650010000000579000000577";
             string digest;
             string xml = NFCeAssinada(chave, out digest);
             var envia = new EnviaNFe();
@@ -93,7 +93,7 @@ namespace Enterprise.Tests.NFe
         [Fact]
         public void CancellationOfAnAuthorizedNFCeIsSignedRegisteredAndTakesTheEventProtocol()
         {
-            string chave = "35261211222333000181650010000000599000000596";
+            string chave = "35261211222333000181650010000000599000000598";
             string nProt = amb.Autorizar(chave);
             var evento = new DRABERIX.NFe40.Classes.EventoCancelamento { ChaveAcesso = chave, Protocolo = nProt, Status = "A", Orgao = 35, Justificativa = "Cliente desistiu da compra apos a emissao" };
             string msg;
@@ -111,7 +111,7 @@ namespace Enterprise.Tests.NFe
         public void ContingencySendWithATamperedNoteIsRefusedWithTheStatesReason()
         {
             string digest;
-            string xml = NFCeAssinada("35261211222333000181650010000000589000000580", out digest).Replace("<vNF>13.00</vNF>", "<vNF>1.00</vNF>");
+            string xml = NFCeAssinada("35261211222333000181650010000000589000000582", out digest).Replace("<vNF>13.00</vNF>", "<vNF>1.00</vNF>");
             string erro;
             DRABERIX.NFe40.Classes.RetornoInformacoes ret;
 

@@ -65,32 +65,39 @@ namespace Enterprise.Tests.NFe
             Assert.Contains(valida.erros, e => e.Contains("Descrição do erro:"));
         }
 
-        [Fact]
-        public void GravaDadosNotaSavesTheNoteItsPartiesItemsAndTotals()
+        static PacoteEnvio Pacote(int numero)
         {
-            var pct = new PacoteEnvio
+            return new PacoteEnvio
             {
-                Nota = new DRABERIX.NFe40.Classes.CRUD.DADOS.Nota { NumDocumento = 901, Serie = "1", CodModeloDocumentoFiscal = "55", DataHoraEmissao = new DateTime(2026, 12, 13, 10, 0, 0), DataHoraUltimoMovto = new DateTime(2026, 12, 13, 10, 0, 0), NaturezaOperacao = "VENDA", TipoEntradaSaida = "S", FinalidadeEmissao = 1, TipoEmissao = 1, CodStatus = 1, DatahoraContingencia = new DateTime(1900, 1, 1), Info = new DRABERIX.NFe40.Classes.CRUD.DADOS.InfoAdic { InfoComplementar = "PEDIDO 77" } },
+                Nota = new DRABERIX.NFe40.Classes.CRUD.DADOS.Nota { NumDocumento = numero, Serie = "1", CodModeloDocumentoFiscal = "55", DataHoraEmissao = new DateTime(2026, 12, 13, 10, 0, 0), DataHoraUltimoMovto = new DateTime(2026, 12, 13, 10, 0, 0), NaturezaOperacao = "VENDA", TipoEntradaSaida = "S", FinalidadeEmissao = 1, TipoEmissao = 1, CodStatus = 1, DatahoraContingencia = new DateTime(1900, 1, 1), Info = new DRABERIX.NFe40.Classes.CRUD.DADOS.InfoAdic { InfoComplementar = "PEDIDO 77" } },
                 Compra = new DRABERIX.NFe40.Classes.CRUD.DADOS.Compra(),
-                Emitente = new DRABERIX.NFe40.Classes.CRUD.DADOS.Emitente { Cnpj = NFeAmbiente.Cnpj, RazaoSocial = "EMPRESA TESTE LTDA", UF = "SP" },
-                Destinatario = new DRABERIX.NFe40.Classes.CRUD.DADOS.Destinatario { Cnpj = "99888777000166", NomeCliente = "CLIENTE LTDA", UF = "SP", CodIbge = "3550308", CodBacen = "1058", Email = "cliente@127.0.0.1" },
+                Emitente = new DRABERIX.NFe40.Classes.CRUD.DADOS.Emitente { Cnpj = NFeAmbiente.Cnpj, RazaoSocial = "EMPRESA TESTE LTDA", UF = "SP", Crt = "3" },
+                DocRef = new List<DRABERIX.NFe40.Classes.CRUD.DADOS.DocRef>(),
+                Destinatario = new DRABERIX.NFe40.Classes.CRUD.DADOS.Destinatario { Cnpj = "99888777000166", NomeCliente = "CLIENTE LTDA", IE = "222333444555", IndicadorIE = 1, Rua = "RUA B", Numero = "20", Complemento = "", Bairro = "CENTRO", Cidade = "SAO PAULO", UF = "SP", Cep = "01002000", CodIbge = "3550308", CodBacen = "1058", Pais = "BRASIL", Email = "cliente@127.0.0.1" },
                 Produto = new List<DRABERIX.NFe40.Classes.CRUD.DADOS.Produto>
                 {
                     new DRABERIX.NFe40.Classes.CRUD.DADOS.Produto
                     {
-                        Item = new DRABERIX.NFe40.Classes.CRUD.DADOS.Item { NumeroItem = 1, CodigoProduto = "101", Descricao = "REFRIGERANTE", Und = "UN", Qtde = 2, VlrUnit = 5m, VlrBruto = 10m, VlrLiquidoTotal = 10m },
+                        Item = new DRABERIX.NFe40.Classes.CRUD.DADOS.Item { NumeroItem = 1, CodigoProduto = "101", CodBarra = "", Descricao = "REFRIGERANTE", Und = "UN", Qtde = 2, VlrUnit = 5m, VlrBruto = 10m, VlrLiquidoTotal = 10m },
                         Tributacao = new DRABERIX.NFe40.Classes.CRUD.DADOS.Tributacao
                         {
                             CodCfop = "5102", CodNcm = "22021000",
                             Icms = new DRABERIX.NFe40.Classes.CRUD.DADOS.Icms { CodTributacao = "00", ModalidadeBcIcms = "3", ModalidadeBcIcmsSt = "0", VlrBaseIcms = 10m, PercAliquotaIcms = 18m, VlrIcms = 1.8m },
-                            Ipi = new DRABERIX.NFe40.Classes.CRUD.DADOS.IPI { CodCstIpi = "53" }, Iss = new DRABERIX.NFe40.Classes.CRUD.DADOS.Iss(),
+                            Ipi = new DRABERIX.NFe40.Classes.CRUD.DADOS.IPI { CodCstIpi = "53" }, Iss = new DRABERIX.NFe40.Classes.CRUD.DADOS.Iss(), II = new DRABERIX.NFe40.Classes.CRUD.DADOS.II(),
+                            Pis = new DRABERIX.NFe40.Classes.CRUD.DADOS.PisCofins { CodCst = "01", VlrBase = 10m, PercAliquota = 1.65m, Vlr = 0.17m }, Cofins = new DRABERIX.NFe40.Classes.CRUD.DADOS.PisCofins { CodCst = "01", VlrBase = 10m, PercAliquota = 7.6m, Vlr = 0.76m },
                             Partilha = new DRABERIX.NFe40.Classes.CRUD.DADOS.Partilha { CodTributacao = "0", UFSt = "SP" }, Repasse = new DRABERIX.NFe40.Classes.CRUD.DADOS.Repasse()
                         },
-                        InfoAdic = new DRABERIX.NFe40.Classes.CRUD.DADOS.InfoAdicItem()
+                        InfoAdic = new DRABERIX.NFe40.Classes.CRUD.DADOS.InfoAdicItem(), Importacao = new DRABERIX.NFe40.Classes.CRUD.DADOS.Importacao()
                     }
                 },
                 Total = new DRABERIX.NFe40.Classes.CRUD.DADOS.Total { VlrProdutosServicos = 10m, VlrTotal = 10m, VlrIcms = 1.8m, VlrBaseIcms = 10m, IssTot = new DRABERIX.NFe40.Classes.CRUD.DADOS.IssTotal() }
             };
+        }
+
+        [Fact]
+        public void GravaDadosNotaSavesTheNoteItsPartiesItemsAndTotals()
+        {
+            var pct = Pacote(901);
             var db = new DRABERIX.NFe40.Classes.CRUD.DbNFe(amb.ConexaoNFe());
             int idNota;
             string[] msg;
@@ -125,7 +132,7 @@ namespace Enterprise.Tests.NFe
         [Fact]
         public void ReceiptQueryOfASentLotTakesTheStatesProtocolAndMarksTheNoteAuthorized()
         {
-            string chave = "35261211222333000181550010000009061000009064";
+            string chave = "35261211222333000181550010000009061000009061";
             string recibo = amb.Autorizar(chave, true);
             var con = amb.ConexaoNFe();
             con.ExecuteNonQuery("INSERT INTO NOTA (IDNOTA, NRNOTA, NRSERIE, MODELO, CODSTATUSNFE, CHAVEACESSO, RECIBO) VALUES (9906, 906, 1, '55', 4, '" + chave + "', '" + recibo + "')");
@@ -144,7 +151,7 @@ namespace Enterprise.Tests.NFe
         [Fact]
         public void CancellationEventIsSignedRegisteredAndTheNoteMarkedCancelled()
         {
-            string chave = "35261211222333000181550010000009031000009031";
+            string chave = "35261211222333000181550010000009031000009035";
             string nProt = amb.Autorizar(chave);
             var con = amb.ConexaoNFe();
             con.ExecuteNonQuery("INSERT INTO NOTA (IDNOTA, NRNOTA, NRSERIE, MODELO, CODSTATUSNFE, CHAVEACESSO, NRPROTOCOL) VALUES (9903, 903, 1, '55', 7, '" + chave + "', '" + nProt + "')");
@@ -163,7 +170,7 @@ namespace Enterprise.Tests.NFe
         [Fact]
         public void CorrectionLetterIsRegisteredAndStoredWithItsSequence()
         {
-            string chave = "35261211222333000181550010000009041000009042";
+            string chave = "35261211222333000181550010000009041000009040";
             string nProt = amb.Autorizar(chave);
             var con = amb.ConexaoNFe();
             con.ExecuteNonQuery("INSERT INTO NOTA (IDNOTA, NRNOTA, NRSERIE, MODELO, CODSTATUSNFE, CHAVEACESSO, NRPROTOCOL) VALUES (9904, 904, 1, '55', 7, '" + chave + "', '" + nProt + "')");
@@ -201,6 +208,22 @@ namespace Enterprise.Tests.NFe
                 Assert.Contains("cliente@127.0.0.1", mensagem);
                 Assert.Contains("NFe9905-procNFe.xml", mensagem);
             }
+        }
+
+        [Fact]
+        public void RecepcaoNFeBuildsSignsAndSendsTheNoteAndStoresTheStatesProtocol()
+        {
+            string[] msg;
+            string chave;
+
+            int status = new EnviaNFe().RecepcaoNFe(NFeAmbiente.Autenticacao, Pacote(907), out msg, out chave);
+
+            Assert.True(status == 7, string.Join(" | ", msg));
+            Assert.Contains("nfeAutorizacaoLote:enviNFe", amb.Sefaz.Recebidos.ToArray());
+            var nota = amb.ConexaoNFe().GetDataSet("SELECT CODSTATUSNFE, NRPROTOCOL, CHAVEACESSO FROM NOTA WHERE NRNOTA = 907").Tables[0].Rows[0];
+            Assert.Equal(7, Convert.ToInt32(nota["CODSTATUSNFE"]));
+            Assert.Equal(chave, nota["CHAVEACESSO"]);
+            Assert.Equal(amb.Autorizar(chave), nota["NRPROTOCOL"]);
         }
     }
 }

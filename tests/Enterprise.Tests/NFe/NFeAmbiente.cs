@@ -96,6 +96,8 @@ namespace Enterprise.Tests.NFe
             arqs.Arquivos.Add(new ArqvNFE { TipoArquivo = TipoArquivo.Consulta, ArquivoXSD = "consSitNFe_v4.00.xsd", ArquivoTemplate = "consSitNFe.xml" });
             arqs.Arquivos.Add(new ArqvNFE { TipoArquivo = TipoArquivo.RetRecepcao, ArquivoXSD = "consReciNFe_v4.00.xsd", ArquivoTemplate = "consReciNFe.xml" });
             arqs.Arquivos.Add(new ArqvNFE { TipoArquivo = TipoArquivo.Inutilizacao, ArquivoXSD = "inutNFe_v4.00.xsd", ArquivoTemplate = "inutNFe.xml" });
+            arqs.Arquivos.Add(new ArqvNFE { TipoArquivo = TipoArquivo.Recepcao, ArquivoXSD = "nfe_v4.00.xsd", ArquivoTemplate = "nfe.xml" });
+            arqs.Arquivos.Add(new ArqvNFE { TipoArquivo = TipoArquivo.EnviNFe, ArquivoXSD = "enviNFe_v4.00.xsd", ArquivoTemplate = "enviNFe.xml" });
             arqs.Save();
 
             // Databases.
@@ -110,9 +112,9 @@ namespace Enterprise.Tests.NFe
                 if (!doConfig) nfe.ExecuteNonQuery(t);
             }
             cfg.ExecuteNonQuery("INSERT INTO CDESTADOS (IDESTADO, SIGLA, NOME, CODIBGE) VALUES (35, 'SP', 'SAO PAULO', '35')");
-            cfg.ExecuteNonQuery("INSERT INTO CDMUNICIPIOS (IDMUNICIPIO, IDESTADO, NOME, CODIBGE) VALUES (3550308, 35, 'SAO PAULO', '3550308')");
-            cfg.ExecuteNonQuery("INSERT INTO CDEMPRESAS (IDEMPRESA, AUTENTICACAO, CNPJ, RAZAOSOCIAL, FANTASIA, IE, ENDERECO, NUMERO, BAIRRO, CEP, EMAIL, IDMUNICIPIO, DBNAME, AMBIENTE, REGIME_TRIBUTACAO, CAMINHO_CERTIFICADO, SENHA_CERTIFICADO) VALUES "
-                + "(1, '" + Autenticacao + "', '" + Cnpj + "', 'EMPRESA TESTE LTDA', 'EMPRESA TESTE', '111111111111', 'RUA A', '10', 'CENTRO', '01001000', 'empresa@127.0.0.1', 3550308, '" + BancoNFe + "', 'H', 3, '" + Pfx + "', '" + SenhaPfx + "')");
+            cfg.ExecuteNonQuery("INSERT INTO CDMUNICIPIOS (IDMUNICIPIO, IDESTADO, MUNICIPIO, CODIBGE) VALUES (3550308, 35, 'SAO PAULO', '3550308')");
+            cfg.ExecuteNonQuery("INSERT INTO CDEMPRESAS (IDEMPRESA, AUTENTICACAO, CNPJ, RAZAOSOCIAL, FANTASIA, IE, ENDERECO, NUMERO, NRCASA, BAIRRO, CEP, EMAIL, IDMUNICIPIO, MUNICIPIO, DBNAME, AMBIENTE, REGIME_TRIBUTACAO, CAMINHO_CERTIFICADO, SENHA_CERTIFICADO) VALUES "
+                + "(1, '" + Autenticacao + "', '" + Cnpj + "', 'EMPRESA TESTE LTDA', 'EMPRESA TESTE', '111111111111', 'RUA A', '10', '10', 'CENTRO', '01001000', 'empresa@127.0.0.1', 3550308, 'SAO PAULO', '" + BancoNFe + "', 'H', 3, '" + Pfx + "', '" + SenhaPfx + "')");
 
             // App settings read by WebConfigDb and getConfigXml.
             Configurar(new NameValueCollection
@@ -196,9 +198,10 @@ namespace Enterprise.Tests.NFe
         /// <summary>A note signed with the company certificate (the library's own signing), inside enviNFe.</summary>
         public string NotaAssinada(string chave, string mod, string versao, out string digest)
         {
-            string nfe = "<NFe xmlns=\"http://www.portalfiscal.inf.br/nfe\"><infNFe Id=\"NFe" + chave + "\" versao=\"" + versao + "\"><ide><cUF>35</cUF><cNF>00000057</cNF><natOp>VENDA</natOp>"
-                + "<mod>" + mod + "</mod><serie>1</serie><nNF>57</nNF><tpEmis>9</tpEmis><tpAmb>2</tpAmb></ide><emit><CNPJ>" + Cnpj + "</CNPJ><xNome>EMPRESA TESTE LTDA</xNome></emit>"
-                + "<total><ICMSTot><vNF>13.00</vNF></ICMSTot></total></infNFe></NFe>";
+            string nfe = "<NFe xmlns=\"http://www.portalfiscal.inf.br/nfe\"><infNFe Id=\"NFe" + chave + "\" versao=\"" + versao + "\"><ide><cUF>" + chave.Substring(0, 2) + "</cUF><cNF>" + chave.Substring(35, 8) + "</cNF><natOp>VENDA</natOp><mod>" + mod
+                + "</mod><serie>" + int.Parse(chave.Substring(22, 3)) + "</serie><nNF>" + int.Parse(chave.Substring(25, 9)) + "</nNF><dhEmi>20" + chave.Substring(2, 2) + "-" + chave.Substring(4, 2) + "-13T10:15:00-03:00</dhEmi><tpEmis>" + chave[34]
+                + "</tpEmis><cDV>" + chave[43] + "</cDV><tpAmb>2</tpAmb></ide><emit><CNPJ>" + Cnpj + "</CNPJ><xNome>EMPRESA TESTE LTDA</xNome></emit><det nItem=\"1\"><prod><cProd>101</cProd><xProd>REFRIGERANTE</xProd><vProd>13.00</vProd></prod></det>"
+                + "<total><ICMSTot><vNF>13.00</vNF></ICMSTot></total><transp><modFrete>9</modFrete></transp><pag><detPag><tPag>01</tPag><vPag>13.00</vPag></detPag></pag></infNFe></NFe>";
             if (DRABERIX.NFe40.Classes.clsAssinaturaDigital.Assinatura.AssinaXml(nfe, "infNFe", Certificado) != 0)
                 throw new InvalidOperationException(DRABERIX.NFe40.Classes.clsAssinaturaDigital.Assinatura.mensagemResultado);
             string assinada = DRABERIX.NFe40.Classes.clsAssinaturaDigital.Assinatura.XMLStringAssinado;
@@ -212,7 +215,7 @@ namespace Enterprise.Tests.NFe
         {
             string digest;
             string env = "<soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\"><soap:Body><nfeDadosMsg xmlns=\"http://www.portalfiscal.inf.br/nfe/wsdl/NFeAutorizacao4\">"
-                + NotaAssinada(chave, "55", "4.00", out digest).Replace("<indSinc>1</indSinc>", assincrono ? "<indSinc>0</indSinc>" : "<indSinc>1</indSinc>") + "</nfeDadosMsg></soap:Body></soap:Envelope>";
+                + NotaAssinada(chave, chave.Substring(20, 2), "4.00", out digest).Replace("<indSinc>1</indSinc>", assincrono ? "<indSinc>0</indSinc>" : "<indSinc>1</indSinc>") + "</nfeDadosMsg></soap:Body></soap:Envelope>";
             var ret = new System.Xml.XmlDocument();
             ret.LoadXml(Sefaz.Responder(env, "http://www.portalfiscal.inf.br/nfe/wsdl/NFeAutorizacao4/nfeAutorizacaoLote"));
             return ret.GetElementsByTagName(assincrono ? "nRec" : "nProt")[0].InnerText;
