@@ -178,7 +178,7 @@ namespace DRABERIX.NFe40.Classes
                 string innerXML = Assinatura.XMLStringAssinado;
 
                 ValidaXml validaNFE = new ValidaXml();
-                validaNFE.validaXML(innerXML, Config.DirectoryXsd.Replace('\\', Path.DirectorySeparatorChar));
+                validaNFE.validaXML(innerXML, Config.DirectoryXsd);
                 if (validaNFE.erros.Count > 0)
                 {
                     msg = validaNFE.erros.ToArray();

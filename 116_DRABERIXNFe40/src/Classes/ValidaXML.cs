@@ -53,7 +53,7 @@ namespace DRABERIX.NFe40.Classes
 
                 //Adicionar na coleção de Schemas, a qual será validada
                 //Neste caso, só validaremos os elementos da Schema do WebService
-                myschema.Add("http://www.portalfiscal.inf.br/nfe", _schema);
+                myschema.Add("http://www.portalfiscal.inf.br/nfe", _schema.Replace('\\', Path.DirectorySeparatorChar));   // read as a URI, where a Windows separator stays part of the name
 
                 //Adiciona a(s) Schema(s) de validação ao XML
                 reader.Schemas.Add(myschema);

@@ -41,8 +41,15 @@ namespace Enterprise.Tests.NFe
             Directory.CreateDirectory(Path.Combine(pasta, "Template", "v3.1"));
             File.Copy(Path.Combine(repo, "116_DRABERIXNFe40", "Schemas", "envEventoCancNFe_v1.00.xsd"), Path.Combine(pasta, "XSD", "v3.1", "envEventoCancNFe_v1.00.xsd"));
             File.Copy(Path.Combine(repo, "116_DRABERIXNFe40", "Schemas", "envEventoCancNFe.xml"), Path.Combine(pasta, "Template", "v3.1", "envEventoCancNFe.xml"));
+            foreach (var par in new[] { new[] { "nfe_v3.10.xsd", "nfe.xml" }, new[] { "enviNFe_v3.10.xsd", "enviNFe.xml" } })
+            {
+                File.Copy(Path.Combine(repo, "162_DRABERIXNFe31", "Schemas", par[0]), Path.Combine(pasta, "XSD", "v3.1", par[0]));
+                File.Copy(Path.Combine(repo, "162_DRABERIXNFe31", "Schemas", par[1]), Path.Combine(pasta, "Template", "v3.1", par[1]));
+            }
             var arqs = new ArquivosNFE { PathCfg = Path.Combine(pasta, "ArquivosNFE_3.1.xml") };
             arqs.Arquivos.Add(new ArqvNFE { TipoArquivo = TipoArquivo.RecepcaoEventoCancelamento, ArquivoXSD = "envEventoCancNFe_v1.00.xsd", ArquivoTemplate = "envEventoCancNFe.xml" });
+            arqs.Arquivos.Add(new ArqvNFE { TipoArquivo = TipoArquivo.Recepcao, ArquivoXSD = "nfe_v3.10.xsd", ArquivoTemplate = "nfe.xml" });
+            arqs.Arquivos.Add(new ArqvNFE { TipoArquivo = TipoArquivo.EnviNFe, ArquivoXSD = "enviNFe_v3.10.xsd", ArquivoTemplate = "enviNFe.xml" });
             arqs.Save();
 
             var ws = new WebServicesNFe();
@@ -59,6 +66,29 @@ namespace Enterprise.Tests.NFe
         }
 
         string NFCeAssinada(string chave, out string digest) => amb.NotaAssinada(chave, "65", "3.10", out digest);
+
+        [Fact]
+        public void OnlineSendBuildsSignsValidatesAndSendsTheNFCeWithItsQrCodeAndTakesTheProtocol()
+        {
+            string chave = new DRABERIX.NFe40.Classes.EnviaNFe().getChaveAcesso("35", "2612", NFeAmbiente.Cnpj, "65", "1", "60", "1", "00000060");
+            var pct = NFe40Tests.Pacote(60);
+            pct.Nota.CodModeloDocumentoFiscal = "65";
+            pct.Nota.ChaveAcesso = chave;
+            pct.Nota.Ambiente = 2;
+            pct.Nota.IndicadorConsumidorFinal = 1;
+            pct.Nota.IndicadorPresenca = 1;
+            pct.Emitente = new DRABERIX.NFe40.Classes.CRUD.DADOS.Emitente { Cnpj = NFeAmbiente.Cnpj, RazaoSocial = "EMPRESA TESTE LTDA", Fantasia = "EMPRESA TESTE", IE = "111111111111", Crt = "3", Rua = "RUA A", Numero = "10", Complemento = "", Bairro = "CENTRO", Cidade = "SAO PAULO", UF = "SP", Cep = "01001000", CodIbge = "3550308", CodBacen = "1058", Pais = "BRASIL", Telefone = "1133334444" };
+            pct.FormasPagto = new DRABERIX.NFe40.Classes.CRUD.DADOS.FormasPagto { FormaPgto = new List<DRABERIX.NFe40.Classes.CRUD.DADOS.FormaPgto> { new DRABERIX.NFe40.Classes.CRUD.DADOS.FormaPgto { CodFormapgto = "01", VlrFormapgto = 10m } } };
+            string[] msg;
+            DRABERIX.NFe40.Classes.RetornoInformacoes ret;
+
+            bool ok = new EnviaNFe().RecepcaoNFCe(conexao, "1", "CSC0123456789", pct, out msg, out ret);
+
+            Assert.True(ok, string.Join(" | ", msg) + " " + ret.XMLErro);
+            Assert.Equal(chave, ret.ChaveAcesso);
+            Assert.Equal(amb.Autorizar(chave), ret.ProtocoloAut);
+            Assert.Contains("</infNFe><infNFeSupl><qrCode><![CDATA[" + ret.QrCode + "]]></qrCode></infNFeSupl><Signature", ret.XMLEnvio);
+        }
 
         [Fact]
         public void ContingencySendIsAuthorizedAndItsQrCodeStringCarriesTheCscHash()

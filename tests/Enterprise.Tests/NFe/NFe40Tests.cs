@@ -65,7 +65,7 @@ namespace Enterprise.Tests.NFe
             Assert.Contains(valida.erros, e => e.Contains("Descrição do erro:"));
         }
 
-        static PacoteEnvio Pacote(int numero)
+        internal static PacoteEnvio Pacote(int numero)
         {
             return new PacoteEnvio
             {
