@@ -45,15 +45,15 @@ namespace DRABERIX.NFe40.Classes
                 //Criar objeto para leitura dos dados do arquivo XML
                 XmlValidatingReader reader = new XmlValidatingReader(new XmlTextReader(stream));
 
-                //Não resolver entidades externas
-                reader.XmlResolver = null;
+                //Não resolver entidades externas (a resolver that may open nothing: Mono's reader skips the schemas when it has none)
+                reader.XmlResolver = new XmlSecureResolver(new XmlUrlResolver(), new System.Security.PermissionSet(System.Security.Permissions.PermissionState.None));
 
                 //Criamos as Schemas
                 XmlSchemaCollection myschema = new XmlSchemaCollection();
 
                 //Adicionar na coleção de Schemas, a qual será validada
                 //Neste caso, só validaremos os elementos da Schema do WebService
-                myschema.Add("http://www.portalfiscal.inf.br/nfe", _schema);
+                myschema.Add("http://www.portalfiscal.inf.br/nfe", _schema.Replace('\\', Path.DirectorySeparatorChar));   // read as a URI, where a Windows separator stays part of the name
 
                 //Adiciona a(s) Schema(s) de validação ao XML
                 reader.Schemas.Add(myschema);
