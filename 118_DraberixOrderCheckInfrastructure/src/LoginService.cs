@@ -17,6 +17,9 @@ namespace Draberix.OrderCheck.Infrastructure.Services
 
         private const string Audience = "https://erp.example";
 
+        /// <summary>The sign-in service's address.</summary>
+        public static string AuthAddress { get; set; } = "https://auth.example";
+
         /// <summary>
         /// Password grant against the token endpoint. Email and password go through
         /// JsonConvert.ToString, which quotes and escapes them, so quotes or backslashes stay
@@ -26,7 +29,7 @@ namespace Draberix.OrderCheck.Infrastructure.Services
         /// </summary>
         public Task<bool> DoLogin(string email, string password)
         {
-            var client = new RestClient("https://auth.example/oauth/token");
+            var client = new RestClient(AuthAddress + "/oauth/token");
             var request = new RestRequest(Method.POST);
 
             request.AddHeader("content-type", "application/json");

@@ -13,9 +13,11 @@ namespace Draberix.Installer.Infrastructure.Services
         private const string BindedIdValueName = "BindedId";
         private const string EncodedCompanyIdValueName = "EncodedCompanyId";
         private const string IsTestVersionValueName = "IsTestVersion";
-        private const string ApiUrl = "https://api.installer-portal.example/api";
 
         #endregion
+
+        /// <summary>The installer portal's API, from the InstallerApiUrl app setting.</summary>
+        public static string ApiUrl { get; set; } = System.Configuration.ConfigurationManager.AppSettings ["InstallerApiUrl"] ?? "https://api.installer-portal.example/api";
 
         /// <summary>
         /// Registry values are written before the web call, so a failed POST still leaves the new

@@ -18,7 +18,7 @@ namespace Draberix.OrderCheck.Application.Services
     /// </summary>
     public class ApiService : IApiService
     {
-        public const string ApiBaseAddress = "https://api.ordercheck.example/api";
+        public static string ApiBaseAddress { get; set; } = "https://api.ordercheck.example/api";
 
         #region Properties
 
