@@ -2764,6 +2764,7 @@ namespace DRABERIX.NFe31
             {
                 if (env.NumeroAutorizacao.IsNotNullOrEmpty())
                 {
+                    formaPGTO.dadosCartoes = new Classes.Estrutura.DadosCartoes();
                     formaPGTO.dadosCartoes.formaPgtoId = id;
                     formaPGTO.dadosCartoes.tpIntegra = "2";
                     formaPGTO.dadosCartoes.bandeiraCartao = env.CodBandeira;

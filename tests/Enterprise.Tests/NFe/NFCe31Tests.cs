@@ -78,7 +78,7 @@ namespace Enterprise.Tests.NFe
             pct.Nota.IndicadorConsumidorFinal = 1;
             pct.Nota.IndicadorPresenca = 1;
             pct.Emitente = new DRABERIX.NFe40.Classes.CRUD.DADOS.Emitente { Cnpj = NFeAmbiente.Cnpj, RazaoSocial = "EMPRESA TESTE LTDA", Fantasia = "EMPRESA TESTE", IE = "111111111111", Crt = "3", Rua = "RUA A", Numero = "10", Complemento = "", Bairro = "CENTRO", Cidade = "SAO PAULO", UF = "SP", Cep = "01001000", CodIbge = "3550308", CodBacen = "1058", Pais = "BRASIL", Telefone = "1133334444" };
-            pct.FormasPagto = new DRABERIX.NFe40.Classes.CRUD.DADOS.FormasPagto { FormaPgto = new List<DRABERIX.NFe40.Classes.CRUD.DADOS.FormaPgto> { new DRABERIX.NFe40.Classes.CRUD.DADOS.FormaPgto { CodFormapgto = "01", VlrFormapgto = 10m } } };
+            pct.FormasPagto = new DRABERIX.NFe40.Classes.CRUD.DADOS.FormasPagto { FormaPgto = new List<DRABERIX.NFe40.Classes.CRUD.DADOS.FormaPgto> { new DRABERIX.NFe40.Classes.CRUD.DADOS.FormaPgto { CodFormapgto = "03", VlrFormapgto = 10m, CodBandeira = "01", CnpjCredenciadora = "01027058000191", NumeroAutorizacao = "123456" } } };
             string[] msg;
             DRABERIX.NFe40.Classes.RetornoInformacoes ret;
 
@@ -87,6 +87,8 @@ namespace Enterprise.Tests.NFe
             Assert.True(ok, string.Join(" | ", msg) + " " + ret.XMLErro);
             Assert.Equal(chave, ret.ChaveAcesso);
             Assert.Equal(amb.Autorizar(chave), ret.ProtocoloAut);
+            Assert.Contains("<tPag>03</tPag><vPag>10.00</vPag><card>", ret.XMLEnvio);
+            Assert.Contains("<cAut>123456</cAut>", ret.XMLEnvio);
             Assert.Contains("</infNFe><infNFeSupl><qrCode><![CDATA[" + ret.QrCode + "]]></qrCode></infNFeSupl><Signature", ret.XMLEnvio);
         }
 
