@@ -193,13 +193,13 @@ namespace PDV
                                                     // imported prices unchanged.
                                                     switch (bsPdv.Parametros.TipoMontagemItem)
                                                     {
-                                                        case EnmMontagemItem.Caro:
+                                                        case EnmMontagemItem.Maior:
                                                             item.VlrProduto = bsPdv.listaItensImportacao.FindAll(p => p.IdMontagem == item.IdMontagem)
                                                                         .OrderBy(p => p.VlrProduto)
                                                                         .First().VlrProduto;
                                                             break;
 
-                                                        case EnmMontagemItem.Barato:
+                                                        case EnmMontagemItem.Menor:
                                                             item.VlrProduto = bsPdv.listaItensImportacao.FindAll(p => p.IdMontagem == item.IdMontagem)
                                                                         .OrderByDescending(p => p.VlrProduto)
                                                                         .First().VlrProduto;

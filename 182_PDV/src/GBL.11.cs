@@ -213,12 +213,12 @@ namespace PDV
             // that carries orders first require the order's payment to be renegotiated.
             switch (tipoAcaoOperador)
             {
-                case TipoAcaoOperador.CancelarVenda:
+                case TipoAcaoOperador.Cancelamento_cupom_fiscal:
                 case TipoAcaoOperador.CancelarPedido:
                     {
                         return true;
                     }
-                case TipoAcaoOperador.CancelarItem:
+                case TipoAcaoOperador.Cancelamento_item:
                 case TipoAcaoOperador.CancelarAcrescimoItem:
                 case TipoAcaoOperador.CancelarDesconto:
                 case TipoAcaoOperador.ExclusaoItem:
@@ -233,7 +233,7 @@ namespace PDV
                             {
                                 if (bsPdv.Parametros.AlterLancFinPedido == 1)
                                 {
-                                    if (ExibeTelaPermissaoOperador(bsPdv.VendaPdv.CodPedido, $"{Enum.GetName(typeof(TipoAcaoOperador), tipoAcaoOperador)}: Renegociar pagamento do pedido", TipoAcessoOperador.FechaCupomRenegocPgto, true, "", false))
+                                    if (ExibeTelaPermissaoOperador(bsPdv.VendaPdv.CodPedido, $"{Enum.GetName(typeof(TipoAcaoOperador), tipoAcaoOperador)}: Renegociar pagamento do pedido", TipoAcessoOperador.permite_renegociar_pedido, true, "", false))
                                     {
                                         bsPdv.VendaPdv.FormasPedidoRenegociada = true;
                                     }

@@ -609,12 +609,12 @@ namespace PDV
                 param.nType = NumberType.Decimal;
                 param.valor = paramPedeDesconto.valor;
 
-                if (paramPedeDesconto.tipoAplicacao == TipoAplicacao.Item)
+                if (paramPedeDesconto.tipoAplicacao == TipoAplicacao.Valor)
                 {
                     param.titulo = "Valor do desconto:";
                     param.textoSolicitacao = "Valor (R$):";
                 }
-                else if (paramPedeDesconto.tipoAplicacao == TipoAplicacao.TotalBruto)
+                else if (paramPedeDesconto.tipoAplicacao == TipoAplicacao.Percentual)
                 {
                     param.titulo = "Percentual de desconto:";
                     param.textoSolicitacao = "Percentual (%):";
@@ -736,7 +736,7 @@ namespace PDV
                 // itself is stored as given, unrounded.
                 vlrDesc =( (percDescAplicado / 100) * param.vlrTotal);
                 
-                vlrDesc = vlrDesc.ToDecimal(2, RoundingRule.Up);
+                vlrDesc = vlrDesc.ToDecimal(2, RoundingRule.AwayFromZero);
                 
                 param.vlrDescontoAplicado = vlrDesc;
                 param.percDescontoAplicado = percDesc;

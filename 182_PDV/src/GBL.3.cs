@@ -32,7 +32,7 @@ namespace PDV
                 FrmCheque frm = new FrmCheque()
                 {
                     Condicao = condicao, QtdTotalParcelas = condicao.NumParcelas, NumParcela = parcela, Valor = valor, VlrTotal = vlrTotal, Pago = pago,
-                    VlrInicialParcela = valor.ToDecimal(2, (bsPdv.SYS_REGRA_IAT == EnmIAT_SYS.Arredonda) ? RoundingRule.Arredonda : RoundingRule.Trunca),
+                    VlrInicialParcela = valor.ToDecimal(2, (bsPdv.SYS_REGRA_IAT == EnmIAT_SYS.Arredonda) ? RoundingRule.AwayFromZero : RoundingRule.Truncate),
                     PermiteEsc = true, VlrMaxParcela = vlrMax
                 };
 
@@ -175,7 +175,7 @@ namespace PDV
 
                 frm.PermiteEsc = true;
                 frm.txtMensagem.Text = "";
-                frm.ucDisplayOperador.DInputMode = Enumerates.DisplayInputMode.Password;
+                frm.ucDisplayOperador.DInputMode = UI.Helpers.Enumerates.DisplayInputMode.Password;
                 frm.ucDisplayOperador.pwdDisplayPassword.Focus();
                 frm.PedeSenha = true;
 
@@ -331,7 +331,7 @@ namespace PDV
 
                 if (SairPdv)
                 {
-                    if (ExibeTelaPermissaoOperador("Sair do PDV", TipoAcessoOperador.BuscaPorPermissao, true, true))
+                    if (ExibeTelaPermissaoOperador("Sair do PDV", TipoAcessoOperador.permite_fech_pdv, true, true))
                     {
                         // The shortcut is looked up in the current working directory, which can
                         // differ from the executable's folder.

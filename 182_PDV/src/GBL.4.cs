@@ -69,7 +69,7 @@ namespace PDV
                         // text is shown. It is released before FecharAplicacao is called.
                         FNC.BlockInput(true);
                         FNC.FinalizaPerifericos();
-                        bsPdv.TECBLO.ExibirTexto(TipoOperacaoDisplay.CloseApplication);
+                        bsPdv.TECBLO.ExibirTexto(TipoOperacaoDisplay.PdvFinalizado);
                         FNC.BlockInput(false);
                         FNC.FecharAplicacao();
                     }
@@ -254,7 +254,7 @@ namespace PDV
                     // Full keyboard path: the customer is chosen in FrmPesquisaCliente. The
                     // reduced keyboard path below asks the same questions with display messages
                     // and uses PedeCli.
-                    if (PermiteEditarVenda(TipoAcaoOperador.CLIENTE_CONSUMIDOR))
+                    if (PermiteEditarVenda(TipoAcaoOperador.Identifica_Consumidor))
                     {
                         FrmPesquisaCliente frmCliente;
                         if (!Status.MenuBloqueado)
@@ -272,7 +272,7 @@ namespace PDV
                                     {
                                         if (Status.EmProcessoVenda)
                                         {
-                                            if (ExibeTelaPermissaoOperador(bsPdv.VendaPdv.cadClienteVenda.IdCliente,"Liberar Cliente", TipoAcessoOperador.CLIENTE_CONSUMIDOR, true, "", false))
+                                            if (ExibeTelaPermissaoOperador(bsPdv.VendaPdv.cadClienteVenda.IdCliente,"Liberar Cliente", TipoAcessoOperador.permite_libera_cliente, true, "", false))
                                             {
                                                 string cpfNoCupom = "";
 
@@ -305,7 +305,7 @@ namespace PDV
                                     }
                                     else if (!string.IsNullOrEmpty(bsPdv.VendaPdv.cadClienteVenda.Nome))
                                     {
-                                        if (ExibeTelaPermissaoOperador(bsPdv.VendaPdv.cadClienteVenda.IdCliente, "Liberar Cliente", TipoAcessoOperador.CLIENTE_CONSUMIDOR, true, "", false))
+                                        if (ExibeTelaPermissaoOperador(bsPdv.VendaPdv.cadClienteVenda.IdCliente, "Liberar Cliente", TipoAcessoOperador.permite_libera_cliente, true, "", false))
                                         {
                                             var textoCupom = bsPdv.Pdv.UsaEcf ? "Não será identificado documento no cupom fiscal pois o mesmo já foi aberto.\n" : "";
 
@@ -318,7 +318,7 @@ namespace PDV
                                     }
                                     else if (Status.EmProcessoVenda && bsPdv.Pdv.UsaEcf)
                                     {
-                                        if (ExibeTelaPermissaoOperador(bsPdv.VendaPdv.cadClienteVenda.IdCliente, "Liberar Cliente", TipoAcessoOperador.CLIENTE_CONSUMIDOR, true, "", false))
+                                        if (ExibeTelaPermissaoOperador(bsPdv.VendaPdv.cadClienteVenda.IdCliente, "Liberar Cliente", TipoAcessoOperador.permite_libera_cliente, true, "", false))
                                         {
                                             MudaCli = ExibeTelaPergunta(bsPdv.MSG_TITULO_PDV, "Não foi identificado documento no cupom fiscal antes de sua abertura.\nAo identificar o cliente, o mesmo será utilizado apenas para o financeiro de todos os pagamentos.\n Deseja continuar?");
                                         }
@@ -383,7 +383,7 @@ namespace PDV
                 }
                 else
                 {
-                    if (PermiteEditarVenda(TipoAcaoOperador.CLIENTE_CONSUMIDOR))
+                    if (PermiteEditarVenda(TipoAcaoOperador.Identifica_Consumidor))
                     {
                         if (!Status.MenuBloqueado)
                         {
@@ -391,7 +391,7 @@ namespace PDV
                             {
                                 if ((bsPdv.VendaPdv.cadClienteVenda.IdCliente != 0 || !(bsPdv.VendaPdv.cadClienteVenda.IdCliente == -1)) && ((!string.IsNullOrEmpty(bsPdv.VendaPdv.cadClienteVenda.Cpf) && bsPdv.VendaPdv.cadClienteVenda.Cpf != "   .   .   -") || (bsPdv.VendaPdv.cadClienteVenda.Cnpj != "  .   .   /    -" && !string.IsNullOrEmpty(bsPdv.VendaPdv.cadClienteVenda.Cnpj))))
                                 {
-                                    if (ExibeTelaPermissaoOperador(bsPdv.VendaPdv.cadClienteVenda.IdCliente, "Liberar Cliente", TipoAcessoOperador.CLIENTE_CONSUMIDOR, true, "", false))
+                                    if (ExibeTelaPermissaoOperador(bsPdv.VendaPdv.cadClienteVenda.IdCliente, "Liberar Cliente", TipoAcessoOperador.permite_libera_cliente, true, "", false))
                                     {
                                         string cpfNoCupom = "";
 
@@ -429,7 +429,7 @@ namespace PDV
                                 }
                                 else if (!string.IsNullOrEmpty(bsPdv.VendaPdv.cadClienteVenda.Nome))
                                 {
-                                    if (ExibeTelaPermissaoOperador(bsPdv.VendaPdv.cadClienteVenda.IdCliente, "Liberar Cliente", TipoAcessoOperador.CLIENTE_CONSUMIDOR, true, "", false))
+                                    if (ExibeTelaPermissaoOperador(bsPdv.VendaPdv.cadClienteVenda.IdCliente, "Liberar Cliente", TipoAcessoOperador.permite_libera_cliente, true, "", false))
                                     {
                                         bsPdv.TECBLO.LimpaDisplay();
                                         bsPdv.TECBLO.MsgConfirmacao();
@@ -446,7 +446,7 @@ namespace PDV
                                 }
                                 else if (Status.EmProcessoVenda && bsPdv.Pdv.UsaEcf)
                                 {
-                                    if (ExibeTelaPermissaoOperador(bsPdv.VendaPdv.cadClienteVenda.IdCliente, "Liberar Cliente", TipoAcessoOperador.CLIENTE_CONSUMIDOR, true, "", false))
+                                    if (ExibeTelaPermissaoOperador(bsPdv.VendaPdv.cadClienteVenda.IdCliente, "Liberar Cliente", TipoAcessoOperador.permite_libera_cliente, true, "", false))
                                     {
                                         bsPdv.TECBLO.LimpaDisplay();
                                         bsPdv.TECBLO.MsgConfirmacao();
@@ -480,7 +480,7 @@ namespace PDV
                                 // It rounds up under the Impositivo IAT rule and normally
                                 // otherwise. For example, 0.3 × 1.01 = 0.303 shows as 0.31 under
                                 // Impositivo and as 0.30 otherwise.
-                                decimal total = (bsPdv.VendaPdv.listaProd[(bsPdv.VendaPdv.listaProd.Count - 1)].produto.QtdeVenda * (bsPdv.VendaPdv.listaProd[(bsPdv.VendaPdv.listaProd.Count - 1)].produto.VlrBruto)).ToDecimal(2, bsPdv.SYS_REGRA_IAT == EnmIAT_SYS.Impositivo ? RoundingRule.Up : RoundingRule.Normal);
+                                decimal total = (bsPdv.VendaPdv.listaProd[(bsPdv.VendaPdv.listaProd.Count - 1)].produto.QtdeVenda * (bsPdv.VendaPdv.listaProd[(bsPdv.VendaPdv.listaProd.Count - 1)].produto.VlrBruto)).ToDecimal(2, bsPdv.SYS_REGRA_IAT == EnmIAT_SYS.Arredonda ? RoundingRule.AwayFromZero : RoundingRule.Truncate);
 
                                 bsPdv.TECBLO.ExibirProduto(bsPdv.VendaPdv.listaProd[ultimoItem].produto.Descricao, bsPdv.VendaPdv.vlr_subtotal, total);
                                 bsPdv.TECBLO.ExibirTexto(FrmVendaREF.ucDisplayOperador.DisplayInput);
@@ -518,7 +518,7 @@ namespace PDV
                 if ((bsPdv.Pdv.UsaEcf || bsPdv.Pdv.UsaSat || bsPdv.Pdv.UsaNFCE) && (!Status.MenuBloqueado && !Status.ModoTreinamentoAtivo))
                 {
                     Retorno = true;
-                    if (PermiteEditarVenda(TipoAcaoOperador.IDENTIFICAR_CONSUMIDOR))
+                    if (PermiteEditarVenda(TipoAcaoOperador.Identifica_Consumidor))
                     {
                         // true is passed when the consumer already has a document.
                         if (bsPdv.VendaPdv.Consumidor.CpfCnpj != "")
@@ -553,7 +553,7 @@ namespace PDV
                 {
                     Retorno = true;
 
-                    if (PermiteEditarVenda(TipoAcaoOperador.SOLICITAR_VENDEDOR))
+                    if (PermiteEditarVenda(TipoAcaoOperador.Pesquisa_Vendedor))
                     {
                         TelaVendaFoco = false;
                         PedeVendedor();
@@ -675,7 +675,7 @@ namespace PDV
                 if (Status.EmProcessoVenda && !Status.EmProcessoDesconto && !Status.EmProcessoObs)
                 {
                     Retorno = true;
-                    if (PermiteEditarVenda(TipoAcaoOperador.CANCELAR_PRODUTO))
+                    if (PermiteEditarVenda(TipoAcaoOperador.Cancelamento_item))
                     {
                         Status.EmProcessoCancelamento = true;
                         FrmVendaREF.lstVenda_KeyDown(sender, e);
@@ -696,7 +696,7 @@ namespace PDV
                 if (Status.EmProcessoVenda && !Status.EmProcessoCancelamento && !Status.EmProcessoObs)
                 {
                     Retorno = true;
-                    if (PermiteEditarVenda(TipoAcaoOperador.DESCONTO))
+                    if (PermiteEditarVenda(TipoAcaoOperador.Aplicacao_desconto))
                     {
                         Status.EmProcessoDesconto = true;
                         FrmVendaREF.lstVenda_KeyDown(sender, e);
@@ -719,11 +719,11 @@ namespace PDV
                     Retorno = true;
                     ExecutaPdvSrv();
 
-                    bsPdv.TECBLO.ExibirTexto(TipoOperacaoDisplay.ProductPrice);
+                    bsPdv.TECBLO.ExibirTexto(TipoOperacaoDisplay.ConsPreco);
                     FrmPesquisaPreco = new FrmPesquisaPreco();
                     FrmPesquisaPreco.ShowDialog();
                     // The sale prompt is restored only when PESQUISA_PRODUTO editing is permitted.
-                    if (PermiteEditarVenda(TipoAcaoOperador.PESQUISA_PRODUTO))
+                    if (PermiteEditarVenda(TipoAcaoOperador.Pesquisa_Produto))
                     {
                         bsPdv.TECBLO.IniciarVenda(bsPdv.Pdv.CodPdv);
                     }
@@ -739,7 +739,7 @@ namespace PDV
                 if (!Status.MenuBloqueado)
                 {
                     Retorno = true;
-                    if (PermiteEditarVenda(TipoAcaoOperador.INCLUIR_PRODUTO))
+                    if (PermiteEditarVenda(TipoAcaoOperador.Vende_Item))
                     {
                         ExecutaPdvSrv();
                         FrmPesquisaProduto frmPesquisa = new FrmPesquisaProduto(0);
@@ -802,7 +802,7 @@ namespace PDV
                         // the focus restore still runs.
                         if (bsPdv.Pdv.MarcaEcf != "SIMULADOR" || Status.ModoTreinamentoAtivo)
                         {
-                            if (bsPdv.ExibirTelaPermissaoOperador("Abertura de gaveta", TipoAcessoOperador.ABRIR_GAVETA, true, true))
+                            if (bsPdv.ExibirTelaPermissaoOperador("Abertura de gaveta", TipoAcessoOperador.permite_abertura_gaveta, true, true))
                             {
                                 bsPdv.AbreGaveta(false);
                             }
@@ -887,7 +887,7 @@ namespace PDV
                 {
                     Retorno = true;
 
-                    if (PermiteEditarVenda(TipoAcaoOperador.INCLUIR_PROD_MONTAGEM))
+                    if (PermiteEditarVenda(TipoAcaoOperador.Montagem_Item))
                     {
                         TelaVendaFoco = false;
 
@@ -1041,7 +1041,7 @@ namespace PDV
                     try
                     {
                         TelaVendaFoco = false;
-                        if (bsPdv.ExibirTelaPermissaoOperador("Outros Serviços", TipoAcessoOperador.OUTROS_SERVICOS, true, "", true))
+                        if (bsPdv.ExibirTelaPermissaoOperador("Outros Serviços", TipoAcessoOperador.permite_outros_servicos, true, "", true))
                         {
                             FrmOutrosServicos ucFunc = new FrmOutrosServicos();
                             var ownerWindow = GetOwnerWindow();
@@ -1115,7 +1115,7 @@ namespace PDV
                         if (!string.IsNullOrEmpty(FrmVendaREF.ucDisplayOperador.txtDisplayInputBarra.Text) && FrmVendaREF.ucDisplayOperador.txtDisplayInputBarra.Text.GetLeft(1) == "*")
                         {
                             FrmVendaREF.ucDisplayOperador.txtDisplayInputBarra.Text = ""; // limpando barra de input
-                            int retorno = TelaUltimasVendas(ModoFrmUltimasVendas.FrmVenda);
+                            int retorno = TelaUltimasVendas(ModoFrmUltimasVendas.RepetirVenda);
 
                             if (retorno > 0)
                             {
@@ -1195,7 +1195,7 @@ namespace PDV
                     else
                     {
                         FrmVendaREF.ucDisplayOperador.txtDisplayInputBarra.Text = ""; // limpando barra de input
-                        if (bsPdv.ExibirTelaPermissaoOperador("Modo treinamento", TipoAcessoOperador.MODO_TREINAMENTO, true,
+                        if (bsPdv.ExibirTelaPermissaoOperador("Modo treinamento", TipoAcessoOperador.permite_acesso_gerencia, true,
                             "PDV em MODO TREINAMENTO" + Environment.NewLine +
                             "deve ser utilizado somente em treinamentos ou demonstrações." + Environment.NewLine +
                             "Não é permitida venda direta ao consumidor sob pena de se enquadrar em crime de sonegação de impostos."))

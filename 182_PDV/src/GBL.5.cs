@@ -3,6 +3,7 @@ using Draberix.Automacao.SAT;
 using Draberix.Framework.IO;
 using Draberix.Solus.GB;
 using PDV.BL;
+using Status = PDV.BL.Status;
 using PDV.UI.Forms;
 using System;
 using System.Data;
@@ -288,7 +289,7 @@ namespace PDV
                                                                                           ds.Tables[1].GetRowCell<string>(i, "cod_tot_parcial"),
                                                                                           ds.Tables[1].GetRowCell<decimal>(i, "qtde"),
                                                                                           ds.Tables[1].GetRowCell<decimal>(i, "vlr_unit"),
-                                                                                          Draberix.Automacao.ECF.IAD_IF.DescontoSobreValorItem,
+                                                                                          Draberix.Automacao.ECF.IAD_IF.DESCVLR,
                                                                                           ds.Tables[1].GetRowCell<decimal>(i, "vlr_desconto"));
                                         }
                                         else
@@ -364,7 +365,7 @@ namespace PDV
 
                                             System.Collections.Generic.List<string> listaImpostos = new System.Collections.Generic.List<string>();
                                             decimal totalimp = 0;
-                                            FNC.calculaImpostosIbpt(ref listaImpostos, ref totalimp);
+                                            FNC.calculaImpostosIbpt(out listaImpostos, out totalimp);
 
                                             retorno2 = bsPdv.ECFBLO.It_ecf.EncerraCupomFiscal(listaImpostos.ToArray());
                                             if (retorno2.Retorno.Codigo == 1)
@@ -523,7 +524,7 @@ namespace PDV
                         System.Collections.Generic.List<PDV.DL.Tabelas.cad_cliente> lstCliente = dt.ToList<PDV.DL.Tabelas.cad_cliente>();
                         CadCliente cliente = FNC.Converte(lstCliente[0]);
                         string mensagem = "";
-                        if (bsNfce.ValidaDestinatário(cliente, ref mensagem))
+                        if (bsNfce.ValidaDestinatário(cliente, out mensagem))
                         {
                             Cliente = cliente;
                             bsPdv.VendaPdv.cadClienteVenda = cliente;

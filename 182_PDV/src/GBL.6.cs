@@ -4,6 +4,7 @@ using System.Data;
 using System.Linq;
 using System.Windows.Input;
 using PDV.BL;
+using WinFormsKey = Draberix.Framework.Windows.Enumerates.WinFormsKey;
 using PDV.DL.Tabelas;
 using PDV.UI.Forms;
 using Draberix.Framework.Windows;
@@ -196,7 +197,7 @@ namespace PDV
                         {
                             // The discount entry opens only when the operator may apply discount
                             // or surcharge. Otherwise a message is shown.
-                            if (PermiteEditarVenda(TipoAcaoOperador.AplicarDescontoAcrescimo))
+                            if (PermiteEditarVenda(TipoAcaoOperador.Aplicacao_desconto))
                             {
                                 FNC.Pagamento(-99);
                             }
@@ -235,7 +236,7 @@ namespace PDV
             // WPF reports Alt combinations as Key.System, so they are mapped to Alt.
             if (e.Key == Key.System)
             {
-                wfk = WinFormsKey.Alt;
+                wfk = (WinFormsKey)System.Windows.Forms.Keys.Alt;
             }
 
             // Widened to long so it can be compared with the keypad codes, as ExecutarPagamento

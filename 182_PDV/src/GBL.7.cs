@@ -15,6 +15,7 @@ using Draberix.Framework.Windows;
 using Draberix.Solus;
 using Draberix.Solus.GB;
 using PDV.BL;
+using WinFormsKey = Draberix.Framework.Windows.Enumerates.WinFormsKey;
 using PDV.UI.Forms;
 
 namespace PDV
@@ -402,7 +403,7 @@ namespace PDV
             {
                 // The chosen customer is applied only if the operator may change the customer and
                 // no comanda is linked. Cancelling the search also returns false.
-                if (PermiteEditarVenda(TipoAcaoOperador.AlteraCliente) && !ComandaVinculada)
+                if (PermiteEditarVenda(TipoAcaoOperador.Pesquisa_Cliente) && !ComandaVinculada)
                 {
                     bsPdv.VendaPdv.cadClienteVenda = frmPesquisaCliente.Cliente;
                     PreencherConsumidor(frmPesquisaCliente.Cliente);

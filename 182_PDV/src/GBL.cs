@@ -754,7 +754,7 @@ namespace PDV
             // This overload uses 0 decimals and NumberType.Void, and allows Esc. It pre-fills
             // valor when vlrMinPermitido is 0 or more. On cancel it returns 0, not the value
             // passed in.
-            PedeValor(titulo, ref valor, 0, NumberType.Void, RoundingRule.RoundUp, true, vlrMinPermitido, true, false, subTitulo, textoSolicitacao, mensagem, transparente);
+            PedeValor(titulo, ref valor, 0, NumberType.Void, RoundingRule.AwayFromZero, true, vlrMinPermitido, true, false, subTitulo, textoSolicitacao, mensagem, transparente);
             return valor;
         }
 
@@ -782,7 +782,7 @@ namespace PDV
         public static Boolean PedeValor(String titulo, ref decimal valor, String subTitulo, String textoSolicitacao, String mensagem)
         {
             // Defaults are two decimal places, a plain number, rounding up, and Esc not allowed.
-            return PedeValor(titulo, ref valor, 2, NumberType.Number, RoundingRule.RoundUp, subTitulo, textoSolicitacao, mensagem);
+            return PedeValor(titulo, ref valor, 2, NumberType.Number, RoundingRule.AwayFromZero, subTitulo, textoSolicitacao, mensagem);
         }
 
         public static Boolean PedeValor(String titulo, ref decimal valor, int qtdCasaDecimal, NumberType nType, RoundingRule rule, String subTitulo, String textoSolicitacao, String mensagem)

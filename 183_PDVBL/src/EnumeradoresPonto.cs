@@ -174,7 +174,9 @@ namespace PDV.BL.Enumerados
         NumeroReceita,
         InformePgto,
         DescontoPre,
-        ConfirmarParcelas
+        ConfirmarParcelas,
+        // Named by the payment screen (182); no case in BsTeclado.ExibirTexto, so it shows nothing.
+        VerifiqueTela
 
     };
 }
@@ -220,7 +222,9 @@ namespace PDV.BL
         Consulta_Preco = 25,
         Pesquisa_Produto = 26,
         Montagem_Item = 27,
-        Vende_Item = 28
+        Vende_Item = 28,
+        // Actions the screens (182) name with no counterpart above.
+        CancelarPedido, CancelarAcrescimoItem, CancelarDesconto, ExclusaoItem, RemoverPedidoItem
     }
     /// <summary>
     /// Enumerador com os tipos de acesso do operador
@@ -248,6 +252,11 @@ namespace PDV.BL
         permite_desconto_item = 18,
         permite_alter_pdv = 19,
         permite_renegociar_pedido = 20,
-        permite_acesso_menu_operacao = 21
+        permite_acesso_menu_operacao = 21,
+        // Access types the screens (182) name with no cad_operador_caixa column above: Todos asks for
+        // no column; the rest only pick the permission screen's colours.
+        Todos, CancelarVenda, CancelarItemAcrescimo, LeituraX, ReducaoZ, SuprimentoSangire, Finalizar, Pesagem,
+        ReceberCrediarioCarne, Reimpressao, PreVenda, CancelamentoPreVenda, ClienteFidelidade,
+        SuprimentoSangirePersonalizado, SangriaSuprimentoAutomatico
     }
 }

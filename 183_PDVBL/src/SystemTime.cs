@@ -21,5 +21,11 @@ namespace PDV.BL
             public ushort wMilliseconds;
         }
 
+        /// <summary>Date and time of the server database (the splash screen syncs the PC clock to it).</summary>
+        public static System.DateTime DataHoraServidor()
+        {
+            return bsPdv.dbServer.GetDateTimeServer();
+        }
+
     }
 }

@@ -1567,7 +1567,7 @@ namespace PDV.UI.Forms
             fecPdv.vlr_troco_recarga = FecFiscal.VlrTotalTrocoRecargaCelular;
 
             int idfechpdv = 0;
-            gravaOK = PDVDAO.InsereFechCaixa(fecPdv, ref idfechpdv);
+            gravaOK = PDVDAO.InsereFechCaixa(fecPdv, out idfechpdv);
 
             if (!gravaOK)
             {
@@ -1601,7 +1601,7 @@ namespace PDV.UI.Forms
                     fechPdvPagto.vlr_suprimento = FecFiscal.Pagamentos[i].VlrSuprimento;
                     fechPdvPagto.id_administradora = FecFiscal.Pagamentos[i].IdAdministradora;
 
-                    gravaOK = PDVDAO.InsereFechCaixaPgto(fechPdvPagto, ref contDinheiro);
+                    gravaOK = PDVDAO.InsereFechCaixaPgto(fechPdvPagto, out contDinheiro);
                     if (!gravaOK)
                     {
                         GBL.ExibirTelaMsg(87, -1);
@@ -1632,7 +1632,7 @@ namespace PDV.UI.Forms
                         fechPdvPagto.vlr_sangria = FecFiscal.VlrTotalSangria;
                         fechPdvPagto.vlr_suprimento = FecFiscal.VlrTotalSuprimento + FecFiscal.VlrAbertura;
 
-                        gravaOK = PDVDAO.InsereFechCaixaPgto(fechPdvPagto, ref contDinheiro);
+                        gravaOK = PDVDAO.InsereFechCaixaPgto(fechPdvPagto, out contDinheiro);
                         if (!gravaOK)
                         {
                             GBL.ExibirTelaMsg(87, -1);
@@ -1660,7 +1660,7 @@ namespace PDV.UI.Forms
                     fechPdvPagto.vlr_sangria = FecFiscal.VlrTotalSangria;
                     fechPdvPagto.vlr_suprimento = FecFiscal.VlrTotalSuprimento + FecFiscal.VlrAbertura;
 
-                    gravaOK = PDVDAO.InsereFechCaixaPgto(fechPdvPagto, ref contDinheiro);
+                    gravaOK = PDVDAO.InsereFechCaixaPgto(fechPdvPagto, out contDinheiro);
                     if (!gravaOK)
                     {
                         GBL.ExibirTelaMsg(87, -1);
@@ -1687,7 +1687,7 @@ namespace PDV.UI.Forms
                     fechPdvCaxProd.qtde_calculado = FecFiscal.Itens[i].QtdeCalculado;
                     fechPdvCaxProd.qtde_informado = FecFiscal.Itens[i].QtdeInformado;
 
-                    gravaOK = PDVDAO.InsereFechCaixaProduto(fechPdvCaxProd, ref id_pdv_fech_caixa_produto);
+                    gravaOK = PDVDAO.InsereFechCaixaProduto(fechPdvCaxProd, out id_pdv_fech_caixa_produto);
 
                 }
                 else if (BL.bsPdv.Parametros.TipoFechCaixaCego == "T")
@@ -1701,7 +1701,7 @@ namespace PDV.UI.Forms
                     fechPdvCaxTipo.id_tipo_fech_produto = dsfech.GetRowCell<int>(0, "idtfech");
                     fechPdvCaxTipo.qtde_calculado = FecFiscal.Itens[i].QtdeCalculado;
                     fechPdvCaxTipo.qtde_informado = FecFiscal.Itens[i].QtdeInformado;
-                    gravaOK = PDVDAO.InsereFechCaixaTipo(fechPdvCaxTipo, ref id_pdv_fech_caixa_tipo);
+                    gravaOK = PDVDAO.InsereFechCaixaTipo(fechPdvCaxTipo, out id_pdv_fech_caixa_tipo);
                 }
                 if (!gravaOK)
                 {
@@ -2203,7 +2203,7 @@ namespace PDV.UI.Forms
             aberturaPdv.id_operador_caixa = OperadorCaixa.IdOperador;
 
             int idAbertura = 0;
-            gravaOK = PDVDAO.InsereAberturaCaixa(aberturaPdv, ref idAbertura);
+            gravaOK = PDVDAO.InsereAberturaCaixa(aberturaPdv, out idAbertura);
 
             if (!gravaOK)
             {
@@ -2268,7 +2268,7 @@ namespace PDV.UI.Forms
                         fOper.PermiteEsc = true;
                         fOper.Titulo = "Fechamento do caixa";
                         fOper.txtMensagem.Text = this.txtMensagem.Text;
-                        GBL.FrmPermOperadorREF.Acesso = TipoAcessoOperador.gerencia;
+                        GBL.FrmPermOperadorREF.Acesso = TipoAcessoOperador.permite_acesso_gerencia;
 
                         Window wOwner = GBL.GetOwnerWindow();
                         if (wOwner != null) fOper.Owner = wOwner;
@@ -2896,7 +2896,7 @@ namespace PDV.UI.Forms
                     else
                     {
                         GBL.ExibirTelaMsg(new List<string> { "Existem Comandas / Mesas abertas, portanto o Fechamento de Caixa não pode ser realizado." });
-                        if (!GBL.ExibeTelaPermissaoOperador("Informe o operador para iniciar o PDV", TipoAcessoOperador.leitura, true, " ", true))
+                        if (!GBL.ExibeTelaPermissaoOperador("Informe o operador para iniciar o PDV", TipoAcessoOperador.Todos, true, " ", true))
                         {
                             retorno = false;
                         }
@@ -2940,7 +2940,7 @@ namespace PDV.UI.Forms
                             GBL.FrmPermOperadorREF = new FrmPermOperador();
                             GBL.FrmPermOperadorREF.FechaTelaSeOperNaoAutorizado = true;
                             GBL.FrmPermOperadorREF.Titulo = "Informe o operador para iniciar o PDV";
-                            GBL.FrmPermOperadorREF.Acesso = TipoAcessoOperador.leitura;
+                            GBL.FrmPermOperadorREF.Acesso = TipoAcessoOperador.Todos;
                             GBL.FrmPermOperadorREF.PermiteEsc = true;
 
                             var wOwner = GBL.GetOwnerWindow();
@@ -2957,7 +2957,7 @@ namespace PDV.UI.Forms
                                 if (!operadorAutorizado)
                                 {
                                     var senha = GBL.FrmPermOperadorREF.OperadorCaixaAutorizado.Senha;
-                                    operadorAutorizado = GBL.Autorizado(GBL.FrmPermOperadorREF.OperadorCaixaAutorizado.IdOperador.ToString(), senha, TipoAcessoOperador.liberaPdvCaixaAberto, true);
+                                    operadorAutorizado = GBL.Autorizado(GBL.FrmPermOperadorREF.OperadorCaixaAutorizado.IdOperador.ToString(), senha, TipoAcessoOperador.Todos, true);
                                     if (operadorAutorizado)
                                     {
                                         break;
@@ -2973,7 +2973,7 @@ namespace PDV.UI.Forms
                             {
                                 if (GBL.FrmPermOperadorREF.ApertouEsc)
                                 {
-                                    BL.bsPdv.TECBLO.ExibirTexto(TipoOperacaoDisplay.PDV_Encerrado);
+                                    BL.bsPdv.TECBLO.ExibirTexto(TipoOperacaoDisplay.PdvFinalizado);
                                     FNC.FecharAplicacao();
                                 }
                                 else

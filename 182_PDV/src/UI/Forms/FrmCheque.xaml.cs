@@ -212,7 +212,7 @@ namespace PDV.UI.Forms
 
             // The external display shows the amount rounded or truncated to 2 places, following
             // the IAT rule. The on-screen box shows its own formatting.
-            ExibeDisplayTeclado(texto + this.Valor.ToDecimal(2, bsPdv.SYS_REGRA_IAT == EnmIAT_SYS.Sim ? RoundingRule.Round : RoundingRule.RoundDown).ToString());
+            ExibeDisplayTeclado(texto + this.Valor.ToDecimal(2, bsPdv.SYS_REGRA_IAT == EnmIAT_SYS.Arredonda ? RoundingRule.AwayFromZero : RoundingRule.Truncate).ToString());
             // The last instalment's amount is read-only, so the operator cannot change it there.
             // MostraCodBanco clears the flag again for the next numeric prompt.
             if (this.NumParcela + 1 == this.QtdTotalParcelas)
@@ -281,7 +281,7 @@ namespace PDV.UI.Forms
                                 // If permission is refused, the prompt is redrawn from Valor,
                                 // which still holds the previous amount. The typed amount is
                                 // discarded.
-                                if (GBL.ExibeTelaPermissaoOperador(bsPdv.VendaPdv.cadClienteVenda.IdCliente, "Alteração de parcela", TipoAcessoOperador.Alt_ValorParcela, bsPdv.OperadorCaixa.PermiteLiberaCliente.ToBool(), "", true))
+                                if (GBL.ExibeTelaPermissaoOperador(bsPdv.VendaPdv.cadClienteVenda.IdCliente, "Alteração de parcela", TipoAcessoOperador.permite_libera_cliente, bsPdv.OperadorCaixa.PermiteLiberaCliente.ToBool(), "", true))
                                 {
                                     this.Valor = vlrDigitado;
                                     this.MostraCodBanco();
@@ -299,7 +299,7 @@ namespace PDV.UI.Forms
                                 this.VlrMaxParcela += Convert.ToDecimal(0.01);
                                 if (bsPdv.Pdv.UsaTecladoReduzido)
                                 {
-                                    String val = this.VlrMaxParcela.ToDecimalFormat(2, bsPdv.SYS_REGRA_IAT == EnmIAT_SYS.Sim ? RoundingRule.Round : RoundingRule.RoundDown);
+                                    String val = this.VlrMaxParcela.ToDecimalFormat(2, bsPdv.SYS_REGRA_IAT == EnmIAT_SYS.Arredonda ? RoundingRule.AwayFromZero : RoundingRule.Truncate);
                                     bsPdv.TECBLO.ExibirTexto(FNC.ReduzTexto("Vlr. deve ser menor que R$ " + val, true), "Pressione <ESC> para continuar");
                                     GBL.ExibirTelaMsg(bsPdv.MSG_TITULO_PDV, new List<string> { "O valor da parcela deve ser menor que R$ " + val });
                                     bsPdv.TECBLO.LimparLinha(1);
@@ -308,7 +308,7 @@ namespace PDV.UI.Forms
                                 }
                                 else
                                 {
-                                    GBL.ExibirTelaMsg(bsPdv.MSG_TITULO_PDV, new List<string> { "O valor da parcela deve ser menor que R$ " + this.VlrMaxParcela.ToDecimalFormat(2, bsPdv.SYS_REGRA_IAT == EnmIAT_SYS.Sim ? RoundingRule.Round : RoundingRule.RoundDown) });
+                                    GBL.ExibirTelaMsg(bsPdv.MSG_TITULO_PDV, new List<string> { "O valor da parcela deve ser menor que R$ " + this.VlrMaxParcela.ToDecimalFormat(2, bsPdv.SYS_REGRA_IAT == EnmIAT_SYS.Arredonda ? RoundingRule.AwayFromZero : RoundingRule.Truncate) });
                                 }
 
                                 this.VlrMaxParcela -= Convert.ToDecimal(0.01);

@@ -489,7 +489,7 @@ namespace PDV.UI.Forms
                         }
 
                         // Não permite fracionar a embalagem
-                        decimal sobra = prod.produto.QtdeVenda - BsConversao.ConverteValor(prod.produto.QtdeVenda, 0, EnmIAT_SYS.None);
+                        decimal sobra = prod.produto.QtdeVenda - BsConversao.ConverteValor(prod.produto.QtdeVenda, 0, EnmIAT_SYS.Trunca);
 
                         // The quantity is compared with its value converted to 0 decimals, and any
                         // difference means a fractional quantity. Example: 2,5 is refused. A
@@ -520,7 +520,7 @@ namespace PDV.UI.Forms
                                 // verificouEmb to false after each EnterBarra so the next package
                                 // is checked again.
                                 if (!verificouEmb)
-                                    embalagemInativa = FNC.VerificaProdInativoEmbalagem(dataEmb, prod.produto.CodBarra, ref msgEmbalagem, false);
+                                    embalagemInativa = FNC.VerificaProdInativoEmbalagem(dataEmb, prod.produto.CodBarra, out msgEmbalagem, false);
 
 
                                 if (!embalagemInativa)
@@ -1086,10 +1086,10 @@ namespace PDV.UI.Forms
                     {
                         if (permissaoOk)
                         {
-                            GBL.FrmPermOperadorREF.GravarAcaoOperador(TipoAcaoOperador.Autorizacao, bsPdv.OperadorCaixa.IdOperador);
+                            GBL.FrmPermOperadorREF.GravarAcaoOperador(TipoAcaoOperador.Cancelamento_item_mesa, bsPdv.OperadorCaixa.IdOperador);
                         }
 
-                        if (permissaoOk || GBL.ExibeTelaPermissaoOperador(FrmMenuComanda.ListaComanda[idProd].idCfItem, "Cancelamento de item", TipoAcessoOperador.Cancelamento, true, mensagem, true))
+                        if (permissaoOk || GBL.ExibeTelaPermissaoOperador(FrmMenuComanda.ListaComanda[idProd].idCfItem, "Cancelamento de item", TipoAcessoOperador.permite_cancelar_item_mesa, true, mensagem, true))
                         {
                             telaJust = new FrmJustificativa();
                             telaJust.MinCaracteres = 5;
@@ -1119,10 +1119,10 @@ namespace PDV.UI.Forms
                     {
                         if (permissaoOk)
                         {
-                            GBL.FrmPermOperadorREF.GravarAcaoOperador(TipoAcaoOperador.Autorizacao, bsPdv.OperadorCaixa.IdOperador);
+                            GBL.FrmPermOperadorREF.GravarAcaoOperador(TipoAcaoOperador.Cancelamento_item_mesa, bsPdv.OperadorCaixa.IdOperador);
                         }
 
-                        if (permissaoOk || GBL.ExibeTelaPermissaoOperador(FrmMenuComanda.ListaComanda[idProd].idCfItem, "Cancelamento de item", TipoAcessoOperador.Cancelamento, true, mensagem, false))
+                        if (permissaoOk || GBL.ExibeTelaPermissaoOperador(FrmMenuComanda.ListaComanda[idProd].idCfItem, "Cancelamento de item", TipoAcessoOperador.permite_cancelar_item_mesa, true, mensagem, false))
                         {
                             telaJust = new FrmJustificativa();
                             telaJust.MinCaracteres = 5;
@@ -1140,11 +1140,11 @@ namespace PDV.UI.Forms
                 else
                 {
                     if (!permissaoOk)
-                        permissaoOk = GBL.ExibeTelaPermissaoOperador(FrmMenuComanda.ListaComanda[idProd].idCfItem, "Cancelamento de item", TipoAcessoOperador.Cancelamento, true, mensagem, false);
+                        permissaoOk = GBL.ExibeTelaPermissaoOperador(FrmMenuComanda.ListaComanda[idProd].idCfItem, "Cancelamento de item", TipoAcessoOperador.permite_cancelar_item_mesa, true, mensagem, false);
 
                     if (permissaoOk)
                     {
-                        GBL.FrmPermOperadorREF.GravarAcaoOperador(TipoAcaoOperador.Autorizacao, bsPdv.OperadorCaixa.IdOperador);
+                        GBL.FrmPermOperadorREF.GravarAcaoOperador(TipoAcaoOperador.Cancelamento_item_mesa, bsPdv.OperadorCaixa.IdOperador);
 
                         FrmJustificativa telaCancelar = new FrmJustificativa();
                         telaCancelar.txtTituloJust.Text = "Motivo do cancelamento: ";
@@ -1647,7 +1647,7 @@ namespace PDV.UI.Forms
                     if (TotalComandaAtual > VlrLimiteComanda)
                     {
                         bsPdv.ExibirTelaMsg(bsPdv.MSG_TITULO_PDV, new List<string> { $"Ultrapassou o valor limite da {FrmMenuComanda.nome}." + Environment.NewLine + "Consulte a Gerência!" });
-                        if (!bsPdv.ExibirTelaPermissaoOperador3(bsPdv.VendaPdv.cadClienteVenda.IdCliente, $"Liberar Limite da {FrmMenuComanda.nome}.", TipoAcessoOperador.LiberarLimieteMesa, true, "", false))
+                        if (!bsPdv.ExibirTelaPermissaoOperador3(bsPdv.VendaPdv.cadClienteVenda.IdCliente, $"Liberar Limite da {FrmMenuComanda.nome}.", TipoAcessoOperador.permite_libera_cliente, true, "", false))
                         {
                             return false;
                         }
@@ -1719,7 +1719,7 @@ namespace PDV.UI.Forms
                     tela.valor = -5;
                     tela.qtdCasaDecimal = 0;
                     tela.nType = Draberix.Framework.Windows.Enumerates.NumberType.Integer;
-                    tela.rule = RoundingRule.None;
+                    tela.rule = RoundingRule.Truncate;
                     tela.textoSolicitacao = "N° do Item";
                     tela.funcao = aux;
 
@@ -1751,7 +1751,7 @@ namespace PDV.UI.Forms
                     tela.valor = -5;
                     tela.qtdCasaDecimal = 0;
                     tela.nType = Draberix.Framework.Windows.Enumerates.NumberType.Integer;
-                    tela.rule = RoundingRule.None;
+                    tela.rule = RoundingRule.Truncate;
                     tela.textoSolicitacao = "N° do Item";
                     tela.funcao = aux;
 
@@ -1777,7 +1777,7 @@ namespace PDV.UI.Forms
             var lista = FrmMenuComanda.ListaComanda.FindAll(p => !p.Inativo);
             if (lstVenda.Items.Count > 0 && !lista.IsNullOrEmpty())
             {
-                if (GBL.ExibeTelaPermissaoOperador("Desconto " + FrmMenuComanda.nome, TipoAcessoOperador.DarDesconto, true, false))
+                if (GBL.ExibeTelaPermissaoOperador("Desconto " + FrmMenuComanda.nome, TipoAcessoOperador.permite_aplica_desconto, true, false))
                 {
                     decimal vlrTestar = 0.00m;
                     decimal vlrDesconto = 0.00m;
@@ -1785,11 +1785,11 @@ namespace PDV.UI.Forms
                     bool tipoDesconto = getPreDescontoComanda(CodComanda, ref ValComanda);
                     TipoAplicacao tipoAplica = GBL.ExibeTelaPerguntaDesconto3Btn(tipoDesconto, ValComanda > 0);
 
-                    if (tipoAplica != TipoAplicacao.Cancela)
+                    if (tipoAplica != TipoAplicacao.Cancelado)
                     {
                         ParamPedeDesconto param = new ParamPedeDesconto();
 
-                        param.localAplicacao = LocalAplicacao.Comanda;
+                        param.localAplicacao = LocalAplicacao.Cupom;
                         // Auxiliary rows are excluded from the per-row count used below.
                         lista = lista.FindAll(p => !p.produto.ProdAuxiliar);
                         param.PercDescMaxPermitido = bsPdv.Parametros.DescontoMaximoPermitido;
@@ -1812,11 +1812,11 @@ namespace PDV.UI.Forms
                         {
                             vlrTestar = param.vlrDescontoAplicado; // Usado para testar valor no Banco de Dados
                             vlrDesconto = param.percDescontoAplicado;    // Usado para Percentual no Banco de Dados
-                            bool comanda = gravarDesconto(vlrTestar, vlrDesconto, tipoAplica == TipoAplicacao.ValorPreDesconto ? 1 : 0);
+                            bool comanda = gravarDesconto(vlrTestar, vlrDesconto, tipoAplica == TipoAplicacao.Pre ? 1 : 0);
 
                             if (comanda)
                             {
-                                mostraDesconto(vlrTestar, tipoAplica == TipoAplicacao.ValorPreDesconto);
+                                mostraDesconto(vlrTestar, tipoAplica == TipoAplicacao.Pre);
                                 // ValorTotalDesconto changes only after the database accepts the
                                 // update. verificaLimiteComanda subtracts it from the projected
                                 // total.
@@ -1866,11 +1866,11 @@ namespace PDV.UI.Forms
 
                 ParamPedeDesconto param = new ParamPedeDesconto();
 
-                param.localAplicacao = LocalAplicacao.Comanda;
+                param.localAplicacao = LocalAplicacao.Cupom;
                 lista = lista.FindAll(p => !p.produto.ProdAuxiliar);
                 param.PercDescMaxPermitido = bsPdv.Parametros.DescontoMaximoPermitido;
                 param.qtdeCasasDecimais = 4;   
-                param.tipoAplicacao = TipoAplicacao.ValorPreDesconto;
+                param.tipoAplicacao = TipoAplicacao.Pre;
                 param.vlrTotal = ValorTotalComanda;
                 param.valor = getDescontoComanda(CodComanda, false);
                 param.comanda = true;
@@ -2404,43 +2404,43 @@ namespace PDV.UI.Forms
                 }
                 else if (dsp.DisplayInput.Length < dsp.MaxLength)
                 {
-                    if (keyTemp == bsPdv.Teclado.CodZero || key == WinFormsKey.NUM_0)
+                    if (keyTemp == bsPdv.Teclado.CodZero || key == WinFormsKey.NumPad0)
                     {
                         if (ecoaBarra) bsPdv.TECBLO.ExibirTextoImput("0", dsp.txtDisplayInput);
                     }
-                    else if (keyTemp == bsPdv.Teclado.CodUm || key == WinFormsKey.NUM_1)
+                    else if (keyTemp == bsPdv.Teclado.CodUm || key == WinFormsKey.NumPad1)
                     {
                         if (ecoaBarra) bsPdv.TECBLO.ExibirTextoImput("1", dsp.txtDisplayInput);
                     }
-                    else if (keyTemp == bsPdv.Teclado.CodDois || key == WinFormsKey.NUM_2)
+                    else if (keyTemp == bsPdv.Teclado.CodDois || key == WinFormsKey.NumPad2)
                     {
                         if (ecoaBarra) bsPdv.TECBLO.ExibirTextoImput("2", dsp.txtDisplayInput);
                     }
-                    else if (keyTemp == bsPdv.Teclado.CodTres || key == WinFormsKey.NUM_3)
+                    else if (keyTemp == bsPdv.Teclado.CodTres || key == WinFormsKey.NumPad3)
                     {
                         if (ecoaBarra) bsPdv.TECBLO.ExibirTextoImput("3", dsp.txtDisplayInput);
                     }
-                    else if (keyTemp == bsPdv.Teclado.CodQuatro || key == WinFormsKey.NUM_4)
+                    else if (keyTemp == bsPdv.Teclado.CodQuatro || key == WinFormsKey.NumPad4)
                     {
                         if (ecoaBarra) bsPdv.TECBLO.ExibirTextoImput("4", dsp.txtDisplayInput);
                     }
-                    else if (keyTemp == bsPdv.Teclado.CodCinco || key == WinFormsKey.NUM_5)
+                    else if (keyTemp == bsPdv.Teclado.CodCinco || key == WinFormsKey.NumPad5)
                     {
                         if (ecoaBarra) bsPdv.TECBLO.ExibirTextoImput("5", dsp.txtDisplayInput);
                     }
-                    else if (keyTemp == bsPdv.Teclado.CodSeis || key == WinFormsKey.NUM_6)
+                    else if (keyTemp == bsPdv.Teclado.CodSeis || key == WinFormsKey.NumPad6)
                     {
                         if (ecoaBarra) bsPdv.TECBLO.ExibirTextoImput("6", dsp.txtDisplayInput);
                     }
-                    else if (keyTemp == bsPdv.Teclado.CodSete || key == WinFormsKey.NUM_7)
+                    else if (keyTemp == bsPdv.Teclado.CodSete || key == WinFormsKey.NumPad7)
                     {
                         if (ecoaBarra) bsPdv.TECBLO.ExibirTextoImput("7", dsp.txtDisplayInput);
                     }
-                    else if (keyTemp == bsPdv.Teclado.CodOito || key == WinFormsKey.NUM_8)
+                    else if (keyTemp == bsPdv.Teclado.CodOito || key == WinFormsKey.NumPad8)
                     {
                         if (ecoaBarra) bsPdv.TECBLO.ExibirTextoImput("8", dsp.txtDisplayInput);
                     }
-                    else if (keyTemp == bsPdv.Teclado.CodNove || key == WinFormsKey.NUM_9)
+                    else if (keyTemp == bsPdv.Teclado.CodNove || key == WinFormsKey.NumPad9)
                     {
                         if (ecoaBarra) bsPdv.TECBLO.ExibirTextoImput("9", dsp.txtDisplayInput);
                     }
@@ -2498,7 +2498,7 @@ namespace PDV.UI.Forms
                     {
                         // For the PCAT keyboard in search mode, other keys return here without
                         // being marked handled.
-                        if ((dsp.DInputMode == Helpers.Enumerates.DisplayInputMode.Pesquisa)
+                        if ((dsp.DInputMode == Helpers.Enumerates.DisplayInputMode.Text)
                            && bsPdv.Teclado != null && bsPdv.Teclado.Descricao.Equals("PCAT", StringComparison.InvariantCultureIgnoreCase))
                         {
                             return;
@@ -3551,7 +3551,7 @@ namespace PDV.UI.Forms
                 // recalculates with the couvert.
                 if (pagCouvert)
                 {
-                    bool resultado = bsPdv.ExibirTelaPermissaoOperador("Remover Couvert", TipoAcessoOperador.RemoverCouvert, true, true);
+                    bool resultado = bsPdv.ExibirTelaPermissaoOperador("Remover Couvert", TipoAcessoOperador.permite_acesso_gerencia, true, true);
 
                     if (resultado)
                         calculaCouvertConsumacao(CodComanda, false, false);

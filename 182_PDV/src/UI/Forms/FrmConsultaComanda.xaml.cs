@@ -32,7 +32,7 @@ namespace PDV.UI.Forms
 
             // Numeric entry, since the typed value is converted with ToInt16 before it is
             // validated.
-            ucDisplayConsComanda.DInputMode = Enumerates.DisplayInputMode.Number;
+            ucDisplayConsComanda.DInputMode = Helpers.Enumerates.DisplayInputMode.Number;
             ucDisplayConsComanda.GotFocus += new RoutedEventHandler(ucDisplayConsComanda_GotFocus);
 
             this.ContentRendered += new EventHandler(frmConsultaComanda_ContentRendered);

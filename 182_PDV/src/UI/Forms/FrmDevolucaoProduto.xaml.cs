@@ -862,7 +862,7 @@ namespace PDV.UI.Forms
                                     PDV.BL.bsPdv.TECBLO.ExibirTextoImput("*", dsp.txtDisplayInput);
                                 dsp.DisplayInput = dsp.DisplayInput + "*";
                             }
-                            else if (dsp.DInputMode == Helpers.Enumerates.DisplayInputMode.InputG && 
+                            else if (dsp.DInputMode == Helpers.Enumerates.DisplayInputMode.Text && 
                                 PDV.BL.bsPdv.Teclado != null && PDV.BL.bsPdv.Teclado.Descricao.Equals("PCAT", StringComparison.InvariantCultureIgnoreCase))
                             {
                                 // o teclado pcat envia 2 teclas iguais, ignora aqui esta segunda tecla

@@ -690,7 +690,7 @@ namespace PDV.UI.Forms
                     dtGrdFechComandas.ItemsSource = null;
                     DialogResult = false;
                     if (bsPdv.Pdv.UsaTecladoReduzido)
-                        bsPdv.TECBLO.ExibirTexto(TipoOperacaoDisplay.LeituraComanda);
+                        bsPdv.TECBLO.ExibirTexto(TipoOperacaoDisplay.Comanda);
                 }
                 else
                 {
@@ -710,7 +710,7 @@ namespace PDV.UI.Forms
                         dtGrdFechComandas.ItemsSource = null;
                         DialogResult = false;
                         if (bsPdv.Pdv.UsaTecladoReduzido)
-                            bsPdv.TECBLO.ExibirTexto(TipoOperacaoDisplay.LeituraComanda);
+                            bsPdv.TECBLO.ExibirTexto(TipoOperacaoDisplay.Comanda);
                     }
                     else
                     {
@@ -821,7 +821,7 @@ namespace PDV.UI.Forms
                         indice--;
                         lblQtd.Content = "Total de " + this.nome + "s : " + indice.ToString();
                         if (bsPdv.Pdv.UsaTecladoReduzido)
-                            bsPdv.TECBLO.ExibirTexto(TipoOperacaoDisplay.RemovendoProdutoComanda);
+                            bsPdv.TECBLO.ExibirTexto(TipoOperacaoDisplay.Comanda);
                         cancelamentoItens = false;
                         ucDisplayFechComandas.Focus();
                     }
@@ -831,7 +831,7 @@ namespace PDV.UI.Forms
             else if (e.Key == GBL.ConverteTeclas((short)bsPdv.Teclado.CodEsc.Value))
             {
                 if (bsPdv.Pdv.UsaTecladoReduzido)
-                    bsPdv.TECBLO.ExibirTexto(TipoOperacaoDisplay.RemovendoProdutoComanda);
+                    bsPdv.TECBLO.ExibirTexto(TipoOperacaoDisplay.Comanda);
                 // Esc in the grid leaves the row selection and returns to the input without
                 // removing anything.
                 dtGrdFechComandas.SelectedIndex = -1;

@@ -59,7 +59,7 @@ namespace PDV.UI.Forms
                 // because of them.
                 if (bsPdv.Pdv.UsaTecladoReduzido)
                 {
-                    bsPdv.TECBLO.ExibirTexto(TipoOperacaoDisplay.EntradaDados_Login);
+                    bsPdv.TECBLO.ExibirTexto(TipoOperacaoDisplay.ConfirmarCheque);
                 }
             }
             catch { }
@@ -75,7 +75,7 @@ namespace PDV.UI.Forms
             foreach (var parc in Cheques)
             {
                 parc.MdCheque.Formata = 2;
-                parc.MdCheque.iat = bsPdv.SYS_REGRA_IAT == EnmIAT_SYS.TRUNCAMENTO ? RoundingRule.TRUNCA : RoundingRule.ARREDONDA;
+                parc.MdCheque.iat = bsPdv.SYS_REGRA_IAT == EnmIAT_SYS.Trunca ? RoundingRule.Truncate : RoundingRule.AwayFromZero;
 
                 listaCheques.Add(parc.MdCheque);
                 // The sum adds the raw values. Rounding applies only when the totals are formatted
@@ -88,8 +88,8 @@ namespace PDV.UI.Forms
             // With an empty list the totals and the grid keep whatever they showed before.
             if (Tabela.Rows.Count > 0)
             {
-                txtVlrTotal.Text = VlrTotalPagar.ToDecimalFormat(2, bsPdv.SYS_REGRA_IAT == EnmIAT_SYS.TRUNCAMENTO ? RoundingRule.TRUNCA : RoundingRule.ARREDONDA);
-                txtVlrTotalParcelas.Text = vlrFInanciadoParcelasRecebe.ToDecimalFormat(2, bsPdv.SYS_REGRA_IAT == EnmIAT_SYS.TRUNCAMENTO ? RoundingRule.TRUNCA : RoundingRule.ARREDONDA);
+                txtVlrTotal.Text = VlrTotalPagar.ToDecimalFormat(2, bsPdv.SYS_REGRA_IAT == EnmIAT_SYS.Trunca ? RoundingRule.Truncate : RoundingRule.AwayFromZero);
+                txtVlrTotalParcelas.Text = vlrFInanciadoParcelasRecebe.ToDecimalFormat(2, bsPdv.SYS_REGRA_IAT == EnmIAT_SYS.Trunca ? RoundingRule.Truncate : RoundingRule.AwayFromZero);
 
                 // Clearing the source first makes the grid drop the old view before it binds the
                 // new table.

@@ -43,7 +43,7 @@ namespace PDV.UI.Forms
         {
             if (bsPdv.Pdv.UsaTecladoReduzido)
             {
-                bsPdv.TECBLO.ExibirTexto(TipoOperacaoDisplay.RolaTela);
+                bsPdv.TECBLO.ExibirTexto(TipoOperacaoDisplay.ConfirmarParcelas);
             }
         }
 
@@ -76,8 +76,8 @@ namespace PDV.UI.Forms
                 // Both totals use one two-decimal rule: arithmetic rounding when SYS_REGRA_IAT is
                 // Arredondada, truncation otherwise. The acceptance check reads the instalment
                 // total back from this text, so it compares the displayed figure, not the raw sum.
-                txtVlrTotal.Text = VlrTotalPagar.ToDecimalFormat(2, bsPdv.SYS_REGRA_IAT == EnmIAT_SYS.Arredondada ? RoundingRule.Arithmetic : RoundingRule.Truncated);
-                txtVlrTotalParcelas.Text = valorTotalParcelas.ToDecimalFormat(2, bsPdv.SYS_REGRA_IAT == EnmIAT_SYS.Arredondada ? RoundingRule.Arithmetic : RoundingRule.Truncated);
+                txtVlrTotal.Text = VlrTotalPagar.ToDecimalFormat(2, bsPdv.SYS_REGRA_IAT == EnmIAT_SYS.Arredonda ? RoundingRule.AwayFromZero : RoundingRule.Truncate);
+                txtVlrTotalParcelas.Text = valorTotalParcelas.ToDecimalFormat(2, bsPdv.SYS_REGRA_IAT == EnmIAT_SYS.Arredonda ? RoundingRule.AwayFromZero : RoundingRule.Truncate);
 
                 dtGrdParcelas.ItemsSource = null;
                 dtGrdParcelas.ItemsSource = Tabela.DefaultView;
@@ -120,7 +120,7 @@ namespace PDV.UI.Forms
                     MdParcela parc = Parcelas[i];
                     decimal VlrParcela = parc.VlrParcelaFin;
 
-                    GBL.PedeValor("Parcela", ref VlrParcela, 2, NumberType.Quantidade, RoundingRule.Bankers, true, 0.01M, true, false,
+                    GBL.PedeValor("Parcela", ref VlrParcela, 2, NumberType.Quantidade, RoundingRule.ToEven, true, 0.01M, true, false,
                                       "", "Valor Parcela", "", false);
                     // A value of zero or less leaves the instalment as it was. A positive value
                     // replaces both VlrParcelaFin and VlrTotalParcela. For example, instalments

@@ -157,7 +157,7 @@ namespace PDV.UI.Forms
             var telaPdv = new FrmListasRecarga();
             try
             {
-                telaPdv.Produtos = bsPdv.ServicoElsaVo.ListaProdutosOnLineOperadora(bsPdv.VendaPdv.operadoraRecarga.codigoOperadora.ToQuoted(), ref msg);
+                telaPdv.Produtos = bsPdv.ServicoElsaVo.ListaProdutosOnLineOperadora(bsPdv.VendaPdv.operadoraRecarga.codigoOperadora.ToQuoted(), out msg);
             }
             catch (Exception ex)
             {
@@ -219,7 +219,7 @@ namespace PDV.UI.Forms
                 while (loopValor == false)
                 {
                     loopValor = GBL.PedeValor("Recarga Online", ref valorDigitado, 2, Draberix.Framework.Windows.Enumerates.NumberType.Decimal,
-                        ConvertType.To<RoundingRule>(2), true, minimo, false, false, "", "Valor da Recarga: (" + bsPdv.VendaPdv.produtoRecarga.vlrMinimo
+                        (RoundingRule)2, true, minimo, false, false, "", "Valor da Recarga: (" + bsPdv.VendaPdv.produtoRecarga.vlrMinimo
                         + " - " + bsPdv.VendaPdv.produtoRecarga.vlrMaximo + ")");
                     if (loopValor == false)
                     {

@@ -54,7 +54,7 @@ namespace PDV.UI.Forms
             this.Loaded += new RoutedEventHandler(frmMapaMesas_Loaded);
 
             //Seta propriedades no componente de Display
-            ucDisplayOperador.DInputMode = Enumerates.DisplayInputMode.Number;
+            ucDisplayOperador.DInputMode = Helpers.Enumerates.DisplayInputMode.Number;
             ucDisplayOperador.DisplayTop = "N° da " + FrmMenuComanda.nome;
         }
 

@@ -76,7 +76,7 @@ namespace PDV.UI.Forms
             {
                 try
                 {
-                    if (bsPdv.ExibirTelaPermissaoOperador("Menu Gerência", TipoAcessoOperador.GERENCIA_SUPERVISOR_CONSULTAR, true, true))
+                    if (bsPdv.ExibirTelaPermissaoOperador("Menu Gerência", TipoAcessoOperador.permite_acesso_gerencia, true, true))
                     {
                         var frmMenuGerencia = new FrmMenuGerencia();
 
@@ -122,7 +122,7 @@ namespace PDV.UI.Forms
             {
                 try
                 {
-                    if (bsPdv.ExibirTelaPermissaoOperador("Menu Operação", TipoAcessoOperador.CAIXA_VENDEDOR_CANCELAR_VENDA, true, true))
+                    if (bsPdv.ExibirTelaPermissaoOperador("Menu Operação", TipoAcessoOperador.permite_acesso_menu_operacao, true, true))
                     {
 
                         var frmMenuOperacao = new FrmMenuOperacao();

@@ -1173,7 +1173,7 @@ namespace PDV.UI.Forms
 
         public static void TransferirItensComanda()
         {
-            if (GBL.ExibeTelaPermissaoOperador("Transferência", TipoAcessoOperador.frmMenuComanda_transferir_comandaMesa, true, true))
+            if (GBL.ExibeTelaPermissaoOperador("Transferência", TipoAcessoOperador.permite_transferir_mesa, true, true))
             {
                 Window ownerWindow = GBL.GetOwnerWindow();
                 FrmTransfItemComanda frmTransfItemComanda = new FrmTransfItemComanda();
@@ -1267,7 +1267,7 @@ namespace PDV.UI.Forms
                                     {
                                         // On DUAL, status 3 is set only when the layout produced
                                         // lines, retried while the operator agrees.
-                                        if (geraImpressao.Fechamento(layoutFechamento, PDV.BL.bsPdv.paramCouvertConsumacao, ref list, true, FrmMenuComanda.somenteAuxiliar, pagaCouver, PDV.BL.bsPdv.Parametros.CalcVlrLiquidoTxServico.ToBool()) && list.Count > 0)
+                                        if (geraImpressao.Fechamento(layoutFechamento, PDV.BL.bsPdv.paramCouvertConsumacao, out list, true, FrmMenuComanda.somenteAuxiliar, pagaCouver, PDV.BL.bsPdv.Parametros.CalcVlrLiquidoTxServico.ToBool()) && list.Count > 0)
                                         {
                                             bool statusAlterado;
                                             do
@@ -1286,7 +1286,7 @@ namespace PDV.UI.Forms
                                         {
                                             PDV.BL.bsPdv.ModoTreinamentoSair();
                                         }
-                                        if (geraImpressao.Fechamento(layoutFechamento, PDV.BL.bsPdv.paramCouvertConsumacao, ref list, false, FrmMenuComanda.somenteAuxiliar, pagaCouver, PDV.BL.bsPdv.Parametros.CalcVlrLiquidoTxServico.ToBool()))
+                                        if (geraImpressao.Fechamento(layoutFechamento, PDV.BL.bsPdv.paramCouvertConsumacao, out list, false, FrmMenuComanda.somenteAuxiliar, pagaCouver, PDV.BL.bsPdv.Parametros.CalcVlrLiquidoTxServico.ToBool()))
                                         {
                                             if (list.Count > 0)
                                             {
@@ -2134,7 +2134,7 @@ namespace PDV.UI.Forms
                 }
                 if (FrmMenuComanda.ValidaComandaFech(numComanda))
                 {
-                    if (PDV.BL.bsPdv.ExibirTelaPergunta(PDV.BL.bsPdv.MSG_TITULO_PDV, FrmMenuComanda.nome + " " + situacao + Environment.NewLine + "Deseja " + acao, true) && GBL.ExibeTelaPermissaoOperador(numComanda, "Bloquear/Desbloquear " + FrmMenuComanda.nome, TipoAcessoOperador.frmMenuComanda_bloq_desbloq_mesa, true, "", true))
+                    if (PDV.BL.bsPdv.ExibirTelaPergunta(PDV.BL.bsPdv.MSG_TITULO_PDV, FrmMenuComanda.nome + " " + situacao + Environment.NewLine + "Deseja " + acao, true) && GBL.ExibeTelaPermissaoOperador(numComanda, "Bloquear/Desbloquear " + FrmMenuComanda.nome, TipoAcessoOperador.permite_bloquear_mesa, true, "", true))
                     {
                         try
                         {
@@ -2339,7 +2339,7 @@ namespace PDV.UI.Forms
                     }
                     else if (FrmMenuComanda.ValidaComandaFech(nrComanda))
                     {
-                        if (GBL.ExibeTelaPermissaoOperador(nrComanda, "Cancelar " + FrmMenuComanda.nome, TipoAcessoOperador.frmMenuComanda_cancelar_comandaMesa, true, "", true))
+                        if (GBL.ExibeTelaPermissaoOperador(nrComanda, "Cancelar " + FrmMenuComanda.nome, TipoAcessoOperador.permite_cancelar_mesa, true, "", true))
                         {
                             DataSet dataSet = new DataSet();
                             Draberix.Solus.FindProd findProd = new Draberix.Solus.FindProd(PDV.BL.bsPdv.dbLegacyComanda, PDV.BL.bsPdv.dbu);
@@ -2539,11 +2539,11 @@ namespace PDV.UI.Forms
                         // Open items (1 and 3) take the new status, the people count when one is
                         // given, the terminal, the closing date and time, the sale id and the stay
                         // time.
-                        string queryItens = " UPDATE CMTCOMANDAVDA SET " + pessoas + " STATUS = '" + status + "', CODPDV = " + PDV.BL.bsPdv.Pdv.CodPdv + " , DTFECHAMENTO = " + PDV.BL.bsPdv.dbu.QuotedStr(PDV.BL.bsPdv.dbLegacyComanda.getDbDateValue(Draberix.Database.enmTypeDateField.DateField, dateTime)) + " , HRFECHAMENTO = " + PDV.BL.bsPdv.dbu.QuotedStr(PDV.BL.bsPdv.dbLegacyComanda.getDbDateValue(Draberix.Database.enmTypeDateField.TimeField, dateTime)) + " , IDPDV = " + PDV.BL.bsPdv.VendaPdv.IdPdvVendaCf.ToString() + " , HRPERMANENCIA = '" + permanencia + " '  WHERE (STATUS = 1 OR  STATUS = 3)  AND CODCOMANDA = " + nrComanda.ToString();
+                        string queryItens = " UPDATE CMTCOMANDAVDA SET " + pessoas + " STATUS = '" + status + "', CODPDV = " + PDV.BL.bsPdv.Pdv.CodPdv + " , DTFECHAMENTO = " + PDV.BL.bsPdv.dbu.QuotedStr(PDV.BL.bsPdv.dbLegacyComanda.getDbDateValue(Draberix.Database.enmTypeDateField.Date, dateTime)) + " , HRFECHAMENTO = " + PDV.BL.bsPdv.dbu.QuotedStr(PDV.BL.bsPdv.dbLegacyComanda.getDbDateValue(Draberix.Database.enmTypeDateField.Time, dateTime)) + " , IDPDV = " + PDV.BL.bsPdv.VendaPdv.IdPdvVendaCf.ToString() + " , HRPERMANENCIA = '" + permanencia + " '  WHERE (STATUS = 1 OR  STATUS = 3)  AND CODCOMANDA = " + nrComanda.ToString();
                         PDV.BL.bsPdv.dbLegacyComanda.ToModify(queryItens);
                         // Rows in status 0 that have no terminal or sale id yet get the same
                         // closing stamp.
-                        queryItens = " UPDATE CMTCOMANDAVDA SET CODPDV = " + PDV.BL.bsPdv.Pdv.CodPdv + " , DTFECHAMENTO = " + PDV.BL.bsPdv.dbu.QuotedStr(PDV.BL.bsPdv.dbLegacyComanda.getDbDateValue(Draberix.Database.enmTypeDateField.DateField, dateTime)) + " , HRFECHAMENTO = " + PDV.BL.bsPdv.dbu.QuotedStr(PDV.BL.bsPdv.dbLegacyComanda.getDbDateValue(Draberix.Database.enmTypeDateField.TimeField, dateTime)) + " , IDPDV = " + PDV.BL.bsPdv.VendaPdv.IdPdvVendaCf.ToString() + " , HRPERMANENCIA = '" + permanencia + " '  WHERE STATUS = 0 AND  (IDPDV IS NULL OR IDPDV = 0)  AND (CODPDV IS NULL OR CODPDV = 0) AND CODCOMANDA = " + nrComanda.ToString();
+                        queryItens = " UPDATE CMTCOMANDAVDA SET CODPDV = " + PDV.BL.bsPdv.Pdv.CodPdv + " , DTFECHAMENTO = " + PDV.BL.bsPdv.dbu.QuotedStr(PDV.BL.bsPdv.dbLegacyComanda.getDbDateValue(Draberix.Database.enmTypeDateField.Date, dateTime)) + " , HRFECHAMENTO = " + PDV.BL.bsPdv.dbu.QuotedStr(PDV.BL.bsPdv.dbLegacyComanda.getDbDateValue(Draberix.Database.enmTypeDateField.Time, dateTime)) + " , IDPDV = " + PDV.BL.bsPdv.VendaPdv.IdPdvVendaCf.ToString() + " , HRPERMANENCIA = '" + permanencia + " '  WHERE STATUS = 0 AND  (IDPDV IS NULL OR IDPDV = 0)  AND (CODPDV IS NULL OR CODPDV = 0) AND CODCOMANDA = " + nrComanda.ToString();
                         PDV.BL.bsPdv.dbLegacyComanda.ToModify(queryItens);
                         queryItens = string.Concat(new string[]
                         {
@@ -3799,7 +3799,7 @@ namespace PDV.UI.Forms
                         }
                         Draberix.Solus.GF.RalmefenInicial ralmefenInicial = new Draberix.Solus.GF.RalmefenInicial
                         {
-                            aOrigemLancamento = Draberix.Solus.GF.EnmOrigemLancamento.FNC,
+                            aOrigemLancamento = Draberix.Solus.GF.EnmOrigemLancamento.Cupom,
                             codLoja = PDV.BL.bsPdv.Empresa.IdEmpresa,
                             codUser = PDV.BL.bsPdv.OperadorCaixa.IdOperador,
                             dtEmissao = PDV.BL.FNC.RetornaDataHoraSistema(),
@@ -3809,7 +3809,7 @@ namespace PDV.UI.Forms
                             idRef = -1
                         };
                         lancFinanceiro.iniciar(ralmefenInicial);
-                        lancFinanceiro.addForma(PDV.BL.bsPdv.Pdv.IdEmpresa, ref mensagemErros, formaPgto.CodForma, formaPgto.CondPagto.CodCondPagto, formaPgto.IDAdministradora, formaPgto.CondPagto.VlrBruto, 0m, 0m, null, Draberix.Solus.GF.EnmTipoCalculo.Prazo);
+                        lancFinanceiro.addForma(PDV.BL.bsPdv.Pdv.IdEmpresa, ref mensagemErros, formaPgto.CodForma, formaPgto.CondPagto.CodCondPagto, formaPgto.IDAdministradora, formaPgto.CondPagto.VlrBruto, 0m, 0m, null, Draberix.Solus.GF.EnmTipoCalculo.Fora);
                         List<Draberix.Solus.GF.MdParcela> parcelas = lancFinanceiro.getParcelas();
                         formaPgto.CondPagto.ObjParcelas = new List<Draberix.Solus.GF.MdParcela>();
                         foreach (Draberix.Solus.GF.MdParcela parcela in parcelas)
@@ -4151,10 +4151,10 @@ namespace PDV.UI.Forms
             {
                 if (PDV.BL.bsPdv.OperadorCaixa.PermiteSairMesa.ToBool())
                 {
-                    GBL.FrmPermOperadorREF.GravarAcaoOperador(TipoAcaoOperador.frmMenuComanda_esc_menu, PDV.BL.bsPdv.OperadorCaixa.IdOperador);
+                    GBL.FrmPermOperadorREF.GravarAcaoOperador(TipoAcaoOperador.Saida_mesa, PDV.BL.bsPdv.OperadorCaixa.IdOperador);
                     base.DialogResult = new bool?(false);
                 }
-                else if (PDV.BL.bsPdv.ExibirTelaPermissaoOperador("Fechar menu de " + FrmMenuComanda.nome, TipoAcessoOperador.frmMenuComanda_esc_menu, true, false))
+                else if (PDV.BL.bsPdv.ExibirTelaPermissaoOperador("Fechar menu de " + FrmMenuComanda.nome, TipoAcessoOperador.permite_sair_mesa, true, false))
                 {
                     base.DialogResult = new bool?(false);
                 }

@@ -255,25 +255,25 @@ namespace PDV.UI.Forms
 
                 case "M":
 
-                    tipoMontagemItem = TipoMontagemItem.MaiorValor;
+                    tipoMontagemItem = TipoMontagemItem.Maior;
 
                     break;
 
                 case "N":
 
-                    tipoMontagemItem = TipoMontagemItem.MenorValor;
+                    tipoMontagemItem = TipoMontagemItem.Menor;
 
                     break;
 
                 case "C":
 
-                    tipoMontagemItem = TipoMontagemItem.ValorCalculado;
+                    tipoMontagemItem = TipoMontagemItem.Correto;
 
                     break;
 
                 default:
 
-                    tipoMontagemItem = TipoMontagemItem.ValorCalculado;
+                    tipoMontagemItem = TipoMontagemItem.Correto;
 
                     break;
 
@@ -375,7 +375,7 @@ namespace PDV.UI.Forms
                 // Under MenorValor and MaiorValor a part carries the tracked extreme price in
                 // place of its own. Under ValorCalculado it keeps its own unit price. In none of
                 // the modes is the price multiplied by the share in Quantidade.
-                if (tipoMontagemItem == TipoMontagemItem.MenorValor)
+                if (tipoMontagemItem == TipoMontagemItem.Menor)
 
                 {
 
@@ -383,7 +383,7 @@ namespace PDV.UI.Forms
 
                 }
 
-                else if (tipoMontagemItem == TipoMontagemItem.MaiorValor)
+                else if (tipoMontagemItem == TipoMontagemItem.Maior)
 
                 {
 
@@ -391,7 +391,7 @@ namespace PDV.UI.Forms
 
                 }
 
-                else if (tipoMontagemItem == TipoMontagemItem.ValorCalculado)
+                else if (tipoMontagemItem == TipoMontagemItem.Correto)
 
                 {
 
@@ -425,7 +425,7 @@ namespace PDV.UI.Forms
 
                 this.ucDisplayMontaItem.Focus();
 
-                if (bsPdv.Pdv.UsaTecladoReduzido) bsPdv.TECBLO.ExibirTexto(PDV.BL.Enumerados.TipoOperacaoDisplay.PDV);
+                if (bsPdv.Pdv.UsaTecladoReduzido) bsPdv.TECBLO.ExibirTexto(PDV.BL.Enumerados.TipoOperacaoDisplay.MontagemItem);
 
 
 
@@ -443,7 +443,7 @@ namespace PDV.UI.Forms
                 // of the prompt.
                 this.ucDisplayMontaItem.DisplayTop = "O código inserido é inválido.";
 
-                if (bsPdv.Pdv.UsaTecladoReduzido) bsPdv.TECBLO.ExibirTexto(PDV.BL.Enumerados.TipoOperacaoDisplay.PDV);
+                if (bsPdv.Pdv.UsaTecladoReduzido) bsPdv.TECBLO.ExibirTexto(PDV.BL.Enumerados.TipoOperacaoDisplay.MontagemItem);
 
 
 
@@ -654,7 +654,7 @@ namespace PDV.UI.Forms
 
                         this.ucDisplayMontaItem.Focus();
 
-                        if (bsPdv.Pdv.UsaTecladoReduzido) bsPdv.TECBLO.ExibirTexto(PDV.BL.Enumerados.TipoOperacaoDisplay.PDV);
+                        if (bsPdv.Pdv.UsaTecladoReduzido) bsPdv.TECBLO.ExibirTexto(PDV.BL.Enumerados.TipoOperacaoDisplay.MontagemItem);
 
                     }
 
@@ -725,7 +725,7 @@ namespace PDV.UI.Forms
 
 
 
-                                ProdutoPesquisa.VlrPrecoVenda = bsPdv.PedeValor("Produto sem preço", 2, Draberix.Framework.Windows.Enumerates.NumberType.Currency, Draberix.Framework.Core.RoundingRule.Arredondar, true, 0, true, true, "", "Informe o valor:", "", true);
+                                ProdutoPesquisa.VlrPrecoVenda = bsPdv.PedeValor("Produto sem preço", 2, Draberix.Framework.Windows.Enumerates.NumberType.Currency, Draberix.Framework.Core.RoundingRule.AwayFromZero, true, 0, true, true, "", "Informe o valor:", "", true);
 
 
 
@@ -836,7 +836,7 @@ namespace PDV.UI.Forms
 
 
 
-                if (bsPdv.Pdv.UsaTecladoReduzido) bsPdv.TECBLO.ExibirTexto(PDV.BL.Enumerados.TipoOperacaoDisplay.PDV);
+                if (bsPdv.Pdv.UsaTecladoReduzido) bsPdv.TECBLO.ExibirTexto(PDV.BL.Enumerados.TipoOperacaoDisplay.MontagemItem);
 
             }
 
@@ -1158,7 +1158,7 @@ namespace PDV.UI.Forms
 
                     {
 
-                        bsPdv.TECBLO.ExibirTexto(PDV.BL.Enumerados.TipoOperacaoDisplay.PDV);
+                        bsPdv.TECBLO.ExibirTexto(PDV.BL.Enumerados.TipoOperacaoDisplay.MontagemItem);
 
                     }
 
@@ -1214,7 +1214,7 @@ namespace PDV.UI.Forms
 
                         this.ucDisplayMontaItem.txtDisplayInput.SelectAll();
 
-                        if (bsPdv.Pdv.UsaTecladoReduzido) bsPdv.TECBLO.ExibirTexto(PDV.BL.Enumerados.TipoOperacaoDisplay.PDV);
+                        if (bsPdv.Pdv.UsaTecladoReduzido) bsPdv.TECBLO.ExibirTexto(PDV.BL.Enumerados.TipoOperacaoDisplay.MontagemItem);
 
                     }
 
@@ -1390,7 +1390,7 @@ namespace PDV.UI.Forms
 
                         }
 
-                        if (bsPdv.Pdv.UsaTecladoReduzido) bsPdv.TECBLO.ExibirTexto(PDV.BL.Enumerados.TipoOperacaoDisplay.PDV);
+                        if (bsPdv.Pdv.UsaTecladoReduzido) bsPdv.TECBLO.ExibirTexto(PDV.BL.Enumerados.TipoOperacaoDisplay.MontagemItem);
 
                         cancelaItem = false;
 
@@ -1408,7 +1408,7 @@ namespace PDV.UI.Forms
 
             {
 
-                if (bsPdv.Pdv.UsaTecladoReduzido) bsPdv.TECBLO.ExibirTexto(PDV.BL.Enumerados.TipoOperacaoDisplay.PDV);
+                if (bsPdv.Pdv.UsaTecladoReduzido) bsPdv.TECBLO.ExibirTexto(PDV.BL.Enumerados.TipoOperacaoDisplay.MontagemItem);
 
                 this.dtGrdMontagemItem.SelectedIndex = -1;
 

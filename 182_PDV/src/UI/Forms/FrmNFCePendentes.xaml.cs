@@ -151,7 +151,7 @@ namespace PDV.UI.Forms
 
                                 // The value written back through the ref argument is not used
                                 // here.
-                                PDV.BL.bsPdv.NFCEBLO.CancelamentoNFCe(dsRetorno.GetCell<int>("id_pdv_venda_cf"), false, ref idMotivoCancelamento);
+                                PDV.BL.bsPdv.NFCEBLO.CancelamentoNFCe(dsRetorno.GetCell<int>("id_pdv_venda_cf"), false, out idMotivoCancelamento);
 
                                 PDV.BL.bsPdv.VendaPdv.CancelaCupomSistema("NFCE Rejeitada", PDV.BL.FNC.RetornaDataHoraSistema(), dsRetorno.GetCell<int>("id_pdv_venda_cf"), "", "");
 
@@ -229,7 +229,7 @@ namespace PDV.UI.Forms
                         GBL.ExibirTelaProcesso(PDV.BL.bsPdv.MSG_TITULO_NFCE, new List<string> { "Aguarde Reenviando NFCe..." });
                         bool nfcePendenteNegada = false;
 
-                        if (PDV.BL.bsPdv.NFCEBLO.ReenviarNFCe(nfcesPendentes[dtgOpcoes.SelectedIndex].Numero, nfcesPendentes[dtgOpcoes.SelectedIndex].Serie, ref nfcePendenteNegada))
+                        if (PDV.BL.bsPdv.NFCEBLO.ReenviarNFCe(nfcesPendentes[dtgOpcoes.SelectedIndex].Numero, nfcesPendentes[dtgOpcoes.SelectedIndex].Serie, out nfcePendenteNegada))
                         {
                             if (PDV.BL.bsPdv.Pdv.UsaTecladoReduzido)
                             {
@@ -258,7 +258,7 @@ namespace PDV.UI.Forms
                         {
                             if (itensTransporte.Status == "Pendente")
                             {
-                                if (!PDV.BL.bsPdv.NFCEBLO.ReenviarNFCe(itensTransporte.Numero, itensTransporte.Serie, ref nfcePendenteNegada))
+                                if (!PDV.BL.bsPdv.NFCEBLO.ReenviarNFCe(itensTransporte.Numero, itensTransporte.Serie, out nfcePendenteNegada))
                                 {
                                     reenviouTodasNFCes = false;
                                     if (nfcePendenteNegada)

@@ -71,7 +71,7 @@ namespace PDV.UI.Forms
                 //Exibe o texto na ECF
                 if (bsPdv.Pdv.UsaTecladoReduzido)
                 {
-                    bsPdv.TECBLO.ExibirTexto(TipoOperacaoDisplay.TimeBrasilia);
+                    bsPdv.TECBLO.ExibirTexto(TipoOperacaoDisplay.NFP);
                     bsPdv.TECBLO.ExibirTexto(this.ucDisplayNFP.DisplayData);
                 }
             }
@@ -80,7 +80,7 @@ namespace PDV.UI.Forms
                 this.ucDisplayNFP.LimparCampos();
                 ucDisplayNFP.Focus();
                 ucDisplayNFP.DisplayTop = "A data inserida é inválida.";
-                if (bsPdv.Pdv.UsaTecladoReduzido) bsPdv.TECBLO.ExibirTexto(TipoOperacaoDisplay.TimeBrasilia);
+                if (bsPdv.Pdv.UsaTecladoReduzido) bsPdv.TECBLO.ExibirTexto(TipoOperacaoDisplay.NFP);
             }
         }
 
@@ -125,7 +125,7 @@ namespace PDV.UI.Forms
                 ucDisplayNFP.LimparCampos();
                 ucDisplayNFP.Focus();
                 ucDisplayNFP.DisplayTop = "A data inserida é inválida.";
-                if (bsPdv.Pdv.UsaTecladoReduzido) bsPdv.TECBLO.ExibirTexto(TipoOperacaoDisplay.TimeBrasilia);
+                if (bsPdv.Pdv.UsaTecladoReduzido) bsPdv.TECBLO.ExibirTexto(TipoOperacaoDisplay.NFP);
             }
         }
 
@@ -194,7 +194,7 @@ namespace PDV.UI.Forms
             {
                 bsPdv.TECBLO.LimparLinha(2);
                 bsPdv.TECBLO.LimparLinha(1);
-                bsPdv.TECBLO.ExibirTexto(TipoOperacaoDisplay.TimeBrasilia);
+                bsPdv.TECBLO.ExibirTexto(TipoOperacaoDisplay.NFP);
                 bsPdv.TECBLO.ExibirTexto(dataInicio.ToString());
             }
         }

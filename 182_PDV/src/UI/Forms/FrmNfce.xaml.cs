@@ -138,14 +138,14 @@ namespace PDV.UI.Forms
             if (status)
             {
                 ParamPedeValor param = new ParamPedeValor();
-                decimal nf_inicial = GBL.PedeValor("Inutilizar numeração", 0, Draberix.Framework.Windows.Enumerates.NumberType.Int, Draberix.Framework.Core.RoundingRule.Normal, true, decimal.One, true, false, "Digite o número inicial", "", "", true);
+                decimal nf_inicial = GBL.PedeValor("Inutilizar numeração", 0, Draberix.Framework.Windows.Enumerates.NumberType.Int, Draberix.Framework.Core.RoundingRule.Truncate, true, decimal.One, true, false, "Digite o número inicial", "", "", true);
 
                 // A 0 from the prompt is taken as the operator giving up, so number 0 can never be
                 // voided here.
                 if (nf_inicial == 0)
                     return;
 
-                decimal nf_final = GBL.PedeValor("Inutilizar numeração", 0, Draberix.Framework.Windows.Enumerates.NumberType.Int, Draberix.Framework.Core.RoundingRule.Normal, true, nf_inicial, true, false, "Digite o número final", "", "", true);
+                decimal nf_final = GBL.PedeValor("Inutilizar numeração", 0, Draberix.Framework.Windows.Enumerates.NumberType.Int, Draberix.Framework.Core.RoundingRule.Truncate, true, nf_inicial, true, false, "Digite o número final", "", "", true);
 
                 if (nf_final == 0)
                     return;

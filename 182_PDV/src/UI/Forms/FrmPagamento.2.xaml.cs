@@ -86,7 +86,7 @@ namespace PDV.UI.Forms
                                 // Otherwise the payment is refused and the reason is shown.
                                 if (bsPdv.Parametros.AlterLancFinPedido == 1)
                                 {
-                                    if (GBL.ExibeTelaPermissaoOperador(bsPdv.VendaPdv.CodPedido, "Renegociar formas de pagamento do pedido", PDV.BL.TipoAcessoOperador.RenegociarFormas, true))
+                                    if (GBL.ExibeTelaPermissaoOperador(bsPdv.VendaPdv.CodPedido, "Renegociar formas de pagamento do pedido", PDV.BL.TipoAcessoOperador.permite_renegociar_pedido, true))
                                     {
                                         exibeFormasPedido = false;
                                         // Once renegotiated, later calls for this sale stop
@@ -228,7 +228,7 @@ namespace PDV.UI.Forms
                                     {
                                         if (!bsPdv.VendaPdv.cadClienteVenda.Nome.IsNotNullOrEmpty())
                                         {
-                                            if (GBL.ExibeTelaPermissaoOperador(bsPdv.VendaPdv.cadClienteVenda.IdCliente, "Liberar Cliente", PDV.BL.TipoAcessoOperador.LiberarVendaCliente, true))
+                                            if (GBL.ExibeTelaPermissaoOperador(bsPdv.VendaPdv.cadClienteVenda.IdCliente, "Liberar Cliente", PDV.BL.TipoAcessoOperador.permite_libera_cliente, true))
                                             {
                                                 string documento = cpfValido ? cpf : (cnpjValido ? cnpj : " ");
                                                 if (bsPdv.Pdv.UsaTecladoReduzido)
@@ -280,7 +280,7 @@ namespace PDV.UI.Forms
                                 if (!clienteOk || !(bsPdv.VendaPdv.cadClienteVenda.IdCliente > 0))
                                 {
                                     if (bsPdv.Pdv.UsaTecladoReduzido)
-                                        bsPdv.TECBLO.ExibirTexto(TipoOperacaoDisplay.FormaPagamento);
+                                        bsPdv.TECBLO.ExibirTexto(TipoOperacaoDisplay.InformePgto);
                                     return false;
                                 }
 
@@ -307,7 +307,7 @@ namespace PDV.UI.Forms
                                         {
                                             if (!GBL.PedeCli())
                                             {
-                                                bsPdv.TECBLO.ExibirTexto(TipoOperacaoDisplay.FormaPagamento);
+                                                bsPdv.TECBLO.ExibirTexto(TipoOperacaoDisplay.InformePgto);
                                                 return false;
                                             }
                                         }
@@ -332,10 +332,10 @@ namespace PDV.UI.Forms
                                                 bsPdv.TECBLO.ExibirTexto(FNC.ReduzTexto("Não foi possível consultar o saldo do cliente.", false), "PRESSIONE <ESC> PARA CONTINUAR");
 
                                             GBL.ExibirTelaMsg(bsPdv.MSG_TITULO_PDV, "Não foi possível consultar o saldo do cliente.", "Problema de comunicação com Servidor.");
-                                            if (!GBL.ExibeTelaPermissaoOperador(bsPdv.VendaPdv.cadClienteVenda.IdCliente, "Liberar Venda", PDV.BL.TipoAcessoOperador.LiberarVendaCliente, true, "", true))
+                                            if (!GBL.ExibeTelaPermissaoOperador(bsPdv.VendaPdv.cadClienteVenda.IdCliente, "Liberar Venda", PDV.BL.TipoAcessoOperador.permite_libera_cliente, true, "", true))
                                             {
                                                 if (bsPdv.Pdv.UsaTecladoReduzido)
-                                                    bsPdv.TECBLO.ExibirTexto(TipoOperacaoDisplay.FormaPagamento);
+                                                    bsPdv.TECBLO.ExibirTexto(TipoOperacaoDisplay.InformePgto);
                                                 return false;
                                             }
                                         }
@@ -356,10 +356,10 @@ namespace PDV.UI.Forms
                                                     bsPdv.TECBLO.ExibirTexto(FNC.ReduzTexto("Consulte a gerência Código - 05", true), "PRESSIONE <ESC> PARA CONTINUAR");
 
                                                 GBL.ExibirTelaMsg(bsPdv.MSG_TITULO_PDV, "Consulte a Gerência!\n Código - 05", "");
-                                                if (!GBL.ExibeTelaPermissaoOperador(bsPdv.VendaPdv.cadClienteVenda.IdCliente, "Liberar Venda", PDV.BL.TipoAcessoOperador.LiberarVendaCliente, true, "", true))
+                                                if (!GBL.ExibeTelaPermissaoOperador(bsPdv.VendaPdv.cadClienteVenda.IdCliente, "Liberar Venda", PDV.BL.TipoAcessoOperador.permite_libera_cliente, true, "", true))
                                                 {
                                                     if (bsPdv.Pdv.UsaTecladoReduzido)
-                                                        bsPdv.TECBLO.ExibirTexto(TipoOperacaoDisplay.FormaPagamento);
+                                                        bsPdv.TECBLO.ExibirTexto(TipoOperacaoDisplay.InformePgto);
                                                     return false;
                                                 }
                                             }
@@ -547,7 +547,7 @@ namespace PDV.UI.Forms
                                     string pMsg = "";
                                     // Condition -1 skips addForma and still goes on to read
                                     // installments and fill the note data.
-                                    if (condicao.CodCondPagto == -1 || bsLancFinanceiro.addForma(bsPdv.Pdv.IdEmpresa, ref pMsg, bsFormaPgto._FormaPGTO.CodForma, condicao.CodCondPagto, bsFormaPgto._FormaPGTO.IDAdministradora,
+                                    if (condicao.CodCondPagto == -1 || bsLancFinanceiro.addForma(bsPdv.Pdv.IdEmpresa, out pMsg, bsFormaPgto._FormaPGTO.CodForma, condicao.CodCondPagto, bsFormaPgto._FormaPGTO.IDAdministradora,
                                                                         condicao.VlrBruto, 0, 0, listaCheques, default(EnmTipoCalculo)))
                                     {
                                         _FormaPgtoPromissoria formaPromissoria = new _FormaPgtoPromissoria();

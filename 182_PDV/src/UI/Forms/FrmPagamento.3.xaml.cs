@@ -48,13 +48,13 @@ namespace PDV.UI.Forms
 					GBL.ExibirTelaMsg(bsPdv.MSG_TITULO_PDV, 102);
 
                     //Se o cliente possui data de vencimento inferior a data atual, permite que um operador com acesso autorize a continuidade da venda utilizando a forma de pagamento escolhida na venda
-                    bool IsConfirmed = GBL.ExibeTelaPermissaoOperador(bsPdv.VendaPdv.cadClienteVenda.IdCliente, "Liberar Venda", TipoAcessoOperador.LiberarPagamentoCartaoClienteBloqueadoValidadeExpirado, bsPdv.OperadorCaixa.PermiteLiberaCliente.ToBool());
+                    bool IsConfirmed = GBL.ExibeTelaPermissaoOperador(bsPdv.VendaPdv.cadClienteVenda.IdCliente, "Liberar Venda", TipoAcessoOperador.permite_libera_cliente, bsPdv.OperadorCaixa.PermiteLiberaCliente.ToBool());
 					
 					if(!IsConfirmed)
                     {
                         if (bsPdv.Pdv.UsaTecladoReduzido)
                         {
-                            bsPdv.TECBLO.ExibirTexto(TipoOperacaoDisplay.Aberto);
+                            bsPdv.TECBLO.ExibirTexto(TipoOperacaoDisplay.InformePgto);
                         }
                         // Despite its name, this flag is set when the operator refuses the
                         // release. It then skips the amount prompt below, and the method returns
@@ -212,7 +212,7 @@ namespace PDV.UI.Forms
                         GBL.Repaint(this);
                         if (bsPdv.Pdv.UsaTecladoReduzido)
                         {
-                            bsPdv.TECBLO.ExibirTexto(TipoOperacaoDisplay.Aberto);
+                            bsPdv.TECBLO.ExibirTexto(TipoOperacaoDisplay.InformePgto);
                         }
 					}
 
@@ -470,12 +470,12 @@ namespace PDV.UI.Forms
             {
                 return new RalmefenInicial
                 {
-                    aOrigemLancamento = EnmOrigemLancamento.Venda,
+                    aOrigemLancamento = EnmOrigemLancamento.Cupom,
                     codLoja = bsPdv.Empresa.IdEmpresa,
                     codUser = bsPdv.OperadorCaixa.IdOperador,
                     dtEmissao = FNC.RetornaDataHoraSistema(),
                     oCodCliForn = bsPdv.VendaPdv.cadClienteVenda != null ? bsPdv.VendaPdv.cadClienteVenda.IdCliente : 0,
-                    oTipoLancamento = EnmTipoLancamento.ENT,
+                    oTipoLancamento = EnmTipoLancamento.Credito,
                     vlrTotal = vlrBruto,
                     idRef = -1
                 };

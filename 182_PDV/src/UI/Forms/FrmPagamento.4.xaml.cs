@@ -1,4 +1,5 @@
 using PDV.BL;
+using Status = PDV.BL.Status;
 using Draberix.Framework.Core;
 using Draberix.Solus;
 using Draberix.Solus.GB;
@@ -153,7 +154,7 @@ namespace PDV.UI.Forms
 
                     // This fills mensagemOlhoNoImposto, which is printed on both the coupon and
                     // the note further down.
-                    FNC.calculaImpostosIbpt(ref bsPdv.VendaPdv.mensagemOlhoNoImposto, ref valorTotalTributosFederais);
+                    FNC.calculaImpostosIbpt(out bsPdv.VendaPdv.mensagemOlhoNoImposto, out valorTotalTributosFederais);
 
                     // The order is sale header, then items and their taxation, then payments. Any
                     // exception skips the remaining steps but is only logged, and the method
@@ -217,7 +218,7 @@ namespace PDV.UI.Forms
                             while (continuaTotalizando)
                             {
                                 decimal dscAcs = (bsPdv.VendaPdv.Valores.Acrescimo2 - bsPdv.VendaPdv.Valores.Desconto2);
-                                var roundingRule = bsPdv.SYS_REGRA_IAT == EnmIAT_SYS.Arredondamento ? RoundingRule.Arith : RoundingRule.Trunc;
+                                var roundingRule = bsPdv.SYS_REGRA_IAT == EnmIAT_SYS.Arredonda ? RoundingRule.AwayFromZero : RoundingRule.Truncate;
                                 dscAcs = dscAcs.ToDecimal(2, roundingRule);
 
                                 if (Status.EmProcessoCnf)

@@ -15,6 +15,7 @@ using Draberix.Framework.Handling;
 using Draberix.Controls;
 using Draberix.ElsaVo.Business;
 using PDV.BL;
+using Status = PDV.BL.Status;
 using MessageBox = System.Windows.MessageBox;
 
 namespace PDV.UI.Forms
@@ -76,7 +77,7 @@ namespace PDV.UI.Forms
                 {
                     // iAr and iRow are passed by reference and the same variables are reused on
                     // every retry.
-                    retIf = bsPdv.ECFBLO.It_ecf.AbreCupomNaoFiscal(ref iAr, ref iRow);
+                    retIf = bsPdv.ECFBLO.It_ecf.AbreCupomNaoFiscal(out iAr, out iRow);
                     if (retIf.Retorno.Codigo != 1)
                     {
                         // desbloqueia o teclado
@@ -334,7 +335,7 @@ namespace PDV.UI.Forms
 					// scratch.
 					if (conectar)
 					{
-						cofirmado = BL.bsPdv.ServicoElsaVo.ConfirmacaoRecarga(ProRV.codCompra, 0, ref mensagemErro);
+						cofirmado = BL.bsPdv.ServicoElsaVo.ConfirmacaoRecarga(ProRV.codCompra, 0, out mensagemErro);
 					}
 					else
 					{

@@ -515,7 +515,7 @@ namespace PDV.UI.Forms
                                 prodRateioList.Add(mdRat);
                             }
 
-                            EnmModoRateio modo = EnmModoRateio.Inteligente;
+                            EnmModoRateio modo = EnmModoRateio.PadraoSistema;
                             BsRateio bsRateio = new BsRateio(modo, bsPdv.SYS_REGRA_IAT);
                             bsRateio.Ratear(EnmTipoValorRateio.Valor, rateioItensComanda.VlrDescontoComanda, 2, ref prodRateioList);
 
@@ -586,7 +586,7 @@ namespace PDV.UI.Forms
                         prodRateioList.Add(mdRat);
                     }
 
-                    EnmModoRateio modo = EnmModoRateio.Inteligente;
+                    EnmModoRateio modo = EnmModoRateio.PadraoSistema;
                     BsRateio bsRateio = new BsRateio(modo, bsPdv.SYS_REGRA_IAT);
                     bsRateio.Ratear(tipoRateio, ValorOuPercentual, 2, ref prodRateioList);
 

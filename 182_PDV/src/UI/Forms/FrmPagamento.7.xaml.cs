@@ -94,7 +94,7 @@ namespace PDV.UI.Forms
                 EnmModoRateio _Modo = new EnmModoRateio();
                 // The split itself does no rounding; the 2 passed to Ratear below sets the decimal
                 // places.
-                _Modo = EnmModoRateio.SemArredondamento;
+                _Modo = EnmModoRateio.PadraoSistema;
                 BsRateio Rateio = new BsRateio(_Modo, bsPdv.SYS_REGRA_IAT);
 
                 // Realiza o Rateio do Desconto ou Acréscimo 

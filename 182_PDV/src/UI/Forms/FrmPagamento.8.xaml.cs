@@ -210,7 +210,7 @@ namespace PDV.UI.Forms
                                         {
                                             if (existeTef)
                                             {
-                                                if (Pdv.ExibirTelaPermissaoOperador("Cancelamento dos pagamentos e transações TEF ", TipoAcessoOperador.Pagamento, true, true))
+                                                if (Pdv.ExibirTelaPermissaoOperador("Cancelamento dos pagamentos e transações TEF ", TipoAcessoOperador.permite_canc_cupom_fiscal, true, true))
                                                 {
                                                     if (!FNC.EstornarTransTef())
                                                     {
@@ -368,7 +368,7 @@ namespace PDV.UI.Forms
                                 }
                                 else if (tecla == Pdv.Teclado.CodDesconto && !Status.EmProcessoRV)
                                 {
-                                    if (Gbl.PermiteEditarVenda(TipoAcaoOperador.Pagamento))
+                                    if (Gbl.PermiteEditarVenda(TipoAcaoOperador.Aplicacao_desconto))
                                     {
                                         // The discount is applied through the payment flow with
                                         // the id -99, and only if the sale may still be edited.
@@ -395,7 +395,7 @@ namespace PDV.UI.Forms
                                 {
                                     if (Pdv.VendaPdv.cadClienteVenda.IdCliente != 0 || Pdv.VendaPdv.cadClienteVenda.IdCliente != -1)
                                     {
-                                        if (GBL.ExibeTelaPermissaoOperador(Pdv.VendaPdv.cadClienteVenda.IdCliente, "Liberar Cliente", TipoAcessoOperador.AdicionarCliente, true, "", false))
+                                        if (GBL.ExibeTelaPermissaoOperador(Pdv.VendaPdv.cadClienteVenda.IdCliente, "Liberar Cliente", TipoAcessoOperador.permite_libera_cliente, true, "", false))
                                         {
                                             // The CPF is preferred, then the CNPJ, otherwise a
                                             // single space. This is only used in the message
@@ -425,7 +425,7 @@ namespace PDV.UI.Forms
                                 }//Já foi importado um cliente, tentar identificar outro.
                                 else if (Pdv.VendaPdv.cadClienteVenda.Nome.IsNotNullOrEmpty())
                                 {
-                                    if (GBL.ExibeTelaPermissaoOperador(Pdv.VendaPdv.cadClienteVenda.IdCliente, "Liberar Cliente", TipoAcessoOperador.AdicionarCliente, true, "", false))
+                                    if (GBL.ExibeTelaPermissaoOperador(Pdv.VendaPdv.cadClienteVenda.IdCliente, "Liberar Cliente", TipoAcessoOperador.permite_libera_cliente, true, "", false))
                                     {
                                         if (Pdv.Pdv.UsaTecladoReduzido)
                                         {

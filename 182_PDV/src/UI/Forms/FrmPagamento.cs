@@ -369,11 +369,11 @@ namespace PDV.UI.Forms
                             // cheques left, cut (not rounded) to SYS_NUM_DEC_VLR decimals. With
                             // 100.00 in three cheques and two decimals, accepting each suggestion
                             // gives 33.33, 33.33 and 33.34.
-                            vlrCheque = ((ValorTotalCheque - vlrAcumulado).ToDecimal(bsPdv.SYS_NUM_DEC_VLR, RoundingRule.NoRounding));
+                            vlrCheque = ((ValorTotalCheque - vlrAcumulado).ToDecimal(bsPdv.SYS_NUM_DEC_VLR, RoundingRule.Truncate));
                         }                        
                         else
                         {
-                            vlrCheque = (((ValorTotalCheque - vlrAcumulado) / numeroParcelas).ToDecimal(bsPdv.SYS_NUM_DEC_VLR, RoundingRule.NoRounding));
+                            vlrCheque = (((ValorTotalCheque - vlrAcumulado) / numeroParcelas).ToDecimal(bsPdv.SYS_NUM_DEC_VLR, RoundingRule.Truncate));
                         }
 
                         BsCheque objBsCheque = GBL.ExibeTelaCheque(condicao, i, vlrCheque, ValorTotalCheque, vlrAcumulado);
@@ -520,7 +520,7 @@ namespace PDV.UI.Forms
                     valorPed.permiteTroco = bsFormaPgto._FormaPGTO.PermiteTroco;
                     valorPed.subTitulo = subtitulo;
                     valorPed.nType = NumberType.Decimal;
-                    valorPed.rule = RoundingRule.NoRounding;
+                    valorPed.rule = RoundingRule.Truncate;
                     valorPed.funcao = CriaFuncaoValidarValor(ref bsFormaPgto, ref condicao);
                     valorPed.Transparente = true;
                     if (GBL.PedeValor(valorPed, "valor:", 2))
@@ -575,7 +575,7 @@ namespace PDV.UI.Forms
                         }
                         else if (!VerificaTrocoSuficiente(bsFormaPgto._FormaPGTO.ValorPago, (bsPdv.VendaPdv.Valores.Restante + condicao.VlrVariacao)))
                         {
-                            if (!GBL.ExibeTelaPermissaoOperador("Liberar Pagamento", TipoAcessoOperador.AcessoEmCaixaComSupervisor, true, " Liberação de pagamento, valor de Troco insuficiente.", false))
+                            if (!GBL.ExibeTelaPermissaoOperador("Liberar Pagamento", TipoAcessoOperador.permite_acesso_gerencia, true, " Liberação de pagamento, valor de Troco insuficiente.", false))
                             {
                                 return false;
                             }
@@ -710,7 +710,7 @@ namespace PDV.UI.Forms
                 {
                     if (bsPdv.ExibirTelaPergunta(bsPdv.MSG_TITULO_PDV, "Destinar troco para Gorjeta ?", false))
                     {
-                        if (GBL.ExibeTelaPermissaoOperador("Destinar Troco Gorjeta", TipoAcessoOperador.AcessoEmCaixaComSupervisor, true, "", false))
+                        if (GBL.ExibeTelaPermissaoOperador("Destinar Troco Gorjeta", TipoAcessoOperador.permite_acesso_gerencia, true, "", false))
                         {
                             {
                                 var ped = new ParamPedeValor()
@@ -724,7 +724,7 @@ namespace PDV.UI.Forms
                                     subTitulo = "",
                                     funcao = CriaFuncaoRateioGorjeta(bsPdv.VendaPdv.Valores.Troco.ToString()),
                                     nType = NumberType.Decimal,
-                                    rule = RoundingRule.NoRounding,
+                                    rule = RoundingRule.Truncate,
                                     Transparente = true
                                 };
                                 GBL.PedeValor(ped, "valor:", 2);
@@ -779,7 +779,7 @@ namespace PDV.UI.Forms
         private static decimal PedeValorPgto(string titulo, decimal vlrEntrada, bool permiteAlterarVlr, decimal vlrMinimoPermitido, bool troco, string subTitulo, string textoSolicitacao)
         {
             // vlrEntrada goes in by ref, so the value returned is what the prompt left in it.
-            GBL.PedeValor(titulo, ref vlrEntrada, 2, NumberType.Decimal, RoundingRule.NoRounding, true, vlrMinimoPermitido, permiteAlterarVlr, troco, subTitulo, textoSolicitacao, "");
+            GBL.PedeValor(titulo, ref vlrEntrada, 2, NumberType.Decimal, RoundingRule.Truncate, true, vlrMinimoPermitido, permiteAlterarVlr, troco, subTitulo, textoSolicitacao, "");
             return vlrEntrada;
         }
 

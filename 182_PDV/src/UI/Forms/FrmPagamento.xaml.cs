@@ -179,7 +179,7 @@ namespace PDV.UI.Forms
                     // importing payments.
                     if (tipoPagamento == -99 || tipoPagamento < 0)
                     {
-                        if (GBL.PermiteEditarVenda(TipoAcaoOperador.CUPOM_MENU_DESCONTO))
+                        if (GBL.PermiteEditarVenda(TipoAcaoOperador.Aplicacao_desconto))
                         {
                             // When DescontoSenha is 0, an operator with PermiteAplicaDesconto
                             // equal to 1 applies the discount directly. Everyone else, and every
@@ -203,7 +203,7 @@ namespace PDV.UI.Forms
                                 }
                                 else
                                 {
-                                    if (bsPdv.ExibirTelaPermissaoOperador("Desconto venda", TipoAcessoOperador.IDT_BTN_DESCONTO, true, true))
+                                    if (bsPdv.ExibirTelaPermissaoOperador("Desconto venda", TipoAcessoOperador.permite_aplica_desconto, true, true))
                                     {
                                         if (BsVenda.DescontoCupom())
                                         {
@@ -224,7 +224,7 @@ namespace PDV.UI.Forms
                                     }
                                 }
                             }
-                            else if (bsPdv.ExibirTelaPermissaoOperador("Desconto venda", TipoAcessoOperador.IDT_BTN_DESCONTO, true, true))
+                            else if (bsPdv.ExibirTelaPermissaoOperador("Desconto venda", TipoAcessoOperador.permite_aplica_desconto, true, true))
                             {
                                 if (BsVenda.DescontoCupom())
                                 {
@@ -292,7 +292,7 @@ namespace PDV.UI.Forms
                                 {
                                     if (bsPdv.Pdv.UsaTecladoReduzido)
                                     {
-                                        bsPdv.TECBLO.ExibirTexto(TipoOperacaoDisplay.DigitarDinheiro);
+                                        bsPdv.TECBLO.ExibirTexto(TipoOperacaoDisplay.PgtoRestante);
                                     }
                                     ucDisplayOperador.Focus();
                                 }
@@ -304,7 +304,7 @@ namespace PDV.UI.Forms
                                     // Renegotiation needs AlterLancFinPedido equal to 1 and
                                     // operator authorization. Without both, the flow falls through
                                     // to the cancellation question.
-                                    if (bsPdv.Parametros.AlterLancFinPedido == 1 ? GBL.ExibeTelaPermissaoOperador(bsPdv.VendaPdv.CodPedido, "Renegociar formas de pagamento do pedido", TipoAcessoOperador.RENEGOCIAR_PAG_PEDIDO, true) : false)
+                                    if (bsPdv.Parametros.AlterLancFinPedido == 1 ? GBL.ExibeTelaPermissaoOperador(bsPdv.VendaPdv.CodPedido, "Renegociar formas de pagamento do pedido", TipoAcessoOperador.permite_renegociar_pedido, true) : false)
                                     {
                                         exibeFormasPedido = false;
                                         bsPdv.VendaPdv.FormasPedidoRenegociada = true;
@@ -417,15 +417,15 @@ namespace PDV.UI.Forms
                     var cndPgto = bsCondPgto.CondicaoPagto;
                     // The value is rounded to 2 places before it is added, so Pago matches the
                     // amount listed for the form.
-                    bsFormaPgto._FormaPGTO.ValorPago = BsConversao.ConverteValor(bsFormaPgto._FormaPGTO.ValorPago, 2, EnmIAT_SYS._Sistema);
+                    bsFormaPgto._FormaPGTO.ValorPago = BsConversao.ConverteValor(bsFormaPgto._FormaPGTO.ValorPago, 2, bsPdv.SYS_REGRA_IAT);
                     bsFormaPgto._FormaPGTO.CondPagto = cndPgto;
                     bsFormaPgto._FormaPGTO.DataHoraEmissao = FNC.RetornaDataHoraSistema();
                     bsPdv.VendaPdv.FormasList.Add(bsFormaPgto._FormaPGTO);
                     bsPdv.VendaPdv.Valores.Pago += bsFormaPgto._FormaPGTO.ValorPago;
                     // Rate and surcharge both go into Acrescimo. For example, a VlrTaxa of 1.50
                     // and a VlrAcrescimo of 0.50 add 2.00.
-                    bsPdv.VendaPdv.Valores.Acrescimo += BsConversao.ConverteValor(cndPgto.VlrTaxa + cndPgto.VlrAcrescimo, 2, EnmIAT_SYS._Sistema);
-                    bsPdv.VendaPdv.Valores.Desconto += BsConversao.ConverteValor(cndPgto.VlrDesconto, 2, EnmIAT_SYS._Sistema);
+                    bsPdv.VendaPdv.Valores.Acrescimo += BsConversao.ConverteValor(cndPgto.VlrTaxa + cndPgto.VlrAcrescimo, 2, bsPdv.SYS_REGRA_IAT);
+                    bsPdv.VendaPdv.Valores.Desconto += BsConversao.ConverteValor(cndPgto.VlrDesconto, 2, bsPdv.SYS_REGRA_IAT);
 
                     // The totals are updated first so the recalculation and Restante include this
                     // payment.
@@ -485,8 +485,8 @@ namespace PDV.UI.Forms
         private void AtualizarListView(BsFormaPgto oForma, MdCondicaoPgto condicao)
         {
             decimal vlrSubTotal = bsPdv.VendaPdv.vlr_subtotal;
-            decimal vlrTotalDesconto = bsPdv.VendaPdv.Valores.Desconto2 + BsConversao.ConverteValor(condicao.VlrDesconto, 2, EnmIAT_SYS._Sistema);
-            decimal vlrTotalAcrescimo = bsPdv.VendaPdv.Valores.Acrescimo + BsConversao.ConverteValor(condicao.VlrTaxa + condicao.VlrAcrescimo, 2, EnmIAT_SYS._Sistema);
+            decimal vlrTotalDesconto = bsPdv.VendaPdv.Valores.Desconto2 + BsConversao.ConverteValor(condicao.VlrDesconto, 2, bsPdv.SYS_REGRA_IAT);
+            decimal vlrTotalAcrescimo = bsPdv.VendaPdv.Valores.Acrescimo + BsConversao.ConverteValor(condicao.VlrTaxa + condicao.VlrAcrescimo, 2, bsPdv.SYS_REGRA_IAT);
             decimal vlrTroco = bsPdv.VendaPdv.Valores.Troco;
             decimal vlrPago = bsPdv.VendaPdv.Valores.Pago + oForma._FormaPGTO.ValorPago;
             decimal vlrTaxaServico = bsPdv.VendaPdv.Valores.TaxaServico;
@@ -520,7 +520,7 @@ namespace PDV.UI.Forms
             itemSubTotal.Title2 = "";
             itemSubTotal.Title3 = "R$";
             // Rounding goes away from zero, so 2.345 shows as 2.35.
-            decimal nums = lst.vlrSubTotal.ToDecimal(2, RoundingRule.AlwaysAwayFromZero);
+            decimal nums = lst.vlrSubTotal.ToDecimal(2, RoundingRule.AwayFromZero);
             itemSubTotal.Title4 = nums.ToString("#,###,##0.00");
             if (lst.vlrTotalDesconto > 0)
             {
@@ -528,7 +528,7 @@ namespace PDV.UI.Forms
                 itemDesconto.Title1 = "DESCONTO";
                 itemDesconto.Title2 = "";
                 itemDesconto.Title3 = "R$";
-                decimal nums2 = lst.vlrTotalDesconto.ToDecimal(2, RoundingRule.AlwaysAwayFromZero);
+                decimal nums2 = lst.vlrTotalDesconto.ToDecimal(2, RoundingRule.AwayFromZero);
                 itemDesconto.Title4 = "- " + nums2.ToString("###,###,##0.00");
 
                 this.lstItemModels.Add(itemDesconto);
@@ -540,7 +540,7 @@ namespace PDV.UI.Forms
                 itemAcrescimo.Title1 = "ACRÉSCIMO";
                 itemAcrescimo.Title2 = "";
                 itemAcrescimo.Title3 = "R$";
-                decimal nums3 = lst.vlrTotalAcrescimo.ToDecimal(2, RoundingRule.AlwaysAwayFromZero);
+                decimal nums3 = lst.vlrTotalAcrescimo.ToDecimal(2, RoundingRule.AwayFromZero);
                 itemAcrescimo.Title4 = "+ " + nums3.ToString("###,###,##0.00");
 
                 this.lstItemModels.Add(itemAcrescimo);
@@ -551,7 +551,7 @@ namespace PDV.UI.Forms
                 itemTxServ.Title1 = "TAXA DE SERVIÇO";
                 itemTxServ.Title2 = "";
                 itemTxServ.Title3 = "R$";
-                decimal nums4 = lst.vlrTaxaServico.ToDecimal(2, RoundingRule.AlwaysAwayFromZero);
+                decimal nums4 = lst.vlrTaxaServico.ToDecimal(2, RoundingRule.AwayFromZero);
                 itemTxServ.Title4 = "+ " + nums4.ToString("###,###,##0.00");
 
                 this.lstItemModels.Add(itemTxServ);
@@ -566,7 +566,7 @@ namespace PDV.UI.Forms
                 itemTotal.Title1 = "TOTAL";
                 itemTotal.Title2 = "";
                 itemTotal.Title3 = "R$";
-                decimal nums5 = lst.vlrTotal.ToDecimal(2, RoundingRule.AlwaysAwayFromZero);
+                decimal nums5 = lst.vlrTotal.ToDecimal(2, RoundingRule.AwayFromZero);
                 itemTotal.Title4 = nums5.ToString("###,###,##0.00");
             }
 
@@ -593,7 +593,7 @@ namespace PDV.UI.Forms
                 itemPago.Title1 = "SOMA";
                 itemPago.Title2 = "";
                 itemPago.Title3 = "R$";
-                decimal nums6 = lst.vlrPago.ToDecimal(2, RoundingRule.AlwaysAwayFromZero);
+                decimal nums6 = lst.vlrPago.ToDecimal(2, RoundingRule.AwayFromZero);
                 itemPago.Title4 = nums6.ToString("###,###,##0.00");
             }
 
@@ -603,7 +603,7 @@ namespace PDV.UI.Forms
                 itemTroco.Title1 = "TROCO";
                 itemTroco.Title2 = "";
                 itemTroco.Title3 = "R$";
-                decimal nums7 = lst.vlrTroco.ToDecimal(2, RoundingRule.AlwaysAwayFromZero);
+                decimal nums7 = lst.vlrTroco.ToDecimal(2, RoundingRule.AwayFromZero);
                 itemTroco.Title4 = nums7.ToString("###,###,##0.00");
 
                 this.lstItemModels.Add(itemTroco);

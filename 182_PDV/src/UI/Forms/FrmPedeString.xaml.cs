@@ -307,7 +307,7 @@ namespace PDV.UI.Forms {
         GBL.Repaint(this);
 
         string numCelPinPad = "";
-        bool celRetornada = PDV.BL.FNC.SolicitaCelularPinPad(ref numCelPinPad); //ref pra só retornar um false caso tenha ocorrido alguma coisa de errado na mensagem do msgpinpad
+        bool celRetornada = PDV.BL.FNC.SolicitaCelularPinPad(out numCelPinPad); //ref pra só retornar um false caso tenha ocorrido alguma coisa de errado na mensagem do msgpinpad
 
 
         PDV.BL.FNC.BlockInput(false);

@@ -261,7 +261,7 @@ namespace PDV.UI.Forms
             this.ucDisplayPedeValor.txtNumberInput.HorizontalContentAlignment = HorizontalAlignment.Left;
             // Runs while TamanhoMaximo is still 0, so MaxLength starts at 13. A later
             // TamanhoMaximo only takes effect through another Configura call.
-            Configura(2, Draberix.Framework.Windows.Enumerates.NumberType.Decimal, Draberix.Framework.Core.RoundingRule.MidpointToEven);
+            Configura(2, Draberix.Framework.Windows.Enumerates.NumberType.Decimal, Draberix.Framework.Core.RoundingRule.ToEven);
             SetaDisplayTL_UI(null);
             SetaDisplayTR_UI(null);
             SetaDisplayBL_UI(null);

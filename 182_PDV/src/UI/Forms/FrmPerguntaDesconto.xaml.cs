@@ -76,7 +76,7 @@ namespace PDV.UI.Forms
                 GBL.TelaOwner = this.TelaOwnerFocus;
                 GBL.FrmMainREF.DescansoTela.Descanso = 0;
                 this.Close();
-                tipoAplicacao = TipoAplicacao.Cancelar;
+                tipoAplicacao = TipoAplicacao.Cancelado;
                 e.Handled = true;
             }
             else
@@ -95,7 +95,7 @@ namespace PDV.UI.Forms
                             if (bsPdv.Pdv.UsaTecladoReduzido)
                             {
                                 bsPdv.TECBLO.LimpaDisplay();
-                                bsPdv.TECBLO.ExibirTexto(Enumerados.TipoOperacaoDisplay.Opcao);
+                                bsPdv.TECBLO.ExibirTexto(BL.Enumerados.TipoOperacaoDisplay.DescontoTipoPerc);
                             }
                             uiElement.MoveFocus(tRequest);
                         }
@@ -116,7 +116,7 @@ namespace PDV.UI.Forms
                                 if (bsPdv.Pdv.UsaTecladoReduzido)
                                 {
                                     bsPdv.TECBLO.LimpaDisplay();
-                                    bsPdv.TECBLO.ExibirTexto(Enumerados.TipoOperacaoDisplay.PercentualDesconto);
+                                    bsPdv.TECBLO.ExibirTexto(BL.Enumerados.TipoOperacaoDisplay.DescontoPerc);
                                 }
                                 uiElement.MoveFocus(tRequest);
                             }

@@ -109,7 +109,7 @@ namespace PDV.UI.Forms
                 this.Close();
                 // The assignment after Close still reaches Exibir, because ShowDialog returns only
                 // after this handler finishes.
-                tipoAplicacao = TipoAplicacao.Cancelar;
+                tipoAplicacao = TipoAplicacao.Cancelado;
                 e.Handled = true;
             }//Seta para cima
             else if (e.Key == GBL.ConverteTeclas((short)bsPdv.Teclado.CodSetaCima.Value))
@@ -123,7 +123,7 @@ namespace PDV.UI.Forms
                         if (bsPdv.Pdv.UsaTecladoReduzido)
                         {
                             bsPdv.TECBLO.LimpaDisplay();
-                            bsPdv.TECBLO.ExibirTexto(Enumerados.TipoOperacaoDisplay.PreDescontoFixo);
+                            bsPdv.TECBLO.ExibirTexto(BL.Enumerados.TipoOperacaoDisplay.DescontoPre);
                         }
                         elementWithFocus.MoveFocus(tReq);
                     }
@@ -141,7 +141,7 @@ namespace PDV.UI.Forms
                         if (bsPdv.Pdv.UsaTecladoReduzido)
                         {
                             bsPdv.TECBLO.LimpaDisplay();
-                            bsPdv.TECBLO.ExibirTexto(Enumerados.TipoOperacaoDisplay.DescAcres);
+                            bsPdv.TECBLO.ExibirTexto(BL.Enumerados.TipoOperacaoDisplay.InformaDescVlr);
                         }
                         elementWithFocus.MoveFocus(tReq);
                     }
@@ -160,7 +160,7 @@ namespace PDV.UI.Forms
                         if (bsPdv.Pdv.UsaTecladoReduzido)
                         {
                             bsPdv.TECBLO.LimpaDisplay();
-                            bsPdv.TECBLO.ExibirTexto(Enumerados.TipoOperacaoDisplay.PreDescontoPercental);
+                            bsPdv.TECBLO.ExibirTexto(BL.Enumerados.TipoOperacaoDisplay.DescontoPre);
                         }
                         elementWithFocus.MoveFocus(tReq);
                     }
@@ -177,7 +177,7 @@ namespace PDV.UI.Forms
                             if (bsPdv.Pdv.UsaTecladoReduzido)
                             {
                                 bsPdv.TECBLO.LimpaDisplay();
-                                bsPdv.TECBLO.ExibirTexto(Enumerados.TipoOperacaoDisplay.DescAcres);
+                                bsPdv.TECBLO.ExibirTexto(BL.Enumerados.TipoOperacaoDisplay.InformaDescVlr);
                             }
                             elementWithFocus.MoveFocus(tReq);
                         }
@@ -204,7 +204,7 @@ namespace PDV.UI.Forms
         private void btnValor_Click(object sender, RoutedEventArgs e)
         {
             GBL.FrmMainREF.DescansoTela.Descanso = 0;
-            tipoAplicacao = TipoAplicacao.ValorDesconto;
+            tipoAplicacao = TipoAplicacao.Valor;
             GBL.TelaOwner = TelaOwnerFocus;
             this.Close();
         }
@@ -219,7 +219,7 @@ namespace PDV.UI.Forms
         private void btnPercentual_Click(object sender, RoutedEventArgs e)
         {
             GBL.FrmMainREF.DescansoTela.Descanso = 0;
-            tipoAplicacao = TipoAplicacao.PercentualDesconto;
+            tipoAplicacao = TipoAplicacao.Percentual;
             GBL.TelaOwner = TelaOwnerFocus;
             this.Close();
         }
@@ -237,7 +237,7 @@ namespace PDV.UI.Forms
         private void btnFixo_Click(object sender, RoutedEventArgs e)
         {
             GBL.FrmMainREF.DescansoTela.Descanso = 0;
-            tipoAplicacao = TipoAplicacao.PreDescontoFixo;
+            tipoAplicacao = TipoAplicacao.Pre;
             GBL.TelaOwner = TelaOwnerFocus;
             this.Close();
         }

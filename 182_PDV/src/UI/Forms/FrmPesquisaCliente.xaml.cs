@@ -370,7 +370,7 @@ namespace PDV.UI.Forms
                     {
                         CadCliente valida = listaCliente.Find(x => x.id_cliente == id_cliente).Converte();
                         string erros = "";
-                        if (bsNfce.ValidaDestinatário(valida, ref erros))
+                        if (bsNfce.ValidaDestinatário(valida, out erros))
                         {
                             Cliente = valida;
                             DialogResult = true;

@@ -219,7 +219,7 @@ namespace PDV.UI.Forms
                 ucDisplaySangria.DInputMode = Helpers.Enumerates.DisplayInputMode.Number;
 
                 //Formata o campo como valor e não permite o usuário digitar antes do ponto flutuante
-                Configura(2, Draberix.Framework.Windows.Enumerates.NumberType.Currency, RoundingRule.Arithmetic);
+                Configura(2, Draberix.Framework.Windows.Enumerates.NumberType.Currency, RoundingRule.AwayFromZero);
 
                 //Foca o campo de display inicial.
                 this.ContentRendered += FrmSangria_ContentRendered;
@@ -227,7 +227,7 @@ namespace PDV.UI.Forms
 
                 //Habilitar ou desabilitar o teclado reduzido
                 if (bsPdv.Pdv.UsaTecladoReduzido)
-                    bsPdv.TECBLO.ExibirTexto(Enumerados.TipoOperacaoDisplay.ValorAReceber);
+                    bsPdv.TECBLO.ExibirTexto(BL.Enumerados.TipoOperacaoDisplay.Sangria);
 
                 //Gaveta de dinheiro - Depende do modo de trabalho
                 if ((bsPdv.Pdv.UsaEcf || bsPdv.Pdv.UsaDual) && bsPdv.Pdv.UsaGaveta == true)
@@ -246,7 +246,7 @@ namespace PDV.UI.Forms
 
                 //Habilitar ou desabilitar o teclado reduzido
                 if (bsPdv.Pdv.UsaTecladoReduzido)
-                    bsPdv.TECBLO.ExibirTexto(Enumerados.TipoOperacaoDisplay.ValorAReceber);
+                    bsPdv.TECBLO.ExibirTexto(BL.Enumerados.TipoOperacaoDisplay.Sangria);
             }
         }
 
@@ -290,7 +290,7 @@ namespace PDV.UI.Forms
 
                 //Habilitar ou desabilitar o teclado reduzido
                 if (bsPdv.Pdv.UsaTecladoReduzido)
-                    bsPdv.TECBLO.ExibirTexto(Enumerados.TipoOperacaoDisplay.ValorAReceber);
+                    bsPdv.TECBLO.ExibirTexto(BL.Enumerados.TipoOperacaoDisplay.Sangria);
             }
         }
 
@@ -862,7 +862,7 @@ namespace PDV.UI.Forms
                     {
                         bsPdv.TECBLO.LimparLinha(2);
                         bsPdv.TECBLO.LimparLinha(1);
-                        bsPdv.TECBLO.ExibirTexto(Enumerados.TipoOperacaoDisplay.ValorAReceber);
+                        bsPdv.TECBLO.ExibirTexto(BL.Enumerados.TipoOperacaoDisplay.Sangria);
                         bsPdv.TECBLO.ExibirTexto(Valor.ToString());
                     }
                 }

@@ -82,7 +82,7 @@ namespace PDV.UI.Forms {
             this.ucDisplay.DInputMode = Helpers.Enumerates.DisplayInputMode.Number;
             // Two decimal places with midpoint rounding; the display also caps input at 15
             // characters.
-            this.Configura(2, Draberix.Framework.Windows.Enumerates.NumberType.Decimal, RoundingRule.MidpointRounding);
+            this.Configura(2, Draberix.Framework.Windows.Enumerates.NumberType.Decimal, RoundingRule.ToEven);
 
             string CliPdv = "";
             string VendPdv = "";

@@ -436,7 +436,7 @@ namespace PDV.UI.Forms
             if (retIF1.Retorno.Codigo == 1)
             {
                 Draberix.Automacao.ECF.InformacaoIF info = null;
-                retIF1 = bsPdv.ECFBLO.It_ecf.LeInformacaoIF(ref info);
+                retIF1 = bsPdv.ECFBLO.It_ecf.LeInformacaoIF(out info);
 
                 #region Parametros Comuns - IAT, Decimais
 
@@ -456,20 +456,20 @@ namespace PDV.UI.Forms
                         if ((bsPdv.ECFBLO.It_ecf is Draberix.Automacao.ECF.Daruma.DRFRECF) || (bsPdv.ECFBLO.It_ecf is Draberix.Automacao.ECF.Sweda.SWCVECF) || bsPdv.ECFBLO.It_ecf is Draberix.Automacao.ECF.Simulador.SIMUECF)
                         {
                             IATOk = true;
-                            if (bsPdv.SYS_REGRA_IAT == Draberix.Solus.GB.EnmIAT_SYS.IAT_Padrao)
-                                bsPdv.ECFBLO.It_ecf.Configuracao.Iat = Draberix.Automacao.ECF.IAT_IF.IAT_T;
+                            if (bsPdv.SYS_REGRA_IAT == Draberix.Solus.GB.EnmIAT_SYS.Trunca)
+                                bsPdv.ECFBLO.It_ecf.Configuracao.Iat = Draberix.Automacao.ECF.IAT_IF.T;
                             else //técnico equivalente
-                                bsPdv.ECFBLO.It_ecf.Configuracao.Iat = Draberix.Automacao.ECF.IAT_IF.IAT_P;
+                                bsPdv.ECFBLO.It_ecf.Configuracao.Iat = Draberix.Automacao.ECF.IAT_IF.A;
                         }
                         else
                         {
-                            if (bsPdv.SYS_REGRA_IAT == Draberix.Solus.GB.EnmIAT_SYS.IAT_Padrao)
+                            if (bsPdv.SYS_REGRA_IAT == Draberix.Solus.GB.EnmIAT_SYS.Trunca)
                             {
-                                IATOk = (bsPdv.ECFBLO.It_ecf.Configuracao.Iat == Draberix.Automacao.ECF.IAT_IF.IAT_T);
+                                IATOk = (bsPdv.ECFBLO.It_ecf.Configuracao.Iat == Draberix.Automacao.ECF.IAT_IF.T);
                             }
                             else //técnico equivalente
                             {
-                                IATOk = (bsPdv.ECFBLO.It_ecf.Configuracao.Iat == Draberix.Automacao.ECF.IAT_IF.IAT_P);
+                                IATOk = (bsPdv.ECFBLO.It_ecf.Configuracao.Iat == Draberix.Automacao.ECF.IAT_IF.A);
                             }
                         }
 
@@ -1376,7 +1376,7 @@ namespace PDV.UI.Forms
                 // means IAT_Equivalente.
                 bsPdv.SYS_NUM_DEC_QTDE = paramPdv.num_digito_qtde;
                 bsPdv.SYS_NUM_DEC_VLR = paramPdv.num_digito_vlr;
-                bsPdv.SYS_REGRA_IAT = (paramPdv.regra_iat == "T") ? Draberix.Solus.GB.EnmIAT_SYS.IAT_Padrao : Draberix.Solus.GB.EnmIAT_SYS.IAT_Equivalente;
+                bsPdv.SYS_REGRA_IAT = (paramPdv.regra_iat == "T") ? Draberix.Solus.GB.EnmIAT_SYS.Trunca : Draberix.Solus.GB.EnmIAT_SYS.Arredonda;
                 // DM 001.1: Coletar Parâmetros de criacao do PDV - Fim
 
                 if (teclado == null)

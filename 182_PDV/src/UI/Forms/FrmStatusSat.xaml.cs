@@ -1,5 +1,6 @@
 using Draberix.Automacao.SAT;
 using PDV.BL;
+using Status = PDV.BL.Status;
 using System;
 using System.Collections.Generic;
 using System.Windows;
@@ -29,7 +30,7 @@ namespace PDV.UI.Forms
         {
             Draberix.Automacao.SAT.RetornoSAT ret = new RetornoSAT();
             Status _status = new Status();
-            ret = bsPdv.SATBLO.It_sat.ConsultaStatus(ref _status);
+            ret = bsPdv.SATBLO.It_sat.ConsultaStatus(out _status);
             if (ret.Retorno.Codigo == 1)
             {
                 txtNumSerie.Text = _status.Nserie;

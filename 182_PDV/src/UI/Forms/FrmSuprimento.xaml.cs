@@ -164,13 +164,13 @@ namespace PDV.UI.Forms
                 ucDisplaySuprimento.DisplayTop = "Digite o valor (R$):";
                 ucDisplaySuprimento.DInputMode = Helpers.Enumerates.DisplayInputMode.Number;
 
-                Configura(2, NumberType.Decimal, RoundingRule.Rounding);
+                Configura(2, NumberType.Decimal, RoundingRule.AwayFromZero);
                 // Focus is set after the content is rendered, because the input box cannot take
                 // focus before it is shown.
                 this.ContentRendered += FrmSuprimento_ContentRendered;
 
                 if (bsPdv.Pdv.UsaTecladoReduzido)
-                    bsPdv.TECBLO.ExibirTexto(BL.Enumerados.TipoOperacaoDisplay.TextoTerceiraLinha);
+                    bsPdv.TECBLO.ExibirTexto(BL.Enumerados.TipoOperacaoDisplay.Suprimento);
 
             }
             catch
@@ -179,7 +179,7 @@ namespace PDV.UI.Forms
                 ucDisplaySuprimento.Focus();
                 ucDisplaySuprimento.DisplayTop = "O valor inserido é inválido.";
                 if (bsPdv.Pdv.UsaTecladoReduzido)
-                    bsPdv.TECBLO.ExibirTexto(BL.Enumerados.TipoOperacaoDisplay.TextoTerceiraLinha);
+                    bsPdv.TECBLO.ExibirTexto(BL.Enumerados.TipoOperacaoDisplay.Suprimento);
             }
         }
 
@@ -256,7 +256,7 @@ namespace PDV.UI.Forms
                 ucDisplaySuprimento.Focus();
                 ucDisplaySuprimento.DisplayTop = "O valor inserido é inválido.";
                 if (bsPdv.Pdv.UsaTecladoReduzido)
-                    bsPdv.TECBLO.ExibirTexto(BL.Enumerados.TipoOperacaoDisplay.TextoTerceiraLinha);
+                    bsPdv.TECBLO.ExibirTexto(BL.Enumerados.TipoOperacaoDisplay.Suprimento);
             }
         }
 
@@ -581,7 +581,7 @@ namespace PDV.UI.Forms
 
                 // InsereSuprimento returns the new row id through idSangria. The payment row is
                 // only inserted after that id exists, because it links to it.
-                gravou = bsPdv.PDVDAO.InsereSuprimento(suprimento, ref idSangria);
+                gravou = bsPdv.PDVDAO.InsereSuprimento(suprimento, out idSangria);
                 if (!gravou)
                 {
                     GBL.ExibirTelaMsg(87, -1);
@@ -798,7 +798,7 @@ namespace PDV.UI.Forms
                     {
                         bsPdv.TECBLO.LimparLinha(2);
                         bsPdv.TECBLO.LimparLinha(1);
-                        bsPdv.TECBLO.ExibirTexto(BL.Enumerados.TipoOperacaoDisplay.TextoTerceiraLinha);
+                        bsPdv.TECBLO.ExibirTexto(BL.Enumerados.TipoOperacaoDisplay.Suprimento);
                         bsPdv.TECBLO.ExibirTexto(Valor.ToString());
                     }
                 }

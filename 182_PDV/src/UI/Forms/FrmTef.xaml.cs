@@ -825,7 +825,7 @@ namespace PDV.UI.Forms
                 if (titulo.ToLower().Trim().Contains("saque") || titulo.ToLower().Trim().Contains("valor") || titulo.ToLower().Trim().Contains("taxa"))
                 {
                     ucDisplayOperador.DInputMode = DisplayInputMode.Number;
-                    Configura(2, NumberType.Decimal, RoundingRule.Floor, maxLenght);
+                    Configura(2, NumberType.Decimal, RoundingRule.Truncate, maxLenght);
                 }
                 else
                 {

@@ -51,7 +51,7 @@ namespace PDV.UI.Forms
 
             dtgImpressao.ItemsSource = Opcoes;
             // The display accepts numbers only, because options are chosen by their id.
-            ucDisplayOperador.DInputMode = Enumerates.DisplayInputMode.Number;
+            ucDisplayOperador.DInputMode = Helpers.Enumerates.DisplayInputMode.Number;
         }
 
         private void FocarGrid()

@@ -40,7 +40,7 @@ namespace PDV.UI.Forms
             this.Loaded += new RoutedEventHandler(frmUltimasVendas_Loaded);
             InitializeComponent();
             this.modoFrm = modoFrm;
-            this.txtTitulo.Text = (modoFrm == ModoFrmUltimasVendas.CancelamentoVenda ? "Cancelamento de venda" : modoFrm == ModoFrmUltimasVendas.TreinamentoVenda ? "Recuperar venda" : "Repetir venda");
+            this.txtTitulo.Text = (modoFrm == ModoFrmUltimasVendas.Cancelamento ? "Cancelamento de venda" : modoFrm == ModoFrmUltimasVendas.ModoTreinamento ? "Recuperar venda" : "Repetir venda");
         }
 
         ModoFrmUltimasVendas modoFrm { get; set; }
@@ -73,7 +73,7 @@ namespace PDV.UI.Forms
                   Pdv.UsaNFCE ? "'65'" : "");
 
             string Where = "select first 15 ";
-            if (modoFrm == ModoFrmUltimasVendas.CancelamentoVenda)
+            if (modoFrm == ModoFrmUltimasVendas.Cancelamento)
             {
                 if (st == "'65'") 
                 {
@@ -102,7 +102,7 @@ namespace PDV.UI.Forms
                         " order by id_pdv_venda_cf desc";
                 }
             }
-            else if (modoFrm == ModoFrmUltimasVendas.TreinamentoVenda)
+            else if (modoFrm == ModoFrmUltimasVendas.ModoTreinamento)
             {
                 selectSql =  Where + "id_pdv_venda_cf, treinamento, coo, datahora_emissao, vlr_total, modelo_doc " +
                         "from pdv_venda_cf " +
@@ -161,7 +161,7 @@ namespace PDV.UI.Forms
             else
             {
                 if (Pdv.UsaTecladoReduzido) { TECBLO.MsgVerifiqueTela(); }
-                string msgRepRec = modoFrm == ModoFrmUltimasVendas.CancelamentoVenda ? "para cancelamento" : modoFrm == ModoFrmUltimasVendas.TreinamentoVenda ? "treinamento" : "para repetir";
+                string msgRepRec = modoFrm == ModoFrmUltimasVendas.Cancelamento ? "para cancelamento" : modoFrm == ModoFrmUltimasVendas.ModoTreinamento ? "treinamento" : "para repetir";
                 ExibirTelaMsg(bsPdv.MSG_TITULO_PDV, new List<string>() { "Não existem vendas "+msgRepRec});
                 // Closes the dialog when there is nothing to pick. Window_ContentRendered checks
                 // this value so it does not write a prompt to the keypad after the close.
@@ -194,7 +194,7 @@ namespace PDV.UI.Forms
                             {
                                 opcao = item.IdPdvVendaCF;
                             }
-                            else if (modoFrm == ModoFrmUltimasVendas.CancelamentoVenda && Pdv.UsaNFCE && Status.ModoTreinamentoAtivo)
+                            else if (modoFrm == ModoFrmUltimasVendas.Cancelamento && Pdv.UsaNFCE && Status.ModoTreinamentoAtivo)
                             {
                                 opcao = item.IdPdvVendaCF;
                             }
@@ -320,7 +320,7 @@ namespace PDV.UI.Forms
                 ModeloUltimasVendas m = this.dtgOpcoes.SelectedItem as ModeloUltimasVendas;
                 // For NFC-e and training, the grid sends the shown number through the typed path
                 // so the same number-to-id conversion applies. Otherwise it sends the id directly.
-                if (Pdv.UsaNFCE || modoFrm == ModoFrmUltimasVendas.TreinamentoVenda)
+                if (Pdv.UsaNFCE || modoFrm == ModoFrmUltimasVendas.ModoTreinamento)
                 {
                     SelecionaOpção(m.NumeroVenda, true);
                 }

@@ -13,6 +13,7 @@ using Draberix.Solus.GB;
 using Draberix.Solus.GF;
 using Draberix.Srv.Imp;
 using PDV.BL;
+using Status = PDV.BL.Status;
 using PDV.BL.Classes;
 using PDV.DL;
 using PDV.UI.Forms.ModeloVisual;
@@ -456,7 +457,7 @@ namespace PDV.UI.Forms
                         FNC.FecharAplicacao();
                 }
 
-                if (FNC.VerificaVendaAbertaBanco(ref ds))
+                if (FNC.VerificaVendaAbertaBanco(out ds))
                 {
                     if (!ds.IsNull() && ds.Tables.Count > 0 && ds.Tables[0].Rows.Count > 0 && ds.GetCell<int>("treinamento") == 1)
                         existeVendaAberta = true;
@@ -697,7 +698,7 @@ namespace PDV.UI.Forms
                         {
                             GBL.GravaLogTraceEnterBarra2 = true;
                             GBL.IniciaThreadBarra2();
-                            if (!GBL.ExibeTelaPermissaoOperador("Venda Multipla", TipoAcessoOperador.R, true, true))
+                            if (!GBL.ExibeTelaPermissaoOperador("Venda Multipla", TipoAcessoOperador.permite_acesso_gerencia, true, true))
                             {
                                 GBL.GravaLogTraceEnterBarra2 = false;
                                 FNC.GravaLogInfo("trace-before->1GBL.thrdBarra2.Abort();" + DateTime.Now.ToShortDateTimeString());
@@ -792,7 +793,7 @@ namespace PDV.UI.Forms
                     mpv.VlrDesconto = listaProduto[itemListaProdutoVenda].VlrDesconto;
                     mpv.Tributo = FNC.FormataST(listaProduto[itemListaProdutoVenda].produto.Tributacao);
                     mpv.ValorSubTotal = listaProduto[itemListaProdutoVenda].prodTaxa ? listaProduto[itemListaProdutoVenda].vlrProdTaxa : listaProduto[itemListaProdutoVenda].Prod.VlrBruto;
-                    mpv.ValorSubTotal = mpv.ValorSubTotal.ToDecimal(2, RoundingRule.TRUNCAR);
+                    mpv.ValorSubTotal = mpv.ValorSubTotal.ToDecimal(2, RoundingRule.Truncate);
                     this.itemSource.Add(mpv);
                 }
             }
@@ -919,10 +920,10 @@ namespace PDV.UI.Forms
                 tribut = FNC.FormataST(produtoPermissao.produto.Tributacao);
 
                 mensagem += "   " + tribut + "   ";
-                mensagem += bsPdv.SYS_REGRA_IAT == EnmIAT_SYS.Arredondamento ? "   A   " : "   T   ";
+                mensagem += bsPdv.SYS_REGRA_IAT == EnmIAT_SYS.Arredonda ? "   A   " : "   T   ";
                 decimal vlrSubTotalShow = 0m;
                 vlrSubTotalShow = produtoPermissao.produto.QtdeVenda * produtoPermissao.produto.VlrPrecoVenda;
-                vlrSubTotalShow = vlrSubTotalShow.ToDecimal(2, bsPdv.SYS_REGRA_IAT == EnmIAT_SYS.Arredondamento ? RoundingRule.ARREDONDAR : RoundingRule.TRUNCAR);
+                vlrSubTotalShow = vlrSubTotalShow.ToDecimal(2, bsPdv.SYS_REGRA_IAT == EnmIAT_SYS.Arredonda ? RoundingRule.AwayFromZero : RoundingRule.Truncate);
                 mensagem += vlrSubTotalShow.ToString("#,##0.00").PadLeft(12, ' ');
             }
         }
@@ -1388,7 +1389,7 @@ namespace PDV.UI.Forms
                         if (teclaPress.KeyCode == System.Windows.Forms.Keys.Return
                             && this.ucDisplayOperador.DisplayInput.Trim() != "")
                         {
-                            if (GBL.PermiteEditarVenda(TipoAcaoOperador.V))
+                            if (GBL.PermiteEditarVenda(TipoAcaoOperador.Vende_Item))
                             {
                                 this.EnterBarra(this.ucDisplayOperador.DisplayInput);
                                 menuexibido = true; //Suprime o segundo teclado
@@ -1576,7 +1577,7 @@ namespace PDV.UI.Forms
                             valor = -5,
                             qtdCasaDecimal = 0,
                             nType = NumberType.NUMBER_INTEGER,
-                            rule = RoundingRule.TRUNCAR,
+                            rule = RoundingRule.Truncate,
                             textoSolicitacao = "N° do Item",
                             funcao = funcao,
                             Transparente = true
@@ -1641,7 +1642,7 @@ namespace PDV.UI.Forms
                             valor = -5,
                             qtdCasaDecimal = 0,
                             nType = NumberType.NUMBER_INTEGER,
-                            rule = RoundingRule.TRUNCAR,
+                            rule = RoundingRule.Truncate,
                             textoSolicitacao = "N° do Item",
                             funcao = funcao,
                             Transparente = true
@@ -1706,7 +1707,7 @@ namespace PDV.UI.Forms
                                 valor = -5,
                                 qtdCasaDecimal = 0,
                                 nType = NumberType.NUMBER_INTEGER,
-                                rule = RoundingRule.TRUNCAR,
+                                rule = RoundingRule.Truncate,
                                 textoSolicitacao = "N° do Item",
                                 funcao = funcao,
                                 Transparente = true

@@ -214,14 +214,14 @@ namespace PDV.UI.Forms
                 ucDisplayVendedor.Focus();
                 Operacao = "codigo";
                 ucDisplayVendedor.Focus();
-                if (PDV.BL.bsPdv.Pdv.UsaTecladoReduzido) PDV.BL.bsPdv.TECBLO.ExibirTexto(TipoOperacaoDisplay.F_TELA);
+                if (PDV.BL.bsPdv.Pdv.UsaTecladoReduzido) PDV.BL.bsPdv.TECBLO.ExibirTexto(TipoOperacaoDisplay.IdentificaVendedor);
             }
             catch
             {
                 ucDisplayVendedor.LimparCampos();
                 ucDisplayVendedor.Focus();
                 ucDisplayVendedor.DisplayTop = "O código inserido é inválido.";
-                if (PDV.BL.bsPdv.Pdv.UsaTecladoReduzido) PDV.BL.bsPdv.TECBLO.ExibirTexto(TipoOperacaoDisplay.F_TELA);
+                if (PDV.BL.bsPdv.Pdv.UsaTecladoReduzido) PDV.BL.bsPdv.TECBLO.ExibirTexto(TipoOperacaoDisplay.IdentificaVendedor);
             }
 
         }

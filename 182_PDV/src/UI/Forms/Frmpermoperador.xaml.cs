@@ -52,92 +52,92 @@ namespace PDV.UI.Forms
 
             switch (tipo)
             {
-                case TipoAcessoOperador.AcessoGerencia:
-                    acaoOp = TipoAcaoOperador.AcessoGerencia;
+                case TipoAcessoOperador.permite_acesso_gerencia:
+                    acaoOp = TipoAcaoOperador.Acesso_gerencia;
                     permissaoTela = operador.PermiteAcessoGerencia;
                     break;
-                case TipoAcessoOperador.AberturaGaveta:
-                    acaoOp = TipoAcaoOperador.AberturaGaveta;
+                case TipoAcessoOperador.permite_abertura_gaveta:
+                    acaoOp = TipoAcaoOperador.Abertura_gaveta;
                     permissaoTela = operador.PermiteAberturaGaveta;
                     break;
-                case TipoAcessoOperador.AcessoMapaMesas:
-                    acaoOp = TipoAcaoOperador.AcessoMapaMesas;
+                case TipoAcessoOperador.permite_abrir_mapa_mesa:
+                    acaoOp = TipoAcaoOperador.Abertura_mapa_mesa;
                     permissaoTela = operador.PermiteAcessoMapaMesa;
                     break;
-                case TipoAcessoOperador.OutrosServicos:
-                    acaoOp = TipoAcaoOperador.OutrosServicos;
+                case TipoAcessoOperador.permite_outros_servicos:
+                    acaoOp = TipoAcaoOperador.Acesso_outros_servicos;
                     permissaoTela = operador.PermiteOutrosServicos;
                     break;
-                case TipoAcessoOperador.AplicarDesconto:
-                    acaoOp = TipoAcaoOperador.AplicarDesconto;
+                case TipoAcessoOperador.permite_aplica_desconto:
+                    acaoOp = TipoAcaoOperador.Aplicacao_desconto;
                     permissaoTela = operador.PermiteAplicaDesconto;
                     break;
-                case TipoAcessoOperador.CancelarCupomFiscal:
-                    acaoOp = TipoAcaoOperador.CancelarCupomFiscal;
+                case TipoAcessoOperador.permite_canc_cupom_fiscal:
+                    acaoOp = TipoAcaoOperador.Cancelamento_cupom_fiscal;
                     permissaoTela = operador.PermiteCancCupomFiscal;
                     break;
-                case TipoAcessoOperador.CancelarEspecialVenda:
-                    acaoOp = TipoAcaoOperador.CancelarEspecialVenda;
+                case TipoAcessoOperador.permite_canc_especial:
+                    acaoOp = TipoAcaoOperador.Cancelamento_especial;
                     permissaoTela = operador.PermiteCancEspecial;
                     break;
-                case TipoAcessoOperador.CanceloItem:
-                    acaoOp = TipoAcaoOperador.CanceloItem;
+                case TipoAcessoOperador.permite_canc_item:
+                    acaoOp = TipoAcaoOperador.Cancelamento_item;
                     permissaoTela = operador.PermiteCancItem;
                     break;
-                case TipoAcessoOperador.FechaCaixa:
-                    acaoOp = TipoAcaoOperador.FechaCaixa;
+                case TipoAcessoOperador.permite_fech_dia:
+                    acaoOp = TipoAcaoOperador.Fechamento_dia;
                     permissaoTela = operador.PermiteFechDia;
                     break;
-                case TipoAcessoOperador.FechaPdv:
-                    acaoOp = TipoAcaoOperador.FechaPdv;
+                case TipoAcessoOperador.permite_fech_pdv:
+                    acaoOp = TipoAcaoOperador.Fechamento_pdv;
                     permissaoTela = operador.PermiteFechPdv;
                     break;
-                case TipoAcessoOperador.LiberarCliente:
-                    acaoOp = TipoAcaoOperador.LiberarCliente;
+                case TipoAcessoOperador.permite_libera_cliente:
+                    acaoOp = TipoAcaoOperador.Liberacao_cliente;
                     permissaoTela = operador.PermiteLiberaCliente;
                     break;
-                case TipoAcessoOperador.LiberarDesconto:
-                    acaoOp = TipoAcaoOperador.LiberarDesconto;
+                case TipoAcessoOperador.permite_libera_desconto:
+                    acaoOp = TipoAcaoOperador.Liberacao_desconto;
                     permissaoTela = operador.PermiteLiberaDesconto;
                     break;
-                case TipoAcessoOperador.AplicarDescontoItem:
-                    acaoOp = TipoAcaoOperador.AplicarDescontoItem;
+                case TipoAcessoOperador.permite_desconto_item:
+                    acaoOp = TipoAcaoOperador.Desconto_item;
                     permissaoTela = operador.PermiteDescontoItem;
                     break;
-                case TipoAcessoOperador.CancItemComanda:
-                    acaoOp = TipoAcaoOperador.CancItemComanda;
+                case TipoAcessoOperador.permite_cancelar_item_mesa:
+                    acaoOp = TipoAcaoOperador.Cancelamento_item_mesa;
                     permissaoTela = operador.PermiteCancItemComanda;
                     break;
-                case TipoAcessoOperador.CancelarComanda:
-                    acaoOp = TipoAcaoOperador.CancelarComanda;
+                case TipoAcessoOperador.permite_cancelar_mesa:
+                    acaoOp = TipoAcaoOperador.Cancelamento_mesa;
                     permissaoTela = operador.PermiteCancComanda;
                     break;
-                case TipoAcessoOperador.TransferirComanda:
-                    acaoOp = TipoAcaoOperador.TransferirComanda;
+                case TipoAcessoOperador.permite_transferir_mesa:
+                    acaoOp = TipoAcaoOperador.Transferencia_mesa;
                     permissaoTela = operador.PermiteTransferirComanda;
                     break;
-                case TipoAcessoOperador.BloquearComanda:
-                    acaoOp = TipoAcaoOperador.BloquearComanda;
+                case TipoAcessoOperador.permite_bloquear_mesa:
+                    acaoOp = TipoAcaoOperador.Bloqueio_mesa;
                     permissaoTela = operador.PermiteBloquearComanda;
                     break;
-                case TipoAcessoOperador.SairSelectMesa:
-                    acaoOp = TipoAcaoOperador.SairSelectMesa;
+                case TipoAcessoOperador.permite_sair_mesa:
+                    acaoOp = TipoAcaoOperador.Saida_mesa;
                     permissaoTela = operador.PermiteSairMesa;
                     break;
-                case TipoAcessoOperador.AlteraPDV:
-                    acaoOp = TipoAcaoOperador.AlteraPDV;
+                case TipoAcessoOperador.permite_alter_pdv:
+                    acaoOp = TipoAcaoOperador.Alter_pdv;
                     permissaoTela = operador.PermiteAlterPDV;
                     break;
-                case TipoAcessoOperador.RenegociarPedido:
-                    acaoOp = TipoAcaoOperador.RenegociarPedido;
+                case TipoAcessoOperador.permite_renegociar_pedido:
+                    acaoOp = TipoAcaoOperador.Renegociar_pedido;
                     permissaoTela = operador.PermiteRenegociarPedido;
                     break;
-                case TipoAcessoOperador.Acesso_Menu_Operacao:
-                    acaoOp = TipoAcaoOperador.Acesso_Menu_Operacao;
+                case TipoAcessoOperador.permite_acesso_menu_operacao:
+                    acaoOp = TipoAcaoOperador.Acesso_menu_operacao;
                     permissaoTela = operador.PermiteAcessoMenuOperacao;
                     break;
                 case TipoAcessoOperador.NENHUM:
-                    acaoOp = TipoAcaoOperador.NENHUM;
+                    acaoOp = TipoAcaoOperador.Abertura_pdv;
                     break;
             }
             if (permissaoTela == 1) return true;
@@ -174,7 +174,7 @@ namespace PDV.UI.Forms
             // This relies on txtTitulo already holding the title, which Loaded copies from Titulo.
             // A "Limite" release hides the sale details. Hidden, rather than collapsed, keeps the
             // rows' space.
-            if (this.Acesso == TipoAcessoOperador.LiberarCliente
+            if (this.Acesso == TipoAcessoOperador.permite_libera_cliente
                 && !this.txtTitulo.Text.Contains("Limite"))
             {
                 this.grdInfoVenda.Visibility = System.Windows.Visibility.Visible;
@@ -309,7 +309,7 @@ namespace PDV.UI.Forms
                 }
                 operador = listaOperadores.Find(x => x.id_operador == CodigoOperadorInserido);
                 
-                acaoOperador = TipoAcaoOperador.NENHUM;
+                acaoOperador = TipoAcaoOperador.Abertura_pdv;
 
                 if (operador.IsNotNull())
                 {
@@ -415,18 +415,18 @@ namespace PDV.UI.Forms
             var acaoOperador = "";
             switch (acaoOper)
             {
-                case TipoAcaoOperador.NENHUM:
-                    // NENHUM is logged as the PDV start-up, so the start-up login goes through
+                case TipoAcaoOperador.Abertura_pdv:
+                    // Abertura_pdv (NENHUM in TipoAcessoOperador) is logged as the PDV start-up, so the start-up login goes through
                     // this same audit path.
                     acaoOperador = "Inicialização do PDV";
                     break;
-                case TipoAcaoOperador.AberturaGaveta:
+                case TipoAcaoOperador.Abertura_gaveta:
                     acaoOperador = "Abertura de gaveta.";
                     break;
-                case TipoAcaoOperador.AcessoMapaMesas:
+                case TipoAcaoOperador.Abertura_mapa_mesa:
                     acaoOperador = "Abertura de Mapa Mesa.";
                     break;
-                case TipoAcaoOperador.AcessoGerencia:
+                case TipoAcaoOperador.Acesso_gerencia:
                     // The title text tells apart the management approvals that share
                     // AcessoGerencia. The checks run in order and the first keyword found wins, so
                     // a title holding both "Pagamento" and "Gorjeta" is logged as the payment
@@ -452,13 +452,13 @@ namespace PDV.UI.Forms
                         acaoOperador = "Acesso a Gerencia.";
                     }
                     break;
-                case TipoAcaoOperador.OutrosServicos:
+                case TipoAcaoOperador.Acesso_outros_servicos:
                     acaoOperador = "Acesso outros serviços.";
                     break;
-                case TipoAcaoOperador.AlteraPDV:
+                case TipoAcaoOperador.Alter_pdv:
                     acaoOperador = "Alternando PDV.";
                     break;
-                case TipoAcaoOperador.AplicarDesconto:
+                case TipoAcaoOperador.Aplicacao_desconto:
                     // When a comanda form is open with a code, the comanda is recorded. If that
                     // code is 0 or less, the description stays empty. Without a comanda form, the
                     // sale number is used.
@@ -474,34 +474,34 @@ namespace PDV.UI.Forms
                         acaoOperador = string.Concat("Aplicando desconto venda : ", bsPdv.VendaPdv.NumeroVenda);
                     }
                     break;
-                case TipoAcaoOperador.BloquearComanda:
+                case TipoAcaoOperador.Bloqueio_mesa:
                     acaoOperador = string.Concat("Bloqueio comanda : ", idxItem.ToString());
                     break;
-                case TipoAcaoOperador.CancelarCupomFiscal:
+                case TipoAcaoOperador.Cancelamento_cupom_fiscal:
                     acaoOperador = "Cancelamento de venda ";
                     break;
-                case TipoAcaoOperador.CancelarEspecialVenda:
+                case TipoAcaoOperador.Cancelamento_especial:
                     acaoOperador = string.Concat("Cancelamento especial venda : ", bsPdv.VendaPdv.NumeroVenda);
                     break;
-                case TipoAcaoOperador.CanceloItem:
+                case TipoAcaoOperador.Cancelamento_item:
                     acaoOperador = string.Concat("Cancelamento de item : ", idxItem.ToString(), 1, " ,venda : ", bsPdv.VendaPdv.NumeroVenda);
                     break;
-                case TipoAcaoOperador.CancItemComanda:
+                case TipoAcaoOperador.Cancelamento_item_mesa:
                     acaoOperador = string.Concat("Cancelamento do item : ", idxItem.ToString(), 1, ", comanda : ", GBL.FrmComandaREF.CodComanda.ToString());
                     break;
-                case TipoAcaoOperador.CancelarComanda:
+                case TipoAcaoOperador.Cancelamento_mesa:
                     acaoOperador = string.Concat("Cancelamento de comanda : ", idxItem.ToString());
                     break;
-                case TipoAcaoOperador.AplicarDescontoItem:
+                case TipoAcaoOperador.Desconto_item:
                     acaoOperador = string.Concat("Desconto item : ", idxItem.ToString(), 1, ", venda : ", bsPdv.VendaPdv.NumeroVenda);
                     break;
-                case TipoAcaoOperador.FechaCaixa:
+                case TipoAcaoOperador.Fechamento_dia:
                     acaoOperador = "Fechamento de caixa.";
                     break;
-                case TipoAcaoOperador.FechaPdv:
+                case TipoAcaoOperador.Fechamento_pdv:
                     acaoOperador = "Fechamento do PDV.";
                     break;
-                case TipoAcaoOperador.LiberarCliente:
+                case TipoAcaoOperador.Liberacao_cliente:
                     if (VendaPdv.NumeroVenda.IsNullOrEmpty())
                     {
                         acaoOperador = string.Concat("Liberacao de cliente : ", idxItem.ToString());
@@ -511,19 +511,19 @@ namespace PDV.UI.Forms
                         acaoOperador = string.Concat("Liberacao de cliente : ", idxItem.ToString(), ", venda : ", VendaPdv.NumeroVenda);
                     }
                     break;
-                case TipoAcaoOperador.LiberarDesconto:
+                case TipoAcaoOperador.Liberacao_desconto:
                     acaoOperador = string.Concat("Liberacao de desconto :", VendaPdv.NumeroVenda);
                     break;
-                case TipoAcaoOperador.RenegociarPedido:
+                case TipoAcaoOperador.Renegociar_pedido:
                     acaoOperador = string.Concat("Renegociar pedido : ", idxItem.ToString(), ", venda : ", VendaPdv.NumeroVenda);
                     break;
-                case TipoAcaoOperador.TransferirComanda:
+                case TipoAcaoOperador.Transferencia_mesa:
                     acaoOperador = "Transferencia de comanda.";
                     break;
-                case TipoAcaoOperador.SairSelectMesa:
+                case TipoAcaoOperador.Saida_mesa:
                     acaoOperador = "Saida menu comanda.";
                     break;
-                case TipoAcaoOperador.Acesso_Menu_Operacao:
+                case TipoAcaoOperador.Acesso_menu_operacao:
                     acaoOperador = "Acessso Menu Operacao.";
                     break;
 

@@ -51,7 +51,7 @@ namespace PDV.UI.Forms
                 ctrlStatusPdv.txtDataCargaProd.Text = "";
                 ctrlStatusPdv.txtReducaoZ.Text = "";
 
-                FNC.RetornaUltimasCargas(ref _cargaparametros, ref _cargadados, ref _cargaprodSql);
+                FNC.RetornaUltimasCargas(out _cargaparametros, out _cargadados, out _cargaprodSql);
 
 
                 // An empty load date leaves its field blank; the fields are cleared above so a

@@ -86,7 +86,7 @@ namespace PDV.UI.Forms
             // Otherwise the list holds just the voucher option.
             if (FNC.ConectaServicoSynoza(PDV.BL.bsPdv.ArqConfigPdv.UrlSrvSynoza, out PDV.BL.bsPdv.ServicoElsaVo, out ex))
             {
-                Operadoras = PDV.BL.bsPdv.ServicoElsaVo.ListaOperadorasOnlineAtuantesUF(PDV.BL.bsPdv.Empresa.UF, ref msg);
+                Operadoras = PDV.BL.bsPdv.ServicoElsaVo.ListaOperadorasOnlineAtuantesUF(PDV.BL.bsPdv.Empresa.UF, out msg);
 
                 OutrosServicos recargaOnline = new OutrosServicos();
                 recargaOnline.id = ConvertType.ToInt32(OutroServico.ElsaVo);
@@ -447,15 +447,15 @@ namespace PDV.UI.Forms
                     if (PDV.BL.bsPdv.Pdv.UsaTecladoReduzido)
                     {
                         TECBLO.LimpaDisplay();
-                        TECBLO.ExibirTexto(FNC.ReduzTexto(BsMsg.RetornaMensagem(BsMsg.Msg.Sl_NecessarioAbrirCaixa), true));
-                        PDV.BL.bsPdv.ExibirTelaMsg(bsPdv.MSG_TITULO_PDV, BsMsg.Msg.Sl_NecessarioAbrirCaixa);
+                        TECBLO.ExibirTexto(FNC.ReduzTexto(BsMsg.RetornaMensagem(22), true));
+                        PDV.BL.bsPdv.ExibirTelaMsg(bsPdv.MSG_TITULO_PDV, 22);
                         var TextoDisplayTop = $"{ucDisplayOperador.txtDisplayTop.Text} ";
                         TECBLO.LimpaDisplay();
                         TECBLO.ExibirTexto(TextoDisplayTop);
                     }
                     else
                     {
-                        PDV.BL.bsPdv.ExibirTelaMsg(bsPdv.MSG_TITULO_PDV, BsMsg.Msg.Sl_NecessarioAbrirCaixa);
+                        PDV.BL.bsPdv.ExibirTelaMsg(bsPdv.MSG_TITULO_PDV, 22);
                     }
 
                     dtgServicos.SelectedIndex = -1;
@@ -474,7 +474,7 @@ namespace PDV.UI.Forms
 
                     // Operators are queried again. Any text returned in resultSrvRecarga means the
                     // query failed, and the top-up is aborted.
-                    operadorasRecarga.Operadoras = PDV.BL.bsPdv.ServicoElsaVo.ListaOperadorasOnlineAtuantesUF(PDV.BL.bsPdv.Empresa.UF, ref resultSrvRecarga);
+                    operadorasRecarga.Operadoras = PDV.BL.bsPdv.ServicoElsaVo.ListaOperadorasOnlineAtuantesUF(PDV.BL.bsPdv.Empresa.UF, out resultSrvRecarga);
 
                     // Kept true only while the operator list dialog is open. It is cleared on both
                     // the error path and the normal path.

@@ -121,7 +121,7 @@ namespace PDV.UI.Forms.ModeloVisual {
 
     public string IAT {
       // "A" when the system IAT rule is A, "T" for every other value.
-      get { return bsPdv.SYS_REGRA_IAT == Draberix.Solus.GB.EnmIAT_SYS.A ? "A" : "T"; }
+      get { return bsPdv.SYS_REGRA_IAT == Draberix.Solus.GB.EnmIAT_SYS.Arredonda ? "A" : "T"; }
     }
 
     private int _mesa;
