@@ -121,6 +121,11 @@ namespace PDV
             return ret;
         }
 
+        public static bool ExibeTelaPergunta(string titulo, string msg)
+        {
+            return ExibeTelaPergunta(titulo, msg, true);
+        }
+
         public static bool ExibeTelaPergunta(string titulo, string msg, bool btnSimFocus)
         {
             return ExibeTelaPergunta(titulo, msg, btnSimFocus, 0);

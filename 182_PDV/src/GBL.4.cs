@@ -776,7 +776,7 @@ namespace PDV
                             bsPdv.VendaPdv.QtdeInfo = indexOfMulti;
                             bsPdv.VendaPdv.ProdImportado = false;
                             bsPdv.VendaPdv.ProdMontado = false;
-                            bsPdv.VendaPdv.VendeProdutoPDV();
+                            bsPdv.VendaPdv.VendeProdutoPDV(false, false, false);
                             bsPdv.AtualizaVendaUI();
                         }
                     }
@@ -919,7 +919,7 @@ namespace PDV
                                     bsPdv.VendaPdv.vlrSubTotMontagem = listaModeloProdMontagem[__idx].ValorSubTotal;
                                     bsPdv.VendaPdv.VlrProduto = listaModeloProdMontagem[__idx].ValorSubTotal;
 
-                                    if (!bsPdv.VendaPdv.VendeProdutoPDV())
+                                    if (!bsPdv.VendaPdv.VendeProdutoPDV(false, false, false))
                                     {
                                         if (__idx > 0)
                                         {
@@ -939,7 +939,7 @@ namespace PDV
                                                 {
                                                     sequenciaCancelamento--;
 
-                                                    BsVenda.CancelarItemSistema(prodCancelar.idCfItem, sequenciaCancelamento);
+                                                    BsVenda.CancelarItemSistema(prodCancelar.idCfItem, sequenciaCancelamento, false, false);
                                                 }
                                             }
                                         }

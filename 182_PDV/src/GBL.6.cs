@@ -250,6 +250,17 @@ namespace PDV
             Key k = System.Windows.Input.KeyInterop.KeyFromVirtualKey(tecla);
             return (k);
         }
+        public static void ExibirDigito(UcDisplay dsp, KeyEventArgs e)
+        {
+            ExibirDigito(dsp, e, true);
+        }
+
+        public static void ExibirDigito(UcDisplay dsp, KeyEventArgs e, bool ecoaBarra)
+        {
+            // Code and option displays take no decimal places.
+            ExibirDigito(dsp, e, ecoaBarra, 0);
+        }
+
         public static void ExibirDigito(UcDisplay dsp, KeyEventArgs e, bool ecoaBarra, int digitos)
         {
             // Same call with the last flag set to false.

@@ -248,7 +248,7 @@ namespace PDV
                     // because the file check comes first.
                     if (System.Diagnostics.Debugger.IsAttached)
                     {
-                        SRV.Program.Main();
+                        Process.Start(nomeExe);
                     }
                     else
                     {

@@ -1723,7 +1723,7 @@ namespace PDV.UI.Forms
                     tela.textoSolicitacao = "N° do Item";
                     tela.funcao = aux;
 
-                    GBL.PedeValor(tela, "NR DO ITEM:");
+                    GBL.PedeValor(tela, "NR DO ITEM:", tela.qtdCasaDecimal);
                     lstVenda.SelectedIndex = -1;
                     ucDisplayOperador.Focus();
 
@@ -1755,7 +1755,7 @@ namespace PDV.UI.Forms
                     tela.textoSolicitacao = "N° do Item";
                     tela.funcao = aux;
 
-                    GBL.PedeValor(tela, "NR DO ITEM:");
+                    GBL.PedeValor(tela, "NR DO ITEM:", tela.qtdCasaDecimal);
 
                     ucDisplayOperador.Focus();
 

@@ -70,7 +70,7 @@ namespace PDV.UI.Forms
 
             if (bsPdv.Pdv.UsaTecladoReduzido)
             {
-                string txt = FNC.ReduzTexto("CONFIRME OS DADOS DA RECARGA E PRESSIONE ", larguraDisplay: true);
+                string txt = FNC.ReduzTexto("CONFIRME OS DADOS DA RECARGA E PRESSIONE ", true);
                 bsPdv.TECBLO.LimpaDisplay();
                 bsPdv.TECBLO.ExibirTexto(txt, "<ESC> CANCELA OU <ENTER> CONFIRMA");
             }
@@ -111,7 +111,7 @@ namespace PDV.UI.Forms
                     // again.
                     if (bsPdv.Pdv.UsaTecladoReduzido)
                     {
-                        string txt = FNC.ReduzTexto("CONFIRME OS DADOS DA RECARGA E PRESSIONE ", larguraDisplay: true);
+                        string txt = FNC.ReduzTexto("CONFIRME OS DADOS DA RECARGA E PRESSIONE ", true);
                         bsPdv.TECBLO.LimpaDisplay();
                         bsPdv.TECBLO.ExibirTexto(txt, "<ESC> CANCELA OU <ENTER> CONFIRMA");
                     }

@@ -220,7 +220,7 @@ namespace PDV.UI.Forms
                 {
                     loopValor = GBL.PedeValor("Recarga Online", ref valorDigitado, 2, Draberix.Framework.Windows.Enumerates.NumberType.Decimal,
                         (RoundingRule)2, true, minimo, false, false, "", "Valor da Recarga: (" + bsPdv.VendaPdv.produtoRecarga.vlrMinimo
-                        + " - " + bsPdv.VendaPdv.produtoRecarga.vlrMaximo + ")");
+                        + " - " + bsPdv.VendaPdv.produtoRecarga.vlrMaximo + ")", "");
                     if (loopValor == false)
                     {
                         if (bsPdv.Pdv.UsaTecladoReduzido)

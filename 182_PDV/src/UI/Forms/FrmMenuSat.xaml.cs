@@ -47,7 +47,7 @@ namespace PDV.UI.Forms
             if (PDV.BL.bsPdv.Pdv.UsaTecladoReduzido)
             {
                 PDV.BL.bsPdv.TECBLO.LimparLinha(2);
-                PDV.BL.bsPdv.TECBLO.ExibirTexto(FNC.ReduzTexto("Escolha a opcao: "));
+                PDV.BL.bsPdv.TECBLO.ExibirTexto(FNC.ReduzTexto("Escolha a opcao: ", true));
             }
 
             dtgOpcoes.SelectedIndex = -1;
@@ -85,9 +85,9 @@ namespace PDV.UI.Forms
             {
                 if (PDV.BL.bsPdv.Pdv.UsaTecladoReduzido)
                 {
-                    PDV.BL.bsPdv.TECBLO.ExibirTexto("Opcao invalida", FNC.ReduzTexto("Pressione <ESC> para continuar"));
+                    PDV.BL.bsPdv.TECBLO.ExibirTexto("Opcao invalida", FNC.ReduzTexto("Pressione <ESC> para continuar", true));
                     PDV.BL.bsPdv.ExibirTelaMsg(PDV.BL.bsPdv.MSG_TITULO_PDV, new List<string>() { "Opção inválida" });
-                    PDV.BL.bsPdv.TECBLO.ExibirTexto(txtTitulo.Text, FNC.ReduzTexto("Escolha a opcao: "));
+                    PDV.BL.bsPdv.TECBLO.ExibirTexto(txtTitulo.Text, FNC.ReduzTexto("Escolha a opcao: ", true));
                 }
                 else
                     PDV.BL.bsPdv.ExibirTelaMsg(PDV.BL.bsPdv.MSG_TITULO_PDV, new List<string>() { "Opção inválida" });

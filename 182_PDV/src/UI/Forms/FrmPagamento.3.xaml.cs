@@ -43,7 +43,7 @@ namespace PDV.UI.Forms
 				{
                     if (bsPdv.Pdv.UsaTecladoReduzido)
                     {
-                        bsPdv.TECBLO.ExibirTexto(FNC.ReduzTexto("Consulte a gerência Código - 04"), "PRESSIONE <ESC> PARA CONTINUAR");
+                        bsPdv.TECBLO.ExibirTexto(FNC.ReduzTexto("Consulte a gerência Código - 04", true), "PRESSIONE <ESC> PARA CONTINUAR");
                     }
 					GBL.ExibirTelaMsg(bsPdv.MSG_TITULO_PDV, 102);
 

@@ -292,7 +292,7 @@ namespace PDV.UI.Forms
 
         private void exibirTextoCentralizado(string texto, TextBlock controle)
         {
-            controle.HorizontalAlignment = HorizontalAlignment.Center;
+            controle.HorizontalAlignment = System.Windows.HorizontalAlignment.Center;
             // Spanning all 3 columns lets the centred text use the full display width.
             Grid.SetColumnSpan(controle, 3);
             controle.Text = texto;
@@ -300,7 +300,7 @@ namespace PDV.UI.Forms
 
         private void exibirTextoCentralizado(string texto, DraberixTextInput controle)
         {
-            controle.HorizontalAlignment = HorizontalAlignment.Center;
+            controle.HorizontalAlignment = System.Windows.HorizontalAlignment.Center;
             Grid.SetColumnSpan(controle, 3);
             controle.Text = texto;
         }

@@ -338,8 +338,8 @@ namespace PDV.UI.Forms
                         {
                             // With CasaDecimais 2 the format is "#,##0.00", so a minimum of 1234.5
                             // prints as 1,234.50 under a culture using comma groups.
-                            string Msg = FNC.ReduzTexto("Vlr deve ser maior/igual a " + VlrMinPermitido.ToString("#,##0." + new string('0', CasaDecimais)));
-                            bsPdv.TECBLO.ExibirTexto(Msg, FNC.ReduzTexto("Pressione <esc> para continuar"));
+                            string Msg = FNC.ReduzTexto("Vlr deve ser maior/igual a " + VlrMinPermitido.ToString("#,##0." + new string('0', CasaDecimais)), true);
+                            bsPdv.TECBLO.ExibirTexto(Msg, FNC.ReduzTexto("Pressione <esc> para continuar", true));
                             List<string> Msg2 = new List<string>();
                             Msg2.Add("Valor deve ser maior ou igual a " + VlrMinPermitido.ToString("#,##0." + new string('0', CasaDecimais)) + "!");
                             bsPdv.ExibirTelaMsg(bsPdv.MSG_TITULO_PDV, Msg2);

@@ -29,7 +29,7 @@ namespace PDV.UI.Forms
         private void ConsultarStatusSat()
         {
             Draberix.Automacao.SAT.RetornoSAT ret = new RetornoSAT();
-            Status _status = new Status();
+            Draberix.Automacao.SAT.Status _status = new Draberix.Automacao.SAT.Status();
             ret = bsPdv.SATBLO.It_sat.ConsultaStatus(out _status);
             if (ret.Retorno.Codigo == 1)
             {
@@ -161,7 +161,7 @@ namespace PDV.UI.Forms
             linhas.Add("Dh ult com Sefaz: " + txtDataHoraUltComSefaz.Text);
             linhas.Add("Stat Oper: " + txtStatusOper.Text);
             linhas.Add("");
-            linhas.AddRange(FNC.RodapeGeralNF());
+            linhas.AddRange(FNC.RodapeGeralNF("", false));
 
             // Appends NumLinhaEspDual blank lines at the end. A value of zero or less adds none.
             for (int i = 0; i < bsPdv.Pdv.NumLinhaEspDual; i++)

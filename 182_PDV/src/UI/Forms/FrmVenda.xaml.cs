@@ -1582,7 +1582,7 @@ namespace PDV.UI.Forms
                             funcao = funcao,
                             Transparente = true
                         };
-                        GBL.PedeValor(parCancela, "NR. DO ITEM:");
+                        GBL.PedeValor(parCancela, "NR. DO ITEM:", parCancela.qtdCasaDecimal);
 
                         this.lstVenda.SelectedIndex = -1;
 
@@ -1647,7 +1647,7 @@ namespace PDV.UI.Forms
                             funcao = funcao,
                             Transparente = true
                         };
-                        GBL.PedeValor(parDeconto, "NR DO ITEM:");
+                        GBL.PedeValor(parDeconto, "NR DO ITEM:", parDeconto.qtdCasaDecimal);
 
                         this.lstVenda.SelectedIndex = -1;
 
@@ -1712,7 +1712,7 @@ namespace PDV.UI.Forms
                                 funcao = funcao,
                                 Transparente = true
                             };
-                            GBL.PedeValor(parDeconto, "NR. DO ITEM:");
+                            GBL.PedeValor(parDeconto, "NR. DO ITEM:", parDeconto.qtdCasaDecimal);
 
                             this.lstVenda.SelectedIndex = -1;
 

@@ -591,7 +591,7 @@ namespace PDV.UI.Forms
                                     else
                                     {
                                         bsPdv.VendaPdv.QtdeInfo = true;
-                                        if (!bsPdv.VendaPdv.VendeProdutoPDV())
+                                        if (!bsPdv.VendaPdv.VendeProdutoPDV(false, false, false))
                                         {
                                            
                                             IdMonta = codMontagem;
@@ -612,7 +612,7 @@ namespace PDV.UI.Forms
                                             {
                                                 if (codMontagem == bsPdv.VendaPdv.listaProd[it].IdMontagem)
                                                 {
-                                                    BsVenda.CancelarItemSistema(bsPdv.VendaPdv.listaProd[it].idCfItem, it);
+                                                    BsVenda.CancelarItemSistema(bsPdv.VendaPdv.listaProd[it].idCfItem, it, false, false);
                                                 }
                                             }
                                         }
@@ -655,7 +655,7 @@ namespace PDV.UI.Forms
                                            var Inativo= FNC.VerificaProdInativoEmbalagem(dtItemEmb, bsPdv.VendaPdv.CodBarraEmbalagem, ref msgRepetir);
                                             if (Inativo==false)
                                             {
-                                                if (!bsPdv.VendaPdv.VendeProdutoPDV())
+                                                if (!bsPdv.VendaPdv.VendeProdutoPDV(false, false, false))
                                                 {
                                                     IdEmb = codEmbalagem;
                                                     AddedEmb = true;
@@ -674,7 +674,7 @@ namespace PDV.UI.Forms
                                                     {
                                                         if (codEmbalagem == bsPdv.VendaPdv.listaProd[it].IdEmbalagem)
                                                         {
-                                                            BsVenda.CancelarItemSistema(bsPdv.VendaPdv.listaProd[it].idCfItem, it);
+                                                            BsVenda.CancelarItemSistema(bsPdv.VendaPdv.listaProd[it].idCfItem, it, false, false);
                                                         }
                                                     }
                                                 }
@@ -703,7 +703,7 @@ namespace PDV.UI.Forms
                                 }
                                 else
                                 {
-                                    bsPdv.VendaPdv.VendeProdutoPDV();
+                                    bsPdv.VendaPdv.VendeProdutoPDV(false, false, false);
                                 }
                             }
                             
