@@ -12,6 +12,9 @@ namespace Draberix.Solus.GB
     {
         public string CodBarra { get; set; }
 
+        /// <summary>Mobile top-up line, read by the till's multiple-sale reader (182 GBL.LeCodBarra); nothing sets it yet.</summary>
+        public bool bRecarga { get; set; }
+
         public string CodBarraEmbal { get; set; }
 
         public int IdProduto { get; set; }

@@ -264,7 +264,7 @@ namespace PDV
                                             // point such an order no longer matches its items in
                                             // the discount loop below, and FecharPedido skips it
                                             // because it ignores code 0.
-                                            bsPdv.VendaPdv.Pedidos.ForEach(ped => (ped.CodPedido = ConvertType.ToInt32((ped.Status == "MD") ? 0 : ped.CodPedido)));
+                                            bsPdv.VendaPdv.Pedidos.ForEach(ped => ped.CodPedido = ConvertType.ToInt32((ped.Status == "MD") ? 0 : ped.CodPedido));
                                             bool ok = false; bool fm = false;
 
                                             foreach (_ralmefenDadosParaVenda h in bsPdv.listaItensImportacao)
@@ -280,7 +280,7 @@ namespace PDV
 
                                                         if (!vendedor.IsNull())
                                                         {
-                                                            bsPdv.VendaPdv.Vendedor = vendedor.Converte();
+                                                            bsPdv.VendaPdv.Vendedor = FNC.Converte(vendedor);
                                                             // Invoke from the dispatcher's own thread runs the
                                                             // delegate at once.
                                                             FrmVendaREF.Dispatcher.Invoke(() =>

@@ -250,6 +250,10 @@ namespace PDV
         {
             ExibirTelaPermissaoOperador(-1, out frm, titulo, tipoAcesso, permiteEsc, "", transparente);
         }
+        public static bool ExibeTelaPermissaoOperador(int idxItem, string titulo, TipoAcessoOperador tipoAcesso, bool permiteEsc)
+        {
+            return ExibeTelaPermissaoOperador(idxItem, titulo, tipoAcesso, permiteEsc, "", false);
+        }
         public static bool ExibeTelaPermissaoOperador(int idxItem, string titulo, TipoAcessoOperador tipoAcesso, bool permiteEsc, string mensagem, bool transparente)
         {
             bool retorno = false;
@@ -378,7 +382,7 @@ namespace PDV
             // screen shows that empty record's name.
             if (frm.Vendedor != null)
             {
-                VendaPdv.Vendedor = frm.Vendedor.Converte();
+                VendaPdv.Vendedor = FNC.Converte(frm.Vendedor);
                 FrmVendaREF.txbNomeVendedor.Text = PDV.BL.bsPdv.VendaPdv.Vendedor.Nome;
 
                 FrmVendaREF.SetaVendedor_UI(PDV.BL.bsPdv.VendaPdv.Vendedor.Nome);
@@ -831,7 +835,7 @@ namespace PDV
             {
                 FrmListaFormaPgto frm = new FrmListaFormaPgto { FormasPgto = formas, Pgto = true };
                 frm.Inicia("Forma de Pagamento");
-                frm.PreencherGrid();
+                frm.PreencherGrid(false);
                 Window owner = GetOwnerWindow();
                 if (owner != null)
                     frm.Owner = owner;

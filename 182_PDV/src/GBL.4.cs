@@ -607,7 +607,7 @@ namespace PDV
                         // clean.
                         bsPdv.IdConsultaPedido = 0;
 
-                        PedeString("Importar Pedido", "Código do Pedido:", "", ValidarPedido, BloquearTexto, AtalhoPedeClientePedido);
+                        PedeString("Importar Pedido", "Código do Pedido:", "", ValidarPedido, BloquearTexto, AtalhoPedeClientePedido, null, false);
                         // Topmost is changed through the window's Dispatcher so the change runs on
                         // the UI thread that owns FrmVendaREF.
                         FrmVendaREF.Dispatcher.Invoke(() =>
@@ -840,7 +840,7 @@ namespace PDV
                     TelaVendaFoco = false;
                     Retorno = true;
 
-                    FrmObservacao frmObsCupom = new FrmObservacao();
+                    FrmObservacao frmObsCupom = new FrmObservacao(null);
 
                     // The current note is preloaded and selected, so typing replaces it. On
                     // cancel, the note is kept and a null note becomes "".
@@ -891,7 +891,7 @@ namespace PDV
                     {
                         TelaVendaFoco = false;
 
-                        FrmMontagemItem ucMontagemItem = new FrmMontagemItem();
+                        FrmMontagemItem ucMontagemItem = new FrmMontagemItem(false);
 
                         var ownerWindow = GetOwnerWindow();
                         if (ownerWindow != null)
@@ -1198,7 +1198,7 @@ namespace PDV
                         if (bsPdv.ExibirTelaPermissaoOperador("Modo treinamento", TipoAcessoOperador.permite_acesso_gerencia, true,
                             "PDV em MODO TREINAMENTO" + Environment.NewLine +
                             "deve ser utilizado somente em treinamentos ou demonstrações." + Environment.NewLine +
-                            "Não é permitida venda direta ao consumidor sob pena de se enquadrar em crime de sonegação de impostos."))
+                            "Não é permitida venda direta ao consumidor sob pena de se enquadrar em crime de sonegação de impostos.", false))
                         {
                             ModoTreinamentoEntrar();
                         }

@@ -63,7 +63,7 @@ namespace PDV
                     var strErro = "";
                     // The validation can change c through ref, but the sale keeps the object it
                     // already holds. On failure, the sale gets a blank customer with no document.
-                    if (!bsNfce.ValidaDestinatário(ref c, out strErro))
+                    if (!bsNfce.ValidaDestinatário(c, out strErro))
                     {
                         bsPdv.ExibirTelaMsg(bsPdv.MSG_TITULO_PDV,new List<string>() { "Cliente invalido ",  strErro });
                         bsPdv.VendaPdv.cadClienteVenda = new CadCliente();
@@ -656,7 +656,7 @@ namespace PDV
             if (telaObsItem.ShowDialog() == true)
             {
                 bsPdv.VendaPdv.listaProd[idItem].ObsItemVenda = telaObsItem.ObservacaoItem;
-                FrmVendaREF.AtualizaGridVolumeSubtotal(idItem, false, false, observacaoItem: true);
+                FrmVendaREF.AtualizaGridVolumeSubtotal(idItem, false, false, observacao: true);
                 return true;
             }
             return false;
@@ -771,7 +771,7 @@ namespace PDV
                                     // sale. That number is used as an index into listaProd as it
                                     // is, with no shift.
                                     var isNoGrid = codBarra.StartsWith("NoGridC:");
-                                    var isNumeroOk = isNoGrid ? codBarra.Split(':')[1].IsNumeric() : false;
+                                    var isNumeroOk = isNoGrid ? codBarra.Split(':')[1].IsNumber() : false;
                                     if (isNoGrid && isNumeroOk)
                                     {
                                         var numItem = codBarra.Split(':')[1].ToInt32();
@@ -783,13 +783,13 @@ namespace PDV
                                             // ProcessaCodBarra.
                                             if (bsPdv.VendaPdv.listaProd[numItem].produto.bRecarga)
                                             {
-                                                codBarra = bsPdv.VendaPdv.listaProd[numItem].produto.Codigo;
+                                                codBarra = bsPdv.VendaPdv.listaProd[numItem].produto.CodBarra;
                                             }
                                             else
                                             {
-                                                if (bsPdv.VendaPdv.listaProd[numItem].CodBarra.HasText())
+                                                if (bsPdv.VendaPdv.listaProd[numItem].produto.CodBarra.IsNotNullOrEmpty())
                                                 {
-                                                    codBarra = bsPdv.VendaPdv.listaProd[numItem].produto.Codigo;
+                                                    codBarra = bsPdv.VendaPdv.listaProd[numItem].produto.CodBarra;
                                                 }
                                                 else
                                                 {
@@ -802,7 +802,7 @@ namespace PDV
                                 //Try do finally deve envolver somente a parte em que a variavel é manipulada, caso estoure um erro atribui um campo do pagamento, a venda será aberta e o pagamento será cancelado
                                 try
                                 {
-                                    FrmVendaREF.ProcessaCodBarra(codBarra, "*");
+                                    FrmVendaREF.EnterBarra(codBarra);
                                 }
                                 finally
                                 {
@@ -880,7 +880,7 @@ namespace PDV
                             if (codBarra != null)
                             {
                                 var isNoGrid = codBarra.StartsWith("NoGridC:");
-                                var isNumeroOk = isNoGrid ? codBarra.Split(':')[1].IsNumeric() : false;
+                                var isNumeroOk = isNoGrid ? codBarra.Split(':')[1].IsNumber() : false;
                                 if (isNoGrid && isNumeroOk)
                                 {
                                     var numItem = codBarra.Split(':')[1].ToInt32();
@@ -888,13 +888,13 @@ namespace PDV
                                     {
                                         if (bsPdv.VendaPdv.listaProd[numItem].produto.bRecarga)
                                         {
-                                            codBarra = bsPdv.VendaPdv.listaProd[numItem].produto.Codigo;
+                                            codBarra = bsPdv.VendaPdv.listaProd[numItem].produto.CodBarra;
                                         }
                                         else
                                         {
-                                            if (bsPdv.VendaPdv.listaProd[numItem].CodBarra.HasText())
+                                            if (bsPdv.VendaPdv.listaProd[numItem].produto.CodBarra.IsNotNullOrEmpty())
                                             {
-                                                codBarra = bsPdv.VendaPdv.listaProd[numItem].produto.Codigo;
+                                                codBarra = bsPdv.VendaPdv.listaProd[numItem].produto.CodBarra;
                                             }
                                             else
                                             {
@@ -907,7 +907,7 @@ namespace PDV
                             //Try do finally deve envolver somente a parte em que a variavel é manipulada, caso estoure um erro atribui um campo do pagamento, a venda será aberta e o pagamento será cancelado
                             try
                             {
-                                FrmVendaREF.ProcessaCodBarra(codBarra, "*");
+                                FrmVendaREF.EnterBarra(codBarra);
                             }
                             finally
                             {

@@ -587,6 +587,11 @@ namespace PDV
             ExibirTelaMsg(titulo, msg1, msg2);
         }
 
+        public static void ExibirTelaMsg(string titulo, string msg)
+        {
+            ExibirTelaMsg(titulo, new List<string> { msg });
+        }
+
         public static void ExibirTelaMsg(string titulo, string msg1, string msg2)
         {
             List<string> msgs = new List<string>();
@@ -953,7 +958,7 @@ namespace PDV
 
         public static String PedeString(String titulo, String textoSolicitacao, String mensagem, TextCompositionEventHandler bloquearTeclas, KeyEventHandler atalhos, List<LegendaAtalhos> legendas)
         {
-            RetornoPedeObjeto ret = PedeStringR(titulo, textoSolicitacao, true, mensagem, null, bloquearTeclas, atalhos, legendas);
+            RetornoPedeObjeto ret = PedeStringR(titulo, textoSolicitacao, true, mensagem, null, bloquearTeclas, atalhos, legendas, false);
             return ret.ValorRetorno.AsString();
         }
 

@@ -247,6 +247,11 @@ namespace PDV.BL
             }
         }
 
+        public void ExibirTexto(String texto, int linha)
+        {
+            ExibirTexto(texto, linha, 0);
+        }
+
         public void ExibirTexto(String texto, int linha, int coluna)
         {
             if (it_teclado != null)

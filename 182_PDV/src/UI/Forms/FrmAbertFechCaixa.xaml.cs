@@ -2470,7 +2470,7 @@ namespace PDV.UI.Forms
                                                     // Before retrying, the end-of-print status is read.
                                                     // Code 0 is logged, and code 121 ends the report
                                                     // with EncerraRG.
-                                                    Draberix.Automacao.ECF.RetornoIF retFim = BL.bsPdv.ECFBLO.It_ecf.RetornaStatus((int)Draberix.Automacao.ECF.Enumeradores.CodigoStatus.FimTodosPedidosDeImpressao);
+                                                    Draberix.Automacao.ECF.RetornoIF retFim = BL.bsPdv.ECFBLO.It_ecf.RetornaStatus(33);
 
                                                     if (retFim.Retorno.Codigo == 0)
                                                         BL.FNC.GravaLogInfo("A função retornou erro: PDV.BL.bsPdv.ECFBLO.It_ecf.RetornaStatus(33)", retFim.Erros);

@@ -790,7 +790,7 @@ namespace PDV.UI.Forms
                                 // prod keeps changing (its item id and, for the remainder, its
                                 // quantity), so each list entry gets its own copy.
                                 Produto produto = new Produto();
-                                FNC.CopyInstance(prod, produto);
+                                Draberix.Framework.Core.Helpers.ObjectHelper.CopyInstance(prod, produto);
 
                                 // Once the tab is loaded, new main rows are inserted at
                                 // indiceProdAux, ahead of the auxiliary rows appended at load
@@ -836,7 +836,7 @@ namespace PDV.UI.Forms
 
 
                                     Produto xProduto = new Produto();
-                                    FNC.CopyInstance(prod, xProduto);
+                                    Draberix.Framework.Core.Helpers.ObjectHelper.CopyInstance(prod, xProduto);
 
                                     if (carregouItens && !xProduto.produto.ProdAuxiliar && !apenasComanda)
                                     {
@@ -905,7 +905,7 @@ namespace PDV.UI.Forms
                             }
 
                             Produto xProduto = new Produto();
-                            FNC.CopyInstance(prod, xProduto);
+                            Draberix.Framework.Core.Helpers.ObjectHelper.CopyInstance(prod, xProduto);
 
                             if (carregouItens && !xProduto.produto.ProdAuxiliar && !apenasComanda)
                             {
@@ -3342,7 +3342,7 @@ namespace PDV.UI.Forms
                         // otherwise.
                         layout.TituloVendedor = bsPdv.Pdv.UsaMesa ? "Garcon" : "Vendedor";
                         
-                        GeraImpressao genImp = new GeraImpressao(bsPdv.dbLegacyComanda, bsPdv.DUALBLO.It_ecnf, false);
+                        PDV.BL.Classes.GeraImpressao genImp = new PDV.BL.Classes.GeraImpressao(bsPdv.dbLegacyComanda, bsPdv.DUALBLO.It_ecnf, false);
                         genImp.Cancelamento(layout);
                     }
 

@@ -703,7 +703,7 @@ namespace PDV.UI.Forms
         private static void ExibirDigito(UcDisplay dsp, KeyEventArgs e, bool ecoaBarra, int digitos)
         {
             // Converte o codigo windows obtido no preview
-            short val = GBL.ConvertKeyShort(e);
+            short val = (short)GBL.ConvertKeyShort(e);
             // convete para keycode do windows forms, para usar a mesma propriedade dos codigos da automação
             // cuja compatibilidade o keycode forms é total,
             // pois a tela originalmente era winform transcrita para WPF para reuso na venda

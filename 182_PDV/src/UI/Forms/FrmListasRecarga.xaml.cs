@@ -167,7 +167,7 @@ namespace PDV.UI.Forms
                 bsPdv.ExibirTelaMsg(114, 14);
                 return;
             }
-            var ownerWindow = this.GetOwnerWindow();
+            var ownerWindow = GBL.GetOwnerWindow();
             telaPdv.Owner = ownerWindow;
             // A message returned by the service is treated as an error and the product list is not
             // shown.
@@ -356,7 +356,7 @@ namespace PDV.UI.Forms
         private void ConfirmacaoDados()
         {
             var telaPdv = new FrmConfirmacaoRecarga();
-            var ownerWindow = this.GetOwnerWindow();
+            var ownerWindow = GBL.GetOwnerWindow();
             telaPdv.Owner = ownerWindow;
             // Set before the confirmation screen opens. A parent list that reads this flag after
             // this form closes then closes itself too, so cancelling at confirmation ends the

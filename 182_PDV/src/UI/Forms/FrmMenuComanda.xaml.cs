@@ -3809,7 +3809,7 @@ namespace PDV.UI.Forms
                             idRef = -1
                         };
                         lancFinanceiro.iniciar(ralmefenInicial);
-                        lancFinanceiro.addForma(PDV.BL.bsPdv.Pdv.IdEmpresa, ref mensagemErros, formaPgto.CodForma, formaPgto.CondPagto.CodCondPagto, formaPgto.IDAdministradora, formaPgto.CondPagto.VlrBruto, 0m, 0m, null, Draberix.Solus.GF.EnmTipoCalculo.Fora);
+                        lancFinanceiro.addForma(PDV.BL.bsPdv.Pdv.IdEmpresa, out mensagemErros, formaPgto.CodForma, formaPgto.CondPagto.CodCondPagto, formaPgto.IDAdministradora, formaPgto.CondPagto.VlrBruto, 0m, 0m, null, Draberix.Solus.GF.EnmTipoCalculo.Fora);
                         List<Draberix.Solus.GF.MdParcela> parcelas = lancFinanceiro.getParcelas();
                         formaPgto.CondPagto.ObjParcelas = new List<Draberix.Solus.GF.MdParcela>();
                         foreach (Draberix.Solus.GF.MdParcela parcela in parcelas)

@@ -372,7 +372,7 @@ namespace PDV.UI.Forms {
                 bsPdv.TECBLO.ExibirTexto("Conectando SiTef...");
                 bsPdv.TECBLO.ExibirTexto("Aguarde a operação ser concluída", 2);
             }
-            GBL.ExibeTelaTef(110);
+            GBL.ExibeTelaTef(110, null, false);
 
             if (bsPdv.Pdv.UsaTecladoReduzido)
             {

@@ -161,7 +161,7 @@ namespace PDV.UI.Forms
                     // carries on.
                     if (Status.EmProcessoCnf)
                     {
-                        bsPdv.VendaPdv.GravaVendaCNF();
+                        bsPdv.VendaPdv.GravaVendaCNF(false);
                     }
                     else
                     {
@@ -308,12 +308,12 @@ namespace PDV.UI.Forms
 
                                 }
 
-                                ret = bsPdv.SATBLO.VendaSat(bsPdv.VendaPdv, bsPdv.Empresa, vendedorNomes, true);
+                                Draberix.Automacao.SAT.RetornoSAT retSat = bsPdv.SATBLO.VendaSat(bsPdv.VendaPdv, bsPdv.Empresa, vendedorNomes, true);
 
                                 // On a SAT failure the sale screen is reset and the dialog is
                                 // closed right here. TEF confirmation, comanda and order closing,
                                 // and the till reset further down do not run on this path.
-                                if (ret.Retorno.Codigo != 1)
+                                if (retSat.Retorno.Codigo != 1)
                                 {
                                     BsVenda.FechamentoEspecial(false);
 

@@ -344,7 +344,7 @@ namespace PDV.UI.Forms
                             Msg2.Add("Valor deve ser maior ou igual a " + VlrMinPermitido.ToString("#,##0." + new string('0', CasaDecimais)) + "!");
                             bsPdv.ExibirTelaMsg(bsPdv.MSG_TITULO_PDV, Msg2);
                             bsPdv.TECBLO.ExibirTexto(titulo, text);
-                            bsPdv.TECBLO.PosicionarCursor(2);
+                            bsPdv.TECBLO.PosicionarCursor(2, 0);
                         }
                         else
                         {
@@ -394,7 +394,7 @@ namespace PDV.UI.Forms
                             if (bsPdv.Pdv.UsaTecladoReduzido && bsPdv.Pdv.ItTeclado != "PCAT")
                             {
                                 bsPdv.TECBLO.ExibirTexto(titulo, "");
-                                bsPdv.TECBLO.PosicionarCursor(2);
+                                bsPdv.TECBLO.PosicionarCursor(2, 0);
                             }
                         }
                     }

@@ -98,7 +98,7 @@ namespace PDV.UI.Forms
             }
             // The raw driver value is converted to SYS_NUM_DEC_QTDE decimals before it is shown or
             // priced.
-            iQtde = iQtde.ConverteValor(bsPdv.SYS_NUM_DEC_QTDE, 
+            iQtde = BsConversao.ConverteValor(iQtde, bsPdv.SYS_NUM_DEC_QTDE, 
                 bsPdv.SYS_REGRA_IAT);
             return iQtde;
         }
@@ -170,7 +170,7 @@ namespace PDV.UI.Forms
         {
             decimal vlrTotal = qtd;
             vlrTotal = vlrTotal * Prod.VlrPrecoVenda;
-            vlrTotal = vlrTotal.ConverteValor(bsPdv.SYS_NUM_DEC_VLR,
+            vlrTotal = BsConversao.ConverteValor(vlrTotal, bsPdv.SYS_NUM_DEC_VLR,
                 bsPdv.SYS_REGRA_IAT);
             return vlrTotal;
         }

@@ -183,7 +183,7 @@ namespace PDV.UI.Forms
                     if (Dados.Rows.Count == 1)
                     {
                         int id_cliente = (Convert.ToInt16( Dados.Rows.GetRowCell(0, "id_cliente")));
-                        Cliente = listaCliente.Find(x => x.id_cliente == id_cliente).Converte();
+                        Cliente = FNC.Converte(listaCliente.Find(x => x.id_cliente == id_cliente));
                         DialogResult = true;
                     }
                 }
@@ -368,7 +368,7 @@ namespace PDV.UI.Forms
                     // deselected.
                     if (bsPdv.Pdv.UsaNFCE)
                     {
-                        CadCliente valida = listaCliente.Find(x => x.id_cliente == id_cliente).Converte();
+                        CadCliente valida = FNC.Converte(listaCliente.Find(x => x.id_cliente == id_cliente));
                         string erros = "";
                         if (bsNfce.ValidaDestinatário(valida, out erros))
                         {
@@ -385,7 +385,7 @@ namespace PDV.UI.Forms
                     }
                     else
                     {
-                        Cliente = listaCliente.Find(x => x.id_cliente == id_cliente).Converte();
+                        Cliente = FNC.Converte(listaCliente.Find(x => x.id_cliente == id_cliente));
                         DialogResult = true;
 
                     }

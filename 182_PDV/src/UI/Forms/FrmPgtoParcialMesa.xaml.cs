@@ -536,7 +536,7 @@ namespace PDV.UI.Forms
                                 FrmMenuComanda.ExibirErroServComanda();
                             }
                             var existeQtde = qtde.ToDecimal() > 0;
-                            FNC.AnalisaProduto(ref produto.produto, codbarra, precovenda, false, existeQtde);
+                            FNC.AnalisaProduto(ref produto.produto, codbarra, precovenda, false, existeQtde, false, true);
 
                             FrmMenuComanda.ListaComanda.Add(produto);
                         }

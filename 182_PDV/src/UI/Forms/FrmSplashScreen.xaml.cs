@@ -20,6 +20,8 @@ using Draberix.Automacao.TEF.Enumerados;
 using Draberix.Framework.Data;
 using Draberix.Framework.IO;
 using Draberix.Framework.Core.Helpers;
+using Draberix.Framework.Update.Properties;
+using Draberix.Framework.Windows.Update;
 
 namespace PDV.UI.Forms
 {
@@ -639,7 +641,7 @@ namespace PDV.UI.Forms
                     // The address is "SP" plus the last six digits of the PDV code. Example: code
                     // 42 gives "SP000042", and code 1234567 gives "SP234567".
                     string endereco = ("SP" + bsPdv.Pdv.CodPdv.ToInt32().ToString("000000").Trim().GetRight(6));
-                    RetornoTEF retTef = bsPdv.TEFBLO.It_tef.ConfiguraTef(ip, loja, endereco, ctef);
+                    RetornoTEF retTef = bsPdv.TEFBLO.It_tef.ConfiguraTef(ip, loja.ToString(), endereco, ctef);
 
                     if (!(retTef.Retorno.Codigo == 1))
                     {

@@ -777,7 +777,7 @@ namespace PDV.UI.Forms
                         {
                             // Only positive amounts are reformatted; zero, negative or unparseable
                             // text is returned as typed.
-                            if (_valor.ToDecimalOrDefault() > 0)
+                            if (_valor.ToDecimalOrDefault(0) > 0)
                                 _valor = _valor.ToDecimal().ToString("0.#,0#;(0.#,0#)");
                             // Case-sensitive, so only an upper-case "SAQUE" title is checked
                             // against the cash in the drawer. A larger withdrawal is returned as

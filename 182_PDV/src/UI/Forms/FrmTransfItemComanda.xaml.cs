@@ -1523,7 +1523,7 @@ namespace PDV.UI.Forms
                 {
                     RetornoIF retornoImpressaoTransferencia = new RetornoIF();
 
-                    retornoImpressaoTransferencia = bsPdv.ImprimeRG(linhas.ToArray(), true);
+                    retornoImpressaoTransferencia = bsPdv.ImprimeRG(linhas.ToArray(), true, false);
 
                     // Any return code other than 1 is treated as an error, and printing repeats
                     // while the operator answers yes.

@@ -453,7 +453,7 @@ namespace PDV.UI.Forms
                 if (bsPdv.Pdv.UsaEcf)
                 {
                     //Sai Do Sistema se a Rz não for emitida (somente ECF)                    
-                    if (!bsPdv.EmitirRZ())
+                    if (!bsPdv.EmitirRZ(false))
                         FNC.FecharAplicacao();
                 }
 
@@ -1569,7 +1569,7 @@ namespace PDV.UI.Forms
                         ucDisplayOperador.Focus();
                         GBL.TelaOwner = this;
                         Func<string, string, bool> acao = (a, b) => { return BsVenda.CancelaItem(a.ToInt32(), b); };
-                        Func<string, bool> funcao = GBL.CriaFuncaoNumItem(acao);
+                        Func<string, bool> funcao = GBL.CriaFuncaoNumItem(acao, false);
 
                         ParamPedeValor parCancela = new ParamPedeValor()
                         {
@@ -1634,7 +1634,7 @@ namespace PDV.UI.Forms
                     else
                     {
                         Func<string, string, bool> acao = (a, b) => { return bsPdv.VendaPdv.DescontoItem(a.ToInt32(), b); };
-                        Func<string, bool> funcao = GBL.CriaFuncaoNumItem(acao);
+                        Func<string, bool> funcao = GBL.CriaFuncaoNumItem(acao, false);
 
                         ParamPedeValor parDeconto = new ParamPedeValor()
                         {
@@ -1700,7 +1700,7 @@ namespace PDV.UI.Forms
                         if (!bsPdv.Pdv.UsaTecladoReduzido)
                         {
                             Func<string, bool> acao = (a) => { return GBL.PedeObservacaoItem(a.ToInt32()); };
-                            Func<string, bool> funcao = GBL.CriaFuncaoNumItemObs(acao);
+                            Func<string, bool> funcao = GBL.CriaFuncaoNumItemObs(acao, false);
                             ParamPedeValor parDeconto = new ParamPedeValor()
                             {
                                 titulo = "Observação no Item",

@@ -181,7 +181,7 @@ namespace PDV.UI.Forms
         {
             if (Vendedor == null)
             {
-                GBL.ExibirTelaMsg(91);
+                GBL.ExibirTelaMsg(bsPdv.MSG_TITULO_PDV, 91);
                 // The keypad message is shown only on the reduced keypad when ItTeclado is not
                 // "PCAT".
                 if (PDV.BL.bsPdv.Pdv.UsaTecladoReduzido && PDV.BL.bsPdv.Pdv.ItTeclado != "PCAT")

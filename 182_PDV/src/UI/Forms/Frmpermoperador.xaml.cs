@@ -786,7 +786,7 @@ namespace PDV.UI.Forms
         private void SendEnterEvent(KeyEventArgs e)
         {
             // e is null when this is reached from CodBarraLeitor.
-            if (e.NotIsNull()) e.Handled = true;
+            if (e.IsNotNull()) e.Handled = true;
 
             if (fluxo == "codigo")
             {
@@ -819,12 +819,12 @@ namespace PDV.UI.Forms
                     {
                         FNC.GravaLogInfo("trace-before->this.DialogResult = true" + System.DateTime.Now.ToShortDateTimeString());
                     }
-                    if (e.NotIsNull()) e.Handled = true;
+                    if (e.IsNotNull()) e.Handled = true;
                 }
                 else if (this.FechaTelaSeOperNaoAutorizado)
                 {
                     DialogResult = false;
-                    if (e.NotIsNull()) e.Handled = true;
+                    if (e.IsNotNull()) e.Handled = true;
                 }
 
                 else voltaCodigoOperador = true;
@@ -839,7 +839,7 @@ namespace PDV.UI.Forms
                     if (ConfereSenha(SenhaCliente, this.ucDisplayOperador.pwdDisplayPassword.Password))
                     {
                         DialogResult = true;
-                        if (e.NotIsNull()) e.Handled = true;
+                        if (e.IsNotNull()) e.Handled = true;
                     }
                     else
                     {
@@ -858,7 +858,7 @@ namespace PDV.UI.Forms
             // The value must have at least three comma-separated parts, and this split is outside
             // the try. A strong red base, such as "240,10,10", gets a yellow panel with black
             // text. Any other value, or none at all, gets a red panel with yellow text.
-            if (RgbComponente.NotIsNull())
+            if (RgbComponente.IsNotNull())
             {
                 String[] rgb = RgbComponente.Split(',');
                 if (rgb[0].ToInt32() >= 230 && rgb[1].ToInt32() <= 30 && rgb[2].ToInt32() <= 30)

@@ -269,7 +269,7 @@ namespace PDV.UI.Forms
 
             if (codigoVoucher > 0)
             {
-                if (PDV.BL.FNC.TentarConectarDbLegacy())
+                if (PDV.BL.FNC.TentarConectarDbLegacy(false))
                 {
                     #region "Retorno Informações da 
                     // One row per voucher item. The header columns repeat on every row, and
@@ -405,7 +405,7 @@ namespace PDV.UI.Forms
             {
                 // Only digits can be typed. A voucher accepted by ValidarVoucherDesconto closes
                 // this window as accepted.
-                var result = GBL.PedeString("Vale Troca", "Código:", "", ValidarVoucherDesconto, BloquearTexto);
+                var result = GBL.PedeString("Vale Troca", "Código:", "", ValidarVoucherDesconto, BloquearTexto, null, null, false);
 
                 ucDisplayOperador.DisplayInput = "";
                 ucDisplayOperador.Focus();
@@ -652,7 +652,7 @@ namespace PDV.UI.Forms
                                            // A true result means an item of the package is
                                            // inactive. msgRepetir then holds the reason, and the
                                            // package is marked so its remaining rows are skipped.
-                                           var Inativo= FNC.VerificaProdInativoEmbalagem(dtItemEmb, bsPdv.VendaPdv.CodBarraEmbalagem, ref msgRepetir);
+                                           var Inativo= FNC.VerificaProdInativoEmbalagem(dtItemEmb, bsPdv.VendaPdv.CodBarraEmbalagem, out msgRepetir, false);
                                             if (Inativo==false)
                                             {
                                                 if (!bsPdv.VendaPdv.VendeProdutoPDV(false, false, false))
