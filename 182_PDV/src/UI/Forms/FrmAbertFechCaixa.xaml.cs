@@ -2896,7 +2896,7 @@ namespace PDV.UI.Forms
                     else
                     {
                         GBL.ExibirTelaMsg(new List<string> { "Existem Comandas / Mesas abertas, portanto o Fechamento de Caixa não pode ser realizado." });
-                        if (!GBL.ExibeTelaPermissaoOperador("Informe o operador para iniciar o PDV", TipoAcessoOperador.Todos, true, " ", true))
+                        if (!GBL.ExibeTelaPermissaoOperador("Informe o operador para iniciar o PDV", TipoAcessoOperador.NENHUM, true, " ", true))
                         {
                             retorno = false;
                         }
@@ -2940,7 +2940,7 @@ namespace PDV.UI.Forms
                             GBL.FrmPermOperadorREF = new FrmPermOperador();
                             GBL.FrmPermOperadorREF.FechaTelaSeOperNaoAutorizado = true;
                             GBL.FrmPermOperadorREF.Titulo = "Informe o operador para iniciar o PDV";
-                            GBL.FrmPermOperadorREF.Acesso = TipoAcessoOperador.Todos;
+                            GBL.FrmPermOperadorREF.Acesso = TipoAcessoOperador.NENHUM;
                             GBL.FrmPermOperadorREF.PermiteEsc = true;
 
                             var wOwner = GBL.GetOwnerWindow();
