@@ -121,6 +121,11 @@ namespace PDV
             return ret;
         }
 
+        public static bool ExibeTelaPergunta(string titulo, string msg)
+        {
+            return ExibeTelaPergunta(titulo, msg, true);
+        }
+
         public static bool ExibeTelaPergunta(string titulo, string msg, bool btnSimFocus)
         {
             return ExibeTelaPergunta(titulo, msg, btnSimFocus, 0);
@@ -244,6 +249,10 @@ namespace PDV
         public static void ExibirTelaPermissaoOperador(int idxItem, out FrmPermOperador frm, string titulo, TipoAcessoOperador tipoAcesso, bool permiteEsc, bool transparente)
         {
             ExibirTelaPermissaoOperador(-1, out frm, titulo, tipoAcesso, permiteEsc, "", transparente);
+        }
+        public static bool ExibeTelaPermissaoOperador(int idxItem, string titulo, TipoAcessoOperador tipoAcesso, bool permiteEsc)
+        {
+            return ExibeTelaPermissaoOperador(idxItem, titulo, tipoAcesso, permiteEsc, "", false);
         }
         public static bool ExibeTelaPermissaoOperador(int idxItem, string titulo, TipoAcessoOperador tipoAcesso, bool permiteEsc, string mensagem, bool transparente)
         {
@@ -373,7 +382,7 @@ namespace PDV
             // screen shows that empty record's name.
             if (frm.Vendedor != null)
             {
-                VendaPdv.Vendedor = frm.Vendedor.Converte();
+                VendaPdv.Vendedor = FNC.Converte(frm.Vendedor);
                 FrmVendaREF.txbNomeVendedor.Text = PDV.BL.bsPdv.VendaPdv.Vendedor.Nome;
 
                 FrmVendaREF.SetaVendedor_UI(PDV.BL.bsPdv.VendaPdv.Vendedor.Nome);
@@ -609,12 +618,12 @@ namespace PDV
                 param.nType = NumberType.Decimal;
                 param.valor = paramPedeDesconto.valor;
 
-                if (paramPedeDesconto.tipoAplicacao == TipoAplicacao.Item)
+                if (paramPedeDesconto.tipoAplicacao == TipoAplicacao.Valor)
                 {
                     param.titulo = "Valor do desconto:";
                     param.textoSolicitacao = "Valor (R$):";
                 }
-                else if (paramPedeDesconto.tipoAplicacao == TipoAplicacao.TotalBruto)
+                else if (paramPedeDesconto.tipoAplicacao == TipoAplicacao.Percentual)
                 {
                     param.titulo = "Percentual de desconto:";
                     param.textoSolicitacao = "Percentual (%):";
@@ -736,7 +745,7 @@ namespace PDV
                 // itself is stored as given, unrounded.
                 vlrDesc =( (percDescAplicado / 100) * param.vlrTotal);
                 
-                vlrDesc = vlrDesc.ToDecimal(2, RoundingRule.Up);
+                vlrDesc = vlrDesc.ToDecimal(2, RoundingRule.AwayFromZero);
                 
                 param.vlrDescontoAplicado = vlrDesc;
                 param.percDescontoAplicado = percDesc;
@@ -826,7 +835,7 @@ namespace PDV
             {
                 FrmListaFormaPgto frm = new FrmListaFormaPgto { FormasPgto = formas, Pgto = true };
                 frm.Inicia("Forma de Pagamento");
-                frm.PreencherGrid();
+                frm.PreencherGrid(false);
                 Window owner = GetOwnerWindow();
                 if (owner != null)
                     frm.Owner = owner;

@@ -4,6 +4,7 @@ using System.Data;
 using System.Linq;
 using System.Windows.Input;
 using PDV.BL;
+using WinFormsKey = Draberix.Framework.Windows.Enumerates.WinFormsKey;
 using PDV.DL.Tabelas;
 using PDV.UI.Forms;
 using Draberix.Framework.Windows;
@@ -196,7 +197,7 @@ namespace PDV
                         {
                             // The discount entry opens only when the operator may apply discount
                             // or surcharge. Otherwise a message is shown.
-                            if (PermiteEditarVenda(TipoAcaoOperador.AplicarDescontoAcrescimo))
+                            if (PermiteEditarVenda(TipoAcaoOperador.Aplicacao_desconto))
                             {
                                 FNC.Pagamento(-99);
                             }
@@ -235,7 +236,7 @@ namespace PDV
             // WPF reports Alt combinations as Key.System, so they are mapped to Alt.
             if (e.Key == Key.System)
             {
-                wfk = WinFormsKey.Alt;
+                wfk = (WinFormsKey)System.Windows.Forms.Keys.Alt;
             }
 
             // Widened to long so it can be compared with the keypad codes, as ExecutarPagamento
@@ -249,6 +250,17 @@ namespace PDV
             Key k = System.Windows.Input.KeyInterop.KeyFromVirtualKey(tecla);
             return (k);
         }
+        public static void ExibirDigito(UcDisplay dsp, KeyEventArgs e)
+        {
+            ExibirDigito(dsp, e, true);
+        }
+
+        public static void ExibirDigito(UcDisplay dsp, KeyEventArgs e, bool ecoaBarra)
+        {
+            // Code and option displays take no decimal places.
+            ExibirDigito(dsp, e, ecoaBarra, 0);
+        }
+
         public static void ExibirDigito(UcDisplay dsp, KeyEventArgs e, bool ecoaBarra, int digitos)
         {
             // Same call with the last flag set to false.

@@ -248,7 +248,7 @@ namespace PDV
                     // because the file check comes first.
                     if (System.Diagnostics.Debugger.IsAttached)
                     {
-                        SRV.Program.Main();
+                        Process.Start(nomeExe);
                     }
                     else
                     {
@@ -587,6 +587,11 @@ namespace PDV
             ExibirTelaMsg(titulo, msg1, msg2);
         }
 
+        public static void ExibirTelaMsg(string titulo, string msg)
+        {
+            ExibirTelaMsg(titulo, new List<string> { msg });
+        }
+
         public static void ExibirTelaMsg(string titulo, string msg1, string msg2)
         {
             List<string> msgs = new List<string>();
@@ -754,7 +759,7 @@ namespace PDV
             // This overload uses 0 decimals and NumberType.Void, and allows Esc. It pre-fills
             // valor when vlrMinPermitido is 0 or more. On cancel it returns 0, not the value
             // passed in.
-            PedeValor(titulo, ref valor, 0, NumberType.Void, RoundingRule.RoundUp, true, vlrMinPermitido, true, false, subTitulo, textoSolicitacao, mensagem, transparente);
+            PedeValor(titulo, ref valor, 0, NumberType.Void, RoundingRule.AwayFromZero, true, vlrMinPermitido, true, false, subTitulo, textoSolicitacao, mensagem, transparente);
             return valor;
         }
 
@@ -782,7 +787,7 @@ namespace PDV
         public static Boolean PedeValor(String titulo, ref decimal valor, String subTitulo, String textoSolicitacao, String mensagem)
         {
             // Defaults are two decimal places, a plain number, rounding up, and Esc not allowed.
-            return PedeValor(titulo, ref valor, 2, NumberType.Number, RoundingRule.RoundUp, subTitulo, textoSolicitacao, mensagem);
+            return PedeValor(titulo, ref valor, 2, NumberType.Number, RoundingRule.AwayFromZero, subTitulo, textoSolicitacao, mensagem);
         }
 
         public static Boolean PedeValor(String titulo, ref decimal valor, int qtdCasaDecimal, NumberType nType, RoundingRule rule, String subTitulo, String textoSolicitacao, String mensagem)
@@ -953,7 +958,7 @@ namespace PDV
 
         public static String PedeString(String titulo, String textoSolicitacao, String mensagem, TextCompositionEventHandler bloquearTeclas, KeyEventHandler atalhos, List<LegendaAtalhos> legendas)
         {
-            RetornoPedeObjeto ret = PedeStringR(titulo, textoSolicitacao, true, mensagem, null, bloquearTeclas, atalhos, legendas);
+            RetornoPedeObjeto ret = PedeStringR(titulo, textoSolicitacao, true, mensagem, null, bloquearTeclas, atalhos, legendas, false);
             return ret.ValorRetorno.AsString();
         }
 

@@ -157,7 +157,7 @@ namespace PDV.UI.Forms
             var telaPdv = new FrmListasRecarga();
             try
             {
-                telaPdv.Produtos = bsPdv.ServicoElsaVo.ListaProdutosOnLineOperadora(bsPdv.VendaPdv.operadoraRecarga.codigoOperadora.ToQuoted(), ref msg);
+                telaPdv.Produtos = bsPdv.ServicoElsaVo.ListaProdutosOnLineOperadora(bsPdv.VendaPdv.operadoraRecarga.codigoOperadora.ToQuoted(), out msg);
             }
             catch (Exception ex)
             {
@@ -167,7 +167,7 @@ namespace PDV.UI.Forms
                 bsPdv.ExibirTelaMsg(114, 14);
                 return;
             }
-            var ownerWindow = this.GetOwnerWindow();
+            var ownerWindow = GBL.GetOwnerWindow();
             telaPdv.Owner = ownerWindow;
             // A message returned by the service is treated as an error and the product list is not
             // shown.
@@ -219,8 +219,8 @@ namespace PDV.UI.Forms
                 while (loopValor == false)
                 {
                     loopValor = GBL.PedeValor("Recarga Online", ref valorDigitado, 2, Draberix.Framework.Windows.Enumerates.NumberType.Decimal,
-                        ConvertType.To<RoundingRule>(2), true, minimo, false, false, "", "Valor da Recarga: (" + bsPdv.VendaPdv.produtoRecarga.vlrMinimo
-                        + " - " + bsPdv.VendaPdv.produtoRecarga.vlrMaximo + ")");
+                        (RoundingRule)2, true, minimo, false, false, "", "Valor da Recarga: (" + bsPdv.VendaPdv.produtoRecarga.vlrMinimo
+                        + " - " + bsPdv.VendaPdv.produtoRecarga.vlrMaximo + ")", "");
                     if (loopValor == false)
                     {
                         if (bsPdv.Pdv.UsaTecladoReduzido)
@@ -356,7 +356,7 @@ namespace PDV.UI.Forms
         private void ConfirmacaoDados()
         {
             var telaPdv = new FrmConfirmacaoRecarga();
-            var ownerWindow = this.GetOwnerWindow();
+            var ownerWindow = GBL.GetOwnerWindow();
             telaPdv.Owner = ownerWindow;
             // Set before the confirmation screen opens. A parent list that reads this flag after
             // this form closes then closes itself too, so cancelling at confirmation ends the

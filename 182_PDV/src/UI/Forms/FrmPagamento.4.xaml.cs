@@ -1,4 +1,5 @@
 using PDV.BL;
+using Status = PDV.BL.Status;
 using Draberix.Framework.Core;
 using Draberix.Solus;
 using Draberix.Solus.GB;
@@ -153,14 +154,14 @@ namespace PDV.UI.Forms
 
                     // This fills mensagemOlhoNoImposto, which is printed on both the coupon and
                     // the note further down.
-                    FNC.calculaImpostosIbpt(ref bsPdv.VendaPdv.mensagemOlhoNoImposto, ref valorTotalTributosFederais);
+                    FNC.calculaImpostosIbpt(out bsPdv.VendaPdv.mensagemOlhoNoImposto, out valorTotalTributosFederais);
 
                     // The order is sale header, then items and their taxation, then payments. Any
                     // exception skips the remaining steps but is only logged, and the method
                     // carries on.
                     if (Status.EmProcessoCnf)
                     {
-                        bsPdv.VendaPdv.GravaVendaCNF();
+                        bsPdv.VendaPdv.GravaVendaCNF(false);
                     }
                     else
                     {
@@ -217,7 +218,7 @@ namespace PDV.UI.Forms
                             while (continuaTotalizando)
                             {
                                 decimal dscAcs = (bsPdv.VendaPdv.Valores.Acrescimo2 - bsPdv.VendaPdv.Valores.Desconto2);
-                                var roundingRule = bsPdv.SYS_REGRA_IAT == EnmIAT_SYS.Arredondamento ? RoundingRule.Arith : RoundingRule.Trunc;
+                                var roundingRule = bsPdv.SYS_REGRA_IAT == EnmIAT_SYS.Arredonda ? RoundingRule.AwayFromZero : RoundingRule.Truncate;
                                 dscAcs = dscAcs.ToDecimal(2, roundingRule);
 
                                 if (Status.EmProcessoCnf)
@@ -307,12 +308,12 @@ namespace PDV.UI.Forms
 
                                 }
 
-                                ret = bsPdv.SATBLO.VendaSat(bsPdv.VendaPdv, bsPdv.Empresa, vendedorNomes, true);
+                                Draberix.Automacao.SAT.RetornoSAT retSat = bsPdv.SATBLO.VendaSat(bsPdv.VendaPdv, bsPdv.Empresa, vendedorNomes, true);
 
                                 // On a SAT failure the sale screen is reset and the dialog is
                                 // closed right here. TEF confirmation, comanda and order closing,
                                 // and the till reset further down do not run on this path.
-                                if (ret.Retorno.Codigo != 1)
+                                if (retSat.Retorno.Codigo != 1)
                                 {
                                     BsVenda.FechamentoEspecial(false);
 

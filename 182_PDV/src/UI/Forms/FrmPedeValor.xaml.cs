@@ -261,7 +261,7 @@ namespace PDV.UI.Forms
             this.ucDisplayPedeValor.txtNumberInput.HorizontalContentAlignment = HorizontalAlignment.Left;
             // Runs while TamanhoMaximo is still 0, so MaxLength starts at 13. A later
             // TamanhoMaximo only takes effect through another Configura call.
-            Configura(2, Draberix.Framework.Windows.Enumerates.NumberType.Decimal, Draberix.Framework.Core.RoundingRule.MidpointToEven);
+            Configura(2, Draberix.Framework.Windows.Enumerates.NumberType.Decimal, Draberix.Framework.Core.RoundingRule.ToEven);
             SetaDisplayTL_UI(null);
             SetaDisplayTR_UI(null);
             SetaDisplayBL_UI(null);
@@ -338,13 +338,13 @@ namespace PDV.UI.Forms
                         {
                             // With CasaDecimais 2 the format is "#,##0.00", so a minimum of 1234.5
                             // prints as 1,234.50 under a culture using comma groups.
-                            string Msg = FNC.ReduzTexto("Vlr deve ser maior/igual a " + VlrMinPermitido.ToString("#,##0." + new string('0', CasaDecimais)));
-                            bsPdv.TECBLO.ExibirTexto(Msg, FNC.ReduzTexto("Pressione <esc> para continuar"));
+                            string Msg = FNC.ReduzTexto("Vlr deve ser maior/igual a " + VlrMinPermitido.ToString("#,##0." + new string('0', CasaDecimais)), true);
+                            bsPdv.TECBLO.ExibirTexto(Msg, FNC.ReduzTexto("Pressione <esc> para continuar", true));
                             List<string> Msg2 = new List<string>();
                             Msg2.Add("Valor deve ser maior ou igual a " + VlrMinPermitido.ToString("#,##0." + new string('0', CasaDecimais)) + "!");
                             bsPdv.ExibirTelaMsg(bsPdv.MSG_TITULO_PDV, Msg2);
                             bsPdv.TECBLO.ExibirTexto(titulo, text);
-                            bsPdv.TECBLO.PosicionarCursor(2);
+                            bsPdv.TECBLO.PosicionarCursor(2, 0);
                         }
                         else
                         {
@@ -394,7 +394,7 @@ namespace PDV.UI.Forms
                             if (bsPdv.Pdv.UsaTecladoReduzido && bsPdv.Pdv.ItTeclado != "PCAT")
                             {
                                 bsPdv.TECBLO.ExibirTexto(titulo, "");
-                                bsPdv.TECBLO.PosicionarCursor(2);
+                                bsPdv.TECBLO.PosicionarCursor(2, 0);
                             }
                         }
                     }

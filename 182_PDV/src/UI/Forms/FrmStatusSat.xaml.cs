@@ -1,5 +1,6 @@
 using Draberix.Automacao.SAT;
 using PDV.BL;
+using Status = PDV.BL.Status;
 using System;
 using System.Collections.Generic;
 using System.Windows;
@@ -28,8 +29,8 @@ namespace PDV.UI.Forms
         private void ConsultarStatusSat()
         {
             Draberix.Automacao.SAT.RetornoSAT ret = new RetornoSAT();
-            Status _status = new Status();
-            ret = bsPdv.SATBLO.It_sat.ConsultaStatus(ref _status);
+            Draberix.Automacao.SAT.Status _status = new Draberix.Automacao.SAT.Status();
+            ret = bsPdv.SATBLO.It_sat.ConsultaStatus(out _status);
             if (ret.Retorno.Codigo == 1)
             {
                 txtNumSerie.Text = _status.Nserie;
@@ -160,7 +161,7 @@ namespace PDV.UI.Forms
             linhas.Add("Dh ult com Sefaz: " + txtDataHoraUltComSefaz.Text);
             linhas.Add("Stat Oper: " + txtStatusOper.Text);
             linhas.Add("");
-            linhas.AddRange(FNC.RodapeGeralNF());
+            linhas.AddRange(FNC.RodapeGeralNF("", false));
 
             // Appends NumLinhaEspDual blank lines at the end. A value of zero or less adds none.
             for (int i = 0; i < bsPdv.Pdv.NumLinhaEspDual; i++)

@@ -181,7 +181,7 @@ namespace PDV.UI.Forms
         {
             if (Vendedor == null)
             {
-                GBL.ExibirTelaMsg(91);
+                GBL.ExibirTelaMsg(bsPdv.MSG_TITULO_PDV, 91);
                 // The keypad message is shown only on the reduced keypad when ItTeclado is not
                 // "PCAT".
                 if (PDV.BL.bsPdv.Pdv.UsaTecladoReduzido && PDV.BL.bsPdv.Pdv.ItTeclado != "PCAT")
@@ -214,14 +214,14 @@ namespace PDV.UI.Forms
                 ucDisplayVendedor.Focus();
                 Operacao = "codigo";
                 ucDisplayVendedor.Focus();
-                if (PDV.BL.bsPdv.Pdv.UsaTecladoReduzido) PDV.BL.bsPdv.TECBLO.ExibirTexto(TipoOperacaoDisplay.F_TELA);
+                if (PDV.BL.bsPdv.Pdv.UsaTecladoReduzido) PDV.BL.bsPdv.TECBLO.ExibirTexto(TipoOperacaoDisplay.IdentificaVendedor);
             }
             catch
             {
                 ucDisplayVendedor.LimparCampos();
                 ucDisplayVendedor.Focus();
                 ucDisplayVendedor.DisplayTop = "O código inserido é inválido.";
-                if (PDV.BL.bsPdv.Pdv.UsaTecladoReduzido) PDV.BL.bsPdv.TECBLO.ExibirTexto(TipoOperacaoDisplay.F_TELA);
+                if (PDV.BL.bsPdv.Pdv.UsaTecladoReduzido) PDV.BL.bsPdv.TECBLO.ExibirTexto(TipoOperacaoDisplay.IdentificaVendedor);
             }
 
         }

@@ -86,7 +86,7 @@ namespace PDV.UI.Forms
             // Otherwise the list holds just the voucher option.
             if (FNC.ConectaServicoSynoza(PDV.BL.bsPdv.ArqConfigPdv.UrlSrvSynoza, out PDV.BL.bsPdv.ServicoElsaVo, out ex))
             {
-                Operadoras = PDV.BL.bsPdv.ServicoElsaVo.ListaOperadorasOnlineAtuantesUF(PDV.BL.bsPdv.Empresa.UF, ref msg);
+                Operadoras = PDV.BL.bsPdv.ServicoElsaVo.ListaOperadorasOnlineAtuantesUF(PDV.BL.bsPdv.Empresa.UF, out msg);
 
                 OutrosServicos recargaOnline = new OutrosServicos();
                 recargaOnline.id = ConvertType.ToInt32(OutroServico.ElsaVo);
@@ -269,7 +269,7 @@ namespace PDV.UI.Forms
 
             if (codigoVoucher > 0)
             {
-                if (PDV.BL.FNC.TentarConectarDbLegacy())
+                if (PDV.BL.FNC.TentarConectarDbLegacy(false))
                 {
                     #region "Retorno Informações da 
                     // One row per voucher item. The header columns repeat on every row, and
@@ -405,7 +405,7 @@ namespace PDV.UI.Forms
             {
                 // Only digits can be typed. A voucher accepted by ValidarVoucherDesconto closes
                 // this window as accepted.
-                var result = GBL.PedeString("Vale Troca", "Código:", "", ValidarVoucherDesconto, BloquearTexto);
+                var result = GBL.PedeString("Vale Troca", "Código:", "", ValidarVoucherDesconto, BloquearTexto, null, null, false);
 
                 ucDisplayOperador.DisplayInput = "";
                 ucDisplayOperador.Focus();
@@ -447,15 +447,15 @@ namespace PDV.UI.Forms
                     if (PDV.BL.bsPdv.Pdv.UsaTecladoReduzido)
                     {
                         TECBLO.LimpaDisplay();
-                        TECBLO.ExibirTexto(FNC.ReduzTexto(BsMsg.RetornaMensagem(BsMsg.Msg.Sl_NecessarioAbrirCaixa), true));
-                        PDV.BL.bsPdv.ExibirTelaMsg(bsPdv.MSG_TITULO_PDV, BsMsg.Msg.Sl_NecessarioAbrirCaixa);
+                        TECBLO.ExibirTexto(FNC.ReduzTexto(BsMsg.RetornaMensagem(22), true));
+                        PDV.BL.bsPdv.ExibirTelaMsg(bsPdv.MSG_TITULO_PDV, 22);
                         var TextoDisplayTop = $"{ucDisplayOperador.txtDisplayTop.Text} ";
                         TECBLO.LimpaDisplay();
                         TECBLO.ExibirTexto(TextoDisplayTop);
                     }
                     else
                     {
-                        PDV.BL.bsPdv.ExibirTelaMsg(bsPdv.MSG_TITULO_PDV, BsMsg.Msg.Sl_NecessarioAbrirCaixa);
+                        PDV.BL.bsPdv.ExibirTelaMsg(bsPdv.MSG_TITULO_PDV, 22);
                     }
 
                     dtgServicos.SelectedIndex = -1;
@@ -474,7 +474,7 @@ namespace PDV.UI.Forms
 
                     // Operators are queried again. Any text returned in resultSrvRecarga means the
                     // query failed, and the top-up is aborted.
-                    operadorasRecarga.Operadoras = PDV.BL.bsPdv.ServicoElsaVo.ListaOperadorasOnlineAtuantesUF(PDV.BL.bsPdv.Empresa.UF, ref resultSrvRecarga);
+                    operadorasRecarga.Operadoras = PDV.BL.bsPdv.ServicoElsaVo.ListaOperadorasOnlineAtuantesUF(PDV.BL.bsPdv.Empresa.UF, out resultSrvRecarga);
 
                     // Kept true only while the operator list dialog is open. It is cleared on both
                     // the error path and the normal path.
@@ -591,7 +591,7 @@ namespace PDV.UI.Forms
                                     else
                                     {
                                         bsPdv.VendaPdv.QtdeInfo = true;
-                                        if (!bsPdv.VendaPdv.VendeProdutoPDV())
+                                        if (!bsPdv.VendaPdv.VendeProdutoPDV(false, false, false))
                                         {
                                            
                                             IdMonta = codMontagem;
@@ -612,7 +612,7 @@ namespace PDV.UI.Forms
                                             {
                                                 if (codMontagem == bsPdv.VendaPdv.listaProd[it].IdMontagem)
                                                 {
-                                                    BsVenda.CancelarItemSistema(bsPdv.VendaPdv.listaProd[it].idCfItem, it);
+                                                    BsVenda.CancelarItemSistema(bsPdv.VendaPdv.listaProd[it].idCfItem, it, false, false);
                                                 }
                                             }
                                         }
@@ -652,10 +652,10 @@ namespace PDV.UI.Forms
                                            // A true result means an item of the package is
                                            // inactive. msgRepetir then holds the reason, and the
                                            // package is marked so its remaining rows are skipped.
-                                           var Inativo= FNC.VerificaProdInativoEmbalagem(dtItemEmb, bsPdv.VendaPdv.CodBarraEmbalagem, ref msgRepetir);
+                                           var Inativo= FNC.VerificaProdInativoEmbalagem(dtItemEmb, bsPdv.VendaPdv.CodBarraEmbalagem, out msgRepetir, false);
                                             if (Inativo==false)
                                             {
-                                                if (!bsPdv.VendaPdv.VendeProdutoPDV())
+                                                if (!bsPdv.VendaPdv.VendeProdutoPDV(false, false, false))
                                                 {
                                                     IdEmb = codEmbalagem;
                                                     AddedEmb = true;
@@ -674,7 +674,7 @@ namespace PDV.UI.Forms
                                                     {
                                                         if (codEmbalagem == bsPdv.VendaPdv.listaProd[it].IdEmbalagem)
                                                         {
-                                                            BsVenda.CancelarItemSistema(bsPdv.VendaPdv.listaProd[it].idCfItem, it);
+                                                            BsVenda.CancelarItemSistema(bsPdv.VendaPdv.listaProd[it].idCfItem, it, false, false);
                                                         }
                                                     }
                                                 }
@@ -703,7 +703,7 @@ namespace PDV.UI.Forms
                                 }
                                 else
                                 {
-                                    bsPdv.VendaPdv.VendeProdutoPDV();
+                                    bsPdv.VendaPdv.VendeProdutoPDV(false, false, false);
                                 }
                             }
                             
