@@ -17,6 +17,16 @@ CREATE OR REPLACE FUNCTION public.tsql_text_eq_int(text, integer) RETURNS boolea
 DO $$ BEGIN CREATE OPERATOR public.= (LEFTARG = text, RIGHTARG = integer, FUNCTION = public.tsql_text_eq_int); EXCEPTION WHEN duplicate_function THEN NULL; END $$;
 CREATE OR REPLACE FUNCTION public.tsql_int_eq_text(integer, text) RETURNS boolean LANGUAGE sql IMMUTABLE AS 'SELECT public.tsql_text_eq_int($2, $1)';
 DO $$ BEGIN CREATE OPERATOR public.= (LEFTARG = integer, RIGHTARG = text, FUNCTION = public.tsql_int_eq_text); EXCEPTION WHEN duplicate_function THEN NULL; END $$;
+CREATE OR REPLACE FUNCTION public.tsql_text_num(text) RETURNS numeric LANGUAGE sql IMMUTABLE AS
+ 'SELECT CASE WHEN $1 ~ ''^\s*[-+]?[0-9]+\s*$'' THEN $1::numeric END';
+CREATE OR REPLACE FUNCTION public.tsql_text_lt_int(text, integer) RETURNS boolean LANGUAGE sql IMMUTABLE AS 'SELECT public.tsql_text_num($1) < $2';
+CREATE OR REPLACE FUNCTION public.tsql_text_le_int(text, integer) RETURNS boolean LANGUAGE sql IMMUTABLE AS 'SELECT public.tsql_text_num($1) <= $2';
+CREATE OR REPLACE FUNCTION public.tsql_text_gt_int(text, integer) RETURNS boolean LANGUAGE sql IMMUTABLE AS 'SELECT public.tsql_text_num($1) > $2';
+CREATE OR REPLACE FUNCTION public.tsql_text_ge_int(text, integer) RETURNS boolean LANGUAGE sql IMMUTABLE AS 'SELECT public.tsql_text_num($1) >= $2';
+DO $$ BEGIN CREATE OPERATOR public.< (LEFTARG = text, RIGHTARG = integer, FUNCTION = public.tsql_text_lt_int); EXCEPTION WHEN duplicate_function THEN NULL; END $$;
+DO $$ BEGIN CREATE OPERATOR public.<= (LEFTARG = text, RIGHTARG = integer, FUNCTION = public.tsql_text_le_int); EXCEPTION WHEN duplicate_function THEN NULL; END $$;
+DO $$ BEGIN CREATE OPERATOR public.> (LEFTARG = text, RIGHTARG = integer, FUNCTION = public.tsql_text_gt_int); EXCEPTION WHEN duplicate_function THEN NULL; END $$;
+DO $$ BEGIN CREATE OPERATOR public.>= (LEFTARG = text, RIGHTARG = integer, FUNCTION = public.tsql_text_ge_int); EXCEPTION WHEN duplicate_function THEN NULL; END $$;
 CREATE OR REPLACE FUNCTION public.tsql_time_ts(time) RETURNS timestamp LANGUAGE sql IMMUTABLE AS 'SELECT timestamp ''1900-01-01'' + $1';
 DO $$ BEGIN CREATE CAST (time AS timestamp) WITH FUNCTION public.tsql_time_ts(time) AS ASSIGNMENT; EXCEPTION WHEN duplicate_object THEN NULL; END $$;
 CREATE OR REPLACE FUNCTION public.tsql_ts_add(timestamp, timestamp) RETURNS timestamp LANGUAGE sql IMMUTABLE AS 'SELECT $1 + ($2 - timestamp ''1900-01-01'')';
