@@ -1173,3 +1173,62 @@ CREATE TABLE carga_pdv (
     datahora_alteracao DATETIME,
     carga_autorizada INT
 );
+IF NOT EXISTS (SELECT * FROM sys.columns WHERE Name = N'id_produto' AND Object_ID = Object_ID(N'imp_cad_produto_codbarra'))
+ALTER TABLE imp_cad_produto_codbarra ADD id_produto INT;
+IF NOT EXISTS (SELECT * FROM sys.columns WHERE Name = N'datahora_insercao' AND Object_ID = Object_ID(N'imp_cad_produto_codbarra'))
+ALTER TABLE imp_cad_produto_codbarra ADD datahora_insercao DATETIME;
+
+IF OBJECT_ID(N'imp_cad_produto_tributacao') IS NULL
+CREATE TABLE imp_cad_produto_tributacao (
+    id_empresa INT,
+    id_produto INT,
+    cod_cfop VARCHAR(255),
+    cod_ncm VARCHAR(255),
+    excecao_tipi VARCHAR(255),
+    cod_origem_icms INT,
+    cod_tributacao VARCHAR(255),
+    perc_aliquota_icms NUMERIC(18,4),
+    cod_tot_parcial VARCHAR(255),
+    cod_cst_pis VARCHAR(255),
+    perc_aliquota_pis NUMERIC(18,4),
+    cod_natureza_receita_pis VARCHAR(255),
+    cod_cst_cofins VARCHAR(255),
+    perc_aliquota_cofins NUMERIC(18,4),
+    cod_natureza_receita_cofins VARCHAR(255),
+    perc_aliquota_nacional NUMERIC(18,4),
+    perc_aliquota_importado NUMERIC(18,4),
+    perc_aliquota_estadual NUMERIC(18,4),
+    perc_aliquota_municipal NUMERIC(18,4),
+    datahora_insercao DATETIME,
+    datahora_alteracao DATETIME,
+    mod_bc_icms INT,
+    mod_bc_icms_st INT,
+    motivo_deson_icms INT,
+    perc_aliquota_icms_st NUMERIC(18,4),
+    perc_aliquota_mva NUMERIC(18,4),
+    perc_aliquota_reducao_bc_icms NUMERIC(18,4),
+    perc_aliquota_icms_deson NUMERIC(18,4),
+    vlr_icms_deson NUMERIC(18,4),
+    vlr_icms_st NUMERIC(18,4),
+    perc_aliquota_icms_nfce NUMERIC(18,4)
+);
+IF NOT EXISTS (SELECT * FROM sys.columns WHERE Name = N'imprime_itens_comprovante' AND Object_ID = Object_ID(N'imp_cad_forma_pgto'))
+ALTER TABLE imp_cad_forma_pgto ADD imprime_itens_comprovante BIT;
+IF NOT EXISTS (SELECT * FROM sys.columns WHERE Name = N'solicita_cliente' AND Object_ID = Object_ID(N'imp_cad_forma_pgto'))
+ALTER TABLE imp_cad_forma_pgto ADD solicita_cliente BIT;
+IF NOT EXISTS (SELECT * FROM sys.columns WHERE Name = N'verifica_saldo_cliente' AND Object_ID = Object_ID(N'imp_cad_forma_pgto'))
+ALTER TABLE imp_cad_forma_pgto ADD verifica_saldo_cliente BIT;
+IF NOT EXISTS (SELECT * FROM sys.columns WHERE Name = N'permite_troco' AND Object_ID = Object_ID(N'imp_cad_forma_pgto'))
+ALTER TABLE imp_cad_forma_pgto ADD permite_troco BIT;
+IF NOT EXISTS (SELECT * FROM sys.columns WHERE Name = N'solicita_senha_cliente' AND Object_ID = Object_ID(N'imp_cad_forma_pgto'))
+ALTER TABLE imp_cad_forma_pgto ADD solicita_senha_cliente BIT;
+IF NOT EXISTS (SELECT * FROM sys.columns WHERE Name = N'visivel_sangria_pdv' AND Object_ID = Object_ID(N'imp_cad_forma_pgto'))
+ALTER TABLE imp_cad_forma_pgto ADD visivel_sangria_pdv BIT;
+IF NOT EXISTS (SELECT * FROM sys.columns WHERE Name = N'visivel_suprimento_pdv' AND Object_ID = Object_ID(N'imp_cad_forma_pgto'))
+ALTER TABLE imp_cad_forma_pgto ADD visivel_suprimento_pdv BIT;
+IF NOT EXISTS (SELECT * FROM sys.columns WHERE Name = N'permite_abertura_gaveta_pdv' AND Object_ID = Object_ID(N'imp_cad_forma_pgto'))
+ALTER TABLE imp_cad_forma_pgto ADD permite_abertura_gaveta_pdv BIT;
+IF NOT EXISTS (SELECT * FROM sys.columns WHERE Name = N'pede_dados_cheque' AND Object_ID = Object_ID(N'imp_cad_forma_pgto'))
+ALTER TABLE imp_cad_forma_pgto ADD pede_dados_cheque BIT;
+IF NOT EXISTS (SELECT * FROM sys.columns WHERE Name = N'datahora_insercao' AND Object_ID = Object_ID(N'imp_cad_forma_pgto'))
+ALTER TABLE imp_cad_forma_pgto ADD datahora_insercao DATETIME;

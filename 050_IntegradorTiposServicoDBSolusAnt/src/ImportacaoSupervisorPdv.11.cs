@@ -610,7 +610,7 @@ namespace Integrador.TiposServico.DBSolusAntigo
                                     "isnull(ncm.PERCIMPOSTOESTADUAL_IBPT, 0) as perc_aliquota_estadual, \n" +
                                     "isnull(ncm.PERCIMPOSTOMUNICIPAL_IBPT, 0) as perc_aliquota_municipal,  \n" +
                                     "isnull(T.ORIGEM, -1) as cod_origem_icms, \n" +
-                                    "isnull(case T.SIMPLESNACIONAL when 'S' then \n(case when len(t.SITTRIB) = 4 then substring(SITTRIB, 2, len(t.SITTRIB)-1) \nelse t.SITTRIB end) \nelse substring(t.SITTRIB, 2, len(t.SITTRIB)-1) end, -1) as cod_tributacao_icms, \n" +
+                                    "isnull(case T.SIMPLESNACIONAL when 'S' then \n(case when len(t.SITTRIB) = 4 then substring(t.SITTRIB, 2, len(t.SITTRIB)-1) \nelse t.SITTRIB end) \nelse substring(t.SITTRIB, 2, len(t.SITTRIB)-1) end, -1) as cod_tributacao_icms, \n" +
                                     "isnull(a.percentual, 0) as perc_aliquota_icms, \n" +
                                     "case a.descrecf when 'TA' then 'TI01' when 'TB' then 'TI02' when 'TC' then 'TI03' when 'TD' then 'TI04' \n" +
                                     "when 'TE' then 'TI05' when 'TF' then 'TI06' when 'TG' then 'TI07' when 'TH' then 'TI08' \n" +

@@ -44,19 +44,36 @@ namespace Enterprise.Tests.PdvServer
             return msgs.ToString();
         }
 
-        // First import into a fresh supervisor_pdv: the ERP's company lands in imp_cad_empresa. (The run then stops at the
-        // keyboard step: the stand-in cannot type ISNULL(NOMETECLADO, 0), a varchar with an int, as SQL Server does.)
+        // First import into a fresh supervisor_pdv runs every step: the ERP's company, keyboard (a null name comes as "0"),
+        // payment form, customer, product with its price, barcode and tax land in the imp_cad_* tables the tills' loads
+        // are built from. (The customer is inactive 'n' as the query spells it: the stand-in compares text case-sensitively.)
         [Fact]
-        public void FirstImportBringsTheCompanyFromSolus()
+        public void FirstImportBringsCompanyKeyboardAndProductsFromSolus()
         {
             string solus = "dbsolus_imp_" + Run, supervisor = "supervisor_pdv_imp_" + Run;
             ConcentradorTests.Exec(solus, SqlServer.TSqlFormsTests.Schema("dbsolus.sql"));
-            ConcentradorTests.Exec(solus, "UPDATE EMPRESA SET RAZAOSOCIAL = 'MERCADO MODELO LTDA', CNPJ = '11222333000181'");
+            ConcentradorTests.Exec(solus, SqlServer.TSqlFormsTests.Schema("../tests/Enterprise.Tests/PdvServer/dbsolus_integrador.sql"));
+            ConcentradorTests.Exec(solus, "UPDATE EMPRESA SET RAZAOSOCIAL = 'MERCADO MODELO LTDA', CNPJ = '11222333000181', REGIME_TRIBUTACAO = 1; "
+                + "INSERT INTO CDTECLADO (CODTECLADO, NOMETECLADO, CANCELACUPOM) VALUES (2, NULL, 112); "
+                + "INSERT INTO CDFORMAPGTO (CODFORMA, DESCRICAO, INATIVO) VALUES (1, 'DINHEIRO', 'N'); "
+                + "INSERT INTO CDCLIENTES (CODCLI, RAZAOSOCIAL, CPF, DATAVALCARD, INATIVO) VALUES (5, 'JOSE DA SILVA', '12345678909', '2027-12-31', 'n'); "
+                + "INSERT INTO CDTRIBUTACAO (CODTRIB, SITTRIB, ORIGEM, SIMPLESNACIONAL) VALUES (1, '0102', '0', 'S'); "
+                + "INSERT INTO CDALIQUOTA (CODALIQ, DESCRECF, PERCENTUAL) VALUES (1, 'F', 0); "
+                + "INSERT INTO FIS_CST_PIS (id_fis_cst_pis, cod_cst_pis) VALUES (1, '49'); INSERT INTO FIS_CST_COFINS (id_fis_cst_cofins, cod_cst_cofins) VALUES (1, '49'); "
+                + "INSERT INTO CDPRODUTOS (CODPROD, CODBARRA, DESCRICAO, DESCRNF, UNIDADE, PRECOVEND, INATIVO, DTALTER, CODCFOP, CODNCM, CODTRIB, CODTRIBSN, CODALIQ, CODCSTPIS, CODCSTCOFINS) "
+                + "VALUES (10, '7891000100103', 'ARROZ TIPO 1 5KG', 'ARROZ 5KG', 'UN', 25.9, 'N', '2026-12-01', 5102, '10063021', 1, 1, 1, 1, 1)");
 
             string msgs = RodaIntegrador(solus, supervisor, s => s.Importar("SOLUS"));
 
             Assert.Equal("MERCADO MODELO LTDA", ConcentradorTests.Scalar(supervisor, "SELECT razao_social FROM imp_cad_empresa WHERE cnpj = '11222333000181'"));
-            Assert.Contains("Cadastro de TEF", msgs);
+            Assert.Equal("0", ConcentradorTests.Scalar(supervisor, "SELECT descricao FROM imp_cad_teclado WHERE id_teclado = 2"));
+            Assert.Equal(25.9m, ConcentradorTests.Scalar(supervisor, "SELECT vlr_preco_venda FROM imp_cad_produto WHERE id_produto = 10"));
+            Assert.Equal("7891000100103", ConcentradorTests.Scalar(supervisor, "SELECT cod_barra FROM imp_cad_produto_codbarra WHERE id_produto = 10 AND principal = 1"));
+            Assert.Equal("102", ConcentradorTests.Scalar(supervisor, "SELECT cod_tributacao FROM imp_cad_produto_tributacao WHERE id_produto = 10"));
+            Assert.Equal("DINHEIRO", ConcentradorTests.Scalar(supervisor, "SELECT descricao FROM imp_cad_forma_pgto WHERE id_forma_pgto = 1"));
+            Assert.Equal("JOSE DA SILVA", ConcentradorTests.Scalar(supervisor, "SELECT nome FROM imp_cad_cliente WHERE id_cliente = 5"));
+            Assert.Contains("Importação Realizada", msgs);
+            Assert.DoesNotContain("Erro", msgs);
         }
 
         // Export: every step runs, and a till's withdrawal received into exp_pdv_sangria goes back to the ERP as a VDA file
