@@ -11,6 +11,7 @@ namespace SqlServer
     {
         readonly Session s;
         readonly Dictionary<string, object> env;
+        readonly Dictionary<string, string> declared = new Dictionary<string, string>();
         int rowCount;
 
         public Executor(Session session, Dictionary<string, object> vars) { s = session; env = vars; }
@@ -78,6 +79,7 @@ namespace SqlServer
                 string name = t[i].T.ToLowerInvariant();
                 env[name] = null;
                 i++;
+                if (i < t.Count) declared[name] = (t[i].Is("AS") && i + 1 < t.Count ? t[i + 1] : t[i]).T.ToLowerInvariant();
                 int depth = 0;
                 while (i < t.Count && !(depth == 0 && (t[i].IsSym(",") || t[i].IsSym("=")))) { if (t[i].IsSym("(")) depth++; if (t[i].IsSym(")")) depth--; i++; }
                 if (i < t.Count && t[i].IsSym("="))
@@ -252,7 +254,7 @@ namespace SqlServer
             }
             Func<string, bool, string> spell = (n, any) => local.TryGetValue(n.ToLowerInvariant() + " as", out var sp) || local.TryGetValue(n.ToLowerInvariant(), out sp) || any && Program.Spelling.TryGetValue(n.ToLowerInvariant(), out sp) ? sp : null;
             var cmd = new NpgsqlCommand(sql, s.Pg, s.Tx);
-            foreach (var v in vars) cmd.Parameters.Add(TdsValue.Param(env[v]));
+            foreach (var v in vars) cmd.Parameters.Add(TdsValue.Param(env[v], declared.TryGetValue(v, out var ty) ? ty : null));
             if (s.Tx != null) new NpgsqlCommand("SAVEPOINT tsql", s.Pg, s.Tx).ExecuteNonQuery();
             try
             {

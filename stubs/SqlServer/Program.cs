@@ -628,12 +628,18 @@ namespace SqlServer
         }
 
         /// <summary>An Npgsql parameter for a T-SQL value; strings go untyped so PostgreSQL reads them as it would a literal.</summary>
-        public static NpgsqlParameter Param(object v)
+        /// <summary>A variable still NULL takes the type it was declared with (DECLARE @id AS int), as SQL Server types it.</summary>
+        public static NpgsqlParameter Param(object v, string declared = null)
         {
             var p = new NpgsqlParameter();
             switch (v)
             {
-                case null: p.Value = DBNull.Value; p.NpgsqlDbType = NpgsqlDbType.Unknown; break;
+                case null:
+                    p.Value = DBNull.Value;
+                    p.NpgsqlDbType = declared == "int" || declared == "integer" || declared == "smallint" || declared == "tinyint" ? NpgsqlDbType.Integer
+                        : declared == "bigint" ? NpgsqlDbType.Bigint : declared == "decimal" || declared == "numeric" || declared == "money" ? NpgsqlDbType.Numeric
+                        : declared == "datetime" || declared == "datetime2" || declared == "smalldatetime" ? NpgsqlDbType.Timestamp : NpgsqlDbType.Unknown;
+                    break;
                 case string s: p.Value = s; p.NpgsqlDbType = NpgsqlDbType.Unknown; break;
                 case char c: p.Value = c.ToString(); p.NpgsqlDbType = NpgsqlDbType.Unknown; break;
                 case byte b: p.Value = (short)b; p.NpgsqlDbType = NpgsqlDbType.Smallint; break;
