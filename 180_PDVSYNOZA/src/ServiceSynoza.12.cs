@@ -576,7 +576,7 @@ namespace PDV.SYNOZA
         async Task ProcessaVendaSqlLiteAsync(IBlobCache userBlobCache)
         {
             var keyNameResult = await userBlobCache.GetAllKeys().ToTask();
-            foreach (var itemRegistroLocalSql in keyNameResult)
+            foreach (var itemRegistroLocalSql in keyNameResult.Where(k => k.Contains("arquivo100")))
             {
                 Arquivo100 result = await userBlobCache.GetObject<Arquivo100>(itemRegistroLocalSql).ToTask();
                 ProcessaVendaCf(result, itemRegistroLocalSql, true);
@@ -590,7 +590,7 @@ namespace PDV.SYNOZA
         async Task ProcessaAberturaSqlLiteAsync(IBlobCache userBlobCache)
         {
             var keyNameResult = await userBlobCache.GetAllKeys().ToTask();
-            foreach (var itemRegistroLocalSql in keyNameResult)
+            foreach (var itemRegistroLocalSql in keyNameResult.Where(k => k.Contains("arquivo101")))
             {
                 Arquivo101 result = await userBlobCache.GetObject<Arquivo101>(itemRegistroLocalSql).ToTask();
                 ProcessaAbertura(result, itemRegistroLocalSql, true);
@@ -604,7 +604,7 @@ namespace PDV.SYNOZA
         async Task ProcessaSangriaSqlLiteAsync(IBlobCache userBlobCache)
         {
             var keyNameResult = await userBlobCache.GetAllKeys().ToTask();
-            foreach (var itemRegistroLocalSql in keyNameResult)
+            foreach (var itemRegistroLocalSql in keyNameResult.Where(k => k.Contains("arquivo102")))
             {
                 Arquivo102 result = await userBlobCache.GetObject<Arquivo102>(itemRegistroLocalSql).ToTask();
                 ProcessaSangria(result, itemRegistroLocalSql, true);
@@ -618,7 +618,7 @@ namespace PDV.SYNOZA
         async Task ProcessaSuprimentoSqlLiteAsync(IBlobCache userBlobCache)
         {
             var keyNameResult = await userBlobCache.GetAllKeys().ToTask();
-            foreach (var itemRegistroLocalSql in keyNameResult)
+            foreach (var itemRegistroLocalSql in keyNameResult.Where(k => k.Contains("arquivo103")))
             {
                 Arquivo103 result = await userBlobCache.GetObject<Arquivo103>(itemRegistroLocalSql).ToTask();
                 ProcessaSuprimento(result, itemRegistroLocalSql, true);
@@ -632,7 +632,7 @@ namespace PDV.SYNOZA
         async Task ProcessaFechamentoSqlLiteAsync(IBlobCache userBlobCache)
         {
             var keyNameResult = await userBlobCache.GetAllKeys().ToTask();
-            foreach (var itemRegistroLocalSql in keyNameResult)
+            foreach (var itemRegistroLocalSql in keyNameResult.Where(k => k.Contains("arquivo104")))
             {
                 Arquivo104 result = await userBlobCache.GetObject<Arquivo104>(itemRegistroLocalSql).ToTask();
                 ProcessaFechamento(result, itemRegistroLocalSql, true);
@@ -646,7 +646,7 @@ namespace PDV.SYNOZA
         async Task ProcessaMapaResumoSqlLiteAsync(IBlobCache userBlobCache)
         {
             var keyNameResult = await userBlobCache.GetAllKeys().ToTask();
-            foreach (var itemRegistroLocalSql in keyNameResult)
+            foreach (var itemRegistroLocalSql in keyNameResult.Where(k => k.Contains("arquivo105")))
             {
                 Arquivo105 result = await userBlobCache.GetObject<Arquivo105>(itemRegistroLocalSql).ToTask();
                 ProcessaRz(result, itemRegistroLocalSql, true);
@@ -660,7 +660,7 @@ namespace PDV.SYNOZA
         async Task ProcessaComprovanteNaoFiscalSqlLiteAsync(IBlobCache userBlobCache)
         {
             var keyNameResult = await userBlobCache.GetAllKeys().ToTask();
-            foreach (var itemRegistroLocalSql in keyNameResult)
+            foreach (var itemRegistroLocalSql in keyNameResult.Where(k => k.Contains("arquivo106")))
             {
                 Arquivo106 result = await userBlobCache.GetObject<Arquivo106>(itemRegistroLocalSql).ToTask();
                 ProcessaVendaCnf(result, itemRegistroLocalSql, true);
@@ -674,7 +674,7 @@ namespace PDV.SYNOZA
         async Task ProcessaCancelamentoSqlLiteAsync(IBlobCache userBlobCache)
         {
             var keyNameResult = await userBlobCache.GetAllKeys().ToTask();
-            foreach (var itemRegistroLocalSql in keyNameResult)
+            foreach (var itemRegistroLocalSql in keyNameResult.Where(k => k.Contains("arquivo107")))
             {
                 Arquivo107 result = await userBlobCache.GetObject<Arquivo107>(itemRegistroLocalSql).ToTask();
                 ProcessaCancelamento(result, itemRegistroLocalSql, true);
@@ -688,7 +688,7 @@ namespace PDV.SYNOZA
         async Task ProcessaAcaoOperadorSqlLiteAsync(IBlobCache userBlobCache)
         {
             var keyNameResult = await userBlobCache.GetAllKeys().ToTask();
-            foreach (var itemRegistroLocalSql in keyNameResult)
+            foreach (var itemRegistroLocalSql in keyNameResult.Where(k => k.Contains("arquivo108")))
             {
                 Arquivo108 result = await userBlobCache.GetObject<Arquivo108>(itemRegistroLocalSql).ToTask();
                 ProcessaAcaoOperador(result, itemRegistroLocalSql, true);

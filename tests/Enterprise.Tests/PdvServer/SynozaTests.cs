@@ -1,5 +1,10 @@
+using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
+using System.Threading;
+using Draberix.Solus.GB;
+using PDV.BL;
 using PDV.BL.Classes;
 using PDV.BL.Classes.TabelasArquivo;
 using PDV.SYNOZA;
@@ -53,6 +58,62 @@ namespace Enterprise.Tests.PdvServer
 
             Assert.True(servico.PDVInstalado("3"));
             Assert.False(servico.PDVInstalado("99"));
+        }
+
+        // The SRV host (178) started in console mode hosts ServiceSynoza on net.tcp; a till sends a sale through the PDV's
+        // own WCF client (FNC.ConectaServicoSynoza) and the host's processing thread writes it into exp_pdv_venda_cf.
+        [Fact]
+        public void RunningHostReceivesATillSaleIntoSupervisor()
+        {
+            string db = "supervisor_pdv_srv_" + Run, url = "net.tcp://127.0.0.1:18473/Synoza";
+            string dir = Path.Combine(Path.GetTempPath(), "srvhost_" + Run);
+            Directory.CreateDirectory(dir);
+            ConcentradorTests.Exec(db, SqlServer.TSqlFormsTests.Schema("supervisor_pdv.sql"));
+            ConcentradorTests.Exec(db, "INSERT INTO param_srv (id_empresa, ativo) VALUES (1, 1); "
+                + "INSERT INTO param_synoza (id_empresa, ativo, url_srv_synoza, tempo_maximo_processo, tempo_espera_processo, envia_carga_dado, envia_carga_parametro, envia_carga_produto, refazer_carga_dados, refazer_carga_parametros, dir_arq_servidor, integra_pdv_solus, integra_pdv_frg) "
+                + "VALUES (1, 1, '" + url + "', 60, 5, 0, 0, 0, 0, 0, '" + dir + "/', 1, 0); "
+                + "INSERT INTO imp_cad_empresa (id_empresa, fantasia) VALUES (1, 'MERCADO MODELO'); INSERT INTO imp_cad_pdv (id_empresa, cod_pdv) VALUES (1, 3)");
+            File.WriteAllText(Path.Combine(dir, "soluswinservice.xml"), "<ConfigSrv><IdEmpresa>1</IdEmpresa><OnStartSleepTime>100</OnStartSleepTime>"
+                + "<ServerDbName>" + db + "</ServerDbName><ServerDbUserName>sa</ServerDbUserName><ServerDbHostName>" + ConcentradorTests.Server + "</ServerDbHostName>"
+                + "<ServerDbProviderName>SqlServer</ServerDbProviderName><ServerDbPassword>" + bsSeguranca.Encriptar("sa") + "</ServerDbPassword></ConfigSrv>");
+            string bin = Path.GetDirectoryName(typeof(SynozaTests).Assembly.Location), exe = bin;
+            while (!File.Exists(Path.Combine(exe, "178_DraberixSolusSRVHost/bin/Debug/Draberix.Solus.SRV.Host.exe"))) exe = Path.GetDirectoryName(exe);
+            var info = new ProcessStartInfo("mono", "\"" + Path.Combine(exe, "178_DraberixSolusSRVHost/bin/Debug/Draberix.Solus.SRV.Host.exe") + "\"")
+            { WorkingDirectory = dir, UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true };
+            info.EnvironmentVariables["HOME"] = dir;
+            info.EnvironmentVariables["MONO_PATH"] = bin; // the PresentationFramework stand-in beside the tests
+            var host = Process.Start(info);
+            try
+            {
+                var iniciado = System.Threading.Tasks.Task.Run(() => { string l; while ((l = host.StandardOutput.ReadLine()) != null) if (l.Contains("iniciado com êxito")) return true; return false; });
+                Assert.True(iniciado.Wait(60000) && iniciado.Result);
+                // The host's first processing pass names its record cache; a till's record sent before that lands elsewhere.
+                for (int i = 0; i < 60 && !Directory.Exists(Path.Combine(dir, ".local/share/DraberixConcentrador")); i++) Thread.Sleep(500);
+
+                IServiceSynoza servico; Exception erro;
+                Assert.True(FNC.ConectaServicoSynoza(url, TimeSpan.FromSeconds(30), out servico, out erro), erro?.ToString());
+                Assert.True(servico.GravaArquivo100SqlLite("pdv3-arquivo100-13122026102000-" + Run, new Arquivo100
+                {
+                    Cf = new ArqPdvCf { IdEmpresa = 1, CodPDV = "3", IdOperadorCaixa = 7, DatahoraEmissao = "2026-12-13 10:20:00", DataMovto = "2026-12-13", VlrSubtotal = 25.9m, VlrTotal = 25.9m, ModeloDoc = "2D" },
+                    CfItem = new List<ArqPdvCfItem> { new ArqPdvCfItem { IdProduto = 10, NumeroItem = 1, CodBarra = "7891000100103", Descricao = "ARROZ 5KG", Und = "UN", Qtde = 1, VlrUnit = 25.9m, VlrBruto = 25.9m, VlrLiquido = 25.9m, VlrLiquidoTotal = 25.9m, DatahoraEmissao = "2026-12-13 10:20:00", DataMovto = "2026-12-13" } },
+                    CfPgto = new List<ArqPdvCfPgto> { new ArqPdvCfPgto { IdFormaPgto = 1, VlrRecebido = 30m, VlrPago = 25.9m, VlrTroco = 4.1m } }
+                }));
+
+                // Mono's WCF client leaves an ambient transaction on this thread; SqlClient would enlist in it.
+                System.Transactions.Transaction.Current = null;
+                object total = null;
+                for (int i = 0; i < 90 && total == null; i++) { Thread.Sleep(1000); total = ConcentradorTests.Scalar(db, "SELECT vlr_total FROM exp_pdv_venda_cf WHERE cod_pdv = 3"); }
+                Assert.Equal(25.9m, total);
+                Assert.Equal(25.9m, ConcentradorTests.Scalar(db, "SELECT i.vlr_liquido FROM exp_pdv_venda_cf_item i JOIN exp_pdv_venda_cf c ON c.id_pdv_venda_cf = i.id_pdv_venda_cf WHERE i.id_produto = 10"));
+                Assert.Equal(4.1m, ConcentradorTests.Scalar(db, "SELECT p.vlr_troco FROM exp_pdv_venda_cf_pgto p JOIN exp_pdv_venda_cf c ON c.id_pdv_venda_cf = p.id_pdv_venda_cf WHERE p.id_forma_pgto = 1"));
+            }
+            finally
+            {
+                System.Transactions.Transaction.Current = null;
+                host.StandardInput.WriteLine("15995");
+                host.StandardInput.WriteLine();
+                if (!host.WaitForExit(20000)) host.Kill();
+            }
         }
     }
 }
