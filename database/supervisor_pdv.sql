@@ -1232,3 +1232,9 @@ IF NOT EXISTS (SELECT * FROM sys.columns WHERE Name = N'pede_dados_cheque' AND O
 ALTER TABLE imp_cad_forma_pgto ADD pede_dados_cheque BIT;
 IF NOT EXISTS (SELECT * FROM sys.columns WHERE Name = N'datahora_insercao' AND Object_ID = Object_ID(N'imp_cad_forma_pgto'))
 ALTER TABLE imp_cad_forma_pgto ADD datahora_insercao DATETIME;
+
+IF OBJECT_ID(N'cad_tef_rede') IS NULL
+CREATE TABLE cad_tef_rede (
+    cod_rede INT,
+    descricao VARCHAR(255)
+);

@@ -595,7 +595,7 @@ namespace Integrador.TiposServico.DBSolusAntigo
                 sbSql.AppendLine("nfce.chave_acesso as chave_nfce, nfce.numero, nfce.serie, nfce.protocolo_autorizacao, nfce.datahora_autorizacao, nfce.ambiente, ");
                 sbSql.AppendLine("c_a.RAZAOSOCIAL as CLI_NOME, c_a.CODCLI as CODCLIENTE,");
                 sbSql.AppendLine("pdv_a.PDV_LOJA as CODLOJA,op_a.NOME as NOMEOPERADOR,");
-                sbSql.AppendLine("op_a.CODOPER as CODOPERADOR,pdv_a.PDV as CODPDV,cf.coo as COO, cf.cod_comanda as CODCOMANDA,");
+                sbSql.AppendLine("op_a.CODOPER as CODOPERADOR,pdv_a.PDV as CODPDV,cf.coo as COO, cf.cod_comanda as CODCOMANDA, cf.id_dbpdv as IDPDV_FEC_COMANDA,");
                 sbSql.AppendLine("cf.datahora_emissao as DTEMISSAO,cf.data_movto as DTMOVTO,");
                 // VLRCOMPRA is a correlated subquery, not a SUM over the joins, so the
                 // one-row-per-payment join below cannot multiply the item total. Items with
@@ -641,12 +641,12 @@ namespace Integrador.TiposServico.DBSolusAntigo
                 sbSql.Append("left join ").Append(BdExternoComplemento);
                 sbSql.AppendLine("EMPRESA e_a on e_a.CODLOJA = e.id_empresa ");
                 sbSql.Append(" where isnull(cf.gerou_arq_pdv, 0) = 0 ");
-                sbSql.AppendLine(" and (cf.treinamento = 0 and cf.update_venda_fiscal = 1) ");
+                sbSql.AppendLine(" or (cf.treinamento = 0 and cf.update_venda_fiscal = 1) ");
                 // SQL Server requires every non-aggregated column of the select to appear in the
                 // group by, so new select columns must also be added here.
                 sbSql.AppendLine("group by ");
                 sbSql.AppendLine("cf.id_pdv_venda_cf, cf.cancelado, c_a.CNPJ,  c_a.CPF, cf.doc_cliente, cf.NOME_CLIENTE, c_a.RAZAOSOCIAL, c_a.CODCLI,");
-                sbSql.AppendLine("pdv_a.PDV_LOJA, op_a.NOME, op_a.CODOPER, pdv_a.PDV, cf.coo, cf.cod_comanda, cf.datahora_emissao,");
+                sbSql.AppendLine("pdv_a.PDV_LOJA, op_a.NOME, op_a.CODOPER, pdv_a.PDV, cf.coo, cf.cod_comanda, cf.id_dbpdv, cf.datahora_emissao,");
                 sbSql.AppendLine("cf.data_movto, cf.vlr_subtotal, cf.vlr_acrescimo, cf.vlr_desconto, cf.vlr_total, cf.vlr_acrescimo_total, cf.vlr_desconto_total,");
                 sbSql.AppendLine("ecf_a.MODELO, ecf_a.NUMSERIE, e_a.REGIME_TRIBUTACAO, e_a.REGIME_INCIDENCIA,");
                 sbSql.AppendLine("e_a.ALIQIMPCFSN, cf.vlr_total_tributos, cf.vlr_total_tributos_fed, cf.vlr_total_tributos_est, cf.vlr_total_tributos_mun, ");
@@ -666,6 +666,7 @@ namespace Integrador.TiposServico.DBSolusAntigo
                 sbSql.AppendLine(",cfit.cod_cst_pis as CSTPIS,cfit.excecao_tipi as EX_IPI");
                 sbSql.AppendLine(",cfit.perc_aliquota_cofins as PERCCOFINS,cfit.cod_ncm as NCM");
                 sbSql.AppendLine(",cfit.perc_aliquota_pis as PERCPIS,p.und_venda as UNIDADE");
+                sbSql.AppendLine(",cfit.cod_natureza_receita_pis as NAT_RECEITA_PIS,cfit.cod_natureza_receita_cofins as NAT_RECEITA_COFINS");
                 sbSql.AppendLine(",p.descricao as DESCRICAO,cfit.cod_cfop as CODCFOP");
                 sbSql.AppendLine(",cfi.vlr_acrescimo_total as VLRACRES,cfi.vlr_desconto_total as VLRDESC");
                 // DESCRALIQ turns the partial-totaliser code into the short rate label: FI → F, II

@@ -76,10 +76,10 @@ namespace Enterprise.Tests.PdvServer
             Assert.DoesNotContain("Erro", msgs);
         }
 
-        // Export: every step runs, and a till's withdrawal received into exp_pdv_sangria goes back to the ERP as a VDA file
-        // in CFG_SYNOZA's folder.
+        // Export: every step runs, and a till's withdrawal and sale received into exp_pdv_sangria/exp_pdv_venda_cf go back
+        // to the ERP as VDA files in CFG_SYNOZA's folder (the sale's backup copy is named by its till, COO and total).
         [Fact]
-        public void ExportsATillWithdrawalToTheSynozaFolder()
+        public void ExportsATillWithdrawalAndSaleToTheSynozaFolder()
         {
             string solus = "dbsolus_exp_" + Run, supervisor = "supervisor_pdv_exp_" + Run;
             string pasta = Path.Combine(Path.GetTempPath(), "synoza_exp_" + Run);
@@ -87,11 +87,15 @@ namespace Enterprise.Tests.PdvServer
             ConcentradorTests.Exec(solus, SqlServer.TSqlFormsTests.Schema("dbsolus.sql"));
             ConcentradorTests.Exec(solus, "INSERT INTO CFG_SYNOZA (PASTA_SERVER) VALUES ('" + pasta + "'); INSERT INTO PARAM_PDV (PDV, PDV_LOJA) VALUES (3, '1')");
             ConcentradorTests.Exec(supervisor, SqlServer.TSqlFormsTests.Schema("supervisor_pdv.sql"));
-            ConcentradorTests.Exec(supervisor, "INSERT INTO imp_cad_pdv (id_empresa, cod_pdv) VALUES (1, 3); INSERT INTO exp_pdv_sangria (id_empresa, id_pdv_sangria, cod_pdv, id_operador_caixa, datahora_emissao, data_movto, vlr_total) VALUES (1, 10, 3, 7, '2026-12-13 10:15:00', '2026-12-13', 150)");
+            ConcentradorTests.Exec(supervisor, "INSERT INTO imp_cad_pdv (id_empresa, cod_pdv) VALUES (1, 3); INSERT INTO exp_pdv_sangria (id_empresa, id_pdv_sangria, cod_pdv, id_operador_caixa, datahora_emissao, data_movto, vlr_total) VALUES (1, 10, 3, 7, '2026-12-13 10:15:00', '2026-12-13', 150); "
+                + "INSERT INTO exp_pdv_venda_cf (id_empresa, id_pdv_venda_cf, cod_pdv, id_operador_caixa, datahora_emissao, data_movto, coo, cancelado, vlr_subtotal, vlr_total, treinamento, update_venda_fiscal) VALUES (1, 20, 3, 7, '2026-12-13 10:20:00', '2026-12-13', 20, 0, 25.9, 25.9, 0, 0); "
+                + "INSERT INTO exp_pdv_venda_cf_item (id_pdv_venda_cf, id_pdv_venda_cf_item, id_produto, cod_barra, qtde, vlr_unit, vlr_bruto, vlr_liquido, cancelado) VALUES (20, 1, 10, '7891000100103', 1, 25.9, 25.9, 25.9, 0); "
+                + "INSERT INTO exp_pdv_venda_cf_pgto (id_pdv_venda_cf, id_forma_pgto, vlr_recebido, vlr_pago, vlr_troco) VALUES (20, 1, 30, 25.9, 4.1)");
 
             string msgs = RodaIntegrador(solus, supervisor, s => s.Exportar("SOLUS"));
 
             Assert.NotEmpty(Directory.GetFiles(pasta, "*.vda", SearchOption.AllDirectories));
+            Assert.NotEmpty(Directory.GetFiles(pasta, "BKP_PDV3_COO20_VLR25.900_*.vda", SearchOption.AllDirectories));
             Assert.DoesNotContain("Erro", msgs);
         }
     }
