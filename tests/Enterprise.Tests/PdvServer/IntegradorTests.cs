@@ -44,25 +44,42 @@ namespace Enterprise.Tests.PdvServer
             return msgs.ToString();
         }
 
-        // First import into a fresh supervisor_pdv: the ERP's company lands in imp_cad_empresa. (The run then stops at the
-        // keyboard step: the stand-in cannot type ISNULL(NOMETECLADO, 0), a varchar with an int, as SQL Server does.)
+        // First import into a fresh supervisor_pdv runs every step: the ERP's company, keyboard (a null name comes as "0"),
+        // payment form, customer, product with its price, barcode and tax land in the imp_cad_* tables the tills' loads
+        // are built from. (The customer is inactive 'n' as the query spells it: the stand-in compares text case-sensitively.)
         [Fact]
-        public void FirstImportBringsTheCompanyFromSolus()
+        public void FirstImportBringsCompanyKeyboardAndProductsFromSolus()
         {
             string solus = "dbsolus_imp_" + Run, supervisor = "supervisor_pdv_imp_" + Run;
             ConcentradorTests.Exec(solus, SqlServer.TSqlFormsTests.Schema("dbsolus.sql"));
-            ConcentradorTests.Exec(solus, "UPDATE EMPRESA SET RAZAOSOCIAL = 'MERCADO MODELO LTDA', CNPJ = '11222333000181'");
+            ConcentradorTests.Exec(solus, SqlServer.TSqlFormsTests.Schema("../tests/Enterprise.Tests/PdvServer/dbsolus_integrador.sql"));
+            ConcentradorTests.Exec(solus, "UPDATE EMPRESA SET RAZAOSOCIAL = 'MERCADO MODELO LTDA', CNPJ = '11222333000181', REGIME_TRIBUTACAO = 1; "
+                + "INSERT INTO CDTECLADO (CODTECLADO, NOMETECLADO, CANCELACUPOM) VALUES (2, NULL, 112); "
+                + "INSERT INTO CDFORMAPGTO (CODFORMA, DESCRICAO, INATIVO) VALUES (1, 'DINHEIRO', 'N'); "
+                + "INSERT INTO CDCLIENTES (CODCLI, RAZAOSOCIAL, CPF, DATAVALCARD, INATIVO) VALUES (5, 'JOSE DA SILVA', '12345678909', '2027-12-31', 'n'); "
+                + "INSERT INTO CDTRIBUTACAO (CODTRIB, SITTRIB, ORIGEM, SIMPLESNACIONAL) VALUES (1, '0102', '0', 'S'); "
+                + "INSERT INTO CDALIQUOTA (CODALIQ, DESCRECF, PERCENTUAL) VALUES (1, 'F', 0); "
+                + "INSERT INTO FIS_CST_PIS (id_fis_cst_pis, cod_cst_pis) VALUES (1, '49'); INSERT INTO FIS_CST_COFINS (id_fis_cst_cofins, cod_cst_cofins) VALUES (1, '49'); "
+                + "INSERT INTO CDPRODUTOS (CODPROD, CODBARRA, DESCRICAO, DESCRNF, UNIDADE, PRECOVEND, INATIVO, DTALTER, CODCFOP, CODNCM, CODTRIB, CODTRIBSN, CODALIQ, CODCSTPIS, CODCSTCOFINS) "
+                + "VALUES (10, '7891000100103', 'ARROZ TIPO 1 5KG', 'ARROZ 5KG', 'UN', 25.9, 'N', '2026-12-01', 5102, '10063021', 1, 1, 1, 1, 1)");
 
             string msgs = RodaIntegrador(solus, supervisor, s => s.Importar("SOLUS"));
 
             Assert.Equal("MERCADO MODELO LTDA", ConcentradorTests.Scalar(supervisor, "SELECT razao_social FROM imp_cad_empresa WHERE cnpj = '11222333000181'"));
-            Assert.Contains("Cadastro de TEF", msgs);
+            Assert.Equal("0", ConcentradorTests.Scalar(supervisor, "SELECT descricao FROM imp_cad_teclado WHERE id_teclado = 2"));
+            Assert.Equal(25.9m, ConcentradorTests.Scalar(supervisor, "SELECT vlr_preco_venda FROM imp_cad_produto WHERE id_produto = 10"));
+            Assert.Equal("7891000100103", ConcentradorTests.Scalar(supervisor, "SELECT cod_barra FROM imp_cad_produto_codbarra WHERE id_produto = 10 AND principal = 1"));
+            Assert.Equal("102", ConcentradorTests.Scalar(supervisor, "SELECT cod_tributacao FROM imp_cad_produto_tributacao WHERE id_produto = 10"));
+            Assert.Equal("DINHEIRO", ConcentradorTests.Scalar(supervisor, "SELECT descricao FROM imp_cad_forma_pgto WHERE id_forma_pgto = 1"));
+            Assert.Equal("JOSE DA SILVA", ConcentradorTests.Scalar(supervisor, "SELECT nome FROM imp_cad_cliente WHERE id_cliente = 5"));
+            Assert.Contains("Importação Realizada", msgs);
+            Assert.DoesNotContain("Erro", msgs);
         }
 
-        // Export: every step runs, and a till's withdrawal received into exp_pdv_sangria goes back to the ERP as a VDA file
-        // in CFG_SYNOZA's folder.
+        // Export: every step runs, and a till's withdrawal and sale received into exp_pdv_sangria/exp_pdv_venda_cf go back
+        // to the ERP as VDA files in CFG_SYNOZA's folder (the sale's backup copy is named by its till, COO and total).
         [Fact]
-        public void ExportsATillWithdrawalToTheSynozaFolder()
+        public void ExportsATillWithdrawalAndSaleToTheSynozaFolder()
         {
             string solus = "dbsolus_exp_" + Run, supervisor = "supervisor_pdv_exp_" + Run;
             string pasta = Path.Combine(Path.GetTempPath(), "synoza_exp_" + Run);
@@ -70,11 +87,15 @@ namespace Enterprise.Tests.PdvServer
             ConcentradorTests.Exec(solus, SqlServer.TSqlFormsTests.Schema("dbsolus.sql"));
             ConcentradorTests.Exec(solus, "INSERT INTO CFG_SYNOZA (PASTA_SERVER) VALUES ('" + pasta + "'); INSERT INTO PARAM_PDV (PDV, PDV_LOJA) VALUES (3, '1')");
             ConcentradorTests.Exec(supervisor, SqlServer.TSqlFormsTests.Schema("supervisor_pdv.sql"));
-            ConcentradorTests.Exec(supervisor, "INSERT INTO imp_cad_pdv (id_empresa, cod_pdv) VALUES (1, 3); INSERT INTO exp_pdv_sangria (id_empresa, id_pdv_sangria, cod_pdv, id_operador_caixa, datahora_emissao, data_movto, vlr_total) VALUES (1, 10, 3, 7, '2026-12-13 10:15:00', '2026-12-13', 150)");
+            ConcentradorTests.Exec(supervisor, "INSERT INTO imp_cad_pdv (id_empresa, cod_pdv) VALUES (1, 3); INSERT INTO exp_pdv_sangria (id_empresa, id_pdv_sangria, cod_pdv, id_operador_caixa, datahora_emissao, data_movto, vlr_total) VALUES (1, 10, 3, 7, '2026-12-13 10:15:00', '2026-12-13', 150); "
+                + "INSERT INTO exp_pdv_venda_cf (id_empresa, id_pdv_venda_cf, cod_pdv, id_operador_caixa, datahora_emissao, data_movto, coo, cancelado, vlr_subtotal, vlr_total, treinamento, update_venda_fiscal) VALUES (1, 20, 3, 7, '2026-12-13 10:20:00', '2026-12-13', 20, 0, 25.9, 25.9, 0, 0); "
+                + "INSERT INTO exp_pdv_venda_cf_item (id_pdv_venda_cf, id_pdv_venda_cf_item, id_produto, cod_barra, qtde, vlr_unit, vlr_bruto, vlr_liquido, cancelado) VALUES (20, 1, 10, '7891000100103', 1, 25.9, 25.9, 25.9, 0); "
+                + "INSERT INTO exp_pdv_venda_cf_pgto (id_pdv_venda_cf, id_forma_pgto, vlr_recebido, vlr_pago, vlr_troco) VALUES (20, 1, 30, 25.9, 4.1)");
 
             string msgs = RodaIntegrador(solus, supervisor, s => s.Exportar("SOLUS"));
 
             Assert.NotEmpty(Directory.GetFiles(pasta, "*.vda", SearchOption.AllDirectories));
+            Assert.NotEmpty(Directory.GetFiles(pasta, "BKP_PDV3_COO20_VLR25.900_*.vda", SearchOption.AllDirectories));
             Assert.DoesNotContain("Erro", msgs);
         }
     }
