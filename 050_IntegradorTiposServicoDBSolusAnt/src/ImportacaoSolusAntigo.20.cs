@@ -49,7 +49,7 @@ namespace Integrador.TiposServico.DBSolusAntigo
                 // descricao_tributacao_icms and in the join. All copies must stay identical or the
                 // flags, descriptions and matching drift apart.
                 strSQL.Append("select distinct isnull(o.cod_tributacao,-1) as id_Solus, CASE isnull(T.SIMPLESNACIONAL, 'N')  WHEN 'S' THEN ( ");
-                strSQL.Append("CASE WHEN LEN(T.SITTRIB)=4 THEN SUBSTRING(SITTRIB,2,LEN(T.SITTRIB)-1) ELSE T.SITTRIB END) ");
+                strSQL.Append("CASE WHEN LEN(T.SITTRIB)=4 THEN SUBSTRING(T.SITTRIB,2,LEN(T.SITTRIB)-1) ELSE T.SITTRIB END) ");
                 strSQL.Append("ELSE SUBSTRING(T.SITTRIB,2,LEN(T.SITTRIB)-1) END AS cod_tributacao_icms, ");
                 strSQL.Append("CASE isnull(T.SIMPLESNACIONAL, 'N') WHEN 'S' THEN 1 ELSE 0 END AS simples_nacional, ");
                 strSQL.Append("CASE WHEN (isnull(T.ICMSDENTRO, 'N') = 'S' OR isnull(T.ICMSFORA, 'N') = 'S') THEN 1 ELSE 0 END AS destaca_icms, ");
@@ -60,7 +60,7 @@ namespace Integrador.TiposServico.DBSolusAntigo
                 strSQL.Append("CASE isnull(T.SUBTRIB, 'N') WHEN 'S' THEN 1 ELSE 0 END AS destaca_icms_st, ");
                 strSQL.Append("CASE isnull(T.SUBTRIB, 'N') WHEN 'S' THEN 1 ELSE 0 END AS reducao_icms_st, ");
                 strSQL.Append("CASE (CASE isnull(T.SIMPLESNACIONAL, 'N')  WHEN 'S' THEN ( ");
-                strSQL.Append("CASE WHEN LEN(T.SITTRIB)=4 THEN SUBSTRING(SITTRIB,2,LEN(T.SITTRIB)-1) ELSE T.SITTRIB END) ");
+                strSQL.Append("CASE WHEN LEN(T.SITTRIB)=4 THEN SUBSTRING(T.SITTRIB,2,LEN(T.SITTRIB)-1) ELSE T.SITTRIB END) ");
                 strSQL.Append("ELSE SUBSTRING(T.SITTRIB,2,LEN(T.SITTRIB)-1) END) ");
                 // Only these codes allow ICMS credit; every other code gets 0.
                 strSQL.Append("WHEN '00' THEN 1 ");
@@ -71,7 +71,7 @@ namespace Integrador.TiposServico.DBSolusAntigo
                 strSQL.Append("WHEN '900' THEN 1 ");
                 strSQL.Append("ELSE 0 END AS permite_credito_icms, ");
                 strSQL.Append("CASE (CASE isnull(T.SIMPLESNACIONAL, 'N')  WHEN 'S' THEN ( ");
-                strSQL.Append("CASE WHEN LEN(T.SITTRIB)=4 THEN SUBSTRING(SITTRIB,2,LEN(T.SITTRIB)-1) ELSE T.SITTRIB END) ");
+                strSQL.Append("CASE WHEN LEN(T.SITTRIB)=4 THEN SUBSTRING(T.SITTRIB,2,LEN(T.SITTRIB)-1) ELSE T.SITTRIB END) ");
                 strSQL.Append("ELSE SUBSTRING(T.SITTRIB,2,LEN(T.SITTRIB)-1) END) ");
                 strSQL.Append("WHEN '00' THEN 'Tributada integralmente' ");
                 strSQL.Append("WHEN '10' THEN 'Tributada e com cobrança do ICMS por substituição tributária' ");
@@ -105,7 +105,7 @@ namespace Integrador.TiposServico.DBSolusAntigo
                 // This matches on the same derived code. A NULL SIMPLESNACIONAL takes the ELSE
                 // branch here, the same result the isnull form gives above.
                 strSQL.Append("fis_tributacao_icms o on CASE T.SIMPLESNACIONAL WHEN 'S' THEN ");
-		        strSQL.Append("(CASE WHEN LEN(T.SITTRIB)=4 THEN SUBSTRING(SITTRIB,2,LEN(T.SITTRIB)-1) ELSE T.SITTRIB END) ");
+		        strSQL.Append("(CASE WHEN LEN(T.SITTRIB)=4 THEN SUBSTRING(T.SITTRIB,2,LEN(T.SITTRIB)-1) ELSE T.SITTRIB END) ");
 		        strSQL.Append("ELSE SUBSTRING(T.SITTRIB,2,LEN(T.SITTRIB)-1) END = o.cod_tributacao ");
                 strSQL.Append("WHERE " );
                 // DTALTER supplies the day and HRALTER the time of day. A NULL result becomes

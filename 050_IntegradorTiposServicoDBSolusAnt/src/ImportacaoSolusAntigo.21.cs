@@ -242,7 +242,7 @@ namespace Integrador.TiposServico.DBSolusAntigo
                 // first character and any other length is kept as is. Otherwise the first
                 // character is always dropped. Examples: '0102' with 'S' gives '102'; '090'
                 // without 'S' gives '90'.
-                sbSQLConsulta.Append("CASE WHEN LEN(T.SITTRIB)=4 THEN SUBSTRING(SITTRIB,2,LEN(T.SITTRIB)-1) ELSE T.SITTRIB END) ");
+                sbSQLConsulta.Append("CASE WHEN LEN(T.SITTRIB)=4 THEN SUBSTRING(T.SITTRIB,2,LEN(T.SITTRIB)-1) ELSE T.SITTRIB END) ");
                 sbSQLConsulta.Append("ELSE SUBSTRING(T.SITTRIB,2,LEN(T.SITTRIB)-1) END AS cod_tributacao_icms, ");
                 sbSQLConsulta.Append("AI_ENT.id_aliquota_icms AS id_aliquota_icms_entrada, ");
                 sbSQLConsulta.Append("AI_SAI.id_aliquota_icms AS id_aliquota_icms_saida, ");
@@ -294,7 +294,7 @@ namespace Integrador.TiposServico.DBSolusAntigo
                 sbSQLConsulta.Append("and pp.id_aliquota_icms_ecf = AI_ECF.id_aliquota_icms ");
                 sbSQLConsulta.Append("and CASE WHEN (T.REDDENTRO = 'S' OR T.REDFORA = 'S') THEN isnull(P.PERCREDUC, 0) ELSE 0 END = pp.perc_aliquota_reducao_bc_icms ");
                 sbSQLConsulta.Append("and CASE T.SIMPLESNACIONAL WHEN 'S' THEN ( ");
-                sbSQLConsulta.Append("CASE WHEN LEN(T.SITTRIB)=4 THEN SUBSTRING(SITTRIB,2,LEN(T.SITTRIB)-1) ELSE T.SITTRIB END) ");
+                sbSQLConsulta.Append("CASE WHEN LEN(T.SITTRIB)=4 THEN SUBSTRING(T.SITTRIB,2,LEN(T.SITTRIB)-1) ELSE T.SITTRIB END) ");
                 // This must match the cod_tributacao_icms expression in the select list exactly,
                 // or existing profiles are not found and get inserted again.
                 sbSQLConsulta.Append("ELSE SUBSTRING(T.SITTRIB,2,LEN(T.SITTRIB)-1) END = pp.cod_tributacao_icms ");

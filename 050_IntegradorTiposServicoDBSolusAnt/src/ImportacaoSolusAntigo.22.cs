@@ -52,7 +52,7 @@ namespace Integrador.TiposServico.DBSolusAntigo
                 "isnull(pic.id_perfil_icms, -1) as perfil_icms, \n" +
                 "isnull(T.ORIGEM, -1) as cod_origem_icms, \n" +
                 "isnull(case T.SIMPLESNACIONAL when 'S' then \n" +
-                "(case when len(t.SITTRIB) = 4 then substring(SITTRIB, 2, len(t.SITTRIB)-1) \n" +
+                "(case when len(t.SITTRIB) = 4 then substring(t.SITTRIB, 2, len(t.SITTRIB)-1) \n" +
                 "else t.SITTRIB end) \n" +
                 "else substring(t.SITTRIB, 2, len(t.SITTRIB)-1) end, -1) as cod_tributacao_icms, \n" +
                 "isnull(ai_ecf.id_aliquota_icms, -1) as id_aliquota_icms, \n" +
@@ -139,7 +139,7 @@ namespace Integrador.TiposServico.DBSolusAntigo
                 "else 0 end = pic.perc_aliquota_reducao_bc_icms \n" +
                 "and case t.SIMPLESNACIONAL \n" +
                 "when 'S' then (case \n" +
-                "when len(t.SITTRIB) = 4 then substring(SITTRIB, 2, len(t.SITTRIB)-1) \n" +
+                "when len(t.SITTRIB) = 4 then substring(t.SITTRIB, 2, len(t.SITTRIB)-1) \n" +
                 "else t.SITTRIB end) \n" +
                 "else substring(t.SITTRIB, 2, len(t.SITTRIB)-1) end = pic.cod_tributacao_icms \n" +
                 "where " + inativo + "((isnull(dateadd(day, datediff(day,'19000101',p.DTALTER), cast(p.hralter as datetime2(7))), cast('01-01-1900' as datetime)) between \n" +

@@ -88,7 +88,7 @@ isnull(st.id_perfil_icms_st,-1) as perfil_st,isnull(ai_ent.id_aliquota_icms, -1)
 isnull(ai_sai.id_aliquota_icms, -1) as id_aliquota_icms_saida,
 isnull(ai_ecf.id_aliquota_icms, -1) as id_aliquota_icms_ecf,
 isnull(T.ORIGEM, -1) as cod_origem_icms,
-isnull(case T.SIMPLESNACIONAL when 'S' then (case when len(t.SITTRIB) = 4 then substring(SITTRIB, 2, len(t.SITTRIB)-1) else t.SITTRIB end) else substring(t.SITTRIB, 2, len(t.SITTRIB)-1) end, -1) as cod_tributacao_icms, case when(t.REDDENTRO = 'S' OR t.REDFORA = 'S') then isnull(p.PERCREDUC, 0) else 0 end as aliquota_reducao_bc_icms,
+isnull(case T.SIMPLESNACIONAL when 'S' then (case when len(t.SITTRIB) = 4 then substring(t.SITTRIB, 2, len(t.SITTRIB)-1) else t.SITTRIB end) else substring(t.SITTRIB, 2, len(t.SITTRIB)-1) end, -1) as cod_tributacao_icms, case when(t.REDDENTRO = 'S' OR t.REDFORA = 'S') then isnull(p.PERCREDUC, 0) else 0 end as aliquota_reducao_bc_icms,
 isnull(pic.id_perfil_icms, -1) as perfil_icms,
 isnull(pfi.id_perfil_fiscal, -1) as perfil_fiscal_ref,
 isnull(pfi.id_perfil_fiscal_icms, -1) as perfil_fiscal_icms
@@ -146,7 +146,7 @@ left join " + BdSolusComplemento + @"cad_perfil_icms pic on
  and pic.id_aliquota_icms_saida = ai_sai.id_aliquota_icms
  and pic.id_aliquota_icms_ecf = ai_ecf.id_aliquota_icms
  and case when (t.REDDENTRO = 'S' or t.REDFORA = 'S') then isnull(p.PERCREDUC, 0) else 0 end = pic.perc_aliquota_reducao_bc_icms
- and case t.SIMPLESNACIONAL when 'S' then (case when len(t.SITTRIB) = 4 then substring(SITTRIB, 2, len(t.SITTRIB)-1) else t.SITTRIB end) else substring(t.SITTRIB, 2, len(t.SITTRIB)-1) end = pic.cod_tributacao_icms
+ and case t.SIMPLESNACIONAL when 'S' then (case when len(t.SITTRIB) = 4 then substring(t.SITTRIB, 2, len(t.SITTRIB)-1) else t.SITTRIB end) else substring(t.SITTRIB, 2, len(t.SITTRIB)-1) end = pic.cod_tributacao_icms
 
 left join " + BdSolusComplemento + @"cad_perfil_fiscal pf on pf.id_perfil_cofins = pc.id_perfil_cofins and pf.id_perfil_pis = pp.id_perfil_pis
  and isnull(pf.id_operacao_fiscal, -1) = isnull(@venda_pdv, -1)
