@@ -41,21 +41,35 @@ namespace SqlServer
         public static void Link(NpgsqlConnection pg, string other, bool again)
         {
             if (!again && Linked.ContainsKey(pg.Database + "/" + other)) return;
-            Open(other).Dispose();
+            // "db.sys" names the catalog views (schema sys) of database db, reached through schema "db.sys".
+            string remote = other.EndsWith(".sys") ? other.Substring(0, other.Length - 4) : other;
+            Ensure(remote);
             string q = "\"" + other.Replace("\"", "\"\"") + "\"";
-            string srv = "\"srv_" + other.Replace("\"", "\"\"") + "\"";
-            string lit = other.Replace("'", "''");
+            string srv = "\"srv_" + remote.Replace("\"", "\"\"") + "\"";
+            string lit = remote.Replace("'", "''");
+            // The connections kept to the databases linked before are closed, so a statement run over many databases
+            // (a search of sys.databases) leaves few connections open.
             lock (Ready)
-                new NpgsqlCommand("CREATE EXTENSION IF NOT EXISTS postgres_fdw;"
+                new NpgsqlCommand("CREATE EXTENSION IF NOT EXISTS postgres_fdw; SELECT postgres_fdw_disconnect_all();"
                     + "CREATE SERVER IF NOT EXISTS " + srv + " FOREIGN DATA WRAPPER postgres_fdw OPTIONS (host '127.0.0.1', port '5432', dbname '" + lit + "');"
                     + "CREATE USER MAPPING IF NOT EXISTS FOR postgres SERVER " + srv + " OPTIONS (user 'postgres', password 'postgres');"
                     + "DROP SCHEMA IF EXISTS " + q + " CASCADE; CREATE SCHEMA " + q + ";"
-                    + "IMPORT FOREIGN SCHEMA public FROM SERVER " + srv + " INTO " + q, pg).ExecuteNonQuery();
+                    + "IMPORT FOREIGN SCHEMA " + (remote == other ? "public" : "sys") + " FROM SERVER " + srv + " INTO " + q, pg).ExecuteNonQuery();
             Linked[pg.Database + "/" + other] = true;
         }
 
         /// <summary>Opens the PostgreSQL database standing for a SQL Server database, creating it on first use.</summary>
         public static NpgsqlConnection Open(string database)
+        {
+            string name = Ensure(database);
+            var con = new NpgsqlConnection(PgBase + "Database=" + name);
+            con.Open();
+            new NpgsqlCommand("SET DateStyle = 'ISO, DMY'", con).ExecuteNonQuery();
+            return con;
+        }
+
+        /// <summary>Creates the PostgreSQL database standing for a SQL Server database on first use; gives its name.</summary>
+        static string Ensure(string database)
         {
             string name = database.ToLowerInvariant();
             if (!Ready.ContainsKey(name))
@@ -81,10 +95,7 @@ namespace SqlServer
                     }
                 }
             }
-            var con = new NpgsqlConnection(PgBase + "Database=" + name);
-            con.Open();
-            new NpgsqlCommand("SET DateStyle = 'ISO, DMY'", con).ExecuteNonQuery();
-            return con;
+            return name;
         }
     }
 

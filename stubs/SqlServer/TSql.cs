@@ -455,6 +455,13 @@ namespace SqlServer
                     if (other) { otherDbs.Add(k.T.ToLowerInvariant()); r.Add(new Tok(TK.Ident, k.T)); r.Add(s[i + 1]); }
                     i += 3; continue;
                 }
+                if (name && db != null && i + 3 < s.Count && s[i + 1].IsSym(".") && s[i + 2].T.Equals("sys", StringComparison.OrdinalIgnoreCase) && s[i + 3].IsSym("."))
+                {
+                    // db.sys.view: the catalog views of another database through its schema "db.sys"; of this one, sys.view.
+                    if (other) { otherDbs.Add(k.T.ToLowerInvariant() + ".sys"); r.Add(new Tok(TK.Ident, k.T + ".sys")); r.Add(s[i + 3]); i += 3; }
+                    else i++;
+                    continue;
+                }
                 if (name && i + 3 < s.Count && s[i + 1].IsSym(".") && s[i + 2].T.Equals("INFORMATION_SCHEMA", StringComparison.OrdinalIgnoreCase) && s[i + 3].IsSym("."))
                 { i++; continue; }
                 if (name && k.T.Equals("dbo", StringComparison.OrdinalIgnoreCase) && i + 1 < s.Count && s[i + 1].IsSym(".") && (i == 0 || !s[i - 1].IsSym("."))) { i++; continue; }
