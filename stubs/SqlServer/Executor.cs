@@ -207,6 +207,18 @@ namespace SqlServer
             }
         }
 
+        /// <summary>The blank string parameters of a statement that PostgreSQL types as integers.</summary>
+        List<string> BlankInts(string sql, List<string> vars)
+        {
+            var blank = vars.Where(v => env[v] is string x && x.Trim() == "").ToList();
+            if (blank.Count == 0) return blank;
+            new NpgsqlCommand("PREPARE tsql_probe AS " + sql, s.Pg, s.Tx).ExecuteNonQuery();
+            string[] types;
+            try { types = (string[])new NpgsqlCommand("SELECT parameter_types::text[] FROM pg_prepared_statements WHERE name = 'tsql_probe'", s.Pg, s.Tx).ExecuteScalar(); }
+            finally { new NpgsqlCommand("DEALLOCATE tsql_probe", s.Pg, s.Tx).ExecuteNonQuery(); }
+            return blank.Where(v => types[vars.IndexOf(v)] == "integer" || types[vars.IndexOf(v)] == "smallint" || types[vars.IndexOf(v)] == "bigint").ToList();
+        }
+
         static bool IsBareTime(Tok k)
         {
             return k.K == TK.Str && System.Text.RegularExpressions.Regex.IsMatch(k.T, @"^\s*\d{1,2}:\d{2}(:\d{2}(\.\d+)?)?\s*$");
@@ -279,6 +291,15 @@ namespace SqlServer
                 if ((pe.SqlState == "22007" || ints) && System.Text.RegularExpressions.Regex.IsMatch(pe.MessageText, ": \"\\s*\"$") && t.Any(k => k.K == TK.Str && k.T.Trim() == ""))
                 {
                     Query(t.Select(k => k.K == TK.Str && k.T.Trim() == "" ? new Tok(TK.Str, ints ? "0" : "1900-01-01") : k).ToList(), send, read, relinked);
+                    return;
+                }
+                // The same for blank string parameters: the ones PostgreSQL reads as integers get 0.
+                var zeros = ints && System.Text.RegularExpressions.Regex.IsMatch(pe.MessageText, ": \"\\s*\"$") ? BlankInts(sql, vars) : new List<string>();
+                if (zeros.Count > 0)
+                {
+                    var before = zeros.ToDictionary(v => v, v => env[v]);
+                    foreach (var v in zeros) env[v] = "0";
+                    try { Query(t, send, read, relinked); } finally { foreach (var v in zeros) env[v] = before[v]; }
                     return;
                 }
                 Console.Error.WriteLine("[SqlServer] failed: " + sql);
