@@ -24,7 +24,7 @@ namespace Enterprise.Tests.ErpLibs
     [Collection("ErpLibs.Db")]
     public class ErpLibsTests
     {
-        static string Schema(string file)
+        internal static string Schema(string file)
         {
             var dir = new DirectoryInfo(Path.GetDirectoryName(typeof(ErpLibsTests).Assembly.Location));
             while (!File.Exists(Path.Combine(dir.FullName, "database", file))) dir = dir.Parent;
