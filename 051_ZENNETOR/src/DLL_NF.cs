@@ -85,7 +85,7 @@ namespace ZENNETOR
             _Item.Chr = Chr;
             _Item.Texto = Texto;
             _Item.Porta = Porta;
-            ListDual.Add(_Item);
+            lock (ListDual) ListDual.Add(_Item);
         }
 
         /// <summary>
@@ -94,14 +94,14 @@ namespace ZENNETOR
         /// </summary>
         private static void ImprimirThread()
         {
-            if (!ThreadProcessando)
+            // Only one worker drains the queue at a time. The flag is tested and set here, and
+            // cleared when the list is seen empty, under the queue's lock, so items queued while it
+            // runs are picked up by the same loop.
+            lock (ListDual) { if (ThreadProcessando) return; ThreadProcessando = true; }
             {
-                // Only one worker drains the queue at a time. The flag is set here and cleared
-                // only after the list is empty, so items queued while it runs are picked up by the
-                // same loop.
-                ThreadProcessando = true;
-                while (ListDual.Count != 0)
+                while (true)
                 {
+                    lock (ListDual) if (ListDual.Count == 0) { ThreadProcessando = false; return; }
                     try
                     {
                         if (ListDual[0].Texto.Equals("") || ListDual[0].Texto.Equals("\n"))
@@ -183,7 +183,7 @@ namespace ZENNETOR
                         // The head item is removed only after its driver call returns. If the call
                         // throws, the empty catch keeps the item at position 0, and the loop sends
                         // it again on the next pass.
-                        ListDual.RemoveAt(0);
+                        lock (ListDual) ListDual.RemoveAt(0);
                         // DualTimer is a pause in milliseconds between queued items; 0 sends them
                         // back to back.
                         if (DualTimer != 0)
@@ -193,7 +193,6 @@ namespace ZENNETOR
                     {
                     }
                 }
-                ThreadProcessando = false;
             }
         }
 
