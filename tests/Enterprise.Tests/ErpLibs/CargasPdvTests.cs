@@ -109,5 +109,46 @@ namespace Enterprise.Tests.ErpLibs
             Assert.Equal("/tmp/srv", Sql(sup, "SELECT dir_arq_servidor FROM param_synoza"));
             Assert.Equal(1, Convert.ToInt32(Sql(sup, "SELECT carga_autorizada FROM carga_pdv WHERE cod_pdv = 1 AND tipo = 'parametros'")));
         }
+
+        // 002 -> 136: the CFG's product load (Cargas.cargaProdutos) sends the products changed since the last load to the
+        // supervisor database the tills load from, and marks the product load sent to the chosen till.
+        [Fact]
+        public void CargaProdutosSendsChangedProductsToTheSupervisor()
+        {
+            DatabaseConnection db = ErpLibsTests.NewDb();
+            string solus = db.ConnectionParams[1], sup = "supervisor_pdv_" + Guid.NewGuid().ToString("N").Substring(0, 10);
+            string pasta = Path.Combine(Path.GetTempPath(), "srv_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(pasta);
+            Sql(solus, ErpLibsTests.Schema("../tests/Enterprise.Tests/PdvServer/dbsolus_integrador.sql"));
+            Sql(solus, ErpLibsTests.Schema("../tests/Enterprise.Tests/ErpLibs/dbsolus_cargapdv.sql"));
+            Sql(solus, "INSERT INTO CDTIPOPRODUTO (CODTIPOPRODUTO, DESCRICAO, VENDE, INATIVO) VALUES (1, 'REVENDA', 'S', 'N');"
+                + "INSERT INTO CDPRODUTOS (CODPROD, CODBARRA, DESCRICAO, DESCRNF, UNIDADE, PRECOVEND, PRECOCUSTO, INATIVO, CODTRIB, CODALIQ, IDNCM, CODTIPOPRODUTO, DTALTER, HRALTER) "
+                + "VALUES (10, '7891000100103', 'CAFE 500G', 'CAFE 500G', 'UN', 12.5, 8, 'N', 1, 1, 1, 1, '2026-12-13', '10:00:00');"
+                + "INSERT INTO PARAM_PDV (PDV, INSTALADO, DESCRICAO) VALUES (1, 'S', 'CAIXA 1');"
+                + "INSERT INTO CFG_SYNOZA (PASTA_SERVER) VALUES ('" + pasta + "')");
+            Sql(sup, ErpLibsTests.Schema("supervisor_pdv.sql"));
+            Sql(sup, ErpLibsTests.Schema("../tests/Enterprise.Tests/ErpLibs/supervisor_cargapdv.sql"));
+            Sql(sup, "INSERT INTO param_integrador (id_empresa, ativo, nome_bd_externo) VALUES (1, 1, '" + solus + "')");
+
+            var caixas = new System.Collections.Generic.List<string>();
+            Timer fecha = null;
+            fecha = Ui.WhenOpen(f => f.GetType().Name.Contains("MessageBox"), f => { caixas.Add(f.Text); f.Close(); fecha.Start(); });
+            var cultura = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("pt-BR");
+            try
+            {
+                Global.Db = new _Db(new[] { "SQLSERVER", solus, "127.0.0.1", "sa", "sa" });
+                bool semItens;
+                bool ok = Cargas.cargaProdutos(new DateTime(2026, 12, 1), new ProgressBar(), new[] { 1 }, out semItens);
+                Assert.Empty(caixas);
+                Assert.True(ok);
+                Assert.False(semItens);
+            }
+            finally { fecha.Dispose(); Global.Db = null; System.Threading.Thread.CurrentThread.CurrentCulture = cultura; Directory.Delete(pasta, true); }
+
+            Assert.Equal("CAFE 500G", Sql(sup, "SELECT descricao FROM imp_cad_produto WHERE id_produto = 10"));
+            Assert.Equal(12.5m, Convert.ToDecimal(Sql(sup, "SELECT vlr_preco_venda FROM imp_cad_produto WHERE id_produto = 10")));
+            Assert.Equal(1, Convert.ToInt32(Sql(sup, "SELECT COUNT(*) FROM carga_pdv WHERE cod_pdv = 1 AND tipo = 'produtos'")));
+        }
     }
 }

@@ -67,3 +67,76 @@ IF NOT EXISTS (SELECT * FROM sys.columns WHERE Name = N'num_serie_ecf' AND Objec
 ALTER TABLE imp_cad_pdv ADD num_serie_ecf VARCHAR(255);
 IF NOT EXISTS (SELECT * FROM sys.columns WHERE Name = N'num_serie_sat' AND Object_ID = Object_ID(N'imp_cad_pdv'))
 ALTER TABLE imp_cad_pdv ADD num_serie_sat VARCHAR(255);
+-- supervisor_pdv tables and columns the PDV product load (136) writes that database/supervisor_pdv.sql lacks (to move there).
+IF NOT EXISTS (SELECT * FROM sys.columns WHERE Name = N'pontos' AND Object_ID = Object_ID(N'imp_cad_produto'))
+ALTER TABLE imp_cad_produto ADD pontos NUMERIC(15,4);
+IF NOT EXISTS (SELECT * FROM sys.columns WHERE Name = N'cartao_promocao' AND Object_ID = Object_ID(N'imp_promocao'))
+ALTER TABLE imp_promocao ADD cartao_promocao INT;
+IF NOT EXISTS (SELECT * FROM sys.columns WHERE Name = N'tipo_promocao' AND Object_ID = Object_ID(N'imp_promocao_item'))
+ALTER TABLE imp_promocao_item ADD tipo_promocao INT;
+IF NOT EXISTS (SELECT * FROM sys.columns WHERE Name = N'quantidade_pagar' AND Object_ID = Object_ID(N'imp_promocao_item'))
+ALTER TABLE imp_promocao_item ADD quantidade_pagar NUMERIC(15,4);
+IF NOT EXISTS (SELECT * FROM sys.columns WHERE Name = N'quantidade_levar' AND Object_ID = Object_ID(N'imp_promocao_item'))
+ALTER TABLE imp_promocao_item ADD quantidade_levar NUMERIC(15,4);
+IF NOT EXISTS (SELECT * FROM sys.columns WHERE Name = N'preco_se_levar_2' AND Object_ID = Object_ID(N'imp_promocao_item'))
+ALTER TABLE imp_promocao_item ADD preco_se_levar_2 NUMERIC(15,4);
+IF NOT EXISTS (SELECT * FROM sys.columns WHERE Name = N'preco_se_levar_3' AND Object_ID = Object_ID(N'imp_promocao_item'))
+ALTER TABLE imp_promocao_item ADD preco_se_levar_3 NUMERIC(15,4);
+IF OBJECT_ID(N'imp_cad_produto_auxiliar') IS NULL
+CREATE TABLE imp_cad_produto_auxiliar (
+    id_produto_gerador INT,
+    id_produto_auxiliar INT,
+    qtde NUMERIC(15,4),
+    datahora_insercao DATETIME,
+    datahora_alteracao DATETIME
+);
+IF OBJECT_ID(N'imp_cad_produto_tributacao') IS NULL
+CREATE TABLE imp_cad_produto_tributacao (
+    id_empresa INT,
+    id_produto INT,
+    cod_cfop VARCHAR(10),
+    cod_ncm VARCHAR(20),
+    excecao_tipi VARCHAR(10),
+    cod_origem_icms INT,
+    cod_tributacao VARCHAR(10),
+    perc_aliquota_icms NUMERIC(15,4),
+    cod_tot_parcial VARCHAR(10),
+    cod_cst_pis VARCHAR(10),
+    perc_aliquota_pis NUMERIC(15,4),
+    cod_natureza_receita_pis VARCHAR(10),
+    cod_cst_cofins VARCHAR(10),
+    perc_aliquota_cofins NUMERIC(15,4),
+    cod_natureza_receita_cofins VARCHAR(10),
+    perc_aliquota_nacional NUMERIC(15,4),
+    perc_aliquota_importado NUMERIC(15,4),
+    perc_aliquota_estadual NUMERIC(15,4),
+    perc_aliquota_municipal NUMERIC(15,4),
+    datahora_insercao DATETIME,
+    datahora_alteracao DATETIME,
+    mod_bc_icms INT,
+    mod_bc_icms_st INT,
+    motivo_deson_icms INT,
+    perc_aliquota_icms_st NUMERIC(15,4),
+    perc_aliquota_mva NUMERIC(15,4),
+    perc_aliquota_reducao_bc_icms NUMERIC(15,4),
+    perc_aliquota_icms_deson NUMERIC(15,4),
+    vlr_icms_deson NUMERIC(15,4),
+    vlr_icms_st NUMERIC(15,4),
+    perc_aliquota_icms_nfce NUMERIC(15,4),
+    cest VARCHAR(20),
+    aliq_fcp NUMERIC(15,4),
+    cbenef VARCHAR(20)
+);
+IF OBJECT_ID(N'imp_cad_observacao_prod') IS NULL
+CREATE TABLE imp_cad_observacao_prod (
+    id_observacao_prod INT,
+    descricao VARCHAR(255)
+);
+IF OBJECT_ID(N'imp_cad_observacao_prod_grupo') IS NULL
+CREATE TABLE imp_cad_observacao_prod_grupo (
+    id_observacao_prod_grupo INT,
+    id_grupo INT,
+    id_observacao_prod INT,
+    COD_GRUPO INT,
+    COD_GENERO INT
+);
