@@ -2460,7 +2460,7 @@ namespace Draberix.Solus.EnviaProdPDV
                "\nisnull(T.ORIGEM, -1) as cod_origem_icms, " +
                "\nisnull(al.percentual, 0) as perc_aliquota_icms_nfce, " +
                "\nisnull(case T.SIMPLESNACIONAL when 'S' then " +
-               "\n(case when len(t.SITTRIB) = 4 then substring(SITTRIB, 2, len(t.SITTRIB)-1) " +
+               "\n(case when len(t.SITTRIB) = 4 then substring(t.SITTRIB, 2, len(t.SITTRIB)-1) " +
                "\nelse t.SITTRIB end) " +
                "\nelse substring(t.SITTRIB, 2, len(t.SITTRIB)-1) end, -1) as cod_tributacao_icms, " +
                "\nisnull(a.percentual, 0) as perc_aliquota_icms, " +

@@ -148,6 +148,7 @@ namespace Enterprise.Tests.ErpLibs
 
             Assert.Equal("CAFE 500G", Sql(sup, "SELECT descricao FROM imp_cad_produto WHERE id_produto = 10"));
             Assert.Equal(12.5m, Convert.ToDecimal(Sql(sup, "SELECT vlr_preco_venda FROM imp_cad_produto WHERE id_produto = 10")));
+            Assert.Equal(10, Convert.ToInt32(Sql(sup, "SELECT id_produto FROM imp_cad_produto_codbarra WHERE cod_barra = '7891000100103'")));
             Assert.Equal(1, Convert.ToInt32(Sql(sup, "SELECT COUNT(*) FROM carga_pdv WHERE cod_pdv = 1 AND tipo = 'produtos'")));
         }
     }

@@ -140,3 +140,7 @@ CREATE TABLE imp_cad_observacao_prod_grupo (
     COD_GRUPO INT,
     COD_GENERO INT
 );
+IF NOT EXISTS (SELECT * FROM sys.columns WHERE Name = N'id_produto' AND Object_ID = Object_ID(N'imp_cad_produto_codbarra'))
+ALTER TABLE imp_cad_produto_codbarra ADD id_produto INT;
+IF NOT EXISTS (SELECT * FROM sys.columns WHERE Name = N'datahora_insercao' AND Object_ID = Object_ID(N'imp_cad_produto_codbarra'))
+ALTER TABLE imp_cad_produto_codbarra ADD datahora_insercao DATETIME;
