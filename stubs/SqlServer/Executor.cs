@@ -224,12 +224,16 @@ namespace SqlServer
             string sql = TSql.Translate(t, vars, env.ContainsKey, s.Database, others);
             foreach (var o in others) Program.Link(s.Pg, o, false);
             var local = new Dictionary<string, string>();
+            // A name written in a WHERE/ON/GROUP BY/HAVING/ORDER BY clause names no result column (SELECT * keeps the declared names).
+            bool clause = false;
             for (int i = 0; i < t.Count; i++)
             {
                 var k = t[i];
+                if (k.Is("WHERE") || k.Is("ON") || k.Is("GROUP") || k.Is("HAVING") || k.Is("ORDER")) clause = true;
+                else if (k.Is("SELECT")) clause = false;
                 if ((k.K == TK.Word || k.K == TK.Ident || k.K == TK.Str) && !(i + 1 < t.Count && t[i + 1].IsSym("(")))
                 {
-                    if (i == 0 || !t[i - 1].Is("AS") || !local.ContainsKey(k.T.ToLowerInvariant() + " as")) local[k.T.ToLowerInvariant()] = k.T;
+                    if (!clause && (i == 0 || !t[i - 1].Is("AS") || !local.ContainsKey(k.T.ToLowerInvariant() + " as"))) local[k.T.ToLowerInvariant()] = k.T;
                     if (i > 0 && t[i - 1].Is("AS")) local[k.T.ToLowerInvariant() + " as"] = k.T;
                     if (k.K != TK.Str) Program.Spelling.TryAdd(k.T.ToLowerInvariant(), k.T);
                 }
