@@ -22,7 +22,7 @@ namespace Enterprise.Tests.Efd
     [Collection("Efd.Globals")]
     public class EfdTests
     {
-        const string Dados = @"
+        internal const string Dados = @"
 UPDATE EMPRESA SET RAZAOSOCIAL = 'MERCADO EXEMPLO LTDA', CNPJ = '11.222.333/0001-81', ESTADO = 'SP', CODIBGE_MUNICIPIO = '3550308', REGIME_TRIBUTACAO = 3, REGIME_INCIDENCIA = 'LRNC', IE = '110042490114' WHERE CODLOJA = '1';
 INSERT INTO CDCFOP (CODCFOP, NATUREZA, TIPOES, TIPOOPERACAO) VALUES ('5102', 'VENDA', 'S', 'D');
 INSERT INTO FIS_CST_PIS (id_fis_cst_pis, cod_cst_pis, descricao, tipoes, tipooperacao) VALUES (1, '01', 'TRIBUTAVEL', 'S', 'D');
@@ -50,7 +50,7 @@ INSERT INTO NFFATITEM (IDNFFATITEM, IDNFFAT, CODBARRA, DESCRICAO, UNIDADE, QTDE,
         }
 
         /// <summary>A fresh DBSOLUS with the given rows, handed to the generator as GeradorSped hands it (Globals, period of January 2024).</summary>
-        static DatabaseConnection NovaBase(string dados)
+        internal static DatabaseConnection NovaBase(string dados)
         {
             string name = "efd_" + Guid.NewGuid().ToString("N").Substring(0, 10);
             SqlConnection.ClearAllPools();
@@ -74,14 +74,14 @@ INSERT INTO NFFATITEM (IDNFFATITEM, IDNFFAT, CODBARRA, DESCRICAO, UNIDADE, QTDE,
         }
 
         /// <summary>The CST rules keep their tables in statics: a fresh base reads its own, and no test leaves its rows behind.</summary>
-        static void LimpaCst()
+        internal static void LimpaCst()
         {
             foreach (var f in new[] { "_DataSourcePIS", "_DataSourceCOFINS" })
                 typeof(CST).GetField(f, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
         }
 
         /// <summary>Runs the generation on a form's thread, closing the generator's closing message as the user would.</summary>
-        static List<ucItemList> Gerar(DatabaseConnection db, out Exception erro)
+        internal static List<ucItemList> Gerar(DatabaseConnection db, out Exception erro)
         {
             Thread.CurrentThread.CurrentCulture = new CultureInfo("pt-BR");
             var itens = Etapas.Select(e => new ucItemList(6, e, DockStyle.Top, "", null, true)).ToList();
@@ -110,7 +110,7 @@ INSERT INTO NFFATITEM (IDNFFATITEM, IDNFFAT, CODBARRA, DESCRICAO, UNIDADE, QTDE,
             return itens;
         }
 
-        static string Arquivo()
+        internal static string Arquivo()
         {
             return Path.Combine(Application.StartupPath, "Arquivos", "EFD", "ESCRITURACAO_EFD_PIS_COFINS_240101_240131_11222333000181.txt");
         }
@@ -138,7 +138,7 @@ INSERT INTO NFFATITEM (IDNFFATITEM, IDNFFAT, CODBARRA, DESCRICAO, UNIDADE, QTDE,
             Assert.Equal("|9999|" + linhas.Length + "|", linhas.Last());
         }
 
-        const string Entrada = @"
+        internal const string Entrada = @"
 INSERT INTO CDCFOP (CODCFOP, NATUREZA, TIPOES, TIPOOPERACAO) VALUES ('1102', 'COMPRA', 'E', 'C');
 INSERT INTO FIS_CST_PIS (id_fis_cst_pis, cod_cst_pis, descricao, tipoes, tipooperacao) VALUES (50, '50', 'CREDITO', 'E', 'C');
 INSERT INTO FIS_CST_COFINS (id_fis_cst_cofins, cod_cst_cofins, descricao, tipoes, tipooperacao) VALUES (50, '50', 'CREDITO', 'E', 'C');

@@ -1,0 +1,129 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Draberix.Database;
+using Draberix.Solus.EFD.PisCofins;
+using Draberix.Solus.EFD.PisCofins.UI.Forms;
+using Xunit;
+
+namespace Enterprise.Tests.Efd
+{
+    /// <summary>
+    /// 132's correction screens as GeradorSped shows them (opened as the ERP menu opens it): load a document, correct it,
+    /// confirm; the row in DBSOLUS changes and the regenerated EFD file follows.
+    /// </summary>
+    [Collection("Efd.Globals")]
+    public class EfdCorrecaoTests
+    {
+        static object Campo(object o, string nome)
+        {
+            return o.GetType().GetField(nome, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
+        }
+
+        /// <summary>Runs one of the screen's own event handlers, as the user's key or click raises it.</summary>
+        static void Evento(object o, string handler, object sender)
+        {
+            o.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(o, new[] { sender, EventArgs.Empty });
+        }
+
+        /// <summary>
+        /// Opens GeradorSped as the ERP menu does, shows its correction page, runs the user's steps on it and closes it;
+        /// every message box is noted and closed as the user would. Gives the messages shown.
+        /// </summary>
+        static List<string> NaTela(DatabaseConnection db, string pagina, Action<object> passos)
+        {
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("pt-BR");
+            var msgs = new List<string>();
+            Exception erro = null;
+            var form = (GeradorSped)Activator.CreateInstance(typeof(GeradorSped), db, Globals.par, 1);
+            form.Shown += delegate
+            {
+                var fecha = new System.Windows.Forms.Timer { Interval = 200 };
+                fecha.Tick += delegate
+                {
+                    foreach (Form f in Application.OpenForms)
+                        if (f != form && f.Visible && f.GetType().Name.Contains("MessageBox"))
+                        {
+                            var texto = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+                            msgs.Add(texto != null ? (string)texto.GetValue(f) : f.Text);
+                            f.Close();
+                            return;
+                        }
+                };
+                fecha.Start();
+                try
+                {
+                    ((TabControl)Campo(form, "tcEdit")).SelectedTab = (TabPage)Campo(form, "tbCorrecao");
+                    var paginas = (TabControl)Campo(form, "tabControl1");
+                    paginas.SelectedTab = (TabPage)Campo(form, pagina);
+                    Application.DoEvents();
+                    passos(paginas.SelectedTab.Controls[0]);
+                }
+                catch (Exception ex) { erro = ex; }
+                fecha.Stop();
+                form.Close();
+            };
+            Application.Run(form);
+            form.Dispose();
+            if (erro != null) throw new Exception("na tela: " + string.Join(" | ", msgs), erro);
+            return msgs;
+        }
+
+        const string ItemComCstDeSaida = @"
+INSERT INTO CDTIPOPRODUTO (CODTIPOPRODUTO, DESCRICAO, VENDE, INATIVO) VALUES (1, 'REVENDA', 'S', 'N');
+INSERT INTO fis_tipo_credito_pis_cofins (id_tipo_credito_pis_cofins, cod_tipo_credito_pis_cofins, descricao) VALUES (1, '101', 'ALIQUOTA BASICA');
+INSERT INTO fis_base_calculo_credito_pis_cofins (id_base_calculo_credito_pis_cofins, cod_base_calculo_credito_pis_cofins, descricao) VALUES (1, '01', 'AQUISICAO PARA REVENDA');
+INSERT INTO fis_nf_agrupamento (id_nf_agrupamento, descricao, obrigatorio_itens, bloco_efd_pis_cofins) VALUES (1, 'COMPRA PARA REVENDA', 'S', 'C');
+UPDATE NFENTRADA SET TOTPIS = 0, TOTCOFINS = 0;
+UPDATE NFENTRADAITEM SET CSTPIS = 1, CSTCOFINS = 1, CODTIPOPRODUTO = 1, COD_TIPO_CREDITO_PIS = '1', COD_TIPO_CREDITO_COFINS = '1', COD_NAT_BC_CRED_PIS = '1', COD_NAT_BC_CRED_COFINS = '1';
+";
+
+        // Job: in "Entrada de Nota" the note without grouping gets one from the combo, and its item with exit CSTs gets the
+        // credit CST 50; DBSOLUS keeps both and the regenerated C170 carries the CST.
+        [Fact]
+        public void CorrigeCstDoItemDaNotaDeEntrada()
+        {
+            if (File.Exists(EfdTests.Arquivo())) File.Delete(EfdTests.Arquivo());
+            var db = EfdTests.NovaBase(EfdTests.Dados + EfdTests.Entrada + ItemComCstDeSaida);
+            var msgs = NaTela(db, "tabPage2", uc =>
+            {
+                var id = (Control)Campo(uc, "txtId");
+                ((CheckBox)Campo(uc, "chkCapa")).Checked = true;
+                id.Text = "1";
+                Evento(uc, "btnPesquisa_Click", Campo(uc, "btnPesquisa"));
+                var agrupamento = (ComboBox)Campo(uc, "cmbAgrupamento");
+                Assert.True(((Control)Campo(uc, "pnlAgrupamento")).Enabled);
+                Assert.Equal("COMPRA PARA REVENDA", agrupamento.GetItemText(agrupamento.Items[1]));
+                agrupamento.SelectedIndex = 1;
+                Evento(uc, "btnConfirma_Click", Campo(uc, "btnConfirma"));
+                ((CheckBox)Campo(uc, "chkCapa")).Checked = false;
+
+                ((CheckBox)Campo(uc, "chkItem")).Checked = true;
+                id.Text = "1";
+                Evento(uc, "btnPesquisa_Click", Campo(uc, "btnPesquisa"));
+                Assert.True(((Control)Campo(uc, "pnlCSTPIS")).Enabled);
+                Assert.False(((Control)Campo(uc, "pnlPRODUTO")).Enabled);
+                ((Control)Campo(uc, "txtIDCSTPIS")).Text = "50";
+                Evento(uc, "txtIDCSTPIS_Leave", Campo(uc, "txtIDCSTPIS"));
+                ((Control)Campo(uc, "txtIDCSTCOFINS")).Text = "50";
+                Evento(uc, "txtIDCSTCOFINS_Leave", Campo(uc, "txtIDCSTCOFINS"));
+                Evento(uc, "btnConfirma_Click", Campo(uc, "btnConfirma"));
+                Application.DoEvents();
+            });
+            Assert.Equal(new[] { "O registro foi alterado com êxito!", "O registro foi alterado com êxito!" }, msgs);
+            Assert.Equal(1, db.SQL("SELECT id_nf_agrupamento FROM NFENTRADA WHERE IDENF = 1").ToInt());
+            Assert.Equal(50, db.SQL("SELECT CSTPIS FROM NFENTRADAITEM WHERE IDENFITENS = 1").ToInt());
+
+            Exception erro;
+            EfdTests.Gerar(db, out erro);
+            Assert.Null(erro);
+            Assert.Contains("|C170|1|20|FEIJAO 1KG|6,00|UN|60,00|0|||1102||||||||||||||50|60,00|1,6500|||0,99|50|60,00|7,6000|||4,56||", File.ReadAllLines(EfdTests.Arquivo()));
+            EfdTests.LimpaCst();
+        }
+    }
+}
