@@ -125,5 +125,62 @@ UPDATE NFENTRADAITEM SET CSTPIS = 1, CSTCOFINS = 1, CODTIPOPRODUTO = 1, COD_TIPO
             Assert.Contains("|C170|1|20|FEIJAO 1KG|6,00|UN|60,00|0|||1102||||||||||||||50|60,00|1,6500|||0,99|50|60,00|7,6000|||4,56||", File.ReadAllLines(EfdTests.Arquivo()));
             EfdTests.LimpaCst();
         }
+        // Job: in "Emissão de Nota" the issued note's item with entry CSTs gets the exit CST 01 through the CST searches
+        // and is confirmed; NFFATITEM keeps it and the regenerated C170 of the sale carries it.
+        [Fact]
+        public void CorrigeCstDoItemDaNotaEmitida()
+        {
+            if (File.Exists(EfdTests.Arquivo())) File.Delete(EfdTests.Arquivo());
+            var db = EfdTests.NovaBase(EfdTests.Dados + EfdTests.Entrada + @"
+INSERT INTO CDTIPOPRODUTO (CODTIPOPRODUTO, DESCRICAO, VENDE, INATIVO) VALUES (1, 'REVENDA', 'S', 'N');
+UPDATE NFFATITEM SET CSTPIS = 50, CSTCOFINS = 50, CODTIPOPRODUTO = 1;");
+            var msgs = NaTela(db, "tabPage3", uc =>
+            {
+                ((Control)Campo(uc, "txtItemID")).Text = "1";
+                Evento(uc, "btnItemPesquisa_Click", Campo(uc, "btnItemPesquisa"));
+                var cstPis = (Draberix.Solus.EFD.PisCofins.UI.Controls.ucBuscaComposta)Campo(uc, "ucBuscaItemCSTPIS");
+                var cstCofins = (Draberix.Solus.EFD.PisCofins.UI.Controls.ucBuscaComposta)Campo(uc, "ucBuscaItemCSTCOFINS");
+                Assert.True(cstPis.Enabled && cstCofins.Enabled);
+                Assert.True(cstPis.Pesquisa("1"));
+                Assert.True(cstCofins.Pesquisa("1"));
+                Evento(uc, "ToConfirm", Campo(uc, "btnConfirmarAlteracoes"));
+                Application.DoEvents();
+            });
+            Assert.Equal(new[] { "O registro foi alterado com êxito!" }, msgs);
+            Assert.Equal(1, db.SQL("SELECT CSTPIS FROM NFFATITEM WHERE IDNFFATITEM = 1").ToInt());
+
+            Exception erro;
+            EfdTests.Gerar(db, out erro);
+            Assert.Null(erro);
+            Assert.Contains("|C170|1|10|ARROZ 5KG|4,00|UN|100,00|0|||5102||||||||||||||01||1,6500|||0|01||7,6000|||0||", File.ReadAllLines(EfdTests.Arquivo()));
+            EfdTests.LimpaCst();
+        }
+        // Job: in "Venda PDV" a sold item without CSTs is loaded, given CST 01 for PIS and COFINS and confirmed;
+        // VDAPDVITEM keeps them.
+        [Fact]
+        public void CorrigeCstDoItemDaVendaPdv()
+        {
+            var db = EfdTests.NovaBase(EfdTests.Dados + @"
+INSERT INTO CDTIPOPRODUTO (CODTIPOPRODUTO, DESCRICAO, VENDE, INATIVO) VALUES (1, 'REVENDA', 'S', 'N');
+INSERT INTO CDOPERADORES (CODOPER, NOME) VALUES (3, 'CAIXA 1');
+INSERT INTO VDAPDV (IDVDAPDV, CODLOJA, CODPDV, CODOPER, COO, DTEMISSAO, DTMOVTO, CANCELADO, VLRTOTAL) VALUES (7, 1, 1, 3, 1001, '2024-01-12', '2024-01-12', 'N', 50);
+INSERT INTO VDAPDVITEM (IDVDAPDVITEM, IDVDAPDV, CODBARRA, QTDE, PRECOVENDA, TOTALITEM, PERCPIS, PERCCOFINS, CANCELADO, DESCRICAO, UNIDADE, CODPROD, CODTIPOPRODUTO) VALUES (70, 7, '7890000000010', 2, 25, 50, 1.65, 7.6, 'N', 'ARROZ 5KG', 'UN', 10, 1);");
+            var msgs = NaTela(db, "tbvpdv", uc =>
+            {
+                ((Control)Campo(uc, "txtID")).Text = "70";
+                Evento(uc, "btnBuscaID_Click", Campo(uc, "btnBuscaID"));
+                Assert.True(((Control)Campo(uc, "pnlCSTPIS")).Enabled);
+                Assert.False(((Control)Campo(uc, "pnlPRODUTO")).Enabled);
+                ((Control)Campo(uc, "txtIDCSTPIS")).Text = "1";
+                Evento(uc, "txtIDCSTPIS_Leave", Campo(uc, "txtIDCSTPIS"));
+                ((Control)Campo(uc, "txtIDCSTCOFINS")).Text = "1";
+                Evento(uc, "txtIDCSTCOFINS_Leave", Campo(uc, "txtIDCSTCOFINS"));
+                Evento(uc, "btnConfirmar_Click", Campo(uc, "btnConfirmar"));
+                Application.DoEvents();
+            });
+            Assert.Equal(new[] { "O registro foi alterado com êxito!" }, msgs);
+            Assert.Equal("1|1|10|UN", db.SQL("SELECT CAST(CSTPIS AS VARCHAR(9)) + '|' + CAST(CSTCOFINS AS VARCHAR(9)) + '|' + CAST(CODPROD AS VARCHAR(9)) + '|' + UNIDADE FROM VDAPDVITEM WHERE IDVDAPDVITEM = 70").ToString());
+            EfdTests.LimpaCst();
+        }
     }
 }
