@@ -35,7 +35,7 @@ namespace Enterprise.Tests.Efd
         /// Opens GeradorSped as the ERP menu does, shows its correction page, runs the user's steps on it and closes it;
         /// every message box is noted and closed as the user would. Gives the messages shown.
         /// </summary>
-        static List<string> NaTela(DatabaseConnection db, string pagina, Action<object> passos)
+        static List<string> NaTela(DatabaseConnection db, string aba, string pagina, string tela, Action<object> passos)
         {
             Thread.CurrentThread.CurrentCulture = new CultureInfo("pt-BR");
             var msgs = new List<string>();
@@ -58,11 +58,10 @@ namespace Enterprise.Tests.Efd
                 fecha.Start();
                 try
                 {
-                    ((TabControl)Campo(form, "tcEdit")).SelectedTab = (TabPage)Campo(form, "tbCorrecao");
-                    var paginas = (TabControl)Campo(form, "tabControl1");
-                    paginas.SelectedTab = (TabPage)Campo(form, pagina);
+                    ((TabControl)Campo(form, "tcEdit")).SelectedTab = (TabPage)Campo(form, aba);
+                    if (pagina != null) ((TabControl)Campo(form, "tabControl1")).SelectedTab = (TabPage)Campo(form, pagina);
                     Application.DoEvents();
-                    passos(paginas.SelectedTab.Controls[0]);
+                    passos(Campo(form, tela));
                 }
                 catch (Exception ex) { erro = ex; }
                 fecha.Stop();
@@ -90,7 +89,7 @@ UPDATE NFENTRADAITEM SET CSTPIS = 1, CSTCOFINS = 1, CODTIPOPRODUTO = 1, COD_TIPO
         {
             if (File.Exists(EfdTests.Arquivo())) File.Delete(EfdTests.Arquivo());
             var db = EfdTests.NovaBase(EfdTests.Dados + EfdTests.Entrada + ItemComCstDeSaida);
-            var msgs = NaTela(db, "tabPage2", uc =>
+            var msgs = NaTela(db, "tbCorrecao", "tabPage2", "ucCorrecaoEntradaNota1", uc =>
             {
                 var id = (Control)Campo(uc, "txtId");
                 ((CheckBox)Campo(uc, "chkCapa")).Checked = true;
@@ -134,7 +133,7 @@ UPDATE NFENTRADAITEM SET CSTPIS = 1, CSTCOFINS = 1, CODTIPOPRODUTO = 1, COD_TIPO
             var db = EfdTests.NovaBase(EfdTests.Dados + EfdTests.Entrada + @"
 INSERT INTO CDTIPOPRODUTO (CODTIPOPRODUTO, DESCRICAO, VENDE, INATIVO) VALUES (1, 'REVENDA', 'S', 'N');
 UPDATE NFFATITEM SET CSTPIS = 50, CSTCOFINS = 50, CODTIPOPRODUTO = 1;");
-            var msgs = NaTela(db, "tabPage3", uc =>
+            var msgs = NaTela(db, "tbCorrecao", "tabPage3", "ucCorrecaoEmissaoNota1", uc =>
             {
                 ((Control)Campo(uc, "txtItemID")).Text = "1";
                 Evento(uc, "btnItemPesquisa_Click", Campo(uc, "btnItemPesquisa"));
@@ -165,7 +164,7 @@ INSERT INTO CDTIPOPRODUTO (CODTIPOPRODUTO, DESCRICAO, VENDE, INATIVO) VALUES (1,
 INSERT INTO CDOPERADORES (CODOPER, NOME) VALUES (3, 'CAIXA 1');
 INSERT INTO VDAPDV (IDVDAPDV, CODLOJA, CODPDV, CODOPER, COO, DTEMISSAO, DTMOVTO, CANCELADO, VLRTOTAL) VALUES (7, 1, 1, 3, 1001, '2024-01-12', '2024-01-12', 'N', 50);
 INSERT INTO VDAPDVITEM (IDVDAPDVITEM, IDVDAPDV, CODBARRA, QTDE, PRECOVENDA, TOTALITEM, PERCPIS, PERCCOFINS, CANCELADO, DESCRICAO, UNIDADE, CODPROD, CODTIPOPRODUTO) VALUES (70, 7, '7890000000010', 2, 25, 50, 1.65, 7.6, 'N', 'ARROZ 5KG', 'UN', 10, 1);");
-            var msgs = NaTela(db, "tbvpdv", uc =>
+            var msgs = NaTela(db, "tbCorrecao", "tbvpdv", "ucCorrecaoVendaPDV1", uc =>
             {
                 ((Control)Campo(uc, "txtID")).Text = "70";
                 Evento(uc, "btnBuscaID_Click", Campo(uc, "btnBuscaID"));
@@ -181,6 +180,32 @@ INSERT INTO VDAPDVITEM (IDVDAPDVITEM, IDVDAPDV, CODBARRA, QTDE, PRECOVENDA, TOTA
             Assert.Equal(new[] { "O registro foi alterado com êxito!" }, msgs);
             Assert.Equal("1|1|10|UN", db.SQL("SELECT CAST(CSTPIS AS VARCHAR(9)) + '|' + CAST(CSTCOFINS AS VARCHAR(9)) + '|' + CAST(CODPROD AS VARCHAR(9)) + '|' + UNIDADE FROM VDAPDVITEM WHERE IDVDAPDVITEM = 70").ToString());
             EfdTests.LimpaCst();
+        }
+        // Job: "Identifica ECF" gives the PDV's sales of a period the ECF that issued them (model and serial number).
+        [Fact]
+        public void IdentificaEcfDasVendasDoPdv()
+        {
+            var db = EfdTests.NovaBase(@"
+INSERT INTO CDECFS (IDECF, MARCA, MODELO, NUMSERIE, NUMECF, INATIVO) VALUES (2, 'BEMATECH', 'MP-4000 TH FI', 'BE091210100011220001', 1, 'N');
+INSERT INTO PARAM_PDV (PDV) VALUES (1);
+INSERT INTO VDAPDV (IDVDAPDV, CODLOJA, CODPDV, COO, TIPO, CODMOVIMENTO, DTMOVTO, CANCELADO) VALUES (7, 1, 1, 1001, 1, 100, '2024-01-12', 'N');
+INSERT INTO VDAPDV (IDVDAPDV, CODLOJA, CODPDV, COO, TIPO, CODMOVIMENTO, DTMOVTO, CANCELADO) VALUES (8, 1, 1, 1002, 1, 100, '2024-02-01', 'N');");
+            var msgs = NaTela(db, "tbIdentificaEcf", null, "ucDeterminaEcf3", uc =>
+            {
+                ((DateTimePicker)Campo(uc, "dtDe")).Value = new DateTime(2024, 1, 1);
+                ((DateTimePicker)Campo(uc, "dtPara")).Value = new DateTime(2024, 1, 31);
+                ((Control)Campo(uc, "txtIdEcf")).Text = "2";
+                Evento(uc, "txtIdEcf_Leave", Campo(uc, "txtIdEcf"));
+                ((Control)Campo(uc, "txtIdPdv")).Text = "1";
+                Evento(uc, "txtIdPdv_Leave", Campo(uc, "txtIdPdv"));
+                Evento(uc, "btnAdicionar_Click", Campo(uc, "btnAdicionar"));
+                Assert.Equal(1, ((ListView)Campo(uc, "lstAlteracoes")).Items.Count);
+                Evento(uc, "btnConfirma_Click", Campo(uc, "btnConfirma"));
+                Application.DoEvents();
+            });
+            Assert.Equal(new[] { "Atualização concluída" }, msgs);
+            Assert.Equal("BE091210100011220001", db.SQL("SELECT NUMSERIEECF FROM VDAPDV WHERE IDVDAPDV = 7").ToString());
+            Assert.Equal("", db.SQL("SELECT ISNULL(NUMSERIEECF, '') FROM VDAPDV WHERE IDVDAPDV = 8").ToString());
         }
     }
 }
