@@ -183,6 +183,50 @@ INSERT INTO NFENTRADAITEM (IDENFITENS, IDENF, CODBARRA, DESCRNF, QTDE, PRECOVEND
             Assert.Empty(Directory.Exists(Path.GetDirectoryName(Arquivo())) ? Directory.GetFiles(Path.GetDirectoryName(Arquivo()), "*_240101_240131_*") : new string[0]);
         }
 
+        // Job: "Preparando Dados" asks the key-sync web service (URL in PARAM_VENDAS; here a loopback stand-in answering
+        // as 115's getChavesAcesso does) for the company's NF-e keys and writes the missing key of an authorised note.
+        [Fact]
+        public void PreparaDadosBuscaChaveNoServicoNFe()
+        {
+            const string chave = "35240111222333000181550010000001241000001241";
+            var db = NovaBase(Dados + @"
+INSERT INTO PARAM_VENDAS (GERA_NFE, URL_NFE_WEBSERVICE, COD_FORMNFE) VALUES ('S', 'http://127.0.0.1:18117/wsNFe/Service1.asmx', 1);
+INSERT INTO NFFAT (IDNFFAT, CODNOTA, CODFORM, SERIE, TIPOES, DTEMISSAO, DTSAIDA, CODCLI, NOMECLI, CODCFOP, STATUS, CODSTATUSNFE, TOTVLRNOTA, TOTVLRPIS, TOTVLRCOFINS, GEROUNFE) VALUES (2, 124, 1, '1', 'S', '2024-01-11', '2024-01-11', 5, 'CLIENTE EXEMPLO SA', '5102', 'OK', 7, 10, 0, 0, 'S');");
+            Globals.DBSOLUS = new Draberix.Solus.Entity.Contexts.DBSOLUSContext(db.BaseType, db.ServerName, db.Database, db.ConnectionParams[3], db.ConnectionParams[4]);
+            Globals.par.Vendas.Open();
+
+            string pedido = null;
+            var servico = new System.Net.HttpListener();
+            servico.Prefixes.Add("http://127.0.0.1:18117/wsNFe/");
+            servico.Start();
+            var atende = System.Threading.Tasks.Task.Run(() =>
+            {
+                var ctx = servico.GetContext();
+                pedido = new StreamReader(ctx.Request.InputStream).ReadToEnd();
+                byte[] resposta = System.Text.Encoding.UTF8.GetBytes("<?xml version=\"1.0\" encoding=\"utf-8\"?><soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\"><soap:Body>" +
+                    "<getChavesAcessoResponse xmlns=\"http://tempuri.org/\"><getChavesAcessoResult>true</getChavesAcessoResult><dados>" +
+                    "<ralmefenDadosNFe><numero_nota>123</numero_nota><chave_acesso>35240111222333000181550010000001231000001230</chave_acesso></ralmefenDadosNFe>" +
+                    "<ralmefenDadosNFe><numero_nota>124</numero_nota><chave_acesso>" + chave + "</chave_acesso></ralmefenDadosNFe>" +
+                    "</dados></getChavesAcessoResponse></soap:Body></soap:Envelope>");
+                ctx.Response.ContentType = "text/xml; charset=utf-8";
+                ctx.Response.OutputStream.Write(resposta, 0, resposta.Length);
+                ctx.Response.Close();
+            });
+            string avisos;
+            try
+            {
+                var etapa = new Draberix.Solus.EFD.PisCofins.UI.Controls.ucPopulaDados(Globals.DtInicial, Globals.DtFinal, new ucItemList(6, "Preparando Dados", DockStyle.Top, "", null, true), "");
+                etapa.PopularDados();
+                avisos = etapa.Avisos;
+                atende.Wait(5000);
+            }
+            finally { servico.Close(); }
+            Assert.Equal("", avisos);
+            Assert.Contains("<autenticacao>" + Draberix.Security.Criptografy.Crypto("11222333000181") + "</autenticacao>", pedido);
+            Assert.Equal(chave, db.SQL("SELECT CHAVEACESSO FROM NFFAT WHERE IDNFFAT = 2").ToString());
+            LimpaCst();
+        }
+
         // CST rules the records and validations rest on: code, entry/exit kind, credit.
         [Fact]
         public void RegrasDeCst()

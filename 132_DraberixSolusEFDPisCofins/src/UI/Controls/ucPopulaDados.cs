@@ -44,10 +44,11 @@ namespace Draberix.Solus.EFD.PisCofins.UI.Controls
                 bo.PopularVendas(ref avisos);
                 bo.PopularVendasItem(ref avisos);
                 bo.RaterDescAcrescVendasItem();
-                bo.PopularEntradaNotas(ref avisos);
+                // Items before their notes: a note's step sums its totals from the corrected items and then drops both queries.
                 bo.PopularEntradaNotasItem(ref avisos);
-                bo.PopularSaidaNotas(ref avisos);
+                bo.PopularEntradaNotas(ref avisos);
                 bo.PopularSaidaNotasItem(ref avisos);
+                bo.PopularSaidaNotas(ref avisos);
                 if (Globals.ExcluirIcmsBasePisCofins)
                 {
                     bo.PopularVendasItemSemIcms(ref avisos);
