@@ -81,8 +81,12 @@ INSERT INTO NFFATITEM (IDNFFATITEM, IDNFFAT, CODBARRA, DESCRICAO, UNIDADE, QTDE,
         }
 
         /// <summary>Runs the generation on a form's thread, closing the generator's closing message as the user would.</summary>
+        /// <summary>The messages the last generation showed (each closed as the user would).</summary>
+        internal static readonly List<string> Mensagens = new List<string>();
+
         internal static List<ucItemList> Gerar(DatabaseConnection db, out Exception erro)
         {
+            Mensagens.Clear();
             Thread.CurrentThread.CurrentCulture = new CultureInfo("pt-BR");
             var itens = Etapas.Select(e => new ucItemList(6, e, DockStyle.Top, "", null, true)).ToList();
             Exception falha = null;
@@ -94,7 +98,13 @@ INSERT INTO NFFATITEM (IDNFFATITEM, IDNFFAT, CODBARRA, DESCRICAO, UNIDADE, QTDE,
                     fecha.Tick += delegate
                     {
                         foreach (Form f in Application.OpenForms)
-                            if (f != form && f.Visible && f.GetType().Name.Contains("MessageBox")) { f.Close(); return; }
+                            if (f != form && f.Visible && f.GetType().Name.Contains("MessageBox"))
+                            {
+                                var texto = f.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+                                Mensagens.Add(texto != null ? (string)texto.GetValue(f) : f.Text);
+                                f.Close();
+                                return;
+                            }
                     };
                     fecha.Start();
                     var efd = new Draberix.Solus.EFD.PisCofins.Services.PisCofins(db);
@@ -224,6 +234,27 @@ INSERT INTO NFFAT (IDNFFAT, CODNOTA, CODFORM, SERIE, TIPOES, DTEMISSAO, DTSAIDA,
             Assert.Equal("", avisos);
             Assert.Contains("<autenticacao>" + Draberix.Security.Criptografy.Crypto("11222333000181") + "</autenticacao>", pedido);
             Assert.Equal(chave, db.SQL("SELECT CHAVEACESSO FROM NFFAT WHERE IDNFFAT = 2").ToString());
+            LimpaCst();
+        }
+
+        // Job: the conference reports chosen at "Solicitando Dados" are compiled report assemblies (Reports\SQLSERVER\EFD_*.dll)
+        // that the repository does not hold: the run writes the EFD file and names the missing reports.
+        [Fact]
+        public void RelatoriosAusentesSaoNomeados()
+        {
+            if (File.Exists(Arquivo())) File.Delete(Arquivo());
+            Globals.GerarRelatorios = true;
+            try
+            {
+                Exception erro;
+                Gerar(NovaBase(Dados), out erro);
+                Assert.Null(erro);
+            }
+            finally { Globals.GerarRelatorios = false; }
+            Assert.True(File.Exists(Arquivo()));
+            Assert.StartsWith("Não é possível gerar os relatórios por falta dos seguintes arquivos: \n\n - EFD_PIS_credito.dll\n", Mensagens[0]);
+            Assert.EndsWith(" - EFD_Consolidacao_Operacoes_CST.dll", Mensagens[0]);
+            Assert.StartsWith("Arquivo de escrituração gerado em:", Mensagens[1]);
             LimpaCst();
         }
 
