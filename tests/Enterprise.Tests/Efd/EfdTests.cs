@@ -22,7 +22,7 @@ namespace Enterprise.Tests.Efd
     [Collection("Efd.Globals")]
     public class EfdTests
     {
-        const string Dados = @"
+        internal const string Dados = @"
 UPDATE EMPRESA SET RAZAOSOCIAL = 'MERCADO EXEMPLO LTDA', CNPJ = '11.222.333/0001-81', ESTADO = 'SP', CODIBGE_MUNICIPIO = '3550308', REGIME_TRIBUTACAO = 3, REGIME_INCIDENCIA = 'LRNC', IE = '110042490114' WHERE CODLOJA = '1';
 INSERT INTO CDCFOP (CODCFOP, NATUREZA, TIPOES, TIPOOPERACAO) VALUES ('5102', 'VENDA', 'S', 'D');
 INSERT INTO FIS_CST_PIS (id_fis_cst_pis, cod_cst_pis, descricao, tipoes, tipooperacao) VALUES (1, '01', 'TRIBUTAVEL', 'S', 'D');
@@ -50,7 +50,7 @@ INSERT INTO NFFATITEM (IDNFFATITEM, IDNFFAT, CODBARRA, DESCRICAO, UNIDADE, QTDE,
         }
 
         /// <summary>A fresh DBSOLUS with the given rows, handed to the generator as GeradorSped hands it (Globals, period of January 2024).</summary>
-        static DatabaseConnection NovaBase(string dados)
+        internal static DatabaseConnection NovaBase(string dados)
         {
             string name = "efd_" + Guid.NewGuid().ToString("N").Substring(0, 10);
             SqlConnection.ClearAllPools();
@@ -74,15 +74,19 @@ INSERT INTO NFFATITEM (IDNFFATITEM, IDNFFAT, CODBARRA, DESCRICAO, UNIDADE, QTDE,
         }
 
         /// <summary>The CST rules keep their tables in statics: a fresh base reads its own, and no test leaves its rows behind.</summary>
-        static void LimpaCst()
+        internal static void LimpaCst()
         {
             foreach (var f in new[] { "_DataSourcePIS", "_DataSourceCOFINS" })
                 typeof(CST).GetField(f, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
         }
 
         /// <summary>Runs the generation on a form's thread, closing the generator's closing message as the user would.</summary>
-        static List<ucItemList> Gerar(DatabaseConnection db, out Exception erro)
+        /// <summary>The messages the last generation showed (each closed as the user would).</summary>
+        internal static readonly List<string> Mensagens = new List<string>();
+
+        internal static List<ucItemList> Gerar(DatabaseConnection db, out Exception erro)
         {
+            Mensagens.Clear();
             Thread.CurrentThread.CurrentCulture = new CultureInfo("pt-BR");
             var itens = Etapas.Select(e => new ucItemList(6, e, DockStyle.Top, "", null, true)).ToList();
             Exception falha = null;
@@ -94,7 +98,13 @@ INSERT INTO NFFATITEM (IDNFFATITEM, IDNFFAT, CODBARRA, DESCRICAO, UNIDADE, QTDE,
                     fecha.Tick += delegate
                     {
                         foreach (Form f in Application.OpenForms)
-                            if (f != form && f.Visible && f.GetType().Name.Contains("MessageBox")) { f.Close(); return; }
+                            if (f != form && f.Visible && f.GetType().Name.Contains("MessageBox"))
+                            {
+                                var texto = f.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+                                Mensagens.Add(texto != null ? (string)texto.GetValue(f) : f.Text);
+                                f.Close();
+                                return;
+                            }
                     };
                     fecha.Start();
                     var efd = new Draberix.Solus.EFD.PisCofins.Services.PisCofins(db);
@@ -110,7 +120,7 @@ INSERT INTO NFFATITEM (IDNFFATITEM, IDNFFAT, CODBARRA, DESCRICAO, UNIDADE, QTDE,
             return itens;
         }
 
-        static string Arquivo()
+        internal static string Arquivo()
         {
             return Path.Combine(Application.StartupPath, "Arquivos", "EFD", "ESCRITURACAO_EFD_PIS_COFINS_240101_240131_11222333000181.txt");
         }
@@ -138,7 +148,7 @@ INSERT INTO NFFATITEM (IDNFFATITEM, IDNFFAT, CODBARRA, DESCRICAO, UNIDADE, QTDE,
             Assert.Equal("|9999|" + linhas.Length + "|", linhas.Last());
         }
 
-        const string Entrada = @"
+        internal const string Entrada = @"
 INSERT INTO CDCFOP (CODCFOP, NATUREZA, TIPOES, TIPOOPERACAO) VALUES ('1102', 'COMPRA', 'E', 'C');
 INSERT INTO FIS_CST_PIS (id_fis_cst_pis, cod_cst_pis, descricao, tipoes, tipooperacao) VALUES (50, '50', 'CREDITO', 'E', 'C');
 INSERT INTO FIS_CST_COFINS (id_fis_cst_cofins, cod_cst_cofins, descricao, tipoes, tipooperacao) VALUES (50, '50', 'CREDITO', 'E', 'C');
@@ -181,6 +191,71 @@ INSERT INTO NFENTRADAITEM (IDENFITENS, IDENF, CODBARRA, DESCRNF, QTDE, PRECOVEND
             Gerar(NovaBase("DELETE FROM EMPRESA;"), out erro);
             Assert.IsType<NullReferenceException>(erro);
             Assert.Empty(Directory.Exists(Path.GetDirectoryName(Arquivo())) ? Directory.GetFiles(Path.GetDirectoryName(Arquivo()), "*_240101_240131_*") : new string[0]);
+        }
+
+        // Job: "Preparando Dados" asks the key-sync web service (URL in PARAM_VENDAS; here a loopback stand-in answering
+        // as 115's getChavesAcesso does) for the company's NF-e keys and writes the missing key of an authorised note.
+        [Fact]
+        public void PreparaDadosBuscaChaveNoServicoNFe()
+        {
+            const string chave = "35240111222333000181550010000001241000001241";
+            var db = NovaBase(Dados + @"
+INSERT INTO PARAM_VENDAS (GERA_NFE, URL_NFE_WEBSERVICE, COD_FORMNFE) VALUES ('S', 'http://127.0.0.1:18117/wsNFe/Service1.asmx', 1);
+INSERT INTO NFFAT (IDNFFAT, CODNOTA, CODFORM, SERIE, TIPOES, DTEMISSAO, DTSAIDA, CODCLI, NOMECLI, CODCFOP, STATUS, CODSTATUSNFE, TOTVLRNOTA, TOTVLRPIS, TOTVLRCOFINS, GEROUNFE) VALUES (2, 124, 1, '1', 'S', '2024-01-11', '2024-01-11', 5, 'CLIENTE EXEMPLO SA', '5102', 'OK', 7, 10, 0, 0, 'S');");
+            Globals.DBSOLUS = new Draberix.Solus.Entity.Contexts.DBSOLUSContext(db.BaseType, db.ServerName, db.Database, db.ConnectionParams[3], db.ConnectionParams[4]);
+            Globals.par.Vendas.Open();
+
+            string pedido = null;
+            var servico = new System.Net.HttpListener();
+            servico.Prefixes.Add("http://127.0.0.1:18117/wsNFe/");
+            servico.Start();
+            var atende = System.Threading.Tasks.Task.Run(() =>
+            {
+                var ctx = servico.GetContext();
+                pedido = new StreamReader(ctx.Request.InputStream).ReadToEnd();
+                byte[] resposta = System.Text.Encoding.UTF8.GetBytes("<?xml version=\"1.0\" encoding=\"utf-8\"?><soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\"><soap:Body>" +
+                    "<getChavesAcessoResponse xmlns=\"http://tempuri.org/\"><getChavesAcessoResult>true</getChavesAcessoResult><dados>" +
+                    "<ralmefenDadosNFe><numero_nota>123</numero_nota><chave_acesso>35240111222333000181550010000001231000001230</chave_acesso></ralmefenDadosNFe>" +
+                    "<ralmefenDadosNFe><numero_nota>124</numero_nota><chave_acesso>" + chave + "</chave_acesso></ralmefenDadosNFe>" +
+                    "</dados></getChavesAcessoResponse></soap:Body></soap:Envelope>");
+                ctx.Response.ContentType = "text/xml; charset=utf-8";
+                ctx.Response.OutputStream.Write(resposta, 0, resposta.Length);
+                ctx.Response.Close();
+            });
+            string avisos;
+            try
+            {
+                var etapa = new Draberix.Solus.EFD.PisCofins.UI.Controls.ucPopulaDados(Globals.DtInicial, Globals.DtFinal, new ucItemList(6, "Preparando Dados", DockStyle.Top, "", null, true), "");
+                etapa.PopularDados();
+                avisos = etapa.Avisos;
+                atende.Wait(5000);
+            }
+            finally { servico.Close(); }
+            Assert.Equal("", avisos);
+            Assert.Contains("<autenticacao>" + Draberix.Security.Criptografy.Crypto("11222333000181") + "</autenticacao>", pedido);
+            Assert.Equal(chave, db.SQL("SELECT CHAVEACESSO FROM NFFAT WHERE IDNFFAT = 2").ToString());
+            LimpaCst();
+        }
+
+        // Job: the conference reports chosen at "Solicitando Dados" are compiled report assemblies (Reports\SQLSERVER\EFD_*.dll)
+        // that the repository does not hold: the run writes the EFD file and names the missing reports.
+        [Fact]
+        public void RelatoriosAusentesSaoNomeados()
+        {
+            if (File.Exists(Arquivo())) File.Delete(Arquivo());
+            Globals.GerarRelatorios = true;
+            try
+            {
+                Exception erro;
+                Gerar(NovaBase(Dados), out erro);
+                Assert.Null(erro);
+            }
+            finally { Globals.GerarRelatorios = false; }
+            Assert.True(File.Exists(Arquivo()));
+            Assert.StartsWith("Não é possível gerar os relatórios por falta dos seguintes arquivos: \n\n - EFD_PIS_credito.dll\n", Mensagens[0]);
+            Assert.EndsWith(" - EFD_Consolidacao_Operacoes_CST.dll", Mensagens[0]);
+            Assert.StartsWith("Arquivo de escrituração gerado em:", Mensagens[1]);
+            LimpaCst();
         }
 
         // CST rules the records and validations rest on: code, entry/exit kind, credit.
