@@ -23,15 +23,15 @@ namespace Draberix.Solus
         {
             EncontrarTipoDependente();
             SelecionaTipoCli(0);
-            dsetPaises = Global.Dados.db.AsDataset("SELECT IDPAISES, DESCRICAO FROM CDPAISES ORDER BY DESCRICAO");
+            dsetPaises = Global.Dados.db.AsDataset("SELECT IDPAISES, NOME FROM CDPAISES ORDER BY NOME");
             paises.Clear();
             if (dsetPaises != null && dsetPaises.Tables.Count > 0)
                 foreach (DataRow r in dsetPaises.Tables[0].Rows)
-                    paises.Add(new Structs.ralmefenPais(Convert.ToInt32(r["IDPAISES"]), Convert.ToString(r["DESCRICAO"])));
+                    paises.Add(new Structs.ralmefenPais(Convert.ToInt32(r["IDPAISES"]), Convert.ToString(r["NOME"])));
             cmbPaises.DisplayMember = "NOME";
             cmbPaises.ValueMember = "IDPAIS";
             cmbPaises.DataSource = paises;
-            string[] ufs = Estados.GetArrayOfEstados(1);
+            string[] ufs = Estados.GetArrayOfEstados(35); // Brasil
             foreach (talsatorCombobox uf in new[] { cmbUFCliente, cmbUFEntrg, cmbUFCobranca })
             {
                 uf.Items.Clear();
@@ -219,7 +219,7 @@ namespace Draberix.Solus
         private void cmbPaises_Leave(object sender, EventArgs e)
         {
             // A foreign customer ("EX") gives a foreign document instead of CPF/CNPJ.
-            bool brasil = cmbPaises.SelectedValue == null || Convert.ToInt32(cmbPaises.SelectedValue) == 1;
+            bool brasil = cmbPaises.SelectedValue == null || Convert.ToInt32(cmbPaises.SelectedValue) == 35;
             txtDocEstrang.Enabled = !brasil;
         }
 

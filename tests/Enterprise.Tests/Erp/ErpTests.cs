@@ -205,7 +205,13 @@ namespace Enterprise.Tests.Erp
             Exec("INSERT INTO CDTIPOCLIENTE (CODTIPOCLI, DESCRICAO) VALUES (1, 'VAREJO')");
             Exec("INSERT INTO CDTIPODEPENDENTE (CODTIPODEPENDENTE, DESCRICAO, INATIVO) VALUES (1, 'FILHO', 'N')");
             Exec("INSERT INTO CDCLIENTES (CODCLI, RAZAOSOCIAL, TIPOJURFIS, INATIVO) VALUES (10, 'JOAO FILHO', 'F', 'N')");
+            Exec("INSERT INTO CDPAISES (IDPAISES, NOME, CODBACEN) VALUES (35, 'Brasil', '1058')");
+            Exec("INSERT INTO CDESTADOS (IDESTADO, IDPAIS, SIGLA, ESTADO, CODIBGE) VALUES (25, 35, 'SP', 'São Paulo', '35')");
+            Exec("INSERT INTO CDESTADOS (IDESTADO, IDPAIS, SIGLA, ESTADO, CODIBGE) VALUES (19, 35, 'RJ', 'Rio de Janeiro', '33')");
+            Exec("INSERT INTO CDMUNICIPIOS (IDMUNICIPIO, MUNICIPIO, IDESTADO, CODIBGE) VALUES (3550308, 'São Paulo', 25, '3550308')");
+            Exec("INSERT INTO CDMUNICIPIOS (IDMUNICIPIO, MUNICIPIO, IDESTADO, CODIBGE) VALUES (3304557, 'Rio de Janeiro', 19, '3304557')");
             Timer respostas = Responde();
+            object[] ufs = null, cidades = null;
 
             frmCliente novo = new frmCliente();
             Ui.WhenOpen(f => f == novo, tela => { try {
@@ -213,7 +219,14 @@ namespace Enterprise.Tests.Erp
                 Txt(tela, "txtRazaoSocial", "MARIA DA SILVA");
                 Txt(tela, "txtcpf", "52998224725");
                 Txt(tela, "txtEndereco", "RUA A"); Txt(tela, "txtNrCasa", "10"); Txt(tela, "txtBairro", "CENTRO");
-                C<Control>(tela, "cmbUFCliente").Text = "SP"; C<Control>(tela, "cmbMunicipioCliente").Text = "SAO PAULO";
+                // The state list, then the cities of the state picked (frmCliente leaves the UF box: Municipios).
+                ufs = new object[C<ComboBox>(tela, "cmbUFCliente").Items.Count];
+                C<ComboBox>(tela, "cmbUFCliente").Items.CopyTo(ufs, 0);
+                Txt(tela, "cmbUFCliente", "SP");
+                ComboBox municipio = C<ComboBox>(tela, "cmbMunicipioCliente");
+                cidades = new object[municipio.Items.Count];
+                municipio.Items.CopyTo(cidades, 0);
+                municipio.SelectedIndex = 0;
                 Txt(tela, "txtCodDependente", "10");
                 Clica(tela, "btnAdicionarDependente_Click");
                 System.Threading.Thread.Sleep(300);
@@ -223,6 +236,9 @@ namespace Enterprise.Tests.Erp
             } catch (Exception ex) { Mensagens.Add(ex.ToString()); novo.Close(); } });
             int codigo = Global.Run(novo);
             Assert.True(codigo != 0, string.Join(" | ", Mensagens));
+            Assert.Contains("SP", ufs);
+            Assert.Equal(new object[] { "SÃO PAULO" }, cidades);
+            Assert.Equal("SÃO PAULO", Convert.ToString(Valor("SELECT CIDADE FROM CDCLIENTES WHERE CODCLI = " + codigo)));
             Assert.Equal("MARIA DA SILVA", Convert.ToString(Valor("SELECT RAZAOSOCIAL FROM CDCLIENTES WHERE CODCLI = " + codigo)));
             Assert.Equal(10, Convert.ToInt32(Valor("SELECT CODDEPENDENTES FROM CDCLIENTEDEPENDENTE WHERE CODCLI = " + codigo)));
             Assert.True(System.IO.Directory.Exists(fotos), string.Join(" | ", Mensagens));
@@ -379,6 +395,79 @@ namespace Enterprise.Tests.Erp
             Assert.Equal(8.5m, promo.ITENS[0].PRECOPROMOCIONAL);
             Assert.True(promocoes.encerrarPromocao(7));
             Assert.False(promocoes.produtoEmPromocao("111", ref promo));
+        }
+        // Monthly totals (Apuracao, as a screen with a progress bar runs it for a list of barcodes): sales of the PDV,
+        // invoices and orders, purchases and bonus goods of the month in one PRODUTOS_APURACAO row per barcode; a
+        // cancelled sale does not count, and a second run updates the month's row instead of adding one.
+        [Fact]
+        public void ApuracaoDoMes()
+        {
+            Abre();
+            Exec("INSERT INTO VDAPDV (IDVDAPDV, DTEMISSAO, CODMOVIMENTO, CANCELADO) VALUES (1, '2026-03-10', 100, 'N')");
+            Exec("INSERT INTO VDAPDV (IDVDAPDV, DTEMISSAO, CODMOVIMENTO, CANCELADO) VALUES (2, '2026-03-11', 100, 'S')");
+            Exec("INSERT INTO VDAPDVITEM (IDVDAPDVITEM, IDVDAPDV, CODBARRA, QTDE, TOTALITEM, CANCELADO, IMPORTADO) VALUES (1, 1, '111', 2, 20, 'N', 'N')");
+            Exec("INSERT INTO VDAPDVITEM (IDVDAPDVITEM, IDVDAPDV, CODBARRA, QTDE, TOTALITEM, CANCELADO, IMPORTADO) VALUES (2, 2, '111', 5, 50, 'N', 'N')");
+            Exec("INSERT INTO NFFATITEM (IDNFFATITEM, CODBARRA, QTDE, VLRTOTAL, DTEMISSAO) VALUES (1, '111', 1, 10, '2026-03-12')");
+            Exec("INSERT INTO PEDIDO (CODPEDIDO, DTEMISSAO, IMPORTACAO) VALUES (1, '2026-03-13', 'N')");
+            Exec("INSERT INTO PEDIDOITEM (CODPEDIDO, CODBARRA, QTDE, TOTALITEM) VALUES (1, '111', 3, 30)");
+            Exec("INSERT INTO NFENTRADA (IDENF, DTEMISSAO, STATUS_NF) VALUES (1, '2026-03-02', 'OK')");
+            Exec("INSERT INTO NFENTRADAITEM (IDENFITENS, IDENF, CODBARRA, QTDETOTAL, VLRTOTAL, QTDEBONIF, VLRTOTBONIF) VALUES (1, 1, '111', 12, 60, 2, 10)");
+            Exec("INSERT INTO BONIFICACOES_PROD (IDBONIFICACOES_PROD, IDENF, IDENFITENS) VALUES (1, 1, 1)");
+            System.Globalization.CultureInfo cultura = System.Threading.Thread.CurrentThread.CurrentCulture;
+            string log = System.IO.Path.Combine(System.IO.Directory.GetCurrentDirectory(), "Apuracao.log");
+            System.IO.File.Delete(log);
+            try
+            {
+                // Its dates are written day first, as the program's Brazilian setting reads them.
+                System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("pt-BR");
+                using (Form tela = new Form())
+                {
+                    ProgressBar pb = new ProgressBar();
+                    tela.Controls.Add(pb);
+                    Apuracao.ApuraProd(Global.Dados.db, Global.Dados.dbu, new[] { "111" }, pb, 3, 2026);
+                    Exec("INSERT INTO VDAPDV (IDVDAPDV, DTEMISSAO, CODMOVIMENTO, CANCELADO) VALUES (3, '2026-03-20', 100, 'N')");
+                    Exec("INSERT INTO VDAPDVITEM (IDVDAPDVITEM, IDVDAPDV, CODBARRA, QTDE, TOTALITEM, CANCELADO, IMPORTADO) VALUES (3, 3, '111', 1, 10, 'N', 'N')");
+                    Apuracao.ApuraProd(Global.Dados.db, Global.Dados.dbu, new[] { "111" }, pb, 3, 2026);
+                }
+            }
+            finally { System.Threading.Thread.CurrentThread.CurrentCulture = cultura; }
+            string erros = System.IO.File.Exists(log) ? System.IO.File.ReadAllText(log) : "";
+            System.IO.File.Delete(log);
+            DataSet a = Global.Dados.db.AsDataset("SELECT QTD_VENDA, VLR_VENDA, QTD_COMPRA, VLR_COMPRA, QTD_BONIF, VLR_BONIF, DT_INICIO, DT_FIM FROM PRODUTOS_APURACAO WHERE CODBARRA = '111'");
+            Assert.True(a.Tables[0].Rows.Count == 1, a.Tables[0].Rows.Count + " " + erros);
+            DataRow r = a.Tables[0].Rows[0];
+            Assert.Equal(new object[] { 7m, 70m, 12m, 60m, 2m, 10m }, new object[] { Convert.ToDecimal(r["QTD_VENDA"]), Convert.ToDecimal(r["VLR_VENDA"]),
+                Convert.ToDecimal(r["QTD_COMPRA"]), Convert.ToDecimal(r["VLR_COMPRA"]), Convert.ToDecimal(r["QTD_BONIF"]), Convert.ToDecimal(r["VLR_BONIF"]) });
+            Assert.Equal(new DateTime(2026, 3, 1), Convert.ToDateTime(r["DT_INICIO"]));
+            Assert.Equal(new DateTime(2026, 3, 31), Convert.ToDateTime(r["DT_FIM"]));
+        }
+        // Footer discount of a sale spread over its items (bsDescontoAcrescimo, as the EFD and the delivery orders use
+        // it): the items' shares add up to the whole discount, the rounding cent goes to the largest item, and an
+        // inactive (cancelled) item gets none.
+        [Fact]
+        public void DescontoRateadoNosItens()
+        {
+            List<Prod> itens = new List<Prod>();
+            foreach (decimal total in new[] { 1m, 1m, 1m, 5m })
+                itens.Add(new Prod { Aliquota = "T18", VlrTotal = total, Ativo = total != 5m });
+            new bsDescontoAcrescimo().ratearDescontoItens(1m, tipoValorRateio.VALOR, ref itens);
+            Assert.Equal(new[] { 0.34m, 0.33m, 0.33m, 0m }, itens.ConvertAll(p => p.Desconto.Value).ToArray());
+        }
+        // Multi-store: on a branch (MULTI_GERAL.STATUS F) a table kept in step by the head office (MULTI_TAB_ATU
+        // ATUALIZAR = S) does not fill its own ids, any other table does; a table not being updated is not in use.
+        [Fact]
+        public void MultiLojaFilialNaoPreencheIdDeTabelaSincronizada()
+        {
+            Abre();
+            Exec("INSERT INTO MULTI_GERAL (STATUS) VALUES ('F')");
+            Exec("INSERT INTO MULTI_TAB_ATU (NOME, ATUALIZAR, ATUALIZANDO) VALUES ('CDPRODUTOS', 'S', 'N')");
+            try
+            {
+                Assert.False(MultiLoja.PreencheID(Global.Dados.db, "CDPRODUTOS"));
+                Assert.True(MultiLoja.PreencheID(Global.Dados.db, "CDCLIENTES"));
+                Assert.False(MultiLoja.TabelaEmUso(Global.Dados.db, "CDPRODUTOS"));
+            }
+            finally { MultiLoja.strMatriz = ""; }
         }
     }
 
