@@ -20,8 +20,6 @@ namespace Draberix.Solus
         private readonly string chave;
         private readonly string[] colunas;
         protected readonly TextBox[] campos;
-        private readonly Button btnOk = new Button { Text = "Confirmar", DialogResult = DialogResult.None };
-        private readonly Button btnCancelar = new Button { Text = "Cancelar" };
 
         protected virtual DatabaseConnection Db { get { return Global.Dados.db; } }
 
@@ -38,12 +36,6 @@ namespace Draberix.Solus
                 campos[i] = new TextBox { Name = "txt" + colunas[i], Location = new Point(135, 10 + 28 * i), Width = 270 };
                 Controls.Add(campos[i]);
             }
-            btnOk.Location = new Point(240, 20 + 28 * colunas.Length);
-            btnCancelar.Location = new Point(325, 20 + 28 * colunas.Length);
-            btnOk.Click += delegate { ToConfirm(); };
-            btnCancelar.Click += delegate { ToCancel(); };
-            Controls.Add(btnOk);
-            Controls.Add(btnCancelar);
             if (tcEdit != null) tcEdit.Visible = false;
         }
 

@@ -48,13 +48,19 @@ namespace Draberix.Solus
             Draberix.Report.Reports.MontarMenu(ref rel);
 
             ToolStripMenuItem sis = new ToolStripMenuItem("Sistema");
-            Item(sis, "Trocar usuário", delegate { if (login.Show()) { Usr.Loja = login.Loja; Sls.Inicialize(Global.Dados.db); Text = "Solus - " + Usr.Loja.Descricao; } });
+            Item(sis, "Trocar usuário", delegate { if (login.Show()) { Usr.Loja = login.Loja; Sls.Inicialize(Global.Dados.db); Text = "Solus - " + Usr.Loja.Descricao; UserLogged(login.Usuario); } });
             Item(sis, "Sair", delegate { Close(); });
             sis.DropDownItems.AddRange(GetUtilMenu());
 
             menu.Items.AddRange(new ToolStripItem[] { cad, mov, pdv, efd, rel, sis });
             MainMenuStrip = menu;
             Controls.Add(menu);
+        }
+
+        /// <summary>The status bar exists once mdlMain's Load has run: the signed-in user is shown then.</summary>
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
             UserLogged(login.Usuario);
         }
 
