@@ -40,6 +40,9 @@ namespace Draberix.Solus
                     Draberix.Dialog.Msg.Information("Carga enviada.");
             });
 
+            // 136 references 128 as 132 does, so its screen is opened by name too.
+            Item(pdv, "Enviar produtos aos PDVs", delegate { using (Form f = (Form)Activator.CreateInstance(Type.GetType("Draberix.Solus.EnviaProdPDV.frmAtualizaProdutos, Draberix.Solus.EnviaProdPDV", true), Global.Dados.dbu, Global.Dados.db, true)) f.ShowDialog(); });
+
             ToolStripMenuItem efd = new ToolStripMenuItem("EFD");
             // 132 references 128, so its screen is opened by name (132's build puts its dlls beside the program).
             Item(efd, "EFD-Contribuições (PIS/COFINS)", delegate { using (Form f = (Form)Activator.CreateInstance(Type.GetType("Draberix.Solus.EFD.PisCofins.UI.Forms.GeradorSped, Draberix.Solus.EFD.PisCofins", true), Global.Dados.db, Global.Dados.par, Sls.codEmpresa)) f.ShowDialog(); });
