@@ -413,9 +413,11 @@ namespace Draberix.Solus
                         // image is assigned to pbFoto from a worker thread, not the UI thread.
                         // This catch only covers creating and starting the thread. An exception
                         // inside the lambda is not caught here and does not clear pbFoto.
+                        // The path is read here: the worker must not use the form's database
+                        // connection while this thread goes on using it.
+                        string pathImg = PathImgCliente(null);
                         Thread tFoto = new Thread(() =>
                         {
-                            string pathImg = PathImgCliente(null);
                             // The IsNullOrWhiteSpace check already covers the IsNullOrEmpty case.
                             // File.Exists also returns false for a null or empty path.
                             if (!string.IsNullOrEmpty(pathImg) && !string.IsNullOrWhiteSpace(pathImg) && File.Exists(pathImg))
