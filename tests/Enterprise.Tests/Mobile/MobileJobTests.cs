@@ -32,7 +32,7 @@ namespace Enterprise.Tests.Mobile
             var company = new CompanyModel
             {
                 Id = CompanyId, SimplifiedId = 7, Name = "Loja Centro", TradingName = "Loja Centro", DocumentNumber = "11222333000181",
-                TaxRegimeName = "SIMPLES NACIONAL", IsActive = true, Parameterization = new ParameterizationModel { IsOrderCheckEnabled = false,
+                TaxRegimeName = "SIMPLES NACIONAL", IsActive = true, Parameterization = new ParameterizationModel { IsOrderCheckEnabled = false, MaximumDiscountPercentage = 20,
                     PaymentModeConfigs = tef ? new[] { new ParameterizationPaymentModeConfig { PaymentModeName = "SiTef", IpAddress = "127.0.0.1", Identifier = "42" } } : null },
                 MainAddress = new Draberix.OrderCheck.Application.Model.CompanyAddressesModel { AddressLine1 = "Rua A", AddressNumber = "10", CityName = "Cidade", StateAcronym = "SP", ZipCode = "01000-000" },
                 OrderCenterConfig = new PosCompanyOrderCenterConfig()
@@ -51,7 +51,7 @@ namespace Enterprise.Tests.Mobile
             var encryption = new Draberix.Solus.Pdv.Core.Validators.EncryptionValidator();
             host.Server.Set("PosService/Collaborator/7", new[]
             {
-                new CollaboratorModel { Id = Guid.NewGuid(), Name = "Maria", OperatorLogin = "maria", CanSell = true, CanOpenCash = true, CanCloseCash = true, CanSupply = true, CanWithdraw = true, CanCancelCoupon = true,
+                new CollaboratorModel { Id = Guid.NewGuid(), Name = "Maria", OperatorLogin = "maria", CanSell = true, CanOpenCash = true, CanCloseCash = true, CanSupply = true, CanWithdraw = true, CanCancelCoupon = true, CanApplyDiscount = true, CanCancelOrderCheckItem = true,
                     OperatorPassword = Convert.ToBase64String(encryption.Compress(encryption.GenerateHash("4321"))) }
             });
             var cashGroup = Guid.NewGuid();
@@ -64,7 +64,8 @@ namespace Enterprise.Tests.Mobile
             });
             host.Server.Set("PosService/Products/7", new[]
             {
-                new ProductModel { Id = Guid.NewGuid(), Name = "Cafe", ShortName = "Cafe", ProductUnitAcronym = "UN", ProductTypeName = "Produto", MainBarcode = "7891000100103", MainPrice = new ProductPriceModel { Sell = 4.5 }, MainFiscalRule = new ProductFiscalRuleModel() }
+                new ProductModel { Id = Guid.NewGuid(), Name = "Cafe", ShortName = "Cafe", ProductUnitAcronym = "UN", ProductTypeName = "Produto", MainBarcode = "7891000100103", MainPrice = new ProductPriceModel { Sell = 4.5 }, MainFiscalRule = new ProductFiscalRuleModel() },
+                new ProductModel { Id = Guid.NewGuid(), Name = "Pao de queijo", ShortName = "Pão de queijo", ProductUnitAcronym = "UN", ProductTypeName = "Produto", MainBarcode = "7891000100202", MainPrice = new ProductPriceModel { Sell = 6 }, MainFiscalRule = new ProductFiscalRuleModel() }
             });
             host.Server.Set("PosService/MovementType/7", new[] { "100", "101", "102", "103", "104", "200", "204", "211" }
                 .Select(code => new MovementTypeModel { Id = Guid.NewGuid(), Code = code, Name = "Movimento " + code }).ToArray());
@@ -177,13 +178,18 @@ namespace Enterprise.Tests.Mobile
             }
         }
 
-        /// <summary>The cashier is opened and the product scanned by barcode is sold, paid with the given payment group.</summary>
-        private static async Task Sell(NanoHost host, CartViewModel cart, string paymentGroup = "Dinheiro")
+        private static async Task OpenCashier(CartViewModel cart)
         {
             await cart.InitializeTask.TaskCompleted;
             await cart.GoToCashierOpenOrCloseCommand.ExecuteAsync();
             cart.TypedValue = "100";
             await cart.ConfirmOperationCommand.ExecuteAsync();
+        }
+
+        /// <summary>The cashier is opened and the product scanned by barcode is sold, paid with the given payment group.</summary>
+        private static async Task Sell(NanoHost host, CartViewModel cart, string paymentGroup = "Dinheiro")
+        {
+            await OpenCashier(cart);
 
             // The catalogue arrives in the background after login; the operator scans again until it is there.
             host.Until(() =>
@@ -233,6 +239,95 @@ namespace Enterprise.Tests.Mobile
                 Assert.Equal("VISA", (string)payment["AdministratorTefName"]);
                 // The card transaction was confirmed to the SiTef host once the sale was complete (TransactionDone).
                 Assert.Equal(0, (int)payment["TefTransaction"]["TransactionStatus"]);
+            }
+        }
+
+        [Fact]
+        public async Task CartFilledBySearch_WithQuantityRemovalDiscountAndCpf_IsPosted()
+        {
+            using (var host = Store())
+            {
+                var cart = await OperatorLogin(host, await BindPos(host));
+                await OpenCashier(cart);
+                // Both products are found by name (the catalogue arrives in the background after login) and added.
+                foreach (var name in new[] { "cafe", "pao de" })
+                {
+                    host.Until(() =>
+                    {
+                        cart.ProductNameToFilter = name;
+                        cart.FilterProductNameCommand.ExecuteAsync().Wait();
+                        System.Threading.Thread.Sleep(500);
+                        return cart.CurrentItems?.Count == 1;
+                    }, name + " found by name", 60);
+                    await cart.SelectItemCommand.ExecuteAsync(cart.CurrentItems.Single());
+                }
+                host.Until(() => cart.CartItems.Count == 2, "two items in the cart");
+                var coffee = cart.CartItems.Single(n => n.ProductName == "Cafe");
+                var cheeseBread = cart.CartItems.Single(n => n.ProductName != "Cafe");
+
+                // One more coffee through the item's quantity keys; the cheese bread is taken down to nothing and leaves the cart.
+                await cart.SelectItemToCart.ExecuteAsync(coffee);
+                cart.AddQuantityFromCartCommand.Execute();
+                await cart.ConfirmAddOrRemoveItemCommand.ExecuteAsync();
+                await cart.SelectItemToCart.ExecuteAsync(cheeseBread);
+                cart.RemoveQuantityFromCartCommand.Execute();
+                await cart.ConfirmAddOrRemoveItemCommand.ExecuteAsync();
+                host.Until(() => cart.CartItems.Count == 1 && Math.Abs(cart.TotalCartValue - 9) < 0.001, "cheese bread removed, total 9.00");
+                Assert.Equal(2, coffee.Quantity);
+
+                // The buyer's CPF on the coupon, typed digit by digit.
+                cart.AddConsumerCommand.Execute();
+                foreach (var digit in "52998224725")
+                    cart.AddNumberConsumerCommand.Execute(digit - '0');
+                await cart.ConfirmOperationConsumerCommand.ExecuteAsync();
+                Assert.Equal("529.982.247-25", cart.OperationState.CurrentConsumer.CpfCnpj);
+
+                // A discount of 1.00 on the sale, then 8.00 paid in cash.
+                await cart.GoToPaymentCommand.ExecuteAsync();
+                cart.AddDiscountCommand.Execute();
+                cart.PercentageDiscount = false;
+                cart.PaymentTypedValue = "1";
+                await cart.ConfirmOperationCommand.ExecuteAsync();
+                await cart.AddPaymentCommand.ExecuteAsync(cart.PaymentGroups.First(n => n.Name == "Dinheiro"));
+                cart.PaymentTypedValue = "8";
+                cart.TypedValue = "8";
+                await cart.ConfirmOperationCommand.ExecuteAsync();
+
+                host.Until(() => host.Server.Posted("PosService/Sale").Count() == 2, "sale posted");
+                var sale = JObject.Parse(host.Server.Posted("PosService/Sale").Last().Body);
+                Assert.Equal(8, (double)sale["TotalValue"]);
+                Assert.Equal(1, (double)sale["DiscountValue"]);
+                Assert.Equal("529.982.247-25", (string)sale["CpfCnpj"]);
+                Assert.Equal(2, (double)sale["Items"].Single()["Quantity"]);
+            }
+        }
+
+        [Fact]
+        public async Task SupplyAndWithdrawal_ArePrintedAndPosted()
+        {
+            using (var host = Store())
+            {
+                var cart = await OperatorLogin(host, await BindPos(host));
+                await OpenCashier(cart);
+
+                await cart.GoToSupplierCommand.ExecuteAsync();
+                Assert.True(cart.SupplyIsVisible);
+                cart.TypedValue = "30";
+                await cart.ConfirmOperationCommand.ExecuteAsync();
+
+                await cart.GoToWithdrawalCommand.ExecuteAsync();
+                Assert.True(cart.WithdrawalIsVisible);
+                cart.TypedValue = "20";
+                await cart.ConfirmOperationCommand.ExecuteAsync();
+                Assert.True(cart.ObservationScreen);
+                cart.Observation = "Deposito";
+                await cart.ConfirmObservation.ExecuteAsync();
+
+                host.Until(() => host.Server.Posted("PosService/Sale").Count() == 3, "opening, supply and withdrawal posted");
+                var posted = host.Server.Posted("PosService/Sale").Skip(1).Select(n => JObject.Parse(n.Body)).ToList();
+                Assert.Equal(new[] { 30.0, 20.0 }, posted.Select(n => (double)n["TotalValue"]));
+                lock (host.Printer.Device.Printed)
+                    Assert.True(host.Printer.Device.Printed.Count >= 3);
             }
         }
 
