@@ -7,7 +7,7 @@ namespace Draberix.Delivery.Ifood.Infrastructure.Services
     public class OrderCenterIntegrationService : IOrderCenterIntegrationService
     {
         private readonly IRestRequestService _restRequestService;
-        private readonly string _domain = "https://ordercenter-api.example/api/";
+        private readonly string _domain = System.Configuration.ConfigurationManager.AppSettings["OrderCenterApiUrl"] ?? "https://ordercenter-api.example/api/";
 
         public OrderCenterIntegrationService(IRestRequestService restRequestService)
         {

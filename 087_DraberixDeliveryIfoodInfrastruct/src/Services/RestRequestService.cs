@@ -130,7 +130,7 @@ namespace Draberix.Delivery.Ifood.Infrastructure.Services
             // The token is fetched again when it is missing or past its expiry.
             if (string.IsNullOrEmpty(_adminToken) || _adminTokenExpiresAt < DateTime.Now)
             {
-                var client = new RestClient("https://auth.example/oauth/token");
+                var client = new RestClient(System.Configuration.ConfigurationManager.AppSettings["AuthTokenUrl"] ?? "https://auth.example/oauth/token");
 
                 var request = new RestRequest(Method.POST);
                 request.AddHeader("content-type", "application/json");

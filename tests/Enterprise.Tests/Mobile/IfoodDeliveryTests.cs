@@ -1,5 +1,7 @@
 using System;
+using System.Diagnostics;
 using System.IO;
+using System.Threading;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Xml;
@@ -162,6 +164,47 @@ namespace Enterprise.Tests.Mobile
             }
         }
 
+        [Fact]
+        public void AnOrderSentByTheOrderCenterHub_IsSaved_AndItsStatusIsReported()
+        {
+            // The hub stand-in (stubs/OrderCenterHub, built with the solution) and the OrderCenter API with its sign-in.
+            var hub = Process.Start(new ProcessStartInfo("dotnet", "\"" + Path.Combine(Bin(), "../../../stubs/OrderCenterHub/bin/Debug/OrderCenterHub.dll") + "\" 5611")
+                { UseShellExecute = false, RedirectStandardOutput = true });
+            var companyConnected = new ManualResetEventSlim();
+            hub.OutputDataReceived += (s, e) => { if (e.Data?.Contains("company 1 service connected") == true) companyConnected.Set(); };
+            hub.BeginOutputReadLine();
+            try
+            {
+                using (var api = new PosService.PosServiceServer())
+                using (var service = new RunningService("http://127.0.0.1:5611/hubs/ordercenter", api.Address))
+                {
+                    api.AddUser("sync@example.com", "<PASSWORD>");
+                    Assert.True(companyConnected.Wait(TimeSpan.FromSeconds(30)), "service connected to the hub");
+                    var id = Guid.NewGuid();
+                    string order = "{\"Id\":\"" + id + "\",\"CompanyId\":1,\"CreatedOn\":\"2026-12-13T12:00:00Z\",\"PlatformCode\":\"ifood\",\"IntegrationId\":\"H1\",\"ShortIntegrationId\":\"1\","
+                        + "\"OrderDate\":\"2026-12-13T12:00:00Z\",\"DeliveryDate\":\"2026-12-13T12:40:00Z\",\"StatusCode\":\"PLC\",\"TotalValue\":15,\"OrderCustomer\":{\"Code\":\"88\",\"Name\":\"BIA\"},"
+                        + "\"Items\":[{\"Id\":\"" + Guid.NewGuid() + "\",\"Name\":\"PIZZA\",\"ProductBarcode\":\"1\",\"Quantity\":3,\"SellValue\":5}],\"PaymentForms\":[{\"Name\":\"DINHEIRO\",\"Value\":15,\"ChangeValue\":5}]}";
+                    using (var http = new HttpClient())
+                        Assert.True(http.PostAsync("http://127.0.0.1:5611/orders/1/CreateOrder", new StringContent(order, Encoding.UTF8, "application/json")).Result.IsSuccessStatusCode);
+
+                    // The order's status goes back to the OrderCenter API, signed in, once the order is saved.
+                    var until = DateTime.Now.AddSeconds(60);
+                    while (!api.Posted("Integration/" + id + "/status").Any() && DateTime.Now < until)
+                        Thread.Sleep(200);
+                    var status = api.Posted("Integration/" + id + "/status").Single();
+                    Assert.True((bool)Newtonsoft.Json.Linq.JObject.Parse(status.Body)["IsIntegrated"], status.Body);
+                    Assert.StartsWith("Bearer ", status.Authorization);
+                    using (var c = service.Connect())
+                        Assert.Equal(3m, c.QueryFirst<decimal>("SELECT I.QTDE FROM PEDIDOITEM I INNER JOIN PEDIDO P ON P.CODPEDIDO = I.CODPEDIDO WHERE P.CODPEDIDO_IFOOD = 'H1'"));
+                }
+            }
+            finally
+            {
+                hub.Kill();
+                hub.WaitForExit();
+            }
+        }
+
         /// <summary>
         /// The service as Program.Main starts it, on a fresh DBSOLUS (database/dbsolus.sql) with one product, its rate and
         /// a payment form, and a remote print folder of its own.
@@ -173,7 +216,7 @@ namespace Enterprise.Tests.Mobile
             readonly AppDomain _domain;
             readonly Service _service;
 
-            public RunningService()
+            public RunningService(string hub = null, string api = null)
             {
                 Remote = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), _db)).FullName;
                 using (var c = Connect())
@@ -187,7 +230,7 @@ namespace Enterprise.Tests.Mobile
                     c.Execute("INSERT INTO CDFORMAPGTO (CODFORMA, DESCRICAO) VALUES (1, 'DINHEIRO')");
                 }
                 string bin = Bin();
-                _config = ServiceConfig(bin, "Persist Security Info=False;User ID=sa;Password=sa;Initial Catalog=" + _db + ";Encrypt=False;Data Source=" + SqlServer);
+                _config = ServiceConfig(bin, "Persist Security Info=False;User ID=sa;Password=sa;Initial Catalog=" + _db + ";Encrypt=False;Data Source=" + SqlServer, hub, api);
                 _domain = AppDomain.CreateDomain("ifood", null, new AppDomainSetup { ApplicationBase = bin, ConfigurationFile = _config });
                 _service = (Service)_domain.CreateInstanceAndUnwrap(typeof(Service).Assembly.FullName, typeof(Service).FullName);
                 _service.StartService(new string[0]);
@@ -223,14 +266,22 @@ namespace Enterprise.Tests.Mobile
             return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(src), "../../../085_DraberixDeliveryIfoodAPI/bin/Debug/"));
         }
 
-        /// <summary>A copy of the service's config file with the connection string and without the hub; gives back its path.</summary>
-        static string ServiceConfig(string bin, string connectionString)
+        /// <summary>A copy of the service's config file with the connection string, and the hub and OrderCenter API given (else no hub); gives back its path.</summary>
+        static string ServiceConfig(string bin, string connectionString, string hubUrl = null, string api = null)
         {
             var doc = new XmlDocument();
             doc.Load(Path.Combine(bin, "Draberix.Delivery.Ifood.API.exe.config"));
             doc.SelectSingleNode("//appSettings/add[@key='SqlServerConnectionString']/@value").Value = connectionString;
             XmlNode hub = doc.SelectSingleNode("//appSettings/add[@key='IfoodServiceUrl']");
-            hub.ParentNode.RemoveChild(hub);
+            if (hubUrl == null)
+                hub.ParentNode.RemoveChild(hub);
+            else
+                hub.Attributes["value"].Value = hubUrl;
+            if (api != null)
+            {
+                doc.SelectSingleNode("//appSettings/add[@key='OrderCenterApiUrl']/@value").Value = api + "/api/";
+                doc.SelectSingleNode("//appSettings/add[@key='AuthTokenUrl']/@value").Value = api + "/oauth/token";
+            }
             string copy = Path.Combine(Path.GetTempPath(), "ifood_" + Guid.NewGuid().ToString("N") + ".config");
             doc.Save(copy);
             return copy;
