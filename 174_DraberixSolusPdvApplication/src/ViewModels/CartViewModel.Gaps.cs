@@ -111,10 +111,16 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
         }
 
         /// <summary>
-        /// Leaves the payment screen back to the cart.
+        /// Takes out the item whose cancellation the operator confirms (as the fuller copy, LeftOut/CartViewModel.53, does
+        /// outside an order check); otherwise leaves the payment screen back to the cart.
         /// </summary>
         private async Task ExecuteConfirmNotificationCommand()
         {
+            if (!OrderCheckIsVisible && TypedMessage?.Contains("Cancelamento de item.") == true)
+            {
+                await RemoveItemsToCartItems(ItemCartModelSelected, false);
+                return;
+            }
             PaymentIsVisible = false;
             ChoosePaymentIsVisible = false;
             ChoosePaymentTermIsVisible = false;

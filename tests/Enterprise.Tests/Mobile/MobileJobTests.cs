@@ -265,13 +265,14 @@ namespace Enterprise.Tests.Mobile
                 var coffee = cart.CartItems.Single(n => n.ProductName == "Cafe");
                 var cheeseBread = cart.CartItems.Single(n => n.ProductName != "Cafe");
 
-                // One more coffee through the item's quantity keys; the cheese bread is taken down to nothing and leaves the cart.
+                // One more coffee through the item's quantity keys; the cheese bread is cancelled and the operator confirms.
                 await cart.SelectItemToCart.ExecuteAsync(coffee);
                 cart.AddQuantityFromCartCommand.Execute();
                 await cart.ConfirmAddOrRemoveItemCommand.ExecuteAsync();
-                await cart.SelectItemToCart.ExecuteAsync(cheeseBread);
-                cart.RemoveQuantityFromCartCommand.Execute();
-                await cart.ConfirmAddOrRemoveItemCommand.ExecuteAsync();
+                await cart.RemoveFromCartCommand.ExecuteAsync(cheeseBread);
+                host.Until(() => cart.ApplicationError, "cancel question shown");
+                Assert.Equal("Confirma o cancelamento do item ?", cart.QuestionMessage);
+                await cart.ConfirmNotificationCommand.ExecuteAsync();
                 host.Until(() => cart.CartItems.Count == 1 && Math.Abs(cart.TotalCartValue - 9) < 0.001, "cheese bread removed, total 9.00");
                 Assert.Equal(2, coffee.Quantity);
 
