@@ -371,7 +371,7 @@ namespace Integrador.TiposServico.DBSolusAntigo
                                + "where database_id = db_id() and syst.name = 'PARAM_FINANCEIRO') "
                                + "update PARAM_FINANCEIRO set PERC_DESC = PERC_DESC "
                                + "UPDATE CDTRIBUTACAO SET ORIGEM = (CASE SIMPLESNACIONAL WHEN 'S' THEN (CASE WHEN LEN(SITTRIB)=4 "
-                               + "THEN SUBSTRING(T.SITTRIB,1,1) ELSE 0 END) ELSE SUBSTRING(T.SITTRIB,1,1) END), DTALTER = GETDATE(), "
+                               + "THEN SUBSTRING(SITTRIB,1,1) ELSE 0 END) ELSE SUBSTRING(SITTRIB,1,1) END), DTALTER = GETDATE(), "
                                + "HRALTER = GETDATE() WHERE ORIGEM IS NULL AND SITTRIB IS NOT NULL; ";
                 // This second batch runs on the external (old) database connection, not on Solus,
                 // and only after the first batch succeeded.

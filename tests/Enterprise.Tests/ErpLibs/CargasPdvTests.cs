@@ -73,14 +73,11 @@ namespace Enterprise.Tests.ErpLibs
         {
             DatabaseConnection db = ErpLibsTests.NewDb();
             string solus = db.ConnectionParams[1], sup = "supervisor_pdv_" + Guid.NewGuid().ToString("N").Substring(0, 10);
-            Sql(solus, ErpLibsTests.Schema("../tests/Enterprise.Tests/PdvServer/dbsolus_integrador.sql"));
-            Sql(solus, ErpLibsTests.Schema("../tests/Enterprise.Tests/ErpLibs/dbsolus_cargapdv.sql"));
             Sql(solus, "INSERT INTO CDTECLADO (CODTECLADO, NOMETECLADO, DTALTER, HRALTER) VALUES (1, 'PADRAO', '2026-12-01', '10:00:00');"
                 + "INSERT INTO PARAM_GERAL (DIGITS_VENDA) VALUES (2); INSERT INTO PARAM_PDV_GERAL (TIPO_MONT_ITEM) VALUES ('C');"
                 + "INSERT INTO PARAM_PDV (PDV, INSTALADO, MODULO, DESCRICAO, NOME_TECLADO) VALUES (1, 'S', '0', 'CAIXA 1', 'PADRAO');"
                 + "INSERT INTO CFG_SYNOZA (PASTA_SERVER) VALUES ('/tmp/srv')");
             Sql(sup, ErpLibsTests.Schema("supervisor_pdv.sql"));
-            Sql(sup, ErpLibsTests.Schema("../tests/Enterprise.Tests/ErpLibs/supervisor_cargapdv.sql"));
             Sql(sup, "INSERT INTO param_integrador (id_empresa, ativo, nome_bd_externo) VALUES (1, 1, '" + solus + "')");
 
             // The table list the program ships beside it (empty here: the supervisor load does not read it).
@@ -119,15 +116,12 @@ namespace Enterprise.Tests.ErpLibs
             string solus = db.ConnectionParams[1], sup = "supervisor_pdv_" + Guid.NewGuid().ToString("N").Substring(0, 10);
             string pasta = Path.Combine(Path.GetTempPath(), "srv_" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(pasta);
-            Sql(solus, ErpLibsTests.Schema("../tests/Enterprise.Tests/PdvServer/dbsolus_integrador.sql"));
-            Sql(solus, ErpLibsTests.Schema("../tests/Enterprise.Tests/ErpLibs/dbsolus_cargapdv.sql"));
             Sql(solus, "INSERT INTO CDTIPOPRODUTO (CODTIPOPRODUTO, DESCRICAO, VENDE, INATIVO) VALUES (1, 'REVENDA', 'S', 'N');"
                 + "INSERT INTO CDPRODUTOS (CODPROD, CODBARRA, DESCRICAO, DESCRNF, UNIDADE, PRECOVEND, PRECOCUSTO, INATIVO, CODTRIB, CODALIQ, IDNCM, CODTIPOPRODUTO, DTALTER, HRALTER) "
                 + "VALUES (10, '7891000100103', 'CAFE 500G', 'CAFE 500G', 'UN', 12.5, 8, 'N', 1, 1, 1, 1, '2026-12-13', '10:00:00');"
                 + "INSERT INTO PARAM_PDV (PDV, INSTALADO, DESCRICAO) VALUES (1, 'S', 'CAIXA 1');"
                 + "INSERT INTO CFG_SYNOZA (PASTA_SERVER) VALUES ('" + pasta + "')");
             Sql(sup, ErpLibsTests.Schema("supervisor_pdv.sql"));
-            Sql(sup, ErpLibsTests.Schema("../tests/Enterprise.Tests/ErpLibs/supervisor_cargapdv.sql"));
             Sql(sup, "INSERT INTO param_integrador (id_empresa, ativo, nome_bd_externo) VALUES (1, 1, '" + solus + "')");
 
             var caixas = new System.Collections.Generic.List<string>();

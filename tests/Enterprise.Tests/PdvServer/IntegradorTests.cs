@@ -18,7 +18,6 @@ namespace Enterprise.Tests.PdvServer
         {
             ConcentradorTests.Exec(solus, SqlServer.TSqlFormsTests.Schema("dbsolus.sql"));
             // Columns the Integrador reads from DBSOLUS that database/dbsolus.sql does not carry yet.
-            ConcentradorTests.Exec(solus, SqlServer.TSqlFormsTests.Schema("../tests/Enterprise.Tests/PdvServer/dbsolus_integrador.sql"));
             ConcentradorTests.Exec(supervisor, SqlServer.TSqlFormsTests.Schema("supervisor_pdv.sql"));
             ConcentradorTests.Exec(supervisor, "INSERT INTO param_integrador (id_empresa, ativo, cod_integrador, tipo_servico, tipo_bd_externo, servidor_bd_externo, nome_bd_externo, usuario_bd_externo, senha_bd_externo) VALUES (1, 1, 'SOLUS', 'DbSolusAntigo', 'SqlServer', '" + ConcentradorTests.Server + "', '" + solus + "', 'sa', '" + bsSeguranca.Encriptar("sa") + "')");
             string dir = Path.Combine(Path.GetTempPath(), "integrador_" + Guid.NewGuid().ToString("N").Substring(0, 8));
@@ -52,7 +51,6 @@ namespace Enterprise.Tests.PdvServer
         {
             string solus = "dbsolus_imp_" + Run, supervisor = "supervisor_pdv_imp_" + Run;
             ConcentradorTests.Exec(solus, SqlServer.TSqlFormsTests.Schema("dbsolus.sql"));
-            ConcentradorTests.Exec(solus, SqlServer.TSqlFormsTests.Schema("../tests/Enterprise.Tests/PdvServer/dbsolus_integrador.sql"));
             ConcentradorTests.Exec(solus, "UPDATE EMPRESA SET RAZAOSOCIAL = 'MERCADO MODELO LTDA', CNPJ = '11222333000181', REGIME_TRIBUTACAO = 1; "
                 + "INSERT INTO CDTECLADO (CODTECLADO, NOMETECLADO, CANCELACUPOM) VALUES (2, NULL, 112); "
                 + "INSERT INTO CDFORMAPGTO (CODFORMA, DESCRICAO, INATIVO) VALUES (1, 'DINHEIRO', 'N'); "
