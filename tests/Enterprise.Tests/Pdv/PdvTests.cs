@@ -115,6 +115,7 @@ namespace Enterprise.Tests.Pdv
             bsPdv.ListImpDual = null;
             bsPdv.Log = null;
             bsPdv.ArqConfigPdv = null;
+            bsPdv.dbLegacy = null;
             bsPdv.SATBLO = null;
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", dataHome);
             Akavache.BlobCache.ApplicationName = nomeCache;
@@ -445,6 +446,33 @@ namespace Enterprise.Tests.Pdv
             string papel = Application.OpenForms["FrmEmulador"].Controls["papel"].Text;
             Assert.Contains("Numero......: 5", papel);
             Assert.Contains("Valor......: " + 19.5m.ToString("#,##0.00"), papel);
+        }
+
+        /// <summary>
+        /// A sale paid with a return voucher (frmOutrosServicos loads it into VendaPdv.Devolucao,
+        /// FrmPagamento pays with its form): on closing, GBL.FecharDevolucao records the transaction
+        /// and closes the voucher, BT when used up and PC when a remainder is left.
+        /// </summary>
+        [Fact]
+        public void ValeTrocaBaixadoNaVenda()
+        {
+            BsVenda venda = VendeItem("pdv_vale_baixa");
+            bool mostraErros = Draberix.Database.DataBaseLog.ShowErros;
+            string nome = Enterprise.Tests.Touch.TouchTests.NovaBase("database/dbsolus.sql");
+            Draberix.Database.DataBaseLog.ShowErros = mostraErros;
+            bsPdv.dbLegacy = new DatabaseConnection("SQLSERVER", "127.0.0.1", nome, "sa", "sa");
+            foreach (var (codigo, restante, status) in new[] { (5, 10.5m, "BT"), (6, 30m, "PC") })
+            {
+                bsPdv.dbLegacy.ExecuteNonQuery("INSERT INTO CDDEVOLUCAO (CODDEVOLUCAO, STATUS) VALUES (" + codigo + ", 'AB')");
+                venda.Devolucao = new PDV.BL.Classes.DadosDevolucao { Codigo = codigo, Status = "AB", ValorRestanteOperacao = restante, CodFormaOperacao = 9, ValorNecessarioOperacao = Math.Min(venda.vlr_subtotal, restante) };
+                venda.FormasList.Clear();
+                venda.FormasList.Add(new _FormaPGTO { CodForma = 9, Descricao = "VALE TROCA", ValorPago = venda.Devolucao.ValorNecessarioOperacao, ValorForma = venda.Devolucao.ValorNecessarioOperacao, DataHoraEmissao = DateTime.Now, CondPagto = new MdCondicaoPgto() });
+
+                PDV.GBL.FecharDevolucao();
+
+                Assert.Equal(status, bsPdv.dbLegacy.GetDataSet("select STATUS from CDDEVOLUCAO where CODDEVOLUCAO = " + codigo).GetCell<string>(0));
+                Assert.Equal(10.5m, bsPdv.dbLegacy.GetDataSet("select VALOR from CDDEVOLUCAO_TRANSACAO where CODDEVOLUCAO = " + codigo).GetCell<decimal>(0));
+            }
         }
     }
 }
