@@ -1,4 +1,4 @@
-// Stands in for Telerik.XamarinForms.Input: RadEntry and RadButton on the Xamarin.Forms Entry and Button.
+// Stands in for Telerik.XamarinForms.Input and DataControls: RadEntry and RadButton on the Xamarin.Forms Entry and Button, RadListView on CollectionView.
 using Xamarin.Forms;
 
 namespace Telerik.XamarinForms.Input
@@ -33,5 +33,31 @@ namespace Telerik.XamarinForms.Input
             propertyChanged: (b, o, n) => ((RadNumericInput)b).Text = n?.ToString());
 
         public double? Value { get => (double?)GetValue(ValueProperty); set => SetValue(ValueProperty, value); }
+    }
+}
+
+namespace Telerik.XamarinForms.DataControls.ListView
+{
+    public class ItemTapEventArgs : System.EventArgs
+    {
+        public ItemTapEventArgs(object item) { Item = item; }
+        public object Item { get; }
+    }
+}
+
+namespace Telerik.XamarinForms.DataControls
+{
+    using Telerik.XamarinForms.DataControls.ListView;
+
+    /// <summary>A list whose tap on an item (a selection) raises ItemTapped with that item.</summary>
+    public class RadListView : CollectionView
+    {
+        public RadListView()
+        {
+            SelectionMode = SelectionMode.Single;
+            SelectionChanged += (s, e) => { if (SelectedItem != null) ItemTapped?.Invoke(this, new ItemTapEventArgs(SelectedItem)); };
+        }
+
+        public event System.EventHandler<ItemTapEventArgs> ItemTapped;
     }
 }

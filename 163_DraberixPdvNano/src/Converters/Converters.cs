@@ -23,10 +23,11 @@ namespace Draberix.Pdv.Nano.Converters
     {
         public Color EvenColor { get; set; } = Color.White;
         public Color OddColor { get; set; } = Color.FromHex("#F2F2F2");
+        public object ConverterParameter { get; set; }
 
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            var items = (parameter as ItemsView<Cell>)?.ItemsSource ?? (parameter as BindableObject)?.GetValue(ListView.ItemsSourceProperty) as IEnumerable;
+            var items = (parameter as ItemsView<Cell>)?.ItemsSource ?? (parameter as ItemsView)?.ItemsSource ?? (parameter as BindableObject)?.GetValue(ListView.ItemsSourceProperty) as IEnumerable;
             var index = items?.Cast<object>().ToList().IndexOf(value) ?? 0;
             return index % 2 == 0 ? EvenColor : OddColor;
         }

@@ -10,7 +10,6 @@ using Xamarin.Forms;
 
 namespace Draberix.Pdv.Nano.Pages
 {
-    [MvxContentPagePresentation(WrapInNavigationPage = false)]
     public partial class CartPage : MvxContentPage<CartViewModel>
     {
         private void TapGestureRecognizer_Tapped_10(object sender, EventArgs e)

@@ -6,8 +6,6 @@ using Xamarin.Forms.Xaml;
 
 namespace Draberix.Pdv.Nano.Pages
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
-    [MvxContentPagePresentation(WrapInNavigationPage = false)]
     public partial class CartPage : MvxContentPage<CartViewModel>
     {
         /// <summary>

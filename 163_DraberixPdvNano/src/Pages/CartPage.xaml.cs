@@ -36,7 +36,7 @@ namespace Draberix.Pdv.Nano.Pages
         {
             // The linked order check comes from the button's CommandParameter, not from the list
             // selection.
-            var item = (OrderCheckMapModel)((Button) sender).CommandParameter;
+            var item = (OrderCheckMapModel)((Xamarin.Forms.Button) sender).CommandParameter;
             ViewModel.SelectOrderCheckCommand.Execute(item);
         }
 
@@ -69,7 +69,7 @@ namespace Draberix.Pdv.Nano.Pages
             viewModel.NeedToFillOrdercheckMovimentData = true;
             viewModel.IsLoading = false;
             viewModel.DigitTitle = "Gerar senha";
-            viewModel.OrderCheckAction = OrderCheckAction.PasswordGenerator;
+            viewModel.OrderCheckAction = OrderCheckAction.Password;
             viewModel.DigitCodeCommand.Execute(null);
             viewModel.IsPopupOpen = false;
         }
@@ -134,7 +134,7 @@ namespace Draberix.Pdv.Nano.Pages
             var viewModel = (CartViewModel)DataContext;
             viewModel.IsLoading = false;
             viewModel.DigitTitle = "Emitir conta";
-            viewModel.OrderCheckAction = OrderCheckAction.PrintList;
+            viewModel.OrderCheckAction = OrderCheckAction.ListEmission;
             viewModel.OperationState.Status = OperationStateStatus.AuthenticatedClient;
             if (viewModel.OrderCheckIsVisible)
             {
@@ -165,7 +165,7 @@ namespace Draberix.Pdv.Nano.Pages
             var viewModel = (CartViewModel)DataContext;
             viewModel.IsLoading = false;
             viewModel.DigitTitle = "Bloquear";
-            viewModel.OrderCheckAction = OrderCheckAction.BlockCheck;
+            viewModel.OrderCheckAction = OrderCheckAction.Block;
             viewModel.OperationState.Status = OperationStateStatus.AuthenticatedClient;
             if(viewModel.OrderCheckIsVisible)
             {
@@ -188,7 +188,7 @@ namespace Draberix.Pdv.Nano.Pages
             var viewModel = (CartViewModel)DataContext;
             viewModel.IsLoading = false;
             viewModel.DigitTitle = "Dividir";
-            viewModel.OrderCheckAction = OrderCheckAction.DivideCheck;
+            viewModel.OrderCheckAction = OrderCheckAction.Payment;
             viewModel.OperationState.Status = OperationStateStatus.AuthenticatedClient;
             viewModel.IsPopupOpen = false;
         }
@@ -204,7 +204,7 @@ namespace Draberix.Pdv.Nano.Pages
             viewModel.IsLoading = false;
             viewModel.MultipleOrdersSelectIsVisible = true;
             viewModel.DigitTitle = "Impressão múltipla de contas";
-            viewModel.OrderCheckAction = OrderCheckAction.PrintListMultiple;
+            viewModel.OrderCheckAction = OrderCheckAction.MultipleListEmission;
             viewModel.IsPopupOpen = false;
         }
         
@@ -220,7 +220,7 @@ namespace Draberix.Pdv.Nano.Pages
                 viewModel.NeedToFillOrdercheckMovimentData = true;
                 viewModel.IsLoading = false;
                 viewModel.DigitTitle = "Fechamento múltiplo";
-                viewModel.OrderCheckAction = OrderCheckAction.CloseMultiple;
+                viewModel.OrderCheckAction = OrderCheckAction.MultipleClose;
                 viewModel.MultipleOrdersSelectIsVisible = true;
                 viewModel.IsPopupOpen = false;
             }
@@ -231,7 +231,7 @@ namespace Draberix.Pdv.Nano.Pages
             var viewModel = (CartViewModel)DataContext;
             viewModel.IsLoading = false;
             viewModel.DigitTitle = "Cancelar";
-            viewModel.OrderCheckAction = OrderCheckAction.CancelOrderCheck;
+            viewModel.OrderCheckAction = OrderCheckAction.Cancel;
             // Unlike the other actions, the status becomes AuthenticatedClient only on the
             // code-entry path. A direct cancel keeps the current status.
             if (viewModel.OrderCheckIsVisible)
@@ -319,7 +319,7 @@ namespace Draberix.Pdv.Nano.Pages
         {
             var viewModel = (CartViewModel)DataContext;
             viewModel.NeedToFillOrdercheckMovimentData = true;
-            viewModel.OrderCheckAction = OrderCheckAction.PrintList;
+            viewModel.OrderCheckAction = OrderCheckAction.ListEmission;
             viewModel.IsLoading = false;
             viewModel.PrintListCommand.Execute();
             viewModel.IsPopupOpen = false;
@@ -330,7 +330,7 @@ namespace Draberix.Pdv.Nano.Pages
         {
             var viewModel = (CartViewModel)DataContext;
             viewModel.NeedToFillOrdercheckMovimentData = true;
-            viewModel.OrderCheckAction = OrderCheckAction.BlockCheck;
+            viewModel.OrderCheckAction = OrderCheckAction.Block;
             viewModel.IsLoading = false;
             viewModel.BlockOrderCheckCommand.Execute();
             viewModel.IsPopupOpen = false;
@@ -360,7 +360,7 @@ namespace Draberix.Pdv.Nano.Pages
         private void GridOrderCheckCancelButtonTapped(object sender, EventArgs e)
         {
             var viewModel = (CartViewModel)DataContext;
-            viewModel.OrderCheckAction = OrderCheckAction.CancelOrderCheck;
+            viewModel.OrderCheckAction = OrderCheckAction.Cancel;
             viewModel.IsLoading = false;
             viewModel.CancelOrderCheckCommand.Execute();
             viewModel.IsPopupOpen = false;

@@ -19,6 +19,8 @@ namespace Draberix.Solus.Pdv.Application.ViewModels.Models
         Cashiers,
         ClosedDay,
         Supply,
-        CloseOrder
+        CloseOrder,
+        AuthenticatedClient,
+        SelectedOrderCheck
     }
 }

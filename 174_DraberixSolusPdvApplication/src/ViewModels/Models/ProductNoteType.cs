@@ -9,6 +9,10 @@ namespace Draberix.Solus.Pdv.Application.ViewModels.Models
         SEM,
         MUITO,
         POUCO,
-        SimpleProductNote
+        SimpleProductNote,
+        AllNotes,
+        Required,
+        Frequent,
+        Recents
     }
 }
