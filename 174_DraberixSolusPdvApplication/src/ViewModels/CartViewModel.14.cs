@@ -156,6 +156,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
         {
             OperationState.CurrentProducts = new List<ProductModel>();
             _allProducts = new List<ProductModel>();
+            OperationState.AllProducts = _allProducts;
             if (products != null)
             {
                 var productModels = products as ProductModel[] ?? products.ToArray();

@@ -490,6 +490,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
             OrderModeColor = IsNotReadOnly ? "#4267B2" : "#FFCDCDCD";
 
             _allProducts = new List<ProductModel>();
+            OperationState.AllProducts = _allProducts;
             _allMarketingClassifications = new List<MarketingClassificationModel>();
             FilterAllClassificationsIcon = false;
             FilterAllClassifications = true;

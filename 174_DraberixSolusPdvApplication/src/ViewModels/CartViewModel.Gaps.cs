@@ -140,9 +140,17 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
         }
 
         /// <summary>
-        /// Fills the order check map with the given status filter ("" or "All" for every check).
+        /// Fills the order check map with the given status filter ("" or "All" for every check):
+        /// the checks are loaded, then the filter picks the ones the map shows.
         /// </summary>
-        private Task<bool> FillOrderCheckMap(string filter) => FillOrderCheckMapData(filter);
+        private async Task<bool> FillOrderCheckMap(string filter)
+        {
+            if (!await FillOrderCheckMapData(filter))
+                return false;
+            CurrentOrderChecks?.Clear();
+            SetOrderCheckFilter(filter);
+            return true;
+        }
 
         /// <summary>
         /// Empties the map so it is rebuilt at the next visit.
