@@ -30,8 +30,18 @@ namespace Draberix.OrderCheck.API
 
             var config = new HttpConfiguration();
             config.DependencyResolver = new AutofacWebApiDependencyResolver(Container);
+            // The controllers are this assembly's: the host's other assemblies are not searched for them.
+            config.Services.Replace(typeof(System.Web.Http.Dispatcher.IAssembliesResolver), new ControllerAssemblies());
             config.MapHttpAttributeRoutes();
             appBuilder.UseWebApi(config);
+        }
+
+        private class ControllerAssemblies : System.Web.Http.Dispatcher.DefaultAssembliesResolver
+        {
+            public override System.Collections.Generic.ICollection<Assembly> GetAssemblies()
+            {
+                return new[] { typeof(Startup).Assembly };
+            }
         }
     }
 }
