@@ -473,5 +473,35 @@ namespace Enterprise.Tests.Mobile
                 Assert.IsType<OperatorLoginViewModel>(host.Navigation.CurrentViewModel);
             }
         }
+
+        // The app's pages follow the user: the operator login page, then the cart page bound to the cart.
+        [Fact]
+        public async Task OperatorLogsIn_AndTheCartPageShowsTheCart()
+        {
+            Xamarin.Forms.DependencyService.Register<Xamarin.Forms.Internals.ISystemResourcesProvider, HostSystemResources>();
+            using (var host = Store())
+            try
+            {
+                var app = new Draberix.Pdv.Nano.NanoFormsApp();
+                var operatorLogin = await BindPos(host);
+                host.Until(() => app.MainPage is Draberix.Pdv.Nano.Pages.OperatorLoginPage, "the operator login page");
+                var cart = await OperatorLogin(host, operatorLogin);
+                host.Until(() => app.MainPage is Draberix.Pdv.Nano.Pages.CartPage, "the cart page");
+                var page = (Draberix.Pdv.Nano.Pages.CartPage)app.MainPage;
+                Assert.Same(cart, page.ViewModel);
+                cart.IsPopupOpen = true;
+                Assert.True(Xamarin.Forms.NameScopeExtensions.FindByName<Telerik.XamarinForms.Primitives.RadPopup>(page, "NanoRadPopupCartView").IsOpen);
+            }
+            finally
+            {
+                Xamarin.Forms.Application.Current = null;
+            }
+        }
+    }
+
+    /// <summary>The head's system styles: none.</summary>
+    public class HostSystemResources : Xamarin.Forms.Internals.ISystemResourcesProvider
+    {
+        public Xamarin.Forms.Internals.IResourceDictionary GetSystemResources() => new Xamarin.Forms.ResourceDictionary();
     }
 }
