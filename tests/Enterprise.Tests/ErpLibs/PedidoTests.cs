@@ -1,5 +1,8 @@
 using System;
 using System.Data;
+using System.Globalization;
+using System.Threading;
+using Draberix.Solus.Financeiro.ML;
 using Draberix.Database;
 using Draberix.Solus.Data;
 using Draberix.Solus.Param;
@@ -18,21 +21,27 @@ namespace Enterprise.Tests.ErpLibs
         }
 
         // A new order with two items: the header and the items are stored under the order's new number and, with
-        // "order moves stock" on, each item's stock is moved with the order in its note.
+        // "order moves stock" on, each item's stock is moved with the order in its note; then the salesperson's commission.
         [Fact]
         public void PedidoGravaItensEMovimentaEstoque()
         {
             var db = ErpLibsTests.NewDb();
             foreach (string p in new[] { "1, '111', 'SUCO UVA', 10", "2, '222', 'PAO', 4" })
-                Exec(db, "INSERT INTO CDPRODUTOS (CODPROD, CODBARRA, DESCRICAO, PRECOVEND, PRECOCUSTO, ESTOATU, UNIDADE, INATIVO, CODTRIB, CODALIQ, IDNCM, COMPOSICAO, EMBALAGEM, PESAVEL) " +
-                    "VALUES (" + p + ", 2, 20, 'UN', 'N', 1, 1, 1, 'N', 'N', 'N')");
+                Exec(db, "INSERT INTO CDPRODUTOS (CODPROD, CODBARRA, DESCRICAO, PRECOVEND, PRECOCUSTO, ESTOATU, UNIDADE, INATIVO, CODTRIB, CODALIQ, IDNCM, COMPOSICAO, EMBALAGEM, PESAVEL, COMISSAO) " +
+                    "VALUES (" + p + ", 2, 20, 'UN', 'N', 1, 1, 1, 'N', 'N', 'N', 5)");
+            Exec(db, "INSERT INTO CDTRIBUTACAO (CODTRIB, SITTRIB, DESCRICAO, ORIGEM) VALUES (1, '00', 'TRIBUTADO', '0')");
+            Exec(db, "INSERT INTO CDALIQUOTA (CODALIQ, DESCRECF, PERCENTUAL) VALUES (1, 'T18', 18)");
+            Exec(db, "INSERT INTO CDNCM (IDNCM, CODNCM) VALUES (1, '22021000')");
+            Exec(db, "INSERT INTO CDUNIDADES (UNIDADE, PERMFRACIONAR) VALUES ('UN', 'N')");
+            Exec(db, "INSERT INTO CDCOLABORADORES (IDCDCOLABORADORES, NOME) VALUES (3, 'MARIA')");
+            Exec(db, "INSERT INTO CDVENDEDORES (CODVENDEDOR, IDCDCOLABORADORES, NOME, DIA_PGTO) VALUES (5, 3, 'MARIA', 10)");
             var par = new Parametros(db);
             par.Vendas.Open();
             par.Vendas.PedidoAlteraEstoque = true;
             Assert.True(par.Vendas.Save());
 
             var ped = new bsPEDIDO(db, new SqlAssistant(db));
-            ped.Tab.DTEMISSAO = DateTime.Today;
+            ped.Tab.DTEMISSAO = new DateTime(2026, 3, 15);
             ped.Tab.HREMISSAO = DateTime.Now;
             ped.Tab.CODCLI = 10;
             ped.Tab.VLRTOTAL = 28m;
@@ -43,6 +52,7 @@ namespace Enterprise.Tests.ErpLibs
                 item.Tab.QTDE = (decimal)i[1];
                 item.Tab.PRECOVEND = (decimal)i[2];
                 item.Tab.TOTALITEM = (decimal)i[1] * (decimal)i[2];
+                item.Tab.CODVENDEDOR = 5;
                 ped.PedidoItens.Add(item);
             }
             Assert.True(ped.Save(enmCrud.Insert), db.LastError);
@@ -52,6 +62,26 @@ namespace Enterprise.Tests.ErpLibs
             Assert.Equal(20m, Convert.ToDecimal(itens.Tables[0].Rows[0]["TOTALITEM"]));
             Assert.Equal(28m, db.SQL("SELECT VLRTOTAL FROM PEDIDO WHERE CODPEDIDO = " + ped.Tab.CODPEDIDO).ToDecimal());
             Assert.Equal(2, db.SQL("SELECT COUNT(*) FROM MOV_ESTOQUE WHERE OBS LIKE 'Emissão Pedido: " + ped.Tab.CODPEDIDO + " %'").ToInt());
+
+            // Commission: 5% of each item for the salesperson, due on the salesperson's pay day (10th) of the next
+            // month, since the order was issued after it; the order's dates are read day first (Brazilian setting).
+            CultureInfo cultura = Thread.CurrentThread.CurrentCulture;
+            try
+            {
+                Thread.CurrentThread.CurrentCulture = new CultureInfo("pt-BR");
+                Lancamento.ObjComissaoVendedor.Clear();
+                ped.calculaComissaoVendedor();
+                Assert.Single(Lancamento.ObjComissaoVendedor);
+                Assert.Equal(5, Lancamento.ObjComissaoVendedor[0].ObjComissaoVendedores.CodVendedor);
+                Assert.Equal(1.40m, Lancamento.ObjComissaoVendedor[0].ObjComissaoVendedores.ValorComissao);
+                Assert.Equal(new DateTime(2026, 4, 10), Lancamento.ObjComissaoVendedor[0].DtVencimento);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = cultura;
+                Lancamento.ObjComissaoVendedor.Clear();
+                Lancamento.CodFornecedor = 0;
+            }
         }
     }
 }
