@@ -207,5 +207,32 @@ INSERT INTO VDAPDV (IDVDAPDV, CODLOJA, CODPDV, COO, TIPO, CODMOVIMENTO, DTMOVTO,
             Assert.Equal("BE091210100011220001", db.SQL("SELECT NUMSERIEECF FROM VDAPDV WHERE IDVDAPDV = 7").ToString());
             Assert.Equal("", db.SQL("SELECT ISNULL(NUMSERIEECF, '') FROM VDAPDV WHERE IDVDAPDV = 8").ToString());
         }
+        // Job: the register validation of a run finds fill errors; the step's "Exibir Relatório" shows them in the
+        // fill-error report (Reports\SQLSERVER\Erros_Preenchimento_PIS_COFINS.dll, built with 132) through the stand-in.
+        [Fact]
+        public void ErrosDePreenchimentoNoRelatorio()
+        {
+            string rel = Path.Combine(Application.StartupPath, "Reports", "SQLSERVER", "Erros_Preenchimento_PIS_COFINS.dll");
+            Directory.CreateDirectory(Path.GetDirectoryName(rel));
+            File.Copy(Path.Combine(Path.GetDirectoryName(typeof(EfdCorrecaoTests).Assembly.Location), "Reports", "SQLSERVER", "Erros_Preenchimento_PIS_COFINS.dll"), rel, true);
+            var db = EfdTests.NovaBase(EfdTests.Dados + "UPDATE CDCLIENTES SET CNPJ = '11.111.111/1111-11';");
+            System.Data.DataTable linhas = null;
+            try
+            {
+                var msgs = NaTela(db, "tbGeneral", null, "ucProcessos", p =>
+                {
+                    var form = ((Control)p).FindForm();
+                    Assert.False((bool)form.GetType().GetMethod("ValidarIntegridadeDadosBase", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null }));
+                    var uc = ((Control)p).Controls[0];
+                    Evento(uc, "btnAbrirRelatorio_Click", Campo(uc, "btnAbrirRelatorio"));
+                    var janela = Application.OpenForms.Cast<Form>().Single(f => f.Text == "Erros_Preenchimento_PIS_COFINS");
+                    linhas = (System.Data.DataTable)((DataGridView)janela.Controls[0].Controls[0].Controls[0]).DataSource;
+                    janela.Close();
+                });
+                Assert.Equal(new[] { "Existem erros no cadastro base, deseja exibir o relatório?" }, msgs);
+            }
+            finally { Directory.Delete(Path.GetDirectoryName(rel), true); }
+            Assert.Contains(linhas.Rows.Cast<System.Data.DataRow>(), r => (int)r["ID"] == 5 && r["CAMPOSINVALIDO"].ToString().Contains("CNPJ"));
+        }
     }
 }
