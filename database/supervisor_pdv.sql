@@ -1168,10 +1168,10 @@ CREATE TABLE carga_pdv (
     tipo VARCHAR(20),
     datahora_carga_consumida DATETIME,
     datahora_envio_carga DATETIME,
-    carga_em_consumo INT,
+    carga_em_consumo BIT,
     datahora_insercao DATETIME,
     datahora_alteracao DATETIME,
-    carga_autorizada INT
+    carga_autorizada BIT
 );
 IF NOT EXISTS (SELECT * FROM sys.columns WHERE Name = N'id_produto' AND Object_ID = Object_ID(N'imp_cad_produto_codbarra'))
 ALTER TABLE imp_cad_produto_codbarra ADD id_produto INT;

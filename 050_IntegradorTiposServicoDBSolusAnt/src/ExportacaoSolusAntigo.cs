@@ -406,6 +406,7 @@ namespace Integrador.TiposServico.DBSolusAntigo
                 if (Serializar.VDA(VDA.InfoCaixa.PDV.ToString(), VDA))
                 {
                     Aguardar();
+                    DefinirVendaExportada(VDA.ID);
                 }
                 else
                 {

@@ -74,8 +74,8 @@ namespace Enterprise.Tests.PdvServer
             Assert.DoesNotContain("Erro", msgs);
         }
 
-        // Export: every step runs, and a till's withdrawal and sale received into exp_pdv_sangria/exp_pdv_venda_cf go back
-        // to the ERP as VDA files in CFG_SYNOZA's folder (the sale's backup copy is named by its till, COO and total).
+        // Export, run twice: every step runs, and a till's withdrawal and sale received into exp_pdv_sangria/exp_pdv_venda_cf go
+        // back to the ERP as VDA files in CFG_SYNOZA's folder (the sale's backup copy is named by its till, COO and total).
         [Fact]
         public void ExportsATillWithdrawalAndSaleToTheSynozaFolder()
         {
@@ -90,11 +90,14 @@ namespace Enterprise.Tests.PdvServer
                 + "INSERT INTO exp_pdv_venda_cf_item (id_pdv_venda_cf, id_pdv_venda_cf_item, id_produto, cod_barra, qtde, vlr_unit, vlr_bruto, vlr_liquido, cancelado) VALUES (20, 1, 10, '7891000100103', 1, 25.9, 25.9, 25.9, 0); "
                 + "INSERT INTO exp_pdv_venda_cf_pgto (id_pdv_venda_cf, id_forma_pgto, vlr_recebido, vlr_pago, vlr_troco) VALUES (20, 1, 30, 25.9, 4.1)");
 
-            string msgs = RodaIntegrador(solus, supervisor, s => s.Exportar("SOLUS"));
+            string msgs = RodaIntegrador(solus, supervisor, s => { s.Exportar("SOLUS"); s.Exportar("SOLUS"); });
 
             Assert.NotEmpty(Directory.GetFiles(pasta, "*.vda", SearchOption.AllDirectories));
             Assert.NotEmpty(Directory.GetFiles(pasta, "BKP_PDV3_COO20_VLR25.900_*.vda", SearchOption.AllDirectories));
             Assert.DoesNotContain("Erro", msgs);
+            // The sale is marked exported: the second run sends it no more (the withdrawal's query reads no mark).
+            Assert.Equal(1, ConcentradorTests.Scalar(supervisor, "SELECT gerou_arq_pdv FROM exp_pdv_venda_cf WHERE id_pdv_venda_cf = 20"));
+            Assert.Single(Directory.GetFiles(pasta, "*.vda"), f => File.ReadAllText(f).Contains("COO=20"));
         }
     }
 }

@@ -60,6 +60,40 @@ namespace Enterprise.Tests.PdvServer
             Assert.False(servico.PDVInstalado("99"));
         }
 
+        // A till asks ServiceSynoza for its product load (released in carga_pdv, as the ERP's 136 does): the products of
+        // imp_cad_* changed since the release come back as the SQL for its local database, then the till confirms it.
+        [Fact]
+        public void TillFetchesAndConfirmsItsProductLoad()
+        {
+            string db = "supervisor_pdv_crg_" + Run;
+            ConcentradorTests.Exec(db, SqlServer.TSqlFormsTests.Schema("supervisor_pdv.sql"));
+            ConcentradorTests.Exec(db, "INSERT INTO imp_cad_pdv (id_empresa, cod_pdv) VALUES (1, 3); "
+                + "INSERT INTO imp_cad_produto (id_empresa, id_produto, descricao, und_venda, vlr_preco_venda, embalagem, datahora_alteracao, datahora_insercao) VALUES (1, 10, 'ARROZ 5KG', 'UN', 25.9, 0, '2026-12-10 08:00:00', '2026-12-10 08:00:00'); "
+                + "INSERT INTO imp_cad_produto_codbarra (id_empresa, id_produto, cod_barra, principal, datahora_alteracao) VALUES (1, 10, '7891000100103', 1, '2026-12-10 08:00:00'); "
+                + "INSERT INTO carga_pdv (id_empresa, cod_pdv, tipo, datahora_envio_carga, datahora_carga_consumida, carga_em_consumo, datahora_insercao, carga_autorizada) VALUES (1, 3, 'produtos', '2026-12-01 00:00:00', '2026-11-01 00:00:00', 0, '2026-12-01 00:00:00', 1)");
+
+            var cultura = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("pt-BR"); // it writes its dates as text in the till's culture
+            try
+            {
+            var servico = new ServiceSynoza();
+            servico.StringConexao("Data Source=" + ConcentradorTests.Server + ";Initial Catalog=" + db + ";User ID=sa;Password=sa;");
+            servico.SetIdEmpresa(1);
+            servico.SetCodPdv("3");
+            string dhCarga;
+            List<string> carga = servico.ObtemCarga(1, "3", "produtos", false, out dhCarga);
+
+            Assert.Contains(carga, sql => sql.Contains("insert into cad_produto (") && sql.Contains("'ARROZ 5KG'") && sql.Contains("25.9000"));
+            Assert.Contains(carga, sql => sql.Contains("insert into cad_produto_codbarra (") && sql.Contains("'7891000100103', 10"));
+            Assert.Equal(true, ConcentradorTests.Scalar(db, "SELECT carga_em_consumo FROM carga_pdv WHERE cod_pdv = 3"));
+            // The till has applied it: the load is consumed and nothing more goes until the next release.
+            servico.ConfirmarRecebimentoCarga(1, "3", "produtos", Convert.ToDateTime(dhCarga), false, DateTime.Now);
+            Assert.Equal(false, ConcentradorTests.Scalar(db, "SELECT carga_em_consumo FROM carga_pdv WHERE cod_pdv = 3"));
+            Assert.Empty(servico.ObtemCarga(1, "3", "produtos", false, out dhCarga));
+            }
+            finally { Thread.CurrentThread.CurrentCulture = cultura; }
+        }
+
         // The SRV host (178) started in console mode hosts ServiceSynoza on net.tcp; a till sends a sale through the PDV's
         // own WCF client (FNC.ConectaServicoSynoza) and the host's processing thread writes it into exp_pdv_venda_cf.
         [Fact]
