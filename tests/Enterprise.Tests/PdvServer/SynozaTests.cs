@@ -76,20 +76,20 @@ namespace Enterprise.Tests.PdvServer
             Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("pt-BR"); // it writes its dates as text in the till's culture
             try
             {
-            var servico = new ServiceSynoza();
-            servico.StringConexao("Data Source=" + ConcentradorTests.Server + ";Initial Catalog=" + db + ";User ID=sa;Password=sa;");
-            servico.SetIdEmpresa(1);
-            servico.SetCodPdv("3");
-            string dhCarga;
-            List<string> carga = servico.ObtemCarga(1, "3", "produtos", false, out dhCarga);
+                var servico = new ServiceSynoza();
+                servico.StringConexao("Data Source=" + ConcentradorTests.Server + ";Initial Catalog=" + db + ";User ID=sa;Password=sa;");
+                servico.SetIdEmpresa(1);
+                servico.SetCodPdv("3");
+                string dhCarga;
+                List<string> carga = servico.ObtemCarga(1, "3", "produtos", false, out dhCarga);
 
-            Assert.Contains(carga, sql => sql.Contains("insert into cad_produto (") && sql.Contains("'ARROZ 5KG'") && sql.Contains("25.9000"));
-            Assert.Contains(carga, sql => sql.Contains("insert into cad_produto_codbarra (") && sql.Contains("'7891000100103', 10"));
-            Assert.Equal(true, ConcentradorTests.Scalar(db, "SELECT carga_em_consumo FROM carga_pdv WHERE cod_pdv = 3"));
-            // The till has applied it: the load is consumed and nothing more goes until the next release.
-            servico.ConfirmarRecebimentoCarga(1, "3", "produtos", Convert.ToDateTime(dhCarga), false, DateTime.Now);
-            Assert.Equal(false, ConcentradorTests.Scalar(db, "SELECT carga_em_consumo FROM carga_pdv WHERE cod_pdv = 3"));
-            Assert.Empty(servico.ObtemCarga(1, "3", "produtos", false, out dhCarga));
+                Assert.Contains(carga, sql => sql.Contains("insert into cad_produto (") && sql.Contains("'ARROZ 5KG'") && sql.Contains("25.9000"));
+                Assert.Contains(carga, sql => sql.Contains("insert into cad_produto_codbarra (") && sql.Contains("'7891000100103', 10"));
+                Assert.Equal(true, ConcentradorTests.Scalar(db, "SELECT carga_em_consumo FROM carga_pdv WHERE cod_pdv = 3"));
+                // The till has applied it: the load is consumed and nothing more goes until the next release.
+                servico.ConfirmarRecebimentoCarga(1, "3", "produtos", Convert.ToDateTime(dhCarga), false, DateTime.Now);
+                Assert.Equal(false, ConcentradorTests.Scalar(db, "SELECT carga_em_consumo FROM carga_pdv WHERE cod_pdv = 3"));
+                Assert.Empty(servico.ObtemCarga(1, "3", "produtos", false, out dhCarga));
             }
             finally { Thread.CurrentThread.CurrentCulture = cultura; }
         }
