@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Globalization;
 using System.Threading;
+using System.Windows.Forms;
 using Draberix.Solus.Financeiro.ML;
 using Draberix.Database;
 using Draberix.Solus.Data;
@@ -82,6 +83,46 @@ namespace Enterprise.Tests.ErpLibs
                 Lancamento.ObjComissaoVendedor.Clear();
                 Lancamento.CodFornecedor = 0;
             }
+        }
+
+        // 130 partial settlement of a title (bsLANC_FIN.BaixaLancamento): the paid part is closed as "<number>/1" and the
+        // remainder reopened under the title's number. An overdue title asks its new due date in mdfPedeVcto, driven here
+        // through its own handlers: no date before the title's issue, and the picked day without its time.
+        [Fact]
+        public void BaixaParcialReabreORestanteComNovoVencimento()
+        {
+            DateTime emissao = new DateTime(2026, 3, 15);
+            using (var mdf = new mdfPedeVcto(emissao))
+            {
+                typeof(mdfPedeVcto).GetMethod("mdfPedeVcto_Load", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(mdf, new object[] { mdf, EventArgs.Empty });
+                var dtVcto = (DateTimePicker)Enterprise.Tests.OldStack.Ui.Find(mdf, "dtVcto");
+                Assert.Throws<ArgumentOutOfRangeException>(() => dtVcto.Value = emissao.AddDays(-1));
+                dtVcto.Value = new DateTime(2026, 5, 20, 15, 30, 0);
+                Assert.Equal(new DateTime(2026, 5, 20), mdf.dataVcto);
+            }
+
+            var db = ErpLibsTests.NewDb();
+            var tit = new bsLANC_FIN(db, new SqlAssistant(db));
+            tit.Tab.NRTITULO = "123";
+            tit.Tab.TIPOTRANS = "R";
+            tit.Tab.STATUS = "AB";
+            tit.Tab.DTEMISSAO = emissao;
+            tit.Tab.DTVENC = db.DateTimeServer().Date.AddDays(10);
+            tit.Tab.VLRTITULO = 150m;
+            Assert.True(tit.Save(enmCrud.Insert), db.LastError);
+            tit.VlrPagar = 150m;
+            Assert.True(tit.BaixaLancamento(100m, true), db.LastError);
+
+            DataTable t = db.AsDataset("SELECT NRTITULO, STATUS, VLRPAGO, VLRTITULO, DTVENC FROM LANC_FIN ORDER BY IDLANCFIN").Tables[0];
+            Assert.Equal(2, t.Rows.Count);
+            Assert.Equal("123/1", t.Rows[0]["NRTITULO"]);
+            Assert.Equal("BP", t.Rows[0]["STATUS"]);
+            Assert.Equal(100m, Convert.ToDecimal(t.Rows[0]["VLRPAGO"]));
+            Assert.Equal("123", t.Rows[1]["NRTITULO"]);
+            Assert.Equal("AB", t.Rows[1]["STATUS"]);
+            Assert.Equal(50m, Convert.ToDecimal(t.Rows[1]["VLRTITULO"]));
+            // Not yet due: the remainder keeps the due date without asking.
+            Assert.Equal(tit.Tab.DTVENC.Date, Convert.ToDateTime(t.Rows[1]["DTVENC"]).Date);
         }
     }
 }
