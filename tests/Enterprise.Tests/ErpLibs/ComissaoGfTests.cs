@@ -1,5 +1,9 @@
+using System;
 using System.Collections.Generic;
+using System.Data;
+using System.Linq;
 using Draberix.Framework.Data;
+using Draberix.Framework.Handling;
 using Draberix.Solus.GF;
 using Xunit;
 
@@ -26,6 +30,48 @@ namespace Enterprise.Tests.ErpLibs
             Assert.Equal("MARIA", lista[0].Nome);
             Assert.Equal(1.197m, lista[0].ValorComissao);
             Assert.Equal(0m, lista[1].ValorComissao);
+        }
+
+        // 139 as the PDV's payment screen (182 FrmPagamento) calls it: the conditions of a payment form, from the till's
+        // simulation table (183 FNC.CarregaDtSimulacaoPgto), with their surcharge; then the sale paid in 3 instalments due
+        // 30/60/90 days after it, the last one taking the rounding remainder, and nothing left to pay.
+        [Fact]
+        public void PagamentoParceladoDoCupom()
+        {
+            string file = Enterprise.Tests.Framework.FirebirdDatabase.Create("erplibs_gf_pgto");
+            var db = new DatabaseConnection("FIREBIRD", "127.0.0.1", file, "SYSDBA", "masterkey");
+            foreach (string comando in ErpLibsTests.Schema("dbpdv.sql").Split(';'))
+                if (new[] { "CAD_FORMA_PGTO (", "CAD_COND_PGTO (", "CAD_FORMA_COND_PGTO (", "CAD_COND_PGTO_PARCELA (" }.Any(t => comando.Contains("CREATE TABLE " + t)))
+                    db.ExecuteNonQuery(comando);
+            db.ExecuteNonQuery("INSERT INTO CAD_FORMA_PGTO (ID_EMPRESA, ID_FORMA_PGTO, DESCRICAO, VLR_TAXA_PGTO) VALUES (1, 4, 'CREDIARIO', 0)");
+            db.ExecuteNonQuery("INSERT INTO CAD_COND_PGTO (ID_EMPRESA, ID_COND_PGTO, DESCRICAO) VALUES (1, 3, '30/60/90')");
+            db.ExecuteNonQuery("INSERT INTO CAD_FORMA_COND_PGTO (ID_EMPRESA, ID_FORMA_PGTO, ID_COND_PGTO, PERC_ACRESCIMO, PERC_DESCONTO) VALUES (1, 4, 3, 5, 0)");
+            for (int i = 1; i <= 3; i++)
+                db.ExecuteNonQuery("INSERT INTO CAD_COND_PGTO_PARCELA (ID_EMPRESA, ID_COND_PGTO, NUM_PARCELA, DIA_VCTO) VALUES (1, 3, " + i + ", " + (30 * i) + ")");
+
+            DatabaseConnection local = PDV.BL.bsPdv.dbLocal;
+            DataTable simulacao;
+            try
+            {
+                PDV.BL.bsPdv.dbLocal = db;
+                simulacao = PDV.BL.FNC.CarregaDtSimulacaoPgto();
+            }
+            finally { PDV.BL.bsPdv.dbLocal = local; }
+
+            var fin = new BsLancFinanceiro(db, new ExceptionHandler(), -1, -1);
+            MdCondicaoPgto condicao = fin.preencherCondicoes(simulacao, 4, 100m, false).Single();
+            Assert.Equal(3, condicao.NumParcelas);
+            Assert.Equal(105m, condicao.VlrLiquido);
+
+            DateTime venda = new DateTime(2026, 12, 13, 18, 30, 0);
+            Assert.True(fin.iniciar(new RalmefenInicial { aOrigemLancamento = EnmOrigemLancamento.Cupom, codLoja = 1, codUser = 7, dtEmissao = venda,
+                oTipoLancamento = EnmTipoLancamento.Credito, vlrTotal = condicao.VlrBruto, idRef = -1 }));
+            string msg;
+            Assert.True(fin.addForma(1, out msg, 4, condicao.CodCondPagto, 0, condicao.VlrBruto, 0, 0, null, default(EnmTipoCalculo)), msg);
+            List<MdParcela> parcelas = fin.getParcelas();
+            Assert.Equal(new[] { venda.Date.AddDays(30), venda.Date.AddDays(60), venda.Date.AddDays(90) }, parcelas.Select(p => p.DtVencimento));
+            Assert.Equal(new[] { 35m, 35m, 35m }, parcelas.Select(p => p.VlrTotalParcela));
+            Assert.Equal(0m, MdLancamento.VlrRestante);
         }
     }
 }
