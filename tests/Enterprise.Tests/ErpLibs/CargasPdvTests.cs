@@ -108,7 +108,7 @@ namespace Enterprise.Tests.ErpLibs
         }
 
         // 002 -> 136: the CFG's product load (Cargas.cargaProdutos) sends the products changed since the last load to the
-        // supervisor database the tills load from, and marks the product load sent to the chosen till.
+        // supervisor database the tills load from, with the open promotions, and marks the product load sent to the chosen till.
         [Fact]
         public void CargaProdutosSendsChangedProductsToTheSupervisor()
         {
@@ -120,6 +120,8 @@ namespace Enterprise.Tests.ErpLibs
                 + "INSERT INTO CDPRODUTOS (CODPROD, CODBARRA, DESCRICAO, DESCRNF, UNIDADE, PRECOVEND, PRECOCUSTO, INATIVO, CODTRIB, CODALIQ, IDNCM, CODTIPOPRODUTO, DTALTER, HRALTER) "
                 + "VALUES (10, '7891000100103', 'CAFE 500G', 'CAFE 500G', 'UN', 12.5, 8, 'N', 1, 1, 1, 1, '2026-12-13', '10:00:00');"
                 + "INSERT INTO PARAM_PDV (PDV, INSTALADO, DESCRICAO) VALUES (1, 'S', 'CAIXA 1');"
+                + "INSERT INTO CDPROMOCAO (CODPROMO, DESCRICAO, STATUS, DATADE, DATAATE, PROMO_SEM_VENC, CARTAO_PROMOCAO) VALUES (5, 'NATAL', 'AB', '2026-12-01', '2099-12-31', 'N', 'N');"
+                + "INSERT INTO CDPROMOCAOITEM (CODPROMO, CODBARRA, STATUS, PRECOVEND, PRECOPROMO, DESCRICAO, TIPOPROMOCAO) VALUES (5, '7891000100103', 'AB', 12.5, 9.9, 'CAFE 500G', 0);"
                 + "INSERT INTO CFG_SYNOZA (PASTA_SERVER) VALUES ('" + pasta + "')");
             Sql(sup, ErpLibsTests.Schema("supervisor_pdv.sql"));
             Sql(sup, "INSERT INTO param_integrador (id_empresa, ativo, nome_bd_externo) VALUES (1, 1, '" + solus + "')");
@@ -144,6 +146,8 @@ namespace Enterprise.Tests.ErpLibs
             Assert.Equal(12.5m, Convert.ToDecimal(Sql(sup, "SELECT vlr_preco_venda FROM imp_cad_produto WHERE id_produto = 10")));
             Assert.Equal(10, Convert.ToInt32(Sql(sup, "SELECT id_produto FROM imp_cad_produto_codbarra WHERE cod_barra = '7891000100103'")));
             Assert.Equal(1, Convert.ToInt32(Sql(sup, "SELECT COUNT(*) FROM carga_pdv WHERE cod_pdv = 1 AND tipo = 'produtos'")));
+            // The open promotion goes with its product's promotional price.
+            Assert.Equal(9.9m, Convert.ToDecimal(Sql(sup, "SELECT vlr_preco_promo FROM imp_promocao_item WHERE id_promocao = 5 AND id_produto = 10")));
         }
     }
 }
