@@ -36,7 +36,7 @@ namespace Enterprise.Tests.ErpLibs
 
         // 139 as the PDV's payment screen (182 FrmPagamento) calls it: the conditions of a payment form, from the till's
         // simulation table (183 FNC.CarregaDtSimulacaoPgto), with their surcharge; then the sale paid in 3 instalments due
-        // 30/60/90 days after it, the last one taking the rounding remainder, and nothing left to pay.
+        // 30/60/90 days after it, the surcharge spread over them, and nothing left to pay.
         [Fact]
         public void PagamentoParceladoDoCupom()
         {
