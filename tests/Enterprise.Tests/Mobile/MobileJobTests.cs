@@ -25,15 +25,16 @@ namespace Enterprise.Tests.Mobile
         private static readonly Guid CompanyId = Guid.Parse("11111111-1111-1111-1111-111111111111");
         private static readonly Guid PosId = Guid.Parse("22222222-2222-2222-2222-222222222222");
 
-        /// <summary>The ERP's data for one store with two companies and one POS (with tef, a SiTef POS with a card payment form).</summary>
-        private static NanoHost Store(bool tef = false, string orderCheckApiUrl = null)
+        /// <summary>The ERP's data for one store with two companies and one POS (with tef, a SiTef POS with a card payment form; with sat, a SAT on the fiscal stack's in-memory driver 026).</summary>
+        private static NanoHost Store(bool tef = false, string orderCheckApiUrl = null, bool sat = false)
         {
+            var encryption = new Draberix.Solus.Pdv.Core.Validators.EncryptionValidator();
             var host = new NanoHost();
             host.Server.AddUser("admin@loja.example", "Senha123");
             var company = new CompanyModel
             {
                 Id = CompanyId, SimplifiedId = 7, Name = "Loja Centro", TradingName = "Loja Centro", DocumentNumber = "11222333000181",
-                TaxRegimeName = "SIMPLES NACIONAL", IsActive = true, Parameterization = new ParameterizationModel { IsOrderCheckEnabled = orderCheckApiUrl != null, OrderCheckApiUrl = orderCheckApiUrl, MaximumDiscountPercentage = 20,
+                TaxRegimeName = "SIMPLES NACIONAL", StateRegistration = "111.111.111.111", IsActive = true, Parameterization = new ParameterizationModel { IsOrderCheckEnabled = orderCheckApiUrl != null, OrderCheckApiUrl = orderCheckApiUrl, MaximumDiscountPercentage = 20,
                     PaymentModeConfigs = tef ? new[] { new ParameterizationPaymentModeConfig { PaymentModeName = "SiTef", IpAddress = "127.0.0.1", Identifier = "42" } } : null },
                 MainAddress = new Draberix.OrderCheck.Application.Model.CompanyAddressesModel { AddressLine1 = "Rua A", AddressNumber = "10", CityName = "Cidade", StateAcronym = "SP", ZipCode = "01000-000" },
                 OrderCenterConfig = new PosCompanyOrderCenterConfig()
@@ -46,10 +47,11 @@ namespace Enterprise.Tests.Mobile
             host.Server.Set("PosService/Company/" + CompanyId, company);
             var printerId = Guid.NewGuid();
             host.Server.Set("PosService/PointOfSale/7/Available", new[] { new PosModel { Id = PosId, Code = "3", Name = "Caixa 3", IsPaymentModeConfigured = tef, IsPrinterInstalled = true, PrinterId = printerId,
-                PaymentModeName = tef ? "SiTef" : null, PinpadPort = tef ? 1 : (int?)null } });
+                PaymentModeName = tef ? "SiTef" : null, PinpadPort = tef ? 1 : (int?)null,
+                IsSatDeviceInstalled = sat, SatModelName = sat ? "InMemory" : null, SatDeviceName = sat ? "SAT" : null, SatDeviceSerialNumber = sat ? "900003997" : null,
+                SatDeviceActivationCode = sat ? encryption.EncryptString("12345678") : null, SatDeviceSignAc = sat ? "SGR-SAT SISTEMA DE GESTAO E RETAGUARDA DO SAT" : null } });
             host.Server.Set("PosService/Printer/7", new[] { new PrinterModel { Id = printerId, Name = "Interna", PrinterTypeName = "Android Bluetooth", WindowsPrinterName = "InnerPrinter" } });
 
-            var encryption = new Draberix.Solus.Pdv.Core.Validators.EncryptionValidator();
             host.Server.Set("PosService/Collaborator/7", new[]
             {
                 new CollaboratorModel { Id = Guid.NewGuid(), Name = "Maria", OperatorLogin = "maria", CanSell = true, CanOpenCash = true, CanCloseCash = true, CanSupply = true, CanWithdraw = true, CanCancelCoupon = true, CanApplyDiscount = true, CanCancelOrderCheckItem = true,
@@ -65,7 +67,8 @@ namespace Enterprise.Tests.Mobile
             });
             host.Server.Set("PosService/Products/7", new[]
             {
-                new ProductModel { Id = Guid.NewGuid(), Name = "Cafe", ShortName = "Cafe", ProductUnitAcronym = "UN", ProductTypeName = "Produto", MainBarcode = "7891000100103", MainPrice = new ProductPriceModel { Sell = 4.5 }, MainFiscalRule = new ProductFiscalRuleModel() },
+                new ProductModel { Id = Guid.NewGuid(), Name = "Cafe", ShortName = "Cafe", ProductUnitAcronym = "UN", ProductTypeName = "Produto", MainBarcode = "7891000100103", MainPrice = new ProductPriceModel { Sell = 4.5 }, NcmCode = "09012100",
+                    MainFiscalRule = new ProductFiscalRuleModel { CfopCode = "5102", CstIcmsCode = "102", FiscalScenarioCstOriginCode = "0", CstPisCode = "49", CstCofinsCode = "49" } },
                 new ProductModel { Id = Guid.NewGuid(), Name = "Pao de queijo", ShortName = "Pão de queijo", ProductUnitAcronym = "UN", ProductTypeName = "Produto", MainBarcode = "7891000100202", MainPrice = new ProductPriceModel { Sell = 6 }, MainFiscalRule = new ProductFiscalRuleModel() }
             });
             host.Server.Set("PosService/MovementType/7", new[] { "100", "101", "102", "103", "104", "200", "204", "211" }
@@ -224,6 +227,39 @@ namespace Enterprise.Tests.Mobile
                 Assert.Equal(4.5, (double)sale["TotalValue"]);
                 // The receipt is printed on the POS printer.
                 host.Until(() => { lock (host.Printer.Device.Printed) return host.Printer.Device.Printed.Any(n => n.Contains("4,50") || n.Contains("4.50")); }, "receipt printed");
+            }
+        }
+
+        [Fact]
+        public async Task SaleOnASatPos_PaidInCash_CompletesItsCfeThroughTheSat_AndIsPostedWithItsKey()
+        {
+            // The fiscal stack writes the CF-e under LocalApplicationData and the current directory.
+            var dataHome = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
+            var directory = System.IO.Directory.GetCurrentDirectory();
+            var tempHome = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "mobile-sat-" + Guid.NewGuid().ToString("N"));
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", tempHome);
+            try
+            {
+                using (var host = Store(sat: true))
+                {
+                    var cart = await OperatorLogin(host, await BindPos(host));
+                    await Sell(host, cart);
+                    var sale = JObject.Parse(host.Server.Posted("PosService/Sale").Last().Body);
+                    var key = (string)sale["AccessKey"];
+                    Assert.Equal(44, key.Length);
+                    Assert.Equal(59, (int)sale["SaleFiscalType"]);
+                    Assert.Equal((int)sale["OperationOrderCode"], int.Parse((string)sale["Coupon"]["CfeNumber"]));
+                    Assert.Contains("<vCFe>4.50</vCFe>", (string)sale["FiscalCouponXml"]);
+                    // The CF-e-SAT extract is printed with its key.
+                    host.Until(() => { lock (host.Printer.Device.Printed) return host.Printer.Device.Printed.Any(n => n.Contains("Extrato No." + sale["OperationOrderCode"]) && n.Contains(key.Substring(0, 4) + " " + key.Substring(4, 4))); }, "extract printed");
+                }
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("XDG_DATA_HOME", dataHome);
+                System.IO.Directory.SetCurrentDirectory(directory);
+                if (System.IO.Directory.Exists(tempHome))
+                    System.IO.Directory.Delete(tempHome, true);
             }
         }
 
