@@ -25,8 +25,8 @@ namespace Enterprise.Tests.Mobile
         private static readonly Guid CompanyId = Guid.Parse("11111111-1111-1111-1111-111111111111");
         private static readonly Guid PosId = Guid.Parse("22222222-2222-2222-2222-222222222222");
 
-        /// <summary>The ERP's data for one store with two companies and one POS (with tef, a SiTef POS with a card payment form; with sat, a SAT on the fiscal stack's in-memory driver 026).</summary>
-        private static NanoHost Store(bool tef = false, string orderCheckApiUrl = null, bool sat = false)
+        /// <summary>The ERP's data for one store with two companies and one POS (with tef, a SiTef POS with a card payment form; with sat, a SAT on the fiscal stack's in-memory driver 026; without printer, a POS with no printer installed).</summary>
+        private static NanoHost Store(bool tef = false, string orderCheckApiUrl = null, bool sat = false, bool printer = true)
         {
             var encryption = new Draberix.Solus.Pdv.Core.Validators.EncryptionValidator();
             var host = new NanoHost();
@@ -46,7 +46,7 @@ namespace Enterprise.Tests.Mobile
             });
             host.Server.Set("PosService/Company/" + CompanyId, company);
             var printerId = Guid.NewGuid();
-            host.Server.Set("PosService/PointOfSale/7/Available", new[] { new PosModel { Id = PosId, Code = "3", Name = "Caixa 3", IsPaymentModeConfigured = tef, IsPrinterInstalled = true, PrinterId = printerId,
+            host.Server.Set("PosService/PointOfSale/7/Available", new[] { new PosModel { Id = PosId, Code = "3", Name = "Caixa 3", IsPaymentModeConfigured = tef, IsPrinterInstalled = printer, PrinterId = printerId,
                 PaymentModeName = tef ? "SiTef" : null, PinpadPort = tef ? 1 : (int?)null,
                 IsSatDeviceInstalled = sat, SatModelName = sat ? "InMemory" : null, SatDeviceName = sat ? "SAT" : null, SatDeviceSerialNumber = sat ? "900003997" : null,
                 SatDeviceActivationCode = sat ? encryption.EncryptString("12345678") : null, SatDeviceSignAc = sat ? "SGR-SAT SISTEMA DE GESTAO E RETAGUARDA DO SAT" : null } });
@@ -282,7 +282,8 @@ namespace Enterprise.Tests.Mobile
         [Fact]
         public async Task CartFilledBySearch_WithQuantityRemovalDiscountAndCpf_IsPosted()
         {
-            using (var host = Store())
+            // The POS has no printer: the app prints through 125's None printer, and nothing reaches the device.
+            using (var host = Store(printer: false))
             {
                 var cart = await OperatorLogin(host, await BindPos(host));
                 await OpenCashier(cart);
@@ -337,6 +338,8 @@ namespace Enterprise.Tests.Mobile
                 Assert.Equal(1, (double)sale["DiscountValue"]);
                 Assert.Equal("529.982.247-25", (string)sale["CpfCnpj"]);
                 Assert.Equal(2, (double)sale["Items"].Single()["Quantity"]);
+                lock (host.Printer.Device.Printed)
+                    Assert.Empty(host.Printer.Device.Printed);
             }
         }
 
