@@ -77,14 +77,14 @@ namespace Enterprise.Tests.ErpLibs
         }
 
         // 138 as the Synoza service (180 ServiceSynoza.SetIdEmpresa) loads its parameters from supervisor_pdv: the company's
-        // Synoza, integration and SRV rows and every till's row; another company gets none of them.
+        // Synoza, integration and SRV rows and every till's row (a BIT flag read as true); another company gets none of them.
         [Fact]
         public void ParametrosDaEmpresaNoSupervisor()
         {
             var sup = ErpLibsTests.NewDb("supervisor_pdv.sql");
             Assert.True(sup.ToModify("INSERT INTO param_synoza (id_empresa, ativo, dir_arq_servidor, integra_pdv_solus, integra_pdv_frg) VALUES (1, 1, '/tmp/srv/', 1, 0); "
                 + "INSERT INTO param_integrador (id_empresa, ativo, nome_bd_externo) VALUES (1, 1, 'DBSOLUS'); INSERT INTO param_srv (id_empresa, ativo) VALUES (1, 1); "
-                + "INSERT INTO imp_param_pdv (id_empresa, id_param_pdv, msg_promo_ecf) VALUES (1, 1, 'OFERTA'); "
+                + "INSERT INTO imp_param_pdv (id_empresa, id_param_pdv, msg_promo_ecf, imprime_mesa_lugar) VALUES (1, 1, 'OFERTA', 1); "
                 + "INSERT INTO imp_param_pdv (id_empresa, id_param_pdv, msg_promo_ecf) VALUES (1, 2, 'PROMO')"), sup.LastError);
             var db = new DatabaseConnection("sqlserver", new SqlConnection("Data Source=127.0.0.1,1433;Initial Catalog=" + sup.ConnectionParams[1] + ";User ID=sa;Password=sa;Pooling=false;"));
 
@@ -94,6 +94,7 @@ namespace Enterprise.Tests.ErpLibs
             Assert.Equal("DBSOLUS", par.ParamIntegrador.nome_bd_externo);
             Assert.True(par.ParamSrv.ativo);
             Assert.Equal(new[] { "OFERTA", "PROMO" }, par.ParamPdv.OrderBy(p => p.id_param_pdv).Select(p => p.msg_promo_ecf));
+            Assert.True(par.ParamPdv.Single(p => p.id_param_pdv == 1).imprime_mesa_lugar);
 
             Parametros outra = new BsParametro().CarregaParametros(db, new ExceptionHandler(), 2);
             Assert.Null(outra.ParamSynoza);

@@ -861,6 +861,7 @@ namespace Draberix.Framework.Core
             // Text is true only when it equals one of the configured true strings, ignoring case.
             // Any other text, including "false", gives the default and not false.
             if (sourceType == typeof(string)) return ToBoolOrDefault((string)value, defaultValue);
+            if (sourceType == typeof(bool)) return (bool)value;
             if (sourceType == typeof(float)) return ToBool((float)value);
             if (sourceType == typeof(byte) || sourceType == typeof(sbyte) ||
                 sourceType == typeof(short) || sourceType == typeof(ushort) ||
@@ -870,7 +871,7 @@ namespace Draberix.Framework.Core
             if (sourceType == typeof(double)) return ToBool((double)value);
             if (sourceType == typeof(decimal)) return ToBool((decimal)value);
 
-            // Any remaining type, such as bool itself, goes through its string form and
+            // Any remaining type goes through its string form and
             // Boolean.TryParse. Empty text becomes null so that TryParse fails and the default is
             // used.
             bool outputValue = false;
