@@ -425,6 +425,59 @@ namespace Enterprise.Tests.Pdv
         }
 
         /// <summary>
+        /// Weighed item (FrmVenda without the weighing screen → FNC.AnalisaProduto → realizaPesagem)
+        /// on the driver the splash loads for cad_pdv.it_balanca TLEXE: the test plays the Toledo
+        /// reader on its pipe with 1.25 kg on the plate; the item enters the sale with the weight,
+        /// less the 0.50 the till takes off every generic-model reading, as its quantity.
+        /// </summary>
+        [Fact]
+        public void ItemPesadoNaBalanca()
+        {
+            LigaTelaVenda("pdv_balanca");
+            CadastraProduto("7891000100103", 10m);
+            bsPdv.dbLocal.ExecuteNonQuery("update cad_produto set pega_peso = 1, pesavel = 1, und_venda = 'KG'");
+            bsPdv.Pdv.UsaBalanca = true;
+            bsPdv.Pdv.ItBalanca = "TLEXE";
+            bsPdv.Pdv.PortaBalanca = "COM3";
+            bsPdv.Parametros.VlrMaxPesoBalanca = 15m;
+            FNC.SetaFrmVendaDisplayTL_UI = texto => { };
+            Assert.Equal(1, FNC.ComunicaBalanca().Retorno.Codigo);
+
+            // TLEXE starts the reader from the working directory, then reads the weight from its pipe.
+            string anterior = Directory.GetCurrentDirectory();
+            string pasta = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "pdv_balanca")).FullName;
+            string leitor = Path.Combine(pasta, "Draberix.Automacao.Balanca.ToledoExe.exe");
+            if (!File.Exists(leitor))
+                System.Diagnostics.Process.Start("ln", "-s /bin/true " + leitor).WaitForExit();
+            using (var pipe = new System.IO.Pipes.NamedPipeServerStream("Draberix.Automacao.Toledo.Exe", System.IO.Pipes.PipeDirection.Out))
+            {
+                var balanca = System.Threading.Tasks.Task.Run(() =>
+                {
+                    pipe.WaitForConnection();
+                    using (StreamWriter sw = new StreamWriter(pipe))
+                        sw.WriteLine(1.25m);
+                });
+                Directory.SetCurrentDirectory(pasta);
+                try
+                {
+                    BsVenda venda = new BsVenda { CodBarra = "7891000100103" };
+                    bsPdv.VendaPdv = venda;
+                    Assert.True(venda.VendeProdutoPDV(false, false, false), string.Join("|", mensagens));
+                    Assert.True(balanca.Wait(1000));
+                    Assert.Equal(0.75m, venda.listaProd[0].produto.QtdeVenda);
+                    Assert.Equal(7.5m, venda.listaProd[0].produto.VlrBruto);
+                    Assert.Equal(0.75m, bsPdv.dbLocal.GetDataSet("select qtde from pdv_venda_cf_item where id_pdv_venda_cf = " + venda.IdPdvVendaCf).GetCell<decimal>(0));
+                }
+                finally
+                {
+                    Directory.SetCurrentDirectory(anterior);
+                    FNC.SetaFrmVendaDisplayTL_UI = null;
+                    bsPdv.BALANCABLO = null;
+                }
+            }
+        }
+
+        /// <summary>
         /// Return (vale-troca) used as payment: the voucher is looked up and closed by the WPF screens
         /// (frmOutrosServicos, GBL.FecharDevolucao); through 183 the sale that uses only part of it
         /// prints the exchange voucher with the credit left (FrmPagamento.FecharCupom).
