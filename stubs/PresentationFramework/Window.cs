@@ -24,4 +24,24 @@ namespace System.Windows.Controls
     public class TextBox
     {
     }
+
+    public class UserControl
+    {
+    }
+
+    public class Grid
+    {
+    }
+
+    public class TextBlock
+    {
+    }
+
+    public class DataGrid
+    {
+    }
+
+    public class Label
+    {
+    }
 }

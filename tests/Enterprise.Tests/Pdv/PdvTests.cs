@@ -106,6 +106,7 @@ namespace Enterprise.Tests.Pdv
             bsPdv.REFERENCIA_PedeValor5 = null;
             bsPdv.REFERENCIA_ExibirTelaPergunta = null;
             bsPdv.REFERENCIA_ExibirTelaMsg1 = null;
+            bsPdv.REFERENCIA_GravarErroExibirTela2 = null;
             bsPdv.REFERENCIA_ExibirTelaMsg6 = null;
             bsPdv.REFERENCIA_ExibirTelaMsg7 = null;
             bsPdv.TECBLO = null;
@@ -116,6 +117,14 @@ namespace Enterprise.Tests.Pdv
             bsPdv.Log = null;
             bsPdv.ArqConfigPdv = null;
             bsPdv.dbLegacy = null;
+            bsPdv.dbLegacyComanda = null;
+            bsPdv.dbServer = null;
+            bsPdv.dbu = null;
+            bsPdv.SqlAst = null;
+            bsPdv.par = null;
+            bsPdv.FProd = null;
+            bsPdv.paramCouvertConsumacao = null;
+            Status.ConectadoServidor = false;
             bsPdv.SATBLO = null;
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", dataHome);
             Akavache.BlobCache.ApplicationName = nomeCache;
@@ -475,6 +484,64 @@ namespace Enterprise.Tests.Pdv
                     bsPdv.BALANCABLO = null;
                 }
             }
+        }
+
+        /// <summary>FrmMenuComanda's static helpers (a WPF window class, so reached by name from here).</summary>
+        private static object Menu(string metodo, params object[] args)
+        {
+            return typeof(PDV.GBL).Assembly.GetType("PDV.UI.Forms.FrmMenuComanda").GetMethod(metodo).Invoke(null, args);
+        }
+
+        /// <summary>
+        /// Tables/tabs (FrmMenuComanda, FrmComanda, FrmTransfItemComanda, FrmPgtoParcialMesa) on the ERP
+        /// database the till finds through param_integrador of the server database: tab 20 opened with an
+        /// item that moves whole to tab 21 (the origin ends), a partial payment taken on 21, then 21 closed
+        /// by the sale: its items, the partial payment and the tab leave the open status.
+        /// </summary>
+        [Fact]
+        public void ComandaTransferidaPagaEmParteEFechada()
+        {
+            LigaTelaVenda("pdv_comanda");
+            bool mostraErros = Draberix.Database.DataBaseLog.ShowErros;
+            string solus = Enterprise.Tests.Touch.TouchTests.NovaBase("database/dbsolus.sql", "190_Touch/touch.sql");
+            string servidor = Enterprise.Tests.Touch.TouchTests.NovaBase("database/supervisor_pdv.sql");
+            Draberix.Database.DataBaseLog.ShowErros = mostraErros;
+            bsPdv.dbServer = new DatabaseConnection("SQLSERVER", "127.0.0.1", servidor, "sa", "sa");
+            bsPdv.dbServer.ExecuteNonQuery("insert into param_integrador (id_empresa, tipo_bd_externo, nome_bd_externo, usuario_bd_externo, senha_bd_externo) values (1, 'SQLSERVER', '" + solus + "', 'sa', '" + bsSeguranca.Encriptar("sa") + "')");
+            bsPdv.ArqConfigPdv.ServerDbHostName = "127.0.0.1";
+            Assert.True(FNC.TentarConectarDbLegacy(true));
+            bsPdv.Pdv.AlteraStatusMesa = true;
+            bsPdv.REFERENCIA_ExibirTelaMsg1 = (titulo, msgs) => mensagens.AddRange(msgs);
+            bsPdv.REFERENCIA_GravarErroExibirTela2 = ex => mensagens.Add(ex.ToString());
+            foreach (int cod in new[] { 20, 21 })
+                bsPdv.dbLegacy.ExecuteNonQuery("INSERT INTO CMTCOMANDAS (CODCOMANDA, HABILITADO, STATUS) VALUES (" + cod + ", 'S', 0)");
+
+            Menu("SetStatusComanda", 20, 1);
+            Menu("SetStatusComanda", 21, 1);
+            object[] item20 = { 0, 20, "7891000100103", 7, 0, 5.25m, 2m, 10.5m, 0, 0, "", 0, false, "" };
+            object[] item21 = { 0, 21, "7891000100103", 7, 0, 5.25m, 1m, 5.25m, 0, 0, "", 0, false, "" };
+            Assert.True((bool)Menu("GravarComanda", item20), string.Join("|", mensagens));
+            Assert.True((bool)Menu("GravarComanda", item21));
+            Assert.Equal((int)item20[0] + 1, item21[0]);
+
+            // FrmTransfItemComanda moves the selected rows, opens the destination and ends the emptied origin.
+            bsPdv.VendaPdv = new BsVenda();
+            bsPdv.dbLegacy.ExecuteNonQuery("UPDATE CMTCOMANDAVDA SET CODCOMANDA = 21, STATUS = '1' WHERE ID = " + item20[0]);
+            Menu("SetStatusComanda", 21, 1);
+            Menu("EncerrarComanda", 20, "2", true, 0);
+            Assert.True(mensagens.Count == 0, string.Join("\n", mensagens));
+            Assert.Equal(2, Menu("GetStatusComanda", 20));
+            Assert.Equal(2, ((System.Data.DataTable)Menu("GetItensComanda", 21, false)).Rows.Count);
+
+            Assert.True((bool)Menu("GravaPagamentoParcial", new PDV.BL.Classes.FormaPgtoParcialMesa { CodComanda = 21, CodPdv = 1, CodFormaPgto = 1, Descricao = "DINHEIRO", VlrFormapgto = 5m, Status = 1, Data = DateTime.Now, Hora = DateTime.Now }));
+            Assert.Equal(5m, ((System.Data.DataTable)Menu("GetPgtoParcialComanda", 21)).GetRowCell<decimal>(0, "VLRFORMAPGTO"));
+
+            bsPdv.VendaPdv.ExistePagamentoParcial = true;
+            bsPdv.VendaPdv.IdPdvVendaCf = 99;
+            Menu("EncerrarComanda", 21, "2", false, 2);
+            Assert.Equal(2, Menu("GetStatusComanda", 21));
+            Assert.Empty(((System.Data.DataTable)Menu("GetPgtoParcialComanda", 21)).Rows);
+            Assert.Equal(2, bsPdv.dbLegacy.GetDataSet("select count(*) from CMTCOMANDAVDA where STATUS = 2 and IDPDV = 99 and CODCOMANDA = 21").GetCell<int>(0));
         }
 
         /// <summary>
