@@ -545,6 +545,69 @@ namespace Enterprise.Tests.Pdv
         }
 
         /// <summary>
+        /// The offline queue: the closed sale's record (FrmPagamento.FinalizaVenda → GravaArquivoVenda) is
+        /// queued as Arquivo100 and pdv.arq, started as the till starts it, uploads it to ServiceSynoza in
+        /// the SRV host (178): the host writes it into supervisor_pdv and the till's queue is emptied.
+        /// </summary>
+        [Fact]
+        public void VendaNaFilaEnviadaPeloPdvArq()
+        {
+            BsVenda venda = VendeItem("pdv_fila");
+            venda.FormasList.Add(new _FormaPGTO { CodForma = 1, Descricao = "DINHEIRO", ValorPago = 20m, ValorForma = 10.5m, DataHoraEmissao = DateTime.Now, CondPagto = new MdCondicaoPgto() });
+            Assert.True(venda.GravaVendaCf());
+            foreach (Produto prod in venda.listaProd)
+                venda.AtualizaItemVenda(prod);
+            venda.GravaPgtoVenda(venda.FormasList, false);
+            Assert.True(venda.GravaArquivoVenda());
+            string fila = Path.Combine(Environment.GetEnvironmentVariable("XDG_DATA_HOME"), "DraberixPdv8", "BlobCache", "userAccount.json");
+            Assert.Contains("pdv001-arquivo100-", File.ReadAllText(fila));
+
+            // The SRV host as the PdvServer tests start it, on its own port and database.
+            string run = Guid.NewGuid().ToString("N").Substring(0, 8), db = "supervisor_pdv_fila_" + run, url = "net.tcp://127.0.0.1:18474/Synoza";
+            string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "pdvfila_" + run)).FullName + "/";
+            Enterprise.Tests.PdvServer.ConcentradorTests.Exec(db, SqlServer.TSqlFormsTests.Schema("supervisor_pdv.sql"));
+            Enterprise.Tests.PdvServer.ConcentradorTests.Exec(db, "INSERT INTO param_srv (id_empresa, ativo) VALUES (1, 1); "
+                + "INSERT INTO param_synoza (id_empresa, ativo, url_srv_synoza, tempo_maximo_processo, tempo_espera_processo, envia_carga_dado, envia_carga_parametro, envia_carga_produto, refazer_carga_dados, refazer_carga_parametros, dir_arq_servidor, integra_pdv_solus, integra_pdv_frg) "
+                + "VALUES (1, 1, '" + url + "', 60, 5, 0, 0, 0, 0, 0, '" + dir + "', 1, 0); INSERT INTO imp_cad_empresa (id_empresa, fantasia) VALUES (1, 'MERCADO'); INSERT INTO imp_cad_pdv (id_empresa, cod_pdv) VALUES (1, 1)");
+            File.WriteAllText(dir + "soluswinservice.xml", "<ConfigSrv><IdEmpresa>1</IdEmpresa><OnStartSleepTime>100</OnStartSleepTime><ServerDbName>" + db
+                + "</ServerDbName><ServerDbUserName>sa</ServerDbUserName><ServerDbHostName>127.0.0.1</ServerDbHostName><ServerDbProviderName>SqlServer</ServerDbProviderName><ServerDbPassword>"
+                + bsSeguranca.Encriptar("sa") + "</ServerDbPassword></ConfigSrv>");
+            string bin = Path.GetDirectoryName(typeof(PdvTests).Assembly.Location);
+            var info = new System.Diagnostics.ProcessStartInfo("mono", "\"" + Path.Combine(Path.GetDirectoryName(Schema()), "../178_DraberixSolusSRVHost/bin/Debug/Draberix.Solus.SRV.Host.exe") + "\"")
+            { WorkingDirectory = dir, UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true };
+            info.EnvironmentVariables["HOME"] = dir;
+            info.EnvironmentVariables["XDG_DATA_HOME"] = dir + ".local/share";
+            info.EnvironmentVariables["MONO_PATH"] = bin;
+            var host = System.Diagnostics.Process.Start(info);
+            try
+            {
+                var iniciado = System.Threading.Tasks.Task.Run(() => { string l; while ((l = host.StandardOutput.ReadLine()) != null) if (l.Contains("iniciado com êxito")) return true; return false; });
+                Assert.True(iniciado.Wait(60000) && iniciado.Result);
+                for (int i = 0; i < 60 && !Directory.Exists(dir + ".local/share/DraberixConcentrador"); i++) System.Threading.Thread.Sleep(500);
+
+                // pdv.arq reads pdvconfig.xml from its working directory and the queue of the till's user.
+                Draberix.Framework.IO.XmlFileHelper.Serialize(dir + "pdvconfig.xml", new ArquivoConfigPdv { CodigoPdv = "1", IdEmpresa = 1, UrlSrvSynoza = url, LocalDbProviderName = "Nenhum" });
+                var arq = new System.Diagnostics.ProcessStartInfo("mono", "\"" + typeof(PDV.Arq.Program).Assembly.Location + "\"") { WorkingDirectory = dir, UseShellExecute = false };
+                arq.EnvironmentVariables["MONO_IOMAP"] = "all";
+                // The service refuses records while its processing pass runs; the till starts pdv.arq again after each movement.
+                for (int i = 0; i < 5 && File.ReadAllText(fila).Contains("arquivo100"); i++)
+                    using (var processo = System.Diagnostics.Process.Start(arq))
+                        Assert.True(processo.WaitForExit(120000));
+                Assert.DoesNotContain("arquivo100", File.ReadAllText(fila));
+
+                object total = null;
+                for (int i = 0; i < 90 && total == null; i++) { System.Threading.Thread.Sleep(1000); total = Enterprise.Tests.PdvServer.ConcentradorTests.Scalar(db, "SELECT vlr_total FROM exp_pdv_venda_cf WHERE cod_pdv = 1"); }
+                Assert.Equal(10.5m, total);
+            }
+            finally
+            {
+                host.StandardInput.WriteLine("15995");
+                host.StandardInput.WriteLine();
+                if (!host.WaitForExit(20000)) host.Kill();
+            }
+        }
+
+        /// <summary>
         /// Return (vale-troca) used as payment: the voucher is looked up and closed by the WPF screens
         /// (frmOutrosServicos, GBL.FecharDevolucao); through 183 the sale that uses only part of it
         /// prints the exchange voucher with the credit left (FrmPagamento.FecharCupom).
