@@ -285,6 +285,40 @@ namespace Enterprise.Tests.Pdv
         }
 
         /// <summary>
+        /// Salesperson, customer and promotion (FrmVendedor sets VendaPdv.Vendedor, FrmPedeCliente calls
+        /// GBL.PedeCliBanco with the typed CPF, the product lookup takes the running promotion): the item
+        /// sells at the promotional price under the salesperson, and the sale row names the customer.
+        /// </summary>
+        [Fact]
+        public void VendaComVendedorClienteEPromocao()
+        {
+            LigaTelaVenda("pdv_vend_cli");
+            CadastraProduto("7891000100103", 5.25m);
+            bsPdv.dbLocal.ExecuteNonQuery("insert into cad_vendedor (id_empresa, id_vendedor, nome, perc_comissao) values (1, 5, 'JOAO', 2)");
+            bsPdv.dbLocal.ExecuteNonQuery("insert into cad_cliente (id_empresa, id_cliente, nome, cpf, cliente_bloqueado, cartao_bloqueado, data_val_cartao) values (1, 3, 'MARIA', '123.456.789-09', 0, 0, '')");
+            bsPdv.dbLocal.ExecuteNonQuery("insert into promocao (id_empresa, id_promocao, data_inicio, data_final, sem_data_final, cartao_promocao) values (1, 1, current_date - 1, current_date + 1, 0, 0)");
+            bsPdv.dbLocal.ExecuteNonQuery("insert into promocao_item (id_empresa, id_promocao, id_promocao_item, id_produto, vlr_preco_venda, vlr_preco_promo, tipo_promocao) values (1, 1, 1, 10, 5.25, 4.5, '0')");
+            bsPdv.REFERENCIA_ExibirTelaMsg1 = (titulo, msgs) => mensagens.AddRange(msgs);
+            BsVenda venda = new BsVenda { CodBarra = "7891000100103", Qtde = 2 };
+            bsPdv.VendaPdv = venda;
+
+            venda.Vendedor = FNC.Converte(bsPdv.PDVDAO.CarregaCadVendedor().Single());
+            Type tipoBusca = typeof(PDV.GBL).Assembly.GetType("PDV.UI.Forms.FrmPedeCliente+TipoBuscaCli");
+            Assert.Equal("MARIA", typeof(PDV.GBL).GetMethod("PedeCliBanco", new[] { tipoBusca, typeof(string) }).Invoke(null, new[] { Enum.Parse(tipoBusca, "CPF"), "12345678909" }));
+            Assert.True(venda.VendeProdutoPDV(false, false, false), string.Join("|", mensagens));
+
+            Produto item = venda.listaProd.Single();
+            Assert.True(item.produto.EmPromocao);
+            Assert.Equal(9m, item.produto.VlrBruto);
+            Assert.Equal(5, item.CodVendedor);
+            venda.FormasList.Add(new _FormaPGTO { CodForma = 1, Descricao = "DINHEIRO", ValorPago = 9m, ValorForma = 9m, DataHoraEmissao = DateTime.Now, CondPagto = new MdCondicaoPgto() });
+            Assert.True(venda.GravaVendaCf());
+            Assert.True(venda.AtualizaItemVenda(item));
+            Assert.Equal(3, bsPdv.dbLocal.GetDataSet("select id_cliente from pdv_venda_cf where id_pdv_venda_cf = " + venda.IdPdvVendaCf).GetCell<int>(0));
+            Assert.Equal(5, bsPdv.dbLocal.GetDataSet("select id_vendedor from pdv_venda_cf_item where id_pdv_venda_cf = " + venda.IdPdvVendaCf).GetCell<int>(0));
+        }
+
+        /// <summary>
         /// Cancelling an item (FrmVenda, key CodCancProduto): with the supervisor's permission and a
         /// justification the item row is flagged cancelled and the item leaves the subtotal.
         /// </summary>
