@@ -666,6 +666,47 @@ namespace Enterprise.Tests.Pdv
         }
 
         /// <summary>
+        /// Paying with a loaded exchange voucher: the splash's payment tables (forms, conditions and the
+        /// simulation table), the voucher's VALE TROCA form and A VISTA condition as frmOutrosServicos picks
+        /// them, then FrmPagamento's condition for the part the voucher covers (BsLancFinanceiro
+        /// .preencherCondicoes) paid on the sale, the rest in cash.
+        /// </summary>
+        [Fact]
+        public void ValeTrocaCarregadoPagaParteDaVenda()
+        {
+            BsVenda venda = VendeItem("pdv_vale_pgto");
+            bsPdv.dbLocal.ExecuteNonQuery("insert into cad_forma_pgto (id_empresa, id_forma_pgto, descricao, vlr_taxa_pgto, permite_troco, permite_no_pdv) values (1, 9, 'VALE TROCA', 0, 0, 1)");
+            bsPdv.dbLocal.ExecuteNonQuery("insert into cad_cond_pgto (id_empresa, id_cond_pgto, descricao) values (1, 1, 'A VISTA')");
+            bsPdv.dbLocal.ExecuteNonQuery("insert into cad_forma_cond_pgto (id_empresa, id_forma_pgto, id_cond_pgto, perc_acrescimo, perc_desconto) values (1, 9, 1, 0, 0)");
+            bsPdv.dbLocal.ExecuteNonQuery("insert into cad_cond_pgto_parcela (id_empresa, id_cond_pgto, num_parcela, dia_vcto) values (1, 1, 1, 0)");
+            bsPdv.FormasPagto = bsPdv.PDVDAO.CarregaCadFormaPgto();
+            bsPdv.CondPagto = bsPdv.PDVDAO.CarregaCadCondPgto();
+            bsPdv.ObjSimulacaoPgto = FNC.CarregaDtSimulacaoPgto();
+            try
+            {
+                venda.Devolucao = new PDV.BL.Classes.DadosDevolucao { Codigo = 5, Status = "AB", ValorRestanteOperacao = 6m };
+                venda.Devolucao.CodFormaOperacao = bsPdv.FormasPagto.First(f => f.descricao.ToUpper().Replace(" ", "") == "VALETROCA").id_forma_pgto;
+                venda.Devolucao.CodCondOperacao = bsPdv.CondPagto.First(c => c.descricao.ToUpper().Replace(" ", "") == "AVISTA").id_cond_pgto;
+
+                venda.Devolucao.ValorNecessarioOperacao = Math.Min(venda.vlr_subtotal, venda.Devolucao.ValorRestanteOperacao);
+                MdCondicaoPgto condicao = new BsLancFinanceiro(bsPdv.dbLocal, bsPdv.TrataErro, -1, -1).preencherCondicoes(bsPdv.ObjSimulacaoPgto, 9, venda.Devolucao.ValorNecessarioOperacao, false).Find(c => c.CodCondPagto == venda.Devolucao.CodCondOperacao);
+                Assert.Equal(6m, condicao.VlrLiquido);
+                venda.FormasList.Add(new _FormaPGTO { CodForma = 9, Descricao = "VALE TROCA", ValorPago = 6m, ValorForma = 6m, DataHoraEmissao = DateTime.Now, CondPagto = condicao });
+                venda.FormasList.Add(new _FormaPGTO { CodForma = 1, Descricao = "DINHEIRO", ValorPago = 5m, ValorForma = 4.5m, DataHoraEmissao = DateTime.Now, CondPagto = new MdCondicaoPgto() });
+                Assert.True(venda.GravaVendaCf());
+                venda.GravaPgtoVenda(venda.FormasList, false);
+                Assert.Equal(6m, bsPdv.dbLocal.GetDataSet("select vlr_pago from pdv_venda_cf_pgto where id_forma_pgto = 9 and id_pdv_venda_cf = " + venda.IdPdvVendaCf).GetCell<decimal>(0));
+                Assert.Equal(1, bsPdv.dbLocal.GetDataSet("select id_cond_pgto from pdv_venda_cf_pgto where id_forma_pgto = 9 and id_pdv_venda_cf = " + venda.IdPdvVendaCf).GetCell<int>(0));
+            }
+            finally
+            {
+                bsPdv.FormasPagto = null;
+                bsPdv.CondPagto = null;
+                bsPdv.ObjSimulacaoPgto = null;
+            }
+        }
+
+        /// <summary>
         /// A sale paid with a return voucher (frmOutrosServicos loads it into VendaPdv.Devolucao,
         /// FrmPagamento pays with its form): on closing, GBL.FecharDevolucao records the transaction
         /// and closes the voucher, BT when used up and PC when a remainder is left.
