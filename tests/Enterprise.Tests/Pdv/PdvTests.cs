@@ -20,6 +20,7 @@ namespace Enterprise.Tests.Pdv
     /// database made from database/dbpdv.sql, wired as FrmMain/FrmSplashScreen wire them. The
     /// screens (182, WPF) do not run here: each test makes the calls its screen makes.
     /// </summary>
+    [Collection("Pdv serial")]
     public class PdvTests : IDisposable
     {
         private readonly List<string> mensagens = new List<string>();
@@ -733,4 +734,11 @@ namespace Enterprise.Tests.Pdv
             }
         }
     }
+
+    /// <summary>
+    /// The till's tests share the BL's statics and the weighing test changes the working directory and holds
+    /// the Toledo reader's pipe: they run alone, after the others.
+    /// </summary>
+    [CollectionDefinition("Pdv serial", DisableParallelization = true)]
+    public class PdvSerialCollection { }
 }
