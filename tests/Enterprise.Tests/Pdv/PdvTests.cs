@@ -20,6 +20,7 @@ namespace Enterprise.Tests.Pdv
     /// database made from database/dbpdv.sql, wired as FrmMain/FrmSplashScreen wire them. The
     /// screens (182, WPF) do not run here: each test makes the calls its screen makes.
     /// </summary>
+    [Collection("Pdv serial")]
     public class PdvTests : IDisposable
     {
         private readonly List<string> mensagens = new List<string>();
@@ -106,6 +107,7 @@ namespace Enterprise.Tests.Pdv
             bsPdv.REFERENCIA_PedeValor5 = null;
             bsPdv.REFERENCIA_ExibirTelaPergunta = null;
             bsPdv.REFERENCIA_ExibirTelaMsg1 = null;
+            bsPdv.REFERENCIA_GravarErroExibirTela2 = null;
             bsPdv.REFERENCIA_ExibirTelaMsg6 = null;
             bsPdv.REFERENCIA_ExibirTelaMsg7 = null;
             bsPdv.TECBLO = null;
@@ -116,6 +118,14 @@ namespace Enterprise.Tests.Pdv
             bsPdv.Log = null;
             bsPdv.ArqConfigPdv = null;
             bsPdv.dbLegacy = null;
+            bsPdv.dbLegacyComanda = null;
+            bsPdv.dbServer = null;
+            bsPdv.dbu = null;
+            bsPdv.SqlAst = null;
+            bsPdv.par = null;
+            bsPdv.FProd = null;
+            bsPdv.paramCouvertConsumacao = null;
+            Status.ConectadoServidor = false;
             bsPdv.SATBLO = null;
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", dataHome);
             Akavache.BlobCache.ApplicationName = nomeCache;
@@ -276,6 +286,40 @@ namespace Enterprise.Tests.Pdv
         }
 
         /// <summary>
+        /// Salesperson, customer and promotion (FrmVendedor sets VendaPdv.Vendedor, FrmPedeCliente calls
+        /// GBL.PedeCliBanco with the typed CPF, the product lookup takes the running promotion): the item
+        /// sells at the promotional price under the salesperson, and the sale row names the customer.
+        /// </summary>
+        [Fact]
+        public void VendaComVendedorClienteEPromocao()
+        {
+            LigaTelaVenda("pdv_vend_cli");
+            CadastraProduto("7891000100103", 5.25m);
+            bsPdv.dbLocal.ExecuteNonQuery("insert into cad_vendedor (id_empresa, id_vendedor, nome, perc_comissao) values (1, 5, 'JOAO', 2)");
+            bsPdv.dbLocal.ExecuteNonQuery("insert into cad_cliente (id_empresa, id_cliente, nome, cpf, cliente_bloqueado, cartao_bloqueado, data_val_cartao) values (1, 3, 'MARIA', '123.456.789-09', 0, 0, '')");
+            bsPdv.dbLocal.ExecuteNonQuery("insert into promocao (id_empresa, id_promocao, data_inicio, data_final, sem_data_final, cartao_promocao) values (1, 1, current_date - 1, current_date + 1, 0, 0)");
+            bsPdv.dbLocal.ExecuteNonQuery("insert into promocao_item (id_empresa, id_promocao, id_promocao_item, id_produto, vlr_preco_venda, vlr_preco_promo, tipo_promocao) values (1, 1, 1, 10, 5.25, 4.5, '0')");
+            bsPdv.REFERENCIA_ExibirTelaMsg1 = (titulo, msgs) => mensagens.AddRange(msgs);
+            BsVenda venda = new BsVenda { CodBarra = "7891000100103", Qtde = 2 };
+            bsPdv.VendaPdv = venda;
+
+            venda.Vendedor = FNC.Converte(bsPdv.PDVDAO.CarregaCadVendedor().Single());
+            Type tipoBusca = typeof(PDV.GBL).Assembly.GetType("PDV.UI.Forms.FrmPedeCliente+TipoBuscaCli");
+            Assert.Equal("MARIA", typeof(PDV.GBL).GetMethod("PedeCliBanco", new[] { tipoBusca, typeof(string) }).Invoke(null, new[] { Enum.Parse(tipoBusca, "CPF"), "12345678909" }));
+            Assert.True(venda.VendeProdutoPDV(false, false, false), string.Join("|", mensagens));
+
+            Produto item = venda.listaProd.Single();
+            Assert.True(item.produto.EmPromocao);
+            Assert.Equal(9m, item.produto.VlrBruto);
+            Assert.Equal(5, item.CodVendedor);
+            venda.FormasList.Add(new _FormaPGTO { CodForma = 1, Descricao = "DINHEIRO", ValorPago = 9m, ValorForma = 9m, DataHoraEmissao = DateTime.Now, CondPagto = new MdCondicaoPgto() });
+            Assert.True(venda.GravaVendaCf());
+            Assert.True(venda.AtualizaItemVenda(item));
+            Assert.Equal(3, bsPdv.dbLocal.GetDataSet("select id_cliente from pdv_venda_cf where id_pdv_venda_cf = " + venda.IdPdvVendaCf).GetCell<int>(0));
+            Assert.Equal(5, bsPdv.dbLocal.GetDataSet("select id_vendedor from pdv_venda_cf_item where id_pdv_venda_cf = " + venda.IdPdvVendaCf).GetCell<int>(0));
+        }
+
+        /// <summary>
         /// Cancelling an item (FrmVenda, key CodCancProduto): with the supervisor's permission and a
         /// justification the item row is flagged cancelled and the item leaves the subtotal.
         /// </summary>
@@ -425,6 +469,180 @@ namespace Enterprise.Tests.Pdv
         }
 
         /// <summary>
+        /// Weighed item (FrmVenda without the weighing screen → FNC.AnalisaProduto → realizaPesagem)
+        /// on the driver the splash loads for cad_pdv.it_balanca TLEXE: the test plays the Toledo
+        /// reader on its pipe with 1.25 kg on the plate; the item enters the sale with the weight,
+        /// less the 0.50 the till takes off every generic-model reading, as its quantity.
+        /// </summary>
+        [Fact]
+        public void ItemPesadoNaBalanca()
+        {
+            LigaTelaVenda("pdv_balanca");
+            CadastraProduto("7891000100103", 10m);
+            bsPdv.dbLocal.ExecuteNonQuery("update cad_produto set pega_peso = 1, pesavel = 1, und_venda = 'KG'");
+            bsPdv.Pdv.UsaBalanca = true;
+            bsPdv.Pdv.ItBalanca = "TLEXE";
+            bsPdv.Pdv.PortaBalanca = "COM3";
+            bsPdv.Parametros.VlrMaxPesoBalanca = 15m;
+            FNC.SetaFrmVendaDisplayTL_UI = texto => { };
+            Assert.Equal(1, FNC.ComunicaBalanca().Retorno.Codigo);
+
+            // TLEXE starts the reader from the working directory, then reads the weight from its pipe.
+            string anterior = Directory.GetCurrentDirectory();
+            string pasta = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "pdv_balanca")).FullName;
+            string leitor = Path.Combine(pasta, "Draberix.Automacao.Balanca.ToledoExe.exe");
+            if (!File.Exists(leitor))
+                System.Diagnostics.Process.Start("ln", "-s /bin/true " + leitor).WaitForExit();
+            using (var pipe = new System.IO.Pipes.NamedPipeServerStream("Draberix.Automacao.Toledo.Exe", System.IO.Pipes.PipeDirection.Out))
+            {
+                var balanca = System.Threading.Tasks.Task.Run(() =>
+                {
+                    pipe.WaitForConnection();
+                    using (StreamWriter sw = new StreamWriter(pipe))
+                        sw.WriteLine(1.25m);
+                });
+                Directory.SetCurrentDirectory(pasta);
+                try
+                {
+                    BsVenda venda = new BsVenda { CodBarra = "7891000100103" };
+                    bsPdv.VendaPdv = venda;
+                    Assert.True(venda.VendeProdutoPDV(false, false, false), string.Join("|", mensagens));
+                    Assert.True(balanca.Wait(1000));
+                    Assert.Equal(0.75m, venda.listaProd[0].produto.QtdeVenda);
+                    Assert.Equal(7.5m, venda.listaProd[0].produto.VlrBruto);
+                    Assert.Equal(0.75m, bsPdv.dbLocal.GetDataSet("select qtde from pdv_venda_cf_item where id_pdv_venda_cf = " + venda.IdPdvVendaCf).GetCell<decimal>(0));
+                }
+                finally
+                {
+                    Directory.SetCurrentDirectory(anterior);
+                    FNC.SetaFrmVendaDisplayTL_UI = null;
+                    bsPdv.BALANCABLO = null;
+                }
+            }
+        }
+
+        /// <summary>FrmMenuComanda's static helpers (a WPF window class, so reached by name from here).</summary>
+        private static object Menu(string metodo, params object[] args)
+        {
+            return typeof(PDV.GBL).Assembly.GetType("PDV.UI.Forms.FrmMenuComanda").GetMethod(metodo).Invoke(null, args);
+        }
+
+        /// <summary>
+        /// Tables/tabs (FrmMenuComanda, FrmComanda, FrmTransfItemComanda, FrmPgtoParcialMesa) on the ERP
+        /// database the till finds through param_integrador of the server database: tab 20 opened with an
+        /// item that moves whole to tab 21 (the origin ends), a partial payment taken on 21, then 21 closed
+        /// by the sale: its items, the partial payment and the tab leave the open status.
+        /// </summary>
+        [Fact]
+        public void ComandaTransferidaPagaEmParteEFechada()
+        {
+            LigaTelaVenda("pdv_comanda");
+            bool mostraErros = Draberix.Database.DataBaseLog.ShowErros;
+            string solus = Enterprise.Tests.Touch.TouchTests.NovaBase("database/dbsolus.sql", "190_Touch/touch.sql");
+            string servidor = Enterprise.Tests.Touch.TouchTests.NovaBase("database/supervisor_pdv.sql");
+            Draberix.Database.DataBaseLog.ShowErros = mostraErros;
+            bsPdv.dbServer = new DatabaseConnection("SQLSERVER", "127.0.0.1", servidor, "sa", "sa");
+            bsPdv.dbServer.ExecuteNonQuery("insert into param_integrador (id_empresa, tipo_bd_externo, nome_bd_externo, usuario_bd_externo, senha_bd_externo) values (1, 'SQLSERVER', '" + solus + "', 'sa', '" + bsSeguranca.Encriptar("sa") + "')");
+            bsPdv.ArqConfigPdv.ServerDbHostName = "127.0.0.1";
+            Assert.True(FNC.TentarConectarDbLegacy(true));
+            bsPdv.Pdv.AlteraStatusMesa = true;
+            bsPdv.REFERENCIA_ExibirTelaMsg1 = (titulo, msgs) => mensagens.AddRange(msgs);
+            bsPdv.REFERENCIA_GravarErroExibirTela2 = ex => mensagens.Add(ex.ToString());
+            foreach (int cod in new[] { 20, 21 })
+                bsPdv.dbLegacy.ExecuteNonQuery("INSERT INTO CMTCOMANDAS (CODCOMANDA, HABILITADO, STATUS) VALUES (" + cod + ", 'S', 0)");
+
+            Menu("SetStatusComanda", 20, 1);
+            Menu("SetStatusComanda", 21, 1);
+            object[] item20 = { 0, 20, "7891000100103", 7, 0, 5.25m, 2m, 10.5m, 0, 0, "", 0, false, "" };
+            object[] item21 = { 0, 21, "7891000100103", 7, 0, 5.25m, 1m, 5.25m, 0, 0, "", 0, false, "" };
+            Assert.True((bool)Menu("GravarComanda", item20), string.Join("|", mensagens));
+            Assert.True((bool)Menu("GravarComanda", item21));
+            Assert.Equal((int)item20[0] + 1, item21[0]);
+
+            // FrmTransfItemComanda moves the selected rows, opens the destination and ends the emptied origin.
+            bsPdv.VendaPdv = new BsVenda();
+            bsPdv.dbLegacy.ExecuteNonQuery("UPDATE CMTCOMANDAVDA SET CODCOMANDA = 21, STATUS = '1' WHERE ID = " + item20[0]);
+            Menu("SetStatusComanda", 21, 1);
+            Menu("EncerrarComanda", 20, "2", true, 0);
+            Assert.True(mensagens.Count == 0, string.Join("\n", mensagens));
+            Assert.Equal(2, Menu("GetStatusComanda", 20));
+            Assert.Equal(2, ((System.Data.DataTable)Menu("GetItensComanda", 21, false)).Rows.Count);
+
+            Assert.True((bool)Menu("GravaPagamentoParcial", new PDV.BL.Classes.FormaPgtoParcialMesa { CodComanda = 21, CodPdv = 1, CodFormaPgto = 1, Descricao = "DINHEIRO", VlrFormapgto = 5m, Status = 1, Data = DateTime.Now, Hora = DateTime.Now }));
+            Assert.Equal(5m, ((System.Data.DataTable)Menu("GetPgtoParcialComanda", 21)).GetRowCell<decimal>(0, "VLRFORMAPGTO"));
+
+            bsPdv.VendaPdv.ExistePagamentoParcial = true;
+            bsPdv.VendaPdv.IdPdvVendaCf = 99;
+            Menu("EncerrarComanda", 21, "2", false, 2);
+            Assert.Equal(2, Menu("GetStatusComanda", 21));
+            Assert.Empty(((System.Data.DataTable)Menu("GetPgtoParcialComanda", 21)).Rows);
+            Assert.Equal(2, bsPdv.dbLegacy.GetDataSet("select count(*) from CMTCOMANDAVDA where STATUS = 2 and IDPDV = 99 and CODCOMANDA = 21").GetCell<int>(0));
+        }
+
+        /// <summary>
+        /// The offline queue: the closed sale's record (FrmPagamento.FinalizaVenda → GravaArquivoVenda) is
+        /// queued as Arquivo100 and pdv.arq, started as the till starts it, uploads it to ServiceSynoza in
+        /// the SRV host (178): the host writes it into supervisor_pdv and the till's queue is emptied.
+        /// </summary>
+        [Fact]
+        public void VendaNaFilaEnviadaPeloPdvArq()
+        {
+            BsVenda venda = VendeItem("pdv_fila");
+            venda.FormasList.Add(new _FormaPGTO { CodForma = 1, Descricao = "DINHEIRO", ValorPago = 20m, ValorForma = 10.5m, DataHoraEmissao = DateTime.Now, CondPagto = new MdCondicaoPgto() });
+            Assert.True(venda.GravaVendaCf());
+            foreach (Produto prod in venda.listaProd)
+                venda.AtualizaItemVenda(prod);
+            venda.GravaPgtoVenda(venda.FormasList, false);
+            Assert.True(venda.GravaArquivoVenda());
+            string fila = Path.Combine(Environment.GetEnvironmentVariable("XDG_DATA_HOME"), "DraberixPdv8", "BlobCache", "userAccount.json");
+            Assert.Contains("pdv001-arquivo100-", File.ReadAllText(fila));
+
+            // The SRV host as the PdvServer tests start it, on its own port and database.
+            string run = Guid.NewGuid().ToString("N").Substring(0, 8), db = "supervisor_pdv_fila_" + run, url = "net.tcp://127.0.0.1:18474/Synoza";
+            string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "pdvfila_" + run)).FullName + "/";
+            Enterprise.Tests.PdvServer.ConcentradorTests.Exec(db, SqlServer.TSqlFormsTests.Schema("supervisor_pdv.sql"));
+            Enterprise.Tests.PdvServer.ConcentradorTests.Exec(db, "INSERT INTO param_srv (id_empresa, ativo) VALUES (1, 1); "
+                + "INSERT INTO param_synoza (id_empresa, ativo, url_srv_synoza, tempo_maximo_processo, tempo_espera_processo, envia_carga_dado, envia_carga_parametro, envia_carga_produto, refazer_carga_dados, refazer_carga_parametros, dir_arq_servidor, integra_pdv_solus, integra_pdv_frg) "
+                + "VALUES (1, 1, '" + url + "', 60, 5, 0, 0, 0, 0, 0, '" + dir + "', 1, 0); INSERT INTO imp_cad_empresa (id_empresa, fantasia) VALUES (1, 'MERCADO'); INSERT INTO imp_cad_pdv (id_empresa, cod_pdv) VALUES (1, 1)");
+            File.WriteAllText(dir + "soluswinservice.xml", "<ConfigSrv><IdEmpresa>1</IdEmpresa><OnStartSleepTime>100</OnStartSleepTime><ServerDbName>" + db
+                + "</ServerDbName><ServerDbUserName>sa</ServerDbUserName><ServerDbHostName>127.0.0.1</ServerDbHostName><ServerDbProviderName>SqlServer</ServerDbProviderName><ServerDbPassword>"
+                + bsSeguranca.Encriptar("sa") + "</ServerDbPassword></ConfigSrv>");
+            string bin = Path.GetDirectoryName(typeof(PdvTests).Assembly.Location);
+            var info = new System.Diagnostics.ProcessStartInfo("mono", "\"" + Path.Combine(Path.GetDirectoryName(Schema()), "../178_DraberixSolusSRVHost/bin/Debug/Draberix.Solus.SRV.Host.exe") + "\"")
+            { WorkingDirectory = dir, UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true };
+            info.EnvironmentVariables["HOME"] = dir;
+            info.EnvironmentVariables["XDG_DATA_HOME"] = dir + ".local/share";
+            info.EnvironmentVariables["MONO_PATH"] = bin;
+            var host = System.Diagnostics.Process.Start(info);
+            try
+            {
+                var iniciado = System.Threading.Tasks.Task.Run(() => { string l; while ((l = host.StandardOutput.ReadLine()) != null) if (l.Contains("iniciado com êxito")) return true; return false; });
+                Assert.True(iniciado.Wait(60000) && iniciado.Result);
+                for (int i = 0; i < 60 && !Directory.Exists(dir + ".local/share/DraberixConcentrador"); i++) System.Threading.Thread.Sleep(500);
+
+                // pdv.arq reads pdvconfig.xml from its working directory and the queue of the till's user.
+                Draberix.Framework.IO.XmlFileHelper.Serialize(dir + "pdvconfig.xml", new ArquivoConfigPdv { CodigoPdv = "1", IdEmpresa = 1, UrlSrvSynoza = url, LocalDbProviderName = "Nenhum" });
+                var arq = new System.Diagnostics.ProcessStartInfo("mono", "\"" + typeof(PDV.Arq.Program).Assembly.Location + "\"") { WorkingDirectory = dir, UseShellExecute = false };
+                arq.EnvironmentVariables["MONO_IOMAP"] = "all";
+                // The service refuses records while its processing pass runs; the till starts pdv.arq again after each movement.
+                for (int i = 0; i < 5 && File.ReadAllText(fila).Contains("arquivo100"); i++)
+                    using (var processo = System.Diagnostics.Process.Start(arq))
+                        Assert.True(processo.WaitForExit(120000));
+                Assert.DoesNotContain("arquivo100", File.ReadAllText(fila));
+
+                object total = null;
+                for (int i = 0; i < 90 && total == null; i++) { System.Threading.Thread.Sleep(1000); total = Enterprise.Tests.PdvServer.ConcentradorTests.Scalar(db, "SELECT vlr_total FROM exp_pdv_venda_cf WHERE cod_pdv = 1"); }
+                Assert.Equal(10.5m, total);
+            }
+            finally
+            {
+                host.StandardInput.WriteLine("15995");
+                host.StandardInput.WriteLine();
+                if (!host.WaitForExit(20000)) host.Kill();
+            }
+        }
+
+        /// <summary>
         /// Return (vale-troca) used as payment: the voucher is looked up and closed by the WPF screens
         /// (frmOutrosServicos, GBL.FecharDevolucao); through 183 the sale that uses only part of it
         /// prints the exchange voucher with the credit left (FrmPagamento.FecharCupom).
@@ -446,6 +664,47 @@ namespace Enterprise.Tests.Pdv
             string papel = Application.OpenForms["FrmEmulador"].Controls["papel"].Text;
             Assert.Contains("Numero......: 5", papel);
             Assert.Contains("Valor......: " + 19.5m.ToString("#,##0.00"), papel);
+        }
+
+        /// <summary>
+        /// Paying with a loaded exchange voucher: the splash's payment tables (forms, conditions and the
+        /// simulation table), the voucher's VALE TROCA form and A VISTA condition as frmOutrosServicos picks
+        /// them, then FrmPagamento's condition for the part the voucher covers (BsLancFinanceiro
+        /// .preencherCondicoes) paid on the sale, the rest in cash.
+        /// </summary>
+        [Fact]
+        public void ValeTrocaCarregadoPagaParteDaVenda()
+        {
+            BsVenda venda = VendeItem("pdv_vale_pgto");
+            bsPdv.dbLocal.ExecuteNonQuery("insert into cad_forma_pgto (id_empresa, id_forma_pgto, descricao, vlr_taxa_pgto, permite_troco, permite_no_pdv) values (1, 9, 'VALE TROCA', 0, 0, 1)");
+            bsPdv.dbLocal.ExecuteNonQuery("insert into cad_cond_pgto (id_empresa, id_cond_pgto, descricao) values (1, 1, 'A VISTA')");
+            bsPdv.dbLocal.ExecuteNonQuery("insert into cad_forma_cond_pgto (id_empresa, id_forma_pgto, id_cond_pgto, perc_acrescimo, perc_desconto) values (1, 9, 1, 0, 0)");
+            bsPdv.dbLocal.ExecuteNonQuery("insert into cad_cond_pgto_parcela (id_empresa, id_cond_pgto, num_parcela, dia_vcto) values (1, 1, 1, 0)");
+            bsPdv.FormasPagto = bsPdv.PDVDAO.CarregaCadFormaPgto();
+            bsPdv.CondPagto = bsPdv.PDVDAO.CarregaCadCondPgto();
+            bsPdv.ObjSimulacaoPgto = FNC.CarregaDtSimulacaoPgto();
+            try
+            {
+                venda.Devolucao = new PDV.BL.Classes.DadosDevolucao { Codigo = 5, Status = "AB", ValorRestanteOperacao = 6m };
+                venda.Devolucao.CodFormaOperacao = bsPdv.FormasPagto.First(f => f.descricao.ToUpper().Replace(" ", "") == "VALETROCA").id_forma_pgto;
+                venda.Devolucao.CodCondOperacao = bsPdv.CondPagto.First(c => c.descricao.ToUpper().Replace(" ", "") == "AVISTA").id_cond_pgto;
+
+                venda.Devolucao.ValorNecessarioOperacao = Math.Min(venda.vlr_subtotal, venda.Devolucao.ValorRestanteOperacao);
+                MdCondicaoPgto condicao = new BsLancFinanceiro(bsPdv.dbLocal, bsPdv.TrataErro, -1, -1).preencherCondicoes(bsPdv.ObjSimulacaoPgto, 9, venda.Devolucao.ValorNecessarioOperacao, false).Find(c => c.CodCondPagto == venda.Devolucao.CodCondOperacao);
+                Assert.Equal(6m, condicao.VlrLiquido);
+                venda.FormasList.Add(new _FormaPGTO { CodForma = 9, Descricao = "VALE TROCA", ValorPago = 6m, ValorForma = 6m, DataHoraEmissao = DateTime.Now, CondPagto = condicao });
+                venda.FormasList.Add(new _FormaPGTO { CodForma = 1, Descricao = "DINHEIRO", ValorPago = 5m, ValorForma = 4.5m, DataHoraEmissao = DateTime.Now, CondPagto = new MdCondicaoPgto() });
+                Assert.True(venda.GravaVendaCf());
+                venda.GravaPgtoVenda(venda.FormasList, false);
+                Assert.Equal(6m, bsPdv.dbLocal.GetDataSet("select vlr_pago from pdv_venda_cf_pgto where id_forma_pgto = 9 and id_pdv_venda_cf = " + venda.IdPdvVendaCf).GetCell<decimal>(0));
+                Assert.Equal(1, bsPdv.dbLocal.GetDataSet("select id_cond_pgto from pdv_venda_cf_pgto where id_forma_pgto = 9 and id_pdv_venda_cf = " + venda.IdPdvVendaCf).GetCell<int>(0));
+            }
+            finally
+            {
+                bsPdv.FormasPagto = null;
+                bsPdv.CondPagto = null;
+                bsPdv.ObjSimulacaoPgto = null;
+            }
         }
 
         /// <summary>
@@ -475,4 +734,11 @@ namespace Enterprise.Tests.Pdv
             }
         }
     }
+
+    /// <summary>
+    /// The till's tests share the BL's statics and the weighing test changes the working directory and holds
+    /// the Toledo reader's pipe: they run alone, after the others.
+    /// </summary>
+    [CollectionDefinition("Pdv serial", DisableParallelization = true)]
+    public class PdvSerialCollection { }
 }
