@@ -110,6 +110,7 @@ namespace Enterprise.Tests.Pdv
             bsPdv.REFERENCIA_GravarErroExibirTela2 = null;
             bsPdv.REFERENCIA_ExibirTelaMsg6 = null;
             bsPdv.REFERENCIA_ExibirTelaMsg7 = null;
+            bsPdv.REFERENCIA_IdentificaConsumidor = null;
             bsPdv.TECBLO = null;
             bsPdv.ECFBLO = null;
             bsPdv.TEFBLO = null;
@@ -371,6 +372,48 @@ namespace Enterprise.Tests.Pdv
             Assert.DoesNotContain(mensagens, m => m.Contains("Número do ECF"));
             Assert.Equal(DateTime.Today, bsPdv.dbLocal.GetDataSet("select data_ultimo_mapa from param_local").GetCell<DateTime>(0));
             Assert.Equal(1, bsPdv.dbLocal.GetDataSet("select count(*) from pdv_rz").GetCell<int>(0));
+        }
+
+        /// <summary>
+        /// Sale on a till whose fiscal device is the ECF simulator (splash: FNC.ComunicaECF; FrmVenda:
+        /// the first item opens the coupon and is registered on it; FrmPagamento.FecharCupom: the sale
+        /// rows, TotalizaCupomFiscal, the cash payment on the form's ECF index, EncerraCupomFiscal):
+        /// the sale row carries the COO the simulator opened the coupon with.
+        /// </summary>
+        [Fact]
+        public void VendaPeloEcfNoSimulador()
+        {
+            LigaTelaVenda("pdv_ecf");
+            CadastraProduto("7891000100103", 5.25m);
+            bsPdv.Pdv.UsaEcf = true;
+            bsPdv.Pdv.ItEcf = "SIMULADOR";
+            bsPdv.Pdv.PortaEcf = "COM1";
+            bsPdv.Pdv.VelocidadeEcf = 115200;
+            bsPdv.REFERENCIA_ExibirTelaPergunta = (titulo, msg, sim) => true;
+            bsPdv.REFERENCIA_ExibirTelaMsg1 = (titulo, msgs) => mensagens.AddRange(msgs);
+            bsPdv.REFERENCIA_IdentificaConsumidor = (exibeCpfCnpj, escRemoveCpf) => false;
+            Assert.Equal(1, FNC.ComunicaECF().Retorno.Codigo);
+            BsVenda venda = new BsVenda { CodBarra = "7891000100103", Qtde = 2 };
+            bsPdv.VendaPdv = venda;
+            Assert.True(venda.VendeProdutoPDV(false, false, false), string.Join("|", mensagens));
+            Assert.True(venda.coo > 0);
+
+            _FormaPGTO forma = new _FormaPGTO { CodForma = 1, CodFormaImpressora = 1, Descricao = "DINHEIRO", ValorPago = 20m, ValorForma = 10.5m, DataHoraEmissao = DateTime.Now, CondPagto = new MdCondicaoPgto() };
+            venda.FormasList.Add(forma);
+            Assert.True(venda.GravaVendaCf());
+            foreach (Produto prod in venda.listaProd)
+                venda.AtualizaItemVenda(prod);
+            venda.GravaPgtoVenda(venda.FormasList, false);
+            Assert.Equal(1, bsPdv.ECFBLO.It_ecf.TotalizaCupomFiscal(venda.Valores.Acrescimo2, venda.Valores.Desconto2).Retorno.Codigo);
+            Assert.Equal(1, bsPdv.ECFBLO.It_ecf.EfetuaPagamentoCupomFiscal(forma.CodFormaImpressora, forma.ValorPago).Retorno.Codigo);
+            Assert.Equal(1, bsPdv.ECFBLO.It_ecf.EncerraCupomFiscal(new string[0]).Retorno.Codigo);
+
+            Assert.Equal(venda.coo, bsPdv.dbLocal.GetDataSet("select coo from pdv_venda_cf where id_pdv_venda_cf = " + venda.IdPdvVendaCf).GetCell<int>(0));
+            Assert.Equal("2D", bsPdv.dbLocal.GetDataSet("select modelo_doc from pdv_venda_cf where id_pdv_venda_cf = " + venda.IdPdvVendaCf).GetCell<string>(0));
+            string papel = Application.OpenForms["FrmEmulador"].Controls["papel"].Text;
+            Assert.Contains("Nr Cupom : " + venda.coo, papel);
+            Assert.Contains("ARROZ 1KG", papel);
+            Assert.Contains("Troco                          " + 9.5m.ToString("#,##0.00"), papel);
         }
 
         /// <summary>
