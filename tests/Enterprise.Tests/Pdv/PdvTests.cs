@@ -111,6 +111,8 @@ namespace Enterprise.Tests.Pdv
             bsPdv.REFERENCIA_ExibirTelaMsg6 = null;
             bsPdv.REFERENCIA_ExibirTelaMsg7 = null;
             bsPdv.REFERENCIA_IdentificaConsumidor = null;
+            FNC.SetaFrmPagamentoDisplayTL_UI = null;
+            Status.ModoTreinamentoAtivo = false;
             bsPdv.TECBLO = null;
             bsPdv.ECFBLO = null;
             bsPdv.TEFBLO = null;
@@ -268,10 +270,12 @@ namespace Enterprise.Tests.Pdv
         /// <summary>
         /// A sale (FrmVenda, then FrmPagamento.FecharCupom and FinalizaVenda): the scanned barcode
         /// opens the sale and stores the item, the cash payment and the closed header are written.
+        /// With no fiscal device (training mode) FecharCupom prints the internal order on the DUAL emulator.
         /// </summary>
         [Fact]
         public void VendaEmDinheiro()
         {
+            Status.ModoTreinamentoAtivo = true;
             BsVenda venda = VendeItem("pdv_venda");
             Assert.Equal(10.5m, venda.vlr_subtotal);
 
@@ -284,6 +288,24 @@ namespace Enterprise.Tests.Pdv
             Assert.Equal(10.5m, bsPdv.dbLocal.GetDataSet("select vlr_total from pdv_venda_cf where id_pdv_venda_cf = " + venda.IdPdvVendaCf).GetCell<decimal>(0));
             Assert.Equal(2m, bsPdv.dbLocal.GetDataSet("select qtde from pdv_venda_cf_item where id_pdv_venda_cf = " + venda.IdPdvVendaCf).GetCell<decimal>(0));
             Assert.Equal(10.5m, bsPdv.dbLocal.GetDataSet("select vlr_pago from pdv_venda_cf_pgto where id_pdv_venda_cf = " + venda.IdPdvVendaCf).GetCell<decimal>(0));
+
+            bsPdv.Pdv.UsaDual = true;
+            bsPdv.Pdv.ItDual = "EMULADOR";
+            bsPdv.DUALBLO = new BsDual();
+            bsPdv.DUALBLO.CarregarDriver(bsPdv.Pdv.ItDual);
+            FNC.SetaFrmPagamentoDisplayTL_UI = texto => { };
+            bsPdv.Parametros.MsgCabecalhoNf = "MERCADO TESTE";
+            bsPdv.Parametros.MsgRodapeNf = "";
+            venda.Valores.Pagar = 10.5m;
+            venda.coo = FNC.ModoTreinamentoRetornaNumeroCupom();
+            FNC.ModoTreinamentoAtualizaCoo(venda.coo);
+            FNC.ImprimeVendaModoTreinamento(new List<string> { "OBRIGADO" });
+            string papel = Application.OpenForms["FrmEmulador"].Controls["papel"].Text;
+            Assert.Contains("PEDIDO INTERNO", papel);
+            Assert.Contains("Numero: " + venda.coo, papel);
+            Assert.Contains("001 7891000100103 ARROZ 1KG", papel);
+            Assert.Contains("TOTAL PEDIDO R$", papel);
+            Assert.Contains(9.5m.ToString("#,##0.00"), papel);
         }
 
         /// <summary>
