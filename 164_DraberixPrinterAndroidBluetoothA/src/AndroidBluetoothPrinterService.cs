@@ -794,11 +794,6 @@ namespace Draberix.Printer.AndroidBluetooth.Application
                     textToPrint.Add(StringHelper.FillRl(_printerDevice.GenerateBarcode128(sale.CouponQueryKey.Substring(22, 22)), _printerConfiguration.CharactersNumberCondensed));
 
                     _printerDevice.FormatPrint(ref text, textToPrint, false, false, false);
-
-                    foreach (var item in textToPrint)
-                    {
-                        text += item + "\n";
-                    }
                     _printerDevice.Print(text, _printerConfiguration.WindowsPrinterName);
                     text = "";
                     textToPrint = new List<string>();

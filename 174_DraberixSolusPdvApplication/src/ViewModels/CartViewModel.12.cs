@@ -216,6 +216,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
                     // When validation applies, the working product list is replaced by the
                     // validated one; if none exist yet, the screen waits for loading instead of
                     // showing unvalidated products.
+                    _allProductsValidated = _productService.ValidateProducts(OperationState.CurrentComboProducts, _allProducts, OperationState.Company.TaxRegimeName.ToUpper().Contains("SIMPLES"), OperationState.Pos.IsNfceInstalled.GetValueOrDefault()).GetAwaiter().GetResult().ValidatedProducts;
                     if (_allProductsValidated?.Count > 0)
                     {
                         _allProducts?.Clear();

@@ -26,7 +26,7 @@ namespace Enterprise.Tests.Mobile
         private static readonly Guid PosId = Guid.Parse("22222222-2222-2222-2222-222222222222");
 
         /// <summary>The ERP's data for one store with two companies and one POS (with tef, a SiTef POS with a card payment form; with sat, a SAT on the fiscal stack's in-memory driver 026; without printer, a POS with no printer installed).</summary>
-        private static NanoHost Store(bool tef = false, string orderCheckApiUrl = null, bool sat = false, bool printer = true)
+        private static NanoHost Store(bool tef = false, string orderCheckApiUrl = null, bool sat = false, bool printer = true, bool category = false)
         {
             var encryption = new Draberix.Solus.Pdv.Core.Validators.EncryptionValidator();
             var host = new NanoHost();
@@ -48,7 +48,7 @@ namespace Enterprise.Tests.Mobile
             var printerId = Guid.NewGuid();
             host.Server.Set("PosService/PointOfSale/7/Available", new[] { new PosModel { Id = PosId, Code = "3", Name = "Caixa 3", IsPaymentModeConfigured = tef, IsPrinterInstalled = printer, PrinterId = printerId,
                 PaymentModeName = tef ? "SiTef" : null, PinpadPort = tef ? 1 : (int?)null,
-                IsSatDeviceInstalled = sat, SatModelName = sat ? "InMemory" : null, SatDeviceName = sat ? "SAT" : null, SatDeviceSerialNumber = sat ? "900003997" : null,
+                IsSatDeviceInstalled = sat, IsNfceInstalled = false, IsDraberixServiceInstalled = false, SatModelName = sat ? "InMemory" : null, SatDeviceName = sat ? "SAT" : null, SatDeviceSerialNumber = sat ? "900003997" : null,
                 SatDeviceActivationCode = sat ? encryption.EncryptString("12345678") : null, SatDeviceSignAc = sat ? "SGR-SAT SISTEMA DE GESTAO E RETAGUARDA DO SAT" : null } });
             host.Server.Set("PosService/Printer/7", new[] { new PrinterModel { Id = printerId, Name = "Interna", PrinterTypeName = "Android Bluetooth", WindowsPrinterName = "InnerPrinter" } });
 
@@ -65,11 +65,14 @@ namespace Enterprise.Tests.Mobile
                 new PaymentFormModel { Id = Guid.NewGuid(), Name = "Dinheiro", PaymentTypeName = "Dinheiro", Groups = new[] { new PaymentFormGroupItem { Id = Guid.NewGuid(), PaymentFormGroupId = cashGroup, PaymentFormGroupName = "Dinheiro" } } },
                 new PaymentFormModel { Id = Guid.NewGuid(), Name = "Credito", PaymentTypeName = "Cartão de Crédito", Groups = new[] { new PaymentFormGroupItem { Id = Guid.NewGuid(), PaymentFormGroupId = cardGroup, PaymentFormGroupName = "Cartao" } } }
             });
+            var snacks = Guid.NewGuid();
+            if (category)
+                host.Server.Set("PosService/MarketingClassification/7", new[] { new MarketingClassificationModel { Id = snacks, Name = "Lanches", Order = 1, Level = 1, RootId = snacks } });
             host.Server.Set("PosService/Products/7", new[]
             {
-                new ProductModel { Id = Guid.NewGuid(), Name = "Cafe", ShortName = "Cafe", ProductUnitAcronym = "UN", ProductTypeName = "Produto", MainBarcode = "7891000100103", MainPrice = new ProductPriceModel { Sell = 4.5 }, NcmCode = "09012100",
+                new ProductModel { Id = Guid.NewGuid(), Name = "Cafe", ShortName = "Cafe", ProductUnitAcronym = "UN", ProductTypeName = "Produto", MainBarcode = "7891000100103", Barcodes = new[] { "7891000100103" }, ProductUnitName = "UNIDADE", MarketingClassificationId = category ? snacks : (Guid?)null, MainPrice = new ProductPriceModel { Sell = 4.5 }, NcmCode = "09012100",
                     MainFiscalRule = new ProductFiscalRuleModel { CfopCode = "5102", CstIcmsCode = "102", FiscalScenarioCstOriginCode = "0", CstPisCode = "49", CstCofinsCode = "49" } },
-                new ProductModel { Id = Guid.NewGuid(), Name = "Pao de queijo", ShortName = "Pão de queijo", ProductUnitAcronym = "UN", ProductTypeName = "Produto", MainBarcode = "7891000100202", MainPrice = new ProductPriceModel { Sell = 6 }, MainFiscalRule = new ProductFiscalRuleModel() }
+                new ProductModel { Id = Guid.NewGuid(), Name = "Pao de queijo", ShortName = "Pão de queijo", ProductUnitAcronym = "UN", ProductTypeName = "Produto", MainBarcode = "7891000100202", MarketingClassificationId = category ? snacks : (Guid?)null, MainPrice = new ProductPriceModel { Sell = 6 }, MainFiscalRule = new ProductFiscalRuleModel() }
             });
             host.Server.Set("PosService/MovementType/7", new[] { "100", "101", "102", "103", "104", "200", "204", "211" }
                 .Select(code => new MovementTypeModel { Id = Guid.NewGuid(), Code = code, Name = "Movimento " + code }).ToArray());
@@ -191,12 +194,19 @@ namespace Enterprise.Tests.Mobile
         }
 
         /// <summary>The cashier is opened and the product scanned by barcode is sold, paid with the given payment group.</summary>
-        private static async Task Sell(NanoHost host, CartViewModel cart, string paymentGroup = "Dinheiro")
+        private static async Task Sell(NanoHost host, CartViewModel cart, string paymentGroup = "Dinheiro", bool byCategory = false)
         {
             await OpenCashier(cart);
 
+            // By category: the category tile, then the tile of its product (on a SAT POS only the fiscally valid ones are listed).
+            if (byCategory)
+            {
+                host.Until(() => cart.CurrentItems?.Count == 1 && cart.CurrentItems[0].ShortName == "Lanches", "category tile shown", 60);
+                await cart.SelectItemCommand.ExecuteAsync(cart.CurrentItems.Single());
+                host.Until(() => cart.CurrentItems.Count == 1 && cart.CurrentItems[0].ShortName == "Cafe", "the category's products listed");
+            }
             // The catalogue arrives in the background after login; the operator scans again until it is there.
-            host.Until(() =>
+            else host.Until(() =>
             {
                 cart.BarcodeFilterProduct = null;
                 cart.BarcodeFilterProduct = "7891000100103";
@@ -240,10 +250,10 @@ namespace Enterprise.Tests.Mobile
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", tempHome);
             try
             {
-                using (var host = Store(sat: true))
+                using (var host = Store(sat: true, category: true))
                 {
                     var cart = await OperatorLogin(host, await BindPos(host));
-                    await Sell(host, cart);
+                    await Sell(host, cart, byCategory: true);
                     var sale = JObject.Parse(host.Server.Posted("PosService/Sale").Last().Body);
                     var key = (string)sale["AccessKey"];
                     Assert.Equal(44, key.Length);
@@ -252,6 +262,9 @@ namespace Enterprise.Tests.Mobile
                     Assert.Contains("<vCFe>4.50</vCFe>", (string)sale["FiscalCouponXml"]);
                     // The CF-e-SAT extract is printed with its key.
                     host.Until(() => { lock (host.Printer.Device.Printed) return host.Printer.Device.Printed.Any(n => n.Contains("Extrato No." + sale["OperationOrderCode"]) && n.Contains(key.Substring(0, 4) + " " + key.Substring(4, 4))); }, "extract printed");
+                    // Its lines are printed once (the SAT number, and the key's two lines).
+                    lock (host.Printer.Device.Printed)
+                        Assert.Equal(2, host.Printer.Device.Printed.First(n => n.Contains("Extrato No." + sale["OperationOrderCode"])).Split(new[] { "Sat No.", key.Substring(0, 4) + " " + key.Substring(4, 4) }, StringSplitOptions.None).Length - 1);
                 }
             }
             finally
