@@ -154,11 +154,6 @@ namespace Draberix.Printer.AndroidBluetooth.Application
                     string qrcode = sale.CouponQueryKey + "|" + emissionDateString + "|" + sale.CouponCfeTotalValue.ToString()
                         + "|" + sale.Consumer?.CouponConsumerCpfCnpj + "|" + sale.CouponQrcodeSignature;
 
-                    foreach (var item in textToPrint)
-                    {
-                        text += item + "\n";
-                    }
-
                     // The key and barcode lines are printed as text first. The QR code is then
                     // sent on its own as raw bytes, so its command bytes never go through accent
                     // normalization.
@@ -209,10 +204,6 @@ namespace Draberix.Printer.AndroidBluetooth.Application
 
                     _printerDevice.FormatPrint(ref text, textToPrint, false, false, false);
 
-                    foreach (var item in textToPrint)
-                    {
-                        text += item + "\n";
-                    }
                     _printerDevice.Print(StringHelper.NormalizeAccentedChars(text), _printerConfiguration.WindowsPrinterName);
                     text = "";
 
@@ -1034,10 +1025,6 @@ namespace Draberix.Printer.AndroidBluetooth.Application
 
                 _printerDevice.FormatPrint(ref text, textToPrint, false, false, false);
                 var qrcode = sale.QrCode;
-                foreach (var item in textToPrint)
-                {
-                    text += item + "\n";
-                }
                 _printerDevice.Print(StringHelper.NormalizeAccentedChars(text), _printerConfiguration.WindowsPrinterName);
                 text = "";
                 textToPrint = new List<string>();
