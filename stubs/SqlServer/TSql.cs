@@ -365,9 +365,12 @@ namespace SqlServer
         /// UPDATE a SET a.c = v FROM T AS a [INNER] JOIN U b ON x ... [WHERE w]: PostgreSQL names the target table
         /// after UPDATE and takes the other tables in FROM, their join conditions in WHERE
         /// (UPDATE T AS a SET c = v FROM U b WHERE x AND (w)). Other forms stay as written.
+        /// DELETE T WHERE w (FROM left out, as T-SQL allows) becomes DELETE FROM T WHERE w.
         /// </summary>
         static List<Tok> UpdateFrom(List<Tok> t)
         {
+            if (t.Count > 2 && t[0].Is("DELETE") && t[1].K == TK.Word && !t[1].Is("FROM") && !t[2].Is("FROM"))
+                t.Insert(1, new Tok(TK.Word, "FROM"));
             if (t.Count < 4 || !t[0].Is("UPDATE") || t[1].K != TK.Word || !t[2].Is("SET")) return t;
             int from = -1, where = t.Count, depth = 0;
             for (int j = 3; j < t.Count; j++)
