@@ -111,22 +111,9 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
         }
 
         /// <summary>
-        /// Takes out the item whose cancellation the operator confirms (as the fuller copy, LeftOut/CartViewModel.53, does
-        /// outside an order check); otherwise leaves the payment screen back to the cart.
+        /// The notification's "Sim" runs the cart's confirmation handler (CartViewModel.53).
         /// </summary>
-        private async Task ExecuteConfirmNotificationCommand()
-        {
-            if (!OrderCheckIsVisible && TypedMessage?.Contains("Cancelamento de item.") == true)
-            {
-                await RemoveItemsToCartItems(ItemCartModelSelected, false);
-                return;
-            }
-            PaymentIsVisible = false;
-            ChoosePaymentIsVisible = false;
-            ChoosePaymentTermIsVisible = false;
-            CartViewIsVisible = true;
-            await RefreshValues();
-        }
+        private Task ExecuteConfirmNotificationCommand() => ((MvxAsyncCommand)OpenConfirmMessageBoxCommand).ExecuteAsync();
 
         /// <summary>
         /// Shows the map of order checks (tables) with every check.

@@ -136,6 +136,21 @@ namespace Enterprise.Tests.Mobile
             }
         }
 
+        // Logging out of the cart asks first; "Sim" on the notification saves the state and opens the operator login.
+        [Fact]
+        public async Task OperatorInTheCart_LogsOut_AndTheOperatorLoginOpens()
+        {
+            using (var host = Store())
+            {
+                var cart = await OperatorLogin(host, await BindPos(host));
+                await cart.LogOutCommand.ExecuteAsync();
+                Assert.True(cart.ApplicationError);
+                Assert.Equal("Deseja realmente sair do POS?", cart.TypedMessage);
+                await cart.ConfirmNotificationCommand.ExecuteAsync();
+                host.WaitFor<OperatorLoginViewModel>();
+            }
+        }
+
         [Fact]
         public async Task OperatorOpensTheCashier_AndTheOpeningIsPosted()
         {

@@ -21,6 +21,8 @@ namespace Draberix.Solus.Pdv.Application.ViewModels.Models
         Supply,
         CloseOrder,
         AuthenticatedClient,
-        SelectedOrderCheck
+        SelectedOrderCheck,
+        Finish,
+        FinishOrderMode
     }
 }
