@@ -279,7 +279,7 @@ namespace SqlServer
                     i = j - 1; continue;
                 }
                 if (call && u == "ISNULL") { o.Add("public.isnull"); continue; }
-                if (k.Is("LIKE")) { o.Insert(o.Count > 0 && o[o.Count - 1].ToUpperInvariant() == "NOT" ? o.Count - 1 : o.Count, "COLLATE \"default\""); o.Add("ILIKE"); continue; }
+                if (k.Is("LIKE")) { o.Insert(o.Count > 0 && o[o.Count - 1].ToUpperInvariant() == "NOT" ? o.Count - 1 : o.Count, "::text COLLATE \"default\""); o.Add("ILIKE"); continue; }
                 if (call && u == "LEN") { o.Add("length"); continue; }
                 if (call && u == "COUNT") { o.Add("(count"); o.Add("("); stack.Add(new Frame { Kind = "count" }); i++; continue; }
                 if (call && u == "CAST") { o.Add("CAST"); o.Add("("); stack.Add(new Frame { Kind = "cast" }); i++; continue; }
