@@ -553,7 +553,7 @@ namespace Touch
                         listPesquisaGen.Clear();
                         listPesquisaGen.AddColumn("EXIB", "EXIB");
                         listPesquisaGen.AddColumn("COD", "CODGENERO");
-                        ListView.ListViewItemCollection itens = new ListView.ListViewItemCollection(listPesquisaGen);
+                        ListView.ListViewItemCollection itens = listPesquisaGen.Items;
                         redimensionaTileListPesquisaGen();
                         for (int i = 0; i < generosEmMemoria.Count; i++) {
                             ListViewItem itm = new ListViewItem(new string[] { Draberix.Class.ConvertValue.ToString(generosEmMemoria[i].descricao),
@@ -575,7 +575,7 @@ namespace Touch
                         listPesquisaGen.Clear();
                         listPesquisaGen.AddColumn("EXIB", "EXIB");
                         listPesquisaGen.AddColumn("COD", "CODGRUPO");
-                        ListView.ListViewItemCollection itens = new ListView.ListViewItemCollection(listPesquisaGen);
+                        ListView.ListViewItemCollection itens = listPesquisaGen.Items;
                         redimensionaTileListPesquisaGen();
                         for (int i = 0; i < gruposEmMemoria.Count; i++) {
                             ListViewItem itm = new ListViewItem(new string[] { Draberix.Class.ConvertValue.ToString(gruposEmMemoria[i].descricao),
@@ -597,7 +597,7 @@ namespace Touch
                         listPesquisaGen.Clear();
                         listPesquisaGen.AddColumn("EXIB", "EXIB");
                         listPesquisaGen.AddColumn("COD", "CODSUBGRUPO");
-                        ListView.ListViewItemCollection itens = new ListView.ListViewItemCollection(listPesquisaGen);
+                        ListView.ListViewItemCollection itens = listPesquisaGen.Items;
                         redimensionaTileListPesquisaGen();
                         for (int i = 0; i < this.subGruposEmMemoria.Count; i++) {
                             ListViewItem itm = new ListViewItem(new string[] { Draberix.Class.ConvertValue.ToString(subGruposEmMemoria[i].descricao),
@@ -650,7 +650,7 @@ namespace Touch
                     listPesquisaProd.Clear();
                     listPesquisaProd.AddColumn("EXIB", "EXIB");
                     listPesquisaProd.AddColumn("COD", "CODGRUPO");
-                    ListView.ListViewItemCollection itens = new ListView.ListViewItemCollection(listPesquisaProd);
+                    ListView.ListViewItemCollection itens = listPesquisaProd.Items;
                     redimensionaTileListPesquisaProd();
                     for (int i = 0; i < produtosEmMemoria.Count; i++) {
                         ListViewItem itm = new ListViewItem(new string[] { Draberix.Class.ConvertValue.ToString(produtosEmMemoria[i].descricao),

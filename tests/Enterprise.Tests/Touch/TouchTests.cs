@@ -34,7 +34,11 @@ namespace Enterprise.Tests.Touch
             Exec("INSERT INTO CDTRIBUTACAO (CODTRIB, SITTRIB, DESCRICAO, ORIGEM) VALUES (1, '00', 'TRIBUTADO', '0')");
             Exec("INSERT INTO CDALIQUOTA (CODALIQ, DESCRECF, PERCENTUAL) VALUES (1, 'T18', 18)");
             Exec("INSERT INTO CDNCM (IDNCM, CODNCM) VALUES (1, '21069090')");
+            Exec("INSERT INTO CDGENEROS (CODGENERO, DESCRICAO, INATIVO, USA_NO_PRILANO) VALUES (1, 'PIZZAS', 'N', 'S')");
+            Exec("INSERT INTO CDGRUPOS (IDGRUPO, CODGRUPO, GRUPO, CODGENERO, INATIVO, USA_NO_PRILANO) VALUES (1, 1, 'SALGADAS', 1, 'N', 'S')");
+            Exec("INSERT INTO CDTIPOPRODUTO (CODTIPOPRODUTO, DESCRICAO, VENDE, INATIVO) VALUES (1, 'REVENDA', 'S', 'N')");
             Exec("INSERT INTO CDPRODUTOS (CODPROD, CODBARRA, DESCRICAO, DESCRNF, UNIDADE, PRECOVEND, INATIVO, COMPOSICAO, EMBALAGEM, PESAVEL, CODGENERO, CODTRIB, CODALIQ, IDNCM) VALUES (10, '789001', 'PIZZA CALABRESA', 'PIZZA CALABRESA', 'UN', 30, 'N', 'N', 'N', 'N', 1, 1, 1, 1)");
+            Exec("INSERT INTO CDPRODUTOS (CODPROD, CODBARRA, DESCRICAO, DESCRNF, UNIDADE, PRECOVEND, INATIVO, COMPOSICAO, EMBALAGEM, PESAVEL, CODGENERO, CODGRUPO, CODTIPOPRODUTO, CODTRIB, CODALIQ, IDNCM) VALUES (12, '789003', 'PIZZA MUSSARELA', 'PIZZA MUSSARELA', 'UN', 28, 'N', 'N', 'N', 'N', 1, 1, 1, 1, 1, 1)");
             Exec("INSERT INTO CDPRODUTOS (CODPROD, CODBARRA, DESCRICAO, DESCRNF, UNIDADE, PRECOVEND, INATIVO, COMPOSICAO, EMBALAGEM, PESAVEL, CODGENERO, CODTRIB, CODALIQ, IDNCM) VALUES (11, '789002', 'SUCO LARANJA', 'SUCO LARANJA', 'UN', 8, 'N', 'N', 'N', 'N', 2, 1, 1, 1)");
             Exec("INSERT INTO CDCOLABORADORES (IDCDCOLABORADORES, NOME) VALUES (1, 'JOAO')");
             Exec("INSERT INTO CDVENDEDORES (CODVENDEDOR, IDCDCOLABORADORES, INATIVO) VALUES (7, 1, 'N')");
@@ -66,7 +70,10 @@ namespace Enterprise.Tests.Touch
             Assert.True(db.ToModify(sql), db.LastError + "\n" + sql);
         }
 
-        /// <summary>Answers the touch dialogs as they open: the keypad with the next typed value, messages and the remote printer choice with OK, questions with Sim.</summary>
+        /// <summary>The messages the screens showed, in order.</summary>
+        internal static readonly System.Collections.Generic.List<string> Avisos = new System.Collections.Generic.List<string>();
+
+        /// <summary>Answers the touch dialogs as they open: the keypad with the next typed value, messages (kept in Avisos) and the remote printer choice with OK, questions with Sim.</summary>
         internal static Timer Responder(params string[] digitados)
         {
             int proximo = 0;
@@ -81,8 +88,11 @@ namespace Enterprise.Tests.Touch
                         teclado._lblTeclado.Text = proximo < digitados.Length ? digitados[proximo++] : "";
                         ((Button)teclado.AcceptButton).PerformClick();
                     }
-                    else if (f is frmMensagem)
+                    else if (f is frmMensagem mensagem)
+                    {
+                        Avisos.Add(mensagem.lblInfo.Text);
                         f.DialogResult = DialogResult.OK;
+                    }
                     else if (f is frmObservacao)
                     {
                         f.Controls.OfType<TextBox>().Single().Text = "SEM CEBOLA";
@@ -139,27 +149,63 @@ namespace Enterprise.Tests.Touch
             return impresso;
         }
 
-        /// <summary>An order screen on table 5 (waiter 1) with the given products added as the waiter picks them.</summary>
-        frmPesquisaItem Pedido(params string[] codBarras)
+        /// <summary>The order screen as it opens (waiter 7, table 5), with the given barcodes typed on its keypad, one each time it opens.</summary>
+        static frmPesquisaItem Pedido(params string[] codBarras)
         {
             var tela = new frmPesquisaItem();
-            Campo<Label>(tela, "lblMesa").Text = "5";
-            Campo<Label>(tela, "lblGarcom").Text = "1";
+            using (Responder("7", "5"))
+                tela.Show();
+            Avisos.Clear();
             foreach (string codBarra in codBarras)
-            {
-                Prod p = new Prod();
-                var find = new FindProd(db, new dbUtils(db));
-                Assert.True(find.BuscaProduto(ref p, codBarra), find.GetMsgError());
-                Chamar(tela, "AdicionaPedItem", p, 1m, false);
-            }
+                using (Responder(codBarra, ""))
+                    Chamar(tela, "btnPesquisaCodBarras_MouseUp", null, null);
             return tela;
+        }
+
+        /// <summary>Taps the tile with this text, as the waiter does.</summary>
+        static void Tocar(object tela, string lista, string handler, string texto)
+        {
+            Campo<ListView>(tela, lista).Items.Cast<ListViewItem>().Single(i => i.Text == texto).Selected = true;
+            Chamar(tela, handler, null, null);
+        }
+
+        // Job: table 5, waiter 7: two products typed on the keypad and one picked from the genre, group and product
+        // tiles; the order sent is recorded on the table and printed in the kitchen.
+        [Fact]
+        public void KeypadAndTilesOrderIsRecordedAndPrinted()
+        {
+            var tela = Pedido("789001", "789002");
+            Tocar(tela, "listPesquisaGen", "listPesquisaGen_MouseUp", "PIZZAS");
+            Tocar(tela, "listPesquisaGen", "listPesquisaGen_MouseUp", "SALGADAS");
+            Tocar(tela, "listPesquisaProd", "listPesquisaProd_Click", "PIZZA MUSSARELA");
+            using (Responder())
+                Chamar(tela, "btnFecharPedido_Click", null, null);
+
+            var vendas = db.AsDataset("SELECT CODBARRA FROM CMTCOMANDAVDA WHERE CODCOMANDA = 5 AND CODVENDEDOR = 7 AND STATUS = 1 ORDER BY CODBARRA")
+                .Tables[0].Rows.Cast<System.Data.DataRow>().Select(r => r[0].ToString());
+            Assert.Equal(new[] { "789001", "789002", "789003" }, vendas);
+            string impresso = Impresso(porta, "PIZZA CALABRESA", "SUCO LARANJA", "PIZZA MUSSARELA");
+            Assert.Contains("PIZZA CALABRESA", impresso);
+            Assert.Contains("SUCO LARANJA", impresso);
+            Assert.Contains("PIZZA MUSSARELA", impresso);
+        }
+
+        // A product not for sale (PERM_VENDER 'N') and an unknown barcode are refused on the keypad.
+        [Fact]
+        public void KeypadRefusesProductNotForSaleAndUnknownBarcode()
+        {
+            Exec("INSERT INTO CDPRODUTOS (CODPROD, CODBARRA, DESCRICAO, DESCRNF, UNIDADE, PRECOVEND, INATIVO, PERM_VENDER, CODTRIB, CODALIQ, IDNCM) VALUES (13, '789004', 'BRINDE', 'BRINDE', 'UN', 0, 'N', 'N', 1, 1, 1)");
+            using (var tela = Pedido("789004", "999999"))
+            {
+                Assert.Equal(new[] { "Produto não permite vender", "Produto inexistente" }, Avisos);
+                Assert.Empty(Campo<ListView>(tela, "ListaPedido").Items);
+            }
         }
 
         // Job: add an item with an observation and send the order: recorded on the table, printed in the kitchen.
         [Fact]
         public void AddItemWithObservationIsRecordedAndPrinted()
         {
-            Exec("UPDATE CMTCOMANDAS SET STATUS = 1 WHERE CODCOMANDA = 5");
             var tela = Pedido("789001");
             var lista = Campo<ListView>(tela, "ListaPedido");
             Assert.NotEqual(IntPtr.Zero, lista.Handle);
@@ -173,6 +219,7 @@ namespace Enterprise.Tests.Touch
             string impresso = Impresso(porta, "PIZZA CALABRESA", "SEM CEBOLA");
             Assert.Contains("PIZZA CALABRESA", impresso);
             Assert.Contains("SEM CEBOLA", impresso);
+            tela.Dispose();
         }
     
 
