@@ -35,7 +35,7 @@ namespace Enterprise.Tests.ErpLibs
             Exec(db, "INSERT INTO CDNCM (IDNCM, CODNCM) VALUES (1, '22021000')");
             Exec(db, "INSERT INTO CDUNIDADES (UNIDADE, PERMFRACIONAR) VALUES ('UN', 'N')");
             Exec(db, "INSERT INTO CDCOLABORADORES (IDCDCOLABORADORES, NOME) VALUES (3, 'MARIA')");
-            Exec(db, "INSERT INTO CDVENDEDORES (CODVENDEDOR, IDCDCOLABORADORES, NOME, DIA_PGTO) VALUES (5, 3, 'MARIA', 10)");
+            Exec(db, "INSERT INTO CDVENDEDORES (CODVENDEDOR, IDCDCOLABORADORES, DIA_PGTO) VALUES (5, 3, 10)");
             var par = new Parametros(db);
             par.Vendas.Open();
             par.Vendas.PedidoAlteraEstoque = true;

@@ -188,6 +188,7 @@ namespace Enterprise.Tests.Touch
             Assert.Contains("PIZZA CALABRESA", impresso);
             Assert.Contains("SUCO LARANJA", impresso);
             Assert.Contains("PIZZA MUSSARELA", impresso);
+            Assert.Contains("JOAO", impresso);
         }
 
         // A product not for sale (PERM_VENDER 'N') and an unknown barcode are refused on the keypad.
