@@ -126,9 +126,15 @@ namespace Draberix.Framework.Data
             Init(provider, "", "", "", "", "");
         }
 
+        /// <summary>
+        /// The program's database: DraberixDbSetting as XmlFileHelper writes it, in DraberixDbSetting.xml beside the
+        /// program; without that file every value is "".
+        /// </summary>
         public DatabaseConnection()
         {
-            Init("", "", "", "", "", "");
+            DraberixDbSetting s = Draberix.Framework.IO.XmlFileHelper.TryDeserialize<DraberixDbSetting>(AppDomain.CurrentDomain.BaseDirectory + "DraberixDbSetting.xml")
+                ?? new DraberixDbSetting { Provider = "", Server = "", Database = "", User = "", Password = "" };
+            Init(s.Provider, s.Server, s.Database, s.User, s.Password, "");
         }
 
         #endregion Construtores
