@@ -1808,7 +1808,7 @@ namespace Draberix.ElsaVo.Business
 
             parametros param1 = new parametros();
             param1.Nome = "id_operador_caixa";
-            param1.Valor = codOperadorCaixa;
+            param1.Valor = codOperadorCaixa ?? "Null";
             parametrosTransacao.Add(param1);
 
             parametros param2 = new parametros();
@@ -1925,7 +1925,7 @@ namespace Draberix.ElsaVo.Business
 
             parametros param30 = new parametros();
             param30.Nome = "cod_pdv";
-            param30.Valor = "'" + codPdv.Trim() + "'";
+            param30.Valor = "'" + (codPdv == null ? "" : codPdv.Trim()) + "'";
             parametrosTransacao.Add(param30);
 
 
@@ -2075,7 +2075,7 @@ namespace Draberix.ElsaVo.Business
 
             parametros param31 = new parametros();
             param31.Nome = "id_operador_caixa";
-            param31.Valor = codOperadorCaixa;
+            param31.Valor = codOperadorCaixa ?? "Null";
             parametrosTransacao.Add(param31);
 
 

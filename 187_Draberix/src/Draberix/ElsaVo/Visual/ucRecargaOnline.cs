@@ -721,7 +721,10 @@ namespace Draberix.ElsaVo.Visual
             List<clsProdutos> lstProdutos = clsBusiness.listaTodosProdutos();
             clsProdutos p = lstProdutos.FirstOrDefault(j => j.codigoProduto.Equals(codProduto));
             clsProdutoTransacao tr = new clsProdutoTransacao();
-            tr.codCompra = 696867;
+            // The purchase number follows the last sale stored.
+            int ultimaVenda;
+            clsBusiness.capturaUltimaVenda(out ultimaVenda);
+            tr.codCompra = ultimaVenda + 1;
             tr.DDD = txtDDD.Text;
             tr.fone = txtFone.Text;
             DateTime dh = DateTime.Now;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using Draberix.ElsaVo.Business;
+using Draberix.Framework.Data;
 using System.Xml;
 
 
@@ -233,8 +234,39 @@ namespace Draberix.ElsaVo.Visual
 
         #region Métodos da Própria Classe
 
+        /// <summary>
+        /// Loads, as ucRecargaOnline does, the carriers of the store's state that have PIN products, with the
+        /// placeholder at index 0.
+        /// </summary>
         private void iniciaControles()
         {
+            ufPDV = "SP";
+            String eReturn = "";
+            clsBusiness = new clsRetornoCargaTabelas(new DatabaseConnection(), out eReturn);
+
+            lstEstadosAtuantes = clsBusiness.buscaEstadosAtuantes();
+            lstEstados = lstEstadosAtuantes.Where(p => p.estadoAtuante == ufPDV).ToList();
+            lstProdutosPin = clsBusiness.listaTodosProdutos().Where(p => p.modeloRecarga == "PIN" || p.modeloRecarga == "AMBOS").ToList();
+            lstOperadoras = clsBusiness.listaOperadoras().FindAll(p => lstEstados.Exists(b => b.codigoOperadora == p.codigoOperadora)
+                                                                    && lstProdutosPin.Exists(b => b.codigoOperadora == p.codigoOperadora));
+
+            clsOperadoras AUX = new clsOperadoras();
+            AUX.nomeOperadora = "SELECIONE A OPERADORA";
+            AUX.codigoOperadora = "";
+            lstOperadoras.Insert(0, AUX);
+
+            lbxOperadoras.DataSource = lstOperadoras;
+            lbxOperadoras.DisplayMember = "nomeOperadora";
+            lbxOperadoras.ValueMember = "codigoOperadora";
+            lbxOperadoras.SelectedIndex = 0;
+            lbxOperadoras.Enabled = true;
+            lbxOperadoras.Focus();
+
+            lbxProdutosPin.DataSource = null;
+            lbxProdutosPin.Enabled = false;
+            btnConfirmaRecargaPin.Enabled = false;
+            txtMsgRecargaPin.Text = AUX.nomeOperadora;
+            txtMsgRecargaPin.ForeColor = System.Drawing.Color.Red;
         }
 
         /// <summary>
@@ -325,7 +357,10 @@ namespace Draberix.ElsaVo.Visual
 
             var lstProdutosTrans2 = lstProdutos.FirstOrDefault(p => p.codigoProduto.Equals(lbxProdutosPin.SelectedValue.ToString()));
 
-            int chamaValor = 1234567;
+            // The purchase number follows the last sale stored.
+            int chamaValor;
+            clsBusiness.capturaUltimaVenda(out chamaValor);
+            chamaValor++;
             
 
             decimal decChValTotal = lstProdutosTrans2.valorRecarga.ToDecimal();
