@@ -42,6 +42,8 @@ namespace ElsaVoRecarga
     {
         const string Versao = "3.90";
         static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
+        /// <summary>The catalogue's amounts come with a decimal comma: the till reads them in pt-BR and sends its sales' amounts with a dot.</summary>
+        static readonly CultureInfo Br = new CultureInfo("pt-BR");
         readonly HttpListener listener = new HttpListener();
         readonly string loja, nome, senha;
         readonly Random sorteio = new Random();
@@ -132,10 +134,10 @@ namespace ElsaVoRecarga
                 foreach (var uf in o.Estados) s.Append(Tag("estadoOperadora", uf));
                 s.Append("</estadosAtuantes><produtos>" + Tag("qtdProdutos", o.Produtos.Count));
                 foreach (var p in o.Produtos)
-                    s.Append("<produto>" + Tag("codigoProduto", p.Codigo) + Tag("nomeProduto", p.Nome) + Tag("precocompraProduto", p.PrecoCompra.ToString("0.00", Inv))
-                        + Tag("precovendaProduto", p.PrecoVenda.ToString("0.00", Inv)) + Tag("validadeProduto", p.Validade) + Tag("modeloRecarga", p.Modelo)
-                        + Tag("valorMinimoProduto", p.Minimo.ToString("0.00", Inv)) + Tag("valorMaximoProduto", p.Maximo.ToString("0.00", Inv))
-                        + Tag("valorIncrementoProduto", p.Incremento.ToString("0.00", Inv)) + Tag("ultima_atualizacaoProduto", Data(p.Atualizacao))
+                    s.Append("<produto>" + Tag("codigoProduto", p.Codigo) + Tag("nomeProduto", p.Nome) + Tag("precocompraProduto", p.PrecoCompra.ToString("0.00", Br))
+                        + Tag("precovendaProduto", p.PrecoVenda.ToString("0.00", Br)) + Tag("validadeProduto", p.Validade) + Tag("modeloRecarga", p.Modelo)
+                        + Tag("valorMinimoProduto", p.Minimo.ToString("0.00", Br)) + Tag("valorMaximoProduto", p.Maximo.ToString("0.00", Br))
+                        + Tag("valorIncrementoProduto", p.Incremento.ToString("0.00", Br)) + Tag("ultima_atualizacaoProduto", Data(p.Atualizacao))
                         + Tag("precoVariavelProduto", p.PrecoVariavel ? 1 : 0) + "<estadosProdutoPin />" + "</produto>");
                 s.Append("</produtos></operadora>");
             }
