@@ -1,22 +1,27 @@
 using System;
+using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Threading;
-using System.Xml;
+using System.Windows.Forms;
 using Draberix.ElsaVo.Business;
+using Draberix.ElsaVo.Visual;
 using Draberix.Framework.Data;
+using Draberix.Framework.IO;
 using ElsaVoRecarga;
+using Enterprise.Tests.OldStack;
 using Xunit;
 
 namespace Enterprise.Tests.Tools
 {
     /// <summary>
-    /// 187 ElsaVo's top-up jobs on the server database (187_Draberix/elsavo.sql), calling clsRetornoCargaTabelas in the
-    /// order its screens and the PDV's Synoza service call it, with the provider's address in param_elsavo pointed at
-    /// the loopback provider stand-in.
+    /// 187 ElsaVo's top-up jobs from its menu (frmMenu, as Program.Main opens it): the screens connect through their own
+    /// new DatabaseConnection(), that is DraberixDbSetting.xml beside the program, here naming a fresh database with
+    /// 187_Draberix/elsavo.sql and a param_elsavo row pointing at the loopback provider stand-in.
     /// </summary>
     [Collection("ErpLibs.Db")]
     public class ElsaVoTests : IDisposable, IClassFixture<ElsaVoTests.Provedor>
@@ -28,10 +33,11 @@ namespace Enterprise.Tests.Tools
             public void Dispose() { Servidor.Dispose(); }
         }
 
+        static readonly string arquivo = AppDomain.CurrentDomain.BaseDirectory + "DraberixDbSetting.xml";
         readonly CultureInfo cultura = Thread.CurrentThread.CurrentCulture;
         readonly ProvedorRecarga provedor;
         readonly DatabaseConnection db;
-        readonly clsRetornoCargaTabelas rv;
+        readonly frmMenu menu = new frmMenu();
 
         public ElsaVoTests(Provedor p)
         {
@@ -44,15 +50,17 @@ namespace Enterprise.Tests.Tools
             tim.Produtos.Add(new Produto { Codigo = "TPIN", Nome = "TIM PIN 15", PrecoCompra = 14, PrecoVenda = 15, Minimo = 15, Maximo = 15, Validade = 90, Modelo = "PIN" });
             provedor.Operadoras.Add(tim);
             provedor.Operadoras.Add(new Operadora { Codigo = "VIVO", Nome = "VIVO", Estados = { "SP" }, Produtos = { new Produto { Codigo = "V10", Nome = "VIVO 10 A 50", PrecoVenda = 10, Minimo = 10, Maximo = 50, Incremento = 5, PrecoVariavel = true, Modelo = "AMBOS" } } });
-            db = new DatabaseConnection("SQLSERVER", "127.0.0.1", NovaBase(), "sa", "sa");
+            string nome = NovaBase();
+            Assert.True(XmlFileHelper.Serialize(arquivo, new DraberixDbSetting { Provider = "SQLSERVER", Server = "127.0.0.1", Database = nome, User = "sa", Password = "sa" }));
+            db = new DatabaseConnection("SQLSERVER", "127.0.0.1", nome, "sa", "sa");
             db.ExecuteNonQuery("INSERT INTO param_elsavo (id_empresa, url, nome_primario, loja_primaria, senha_primaria, versao) VALUES (1, '" + provedor.Url + "', 'caixa', 'LOJA1', 's3nha', '3.90')");
-            string msg;
-            rv = new clsRetornoCargaTabelas(db, out msg) { codPdv = "1", ufPdv = "SP", codOperadorCaixa = "7" };
-            Assert.Equal("", msg);
+            menu.Show();
         }
 
         public void Dispose()
         {
+            menu.Close();
+            File.Delete(arquivo);
             Thread.CurrentThread.CurrentCulture = cultura;
         }
 
@@ -67,74 +75,129 @@ namespace Enterprise.Tests.Tools
             return nome;
         }
 
-        /// <summary>An online top-up as the PDV's service sells it (TransacaoRecargaOnline); gives the provider's NSU.</summary>
-        string RecargaOnline(int compra)
+        /// <summary>Opens a screen from its menu button; it loads (and reads the database) as it is shown.</summary>
+        T Tela<T>(string botao) where T : Control
         {
-            XmlDocument xml;
-            string msg, nsu;
-            clsVariaveis_Globais par;
-            var produto = new clsProdutoTransacao { codCompra = compra, codigoProduto = "V10", valorProduto = "25,00", DDD = "11", fone = "987654321", dataHoraOperacao = DateTime.Now.ToString("ddMMyyHHmm") };
-            Assert.True(rv.recebeXml_TransacaoRecargaOnline(produto, out xml, out msg, out par), msg);
-            Assert.True(rv.preencheObjetoRecarga(xml, out msg, out nsu, out _), msg);
-            rv.objRecarga.produto = produto.codigoProduto;
-            Assert.True(rv.persistirRecargas(out msg), msg);
-            return nsu;
+            ((Button)Ui.Find(menu, botao)).PerformClick();
+            return (T)Ui.Find(menu, typeof(T).Name);
         }
 
-        // Job: load the operator and product tables from the provider (ucCargaDeProdutos, "1 - Atualizar Produtos").
+        static T Ctl<T>(Control tela, string nome) where T : Control { return (T)Ui.Find(tela, nome); }
+
+        /// <summary>A key released on a control, through the screen's own handler.</summary>
+        static void Tecla(Control tela, string handler, Keys tecla)
+        {
+            tela.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(tela, new object[] { tela, new KeyEventArgs(tecla) });
+        }
+
+        static void Escolhe(Control tela, string lista, string valor)
+        {
+            var lbx = Ctl<ListBox>(tela, lista);
+            lbx.SelectedValue = valor;
+            Tecla(tela, lista + "_KeyUp", Keys.Enter);
+        }
+
+        static void Digita(Control tela, string caixa, string texto)
+        {
+            Ctl<TextBox>(tela, caixa).Text = texto;
+            Tecla(tela, caixa + "_KeyUp", Keys.Enter);
+        }
+
+        /// <summary>"4 - Recarga Online": operator, product, amount when it varies, the phone twice, then Confirma.</summary>
+        ucRecargaOnline RecargaOnline(ucRecargaOnline tela, string operadora, string produto, string valor, string ddd, string fone)
+        {
+            Escolhe(tela, "lbxOperadoras", operadora);
+            Escolhe(tela, "lbxProdutos", produto);
+            if (valor != null) Digita(tela, "txtValor", valor);
+            Digita(tela, "txtDDD", ddd);
+            Digita(tela, "txtFone", fone);
+            Digita(tela, "txtConfirmaDDD", ddd);
+            Digita(tela, "txtConfirmaFone", fone);
+            Ctl<Button>(tela, "btnConfirma").PerformClick();
+            return tela;
+        }
+
+        /// <summary>"3 - Recarga Pin": operator and PIN product, then Confirma.</summary>
+        ucRecargaPin RecargaPin(string operadora, string produto)
+        {
+            var tela = Tela<ucRecargaPin>("btnRecargaPIN");
+            Escolhe(tela, "lbxOperadoras", operadora);
+            Escolhe(tela, "lbxProdutosPin", produto);
+            Ctl<Button>(tela, "btnConfirmaRecargaPin").PerformClick();
+            return tela;
+        }
+
+        /// <summary>Each row's columns, joined by a space.</summary>
+        List<string> Linhas(string sql)
+        {
+            return db.GetDataTable(sql).Rows.Cast<System.Data.DataRow>().Select(r => string.Join(" ", r.ItemArray)).ToList();
+        }
+
+        // Job "1 - Atualizar Produtos": the screen loads the provider's operators, their states and products as it opens.
         [Fact]
-        public void OperatorAndProductTablesLoaded()
+        public void ProductsUpdatedFromTheMenu()
         {
-            XmlDocument xml;
-            string msg, m1, m2, m3;
-            Assert.True(rv.recebeXml_TransacaoCargadeTabelas(out xml, out msg), msg);
-            Assert.True(rv.preencheObjetosCargaDeTabelas(xml, out msg), msg);
-            Assert.True(rv.persisteOperadoras(out m1) & rv.persisteProdutos(out m2) & rv.persisteEstadosAtuantes(out m3), m1 + m2 + m3);
-            Assert.Equal(new[] { "TIM", "VIVO" }, rv.listaOperadorasAtuantesUF("SP").Select(o => o.codigoOperadora));
-            Assert.Equal("TIM", rv.listaOperadorasAtuantesUF("RJ").Single().codigoOperadora);
-            Assert.Equal(new[] { "T20", "TPIN", "V10" }, rv.listaTodosProdutos().Select(p => p.codigoProduto).OrderBy(c => c));
+            var tela = Tela<ucCargaDeProdutos>("btnCargaTabelas");
+            Assert.Equal("LISTA DE PRODUTOS ATUALIZADA COM SUCESSO", Ctl<TextBox>(tela, "txtMsg").Text);
+            Assert.Equal("Receber Produtos", Ctl<Button>(tela, "btnReceberProdutos").Text);
+            Assert.Equal(new[] { "TIM", "VIVO" }, Linhas("SELECT cod_operadora FROM elsavo_operadora ORDER BY cod_operadora"));
+            Assert.Equal(new[] { "TIM RJ", "TIM SP", "VIVO SP" }, Linhas("SELECT codigo_operadora, estado_atuante FROM elsavo_operadora_estado ORDER BY codigo_operadora, estado_atuante"));
+            Assert.Equal(new[] { "T20", "TPIN", "V10" }, Linhas("SELECT codigo_produto FROM elsavo_produto ORDER BY codigo_produto"));
         }
 
-        // Job: an online top-up is sold, stored with the provider's NSU, then confirmed to the provider.
+        // Job "4 - Recarga Online" for two numbers, the second after Nova Recarga: each sold, stored and confirmed.
         [Fact]
-        public void OnlineTopUpSoldAndConfirmed()
+        public void TwoOnlineTopUpsSoldStoredAndConfirmed()
         {
-            string nsu = RecargaOnline(501);
-            Assert.Equal("987654321", db.GetDataTable("SELECT fone FROM elsavo_venda WHERE nsu = '" + nsu + "'").Rows[0][0]);
-            XmlDocument xml;
-            string msg;
-            Assert.True(rv.recebeXml_ConfirmacaoRecarga(501, 0, out xml, out msg), msg);
-            Assert.True(rv.AtualizaConfirmacaoRecarga(501));
-            Assert.True(provedor.Vendas.Single().Confirmada);
-            Assert.Equal(0, Convert.ToInt32(db.GetDataTable("SELECT cod_retorno FROM elsavo_venda WHERE num_recarga = '501'").Rows[0][0]));
+            Tela<ucCargaDeProdutos>("btnCargaTabelas");
+            var tela = RecargaOnline(Tela<ucRecargaOnline>("btnRecargaOnline"), "TIM", "T20", null, "11", "987654321");
+            Assert.Equal("RECARGA REALIZADA COM SUCESSO", Ctl<TextBox>(tela, "txtMsgRecargaOnline").Text);
+            Ctl<Button>(tela, "btnReinicia").PerformClick();
+            RecargaOnline(tela, "VIVO", "V10", "25", "21", "912345678");
+            Assert.Equal("RECARGA REALIZADA COM SUCESSO", Ctl<TextBox>(tela, "txtMsgRecargaOnline").Text);
+
+            Assert.Equal(new[] { "11987654321 20.00", "21912345678 25.00" }, provedor.Vendas.Select(v => v.Ddd + v.Fone + " " + v.Valor.ToString(CultureInfo.InvariantCulture)));
+            Assert.All(provedor.Vendas, v => Assert.True(v.Confirmada));
+            Assert.Equal(provedor.Vendas.Select(v => v.Compra + " " + v.Fone + " " + v.Nsu), Linhas("SELECT num_recarga, fone, nsu FROM elsavo_venda ORDER BY codigo"));
         }
 
-        // Job: a PIN top-up (ucRecargaPin): the provider's PIN is stored with the sale.
+        // The online screen's own check: Enter on an empty phone number does not open the confirmation.
+        [Fact]
+        public void EmptyPhoneNumberRefused()
+        {
+            Tela<ucCargaDeProdutos>("btnCargaTabelas");
+            var tela = Tela<ucRecargaOnline>("btnRecargaOnline");
+            Escolhe(tela, "lbxOperadoras", "TIM");
+            Escolhe(tela, "lbxProdutos", "T20");
+            Digita(tela, "txtDDD", "11");
+            Digita(tela, "txtFone", "");
+            Assert.False(Ctl<GroupBox>(tela, "groupBox2").Enabled);
+            Assert.Equal("INFORME OS DADOS DO TELEFONE", Ctl<TextBox>(tela, "txtMsgRecargaOnline").Text);
+            Assert.Empty(provedor.Vendas);
+        }
+
+        // Job "3 - Recarga Pin": the provider's PIN is stored with the sale.
         [Fact]
         public void PinTopUpStoredWithItsPin()
         {
-            XmlDocument xml;
-            string msg, nsu;
-            Assert.True(rv.recebeXml_TransacaoRecargaPIN(1234567, "TPIN", 789456, DateTime.Now.ToString("ddMMyyHHmm"), out xml, out msg), msg);
-            Assert.True(rv.preencheObjetoRecarga(xml, out msg, out nsu), msg);
-            Assert.True(rv.persistirRecargas(out msg), msg);
-            Assert.Equal(provedor.Vendas.Single().Pin, db.GetDataTable("SELECT pin FROM elsavo_venda WHERE num_recarga = '1234567'").Rows[0][0]);
+            Tela<ucCargaDeProdutos>("btnCargaTabelas");
+            var tela = RecargaPin("TIM", "TPIN");
+            Assert.Equal("RECARGA REALIZADA COM SUCESSO", Ctl<TextBox>(tela, "txtMsgRecargaPin").Text);
+            Assert.Equal(provedor.Vendas.Single().Pin, Linhas("SELECT pin FROM elsavo_venda").Single());
         }
 
-        // Job: list the day's pending transactions (ucListaPendencias): the unconfirmed top-up is listed, the confirmed one is not.
+        // Job "5 - Listar Pendências": the day's unconfirmed PIN sale is listed, the confirmed online one is not.
         [Fact]
         public void PendingTopUpsListed()
         {
-            RecargaOnline(601);
-            string nsu = RecargaOnline(602);
-            XmlDocument xml;
-            string msg;
-            Assert.True(rv.recebeXml_ConfirmacaoRecarga(601, 0, out xml, out msg), msg);
-            Assert.True(rv.ReceberXml_ListaPendencias(DateTime.Today, out xml, out msg), msg);
-            var pendente = rv.preencheObjetoListaPendencias(xml, out msg).Single();
-            Assert.Equal(602, pendente.compra);
-            Assert.Equal(nsu, pendente.nsu.ToString());
-            Assert.Equal(25m, pendente.valor);
+            Tela<ucCargaDeProdutos>("btnCargaTabelas");
+            RecargaPin("TIM", "TPIN");
+            RecargaOnline(Tela<ucRecargaOnline>("btnRecargaOnline"), "TIM", "T20", null, "11", "987654321");
+            var tela = Tela<ucListaPendencias>("btnListaPendencias");
+            Ctl<MaskedTextBox>(tela, "txtDataConsulta").Text = DateTime.Today.ToString("dd/MM/yyyy");
+            Ctl<Button>(tela, "btnConsultaPendencia").PerformClick();
+            var pendente = ((List<listaPendencias>)Ctl<DataGridView>(tela, "gridPendencias").DataSource).Single();
+            Assert.Equal(provedor.Vendas.Single(v => v.Pin != null).Compra, pendente.compra.ToString());
         }
     }
 }
