@@ -123,7 +123,6 @@ namespace Draberix.Automacao.TEF.SoftwareExpress
                 short minimo, maximo;
                 if (Cancelado) { continua = -1; Cancelado = false; }
                 if (voltaMenu) { continua = 1; voltaMenu = false; }
-                Array.Clear(buffer, 0, buffer.Length);
                 r = CliSiTef32I.ContinuaFuncaoSiTefInterativo(out comando, out tipoCampo, out minimo, out maximo, buffer, buffer.Length, continua);
                 Comando = comando;
                 continua = 0;
@@ -166,6 +165,7 @@ namespace Draberix.Automacao.TEF.SoftwareExpress
                         if (resposta == null) continua = -1;
                         break;
                 }
+                Array.Clear(buffer, 0, buffer.Length);
                 if (resposta != null)
                 {
                     byte[] bytes = resposta.ToArrayByte();

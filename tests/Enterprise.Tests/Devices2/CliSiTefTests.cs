@@ -17,11 +17,12 @@ namespace Enterprise.Tests.Devices2
             var telas = new List<string>();
             tef.InformaOperadorCliente = telas.Add;
             tef.InformaOperador = telas.Add;
+            tef.MontaMenuPadrao = (titulo, opcoes) => 1; // 1:Credito
             Assert.Equal(1, tef.ConfiguraTef("127.0.0.1", "00000000", "SP000042", new ConfiguracaoTEF { Porta = PortaPinPad.COM1, MensagemPinpad = "DRABERIX" }).Retorno.Codigo);
             Assert.Equal(1, tef.VerificaPresencaPinPad().Retorno.Codigo);
 
             DateTime agora = DateTime.Now;
-            Assert.Equal(1, tef.IniciaFuncaoTef(3, 25.90m, 4242, agora, "OPERADOR", "[10;31;42]").Retorno.Codigo);
+            Assert.Equal(1, tef.IniciaFuncaoTef(0, 25.90m, 4242, agora, "OPERADOR", "[10;31;42]").Retorno.Codigo);
             TransacaoTEF transacao = null;
             Assert.Equal(1, tef.IniciaTransacaoSiTef(0, ref transacao).Retorno.Codigo);
             Assert.Equal("Credito", transacao.TipoPagamento);
