@@ -1,4 +1,6 @@
 using System;
+using System.IO;
+using System.Linq;
 using System.Data.SqlClient;
 using System.Globalization;
 using System.Threading;
@@ -128,6 +130,78 @@ namespace Enterprise.Tests.Tools
                 Assert.Equal("900004019", db.SQL("SELECT NUM_SERIE FROM CAD_SAT WHERE ID_SAT = 3").ToString());
             }
             finally { Thread.CurrentThread.CurrentCulture = cultura; }
+        }
+
+        static object Sql(string banco, string sql)
+        {
+            using (var c = new SqlConnection("Data Source=127.0.0.1,1433;Initial Catalog=" + banco + ";User ID=sa;Password=sa;Pooling=false;"))
+            {
+                c.Open();
+                return new SqlCommand(sql, c).ExecuteScalar();
+            }
+        }
+
+        // The main window's PDV menu sends the parameter load (134: company, keyboard, till, PDV and SYNOZA parameters, the
+        // load released to the till) and the changed products (136, with their open promotions) to the PDV supervisor
+        // database linked to DBSOLUS, writing each load to its list box.
+        [Fact]
+        public void LoadsSentFromTheMainWindowToTheSupervisor()
+        {
+            var db = Conecta();
+            string solus = db.Database, sup = "supervisor_pdv_" + Guid.NewGuid().ToString("N").Substring(0, 10);
+            string pasta = Path.Combine(Path.GetTempPath(), "srv_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(pasta);
+            Sql(solus, "INSERT INTO CDTECLADO (CODTECLADO, NOMETECLADO, DTALTER, HRALTER) VALUES (1, 'PADRAO', '2026-12-01', '10:00:00');"
+                + "INSERT INTO PARAM_GERAL (DIGITS_VENDA) VALUES (2); INSERT INTO PARAM_PDV_GERAL (TIPO_MONT_ITEM) VALUES ('C');"
+                + "INSERT INTO PARAM_PDV (PDV, INSTALADO, MODULO, DESCRICAO, NOME_TECLADO) VALUES (1, 'S', '0', 'CAIXA 1', 'PADRAO');"
+                + "INSERT INTO CDTIPOPRODUTO (CODTIPOPRODUTO, DESCRICAO, VENDE, INATIVO) VALUES (1, 'REVENDA', 'S', 'N');"
+                + "INSERT INTO CDPRODUTOS (CODPROD, CODBARRA, DESCRICAO, DESCRNF, UNIDADE, PRECOVEND, PRECOCUSTO, INATIVO, CODTRIB, CODALIQ, IDNCM, CODTIPOPRODUTO, DTALTER, HRALTER) "
+                + "VALUES (10, '7891000100103', 'CAFE 500G', 'CAFE 500G', 'UN', 12.5, 8, 'N', 1, 1, 1, 1, '2026-12-13', '10:00:00');"
+                + "INSERT INTO CDPROMOCAO (CODPROMO, DESCRICAO, STATUS, DATADE, DATAATE, PROMO_SEM_VENC, CARTAO_PROMOCAO) VALUES (5, 'NATAL', 'AB', '2026-12-01', '2099-12-31', 'N', 'N');"
+                + "INSERT INTO CDPROMOCAOITEM (CODPROMO, CODBARRA, STATUS, PRECOVEND, PRECOPROMO, DESCRICAO, TIPOPROMOCAO) VALUES (5, '7891000100103', 'AB', 12.5, 9.9, 'CAFE 500G', 0);"
+                // The last product load was sent on 1 December: the coffee changed since.
+                + "INSERT INTO CFG_SYNOZA (PASTA_SERVER, DH_ALTER_PROD) VALUES ('" + pasta + "', '2026-12-01')");
+            Sql(sup, Enterprise.Tests.ErpLibs.ErpLibsTests.Schema("supervisor_pdv.sql"));
+            Sql(sup, "INSERT INTO param_integrador (id_empresa, ativo, nome_bd_externo) VALUES (1, 1, '" + solus + "')");
+
+            // The table list the program ships beside it (empty here: the supervisor load does not read it).
+            string cfg = Application.StartupPath + "\\CfgSql_1.27.bin";
+            File.WriteAllText(cfg, "");
+            // A message box (no supervisor database found, a till consuming a load) is closed and fails the test.
+            var caixas = new System.Collections.Generic.List<string>();
+            System.Windows.Forms.Timer fecha = null;
+            fecha = Ui.WhenOpen(f => f.GetType().Name.Contains("MessageBox"), f => { caixas.Add(f.Text); f.Close(); fecha.Start(); });
+            // The loads write their dates as the tills' Brazilian machines write them (dd/MM/yyyy).
+            var cultura = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("pt-BR");
+            string[] linhas;
+            try
+            {
+                using (var main = new frmPrincipal())
+                {
+                    main.Show();
+                    var pdv = (ToolStripMenuItem)((MenuStrip)Ui.Find(main, "menuPrincipal")).Items[1];
+                    pdv.DropDownItems.Cast<ToolStripItem>().First(i => i.Text == "Carga de parâmetros").PerformClick();
+                    pdv.DropDownItems.Cast<ToolStripItem>().First(i => i.Text == "Carga de produtos alterados").PerformClick();
+                    linhas = ((ListBox)Ui.Find(main, "listBoxProcessos")).Items.Cast<string>().ToArray();
+                }
+            }
+            finally { fecha.Dispose(); File.Delete(cfg); Thread.CurrentThread.CurrentCulture = cultura; Directory.Delete(pasta, true); }
+            Assert.Empty(caixas);
+            Assert.Equal(new[] { "Carga de parâmetros...", "  Carga de parâmetros enviada.", "Carga de produtos alterados...", "  Carga de produtos alterados enviada." }, linhas);
+
+            Assert.Equal("EMPRESA", Sql(sup, "SELECT razao_social FROM imp_cad_empresa WHERE id_empresa = 1"));
+            Assert.Equal("PADRAO", Sql(sup, "SELECT descricao FROM imp_cad_teclado WHERE id_teclado = 1"));
+            Assert.Equal("CAIXA 1", Sql(sup, "SELECT descricao FROM imp_cad_pdv WHERE cod_pdv = 1"));
+            Assert.Equal(1, Convert.ToInt32(Sql(sup, "SELECT COUNT(*) FROM imp_param_pdv WHERE id_empresa = 1")));
+            Assert.Equal(pasta, Sql(sup, "SELECT dir_arq_servidor FROM param_synoza"));
+            Assert.Equal(1, Convert.ToInt32(Sql(sup, "SELECT carga_autorizada FROM carga_pdv WHERE cod_pdv = 1 AND tipo = 'parametros'")));
+            Assert.Equal("CAFE 500G", Sql(sup, "SELECT descricao FROM imp_cad_produto WHERE id_produto = 10"));
+            Assert.Equal(12.5m, Convert.ToDecimal(Sql(sup, "SELECT vlr_preco_venda FROM imp_cad_produto WHERE id_produto = 10")));
+            Assert.Equal(10, Convert.ToInt32(Sql(sup, "SELECT id_produto FROM imp_cad_produto_codbarra WHERE cod_barra = '7891000100103'")));
+            Assert.Equal(1, Convert.ToInt32(Sql(sup, "SELECT COUNT(*) FROM carga_pdv WHERE cod_pdv = 1 AND tipo = 'produtos'")));
+            // The open promotion goes with its product's promotional price.
+            Assert.Equal(9.9m, Convert.ToDecimal(Sql(sup, "SELECT vlr_preco_promo FROM imp_promocao_item WHERE id_promocao = 5 AND id_produto = 10")));
         }
     }
 }
