@@ -51,6 +51,24 @@ namespace Enterprise.Tests.Tools
             Assert.Equal(2, db.SQL("SELECT COUNT(*) FROM CMTCMDHIST WHERE CODCOMANDA = 15").ToInt());
         }
 
+        // A paid tab leaves through the gate (Saída): its client is unlinked, the exit is stamped and the SA history written.
+        [Fact]
+        public void PaidTabLeavesThroughTheGate()
+        {
+            var db = Conecta("INSERT INTO CMTCOMANDAS (CODCOMANDA, HABILITADO, STATUS) VALUES (15, 'S', 2)",
+                             "INSERT INTO CDCLIENTES (CODCLI, RAZAOSOCIAL, CODCOMANDA) VALUES (7, 'MARIA', 15)");
+            using (var f = new frmPrincipal())
+            {
+                f.Show();
+                Ui.Find(f, "txtComanda").Text = "15";
+                FechaMensagem();
+                ((Button)Ui.Find(f, "btnSaida")).PerformClick();
+            }
+            Assert.Equal(0, db.SQL("SELECT COUNT(*) FROM CDCLIENTES WHERE CODCOMANDA = 15").ToInt());
+            Assert.Equal(1, db.SQL("SELECT COUNT(*) FROM CMTCOMANDAS WHERE CODCOMANDA = 15 AND DHSAIDA_PORTARIA IS NOT NULL").ToInt());
+            Assert.Equal(7, db.SQL("SELECT CODCLI FROM CMTCMDHIST WHERE CODCOMANDA = 15 AND TIPOHISTORICO = 'SA'").ToInt());
+        }
+
         // frmConsumacao: the consumption value set for one tab (F9 / Definir) is saved for that tab only.
         [Fact]
         public void ConsumptionValueSetForOneTab()

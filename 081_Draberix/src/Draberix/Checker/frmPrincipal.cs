@@ -12,8 +12,8 @@ using mdDraberix.Checker.Portaria;
 namespace Draberix.Checker
 {
     /// <summary>
-    /// The gate: a tab's consumption by its number, its block and unblock (kept in the tab history), and the
-    /// menu of the Checker's screens (consumption, tab limit, clients, about).
+    /// The gate: a tab's consumption by its number, its block and unblock, the tab leaving (each kept in the tab
+    /// history), and the menu of the Checker's screens (consumption, tab limit, clients, about).
     /// </summary>
     public class frmPrincipal : Form
     {
@@ -25,6 +25,7 @@ namespace Draberix.Checker
         private readonly Button btnConsultar = new Button { Name = "btnConsultar", Text = "Consultar", Location = new Point(200, 38) };
         private readonly Button btnBloquear = new Button { Name = "btnBloquear", Text = "Bloquear", Location = new Point(285, 38) };
         private readonly Button btnDesbloquear = new Button { Name = "btnDesbloquear", Text = "Desbloquear", Location = new Point(370, 38), Width = 90 };
+        private readonly Button btnSaida = new Button { Name = "btnSaida", Text = "Saída", Location = new Point(470, 38) };
         private readonly ListView lvItens = new ListView { Name = "lvItens", Location = new Point(10, 75), Size = new Size(600, 280), View = View.Details, FullRowSelect = true };
         private readonly Label lblTotal = new Label { Name = "lblTotal", Location = new Point(10, 365), Width = 600, Font = new Font(FontFamily.GenericSansSerif, 11, FontStyle.Bold) };
 
@@ -49,11 +50,12 @@ namespace Draberix.Checker
             lvItens.Columns.Add("Preço", 100, HorizontalAlignment.Right);
             lvItens.Columns.Add("Total", 100, HorizontalAlignment.Right);
             Controls.Add(new Label { Text = "Comanda", Location = new Point(10, 43), Width = 75 });
-            Controls.AddRange(new Control[] { txtComanda, btnConsultar, btnBloquear, btnDesbloquear, lvItens, lblTotal, menu });
+            Controls.AddRange(new Control[] { txtComanda, btnConsultar, btnBloquear, btnDesbloquear, btnSaida, lvItens, lblTotal, menu });
             AcceptButton = btnConsultar;
             btnConsultar.Click += delegate { Consultar(); };
             btnBloquear.Click += delegate { Bloquear(enmTipoHistorico.BLOQUEIO); };
             btnDesbloquear.Click += delegate { Bloquear(enmTipoHistorico.DESBLOQUEIO); };
+            btnSaida.Click += delegate { Saida(); };
         }
 
         private int CodComanda { get { return Draberix.Class.ConvertValue.ToInt(txtComanda.Text); } }
@@ -87,6 +89,21 @@ namespace Draberix.Checker
                 Msg.Information(tipo == enmTipoHistorico.BLOQUEIO ? "Comanda bloqueada." : "Comanda desbloqueada.");
             else
                 Msg.Error("Não foi possível alterar a comanda!");
+        }
+
+        /// <summary>The tab leaves through the gate: 083 unlinks its customer, stamps the exit and writes the SA history.</summary>
+        private void Saida()
+        {
+            if (!comandas.existeComanda(CodComanda))
+            {
+                Msg.Warning("Comanda não encontrada!");
+                return;
+            }
+            MdCliente cliente = new dtDraberix.Checker.Portaria.PESQUISAS().clienteComanda(CodComanda);
+            if (new dtDraberix.Checker.Portaria.dtCLIENTES().delisgaClienteComanda(historico.preencheHistorico(cliente.codCliente, CodComanda, enmTipoHistorico.SAIDA, FNC.CodUser)))
+                Msg.Information("Saída registrada.");
+            else
+                Msg.Error("Não foi possível registrar a saída!");
         }
     }
 }

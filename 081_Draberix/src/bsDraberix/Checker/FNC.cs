@@ -23,7 +23,9 @@ namespace bsDraberix.Checker
 
         public static bool conectaBanco(string[] connectionParams)
         {
-            return Global.ConectarBanco(ref strNomeEmpresa, connectionParams);
+            // The gate's exit (083's dtCLIENTES) works on the Portaria layer's own connection.
+            return Global.ConectarBanco(ref strNomeEmpresa, connectionParams)
+                && dtDraberix.Checker.Portaria.Global.ConectarBanco(connectionParams, ref strNomeEmpresa);
         }
 
         /// <summary>
