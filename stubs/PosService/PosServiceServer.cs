@@ -32,11 +32,16 @@ namespace PosService
         private readonly ConcurrentDictionary<string, bool> _tokens = new ConcurrentDictionary<string, bool>();
         private readonly ConcurrentDictionary<string, bool> _devices = new ConcurrentDictionary<string, bool>();
 
-        public PosServiceServer()
+        public PosServiceServer() : this(0)
         {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
+        }
+
+        /// <summary>The API on the given port (0: a free one).</summary>
+        public PosServiceServer(int port)
+        {
+            var probe = new TcpListener(IPAddress.Loopback, port);
             probe.Start();
-            var port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            port = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
             Address = "http://127.0.0.1:" + port;
             _listener.Prefixes.Add(Address + "/");

@@ -20,6 +20,9 @@ namespace Draberix.OrderCheck.Application.Services
     {
         public static string ApiBaseAddress { get; set; } = "https://api.ordercheck.example/api";
 
+        /// <summary>The sign-in service's address.</summary>
+        public static string AuthAddress { get; set; } = "https://auth.ordercheck.example";
+
         #region Properties
 
         #region Services
@@ -134,7 +137,7 @@ namespace Draberix.OrderCheck.Application.Services
         {
             if (string.IsNullOrEmpty(Token) || TokenExpiresAt < DateTime.Now)
             {
-                var authorizationClient = new RestClient("https://auth.ordercheck.example/oauth/token");
+                var authorizationClient = new RestClient(AuthAddress + "/oauth/token");
                 var request = new RestRequest(Method.POST);
                 request.AddHeader("content-type", "application/json");
                 request.AddParameter("application/json", "{\"grant_type\":\"password\",\"username\": \"system@ordercheck.example\",\"password\": \"<password>\",\"audience\": \"https://erp.ordercheck.example\", \"scope\": \"openid profile email\", \"client_id\": \"<client-id>\", \"client_secret\": \"<client-secret>\"}", ParameterType.RequestBody);

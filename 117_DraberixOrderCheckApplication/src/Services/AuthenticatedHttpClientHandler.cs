@@ -92,7 +92,7 @@ namespace Draberix.OrderCheck.Application.Services
         {
             if (string.IsNullOrEmpty(Token) || TokenExpiresAt < DateTime.Now)
             {
-                var authorizationClient = new RestClient("https://auth.ordercheck.example/oauth/token");
+                var authorizationClient = new RestClient(ApiService.AuthAddress + "/oauth/token");
                 var request = new RestRequest(Method.POST);
                 request.AddHeader("content-type", "application/json");
                 request.AddParameter("application/json", "{\"grant_type\":\"password\",\"username\": \"system@ordercheck.example\",\"password\": \"<password>\",\"audience\": \"https://erp.ordercheck.example\", \"scope\": \"openid profile email\", \"client_id\": \"<client-id>\", \"client_secret\": \"<client-secret>\"}", ParameterType.RequestBody);

@@ -6,11 +6,14 @@ namespace Draberix.OrderCheck.Application.Services
 {
     public class ConnectivityService : IConnectivityService
     {
+        /// <summary>The host whose name the check resolves.</summary>
+        public static string HostName { get; set; } = "www.google.com";
+
         public async Task<bool> IsConnected()
         {
             try
             {
-                var isResolvingWww = await ResolveHostTimeout("www.google.com");
+                var isResolvingWww = await ResolveHostTimeout(HostName);
 
                 return isResolvingWww;
             }

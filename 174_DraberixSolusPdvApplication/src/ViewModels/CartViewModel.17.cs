@@ -198,7 +198,8 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
                     if (result.ListCartModel != null && result.ListCartModel.Count > 0)
                     {
                         OperationState.CurrentOrderCheckItens = result.ListCartModel;
-                        // Items are appended to the current check cart without clearing it first.
+                        // The current check cart is replaced, as the map cart is above.
+                        CartItemsCurrentOrderCheck?.Clear();
                         OperationState.CurrentOrderCheckItens.ForEach(CartItemsCurrentOrderCheck.Add);
                         // The combo id comes from the last combo or composition item, or 0 when
                         // there is none.

@@ -459,7 +459,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
 
         public async Task ExecuteConfirmServiceCharge()
         {
-            await ExecuteCloseOrderCheckCommand(true);
+            await CloseOrderCheck();
             ServiceChargeIsVisible = false;
         }
         public async Task FillServiceCharges(bool isMultiple = false)
@@ -494,7 +494,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
                         else if (ServiceCharges[1].ProductId != null && OperationState.AllProducts.Any(n => n.Id == ServiceCharges[1].ProductId))
                         {
                             SelectServiceCharge = ServiceCharges[1];
-                            await ExecuteCloseOrderCheckCommand(true);
+                            await CloseOrderCheck();
                         }
                         else
                         {
@@ -503,12 +503,12 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
                     }
                     else
                     {
-                        await ExecuteCloseOrderCheckCommand(true);
+                        await CloseOrderCheck();
                     }
                 }
                 else
                 {
-                    await ExecuteCloseOrderCheckCommand(true);
+                    await CloseOrderCheck();
                 }
             }
             else
@@ -532,11 +532,11 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
                         ApplicationError = true;
                         DigitVisible = false;
                         AlphaDigitVisible = false;
-                        await ExecuteCloseOrderCheckCommand(false);
+                        await CloseOrderCheck();
                     }
                     else
                     {
-                        await ExecuteCloseOrderCheckCommand(false);
+                        await CloseOrderCheck();
                     }
                     return;
                 }
@@ -554,7 +554,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
                     else if (ServiceCharges[1].ProductId != null && OperationState.AllProducts.Any(n => n.Id == ServiceCharges[1].ProductId))
                     {
                         SelectServiceCharge = ServiceCharges[1];
-                        await ExecuteCloseOrderCheckCommand(false);
+                        await CloseOrderCheck();
                     }
                     else
                     {
@@ -563,7 +563,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
                 }
                 else
                 {
-                    await ExecuteCloseOrderCheckCommand(false);
+                    await CloseOrderCheck();
                 }
             }
         }

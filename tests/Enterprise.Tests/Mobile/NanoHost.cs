@@ -41,9 +41,9 @@ namespace Enterprise.Tests.Mobile
     /// </summary>
     public sealed class NanoHost : IDisposable
     {
-        public NanoHost()
+        public NanoHost(int serverPort = 0)
         {
-            Server = new PosServiceServer();
+            Server = new PosServiceServer(serverPort);
             Device.PlatformServices = Platform;
             MvxIoCProvider.ClearAllSingletons();
             LoginService.AuthAddress = Server.Address;
