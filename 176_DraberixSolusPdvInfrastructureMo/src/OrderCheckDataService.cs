@@ -1327,8 +1327,8 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
         /// </summary>
         private Draberix.OrderCheck.Application.Enums.Status ConvertStatus(Application.ViewModels.Models.OrderCheckModels.Status status)
         {
-            // Both enums name their values alike, so the value is matched by name.
-            return Enum.TryParse(status.ToString(), out Draberix.OrderCheck.Application.Enums.Status converted) ? converted : Draberix.OrderCheck.Application.Enums.Status.Closed;
+            // Both enums name their values alike (the service spells Available "Avaiable"), so the value is matched by name.
+            return Enum.TryParse(status == Application.ViewModels.Models.OrderCheckModels.Status.Available ? "Avaiable" : status.ToString(), out Draberix.OrderCheck.Application.Enums.Status converted) ? converted : Draberix.OrderCheck.Application.Enums.Status.Closed;
         
         }
 
@@ -1347,8 +1347,8 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
         /// </summary>
         private Application.ViewModels.Models.OrderCheckModels.Status ConvertStatus(Draberix.OrderCheck.Application.Enums.Status status)
         {
-            // Both enums name their values alike, so the value is matched by name.
-            return Enum.TryParse(status.ToString(), out Application.ViewModels.Models.OrderCheckModels.Status converted) ? converted : Application.ViewModels.Models.OrderCheckModels.Status.Open;
+            // Both enums name their values alike (the service spells Available "Avaiable"), so the value is matched by name.
+            return Enum.TryParse(status == Draberix.OrderCheck.Application.Enums.Status.Avaiable ? "Available" : status.ToString(), out Application.ViewModels.Models.OrderCheckModels.Status converted) ? converted : Application.ViewModels.Models.OrderCheckModels.Status.Open;
         
         }
 
