@@ -52,6 +52,8 @@ namespace Draberix.Solus
 
             ToolStripMenuItem sis = new ToolStripMenuItem("Sistema");
             Item(sis, "Trocar usuário", delegate { if (login.Show()) { Usr.Loja = login.Loja; Sls.Inicialize(Global.Dados.db); Text = "Solus - " + Usr.Loja.Descricao; UserLogged(login.Usuario); } });
+            // 084's access control: profiles, their users and the permissions of USR_ACCESS.
+            Item(sis, "Controle de Acesso", delegate { using (Draberix.Controls.AccessControl.frmConfig f = new Draberix.Controls.AccessControl.frmConfig()) { f.DB = Global.Dados.db; f.ShowDialog(); } });
             Item(sis, "Sair", delegate { Close(); });
             sis.DropDownItems.AddRange(GetUtilMenu());
 

@@ -126,6 +126,52 @@ namespace Enterprise.Tests.Erp
             Exec("INSERT INTO FIS_CST_COFINS (ID_FIS_CST_COFINS, DESCRICAO, COD_CST_COFINS) VALUES (1, 'TRIBUTAVEL', '01')");
         }
 
+        // Sistema > Controle de Acesso (084 frmConfig, from the main window's menu): a profile and a user under it
+        // through the tree's context menu, one access item ticked (its parent is ticked with it) and saved; the
+        // user's password is stored through Criptografy.
+        [Fact]
+        public void ControleDeAcessoPerfilUsuarioPermissoes()
+        {
+            Abre();
+            Exec("INSERT INTO USR_ACCESS (IDACCESS, IDMASTER, ACCESS_TITLE) VALUES (1, 0, 'Cadastros')");
+            Exec("INSERT INTO USR_ACCESS (IDACCESS, IDMASTER, ACCESS_TITLE) VALUES (2, 1, 'Produtos')");
+            Exec("INSERT INTO USR_ACCESS (IDACCESS, IDMASTER, ACCESS_TITLE) VALUES (3, 0, 'Relatórios')");
+            Timer respostas = Responde();
+            Ui.WhenOpen(f => f is Draberix.Controls.AccessControl.frmConfig, tela => { try {
+                Ui.WhenOpen(f => f is Draberix.Controls.AccessControl.frmProfile, p => { Ui.Find(p, "txtProfile").Text = "CAIXA"; ((Button)Ui.Find(p, "btnOk")).PerformClick(); });
+                C<MenuItem>(tela, "mnInserirPerfil").PerformClick();
+                TreeView usuarios = C<TreeView>(tela, "trvUser");
+                usuarios.SelectedNode = usuarios.Nodes[0];
+                Ui.WhenOpen(f => f is Draberix.Controls.AccessControl.frmUser, u =>
+                {
+                    Ui.Find(u, "txtNome").Text = "MARIA";
+                    Ui.Find(u, "txtSenha").Text = "segredo";
+                    ((Button)Ui.Find(u, "btnOk")).PerformClick();
+                });
+                C<MenuItem>(tela, "mnInserirUsuario").PerformClick();
+                TreeView permissoes = C<TreeView>(tela, "trvPermission");
+                permissoes.SelectedNode = permissoes.Nodes[0].Nodes[0];
+                permissoes.SelectedNode.Checked = true;
+                Clica(tela, "trvPermission_Click");
+                C<MenuItem>(tela, "mnSalvar").PerformClick();
+            } catch (Exception ex) { Mensagens.Add(ex.ToString()); } tela.Close(); });
+            using (frmPrincipal principal = new frmPrincipal(new CustomLogin(Global.Dados.db, Global.Dados.dbu)))
+            {
+                ToolStripMenuItem sistema = (ToolStripMenuItem)principal.MainMenuStrip.Items[5];
+                foreach (ToolStripItem it in sistema.DropDownItems)
+                    if (it.Text == "Controle de Acesso") it.PerformClick();
+            }
+            respostas.Stop();
+            int perfil = Convert.ToInt32(Valor("SELECT IDPROFILE FROM USR_PROFILE WHERE PROFILE_NAME = 'CAIXA'"));
+            Assert.True(perfil != 0, string.Join(" | ", Mensagens));
+            Assert.Equal(Draberix.Security.Criptografy.Crypto("segredo"), Convert.ToString(Valor("SELECT USER_PWD FROM USR_USERS WHERE USER_NAME = 'MARIA' AND IDPROFILE = " + perfil)));
+            Assert.NotEqual("segredo", Convert.ToString(Valor("SELECT USER_PWD FROM USR_USERS WHERE USER_NAME = 'MARIA'")));
+            DataSet p = Global.Dados.db.AsDataset("SELECT IDACCESS FROM USR_PERMISSIONS WHERE IDPROFILE = " + perfil + " ORDER BY IDACCESS");
+            List<int> itens = new List<int>();
+            foreach (DataRow r in p.Tables[0].Rows) itens.Add(Convert.ToInt32(r[0]));
+            Assert.Equal(new List<int> { 1, 2 }, itens);
+        }
+
         // Product register: saving without the description is refused by the form's own check; then it is
         // registered with prices and taxes, edited, and found again by barcode (137 FindProd).
         [Fact]
