@@ -15,7 +15,11 @@ namespace Draberix.Solus.SRV.Host {
 
         public Action<bool, bool> EditIcon {
             get { return _editIcon; }
-            set { _editIcon = value; }
+            set {
+                _editIcon = value;
+                // The process panel calls it without a null check when starting.
+                ucIntegracaoProcesso.EditIcon = value;
+            }
         }
 
         private Action<bool> _carregarArquivoConfigDb;
@@ -56,15 +60,17 @@ namespace Draberix.Solus.SRV.Host {
 
         public void CarregarDados() {
             UcIntegracaoConfig.CarregarDados();
+            ucIntegracaoProcesso.CarregarDados();
         }
 
         /// <summary>
-        /// Keeps this control and its config panel on one connection; setting DbCon alone leaves
-        /// the panel unchanged.
+        /// Keeps this control and its config and process panels on one connection; setting DbCon
+        /// alone leaves the panels unchanged.
         /// </summary>
         public void SetDbCon(DatabaseConnection db) {
             DbCon = db;
             UcIntegracaoConfig.DbCon = db;
+            ucIntegracaoProcesso.DbCon = db;
         }
 
         public void IniciarServicoAutomaticamente(bool SetaMemoriaSQL) {
