@@ -37,6 +37,11 @@ namespace Draberix.Solus
             Dados.dbu = new dbUtils(db);
             Dados.sa = new SqlAssistant(db);
             Dados.par = new Parametros(db);
+            // The groups the screens read: a new product takes its type and stock type from Compras.
+            Dados.par.Geral.Open();
+            Dados.par.Compras.Open();
+            Dados.par.Vendas.Open();
+            Dados.par.Financeiro.Open();
         }
 
         public static string RetMascara(int value)

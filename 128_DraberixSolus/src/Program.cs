@@ -41,6 +41,7 @@ namespace Draberix.Solus
             Usr.Senha = login.Senha;
             Usr.Loja = login.Loja;
             Sls.Inicialize(Global.Dados.db);
+            Draberix.Report.Reports.Conectar(Global.Dados.db);
 
             Application.Run(new frmPrincipal(login));
         }

@@ -409,7 +409,8 @@ namespace Draberix.Solus
                     {
 
 
-                        // Image.FromFile keeps the file open until the image is disposed. The
+                        // The photo is read through a stream (as the Checker's client register does), so the
+                        // backslash path the program builds opens as the file system sees it. The
                         // image is assigned to pbFoto from a worker thread, not the UI thread.
                         // This catch only covers creating and starting the thread. An exception
                         // inside the lambda is not caught here and does not clear pbFoto.
@@ -422,7 +423,9 @@ namespace Draberix.Solus
                             // File.Exists also returns false for a null or empty path.
                             if (!string.IsNullOrEmpty(pathImg) && !string.IsNullOrWhiteSpace(pathImg) && File.Exists(pathImg))
                             {
-                                pbFoto.Image = Image.FromFile(pathImg);
+                                using (FileStream fs = File.OpenRead(pathImg))
+                                using (Image img = Image.FromStream(fs))
+                                    pbFoto.Image = new Bitmap(img);
                             }
                         });
                         tFoto.Start();

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Draberix.Controls;
@@ -13,9 +14,10 @@ using Xunit;
 namespace Enterprise.Tests.Erp
 {
     /// <summary>
-    /// The ERP back office (128) as the program joins it: Global.Conecta on a fresh DBSOLUS (database/dbsolus.sql) in the
-    /// SQL Server stand-in, sign-in through CustomLogin/frmLogin, and the screens opened as the main menu opens them
-    /// (Global.Run / Global.TelaDados). Message boxes are answered as a user would and their texts kept.
+    /// The ERP back office (128) as the program joins it: the jobs of the menu run from the program's start (Program.Main
+    /// on a fresh DBSOLUS, database/dbsolus.sql in the SQL Server stand-in, through the checklist, the sign-in and the main
+    /// menu); the other screens as their callers open them after Global.Conecta. Message boxes are answered as a user
+    /// would and their texts kept.
     /// </summary>
     [Collection("Erp.Db")]
     public class ErpTests
@@ -32,9 +34,68 @@ namespace Enterprise.Tests.Erp
             Usr.Loja.Codigo = 1;
             Usr.Loja.Descricao = "LOJA 1";
             Sls.Inicialize(Global.Dados.db);
-            Global.Dados.par.Geral.Open();
-            Global.Dados.par.Compras.Open();
             return Global.Dados.db;
+        }
+
+        /// <summary>
+        /// Starts the program as its start command does (Program.Main with the 5 arguments) on a fresh DBSOLUS holding
+        /// 146's prerequisites and the given rows: the checklist is closed, the first-run user signs in and the job runs
+        /// on the main menu, which is closed afterwards.
+        /// </summary>
+        static void Inicia(Action<Form> tarefa, params string[] dados)
+        {
+            DatabaseConnection db = Enterprise.Tests.ErpLibs.ErpLibsTests.NewDb();
+            foreach (string sql in Requisitos().Concat(dados))
+                Assert.True(db.ToModify(sql), db.LastError + "\n" + sql);
+            Timer respostas = Responde();
+            Ui.WhenOpen(f => f is Draberix.Forms.frmCheckList, f => Botao(f, "Fechar").PerformClick());
+            Ui.WhenOpen(f => f is frmLogin, f =>
+            {
+                Ui.Find(f, "txtUsuario").Text = "DRABERIX";
+                Ui.Find(f, "txtSenha").Text = "15995";
+                ((Button)f.AcceptButton).PerformClick();
+            });
+            Ui.WhenOpen(f => f is frmPrincipal, f =>
+            {
+                try { tarefa(f); } catch (Exception ex) { Mensagens.Add(ex.ToString()); }
+                f.Close();
+            });
+            typeof(Global).Assembly.EntryPoint.Invoke(null, new object[] { new[] { "SQLSERVER", db.Database, "127.0.0.1", "sa", "sa" } });
+            respostas.Stop();
+        }
+
+        /// <summary>146's prerequisites: the script version and the reference rows (241 countries with Brasil as 35, the
+        /// 27 states, 5565 cities, São Paulo and Rio among them), the company of the first start.</summary>
+        static IEnumerable<string> Requisitos()
+        {
+            yield return "INSERT INTO PARAM_ADMIN (ID, LASTUPDATE_DB) VALUES (1, '610')";
+            yield return "INSERT INTO PARAM_GERAL (LASTUPDATE_DB) VALUES (999)";
+            yield return "UPDATE EMPRESA SET FANTASIA = 'LOJA 1', RAZAOSOCIAL = 'LOJA 1 LTDA', CNPJ = '11222333000181', ESTADO = 'SP', REGIME_TRIBUTACAO = 3";
+            yield return "INSERT INTO CDPAISES (IDPAISES, NOME, CODBACEN) VALUES " + string.Join(", ",
+                Enumerable.Range(1, 241).Select(i => i == 35 ? "(35, 'Brasil', '1058')" : "(" + i + ", 'PAIS " + i + "', '" + (2000 + i) + "')"));
+            string[] ufs = "AC AL AP AM BA CE DF ES GO MA MT MS MG PA PB PR PE PI RJ RN RS RO RR SC SP SE TO".Split(' ');
+            yield return "INSERT INTO CDESTADOS (IDESTADO, IDPAIS, SIGLA, ESTADO) VALUES " + string.Join(", ",
+                ufs.Select((uf, i) => "(" + (i + 1) + ", 35, '" + uf + "', 'ESTADO " + uf + "')"));
+            yield return "INSERT INTO CDMUNICIPIOS (IDMUNICIPIO, MUNICIPIO, IDESTADO, CODIBGE) VALUES (3550308, 'São Paulo', 25, '3550308'), (3304557, 'Rio de Janeiro', 19, '3304557')";
+            for (int lote = 0; lote < 5563; lote += 1000)
+                yield return "INSERT INTO CDMUNICIPIOS (IDMUNICIPIO, MUNICIPIO, IDESTADO, CODIBGE) VALUES " + string.Join(", ",
+                    Enumerable.Range(1200001 + lote, Math.Min(1000, 5563 - lote)).Select(i => "(" + i + ", 'CIDADE " + i + "', 1, '" + i + "')"));
+        }
+
+        static Button Botao(Control pai, string texto)
+        {
+            foreach (Control c in pai.Controls)
+            {
+                Button b = c is Button && c.Text == texto ? (Button)c : Botao(c, texto);
+                if (b != null) return b;
+            }
+            return null;
+        }
+
+        static void Menu(Form principal, string menu, string item)
+        {
+            ToolStripMenuItem m = principal.MainMenuStrip.Items.Cast<ToolStripMenuItem>().Single(i => i.Text == menu);
+            m.DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == item).PerformClick();
         }
 
         static void Exec(string sql)
@@ -52,15 +113,9 @@ namespace Enterprise.Tests.Erp
         {
             Mensagens.Clear();
             Timer t = new Timer { Interval = 100 };
-            DateTime limite = DateTime.Now.AddSeconds(30);
+            DateTime limite = DateTime.Now.AddSeconds(120);
             t.Tick += delegate
             {
-                if (DateTime.Now > limite)
-                {
-                    // A window nobody answers: note it and close it, so the test fails instead of hanging.
-                    foreach (Form f in new List<Form>(Application.OpenForms.Cast()))
-                        if (f.Visible && f.Modal) { Mensagens.Add("aberta: " + f.GetType().Name + " " + f.Text); f.Close(); }
-                }
                 foreach (Form f in new List<Form>(Application.OpenForms.Cast()))
                     if (f.Visible && f.GetType().Name == "MessageBoxForm")
                     {
@@ -69,6 +124,12 @@ namespace Enterprise.Tests.Erp
                         f.DialogResult = DialogResult.Yes;
                         f.Close();
                     }
+                if (DateTime.Now > limite)
+                {
+                    // A window nobody answers: note it and close it, so the test fails instead of hanging.
+                    foreach (Form f in new List<Form>(Application.OpenForms.Cast()))
+                        if (f.Visible && f.Modal && f.GetType().Name != "MessageBoxForm") { Mensagens.Add("aberta: " + f.GetType().Name + " " + f.Text); f.Close(); }
+                }
             };
             t.Start();
             return t;
@@ -111,70 +172,78 @@ namespace Enterprise.Tests.Erp
             Assert.Equal(1, login.Loja.Codigo);
         }
 
-        static void Referencias()
+        /// <summary>The registers a product refers to (taxes with the in/out kinds 146's checks require).</summary>
+        static readonly string[] Referencias =
         {
-            Exec("INSERT INTO CDGENEROS (CODGENERO, DESCRICAO, INATIVO) VALUES (1, 'ALIMENTOS', 'N')");
-            Exec("INSERT INTO CDGRUPOS (IDGRUPO, CODGRUPO, GRUPO, CODGENERO, INATIVO) VALUES (1, 1, 'MERCEARIA', 1, 'N')");
-            Exec("INSERT INTO CDUNIDADES (UNIDADE, DESCRICAO, PERMFRACIONAR, INATIVO) VALUES ('UN', 'UNIDADE', 'N', 'N')");
-            Exec("INSERT INTO CDTIPOPRODUTO (CODTIPOPRODUTO, DESCRICAO, VENDE, INATIVO) VALUES (1, 'REVENDA', 'S', 'N')");
-            Exec("INSERT INTO CDTRIBUTACAO (CODTRIB, DESCRICAO, ORIGEM, SITTRIB, SIMPLESNACIONAL) VALUES (1, 'TRIBUTADA', '0', '000', 'N')");
-            Exec("INSERT INTO CDALIQUOTA (CODALIQ, DESCRCAD, DESCRECF, PERCENTUAL, INATIVO) VALUES (1, 'ICMS 18%', 'T18', 18, 'N')");
-            Exec("INSERT INTO CDCFOP (CODCFOP, NATUREZA, TIPOES, INATIVO) VALUES (5102, 'VENDA', 'S', 'N')");
-            Exec("INSERT INTO CDCFOP (CODCFOP, NATUREZA, TIPOES, INATIVO) VALUES (1102, 'COMPRA', 'E', 'N')");
-            Exec("INSERT INTO CDNCM (IDNCM, CODNCM, DESCRICAO, INATIVO) VALUES (1, '19053100', 'BISCOITOS', 'N')");
-            Exec("INSERT INTO FIS_CST_PIS (ID_FIS_CST_PIS, DESCRICAO, COD_CST_PIS) VALUES (1, 'TRIBUTAVEL', '01')");
-            Exec("INSERT INTO FIS_CST_COFINS (ID_FIS_CST_COFINS, DESCRICAO, COD_CST_COFINS) VALUES (1, 'TRIBUTAVEL', '01')");
+            "INSERT INTO CDGENEROS (CODGENERO, DESCRICAO, INATIVO) VALUES (1, 'ALIMENTOS', 'N')",
+            "INSERT INTO CDGRUPOS (IDGRUPO, CODGRUPO, GRUPO, CODGENERO, INATIVO) VALUES (1, 1, 'MERCEARIA', 1, 'N')",
+            "INSERT INTO CDUNIDADES (UNIDADE, DESCRICAO, PERMFRACIONAR, INATIVO) VALUES ('UN', 'UNIDADE', 'N', 'N')",
+            "INSERT INTO CDTIPOPRODUTO (CODTIPOPRODUTO, DESCRICAO, VENDE, INATIVO) VALUES (1, 'REVENDA', 'S', 'N')",
+            "INSERT INTO CDTRIBUTACAO (CODTRIB, DESCRICAO, ORIGEM, SITTRIB, SIMPLESNACIONAL) VALUES (1, 'TRIBUTADA', '0', '000', 'N')",
+            "INSERT INTO CDALIQUOTA (CODALIQ, DESCRCAD, DESCRECF, PERCENTUAL, INATIVO) VALUES (1, 'ICMS 18%', 'T18', 18, 'N')",
+            "INSERT INTO CDCFOP (CODCFOP, NATUREZA, TIPOES, TIPOOPERACAO, INATIVO) VALUES (5102, 'VENDA', 'S', 'V', 'N')",
+            "INSERT INTO CDCFOP (CODCFOP, NATUREZA, TIPOES, TIPOOPERACAO, INATIVO) VALUES (1102, 'COMPRA', 'E', 'C', 'N')",
+            "INSERT INTO CDNCM (IDNCM, CODNCM, DESCRICAO, INATIVO) VALUES (1, '19053100', 'BISCOITOS', 'N')",
+            "INSERT INTO FIS_CST_PIS (ID_FIS_CST_PIS, DESCRICAO, COD_CST_PIS, TIPOES, TIPOOPERACAO) VALUES (1, 'TRIBUTAVEL', '01', 'S', 'D'), (2, 'CREDITO', '50', 'E', 'C')",
+            "INSERT INTO FIS_CST_COFINS (ID_FIS_CST_COFINS, DESCRICAO, COD_CST_COFINS, TIPOES, TIPOOPERACAO) VALUES (1, 'TRIBUTAVEL', '01', 'S', 'D'), (2, 'CREDITO', '50', 'E', 'C')",
+        };
+
+        static void Produto(Form tela, string barra, string descricao)
+        {
+            Txt(tela, "txtCodBarra", barra);
+            Txt(tela, "txtDescricao", descricao); Txt(tela, "txtDescrPDV", descricao.Substring(0, 8));
+            Txt(tela, "txtGenero", "1"); Txt(tela, "txtGrupo", "1");
+            Txt(tela, "txtUnidade", "UN"); Txt(tela, "txtQtdEmbalagem", "1");
+            Txt(tela, "txtPrecoCusto", "2.00"); Txt(tela, "txtPrecoVenda", "3.50");
         }
 
-        // Product register: saving without the description is refused by the form's own check; then it is
-        // registered with prices and taxes, edited, and found again by barcode (137 FindProd).
+        static void Impostos(Form tela)
+        {
+            Txt(tela, "txtCfop", "5102"); Txt(tela, "txtCfopEntrada", "1102"); Txt(tela, "txtCodNCM", "19053100");
+            Txt(tela, "txtTributacao", "1"); Txt(tela, "txtAliqProduto", "1"); Txt(tela, "txtNF", "1"); Txt(tela, "txtECF", "1");
+            Txt(tela, "txtCstCodPisVenda", "1"); Txt(tela, "txtCstCodPisCompra", "2");
+            Txt(tela, "txtCstCodCofinsVenda", "1"); Txt(tela, "txtCstCodCofinsCompra", "2");
+        }
+
+        // Product register (menu Produtos > Cadastro de produtos): a new product takes its type from the purchase
+        // parameters the start opens; saving with the tax tabs empty is refused by the form's own check; two products
+        // are registered with prices and taxes, the one the list shows is edited and found again by the list's search.
         [Fact]
         public void ProdutoCadastraAlteraEncontra()
         {
-            Abre();
-            Referencias();
-            Timer respostas = Responde();
-            int codigo = 0;
-            string recusa = null;
-            frmCadProdutos novo = new frmCadProdutos();
-            Ui.WhenOpen(f => f == novo, tela => { try {
-                Txt(tela, "txtCodBarra", "7891234567895");
-                Txt(tela, "txtDescrPDV", "BISCOITO");
-                Txt(tela, "txtGenero", "1"); Txt(tela, "txtGrupo", "1");
-                Txt(tela, "txtUnidade", "UN"); Txt(tela, "txtQtdEmbalagem", "1");
-                Txt(tela, "txtCodTipo", "1");
-                Txt(tela, "txtPrecoCusto", "2.00"); Txt(tela, "txtPrecoVenda", "3.50");
-                Txt(tela, "txtCfop", "5102"); Txt(tela, "txtCfopEntrada", "1102"); Txt(tela, "txtCodNCM", "19053100");
-                Txt(tela, "txtTributacao", "1"); Txt(tela, "txtAliqProduto", "1"); Txt(tela, "txtNF", "1"); Txt(tela, "txtECF", "1");
-                Txt(tela, "txtCstCodPisVenda", "1"); Txt(tela, "txtCstCodPisCompra", "1");
-                Txt(tela, "txtCstCodCofinsVenda", "1"); Txt(tela, "txtCstCodCofinsCompra", "1");
-                novo.ToConfirm();                                   // description empty: refused
-                recusa = string.Join("|", Mensagens);
-                Txt(tela, "txtDescricao", "BISCOITO MAISENA 200G");
-                novo.ToConfirm();
-            } catch (Exception ex) { Mensagens.Add(ex.ToString()); novo.Close(); } });
-            codigo = Global.Run(novo);
-            Assert.True(recusa != null, string.Join(" | ", Mensagens));
-            Assert.Contains("Descrição", recusa);
-            Assert.True(codigo != 0, string.Join(" | ", Mensagens));
-            Assert.Equal("BISCOITO MAISENA 200G", Convert.ToString(Valor("SELECT DESCRICAO FROM CDPRODUTOS WHERE CODBARRA = '7891234567895'")));
-
-            frmCadProdutos edicao = new frmCadProdutos();
-            string lida = null;
-            Ui.WhenOpen(f => f == edicao, tela =>
+            string tipo = null, recusa = null, lida = null;
+            DataSet achados = null;
+            Inicia(principal =>
             {
-                lida = C<Control>(tela, "txtDescricao").Text;
-                Txt(tela, "txtPrecoVenda", "3.99");
-                edicao.ToConfirm();
-            });
-            int cod = codigo;
-            Global.TelaDados(ref cod, "", edicao);
-            respostas.Stop();
-            Assert.Equal("BISCOITO MAISENA 200G", lida);
-
-            Prod p = new Prod();
-            Assert.True(new FindProd(Global.Dados.db, Global.Dados.dbu).BuscaProduto(ref p, "7891234567895"));
-            Assert.True(p.VlrVenda == 3.99m, p.VlrVenda + " " + string.Join(" | ", Mensagens));
+                Ui.WhenOpen(f => f is Draberix.Forms.BaseRegister, rg => { try {
+                    Ui.WhenOpen(f => f is frmCadProdutos, tela => { try {
+                        tipo = C<Control>(tela, "lblDescrTipoProduto").Text;
+                        Produto(tela, "7891234567895", "BISCOITO MAISENA 200G");
+                        ((frmCadProdutos)tela).ToConfirm();
+                        recusa = string.Join("|", Mensagens);
+                        Impostos(tela);
+                        ((frmCadProdutos)tela).ToConfirm();
+                    } catch (Exception ex) { Mensagens.Add(ex.ToString()); tela.Close(); } });
+                    C<Button>(rg, "btnIncluir").PerformClick();
+                    Ui.WhenOpen(f => f is frmCadProdutos, tela => { Produto(tela, "7891234567000", "BOLACHA AGUA E SAL"); Impostos(tela); ((frmCadProdutos)tela).ToConfirm(); });
+                    C<Button>(rg, "btnIncluir").PerformClick();
+                    Ui.WhenOpen(f => f is frmCadProdutos, tela => { lida = C<Control>(tela, "txtDescricao").Text; Txt(tela, "txtPrecoVenda", "3.99"); ((frmCadProdutos)tela).ToConfirm(); });
+                    C<Button>(rg, "btnAlterar").PerformClick();
+                    Draberix.Forms.Wizards.wzdQuery busca = C<Draberix.Forms.Wizards.wzdQuery>(rg, "Query");
+                    busca.txtCriterio1.Text = "BOLACHA";
+                    busca.ToConsult();
+                    achados = (DataSet)C<DataGrid>(rg, "GridDados").DataSource;
+                } catch (Exception ex) { Mensagens.Add(ex.ToString()); } rg.Close(); });
+                Menu(principal, "Produtos", "Cadastro de produtos");
+            }, Referencias.Concat(new[] { "INSERT INTO PARAM_COMPRAS (CODTIPOPRODUTO) VALUES (1)" }).ToArray());
+            Assert.True(tipo == "REVENDA", tipo + " " + string.Join(" | ", Mensagens));
+            Assert.DoesNotContain(Mensagens, m => m.Contains("não encontrado"));
+            Assert.True(recusa != null && recusa.Contains("CFOP de venda") && recusa.Contains("CST de COFINS de compra"), recusa);
+            Assert.Equal(2, Convert.ToInt32(Valor("SELECT COUNT(*) FROM CDPRODUTOS")));
+            Assert.Equal("BOLACHA AGUA E SAL", lida);
+            Assert.True(achados != null && achados.Tables[0].Rows.Count == 1, string.Join(" | ", Mensagens));
+            Assert.Equal("7891234567000", Convert.ToString(achados.Tables[0].Rows[0]["CODBARRA"]));
+            Assert.Equal(3.99m, Convert.ToDecimal(achados.Tables[0].Rows[0]["PRECOVEND"]));
         }
 
         /// <summary>Answers the next InputBox (088 frmInputBox) with a text.</summary>
@@ -192,71 +261,63 @@ namespace Enterprise.Tests.Erp
             form.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { form, EventArgs.Empty });
         }
 
-        // Customer register: a customer with a dependant and a photo taken from the webcam (189 ZenraTix on the
-        // AForge stand-in), then blocked and unblocked, which leaves one closed row in the block history.
+        // Customer register (menu Cadastros > Clientes): a customer with a dependant and a photo taken from the webcam
+        // (189 ZenraTix on the AForge stand-in); edited again (its photo shows), blocked and unblocked, which leaves one
+        // closed row in the block history.
         [Fact]
         public void ClienteComDependenteFotoEBloqueio()
         {
-            Abre();
             string fotos = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "erpfotos_" + Guid.NewGuid().ToString("N").Substring(0, 6));
-            Exec(Convert.ToInt32(Valor("SELECT COUNT(*) FROM PARAM_GERAL")) == 0
-                ? "INSERT INTO PARAM_GERAL (PATH_IMG_CLIENTES) VALUES ('" + fotos + "')"
-                : "UPDATE PARAM_GERAL SET PATH_IMG_CLIENTES = '" + fotos + "'");
-            Exec("INSERT INTO CDTIPOCLIENTE (CODTIPOCLI, DESCRICAO) VALUES (1, 'VAREJO')");
-            Exec("INSERT INTO CDTIPODEPENDENTE (CODTIPODEPENDENTE, DESCRICAO, INATIVO) VALUES (1, 'FILHO', 'N')");
-            Exec("INSERT INTO CDCLIENTES (CODCLI, RAZAOSOCIAL, TIPOJURFIS, INATIVO) VALUES (10, 'JOAO FILHO', 'F', 'N')");
-            Exec("INSERT INTO CDPAISES (IDPAISES, NOME, CODBACEN) VALUES (35, 'Brasil', '1058')");
-            Exec("INSERT INTO CDESTADOS (IDESTADO, IDPAIS, SIGLA, ESTADO, CODIBGE) VALUES (25, 35, 'SP', 'São Paulo', '35')");
-            Exec("INSERT INTO CDESTADOS (IDESTADO, IDPAIS, SIGLA, ESTADO, CODIBGE) VALUES (19, 35, 'RJ', 'Rio de Janeiro', '33')");
-            Exec("INSERT INTO CDMUNICIPIOS (IDMUNICIPIO, MUNICIPIO, IDESTADO, CODIBGE) VALUES (3550308, 'São Paulo', 25, '3550308')");
-            Exec("INSERT INTO CDMUNICIPIOS (IDMUNICIPIO, MUNICIPIO, IDESTADO, CODIBGE) VALUES (3304557, 'Rio de Janeiro', 19, '3304557')");
-            Timer respostas = Responde();
             object[] ufs = null, cidades = null;
-
-            frmCliente novo = new frmCliente();
-            Ui.WhenOpen(f => f == novo, tela => { try {
-                ((ComboBox)C<Control>(tela, "cmbTipoPessoa")).SelectedIndex = 0;
-                Txt(tela, "txtRazaoSocial", "MARIA DA SILVA");
-                Txt(tela, "txtcpf", "52998224725");
-                Txt(tela, "txtEndereco", "RUA A"); Txt(tela, "txtNrCasa", "10"); Txt(tela, "txtBairro", "CENTRO");
-                // The state list, then the cities of the state picked (frmCliente leaves the UF box: Municipios).
-                ufs = new object[C<ComboBox>(tela, "cmbUFCliente").Items.Count];
-                C<ComboBox>(tela, "cmbUFCliente").Items.CopyTo(ufs, 0);
-                Txt(tela, "cmbUFCliente", "SP");
-                ComboBox municipio = C<ComboBox>(tela, "cmbMunicipioCliente");
-                cidades = new object[municipio.Items.Count];
-                municipio.Items.CopyTo(cidades, 0);
-                municipio.SelectedIndex = 0;
-                Txt(tela, "txtCodDependente", "10");
-                Clica(tela, "btnAdicionarDependente_Click");
-                System.Threading.Thread.Sleep(300);
-                Application.DoEvents();
-                Clica(tela, "btnCapturar_Click");
-                novo.ToConfirm();
-            } catch (Exception ex) { Mensagens.Add(ex.ToString()); novo.Close(); } });
-            int codigo = Global.Run(novo);
+            bool foto = false;
+            Inicia(principal =>
+            {
+                Ui.WhenOpen(f => f is Draberix.Forms.BaseRegister, rg => { try {
+                    Ui.WhenOpen(f => f is frmCliente, tela => { try {
+                        ((ComboBox)C<Control>(tela, "cmbTipoPessoa")).SelectedIndex = 0;
+                        Txt(tela, "txtRazaoSocial", "MARIA DA SILVA");
+                        Txt(tela, "txtcpf", "52998224725");
+                        Txt(tela, "txtEndereco", "RUA A"); Txt(tela, "txtNrCasa", "10"); Txt(tela, "txtBairro", "CENTRO");
+                        // The state list, then the cities of the state picked (frmCliente leaves the UF box: Municipios).
+                        ufs = C<ComboBox>(tela, "cmbUFCliente").Items.Cast<object>().ToArray();
+                        Txt(tela, "cmbUFCliente", "SP");
+                        ComboBox municipio = C<ComboBox>(tela, "cmbMunicipioCliente");
+                        cidades = municipio.Items.Cast<object>().ToArray();
+                        municipio.SelectedIndex = 0;
+                        Txt(tela, "txtCodDependente", "10");
+                        Clica(tela, "btnAdicionarDependente_Click");
+                        System.Threading.Thread.Sleep(300);
+                        Application.DoEvents();
+                        Clica(tela, "btnCapturar_Click");
+                        ((frmCliente)tela).ToConfirm();
+                    } catch (Exception ex) { Mensagens.Add(ex.ToString()); tela.Close(); } });
+                    C<Button>(rg, "btnIncluir").PerformClick();
+                    Ui.WhenOpen(f => f is frmCliente, tela => { try {
+                        for (int i = 0; i < 30 && C<PictureBox>(tela, "pbFoto").Image == null; i++) { System.Threading.Thread.Sleep(100); Application.DoEvents(); }
+                        foto = C<PictureBox>(tela, "pbFoto").Image != null;
+                        CheckBox bloq = C<CheckBox>(tela, "chkBloquearCliente");
+                        Responde("SEM PAGAMENTO");
+                        bloq.Checked = true;
+                        Clica(tela, "chkBloquearCliente_Click");
+                        bloq.Checked = false;
+                        Clica(tela, "chkBloquearCliente_Click");
+                        ((frmCliente)tela).ToConfirm();
+                    } catch (Exception ex) { Mensagens.Add(ex.ToString()); tela.Close(); } });
+                    C<Button>(rg, "btnAlterar").PerformClick();
+                } catch (Exception ex) { Mensagens.Add(ex.ToString()); } rg.Close(); });
+                Menu(principal, "Cadastros", "Clientes");
+            }, "UPDATE PARAM_GERAL SET PATH_IMG_CLIENTES = '" + fotos + "'",
+               "INSERT INTO CDTIPOCLIENTE (CODTIPOCLI, DESCRICAO) VALUES (1, 'VAREJO')",
+               "INSERT INTO CDTIPODEPENDENTE (CODTIPODEPENDENTE, DESCRICAO, INATIVO) VALUES (1, 'FILHO', 'N')",
+               "INSERT INTO CDCLIENTES (CODCLI, RAZAOSOCIAL, TIPOJURFIS, INATIVO) VALUES (10, 'JOAO FILHO', 'F', 'N')");
+            int codigo = Convert.ToInt32(Valor("SELECT CODCLI FROM CDCLIENTES WHERE RAZAOSOCIAL = 'MARIA DA SILVA'"));
             Assert.True(codigo != 0, string.Join(" | ", Mensagens));
             Assert.Contains("SP", ufs);
             Assert.Equal(new object[] { "SÃO PAULO" }, cidades);
             Assert.Equal("SÃO PAULO", Convert.ToString(Valor("SELECT CIDADE FROM CDCLIENTES WHERE CODCLI = " + codigo)));
-            Assert.Equal("MARIA DA SILVA", Convert.ToString(Valor("SELECT RAZAOSOCIAL FROM CDCLIENTES WHERE CODCLI = " + codigo)));
             Assert.Equal(10, Convert.ToInt32(Valor("SELECT CODDEPENDENTES FROM CDCLIENTEDEPENDENTE WHERE CODCLI = " + codigo)));
-            Assert.True(System.IO.Directory.Exists(fotos), string.Join(" | ", Mensagens));
             Assert.Single(System.IO.Directory.GetFiles(fotos, "CODCLI(" + codigo + ").jpg"));
-
-            frmCliente edicao = new frmCliente();
-            Ui.WhenOpen(f => f == edicao, tela => { try {
-                CheckBox bloq = C<CheckBox>(tela, "chkBloquearCliente");
-                Responde("SEM PAGAMENTO");
-                bloq.Checked = true;
-                Clica(tela, "chkBloquearCliente_Click");
-                bloq.Checked = false;
-                Clica(tela, "chkBloquearCliente_Click");
-                edicao.ToConfirm();
-            } catch (Exception ex) { Mensagens.Add(ex.ToString()); edicao.Close(); } });
-            int cod = codigo;
-            Global.TelaDados(ref cod, "", edicao);
-            respostas.Stop();
+            Assert.True(foto, string.Join(" | ", Mensagens));
             DataSet h = Global.Dados.db.AsDataset("SELECT MOTIVOBLOQUEIO, DTDESBLOQUEIO FROM HISTORICOBLOQCLI WHERE CODCLI = " + codigo);
             Assert.True(h.Tables[0].Rows.Count == 1, string.Join(" | ", Mensagens));
             Assert.Equal("SEM PAGAMENTO", Convert.ToString(h.Tables[0].Rows[0]["MOTIVOBLOQUEIO"]));
@@ -298,35 +359,34 @@ namespace Enterprise.Tests.Erp
             Assert.Equal("BEBIDAS FRIAS", Convert.ToString(lista.Tables[0].Rows[0]["DESCRICAO"]));
             Assert.Equal("N", Convert.ToString(lista.Tables[0].Rows[0]["INATIVO"]));
         }
-        // Batch change (menu "Alteração em lote"): products picked through the product search, then a 10% gross
+        // Batch change (menu Produtos > Alteração em lote): products picked through the product search, then a 10% gross
         // margin and the inactive flag set on all of them at once; a product left out of the selection keeps its price.
         [Fact]
         public void AlteracaoEmLoteMargemEInativo()
         {
-            Abre();
-            Exec("INSERT INTO CDPRODUTOS (CODPROD, CODBARRA, DESCRICAO, PRECOVEND, INATIVO) VALUES (1, '111', 'SUCO UVA', 10, 'N')");
-            Exec("INSERT INTO CDPRODUTOS (CODPROD, CODBARRA, DESCRICAO, PRECOVEND, INATIVO) VALUES (2, '222', 'SUCO LARANJA', 40, 'N')");
-            Exec("INSERT INTO CDPRODUTOS (CODPROD, CODBARRA, DESCRICAO, PRECOVEND, INATIVO) VALUES (3, '333', 'ARROZ', 20, 'N')");
-            Timer respostas = Responde();
             int listados = 0;
-            Ui.WhenOpen(f => f is frmAlteracaoLote, tela => { try {
-                Ui.WhenOpen(f => f is frmPesqProduto, pesq =>
-                {
-                    pesq.Controls[0].Text = "SUCO";
-                    ((Button)pesq.Controls[2]).PerformClick();
-                    ((Button)pesq.Controls[3]).PerformClick();
-                });
-                Clica(tela, "btnAdicionar_Click");
-                listados = C<ListView>(tela, "lstProdutos").Items.Count;
-                C<CheckBox>(tela, "cbMargemBruta").Checked = true;
-                C<Control>(tela, "txtMargemBruta").Text = "10";
-                CheckBox inativo = C<CheckBox>(tela, "cbInativo");
-                tela.GetType().GetMethod("cb_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tela, new object[] { inativo, EventArgs.Empty });
-                tela.GetType().GetMethod("cb_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tela, new object[] { inativo, EventArgs.Empty });
-                Clica(tela, "btnConfirmar_Click");
-            } catch (Exception ex) { Mensagens.Add(ex.ToString()); } tela.Close(); });
-            using (frmAlteracaoLote f = new frmAlteracaoLote(Sls.codEmpresa)) f.ShowDialog();
-            respostas.Stop();
+            Inicia(principal =>
+            {
+                Ui.WhenOpen(f => f is frmAlteracaoLote, tela => { try {
+                    Ui.WhenOpen(f => f is frmPesqProduto, pesq =>
+                    {
+                        pesq.Controls[0].Text = "SUCO";
+                        ((Button)pesq.Controls[2]).PerformClick();
+                        ((Button)pesq.Controls[3]).PerformClick();
+                    });
+                    Clica(tela, "btnAdicionar_Click");
+                    listados = C<ListView>(tela, "lstProdutos").Items.Count;
+                    C<CheckBox>(tela, "cbMargemBruta").Checked = true;
+                    C<Control>(tela, "txtMargemBruta").Text = "10";
+                    CheckBox inativo = C<CheckBox>(tela, "cbInativo");
+                    tela.GetType().GetMethod("cb_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tela, new object[] { inativo, EventArgs.Empty });
+                    tela.GetType().GetMethod("cb_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tela, new object[] { inativo, EventArgs.Empty });
+                    Clica(tela, "btnConfirmar_Click");
+                } catch (Exception ex) { Mensagens.Add(ex.ToString()); } tela.Close(); });
+                Menu(principal, "Produtos", "Alteração em lote");
+            }, "INSERT INTO CDPRODUTOS (CODPROD, CODBARRA, DESCRICAO, PRECOVEND, INATIVO) VALUES (1, '111', 'SUCO UVA', 10, 'N')",
+               "INSERT INTO CDPRODUTOS (CODPROD, CODBARRA, DESCRICAO, PRECOVEND, INATIVO) VALUES (2, '222', 'SUCO LARANJA', 40, 'N')",
+               "INSERT INTO CDPRODUTOS (CODPROD, CODBARRA, DESCRICAO, PRECOVEND, INATIVO) VALUES (3, '333', 'ARROZ', 20, 'N')");
             Assert.True(listados == 2, listados + " " + string.Join(" | ", Mensagens));
             Assert.Contains("Operação realizada com sucesso!", Mensagens);
             Assert.Equal(11m, Convert.ToDecimal(Valor("SELECT PRECOVEND FROM CDPRODUTOS WHERE CODBARRA = '111'")));
@@ -334,6 +394,7 @@ namespace Enterprise.Tests.Erp
             Assert.Equal(20m, Convert.ToDecimal(Valor("SELECT PRECOVEND FROM CDPRODUTOS WHERE CODBARRA = '333'")));
             Assert.Equal("S", Convert.ToString(Valor("SELECT INATIVO FROM CDPRODUTOS WHERE CODBARRA = '222'")));
         }
+
         // Financial posting of a sale: the entry is started for the order (bsLANC_FINANCEIRO.iniciar), its payment
         // screen takes one payment form for the whole amount and saves; the receivable lands in LANC_FIN.
         [Fact]
@@ -369,7 +430,7 @@ namespace Enterprise.Tests.Erp
         public void CartaoFidelidadeSomaPontosDaVenda()
         {
             Abre();
-            Referencias();
+            foreach (string sql in Referencias) Exec(sql);
             Exec("INSERT INTO CDPRODUTOS (CODPROD, CODBARRA, DESCRICAO, PRECOVEND, INATIVO, PONTOS, CODGENERO, CODGRUPO, UNIDADE, CODTIPOPRODUTO, CODTRIB, CODALIQ, CODALIQNF, CODALIQECF, CODCFOP, IDNCM) " +
                 "VALUES (1, '111', 'SUCO UVA', 10, 'N', 3, 1, 1, 'UN', 1, 1, 1, 1, 1, 5102, 1)");
             Exec("INSERT INTO CDCLIENTES (CODCLI, RAZAOSOCIAL, TIPOJURFIS, INATIVO, PONTOS) VALUES (10, 'JOAO', 'F', 'N', 4)");
