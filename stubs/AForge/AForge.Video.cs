@@ -73,6 +73,8 @@ namespace AForge.Video.DirectShow
         private void Run()
         {
             int n = 0;
+            // As a camera does, the first frame comes one frame interval after the start.
+            Thread.Sleep(100);
             while (!stop)
             {
                 using (Bitmap frame = new Bitmap(320, 240))
