@@ -17,14 +17,17 @@ namespace MvvmCross.Base
         Task ExecuteOnMainThreadAsync(Func<Task> action, bool maskExceptions = true);
     }
 
-    /// <summary>Without a UI loop the caller's thread is the main thread: actions run at once.</summary>
+    /// <summary>Without a UI loop the caller's thread is the main thread: actions run at once, one at a time (as on the one main thread).</summary>
     public class MvxMainThreadAsyncDispatcher : IMvxMainThreadDispatcher, IMvxMainThreadAsyncDispatcher
     {
+        private static readonly object MainThread = new object();
+
         public bool RequestMainThreadAction(Action action, bool maskExceptions = true)
         {
             try
             {
-                action();
+                lock (MainThread)
+                    action();
             }
             catch (Exception) when (maskExceptions)
             {
@@ -43,7 +46,10 @@ namespace MvvmCross.Base
         {
             try
             {
-                await action();
+                Task task;
+                lock (MainThread)
+                    task = action();
+                await task;
             }
             catch (Exception) when (maskExceptions)
             {

@@ -183,13 +183,20 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
         private async Task CheckFinishedLoading()
         {
             // Polls once a second, recursing until IsLoading becomes false; each level awaits the
-            // next, so a load that never finishes never completes this task.
+            // next, so a load that never finishes never completes this task. Once loading has
+            // ended, a screen still waiting for its products (the catalogue arrived after the
+            // first load) is built on the main thread.
             await Task.Delay(1000);
 
             if (IsLoading)
             {
                 await CheckFinishedLoading();
             }
+            else
+                await Mvx.IoCProvider.Resolve<IMvxMainThreadAsyncDispatcher>().ExecuteOnMainThreadAsync(() =>
+                {
+                    if (ViewModelInitialize) CheckReloading();
+                });
         }
 
         private void CheckReloading(bool goBackMarketing = false)

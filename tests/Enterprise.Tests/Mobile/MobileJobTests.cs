@@ -483,7 +483,9 @@ namespace Enterprise.Tests.Mobile
                         Assert.Equal("http://127.0.0.1:5005", cart.OperationState.UrlOrderCheckApi);
                         await OpenCashier(cart);
 
-                        // The waiter opens check 5 from the order-check map, scans a coffee and confirms.
+                        // Once the map's first load (started with the cart) has shown the 10 checks, the waiter opens
+                        // check 5 from the order-check map, scans a coffee and confirms.
+                        host.Until(() => cart.CurrentOrderChecksMap?.Count == 10, "order-check map loaded");
                         await cart.GoToOrderCheckMapCommand.ExecuteAsync();
                         host.Until(() => cart.CurrentOrderChecksMap?.Any(n => n.OrderCheckCode == 5) == true, "order-check map filled");
                         await cart.SelectOrderCheckCommand.ExecuteAsync(cart.CurrentOrderChecksMap.First(n => n.OrderCheckCode == 5));
