@@ -20,13 +20,13 @@ namespace MvvmCross.Base
     /// <summary>Without a UI loop the caller's thread is the main thread: actions run at once, one at a time (as on the one main thread).</summary>
     public class MvxMainThreadAsyncDispatcher : IMvxMainThreadDispatcher, IMvxMainThreadAsyncDispatcher
     {
-        private static readonly object MainThread = new object();
+        private readonly object _mainThread = new object();
 
         public bool RequestMainThreadAction(Action action, bool maskExceptions = true)
         {
             try
             {
-                lock (MainThread)
+                lock (_mainThread)
                     action();
             }
             catch (Exception) when (maskExceptions)
@@ -47,7 +47,7 @@ namespace MvvmCross.Base
             try
             {
                 Task task;
-                lock (MainThread)
+                lock (_mainThread)
                     task = action();
                 await task;
             }

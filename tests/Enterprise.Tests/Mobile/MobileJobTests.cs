@@ -566,6 +566,59 @@ namespace Enterprise.Tests.Mobile
                 Xamarin.Forms.Application.Current = null;
             }
         }
+
+        // The cart's jobs through the cart page's own elements, each running the command it is bound to.
+        [Fact]
+        public async Task OnTheCartPage_ABarcodeIsTyped_TheSaleIsPaidInCash_AndTheOperatorLogsOut()
+        {
+            Xamarin.Forms.DependencyService.Register<Xamarin.Forms.Internals.ISystemResourcesProvider, HostSystemResources>();
+            using (var host = Store())
+            try
+            {
+                var app = new Draberix.Pdv.Nano.NanoFormsApp();
+                var cart = await OperatorLogin(host, await BindPos(host));
+                host.Until(() => app.MainPage is Draberix.Pdv.Nano.Pages.CartPage, "the cart page");
+                var page = (Draberix.Pdv.Nano.Pages.CartPage)app.MainPage;
+                T Element<T>(string name) where T : Xamarin.Forms.Element => Xamarin.Forms.NameScopeExtensions.FindByName<T>(page, name);
+                await OpenCashier(cart);
+
+                // The barcode is typed (again, until the catalogue has arrived) and the product found is tapped.
+                var barcode = Element<Xamarin.Forms.Entry>("NanoBarcodeEntry");
+                host.Until(() =>
+                {
+                    barcode.Text = null;
+                    barcode.Text = "7891000100103";
+                    System.Threading.Thread.Sleep(500);
+                    return cart.CurrentItems?.Count == 1;
+                }, "product found by barcode", 60);
+                Element<Xamarin.Forms.CollectionView>("NanoListItems").SelectedItem = cart.CurrentItems.Single();
+                host.Until(() => cart.CartItems?.Count == 1, "product in the cart");
+
+                // Pay, the cash group, 4.50 typed and confirmed.
+                Element<Xamarin.Forms.Button>("NanoGoToPaymentButton").SendClicked();
+                host.Until(() => cart.PaymentGroups?.Any() == true, "payment groups shown");
+                Element<Xamarin.Forms.CollectionView>("NanoListPaymentGroups").SelectedItem = cart.PaymentGroups.First(n => n.Name == "Dinheiro");
+                Element<Telerik.XamarinForms.Input.RadEntry>("NanoChoosePaymentTextBox").Text = "4.5";
+                Element<Xamarin.Forms.Button>("NanoConfirmOperationButton").SendClicked();
+                host.Until(() => host.Server.Posted("PosService/Sale").Count() == 2, "sale posted");
+                Assert.Equal(4.5, (double)JObject.Parse(host.Server.Posted("PosService/Sale").Last().Body)["TotalValue"]);
+
+                // Nova venda on the finished sale, then Sair, and "Sim" on the question shown.
+                var startOver = Element<Xamarin.Forms.Button>("NanoStartOverButton");
+                host.Until(() => startOver.IsVisible, "sale finished");
+                startOver.SendClicked();
+                host.Until(() => !startOver.IsVisible, "a new sale");
+                Element<Xamarin.Forms.Button>("NanoLogOutButton").SendClicked();
+                var notification = Element<Draberix.Pdv.Nano.Mobile_Controls.NotificationScreen>("NanoNotificationScreen");
+                host.Until(() => notification.IsVisible && cart.TypedMessage == "Deseja realmente sair do POS?", "logout question shown");
+                ((Xamarin.Forms.Grid)((Xamarin.Forms.Frame)notification.Content).Content).Children.OfType<Xamarin.Forms.Button>().Single(n => n.Text == "Sim").SendClicked();
+                host.WaitFor<OperatorLoginViewModel>();
+            }
+            finally
+            {
+                Xamarin.Forms.Application.Current = null;
+            }
+        }
     }
 
     /// <summary>The head's system styles: none.</summary>
