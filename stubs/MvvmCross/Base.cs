@@ -17,14 +17,17 @@ namespace MvvmCross.Base
         Task ExecuteOnMainThreadAsync(Func<Task> action, bool maskExceptions = true);
     }
 
-    /// <summary>Without a UI loop the caller's thread is the main thread: actions run at once.</summary>
+    /// <summary>Without a UI loop the caller's thread is the main thread: actions run at once, one at a time (as on the one main thread).</summary>
     public class MvxMainThreadAsyncDispatcher : IMvxMainThreadDispatcher, IMvxMainThreadAsyncDispatcher
     {
+        private readonly object _mainThread = new object();
+
         public bool RequestMainThreadAction(Action action, bool maskExceptions = true)
         {
             try
             {
-                action();
+                lock (_mainThread)
+                    action();
             }
             catch (Exception) when (maskExceptions)
             {
@@ -43,7 +46,10 @@ namespace MvvmCross.Base
         {
             try
             {
-                await action();
+                Task task;
+                lock (_mainThread)
+                    task = action();
+                await task;
             }
             catch (Exception) when (maskExceptions)
             {
