@@ -13,12 +13,12 @@ CREATE OR REPLACE FUNCTION public.tsql_bool_ne(boolean, integer) RETURNS boolean
 DO $$ BEGIN CREATE OPERATOR public.= (LEFTARG = boolean, RIGHTARG = integer, FUNCTION = public.tsql_bool_eq); EXCEPTION WHEN duplicate_function THEN NULL; END $$;
 DO $$ BEGIN CREATE OPERATOR public.<> (LEFTARG = boolean, RIGHTARG = integer, FUNCTION = public.tsql_bool_ne); EXCEPTION WHEN duplicate_function THEN NULL; END $$;
 CREATE OR REPLACE FUNCTION public.tsql_text_eq_int(text, integer) RETURNS boolean LANGUAGE sql IMMUTABLE AS
- 'SELECT CASE WHEN $1 ~ ''^\s*[-+]?[0-9]+\s*$'' THEN $1::numeric = $2 ELSE false END';
+ 'SELECT CASE WHEN $1 COLLATE ""default"" ~ ''^\s*[-+]?[0-9]+\s*$'' THEN $1::numeric = $2 ELSE false END';
 DO $$ BEGIN CREATE OPERATOR public.= (LEFTARG = text, RIGHTARG = integer, FUNCTION = public.tsql_text_eq_int); EXCEPTION WHEN duplicate_function THEN NULL; END $$;
 CREATE OR REPLACE FUNCTION public.tsql_int_eq_text(integer, text) RETURNS boolean LANGUAGE sql IMMUTABLE AS 'SELECT public.tsql_text_eq_int($2, $1)';
 DO $$ BEGIN CREATE OPERATOR public.= (LEFTARG = integer, RIGHTARG = text, FUNCTION = public.tsql_int_eq_text); EXCEPTION WHEN duplicate_function THEN NULL; END $$;
 CREATE OR REPLACE FUNCTION public.tsql_text_num(text) RETURNS numeric LANGUAGE sql IMMUTABLE AS
- 'SELECT CASE WHEN $1 ~ ''^\s*[-+]?[0-9]+\s*$'' THEN $1::numeric END';
+ 'SELECT CASE WHEN $1 COLLATE ""default"" ~ ''^\s*[-+]?[0-9]+\s*$'' THEN $1::numeric END';
 CREATE OR REPLACE FUNCTION public.tsql_text_lt_int(text, integer) RETURNS boolean LANGUAGE sql IMMUTABLE AS 'SELECT public.tsql_text_num($1) < $2';
 CREATE OR REPLACE FUNCTION public.tsql_text_le_int(text, integer) RETURNS boolean LANGUAGE sql IMMUTABLE AS 'SELECT public.tsql_text_num($1) <= $2';
 CREATE OR REPLACE FUNCTION public.tsql_text_gt_int(text, integer) RETURNS boolean LANGUAGE sql IMMUTABLE AS 'SELECT public.tsql_text_num($1) > $2';
@@ -31,7 +31,7 @@ CREATE OR REPLACE FUNCTION public.tsql_time_ts(time) RETURNS timestamp LANGUAGE 
 DO $$ BEGIN CREATE CAST (time AS timestamp) WITH FUNCTION public.tsql_time_ts(time) AS ASSIGNMENT; EXCEPTION WHEN duplicate_object THEN NULL; END $$;
 CREATE OR REPLACE FUNCTION public.tsql_ts_add(timestamp, timestamp) RETURNS timestamp LANGUAGE sql IMMUTABLE AS 'SELECT $1 + ($2 - timestamp ''1900-01-01'')';
 CREATE OR REPLACE FUNCTION public.tsql_text_eq_int(text, integer) RETURNS boolean LANGUAGE sql IMMUTABLE AS
- 'SELECT CASE WHEN $1 ~ ''^\s*[-+]?[0-9]+\s*$'' THEN $1::numeric = $2 ELSE false END';
+ 'SELECT CASE WHEN $1 COLLATE ""default"" ~ ''^\s*[-+]?[0-9]+\s*$'' THEN $1::numeric = $2 ELSE false END';
 DO $$ BEGIN CREATE OPERATOR public.= (LEFTARG = text, RIGHTARG = integer, FUNCTION = public.tsql_text_eq_int); EXCEPTION WHEN duplicate_function THEN NULL; END $$;
 CREATE OR REPLACE FUNCTION public.tsql_ts_addn(timestamp, integer) RETURNS timestamp LANGUAGE sql IMMUTABLE AS 'SELECT $1 + $2 * interval ''1 day''';
 CREATE OR REPLACE FUNCTION public.tsql_ts_subn(timestamp, integer) RETURNS timestamp LANGUAGE sql IMMUTABLE AS 'SELECT $1 - $2 * interval ''1 day''';
@@ -45,6 +45,7 @@ CREATE OR REPLACE FUNCTION public.isnull(anycompatible, anycompatible) RETURNS a
 CREATE OR REPLACE FUNCTION public.isnull(text, anynonarray) RETURNS text LANGUAGE sql IMMUTABLE AS 'SELECT COALESCE($1, $2::text)';
 CREATE OR REPLACE FUNCTION public.isnull(text, text) RETURNS text LANGUAGE sql IMMUTABLE AS 'SELECT COALESCE($1, $2)';
 CREATE OR REPLACE FUNCTION public.newid() RETURNS uuid LANGUAGE sql VOLATILE AS 'SELECT gen_random_uuid()';
+CREATE OR REPLACE FUNCTION public.tsql_replace(text, text, text) RETURNS text LANGUAGE sql IMMUTABLE AS 'SELECT replace($1 COLLATE ""default"", $2, $3)';
 CREATE OR REPLACE FUNCTION public.replicate(text, integer) RETURNS text LANGUAGE sql IMMUTABLE AS 'SELECT repeat($1, $2)';
 CREATE OR REPLACE FUNCTION public.getdate() RETURNS timestamp LANGUAGE sql STABLE AS 'SELECT localtimestamp(3)::timestamp';
 CREATE OR REPLACE FUNCTION public.sysdatetime() RETURNS timestamp LANGUAGE sql STABLE AS 'SELECT localtimestamp';
@@ -66,7 +67,7 @@ CREATE OR REPLACE FUNCTION public.year(timestamp) RETURNS integer LANGUAGE sql I
 CREATE OR REPLACE FUNCTION public.month(timestamp) RETURNS integer LANGUAGE sql IMMUTABLE AS 'SELECT extract(month FROM $1)::int';
 CREATE OR REPLACE FUNCTION public.day(timestamp) RETURNS integer LANGUAGE sql IMMUTABLE AS 'SELECT extract(day FROM $1)::int';
 CREATE OR REPLACE FUNCTION public.tsql_name(n text) RETURNS text LANGUAGE sql IMMUTABLE AS
- 'SELECT lower(regexp_replace(replace(replace(n, ''['', ''''), '']'', ''''), ''^.*\.'', ''''))';
+ 'SELECT lower(regexp_replace(replace(replace(n COLLATE ""default"", ''['', ''''), '']'', ''''), ''^.*\.'', ''''))';
 CREATE TABLE IF NOT EXISTS tsql_info.procedures (id serial, name text PRIMARY KEY, params text, body text);
 CREATE OR REPLACE FUNCTION public.object_id(n text) RETURNS integer LANGUAGE sql STABLE AS
  'SELECT COALESCE((SELECT c.oid::int FROM pg_class c WHERE c.relnamespace = ''public''::regnamespace AND c.relkind IN (''r'', ''v'') AND lower(c.relname) = public.tsql_name(n) LIMIT 1),

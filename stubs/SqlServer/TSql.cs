@@ -281,6 +281,7 @@ namespace SqlServer
                 if (call && u == "ISNULL") { o.Add("public.isnull"); continue; }
                 if (k.Is("LIKE")) { o.Insert(o.Count > 0 && o[o.Count - 1].ToUpperInvariant() == "NOT" ? o.Count - 1 : o.Count, "::text COLLATE \"default\""); o.Add("ILIKE"); continue; }
                 if (call && u == "LEN") { o.Add("length"); continue; }
+                if (call && u == "REPLACE") { o.Add("public.tsql_replace"); continue; }
                 if (call && u == "COUNT") { o.Add("(count"); o.Add("("); stack.Add(new Frame { Kind = "count" }); i++; continue; }
                 if (call && u == "CAST") { o.Add("CAST"); o.Add("("); stack.Add(new Frame { Kind = "cast" }); i++; continue; }
                 if (call && (u == "DATEADD" || u == "DATEDIFF" || u == "DATEPART") && i + 3 < t.Count && t[i + 3].IsSym(","))
@@ -311,7 +312,10 @@ namespace SqlServer
                         && (p2.IsSym("(") && stack.Count == 2 || p2.IsSym(",") || p2.Is("ADD") || p2.Is("COLUMN")) && IsType(k))
                     {
                         if (p2.Is("COLUMN")) o.Add("TYPE");
-                        i = MapType(t, i, o) - 1; continue;
+                        i = MapType(t, i, o) - 1;
+                        // SQL Server's default collation compares text without case (Latin1_General_CI_AS).
+                        if (o[o.Count - 1] == "text" || o[o.Count - 1].StartsWith("varchar") || o[o.Count - 1].StartsWith("char")) o.Add("COLLATE public.ci");
+                        continue;
                     }
                     if (alter && stack.Count == 1 && prev != null && prev.IsSym(",") && !(u == "CONSTRAINT" || u == "ADD"))
                     { o.Add("ADD"); }

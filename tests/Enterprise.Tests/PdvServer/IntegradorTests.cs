@@ -45,7 +45,7 @@ namespace Enterprise.Tests.PdvServer
 
         // First import into a fresh supervisor_pdv runs every step: the ERP's company, keyboard (a null name comes as "0"),
         // payment form, customer, product with its price, barcode and tax land in the imp_cad_* tables the tills' loads
-        // are built from. (The customer is inactive 'n' as the query spells it: the stand-in compares text case-sensitively.)
+        // are built from. Active customers come whether INATIVO is 'N' or 'n' (the query spells 'n'; SQL Server compares text without case).
         [Fact]
         public void FirstImportBringsCompanyKeyboardAndProductsFromSolus()
         {
@@ -54,7 +54,7 @@ namespace Enterprise.Tests.PdvServer
             ConcentradorTests.Exec(solus, "UPDATE EMPRESA SET RAZAOSOCIAL = 'MERCADO MODELO LTDA', CNPJ = '11222333000181', REGIME_TRIBUTACAO = 1; "
                 + "INSERT INTO CDTECLADO (CODTECLADO, NOMETECLADO, CANCELACUPOM) VALUES (2, NULL, 112); "
                 + "INSERT INTO CDFORMAPGTO (CODFORMA, DESCRICAO, INATIVO) VALUES (1, 'DINHEIRO', 'N'); "
-                + "INSERT INTO CDCLIENTES (CODCLI, RAZAOSOCIAL, CPF, DATAVALCARD, INATIVO) VALUES (5, 'JOSE DA SILVA', '12345678909', '2027-12-31', 'n'); "
+                + "INSERT INTO CDCLIENTES (CODCLI, RAZAOSOCIAL, CPF, DATAVALCARD, INATIVO) VALUES (5, 'JOSE DA SILVA', '12345678909', '2027-12-31', 'n'), (6, 'MARIA SOUZA', '98765432100', '2027-12-31', 'N'); "
                 + "INSERT INTO CDTRIBUTACAO (CODTRIB, SITTRIB, ORIGEM, SIMPLESNACIONAL) VALUES (1, '0102', '0', 'S'); "
                 + "INSERT INTO CDALIQUOTA (CODALIQ, DESCRECF, PERCENTUAL) VALUES (1, 'F', 0); "
                 + "INSERT INTO FIS_CST_PIS (id_fis_cst_pis, cod_cst_pis) VALUES (1, '49'); INSERT INTO FIS_CST_COFINS (id_fis_cst_cofins, cod_cst_cofins) VALUES (1, '49'); "
@@ -70,6 +70,7 @@ namespace Enterprise.Tests.PdvServer
             Assert.Equal("102", ConcentradorTests.Scalar(supervisor, "SELECT cod_tributacao FROM imp_cad_produto_tributacao WHERE id_produto = 10"));
             Assert.Equal("DINHEIRO", ConcentradorTests.Scalar(supervisor, "SELECT descricao FROM imp_cad_forma_pgto WHERE id_forma_pgto = 1"));
             Assert.Equal("JOSE DA SILVA", ConcentradorTests.Scalar(supervisor, "SELECT nome FROM imp_cad_cliente WHERE id_cliente = 5"));
+            Assert.Equal("MARIA SOUZA", ConcentradorTests.Scalar(supervisor, "SELECT nome FROM imp_cad_cliente WHERE id_cliente = 6"));
             Assert.Contains("Importação Realizada", msgs);
             Assert.DoesNotContain("Erro", msgs);
         }
