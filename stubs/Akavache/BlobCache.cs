@@ -1,4 +1,4 @@
-// Stands in for Akavache: BlobCache.UserAccount/LocalMachine kept as JSON in a file under LocalApplicationData\<ApplicationName>.
+// Stands in for Akavache: BlobCache.UserAccount/LocalMachine kept as JSON in a file under LocalApplicationData\<ApplicationName>, one cache per name.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -21,92 +21,93 @@ namespace Akavache
 
     public static class BlobCache
     {
-        private static string _applicationName = "Akavache";
-        private static IBlobCache _userAccount;
-        private static IBlobCache _localMachine;
+        private static readonly Dictionary<string, FileBlobCache> _caches = new Dictionary<string, FileBlobCache>();
 
-        public static string ApplicationName
-        {
-            get => _applicationName;
-            set { _applicationName = value; _userAccount = null; _localMachine = null; }
-        }
+        /// <summary>Names the folder of the caches; each name keeps its own caches, so setting a name again changes nothing.</summary>
+        public static string ApplicationName { get; set; } = "Akavache";
 
-        public static IBlobCache UserAccount => _userAccount ?? (_userAccount = new FileBlobCache("userAccount"));
+        public static IBlobCache UserAccount => Cache("userAccount");
 
-        public static IBlobCache LocalMachine => _localMachine ?? (_localMachine = new FileBlobCache("localMachine"));
+        public static IBlobCache LocalMachine => Cache("localMachine");
 
         public static void EnsureInitialized()
         {
         }
+
+        private static IBlobCache Cache(string name)
+        {
+            var folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), ApplicationName, "BlobCache");
+            var path = Path.Combine(folder, name + ".json");
+            lock (_caches)
+            {
+                if (!_caches.TryGetValue(path, out var cache))
+                {
+                    Directory.CreateDirectory(folder);
+                    _caches[path] = cache = new FileBlobCache(path);
+                }
+                return cache;
+            }
+        }
     }
 
-    /// <summary>Key/value store kept whole in one JSON file, written at each change.</summary>
+    /// <summary>
+    /// Key/value store kept in one JSON file (and the inserted types beside it). Each call reads the file afresh
+    /// under a lock and writes it back whole when it changes, as the other process using the cache (the till and
+    /// pdv.arq, each with the user's cache) may have changed it since.
+    /// </summary>
     public class FileBlobCache : IBlobCache
     {
         private readonly object _gate = new object();
         private readonly string _path;
-        private readonly Dictionary<string, byte[]> _data;
-        private readonly Dictionary<string, string> _types;
 
-        public FileBlobCache(string name)
+        public FileBlobCache(string path)
         {
-            var folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), BlobCache.ApplicationName, "BlobCache");
-            Directory.CreateDirectory(folder);
-            _path = Path.Combine(folder, name + ".json");
-            _data = File.Exists(_path)
-                ? JsonConvert.DeserializeObject<Dictionary<string, byte[]>>(File.ReadAllText(_path)) ?? new Dictionary<string, byte[]>()
-                : new Dictionary<string, byte[]>();
-            _types = File.Exists(_path + ".types")
-                ? JsonConvert.DeserializeObject<Dictionary<string, string>>(File.ReadAllText(_path + ".types")) ?? new Dictionary<string, string>()
-                : new Dictionary<string, string>();
+            _path = path;
         }
 
         internal void SetType(string key, string typeName)
         {
-            lock (_gate) { _types[key] = typeName; Save(); }
+            Use((data, types) => types[key] = typeName, true);
         }
 
         internal IEnumerable<string> KeysOfType(string typeName)
         {
-            lock (_gate) { return _types.Where(n => n.Value == typeName && _data.ContainsKey(n.Key)).Select(n => n.Key).ToList(); }
+            return Use((data, types) => types.Where(n => n.Value == typeName && data.ContainsKey(n.Key)).Select(n => n.Key).ToList(), false);
         }
 
         public IObservable<Unit> Insert(string key, byte[] data, DateTimeOffset? absoluteExpiration = null)
         {
-            lock (_gate) { _data[key] = data; Save(); }
+            Use((all, types) => all[key] = data, true);
             return Observable.Return(Unit.Default);
         }
 
         public IObservable<byte[]> Get(string key)
         {
-            lock (_gate)
-            {
-                return _data.TryGetValue(key, out var value)
-                    ? Observable.Return(value)
-                    : Observable.Throw<byte[]>(new KeyNotFoundException("The given key '" + key + "' was not present in the cache."));
-            }
+            var value = Use((data, types) => data.TryGetValue(key, out var found) ? found : null, false);
+            return value != null
+                ? Observable.Return(value)
+                : Observable.Throw<byte[]>(new KeyNotFoundException("The given key '" + key + "' was not present in the cache."));
         }
 
         public IObservable<IEnumerable<string>> GetAllKeys()
         {
-            lock (_gate) { return Observable.Return(_data.Keys.ToList().AsEnumerable()); }
+            return Observable.Return(Use((data, types) => data.Keys.ToList().AsEnumerable(), false));
         }
 
         public IObservable<Unit> Invalidate(string key)
         {
-            lock (_gate) { _data.Remove(key); _types.Remove(key); Save(); }
+            Use((data, types) => data.Remove(key) | types.Remove(key), true);
             return Observable.Return(Unit.Default);
         }
 
         public IObservable<Unit> InvalidateAll()
         {
-            lock (_gate) { _data.Clear(); _types.Clear(); Save(); }
+            Use((data, types) => { data.Clear(); types.Clear(); return true; }, true);
             return Observable.Return(Unit.Default);
         }
 
         public IObservable<Unit> Flush()
         {
-            lock (_gate) { Save(); }
             return Observable.Return(Unit.Default);
         }
 
@@ -114,10 +115,34 @@ namespace Akavache
         {
         }
 
-        private void Save()
+        private T Use<T>(Func<Dictionary<string, byte[]>, Dictionary<string, string>, T> action, bool save)
         {
-            File.WriteAllText(_path, JsonConvert.SerializeObject(_data));
-            File.WriteAllText(_path + ".types", JsonConvert.SerializeObject(_types));
+            lock (_gate)
+            {
+                var data = Read<Dictionary<string, byte[]>>(_path);
+                var types = Read<Dictionary<string, string>>(_path + ".types");
+                var result = action(data, types);
+                if (save)
+                {
+                    Write(_path, data);
+                    Write(_path + ".types", types);
+                }
+                return result;
+            }
+        }
+
+        private static T Read<T>(string path) where T : new()
+        {
+            return File.Exists(path) ? JsonConvert.DeserializeObject<T>(File.ReadAllText(path)) ?? new T() : new T();
+        }
+
+        /// <summary>Written beside and moved in place, so a reader never sees a file half written.</summary>
+        private static void Write(string path, object value)
+        {
+            var temp = path + "." + Guid.NewGuid().ToString("N");
+            File.WriteAllText(temp, JsonConvert.SerializeObject(value));
+            if (File.Exists(path)) File.Replace(temp, path, null);
+            else File.Move(temp, path);
         }
     }
 

@@ -46,7 +46,7 @@ namespace Enterprise.Tests.Pdv
             config.CodigoPdv = "001";
             bsPdv.ArqConfigPdv = config;
             // The movement queue (Akavache stand-in) goes to a folder of these tests.
-            Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(Path.GetTempPath(), "enterprise-pdv-tests"));
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(Path.GetTempPath(), "enterprise-pdv-tests-" + System.Diagnostics.Process.GetCurrentProcess().Id));
             Akavache.BlobCache.ApplicationName = "DraberixPdv8";
             FNC.InstanciarDAO();
             PDV_DAO.GeraID = FNC.GenerateID;
@@ -645,23 +645,14 @@ namespace Enterprise.Tests.Pdv
         }
 
         /// <summary>
-        /// The offline queue: the closed sale's record (FrmPagamento.FinalizaVenda → GravaArquivoVenda) is
-        /// queued as Arquivo100 and pdv.arq, started as the till starts it, uploads it to ServiceSynoza in
-        /// the SRV host (178): the host writes it into supervisor_pdv and the till's queue is emptied.
+        /// The offline queue: each closed sale's record (FrmPagamento.FinalizaVenda → GravaArquivoVenda) is
+        /// queued as Arquivo100 and pdv.arq, started as the till starts it after each sale, uploads it to
+        /// ServiceSynoza in the SRV host (178): the host writes it into supervisor_pdv and the till's queue is
+        /// emptied, three sales in a row.
         /// </summary>
         [Fact]
         public void VendaNaFilaEnviadaPeloPdvArq()
         {
-            BsVenda venda = VendeItem("pdv_fila");
-            venda.FormasList.Add(new _FormaPGTO { CodForma = 1, Descricao = "DINHEIRO", ValorPago = 20m, ValorForma = 10.5m, DataHoraEmissao = DateTime.Now, CondPagto = new MdCondicaoPgto() });
-            Assert.True(venda.GravaVendaCf());
-            foreach (Produto prod in venda.listaProd)
-                venda.AtualizaItemVenda(prod);
-            venda.GravaPgtoVenda(venda.FormasList, false);
-            Assert.True(venda.GravaArquivoVenda());
-            string fila = Path.Combine(Environment.GetEnvironmentVariable("XDG_DATA_HOME"), "DraberixPdv8", "BlobCache", "userAccount.json");
-            Assert.Contains("pdv001-arquivo100-", File.ReadAllText(fila));
-
             // The SRV host as the PdvServer tests start it, on its own port and database.
             string run = Guid.NewGuid().ToString("N").Substring(0, 8), db = "supervisor_pdv_fila_" + run, url = "net.tcp://127.0.0.1:18474/Synoza";
             string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "pdvfila_" + run)).FullName + "/";
@@ -687,17 +678,45 @@ namespace Enterprise.Tests.Pdv
 
                 // pdv.arq reads pdvconfig.xml from its working directory and the queue of the till's user.
                 Draberix.Framework.IO.XmlFileHelper.Serialize(dir + "pdvconfig.xml", new ArquivoConfigPdv { CodigoPdv = "1", IdEmpresa = 1, UrlSrvSynoza = url, LocalDbProviderName = "Nenhum" });
-                var arq = new System.Diagnostics.ProcessStartInfo("mono", "\"" + typeof(PDV.Arq.Program).Assembly.Location + "\"") { WorkingDirectory = dir, UseShellExecute = false };
-                arq.EnvironmentVariables["MONO_IOMAP"] = "all";
-                // The service refuses records while its processing pass runs; the till starts pdv.arq again after each movement.
-                for (int i = 0; i < 5 && File.ReadAllText(fila).Contains("arquivo100"); i++)
-                    using (var processo = System.Diagnostics.Process.Start(arq))
-                        Assert.True(processo.WaitForExit(120000));
-                Assert.DoesNotContain("arquivo100", File.ReadAllText(fila));
+                string minuto = "";
+                for (int n = 1; n <= 3; n++)
+                {
+                    if (n == 1)
+                    {
+                        LigaTelaVenda("pdv_fila");
+                        CadastraProduto("7891000100103", 5.25m);
+                        System.Reactive.Linq.Observable.Wait(Akavache.BlobCache.UserAccount.InvalidateAll()); // the till's queue starts empty
+                    }
+                    // Without a fiscal serial the service tells a till's sales apart by cashier and emission time, which the
+                    // till records to the minute: the next sale comes in another minute.
+                    while (DateTime.Now.ToString("HH:mm") == minuto)
+                        System.Threading.Thread.Sleep(1000);
+                    BsVenda venda = new BsVenda { CodBarra = "7891000100103", Qtde = 2 };
+                    bsPdv.VendaPdv = venda;
+                    Assert.True(venda.VendeProdutoPDV(false, false, false), string.Join("|", mensagens));
+                    venda.FormasList.Add(new _FormaPGTO { CodForma = 1, Descricao = "DINHEIRO", ValorPago = 20m, ValorForma = 10.5m, DataHoraEmissao = DateTime.Now, CondPagto = new MdCondicaoPgto() });
+                    Assert.True(venda.GravaVendaCf());
+                    foreach (Produto prod in venda.listaProd)
+                        venda.AtualizaItemVenda(prod);
+                    venda.GravaPgtoVenda(venda.FormasList, false);
+                    Assert.True(venda.GravaArquivoVenda());
+                    FNC.CupomAberto(false); // FrmPagamento.FinalizaVenda
+                    minuto = DateTime.Now.ToString("HH:mm");
+                    string fila = Path.Combine(Environment.GetEnvironmentVariable("XDG_DATA_HOME"), "DraberixPdv8", "BlobCache", "userAccount.json");
+                    Assert.Contains("pdv001-arquivo100-", File.ReadAllText(fila));
 
-                object total = null;
-                for (int i = 0; i < 90 && total == null; i++) { System.Threading.Thread.Sleep(1000); total = Enterprise.Tests.PdvServer.ConcentradorTests.Scalar(db, "SELECT vlr_total FROM exp_pdv_venda_cf WHERE cod_pdv = 1"); }
-                Assert.Equal(10.5m, total);
+                    // The service refuses records while its processing pass runs; the till starts pdv.arq again after each movement.
+                    var arq = new System.Diagnostics.ProcessStartInfo("mono", "\"" + typeof(PDV.Arq.Program).Assembly.Location + "\"") { WorkingDirectory = dir, UseShellExecute = false };
+                    arq.EnvironmentVariables["MONO_IOMAP"] = "all";
+                    for (int i = 0; i < 5 && File.ReadAllText(fila).Contains("arquivo100"); i++)
+                        using (var processo = System.Diagnostics.Process.Start(arq))
+                            Assert.True(processo.WaitForExit(120000));
+                    Assert.DoesNotContain("arquivo100", File.ReadAllText(fila));
+
+                    int vendas = 0;
+                    for (int i = 0; i < 90 && vendas < n; i++) { System.Threading.Thread.Sleep(1000); vendas = Convert.ToInt32(Enterprise.Tests.PdvServer.ConcentradorTests.Scalar(db, "SELECT COUNT(*) FROM exp_pdv_venda_cf WHERE cod_pdv = 1 AND vlr_total = 10.5")); }
+                    Assert.Equal(n, vendas);
+                }
             }
             finally
             {
