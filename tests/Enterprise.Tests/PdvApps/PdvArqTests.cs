@@ -19,9 +19,10 @@ namespace Enterprise.Tests.PdvApps
         }
 
         /// <summary>
-        /// pdv.arq as the till starts it, with ServiceSynoza down (no upload): the event files of
-        /// param_pdv.dir_arq_local are copied to dir_arq_servidor and kept in the local bkpfiles
-        /// folder.
+        /// pdv.arq as the till starts it after each movement (three in a row), with ServiceSynoza
+        /// down (no upload): the event files of param_pdv.dir_arq_local are copied to
+        /// dir_arq_servidor and kept in the local bkpfiles folder, and each run ends by itself
+        /// after detaching from its local database through the embedded engine.
         /// </summary>
         [Fact]
         public void MovesEventFilesToTheServerFolderWithoutSynoza()
@@ -30,8 +31,7 @@ namespace Enterprise.Tests.PdvApps
             Directory.CreateDirectory(dir + "arq");
             Directory.CreateDirectory(dir + "srv");
             Directory.CreateDirectory(dir + "lib");
-            File.WriteAllText(dir + "arq/000001.100", "venda");
-            File.WriteAllText(dir + "arq/000002.102", "sangria");
+            File.WriteAllText(dir + "arq/000009.102", "sangria");
 
             // Firebird 3's client library is also its embedded engine, which the program opens
             // under the name fbembed.
@@ -39,8 +39,7 @@ namespace Enterprise.Tests.PdvApps
                 .Select(d => Path.Combine(d, "libfbclient.so.2")).First(File.Exists);
             Process.Start("ln", "-s " + cliente + " " + dir + "lib/libfbembed.so").WaitForExit();
 
-            // Made as the Framework tests make theirs; the child process inherits the client settings
-            // that send its fbembed connections through the server.
+            // Made as the Framework tests make theirs, through the server; the child opens it with the embedded engine.
             string file = Enterprise.Tests.Framework.FirebirdDatabase.Create("pdvarq");
             string servidor = "User=SYSDBA;Password=masterkey;Database=" + file + ";DataSource=127.0.0.1;Port=3050";
             using (FbConnection con = new FbConnection(servidor))
@@ -71,13 +70,20 @@ namespace Enterprise.Tests.PdvApps
             psi.EnvironmentVariables["MONO_IOMAP"] = "all";
             psi.EnvironmentVariables["LD_LIBRARY_PATH"] = dir + "lib";
             psi.EnvironmentVariables["XDG_DATA_HOME"] = dir + "share";
-            using (Process arq = Process.Start(psi))
-                Assert.True(arq.WaitForExit(120000));
-
-            Assert.Equal("venda", File.ReadAllText(dir + "srv/000001.100"));
-            Assert.Equal("sangria", File.ReadAllText(dir + "srv/000002.102"));
-            Assert.True(File.Exists(dir + "arq/bkpfiles/000001.100"));
-            Assert.False(File.Exists(dir + "arq/000001.100"));
+            psi.EnvironmentVariables.Remove("FIREBIRD");
+            // As the README starts it: Mono's signal-based thread suspension leaves errno at EINTR, on which
+            // Firebird 3.0's shared-file open spins forever when the engine detaches.
+            psi.EnvironmentVariables["MONO_THREADS_SUSPEND"] = "coop";
+            for (int i = 1; i <= 3; i++)
+            {
+                File.WriteAllText(dir + "arq/00000" + i + ".100", "venda " + i);
+                using (Process arq = Process.Start(psi))
+                    Assert.True(arq.WaitForExit(120000), "run " + i + " ended");
+                Assert.Equal("venda " + i, File.ReadAllText(dir + "srv/00000" + i + ".100"));
+                Assert.True(File.Exists(dir + "arq/bkpfiles/00000" + i + ".100"));
+                Assert.False(File.Exists(dir + "arq/00000" + i + ".100"));
+            }
+            Assert.Equal("sangria", File.ReadAllText(dir + "srv/000009.102"));
         }
     }
 }
