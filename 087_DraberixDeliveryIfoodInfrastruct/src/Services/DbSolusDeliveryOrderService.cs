@@ -173,10 +173,8 @@ namespace Draberix.Delivery.Ifood.Infrastructure.Services
                     }
                     if (tverprod.EndsWith(Environment.NewLine))
                     {
-                        // Environment.NewLine is the two-character "\r\n" on .NET Framework, so
-                        // Remove(…, 2) drops exactly one trailing line break. If the separator
-                        // ever changed length, this count would have to change too.
-                        tverprod = tverprod.Remove(tverprod.LastIndexOf(Environment.NewLine), 2);
+                        // Drops exactly one trailing line break.
+                        tverprod = tverprod.Remove(tverprod.LastIndexOf(Environment.NewLine), Environment.NewLine.Length);
                     }
                     // The leading line break starts the observation text on the line below the
                     // product in the print package. A null Obs stays an empty string with no

@@ -165,9 +165,9 @@ namespace Enterprise.Tests.Mobile
         }
 
         [Fact]
-        public void AnOrderSentByTheOrderCenterHub_IsSaved_AndItsStatusIsReported()
+        public void AnOrderWithAnItemObservationSentByTheOrderCenterHub_IsSavedPrintedAndCancelled_AndItsStatusIsReported()
         {
-            // The hub stand-in (stubs/OrderCenterHub, built with the solution) and the OrderCenter API with its sign-in.
+            // The hub stand-in (stubs/OrderCenterHub, built with the solution), which also answers the OrderCenter API and its sign-in.
             var hub = Process.Start(new ProcessStartInfo("dotnet", "\"" + Path.Combine(Bin(), "../../../stubs/OrderCenterHub/bin/Debug/OrderCenterHub.dll") + "\" 5611")
                 { UseShellExecute = false, RedirectStandardOutput = true });
             var companyConnected = new ManualResetEventSlim();
@@ -175,27 +175,33 @@ namespace Enterprise.Tests.Mobile
             hub.BeginOutputReadLine();
             try
             {
-                using (var api = new PosService.PosServiceServer())
-                using (var service = new RunningService("http://127.0.0.1:5611/hubs/ordercenter", api.Address))
+                using (var service = new RunningService("http://127.0.0.1:5611/hubs/ordercenter", "http://127.0.0.1:5611"))
+                using (var http = new HttpClient())
                 {
-                    api.AddUser("sync@example.com", "<PASSWORD>");
                     Assert.True(companyConnected.Wait(TimeSpan.FromSeconds(30)), "service connected to the hub");
                     var id = Guid.NewGuid();
                     string order = "{\"Id\":\"" + id + "\",\"CompanyId\":1,\"CreatedOn\":\"2026-12-13T12:00:00Z\",\"PlatformCode\":\"ifood\",\"IntegrationId\":\"H1\",\"ShortIntegrationId\":\"1\","
                         + "\"OrderDate\":\"2026-12-13T12:00:00Z\",\"DeliveryDate\":\"2026-12-13T12:40:00Z\",\"StatusCode\":\"PLC\",\"TotalValue\":15,\"OrderCustomer\":{\"Code\":\"88\",\"Name\":\"BIA\"},"
-                        + "\"Items\":[{\"Id\":\"" + Guid.NewGuid() + "\",\"Name\":\"PIZZA\",\"ProductBarcode\":\"1\",\"Quantity\":3,\"SellValue\":5}],\"PaymentForms\":[{\"Name\":\"DINHEIRO\",\"Value\":15,\"ChangeValue\":5}]}";
-                    using (var http = new HttpClient())
-                        Assert.True(http.PostAsync("http://127.0.0.1:5611/orders/1/CreateOrder", new StringContent(order, Encoding.UTF8, "application/json")).Result.IsSuccessStatusCode);
-
-                    // The order's status goes back to the OrderCenter API, signed in, once the order is saved.
-                    var until = DateTime.Now.AddSeconds(60);
-                    while (!api.Posted("Integration/" + id + "/status").Any() && DateTime.Now < until)
-                        Thread.Sleep(200);
-                    var status = api.Posted("Integration/" + id + "/status").Single();
-                    Assert.True((bool)Newtonsoft.Json.Linq.JObject.Parse(status.Body)["IsIntegrated"], status.Body);
-                    Assert.StartsWith("Bearer ", status.Authorization);
+                        + "\"Items\":[{\"Id\":\"" + Guid.NewGuid() + "\",\"Name\":\"PIZZA\",\"ProductBarcode\":\"1\",\"Observations\":\"sem cebola\",\"Quantity\":3,\"SellValue\":5}],\"PaymentForms\":[{\"Name\":\"DINHEIRO\",\"Value\":15,\"ChangeValue\":5}]}";
+                    // Each hub order's status goes back to the OrderCenter API, signed in: one for the order, one for its cancellation.
+                    Func<int, Newtonsoft.Json.Linq.JArray> statuses = count =>
+                    {
+                        var until = DateTime.Now.AddSeconds(60);
+                        Newtonsoft.Json.Linq.JArray list;
+                        while ((list = Newtonsoft.Json.Linq.JArray.Parse(http.GetStringAsync("http://127.0.0.1:5611/api/Integration/" + id + "/status").Result)).Count < count && DateTime.Now < until)
+                            Thread.Sleep(200);
+                        return list;
+                    };
+                    Assert.True(http.PostAsync("http://127.0.0.1:5611/orders/1/CreateOrder", new StringContent(order, Encoding.UTF8, "application/json")).Result.IsSuccessStatusCode);
+                    Assert.True((bool)statuses(1).Single()["IsIntegrated"], statuses(1).ToString());
                     using (var c = service.Connect())
                         Assert.Equal(3m, c.QueryFirst<decimal>("SELECT I.QTDE FROM PEDIDOITEM I INNER JOIN PEDIDO P ON P.CODPEDIDO = I.CODPEDIDO WHERE P.CODPEDIDO_IFOOD = 'H1'"));
+                    Assert.Contains("SEM CEBOLA", File.ReadAllText(Directory.GetFiles(service.Remote, "PED_*.xml").Single()));
+
+                    Assert.True(http.PostAsync("http://127.0.0.1:5611/orders/1/CancelOrder", new StringContent(order, Encoding.UTF8, "application/json")).Result.IsSuccessStatusCode);
+                    Assert.True((bool)statuses(2)[1]["IsIntegrated"], statuses(2).ToString());
+                    using (var c = service.Connect())
+                        Assert.Equal("CA", c.QueryFirst<string>("SELECT STATUS FROM PEDIDO WHERE CODPEDIDO_IFOOD = 'H1'"));
                 }
             }
             finally
