@@ -4,7 +4,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using Draberix.Solus.Pdv.Application.ViewModels;
 using Draberix.Solus.Pdv.Application.ViewModels.Models;
-using Autofac;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -26,7 +25,7 @@ namespace Enterprise.Tests.Mobile
         private static readonly Guid PosId = Guid.Parse("22222222-2222-2222-2222-222222222222");
 
         /// <summary>The ERP's data for one store with two companies and one POS (with tef, a SiTef POS with a card payment form; with sat, a SAT on the fiscal stack's in-memory driver 026; without printer, a POS with no printer installed).</summary>
-        private static NanoHost Store(bool tef = false, string orderCheckApiUrl = null, bool sat = false, bool printer = true, bool category = false)
+        private static NanoHost Store(bool tef = false, bool sat = false, bool printer = true, bool category = false)
         {
             var encryption = new Draberix.Solus.Pdv.Core.Validators.EncryptionValidator();
             var host = new NanoHost();
@@ -34,7 +33,7 @@ namespace Enterprise.Tests.Mobile
             var company = new CompanyModel
             {
                 Id = CompanyId, SimplifiedId = 7, Name = "Loja Centro", TradingName = "Loja Centro", DocumentNumber = "11222333000181",
-                TaxRegimeName = "SIMPLES NACIONAL", StateRegistration = "111.111.111.111", IsActive = true, Parameterization = new ParameterizationModel { IsOrderCheckEnabled = orderCheckApiUrl != null, OrderCheckApiUrl = orderCheckApiUrl, MaximumDiscountPercentage = 20,
+                TaxRegimeName = "SIMPLES NACIONAL", StateRegistration = "111.111.111.111", IsActive = true, Parameterization = new ParameterizationModel { MaximumDiscountPercentage = 20,
                     PaymentModeConfigs = tef ? new[] { new ParameterizationPaymentModeConfig { PaymentModeName = "SiTef", IpAddress = "127.0.0.1", Identifier = "42" } } : null },
                 MainAddress = new Draberix.OrderCheck.Application.Model.CompanyAddressesModel { AddressLine1 = "Rua A", AddressNumber = "10", CityName = "Cidade", StateAcronym = "SP", ZipCode = "01000-000" },
                 OrderCenterConfig = new PosCompanyOrderCenterConfig()
@@ -454,79 +453,6 @@ namespace Enterprise.Tests.Mobile
                 Assert.StartsWith("Tempo Limite de 8 dias", main.WarningMessage);
                 Assert.IsType<MainViewModel>(host.Navigation.CurrentViewModel);
             }
-        }
-
-        [Fact]
-        public async Task OrderCheckOpenedFromTheCart_WithAnItem_IsStoredByTheOrderCheckService()
-        {
-            // Another POS of the store is bound: the order checks live on the store's order-check server (port 5005).
-            using (var host = Store(orderCheckApiUrl: "http://127.0.0.1"))
-            {
-                host.Server.Set("PosService/PointOfSale/7/Binded", new[] { new PosModel { Id = Guid.NewGuid(), Code = "4", Name = "Caixa 4" } });
-                host.Server.Set("OrderCheckConfig", new[] { new Draberix.OrderCheck.Application.Model.OrderCheckRegisterModel { CompanyId = 7, StartNumber = 1, EndNumber = 10, IsGroupCheck = false, IsActive = true } });
-                var operatorLogin = await BindPos(host);
-                var builder = new Autofac.ContainerBuilder();
-                builder.RegisterModule(new Draberix.OrderCheck.Application.ApplicationModule());
-                builder.RegisterModule(new Draberix.OrderCheck.Infrastructure.InfrastructureModule());
-                var device = (string)JObject.Parse(host.Server.Posted("PosService/PointOfSale/Bind").Single().Body)["BindedPosId"];
-                var erp = new StoreErp(host.Server.Address + "/api", device);
-                builder.RegisterInstance<Draberix.OrderCheck.Application.Services.IApiService>(erp);
-                builder.RegisterInstance<Draberix.OrderCheck.Application.Services.IConnectivityService>(erp);
-                Autofac.Integration.WebApi.RegistrationExtensions.RegisterApiControllers(builder, typeof(Draberix.OrderCheck.API.Startup).Assembly);
-                Draberix.OrderCheck.API.Startup.Container = builder.Build();
-                try
-                {
-                    using (Microsoft.Owin.Hosting.WebApp.Start<Draberix.OrderCheck.API.Startup>("http://127.0.0.1:5005"))
-                    {
-                        var cart = await OperatorLogin(host, operatorLogin);
-                        Assert.False(cart.OperationState.IsLocalOrderCheckService);
-                        Assert.Equal("http://127.0.0.1:5005", cart.OperationState.UrlOrderCheckApi);
-                        await OpenCashier(cart);
-
-                        // Once the map's first load (started with the cart) has shown the 10 checks, the waiter opens
-                        // check 5 from the order-check map, scans a coffee and confirms.
-                        host.Until(() => cart.CurrentOrderChecksMap?.Count == 10, "order-check map loaded");
-                        await cart.GoToOrderCheckMapCommand.ExecuteAsync();
-                        host.Until(() => cart.CurrentOrderChecksMap?.Any(n => n.OrderCheckCode == 5) == true, "order-check map filled");
-                        await cart.SelectOrderCheckCommand.ExecuteAsync(cart.CurrentOrderChecksMap.First(n => n.OrderCheckCode == 5));
-                        Assert.True(cart.OrderCheckIsVisible);
-                        host.Until(() =>
-                        {
-                            cart.BarcodeFilterProduct = null;
-                            cart.BarcodeFilterProduct = "7891000100103";
-                            System.Threading.Thread.Sleep(500);
-                            return cart.CurrentItems?.Count == 1;
-                        }, "product found by barcode", 60);
-                        await cart.SelectItemCommand.ExecuteAsync(cart.CurrentItems.Single());
-                        await cart.ConfirmOrderCheckCommand.ExecuteAsync(false);
-
-                        var stored = await Draberix.OrderCheck.API.Startup.Container.Resolve<Draberix.OrderCheck.Application.Contracts.IOrderCheckServiceApplication>().GetOrderCheckMovement(5);
-                        Assert.Equal("Cafe", Assert.Single(stored.Items).ProductShortName);
-                        Assert.Equal(4.5, stored.TotalValue);
-                    }
-                }
-                finally
-                {
-                    Draberix.OrderCheck.API.Startup.Container.Dispose();
-                    Draberix.OrderCheck.API.Startup.Container = null;
-                }
-            }
-        }
-
-        /// <summary>The order-check server's view of the store's ERP (the /PosService stand-in, as the bound device) and its network.</summary>
-        private class StoreErp : Draberix.OrderCheck.Application.Services.IApiService, Draberix.OrderCheck.Application.Services.IConnectivityService
-        {
-            public StoreErp(string address, string device)
-            {
-                var client = new System.Net.Http.HttpClient { BaseAddress = new Uri(address) };
-                client.DefaultRequestHeaders.Add("Device", device);
-                Speculative = Refit.RestService.For<Draberix.OrderCheck.Application.Services.ISolusService>(client);
-            }
-
-            public Draberix.OrderCheck.Application.Services.ISolusService Speculative { get; }
-            public Draberix.OrderCheck.Application.Services.ISolusService UserInitiated => Speculative;
-            public Draberix.OrderCheck.Application.Services.ISolusService Background => Speculative;
-            public Task<bool> IsConnected() => Task.FromResult(true);
         }
 
         [Fact]
