@@ -24,7 +24,7 @@ namespace Enterprise.Tests.OldStack
             File.Copy(Path.Combine(Path.GetDirectoryName(typeof(ReportTests).Assembly.Location), "OldStack", "Clientes.mrt"), Path.Combine(pasta, "Clientes.mrt"), true);
             string pdf = Path.Combine(Path.GetTempPath(), "oldstack_" + Guid.NewGuid().ToString("N") + ".pdf");
             string erro = null;
-            Ui.WhenOpen(f => f.GetType().Name.Contains("MessageBox"), f => { erro = f.Text; f.Close(); });
+            Timer mensagem = Ui.WhenOpen(f => f.GetType().Name.Contains("MessageBox"), f => { erro = f.Text; f.Close(); });
 
             DataSet ds = new DataSet("Grupos");
             DataTable t = ds.Tables.Add("Grupos");
@@ -49,6 +49,7 @@ namespace Enterprise.Tests.OldStack
             }
             finally
             {
+                mensagem.Dispose();
                 File.Delete(pdf);
                 Directory.Delete(Path.Combine(Application.StartupPath, "Reports"), true);
             }

@@ -14,8 +14,16 @@ namespace Enterprise.Tests.Tools
 {
     /// <summary>The Checker (081-083) behind its login and licence check, connected as Program.Main connects it.</summary>
     [Collection("ErpLibs.Db")]
-    public class CheckerTests
+    public class CheckerTests : IDisposable
     {
+        // A message closer still waiting when its test ends would close another test's message.
+        readonly System.Collections.Generic.List<Timer> mensagens = new System.Collections.Generic.List<Timer>();
+
+        public void Dispose()
+        {
+            mensagens.ForEach(t => t.Dispose());
+        }
+
         static DatabaseConnection Conecta(params string[] sql)
         {
             string name = DevolucaoTests.NewDbName();
@@ -27,9 +35,9 @@ namespace Enterprise.Tests.Tools
             return db;
         }
 
-        static void FechaMensagem()
+        void FechaMensagem()
         {
-            Ui.WhenOpen(f => f.GetType().Name.Contains("MessageBox"), f => f.Close());
+            mensagens.Add(Ui.WhenOpen(f => f.GetType().Name.Contains("MessageBox"), f => f.Close()));
         }
 
         // At the gate a tab is blocked and unblocked; each change is kept in the tab history.
