@@ -186,18 +186,47 @@ namespace Enterprise.Tests.Tools
             Assert.Equal(provedor.Vendas.Single().Pin, Linhas("SELECT pin FROM elsavo_venda").Single());
         }
 
-        // Job "5 - Listar Pendências": the day's unconfirmed PIN sale is listed, the confirmed online one is not.
+        /// <summary>A pending row of "5 - Listar Pendências" sent with an option (2 confirm, 3 cancel): the row, Enter, the option, Enter, the send button.</summary>
+        static string Pendencia(Control tela, int linha, int opcao)
+        {
+            Ctl<DataGridView>(tela, "gridPendencias").Rows[linha].Selected = true;
+            Tecla(tela, "gridPendencias_KeyUp", Keys.Enter);
+            var opcoes = Ctl<ListBox>(tela, "lbxOpcoesPendencias");
+            Assert.True(opcoes.Enabled);
+            opcoes.SelectedIndex = opcao;
+            Tecla(tela, "lbxOpcoesPendencias_KeyUp", Keys.Enter);
+            var enviar = Ctl<Button>(tela, "btnEnviarOpcaoPendencia");
+            Assert.True(enviar.Enabled);
+            enviar.PerformClick();
+            return Ctl<TextBox>(tela, "txtMsgPendencias").Text;
+        }
+
+        // Job "5 - Listar Pendências": the day's two unconfirmed PIN sales are listed (the confirmed online one is not);
+        // the first is confirmed, then the other cancelled, at the provider and in the local rows.
         [Fact]
-        public void PendingTopUpsListed()
+        public void PendingTopUpsConfirmedAndCancelled()
         {
             Tela<ucCargaDeProdutos>("btnCargaTabelas");
+            RecargaPin("TIM", "TPIN");
             RecargaPin("TIM", "TPIN");
             RecargaOnline(Tela<ucRecargaOnline>("btnRecargaOnline"), "TIM", "T20", null, "11", "987654321");
             var tela = Tela<ucListaPendencias>("btnListaPendencias");
             Ctl<MaskedTextBox>(tela, "txtDataConsulta").Text = DateTime.Today.ToString("dd/MM/yyyy");
             Ctl<Button>(tela, "btnConsultaPendencia").PerformClick();
-            var pendente = ((List<listaPendencias>)Ctl<DataGridView>(tela, "gridPendencias").DataSource).Single();
-            Assert.Equal(provedor.Vendas.Single(v => v.Pin != null).Compra, pendente.compra.ToString());
+            var grid = Ctl<DataGridView>(tela, "gridPendencias");
+            Assert.Equal("SELECIONE A PENDÊNCIA", Ctl<TextBox>(tela, "txtMsgPendencias").Text);
+            Assert.True(grid.Enabled);
+            var pins = provedor.Vendas.Where(v => v.Pin != null).ToList();
+            Assert.Equal(pins.Select(v => v.Compra), ((List<listaPendencias>)grid.DataSource).Select(p => p.compra.ToString()));
+
+            Assert.Equal("PENDÊNCIA CONFIRMADA COM SUCESSO", Pendencia(tela, 0, 2));
+            Assert.Equal(pins[1].Compra, ((List<listaPendencias>)grid.DataSource).Single().compra.ToString());
+            Assert.Equal("PENDÊNCIA CANCELADA COM SUCESSO", Pendencia(tela, 0, 3));
+            Assert.Empty((List<listaPendencias>)grid.DataSource);
+
+            Assert.True(pins[0].Confirmada && !pins[0].Cancelada && pins[1].Cancelada && !pins[1].Confirmada);
+            Assert.Equal(new[] { pins[0].Compra + " " + pins[0].Nsu + " 0", pins[1].Compra + " " + pins[1].Nsu + " 1" },
+                Linhas("SELECT num_recarga, nsu, cod_retorno FROM elsavo_venda WHERE num_transacao IS NULL ORDER BY codigo"));
         }
     }
 }

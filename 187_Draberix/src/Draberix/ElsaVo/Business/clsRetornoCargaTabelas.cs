@@ -2320,12 +2320,12 @@ namespace Draberix.ElsaVo.Business
 
                     parametros param29 = new parametros();
                     param29.Nome = "cod_pdv";
-                    param29.Valor = "'" + codPdv.ToString() + "'";
+                    param29.Valor = "'" + (codPdv ?? "") + "'";
                     param.Add(param29);
 
                     parametros param31 = new parametros();
                     param31.Nome = "id_operador_caixa";
-                    param31.Valor = codOperadorCaixa;
+                    param31.Valor = codOperadorCaixa ?? "Null";
                     param.Add(param31);
 
                     parametros param32 = new parametros();

@@ -301,8 +301,8 @@ namespace Draberix.ElsaVo.Visual
             gridPendencias.DataSource = lst;
             formatarGrid();
             
-            // On a provider or parse error the grid stays disabled, so no row can be acted on.
-            if (!string.IsNullOrEmpty(msgErro))
+            // No list is a provider or parse error (with a list, msgErro holds its status text): the grid stays disabled.
+            if (lst == null)
             {
                 txtMsgPendencias.Text = msgErro;
                 clsRetornoCargaTabelas.blockInput(false);
