@@ -47,6 +47,9 @@ namespace Enterprise.Tests.Erp
             DatabaseConnection db = Enterprise.Tests.ErpLibs.ErpLibsTests.NewDb();
             foreach (string sql in Requisitos().Concat(dados))
                 Assert.True(db.ToModify(sql), db.LastError + "\n" + sql);
+            // The prerequisite check reads the script version from LastUpdateSQL beside the program, which here is the test
+            // host's folder (Application.StartupPath): 128's file is put there, so the start doesn't rest on another test's.
+            System.IO.File.Copy(System.IO.Path.Combine(System.IO.Path.GetDirectoryName(typeof(Global).Assembly.Location), "LastUpdateSQL"), System.IO.Path.Combine(Application.StartupPath, "LastUpdateSQL"), true);
             Timer respostas = Responde();
             Ui.WhenOpen(f => f is Draberix.Forms.frmCheckList, f => Botao(f, "Fechar").PerformClick());
             Ui.WhenOpen(f => f is frmLogin, f =>

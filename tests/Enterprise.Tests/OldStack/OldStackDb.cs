@@ -5,6 +5,8 @@ using Draberix.Database;
 using FirebirdSql.Data.FirebirdClient;
 using Xunit;
 
+[assembly: Enterprise.Tests.OldStack.StopsWaiters]
+
 namespace Enterprise.Tests.OldStack
 {
     /// <summary>
@@ -60,9 +62,20 @@ namespace Enterprise.Tests.OldStack
     /// <summary>Acts on a window once it opens, from the UI thread's message loop (as a user at the screen would).</summary>
     public static class Ui
     {
+        // Waiters whose window never came (a program that ended early) are stopped when their test ends (StopsWaiters):
+        // left running, they would act on a later test's windows.
+        static readonly System.Collections.Generic.List<Timer> waiters = new System.Collections.Generic.List<Timer>();
+
+        public static void StopWaiters()
+        {
+            waiters.ForEach(t => t.Dispose());
+            waiters.Clear();
+        }
+
         public static Timer WhenOpen(Func<Form, bool> match, Action<Form> act)
         {
             Timer t = new Timer { Interval = 200 };
+            waiters.Add(t);
             t.Tick += (s, e) =>
             {
                 foreach (Form f in Application.OpenForms)
@@ -84,5 +97,11 @@ namespace Enterprise.Tests.OldStack
             Control[] found = parent.Controls.Find(name, true);
             return found.Length > 0 ? found[0] : null;
         }
+    }
+
+    /// <summary>After every test of the assembly, the window waiters it left are stopped.</summary>
+    public class StopsWaitersAttribute : Xunit.Sdk.BeforeAfterTestAttribute
+    {
+        public override void After(System.Reflection.MethodInfo methodUnderTest) { Ui.StopWaiters(); }
     }
 }
