@@ -79,8 +79,7 @@ namespace Draberix.Solus.EnviaProdPDV
                 List<FuncoesSynoza.ParamProd> lstParams = new List<FuncoesSynoza.ParamProd>();
                 List<string> lstErrosMsg = new List<string>();
                 List<FuncoesSynoza.ParamProd> lstParamsCodBarras = new List<FuncoesSynoza.ParamProd>();
-                string sQry = Fnc.GetSQLProdutosPeriodo(this.DtAnterior);
-                System.Data.DataSet ds = Fnc._db.AsDataset(sQry);
+                System.Data.DataSet ds = Fnc.ProdutosPeriodo(this.DtAnterior);
                 Prgss.Value = 0;
                 Prgss.Maximum = ds.Tables[0].Rows.Count;
                 Prgss.Minimum = 0;
@@ -197,8 +196,7 @@ namespace Draberix.Solus.EnviaProdPDV
                 bool SynozaPar = Fnc.VerificaTipoDocPdvs(CodPdv);
                 List<string> lstErros = new List<string>();
                 List<FuncoesSynoza.ParamProd> lstParams = new List<FuncoesSynoza.ParamProd>();
-                string sQry = Fnc.GetSQLProdutosPeriodo(this.DtAnterior);
-                System.Data.DataSet ds = Fnc._db.AsDataset(sQry, "SQL");
+                System.Data.DataSet ds = Fnc.ProdutosPeriodo(this.DtAnterior);
 
                 Prgss.Value = 0;
                 Prgss.Maximum = ds.Tables[0].Rows.Count;

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
@@ -46,6 +47,8 @@ namespace Draberix.Solus.EnviaProdPDV
         public string MsgErro = "";
         /// <summary>The supervisor load of EnviaProdutoPDV, set by whoever sends.</summary>
         public Func<int[], bool> CargaProdutosSupervisorPdv;
+        /// <summary>The products ticked in frmSelProds (those of a ticked group), set when it closes.</summary>
+        public List<ParamProd> Selecionados = new List<ParamProd>();
         private StreamWriter arqScript;
 
         public readonly string SQLProdutos = "SELECT CODPROD, CODBARRA, DESCRICAO, UNIDADE, PRECOVEND, CODTRIB, CODALIQ, IDNCM, CODGRUPO, INATIVO, EMBALAGEM FROM CDPRODUTOS";
@@ -72,10 +75,30 @@ namespace Draberix.Solus.EnviaProdPDV
             MsgErro += (MsgErro == "" ? "" : Environment.NewLine) + msg;
         }
 
-        public string GetSQLProdutosPeriodo(DateTime dtAnterior)
+        /// <summary>The products changed or repriced since dtAnterior, date and time together (DTALTER with HRALTER,
+        /// DTALTERPRECO with HRALTERPRECO) as EnviaProdutoPDV's selects compare them.</summary>
+        public DataSet ProdutosPeriodo(DateTime dtAnterior)
         {
-            return SQLProdutos + " WHERE DTALTER >= " + _dbu.QuotedStr(_db.getDbDateValue(enmTypeDateField.DateTime, dtAnterior))
-                + " OR DTALTERPRECO >= " + _dbu.QuotedStr(_db.getDbDateValue(enmTypeDateField.DateTime, dtAnterior));
+            DataSet ds = new DataSet();
+            // The connection is closed between queries (the DatabaseConnection closes it after each one).
+            bool fechar = _db.Conn.State != ConnectionState.Open;
+            if (fechar) _db.Conn.Open();
+            try
+            {
+                using (IDbCommand cmd = _db.Conn.CreateCommand())
+                {
+                    cmd.CommandText = SQLProdutos + " WHERE ISNULL(DATEADD(DAY, DATEDIFF(DAY, '19000101', DTALTER), CAST(HRALTER AS DATETIME2(7))), CAST('01-01-1900' AS DATETIME)) >= @DTANTERIOR"
+                        + " OR ISNULL(DATEADD(DAY, DATEDIFF(DAY, '19000101', DTALTERPRECO), CAST(HRALTERPRECO AS DATETIME2(7))), CAST('01-01-1900' AS DATETIME)) >= @DTANTERIOR";
+                    IDbDataParameter p = cmd.CreateParameter();
+                    p.ParameterName = "@DTANTERIOR";
+                    p.Value = dtAnterior;
+                    cmd.Parameters.Add(p);
+                    using (IDataReader r = cmd.ExecuteReader())
+                        ds.Load(r, LoadOption.OverwriteChanges, "SQL");
+                }
+            }
+            finally { if (fechar) _db.Conn.Close(); }
+            return ds;
         }
 
         /// <summary>True when one of the given installed terminals (all when none given) sells with an electronic document (SAT).</summary>
@@ -179,11 +202,18 @@ namespace Draberix.Solus.EnviaProdPDV
             arqScript = null;
         }
 
-        /// <summary>Closes the script and sends the load to the supervisor for the given terminals.</summary>
+        /// <summary>Writes the valid products ticked in frmSelProds into the script (as frmAtualizaProdutos does), closes it and
+        /// sends the load to the supervisor for the given terminals: EnviaProdutoPDV's, or without one, a load of its own
+        /// from the last product load (AtuDtProd), as frmAtualizaProdutos sends its selection.</summary>
         public bool EnviaScriptPdv(int[] CodPdv)
         {
+            bool vendaEletronica = VerificaTipoDocPdvs(CodPdv);
+            foreach (ParamProd Prod in Selecionados.Where(p => ValidaDados(p, vendaEletronica) == ""))
+                AtualizaProduto(Prod, false);
             FechaArquivo();
-            return CargaProdutosSupervisorPdv != null && CargaProdutosSupervisorPdv(CodPdv);
+            if (CargaProdutosSupervisorPdv == null)
+                CargaProdutosSupervisorPdv = new EnviaProdutoPDV(AtuDtProd(), _dbu, _db, null, false).CargaProdutosSupervisorPdv;
+            return CargaProdutosSupervisorPdv(CodPdv);
         }
 
         /// <summary>Sends the load to the supervisor for every installed terminal.</summary>

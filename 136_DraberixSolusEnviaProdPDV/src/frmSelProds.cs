@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Linq;
 using System.Windows.Forms;
 using Draberix.Database;
 using Draberix.Class;
@@ -36,6 +37,7 @@ namespace Draberix.Solus.EnviaProdPDV
             AcceptButton = btnOk;
             CancelButton = btnCancelar;
             CarregaProdutos();
+            FormClosed += delegate { fnc.Selecionados = trvProd.Nodes.Cast<TreeNode>().Where(g => g.Checked).SelectMany(g => g.Nodes.Cast<TreeNode>()).Where(n => n.Checked).Select(n => (FuncoesSynoza.ParamProd)n.Tag).ToList(); };
         }
 
         private void CarregaProdutos()
@@ -60,10 +62,12 @@ namespace Draberix.Solus.EnviaProdPDV
 
         private void trvProd_AfterCheck(object sender, TreeViewEventArgs e)
         {
-            // Checking a group checks its products.
+            // Checking a group checks its products; checking a product checks its group (the senders read the ticked groups' products).
             if (e.Action != TreeViewAction.Unknown)
                 foreach (TreeNode n in e.Node.Nodes)
                     n.Checked = e.Node.Checked;
+            if (e.Node.Checked && e.Node.Parent != null)
+                e.Node.Parent.Checked = true;
         }
     }
 }

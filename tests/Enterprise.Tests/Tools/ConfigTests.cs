@@ -8,6 +8,7 @@ using System.Windows.Forms;
 using Draberix.Config;
 using Draberix.Database;
 using Draberix.Models;
+using Draberix.Solus.EnviaProdPDV;
 using Enterprise.Tests.OldStack;
 using Xunit;
 
@@ -142,8 +143,8 @@ namespace Enterprise.Tests.Tools
         }
 
         // The main window's PDV menu sends the parameter load (134: company, keyboard, till, PDV and SYNOZA parameters, the
-        // load released to the till) and the changed products (136, with their open promotions) to the PDV supervisor
-        // database linked to DBSOLUS, writing each load to its list box.
+        // load released to the till), the changed products (136, with their open promotions) and then the products ticked in
+        // the selection to the PDV supervisor database linked to DBSOLUS, writing each load to its list box.
         [Fact]
         public void LoadsSentFromTheMainWindowToTheSupervisor()
         {
@@ -157,10 +158,13 @@ namespace Enterprise.Tests.Tools
                 + "INSERT INTO CDTIPOPRODUTO (CODTIPOPRODUTO, DESCRICAO, VENDE, INATIVO) VALUES (1, 'REVENDA', 'S', 'N');"
                 + "INSERT INTO CDPRODUTOS (CODPROD, CODBARRA, DESCRICAO, DESCRNF, UNIDADE, PRECOVEND, PRECOCUSTO, INATIVO, CODTRIB, CODALIQ, IDNCM, CODTIPOPRODUTO, DTALTER, HRALTER) "
                 + "VALUES (10, '7891000100103', 'CAFE 500G', 'CAFE 500G', 'UN', 12.5, 8, 'N', 1, 1, 1, 1, '2026-12-13', '10:00:00');"
+                + "INSERT INTO CDPRODUTOS (CODPROD, CODBARRA, DESCRICAO, DESCRNF, UNIDADE, PRECOVEND, INATIVO, CODTRIB, CODALIQ, IDNCM, CODTIPOPRODUTO, CODGRUPO, DTALTER, HRALTER) "
+                + "VALUES (21, '7891000100221', 'ACUCAR 1KG', 'ACUCAR', 'UN', 5, 'N', 1, 1, 1, 1, 2, '2026-12-01', '10:00:00'), (22, '7891000100222', 'ACUCAR 5KG', 'ACUCAR', 'UN', 20, 'N', 1, 1, 1, 1, 2, '2026-12-01', '10:00:00'),"
+                + " (23, '7891000100223', 'ACUCAR 2KG', 'ACUCAR', 'UN', 9, 'N', 1, 1, 1, 1, 2, '2026-12-01', '10:00:00');"
                 + "INSERT INTO CDPROMOCAO (CODPROMO, DESCRICAO, STATUS, DATADE, DATAATE, PROMO_SEM_VENC, CARTAO_PROMOCAO) VALUES (5, 'NATAL', 'AB', '2026-12-01', '2099-12-31', 'N', 'N');"
                 + "INSERT INTO CDPROMOCAOITEM (CODPROMO, CODBARRA, STATUS, PRECOVEND, PRECOPROMO, DESCRICAO, TIPOPROMOCAO) VALUES (5, '7891000100103', 'AB', 12.5, 9.9, 'CAFE 500G', 0);"
-                // The last product load was sent on 1 December: the coffee changed since.
-                + "INSERT INTO CFG_SYNOZA (PASTA_SERVER, DH_ALTER_PROD) VALUES ('" + pasta + "', '2026-12-01')");
+                // The last product load was sent at 9:00 on 13 December: the coffee changed an hour later that day.
+                + "INSERT INTO CFG_SYNOZA (PASTA_SERVER, DH_ALTER_PROD) VALUES ('" + pasta + "', '2026-12-13 09:00')");
             Sql(sup, Enterprise.Tests.ErpLibs.ErpLibsTests.Schema("supervisor_pdv.sql"));
             Sql(sup, "INSERT INTO param_integrador (id_empresa, ativo, nome_bd_externo) VALUES (1, 1, '" + solus + "')");
 
@@ -175,6 +179,7 @@ namespace Enterprise.Tests.Tools
             var cultura = Thread.CurrentThread.CurrentCulture;
             Thread.CurrentThread.CurrentCulture = new CultureInfo("pt-BR");
             string[] linhas;
+            string script;
             try
             {
                 using (var main = new frmPrincipal())
@@ -183,12 +188,29 @@ namespace Enterprise.Tests.Tools
                     var pdv = (ToolStripMenuItem)((MenuStrip)Ui.Find(main, "menuPrincipal")).Items[1];
                     pdv.DropDownItems.Cast<ToolStripItem>().First(i => i.Text == "Carga de parâmetros").PerformClick();
                     pdv.DropDownItems.Cast<ToolStripItem>().First(i => i.Text == "Carga de produtos alterados").PerformClick();
+                    Assert.Equal(0, Convert.ToInt32(Sql(sup, "SELECT COUNT(*) FROM imp_cad_produto WHERE id_produto > 20")));
+                    // Sugars 21 and 22 change now and are ticked in the selection (23 and the coffee are not).
+                    Sql(solus, "UPDATE CDPRODUTOS SET DTALTER = CAST(GETDATE() AS DATE), HRALTER = CAST(GETDATE() AS TIME) WHERE CODPROD IN (21, 22)");
+                    Ui.WhenOpen(f => f is frmSelProds, f =>
+                    {
+                        foreach (TreeNode n in ((frmSelProds)f).trvProd.Nodes.Cast<TreeNode>().SelectMany(g => g.Nodes.Cast<TreeNode>()))
+                            n.Checked = n.Text.StartsWith("21 ") || n.Text.StartsWith("22 ");
+                        ((Button)f.AcceptButton).PerformClick();
+                    });
+                    pdv.DropDownItems.Cast<ToolStripItem>().First(i => i.Text == "Carga de produtos selecionados").PerformClick();
+                    script = File.ReadAllText(Path.Combine(pasta, "script.sql"));
                     linhas = ((ListBox)Ui.Find(main, "listBoxProcessos")).Items.Cast<string>().ToArray();
                 }
             }
             finally { fecha.Dispose(); File.Delete(cfg); Thread.CurrentThread.CurrentCulture = cultura; Directory.Delete(pasta, true); }
             Assert.Empty(caixas);
-            Assert.Equal(new[] { "Carga de parâmetros...", "  Carga de parâmetros enviada.", "Carga de produtos alterados...", "  Carga de produtos alterados enviada." }, linhas);
+            Assert.Equal(new[] { "Carga de parâmetros...", "  Carga de parâmetros enviada.", "Carga de produtos alterados...", "  Carga de produtos alterados enviada.",
+                "Carga de produtos selecionados...", "  Carga de produtos selecionados enviada." }, linhas);
+            // The selection: the terminal script and the supervisor load hold the two ticked products only.
+            Assert.Equal(new[] { "7891000100221", "7891000100222" }, System.Text.RegularExpressions.Regex.Matches(script, @"INSERT INTO CAD_PRODUTOS.*VALUES\( '(\d+)'").Cast<System.Text.RegularExpressions.Match>().Select(m => m.Groups[1].Value));
+            Assert.Equal(21 + 22, Convert.ToInt32(Sql(sup, "SELECT SUM(id_produto) FROM imp_cad_produto WHERE id_produto > 20")));
+            // The till's product load is released again by the selection's (the changed products' was dated 8:00 on 13 December).
+            Assert.True(Convert.ToDateTime(Sql(sup, "SELECT datahora_envio_carga FROM carga_pdv WHERE cod_pdv = 1 AND tipo = 'produtos' AND carga_em_consumo = 0")) > new DateTime(2026, 12, 13, 8, 0, 0));
 
             Assert.Equal("EMPRESA", Sql(sup, "SELECT razao_social FROM imp_cad_empresa WHERE id_empresa = 1"));
             Assert.Equal("PADRAO", Sql(sup, "SELECT descricao FROM imp_cad_teclado WHERE id_teclado = 1"));
