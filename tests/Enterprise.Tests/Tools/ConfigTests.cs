@@ -180,6 +180,7 @@ namespace Enterprise.Tests.Tools
             Thread.CurrentThread.CurrentCulture = new CultureInfo("pt-BR");
             string[] linhas;
             string script;
+            System.Windows.Forms.Timer marca = null;
             try
             {
                 using (var main = new frmPrincipal())
@@ -191,7 +192,7 @@ namespace Enterprise.Tests.Tools
                     Assert.Equal(0, Convert.ToInt32(Sql(sup, "SELECT COUNT(*) FROM imp_cad_produto WHERE id_produto > 20")));
                     // Sugars 21 and 22 change now and are ticked in the selection (23 and the coffee are not).
                     Sql(solus, "UPDATE CDPRODUTOS SET DTALTER = CAST(GETDATE() AS DATE), HRALTER = CAST(GETDATE() AS TIME) WHERE CODPROD IN (21, 22)");
-                    Ui.WhenOpen(f => f is frmSelProds, f =>
+                    marca = Ui.WhenOpen(f => f is frmSelProds, f =>
                     {
                         foreach (TreeNode n in ((frmSelProds)f).trvProd.Nodes.Cast<TreeNode>().SelectMany(g => g.Nodes.Cast<TreeNode>()))
                             n.Checked = n.Text.StartsWith("21 ") || n.Text.StartsWith("22 ");
@@ -202,7 +203,7 @@ namespace Enterprise.Tests.Tools
                     linhas = ((ListBox)Ui.Find(main, "listBoxProcessos")).Items.Cast<string>().ToArray();
                 }
             }
-            finally { fecha.Dispose(); File.Delete(cfg); Thread.CurrentThread.CurrentCulture = cultura; Directory.Delete(pasta, true); }
+            finally { fecha.Dispose(); marca?.Dispose(); File.Delete(cfg); Thread.CurrentThread.CurrentCulture = cultura; Directory.Delete(pasta, true); }
             Assert.Empty(caixas);
             Assert.Equal(new[] { "Carga de parâmetros...", "  Carga de parâmetros enviada.", "Carga de produtos alterados...", "  Carga de produtos alterados enviada.",
                 "Carga de produtos selecionados...", "  Carga de produtos selecionados enviada." }, linhas);
