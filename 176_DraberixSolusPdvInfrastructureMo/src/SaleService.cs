@@ -7,6 +7,7 @@ using System.Threading.Tasks;
 using Akavache;
 using Draberix.Solus.Pdv.Application.ViewModels.Models;
 using System.Linq;
+using System.Threading;
 using Draberix.Solus.Pdv.Core.Validators;
 using Draberix.Solus.Pdv.Core.Helpers;
 using System.Globalization;
@@ -22,6 +23,9 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
         private readonly int _maxCount = 5;
         private readonly List<double> _moneyBankNotesCombination = new List<double> { 5, 10, 20, 50, 100, 200 };
         private readonly List<double> _moneyCoins = new List<double> { 0.10, 0.25, 0.50, 1.00 };
+
+        /// <summary>Held while the "sales" cache is read and written back (here and in SyncManagerService.SyncSale).</summary>
+        internal static readonly SemaphoreSlim SalesCache = new SemaphoreSlim(1, 1);
 
         public SaleService(IEncryptionValidator encryptionValidation, IDoubleHelper doubleHelper, IStringHelper stringHelper)
         {
@@ -68,20 +72,27 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
 
             var allSales = new List<SaleModel>();
 
-            // The cached list is read, extended and written back in full. Two saves running at the
-            // same time can each drop the other's sale.
-            var currentSales = await GetSales();
+            // The cached list is read, extended and written back in full, one save or sync at a time.
+            await SalesCache.WaitAsync();
+            try
+            {
+                var currentSales = await GetSales();
 
-            if (currentSales != null) sales = currentSales.ToList();
+                if (currentSales != null) sales = currentSales.ToList();
 
-            sales.Add(sale);
+                sales.Add(sale);
 
-            // The dated file is written before the cache insert. SaveSaleFile catches its own
-            // errors and returns false, which is ignored here, so a failed file write does not
-            // stop the cache save.
-            await SaveSaleFile(sale, movement).ConfigureAwait(false);
+                // The dated file is written before the cache insert. SaveSaleFile catches its own
+                // errors and returns false, which is ignored here, so a failed file write does not
+                // stop the cache save.
+                await SaveSaleFile(sale, movement).ConfigureAwait(false);
 
-            await blob.InsertObject("sales", sales.AsEnumerable());
+                await blob.InsertObject("sales", sales.AsEnumerable());
+            }
+            finally
+            {
+                SalesCache.Release();
+            }
 
             // Only sales with no movement tag go into the operation-state list. An entry with the
             // same Id is replaced, so saving again updates the entry instead of duplicating it.

@@ -66,8 +66,8 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
             {
                 if (isSale)
                 {
-                    // Sale sync is skipped while the "syncIsRunning" key exists. SyncSale removes
-                    // that key on both its success path and its failure path.
+                    // Sale sync is skipped while the "syncIsRunning" key exists. SyncSale sets it
+                    // when it has sales to send and removes it on both its success and failure path.
                     if (!await GetSyncIsRunning())
                     {
                         syncCashierClosure = SyncSale();
@@ -101,7 +101,24 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
             }
         }
 
+        /// <summary>
+        ///     Envia as vendas do cache; SaleService.SalesCache is held from the read of "sales" to its rewrite, so a
+        ///     sale saved meanwhile waits and is sent by the sync that follows it: none is lost or sent twice
+        /// </summary>
         public async Task SyncSale()
+        {
+            await SaleService.SalesCache.WaitAsync();
+            try
+            {
+                await SendCachedSales();
+            }
+            finally
+            {
+                SaleService.SalesCache.Release();
+            }
+        }
+
+        private async Task SendCachedSales()
         {
             // Every read and write in this class uses the per-user Akavache cache, so the keys
             // "sales", "cashierBalance", "cashierBalanceCustomerCredit" and "syncIsRunning" all
@@ -113,6 +130,8 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
             var sales = await GetSales();
             if (sales is not null)
             {
+                await blobCache.InsertObject("syncIsRunning", true);
+
                 // The list is copied so it keeps the cached order and can be trimmed from the
                 // front by RemoveRange if sending fails.
                 var cacheSales = sales.ToList();
@@ -287,9 +306,9 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
                     // Only runs when every sale was sent. The cache is then reread and filtered by
                     // Id, so a sale stored after GetSales read the cache is not lost.
                     if (cacheSales.Count > 0)
-                        UpdateCacheSales(cacheSales);
+                        await UpdateCacheSales(cacheSales);
 
-                    // Clears the running marker only after the cache update has been started.
+                    // Clears the running marker only after the cache update.
                     await blobCache.Invalidate("syncIsRunning");
                 }
                 catch
@@ -501,7 +520,7 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
         /// <summary>
         ///     Alimentar cache de vendas
         /// </summary>
-        public async void UpdateCacheSales(List<SaleModel> listSales)
+        public async Task UpdateCacheSales(List<SaleModel> listSales)
         {
             var blobCache = BlobCache.UserAccount;
 

@@ -63,7 +63,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
 
                 // Wrapping in Task.Run keeps the awaits off the UI thread. The visibility flags
                 // below are still set after the awaits.
-                await Task.Run(() => Task.WhenAll(operationTask, saveSupplyTask).ConfigureAwait(false)).ConfigureAwait(false);
+                await Task.Run(() => Task.WhenAll(operationTask, saveSupplyTask)).ConfigureAwait(false);
                 await Task.Run(() => _syncManagerService.RunSyncManager(OperationState.Company.Id ?? Guid.Empty, OperationState.Company.SimplifiedId ?? 0, false, true, OperationState.Pos.IsNfceInstalled ?? false, OperationState.Pos.IntCode ?? 0).ConfigureAwait(false)).ConfigureAwait(false);
 
                 SupplyIsVisible = false;
@@ -125,7 +125,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
                 // the receipt.
                 var saveWithdrawalTask = _saleService.SaveSale(withdrawal, $"withdrawal_{OperationState.CurrentWithdrawals.Count}");
 
-                await Task.Run(() => Task.WhenAll(operationStateTask, saveWithdrawalTask).ConfigureAwait(false)).ConfigureAwait(false);
+                await Task.Run(() => Task.WhenAll(operationStateTask, saveWithdrawalTask)).ConfigureAwait(false);
                 await Task.Run(() => _syncManagerService.RunSyncManager(OperationState.Company.Id ?? Guid.Empty, OperationState.Company.SimplifiedId ?? 0, false, true, OperationState.Pos.IsNfceInstalled ?? false, OperationState.Pos.IntCode ?? 0).ConfigureAwait(false)).ConfigureAwait(false);
 
                 WithdrawalIsVisible = false;
@@ -392,7 +392,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
                 var saveCashierOpeningTask = _saleService.SaveSale(cashierOpenning, "cashierOpenning");
                 var operationStateTask = _operationStateService.SaveOperationState(OperationState);
 
-                await Task.Run(() => Task.WhenAll(operationStateTask, saveCashierOpeningTask).ConfigureAwait(false)).ConfigureAwait(false);
+                await Task.Run(() => Task.WhenAll(operationStateTask, saveCashierOpeningTask)).ConfigureAwait(false);
                 await Task.Run(() => _syncManagerService.RunSyncManager(OperationState.Company.Id ?? Guid.Empty, OperationState.Company.SimplifiedId ?? 0, false, true, OperationState.Pos.IsNfceInstalled ?? false, OperationState.Pos.IntCode ?? 0).ConfigureAwait(false)).ConfigureAwait(false);
 
                 // Right after an opening the status is Open, so the menu now offers closing.

@@ -172,7 +172,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
                             var operationStateTask = _operationStateService.SaveOperationState(OperationState);
 
                             // Save the state cancel
-                            await Task.Run(() => Task.WhenAll(saveCancelSaleTask, operationStateTask).ConfigureAwait(false))
+                            await Task.Run(() => Task.WhenAll(saveCancelSaleTask, operationStateTask))
                                 .ConfigureAwait(false);
 
                             // Remote, kitchen and legacy KDS cancellation packages are generated

@@ -179,7 +179,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
                     // The sale is saved before printing, so a print failure still leaves it stored
                     // and it is not lost.
                     var saveSaleTask = _saleService.SaveSale(OperationState.CurrentSale);
-                    await Task.Run(() => saveSaleTask.ConfigureAwait(false)).ConfigureAwait(false);
+                    await Task.Run(() => saveSaleTask).ConfigureAwait(false);
 
                     // On a print failure the method returns before sync and before the fiscal mode
                     // is switched, leaving _orderCenterPrintFailure set for the retry path.

@@ -33,7 +33,7 @@ namespace Enterprise.Tests.Mobile
             var company = new CompanyModel
             {
                 Id = CompanyId, SimplifiedId = 7, Name = "Loja Centro", TradingName = "Loja Centro", DocumentNumber = "11222333000181",
-                TaxRegimeName = "SIMPLES NACIONAL", StateRegistration = "111.111.111.111", IsActive = true, Parameterization = new ParameterizationModel { MaximumDiscountPercentage = 20,
+                TaxRegimeName = "SIMPLES NACIONAL", StateRegistration = "111.111.111.111", IsActive = true, Parameterization = new ParameterizationModel { MaximumDiscountPercentage = 20, IsOrderCheckEnabled = false,
                     PaymentModeConfigs = tef ? new[] { new ParameterizationPaymentModeConfig { PaymentModeName = "SiTef", IpAddress = "127.0.0.1", Identifier = "42" } } : null },
                 MainAddress = new Draberix.OrderCheck.Application.Model.CompanyAddressesModel { AddressLine1 = "Rua A", AddressNumber = "10", CityName = "Cidade", StateAcronym = "SP", ZipCode = "01000-000" },
                 OrderCenterConfig = new PosCompanyOrderCenterConfig()
@@ -371,12 +371,12 @@ namespace Enterprise.Tests.Mobile
         }
 
         [Fact]
-        public async Task SupplyAndWithdrawal_ArePrintedAndPosted()
+        public async Task CashSaleSupplyAndWithdrawal_ArePrintedAndEachPostedOnce()
         {
             using (var host = Store())
             {
                 var cart = await OperatorLogin(host, await BindPos(host));
-                await OpenCashier(cart);
+                await Sell(host, cart);
 
                 await cart.GoToSupplierCommand.ExecuteAsync();
                 Assert.True(cart.SupplyIsVisible);
@@ -391,11 +391,14 @@ namespace Enterprise.Tests.Mobile
                 cart.Observation = "Deposito";
                 await cart.ConfirmObservation.ExecuteAsync();
 
-                host.Until(() => host.Server.Posted("PosService/Sale").Count() == 3, "opening, supply and withdrawal posted");
-                var posted = host.Server.Posted("PosService/Sale").Skip(1).Select(n => JObject.Parse(n.Body)).ToList();
-                Assert.Equal(new[] { 30.0, 20.0 }, posted.Select(n => (double)n["TotalValue"]));
+                // Each of the four is posted once, in the order made, and nothing more comes after.
+                host.Until(() => host.Server.Posted("PosService/Sale").Count() >= 4, "opening, sale, supply and withdrawal posted");
+                System.Threading.Thread.Sleep(2000);
+                var posted = host.Server.Posted("PosService/Sale").Select(n => JObject.Parse(n.Body)).ToList();
+                Assert.Equal(new[] { 100, 4.5, 30.0, 20.0 }, posted.Select(n => (double)n["TotalValue"]));
+                Assert.Equal(4, posted.Select(n => (string)n["Id"]).Distinct().Count());
                 lock (host.Printer.Device.Printed)
-                    Assert.True(host.Printer.Device.Printed.Count >= 3);
+                    Assert.True(host.Printer.Device.Printed.Count >= 4);
             }
         }
 
