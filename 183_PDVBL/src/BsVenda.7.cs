@@ -51,7 +51,8 @@ namespace PDV.BL
                 cf.DatahoraAlteracao = vendaCf.datahora_alteracao.ToShortDateTimeString();
 
                 //Pondo essa condição quando o cupom fiscal não foi impresso então pega a hora de geração correta da venda
-                cf.DatahoraEmissao = vendaCf.modelo_doc == "2D" ? vendaCf.updateFiscal.ToBool() ? datahora_emissao_cupom.ToShortDateTimeString() : vendaCf.datahora_emissao.ToShortDateTimeString() : datahora_emissao_cupom.ToShortDateTimeString();
+                // Kept to the second: without a fiscal serial and COO the service tells an operator's sales apart by it.
+                cf.DatahoraEmissao = vendaCf.modelo_doc == "2D" ? vendaCf.updateFiscal.ToBool() ? datahora_emissao_cupom.ToString() : vendaCf.datahora_emissao.ToString() : datahora_emissao_cupom.ToString();
 
                 cf.DatahoraInsercao = vendaCf.datahora_insercao.ToShortDateTimeString();
                 cf.UpdateFiscal = vendaCf.updateFiscal;
@@ -496,7 +497,8 @@ namespace PDV.BL
             arq.Cancelamento.PDV = bsPdv.Pdv.CodPdv.Trim();
             arq.Cancelamento.NumSerieECF = bsPdv.Pdv.NumSerieEcf;
             arq.Cancelamento.DatahoraEmissao = horaEmissao.ToShortDateTimeString();
-            arq.Cancelamento.DatahoraEmissaoCupom = horaEmissaoCupom.ToShortDateTimeString();
+            // To the second, as the receipt's own record carries it (the service finds the receipt by it).
+            arq.Cancelamento.DatahoraEmissaoCupom = horaEmissaoCupom.ToString();
             arq.Cancelamento.DatahoraAlteracao = bsPdv.dbLocal.GetDateTimeServer().ToShortDateTimeString();
             arq.Cancelamento.TipoDoc = cf ? "100" : "106";
             arq.Cancelamento.VersaoPdv = bsPdv.AssFileVersion;

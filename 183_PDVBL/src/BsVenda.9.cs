@@ -52,7 +52,7 @@ namespace PDV.BL
 
             // Receipt header fields are copied one by one into the file record. Dates become
             // strings through ToShortDateTimeString, so the stored format depends on that
-            // extension.
+            // extension; the emission keeps its seconds, which the service matches it by.
             ArqPdvCnf cnf = new ArqPdvCnf();
             //Copia Todas As Propridades do Tipo pdv_venda_cnf.
             cnf.Cancelado = vendaCnf.cancelado;
@@ -60,7 +60,7 @@ namespace PDV.BL
             cnf.Con = vendaCnf.con;
             cnf.Coo = vendaCnf.coo;
             cnf.DatahoraAlteracao = vendaCnf.datahora_alteracao.ToShortDateTimeString();
-            cnf.DatahoraEmissao = vendaCnf.datahora_emissao.ToShortDateTimeString();
+            cnf.DatahoraEmissao = vendaCnf.datahora_emissao.ToString();
             cnf.DatahoraInsercao = vendaCnf.datahora_insercao.ToShortDateTimeString();
             cnf.DataMovto = vendaCnf.data_movto.ToShortDateString();
             cnf.DocCliente = vendaCnf.doc_cliente;

@@ -648,7 +648,8 @@ namespace Enterprise.Tests.Pdv
         /// The offline queue: each closed sale's record (FrmPagamento.FinalizaVenda → GravaArquivoVenda) is
         /// queued as Arquivo100 and pdv.arq, started as the till starts it after each sale, uploads it to
         /// ServiceSynoza in the SRV host (178): the host writes it into supervisor_pdv and the till's queue is
-        /// emptied, three sales in a row.
+        /// emptied. Three sales of one cashier within one minute, two items each, the first with change: without
+        /// a fiscal serial the service tells them apart by the emission time, to the second.
         /// </summary>
         [Fact]
         public void VendaNaFilaEnviadaPeloPdvArq()
@@ -678,7 +679,7 @@ namespace Enterprise.Tests.Pdv
 
                 // pdv.arq reads pdvconfig.xml from its working directory and the queue of the till's user.
                 Draberix.Framework.IO.XmlFileHelper.Serialize(dir + "pdvconfig.xml", new ArquivoConfigPdv { CodigoPdv = "1", IdEmpresa = 1, UrlSrvSynoza = url, LocalDbProviderName = "Nenhum" });
-                string minuto = "";
+                var minutos = new HashSet<string>();
                 for (int n = 1; n <= 3; n++)
                 {
                     if (n == 1)
@@ -686,37 +687,44 @@ namespace Enterprise.Tests.Pdv
                         LigaTelaVenda("pdv_fila");
                         CadastraProduto("7891000100103", 5.25m);
                         System.Reactive.Linq.Observable.Wait(Akavache.BlobCache.UserAccount.InvalidateAll()); // the till's queue starts empty
+                        while (DateTime.Now.Second > 15)
+                            System.Threading.Thread.Sleep(1000);
                     }
-                    // Without a fiscal serial the service tells a till's sales apart by cashier and emission time, which the
-                    // till records to the minute: the next sale comes in another minute.
-                    while (DateTime.Now.ToString("HH:mm") == minuto)
-                        System.Threading.Thread.Sleep(1000);
-                    BsVenda venda = new BsVenda { CodBarra = "7891000100103", Qtde = 2 };
+                    BsVenda venda = new BsVenda { CodBarra = "7891000100103", Qtde = n };
                     bsPdv.VendaPdv = venda;
                     Assert.True(venda.VendeProdutoPDV(false, false, false), string.Join("|", mensagens));
-                    venda.FormasList.Add(new _FormaPGTO { CodForma = 1, Descricao = "DINHEIRO", ValorPago = 20m, ValorForma = 10.5m, DataHoraEmissao = DateTime.Now, CondPagto = new MdCondicaoPgto() });
+                    venda.CodBarra = "7891000100103";
+                    venda.Qtde = 1;
+                    Assert.True(venda.VendeProdutoPDV(false, false, false), string.Join("|", mensagens));
+                    venda.FormasList.Add(new _FormaPGTO { CodForma = 1, Descricao = "DINHEIRO", ValorPago = n == 1 ? 20m : 5.25m * (n + 1), ValorForma = 5.25m * (n + 1), DataHoraEmissao = DateTime.Now, CondPagto = new MdCondicaoPgto() });
                     Assert.True(venda.GravaVendaCf());
                     foreach (Produto prod in venda.listaProd)
                         venda.AtualizaItemVenda(prod);
                     venda.GravaPgtoVenda(venda.FormasList, false);
                     Assert.True(venda.GravaArquivoVenda());
                     FNC.CupomAberto(false); // FrmPagamento.FinalizaVenda
-                    minuto = DateTime.Now.ToString("HH:mm");
+                    minutos.Add(venda.datahora_emissao_cupom.ToString("HH:mm"));
                     string fila = Path.Combine(Environment.GetEnvironmentVariable("XDG_DATA_HOME"), "DraberixPdv8", "BlobCache", "userAccount.json");
                     Assert.Contains("pdv001-arquivo100-", File.ReadAllText(fila));
 
                     // The service refuses records while its processing pass runs; the till starts pdv.arq again after each movement.
                     var arq = new System.Diagnostics.ProcessStartInfo("mono", "\"" + typeof(PDV.Arq.Program).Assembly.Location + "\"") { WorkingDirectory = dir, UseShellExecute = false };
+                    arq.Arguments += " send";
                     arq.EnvironmentVariables["MONO_IOMAP"] = "all";
+                    arq.EnvironmentVariables["MONO_THREADS_SUSPEND"] = "coop";
                     for (int i = 0; i < 5 && File.ReadAllText(fila).Contains("arquivo100"); i++)
                         using (var processo = System.Diagnostics.Process.Start(arq))
                             Assert.True(processo.WaitForExit(120000));
                     Assert.DoesNotContain("arquivo100", File.ReadAllText(fila));
-
-                    int vendas = 0;
-                    for (int i = 0; i < 90 && vendas < n; i++) { System.Threading.Thread.Sleep(1000); vendas = Convert.ToInt32(Enterprise.Tests.PdvServer.ConcentradorTests.Scalar(db, "SELECT COUNT(*) FROM exp_pdv_venda_cf WHERE cod_pdv = 1 AND vlr_total = 10.5")); }
-                    Assert.Equal(n, vendas);
                 }
+                Assert.Single(minutos);
+
+                // Each sale with its two items, its payment and its total (the first with 9,50 change).
+                Func<string, string, int> vendas = (total, troco) => Convert.ToInt32(Enterprise.Tests.PdvServer.ConcentradorTests.Scalar(db, "SELECT COUNT(*) FROM exp_pdv_venda_cf v WHERE cod_pdv = 1 AND vlr_total = " + total
+                    + " AND (SELECT COUNT(*) FROM exp_pdv_venda_cf_item i WHERE i.id_pdv_venda_cf = v.id_pdv_venda_cf) = 2 AND (SELECT SUM(vlr_troco) FROM exp_pdv_venda_cf_pgto p WHERE p.id_pdv_venda_cf = v.id_pdv_venda_cf) = " + troco));
+                for (int i = 0; i < 90 && vendas("10.5", "9.5") + vendas("15.75", "0") + vendas("21", "0") < 3; i++)
+                    System.Threading.Thread.Sleep(1000);
+                Assert.Equal(new[] { 1, 1, 1 }, new[] { vendas("10.5", "9.5"), vendas("15.75", "0"), vendas("21", "0") });
             }
             finally
             {
