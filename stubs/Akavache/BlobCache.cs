@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Reactive;
 using System.Reactive.Linq;
+using System.Threading;
 using Newtonsoft.Json;
 
 namespace Akavache
@@ -52,8 +53,8 @@ namespace Akavache
 
     /// <summary>
     /// Key/value store kept in one JSON file (and the inserted types beside it). Each call reads the file afresh
-    /// under a lock and writes it back whole when it changes, as the other process using the cache (the till and
-    /// pdv.arq, each with the user's cache) may have changed it since.
+    /// under a lock across threads and processes and writes it back whole when it changes, as the other process
+    /// using the cache (the till and pdv.arq, each with the user's cache) may have changed it since.
     /// </summary>
     public class FileBlobCache : IBlobCache
     {
@@ -118,6 +119,7 @@ namespace Akavache
         private T Use<T>(Func<Dictionary<string, byte[]>, Dictionary<string, string>, T> action, bool save)
         {
             lock (_gate)
+            using (Lock())
             {
                 var data = Read<Dictionary<string, byte[]>>(_path);
                 var types = Read<Dictionary<string, string>>(_path + ".types");
@@ -128,6 +130,20 @@ namespace Akavache
                     Write(_path + ".types", types);
                 }
                 return result;
+            }
+        }
+
+        /// <summary>
+        /// The lock file beside the cache, locked for the whole read-modify-write, so another process using
+        /// the cache waits for it (a region lock: Mono keeps FileShare.None to one process).
+        /// </summary>
+        private FileStream Lock()
+        {
+            var stream = new FileStream(_path + ".lock", FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite);
+            while (true)
+            {
+                try { stream.Lock(0, 1); return stream; }
+                catch (IOException) { Thread.Sleep(10); }
             }
         }
 
