@@ -54,7 +54,8 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
                     orderCheck.OrderCheckOpeningTime = orderCheck.Items?.Count > 0 ? orderCheck.Items.First().OrderCheckItemTime : DateTime.Now;
                     orderCheck.OrderCheckId = Guid.NewGuid();
                     orderCheck.PointOfSaleId = pointOfSaleId;
-                    orderCheck.Status = Status.NotClosed;
+                    // Opened: Busy, the status this version's map and service give an open check.
+                    orderCheck.Status = Status.Busy;
                     // Only group tickets get a table password; an existing one is kept, and a
                     // single ticket always gets an empty string.
                     orderCheck.TablePassword = orderCheck.IsGroupCheck
@@ -646,7 +647,7 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
                 orderCheckRequest.OrderCheck.OrderCheckId = Guid.NewGuid();
                 orderCheckRequest.OrderCheck.IsBlocked = false;
                 orderCheckRequest.OrderCheck.Historic = false;
-                orderCheckRequest.OrderCheck.Status = Status.NotClosed;
+                orderCheckRequest.OrderCheck.Status = Status.Busy;
                 // A password supplied by the caller is used as given, with no encryption, while a
                 // generated one arrives already encrypted.
                 orderCheckRequest.OrderCheck.TablePassword = string.IsNullOrEmpty(password) ? await GenerateOrderCheckPassword() : password;
@@ -675,7 +676,10 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
             return Task.FromResult(_encryptionValidator.EncryptString($"{value}"));
         }
 
-        public OrderCheckListRequestModel FillOrderCheckListRequest(OrderCheckModel orderCheck, List<int> orderChecksCodeLinked, PrinterModel printer, string tradingName, string companyDocument, string posCode, string sellerLogin, string sellerName, List<ServiceChargeModel> serviceCharges, bool useTicketGate, bool isEasyChoppEnabled, bool isPosPaidEasyChoppEnabled, bool printOut = true)
+        /// <summary>
+        /// The flags come in IOrderCheckService's order (printOut first), the order the cart passes them in.
+        /// </summary>
+        public OrderCheckListRequestModel FillOrderCheckListRequest(OrderCheckModel orderCheck, List<int> orderChecksCodeLinked, PrinterModel printer, string tradingName, string companyDocument, string posCode, string sellerLogin, string sellerName, List<ServiceChargeModel> serviceCharges, bool printOut, bool useTicketGate, bool isEasyChoppEnabled, bool isPosPaidEasyChoppEnabled)
         {
             var orderCheckRequest = new OrderCheckListRequestModel()
             {

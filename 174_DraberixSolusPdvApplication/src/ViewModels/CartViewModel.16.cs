@@ -499,8 +499,11 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
             if (orderUpdated.ResultOk)
             {
                 // A code of zero from the server means no movement was returned. In that case the
-                // cached ticket with the same code is used.
+                // cached ticket with the same code is used, as NotFound: the order-check service
+                // opens it (id, opening time, POS) when it is confirmed.
                 OperationState.CurrentOrderCheck = orderUpdated.OrderCheckCode > 0 ? orderUpdated : CurrentOrderChecks.FirstOrDefault(n => n.OrderCheckCode == obj.OrderCheckCode);
+                if (orderUpdated.OrderCheckCode == 0)
+                    OperationState.CurrentOrderCheck.Status = Models.OrderCheckModels.Status.NotFound;
                 OperationState.CurrentOrderCheck.PosDescription = string.IsNullOrEmpty(orderUpdated.PosDescription) ? OperationState.CurrentOrderCheck.PosDescription : orderUpdated.PosDescription;
                 OperationState.CurrentOrderCheck.ConsumptionValue = OperationState.CurrentOrderCheck.ConsumptionValue;
                 // Single tickets with a customer show the customer name. Group tickets and tickets

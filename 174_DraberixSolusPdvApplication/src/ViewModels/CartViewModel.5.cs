@@ -313,6 +313,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
                     CanExecuteAddCommaCommand();
                     CanExecuteConfirmOrderCheckSourceCommand();
                     CanExecuteConfirmOrderCheckDestinationCommand();
+                    CanExecuteConfirmOperationCommand();
                     IsBackspaceCommand = false;
                 }
             }

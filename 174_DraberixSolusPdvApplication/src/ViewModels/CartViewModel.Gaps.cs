@@ -24,7 +24,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
         private bool _needToRefreshMap;
         private bool _newCustomerIsVisible;
         private ObservableCollection<PrinterModel> _printers;
-        private MvxCommand _printOrderCommand;
+        private MvxAsyncCommand _printOrderCommand;
 
         public bool NeedToRefreshMap
         {
@@ -45,9 +45,9 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
         }
 
         /// <summary>
-        /// Prints the list of the current order check on the chosen printer.
+        /// Prints the list of the current order check on the chosen printer (the payment list, sent with that printer).
         /// </summary>
-        public MvxCommand PrintOrderCommand => _printOrderCommand ??= new MvxCommand(() => ExecutePrintListCommand());
+        public MvxAsyncCommand PrintOrderCommand => _printOrderCommand ??= new MvxAsyncCommand(ExecuteSaveOrderCheckPaymentList);
 
         /// <summary>
         /// Adds one line of the product to the cart and recalculates the totals.
