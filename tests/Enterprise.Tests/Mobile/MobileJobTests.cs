@@ -545,6 +545,57 @@ namespace Enterprise.Tests.Mobile
                 Xamarin.Forms.Application.Current = null;
             }
         }
+
+        // The cart page's confirm keys keep the cart's rules: a withdrawal over the till's balance and a note of 3 characters
+        // are refused; a supply of 20,00 and a withdrawal within the balance go through.
+        [Fact]
+        public async Task OnTheCartPage_AWithdrawalOverTheTillAndAShortNoteAreRefused_ASupplyAndAWithdrawalWithinItGoThrough()
+        {
+            Xamarin.Forms.DependencyService.Register<Xamarin.Forms.Internals.ISystemResourcesProvider, HostSystemResources>();
+            using (var host = Store())
+            try
+            {
+                var app = new Draberix.Pdv.Nano.NanoFormsApp();
+                var cart = await OperatorLogin(host, await BindPos(host));
+                host.Until(() => app.MainPage is Draberix.Pdv.Nano.Pages.CartPage, "the cart page");
+                var page = (Draberix.Pdv.Nano.Pages.CartPage)app.MainPage;
+                T Element<T>(string name) where T : Xamarin.Forms.Element => Xamarin.Forms.NameScopeExtensions.FindByName<T>(page, name);
+                var value = Element<Xamarin.Forms.Entry>("NanoTypedValueEntry");
+                var confirm = Element<Xamarin.Forms.Button>("NanoConfirmOperationButton");
+                await OpenCashier(cart);
+
+                Element<Xamarin.Forms.Button>("NanoSupplyButton").SendClicked();
+                host.Until(() => cart.SupplyIsVisible, "supply");
+                value.Text = "20";
+                confirm.SendClicked();
+                host.Until(() => host.Server.Posted("PosService/Sale").Count() == 2, "supply posted");
+
+                // 120,00 in the till: 999,00 can't be confirmed, 50,00 asks for the note, "abc" can't be confirmed.
+                Element<Xamarin.Forms.Button>("NanoWithdrawalButton").SendClicked();
+                host.Until(() => cart.WithdrawalIsVisible && !cart.GoToWithdrawalCommand.IsRunning && !cart.IsLoading, "withdrawal");
+                value.Text = "999";
+                Assert.False(confirm.IsEnabled, "999,00 confirmable");
+                confirm.SendClicked();
+                Assert.False(cart.ObservationScreen, "999,00 confirmed");
+                value.Text = "50";
+                confirm.SendClicked();
+                host.Until(() => cart.ObservationScreen, "note asked");
+                var note = Element<Xamarin.Forms.Entry>("NanoObservationEntry");
+                var confirmNote = Element<Xamarin.Forms.Button>("NanoConfirmObservationButton");
+                note.Text = "abc";
+                confirmNote.SendClicked();
+                Assert.False(confirmNote.IsEnabled, "abc confirmable");
+                note.Text = "Deposito no banco";
+                confirmNote.SendClicked();
+
+                host.Until(() => host.Server.Posted("PosService/Sale").Count() == 3, "withdrawal posted");
+                Assert.Equal(new[] { 20.0, 50.0 }, host.Server.Posted("PosService/Sale").Skip(1).Select(n => (double)JObject.Parse(n.Body)["TotalValue"]));
+            }
+            finally
+            {
+                Xamarin.Forms.Application.Current = null;
+            }
+        }
     }
 
     /// <summary>The head's system styles: none.</summary>

@@ -2,8 +2,11 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Net.Http;
+using System.Net.Sockets;
 using System.Runtime.CompilerServices;
+using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using Draberix.Solus.Pdv.Application.ViewModels;
@@ -24,68 +27,107 @@ namespace Enterprise.Tests.Mobile
     {
         private static readonly Guid CompanyId = Guid.Parse("11111111-1111-1111-1111-111111111111");
 
+        // Through the cart page's elements: check 14 is opened from the map with two items (a note on one) and a head count
+        // of 3 (the map shows it taken, opened on the service), and its bill is printed on the store's network printer.
         [Fact]
-        public async Task OrderCheckFromTheCart_IsOpenedFilledCountedAndClosed_ThroughTheRunningService()
+        public async Task OrderCheckFromTheCartPage_IsOpenedCountedAndBilled_ThroughTheRunningService()
         {
-            using (var host = Store())
+            Xamarin.Forms.DependencyService.Register<Xamarin.Forms.Internals.ISystemResourcesProvider, HostSystemResources>();
+            var printer = new TcpListener(IPAddress.Loopback, 0);
+            printer.Start();
+            using (var host = Store(((IPEndPoint)printer.LocalEndpoint).Port))
             using (new RunningService())
+            try
             {
+                var app = new Draberix.Pdv.Nano.NanoFormsApp();
                 var cart = await OperatorLogin(host);
+                host.Until(() => app.MainPage is Draberix.Pdv.Nano.Pages.CartPage, "the cart page");
+                var page = (Draberix.Pdv.Nano.Pages.CartPage)app.MainPage;
+                T Element<T>(string name) where T : Xamarin.Forms.Element => Xamarin.Forms.NameScopeExtensions.FindByName<T>(page, name);
+                void Tap(string name) => Element<Xamarin.Forms.View>(name).GestureRecognizers.OfType<Xamarin.Forms.TapGestureRecognizer>().Single().SendTapped(Element<Xamarin.Forms.View>(name));
+                var value = Element<Xamarin.Forms.Entry>("NanoTypedValueEntry");
+                var confirm = Element<Xamarin.Forms.Button>("NanoConfirmOperationButton");
                 Assert.False(cart.OperationState.IsLocalOrderCheckService);
                 await cart.InitializeTask.TaskCompleted;
-                Assert.Null(cart.InitializeTask.InnerException);
-                await cart.GoToCashierOpenOrCloseCommand.ExecuteAsync();
-                cart.TypedValue = "100";
-                await cart.ConfirmOperationCommand.ExecuteAsync();
+                Element<Xamarin.Forms.Button>("NanoCashierOpenOrCloseButton").SendClicked();
+                host.Until(() => cart.CashierOpeningIsVisible, "cashier opening");
+                value.Text = "100";
+                confirm.SendClicked();
+                host.Until(() => cart.OperationState.CurrentCashierOpening?.Status == CashierOpeningModel.CashierStatus.Open, "cashier open");
 
-                // The cart loads the store's order checks in the background; once it is done the waiter opens check 5 from
-                // the map, adds a coffee and a cheese bread and confirms: the map shows again.
+                // The map, check 14, a coffee and a cheese bread by barcode; the check is confirmed.
                 host.Until(() => cart.CurrentOrderChecks.Count > 0 && !cart.IsLoading, "order checks loaded");
-                await cart.GoToOrderCheckMapCommand.ExecuteAsync();
-                await Tap(host, cart, 5, null);
+                Element<Xamarin.Forms.Button>("NanoOrderCheckMapButton").SendClicked();
+                SelectOnMap(host, cart, page, 14, null);
                 foreach (var barcode in new[] { "7891000100103", "7891000100202" })
                 {
                     host.Until(() =>
                     {
-                        cart.BarcodeFilterProduct = null;
-                        cart.BarcodeFilterProduct = barcode;
+                        Element<Xamarin.Forms.Entry>("NanoBarcodeEntry").Text = null;
+                        Element<Xamarin.Forms.Entry>("NanoBarcodeEntry").Text = barcode;
                         Thread.Sleep(500);
                         return cart.CurrentItems?.Count == 1;
                     }, barcode + " found", 60);
-                    await cart.SelectItemCommand.ExecuteAsync(cart.CurrentItems.Single());
+                    Element<Xamarin.Forms.CollectionView>("NanoListItems").SelectedItem = cart.CurrentItems.Single();
                 }
+                host.Until(() => cart.CartItems.Count == 2, "two items");
+
+                // The coffee's notes: type SEM, then "Acucar" picked from the notes list.
+                await cart.SelectItemToCart.ExecuteAsync(cart.CartItems.Single(n => n.ProductName == "Cafe"));
+                Element<Xamarin.Forms.CollectionView>("NanoListProductNoteTypes").SelectedItem = cart.ProductNoteTypeObserver.Single(n => n.ProductNoteType == ProductNoteType.SEM);
+                Element<Xamarin.Forms.CollectionView>("NanoListProductNotes").SelectedItem = cart.ItemCartModelSelected.ProductNotes.Single();
+                Assert.Equal("SEM", cart.ItemCartModelSelected.ProductNotes.Single().ProductNoteType);
                 var shown = cart.CurrentOrderChecksMap;
                 await cart.ConfirmOrderCheckCommand.ExecuteAsync(false);
 
-                // Three at the table: the check is opened again, the head count typed and the check confirmed.
-                await Tap(host, cart, 5, shown);
+                // Opened: taken on this POS's map, and in the list the service gives another POS, with its opening time.
+                SelectOnMap(host, cart, page, 14, shown, Busy);
+                using (var http = new HttpClient())
+                {
+                    var opened = JArray.Parse(await http.GetStringAsync("http://127.0.0.1:5005/api/OrderCheck/GetNewOrderCheckMovements?companyId=7&isEasyChoppEnabled=false")).Single(n => (int)n["OrderCheckCode"] == 14);
+                    Assert.Equal(1, (int)opened["Status"]);
+                    Assert.Equal(DateTime.Today.Year, ((DateTime)opened["OrderCheckOpeningTime"]).Year);
+                    var note = JObject.Parse(await http.GetStringAsync("http://127.0.0.1:5005/api/OrderCheck/GetOrderCheckMovement?orderCheckCode=14"))["Items"].Single(n => (string)n["ProductShortName"] == "Cafe")["ProductNotes"].Single();
+                    Assert.Equal("Acucar", (string)note["ProductNoteName"]);
+                    Assert.Equal("SEM", (string)note["ProductNoteType"]);
+                }
+
+                // Three at the table: the head count typed and confirmed, then the check.
                 cart.AddHeadToOrderCheckCommand.Execute();
-                cart.TypedValue = "3";
-                await cart.ConfirmOperationCommand.ExecuteAsync();
+                value.Text = "3";
+                confirm.SendClicked();
+                host.Until(() => cart.OperationState.CurrentOrderCheck.HeadCount == 3, "head count");
                 shown = cart.CurrentOrderChecksMap;
                 await cart.ConfirmOrderCheckCommand.ExecuteAsync(false);
 
-                // Closing sends the payment list; the items go to the cart and are paid in cash.
-                await Tap(host, cart, 5, shown);
-                await cart.CloseOrderCheckCommand.ExecuteAsync(false);
-                host.Until(() => cart.CartItems?.Count == 2, "check's items in the cart");
-                await cart.GoToPaymentCommand.ExecuteAsync();
-                await cart.AddPaymentCommand.ExecuteAsync(cart.PaymentGroups.First(n => n.Name == "Dinheiro"));
-                cart.PaymentTypedValue = "10.5";
-                cart.TypedValue = "10.5";
-                await cart.ConfirmOperationCommand.ExecuteAsync();
-
-                host.Until(() => host.Server.Posted("PosService/Sale").Count() == 2, "sale posted");
-                Assert.Equal(10.5, (double)JObject.Parse(host.Server.Posted("PosService/Sale").Last().Body)["TotalValue"]);
-
-                // The service sent each step of check 5 to the ERP: in payment after the list, then closed with its items and head count.
-                host.Until(() => host.Server.Posted("OrderCheckHistory").Any(n => (string)JObject.Parse(n.Body)["Status"] == "Closed"), "closed check sent to the ERP", 60);
-                var sent = host.Server.Posted("OrderCheckHistory").Select(n => JObject.Parse(n.Body)).ToList();
-                Assert.Contains(sent, n => (string)n["Status"] == "InPayment");
-                var closed = sent.Last();
-                Assert.Equal(5, (int)closed["OrderCheckCode"]);
-                Assert.Equal(3, (int)closed["HeadCount"]);
-                Assert.Equal(2, closed["Items"].Count());
+                // Emitir conta from the check's menu, "Sim", the printer and Confirmar: the bill comes out on the printer.
+                SelectOnMap(host, cart, page, 14, shown, Busy);
+                Tap("NanoLabelRightOrderCheck");
+                Assert.True(Element<Xamarin.Forms.View>("NanoRadPopupOrderCheck").IsVisible);
+                var printed = printer.AcceptTcpClientAsync();
+                Tap("NanoGridOrderCheckListButton");
+                var notification = Element<Draberix.Pdv.Nano.Mobile_Controls.NotificationScreen>("NanoNotificationScreen");
+                host.Until(() => notification.IsVisible && cart.QuestionMessage == "Confirma a emissão da conta ?", "bill question");
+                ((Xamarin.Forms.Grid)((Xamarin.Forms.Frame)notification.Content).Content).Children.OfType<Xamarin.Forms.Button>().Single(n => n.Text == "Sim").SendClicked();
+                host.Until(() => cart.RemotePrintersIsVisible, "printer choice");
+                Element<Xamarin.Forms.CollectionView>("NanoListRemotePrinters").SelectedItem = cart.OperationState.RemotePrinters.Single();
+                Element<Xamarin.Forms.Button>("NanoConfirmRemotePrinterButton").SendClicked();
+                Assert.True(printed.Wait(30000), "bill printed");
+                using (var client = printed.Result)
+                using (var received = new MemoryStream())
+                {
+                    client.GetStream().CopyTo(received);
+                    var bill = Encoding.UTF8.GetString(received.ToArray());
+                    Assert.Contains("Cafe", bill);
+                    Assert.Contains("Pao De Queijo", bill);
+                    Assert.Matches("TOTAL R\\$ +9[.,]75", bill);
+                }
+                host.Until(() => !cart.PrintOrderCommand.IsRunning, "the map after the bill");
+            }
+            finally
+            {
+                printer.Stop();
+                Xamarin.Forms.Application.Current = null;
             }
         }
 
@@ -103,26 +145,30 @@ namespace Enterprise.Tests.Mobile
             }
         }
 
-        /// <summary>Taps the check on the map once the map has been loaded again (a confirm reloads it in the background).</summary>
-        private static async Task Tap(NanoHost host, CartViewModel cart, int code, object shownBefore)
+        private const Draberix.Solus.Pdv.Application.ViewModels.Models.OrderCheckModels.Status Busy = Draberix.Solus.Pdv.Application.ViewModels.Models.OrderCheckModels.Status.Busy;
+
+        /// <summary>Picks the check on the page's map, in the status given, once the map has been loaded again (a confirm reloads it in the background).</summary>
+        private static void SelectOnMap(NanoHost host, CartViewModel cart, Draberix.Pdv.Nano.Pages.CartPage page, int code, object shownBefore, Draberix.Solus.Pdv.Application.ViewModels.Models.OrderCheckModels.Status status = default)
         {
             host.Until(() =>
             {
                 try
                 {
-                    return cart.CurrentOrderChecksMap != shownBefore && cart.CurrentOrderChecksMap.Any(n => n.OrderCheckCode == code);
+                    return cart.CurrentOrderChecksMap != shownBefore && cart.CurrentOrderChecksMap.Any(n => n.OrderCheckCode == code && n.Status == status);
                 }
                 catch (InvalidOperationException)
                 {
                     return false;
                 }
             }, "check " + code + " on the map");
-            await cart.SelectOrderCheckCommand.ExecuteAsync(cart.CurrentOrderChecksMap.First(n => n.OrderCheckCode == code));
-            Assert.True(cart.OrderCheckIsVisible);
+            var map = Xamarin.Forms.NameScopeExtensions.FindByName<Xamarin.Forms.CollectionView>(page, "NanoListOrderCheckMap");
+            map.SelectedItem = null;
+            map.SelectedItem = cart.CurrentOrderChecksMap.First(n => n.OrderCheckCode == code);
+            host.Until(() => cart.OrderCheckIsVisible && !cart.IsLoading, "check " + code + " open");
         }
 
-        /// <summary>The ERP's data for a store with two POS (this one and another), order checks 1 to 10, two products.</summary>
-        private static NanoHost Store()
+        /// <summary>The ERP's data for a store with two POS (this one and another), order checks 1 to 20, two products (the coffee's classification with a note), a network printer on the given port.</summary>
+        private static NanoHost Store(int printerPort = 0)
         {
             var encryption = new Draberix.Solus.Pdv.Core.Validators.EncryptionValidator();
             var host = new NanoHost(5006);
@@ -141,7 +187,8 @@ namespace Enterprise.Tests.Mobile
             host.Server.Set("PosService/Company/" + CompanyId, company);
             var printerId = Guid.NewGuid();
             host.Server.Set("PosService/PointOfSale/7/Available", new[] { new PosModel { Id = Guid.NewGuid(), Code = "3", Name = "Caixa 3", IsPaymentModeConfigured = false, IsPrinterInstalled = true, PrinterId = printerId, IsSatDeviceInstalled = false, IsNfceInstalled = false, IsDraberixServiceInstalled = false } });
-            host.Server.Set("PosService/Printer/7", new[] { new PrinterModel { Id = printerId, Name = "Interna", PrinterTypeName = "Android Bluetooth", WindowsPrinterName = "InnerPrinter" } });
+            host.Server.Set("PosService/Printer/7", new[] { new PrinterModel { Id = printerId, Name = "Interna", PrinterTypeName = "Android Bluetooth", WindowsPrinterName = "InnerPrinter" },
+                new PrinterModel { Id = Guid.NewGuid(), Name = "Salao", PrinterTypeName = "ETHERNET", PrinterModelName = "TANCA", PrinterModelIsPanel = false, IpAddress = "127.0.0.1", Port = printerPort } });
             host.Server.Set("PosService/PointOfSale/7/Binded", new[] { new PosModel { Id = Guid.NewGuid(), Code = "4", Name = "Caixa 4" } });
             host.Server.Set("PosService/Collaborator/7", new[]
             {
@@ -151,14 +198,17 @@ namespace Enterprise.Tests.Mobile
             var cashGroup = Guid.NewGuid();
             host.Server.Set("PosService/PaymentFormGroup/7", new[] { new PaymentFormGroupModel { Id = cashGroup, Name = "Dinheiro", AllowTef = false } });
             host.Server.Set("PosService/paymentForm/7", new[] { new PaymentFormModel { Id = Guid.NewGuid(), Name = "Dinheiro", PaymentTypeName = "Dinheiro", Groups = new[] { new PaymentFormGroupItem { Id = Guid.NewGuid(), PaymentFormGroupId = cashGroup, PaymentFormGroupName = "Dinheiro" } } } });
+            var drinks = Guid.NewGuid();
+            host.Server.Set("PosService/MarketingClassification/7", new[] { new MarketingClassificationModel { Id = drinks, Name = "Bebidas", Order = 1, Level = 1, RootId = drinks,
+                ProductNotes = new[] { new ProductNote { Id = Guid.NewGuid(), ProductNoteId = Guid.NewGuid(), ProductNoteName = "Acucar" } } } });
             host.Server.Set("PosService/Products/7", new[]
             {
-                new ProductModel { Id = Guid.NewGuid(), Name = "Cafe", ShortName = "Cafe", ProductUnitAcronym = "UN", ProductTypeName = "Produto", MainBarcode = "7891000100103", ProductUnitName = "UNIDADE", MainPrice = new ProductPriceModel { Sell = 4.5 }, MainFiscalRule = new ProductFiscalRuleModel() },
-                new ProductModel { Id = Guid.NewGuid(), Name = "Pao de queijo", ShortName = "Pao de queijo", ProductUnitAcronym = "UN", ProductTypeName = "Produto", MainBarcode = "7891000100202", ProductUnitName = "UNIDADE", MainPrice = new ProductPriceModel { Sell = 6 }, MainFiscalRule = new ProductFiscalRuleModel() }
+                new ProductModel { Id = Guid.NewGuid(), Name = "Cafe", ShortName = "Cafe", ProductUnitAcronym = "UN", ProductTypeName = "Produto", MainBarcode = "7891000100103", ProductUnitName = "UNIDADE", MarketingClassificationId = drinks, MainPrice = new ProductPriceModel { Sell = 4.5 }, MainFiscalRule = new ProductFiscalRuleModel() },
+                new ProductModel { Id = Guid.NewGuid(), Name = "Pao de queijo", ShortName = "Pao de queijo", ProductUnitAcronym = "UN", ProductTypeName = "Produto", MainBarcode = "7891000100202", ProductUnitName = "UNIDADE", MainPrice = new ProductPriceModel { Sell = 5.25 }, MainFiscalRule = new ProductFiscalRuleModel() }
             });
             host.Server.Set("PosService/MovementType/7", new[] { "100", "101", "102", "103", "104", "200", "204", "211" }
                 .Select(code => new MovementTypeModel { Id = Guid.NewGuid(), Code = code, Name = "Movimento " + code }).ToArray());
-            host.Server.Set("OrderCheckConfig", new[] { new OrderCheckRegisterModel { CompanyId = 7, StartNumber = 1, EndNumber = 10, IsGroupCheck = false, IsActive = true } });
+            host.Server.Set("OrderCheckConfig", new[] { new OrderCheckRegisterModel { CompanyId = 7, StartNumber = 1, EndNumber = 20, IsGroupCheck = false, IsActive = true } });
             return host;
         }
 
