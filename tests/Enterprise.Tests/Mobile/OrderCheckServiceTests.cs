@@ -131,6 +131,75 @@ namespace Enterprise.Tests.Mobile
             }
         }
 
+        // Check 5 from the page's map with two items, closed from the check's menu (Fechar): its items go to the cart and are
+        // paid 10,00 in cash (change 0,25); the service sends the check to the ERP in payment, then closed with its items.
+        [Fact]
+        public async Task OrderCheckFromTheCartPage_IsClosedAndPaid_ThroughTheRunningService()
+        {
+            Xamarin.Forms.DependencyService.Register<Xamarin.Forms.Internals.ISystemResourcesProvider, HostSystemResources>();
+            using (var host = Store())
+            using (new RunningService())
+            try
+            {
+                var app = new Draberix.Pdv.Nano.NanoFormsApp();
+                var cart = await OperatorLogin(host);
+                host.Until(() => app.MainPage is Draberix.Pdv.Nano.Pages.CartPage, "the cart page");
+                var page = (Draberix.Pdv.Nano.Pages.CartPage)app.MainPage;
+                T Element<T>(string name) where T : Xamarin.Forms.Element => Xamarin.Forms.NameScopeExtensions.FindByName<T>(page, name);
+                void Tap(string name) => Element<Xamarin.Forms.View>(name).GestureRecognizers.OfType<Xamarin.Forms.TapGestureRecognizer>().Single().SendTapped(Element<Xamarin.Forms.View>(name));
+                await cart.InitializeTask.TaskCompleted;
+                Element<Xamarin.Forms.Button>("NanoCashierOpenOrCloseButton").SendClicked();
+                host.Until(() => cart.CashierOpeningIsVisible, "cashier opening");
+                Element<Xamarin.Forms.Entry>("NanoTypedValueEntry").Text = "100";
+                Element<Xamarin.Forms.Button>("NanoConfirmOperationButton").SendClicked();
+                host.Until(() => cart.OperationState.CurrentCashierOpening?.Status == CashierOpeningModel.CashierStatus.Open, "cashier open");
+
+                host.Until(() => cart.CurrentOrderChecks.Count > 0 && !cart.IsLoading, "order checks loaded");
+                Element<Xamarin.Forms.Button>("NanoOrderCheckMapButton").SendClicked();
+                SelectOnMap(host, cart, page, 5, null);
+                foreach (var barcode in new[] { "7891000100103", "7891000100202" })
+                {
+                    host.Until(() =>
+                    {
+                        Element<Xamarin.Forms.Entry>("NanoBarcodeEntry").Text = null;
+                        Element<Xamarin.Forms.Entry>("NanoBarcodeEntry").Text = barcode;
+                        Thread.Sleep(500);
+                        return cart.CurrentItems?.Count == 1;
+                    }, barcode + " found", 60);
+                    Element<Xamarin.Forms.CollectionView>("NanoListItems").SelectedItem = cart.CurrentItems.Single();
+                }
+                host.Until(() => cart.CartItems.Count == 2, "two items");
+                var shown = cart.CurrentOrderChecksMap;
+                await cart.ConfirmOrderCheckCommand.ExecuteAsync(false);
+
+                // Fechar from the check's menu: the payment list is sent, the check's items come to the cart.
+                SelectOnMap(host, cart, page, 5, shown, Busy);
+                Tap("NanoLabelRightOrderCheck");
+                Tap("NanoGridOrderCheckCloseButton");
+                host.Until(() => cart.CartItems?.Count == 2 && !cart.OrderCheckIsVisible, "check's items in the cart");
+                await cart.GoToPaymentCommand.ExecuteAsync();
+                await cart.AddPaymentCommand.ExecuteAsync(cart.PaymentGroups.First(n => n.Name == "Dinheiro"));
+                cart.PaymentTypedValue = "10";
+                cart.TypedValue = "10";
+                await cart.ConfirmOperationCommand.ExecuteAsync();
+
+                host.Until(() => host.Server.Posted("PosService/Sale").Count() == 2, "sale posted");
+                var sale = JObject.Parse(host.Server.Posted("PosService/Sale").Last().Body);
+                Assert.Equal(9.75, (double)sale["TotalValue"]);
+                Assert.Equal(0.25, (double)sale["ChangeValue"]);
+
+                host.Until(() => host.Server.Posted("OrderCheckHistory").Any(n => (string)JObject.Parse(n.Body)["Status"] == "Closed"), "closed check sent to the ERP", 60);
+                var sent = host.Server.Posted("OrderCheckHistory").Select(n => JObject.Parse(n.Body)).ToList();
+                Assert.Contains(sent, n => (string)n["Status"] == "InPayment");
+                Assert.Equal(5, (int)sent.Last()["OrderCheckCode"]);
+                Assert.Equal(2, sent.Last()["Items"].Count());
+            }
+            finally
+            {
+                Xamarin.Forms.Application.Current = null;
+            }
+        }
+
         [Fact]
         public async Task ACheckCodeThatDoesNotExist_IsRefusedByTheRunningService()
         {
