@@ -409,7 +409,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
                                                 !(OperationState.Pos.AskSeller ?? false)
                                                     ? OperationState.CurrentCollaborator.OperatorLogin
                                                     : OperationState.CurrentSeller?.OperatorLogin,
-                                                OperationState.CurrentOrderCheck.Items?.Count <= 0);
+                                                OperationState.CurrentOrderCheck.Items?.Count <= 0, true);
 
                             // An empty list of linked codes is passed because this path records
                             // history only for the current order check.
@@ -698,7 +698,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
                                                 !(OperationState.Pos.AskSeller ?? false)
                                                     ? OperationState.CurrentCollaborator.OperatorLogin
                                                     : OperationState.CurrentSeller?.OperatorLogin,
-                                                OperationState.CurrentOrderCheck.Items?.Count <= 0);
+                                                OperationState.CurrentOrderCheck.Items?.Count <= 0, true);
                             
                             var orderCheckRequestModel = _orderCheckService.FillOrderCheckListRequest(
                                         OperationState.CurrentOrderCheck,
@@ -737,7 +737,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
                                                 !(OperationState.Pos.AskSeller ?? false)
                                                     ? OperationState.CurrentCollaborator.OperatorLogin
                                                     : OperationState.CurrentSeller?.OperatorLogin,
-                                                OperationState.CurrentOrderCheck.Items?.Count <= 0);
+                                                OperationState.CurrentOrderCheck.Items?.Count <= 0, true);
                             
                             var orderCheckRequestModel = _orderCheckService.FillOrderCheckListRequest(
                                         OperationState.CurrentOrderCheck,

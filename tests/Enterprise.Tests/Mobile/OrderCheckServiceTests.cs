@@ -200,6 +200,65 @@ namespace Enterprise.Tests.Mobile
             }
         }
 
+        // Check 11 opened from the page's map with a coffee, then Cancelar from the check's menu (Maria may cancel checks, the
+        // store has no cancellation reasons) and "Sim": the service frees it (not in its list, free on the map), the ERP gets it cancelled.
+        [Fact]
+        public async Task OrderCheckFromTheCartPage_IsCancelled_ThroughTheRunningService()
+        {
+            Xamarin.Forms.DependencyService.Register<Xamarin.Forms.Internals.ISystemResourcesProvider, HostSystemResources>();
+            using (var host = Store())
+            using (new RunningService())
+            try
+            {
+                var app = new Draberix.Pdv.Nano.NanoFormsApp();
+                var cart = await OperatorLogin(host);
+                host.Until(() => app.MainPage is Draberix.Pdv.Nano.Pages.CartPage, "the cart page");
+                var page = (Draberix.Pdv.Nano.Pages.CartPage)app.MainPage;
+                T Element<T>(string name) where T : Xamarin.Forms.Element => Xamarin.Forms.NameScopeExtensions.FindByName<T>(page, name);
+                void Tap(string name) => Element<Xamarin.Forms.View>(name).GestureRecognizers.OfType<Xamarin.Forms.TapGestureRecognizer>().Single().SendTapped(Element<Xamarin.Forms.View>(name));
+                await cart.InitializeTask.TaskCompleted;
+                Element<Xamarin.Forms.Button>("NanoCashierOpenOrCloseButton").SendClicked();
+                host.Until(() => cart.CashierOpeningIsVisible, "cashier opening");
+                Element<Xamarin.Forms.Entry>("NanoTypedValueEntry").Text = "100";
+                Element<Xamarin.Forms.Button>("NanoConfirmOperationButton").SendClicked();
+                host.Until(() => cart.OperationState.CurrentCashierOpening?.Status == CashierOpeningModel.CashierStatus.Open, "cashier open");
+
+                host.Until(() => cart.CurrentOrderChecks.Count > 0 && !cart.IsLoading, "order checks loaded");
+                Element<Xamarin.Forms.Button>("NanoOrderCheckMapButton").SendClicked();
+                SelectOnMap(host, cart, page, 11, null);
+                host.Until(() =>
+                {
+                    Element<Xamarin.Forms.Entry>("NanoBarcodeEntry").Text = null;
+                    Element<Xamarin.Forms.Entry>("NanoBarcodeEntry").Text = "7891000100103";
+                    Thread.Sleep(500);
+                    return cart.CurrentItems?.Count == 1;
+                }, "coffee found", 60);
+                Element<Xamarin.Forms.CollectionView>("NanoListItems").SelectedItem = cart.CurrentItems.Single();
+                host.Until(() => cart.CartItems.Count == 1, "one item");
+                var shown = cart.CurrentOrderChecksMap;
+                await cart.ConfirmOrderCheckCommand.ExecuteAsync(false);
+
+                // Cancelar from the check's menu and "Sim" to the question.
+                SelectOnMap(host, cart, page, 11, shown, Busy);
+                shown = cart.CurrentOrderChecksMap;
+                Tap("NanoLabelRightOrderCheck");
+                Tap("NanoGridOrderCheckCancelButton");
+                var notification = Element<Draberix.Pdv.Nano.Mobile_Controls.NotificationScreen>("NanoNotificationScreen");
+                host.Until(() => notification.IsVisible && cart.QuestionMessage == "Confirma o cancelamento ?", "cancel question");
+                ((Xamarin.Forms.Grid)((Xamarin.Forms.Frame)notification.Content).Content).Children.OfType<Xamarin.Forms.Button>().Single(n => n.Text == "Sim").SendClicked();
+
+                host.Until(() => host.Server.Posted("OrderCheckHistory").Any(n => (int)JObject.Parse(n.Body)["OrderCheckCode"] == 11 && (string)JObject.Parse(n.Body)["Status"] == "Canceled"), "cancelled check sent to the ERP", 60);
+                Assert.All(JObject.Parse(host.Server.Posted("OrderCheckHistory").Last().Body)["Items"], n => Assert.True((bool)n["IsCancelled"]));
+                using (var http = new HttpClient())
+                    Assert.DoesNotContain(JArray.Parse(await http.GetStringAsync("http://127.0.0.1:5005/api/OrderCheck/GetNewOrderCheckMovements?companyId=7&isEasyChoppEnabled=false")), n => (int)n["OrderCheckCode"] == 11);
+                SelectOnMap(host, cart, page, 11, shown, Draberix.Solus.Pdv.Application.ViewModels.Models.OrderCheckModels.Status.Available);
+            }
+            finally
+            {
+                Xamarin.Forms.Application.Current = null;
+            }
+        }
+
         [Fact]
         public async Task ACheckCodeThatDoesNotExist_IsRefusedByTheRunningService()
         {
@@ -261,7 +320,7 @@ namespace Enterprise.Tests.Mobile
             host.Server.Set("PosService/PointOfSale/7/Binded", new[] { new PosModel { Id = Guid.NewGuid(), Code = "4", Name = "Caixa 4" } });
             host.Server.Set("PosService/Collaborator/7", new[]
             {
-                new CollaboratorModel { Id = Guid.NewGuid(), Name = "Maria", OperatorLogin = "maria", CanSell = true, CanOpenCash = true, CanCloseCash = true,
+                new CollaboratorModel { Id = Guid.NewGuid(), Name = "Maria", OperatorLogin = "maria", CanSell = true, CanOpenCash = true, CanCloseCash = true, CanCancelOrderCheck = true,
                     OperatorPassword = Convert.ToBase64String(encryption.Compress(encryption.GenerateHash("4321"))) }
             });
             var cashGroup = Guid.NewGuid();
