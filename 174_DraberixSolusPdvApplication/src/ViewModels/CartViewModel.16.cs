@@ -739,7 +739,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
                 }
                 else
                 {
-                    _logService.LogOperatorPermission(TypePermissionSelected.ToString(), OperationState.Pos.Code, OperationState.CurrentCollaborator.OperatorLogin);
+                    await BlockOrderCheck(isMultiple);
                     PrepareOperationReasonSelect(OperationReasonType.BlockOrderCheck);
                 }
             }

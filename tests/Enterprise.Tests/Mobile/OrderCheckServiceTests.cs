@@ -200,6 +200,108 @@ namespace Enterprise.Tests.Mobile
             }
         }
 
+        // Check 9 from the page's map with a coffee, Bloquear from the check's menu and "Sim": the running service lists it
+        // blocked, and so does the map.
+        [Fact]
+        public async Task OrderCheckFromTheCartPage_IsBlocked_ThroughTheRunningService()
+        {
+            Xamarin.Forms.DependencyService.Register<Xamarin.Forms.Internals.ISystemResourcesProvider, HostSystemResources>();
+            using (var host = Store())
+            using (new RunningService())
+            try
+            {
+                var app = new Draberix.Pdv.Nano.NanoFormsApp();
+                var cart = await OperatorLogin(host);
+                host.Until(() => app.MainPage is Draberix.Pdv.Nano.Pages.CartPage, "the cart page");
+                var page = (Draberix.Pdv.Nano.Pages.CartPage)app.MainPage;
+                T Element<T>(string name) where T : Xamarin.Forms.Element => Xamarin.Forms.NameScopeExtensions.FindByName<T>(page, name);
+                void Tap(string name) => Element<Xamarin.Forms.View>(name).GestureRecognizers.OfType<Xamarin.Forms.TapGestureRecognizer>().Single().SendTapped(Element<Xamarin.Forms.View>(name));
+                await cart.InitializeTask.TaskCompleted;
+                Element<Xamarin.Forms.Button>("NanoCashierOpenOrCloseButton").SendClicked();
+                host.Until(() => cart.CashierOpeningIsVisible, "cashier opening");
+                Element<Xamarin.Forms.Entry>("NanoTypedValueEntry").Text = "100";
+                Element<Xamarin.Forms.Button>("NanoConfirmOperationButton").SendClicked();
+                host.Until(() => cart.OperationState.CurrentCashierOpening?.Status == CashierOpeningModel.CashierStatus.Open, "cashier open");
+
+                host.Until(() => cart.CurrentOrderChecks.Count > 0 && !cart.IsLoading, "order checks loaded");
+                Element<Xamarin.Forms.Button>("NanoOrderCheckMapButton").SendClicked();
+                SelectOnMap(host, cart, page, 9, null);
+                host.Until(() =>
+                {
+                    Element<Xamarin.Forms.Entry>("NanoBarcodeEntry").Text = null;
+                    Element<Xamarin.Forms.Entry>("NanoBarcodeEntry").Text = "7891000100103";
+                    Thread.Sleep(500);
+                    return cart.CurrentItems?.Count == 1;
+                }, "coffee found", 60);
+                Element<Xamarin.Forms.CollectionView>("NanoListItems").SelectedItem = cart.CurrentItems.Single();
+                host.Until(() => cart.CartItems.Count == 1, "one item");
+                var shown = cart.CurrentOrderChecksMap;
+                await cart.ConfirmOrderCheckCommand.ExecuteAsync(false);
+
+                SelectOnMap(host, cart, page, 9, shown, Busy);
+                shown = cart.CurrentOrderChecksMap;
+                Tap("NanoLabelRightOrderCheck");
+                Tap("NanoGridOrderCheckBloqButton");
+                var notification = Element<Draberix.Pdv.Nano.Mobile_Controls.NotificationScreen>("NanoNotificationScreen");
+                host.Until(() => notification.IsVisible && cart.QuestionMessage == "Confirma o bloqueio ?", "block question");
+                ((Xamarin.Forms.Grid)((Xamarin.Forms.Frame)notification.Content).Content).Children.OfType<Xamarin.Forms.Button>().Single(n => n.Text == "Sim").SendClicked();
+                using (var http = new HttpClient())
+                    host.Until(() => (bool)JArray.Parse(http.GetStringAsync("http://127.0.0.1:5005/api/OrderCheck/GetNewOrderCheckMovements?companyId=7&isEasyChoppEnabled=false").Result).Single(n => (int)n["OrderCheckCode"] == 9)["IsBlocked"], "blocked on the service");
+                host.Until(() =>
+                {
+                    try
+                    {
+                        return cart.CurrentOrderChecksMap != shown && cart.CurrentOrderChecksMap.Any(n => n.OrderCheckCode == 9 && n.IsBlocked);
+                    }
+                    catch (InvalidOperationException)
+                    {
+                        return false;
+                    }
+                }, "blocked on the map");
+            }
+            finally
+            {
+                Xamarin.Forms.Application.Current = null;
+            }
+        }
+
+        // Joao may not block: Bloquear from check 9's menu asks for a supervisor, and no block is asked or sent.
+        [Fact]
+        public async Task OrderCheckFromTheCartPage_IsNotBlockedWithoutThePermission()
+        {
+            Xamarin.Forms.DependencyService.Register<Xamarin.Forms.Internals.ISystemResourcesProvider, HostSystemResources>();
+            using (var host = Store())
+            using (new RunningService())
+            try
+            {
+                var app = new Draberix.Pdv.Nano.NanoFormsApp();
+                var cart = await OperatorLogin(host, "joao");
+                host.Until(() => app.MainPage is Draberix.Pdv.Nano.Pages.CartPage, "the cart page");
+                var page = (Draberix.Pdv.Nano.Pages.CartPage)app.MainPage;
+                T Element<T>(string name) where T : Xamarin.Forms.Element => Xamarin.Forms.NameScopeExtensions.FindByName<T>(page, name);
+                void Tap(string name) => Element<Xamarin.Forms.View>(name).GestureRecognizers.OfType<Xamarin.Forms.TapGestureRecognizer>().Single().SendTapped(Element<Xamarin.Forms.View>(name));
+                await cart.InitializeTask.TaskCompleted;
+                Element<Xamarin.Forms.Button>("NanoCashierOpenOrCloseButton").SendClicked();
+                host.Until(() => cart.CashierOpeningIsVisible, "cashier opening");
+                Element<Xamarin.Forms.Entry>("NanoTypedValueEntry").Text = "100";
+                Element<Xamarin.Forms.Button>("NanoConfirmOperationButton").SendClicked();
+                host.Until(() => cart.OperationState.CurrentCashierOpening?.Status == CashierOpeningModel.CashierStatus.Open, "cashier open");
+
+                host.Until(() => cart.CurrentOrderChecks.Count > 0 && !cart.IsLoading, "order checks loaded");
+                Element<Xamarin.Forms.Button>("NanoOrderCheckMapButton").SendClicked();
+                SelectOnMap(host, cart, page, 9, null);
+                Tap("NanoLabelRightOrderCheck");
+                Tap("NanoGridOrderCheckBloqButton");
+                host.Until(() => cart.OperatorPermissionIsVisible, "supervisor prompt");
+                Assert.Equal("Bloquear Comanda", cart.Title);
+                Assert.False(Element<Xamarin.Forms.View>("NanoNotificationScreen").IsVisible);
+            }
+            finally
+            {
+                Xamarin.Forms.Application.Current = null;
+            }
+        }
+
         [Fact]
         public async Task ACheckCodeThatDoesNotExist_IsRefusedByTheRunningService()
         {
@@ -261,7 +363,9 @@ namespace Enterprise.Tests.Mobile
             host.Server.Set("PosService/PointOfSale/7/Binded", new[] { new PosModel { Id = Guid.NewGuid(), Code = "4", Name = "Caixa 4" } });
             host.Server.Set("PosService/Collaborator/7", new[]
             {
-                new CollaboratorModel { Id = Guid.NewGuid(), Name = "Maria", OperatorLogin = "maria", CanSell = true, CanOpenCash = true, CanCloseCash = true,
+                new CollaboratorModel { Id = Guid.NewGuid(), Name = "Maria", OperatorLogin = "maria", CanSell = true, CanOpenCash = true, CanCloseCash = true, CanBlockOrderCheck = true,
+                    OperatorPassword = Convert.ToBase64String(encryption.Compress(encryption.GenerateHash("4321"))) },
+                new CollaboratorModel { Id = Guid.NewGuid(), Name = "Joao", OperatorLogin = "joao", CanSell = true, CanOpenCash = true,
                     OperatorPassword = Convert.ToBase64String(encryption.Compress(encryption.GenerateHash("4321"))) }
             });
             var cashGroup = Guid.NewGuid();
@@ -282,7 +386,7 @@ namespace Enterprise.Tests.Mobile
         }
 
         /// <summary>Administrator login (the POS is bound), then the operator's login: the cart opens.</summary>
-        private static async Task<CartViewModel> OperatorLogin(NanoHost host)
+        private static async Task<CartViewModel> OperatorLogin(NanoHost host, string user = "maria")
         {
             await host.Start();
             var login = host.WaitFor<AdministratorLoginViewModel>();
@@ -291,7 +395,7 @@ namespace Enterprise.Tests.Mobile
             // The store's one company and its one free POS are taken at once.
             await login.DoLoginCommand.ExecuteAsync();
             var operatorLogin = host.WaitFor<OperatorLoginViewModel>();
-            operatorLogin.Username = "maria";
+            operatorLogin.Username = user;
             operatorLogin.Password = "4321";
             await operatorLogin.DoLoginCommand.ExecuteAsync();
             if (operatorLogin.WarningAlert)
