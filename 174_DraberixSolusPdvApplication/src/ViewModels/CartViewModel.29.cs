@@ -345,8 +345,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
         }
 
         /// <summary>
-        /// The selected destination tab. ExecuteConfirmOrderCheckDestinationCommand reads
-        /// OrderCheckCode from it, so it must be set before that command runs.
+        /// The selected destination tab, loaded by ExecuteConfirmOrderCheckDestinationCommand.
         /// </summary>
         public OrderCheckModel OrderCheckDestination
         {
@@ -429,13 +428,15 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
             await LoadOrderCheckSource(OrderCheckSource.OrderCheckCode, false);
         }
         /// <summary>
-        /// Loads the destination side through TransferOrderCheckService, using the code of the
-        /// chosen destination tab. A null OrderCheckDestination throws here before the service is
-        /// called.
+        /// Loads the destination side through TransferOrderCheckService, using the typed code of
+        /// the destination tab, and shows its items.
         /// </summary>
         private async Task ExecuteConfirmOrderCheckDestinationCommand()
         {
-            await LoadOrderChecksDestination(OrderCheckDestination.OrderCheckCode, false);
+            await LoadOrderChecksDestination(Convert.ToInt32(TypedValue), false);
+            FillOrderCheckItems(true);
+            OrderCheckDestinationIsVisible = false;
+            OrderCheckDestinationItemsIsVisible = true;
            
         }
         #endregion Métodos

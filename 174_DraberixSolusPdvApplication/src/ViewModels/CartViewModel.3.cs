@@ -358,10 +358,10 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
                 
         public async Task ExecuteTransferCommand(bool isTransferItems)
         {
-            // true asks for the table-transfer permission and false asks for the
-            // command-registration permission.
+            // true asks for the item-transfer permission and false for the check-transfer one; the
+            // reason step reads it to pick the item or the whole-check transfer.
             TypePermissionSelected =
-                isTransferItems ? CollaboratorPermissionType.CanTransferTable : CollaboratorPermissionType.CanRegisterComands;
+                isTransferItems ? CollaboratorPermissionType.CanTransferOrderCheckItem : CollaboratorPermissionType.CanTransferOrderCheck;
             if (!await _operatorPermissionService.CheckTheOperatorPermission(OperationState.CurrentCollaborator, TypePermissionSelected))
             {
                 Title = "Transferencia";

@@ -175,11 +175,15 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
         }
 
         /// <summary>
-        /// Loads the destination check of a transfer from the order-check service.
+        /// Loads the destination check of a transfer from the order-check service; a check without movement is the map's
+        /// one, NotFound, so the transfer opens it (as a check picked from the map).
         /// </summary>
         private async Task LoadOrderChecksDestination(int orderCheckCode, bool isGroup)
         {
-            OrderCheckDestination = await _orderCheckService.GetOrderCheckMovement(orderCheckCode, OperationState.UrlOrderCheckApi, OperationState.IsLocalOrderCheckService);
+            var orderCheck = await _orderCheckService.GetOrderCheckMovement(orderCheckCode, OperationState.UrlOrderCheckApi, OperationState.IsLocalOrderCheckService);
+            OrderCheckDestination = orderCheck.OrderCheckCode > 0 ? orderCheck : OperationState.CurrentOrderChecks?.FirstOrDefault(n => n.OrderCheckCode == orderCheckCode);
+            if (orderCheck.OrderCheckCode == 0 && OrderCheckDestination != null)
+                OrderCheckDestination.Status = Status.NotFound;
         }
 
         /// <summary>

@@ -200,6 +200,78 @@ namespace Enterprise.Tests.Mobile
             }
         }
 
+        // Check 7 from the page's map with two items, Transferir from the check's menu (maria may transfer), 8 typed as the
+        // destination and the whole check moved: the service holds check 8 with the two items, and 7 is no longer open.
+        [Fact]
+        public async Task OrderCheckFromTheCartPage_IsTransferredToAnotherCheck_ThroughTheRunningService()
+        {
+            Xamarin.Forms.DependencyService.Register<Xamarin.Forms.Internals.ISystemResourcesProvider, HostSystemResources>();
+            using (var host = Store())
+            using (new RunningService())
+            try
+            {
+                var app = new Draberix.Pdv.Nano.NanoFormsApp();
+                var cart = await OperatorLogin(host);
+                host.Until(() => app.MainPage is Draberix.Pdv.Nano.Pages.CartPage, "the cart page");
+                var page = (Draberix.Pdv.Nano.Pages.CartPage)app.MainPage;
+                T Element<T>(string name) where T : Xamarin.Forms.Element => Xamarin.Forms.NameScopeExtensions.FindByName<T>(page, name);
+                void Tap(string name) => Element<Xamarin.Forms.View>(name).GestureRecognizers.OfType<Xamarin.Forms.TapGestureRecognizer>().Single().SendTapped(Element<Xamarin.Forms.View>(name));
+                await cart.InitializeTask.TaskCompleted;
+                Element<Xamarin.Forms.Button>("NanoCashierOpenOrCloseButton").SendClicked();
+                host.Until(() => cart.CashierOpeningIsVisible, "cashier opening");
+                Element<Xamarin.Forms.Entry>("NanoTypedValueEntry").Text = "100";
+                Element<Xamarin.Forms.Button>("NanoConfirmOperationButton").SendClicked();
+                host.Until(() => cart.OperationState.CurrentCashierOpening?.Status == CashierOpeningModel.CashierStatus.Open, "cashier open");
+
+                host.Until(() => cart.CurrentOrderChecks.Count > 0 && !cart.IsLoading, "order checks loaded");
+                Element<Xamarin.Forms.Button>("NanoOrderCheckMapButton").SendClicked();
+                SelectOnMap(host, cart, page, 7, null);
+                foreach (var barcode in new[] { "7891000100103", "7891000100202" })
+                {
+                    host.Until(() =>
+                    {
+                        Element<Xamarin.Forms.Entry>("NanoBarcodeEntry").Text = null;
+                        Element<Xamarin.Forms.Entry>("NanoBarcodeEntry").Text = barcode;
+                        Thread.Sleep(500);
+                        return cart.CurrentItems?.Count == 1;
+                    }, barcode + " found", 60);
+                    Element<Xamarin.Forms.CollectionView>("NanoListItems").SelectedItem = cart.CurrentItems.Single();
+                }
+                host.Until(() => cart.CartItems.Count == 2, "two items");
+                var shown = cart.CurrentOrderChecksMap;
+                await cart.ConfirmOrderCheckCommand.ExecuteAsync(false);
+
+                // Transferir from the check's menu, 8 typed and confirmed as the destination, then the whole check moved.
+                SelectOnMap(host, cart, page, 7, shown, Busy);
+                Tap("NanoLabelRightOrderCheck");
+                Tap("NanoGridOrderCheckTransferButton");
+                host.Until(() => Element<Xamarin.Forms.View>("NanoConfirmOrderCheckDestinationButton").IsVisible, "destination asked");
+                host.Until(() =>
+                {
+                    // Typed again if the transfer view cleared the entry as it opened.
+                    Element<Xamarin.Forms.Entry>("NanoTypedValueEntry").Text = "8";
+                    Element<Xamarin.Forms.Button>("NanoConfirmOrderCheckDestinationButton").SendClicked();
+                    Thread.Sleep(500);
+                    return Element<Xamarin.Forms.View>("NanoTransferOrderCheckButton").IsVisible;
+                }, "destination 8 chosen");
+                Element<Xamarin.Forms.Button>("NanoTransferOrderCheckButton").SendClicked();
+
+                using (var http = new HttpClient())
+                {
+                    host.Until(() => JArray.Parse(http.GetStringAsync("http://127.0.0.1:5005/api/OrderCheck/GetNewOrderCheckMovements?companyId=7&isEasyChoppEnabled=false").Result)
+                        .Any(n => (int)n["OrderCheckCode"] == 8 && (int)n["Status"] == 1), "check 8 open on the service", 60);
+                    var movements = JArray.Parse(await http.GetStringAsync("http://127.0.0.1:5005/api/OrderCheck/GetNewOrderCheckMovements?companyId=7&isEasyChoppEnabled=false"));
+                    Assert.DoesNotContain(movements, n => (int)n["OrderCheckCode"] == 7);
+                    var items = JObject.Parse(await http.GetStringAsync("http://127.0.0.1:5005/api/OrderCheck/GetOrderCheckMovement?orderCheckCode=8"))["Items"].Where(n => !(bool)n["IsCanceled"]);
+                    Assert.Equal(new[] { "7891000100103", "7891000100202" }, items.Select(n => (string)n["ProductBarCode"]).OrderBy(n => n));
+                }
+            }
+            finally
+            {
+                Xamarin.Forms.Application.Current = null;
+            }
+        }
+
         [Fact]
         public async Task ACheckCodeThatDoesNotExist_IsRefusedByTheRunningService()
         {
@@ -261,7 +333,7 @@ namespace Enterprise.Tests.Mobile
             host.Server.Set("PosService/PointOfSale/7/Binded", new[] { new PosModel { Id = Guid.NewGuid(), Code = "4", Name = "Caixa 4" } });
             host.Server.Set("PosService/Collaborator/7", new[]
             {
-                new CollaboratorModel { Id = Guid.NewGuid(), Name = "Maria", OperatorLogin = "maria", CanSell = true, CanOpenCash = true, CanCloseCash = true,
+                new CollaboratorModel { Id = Guid.NewGuid(), Name = "Maria", OperatorLogin = "maria", CanSell = true, CanOpenCash = true, CanCloseCash = true, CanTransferOrderCheck = true,
                     OperatorPassword = Convert.ToBase64String(encryption.Compress(encryption.GenerateHash("4321"))) }
             });
             var cashGroup = Guid.NewGuid();
