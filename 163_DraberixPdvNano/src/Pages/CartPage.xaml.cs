@@ -87,9 +87,7 @@ namespace Draberix.Pdv.Nano.Pages
                 if (viewModel.CheckCashierIsOpen())
                 {
                     viewModel.DigitTitle = "Fechar";
-                    // Close uses OrderCheckAction.None rather than a dedicated value, and the code
-                    // entry started below runs under that action.
-                    viewModel.OrderCheckAction = OrderCheckAction.None;
+                    viewModel.OrderCheckAction = OrderCheckAction.Close;
                     viewModel.OperationState.Status = OperationStateStatus.AuthenticatedClient;
                     viewModel.DigitCodeCommand.Execute(null);
                 }

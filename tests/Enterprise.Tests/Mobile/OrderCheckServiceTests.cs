@@ -28,7 +28,8 @@ namespace Enterprise.Tests.Mobile
         private static readonly Guid CompanyId = Guid.Parse("11111111-1111-1111-1111-111111111111");
 
         // Through the cart page's elements: check 14 is opened from the map with two items (a note on one) and a head count
-        // of 3 (the map shows it taken, opened on the service), and its bill is printed on the store's network printer.
+        // of 3 (the map shows it taken, opened on the service), its bill is printed on the store's network printer, then it
+        // is closed by its code from the map's menu and paid in cash.
         [Fact]
         public async Task OrderCheckFromTheCartPage_IsOpenedCountedAndBilled_ThroughTheRunningService()
         {
@@ -123,79 +124,34 @@ namespace Enterprise.Tests.Mobile
                     Assert.Matches("TOTAL R\\$ +9[.,]75", bill);
                 }
                 host.Until(() => !cart.PrintOrderCommand.IsRunning, "the map after the bill");
-            }
-            finally
-            {
-                printer.Stop();
-                Xamarin.Forms.Application.Current = null;
-            }
-        }
 
-        // Check 5 from the page's map with two items, closed from the check's menu (Fechar): its items go to the cart and are
-        // paid 10,00 in cash (change 0,25); the service sends the check to the ERP in payment, then closed with its items.
-        [Fact]
-        public async Task OrderCheckFromTheCartPage_IsClosedAndPaid_ThroughTheRunningService()
-        {
-            Xamarin.Forms.DependencyService.Register<Xamarin.Forms.Internals.ISystemResourcesProvider, HostSystemResources>();
-            using (var host = Store())
-            using (new RunningService())
-            try
-            {
-                var app = new Draberix.Pdv.Nano.NanoFormsApp();
-                var cart = await OperatorLogin(host);
-                host.Until(() => app.MainPage is Draberix.Pdv.Nano.Pages.CartPage, "the cart page");
-                var page = (Draberix.Pdv.Nano.Pages.CartPage)app.MainPage;
-                T Element<T>(string name) where T : Xamarin.Forms.Element => Xamarin.Forms.NameScopeExtensions.FindByName<T>(page, name);
-                void Tap(string name) => Element<Xamarin.Forms.View>(name).GestureRecognizers.OfType<Xamarin.Forms.TapGestureRecognizer>().Single().SendTapped(Element<Xamarin.Forms.View>(name));
-                await cart.InitializeTask.TaskCompleted;
-                Element<Xamarin.Forms.Button>("NanoCashierOpenOrCloseButton").SendClicked();
-                host.Until(() => cart.CashierOpeningIsVisible, "cashier opening");
-                Element<Xamarin.Forms.Entry>("NanoTypedValueEntry").Text = "100";
-                Element<Xamarin.Forms.Button>("NanoConfirmOperationButton").SendClicked();
-                host.Until(() => cart.OperationState.CurrentCashierOpening?.Status == CashierOpeningModel.CashierStatus.Open, "cashier open");
-
-                host.Until(() => cart.CurrentOrderChecks.Count > 0 && !cart.IsLoading, "order checks loaded");
-                Element<Xamarin.Forms.Button>("NanoOrderCheckMapButton").SendClicked();
-                SelectOnMap(host, cart, page, 5, null);
-                foreach (var barcode in new[] { "7891000100103", "7891000100202" })
-                {
-                    host.Until(() =>
-                    {
-                        Element<Xamarin.Forms.Entry>("NanoBarcodeEntry").Text = null;
-                        Element<Xamarin.Forms.Entry>("NanoBarcodeEntry").Text = barcode;
-                        Thread.Sleep(500);
-                        return cart.CurrentItems?.Count == 1;
-                    }, barcode + " found", 60);
-                    Element<Xamarin.Forms.CollectionView>("NanoListItems").SelectedItem = cart.CurrentItems.Single();
-                }
-                host.Until(() => cart.CartItems.Count == 2, "two items");
-                var shown = cart.CurrentOrderChecksMap;
-                await cart.ConfirmOrderCheckCommand.ExecuteAsync(false);
-
-                // Fechar from the check's menu: the payment list is sent, the check's items come to the cart.
-                SelectOnMap(host, cart, page, 5, shown, Busy);
-                Tap("NanoLabelRightOrderCheck");
-                Tap("NanoGridOrderCheckCloseButton");
-                host.Until(() => cart.CartItems?.Count == 2 && !cart.OrderCheckIsVisible, "check's items in the cart");
-                await cart.GoToPaymentCommand.ExecuteAsync();
-                await cart.AddPaymentCommand.ExecuteAsync(cart.PaymentGroups.First(n => n.Name == "Dinheiro"));
-                cart.PaymentTypedValue = "10";
-                cart.TypedValue = "10";
-                await cart.ConfirmOperationCommand.ExecuteAsync();
-
+                // In payment, it is off the map: Fechar from the map's menu, its code typed and confirmed; its items come to
+                // the cart and are paid 10,00 in cash (change 0,25); the ERP gets the check in payment, then closed with its items.
+                Tap("NanoLabelRightOrderCheckMap");
+                Tap("NanoGridCloseButton");
+                var code = Element<Xamarin.Forms.Entry>("NanoAlphaTypedValueEntry");
+                host.Until(() => code.IsVisible, "code entry");
+                code.Text = "14";
+                confirm.SendClicked();
+                host.Until(() => cart.CartItems?.Count == 2 && !cart.OrderCheckMapIsVisible && !cart.ConfirmOperationCommand.IsRunning, "check's items in the cart");
+                Element<Xamarin.Forms.Button>("NanoGoToPaymentButton").SendClicked();
+                host.Until(() => cart.PaymentGroups?.Any() == true, "payment groups shown");
+                Element<Xamarin.Forms.CollectionView>("NanoListPaymentGroups").SelectedItem = cart.PaymentGroups.First(n => n.Name == "Dinheiro");
+                Element<Telerik.XamarinForms.Input.RadEntry>("NanoChoosePaymentTextBox").Text = "10";
+                confirm.SendClicked();
                 host.Until(() => host.Server.Posted("PosService/Sale").Count() == 2, "sale posted");
                 var sale = JObject.Parse(host.Server.Posted("PosService/Sale").Last().Body);
                 Assert.Equal(9.75, (double)sale["TotalValue"]);
                 Assert.Equal(0.25, (double)sale["ChangeValue"]);
-
                 host.Until(() => host.Server.Posted("OrderCheckHistory").Any(n => (string)JObject.Parse(n.Body)["Status"] == "Closed"), "closed check sent to the ERP", 60);
                 var sent = host.Server.Posted("OrderCheckHistory").Select(n => JObject.Parse(n.Body)).ToList();
                 Assert.Contains(sent, n => (string)n["Status"] == "InPayment");
-                Assert.Equal(5, (int)sent.Last()["OrderCheckCode"]);
+                Assert.Equal(14, (int)sent.Last()["OrderCheckCode"]);
                 Assert.Equal(2, sent.Last()["Items"].Count());
             }
             finally
             {
+                printer.Stop();
                 Xamarin.Forms.Application.Current = null;
             }
         }
@@ -219,11 +175,12 @@ namespace Enterprise.Tests.Mobile
         /// <summary>Picks the check on the page's map, in the status given, once the map has been loaded again (a confirm reloads it in the background).</summary>
         private static void SelectOnMap(NanoHost host, CartViewModel cart, Draberix.Pdv.Nano.Pages.CartPage page, int code, object shownBefore, Draberix.Solus.Pdv.Application.ViewModels.Models.OrderCheckModels.Status status = default)
         {
+            Draberix.Solus.Pdv.Application.ViewModels.ModelsView.OrderCheckMapModel check = null;
             host.Until(() =>
             {
                 try
                 {
-                    return cart.CurrentOrderChecksMap != shownBefore && cart.CurrentOrderChecksMap.Any(n => n.OrderCheckCode == code && n.Status == status);
+                    return cart.CurrentOrderChecksMap != shownBefore && (check = cart.CurrentOrderChecksMap.FirstOrDefault(n => n.OrderCheckCode == code && n.Status == status)) != null;
                 }
                 catch (InvalidOperationException)
                 {
@@ -232,7 +189,7 @@ namespace Enterprise.Tests.Mobile
             }, "check " + code + " on the map");
             var map = Xamarin.Forms.NameScopeExtensions.FindByName<Xamarin.Forms.CollectionView>(page, "NanoListOrderCheckMap");
             map.SelectedItem = null;
-            map.SelectedItem = cart.CurrentOrderChecksMap.First(n => n.OrderCheckCode == code);
+            map.SelectedItem = check;
             host.Until(() => cart.OrderCheckIsVisible && !cart.IsLoading, "check " + code + " open");
         }
 
