@@ -331,8 +331,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
         }
 
         /// <summary>
-        /// The selected source tab. ExecuteConfirmOrderCheckSourceCommand reads OrderCheckCode from
-        /// it, so it must be set before that command runs.
+        /// The selected source tab, loaded by ExecuteConfirmOrderCheckSourceCommand.
         /// </summary>
         public OrderCheckModel OrderCheckSource
         {
@@ -420,12 +419,17 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
 
         #region Métodos
         /// <summary>
-        /// Loads the chosen source tab through TransferOrderCheckService. A null OrderCheckSource
-        /// throws here before the service is called.
+        /// Loads the source side through TransferOrderCheckService, using the typed code of the
+        /// source tab, shows its items and asks for the destination.
         /// </summary>
         private async Task ExecuteConfirmOrderCheckSourceCommand()
         {
-            await LoadOrderCheckSource(OrderCheckSource.OrderCheckCode, false);
+            await LoadOrderCheckSource(Convert.ToInt32(TypedValue), false);
+            FillOrderCheckItems(false);
+            OrderCheckSourceIsVisible = false;
+            OrderCheckSourceItemsIsVisible = true;
+            OrderCheckDestinationIsVisible = true;
+            TypedValue = "";
         }
         /// <summary>
         /// Loads the destination side through TransferOrderCheckService, using the typed code of

@@ -225,7 +225,7 @@ namespace Enterprise.Tests.Mobile
                 cart.BarcodeFilterProduct = null;
                 cart.BarcodeFilterProduct = "7891000100103";
                 System.Threading.Thread.Sleep(500);
-                return cart.CurrentItems?.Count == 1;
+                return cart.CurrentItems?.Count == 1 && cart.CurrentItems.ElementAtOrDefault(0)?.Type == CartItemModel.CartItemType.Product;
             }, "product found by barcode", 60);
             await cart.SelectItemCommand.ExecuteAsync(cart.CurrentItems.Single());
             host.Until(() => cart.CartItems?.Count == 1, "product in the cart");
@@ -322,7 +322,7 @@ namespace Enterprise.Tests.Mobile
                         cart.ProductNameToFilter = name;
                         cart.FilterProductNameCommand.ExecuteAsync().Wait();
                         System.Threading.Thread.Sleep(500);
-                        return cart.CurrentItems?.Count == 1;
+                        return cart.CurrentItems?.Count == 1 && (cart.CurrentItems.ElementAtOrDefault(0)?.Reference as ProductModel)?.Name.StartsWith(name, StringComparison.OrdinalIgnoreCase) == true;
                     }, name + " found by name", 60);
                     await cart.SelectItemCommand.ExecuteAsync(cart.CurrentItems.Single());
                 }
@@ -518,7 +518,7 @@ namespace Enterprise.Tests.Mobile
                     barcode.Text = null;
                     barcode.Text = "7891000100103";
                     System.Threading.Thread.Sleep(500);
-                    return cart.CurrentItems?.Count == 1;
+                    return cart.CurrentItems?.Count == 1 && cart.CurrentItems.ElementAtOrDefault(0)?.Type == CartItemModel.CartItemType.Product;
                 }, "product found by barcode", 60);
                 Element<Xamarin.Forms.CollectionView>("NanoListItems").SelectedItem = cart.CurrentItems.Single();
                 host.Until(() => cart.CartItems?.Count == 1, "product in the cart");

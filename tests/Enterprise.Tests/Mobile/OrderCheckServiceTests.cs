@@ -49,28 +49,12 @@ namespace Enterprise.Tests.Mobile
                 var value = Element<Xamarin.Forms.Entry>("NanoTypedValueEntry");
                 var confirm = Element<Xamarin.Forms.Button>("NanoConfirmOperationButton");
                 Assert.False(cart.OperationState.IsLocalOrderCheckService);
-                await cart.InitializeTask.TaskCompleted;
-                Element<Xamarin.Forms.Button>("NanoCashierOpenOrCloseButton").SendClicked();
-                host.Until(() => cart.CashierOpeningIsVisible, "cashier opening");
-                value.Text = "100";
-                confirm.SendClicked();
-                host.Until(() => cart.OperationState.CurrentCashierOpening?.Status == CashierOpeningModel.CashierStatus.Open, "cashier open");
+                await OpenCashierAndMap(host, cart, page);
 
                 // The map, check 14, a coffee and a cheese bread by barcode; the check is confirmed.
-                host.Until(() => cart.CurrentOrderChecks.Count > 0 && !cart.IsLoading, "order checks loaded");
-                Element<Xamarin.Forms.Button>("NanoOrderCheckMapButton").SendClicked();
                 SelectOnMap(host, cart, page, 14, null);
-                foreach (var barcode in new[] { "7891000100103", "7891000100202" })
-                {
-                    host.Until(() =>
-                    {
-                        Element<Xamarin.Forms.Entry>("NanoBarcodeEntry").Text = null;
-                        Element<Xamarin.Forms.Entry>("NanoBarcodeEntry").Text = barcode;
-                        Thread.Sleep(500);
-                        return cart.CurrentItems?.Count == 1;
-                    }, barcode + " found", 60);
-                    Element<Xamarin.Forms.CollectionView>("NanoListItems").SelectedItem = cart.CurrentItems.Single();
-                }
+                AddByBarcode(host, cart, page, "7891000100103");
+                AddByBarcode(host, cart, page, "7891000100202");
                 host.Until(() => cart.CartItems.Count == 2, "two items");
 
                 // The coffee's notes: type SEM, then "Acucar" picked from the notes list.
@@ -172,24 +156,9 @@ namespace Enterprise.Tests.Mobile
                 var page = (Draberix.Pdv.Nano.Pages.CartPage)app.MainPage;
                 T Element<T>(string name) where T : Xamarin.Forms.Element => Xamarin.Forms.NameScopeExtensions.FindByName<T>(page, name);
                 void Tap(string name) => Element<Xamarin.Forms.View>(name).GestureRecognizers.OfType<Xamarin.Forms.TapGestureRecognizer>().Single().SendTapped(Element<Xamarin.Forms.View>(name));
-                await cart.InitializeTask.TaskCompleted;
-                Element<Xamarin.Forms.Button>("NanoCashierOpenOrCloseButton").SendClicked();
-                host.Until(() => cart.CashierOpeningIsVisible, "cashier opening");
-                Element<Xamarin.Forms.Entry>("NanoTypedValueEntry").Text = "100";
-                Element<Xamarin.Forms.Button>("NanoConfirmOperationButton").SendClicked();
-                host.Until(() => cart.OperationState.CurrentCashierOpening?.Status == CashierOpeningModel.CashierStatus.Open, "cashier open");
-
-                host.Until(() => cart.CurrentOrderChecks.Count > 0 && !cart.IsLoading, "order checks loaded");
-                Element<Xamarin.Forms.Button>("NanoOrderCheckMapButton").SendClicked();
+                await OpenCashierAndMap(host, cart, page);
                 SelectOnMap(host, cart, page, 9, null);
-                host.Until(() =>
-                {
-                    Element<Xamarin.Forms.Entry>("NanoBarcodeEntry").Text = null;
-                    Element<Xamarin.Forms.Entry>("NanoBarcodeEntry").Text = "7891000100103";
-                    Thread.Sleep(500);
-                    return cart.CurrentItems?.Count == 1;
-                }, "coffee found", 60);
-                Element<Xamarin.Forms.CollectionView>("NanoListItems").SelectedItem = cart.CurrentItems.Single();
+                AddByBarcode(host, cart, page, "7891000100103");
                 host.Until(() => cart.CartItems.Count == 1, "one item");
                 var shown = cart.CurrentOrderChecksMap;
                 await cart.ConfirmOrderCheckCommand.ExecuteAsync(false);
@@ -236,15 +205,7 @@ namespace Enterprise.Tests.Mobile
                 var page = (Draberix.Pdv.Nano.Pages.CartPage)app.MainPage;
                 T Element<T>(string name) where T : Xamarin.Forms.Element => Xamarin.Forms.NameScopeExtensions.FindByName<T>(page, name);
                 void Tap(string name) => Element<Xamarin.Forms.View>(name).GestureRecognizers.OfType<Xamarin.Forms.TapGestureRecognizer>().Single().SendTapped(Element<Xamarin.Forms.View>(name));
-                await cart.InitializeTask.TaskCompleted;
-                Element<Xamarin.Forms.Button>("NanoCashierOpenOrCloseButton").SendClicked();
-                host.Until(() => cart.CashierOpeningIsVisible, "cashier opening");
-                Element<Xamarin.Forms.Entry>("NanoTypedValueEntry").Text = "100";
-                Element<Xamarin.Forms.Button>("NanoConfirmOperationButton").SendClicked();
-                host.Until(() => cart.OperationState.CurrentCashierOpening?.Status == CashierOpeningModel.CashierStatus.Open, "cashier open");
-
-                host.Until(() => cart.CurrentOrderChecks.Count > 0 && !cart.IsLoading, "order checks loaded");
-                Element<Xamarin.Forms.Button>("NanoOrderCheckMapButton").SendClicked();
+                await OpenCashierAndMap(host, cart, page);
                 SelectOnMap(host, cart, page, 9, null);
                 Tap("NanoLabelRightOrderCheck");
                 Tap("NanoGridOrderCheckBloqButton");
@@ -274,24 +235,9 @@ namespace Enterprise.Tests.Mobile
                 var page = (Draberix.Pdv.Nano.Pages.CartPage)app.MainPage;
                 T Element<T>(string name) where T : Xamarin.Forms.Element => Xamarin.Forms.NameScopeExtensions.FindByName<T>(page, name);
                 void Tap(string name) => Element<Xamarin.Forms.View>(name).GestureRecognizers.OfType<Xamarin.Forms.TapGestureRecognizer>().Single().SendTapped(Element<Xamarin.Forms.View>(name));
-                await cart.InitializeTask.TaskCompleted;
-                Element<Xamarin.Forms.Button>("NanoCashierOpenOrCloseButton").SendClicked();
-                host.Until(() => cart.CashierOpeningIsVisible, "cashier opening");
-                Element<Xamarin.Forms.Entry>("NanoTypedValueEntry").Text = "100";
-                Element<Xamarin.Forms.Button>("NanoConfirmOperationButton").SendClicked();
-                host.Until(() => cart.OperationState.CurrentCashierOpening?.Status == CashierOpeningModel.CashierStatus.Open, "cashier open");
-
-                host.Until(() => cart.CurrentOrderChecks.Count > 0 && !cart.IsLoading, "order checks loaded");
-                Element<Xamarin.Forms.Button>("NanoOrderCheckMapButton").SendClicked();
+                await OpenCashierAndMap(host, cart, page);
                 SelectOnMap(host, cart, page, 11, null);
-                host.Until(() =>
-                {
-                    Element<Xamarin.Forms.Entry>("NanoBarcodeEntry").Text = null;
-                    Element<Xamarin.Forms.Entry>("NanoBarcodeEntry").Text = "7891000100103";
-                    Thread.Sleep(500);
-                    return cart.CurrentItems?.Count == 1;
-                }, "coffee found", 60);
-                Element<Xamarin.Forms.CollectionView>("NanoListItems").SelectedItem = cart.CurrentItems.Single();
+                AddByBarcode(host, cart, page, "7891000100103");
                 host.Until(() => cart.CartItems.Count == 1, "one item");
                 var shown = cart.CurrentOrderChecksMap;
                 await cart.ConfirmOrderCheckCommand.ExecuteAsync(false);
@@ -333,27 +279,10 @@ namespace Enterprise.Tests.Mobile
                 var page = (Draberix.Pdv.Nano.Pages.CartPage)app.MainPage;
                 T Element<T>(string name) where T : Xamarin.Forms.Element => Xamarin.Forms.NameScopeExtensions.FindByName<T>(page, name);
                 void Tap(string name) => Element<Xamarin.Forms.View>(name).GestureRecognizers.OfType<Xamarin.Forms.TapGestureRecognizer>().Single().SendTapped(Element<Xamarin.Forms.View>(name));
-                await cart.InitializeTask.TaskCompleted;
-                Element<Xamarin.Forms.Button>("NanoCashierOpenOrCloseButton").SendClicked();
-                host.Until(() => cart.CashierOpeningIsVisible, "cashier opening");
-                Element<Xamarin.Forms.Entry>("NanoTypedValueEntry").Text = "100";
-                Element<Xamarin.Forms.Button>("NanoConfirmOperationButton").SendClicked();
-                host.Until(() => cart.OperationState.CurrentCashierOpening?.Status == CashierOpeningModel.CashierStatus.Open, "cashier open");
-
-                host.Until(() => cart.CurrentOrderChecks.Count > 0 && !cart.IsLoading, "order checks loaded");
-                Element<Xamarin.Forms.Button>("NanoOrderCheckMapButton").SendClicked();
+                await OpenCashierAndMap(host, cart, page);
                 SelectOnMap(host, cart, page, 7, null);
-                foreach (var barcode in new[] { "7891000100103", "7891000100202" })
-                {
-                    host.Until(() =>
-                    {
-                        Element<Xamarin.Forms.Entry>("NanoBarcodeEntry").Text = null;
-                        Element<Xamarin.Forms.Entry>("NanoBarcodeEntry").Text = barcode;
-                        Thread.Sleep(500);
-                        return cart.CurrentItems?.Count == 1;
-                    }, barcode + " found", 60);
-                    Element<Xamarin.Forms.CollectionView>("NanoListItems").SelectedItem = cart.CurrentItems.Single();
-                }
+                AddByBarcode(host, cart, page, "7891000100103");
+                AddByBarcode(host, cart, page, "7891000100202");
                 host.Until(() => cart.CartItems.Count == 2, "two items");
                 var shown = cart.CurrentOrderChecksMap;
                 await cart.ConfirmOrderCheckCommand.ExecuteAsync(false);
@@ -381,6 +310,61 @@ namespace Enterprise.Tests.Mobile
                     Assert.DoesNotContain(movements, n => (int)n["OrderCheckCode"] == 7);
                     var items = JObject.Parse(await http.GetStringAsync("http://127.0.0.1:5005/api/OrderCheck/GetOrderCheckMovement?orderCheckCode=8"))["Items"].Where(n => !(bool)n["IsCanceled"]);
                     Assert.Equal(new[] { "7891000100103", "7891000100202" }, items.Select(n => (string)n["ProductBarCode"]).OrderBy(n => n));
+                }
+            }
+            finally
+            {
+                Xamarin.Forms.Application.Current = null;
+            }
+        }
+
+        // Check 12 from the page's map with two items, then Transferir from the map's menu: 12 typed as the source, 13 as the
+        // destination, all items moved and confirmed: the service holds them under 13 and none under 12.
+        [Fact]
+        public async Task ItemsOfAnOrderCheck_AreTransferredFromTheMapMenu_ThroughTheRunningService()
+        {
+            Xamarin.Forms.DependencyService.Register<Xamarin.Forms.Internals.ISystemResourcesProvider, HostSystemResources>();
+            using (var host = Store())
+            using (new RunningService())
+            try
+            {
+                var app = new Draberix.Pdv.Nano.NanoFormsApp();
+                var cart = await OperatorLogin(host);
+                host.Until(() => app.MainPage is Draberix.Pdv.Nano.Pages.CartPage, "the cart page");
+                var page = (Draberix.Pdv.Nano.Pages.CartPage)app.MainPage;
+                T Element<T>(string name) where T : Xamarin.Forms.Element => Xamarin.Forms.NameScopeExtensions.FindByName<T>(page, name);
+                void Tap(string name) => Element<Xamarin.Forms.View>(name).GestureRecognizers.OfType<Xamarin.Forms.TapGestureRecognizer>().Single().SendTapped(Element<Xamarin.Forms.View>(name));
+                void TypeAndConfirm(string code, string button, string next) => host.Until(() =>
+                {
+                    Element<Xamarin.Forms.Entry>("NanoTypedValueEntry").Text = code;
+                    Element<Xamarin.Forms.Button>(button).SendClicked();
+                    Thread.Sleep(500);
+                    return Element<Xamarin.Forms.View>(next).IsVisible;
+                }, code + " chosen");
+                await OpenCashierAndMap(host, cart, page);
+                SelectOnMap(host, cart, page, 12, null);
+                AddByBarcode(host, cart, page, "7891000100103");
+                AddByBarcode(host, cart, page, "7891000100202");
+                host.Until(() => cart.CartItems.Count == 2, "two items");
+                await cart.ConfirmOrderCheckCommand.ExecuteAsync(false);
+
+                // Transferir from the map's menu: 12 as the source, 13 as the destination, all items moved, confirmed.
+                host.Until(() => cart.OrderCheckMapIsVisible && !cart.IsLoading, "the map");
+                Tap("NanoLabelRightOrderCheckMap");
+                Tap("NanoGridTransferButton");
+                host.Until(() => Element<Xamarin.Forms.View>("NanoConfirmOrderCheckSourceButton").IsVisible, "source asked");
+                TypeAndConfirm("12", "NanoConfirmOrderCheckSourceButton", "NanoConfirmOrderCheckDestinationButton");
+                TypeAndConfirm("13", "NanoConfirmOrderCheckDestinationButton", "NanoMoveAllOrderCheckSourceItemsButton");
+                Element<Xamarin.Forms.Button>("NanoMoveAllOrderCheckSourceItemsButton").SendClicked();
+                host.Until(() => Element<Xamarin.Forms.Button>("NanoConfirmTransferItemsButton").IsEnabled, "items moved");
+                Element<Xamarin.Forms.Button>("NanoConfirmTransferItemsButton").SendClicked();
+
+                using (var http = new HttpClient())
+                {
+                    Func<int, JToken[]> items = code => (JToken.Parse(http.GetStringAsync("http://127.0.0.1:5005/api/OrderCheck/GetOrderCheckMovement?orderCheckCode=" + code).Result) as JObject)?["Items"]?.Where(n => !(bool)n["IsCanceled"]).ToArray() ?? new JToken[0];
+                    host.Until(() => items(13).Length == 2, "the items under 13 on the service", 60);
+                    Assert.Equal(new[] { "7891000100103", "7891000100202" }, items(13).Select(n => (string)n["ProductBarCode"]).OrderBy(n => n));
+                    Assert.Empty(items(12));
                 }
             }
             finally
@@ -424,6 +408,37 @@ namespace Enterprise.Tests.Mobile
             map.SelectedItem = null;
             map.SelectedItem = check;
             host.Until(() => cart.OrderCheckIsVisible && !cart.IsLoading, "check " + code + " open");
+        }
+
+        /// <summary>The product typed in the page's barcode field (again, until the catalogue has arrived), picked from the list once the search shows it alone.</summary>
+        private static void AddByBarcode(NanoHost host, CartViewModel cart, Draberix.Pdv.Nano.Pages.CartPage page, string barcode)
+        {
+            var entry = Xamarin.Forms.NameScopeExtensions.FindByName<Xamarin.Forms.Entry>(page, "NanoBarcodeEntry");
+            CartItemModel found = null;
+            host.Until(() =>
+            {
+                entry.Text = null;
+                entry.Text = barcode;
+                Thread.Sleep(500);
+                // Not the classification tile the cleared field shows, nor the product found before.
+                found = cart.CurrentItems?.Count == 1 ? cart.CurrentItems.ElementAtOrDefault(0) : null;
+                return (found?.Reference as ProductModel)?.MainBarcode == barcode;
+            }, barcode + " found", 60);
+            Xamarin.Forms.NameScopeExtensions.FindByName<Xamarin.Forms.CollectionView>(page, "NanoListItems").SelectedItem = found;
+        }
+
+        /// <summary>The cashier opened with 100,00 from the page, then the page's map once the order checks are loaded.</summary>
+        private static async Task OpenCashierAndMap(NanoHost host, CartViewModel cart, Draberix.Pdv.Nano.Pages.CartPage page)
+        {
+            T Element<T>(string name) where T : Xamarin.Forms.Element => Xamarin.Forms.NameScopeExtensions.FindByName<T>(page, name);
+            await cart.InitializeTask.TaskCompleted;
+            Element<Xamarin.Forms.Button>("NanoCashierOpenOrCloseButton").SendClicked();
+            host.Until(() => cart.CashierOpeningIsVisible, "cashier opening");
+            Element<Xamarin.Forms.Entry>("NanoTypedValueEntry").Text = "100";
+            Element<Xamarin.Forms.Button>("NanoConfirmOperationButton").SendClicked();
+            host.Until(() => cart.OperationState.CurrentCashierOpening?.Status == CashierOpeningModel.CashierStatus.Open, "cashier open");
+            host.Until(() => cart.CurrentOrderChecks.Count > 0 && !cart.IsLoading, "order checks loaded");
+            Element<Xamarin.Forms.Button>("NanoOrderCheckMapButton").SendClicked();
         }
 
         /// <summary>The ERP's data for a store with two POS (this one and another), order checks 1 to 20, two products (the coffee's classification with a note), a network printer on the given port.</summary>
