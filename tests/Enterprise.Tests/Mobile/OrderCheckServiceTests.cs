@@ -403,7 +403,7 @@ namespace Enterprise.Tests.Mobile
                 {
                     return false;
                 }
-            }, "check " + code + " on the map");
+            }, "check " + code + " on the map", 60);
             var map = Xamarin.Forms.NameScopeExtensions.FindByName<Xamarin.Forms.CollectionView>(page, "NanoListOrderCheckMap");
             map.SelectedItem = null;
             map.SelectedItem = check;
