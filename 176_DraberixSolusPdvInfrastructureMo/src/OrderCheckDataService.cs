@@ -710,9 +710,8 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
             {
                 RestClient client = new RestClient($"{apiAddress}/api/OrderCheck/PostOrderCheck");
                 var request = new RestRequest();
-                // The app model is sent to the API unconverted. Only the local path goes through
-                // ConvertOrderCheckRequest.
-                request.AddJsonBody(orderCheckModel);
+                // Converted as on the local path: the API binds the service's model by name.
+                request.AddJsonBody(ConvertOrderCheckRequest(orderCheckModel));
                 result = await client.PostAsync<bool>(request);
             }
 

@@ -319,7 +319,7 @@ namespace Enterprise.Tests.Mobile
         }
 
         // Check 12 from the page's map with two items, then Transferir from the map's menu: 12 typed as the source, 13 as the
-        // destination, all items moved and confirmed: the service holds them under 13 and none under 12.
+        // destination, all items moved and confirmed: the service holds them under 13, moved from 12 to 13, and none under 12.
         [Fact]
         public async Task ItemsOfAnOrderCheck_AreTransferredFromTheMapMenu_ThroughTheRunningService()
         {
@@ -364,6 +364,7 @@ namespace Enterprise.Tests.Mobile
                     Func<int, JToken[]> items = code => (JToken.Parse(http.GetStringAsync("http://127.0.0.1:5005/api/OrderCheck/GetOrderCheckMovement?orderCheckCode=" + code).Result) as JObject)?["Items"]?.Where(n => !(bool)n["IsCanceled"]).ToArray() ?? new JToken[0];
                     host.Until(() => items(13).Length == 2, "the items under 13 on the service", 60);
                     Assert.Equal(new[] { "7891000100103", "7891000100202" }, items(13).Select(n => (string)n["ProductBarCode"]).OrderBy(n => n));
+                    Assert.All(items(13), n => Assert.Equal("12>13", n["TransferData"]["OrderCheckOriginCode"] + ">" + n["TransferData"]["OrderCheckDestinyCode"]));
                     Assert.Empty(items(12));
                 }
             }
