@@ -135,11 +135,12 @@ namespace Enterprise.Tests.PdvServer
 
                 // Mono's WCF client leaves an ambient transaction on this thread; SqlClient would enlist in it.
                 System.Transactions.Transaction.Current = null;
-                object total = null;
-                for (int i = 0; i < 90 && total == null; i++) { Thread.Sleep(1000); total = ConcentradorTests.Scalar(db, "SELECT vlr_total FROM exp_pdv_venda_cf WHERE cod_pdv = 3"); }
-                Assert.Equal(25.9m, total);
+                // The header, its items and its payments are written one after another: wait for the payment, written last.
+                object troco = null;
+                for (int i = 0; i < 90 && troco == null; i++) { Thread.Sleep(1000); troco = ConcentradorTests.Scalar(db, "SELECT p.vlr_troco FROM exp_pdv_venda_cf_pgto p JOIN exp_pdv_venda_cf c ON c.id_pdv_venda_cf = p.id_pdv_venda_cf WHERE p.id_forma_pgto = 1"); }
+                Assert.Equal(4.1m, troco);
+                Assert.Equal(25.9m, ConcentradorTests.Scalar(db, "SELECT vlr_total FROM exp_pdv_venda_cf WHERE cod_pdv = 3"));
                 Assert.Equal(25.9m, ConcentradorTests.Scalar(db, "SELECT i.vlr_liquido FROM exp_pdv_venda_cf_item i JOIN exp_pdv_venda_cf c ON c.id_pdv_venda_cf = i.id_pdv_venda_cf WHERE i.id_produto = 10"));
-                Assert.Equal(4.1m, ConcentradorTests.Scalar(db, "SELECT p.vlr_troco FROM exp_pdv_venda_cf_pgto p JOIN exp_pdv_venda_cf c ON c.id_pdv_venda_cf = p.id_pdv_venda_cf WHERE p.id_forma_pgto = 1"));
             }
             finally
             {
