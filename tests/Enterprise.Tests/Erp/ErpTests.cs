@@ -438,14 +438,18 @@ namespace Enterprise.Tests.Erp
         }
 
         // Financial posting of a sale: the entry is started for the order (bsLANC_FINANCEIRO.iniciar), its payment
-        // screen takes one payment form for the whole amount and saves; the receivable lands in LANC_FIN.
+        // screen takes 60,00 in cash and the rest on a card condition of 2 instalments and saves; LANC_FIN holds the
+        // cash title and the two card titles, and the screen's balance goes 100,00 -> 40,00 -> 0,00.
         [Fact]
         public void LancamentoFinanceiroDaVenda()
         {
             Abre();
             Exec("INSERT INTO CDFORMAPGTO (CODFORMA, DESCRICAO) VALUES (1, 'DINHEIRO')");
+            Exec("INSERT INTO CDFORMAPGTO (CODFORMA, DESCRICAO) VALUES (2, 'CARTAO')");
             Exec("INSERT INTO CDCONDPGTO (CODCOND, DESCRICAO, QTDPARC, VENC1) VALUES (1, '30 DIAS', 1, 30)");
+            Exec("INSERT INTO CDCONDPGTO (CODCOND, DESCRICAO, QTDPARC, VENC1, VENC2) VALUES (2, '2X', 2, 30, 60)");
             Exec("INSERT INTO CDCONDFORMA (CODFORMA, CODCOND, DESC_COMISSAO, PERACRESC, PERDESC) VALUES (1, 1, 0, 0, 0)");
+            Exec("INSERT INTO CDCONDFORMA (CODFORMA, CODCOND, DESC_COMISSAO, PERACRESC, PERDESC) VALUES (2, 2, 0, 0, 0)");
             Exec("INSERT INTO CDCLIENTES (CODCLI, RAZAOSOCIAL, TIPOJURFIS, INATIVO) VALUES (10, 'JOAO', 'F', 'N')");
             Timer respostas = Responde();
             var fin = new Draberix.Solus.Financeiro.DAL.bsLANC_FINANCEIRO(Global.Dados.db, Global.Dados.sa, Global.Dados.dbu, Draberix.Solus.Financeiro.DAL.enmTipoPesquisaFinanceiro.SERVIDOR);
@@ -455,16 +459,24 @@ namespace Enterprise.Tests.Erp
                 dtEmissao = DateTime.Today, idNumTitulo = "", idRef = 55, oCodCliForn = 10,
                 oTipoLancamento = Draberix.Solus.Financeiro.DO.enmTipoLancamento.CREDITO, vlrTotal = 100m
             }));
+            List<string> saldos = new List<string>();
             Ui.WhenOpen(f => f is Draberix.Solus.Financeiro.UI.frmLancaFinanceiroCredito, tela => { try {
+                saldos.Add(C<Label>(tela, "lblTotal").Text);
+                C<TextBox>(tela, "txtValor").Text = 60m.ToString("N2");
                 tela.GetType().GetMethod("Adicionar", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tela, null);
+                saldos.Add(C<Label>(tela, "lblTotal").Text);
+                C<ComboBox>(tela, "cmbForma").SelectedIndex = 1;
+                C<ComboBox>(tela, "cmbCond").SelectedIndex = 1;
+                tela.GetType().GetMethod("Adicionar", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tela, null);
+                saldos.Add(C<Label>(tela, "lblTotal").Text);
                 tela.GetType().GetMethod("Confirmar", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tela, null);
             } catch (Exception ex) { Mensagens.Add(ex.ToString()); tela.Close(); } });
             bool lancou = fin.lancar(true);
             respostas.Stop();
             Assert.True(lancou, Global.Dados.db.LastError + " " + string.Join(" | ", Mensagens));
-            DataSet t = Global.Dados.db.AsDataset("SELECT CODFORMA, VLRTITULO FROM LANC_FIN WHERE IDREF = 55 AND CODCLI = 10");
-            Assert.True(t.Tables[0].Rows.Count == 1, "linhas " + t.Tables[0].Rows.Count + " " + string.Join(" | ", Mensagens));
-            Assert.Equal(100m, Convert.ToDecimal(t.Tables[0].Rows[0]["VLRTITULO"]));
+            Assert.Equal(new[] { 100m, 40m, 0m }.Select(v => "Restante: " + v.ToString("N2")), saldos.Select(t => t.Substring(t.IndexOf("Restante"))));
+            DataSet t = Global.Dados.db.AsDataset("SELECT CODFORMA, VLRTITULO FROM LANC_FIN WHERE IDREF = 55 AND CODCLI = 10 ORDER BY CODFORMA, VLRTITULO");
+            Assert.Equal(new[] { "1 60", "2 20", "2 20" }, t.Tables[0].Rows.Cast<DataRow>().Select(r => r["CODFORMA"] + " " + Convert.ToDecimal(r["VLRTITULO"]).ToString("0.##")));
         }
         // Loyalty card: the points of a sale's items (product points x quantity, the product as the sale finds it)
         // are added to the customer's card on top of what it held.

@@ -90,7 +90,7 @@ namespace Draberix.Solus.Financeiro.UI
             decimal valor = ConvertValue.ToDecimal(txtValor.Text);
             string msg;
             if (addForma(ConvertValue.ToInt(formas.Rows[cmbForma.SelectedIndex]["CODFORMA"]), ConvertValue.ToInt(conds.Rows[cmbCond.SelectedIndex]["CODCOND"]),
-                0, Lancamento.VlrTotalBruto, valor, 0, out msg))
+                0, valor, valor, 0, out msg))
                 lstFormas.Items.Add(cmbForma.Text + "  " + valor.ToString("N2"));
             else
                 Msg.Warning(msg);
