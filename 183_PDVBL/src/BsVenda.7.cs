@@ -495,7 +495,7 @@ namespace PDV.BL
             arq.Cancelamento.DtMovto = bsPdv.AberturaCx.DataMovto.ToShortDateString();
             // The PDV code is trimmed here but written untrimmed in the operator-action file.
             arq.Cancelamento.PDV = bsPdv.Pdv.CodPdv.Trim();
-            arq.Cancelamento.NumSerieECF = bsPdv.Pdv.NumSerieEcf;
+            arq.Cancelamento.NumSerieECF = (bsPdv.Pdv.UsaEcf ? bsPdv.Pdv.NumSerieEcf : (bsPdv.Pdv.UsaSat ? bsPdv.Pdv.NumSerieSat : "")); // as GravaVendaCf stores it
             arq.Cancelamento.DatahoraEmissao = horaEmissao.ToShortDateTimeString();
             // To the second, as the receipt's own record carries it (the service finds the receipt by it).
             arq.Cancelamento.DatahoraEmissaoCupom = horaEmissaoCupom.ToString();

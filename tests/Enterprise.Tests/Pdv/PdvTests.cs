@@ -26,6 +26,7 @@ namespace Enterprise.Tests.Pdv
         private readonly List<string> mensagens = new List<string>();
         private readonly string dataHome = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
         private readonly string nomeCache = Akavache.BlobCache.ApplicationName;
+        private readonly System.Globalization.CultureInfo cultura = System.Threading.Thread.CurrentThread.CurrentCulture;
 
         /// <summary>As the splash does: error handler, local database from pdvconfig values, DAO, ids.</summary>
         private void AbrePdv(string nome)
@@ -654,9 +655,106 @@ namespace Enterprise.Tests.Pdv
         [Fact]
         public void VendaNaFilaEnviadaPeloPdvArq()
         {
-            // The SRV host as the PdvServer tests start it, on its own port and database.
             string run = Guid.NewGuid().ToString("N").Substring(0, 8), db = "supervisor_pdv_fila_" + run, url = "net.tcp://127.0.0.1:18474/Synoza";
             string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "pdvfila_" + run)).FullName + "/";
+            var host = IniciaHost(db, dir, url);
+            try
+            {
+                var minutos = new HashSet<string>();
+                for (int n = 1; n <= 3; n++)
+                {
+                    if (n == 1)
+                    {
+                        LigaTelaVenda("pdv_fila");
+                        CadastraProduto("7891000100103", 5.25m);
+                        System.Reactive.Linq.Observable.Wait(Akavache.BlobCache.UserAccount.InvalidateAll()); // the till's queue starts empty
+                        while (DateTime.Now.Second > 15)
+                            System.Threading.Thread.Sleep(1000);
+                    }
+                    BsVenda venda = VendeEFechaDuasLinhas(n);
+                    minutos.Add(venda.datahora_emissao_cupom.ToString("HH:mm"));
+                    Assert.Contains("pdv001-arquivo100-", File.ReadAllText(Fila()));
+                    EnviaPeloPdvArq(dir, "arquivo100");
+                }
+                Assert.Single(minutos);
+
+                // Each sale with its two items, its payment and its total (the first with 9,50 change).
+                Func<string, string, int> vendas = (total, troco) => Convert.ToInt32(Enterprise.Tests.PdvServer.ConcentradorTests.Scalar(db, "SELECT COUNT(*) FROM exp_pdv_venda_cf v WHERE cod_pdv = 1 AND vlr_total = " + total
+                    + " AND (SELECT COUNT(*) FROM exp_pdv_venda_cf_item i WHERE i.id_pdv_venda_cf = v.id_pdv_venda_cf) = 2 AND (SELECT SUM(vlr_troco) FROM exp_pdv_venda_cf_pgto p WHERE p.id_pdv_venda_cf = v.id_pdv_venda_cf) = " + troco));
+                for (int i = 0; i < 90 && vendas("10.5", "9.5") + vendas("15.75", "0") + vendas("21", "0") < 3; i++)
+                    System.Threading.Thread.Sleep(1000);
+                Assert.Equal(new[] { 1, 1, 1 }, new[] { vendas("10.5", "9.5"), vendas("15.75", "0"), vendas("21", "0") });
+            }
+            finally
+            {
+                ParaHost(host);
+            }
+        }
+
+        /// <summary>
+        /// Cancelling a sent sale on a till without a fiscal printer (GBL, key CodCancCupom → BsVenda.CancelaCupom on the
+        /// number it offers, the last sale; the till then starts pdv.arq send): ServiceSynoza finds the sale by its number
+        /// and the serial it was stored with and flags its header and items, the sale before it stays as it was; cancelling
+        /// it again answers "Venda já cancelada" and sends nothing.
+        /// </summary>
+        [Fact]
+        public void VendaCanceladaNoPdvChegaCanceladaAoServidor()
+        {
+            string run = Guid.NewGuid().ToString("N").Substring(0, 8), db = "supervisor_pdv_canc_" + run, url = "net.tcp://127.0.0.1:18475/Synoza";
+            string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "pdvcanc_" + run)).FullName + "/";
+            var host = IniciaHost(db, dir, url);
+            var envios = new List<string>();
+            try
+            {
+                LigaTelaVenda("pdv_canc_envio");
+                CadastraProduto("7891000100103", 5.25m);
+                System.Reactive.Linq.Observable.Wait(Akavache.BlobCache.UserAccount.InvalidateAll());
+                for (int n = 1; n <= 2; n++)
+                {
+                    VendeEFechaDuasLinhas(n);
+                    EnviaPeloPdvArq(dir, "arquivo100");
+                }
+                Func<string, string, object> servidor = (total, sql) => Enterprise.Tests.PdvServer.ConcentradorTests.Scalar(db, sql + " FROM exp_pdv_venda_cf v WHERE cod_pdv = 1 AND vlr_total = " + total);
+                for (int i = 0; i < 90 && Convert.ToInt32(servidor("15.75", "SELECT (SELECT COUNT(*) FROM exp_pdv_venda_cf_pgto p WHERE p.id_pdv_venda_cf = v.id_pdv_venda_cf)")) == 0; i++)
+                    System.Threading.Thread.Sleep(1000);
+
+                FNC.ExecutaPdvArq = argumento => envios.Add(argumento);
+                bsPdv.REFERENCIA_ExibirTelaPermissaoOperador = (titulo, acesso, esc, transp) => true;
+                bsPdv.REFERENCIA_PedeValor5 = (titulo, sub, texto, msg, transp, valor, minimo) => valor;
+                Assert.True(bsPdv.VendaPdv.CancelaCupom());
+                Assert.Equal(new[] { "send" }, envios);
+                EnviaPeloPdvArq(dir, "arquivo107");
+
+                // The header is flagged first, then its items.
+                const string itensCancelados = "SELECT (SELECT SUM(i.cancelado) FROM exp_pdv_venda_cf_item i WHERE i.id_pdv_venda_cf = v.id_pdv_venda_cf)";
+                for (int i = 0; i < 90 && Convert.ToInt32(servidor("15.75", itensCancelados)) < 2; i++)
+                    System.Threading.Thread.Sleep(1000);
+                Assert.Equal(2, Convert.ToInt32(servidor("15.75", itensCancelados)));
+                Assert.Equal(1, Convert.ToInt32(servidor("15.75", "SELECT cancelado")));
+                Assert.Equal(0, Convert.ToInt32(servidor("10.5", itensCancelados)));
+                Assert.Equal(0, Convert.ToInt32(servidor("10.5", "SELECT cancelado")));
+
+                Assert.True(bsPdv.VendaPdv.CancelaCupom());
+                Assert.Contains("Venda já cancelada", mensagens);
+                Assert.Equal(new[] { "send" }, envios);
+                Assert.DoesNotContain("arquivo107", File.ReadAllText(Fila()));
+            }
+            finally
+            {
+                FNC.ExecutaPdvArq = null;
+                ParaHost(host);
+            }
+        }
+
+        /// <summary>
+        /// The SRV host (178) as the PdvServer tests start it, on its own port and a fresh supervisor_pdv, with the
+        /// pdvconfig.xml pdv.arq reads from its working directory (till 1 of company 1). Till and host run in pt-BR, as
+        /// the README starts the host: the till writes its records' dates as text, the host reads them back and gives
+        /// some to supervisor_pdv (day-first) as literals.
+        /// </summary>
+        private System.Diagnostics.Process IniciaHost(string db, string dir, string url)
+        {
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("pt-BR");
             Enterprise.Tests.PdvServer.ConcentradorTests.Exec(db, SqlServer.TSqlFormsTests.Schema("supervisor_pdv.sql"));
             Enterprise.Tests.PdvServer.ConcentradorTests.Exec(db, "INSERT INTO param_srv (id_empresa, ativo) VALUES (1, 1); "
                 + "INSERT INTO param_synoza (id_empresa, ativo, url_srv_synoza, tempo_maximo_processo, tempo_espera_processo, envia_carga_dado, envia_carga_parametro, envia_carga_produto, refazer_carga_dados, refazer_carga_parametros, dir_arq_servidor, integra_pdv_solus, integra_pdv_frg) "
@@ -670,68 +768,75 @@ namespace Enterprise.Tests.Pdv
             info.EnvironmentVariables["HOME"] = dir;
             info.EnvironmentVariables["XDG_DATA_HOME"] = dir + ".local/share";
             info.EnvironmentVariables["MONO_PATH"] = bin;
+            info.EnvironmentVariables["LANG"] = "pt_BR.UTF-8";
             var host = System.Diagnostics.Process.Start(info);
             try
             {
-                var iniciado = System.Threading.Tasks.Task.Run(() => { string l; while ((l = host.StandardOutput.ReadLine()) != null) if (l.Contains("iniciado com êxito")) return true; return false; });
+                // Without the pt_BR locale on the machine Mono writes its console in ASCII ("iniciado com ?xito").
+                var iniciado = System.Threading.Tasks.Task.Run(() => { string l; while ((l = host.StandardOutput.ReadLine()) != null) if (l.Contains("iniciado com")) return true; return false; });
                 Assert.True(iniciado.Wait(60000) && iniciado.Result);
                 for (int i = 0; i < 60 && !Directory.Exists(dir + ".local/share/DraberixConcentrador"); i++) System.Threading.Thread.Sleep(500);
-
-                // pdv.arq reads pdvconfig.xml from its working directory and the queue of the till's user.
                 Draberix.Framework.IO.XmlFileHelper.Serialize(dir + "pdvconfig.xml", new ArquivoConfigPdv { CodigoPdv = "1", IdEmpresa = 1, UrlSrvSynoza = url, LocalDbProviderName = "Nenhum" });
-                var minutos = new HashSet<string>();
-                for (int n = 1; n <= 3; n++)
-                {
-                    if (n == 1)
-                    {
-                        LigaTelaVenda("pdv_fila");
-                        CadastraProduto("7891000100103", 5.25m);
-                        System.Reactive.Linq.Observable.Wait(Akavache.BlobCache.UserAccount.InvalidateAll()); // the till's queue starts empty
-                        while (DateTime.Now.Second > 15)
-                            System.Threading.Thread.Sleep(1000);
-                    }
-                    BsVenda venda = new BsVenda { CodBarra = "7891000100103", Qtde = n };
-                    bsPdv.VendaPdv = venda;
-                    Assert.True(venda.VendeProdutoPDV(false, false, false), string.Join("|", mensagens));
-                    venda.CodBarra = "7891000100103";
-                    venda.Qtde = 1;
-                    Assert.True(venda.VendeProdutoPDV(false, false, false), string.Join("|", mensagens));
-                    venda.FormasList.Add(new _FormaPGTO { CodForma = 1, Descricao = "DINHEIRO", ValorPago = n == 1 ? 20m : 5.25m * (n + 1), ValorForma = 5.25m * (n + 1), DataHoraEmissao = DateTime.Now, CondPagto = new MdCondicaoPgto() });
-                    Assert.True(venda.GravaVendaCf());
-                    foreach (Produto prod in venda.listaProd)
-                        venda.AtualizaItemVenda(prod);
-                    venda.GravaPgtoVenda(venda.FormasList, false);
-                    Assert.True(venda.GravaArquivoVenda());
-                    FNC.CupomAberto(false); // FrmPagamento.FinalizaVenda
-                    minutos.Add(venda.datahora_emissao_cupom.ToString("HH:mm"));
-                    string fila = Path.Combine(Environment.GetEnvironmentVariable("XDG_DATA_HOME"), "DraberixPdv8", "BlobCache", "userAccount.json");
-                    Assert.Contains("pdv001-arquivo100-", File.ReadAllText(fila));
-
-                    // The service refuses records while its processing pass runs; the till starts pdv.arq again after each movement.
-                    var arq = new System.Diagnostics.ProcessStartInfo("mono", "\"" + typeof(PDV.Arq.Program).Assembly.Location + "\"") { WorkingDirectory = dir, UseShellExecute = false };
-                    arq.Arguments += " send";
-                    arq.EnvironmentVariables["MONO_IOMAP"] = "all";
-                    arq.EnvironmentVariables["MONO_THREADS_SUSPEND"] = "coop";
-                    for (int i = 0; i < 5 && File.ReadAllText(fila).Contains("arquivo100"); i++)
-                        using (var processo = System.Diagnostics.Process.Start(arq))
-                            Assert.True(processo.WaitForExit(120000));
-                    Assert.DoesNotContain("arquivo100", File.ReadAllText(fila));
-                }
-                Assert.Single(minutos);
-
-                // Each sale with its two items, its payment and its total (the first with 9,50 change).
-                Func<string, string, int> vendas = (total, troco) => Convert.ToInt32(Enterprise.Tests.PdvServer.ConcentradorTests.Scalar(db, "SELECT COUNT(*) FROM exp_pdv_venda_cf v WHERE cod_pdv = 1 AND vlr_total = " + total
-                    + " AND (SELECT COUNT(*) FROM exp_pdv_venda_cf_item i WHERE i.id_pdv_venda_cf = v.id_pdv_venda_cf) = 2 AND (SELECT SUM(vlr_troco) FROM exp_pdv_venda_cf_pgto p WHERE p.id_pdv_venda_cf = v.id_pdv_venda_cf) = " + troco));
-                for (int i = 0; i < 90 && vendas("10.5", "9.5") + vendas("15.75", "0") + vendas("21", "0") < 3; i++)
-                    System.Threading.Thread.Sleep(1000);
-                Assert.Equal(new[] { 1, 1, 1 }, new[] { vendas("10.5", "9.5"), vendas("15.75", "0"), vendas("21", "0") });
             }
-            finally
+            catch
             {
-                host.StandardInput.WriteLine("15995");
-                host.StandardInput.WriteLine();
-                if (!host.WaitForExit(20000)) host.Kill();
+                ParaHost(host);
+                throw;
             }
+            return host;
+        }
+
+        /// <summary>The host stops on the code it names; the till's culture is given back.</summary>
+        private void ParaHost(System.Diagnostics.Process host)
+        {
+            System.Threading.Thread.CurrentThread.CurrentCulture = cultura;
+            host.StandardInput.WriteLine("15995");
+            host.StandardInput.WriteLine();
+            if (!host.WaitForExit(20000)) host.Kill();
+        }
+
+        /// <summary>The till's movement queue (Akavache stand-in) that pdv.arq reads.</summary>
+        private static string Fila()
+        {
+            return Path.Combine(Environment.GetEnvironmentVariable("XDG_DATA_HOME"), "DraberixPdv8", "BlobCache", "userAccount.json");
+        }
+
+        /// <summary>
+        /// pdv.arq send as the till starts it after each movement; the service refuses records while its processing
+        /// pass runs, so it is started again while a record of that kind waits in the queue.
+        /// </summary>
+        private static void EnviaPeloPdvArq(string dir, string tipo)
+        {
+            var arq = new System.Diagnostics.ProcessStartInfo("mono", "\"" + typeof(PDV.Arq.Program).Assembly.Location + "\"") { WorkingDirectory = dir, UseShellExecute = false };
+            arq.Arguments += " send";
+            arq.EnvironmentVariables["MONO_IOMAP"] = "all";
+            arq.EnvironmentVariables["MONO_THREADS_SUSPEND"] = "coop";
+            for (int i = 0; i < 5 && File.ReadAllText(Fila()).Contains(tipo); i++)
+                using (var processo = System.Diagnostics.Process.Start(arq))
+                    Assert.True(processo.WaitForExit(120000));
+            Assert.DoesNotContain(tipo, File.ReadAllText(Fila()));
+        }
+
+        /// <summary>
+        /// FrmVenda then FrmPagamento (FecharCupom, FinalizaVenda → GravaArquivoVenda) for the n-th sale of the queue
+        /// tests: n and then 1 of the product, paid in cash (the first with 20,00); its record is queued.
+        /// </summary>
+        private BsVenda VendeEFechaDuasLinhas(int n)
+        {
+            BsVenda venda = new BsVenda { CodBarra = "7891000100103", Qtde = n };
+            bsPdv.VendaPdv = venda;
+            Assert.True(venda.VendeProdutoPDV(false, false, false), string.Join("|", mensagens));
+            venda.CodBarra = "7891000100103";
+            venda.Qtde = 1;
+            Assert.True(venda.VendeProdutoPDV(false, false, false), string.Join("|", mensagens));
+            venda.FormasList.Add(new _FormaPGTO { CodForma = 1, Descricao = "DINHEIRO", ValorPago = n == 1 ? 20m : 5.25m * (n + 1), ValorForma = 5.25m * (n + 1), DataHoraEmissao = DateTime.Now, CondPagto = new MdCondicaoPgto() });
+            Assert.True(venda.GravaVendaCf());
+            foreach (Produto prod in venda.listaProd)
+                venda.AtualizaItemVenda(prod);
+            venda.GravaPgtoVenda(venda.FormasList, false);
+            Assert.True(venda.GravaArquivoVenda());
+            FNC.CupomAberto(false); // FrmPagamento.FinalizaVenda
+            return venda;
         }
 
         /// <summary>
