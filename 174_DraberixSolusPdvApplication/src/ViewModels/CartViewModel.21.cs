@@ -428,7 +428,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
             // typing 5 as a percentage gives a discount of (40 / 100) * 5 = 2.00. Typing 5 as
             // money gives 5 * 100 / 40 = 12.5 percent.
             var percentDiscount = PercentageDiscount ? discountAmount : _doubleHelper.SignificantTruncate(discountAmount * 100 / ItemCartModelSelected.TotalValue, 2);
-            var discount = PercentageDiscount ? _doubleHelper.SignificantTruncate((ItemCartModelSelected.TotalValue / 100) * discountAmount, 2) : discountAmount;
+            var discount = PercentageDiscount ? _doubleHelper.SignificantTruncate(ItemCartModelSelected.TotalValue * discountAmount / 100, 2) : discountAmount;
 
             // A discount must stay strictly below the item total, so a discount equal to the total
             // is refused too. The item is left untouched and the dialog stays open with the error

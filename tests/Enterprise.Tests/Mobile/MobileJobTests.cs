@@ -53,8 +53,9 @@ namespace Enterprise.Tests.Mobile
 
             host.Server.Set("PosService/Collaborator/7", new[]
             {
-                new CollaboratorModel { Id = Guid.NewGuid(), Name = "Maria", OperatorLogin = "maria", CanSell = true, CanOpenCash = true, CanCloseCash = true, CanSupply = true, CanWithdraw = true, CanCancelCoupon = true, CanApplyDiscount = true, CanCancelOrderCheckItem = true,
-                    OperatorPassword = Convert.ToBase64String(encryption.Compress(encryption.GenerateHash("4321"))) }
+                new CollaboratorModel { Id = Guid.NewGuid(), Name = "Maria", OperatorLogin = "maria", CanSell = true, CanOpenCash = true, CanCloseCash = true, CanSupply = true, CanWithdraw = true, CanCancelCoupon = true, CanApplyDiscount = true, CanReleaseDiscount = true, CanCancelOrderCheckItem = true,
+                    OperatorPassword = Convert.ToBase64String(encryption.Compress(encryption.GenerateHash("4321"))) },
+                new CollaboratorModel { Id = Guid.NewGuid(), Name = "Joao", OperatorLogin = "joao", CanSell = true, CanOpenCash = true, OperatorPassword = Convert.ToBase64String(encryption.Compress(encryption.GenerateHash("1234"))) }
             });
             var cashGroup = Guid.NewGuid();
             var cardGroup = Guid.NewGuid();
@@ -92,10 +93,10 @@ namespace Enterprise.Tests.Mobile
         }
 
         /// <summary>Operator login with the operator's password; the warning of a POS without SAT/NFC-e is confirmed.</summary>
-        private static async Task<CartViewModel> OperatorLogin(NanoHost host, OperatorLoginViewModel operatorLogin)
+        private static async Task<CartViewModel> OperatorLogin(NanoHost host, OperatorLoginViewModel operatorLogin, string user = "maria", string password = "4321")
         {
-            operatorLogin.Username = "maria";
-            operatorLogin.Password = "4321";
+            operatorLogin.Username = user;
+            operatorLogin.Password = password;
             await operatorLogin.DoLoginCommand.ExecuteAsync();
             if (operatorLogin.WarningAlert)
                 await operatorLogin.ConfirmWarningCommand.ExecuteAsync();
@@ -593,6 +594,139 @@ namespace Enterprise.Tests.Mobile
 
                 host.Until(() => host.Server.Posted("PosService/Sale").Count() == 3, "withdrawal posted");
                 Assert.Equal(new[] { 20.0, 50.0 }, host.Server.Posted("PosService/Sale").Skip(1).Select(n => (double)JObject.Parse(n.Body)["TotalValue"]));
+            }
+            finally
+            {
+                Xamarin.Forms.Application.Current = null;
+            }
+        }
+        // A sale through the cart page's elements: coffee and cheese bread scanned, the coffee raised to 3 and lowered to 2, the
+        // cheese bread cancelled ("Sim"), 100% off the coffee refused (not less than the item) and 10% given, the buyer's name and CPF given, 8,10 paid in cash.
+        [Fact]
+        public async Task OnTheCartPage_ItemsAreEditedDiscountedAndTheBuyerGiven_AndTheSaleIsPaid()
+        {
+            Xamarin.Forms.DependencyService.Register<Xamarin.Forms.Internals.ISystemResourcesProvider, HostSystemResources>();
+            using (var host = Store())
+            try
+            {
+                var app = new Draberix.Pdv.Nano.NanoFormsApp();
+                var cart = await OperatorLogin(host, await BindPos(host));
+                host.Until(() => app.MainPage is Draberix.Pdv.Nano.Pages.CartPage, "the cart page");
+                var page = (Draberix.Pdv.Nano.Pages.CartPage)app.MainPage;
+                T Element<T>(string name) where T : Xamarin.Forms.Element => Xamarin.Forms.NameScopeExtensions.FindByName<T>(page, name);
+                void Click(string name) => Element<Xamarin.Forms.Button>(name).SendClicked();
+                var items = Element<Xamarin.Forms.CollectionView>("NanoListCartItems");
+                var confirm = Element<Xamarin.Forms.Button>("NanoConfirmOperationButton");
+                await OpenCashier(cart);
+                OrderCheckServiceTests.AddByBarcode(host, cart, page, "7891000100103");
+                host.Until(() => cart.CartItems?.Count == 1, "coffee in the cart");
+                OrderCheckServiceTests.AddByBarcode(host, cart, page, "7891000100202");
+                host.Until(() => cart.CartItems.Count == 2, "two items in the cart");
+                var coffee = cart.CartItems.Single(n => n.ProductName == "Cafe");
+
+                items.SelectedItem = coffee;
+                host.Until(() => cart.AddRemoveItemCart, "the coffee's keys");
+                Click("NanoAddQuantityButton");
+                Click("NanoAddQuantityButton");
+                Click("NanoRemoveQuantityButton");
+                Click("NanoConfirmAddOrRemoveItemButton");
+                host.Until(() => coffee.Quantity == 2 && !cart.IsLoading, "two coffees");
+
+                items.SelectedItem = cart.CartItems.Single(n => n != coffee);
+                host.Until(() => cart.AddRemoveItemCart && cart.ItemCartModelSelected != coffee, "the cheese bread's keys");
+                Click("NanoRemoveItemButton");
+                var notification = Element<Draberix.Pdv.Nano.Mobile_Controls.NotificationScreen>("NanoNotificationScreen");
+                host.Until(() => notification.IsVisible && cart.QuestionMessage == "Confirma o cancelamento do item ?", "cancel question");
+                ((Xamarin.Forms.Grid)((Xamarin.Forms.Frame)notification.Content).Content).Children.OfType<Xamarin.Forms.Button>().Single(n => n.Text == "Sim").SendClicked();
+                host.Until(() => cart.CartItems.Count == 1 && Math.Abs(cart.TotalCartValue - 9) < 0.001, "cheese bread cancelled, total 9,00");
+
+                items.SelectedItem = coffee;
+                host.Until(() => cart.AddRemoveItemCart, "the coffee's keys");
+                Click("NanoDiscountItemButton");
+                var discount = Element<Xamarin.Forms.Entry>("NanoDiscountItemEntry");
+                host.Until(() => ((Xamarin.Forms.View)discount.Parent).IsVisible, "item discount");
+                discount.Text = "100";
+                confirm.SendClicked();
+                host.Until(() => Element<Xamarin.Forms.Label>("NanoDiscountErrorLabel").IsVisible, "100% refused");
+                Assert.Equal("Ops!!! Desconto deve ser menor que o valor total do item!", cart.DiscountErrorMessage);
+                discount.Text = "10";
+                confirm.SendClicked();
+                host.Until(() => Math.Abs(coffee.Discount - 0.9) < 0.001 && !((Xamarin.Forms.View)discount.Parent).IsVisible, "10% off the coffee");
+                Click("NanoConfirmAddOrRemoveItemButton");
+
+                // Pay, the buyer's name and then CPF from the payment's options, the cash group, 8,10 typed and confirmed.
+                Click("NanoGoToPaymentButton");
+                host.Until(() => cart.PaymentGroups?.Any() == true, "payment groups shown");
+                Click("NanoConsumerNameButton");
+                var name = Element<Xamarin.Forms.Entry>("NanoConsumerNameEntry");
+                host.Until(() => ((Xamarin.Forms.View)name.Parent).IsVisible, "name asked");
+                name.Text = "Ana Souza";
+                Click("NanoConfirmConsumerNameButton");
+                host.Until(() => cart.OperationState.CurrentConsumer?.Name == "Ana Souza", "name given");
+                var consumer = Element<Xamarin.Forms.View>("NanoGridConsumerPaymentButton");
+                consumer.GestureRecognizers.OfType<Xamarin.Forms.TapGestureRecognizer>().Single().SendTapped(consumer);
+                var document = Element<Xamarin.Forms.Entry>("NanoConsumerDocumentEntry");
+                host.Until(() => ((Xamarin.Forms.View)document.Parent).IsVisible, "CPF asked");
+                document.Text = "529.982.247-25";
+                Click("NanoConfirmConsumerButton");
+                host.Until(() => cart.OperationState.CurrentConsumer.CpfCnpj == "529.982.247-25", "CPF given");
+                Element<Xamarin.Forms.CollectionView>("NanoListPaymentGroups").SelectedItem = cart.PaymentGroups.First(n => n.Name == "Dinheiro");
+                Element<Telerik.XamarinForms.Input.RadEntry>("NanoChoosePaymentTextBox").Text = "8.1";
+                confirm.SendClicked();
+
+                host.Until(() => host.Server.Posted("PosService/Sale").Count() == 2, "sale posted");
+                var sale = JObject.Parse(host.Server.Posted("PosService/Sale").Last().Body);
+                Assert.Equal(8.1, (double)sale["TotalValue"], 3);
+                Assert.Equal(2, (double)sale["Items"].Single()["Quantity"]);
+                Assert.Equal("Ana Souza 529.982.247-25", sale["Name"] + " " + sale["CpfCnpj"]);
+                host.Until(() => { lock (host.Printer.Device.Printed) return host.Printer.Device.Printed.Any(n => n.Contains("8,10") || n.Contains("8.10")); }, "receipt printed");
+            }
+            finally
+            {
+                Xamarin.Forms.Application.Current = null;
+            }
+        }
+
+        // Joao may not cancel an item: "Cancelar item" on the scanned coffee asks for a supervisor; Maria with a wrong password is
+        // refused, with hers the cancel question comes and "Sim" takes the coffee off.
+        [Fact]
+        public async Task OnTheCartPage_CancellingAnItemAsksForTheSupervisor_AWrongPasswordIsRefused()
+        {
+            Xamarin.Forms.DependencyService.Register<Xamarin.Forms.Internals.ISystemResourcesProvider, HostSystemResources>();
+            using (var host = Store())
+            try
+            {
+                var app = new Draberix.Pdv.Nano.NanoFormsApp();
+                var cart = await OperatorLogin(host, await BindPos(host), "joao", "1234");
+                host.Until(() => app.MainPage is Draberix.Pdv.Nano.Pages.CartPage, "the cart page");
+                var page = (Draberix.Pdv.Nano.Pages.CartPage)app.MainPage;
+                T Element<T>(string name) where T : Xamarin.Forms.Element => Xamarin.Forms.NameScopeExtensions.FindByName<T>(page, name);
+                await OpenCashier(cart);
+                OrderCheckServiceTests.AddByBarcode(host, cart, page, "7891000100103");
+                host.Until(() => cart.CartItems?.Count == 1, "coffee in the cart");
+                Element<Xamarin.Forms.CollectionView>("NanoListCartItems").SelectedItem = cart.CartItems.Single();
+                host.Until(() => cart.AddRemoveItemCart, "the coffee's keys");
+                Element<Xamarin.Forms.Button>("NanoRemoveItemButton").SendClicked();
+                host.Until(() => Element<Xamarin.Forms.Entry>("NanoOperatorPermissionUserEntry").IsVisible, "supervisor asked");
+                Assert.Equal("Cancelar item", cart.Title);
+
+                var login = Element<Xamarin.Forms.Button>("NanoOperatorPermissionLoginButton");
+                Element<Xamarin.Forms.Entry>("NanoOperatorPermissionUserEntry").Text = "maria";
+                foreach (var password in new[] { "9999", "4321" })
+                {
+                    Element<Xamarin.Forms.Entry>("NanoOperatorPermissionPasswordEntry").Text = password;
+                    host.Until(() => login.IsEnabled, "login key enabled");
+                    login.SendClicked();
+                    if (password == "9999")
+                    {
+                        host.Until(() => Element<Xamarin.Forms.Label>("NanoOperatorPermissionFailLabel").IsVisible, "wrong password refused");
+                        Assert.Equal("Usuário e/ou senha inválidos", cart.LoginFailMessage);
+                    }
+                }
+                var notification = Element<Draberix.Pdv.Nano.Mobile_Controls.NotificationScreen>("NanoNotificationScreen");
+                host.Until(() => notification.IsVisible && cart.QuestionMessage == "Confirma o cancelamento do item ?", "cancel question");
+                ((Xamarin.Forms.Grid)((Xamarin.Forms.Frame)notification.Content).Content).Children.OfType<Xamarin.Forms.Button>().Single(n => n.Text == "Sim").SendClicked();
+                host.Until(() => cart.CartItems.Count == 0, "coffee cancelled");
             }
             finally
             {

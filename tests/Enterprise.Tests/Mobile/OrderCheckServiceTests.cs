@@ -412,7 +412,7 @@ namespace Enterprise.Tests.Mobile
         }
 
         /// <summary>The product typed in the page's barcode field (again, until the catalogue has arrived), picked from the list once the search shows it alone.</summary>
-        private static void AddByBarcode(NanoHost host, CartViewModel cart, Draberix.Pdv.Nano.Pages.CartPage page, string barcode)
+        internal static void AddByBarcode(NanoHost host, CartViewModel cart, Draberix.Pdv.Nano.Pages.CartPage page, string barcode)
         {
             var entry = Xamarin.Forms.NameScopeExtensions.FindByName<Xamarin.Forms.Entry>(page, "NanoBarcodeEntry");
             CartItemModel found = null;
