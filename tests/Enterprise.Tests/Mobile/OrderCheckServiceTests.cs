@@ -374,6 +374,86 @@ namespace Enterprise.Tests.Mobile
             }
         }
 
+        // Through the cart page's elements: check 3 from the map with a coffee, confirmed; the map then lists the checks in use,
+        // so Disponiveis is picked from its filter and check 4 opened with a cheese bread. Consumindo, check 3, Fechar from its menu,
+        // and its 4,50 paid 2,00 and then 2,50 in cash: one sale with both payments, 3 closed to the ERP, 4 still open.
+        [Fact]
+        public async Task TwoFreeChecksFromTheFilteredMap_AreOpened_AndOneIsPaidInPartThenInFull()
+        {
+            Xamarin.Forms.DependencyService.Register<Xamarin.Forms.Internals.ISystemResourcesProvider, HostSystemResources>();
+            using (var host = Store())
+            using (new RunningService())
+            try
+            {
+                var app = new Draberix.Pdv.Nano.NanoFormsApp();
+                var cart = await OperatorLogin(host);
+                host.Until(() => app.MainPage is Draberix.Pdv.Nano.Pages.CartPage, "the cart page");
+                var page = (Draberix.Pdv.Nano.Pages.CartPage)app.MainPage;
+                T Element<T>(string name) where T : Xamarin.Forms.Element => Xamarin.Forms.NameScopeExtensions.FindByName<T>(page, name);
+                void Tap(string name) => Element<Xamarin.Forms.View>(name).GestureRecognizers.OfType<Xamarin.Forms.TapGestureRecognizer>().Single().SendTapped(Element<Xamarin.Forms.View>(name));
+                var filter = Element<Xamarin.Forms.Picker>("NanoOrderCheckFilterPicker");
+                var confirm = Element<Xamarin.Forms.Button>("NanoConfirmOperationButton");
+                // The filter picked (again, if a reload of the map in the background went back to the default) until the map lists
+                // only checks of that status, the given one among them.
+                void PickFilter(int index, int code, Draberix.Solus.Pdv.Application.ViewModels.Models.OrderCheckModels.Status status) => host.Until(() =>
+                {
+                    filter.SelectedIndex = -1;
+                    filter.SelectedIndex = index;
+                    Thread.Sleep(1000);
+                    try
+                    {
+                        return cart.CurrentOrderChecksMap.Any(n => n.OrderCheckCode == code) && cart.CurrentOrderChecksMap.All(n => n.Status == status);
+                    }
+                    catch (InvalidOperationException)
+                    {
+                        return false;
+                    }
+                }, "the map filtered", 60);
+                await OpenCashierAndMap(host, cart, page);
+                SelectOnMap(host, cart, page, 3, null);
+                AddByBarcode(host, cart, page, "7891000100103");
+                host.Until(() => cart.CartItems.Count == 1, "one item");
+                var shown = cart.CurrentOrderChecksMap;
+                Element<Xamarin.Forms.Button>("NanoConfirmOrderCheckButton").SendClicked();
+
+                host.Until(() => cart.OrderCheckMapIsVisible && cart.CurrentOrderChecksMap != shown && !cart.IsLoading, "the map again", 60);
+                PickFilter(2, 4, Draberix.Solus.Pdv.Application.ViewModels.Models.OrderCheckModels.Status.Available);
+                SelectOnMap(host, cart, page, 4, null, Draberix.Solus.Pdv.Application.ViewModels.Models.OrderCheckModels.Status.Available);
+                AddByBarcode(host, cart, page, "7891000100202");
+                host.Until(() => cart.CartItems.Count == 1, "one item");
+                shown = cart.CurrentOrderChecksMap;
+                Element<Xamarin.Forms.Button>("NanoConfirmOrderCheckButton").SendClicked();
+                host.Until(() => cart.OrderCheckMapIsVisible && cart.CurrentOrderChecksMap != shown && !cart.IsLoading, "the map again", 60);
+                PickFilter(3, 3, Busy);
+                SelectOnMap(host, cart, page, 3, null, Busy);
+                Tap("NanoLabelRightOrderCheck");
+                Tap("NanoGridOrderCheckCloseButton");
+                host.Until(() => cart.CartItems?.Count == 1 && !cart.OrderCheckMapIsVisible && !cart.OrderCheckIsVisible && !cart.IsLoading, "check 3's items in the cart", 60);
+                Element<Xamarin.Forms.Button>("NanoGoToPaymentButton").SendClicked();
+                foreach (var part in new[] { "2", "2.5" })
+                {
+                    host.Until(() => cart.PaymentGroups?.Any() == true && cart.PaymentIsVisible, "payment groups shown");
+                    var groups = Element<Xamarin.Forms.CollectionView>("NanoListPaymentGroups");
+                    groups.SelectedItem = null;
+                    groups.SelectedItem = cart.PaymentGroups.First(n => n.Name == "Dinheiro");
+                    Element<Telerik.XamarinForms.Input.RadEntry>("NanoChoosePaymentTextBox").Text = part;
+                    confirm.SendClicked();
+                    if (part == "2")
+                        host.Until(() => cart.Payments?.Count == 1 && !cart.ConfirmOperationCommand.IsRunning, "2,00 paid, 2,50 left");
+                }
+                host.Until(() => host.Server.Posted("PosService/Sale").Count() == 2, "sale posted", 60);
+                var sale = JObject.Parse(host.Server.Posted("PosService/Sale").Last().Body);
+                Assert.Equal(new[] { 2.0, 2.5 }, sale["PaymentForms"].Select(n => (double)n["Value"]));
+                host.Until(() => host.Server.Posted("OrderCheckHistory").Any(n => (int)JObject.Parse(n.Body)["OrderCheckCode"] == 3 && (string)JObject.Parse(n.Body)["Status"] == "Closed"), "check 3 closed to the ERP", 60);
+                using (var http = new HttpClient())
+                    Assert.Contains(JArray.Parse(await http.GetStringAsync("http://127.0.0.1:5005/api/OrderCheck/GetNewOrderCheckMovements?companyId=7&isEasyChoppEnabled=false")), n => (int)n["OrderCheckCode"] == 4 && (int)n["Status"] == 1);
+            }
+            finally
+            {
+                Xamarin.Forms.Application.Current = null;
+            }
+        }
+
         [Fact]
         public async Task ACheckCodeThatDoesNotExist_IsRefusedByTheRunningService()
         {
