@@ -58,6 +58,24 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
                 return;
 
             CartItems ??= new CustomObservableCollection<CartModel>();
+            // A combo opens its steps (the combo of the product's Id) instead of adding a line.
+            if (product.ProductTypeName?.ToUpper() == "COMBO")
+            {
+                ComboGrid = true;
+                NoCombo = false;
+                CartComboItems?.Clear();
+                ComboSelected = OperationState.CurrentComboProducts?.FirstOrDefault(n => n.Id == product.Id);
+                if (ComboSelected != null)
+                {
+                    ComboSelected.ProductName = product.ShortName;
+                    QuantityItemSelected = 1;
+                    await ExecuteFilterItemsToCombo(ComboSelected);
+                }
+                CanExecuteRemoveQuantityFromComboCommand();
+                CanExecuteGoNextStep();
+                CanExecuteAddComboToCart();
+                return;
+            }
             // Without a seller asked for by PIN the operator sells, as on the order-check path.
             if (OperationState.Pos.AskSeller != true)
                 OperationState.CurrentSeller ??= OperationState.CurrentCollaborator;

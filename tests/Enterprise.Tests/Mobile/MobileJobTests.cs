@@ -24,8 +24,8 @@ namespace Enterprise.Tests.Mobile
         private static readonly Guid CompanyId = Guid.Parse("11111111-1111-1111-1111-111111111111");
         private static readonly Guid PosId = Guid.Parse("22222222-2222-2222-2222-222222222222");
 
-        /// <summary>The ERP's data for one store with two companies and one POS (with tef, a SiTef POS with a card payment form; with sat, a SAT on the fiscal stack's in-memory driver 026; without printer, a POS with no printer installed).</summary>
-        private static NanoHost Store(bool tef = false, bool sat = false, bool printer = true, bool category = false)
+        /// <summary>The ERP's data for one store with two companies and one POS (with combo, a coffee combo of two steps, a drink and a snack; with tef, a SiTef POS with a card payment form; with sat, a SAT on the fiscal stack's in-memory driver 026; without printer, a POS with no printer installed).</summary>
+        private static NanoHost Store(bool tef = false, bool sat = false, bool printer = true, bool category = false, bool combo = false)
         {
             var encryption = new Draberix.Solus.Pdv.Core.Validators.EncryptionValidator();
             var host = new NanoHost();
@@ -68,12 +68,20 @@ namespace Enterprise.Tests.Mobile
             var snacks = Guid.NewGuid();
             if (category)
                 host.Server.Set("PosService/MarketingClassification/7", new[] { new MarketingClassificationModel { Id = snacks, Name = "Lanches", Order = 1, Level = 1, RootId = snacks } });
+            var coffeeId = Guid.NewGuid();
+            var breadId = Guid.NewGuid();
+            var comboId = Guid.NewGuid();
+            ProductComboStep Step(string name, int position) => new ProductComboStep { Id = Guid.NewGuid(), Name = name, Position = position, MinQuantity = 1, MaxQuantity = 1, MinValue = 5, CanRepeatSameItem = false,
+                Items = new[] { new ProductComboStepItem { Id = Guid.NewGuid(), ProductId = coffeeId, ProductName = "Cafe", ProductShortName = "Cafe", SellPrice = 4.5 }, new ProductComboStepItem { Id = Guid.NewGuid(), ProductId = breadId, ProductName = "Pao de queijo", ProductShortName = "Pao de queijo", SellPrice = 6 } } };
+            if (combo)
+                host.Server.Set("PosService/ProductCombo/7", new[] { new ProductComboModel { Id = comboId, ProductId = comboId, ProductName = "Combo", Steps = new[] { Step("Bebida", 1), Step("Lanche", 2) } } });
             host.Server.Set("PosService/Products/7", new[]
             {
-                new ProductModel { Id = Guid.NewGuid(), Name = "Cafe", ShortName = "Cafe", ProductUnitAcronym = "UN", ProductTypeName = "Produto", MainBarcode = "7891000100103", Barcodes = new[] { "7891000100103" }, ProductUnitName = "UNIDADE", MarketingClassificationId = category ? snacks : (Guid?)null, MainPrice = new ProductPriceModel { Sell = 4.5 }, NcmCode = "09012100",
+                new ProductModel { Id = comboId, Name = "Combo", ShortName = "Combo", ProductUnitAcronym = "UN", ProductTypeName = "Combo", MainBarcode = "7891000100301", ProductUnitName = "UNIDADE", MainPrice = new ProductPriceModel { Sell = 10 }, MainFiscalRule = new ProductFiscalRuleModel() },
+                new ProductModel { Id = coffeeId, Name = "Cafe", ShortName = "Cafe", ProductUnitAcronym = "UN", ProductTypeName = "Produto", MainBarcode = "7891000100103", Barcodes = new[] { "7891000100103" }, ProductUnitName = "UNIDADE", MarketingClassificationId = category ? snacks : (Guid?)null, MainPrice = new ProductPriceModel { Sell = 4.5 }, NcmCode = "09012100",
                     MainFiscalRule = new ProductFiscalRuleModel { CfopCode = "5102", CstIcmsCode = "102", FiscalScenarioCstOriginCode = "0", CstPisCode = "49", CstCofinsCode = "49" } },
-                new ProductModel { Id = Guid.NewGuid(), Name = "Pao de queijo", ShortName = "Pão de queijo", ProductUnitAcronym = "UN", ProductTypeName = "Produto", MainBarcode = "7891000100202", MarketingClassificationId = category ? snacks : (Guid?)null, MainPrice = new ProductPriceModel { Sell = 6 }, MainFiscalRule = new ProductFiscalRuleModel() }
-            });
+                new ProductModel { Id = breadId, Name = "Pao de queijo", ShortName = "Pão de queijo", ProductUnitAcronym = "UN", ProductTypeName = "Produto", MainBarcode = "7891000100202", MarketingClassificationId = category ? snacks : (Guid?)null, MainPrice = new ProductPriceModel { Sell = 6 }, MainFiscalRule = new ProductFiscalRuleModel() }
+            }.Where(n => combo || n.Id != comboId).ToArray());
             host.Server.Set("PosService/MovementType/7", new[] { "100", "101", "102", "103", "104", "200", "204", "211" }
                 .Select(code => new MovementTypeModel { Id = Guid.NewGuid(), Code = code, Name = "Movimento " + code }).ToArray());
             return host;
@@ -680,6 +688,64 @@ namespace Enterprise.Tests.Mobile
                 Assert.Equal(2, (double)sale["Items"].Single()["Quantity"]);
                 Assert.Equal("Ana Souza 529.982.247-25", sale["Name"] + " " + sale["CpfCnpj"]);
                 host.Until(() => { lock (host.Printer.Device.Printed) return host.Printer.Device.Printed.Any(n => n.Contains("8,10") || n.Contains("8.10")); }, "receipt printed");
+            }
+            finally
+            {
+                Xamarin.Forms.Application.Current = null;
+            }
+        }
+
+        // A combo through the cart page: its code scanned, Cafe picked as the drink, the drink step opened again from the steps'
+        // list, Cafe taken out and Pao de queijo picked and confirmed, then Cafe as the snack; paid in cash, the sale holds the combo's two lines.
+        [Fact]
+        public async Task OnTheCartPage_ACombo_IsSoldThroughItsSteps_WithOneStepChanged()
+        {
+            Xamarin.Forms.DependencyService.Register<Xamarin.Forms.Internals.ISystemResourcesProvider, HostSystemResources>();
+            using (var host = Store(combo: true))
+            try
+            {
+                var app = new Draberix.Pdv.Nano.NanoFormsApp();
+                var cart = await OperatorLogin(host, await BindPos(host));
+                host.Until(() => app.MainPage is Draberix.Pdv.Nano.Pages.CartPage, "the cart page");
+                var page = (Draberix.Pdv.Nano.Pages.CartPage)app.MainPage;
+                T Element<T>(string name) where T : Xamarin.Forms.Element => Xamarin.Forms.NameScopeExtensions.FindByName<T>(page, name);
+                // An item of a list's template, as the list shows it for the given item.
+                T Shown<T>(string list, object item) where T : Xamarin.Forms.View
+                {
+                    var view = (Xamarin.Forms.View)Element<Xamarin.Forms.CollectionView>(list).ItemTemplate.CreateContent();
+                    view.BindingContext = item;
+                    return (T)view;
+                }
+                void PickInStep(string step, string name) 
+                {
+                    host.Until(() => cart.CurrentProductComboStep?.Name == step && cart.ProductsComboStepItemList?.Count == 2, step + " shown");
+                    var tile = Shown<Xamarin.Forms.Grid>("NanoListProductsComboStep", cart.ProductsComboStepItemList.Single(n => n.ProductName == name));
+                    tile.GestureRecognizers.OfType<Xamarin.Forms.TapGestureRecognizer>().Single().SendTapped(tile);
+                }
+                await OpenCashier(cart);
+                OrderCheckServiceTests.AddByBarcode(host, cart, page, "7891000100301");
+                PickInStep("Bebida", "Cafe");
+                host.Until(() => cart.CurrentProductComboStep?.Name == "Lanche", "the snack step");
+
+                Element<Xamarin.Forms.CollectionView>("NanoListComboSteps").SelectedItem = cart.ComboSteps.Single(n => n.Name == "Bebida");
+                host.Until(() => cart.ComboStepEditIsVisible && cart.CartComboStepItems?.Count == 1, "the drink step again");
+                Shown<Xamarin.Forms.Button>("NanoListComboStepItems", cart.CartComboStepItems.Single()).SendClicked();
+                host.Until(() => cart.CartComboStepItems.Count == 0, "Cafe taken out");
+                Element<Xamarin.Forms.CollectionView>("NanoListAlterComboStepItems").SelectedItem = cart.ProductsAlterComboStepItemList.Single(n => n.ProductName == "Pao de queijo");
+                var confirmStep = Element<Xamarin.Forms.Button>("NanoConfirmAlterStepComboButton");
+                host.Until(() => confirmStep.IsEnabled || !cart.ComboStepEditIsVisible, "Pao de queijo picked");
+                if (cart.ComboStepEditIsVisible)
+                    confirmStep.SendClicked();
+                PickInStep("Lanche", "Cafe");
+
+                host.Until(() => cart.CartItems?.Count(n => n.IsCombo) == 2, "the combo in the cart");
+                Element<Xamarin.Forms.Button>("NanoGoToPaymentButton").SendClicked();
+                host.Until(() => cart.PaymentGroups?.Any() == true, "payment groups shown");
+                Element<Xamarin.Forms.CollectionView>("NanoListPaymentGroups").SelectedItem = cart.PaymentGroups.First(n => n.Name == "Dinheiro");
+                Element<Telerik.XamarinForms.Input.RadEntry>("NanoChoosePaymentTextBox").Text = cart.TotalCartValue.ToString(System.Globalization.CultureInfo.InvariantCulture);
+                Element<Xamarin.Forms.Button>("NanoConfirmOperationButton").SendClicked();
+                host.Until(() => host.Server.Posted("PosService/Sale").Count() == 2, "sale posted");
+                Assert.Equal(new[] { "Cafe", "Pão De Queijo" }, JObject.Parse(host.Server.Posted("PosService/Sale").Last().Body)["Items"].Select(n => (string)n["ProductName"]).OrderBy(n => n));
             }
             finally
             {
