@@ -24,8 +24,8 @@ namespace Enterprise.Tests.Mobile
         private static readonly Guid CompanyId = Guid.Parse("11111111-1111-1111-1111-111111111111");
         private static readonly Guid PosId = Guid.Parse("22222222-2222-2222-2222-222222222222");
 
-        /// <summary>The ERP's data for one store with two companies and one POS (with tef, a SiTef POS with a card payment form; with sat, a SAT on the fiscal stack's in-memory driver 026; without printer, a POS with no printer installed).</summary>
-        private static NanoHost Store(bool tef = false, bool sat = false, bool printer = true, bool category = false)
+        /// <summary>The ERP's data for one store with two companies and one POS (with combo, a coffee combo of two steps, a drink and a snack; with tef, a SiTef POS with a card payment form; with sat, a SAT on the fiscal stack's in-memory driver 026; without printer, a POS with no printer installed).</summary>
+        private static NanoHost Store(bool tef = false, bool sat = false, bool printer = true, bool category = false, bool combo = false)
         {
             var encryption = new Draberix.Solus.Pdv.Core.Validators.EncryptionValidator();
             var host = new NanoHost();
@@ -53,8 +53,9 @@ namespace Enterprise.Tests.Mobile
 
             host.Server.Set("PosService/Collaborator/7", new[]
             {
-                new CollaboratorModel { Id = Guid.NewGuid(), Name = "Maria", OperatorLogin = "maria", CanSell = true, CanOpenCash = true, CanCloseCash = true, CanSupply = true, CanWithdraw = true, CanCancelCoupon = true, CanApplyDiscount = true, CanCancelOrderCheckItem = true,
-                    OperatorPassword = Convert.ToBase64String(encryption.Compress(encryption.GenerateHash("4321"))) }
+                new CollaboratorModel { Id = Guid.NewGuid(), Name = "Maria", OperatorLogin = "maria", CanSell = true, CanOpenCash = true, CanCloseCash = true, CanSupply = true, CanWithdraw = true, CanCancelCoupon = true, CanApplyDiscount = true, CanReleaseDiscount = true, CanCancelOrderCheckItem = true,
+                    OperatorPassword = Convert.ToBase64String(encryption.Compress(encryption.GenerateHash("4321"))) },
+                new CollaboratorModel { Id = Guid.NewGuid(), Name = "Joao", OperatorLogin = "joao", CanSell = true, CanOpenCash = true, OperatorPassword = Convert.ToBase64String(encryption.Compress(encryption.GenerateHash("1234"))) }
             });
             var cashGroup = Guid.NewGuid();
             var cardGroup = Guid.NewGuid();
@@ -67,12 +68,20 @@ namespace Enterprise.Tests.Mobile
             var snacks = Guid.NewGuid();
             if (category)
                 host.Server.Set("PosService/MarketingClassification/7", new[] { new MarketingClassificationModel { Id = snacks, Name = "Lanches", Order = 1, Level = 1, RootId = snacks } });
+            var coffeeId = Guid.NewGuid();
+            var breadId = Guid.NewGuid();
+            var comboId = Guid.NewGuid();
+            ProductComboStep Step(string name, int position) => new ProductComboStep { Id = Guid.NewGuid(), Name = name, Position = position, MinQuantity = 1, MaxQuantity = 1, MinValue = 5, CanRepeatSameItem = false,
+                Items = new[] { new ProductComboStepItem { Id = Guid.NewGuid(), ProductId = coffeeId, ProductName = "Cafe", ProductShortName = "Cafe", SellPrice = 4.5 }, new ProductComboStepItem { Id = Guid.NewGuid(), ProductId = breadId, ProductName = "Pao de queijo", ProductShortName = "Pao de queijo", SellPrice = 6 } } };
+            if (combo)
+                host.Server.Set("PosService/ProductCombo/7", new[] { new ProductComboModel { Id = comboId, ProductId = comboId, ProductName = "Combo", Steps = new[] { Step("Bebida", 1), Step("Lanche", 2) } } });
             host.Server.Set("PosService/Products/7", new[]
             {
-                new ProductModel { Id = Guid.NewGuid(), Name = "Cafe", ShortName = "Cafe", ProductUnitAcronym = "UN", ProductTypeName = "Produto", MainBarcode = "7891000100103", Barcodes = new[] { "7891000100103" }, ProductUnitName = "UNIDADE", MarketingClassificationId = category ? snacks : (Guid?)null, MainPrice = new ProductPriceModel { Sell = 4.5 }, NcmCode = "09012100",
+                new ProductModel { Id = comboId, Name = "Combo", ShortName = "Combo", ProductUnitAcronym = "UN", ProductTypeName = "Combo", MainBarcode = "7891000100301", ProductUnitName = "UNIDADE", MainPrice = new ProductPriceModel { Sell = 10 }, MainFiscalRule = new ProductFiscalRuleModel() },
+                new ProductModel { Id = coffeeId, Name = "Cafe", ShortName = "Cafe", ProductUnitAcronym = "UN", ProductTypeName = "Produto", MainBarcode = "7891000100103", Barcodes = new[] { "7891000100103" }, ProductUnitName = "UNIDADE", MarketingClassificationId = category ? snacks : (Guid?)null, MainPrice = new ProductPriceModel { Sell = 4.5 }, NcmCode = "09012100",
                     MainFiscalRule = new ProductFiscalRuleModel { CfopCode = "5102", CstIcmsCode = "102", FiscalScenarioCstOriginCode = "0", CstPisCode = "49", CstCofinsCode = "49" } },
-                new ProductModel { Id = Guid.NewGuid(), Name = "Pao de queijo", ShortName = "Pão de queijo", ProductUnitAcronym = "UN", ProductTypeName = "Produto", MainBarcode = "7891000100202", MarketingClassificationId = category ? snacks : (Guid?)null, MainPrice = new ProductPriceModel { Sell = 6 }, MainFiscalRule = new ProductFiscalRuleModel() }
-            });
+                new ProductModel { Id = breadId, Name = "Pao de queijo", ShortName = "Pão de queijo", ProductUnitAcronym = "UN", ProductTypeName = "Produto", MainBarcode = "7891000100202", MarketingClassificationId = category ? snacks : (Guid?)null, MainPrice = new ProductPriceModel { Sell = 6 }, MainFiscalRule = new ProductFiscalRuleModel() }
+            }.Where(n => combo || n.Id != comboId).ToArray());
             host.Server.Set("PosService/MovementType/7", new[] { "100", "101", "102", "103", "104", "200", "204", "211" }
                 .Select(code => new MovementTypeModel { Id = Guid.NewGuid(), Code = code, Name = "Movimento " + code }).ToArray());
             return host;
@@ -92,10 +101,10 @@ namespace Enterprise.Tests.Mobile
         }
 
         /// <summary>Operator login with the operator's password; the warning of a POS without SAT/NFC-e is confirmed.</summary>
-        private static async Task<CartViewModel> OperatorLogin(NanoHost host, OperatorLoginViewModel operatorLogin)
+        private static async Task<CartViewModel> OperatorLogin(NanoHost host, OperatorLoginViewModel operatorLogin, string user = "maria", string password = "4321")
         {
-            operatorLogin.Username = "maria";
-            operatorLogin.Password = "4321";
+            operatorLogin.Username = user;
+            operatorLogin.Password = password;
             await operatorLogin.DoLoginCommand.ExecuteAsync();
             if (operatorLogin.WarningAlert)
                 await operatorLogin.ConfirmWarningCommand.ExecuteAsync();
@@ -593,6 +602,197 @@ namespace Enterprise.Tests.Mobile
 
                 host.Until(() => host.Server.Posted("PosService/Sale").Count() == 3, "withdrawal posted");
                 Assert.Equal(new[] { 20.0, 50.0 }, host.Server.Posted("PosService/Sale").Skip(1).Select(n => (double)JObject.Parse(n.Body)["TotalValue"]));
+            }
+            finally
+            {
+                Xamarin.Forms.Application.Current = null;
+            }
+        }
+        // A sale through the cart page's elements: coffee and cheese bread scanned, the coffee raised to 3 and lowered to 2, the
+        // cheese bread cancelled ("Sim"), 100% off the coffee refused (not less than the item) and 10% given, the buyer's name and CPF given, 8,10 paid in cash.
+        [Fact]
+        public async Task OnTheCartPage_ItemsAreEditedDiscountedAndTheBuyerGiven_AndTheSaleIsPaid()
+        {
+            Xamarin.Forms.DependencyService.Register<Xamarin.Forms.Internals.ISystemResourcesProvider, HostSystemResources>();
+            using (var host = Store())
+            try
+            {
+                var app = new Draberix.Pdv.Nano.NanoFormsApp();
+                var cart = await OperatorLogin(host, await BindPos(host));
+                host.Until(() => app.MainPage is Draberix.Pdv.Nano.Pages.CartPage, "the cart page");
+                var page = (Draberix.Pdv.Nano.Pages.CartPage)app.MainPage;
+                T Element<T>(string name) where T : Xamarin.Forms.Element => Xamarin.Forms.NameScopeExtensions.FindByName<T>(page, name);
+                void Click(string name) => Element<Xamarin.Forms.Button>(name).SendClicked();
+                var items = Element<Xamarin.Forms.CollectionView>("NanoListCartItems");
+                var confirm = Element<Xamarin.Forms.Button>("NanoConfirmOperationButton");
+                await OpenCashier(cart);
+                OrderCheckServiceTests.AddByBarcode(host, cart, page, "7891000100103");
+                host.Until(() => cart.CartItems?.Count == 1, "coffee in the cart");
+                OrderCheckServiceTests.AddByBarcode(host, cart, page, "7891000100202");
+                host.Until(() => cart.CartItems.Count == 2, "two items in the cart");
+                var coffee = cart.CartItems.Single(n => n.ProductName == "Cafe");
+
+                items.SelectedItem = coffee;
+                host.Until(() => cart.AddRemoveItemCart, "the coffee's keys");
+                Click("NanoAddQuantityButton");
+                Click("NanoAddQuantityButton");
+                Click("NanoRemoveQuantityButton");
+                Click("NanoConfirmAddOrRemoveItemButton");
+                host.Until(() => coffee.Quantity == 2 && !cart.IsLoading, "two coffees");
+
+                items.SelectedItem = cart.CartItems.Single(n => n != coffee);
+                host.Until(() => cart.AddRemoveItemCart && cart.ItemCartModelSelected != coffee, "the cheese bread's keys");
+                Click("NanoRemoveItemButton");
+                var notification = Element<Draberix.Pdv.Nano.Mobile_Controls.NotificationScreen>("NanoNotificationScreen");
+                host.Until(() => notification.IsVisible && cart.QuestionMessage == "Confirma o cancelamento do item ?", "cancel question");
+                ((Xamarin.Forms.Grid)((Xamarin.Forms.Frame)notification.Content).Content).Children.OfType<Xamarin.Forms.Button>().Single(n => n.Text == "Sim").SendClicked();
+                host.Until(() => cart.CartItems.Count == 1 && Math.Abs(cart.TotalCartValue - 9) < 0.001, "cheese bread cancelled, total 9,00");
+
+                items.SelectedItem = coffee;
+                host.Until(() => cart.AddRemoveItemCart, "the coffee's keys");
+                Click("NanoDiscountItemButton");
+                var discount = Element<Xamarin.Forms.Entry>("NanoDiscountItemEntry");
+                host.Until(() => ((Xamarin.Forms.View)discount.Parent).IsVisible, "item discount");
+                discount.Text = "100";
+                confirm.SendClicked();
+                host.Until(() => Element<Xamarin.Forms.Label>("NanoDiscountErrorLabel").IsVisible, "100% refused");
+                Assert.Equal("Ops!!! Desconto deve ser menor que o valor total do item!", cart.DiscountErrorMessage);
+                discount.Text = "10";
+                confirm.SendClicked();
+                host.Until(() => Math.Abs(coffee.Discount - 0.9) < 0.001 && !((Xamarin.Forms.View)discount.Parent).IsVisible, "10% off the coffee");
+                Click("NanoConfirmAddOrRemoveItemButton");
+
+                // Pay, the buyer's name and then CPF from the payment's options, the cash group, 8,10 typed and confirmed.
+                Click("NanoGoToPaymentButton");
+                host.Until(() => cart.PaymentGroups?.Any() == true, "payment groups shown");
+                Click("NanoConsumerNameButton");
+                var name = Element<Xamarin.Forms.Entry>("NanoConsumerNameEntry");
+                host.Until(() => ((Xamarin.Forms.View)name.Parent).IsVisible, "name asked");
+                name.Text = "Ana Souza";
+                Click("NanoConfirmConsumerNameButton");
+                host.Until(() => cart.OperationState.CurrentConsumer?.Name == "Ana Souza", "name given");
+                var consumer = Element<Xamarin.Forms.View>("NanoGridConsumerPaymentButton");
+                consumer.GestureRecognizers.OfType<Xamarin.Forms.TapGestureRecognizer>().Single().SendTapped(consumer);
+                var document = Element<Xamarin.Forms.Entry>("NanoConsumerDocumentEntry");
+                host.Until(() => ((Xamarin.Forms.View)document.Parent).IsVisible, "CPF asked");
+                document.Text = "529.982.247-25";
+                Click("NanoConfirmConsumerButton");
+                host.Until(() => cart.OperationState.CurrentConsumer.CpfCnpj == "529.982.247-25", "CPF given");
+                Element<Xamarin.Forms.CollectionView>("NanoListPaymentGroups").SelectedItem = cart.PaymentGroups.First(n => n.Name == "Dinheiro");
+                Element<Telerik.XamarinForms.Input.RadEntry>("NanoChoosePaymentTextBox").Text = "8.1";
+                confirm.SendClicked();
+
+                host.Until(() => host.Server.Posted("PosService/Sale").Count() == 2, "sale posted");
+                var sale = JObject.Parse(host.Server.Posted("PosService/Sale").Last().Body);
+                Assert.Equal(8.1, (double)sale["TotalValue"], 3);
+                Assert.Equal(2, (double)sale["Items"].Single()["Quantity"]);
+                Assert.Equal("Ana Souza 529.982.247-25", sale["Name"] + " " + sale["CpfCnpj"]);
+                host.Until(() => { lock (host.Printer.Device.Printed) return host.Printer.Device.Printed.Any(n => n.Contains("8,10") || n.Contains("8.10")); }, "receipt printed");
+            }
+            finally
+            {
+                Xamarin.Forms.Application.Current = null;
+            }
+        }
+
+        // A combo through the cart page: its code scanned, Cafe picked as the drink, the drink step opened again from the steps'
+        // list, Cafe taken out and Pao de queijo picked and confirmed, then Cafe as the snack; paid in cash, the sale holds the combo's two lines.
+        [Fact]
+        public async Task OnTheCartPage_ACombo_IsSoldThroughItsSteps_WithOneStepChanged()
+        {
+            Xamarin.Forms.DependencyService.Register<Xamarin.Forms.Internals.ISystemResourcesProvider, HostSystemResources>();
+            using (var host = Store(combo: true))
+            try
+            {
+                var app = new Draberix.Pdv.Nano.NanoFormsApp();
+                var cart = await OperatorLogin(host, await BindPos(host));
+                host.Until(() => app.MainPage is Draberix.Pdv.Nano.Pages.CartPage, "the cart page");
+                var page = (Draberix.Pdv.Nano.Pages.CartPage)app.MainPage;
+                T Element<T>(string name) where T : Xamarin.Forms.Element => Xamarin.Forms.NameScopeExtensions.FindByName<T>(page, name);
+                // An item of a list's template, as the list shows it for the given item.
+                T Shown<T>(string list, object item) where T : Xamarin.Forms.View
+                {
+                    var view = (Xamarin.Forms.View)Element<Xamarin.Forms.CollectionView>(list).ItemTemplate.CreateContent();
+                    view.BindingContext = item;
+                    return (T)view;
+                }
+                void PickInStep(string step, string name) 
+                {
+                    host.Until(() => cart.CurrentProductComboStep?.Name == step && cart.ProductsComboStepItemList?.Count == 2, step + " shown");
+                    var tile = Shown<Xamarin.Forms.Grid>("NanoListProductsComboStep", cart.ProductsComboStepItemList.Single(n => n.ProductName == name));
+                    tile.GestureRecognizers.OfType<Xamarin.Forms.TapGestureRecognizer>().Single().SendTapped(tile);
+                }
+                await OpenCashier(cart);
+                OrderCheckServiceTests.AddByBarcode(host, cart, page, "7891000100301");
+                PickInStep("Bebida", "Cafe");
+                host.Until(() => cart.CurrentProductComboStep?.Name == "Lanche", "the snack step");
+
+                Element<Xamarin.Forms.CollectionView>("NanoListComboSteps").SelectedItem = cart.ComboSteps.Single(n => n.Name == "Bebida");
+                host.Until(() => cart.ComboStepEditIsVisible && cart.CartComboStepItems?.Count == 1, "the drink step again");
+                Shown<Xamarin.Forms.Button>("NanoListComboStepItems", cart.CartComboStepItems.Single()).SendClicked();
+                host.Until(() => cart.CartComboStepItems.Count == 0, "Cafe taken out");
+                Element<Xamarin.Forms.CollectionView>("NanoListAlterComboStepItems").SelectedItem = cart.ProductsAlterComboStepItemList.Single(n => n.ProductName == "Pao de queijo");
+                var confirmStep = Element<Xamarin.Forms.Button>("NanoConfirmAlterStepComboButton");
+                host.Until(() => confirmStep.IsEnabled || !cart.ComboStepEditIsVisible, "Pao de queijo picked");
+                if (cart.ComboStepEditIsVisible)
+                    confirmStep.SendClicked();
+                PickInStep("Lanche", "Cafe");
+
+                host.Until(() => cart.CartItems?.Count(n => n.IsCombo) == 2, "the combo in the cart");
+                Element<Xamarin.Forms.Button>("NanoGoToPaymentButton").SendClicked();
+                host.Until(() => cart.PaymentGroups?.Any() == true, "payment groups shown");
+                Element<Xamarin.Forms.CollectionView>("NanoListPaymentGroups").SelectedItem = cart.PaymentGroups.First(n => n.Name == "Dinheiro");
+                Element<Telerik.XamarinForms.Input.RadEntry>("NanoChoosePaymentTextBox").Text = cart.TotalCartValue.ToString(System.Globalization.CultureInfo.InvariantCulture);
+                Element<Xamarin.Forms.Button>("NanoConfirmOperationButton").SendClicked();
+                host.Until(() => host.Server.Posted("PosService/Sale").Count() == 2, "sale posted");
+                Assert.Equal(new[] { "Cafe", "Pão De Queijo" }, JObject.Parse(host.Server.Posted("PosService/Sale").Last().Body)["Items"].Select(n => (string)n["ProductName"]).OrderBy(n => n));
+            }
+            finally
+            {
+                Xamarin.Forms.Application.Current = null;
+            }
+        }
+
+        // Joao may not cancel an item: "Cancelar item" on the scanned coffee asks for a supervisor; Maria with a wrong password is
+        // refused, with hers the cancel question comes and "Sim" takes the coffee off.
+        [Fact]
+        public async Task OnTheCartPage_CancellingAnItemAsksForTheSupervisor_AWrongPasswordIsRefused()
+        {
+            Xamarin.Forms.DependencyService.Register<Xamarin.Forms.Internals.ISystemResourcesProvider, HostSystemResources>();
+            using (var host = Store())
+            try
+            {
+                var app = new Draberix.Pdv.Nano.NanoFormsApp();
+                var cart = await OperatorLogin(host, await BindPos(host), "joao", "1234");
+                host.Until(() => app.MainPage is Draberix.Pdv.Nano.Pages.CartPage, "the cart page");
+                var page = (Draberix.Pdv.Nano.Pages.CartPage)app.MainPage;
+                T Element<T>(string name) where T : Xamarin.Forms.Element => Xamarin.Forms.NameScopeExtensions.FindByName<T>(page, name);
+                await OpenCashier(cart);
+                OrderCheckServiceTests.AddByBarcode(host, cart, page, "7891000100103");
+                host.Until(() => cart.CartItems?.Count == 1, "coffee in the cart");
+                Element<Xamarin.Forms.CollectionView>("NanoListCartItems").SelectedItem = cart.CartItems.Single();
+                host.Until(() => cart.AddRemoveItemCart, "the coffee's keys");
+                Element<Xamarin.Forms.Button>("NanoRemoveItemButton").SendClicked();
+                host.Until(() => Element<Xamarin.Forms.Entry>("NanoOperatorPermissionUserEntry").IsVisible, "supervisor asked");
+                Assert.Equal("Cancelar item", cart.Title);
+
+                var login = Element<Xamarin.Forms.Button>("NanoOperatorPermissionLoginButton");
+                Element<Xamarin.Forms.Entry>("NanoOperatorPermissionUserEntry").Text = "maria";
+                foreach (var password in new[] { "9999", "4321" })
+                {
+                    Element<Xamarin.Forms.Entry>("NanoOperatorPermissionPasswordEntry").Text = password;
+                    host.Until(() => login.IsEnabled, "login key enabled");
+                    login.SendClicked();
+                    if (password == "9999")
+                    {
+                        host.Until(() => Element<Xamarin.Forms.Label>("NanoOperatorPermissionFailLabel").IsVisible, "wrong password refused");
+                        Assert.Equal("Usuário e/ou senha inválidos", cart.LoginFailMessage);
+                    }
+                }
+                var notification = Element<Draberix.Pdv.Nano.Mobile_Controls.NotificationScreen>("NanoNotificationScreen");
+                host.Until(() => notification.IsVisible && cart.QuestionMessage == "Confirma o cancelamento do item ?", "cancel question");
+                ((Xamarin.Forms.Grid)((Xamarin.Forms.Frame)notification.Content).Content).Children.OfType<Xamarin.Forms.Button>().Single(n => n.Text == "Sim").SendClicked();
+                host.Until(() => cart.CartItems.Count == 0, "coffee cancelled");
             }
             finally
             {
