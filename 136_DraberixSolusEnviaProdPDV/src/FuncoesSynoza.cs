@@ -49,7 +49,7 @@ namespace Draberix.Solus.EnviaProdPDV
         public Func<int[], bool> CargaProdutosSupervisorPdv;
         /// <summary>The products ticked in frmSelProds (those of a ticked group), set when it closes.</summary>
         public List<ParamProd> Selecionados = new List<ParamProd>();
-        private StreamWriter arqScript;
+        private static StreamWriter arqScript;
 
         public readonly string SQLProdutos = "SELECT CODPROD, CODBARRA, DESCRICAO, UNIDADE, PRECOVEND, CODTRIB, CODALIQ, IDNCM, CODGRUPO, INATIVO, EMBALAGEM FROM CDPRODUTOS";
 
