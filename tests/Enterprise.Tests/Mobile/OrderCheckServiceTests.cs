@@ -391,14 +391,12 @@ namespace Enterprise.Tests.Mobile
                 var page = (Draberix.Pdv.Nano.Pages.CartPage)app.MainPage;
                 T Element<T>(string name) where T : Xamarin.Forms.Element => Xamarin.Forms.NameScopeExtensions.FindByName<T>(page, name);
                 void Tap(string name) => Element<Xamarin.Forms.View>(name).GestureRecognizers.OfType<Xamarin.Forms.TapGestureRecognizer>().Single().SendTapped(Element<Xamarin.Forms.View>(name));
-                var filter = Element<Xamarin.Forms.Picker>("NanoOrderCheckFilterPicker");
                 var confirm = Element<Xamarin.Forms.Button>("NanoConfirmOperationButton");
                 // The filter picked (again, if a reload of the map in the background went back to the default) until the map lists
                 // only checks of that status, the given one among them.
-                void PickFilter(int index, int code, Draberix.Solus.Pdv.Application.ViewModels.Models.OrderCheckModels.Status status) => host.Until(() =>
+                void PickFilter(string button, int code, Draberix.Solus.Pdv.Application.ViewModels.Models.OrderCheckModels.Status status) => host.Until(() =>
                 {
-                    filter.SelectedIndex = -1;
-                    filter.SelectedIndex = index;
+                    Element<Xamarin.Forms.Button>(button).SendClicked();
                     Thread.Sleep(1000);
                     try
                     {
@@ -417,14 +415,14 @@ namespace Enterprise.Tests.Mobile
                 Element<Xamarin.Forms.Button>("NanoConfirmOrderCheckButton").SendClicked();
 
                 host.Until(() => cart.OrderCheckMapIsVisible && cart.CurrentOrderChecksMap != shown && !cart.IsLoading, "the map again", 60);
-                PickFilter(2, 4, Draberix.Solus.Pdv.Application.ViewModels.Models.OrderCheckModels.Status.Available);
+                PickFilter("NanoFilterAvailableButton", 4, Draberix.Solus.Pdv.Application.ViewModels.Models.OrderCheckModels.Status.Available);
                 SelectOnMap(host, cart, page, 4, null, Draberix.Solus.Pdv.Application.ViewModels.Models.OrderCheckModels.Status.Available);
                 AddByBarcode(host, cart, page, "7891000100202");
                 host.Until(() => cart.CartItems.Count == 1, "one item");
                 shown = cart.CurrentOrderChecksMap;
                 Element<Xamarin.Forms.Button>("NanoConfirmOrderCheckButton").SendClicked();
                 host.Until(() => cart.OrderCheckMapIsVisible && cart.CurrentOrderChecksMap != shown && !cart.IsLoading, "the map again", 60);
-                PickFilter(3, 3, Busy);
+                PickFilter("NanoFilterConsumingButton", 3, Busy);
                 SelectOnMap(host, cart, page, 3, null, Busy);
                 Tap("NanoLabelRightOrderCheck");
                 Tap("NanoGridOrderCheckCloseButton");
