@@ -437,6 +437,72 @@ namespace Enterprise.Tests.Erp
             Assert.Equal("S", Convert.ToString(Valor("SELECT INATIVO FROM CDPRODUTOS WHERE CODBARRA = '222'")));
         }
 
+        // PDV > Enviar produtos aos PDVs (136), "Selecionar produtos": two products of a group are ticked (the pack with its
+        // CDEMBALAGEM row among them), a third is not; the terminal script in CFG_SYNOZA.PASTA_SERVER holds the two products,
+        // then their packaging, the supervisor load is released for the installed tills 1 and 2 and the screen says it is done.
+        [Fact]
+        public void EnviaProdutosSelecionadosAosPdvs()
+        {
+            string pasta = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "srv_" + Guid.NewGuid().ToString("N"));
+            System.IO.Directory.CreateDirectory(pasta);
+            string sup = "supervisor_pdv_" + Guid.NewGuid().ToString("N").Substring(0, 10);
+            System.Globalization.CultureInfo cultura = System.Threading.Thread.CurrentThread.CurrentCulture;
+            string script;
+            try
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("pt-BR");
+                Inicia(principal =>
+                {
+                    Supervisor(sup, Enterprise.Tests.ErpLibs.ErpLibsTests.Schema("supervisor_pdv.sql")
+                        + "INSERT INTO param_integrador (id_empresa, ativo, nome_bd_externo) VALUES (1, 1, '" + Global.Dados.db.Database + "')");
+                    Ui.WhenOpen(f => f is Draberix.Solus.EnviaProdPDV.frmSelProds, f =>
+                    {
+                        foreach (TreeNode n in ((Draberix.Solus.EnviaProdPDV.frmSelProds)f).trvProd.Nodes.Cast<TreeNode>().SelectMany(g => g.Nodes.Cast<TreeNode>()))
+                            n.Checked = n.Text.StartsWith("21 ") || n.Text.StartsWith("22 ");
+                        ((Button)f.AcceptButton).PerformClick();
+                    });
+                    Ui.WhenOpen(f => f is Draberix.Solus.EnviaProdPDV.frmAtualizaProdutos, tela => { try {
+                        C<RadioButton>(tela, "rdSelecao").Checked = true;
+                        ((Button)Ui.Find(tela, "btnConfirmar")).PerformClick();
+                    } catch (Exception ex) { Mensagens.Add(ex.ToString()); tela.Close(); } });
+                    // As a user would, the menu is used once the start page has loaded: its news panel fills from a worker thread a
+                    // second after the sign-in (mdlMain's timer), and here it ends with the "Serviço Indisponível" notice.
+                    DateTime limite = DateTime.Now.AddSeconds(30);
+                    while (!Ui.Find(principal, "lblServicoIndisponivel").Visible && DateTime.Now < limite) { Application.DoEvents(); System.Threading.Thread.Sleep(50); }
+                    Menu(principal, "PDV", "Enviar produtos aos PDVs");
+                }, "INSERT INTO CDGRUPOS (IDGRUPO, CODGRUPO, GRUPO, INATIVO) VALUES (1, 1, 'MERCEARIA', 'N')",
+                   "INSERT INTO CDPRODUTOS (CODPROD, CODBARRA, DESCRICAO, DESCRNF, UNIDADE, PRECOVEND, INATIVO, CODTRIB, CODALIQ, IDNCM, CODTIPOPRODUTO, CODGRUPO, EMBALAGEM, DTALTER, HRALTER) VALUES "
+                   + "(21, '7891000100221', 'ACUCAR 1KG', 'ACUCAR', 'UN', 5, 'N', 1, 1, 1, 1, 1, 'N', '2026-12-13', '10:00:00'), (22, '7891000100222', 'ACUCAR FARDO 10X1KG', 'ACUCAR', 'FD', 48, 'N', 1, 1, 1, 1, 1, 'S', '2026-12-13', '10:00:00'),"
+                   + " (23, '7891000100223', 'ACUCAR 2KG', 'ACUCAR', 'UN', 9, 'N', 1, 1, 1, 1, 1, 'N', '2026-12-13', '10:00:00')",
+                   "INSERT INTO CDEMBALAGEM (CODEMBAL, CODBARRA_EMBAL, CODBARRA_PROD, QTDE) VALUES (1, '7891000100222', '7891000100221', 10)",
+                   "INSERT INTO PARAM_PDV (PDV, INSTALADO) VALUES (1, 'S'), (2, 'S')",
+                   "INSERT INTO CFG_SYNOZA (PASTA_SERVER, DH_ALTER_PROD) VALUES ('" + pasta + "', '2026-12-13 09:00')");
+                script = System.IO.File.ReadAllText(System.IO.Path.Combine(pasta, "script.sql"));
+            }
+            finally { System.Threading.Thread.CurrentThread.CurrentCulture = cultura; System.IO.Directory.Delete(pasta, true); }
+            Assert.True(Mensagens.FirstOrDefault() == "A carga foi gerada com sucesso!", string.Join(" | ", Mensagens));
+            string[] linhas = script.Split(new[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
+            Assert.Equal(new[] { "DELETE FROM CAD_PRODUTOS WHERE CODBARRA = '7891000100221'", "INSERT INTO CAD_PRODUTOS", "DELETE FROM CAD_PRODUTOS WHERE CODBARRA = '7891000100222'", "INSERT INTO CAD_PRODUTOS",
+                "DELETE FROM CAD_EMBALAGEM WHERE CODBARRA_EMBAL = '7891000100221'", "DELETE FROM CAD_EMBALAGEM WHERE CODBARRA_EMBAL = '7891000100222'", "INSERT INTO CAD_EMBALAGEM" },
+                linhas.Select(l => l.StartsWith("INSERT") ? string.Join(" ", l.Split(' ', '(').Take(3)) : l));
+            Assert.Contains("'7891000100221'", linhas[6]);
+            Assert.DoesNotContain("7891000100223", script);
+            Assert.Equal(new[] { 1, 2 }, Supervisor(sup, "SELECT cod_pdv FROM carga_pdv WHERE tipo = 'produtos' AND carga_em_consumo = 0 ORDER BY cod_pdv").Select(r => Convert.ToInt32(r[0])));
+        }
+
+        /// <summary>Runs SQL on the PDV supervisor database (created on first use) and gives the rows it returns.</summary>
+        static List<object[]> Supervisor(string banco, string sql)
+        {
+            var linhas = new List<object[]>();
+            using (var c = new System.Data.SqlClient.SqlConnection("Data Source=127.0.0.1,1433;Initial Catalog=" + banco + ";User ID=sa;Password=sa;Pooling=false;"))
+            {
+                c.Open();
+                using (var r = new System.Data.SqlClient.SqlCommand(sql, c).ExecuteReader())
+                    while (r.Read()) { var v = new object[r.FieldCount]; r.GetValues(v); linhas.Add(v); }
+            }
+            return linhas;
+        }
+
         // Financial posting of a sale: the entry is started for the order (bsLANC_FINANCEIRO.iniciar), its payment
         // screen takes 60,00 in cash and the rest on a card condition of 2 instalments and saves; LANC_FIN holds the
         // cash title and the two card titles, and the screen's balance goes 100,00 -> 40,00 -> 0,00.
