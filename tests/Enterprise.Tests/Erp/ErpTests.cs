@@ -445,7 +445,7 @@ namespace Enterprise.Tests.Erp
         {
             string pasta = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "srv_" + Guid.NewGuid().ToString("N"));
             System.IO.Directory.CreateDirectory(pasta);
-            string sup = "supervisor_pdv_" + Guid.NewGuid().ToString("N").Substring(0, 10);
+            DatabaseConnection sup = null;
             System.Globalization.CultureInfo cultura = System.Threading.Thread.CurrentThread.CurrentCulture;
             string script;
             try
@@ -453,8 +453,8 @@ namespace Enterprise.Tests.Erp
                 System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("pt-BR");
                 Inicia(principal =>
                 {
-                    Supervisor(sup, Enterprise.Tests.ErpLibs.ErpLibsTests.Schema("supervisor_pdv.sql")
-                        + "INSERT INTO param_integrador (id_empresa, ativo, nome_bd_externo) VALUES (1, 1, '" + Global.Dados.db.Database + "')");
+                    sup = Enterprise.Tests.ErpLibs.ErpLibsTests.NewDb("supervisor_pdv.sql");
+                    Assert.True(sup.ToModify("INSERT INTO param_integrador (id_empresa, ativo, nome_bd_externo) VALUES (1, 1, '" + Global.Dados.db.Database + "')"), sup.LastError);
                     Ui.WhenOpen(f => f is Draberix.Solus.EnviaProdPDV.frmSelProds, f =>
                     {
                         foreach (TreeNode n in ((Draberix.Solus.EnviaProdPDV.frmSelProds)f).trvProd.Nodes.Cast<TreeNode>().SelectMany(g => g.Nodes.Cast<TreeNode>()))
@@ -487,20 +487,7 @@ namespace Enterprise.Tests.Erp
                 linhas.Select(l => l.StartsWith("INSERT") ? string.Join(" ", l.Split(' ', '(').Take(3)) : l));
             Assert.Contains("'7891000100221'", linhas[6]);
             Assert.DoesNotContain("7891000100223", script);
-            Assert.Equal(new[] { 1, 2 }, Supervisor(sup, "SELECT cod_pdv FROM carga_pdv WHERE tipo = 'produtos' AND carga_em_consumo = 0 ORDER BY cod_pdv").Select(r => Convert.ToInt32(r[0])));
-        }
-
-        /// <summary>Runs SQL on the PDV supervisor database (created on first use) and gives the rows it returns.</summary>
-        static List<object[]> Supervisor(string banco, string sql)
-        {
-            var linhas = new List<object[]>();
-            using (var c = new System.Data.SqlClient.SqlConnection("Data Source=127.0.0.1,1433;Initial Catalog=" + banco + ";User ID=sa;Password=sa;Pooling=false;"))
-            {
-                c.Open();
-                using (var r = new System.Data.SqlClient.SqlCommand(sql, c).ExecuteReader())
-                    while (r.Read()) { var v = new object[r.FieldCount]; r.GetValues(v); linhas.Add(v); }
-            }
-            return linhas;
+            Assert.Equal(new[] { 1, 2 }, sup.AsDataset("SELECT cod_pdv FROM carga_pdv WHERE tipo = 'produtos' AND carga_em_consumo = 0 ORDER BY cod_pdv").Tables[0].Rows.Cast<DataRow>().Select(r => Convert.ToInt32(r[0])));
         }
 
         // Financial posting of a sale: the entry is started for the order (bsLANC_FINANCEIRO.iniciar), its payment
