@@ -517,7 +517,12 @@ namespace Enterprise.Tests.Mobile
             Element<Xamarin.Forms.Button>("NanoConfirmOperationButton").SendClicked();
             host.Until(() => cart.OperationState.CurrentCashierOpening?.Status == CashierOpeningModel.CashierStatus.Open, "cashier open");
             host.Until(() => cart.CurrentOrderChecks.Count > 0 && !cart.IsLoading, "order checks loaded");
+            // The button's map load runs on its own; a check is picked once it is shown, as a load that ended after the
+            // next confirmation would put back the map read before it (FillOrderCheckUpdate makes the checks missing from
+            // its older read available again).
+            var shown = cart.CurrentOrderChecksMap;
             Element<Xamarin.Forms.Button>("NanoOrderCheckMapButton").SendClicked();
+            host.Until(() => cart.CurrentOrderChecksMap != shown, "the map button's map");
         }
 
         /// <summary>The ERP's data for a store with two POS (this one and another), order checks 1 to 20, two products (the coffee's classification with a note), a network printer on the given port.</summary>
