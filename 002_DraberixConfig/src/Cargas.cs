@@ -206,7 +206,7 @@ namespace Draberix.Config
                 EnviaCargaPDV ec = new EnviaCargaPDV(Global.Db.Dados, Global.Db.dbu, Global.Db.Ast);
                 // Truncates the start date to midnight of that day, so the whole previous day is
                 // included. For example, 10:45 becomes 00:00.
-                dtAnterior = (dtAnterior.Date.ToShortDateString() + "00.00.00.000").ToDateTime() ;
+                dtAnterior = dtAnterior.Date;
 
                 ec.DtInicio = dtAnterior;
                 ec.OnOpen = true;

@@ -63,7 +63,7 @@ namespace Draberix.Solus.EnviaCargaPDV
             bs.Open();
             FilePath = Application.StartupPath + "\\script.sql";
             OnOpen = true;
-            DtInicio = (DateTime.Now.Date.ToShortDateString() + "00.00.00.000").ToDateTime();
+            DtInicio = DateTime.Now.Date;
             RefazAtualizacao = false;
             dbConn = adb;
             dbUt = adbu;
