@@ -139,9 +139,10 @@ namespace Draberix.Config
                 }
                 finally
                 {
-                    // The splash form is disposed here, yet AddProgress is called on it again
-                    // further down.
-                    frm.Dispose();
+                    // The splash form is disposed here unless the login succeeded; in that case it
+                    // is still used further down and disposed there.
+                    if (!bolLoginOK)
+                        frm.Dispose();
                 }
 
                 // The main window opens only when the database is open, an administrator logged
@@ -164,11 +165,13 @@ namespace Draberix.Config
 
                             Application.EnableVisualStyles();
                             frm.AddProgress("Carregando CFG...");
+                            frm.Dispose();
 
                             Application.Run(new frmPrincipal());
                         }
                         else
                         {
+                            frm.Dispose();
                             Application.Exit();
                         }
                     }
