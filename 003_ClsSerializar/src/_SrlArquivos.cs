@@ -467,9 +467,8 @@ namespace ClsSerializar
 
             List<Pedido> codPedidos = new List<Pedido>();
             // Each ';'-separated piece becomes one Pedido holding only CodPedido, with no Status.
-            // Split never returns an empty array, so an empty stored value still yields one Pedido
-            // built from an empty string.
-            List<string> pedidos = new List<string>(PdvSerialize.getValue(enmVDAPDV.CODPEDIDO.ToString()).Split(';'));
+            // An absent or empty stored value yields no Pedido at all.
+            List<string> pedidos = new List<string>((PdvSerialize.getValue(enmVDAPDV.CODPEDIDO.ToString()) ?? "").Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries));
             pedidos.ForEach(p => codPedidos.Add(new Pedido { CodPedido = ConvertValue.ToInt(p) }));
             Vda.InfoVenda.CodPedidos = new List<Pedido>(codPedidos);
 
