@@ -5,6 +5,7 @@ namespace ClsSerializar
     /// <summary>
     /// Order returned for a sale. DHEmissao is kept as text, not as a date.
     /// </summary>
+    [System.Serializable()]
     public class Pedido
     {
         private int codPedido = 0;

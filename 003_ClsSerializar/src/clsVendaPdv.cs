@@ -229,6 +229,7 @@ namespace ClsSerializar
     /// estrutura responsável pelo recebimento da info
     /// de observação do item da venda ou cupom não fiscal
     /// </summary>
+    [Serializable()]
     public class _Observacoes
     {
         public String Observacao = "";
