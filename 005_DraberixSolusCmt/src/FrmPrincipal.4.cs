@@ -451,7 +451,9 @@ namespace Draberix.Solus.Cmt
                         {
                             prod.Qtde = resto;
                             prod.VlrTotal = blComanda.getValorTotal(prod.VlrVenda, resto, Gbl.Dados.Par.Vendas.Truncar_Vlr_Prod);
-                            Pacote.Items.Insert(item, prod);
+                            Prod prodResto = new Prod();
+                            prod.CopyInstance(prodResto);
+                            Pacote.Items.Insert(item, prodResto);
                         }
 
                         //Para cada qtde, vou inserir um objeto igual a prod, porém com a qtde "1".
