@@ -468,10 +468,9 @@ namespace Draberix.Solus.Cmt
                 // With an empty item list nothing happens.
                 if (CfgTerminais[Term].Items.Count > 0)
                 {
-                    // This branch relies on qtdeSeparada and idSeparaUnd still holding the values
-                    // from the last GravaUltimoItem call. Those fields are shared by all
-                    // terminals, not kept per terminal.
-                    if (CfgTerminais[Term].Items[CfgTerminais[Term].Items.Count - 1].Flags.SeparaUnidades && qtdeSeparada > 1)
+                    // This branch reads the split group of the last item from the row whose ID is
+                    // in TAG, since only non-weighable items are split into several rows.
+                    if (CfgTerminais[Term].Items[CfgTerminais[Term].Items.Count - 1].Flags.SeparaUnidades && !CfgTerminais[Term].Items[CfgTerminais[Term].Items.Count - 1].Flags.Pesavel)
                     {
                         int Idx = CfgTerminais[Term].Items.Count - 1;
                         int Tag = (int)((ProdSerialized)CfgTerminais[Term].Items[Idx]).TAG;
@@ -479,6 +478,21 @@ namespace Draberix.Solus.Cmt
                         // cancel.
                         if (Tag != 0)
                         {
+                            bool fechar = Gbl.Dados.Db.Conn.State != System.Data.ConnectionState.Open;
+                            if (fechar) Gbl.Dados.Db.Conn.Open();
+                            try
+                            {
+                                using (System.Data.IDbCommand cmd = Gbl.Dados.Db.Conn.CreateCommand())
+                                {
+                                    cmd.CommandText = "SELECT IDSEPARAUND FROM " + (CfgTerminais[Term].Items[Idx].Flags.ProdAuxiliar ? "CMTCOMANDAVDAAUX" : "CMTCOMANDAVDA") + " WHERE ID = @ID";
+                                    System.Data.IDbDataParameter p = cmd.CreateParameter();
+                                    p.ParameterName = "@ID";
+                                    p.Value = Tag;
+                                    cmd.Parameters.Add(p);
+                                    idSeparaUnd = ConvertValue.ToInt(cmd.ExecuteScalar());
+                                }
+                            }
+                            finally { if (fechar) Gbl.Dados.Db.Conn.Close(); }
                             Gbl.Dados.SqlAst.Clear();
                             if (!CfgTerminais[Term].Items[Idx].Flags.ProdAuxiliar)
                             {
