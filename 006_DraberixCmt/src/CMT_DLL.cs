@@ -34,7 +34,7 @@ namespace Draberix.Cmt
 
                 String Msg = Colleter.Recebe();
                 int id = Colleter.GetNrTerminal();
-                if (Msg.Trim() != "")
+                if (Msg.Trim() != "" && id >= 0 && id < Terminais.Count)
                 {
                     // The hub returns one message and the terminal it came from, and the answer is
                     // stored at that list index, so list position must equal the hub's terminal
@@ -46,22 +46,26 @@ namespace Draberix.Cmt
                 {
                     if (Terminais[x].Pergunta.Prompt.Trim() != "")
                     {
-                        //Formata com 16 de cada
-                        if (Terminais[x].Pergunta.Titulo.Length > 16)
+                        String Frase;
+                        lock (Terminais[x])
                         {
-                            // Titles longer than 16 characters are cut, e.g. a 20-character title
-                            // keeps its first 16.
-                            Terminais[x].Pergunta.Titulo = Terminais[x].Pergunta.Titulo.Substring(0, 16);
+                            //Formata com 16 de cada
+                            if (Terminais[x].Pergunta.Titulo.Length > 16)
+                            {
+                                // Titles longer than 16 characters are cut, e.g. a 20-character title
+                                // keeps its first 16.
+                                Terminais[x].Pergunta.Titulo = Terminais[x].Pergunta.Titulo.Substring(0, 16);
+                            }
+                            // The title is padded to exactly 16 characters so the prompt always starts
+                            // at position 16 of the frame.
+                            Frase = Terminais[x].Pergunta.Titulo.PadRight(16, ' ') + Terminais[x].Pergunta.Prompt;
+                            // Clearing both fields marks the prompt as taken, so the next pass does not
+                            // send it again.
+                            Terminais[x].Pergunta.Titulo = "";
+                            Terminais[x].Pergunta.Prompt = "";
                         }
-                        // The title is padded to exactly 16 characters so the prompt always starts
-                        // at position 16 of the frame.
-                        String Frase = Terminais[x].Pergunta.Titulo.PadRight(16, ' ') + Terminais[x].Pergunta.Prompt;
                         Processa();
                         Colleter.Envia(x, Frase);
-                        // Clearing both fields marks the prompt as sent, so the next pass does not
-                        // send it again.
-                        Terminais[x].Pergunta.Titulo = "";
-                        Terminais[x].Pergunta.Prompt = "";
                     }
                 }
 
@@ -74,8 +78,16 @@ namespace Draberix.Cmt
                         Processa();
                         // Each line is framed with a leading space, line feed and carriage return,
                         // and ends with a space.
-                        Colleter.Imprimir(x, " " + (char)10 + "\r" + Terminais[x].Impressao[0] + " ");
-                        Terminais[x].Impressao.RemoveAt(0);
+                        String Linha;
+                        lock (Terminais[x])
+                        {
+                            Linha = Terminais[x].Impressao[0];
+                        }
+                        Colleter.Imprimir(x, " " + (char)10 + "\r" + Linha + " ");
+                        lock (Terminais[x])
+                        {
+                            Terminais[x].Impressao.RemoveAt(0);
+                        }
                     }
                 }
 
@@ -175,8 +187,11 @@ namespace Draberix.Cmt
         public override void Enviar(string aTitulo, string aPrompt)
         {
             CfgTerminal Terminal = GetCfgTerminal(Terminais, NrTerminal);
-            Terminal.Pergunta.Titulo = aTitulo;
-            Terminal.Pergunta.Prompt = aPrompt;
+            lock (Terminal)
+            {
+                Terminal.Pergunta.Titulo = aTitulo;
+                Terminal.Pergunta.Prompt = aPrompt;
+            }
         }
 
         public override string Receber()
@@ -197,7 +212,10 @@ namespace Draberix.Cmt
         public override void Imprimir(List<String> Items)
         {
             CfgTerminal Terminal = GetCfgTerminal(Terminais, NrTerminal);
-            Terminal.Impressao.AddRange(Items);
+            lock (Terminal)
+            {
+                Terminal.Impressao.AddRange(Items);
+            }
         }
 
         public override void setPasso(int idxTerminal, enmPassoTerminal Passo)
