@@ -14,6 +14,7 @@ namespace Draberix.Cmt
         #region ATRIBUTOS
 
         public static List<CfgTerminalJaia> Terminais = new List<CfgTerminalJaia>();
+        private static readonly object travaTerminais = new object();
         private enmStatusTerminal status;
         public static Thread Processo = null;
 
@@ -47,6 +48,13 @@ namespace Draberix.Cmt
                 if (Abortar)
                 {
                     return;
+                }
+                // Each pass works on a copy taken under the lock, so terminals can be added or
+                // removed by Conectar meanwhile.
+                List<CfgTerminalJaia> Terminais;
+                lock (travaTerminais)
+                {
+                    Terminais = new List<CfgTerminalJaia>(CMT_JAIA.Terminais);
                 }
                 for (int i = 0; i < Terminais.Count; i++)
                 {
@@ -429,7 +437,10 @@ namespace Draberix.Cmt
                             {
                                 if (Terminais.Count == 0)
                                 {
-                                    Terminais.Add(Terminal);
+                                    lock (travaTerminais)
+                                    {
+                                        Terminais.Add(Terminal);
+                                    }
                                 }
                                 else
                                 {
@@ -547,8 +558,11 @@ namespace Draberix.Cmt
                     }
                     else // se o terminal estiver marcado para ser removido
                     {
-                        Terminais.Remove(terminal);
-                        Terminais.Add(T);
+                        lock (travaTerminais)
+                        {
+                            Terminais.Remove(terminal);
+                            Terminais.Add(T);
+                        }
                     }
                 }
                 else
@@ -557,14 +571,20 @@ namespace Draberix.Cmt
                     iniciarTransmissao = true;
 
                     T.DesconectouServer = true;
-                    Terminais.Add(T);
+                    lock (travaTerminais)
+                    {
+                        Terminais.Add(T);
+                    }
                     servidorDesconectado = true;
                 }
             }
             else
             {
                 terminal = T;
-                Terminais.Add(terminal);
+                lock (travaTerminais)
+                {
+                    Terminais.Add(terminal);
+                }
             }
         }
         /// <summary>
@@ -660,7 +680,10 @@ namespace Draberix.Cmt
 
                     terminal.Desconectou = true;
 
-                    Terminais.Remove(terminal);
+                    lock (travaTerminais)
+                    {
+                        Terminais.Remove(terminal);
+                    }
                 }
             }
 
@@ -712,7 +735,10 @@ namespace Draberix.Cmt
                     catch { }
                 }
 
-                Terminais.Clear();
+                lock (travaTerminais)
+                {
+                    Terminais.Clear();
+                }
 
                 return true;
             }
