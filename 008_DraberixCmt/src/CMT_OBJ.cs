@@ -49,7 +49,7 @@ namespace Draberix.Cmt
 
             if (Clt != null)
             {
-                if (Status != enmStatusTerminal.comErro)
+                if (status != enmStatusTerminal.comErro)
                 {
                     Clt.Conectar(NrTerminal, Porta, ref status, idx,iniciarTransmissao);
                     this.Endereco = Porta;
