@@ -211,6 +211,7 @@ namespace Draberix.Cmt
                 //### IMPRESSAO ####
                 for (i = 0; i < Terminais.Count; i++)
                 {
+                    lock (Terminais[i].Impressao)
                     if (Terminais[i].Impressao.Count > 0)
                     {
                         if (Terminais[i].Impressao[0].Length > 0)
@@ -472,7 +473,8 @@ namespace Draberix.Cmt
             // printed by the transmission thread.
             Tml = GetCfgTerminal(Terminais, NrTerminal);
 
-            Tml.Impressao.AddRange(Items);
+            lock (Tml.Impressao)
+                Tml.Impressao.AddRange(Items);
         }
         #endregion
 
