@@ -112,7 +112,10 @@ namespace Concentrador.BL
                 // Keep the pdv_venda_cf_item foreign key drops ahead of the cad_produto_codbarra
                 // key drops, and drop pdv_venda_nfce after its pdv_venda_nfce_* tables. SQL Server
                 // refuses to drop a key or table that a foreign key still references.
-                string sscriptremocaoconstraint = @"if exists(SELECT 1 FROM sys.key_constraints AS f 
+                string sscriptremocaoconstraint = @"if exists(SELECT 1 FROM sys.foreign_keys AS f INNER JOIN sys.foreign_key_columns AS fc ON f.OBJECT_ID = fc.constraint_object_id 
+where OBJECT_NAME(f.parent_object_id) = 'pdv_rz' and f.name = 'fk_pdv_rz_ref_cad_operador_caixa') 
+ALTER TABLE pdv_rz DROP CONSTRAINT fk_pdv_rz_ref_cad_operador_caixa; 
+if exists(SELECT 1 FROM sys.key_constraints AS f 
 INNER JOIN sys.tables AS t ON f.parent_object_id = t.object_id 
 where t.name = 'cad_operador_caixa' and f.name = 'uk_cad_operador_caixa') 
 ALTER TABLE cad_operador_caixa DROP CONSTRAINT uk_cad_operador_caixa; 
@@ -126,9 +129,6 @@ ALTER TABLE pdv_venda_cf_item DROP CONSTRAINT fk_pdv_venda_cf_item_ref_cad_produ
 if exists(SELECT 1 FROM sys.foreign_keys AS f INNER JOIN sys.foreign_key_columns AS fc ON f.OBJECT_ID = fc.constraint_object_id 
 where OBJECT_NAME(f.parent_object_id) = 'pdv_venda_cf_item' and f.name = 'fk_pdv_venda_cf_item_ref_cad_produto_codbarra2') 
 ALTER TABLE pdv_venda_cf_item DROP CONSTRAINT fk_pdv_venda_cf_item_ref_cad_produto_codbarra2; 
-if exists(SELECT 1 FROM sys.foreign_keys AS f INNER JOIN sys.foreign_key_columns AS fc ON f.OBJECT_ID = fc.constraint_object_id 
-where OBJECT_NAME(f.parent_object_id) = 'pdv_rz' and f.name = 'fk_pdv_rz_ref_cad_operador_caixa') 
-ALTER TABLE pdv_rz DROP CONSTRAINT fk_pdv_rz_ref_cad_operador_caixa; 
 if exists(SELECT 1 FROM sys.key_constraints AS f  
 INNER JOIN sys.tables AS t ON f.parent_object_id = t.object_id 
 where t.name = 'cad_produto_codbarra' and f.name = 'uk_cad_produto_codbarra' )  

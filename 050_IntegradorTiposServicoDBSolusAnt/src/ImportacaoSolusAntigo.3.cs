@@ -226,7 +226,10 @@ namespace Integrador.TiposServico.DBSolusAntigo
                 // pk_cad_produto_codbarra, because SQL Server refuses to drop a primary key that a
                 // foreign key still references. The pdv_venda_nfce child tables are dropped before
                 // pdv_venda_nfce itself.
-                comandoTemp = "if exists(SELECT 1 FROM sys.key_constraints AS f "
+                comandoTemp = "if exists(SELECT 1 FROM sys.foreign_keys AS f INNER JOIN sys.foreign_key_columns AS fc ON f.OBJECT_ID = fc.constraint_object_id "
+                                + "where OBJECT_NAME(f.parent_object_id) = 'pdv_rz' and f.name = 'fk_pdv_rz_ref_cad_operador_caixa') "
+                                + "ALTER TABLE pdv_rz DROP CONSTRAINT fk_pdv_rz_ref_cad_operador_caixa; "
+                                + "if exists(SELECT 1 FROM sys.key_constraints AS f "
                                 + "INNER JOIN sys.tables AS t ON f.parent_object_id = t.object_id "
                                 + "where t.name = 'cad_operador_caixa' and f.name = 'uk_cad_operador_caixa') "
                                 + "ALTER TABLE cad_operador_caixa DROP CONSTRAINT uk_cad_operador_caixa; "
@@ -256,10 +259,6 @@ namespace Integrador.TiposServico.DBSolusAntigo
                                 + "if exists(SELECT 1 FROM sys.foreign_keys AS f INNER JOIN sys.foreign_key_columns AS fc ON f.OBJECT_ID = fc.constraint_object_id "
                                 + "where OBJECT_NAME(f.parent_object_id) = 'cad_conta_corrente' and f.name = 'fk_cad_conta_corrente_ref_cad_banco') "
                                 + "ALTER TABLE cad_conta_corrente DROP CONSTRAINT fk_cad_conta_corrente_ref_cad_banco; "
-                    //-------------------------------------------------------------------------------------------------------
-                                + "if exists(SELECT 1 FROM sys.foreign_keys AS f INNER JOIN sys.foreign_key_columns AS fc ON f.OBJECT_ID = fc.constraint_object_id "
-                                + "where OBJECT_NAME(f.parent_object_id) = 'pdv_rz' and f.name = 'fk_pdv_rz_ref_cad_operador_caixa') "
-                                + "ALTER TABLE pdv_rz DROP CONSTRAINT fk_pdv_rz_ref_cad_operador_caixa; "
                     //-------------------------------------------------------------------------------------------------------
                                 + "if exists(SELECT 1 FROM sys.key_constraints AS f  "
                                 + "INNER JOIN sys.tables AS t ON f.parent_object_id = t.object_id "
