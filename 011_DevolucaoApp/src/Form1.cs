@@ -404,15 +404,17 @@ namespace DevolucaoApp
                             }
                             catch { Global.Log.Save("Erro ao movimentar o estoque do produto " + Item.Tab.CODBARRA); }
                         }
-                        // Removed items are reversed by posting their full QTDE as a Saida.
+                        // Removed items are reversed by posting their QTDE_Original as a Saida.
                         foreach (bsCDDEVOLUCAOITEM ItemRemovido in ItensRemovidos)  // produtos removidos
                         {
+                            if (ItemRemovido.Tab.QTDE_Original == 0)
+                                continue;
                             try
                             {
                                 // Removal movements are described with the server time. The
                                 // movement date is still DHALTER.
                                 string descMov = "Devolução Estorno " + Global.Db.DateTimeServer().ToString("dd/MM/yyyy HH:mm:ss");
-                                alterarEstoque.Alterar_Estoque(ItemRemovido.Tab.CODBARRA, ItemRemovido.Tab.QTDE, descMov,
+                                alterarEstoque.Alterar_Estoque(ItemRemovido.Tab.CODBARRA, ItemRemovido.Tab.QTDE_Original, descMov,
                                     Draberix.Solus.MovEstoque.TipoMovimentacao.Saida,
                                     "CREDITO_CLI", 0, "", bs.Tab.DHALTER);
                             }
