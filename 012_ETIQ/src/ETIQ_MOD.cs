@@ -292,7 +292,7 @@ namespace ETIQ
                         {
                             // Decimal values are formatted with two decimals and group separators
                             // under the current culture; ImprimeLinha later skips a field whose
-                            // text is exactly "0.00".
+                            // text is zero in this format ("0.00" or "0,00").
                             if (Dados[Idx].Valor.GetType() == typeof(decimal))
                                 return ((decimal)Dados[Idx].Valor).ToString("#,##0.00");
 
@@ -615,7 +615,7 @@ namespace ETIQ
                                 {
                                     // Empty fields and zero amounts are left off the label
                                     // entirely, so no command is buffered for them.
-                                    if ((C.Texto.Trim() != "") && (C.Texto.Trim() != "0.00"))
+                                    if ((C.Texto.Trim() != "") && (C.Texto.Trim() != "0.00") && (C.Texto.Trim() != (0m).ToString("#,##0.00")))
                                     {
                                         // Velocidade is used as a delay in milliseconds before
                                         // each buffered command, as well as after each label in
@@ -687,7 +687,7 @@ namespace ETIQ
 
                         ImprimeLinha();
 
-                        if (clsScript.LinhasFinais.Count == 0)
+                        if ((clsScript.LinhasFinais.Count == 0) || (Extencao == "tscimp"))
                             Fim();
                         else
                             ImprimeScriptFinal();
