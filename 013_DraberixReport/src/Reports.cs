@@ -730,7 +730,7 @@ namespace Draberix.Report
                             else if (DataBaseType == "SQLSERVER")
                                 _Report.Dictionary.Databases[i] = new StiSqlDatabase(_Report.Dictionary.Databases[i].Name, StringsConexao[i].StringConnection);
                             else if (DataBaseType == "ACCESS")
-                                _Report.Dictionary.Databases.Add(new StiOleDbDatabase(_Report.Dictionary.Databases[i].Name, StringsConexao[i].StringConnection));
+                                _Report.Dictionary.Databases[i] = new StiOleDbDatabase(_Report.Dictionary.Databases[i].Name, StringsConexao[i].StringConnection);
                         }
                     }
 
