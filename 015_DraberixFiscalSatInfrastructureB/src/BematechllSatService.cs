@@ -192,7 +192,7 @@ namespace Draberix.Fiscal.Sat.Infrastructure.Bematechll
 
                     // Warning fields are read only when the reply has more fields after the
                     // message.
-                    if (splitBar.Length > i + 1)
+                    if (splitBar.Length > i + 1 && ret.Length > 0)
                     {
                         string nWarningNumber = splitBar[++i];
                         ret = ret.Remove(0, nWarningNumber.Length + 1);
@@ -201,15 +201,16 @@ namespace Draberix.Fiscal.Sat.Infrastructure.Bematechll
                         {
                             // The warning message may or may not be followed by a separator, so
                             // one extra character is removed only when one is present.
-                            int inc = ((ret.Substring(0, 1)) == "|") ? (nWarningMessage.Length + 1) : (nWarningMessage.Length);
+                            int inc = (ret.Length > nWarningMessage.Length && (ret.Substring(nWarningMessage.Length, 1)) == "|") ? (nWarningMessage.Length + 1) : (nWarningMessage.Length);
                             ret = ret.Remove(0, inc);
                         }
 
                         // A warning is recorded only if its code or its message is non-blank; a
-                        // blank code with a message still goes to Convert and can throw.
+                        // blank code leaves the warning code unset.
                         if (!string.IsNullOrEmpty(nWarningNumber.Trim()) || !string.IsNullOrEmpty(nWarningMessage.Trim()))
                         {
-                            result.WarningMessage.Code = Convert.ToInt32(nWarningNumber);
+                            if (!string.IsNullOrEmpty(nWarningNumber.Trim()))
+                                result.WarningMessage.Code = Convert.ToInt32(nWarningNumber);
                             result.WarningMessage.Message = nWarningMessage;
                         }
                     }
