@@ -141,6 +141,7 @@ namespace Draberix.Functions
                 // MailAddress throws on a null, empty or malformed address, and the catch below
                 // turns that into false.
                 this.mail.From = new MailAddress(From);
+                limparMensagem();
                 this.mail.To.Add(To);
                 this.mail.Subject = aSubject;
                 this.mail.IsBodyHtml = false;
@@ -151,6 +152,7 @@ namespace Draberix.Functions
                 foreach (string item in aCc)
                     mail.CC.Add(item);
                 bool result = this.enviarEMail(this.mail,out erro);
+                limparMensagem();
 
                 return result;
             }
@@ -218,6 +220,7 @@ namespace Draberix.Functions
             try
             {
                 this.mail.From = new MailAddress(From);
+                limparMensagem();
                 this.mail.To.Add(To);
                 this.mail.Subject = aSubject;
                 this.mail.IsBodyHtml = true;
@@ -234,6 +237,7 @@ namespace Draberix.Functions
                     foreach (string item in aCc)
                         mail.CC.Add(item);
                     bool result = this.enviarEMail(this.mail, out erro, confirmacaoLeitura, notification);
+                    limparMensagem();
 
                     return result;
                 }
@@ -249,6 +253,15 @@ namespace Draberix.Functions
         #endregion
 
         #region enviar e-mail base
+        private void limparMensagem()
+        {
+            this.mail.To.Clear();
+            this.mail.CC.Clear();
+            foreach (Attachment item in this.mail.Attachments)
+                item.Dispose();
+            this.mail.Attachments.Clear();
+        }
+
         private bool enviarEMail(MailMessage aMail)
         {
             string erro;
