@@ -49,7 +49,7 @@ namespace Draberix.Functions
                 int tipo = (Controle.Font.FontFamily.Name == "Courier New" ? 0 : 5);
 
                 // At 800 and 1024 widths the font keeps its scaled size with no 5-point reduction.
-                if ((DivHorz == 0.75M) || (DivHorz == 0.78125M))
+                if ((DivHorz == 1M) || (DivHorz == 0.78125M))
                     tipo = 0;
 
                 Controle.Left       = ValorRedimensao(Controle.Left,DivHorz);
