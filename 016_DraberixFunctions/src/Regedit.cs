@@ -116,6 +116,33 @@ namespace Draberix.Functions
         }
 
         /// <summary>
+        /// Opens the key read-only, for reads that do not need write access. Failures leave _Reg null.
+        /// </summary>
+        private void AbrirRegistroLeitura()
+        {
+            try
+            {
+                RegistryKey iBase = null;
+                switch (TypeKeyRegistry)
+                {
+                    case enmTypeKeyRegistry.CLASSES_ROOT: iBase = Registry.ClassesRoot; break;
+                    case enmTypeKeyRegistry.CURRENT_CONFIG: iBase = Registry.CurrentConfig; break;
+                    case enmTypeKeyRegistry.CURRENT_USER: iBase = Registry.CurrentUser; break;
+                    case enmTypeKeyRegistry.LOCAL_MACHINE: iBase = Registry.LocalMachine; break;
+                    case enmTypeKeyRegistry.USERS: iBase = Registry.Users; break;
+                }
+                if (iBase != null)
+                {
+                    _Reg = iBase.OpenSubKey(_PathKey);
+                }
+            }
+            catch
+            {
+                _Reg = null;
+            }
+        }
+
+        /// <summary>
         /// CreateSubKey also opens an existing key, so calling it after a failed open is harmless.
         /// </summary>
         private Boolean CriarRegistro()
@@ -159,6 +186,10 @@ namespace Draberix.Functions
 
             // The open happens before the try, and the finally still closes whatever was opened.
             AbrirRegistro();
+            if (_Reg == null)
+            {
+                AbrirRegistroLeitura();
+            }
             try
             {
                 if (_Reg != null)
@@ -181,6 +212,10 @@ namespace Draberix.Functions
                 if (_Reg != null)
                 {
                     _Reg.SetValue(aName, aValue);
+                }
+                else
+                {
+                    throw new InvalidOperationException("Não foi possível abrir a chave de registro '" + _PathKey + "' para escrita.");
                 }
                 
             }
