@@ -244,7 +244,7 @@ namespace Draberix.Functions
             {
                 // Only digits and the letter P are kept, in either case, so any other separator or
                 // letter is dropped before the state rules run. A lower-case "p" is kept as is,
-                // and the SP rule then does not treat it as "P".
+                // and the SP rule treats it as "P".
                 if ("0123456789P".IndexOf(ie.Substring(iSeq - 1, 1), 0, StringComparison.OrdinalIgnoreCase) + 1 > 0)
                     strStart += ie.Substring(iSeq - 1, 1);
                 iSeq += 1;
@@ -447,6 +447,8 @@ namespace Draberix.Functions
                             case 9:
                                 verifyingDigit = (strStart.Trim() + "00000000").Substring(0, 9);
                                 break;
+                            default:
+                                return false;
                         }
 
                         // For 8 digits, a first digit of 0-5 or 8 selects modulus 10, and 6, 7 or
@@ -508,8 +510,7 @@ namespace Draberix.Functions
                                 // the order of computation.
                                 textNumber = (verifyingDigit.Substring(0, 6) + secondCheckSum + checkSum);
 
-                                if (textNumber == strStart)
-                                    boolRegistration = true;
+                                boolRegistration = (textNumber == strStart);
                             }
                         }
                         else if ("679".IndexOf(verifyingDigit.Substring(0, 1), 0, StringComparison.OrdinalIgnoreCase) + 1 > 0 && verifyingDigit.Length == 8)
@@ -559,8 +560,7 @@ namespace Draberix.Functions
                                 string secondCheckSum = ((rest == 0 ? "0" : Convert.ToString(11 - rest)).Substring((rest == 0 ? "0" : Convert.ToString(11 - rest)).Length - 1));
                                 textNumber = (verifyingDigit.Substring(0, 6) + secondCheckSum + checkSum);
 
-                                if (textNumber == strStart)
-                                    boolRegistration = true;
+                                boolRegistration = (textNumber == strStart);
                             }
                         }
                         else if ("0123458".IndexOf(verifyingDigit.Substring(1, 1), 0, StringComparison.OrdinalIgnoreCase) + 1 > 0 && verifyingDigit.Length == 9)
@@ -613,8 +613,7 @@ namespace Draberix.Functions
                                 string secondCheckSum = ((rest == 0 ? "0" : Convert.ToString(11 - rest)).Substring((rest == 0 ? "0" : Convert.ToString(11 - rest)).Length - 1));
                                 textNumber = (verifyingDigit.Substring(0, 7) + secondCheckSum + checkSum);
 
-                                if (textNumber == strStart)
-                                    boolRegistration = true;
+                                boolRegistration = (textNumber == strStart);
 
                             }
                         }
@@ -665,8 +664,7 @@ namespace Draberix.Functions
                                 string secondCheckSum = ((rest == 0 ? "0" : Convert.ToString(11 - rest)).Substring((rest == 0 ? "0" : Convert.ToString(11 - rest)).Length - 1));
                                 textNumber = (verifyingDigit.Substring(0, 7) + secondCheckSum + checkSum);
 
-                                if (textNumber == strStart)
-                                    boolRegistration = true;
+                                boolRegistration = (textNumber == strStart);
                             }
                         }
                     }
@@ -1009,7 +1007,7 @@ namespace Draberix.Functions
                             checkSum = Convert.ToString(0).Substring(Convert.ToString(0).Length - 1);
 
                         textNumber = (verifyingDigit.Substring(0, 7) + checkSum);
-                        if (textNumber == strStart.Substring(0, 8))
+                        if (strStart.Length >= 8 && textNumber == strStart.Substring(0, 8))
                             boolRegistration = true;
 
                         if (boolRegistration)
@@ -1132,6 +1130,8 @@ namespace Draberix.Functions
                             case 10:
                                 verifyingDigit = (strStart.Trim() + "000000000").Substring(0, 10);
                                 break;
+                            default:
+                                return false;
                         }
                         
                         if (verifyingDigit.Substring(0, 2) == "20" && verifyingDigit.Length == 9)
@@ -1199,7 +1199,7 @@ namespace Draberix.Functions
                         }
                         else
                         {
-                            verifyingDigit = (strStart.Trim() + "00000000").Substring(0, 13);
+                            verifyingDigit = (strStart.Trim() + "0000000000000").Substring(0, 13);
                             checkSum = verifyingDigit;
                             somaSum = 0;
 
@@ -1337,7 +1337,7 @@ namespace Draberix.Functions
                         // The rural-producer form is "P" plus 8 digits, a check digit, and 3 more
                         // digits, 13 characters in all. The check digit sits at index 9 and covers
                         // the 8 digits after the P.
-                        if (strStart.Substring(0, 1) == "P")
+                        if (strStart.StartsWith("P", StringComparison.OrdinalIgnoreCase))
                         {
                             //"Produtor Rural PF: 12 dígitos, sendo que o 1º deverá ser “P” e o 9º sempre “P” aba10Dig."
                             verifyingDigit = (strStart.Trim() + "0000000000000").Substring(0, 13);
