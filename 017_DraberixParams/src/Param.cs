@@ -368,7 +368,7 @@ namespace Draberix.Params
                     // Writes when file checking is off or Override is set, whether or not the file
                     // exists. With checking on and the file present, nothing is written and false
                     // is returned.
-                    Srl.Serialize(Filename, _Param, Format);
+                    return Srl.Serialize(Filename, _Param, Format);
                 }
                 else if (!File.Exists(Filename))
                 {
