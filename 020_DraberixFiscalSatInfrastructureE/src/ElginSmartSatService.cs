@@ -202,7 +202,7 @@ namespace Draberix.Fiscal.Sat.Infrastructure.ElginSmart
                     // The warning pair is read only if fields remain after the message. A reply
                     // with a warning code but no warning message makes the index throw, which ends
                     // up in the catch.
-                    if (returnStrBroken.Length > position + 1)
+                    if (returnStrBroken.Length > position + 1 && returnStrUTF8.Length > 0)
                     {
                         var codeWarn = returnStrBroken[++position];
                         returnStrUTF8 = returnStrUTF8.Remove(0, codeWarn.Length + 1);
@@ -211,7 +211,7 @@ namespace Draberix.Fiscal.Sat.Infrastructure.ElginSmart
                         {
                             // The warning message may be the last field, with no separator after
                             // it, so only remove the extra character when a "|" follows.
-                            int posWarn = returnStrUTF8.Substring(0, 1) == "|" ?
+                            int posWarn = returnStrUTF8.Length > messageWarn.Length && returnStrUTF8[messageWarn.Length] == '|' ?
                                           messageWarn.Length + 1 :
                                           messageWarn.Length;
                             returnStrUTF8 = returnStrUTF8.Remove(0, posWarn);
@@ -220,7 +220,8 @@ namespace Draberix.Fiscal.Sat.Infrastructure.ElginSmart
                         // non-blank code must still be numeric.
                         if (!String.IsNullOrEmpty(codeWarn.Trim()) || !String.IsNullOrEmpty(messageWarn.Trim()))
                         {
-                            result.WarningMessage.Code = Convert.ToInt32(codeWarn);
+                            if (!String.IsNullOrEmpty(codeWarn.Trim()))
+                                result.WarningMessage.Code = Convert.ToInt32(codeWarn);
                             result.WarningMessage.Message = messageWarn;
                         }
                     }
