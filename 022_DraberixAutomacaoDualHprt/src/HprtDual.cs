@@ -25,11 +25,14 @@ namespace Draberix.Automacao.Dual.Hprt
             try
             {
                 string CodigoGaveta = "";
-                CodigoGaveta = (Convert.ToChar(27).ToString()) + (Convert.ToChar(112).ToString()) + (Convert.ToChar(0).ToString());
+                CodigoGaveta = (Convert.ToChar(27).ToString()) + (Convert.ToChar(112).ToString()) + (Convert.ToChar(0).ToString()) + (Convert.ToChar(25).ToString()) + (Convert.ToChar(250).ToString());
                 reta_final = ImpressaoDireta.EnviaStringImpressora(CodigoGaveta).ToInt16();
+                TrataRetorno(reta_final, out retorno);
 
-                CodigoGaveta = (Convert.ToChar(27).ToString()) + (Convert.ToChar(112).ToString()) + (Convert.ToChar(1).ToString());
+                CodigoGaveta = (Convert.ToChar(27).ToString()) + (Convert.ToChar(112).ToString()) + (Convert.ToChar(1).ToString()) + (Convert.ToChar(25).ToString()) + (Convert.ToChar(250).ToString());
                 reta_final = ImpressaoDireta.EnviaStringImpressora(CodigoGaveta).ToInt16();
+                if (retorno.Erros.Count == 0)
+                    TrataRetorno(reta_final, out retorno);
             }
             catch (Exception ex)
             {

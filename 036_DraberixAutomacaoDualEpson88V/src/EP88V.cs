@@ -222,11 +222,14 @@ namespace Draberix.Automacao.Dual.Epson88V
                 string abre = "";
                 // ESC p with selector 0, then again with selector 1, so both drawer connector pins
                 // are pulsed.
-                abre = Convert.ToChar(27).ToString() + Convert.ToChar(112).ToString() + Convert.ToChar(0).ToString();
+                abre = Convert.ToChar(27).ToString() + Convert.ToChar(112).ToString() + Convert.ToChar(0).ToString() + Convert.ToChar(25).ToString() + Convert.ToChar(250).ToString();
                 status = ImpressaoDireta.EnviaStringImpressora(abre).ToInt16();
+                TrataRetorno(status, out retorno);
 
-                abre = Convert.ToChar(27).ToString() + Convert.ToChar(112).ToString() + Convert.ToChar(1).ToString();
+                abre = Convert.ToChar(27).ToString() + Convert.ToChar(112).ToString() + Convert.ToChar(1).ToString() + Convert.ToChar(25).ToString() + Convert.ToChar(250).ToString();
                 status = ImpressaoDireta.EnviaStringImpressora(abre).ToInt16();
+                if (retorno.Erros.Count == 0)
+                    TrataRetorno(status, out retorno);
             }
             catch (Exception e)
             {

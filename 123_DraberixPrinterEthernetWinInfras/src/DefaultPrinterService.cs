@@ -349,12 +349,12 @@ namespace Draberix.Printer.EthernetWin.Infrastructure.Default
         public void OpenDrawer(ref List<string> stringList)
         {
             // Pulses drawer pin 0 and then pin 1, so a drawer wired to either connector opens.
-            stringList.Add(Convert.ToChar(27).ToString() + Convert.ToChar(112).ToString() + Convert.ToChar(0).ToString() + Convert.ToChar(27).ToString() + Convert.ToChar(112).ToString() + Convert.ToChar(1).ToString());
+            stringList.Add(Convert.ToChar(27).ToString() + Convert.ToChar(112).ToString() + Convert.ToChar(0).ToString() + Convert.ToChar(0x3C).ToString() + Convert.ToChar(0x78).ToString() + Convert.ToChar(27).ToString() + Convert.ToChar(112).ToString() + Convert.ToChar(1).ToString() + Convert.ToChar(0x3C).ToString() + Convert.ToChar(0x78).ToString());
         }
 
         public void OpenDrawer()
         {
-            var OPENDRAWER = Convert.ToChar(27).ToString() + Convert.ToChar(112).ToString() + Convert.ToChar(0).ToString() + Convert.ToChar(27).ToString() + Convert.ToChar(112).ToString() + Convert.ToChar(1).ToString();
+            var OPENDRAWER = Convert.ToChar(27).ToString() + Convert.ToChar(112).ToString() + Convert.ToChar(0).ToString() + Convert.ToChar(0x3C).ToString() + Convert.ToChar(0x78).ToString() + Convert.ToChar(27).ToString() + Convert.ToChar(112).ToString() + Convert.ToChar(1).ToString() + Convert.ToChar(0x3C).ToString() + Convert.ToChar(0x78).ToString();
             SendPrintByteArray(Encoding.UTF8.GetBytes(OPENDRAWER));
         }
     }

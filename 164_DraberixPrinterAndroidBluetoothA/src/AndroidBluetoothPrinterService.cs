@@ -1500,7 +1500,7 @@ namespace Draberix.Printer.AndroidBluetooth.Application
         {
             try
             {
-                string text = Convert.ToChar(27).ToString() + Convert.ToChar(112).ToString() + Convert.ToChar(0).ToString() + Convert.ToChar(27).ToString() + Convert.ToChar(112).ToString() + Convert.ToChar(1).ToString();
+                string text = Convert.ToChar(27).ToString() + Convert.ToChar(112).ToString() + Convert.ToChar(0).ToString() + Convert.ToChar(0x3C).ToString() + Convert.ToChar(0x78).ToString() + Convert.ToChar(27).ToString() + Convert.ToChar(112).ToString() + Convert.ToChar(1).ToString() + Convert.ToChar(0x3C).ToString() + Convert.ToChar(0x78).ToString();
 
                 _printerDevice.SendPrintByteArray(Encoding.UTF8.GetBytes(text), _printerConfiguration.WindowsPrinterName);
                 return Task.FromResult(true);
