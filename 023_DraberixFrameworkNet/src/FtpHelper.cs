@@ -32,6 +32,11 @@ namespace Draberix.Framework.Net
         /// </summary>
         private FtpWebRequest request = null;
 
+        /// <summary>
+        /// Tempo limite definido para as requisições, se informado.
+        /// </summary>
+        private int? requestTimeout = null;
+
 
         /// <summary>
         /// Informações referentes às credenciais de acesso (nome do usuário, senha e domínia).
@@ -61,7 +66,7 @@ namespace Draberix.Framework.Net
                 }
                 else
                 {
-                    strFtpUrl = serverIp;
+                    strFtpUrl = serverIp.EndsWith("/") ? serverIp : serverIp + "/";
                 }
                 return strFtpUrl;
             }
@@ -119,11 +124,11 @@ namespace Draberix.Framework.Net
         /// </summary>
         public int RequestTimeout
         {
-            // request stays null until the first operation runs, so this throws
-            // NullReferenceException before that. Every operation replaces request with a freshly
-            // created one, so a value set here applies only to the request currently held.
-            get { return request.Timeout; }
-            set { request.Timeout = value;}
+            // Until a value is set, the getter reads the request currently held, so it throws
+            // NullReferenceException before the first operation. A value set here is kept and
+            // applied to every request created afterwards.
+            get { return requestTimeout.HasValue ? requestTimeout.Value : request.Timeout; }
+            set { requestTimeout = value; }
         }
 
         /// <summary>
@@ -193,6 +198,8 @@ namespace Draberix.Framework.Net
             request.UseBinary = false;
             request.Method = method;
             request.UsePassive = false;
+            if (requestTimeout.HasValue)
+                request.Timeout = requestTimeout.Value;
             switch (method)
             {
                 case WebRequestMethods.Ftp.DownloadFile:
@@ -727,7 +734,7 @@ namespace Draberix.Framework.Net
             List<FtpDirectoryDetail> ret = new List<FtpDirectoryDetail>();
             // The path is normalized to a directory ending in a separator, which
             // FullPathOrFilename relies on.
-            ftpDirectoryPathName = GetAbsoluteDirectory(ftpDirectoryPathName);
+            ftpDirectoryPathName = GetAbsoluteDirectory( ftpDirectoryPathName.EndsWith("/") || ftpDirectoryPathName.EndsWith(@"\") ? ftpDirectoryPathName : ftpDirectoryPathName + "/" );
             request = CreateFtpWebRequest(WebRequestMethods.Ftp.ListDirectoryDetails, ftpDirectoryPathName);
 
             using (WebResponse response = request.GetResponse())
@@ -825,8 +832,8 @@ namespace Draberix.Framework.Net
             // testa 15 vezes
             int attemptsMax = 15;
 
-            // The 15 attempts cover both walking up and walking back down. If they run out, the
-            // method returns without an error and the deepest directories may not exist.
+            // The 15 attempts cover both walking up and walking back down. If they run out, an
+            // ArgumentException is thrown.
             while (attemptsMax > 0)
             {
                 // Decrementando a quantidade de tentativas
@@ -858,6 +865,15 @@ namespace Draberix.Framework.Net
                     }
                 }
                 catch { }
+
+                if (directoryExist)
+                {
+                    if (parents.Count == 0)
+                        return;
+
+                    // O diretório pai existe, mas o subdiretório não pôde ser criado
+                    throw new ArgumentException("Não foi possível criar o diretório " + (ftpDirectoryPathName + parents[parents.Count - 1]).ToQuoted());
+                }
 
                 // Caso o diretório não exista
                 if (!directoryExist)
@@ -917,6 +933,8 @@ namespace Draberix.Framework.Net
                     }
                 }
             }
+
+            throw new ArgumentException("Não foi possível criar o diretório " + ftpDirectoryPathName.ToQuoted());
         }
 
         /// <summary>
@@ -1017,7 +1035,7 @@ namespace Draberix.Framework.Net
             if ( String.IsNullOrEmpty(ftpDirectoryPathName) )
                 throw new ArgumentException("parameter cannot be null or empty.", "ftpDirectoryPathName");
 
-            ftpDirectoryPathName = GetAbsoluteDirectory( ftpDirectoryPathName );
+            ftpDirectoryPathName = GetAbsoluteDirectory( ftpDirectoryPathName.EndsWith("/") || ftpDirectoryPathName.EndsWith(@"\") ? ftpDirectoryPathName : ftpDirectoryPathName + "/" );
 
             if (recursive)
             {
@@ -1070,7 +1088,7 @@ namespace Draberix.Framework.Net
             if (String.IsNullOrEmpty(ftpDirectoryPathName))
                 throw new ArgumentException("parameter cannot be null or empty.", "ftpDirectoryPathName");
 
-            ftpDirectoryPathName = GetAbsoluteDirectory( ftpDirectoryPathName );
+            ftpDirectoryPathName = GetAbsoluteDirectory( ftpDirectoryPathName.EndsWith("/") || ftpDirectoryPathName.EndsWith(@"\") ? ftpDirectoryPathName : ftpDirectoryPathName + "/" );
 
             // The trailing separator is stripped so the rename targets the directory name itself.
             // newName is passed as given.
