@@ -28,11 +28,12 @@ namespace Draberix.Framework.Net
             try
             {
                 HttpWebRequest request = (HttpWebRequest)WebRequest.Create(siteUrl);
-                HttpWebResponse response = (HttpWebResponse)request.GetResponse();
-                Stream stream = response.GetResponseStream();
+                using (HttpWebResponse response = (HttpWebResponse)request.GetResponse())
+                using (Stream stream = response.GetResponseStream())
                 // Encoding.Default is the system code page, and the charset declared in the
                 // response is not used.
-                StreamReader reader = new StreamReader(stream, Encoding.Default);
+                using (StreamReader reader = new StreamReader(stream, Encoding.Default))
+                {
 
                 string strReaded = "";
                 try
@@ -47,6 +48,7 @@ namespace Draberix.Framework.Net
                 catch { }
 
                 return strReaded;
+                }
             }
             catch
             {
@@ -62,9 +64,10 @@ namespace Draberix.Framework.Net
             try
             {
                 HttpWebRequest request = (HttpWebRequest)WebRequest.Create(siteUrl);
-                HttpWebResponse response = (HttpWebResponse)request.GetResponse();
-                Stream stream = response.GetResponseStream();
-                StreamReader reader = new StreamReader(stream, Encoding.Default);
+                using (HttpWebResponse response = (HttpWebResponse)request.GetResponse())
+                using (Stream stream = response.GetResponseStream())
+                using (StreamReader reader = new StreamReader(stream, Encoding.Default))
+                {
 
                 List<string> strReaded = new List<string>();
                 try
@@ -77,6 +80,7 @@ namespace Draberix.Framework.Net
                 catch { }
 
                 return strReaded;
+                }
             }
             catch
             {
