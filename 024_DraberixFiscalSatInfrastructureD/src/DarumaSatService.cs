@@ -281,9 +281,9 @@ namespace Draberix.Fiscal.Sat.Infrastructure.Daruma
                         result.ResultMessage.Message = tempMensagem;
                     }
                     
-                    // The SEFAZ code and its data are present only when more fields follow the
+                    // The SEFAZ code and its data are present only when two more fields follow the
                     // message.
-                    if (tempSplit.Length > indStr + 1)
+                    if (tempSplit.Length > indStr + 2)
                     {
                         string tempMensagemSEFAZ = ((tempSplit[++indStr]));
                         tempStr = tempStr.Remove(0, tempMensagemSEFAZ.Length + 1);
@@ -294,14 +294,15 @@ namespace Draberix.Fiscal.Sat.Infrastructure.Daruma
                         {
                             // The separator after the data is removed only when one is actually
                             // there.
-                            int tempDadosLength = tempStr.Substring(0, 1) == "|" ? tempDados.Length + 1 : tempDados.Length;
+                            int tempDadosLength = tempStr.Length > tempDados.Length && tempStr.Substring(tempDados.Length, 1) == "|" ? tempDados.Length + 1 : tempDados.Length;
                             tempStr = tempStr.Remove(0, tempDadosLength);
                         }
 
                         // A warning is set only when the SEFAZ code or data has non-blank content.
                         if (!string.IsNullOrEmpty(tempMensagemSEFAZ.Trim()) || !string.IsNullOrEmpty(tempDados.Trim()))
                         {
-                            result.WarningMessage.Code = Convert.ToInt32(tempMensagemSEFAZ);
+                            if (!string.IsNullOrEmpty(tempMensagemSEFAZ.Trim()))
+                                result.WarningMessage.Code = Convert.ToInt32(tempMensagemSEFAZ);
                             result.WarningMessage.Message = tempDados;
                         }
                     }
