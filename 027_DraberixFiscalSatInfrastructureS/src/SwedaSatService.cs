@@ -170,7 +170,7 @@ public class SwedaSatService : ISatService
 				result.ResultMessage.Code = Convert.ToInt32(text2);
 				result.ResultMessage.Message = text4;
 			}
-			if (shrd.Length > num + 1)
+			if (shrd.Length > num + 1 && s.Length > 0)
 			{
 				string text5 = shrd[++num];
 				s = s.Remove(0, text5.Length + 1);
@@ -179,14 +179,15 @@ public class SwedaSatService : ISatService
 				{
 					// Skips the separator after the warning text only when one follows, so a reply
 					// ending at the warning leaves s empty.
-					int num3 = ((s.Substring(0, 1) == "|") ? (text6.Length + 1) : text6.Length);
+					int num3 = ((s.Length > text6.Length && s.Substring(text6.Length, 1) == "|") ? (text6.Length + 1) : text6.Length);
 					s = s.Remove(0, num3);
 				}
-				// A warning is recorded only when its code or text is non-blank, and then the code
-				// must parse as an integer.
+				// A warning is recorded only when its code or text is non-blank, and then a non-blank
+				// code must parse as an integer.
 				if (!string.IsNullOrEmpty(text5.Trim()) || !string.IsNullOrEmpty(text6.Trim()))
 				{
-					result.WarningMessage.Code = Convert.ToInt32(text5);
+					if (!string.IsNullOrEmpty(text5.Trim()))
+						result.WarningMessage.Code = Convert.ToInt32(text5);
 					result.WarningMessage.Message = text6;
 				}
 			}
