@@ -195,7 +195,7 @@ namespace Draberix.Fiscal.Sat.Infrastructure.Kriptus
                     // Warning fields are read only when more fields follow the message; if only
                     // the code is present, reading the message field throws and is caught as
                     // message 2.
-                    if (returnSplitted1.Length > (arrayPosition + 1))
+                    if (returnSplitted1.Length > (arrayPosition + 1) && returnStringUTF8.Length > 0)
                     {
                         //Retiro a parte inicial da String - Código de Aviso
                         string warningCode = returnSplitted1[++arrayPosition];
@@ -207,18 +207,18 @@ namespace Draberix.Fiscal.Sat.Infrastructure.Kriptus
                         if (returnStringUTF8.Length > 0)
                         {
 
-                            // The leftover starts with a pipe only if the warning message was
-                            // empty; otherwise the message length is removed, and its following
-                            // pipe stays in place.
-                            int takeStringWarningLength = ((returnStringUTF8.Substring(0, 1) == "|") ? warningString.Length + 1 : warningString.Length);
+                            // The warning message is removed together with its following pipe,
+                            // unless it is the last field and no pipe follows it.
+                            int takeStringWarningLength = ((returnStringUTF8.Length > warningString.Length) ? warningString.Length + 1 : warningString.Length);
                             returnStringUTF8 = returnStringUTF8.Remove(0, takeStringWarningLength);
                         }
 
-                        // The warning is set only when either field has content, and then the code
-                        // must parse as an integer.
+                        // The warning is set only when either field has content, and then a non-blank
+                        // code must parse as an integer.
                         if (!string.IsNullOrEmpty(warningCode.Trim()) || !string.IsNullOrEmpty(warningString.Trim()))
                         {
-                            result.WarningMessage.Code = Convert.ToInt32(warningCode);
+                            if (!string.IsNullOrEmpty(warningCode.Trim()))
+                                result.WarningMessage.Code = Convert.ToInt32(warningCode);
                             result.WarningMessage.Message = warningString;
                         }
 
