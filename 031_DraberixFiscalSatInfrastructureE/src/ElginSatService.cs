@@ -206,7 +206,7 @@ namespace Draberix.Fiscal.Sat.Infrastructure.Elgin
 
                         // Warning fields are read only when the reply has fields beyond the
                         // message.
-                        if (subs.Length > i + 1)
+                        if (subs.Length > i + 1 && corStr.Length > 0)
                         {
                             var warningCode = subs[++i];
 
@@ -219,7 +219,7 @@ namespace Draberix.Fiscal.Sat.Infrastructure.Elgin
                                 // The warning message may end the reply without a separator, so
                                 // one character is removed for the separator only when one
                                 // follows.
-                                corStr = corStr.Remove(0, (corStr.Substring(0, 1) == "|" ? warningMessage.Length + 1 : warningMessage.Length));
+                                corStr = corStr.Remove(0, (corStr.Length > warningMessage.Length && corStr.Substring(warningMessage.Length, 1) == "|" ? warningMessage.Length + 1 : warningMessage.Length));
                             }
 
                             // A warning is recorded only when the code or the message is
@@ -227,7 +227,8 @@ namespace Draberix.Fiscal.Sat.Infrastructure.Elgin
                             // make Convert.ToInt32 fail.
                             if (!string.IsNullOrEmpty(warningCode.Trim()) || !string.IsNullOrEmpty(warningMessage.Trim()))
                             {
-                                result.WarningMessage.Code = System.Convert.ToInt32(warningCode);
+                                if (!string.IsNullOrEmpty(warningCode.Trim()))
+                                    result.WarningMessage.Code = System.Convert.ToInt32(warningCode);
                                 result.WarningMessage.Message = warningMessage;
                             }
                         }
