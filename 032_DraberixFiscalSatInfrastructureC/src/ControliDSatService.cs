@@ -274,7 +274,7 @@ namespace Draberix.Fiscal.Sat.Infrastructure.ControliD
                         {
                             // The warning message may end the reply without a trailing pipe, so
                             // the pipe check decides whether one more character is removed.
-                            int strGetStringRemoveValue2 = strGetString.Substring(0, 1) == "|" ? warningMessage.Length + 1 : warningMessage.Length;
+                            int strGetStringRemoveValue2 = strGetString.Length > warningMessage.Length && strGetString.Substring(warningMessage.Length, 1) == "|" ? warningMessage.Length + 1 : warningMessage.Length;
                             strGetString = strGetString.Remove(0, strGetStringRemoveValue2);
                         }
 
@@ -283,7 +283,8 @@ namespace Draberix.Fiscal.Sat.Infrastructure.ControliD
                         // entry 2.
                         if (!string.IsNullOrEmpty(warningCodeString.Trim()) || !string.IsNullOrEmpty(warningMessage.Trim()))
                         {
-                            result.WarningMessage.Code = Convert.ToInt32(warningCodeString);
+                            if (!string.IsNullOrEmpty(warningCodeString.Trim()))
+                                result.WarningMessage.Code = Convert.ToInt32(warningCodeString);
                             result.WarningMessage.Message = warningMessage;
                         }
                     }
