@@ -313,7 +313,7 @@ namespace Draberix.Fiscal.Sat.Infrastructure.Gertec
                 }
 
                 //If count is lower than the total  the exections return a warning message
-                if (answerArrayString.Length > i + 1)
+                if (answerArrayString.Length > i + 1 && str.Length > 0)
                 {
                     // If more fields follow the message, the next two are read as the warning code
                     // and the warning text. A reply that has a warning code but no text field
@@ -327,15 +327,16 @@ namespace Draberix.Fiscal.Sat.Infrastructure.Gertec
                     {
                         // The warning text may end the reply, so its trailing pipe is removed only
                         // if one is really there.
-                        int messageWarningLenght = (str.Substring(0, 1) == "|") ? messageWarning.Length + 1 : messageWarning.Length;
+                        int messageWarningLenght = (str.Length > messageWarning.Length && str.Substring(messageWarning.Length, 1) == "|") ? messageWarning.Length + 1 : messageWarning.Length;
                         str = str.Remove(0, messageWarningLenght);
                     }
 
                     // The warning is recorded only when one of the two fields is non-blank. A
-                    // blank code with non-blank text still reaches Convert.ToInt32 and throws.
+                    // blank code with non-blank text leaves the warning code unset.
                     if (!string.IsNullOrEmpty(warning.Trim()) || !string.IsNullOrEmpty(messageWarning.Trim()))
                     {
-                        result.WarningMessage.Code = Convert.ToInt32(warning);
+                        if (!string.IsNullOrEmpty(warning.Trim()))
+                            result.WarningMessage.Code = Convert.ToInt32(warning);
                         result.WarningMessage.Message = messageWarning;
                     }
                 }
