@@ -52,6 +52,7 @@ namespace Draberix.Serialization
         }
         catch 
         {
+          return false;
         }
       }
 
