@@ -245,7 +245,9 @@ namespace Draberix.Class {
 				// The decimal comma is dropped and the digits zero-filled on the left: 12.5 with 2
 				// decimals and size 8 becomes "00001250". This needs a culture whose separator is
 				// ','; otherwise IndexOf returns -1 and the result is "0".
-				r = ToString(r.Remove(r.IndexOf(','), 1), aSize, '0', HorizontalAlignment.Right);
+				if (always > 2)
+					r = r.Remove(r.IndexOf(','), 1);
+				r = ToString(r, aSize, '0', HorizontalAlignment.Right);
 			} catch {
 				r = "0";
 			}
