@@ -170,7 +170,7 @@ namespace Draberix.Fiscal.Sat.Infrastructure.Custom
                     }
 
                     // Verifica se o resultado possui mensagem de Erro
-                    if (campos.Length > index + 1)
+                    if (campos.Length > index + 1 && retornoUtf8.Length > 0)
                     {
                         // Campo quatro - ERRO_MSG
                         var erroMensagem = (campos[++index]);
@@ -182,7 +182,7 @@ namespace Draberix.Fiscal.Sat.Infrastructure.Custom
                         if (retornoUtf8.Length > 0)
                         {
                             // Caso o código retornado for "0000" tem que ser descontado apenas o tamanho dele, caso contrario, desconta o código mais o pipe
-                            var width = retornoUtf8.Substring(0, 1) == "|" ? warnCod.Length + 1 : warnCod.Length;
+                            var width = retornoUtf8.Length > warnCod.Length && retornoUtf8.Substring(warnCod.Length, 1) == "|" ? warnCod.Length + 1 : warnCod.Length;
                             retornoUtf8 = retornoUtf8.Remove(0, width);
                         }
 
@@ -190,7 +190,8 @@ namespace Draberix.Fiscal.Sat.Infrastructure.Custom
                         // non-blank.
                         if (!((string.IsNullOrEmpty(erroMensagem.Trim()) && (string.IsNullOrEmpty(warnCod.Trim())))))
                         {
-                            result.WarningMessage.Code = Convert.ToInt32(erroMensagem);
+                            if (!string.IsNullOrEmpty(erroMensagem.Trim()))
+                                result.WarningMessage.Code = Convert.ToInt32(erroMensagem);
                             result.WarningMessage.Message = warnCod;
                         }
                     }
