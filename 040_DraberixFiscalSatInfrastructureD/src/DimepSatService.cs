@@ -149,7 +149,7 @@ namespace Draberix.Fiscal.Sat.Infrastructure.Dimep
                         result.ResultMessage.Message = msgRetorno3;
                     }
                     // Warning fields are read only when the reply goes on past the message field.
-                    if (returns.Length > index + 1)
+                    if (returns.Length > index + 1 && returnString.Length > 0)
                     {
                         var warningError1 = returns[++index];
                         returnString = returnString.Remove(0, warningError1.Length + 1);
@@ -158,16 +158,16 @@ namespace Draberix.Fiscal.Sat.Infrastructure.Dimep
                         {
                             // Removes the trailing pipe only if one follows, so a reply that ends
                             // at the warning message still trims correctly.
-                            var indexWarningError2 = returnString.Substring(0, 1) == "|" ? warningError2.Length + 1 : warningError2.Length;
+                            var indexWarningError2 = returnString.Length > warningError2.Length && returnString[warningError2.Length] == '|' ? warningError2.Length + 1 : warningError2.Length;
                             returnString = returnString.Remove(0, indexWarningError2);
                         }
 
                         // A warning is recorded only if either warning field has non-blank text.
-                        // Convert.ToInt32 on a blank code with a message present throws and ends
-                        // in the catch.
+                        // A blank code with a message present leaves the warning code unset.
                         if (!string.IsNullOrEmpty(warningError1.Trim()) || !string.IsNullOrEmpty(warningError2.Trim()))
                         {
-                            result.WarningMessage.Code = Convert.ToInt32(warningError1);
+                            if (!string.IsNullOrEmpty(warningError1.Trim()))
+                                result.WarningMessage.Code = Convert.ToInt32(warningError1);
                             result.WarningMessage.Message = warningError2;
                         }
                     }
