@@ -177,7 +177,7 @@ namespace Draberix.Fiscal.Sat.Infrastructure.Bematech
                         result.ResultMessage.Message = returnCode;
                     }
 
-                    if (tokens.Length > t + 1)
+                    if (tokens.Length > t + 1 && returnMessage.Length > 0)
                     {
                         string warningCode = tokens[++t];
                         returnMessage = returnMessage.Remove(0, warningCode.Length + 1);
@@ -189,15 +189,16 @@ namespace Draberix.Fiscal.Sat.Infrastructure.Bematech
                         {
                             // The warning message is removed together with its separator only if
                             // one follows it.
-                            int removeWarningLenght = returnMessage.Substring(0, 1) == "|" ? warningReturnCode.Length + 1 : warningReturnCode.Length;
+                            int removeWarningLenght = returnMessage.Length > warningReturnCode.Length && returnMessage[warningReturnCode.Length] == '|' ? warningReturnCode.Length + 1 : warningReturnCode.Length;
                             returnMessage = returnMessage.Remove(0, removeWarningLenght);
                         }
 
                         // A warning is recorded only when either field has non-blank text. A blank
-                        // code with a non-blank message still reaches ToInt32 and throws.
+                        // code with a non-blank message leaves the warning code unset.
                         if (!string.IsNullOrEmpty(warningCode.Trim()) || !string.IsNullOrEmpty(warningReturnCode.Trim()))
                         {
-                            result.WarningMessage.Code = Convert.ToInt32(warningCode);
+                            if (!string.IsNullOrEmpty(warningCode.Trim()))
+                                result.WarningMessage.Code = Convert.ToInt32(warningCode);
                             result.WarningMessage.Message = warningReturnCode;
                         }
                     }
