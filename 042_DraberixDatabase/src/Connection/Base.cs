@@ -1085,12 +1085,12 @@ namespace Draberix.Database.Connection
                 // The name is the local time to the second, like yyMMdd_HHmmss.gbk, so two backups
                 // in the same second target the same file.
                 String NameDirBack = DirBackup + DateTime.Now.ToString("yyMMdd_HHmmss") + ".gbk";
-                Process p = Process.Start(Dir, @"-b -g   -user SYSDBA -password changeme """ + this.Database + @""" """ + NameDirBack + @"""");
-                // This blocks the caller until gbak exits. The return value then shows only that
-                // the tool ran, not gbak's exit code.
+                Process p = Process.Start(Dir, @"-b -g   -user SYSDBA -password " + getPwdDb() + @" """ + this.Database + @""" """ + NameDirBack + @"""");
+                // This blocks the caller until gbak exits. The return value then reflects gbak's
+                // exit code.
                 p.WaitForExit();
 
-                return true;
+                return p.ExitCode == 0;
             }
             else
             {
@@ -1105,12 +1105,12 @@ namespace Draberix.Database.Connection
             if (File.Exists(Dir) && File.Exists(Dir))
             {
                 // -c creates the database named in Database from BackupFile.
-                Process p = Process.Start(Dir, @"-c -user SYSDBA --password changeme  """ + BackupFile + @""" """ + this.Database + @"""");
-                // This blocks the caller until gbak exits. The return value then shows only that
-                // the tool ran, not gbak's exit code.
+                Process p = Process.Start(Dir, @"-c -user SYSDBA -password " + getPwdDb() + @"  """ + BackupFile + @""" """ + this.Database + @"""");
+                // This blocks the caller until gbak exits. The return value then reflects gbak's
+                // exit code.
                 p.WaitForExit();
 
-                return true;
+                return p.ExitCode == 0;
             }
             else
             {
@@ -1131,12 +1131,17 @@ namespace Draberix.Database.Connection
                 sql = this.getSqlLimitandoRegistros(sql, 1);
 
                 // On an empty table AsString returns "", and Convert.ToInt32("") throws. The catch
-                // then leaves nextId at 0, so the first id is 1. Any other failure also yields 1.
+                // then leaves nextId at 0, so the first id is 1. A failed query is raised below.
                 nextId = Convert.ToInt32(this.AsString(sql));
             }
             catch
             {
                 /* Segue o baile */
+            }
+
+            if (ErrorInSql)
+            {
+                throw new InvalidOperationException("Erro obtendo o próximo id da tabela " + nomeTabela + ".");
             }
 
             // This is the highest current value plus one. For example, if the top row holds 41,

@@ -360,7 +360,7 @@ namespace Draberix.Database.Connection
 
         /// <summary>
         /// Returns the largest value of the column plus 1. An empty table or a non-numeric result
-        /// gives 1, because the conversion failure is swallowed and id stays 0.
+        /// gives 1, because the conversion failure is swallowed and id stays 0. A failed query is raised.
         /// </summary>
         public override int GetNextIdFromTable(string nomeTabela, string nomeColuna) {
             int id = 0;
@@ -369,6 +369,10 @@ namespace Draberix.Database.Connection
                 sql = getSqlLimitandoRegistros(sql, 1);
                 id = Convert.ToInt32(AsString(sql));
             } catch {
+            }
+
+            if (ErrorInSql) {
+                throw new InvalidOperationException("Erro obtendo o próximo id da tabela " + nomeTabela + ".");
             }
 
             return (id + 1);
