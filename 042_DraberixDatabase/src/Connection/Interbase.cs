@@ -408,8 +408,8 @@ namespace Draberix.Database.Connection
 
 		/// <summary>
 		/// Runs gbak only from this fixed install path and returns false when it is missing. The
-		/// file is named by timestamp, for example 240315_140501.gbk. true means only that the
-		/// process finished, whatever its exit code.
+		/// file is named by timestamp, for example 240315_140501.gbk. true means gbak exited with
+		/// code 0.
 		/// </summary>
 		override public bool Backup(string DirBackup)
 		{
@@ -427,16 +427,16 @@ namespace Draberix.Database.Connection
 
 				string strPathSalvar = DirBackup + DateTime.Now.ToString("yyMMdd_HHmmss") + ".gbk";
 
-				Process p = Process.Start(strPathGBak, "-b -g   -user SYSDBA -password CHANGE_ME \"" + Database + "\" \"" + strPathSalvar + "\"");
+				Process p = Process.Start(strPathGBak, "-b -g   -user SYSDBA -password " + base.getPwdDb() + " \"" + Database + "\" \"" + strPathSalvar + "\"");
 				p.WaitForExit();
 
-				return true;
+				return p.ExitCode == 0;
 			}
 			return false;
 		}
 
 		/// <summary>
-		/// Returns true once gbak exits, whatever its exit code.
+		/// Returns true once gbak exits with code 0.
 		/// </summary>
 		override public bool Restore(string BackupFile)
 		{
@@ -444,10 +444,10 @@ namespace Draberix.Database.Connection
 
 			if (File.Exists(strPathGBak) && File.Exists(strPathGBak))
 			{
-				Process p = Process.Start(strPathGBak, "-c -user SYSDBA --password CHANGE_ME  \"" + BackupFile + "\" \"" + Database + "\"");
+				Process p = Process.Start(strPathGBak, "-c -user SYSDBA -password " + base.getPwdDb() + "  \"" + BackupFile + "\" \"" + Database + "\"");
 				p.WaitForExit();
 
-				return true;
+				return p.ExitCode == 0;
 			}
 			return false;
 
@@ -471,6 +471,10 @@ namespace Draberix.Database.Connection
 			}
 			catch
 			{
+			}
+			if (ErrorInSql)
+			{
+				throw new InvalidOperationException("Erro obtendo o próximo id da tabela " + nomeTabela + ".");
 			}
 			return retorno + 1;
 		}
