@@ -106,7 +106,7 @@ namespace Draberix.Database.Connection
         }
 
         /// <summary>
-        /// On a fill error, a partial or empty DataSet is returned and the connection is left open.
+        /// On a fill error, the connection is closed and the exception is passed to the caller.
         /// </summary>
         override public DataSet AsDataset(string sql)
         {
@@ -126,7 +126,8 @@ namespace Draberix.Database.Connection
                 catch
                 {
                     oAdapt.Dispose();
-                    return oData;
+                    CloseDatabase();
+                    throw;
                 }
                 oAdapt.Dispose();
                 CloseDatabase();
@@ -164,7 +165,8 @@ namespace Draberix.Database.Connection
                 catch
                 {
                     oAdapt.Dispose();
-                    return oData;
+                    CloseDatabase();
+                    throw;
                 }
                 oAdapt.Dispose();
                 CloseDatabase();
@@ -188,12 +190,11 @@ namespace Draberix.Database.Connection
 
                 if (oDS.Tables.Count != 0)
                 {
-                    // Reads column TABELAS, while the query aliases it TABLES, so every read goes
-                    // through ConvertValue with a name the result does not have.
+                    // Reads column TABLES, the alias the query gives it, through ConvertValue.
                     string[] aTables = new string[oDS.Tables[0].Rows.Count - 1 + 1];
                     for (int i = 0; i < oDS.Tables[0].Rows.Count; i++)
                     {
-                        aTables[i] = Draberix.Class.ConvertValue.ToString("TABELAS", i, oDS);
+                        aTables[i] = Draberix.Class.ConvertValue.ToString("TABLES", i, oDS);
                     }
 
                     return aTables;
@@ -213,8 +214,8 @@ namespace Draberix.Database.Connection
         }
 
         /// <summary>
-        /// Returns true whenever Conn exists, even after a failed open, which is shown to the user
-        /// in a message box.
+        /// Returns true when Conn exists and is open; a failed open returns false and is shown to
+        /// the user in a message box.
         /// </summary>
         override public bool OpenDatabase()
         {
@@ -222,6 +223,7 @@ namespace Draberix.Database.Connection
 
             if (this.Conn != null)
             {
+                bResult = true;
                 if (((OdbcConnection)this.Conn).State != ConnectionState.Open)
                 {
                     try
@@ -234,7 +236,7 @@ namespace Draberix.Database.Connection
                         bResult = false;
                     }
                 }
-                return true;
+                return bResult;
             }
 
             return bResult;
