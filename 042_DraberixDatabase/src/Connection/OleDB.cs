@@ -162,7 +162,8 @@ namespace Draberix.Database.Connection
                 catch
                 {
                     oAdapt.Dispose();
-                    return oData;
+                    CloseDatabase();
+                    throw;
                 }
                 oAdapt.Dispose();
                 CloseDatabase();
@@ -200,7 +201,8 @@ namespace Draberix.Database.Connection
                 catch
                 {
                     oAdapt.Dispose();
-                    return oData;
+                    CloseDatabase();
+                    throw;
                 }
                 oAdapt.Dispose();
                 CloseDatabase();
@@ -224,11 +226,11 @@ namespace Draberix.Database.Connection
 
                 if (oDS.Tables.Count != 0)
                 {
-                    // Reads column TABELAS, while the query aliases it TABLES.
+                    // Reads the column aliased TABLES in the query.
                     string[] aTables = new string[oDS.Tables[0].Rows.Count - 1 + 1];
                     for (int i = 0; i < oDS.Tables[0].Rows.Count; i++)
                     {
-                        aTables[i] = Draberix.Class.ConvertValue.ToString("TABELAS", i, oDS);
+                        aTables[i] = Draberix.Class.ConvertValue.ToString("TABLES", i, oDS);
                     }
 
                     return aTables;
