@@ -116,13 +116,12 @@ namespace Draberix.Database.Connection
         }
 
         /// <summary>
-        /// Returns false when the connection is already open, because OpenDatabase only reports
-        /// true when it opens the connection itself. Command errors are not caught and reach the
-        /// caller.
+        /// Returns false when the connection is neither open nor could be opened. Command errors
+        /// are not caught and reach the caller.
         /// </summary>
         override public bool ToModify(string sql)
         {
-			if (!this.OpenDatabase())
+			if (!this.OpenDatabase() && (Conn == null || Conn.State != ConnectionState.Open))
 			{
 				return false;
 			}
@@ -296,7 +295,7 @@ namespace Draberix.Database.Connection
                         try
                         {
                             reader.Read();
-                            strValue = reader.GetString(0);
+                            strValue = Convert.ToString(reader.GetValue(0));
                             // A null value leaves strValue as null and sets ErrorInSql.
                             if (strValue == null)
                             {
@@ -384,15 +383,19 @@ namespace Draberix.Database.Connection
 
         override public string getDateTimeConcatenado(string campoDate, string campoTime)
         {
-            return "(DAY(" + campoDate + ") || INT((MONTH(" + campoDate + ") / 10)) || MOD(MONTH(" + campoDate + "), 10) || INT((YEAR(" + campoDate + ") / 1000)) || INT((MOD(YEAR(" + campoDate + "), 1000) / 100)) || INT((MOD(YEAR(" + campoDate + "), 100) / 10)) || MOD(YEAR(" + campoDate + "), 10) || " + campoTime + ")";
+            return "(CAST(CAST(" + campoDate + " AS DATE) AS DATETIME) + CAST(CAST(" + campoTime + " AS TIME) AS DATETIME))";
         }
 
         override public string getSqlLimitandoRegistros(string sqlSelect, int quantidadeLinhas)
         {
             // Inserts TOP n after the first SELECT, so "SELECT A FROM T" with 5 gives "SELECT TOP
             // 5 A FROM T". The match is case-sensitive, and when no SELECT is found, IndexOf
-            // returns -1 and the text is inserted at index 5.
-            sqlSelect = sqlSelect.Insert(sqlSelect.IndexOf("SELECT") + 6, " TOP " + quantidadeLinhas.ToString());
+            // returns -1 and the text is inserted at index 5. A DISTINCT right after SELECT stays
+            // before TOP.
+            int pos = sqlSelect.IndexOf("SELECT") + 6;
+            if (sqlSelect.Substring(pos).TrimStart().StartsWith("DISTINCT "))
+                pos = sqlSelect.IndexOf("DISTINCT", pos) + 8;
+            sqlSelect = sqlSelect.Insert(pos, " TOP " + quantidadeLinhas.ToString());
             return sqlSelect;
         }
 
@@ -430,6 +433,10 @@ namespace Draberix.Database.Connection
             }
             catch
             {
+            }
+            if (ErrorInSql)
+            {
+                throw new InvalidOperationException("Erro obtendo o próximo id da tabela " + nomeTabela + ".");
             }
             return retorno + 1;
         }
