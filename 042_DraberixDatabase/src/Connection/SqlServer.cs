@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Data;
+using System.Globalization;
 using Draberix.Database;
 using Draberix.Class;
 
@@ -380,24 +381,24 @@ namespace Draberix.Database.Connection
         /// <returns></returns>
         public override string getDateValue(enmTypeDateField dtType, DateTime dtValue)
         {
-            // Day-first text with no quotes; the caller adds them. How the server reads it depends
-            // on the session's language or DATEFORMAT. An unknown dtType falls back to date only.
-            string formatDate = "dd/MM/yyyy";
+            // Unseparated year-first text with no quotes; the caller adds them. The server reads it
+            // the same way under any language or DATEFORMAT. An unknown dtType falls back to date only.
+            string formatDate = "yyyyMMdd";
             string formatTime = "HH:mm:ss";
 
             switch (dtType)
             {
                 case enmTypeDateField.Date:
-                    return dtValue.ToString(formatDate);
+                    return dtValue.ToString(formatDate, CultureInfo.InvariantCulture);
 
                 case enmTypeDateField.DateTime:
-                    return dtValue.ToString(formatDate + " " + formatTime);
+                    return dtValue.ToString(formatDate + " " + formatTime, CultureInfo.InvariantCulture);
 
                 case enmTypeDateField.Time:
-                    return dtValue.ToString(formatTime);
+                    return dtValue.ToString(formatTime, CultureInfo.InvariantCulture);
 
                 default:
-                    return dtValue.ToString(formatDate);
+                    return dtValue.ToString(formatDate, CultureInfo.InvariantCulture);
             }
         }
 
@@ -431,7 +432,8 @@ namespace Draberix.Database.Connection
 
 
         /// <summary>
-        /// Inserts " TOP n " right after the first "SELECT" found, in any case. "SELECT A FROM T"
+        /// Inserts " TOP n " right after the first "SELECT" found, in any case, or after the
+        /// DISTINCT that directly follows it. "SELECT A FROM T"
         /// with 5 becomes "SELECT TOP 5  A FROM T". Text without SELECT is returned unchanged.
         /// </summary>
         public override string getSqlLimitandoRegistros(string sqlSelect, int quantidadeLinhas)
@@ -443,7 +445,11 @@ namespace Draberix.Database.Connection
                 if (pPrimeiroSelect >= 0)
                 {
                     string strSelect = " TOP " + quantidadeLinhas.ToString() + " ";
-                    sql_ = sql_.Insert(pPrimeiroSelect + 6, strSelect);
+                    int pInsercao = pPrimeiroSelect + 6;
+                    string resto = sql_.Substring(pInsercao).TrimStart();
+                    if (resto.ToUpper().StartsWith("DISTINCT") && resto.Length > 8 && !char.IsLetterOrDigit(resto[8]) && resto[8] != '_')
+                        pInsercao = sql_.ToUpper().IndexOf("DISTINCT", pInsercao) + 8;
+                    sql_ = sql_.Insert(pInsercao, strSelect);
                 }
                 return sql_;
             }
@@ -506,6 +512,10 @@ namespace Draberix.Database.Connection
             catch
             {
 
+            }
+            if (ErrorInSql)
+            {
+                throw new InvalidOperationException("Erro obtendo o próximo id da tabela " + nomeTabela + ".");
             }
             return nextId + 1;
         }
