@@ -463,6 +463,10 @@ namespace Draberix.Database.Connection
 			catch
 			{
 			}
+			if ( ErrorInSql )
+			{
+				throw new InvalidOperationException( "Erro ao consultar o maior ID da tabela " + nomeTabela + "." );
+			}
 			return carga + 1;
 		}
 		#endregion Métodos
@@ -866,34 +870,33 @@ namespace Draberix.Database.Connection
 
 		public override string getDateValue( enmTypeDateField dtType, DateTime dtValue )
 		{
-			string datePattern = "dd/MM/yyyy";
+			string datePattern = "yyyyMMdd";
 			string timePattern = "HH:mm:ss";
 			
 			switch ( dtType )
 			{
 				case enmTypeDateField.Date:
 				{
-					// The value is returned as plain dd/MM/yyyy text with no quotes or conversion.
-					// How SQL Server reads it depends on the caller and the session's date
-					// settings.
-					return dtValue.ToString(datePattern);
+					// The value is returned as plain yyyyMMdd text with no quotes or conversion,
+					// which SQL Server reads the same way under any language or DATEFORMAT.
+					return dtValue.ToString(datePattern, System.Globalization.CultureInfo.InvariantCulture);
 				}
 
 				case enmTypeDateField.DateTime:
 				{
-					string toReturn = dtValue.ToString(datePattern+ " " + timePattern);
+					string toReturn = dtValue.ToString(datePattern+ " " + timePattern, System.Globalization.CultureInfo.InvariantCulture);
 					return toReturn;
 				}
 
 				case enmTypeDateField.Time:
 				{
 					// The time includes milliseconds, for example 13:05:09.250.
-					return dtValue.ToString(timePattern+".fff");
+					return dtValue.ToString(timePattern+".fff", System.Globalization.CultureInfo.InvariantCulture);
 				}
 
 				default:
 				{
-					return dtValue.ToString(datePattern);
+					return dtValue.ToString(datePattern, System.Globalization.CultureInfo.InvariantCulture);
 				}
 			}
 		}
@@ -933,15 +936,18 @@ namespace Draberix.Database.Connection
 			{			
 				com = sqlSelect;
 				
-				// TOP is placed right after the first "SELECT" found, in any case. For 5 rows,
-				// "SELECT A FROM T" becomes "SELECT TOP 5  A FROM T". Text without SELECT comes
-				// back unchanged.
+				// TOP is placed right after the first "SELECT" found, in any case, or after the
+				// DISTINCT that directly follows it. For 5 rows, "SELECT A FROM T" becomes
+				// "SELECT TOP 5  A FROM T". Text without SELECT comes back unchanged.
 				inicioPosicao = com.ToUpper().IndexOf("SELECT");
 				if (inicioPosicao < 0){ return sqlSelect; }
 				
 				string coluna = " TOP " + quantidadeLinhas.ToString() + " ";
-				// The offset of 6 is the length of "SELECT".
-				com = com.Insert(inicioPosicao + 6, coluna);
+				// The offset of 6 is the length of "SELECT", 8 that of "DISTINCT".
+				inicioPosicao += 6;
+				if (com.Substring(inicioPosicao).TrimStart().ToUpper().StartsWith("DISTINCT "))
+					inicioPosicao = com.ToUpper().IndexOf("DISTINCT", inicioPosicao) + 8;
+				com = com.Insert(inicioPosicao, coluna);
 			}
 			catch
 			{
@@ -996,6 +1002,10 @@ namespace Draberix.Database.Connection
 			}
 			catch
 			{
+			}
+			if ( ErrorInSql )
+			{
+				throw new InvalidOperationException( "Erro ao consultar o maior ID da tabela " + nomeTabela + "." );
 			}
 			return carga  + 1;
 		}
