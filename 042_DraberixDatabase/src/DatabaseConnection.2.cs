@@ -262,11 +262,11 @@ namespace Draberix.Database
         }
 
         /// <summary>
-        /// Passes a null password, so Connect substitutes the default rather than reusing _LastPwd.
+        /// Passes the saved password, so the rebuilt connection reuses _LastPwd.
         /// </summary>
         public void RecreateDb()
         {
-            Connect(_LastDb, null, _LastDatabase, _LastServerName, _LastUser, null);
+            Connect(_LastDb, null, _LastDatabase, _LastServerName, _LastUser, _LastPwd);
         }
 
         /// <summary>
