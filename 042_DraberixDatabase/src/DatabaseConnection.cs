@@ -277,9 +277,9 @@ namespace Draberix.Database
 
         public void RecreateDb()
         {
-            // The saved password is not passed, so Connect substitutes the fallback password
-            // rather than _LastPwd.
-            Connect(_LastDb, null, _LastDatabase, _LastServerName, _LastUser, null);
+            // The saved password is passed; Connect substitutes the fallback password only when
+            // _LastPwd is empty.
+            Connect(_LastDb, null, _LastDatabase, _LastServerName, _LastUser, _LastPwd);
         }
         private void TestarConectividade()
         {
