@@ -265,7 +265,7 @@ namespace Draberix.Fiscal.Sat.Infrastructure.Nitere
                     }
 
                     //  Warning
-                    if (parameters.Length > ++i)
+                    if (parameters.Length > ++i && dataString.Length > 0)
                     {
                         // A warning exists only when more fields follow the message.
                         string serRetWarning = parameters[i];
@@ -278,15 +278,16 @@ namespace Draberix.Fiscal.Sat.Infrastructure.Nitere
                             // If the warning message is the last field there is no pipe after it,
                             // so only its own length is removed. With text following, the
                             // separator is removed too.
-                            int lengthWarning = dataString.Substring(0, 1) == "|" ? serRetMensagemWarning.Length + 1 : serRetMensagemWarning.Length;
+                            int lengthWarning = dataString.Length > serRetMensagemWarning.Length && dataString[serRetMensagemWarning.Length] == '|' ? serRetMensagemWarning.Length + 1 : serRetMensagemWarning.Length;
                             dataString = dataString.Remove(0, lengthWarning);
                         }
 
                         // The warning is set only when the code or the text is non-blank after
-                        // trimming. A blank code with text present still reaches Convert.ToInt32.
+                        // trimming. A blank code with text present leaves the code unset.
                         if (!String.IsNullOrEmpty(serRetWarning.Trim()) || !String.IsNullOrEmpty(serRetMensagemWarning.Trim()))
                         {
-                            result.WarningMessage.Code = Convert.ToInt32(serRetWarning);
+                            if (!String.IsNullOrEmpty(serRetWarning.Trim()))
+                                result.WarningMessage.Code = Convert.ToInt32(serRetWarning);
                             result.WarningMessage.Message = serRetMensagemWarning;
                         }
                     }
