@@ -162,7 +162,7 @@ namespace Draberix.Fiscal.Sat.Infrastructure.BematechGo
                         result.ResultMessage.Message = message;
                     }
 
-                    if (strArr.Length > i + 1)
+                    if (strArr.Length > i + 1 && ret.Length > 0)
                     {
                         string warningCode = strArr[++i];
                         ret = ret.Remove(0, (warningCode).Length + 1);
@@ -172,7 +172,7 @@ namespace Draberix.Fiscal.Sat.Infrastructure.BematechGo
                         // pipe after it to remove.
                         if (ret.Length > 0)
                         {
-                            int rfoW = ret.Substring(0, 1) == "|" ? warningMessage.Length + 1 : warningMessage.Length;
+                            int rfoW = ret.Length > warningMessage.Length && ret.Substring(warningMessage.Length, 1) == "|" ? warningMessage.Length + 1 : warningMessage.Length;
                             ret = ret.Remove(0, rfoW);
                         }
 
@@ -180,7 +180,8 @@ namespace Draberix.Fiscal.Sat.Infrastructure.BematechGo
                         // empty pair such as "||" is ignored.
                         if (!String.IsNullOrEmpty(warningCode.Trim()) || !String.IsNullOrEmpty(warningMessage.Trim()))
                         {
-                            result.WarningMessage.Code = Convert.ToInt32(warningCode);
+                            if (!String.IsNullOrEmpty(warningCode.Trim()))
+                                result.WarningMessage.Code = Convert.ToInt32(warningCode);
                             result.WarningMessage.Message = warningMessage;
                         }
                     }

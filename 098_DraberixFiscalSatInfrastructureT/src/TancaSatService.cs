@@ -198,7 +198,7 @@ namespace Draberix.Fiscal.Sat.Infrastructure.Tanca
                                 result.ResultMessage.Message = message;
                             }
 
-                            if (data.Length > (i + 1))  // mensagem de alerta
+                            if (data.Length > (i + 1) && returnData.Length > 0)  // mensagem de alerta
                             {
                                 string codeWarning = data[i += 1];
                                 returnData = returnData.Remove(0, codeWarning.Length + 1);
@@ -208,14 +208,15 @@ namespace Draberix.Fiscal.Sat.Infrastructure.Tanca
                                     // The warning message can end the reply with or without a
                                     // following pipe, so the pipe is consumed only when it is
                                     // there.
-                                    sizeErase = returnData.Substring(0, 1) == "|" ? messageWarning.Length + 1 : messageWarning.Length;
+                                    sizeErase = returnData.Length > messageWarning.Length && returnData.Substring(messageWarning.Length, 1) == "|" ? messageWarning.Length + 1 : messageWarning.Length;
                                     returnData = returnData.Remove(0, sizeErase);
                                 }
                                 // A blank warning pair is ignored. A non-blank code that is not
                                 // numeric throws into the catch.
                                 if (!String.IsNullOrEmpty(codeWarning.Trim()) || !String.IsNullOrEmpty(messageWarning.Trim()))
                                 {
-                                    result.WarningMessage.Code = Convert.ToInt32(codeWarning);
+                                    if (!String.IsNullOrEmpty(codeWarning.Trim()))
+                                        result.WarningMessage.Code = Convert.ToInt32(codeWarning);
                                     result.WarningMessage.Message = messageWarning;
                                 }
                             }
