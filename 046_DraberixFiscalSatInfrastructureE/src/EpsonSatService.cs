@@ -198,7 +198,7 @@ namespace Draberix.Fiscal.Sat.Infrastructure.Epson
                     // The warning fields are read only when at least one field follows the
                     // message. If only the warning code is present, lines[i + 1] after the
                     // increment is out of range, and the reply falls through to message 2.
-                    if (lines.Length > (i + 1))
+                    if (lines.Length > (i + 1) && dataOut.Length > 0)
                     {
                         var xMsg = lines[i + 1];
                         dataOut = dataOut.Remove(0, xMsg.Length + 1); i++;
@@ -209,15 +209,16 @@ namespace Draberix.Fiscal.Sat.Infrastructure.Epson
                         {
                             // The warning can end the reply without a trailing pipe, so the pipe
                             // is removed only when one is present.
-                            int xLengthCWarning = dataOut.Substring(0, 1) == "|" ? cWarning.Length + 1 : cWarning.Length;
+                            int xLengthCWarning = dataOut.Length > cWarning.Length && dataOut.Substring(cWarning.Length, 1) == "|" ? cWarning.Length + 1 : cWarning.Length;
                             dataOut = dataOut.Remove(0, xLengthCWarning);
                         }
                                                 
-                        // The warning is set when either field is non-blank. A blank or
-                        // non-numeric warning code then throws in Convert.ToInt32.
+                        // The warning is set when either field is non-blank. A blank code
+                        // is left unset; a non-numeric one throws in Convert.ToInt32.
                         if (!string.IsNullOrEmpty(xMsg.Trim()) || !string.IsNullOrEmpty(cWarning.Trim()))
                         {
-                            result.WarningMessage.Code = Convert.ToInt32(xMsg);
+                            if (!string.IsNullOrEmpty(xMsg.Trim()))
+                                result.WarningMessage.Code = Convert.ToInt32(xMsg);
                             result.WarningMessage.Message = cWarning;
                         }
                     }
