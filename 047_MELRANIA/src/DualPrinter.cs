@@ -272,6 +272,8 @@ namespace Draberix.Automacao.Dual
             msg.Add(107);
             msg.Add(73);
             msg.Add((byte)(cod.Length + 2));
+            msg.Add(123);
+            msg.Add(66);
             msg.AddRange(Encoding.ASCII.GetBytes(cod));
             return msg;
         }
@@ -796,7 +798,8 @@ namespace Draberix.Automacao.Dual
                             }
 
                         }
-                        ImpressaoDireta.EnviaStringImpressora(linhatexto);
+                        _retorno = (ImpressaoDireta.EnviaStringImpressora(linhatexto)).ToOneOrZero();
+                        TrataRetorno(_retorno, out retorno);
                     }
                     else
                     {
@@ -827,7 +830,7 @@ namespace Draberix.Automacao.Dual
             try
             {
                 //Operações do QRCode
-                lstDoc = listdoc();
+                retorno = RetornaStatus(7);
                 if (retorno.Retorno.Codigo == 286)
                 {
                     for (int i = 0; i < lstDoc.Count; i++)
@@ -854,6 +857,7 @@ namespace Draberix.Automacao.Dual
 
                     }
                     _retorno = (ImpressaoDireta.EnviaStringImpressora(texto)).ToOneOrZero();
+                    TrataRetorno(_retorno, out retorno);
                 }
                 else
                 {
@@ -875,6 +879,7 @@ namespace Draberix.Automacao.Dual
             retorno.Retorno = RetornoDual.RetornaMensagem(-1);
             try
             {
+                retorno = RetornaStatus(7);
                 if (retorno.Retorno.Codigo == 286)
                 {
                     string texto = DFormataDoc(doc);
