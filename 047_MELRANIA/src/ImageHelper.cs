@@ -242,8 +242,8 @@ namespace MELRANIA
         //adjusts the size of an image.
         public Bitmap ResizeImage(string file, int width, int height, bool monochrome = false)
         {
-            // Image.FromFile keeps the source file locked while the image lives, and this image is
-            // not disposed here.
+            // Image.FromFile keeps the source file locked while the image lives, so this image is
+            // disposed once it has been drawn.
             Image imageFile = (Bitmap)Image.FromFile(file, true);
             // Stretches the image to exactly width by height, so the aspect ratio is not
             // preserved.
@@ -255,6 +255,7 @@ namespace MELRANIA
                 g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.HighQuality;
                 g.DrawImage(imageFile, 0, 0, bitmap.Width, bitmap.Height);
             }
+            imageFile.Dispose();
             //transforma em 1 bit - preto e branco
             if(monochrome)
             {

@@ -247,6 +247,7 @@ namespace Draberix.Framework.Windows.Helpers
                 g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.HighQuality;
                 g.DrawImage(img, 0, 0, bmp.Width, bmp.Height);
             }
+            img.Dispose();
 
             if (monochrome)
             {
