@@ -84,10 +84,10 @@ namespace Balancas
 
                     case _ModeloBalanca.Filizola:
                         {
-                            // When the second character is 0, the first is dropped and a zero is
+                            // When the first character is 0, it is dropped and a zero is
                             // appended before the comma goes in, so 01752 becomes 17520 and then
                             // 17,520. Other readings are returned unchanged.
-                            if (Peso[1] == '0')
+                            if (Peso[0] == '0')
                             {
                                 Peso = Peso.Remove(0, 1);
                                 Peso = Peso + "0";

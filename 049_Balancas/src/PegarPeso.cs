@@ -90,9 +90,9 @@ namespace Balancas
                        Peso = Peso.Insert(2, ",");
                        break;
                    case _ModeloBalanca.Filizola:
-                       // Converted like Toledo2096 only when the second character is '0'.
+                       // Converted like Toledo2096 only when the first character is '0'.
                        // Otherwise the reading is returned unchanged.
-                       if (Peso[1] == '0')
+                       if (Peso[0] == '0')
                        {
                            Peso = Peso.Remove(0, 1);
                            Peso += "0";
