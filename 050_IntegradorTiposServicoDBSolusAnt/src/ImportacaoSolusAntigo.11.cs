@@ -560,7 +560,7 @@ namespace Integrador.TiposServico.DBSolusAntigo
                 }
                 // The legacy operator code is used as the target id and as the update key.
                 dbCmd.Parameters["@id_operador_caixa"] = drExt["CODOPER"].AsString();
-                dbCmd.Parameters["@id_funcionario"] = drExt["id_funcionario"].AsString();
+                dbCmd.Parameters["@id_funcionario"] = drExt["id_funcionario"];
                 dbCmd.Parameters["@senha"] = drExt["SENHA"].AsString();
                 // Parameters go in as text. SQL Server converts the strings 'True' and 'False' to
                 // bit, so the flags must stay in that form.
