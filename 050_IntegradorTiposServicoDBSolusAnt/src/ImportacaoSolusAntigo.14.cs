@@ -567,7 +567,7 @@ namespace Integrador.TiposServico.DBSolusAntigo
                 cmd.Append("cast(case pdv.IMPRIME_FEC_CEGO when 'S' then 1 else 0 end as bit) as usa_tipo_fech_caixa_cego, ");
                 cmd.Append("cast(case pdv.VER_IMP_FECHAMENTO when 'S' then 1 else 0 end as bit) as verifica_fech_impressora, ");
                 // NULL and 'N' both become 'P'. Any other value passes through, so 'C' stays 'C'.
-                cmd.Append("cast(case isnull(pdv.TIPO_FECHAMENTO,'P') when 'N' then 'P' else pdv.TIPO_FECHAMENTO end as char(1)) as TIPO_FECHAMENTO, ");
+                cmd.Append("cast(case isnull(pdv.TIPO_FECHAMENTO,'N') when 'N' then 'P' else pdv.TIPO_FECHAMENTO end as char(1)) as TIPO_FECHAMENTO, ");
                 cmd.Append("cast(pdv.HR_MIN_FECHAMENTO as char(8)) as hora_min_fech_caixa, ");
                 cmd.Append("cast(case pdv.PERM_Z_CAIXA_ABERTO when 'S' then 1 else 0 end as bit) as permite_red_z_caixa_aberto, ");
                 cmd.Append("cast(case pdv.CMD_IMPRIME_LUGAR_MESA when 'S' then 1 else 0 end as bit) as imprime_mesa_lugar, ");

@@ -55,7 +55,7 @@ namespace Draberix.Solus.EnviaCargaPDV
                 sb.Append("cast(case pdv.VER_IMP_FECHAMENTO when 'S' then 1 else 0 end as bit) as verifica_fech_impressora, ");
                 // NULL and 'N' both map to 'P', and any other code passes through unchanged. For
                 // example, NULL gives 'P', 'N' gives 'P' and 'C' stays 'C'.
-                sb.Append("cast(case isnull(pdv.TIPO_FECHAMENTO,'P') when 'N' then 'P' else pdv.TIPO_FECHAMENTO end as char(1)) as TIPO_FECHAMENTO, ");
+                sb.Append("cast(case isnull(pdv.TIPO_FECHAMENTO,'N') when 'N' then 'P' else pdv.TIPO_FECHAMENTO end as char(1)) as TIPO_FECHAMENTO, ");
                 sb.Append("cast(pdv.HR_MIN_FECHAMENTO as char(8)) as hora_min_fech_caixa, ");
                 sb.Append("cast(case pdv.PERM_Z_CAIXA_ABERTO when 'S' then 1 else 0 end as bit) as permite_red_z_caixa_aberto, ");
                 sb.Append("cast(case pdv.CMD_IMPRIME_LUGAR_MESA when 'S' then 1 else 0 end as bit) as imprime_mesa_lugar, ");
