@@ -498,9 +498,9 @@ namespace Integrador.TiposServico.DBSolusAntigo
                 query.Append("cad_produto_codbarra pb2 on pb2.cod_barra = c.CODBARRA_PROD ");
                 query.Append("left join ").Append(this.BdSolusComplemento);
                 query.Append("cad_produto_embalagem pe on pe.id_produto = pb.id_produto ");
+                query.Append("and pe.id_produto_item = pb2.id_produto ");
                 query.Append("left join ").Append(this.BdSolusComplemento);
-                query.Append("cad_produto ca on ca.id_produto = pe.id_produto ");
-                query.Append("and pe.id_produto_item = pb2.id_produto where ");
+                query.Append("cad_produto ca on ca.id_produto = pe.id_produto where ");
                 query.Append(this.inativo);
                 // A row qualifies when the packaging record changed in the window, or when the
                 // product behind the pack barcode did.
@@ -511,7 +511,7 @@ namespace Integrador.TiposServico.DBSolusAntigo
                 //Verifica se o antigo produto da embalagem foi atualizado
                 query.Append("or ((isnull(dateadd(day, datediff(day,'19000101',p.DTALTER), cast(p.hralter as datetime2(7))), cast('01-01-1900' as datetime))");
                 query.Append("between ").Append("'").Append(dtUltimoImportacaoProduto.ToString("dd/MM/yyyy HH:mm:ss")).Append("'");
-                query.Append("and '").Append(dtUltimoEnvioProduto).Append("' )))");
+                query.Append("and '").Append(dtUltimoEnvioProduto.ToString("dd/MM/yyyy HH:mm:ss")).Append("' )))");
 
                 _dtExterno = null;
                 _dtExterno = _dbConnExterno.GetDataTable(query.AsString());
@@ -700,7 +700,7 @@ namespace Integrador.TiposServico.DBSolusAntigo
                 query.Append("'").Append(dtUltimoEnvioProduto.ToString("dd/MM/yyyy HH:mm:ss")).Append("')");
                 query.Append("or ((isnull(dateadd(day, datediff(day,'19000101',p.DTALTER), cast(p.hralter as datetime2(7))), cast('01-01-1900' as datetime))");
                 query.Append("between ").Append("'").Append(dtUltimoImportacaoProduto.ToString("dd/MM/yyyy HH:mm:ss")).Append("'");
-                query.Append("and '").Append(dtUltimoEnvioProduto).Append("' )))");
+                query.Append("and '").Append(dtUltimoEnvioProduto.ToString("dd/MM/yyyy HH:mm:ss")).Append("' )))");
 
                 // This is cleared before the query for the same reason as the other fill methods.
                 _dtExterno = null;
