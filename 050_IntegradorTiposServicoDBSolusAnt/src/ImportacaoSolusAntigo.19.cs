@@ -198,10 +198,11 @@ namespace Integrador.TiposServico.DBSolusAntigo
             try
             {
                 string sqlInsert =
-                    "insert into fis_cst_pis (cod_cst_pis, descricao, destaca_pis, tipo_entrada_saida, tipo_operacao, substituicao_tributaria, inativo, integracao, datahora_alteracao, datahora_insercao) values (@cod_cst_pis, '', @destaca_pis, @tipo_entrada_saida, @tipo_operacao, @substituicao_tributaria, 'False', 'True',sysdatetime(), sysdatetime())";
+                    "insert into fis_cst_pis (cod_cst_pis, descricao, destaca_pis, tipo_entrada_saida, tipo_operacao, substituicao_tributaria, inativo, integracao, datahora_alteracao, datahora_insercao) values (@cod_cst_pis, @descricao, @destaca_pis, @tipo_entrada_saida, @tipo_operacao, @substituicao_tributaria, 'False', 'True',sysdatetime(), sysdatetime())";
 
                 DatabaseCommand cmd = new DatabaseCommand(_dbConnSolus) { CommandText = sqlInsert };
                 cmd.Parameters["@cod_cst_pis"] = drExt["cod_cst_pis_saida"].AsString();
+                cmd.Parameters["@descricao"] = drExt["descricao"].AsString();
                 cmd.Parameters["@destaca_pis"] = drExt["destaca_pis"].ToBool();
                 cmd.Parameters["@tipo_entrada_saida"] = drExt["tipo_entrada_saida"];
                 cmd.Parameters["@tipo_operacao"] = drExt["tipo_operacao"];
