@@ -427,7 +427,7 @@ namespace Integrador.TiposServico.DBSolusAntigo
                 StringBuilder strSQL = new StringBuilder();
                 strSQL.Append("select distinct nc.CODNCM, nc.DESCRICAO, nc.INATIVO, ");
                 strSQL.Append("case LTRIM(RTRIM(isnull(p.EX_IPI, ''))) when '' then '' ");
-                strSQL.Append("when ',' then '' when '.' then '' else '' end as ex_tipi, ");
+                strSQL.Append("when ',' then '' when '.' then '' else LTRIM(RTRIM(p.EX_IPI)) end as ex_tipi, ");
                 strSQL.Append("nc.PERCIMPOSTONACIONAL_IBPT, nc.PERCIMPOSTOIMPORTADO_IBPT, ");
                 strSQL.Append("nc.PERCIMPOSTOESTADUAL_IBPT, nc.PERCIMPOSTOMUNICIPAL_IBPT ");
                 strSQL.Append("from CDPRODUTOS P ");
