@@ -38,7 +38,7 @@ namespace Integrador.TiposServico.DBSolusAntigo
                 sbSQLConsulta.Append("WHEN 'TH' THEN 'TI08'  WHEN 'TI' THEN 'TI09' ");
                 sbSQLConsulta.Append("WHEN 'TJ' THEN 'TI10'  WHEN 'TK' THEN 'TI11' ");
                 sbSQLConsulta.Append("WHEN 'TL' THEN 'TI12' WHEN 'TM' THEN 'TI13' ");
-                sbSQLConsulta.Append("WHEN 'TN' THEN 'TI14'  WHEN 'TO' THEN 'TI16' ");
+                sbSQLConsulta.Append("WHEN 'TN' THEN 'TI14'  WHEN 'TO' THEN 'TI15' ");
                 sbSQLConsulta.Append("WHEN 'TP' THEN 'TI16'  WHEN 'I' THEN 'II01' ");
                 sbSQLConsulta.Append("WHEN 'N' THEN 'NI01'  WHEN 'F' THEN 'FI01' ");
                 // The DESCRECF to cod_tot_parcial mapping is repeated in this select list, in the
@@ -55,7 +55,7 @@ namespace Integrador.TiposServico.DBSolusAntigo
                 sbSQLConsulta.Append("LEFT JOIN " + BdSolusComplemento + "fis_aliquota_icms AI_ENT ON ");
                 sbSQLConsulta.Append("CASE A_ENT.DESCRECF WHEN 'TA' THEN 'TI01' WHEN 'TB' THEN 'TI02' WHEN 'TC' THEN 'TI03' WHEN 'TD' THEN 'TI04' WHEN 'TE' THEN 'TI05' ");
                 sbSQLConsulta.Append("WHEN 'TF' THEN 'TI06' WHEN 'TG' THEN 'TI07' WHEN 'TH' THEN 'TI08' WHEN 'TI' THEN 'TI09' WHEN 'TJ' THEN 'TI10' WHEN 'TK' THEN 'TI11' WHEN 'TL' THEN 'TI12' ");
-                sbSQLConsulta.Append("WHEN 'TM' THEN 'TI13' WHEN 'TN' THEN 'TI14' WHEN 'TO' THEN 'TI16' WHEN 'TP' THEN 'TI16' WHEN 'I' THEN 'II01' WHEN 'N' THEN 'NI01' WHEN 'F' THEN 'FI01' ");
+                sbSQLConsulta.Append("WHEN 'TM' THEN 'TI13' WHEN 'TN' THEN 'TI14' WHEN 'TO' THEN 'TI15' WHEN 'TP' THEN 'TI16' WHEN 'I' THEN 'II01' WHEN 'N' THEN 'NI01' WHEN 'F' THEN 'FI01' ");
                 sbSQLConsulta.Append("ELSE NULL END = AI_ENT.cod_tot_parcial ");
                 // DESCRECF is restricted to exactly the codes the CASE maps, so cod_tot_parcial
                 // never falls back to -1 here. Products whose code was 0 get null rate columns and
@@ -72,7 +72,7 @@ namespace Integrador.TiposServico.DBSolusAntigo
                 sbSQLConsulta.Append("WHEN 'TH' THEN 'TI08'  WHEN 'TI' THEN 'TI09' ");
                 sbSQLConsulta.Append("WHEN 'TJ' THEN 'TI10'  WHEN 'TK' THEN 'TI11' ");
                 sbSQLConsulta.Append("WHEN 'TL' THEN 'TI12' WHEN 'TM' THEN 'TI13' ");
-                sbSQLConsulta.Append("WHEN 'TN' THEN 'TI14'  WHEN 'TO' THEN 'TI16' ");
+                sbSQLConsulta.Append("WHEN 'TN' THEN 'TI14'  WHEN 'TO' THEN 'TI15' ");
                 sbSQLConsulta.Append("WHEN 'TP' THEN 'TI16'  WHEN 'I' THEN 'II01' ");
                 sbSQLConsulta.Append("WHEN 'N' THEN 'NI01'  WHEN 'F' THEN 'FI01' ");
                 sbSQLConsulta.Append("END, -1) AS cod_tot_parcial, ");
@@ -83,7 +83,7 @@ namespace Integrador.TiposServico.DBSolusAntigo
                 sbSQLConsulta.Append("LEFT JOIN " + BdSolusComplemento + "fis_aliquota_icms AI_SAI ON ");
                 sbSQLConsulta.Append("CASE A_SAI.DESCRECF WHEN 'TA' THEN 'TI01' WHEN 'TB' THEN 'TI02' WHEN 'TC' THEN 'TI03' WHEN 'TD' THEN 'TI04' WHEN 'TE' THEN 'TI05' ");
                 sbSQLConsulta.Append("WHEN 'TF' THEN 'TI06' WHEN 'TG' THEN 'TI07' WHEN 'TH' THEN 'TI08' WHEN 'TI' THEN 'TI09' WHEN 'TJ' THEN 'TI10' WHEN 'TK' THEN 'TI11' WHEN 'TL' THEN 'TI12' ");
-                sbSQLConsulta.Append("WHEN 'TM' THEN 'TI13' WHEN 'TN' THEN 'TI14' WHEN 'TO' THEN 'TI16' WHEN 'TP' THEN 'TI16' WHEN 'I' THEN 'II01' WHEN 'N' THEN 'NI01' WHEN 'F' THEN 'FI01' ");
+                sbSQLConsulta.Append("WHEN 'TM' THEN 'TI13' WHEN 'TN' THEN 'TI14' WHEN 'TO' THEN 'TI15' WHEN 'TP' THEN 'TI16' WHEN 'I' THEN 'II01' WHEN 'N' THEN 'NI01' WHEN 'F' THEN 'FI01' ");
                 sbSQLConsulta.Append("ELSE NULL END = AI_SAI.cod_tot_parcial ");
                 sbSQLConsulta.Append("where " + inativo + " DESCRECF!='S' AND A_SAI.DESCRECF IN ('TA','TB','TC','TD','TE','TF','TG','TH','TI','TJ','TK','TL','TM','TN','TO','TP','I','N','F') ");
                 sbSQLConsulta.Append("union ");
@@ -97,7 +97,7 @@ namespace Integrador.TiposServico.DBSolusAntigo
                 sbSQLConsulta.Append("WHEN 'TH' THEN 'TI08'  WHEN 'TI' THEN 'TI09' ");
                 sbSQLConsulta.Append("WHEN 'TJ' THEN 'TI10'  WHEN 'TK' THEN 'TI11' ");
                 sbSQLConsulta.Append("WHEN 'TL' THEN 'TI12' WHEN 'TM' THEN 'TI13' ");
-                sbSQLConsulta.Append("WHEN 'TN' THEN 'TI14'  WHEN 'TO' THEN 'TI16' ");
+                sbSQLConsulta.Append("WHEN 'TN' THEN 'TI14'  WHEN 'TO' THEN 'TI15' ");
                 sbSQLConsulta.Append("WHEN 'TP' THEN 'TI16'  WHEN 'I' THEN 'II01' ");
                 sbSQLConsulta.Append("WHEN 'N' THEN 'NI01'  WHEN 'F' THEN 'FI01' ");
                 sbSQLConsulta.Append("END, -1) AS cod_tot_parcial, ");
@@ -108,7 +108,7 @@ namespace Integrador.TiposServico.DBSolusAntigo
                 sbSQLConsulta.Append("LEFT JOIN " + BdSolusComplemento + "fis_aliquota_icms AI_ECF ON ");
                 sbSQLConsulta.Append("CASE A_ECF.DESCRECF WHEN 'TA' THEN 'TI01' WHEN 'TB' THEN 'TI02' WHEN 'TC' THEN 'TI03' WHEN 'TD' THEN 'TI04' WHEN 'TE' THEN 'TI05' ");
                 sbSQLConsulta.Append("WHEN 'TF' THEN 'TI06' WHEN 'TG' THEN 'TI07' WHEN 'TH' THEN 'TI08' WHEN 'TI' THEN 'TI09' WHEN 'TJ' THEN 'TI10' WHEN 'TK' THEN 'TI11' WHEN 'TL' THEN 'TI12' ");
-                sbSQLConsulta.Append("WHEN 'TM' THEN 'TI13' WHEN 'TN' THEN 'TI14' WHEN 'TO' THEN 'TI16' WHEN 'TP' THEN 'TI16' WHEN 'I' THEN 'II01' WHEN 'N' THEN 'NI01' WHEN 'F' THEN 'FI01' ");
+                sbSQLConsulta.Append("WHEN 'TM' THEN 'TI13' WHEN 'TN' THEN 'TI14' WHEN 'TO' THEN 'TI15' WHEN 'TP' THEN 'TI16' WHEN 'I' THEN 'II01' WHEN 'N' THEN 'NI01' WHEN 'F' THEN 'FI01' ");
                 sbSQLConsulta.Append("ELSE NULL END = AI_ECF.cod_tot_parcial ");
                 sbSQLConsulta.Append("where " + inativo + "DESCRECF!='S' AND A_ECF.DESCRECF IN ('TA','TB','TC','TD','TE','TF','TG','TH','TI','TJ','TK','TL','TM','TN','TO','TP','I','N','F') ");
 
@@ -266,7 +266,7 @@ namespace Integrador.TiposServico.DBSolusAntigo
                 sbSQLConsulta.Append("WHEN 'TE' THEN 'TI05'WHEN 'TF' THEN 'TI06' WHEN 'TG' THEN 'TI07' ");
                 sbSQLConsulta.Append("WHEN 'TH' THEN 'TI08' WHEN 'TI' THEN 'TI09' WHEN 'TJ' THEN 'TI10' ");
                 sbSQLConsulta.Append("WHEN 'TK' THEN 'TI11' WHEN 'TL' THEN 'TI12' WHEN 'TM' THEN 'TI13' ");
-                sbSQLConsulta.Append("WHEN 'TN' THEN 'TI14' WHEN 'TO' THEN 'TI16' WHEN 'TP' THEN 'TI16' ");
+                sbSQLConsulta.Append("WHEN 'TN' THEN 'TI14' WHEN 'TO' THEN 'TI15' WHEN 'TP' THEN 'TI16' ");
                 sbSQLConsulta.Append("WHEN 'I' THEN 'II01' WHEN 'N' THEN 'NI01' WHEN 'F' THEN 'FI01' ");
                 sbSQLConsulta.Append("ELSE NULL END = AI_ENT.cod_tot_parcial ");
                 sbSQLConsulta.Append("LEFT JOIN " + BdSolusComplemento + "fis_aliquota_icms AI_SAI ON CASE A_SAI.DESCRECF WHEN 'TA' THEN 'TI01' ");
@@ -274,7 +274,7 @@ namespace Integrador.TiposServico.DBSolusAntigo
                 sbSQLConsulta.Append("WHEN 'TE' THEN 'TI05'WHEN 'TF' THEN 'TI06' WHEN 'TG' THEN 'TI07' ");
                 sbSQLConsulta.Append("WHEN 'TH' THEN 'TI08' WHEN 'TI' THEN 'TI09' WHEN 'TJ' THEN 'TI10' ");
                 sbSQLConsulta.Append("WHEN 'TK' THEN 'TI11' WHEN 'TL' THEN 'TI12' WHEN 'TM' THEN 'TI13' ");
-                sbSQLConsulta.Append("WHEN 'TN' THEN 'TI14' WHEN 'TO' THEN 'TI16' WHEN 'TP' THEN 'TI16' ");
+                sbSQLConsulta.Append("WHEN 'TN' THEN 'TI14' WHEN 'TO' THEN 'TI15' WHEN 'TP' THEN 'TI16' ");
                 sbSQLConsulta.Append("WHEN 'I' THEN 'II01' WHEN 'N' THEN 'NI01' WHEN 'F' THEN 'FI01' ");
                 sbSQLConsulta.Append("ELSE NULL END = AI_SAI.cod_tot_parcial ");
                 sbSQLConsulta.Append("LEFT JOIN " + BdSolusComplemento + "fis_aliquota_icms AI_ECF ON CASE A_ECF.DESCRECF WHEN 'TA' THEN 'TI01' ");
@@ -282,7 +282,7 @@ namespace Integrador.TiposServico.DBSolusAntigo
                 sbSQLConsulta.Append("WHEN 'TE' THEN 'TI05'WHEN 'TF' THEN 'TI06' WHEN 'TG' THEN 'TI07' ");
                 sbSQLConsulta.Append("WHEN 'TH' THEN 'TI08' WHEN 'TI' THEN 'TI09' WHEN 'TJ' THEN 'TI10' ");
                 sbSQLConsulta.Append("WHEN 'TK' THEN 'TI11' WHEN 'TL' THEN 'TI12' WHEN 'TM' THEN 'TI13' ");
-                sbSQLConsulta.Append("WHEN 'TN' THEN 'TI14' WHEN 'TO' THEN 'TI16' WHEN 'TP' THEN 'TI16' ");
+                sbSQLConsulta.Append("WHEN 'TN' THEN 'TI14' WHEN 'TO' THEN 'TI15' WHEN 'TP' THEN 'TI16' ");
                 sbSQLConsulta.Append("WHEN 'I' THEN 'II01' WHEN 'N' THEN 'NI01' WHEN 'F' THEN 'FI01' ");
                 sbSQLConsulta.Append("ELSE NULL END = AI_ECF.cod_tot_parcial ");
                 // An existing profile is matched on origin, tax code, the three rate ids and the
