@@ -2,6 +2,7 @@ using Draberix.Framework.Data;
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 
 namespace Integrador.TiposServico.DBSolusAntigo
 {
@@ -111,21 +112,21 @@ namespace Integrador.TiposServico.DBSolusAntigo
                 "when 'TA' then 'TI01' when 'TB' then 'TI02' when 'TC' then 'TI03' when 'TD' then 'TI04' \n" +
                 "when 'TE' then 'TI05' when 'TF' then 'TI06' when 'TG' then 'TI07' when 'TH' then 'TI08' \n" +
                 "when 'TI' then 'TI09' when 'TJ' then 'TI10' when 'TK' then 'TI11' when 'TL' then 'TI12' \n" +
-                "when 'TM' then 'TI13' when 'TN' then 'TI14' when 'TO' then 'TI16' when 'TP' then 'TI16' \n" +
+                "when 'TM' then 'TI13' when 'TN' then 'TI14' when 'TO' then 'TI15' when 'TP' then 'TI16' \n" +
                 "when 'I' then 'II01' when 'N' then 'NI01' when 'F' then 'FI01' else null end = ai_ent.cod_tot_parcial \n" +
                 "left join CDALIQUOTA a_sai on p.CODALIQNF = a_sai.CODALIQ \n" +
                 "left join " + BdSolusComplemento + "fis_aliquota_icms ai_sai ON CASE a_sai.DESCRECF \n" +
                 "when 'TA' then 'TI01' when 'TB' then 'TI02' when 'TC' then 'TI03' when 'TD' then 'TI04' \n" +
                 "when 'TE' then 'TI05' when 'TF' then 'TI06' when 'TG' then 'TI07' when 'TH' then 'TI08' \n" +
                 "when 'TI' then 'TI09' when 'TJ' then 'TI10' when 'TK' then 'TI11' when 'TL' then 'TI12' \n" +
-                "when 'TM' then 'TI13' when 'TN' then 'TI14' when 'TO' then 'TI16' when 'TP' then 'TI16' \n" +
+                "when 'TM' then 'TI13' when 'TN' then 'TI14' when 'TO' then 'TI15' when 'TP' then 'TI16' \n" +
                 "when 'I' then 'II01' when 'N' then 'NI01' when 'F' then 'FI01' else null end = ai_sai.cod_tot_parcial \n" +
                 "left join CDALIQUOTA a_ecf on p.CODALIQECF = a_ecf.CODALIQ \n" +
                 "left join " + BdSolusComplemento + "fis_aliquota_icms ai_ecf ON CASE a_ecf.DESCRECF \n" +
                 "when 'TA' then 'TI01' when 'TB' then 'TI02' when 'TC' then 'TI03' when 'TD' then 'TI04' \n" +
                 "when 'TE' then 'TI05' when 'TF' then 'TI06' when 'TG' then 'TI07' when 'TH' then 'TI08' \n" +
                 "when 'TI' then 'TI09' when 'TJ' then 'TI10' when 'TK' then 'TI11' when 'TL' then 'TI12' \n" +
-                "when 'TM' then 'TI13' when 'TN' then 'TI14' when 'TO' then 'TI16' when 'TP' then 'TI16' \n" +
+                "when 'TM' then 'TI13' when 'TN' then 'TI14' when 'TO' then 'TI15' when 'TP' then 'TI16' \n" +
                 "when 'I' then 'II01' when 'N' then 'NI01' when 'F' then 'FI01' else null end =  ai_ecf.cod_tot_parcial \n" +
                 "left join " + BdSolusComplemento + "cad_perfil_icms_st st on \n" +
                 "isnull(p.PERCALIQSUBTRIBNF,0) = st.perc_aliquota_icms_st \n" +
@@ -143,15 +144,15 @@ namespace Integrador.TiposServico.DBSolusAntigo
                 "else t.SITTRIB end) \n" +
                 "else substring(t.SITTRIB, 2, len(t.SITTRIB)-1) end = pic.cod_tributacao_icms \n" +
                 "where " + inativo + "((isnull(dateadd(day, datediff(day,'19000101',p.DTALTER), cast(p.hralter as datetime2(7))), cast('01-01-1900' as datetime)) between \n" +
-                "'" + dtUltimoImportacaoProduto.ToString("dd/MM/yyyy HH:mm:ss") + "' and '" + dtUltimoEnvioProduto.ToString("dd/MM/yyyy HH:mm:ss") + "') \n" +
+                "'" + dtUltimoImportacaoProduto.ToString("yyyy-MM-dd'T'HH:mm:ss", CultureInfo.InvariantCulture) + "' and '" + dtUltimoEnvioProduto.ToString("yyyy-MM-dd'T'HH:mm:ss", CultureInfo.InvariantCulture) + "') \n" +
                 "or (isnull(dateadd(day, datediff(day,'19000101',a.DTALTER), cast(a.hralter as datetime2(7))), cast('01-01-1900' as datetime))  between \n" +
-                "'" + dtUltimoImportacaoProduto.ToString("dd/MM/yyyy HH:mm:ss") + "' and '" + dtUltimoEnvioProduto.ToString("dd/MM/yyyy HH:mm:ss") + "') \n" +
+                "'" + dtUltimoImportacaoProduto.ToString("yyyy-MM-dd'T'HH:mm:ss", CultureInfo.InvariantCulture) + "' and '" + dtUltimoEnvioProduto.ToString("yyyy-MM-dd'T'HH:mm:ss", CultureInfo.InvariantCulture) + "') \n" +
                 "or (isnull(dateadd(day, datediff(day,'19000101',t.DTALTER), cast(t.hralter as datetime2(7))), cast('01-01-1900' as datetime)) between \n" +
-                "'" + dtUltimoImportacaoProduto.ToString("dd/MM/yyyy HH:mm:ss") + "' and '" + dtUltimoEnvioProduto.ToString("dd/MM/yyyy HH:mm:ss") + "') \n" +
+                "'" + dtUltimoImportacaoProduto.ToString("yyyy-MM-dd'T'HH:mm:ss", CultureInfo.InvariantCulture) + "' and '" + dtUltimoEnvioProduto.ToString("yyyy-MM-dd'T'HH:mm:ss", CultureInfo.InvariantCulture) + "') \n" +
                 "or (isnull(dateadd(day, datediff(day,'19000101',ncm.DTALTER), cast(ncm.HALTER as datetime2(7))), cast('01-01-1900' as datetime)) between \n" +
-                "'" + dtUltimoImportacaoProduto.ToString("dd/MM/yyyy HH:mm:ss") + "' and '" + dtUltimoEnvioProduto.ToString("dd/MM/yyyy HH:mm:ss") + "') \n" +
+                "'" + dtUltimoImportacaoProduto.ToString("yyyy-MM-dd'T'HH:mm:ss", CultureInfo.InvariantCulture) + "' and '" + dtUltimoEnvioProduto.ToString("yyyy-MM-dd'T'HH:mm:ss", CultureInfo.InvariantCulture) + "') \n" +
                 "or (isnull(dateadd(day, datediff(day,'19000101',c.DTALTER), cast(c.hralter as datetime2(7))), cast('01-01-1900' as datetime)) between \n" +
-                "'" + dtUltimoImportacaoProduto.ToString("dd/MM/yyyy HH:mm:ss") + "' and '" + dtUltimoEnvioProduto.ToString("dd/MM/yyyy HH:mm:ss") + "')) \n";
+                "'" + dtUltimoImportacaoProduto.ToString("yyyy-MM-dd'T'HH:mm:ss", CultureInfo.InvariantCulture) + "' and '" + dtUltimoEnvioProduto.ToString("yyyy-MM-dd'T'HH:mm:ss", CultureInfo.InvariantCulture) + "')) \n";
 
                 // Clearing the field first means a failed fetch cannot leave an earlier result in
                 // _dtExterno.
@@ -187,7 +188,7 @@ namespace Integrador.TiposServico.DBSolusAntigo
                     var camposFaltantes = new List<string>();
 
                     int id_simples_nacional = Convert.ToInt32(dr["id_simples_nacional"]);
-                    int id_regime = Convert.ToInt32(dr["id_regime"]);
+                    int id_regime = dr["id_regime"] == DBNull.Value ? 0 : Convert.ToInt32(dr["id_regime"]);
                     int id_produto = Convert.ToInt32(dr["id_produto"]);
                     string codBarra = Convert.ToString(dr["CODBARRA"]);
                     string produtoDescricao = Convert.ToString(dr["DESCRICAO"]);
