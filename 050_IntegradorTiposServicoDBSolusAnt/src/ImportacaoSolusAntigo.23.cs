@@ -124,16 +124,16 @@ left join CDTRIBUTACAO t ON (case isnull(@id_tributacao_empresa, 0) when @id_sim
 
 left join CDALIQUOTA a_ent on p.CODALIQ = a_ent.CODALIQ
 left join " + BdSolusComplemento + @"fis_aliquota_icms ai_ent ON
-CASE a_ent.DESCRECF when 'TA' then 'TI01' when 'TB' then 'TI02' when 'TC' then 'TI03' when 'TD' then 'TI04' when 'TE' then 'TI05' when 'TF' then 'TI06' when 'TG' then 'TI07' when 'TH' then 'TI08' when 'TI' then 'TI09' when 'TJ' then 'TI10' when 'TK' then 'TI11' when 'TL' then 'TI12' when 'TM' then 'TI13' when 'TN' then 'TI14' when 'TO' then 'TI16' when 'TP' then 'TI16' when 'I' then 'II01' when 'N' then 'NI01' when 'F' then 'FI01' else null end = ai_ent.cod_tot_parcial
+CASE a_ent.DESCRECF when 'TA' then 'TI01' when 'TB' then 'TI02' when 'TC' then 'TI03' when 'TD' then 'TI04' when 'TE' then 'TI05' when 'TF' then 'TI06' when 'TG' then 'TI07' when 'TH' then 'TI08' when 'TI' then 'TI09' when 'TJ' then 'TI10' when 'TK' then 'TI11' when 'TL' then 'TI12' when 'TM' then 'TI13' when 'TN' then 'TI14' when 'TO' then 'TI15' when 'TP' then 'TI16' when 'I' then 'II01' when 'N' then 'NI01' when 'F' then 'FI01' else null end = ai_ent.cod_tot_parcial
 
 left join CDALIQUOTA a_sai on p.CODALIQNF = a_sai.CODALIQ
 left join " + BdSolusComplemento + @"fis_aliquota_icms ai_sai ON
-CASE a_sai.DESCRECF when 'TA' then 'TI01' when 'TB' then 'TI02' when 'TC' then 'TI03' when 'TD' then 'TI04' when 'TE' then 'TI05' when 'TF' then 'TI06' when 'TG' then 'TI07' when 'TH' then 'TI08' when 'TI' then 'TI09' when 'TJ' then 'TI10' when 'TK' then 'TI11' when 'TL' then 'TI12' when 'TM' then 'TI13' when 'TN' then 'TI14' when 'TO' then 'TI16' when 'TP' then 'TI16' when 'I' then 'II01' when 'N' then 'NI01' when 'F' then 'FI01' else null end = ai_sai.cod_tot_parcial
+CASE a_sai.DESCRECF when 'TA' then 'TI01' when 'TB' then 'TI02' when 'TC' then 'TI03' when 'TD' then 'TI04' when 'TE' then 'TI05' when 'TF' then 'TI06' when 'TG' then 'TI07' when 'TH' then 'TI08' when 'TI' then 'TI09' when 'TJ' then 'TI10' when 'TK' then 'TI11' when 'TL' then 'TI12' when 'TM' then 'TI13' when 'TN' then 'TI14' when 'TO' then 'TI15' when 'TP' then 'TI16' when 'I' then 'II01' when 'N' then 'NI01' when 'F' then 'FI01' else null end = ai_sai.cod_tot_parcial
 
 left join CDALIQUOTA a_ecf on p.CODALIQECF = a_ecf.CODALIQ
 
 left join " + BdSolusComplemento + @"fis_aliquota_icms ai_ecf ON
-CASE a_ecf.DESCRECF when 'TA' then 'TI01' when 'TB' then 'TI02' when 'TC' then 'TI03' when 'TD' then 'TI04' when 'TE' then 'TI05' when 'TF' then 'TI06' when 'TG' then 'TI07' when 'TH' then 'TI08' when 'TI' then 'TI09' when 'TJ' then 'TI10' when 'TK' then 'TI11' when 'TL' then 'TI12' when 'TM' then 'TI13' when 'TN' then 'TI14' when 'TO' then 'TI16' when 'TP' then 'TI16' when 'I' then 'II01' when 'N' then 'NI01' when 'F' then 'FI01' else null end =  ai_ecf.cod_tot_parcial
+CASE a_ecf.DESCRECF when 'TA' then 'TI01' when 'TB' then 'TI02' when 'TC' then 'TI03' when 'TD' then 'TI04' when 'TE' then 'TI05' when 'TF' then 'TI06' when 'TG' then 'TI07' when 'TH' then 'TI08' when 'TI' then 'TI09' when 'TJ' then 'TI10' when 'TK' then 'TI11' when 'TL' then 'TI12' when 'TM' then 'TI13' when 'TN' then 'TI14' when 'TO' then 'TI15' when 'TP' then 'TI16' when 'I' then 'II01' when 'N' then 'NI01' when 'F' then 'FI01' else null end =  ai_ecf.cod_tot_parcial
 
 left join " + BdSolusComplemento + @"cad_perfil_icms_st st on
 isnull(p.PERCALIQSUBTRIBNF,0) = st.perc_aliquota_icms_st
@@ -206,11 +206,11 @@ order by perfil_fiscal_icms desc, perfil_fiscal desc;";
                         return true;
                     }
                     // caso encontre algum vazio, já muda a mensagem do CST dependendo do regime tributário
-                    int id_simples = Convert.ToInt32(row["id_simples_nacional"]);
+                    int id_simples = row.IsNull("id_simples_nacional") ? -1 : Convert.ToInt32(row["id_simples_nacional"]);
                     // Neither this value nor id_simples_nacional is wrapped in isnull. A NULL in
                     // either one, such as a missing regime description or a REGIME_TRIBUTACAO
-                    // outside 1 to 3, makes Convert.ToInt32 throw.
-                    int id_regime = Convert.ToInt32(row["id_regime"]);
+                    // outside 1 to 3, is read as a value that never matches, as in the query.
+                    int id_regime = row.IsNull("id_regime") ? 0 : Convert.ToInt32(row["id_regime"]);
                     // The same missing ICMS code is labelled CSOSN under Simples Nacional and CST
                     // of ICMS otherwise.
                     string st_erro = (id_simples == id_regime ? "CSOSN; " : "CST de ICMS; ");
