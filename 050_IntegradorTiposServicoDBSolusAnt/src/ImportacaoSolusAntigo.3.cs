@@ -134,8 +134,8 @@ namespace Integrador.TiposServico.DBSolusAntigo
 
                             // Scripts run in file order, not sorted by Numero. Only those numbered
                             // above the stored version run, and empty SQL is skipped without
-                            // counting as an error.
-                            for (int i = 0; i < listScript.Count; i++)
+                            // counting as an error. The first failing script stops the run.
+                            for (int i = 0; i < listScript.Count && scriptCorreto; i++)
                             {
                                 Script t = listScript[i];
                                 if (t != null)
@@ -150,14 +150,14 @@ namespace Integrador.TiposServico.DBSolusAntigo
                                             {
                                                 dbCmd.ExecuteNonQuery(sql);
                                                 // versaoAtual follows file order, so it ends as the
-                                                // number of the last script that ran without error.
+                                                // number of the last script before any failure.
                                                 versaoAtual = t.Numero;
                                             }
                                             catch (Exception ex)
                                             {
-                                                // A failing script does not stop the loop. Its
-                                                // number is appended to the message, e.g. "Erros em
-                                                // script: 12, 15".
+                                                // A failing script ends the loop, so it runs again
+                                                // on the next call. Its number is given in the
+                                                // message, e.g. "Erros em script: 12".
                                                 erroCount++;
                                                 if (erroCount > 1)
                                                 {

@@ -64,7 +64,7 @@ namespace Integrador.TiposServico.DBSolusAntigo
                             // last script number.
                             if (versao < ultimoNumero)
                             {
-                                for (var x = 0; x < listaScript.Count; x++)
+                                for (var x = 0; x < listaScript.Count && scriptOk; x++)
                                 {
                                     var item = listaScript[x];
                                     // Null entries and scripts at or below the stored version are
@@ -78,15 +78,13 @@ namespace Integrador.TiposServico.DBSolusAntigo
                                             sql = sql.Trim();
                                             try
                                             {
-                                                // A failing script does not stop the loop; later
-                                                // scripts still run.
+                                                // A failing script ends the loop; later scripts
+                                                // wait for the next call.
                                                 comSolus.ExecuteNonQuery(sql);
                                                 // novaVersao follows the last script that succeeded
-                                                // in list order, so a failure does not hold the
-                                                // version back. With version 3 and scripts 4, 5, 6
-                                                // where 5 fails, version 6 is stored and script 5 is
-                                                // not run again on the next call. It only appears in
-                                                // erro as "Erros em script: 5".
+                                                // before any failure. With version 3 and scripts 4,
+                                                // 5, 6 where 5 fails, version 4 is stored, 6 does
+                                                // not run, and 5 runs again on the next call.
                                                 novaVersao = item.Numero;
                                             }
                                             catch (System.Exception ex)
