@@ -469,7 +469,7 @@ namespace Integrador.TiposServico.DBSolusAntigo
                              "FROM EMPRESA e " +
                              "LEFT JOIN " + this.BdSolusComplemento + "cad_empresa emp on emp.id_empresa = e.CODLOJA " +
                              "left JOIN " + this.BdSolusComplemento + "cad_empresa_endereco ed on ed.id_empresa = emp.id_empresa " +
-                             "left JOIN " + this.BdSolusComplemento + "cad_empresa_contato ec on ec.id_empresa = emp.id_empresa " +
+                             "left JOIN " + this.BdSolusComplemento + "cad_empresa_contato ec on ec.id_empresa = emp.id_empresa and ec.id_tipo_contato = 1 " +
                              "UNION " +
                              "SELECT TOP 1 isnull(emp.id_empresa, -1) as id_empresa, ISNULL(ed.id_empresa_endereco, " +
                              "-1) as id_ender, ISNULL(ec.id_empresa_contato, -1) as id_cont, 4 as tipo_contato, " +
@@ -478,7 +478,7 @@ namespace Integrador.TiposServico.DBSolusAntigo
                              "FROM EMPRESA e " +
                              "LEFT JOIN " + this.BdSolusComplemento + "cad_empresa emp on emp.id_empresa = e.CODLOJA " +
                              "left JOIN " + this.BdSolusComplemento + "cad_empresa_endereco ed on ed.id_empresa = emp.id_empresa " +
-                             "left JOIN " + this.BdSolusComplemento + "cad_empresa_contato ec on ec.id_empresa = emp.id_empresa " +
+                             "left JOIN " + this.BdSolusComplemento + "cad_empresa_contato ec on ec.id_empresa = emp.id_empresa and ec.id_tipo_contato = 4 " +
                              " where len(replace(e.FAX, ' ', '')) > 3;";
 
                 this._dtExterno = null;
