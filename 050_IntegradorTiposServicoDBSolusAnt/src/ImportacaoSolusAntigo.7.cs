@@ -288,7 +288,7 @@ namespace Integrador.TiposServico.DBSolusAntigo
                 // The query returns the strings 'True'/'False' for these flags, and ToBool
                 // converts them.
                 cmd.Parameters["@gera_movto_financ"] = drExt["gera_mvto"].ToBool();
-                cmd.Parameters["@cod_reduzido"] = drExt["CODREDUZIDO"].ToBool();
+                cmd.Parameters["@cod_reduzido"] = drExt["CODREDUZIDO"].AsString();
                 cmd.Parameters["@inativo"] = drExt["inativo"].ToBool();
                 cmd.Parameters["@datahora_alteracao"] = drExt["dtalter"];
 
@@ -660,8 +660,8 @@ namespace Integrador.TiposServico.DBSolusAntigo
                 {
                     var cmd = new StringBuilder();
                     // The whole batch runs inside one transaction, so either all forma statements
-                    // apply or none do. The T-SQL CATCH rolls back without re-raising, so the C#
-                    // catch below only sees errors raised outside that block.
+                    // apply or none do. The T-SQL CATCH rolls back and re-raises the error, so the
+                    // C# catch below sees it.
                     cmd.AppendLine("BEGIN TRY ");
                     cmd.AppendLine("BEGIN TRANSACTION ");
 
@@ -677,6 +677,9 @@ namespace Integrador.TiposServico.DBSolusAntigo
 
                     cmd.AppendLine("BEGIN CATCH ");
                     cmd.AppendLine("ROLLBACK");
+                    cmd.AppendLine("DECLARE @msg NVARCHAR(4000) ");
+                    cmd.AppendLine("SET @msg = ERROR_MESSAGE() ");
+                    cmd.AppendLine("RAISERROR('%s', 16, 1, @msg) ");
                     cmd.AppendLine("END CATCH ");
 
                     // The batch is sent only when at least one statement was collected. An empty
@@ -693,10 +696,11 @@ namespace Integrador.TiposServico.DBSolusAntigo
                 catch (Exception ex)
                 {
                     GravaLog("Não foi possível importar o cadastro de formas de pagamento. método ImportarFormaPgto " + ex.Message);
+                    _errorCount++;
+                    return false;
                 }
 
-                // These two calls run even when the batch above failed, because that failure is
-                // only logged.
+                // These two calls run only when the batch above succeeded.
                 DadosAdmFormaPgto();
                 DadosFormaPgtoDinheiro();
             }
