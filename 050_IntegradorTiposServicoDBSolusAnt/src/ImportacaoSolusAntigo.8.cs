@@ -429,9 +429,16 @@ namespace Integrador.TiposServico.DBSolusAntigo
                     contador++;
                     EditarMsgEtapa(etapa, contador, total);
                     // Always an insert, because updating a method first deletes all of its links.
+                    // A link that already exists is deleted first, so the insert does not repeat it.
                     string sqlInsert = InserirAtualizarFormaCondicaoPgto(drExt, true);
                     if (sqlInsert != "")
                     {
+                        int idFormaExistente = ConvertType.ToInt32(drExt["id_forma"]);
+                        int idCondExistente = ConvertType.ToInt32(drExt["id_cond"]);
+                        if (idFormaExistente != -1 && idCondExistente != -1)
+                        {
+                            sqlInsert = "delete from cad_forma_cond_pgto where id_forma_pgto = " + idFormaExistente.ToString() + " and id_cond_pgto = " + idCondExistente.ToString() + "; \n" + sqlInsert;
+                        }
                         listaSql.Add(sqlInsert);
                     }
                 }
