@@ -237,7 +237,7 @@ namespace Integrador.TiposServico.DBSolusAntigo
                 sSqlExt.Append("cast(case pdv.IMPRIME_FEC_CEGO when 'S' then 1 else 0 end as bit) as usa_tipo_fech_caixa_cego, ");
                 sSqlExt.Append("cast(case pdv.VER_IMP_FECHAMENTO when 'S' then 1 else 0 end as bit) as verifica_fech_impressora, ");
                 // Null and 'N' both become 'P'. Every other code passes through unchanged.
-                sSqlExt.Append("cast(case isnull(pdv.TIPO_FECHAMENTO,'P') when 'N' then 'P' else pdv.TIPO_FECHAMENTO end as char(1)) as TIPO_FECHAMENTO, ");
+                sSqlExt.Append("cast(case isnull(pdv.TIPO_FECHAMENTO,'P') when 'N' then 'P' else isnull(pdv.TIPO_FECHAMENTO,'P') end as char(1)) as TIPO_FECHAMENTO, ");
                 // The value is cut to 8 characters.
                 sSqlExt.Append("cast(pdv.HR_MIN_FECHAMENTO as char(8)) as hora_min_fech_caixa, ");
                 sSqlExt.Append("cast(case pdv.PERM_Z_CAIXA_ABERTO when 'S' then 1 else 0 end as bit) as permite_red_z_caixa_aberto, ");
