@@ -263,7 +263,7 @@ namespace Integrador.TiposServico.DBSolusAntigo
             // branches. Otherwise inativo keeps whatever value the field already holds.
             if(this._integra)
             {
-                this.inativo = " pr.INATIVO != 's' and ";
+                this.inativo = " isnull(pr.INATIVO, '') != 's' and ";
             }
             
             try

@@ -60,7 +60,7 @@ namespace Integrador.TiposServico.DBSolusAntigo
             // leading space and trailing "and". It leaves out products whose INATIVO is 's'.
             if (_integra)
             {
-                inativo = " p.INATIVO != 's' and ";
+                inativo = " isnull(p.INATIVO, '') != 's' and ";
             }
 
             try
@@ -146,7 +146,7 @@ namespace Integrador.TiposServico.DBSolusAntigo
         {
             if (_integra)
             {
-                inativo = " p.INATIVO != 's' and ";
+                inativo = " isnull(p.INATIVO, '') != 's' and ";
             }
 
             try
@@ -234,7 +234,7 @@ namespace Integrador.TiposServico.DBSolusAntigo
             {
                 // Here the fragment is a complete WHERE clause appended after the last join
                 // condition, unlike the "... and" form used by the PIS queries.
-                inativo = "where  p.INATIVO != 's' ";
+                inativo = "where  isnull(p.INATIVO, '') != 's' ";
             }
 
             try

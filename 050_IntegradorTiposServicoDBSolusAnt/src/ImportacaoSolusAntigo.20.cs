@@ -415,10 +415,10 @@ namespace Integrador.TiposServico.DBSolusAntigo
         private bool PreencheDataTableNcm()
         {
             // With _integra set, NCMs used only by inactive products are left out. Products whose
-            // INATIVO is NULL are left out as well, because a comparison with NULL is never true.
+            // INATIVO is NULL count as active.
             if (_integra)
             {
-                inativo = " where p.INATIVO != 's' ";
+                inativo = " where isnull(p.INATIVO, '') != 's' ";
             }
             try
             {

@@ -24,7 +24,7 @@ namespace Integrador.TiposServico.DBSolusAntigo
         {
             // When _integra is set, products with INATIVO = 's' are excluded from all three
             // selects.
-            if (_integra) { inativo = " p.INATIVO != 's' and "; }
+            if (_integra) { inativo = " isnull(p.INATIVO, '') != 's' and "; }
             try
             {
                 var sbSQLConsulta = new StringBuilder();

@@ -20,7 +20,7 @@ namespace Integrador.TiposServico.DBSolusAntigo
             // conditions in the where clause.
             if (_integra)
             {
-                inativo = "p.INATIVO != 's' and";
+                inativo = "isnull(p.INATIVO, '') != 's' and";
             }
 
             try

@@ -373,7 +373,7 @@ set @id_tributacao_empresa = (select top 1 case isnull(REGIME_TRIBUTACAO, 0)
         {
             if (_integra)
             {
-                inativo = " pr.INATIVO != 's' and ";
+                inativo = " isnull(pr.INATIVO, '') != 's' and ";
             }
 
             try

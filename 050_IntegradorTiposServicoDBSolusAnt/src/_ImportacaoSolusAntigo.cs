@@ -642,7 +642,7 @@ namespace Integrador.TiposServico.DBSolusAntigo
             // left in it.
             if (_integra)
             {
-                inativo = " p.INATIVO != 's' and ";
+                inativo = " isnull(p.INATIVO, '') != 's' and ";
             }
 
             try
@@ -797,7 +797,7 @@ namespace Integrador.TiposServico.DBSolusAntigo
         {
             if (_integra)
             {
-                inativo = " p.INATIVO != 's' and ";
+                inativo = " isnull(p.INATIVO, '') != 's' and ";
             }
 
             try
@@ -884,7 +884,7 @@ namespace Integrador.TiposServico.DBSolusAntigo
         {
             if (_integra)
             {
-                inativo = " p.INATIVO != 's' and ";
+                inativo = " isnull(p.INATIVO, '') != 's' and ";
             }
 
             try

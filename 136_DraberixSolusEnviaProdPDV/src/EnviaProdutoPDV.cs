@@ -1324,7 +1324,7 @@ namespace Draberix.Solus.EnviaProdPDV
         {
             // Inactive products are left out. The comparison is against lowercase 's', so whether
             // uppercase 'S' is excluded depends on the collation.
-            string wStatus = " pr.INATIVO != 's' and ";
+            string wStatus = " isnull(pr.INATIVO, '') != 's' and ";
             try
             {
                 // This query is a union of three sets. The first holds the main barcode, with
