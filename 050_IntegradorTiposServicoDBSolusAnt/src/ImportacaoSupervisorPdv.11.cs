@@ -32,8 +32,9 @@ namespace Integrador.TiposServico.DBSolusAntigo
                 SQL.Append("left join ").Append(BdSolusComplemento).Append("imp_cad_produto_codbarra pb on pb.cod_barra = c.CODBARRA_EMBAL ");
                 SQL.Append("left join ").Append(BdSolusComplemento).Append("imp_cad_produto_codbarra pb2 on pb2.cod_barra = c.CODBARRA_PROD ");
                 SQL.Append("left join ").Append(BdSolusComplemento).Append("imp_cad_produto_embalagem pe on pe.id_produto = pb.id_produto ");
+                SQL.Append("and (pb2.id_produto is null or pe.id_produto_item = pb2.id_produto) ");
                 SQL.Append("left join ").Append(BdSolusComplemento).Append("imp_cad_produto ca on ca.id_produto = pe.id_produto ");
-                SQL.Append("and pe.id_produto_item = pb2.id_produto where ");
+                SQL.Append("where ");
                 // A packaging row is read when its own change time or its product's change time
                 // lies in the window, both ends included. A missing time counts as 1900-01-01.
                 SQL.Append("((isnull(DATEADD(day, DATEDIFF(day,'19000101',c.DTALTER), CAST(c.HRALTER AS DATETIME2(7))),cast('01-01-1900' as datetime)) >= ");
@@ -615,7 +616,7 @@ namespace Integrador.TiposServico.DBSolusAntigo
                                     "case a.descrecf when 'TA' then 'TI01' when 'TB' then 'TI02' when 'TC' then 'TI03' when 'TD' then 'TI04' \n" +
                                     "when 'TE' then 'TI05' when 'TF' then 'TI06' when 'TG' then 'TI07' when 'TH' then 'TI08' \n" +
                                     "when 'TI' then 'TI09' when 'TJ' then 'TI10' when 'TK' then 'TI11' when 'TL' then 'TI12' \n" +
-                                    "when 'TM' then 'TI13' when 'TN' then 'TI14' when 'TO' then 'TI16' when 'TP' then 'TI16' \n" +
+                                    "when 'TM' then 'TI13' when 'TN' then 'TI14' when 'TO' then 'TI15' when 'TP' then 'TI16' \n" +
                                     "when 'I' then 'II01' when 'N' then 'NI01' when 'F' then 'FI01' else null end as cod_tot_parcial, \n" +
                                     "isnull(cp.cod_cst_pis, -1) as cst_pis, \n" +
                                     "isnull(p.percpis, 0) as perc_aliquota_pis, \n" +
@@ -682,7 +683,7 @@ namespace Integrador.TiposServico.DBSolusAntigo
                     List<string> lstNull = new List<string>();
 
                     int id_simples_nacional = Convert.ToInt32(drExt["id_simples_nacional"]);
-                    int id_regime = Convert.ToInt32(drExt["id_regime"]);
+                    int id_regime = drExt["id_regime"] == DBNull.Value ? 0 : Convert.ToInt32(drExt["id_regime"]);
                     int id_produto = Convert.ToInt32(drExt["id_produto"]);
                     string codbarra = Convert.ToString(drExt["CODBARRA"]);
                     string descricao = Convert.ToString(drExt["DESCRICAO"]);
@@ -715,7 +716,7 @@ namespace Integrador.TiposServico.DBSolusAntigo
                     {
                         lstNull.Add(strTributacao);
                     }
-                    if ((cod_tot_parcial.Equals("-1")))
+                    if ((drExt["cod_tot_parcial"] == DBNull.Value || cod_tot_parcial.Equals("-1")))
                     {
                         lstNull.Add(strAliquota);
                     }

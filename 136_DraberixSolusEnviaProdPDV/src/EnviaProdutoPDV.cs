@@ -1568,9 +1568,9 @@ namespace Draberix.Solus.EnviaProdPDV
                 sb.Append("imp_cad_produto_codbarra pb2 on pb2.cod_barra = c.CODBARRA_PROD ");
                 sb.Append("left join " + this.BdSolusComplemento);
                 sb.Append("imp_cad_produto_embalagem pe on pe.id_produto = pb.id_produto ");
+                sb.Append("and (pb2.id_produto is null or pe.id_produto_item = pb2.id_produto) ");
                 sb.Append("left join " + this.BdSolusComplemento);
-                sb.Append("imp_cad_produto ca on ca.id_produto = pe.id_produto ");
-                sb.Append("and pe.id_produto_item = pb2.id_produto where ");
+                sb.Append("imp_cad_produto ca on ca.id_produto = pe.id_produto where ");
                 sb.Append("isnull(DATEADD(day, DATEDIFF(day,'19000101',c.DTALTER), CAST(c.HRALTER AS DATETIME2(7))),cast('01-01-1900' as datetime)) >= " );
                 sb.Append("'" + dtUltimoImportacaoProduto.ToString("dd/MM/yyyy HH:mm:ss") + "'");
                 sb.Append("or isnull(dateadd(day, datediff(day,'19000101',p.DTALTER), cast(p.hralter as datetime2(7))), cast('01-01-1900' as datetime))");
@@ -2465,7 +2465,7 @@ namespace Draberix.Solus.EnviaProdPDV
                "\ncase a.descrecf when 'TA' then 'TI01' when 'TB' then 'TI02' when 'TC' then 'TI03' when 'TD' then 'TI04' " +
                "\nwhen 'TE' then 'TI05' when 'TF' then 'TI06' when 'TG' then 'TI07' when 'TH' then 'TI08' " +
                "\nwhen 'TI' then 'TI09' when 'TJ' then 'TI10' when 'TK' then 'TI11' when 'TL' then 'TI12' " +
-               "\nwhen 'TM' then 'TI13' when 'TN' then 'TI14' when 'TO' then 'TI16' when 'TP' then 'TI16' " +
+               "\nwhen 'TM' then 'TI13' when 'TN' then 'TI14' when 'TO' then 'TI15' when 'TP' then 'TI16' " +
                "\nwhen 'I' then 'II01' when 'N' then 'NI01' when 'F' then 'FI01' else ' ' end as cod_tot_parcial, " +
                "\nisnull(cp.cod_cst_pis, -1) as cst_pis, " +
                "\nisnull(p.percpis, 0) as perc_aliquota_pis, " +
