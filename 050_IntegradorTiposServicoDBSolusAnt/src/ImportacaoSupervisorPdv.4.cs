@@ -490,7 +490,7 @@ namespace Integrador.TiposServico.DBSolusAntigo
                 sql.AppendLine("left join ").Append(BdSolusComplemento);
                 // The lower bound of this window is the ultimoEnvioDadoIntegracao field, not
                 // dtUltimoImportacaoDado. The upper bound is dtUltimoEnvioDado.
-                sql.Append("imp_cad_forma_pgto fp on fp.id_forma_pgto = f.CODFORMA WHERE f.inativo = 'n' and (");
+                sql.Append("imp_cad_forma_pgto fp on fp.id_forma_pgto = f.CODFORMA WHERE f.inativo = 'n' and ((");
                 sql.AppendLine("isnull((cast(f.DTALTER as datetime) + CAST(f.HRALTER AS DATETIME)), cast('01-01-1900' as datetime)) >= ");
                 sql.Append(ultimoEnvioDadoIntegracao.ToString("dd/MM/yyyy HH:mm:ss").ToQuoted());
                 sql.AppendLine(" and isnull((cast(f.DTALTER as datetime) + CAST(f.HRALTER AS DATETIME)), cast('01-01-1900' as datetime)) <= ");
@@ -499,8 +499,9 @@ namespace Integrador.TiposServico.DBSolusAntigo
                 sql.Append("'").Append(dtUltimoEnvioDado.ToString("dd/MM/yyyy HH:mm:ss")).Append("') or (");
 
                 // The second branch does not refer to f. So a PARAM_GERAL change inside the window
-                // selects every payment method, even ones not changed in the legacy system.
+                // selects every active payment method, even ones not changed in the legacy system.
                 ValidaParamGeral(dtUltimoEnvioDado, ref sql);
+                sql.Append(")");
 
                 _dtExterno = null;
                 _dtExterno = _dbConnExterno.GetDataTable(sql.AsString());
