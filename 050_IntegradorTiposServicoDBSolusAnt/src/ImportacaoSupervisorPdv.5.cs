@@ -96,8 +96,6 @@ namespace Integrador.TiposServico.DBSolusAntigo
                 cmd.Parameters["@datahora_alteracao"] = drExt["dtalter"];
 
                 var resultado = cmd.ExecuteNonQuery() > 0;
-
-                _dbConnSolus.ExecuteNonQuery(sbUpdateFrmPg.ToString().AsString());
             }
             catch (Exception ex)
             {
@@ -294,7 +292,7 @@ namespace Integrador.TiposServico.DBSolusAntigo
                 if(resultList.Count() > 0)
                 {
                     sbSqlPdv = new StringBuilder();
-                    sbSqlPdv.Append("delete from imp_cad_cliente where id_cliente not in(");
+                    sbSqlPdv.Append("delete from imp_cad_cliente where id_cliente in(");
                     ExecutaComandoSqlGrande(resultList, sbSqlPdv.ToString());
                 }
             }
