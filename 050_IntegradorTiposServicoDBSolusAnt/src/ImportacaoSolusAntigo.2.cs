@@ -29,6 +29,8 @@ namespace Integrador.TiposServico.DBSolusAntigo
                 // carry over.
                 lstProdutosComErro = new List<long>();
                 lstPromocoesComErro = new List<long>();
+                cargaDadosComErro = false;
+                cargaProdutosComErro = false;
 
                 string msgErro;
                 DateTime dbDataHora = _dbConnExterno.GetDateTimeServer();

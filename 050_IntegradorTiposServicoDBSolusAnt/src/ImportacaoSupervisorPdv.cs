@@ -387,6 +387,8 @@ namespace Integrador.TiposServico.DBSolusAntigo
                 // non-null.
                 lstProdutosComErro = new List<long>();
                 lstPromocoesComErro = new List<long>();
+                cargaDadosComErro = false;
+                cargaProdutosComErro = false;
                 string msgErro = "";
 
                 // The external database requirement check comes first. If it fails, only its
