@@ -147,8 +147,8 @@ namespace Integrador.TiposServico.DBSolusAntigo
         }
 
         /// <summary>
-        /// The error branch reports through the import object and so needs ImportarDados to have
-        /// run first. Without that, import is null on this path.
+        /// The error branch reports through the import object when ImportarDados has run first;
+        /// otherwise it reports through EnviarMsg.
         /// </summary>
         public void ExportarDados(DateTime dtUltimoProcesso, int id_empresa)
         {
@@ -157,8 +157,13 @@ namespace Integrador.TiposServico.DBSolusAntigo
 
             if (!string.IsNullOrEmpty(export.ErroExportacao))
             {
-                import.EnviarMsgEtapa(export.ErroExportacao);
-                import.EnviarMsg(import.MontaMsgErroEtapa(1), false);
+                if (import != null)
+                {
+                    import.EnviarMsgEtapa(export.ErroExportacao);
+                    import.EnviarMsg(import.MontaMsgErroEtapa(1), false);
+                }
+                else
+                    this.EnviarMensagem(export.ErroExportacao);
                 this.AtualizarBarraProgresso(0, 0, "");
             }
             else
