@@ -345,12 +345,10 @@ namespace Integrador.TiposServico.DBSolusAntigo
 
                 if (atualizacao)
                 {
-                    // Stale items are removed only when the legacy query returned fewer rows than
-                    // the cloud holds. Example: the cloud has products 10, 11 and 12 and legacy
-                    // returns 10 and 11, so 12 is deleted. If legacy returns 10, 11 and 13, the
-                    // counts are equal and nothing is deleted. Legacy rows skipped for a missing
-                    // product still count toward the legacy total.
-                    if (_dtExterno.Rows.Count < dtItensDaPromocaoCloudCompleto.Rows.Count)
+                    // Cloud items whose product is missing from the legacy list are removed.
+                    // Example: the cloud has products 10, 11 and 12 and legacy returns 10, 11 and
+                    // 13, so 12 is deleted.
+                    if (!dtItensDaPromocaoCloudCompleto.IsNull())
                     {
                         foreach (DataRow drCloud in dtItensDaPromocaoCloudCompleto.Rows)
                         {
@@ -368,7 +366,8 @@ namespace Integrador.TiposServico.DBSolusAntigo
 
                         string sqlExclusao = "Delete promocao_item where id_promocao = " + id_promocao.ToString() + " and id_produto in (" + ids + ");";
 
-                        _dbConnSolus.ExecuteNonQuery(sqlExclusao);
+                        if (output.Count > 0)
+                            _dbConnSolus.ExecuteNonQuery(sqlExclusao);
                     }
 
                 }
@@ -663,7 +662,7 @@ namespace Integrador.TiposServico.DBSolusAntigo
                 SQL.Append("left join ").Append(BdSolusComplemento);
                 SQL.Append("cad_dual_remota dr on dr.id_dual_remota = po.CODIMP_REMOTA ");
                 SQL.Append("left join ").Append(BdSolusComplemento);
-                SQL.Append("cad_produto_impressao poi on poi.id_dual_remota = dr.id_dual_remota and poi.id_origem_impressao = og.id_origem_impressao where ");
+                SQL.Append("cad_produto_impressao poi on poi.id_produto = pr.id_produto and poi.id_dual_remota = dr.id_dual_remota and poi.id_origem_impressao = og.id_origem_impressao where ");
                 SQL.Append(inativo);
                 // The window is open below and closed above. A product changed exactly at
                 // dtUltimoImportacaoProduto is excluded and one changed exactly at

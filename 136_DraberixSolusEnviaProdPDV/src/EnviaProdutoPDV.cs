@@ -2151,10 +2151,9 @@ namespace Draberix.Solus.EnviaProdPDV
                 }
                 if (atualizacao)
                 {
-                    // Surplus supervisor items are only searched for when the supervisor holds
-                    // more items than the back office returned. In that case, the products missing
-                    // from the back-office list are deleted from this promotion.
-                    if (this._dtExterno.Rows.Count < dt.Rows.Count)
+                    // The supervisor items whose products are missing from the back-office list
+                    // are deleted from this promotion.
+                    if (!dt.IsNull())
                     {
                         foreach (DataRow drCloud in dt.Rows)
                         {
