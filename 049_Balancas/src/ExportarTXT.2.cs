@@ -84,10 +84,10 @@ namespace Balancas
                     // Drops the leading prefix digit and keeps the next six, for example
                     // 2012345000000 becomes 012345.
                     CODIGO = ConvertValue.ToString((CODIGO.Length >= 7) ? CODIGO.Substring(1, 6) : CODIGO, 6);
-                    // Formats with two decimals and strips a comma separator, so 12.5 becomes
-                    // "001250". A culture that uses a dot keeps it in the string.
-                    String PRECOVEND = ConvertValue.ToString((ConvertValue.ToDecimal("PRECOVEND", Item, D).ToString("0000.00")).Replace(",",""),6);
-                    String PRECOPROMO = ConvertValue.ToString((ConvertValue.ToDecimal("PRECOPROMO", Item, D).ToString("0000.00")).Replace(",",""),6);
+                    // Formats with two decimals and strips the separator, so 12.5 becomes
+                    // "001250".
+                    String PRECOVEND = ConvertValue.ToString((ConvertValue.ToDecimal("PRECOVEND", Item, D).ToString("0000.00", System.Globalization.CultureInfo.InvariantCulture)).Replace(".",""),6);
+                    String PRECOPROMO = ConvertValue.ToString((ConvertValue.ToDecimal("PRECOPROMO", Item, D).ToString("0000.00", System.Globalization.CultureInfo.InvariantCulture)).Replace(".",""),6);
                     String VALIDADE = ConvertValue.ToString(ConvertValue.ToInt("VALBALANCA", Item, D).ToString("000"), 3);
                     String DESCR = ConvertValue.ToString(ConvertValue.ToString("DESCRBAL", Item, D), 50);
                     String INFO = ConvertValue.ToString(ConvertValue.ToString("INFOBAL", Item, D), 250);
@@ -136,8 +136,8 @@ namespace Balancas
                     String UNIDADE = ConvertValue.ToString("UNIDADE", Item, D) == "KG" ? "P" : "U";
                     
                     // Uses five integer digits here, so 12.5 becomes "0001250" (seven characters).
-                    String PRECOVEND = ConvertValue.ToDecimal("PRECOVEND", Item, D).ToString("00000.00").Replace(",", "");
-                    String PRECOPROMO = ConvertValue.ToDecimal("PRECOPROMO", Item, D).ToString("00000.00").Replace(",", "");
+                    String PRECOVEND = ConvertValue.ToDecimal("PRECOVEND", Item, D).ToString("00000.00", System.Globalization.CultureInfo.InvariantCulture).Replace(".", "");
+                    String PRECOPROMO = ConvertValue.ToDecimal("PRECOPROMO", Item, D).ToString("00000.00", System.Globalization.CultureInfo.InvariantCulture).Replace(".", "");
                     
                     String VALIDADE = ConvertValue.ToDecimal("VALBALANCA", Item, D).ToString("000");
                     // Takes the last four of the six code digits, for example 012345 gives 2345.

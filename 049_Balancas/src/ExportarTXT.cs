@@ -81,10 +81,9 @@ namespace Balancas
                     // PLU is the six characters after the leading 2: barcode 2012345... gives
                     // 012345. A barcode shorter than 7 characters is used whole.
                     PLU                      = ConvertValue.ToString(PLU.Length >= 7 ? PLU.Substring(1, 6) : PLU, 6);
-                    // Prices carry two implied decimals: 12.50 becomes "0012,50", then "001250".
-                    // Only a comma is removed, so this assumes a comma decimal separator.
-                    string PrecoVenda        = ConvertValue.ToString(ConvertValue.ToDecimal("PRECOVEND", I, D).ToString("0000.00").Replace(",",""), 6);
-                    string PrecoPromocao     = ConvertValue.ToString(ConvertValue.ToDecimal("PRECOPROMO", I, D).ToString("0000.00").Replace(",", ""), 6);
+                    // Prices carry two implied decimals: 12.50 becomes "0012.50", then "001250".
+                    string PrecoVenda        = ConvertValue.ToString(ConvertValue.ToDecimal("PRECOVEND", I, D).ToString("0000.00", System.Globalization.CultureInfo.InvariantCulture).Replace(".", ""), 6);
+                    string PrecoPromocao     = ConvertValue.ToString(ConvertValue.ToDecimal("PRECOPROMO", I, D).ToString("0000.00", System.Globalization.CultureInfo.InvariantCulture).Replace(".", ""), 6);
                     string ValidadeBalanca   = ConvertValue.ToString(ConvertValue.ToInt("VALBALANCA", I, D).ToString("000"), 3);
                     string Descricao         = ConvertValue.ToString(ConvertValue.ToString("DESCRBAL", I, D), 50);
                     string Ingredientes      = ConvertValue.ToString(ConvertValue.ToString("INFOBAL", I, D), 250);
@@ -123,8 +122,8 @@ namespace Balancas
                         string CodigoFilizola = (Codigo).Length >= 7  ? Codigo.Substring(1, 6) : Codigo;
                         string TipoDaTaraFilizola       = ConvertValue.ToString("UNIDADE", I, D) == "KG" ? "P" : "U";
                         // Seven digits with two implied decimals: 12.50 gives "0001250".
-                        string PrecoDoProdutoFilizola   = ConvertValue.ToDecimal("PRECOVEND", I, D).ToString("00000.00").Replace(",", "");
-                        string PrecoDoProdutoPromo      = ConvertValue.ToDecimal("PRECOPROMO", I, D).ToString("00000.00").Replace(",", "");
+                        string PrecoDoProdutoFilizola   = ConvertValue.ToDecimal("PRECOVEND", I, D).ToString("00000.00", System.Globalization.CultureInfo.InvariantCulture).Replace(".", "");
+                        string PrecoDoProdutoPromo      = ConvertValue.ToDecimal("PRECOPROMO", I, D).ToString("00000.00", System.Globalization.CultureInfo.InvariantCulture).Replace(".", "");
                         string ValidadeFilizola         = ConvertValue.ToDecimal("VALBALANCA", I, D).ToString("000");
 
                         // Takes the last four characters of the six-character code: 012345 gives

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text;
 
 namespace Draberix.Automacao.Balanca
@@ -43,12 +44,12 @@ namespace Draberix.Automacao.Balanca
             else
                 sb.Append(codigoBarra.PadRight(6, '0'));
 
-            // A nonzero promotional price wins. With a comma decimal separator, 12.5 gives
-            // "0012,50" and then "001250", and 12345.67 keeps only "123456".
+            // A nonzero promotional price wins. 12.5 gives
+            // "0012.50" and then "001250", and 12345.67 keeps only "123456".
             if (PrecoPromocional == 0)
-                sb.Append(PrecoVenda.ToString("0000.00").Replace(",", "").Substring(0, 6));
+                sb.Append(PrecoVenda.ToString("0000.00", CultureInfo.InvariantCulture).Replace(".", "").Substring(0, 6));
             else
-                sb.Append(PrecoPromocional.ToString("0000.00").Replace(",", "").Substring(0, 6));
+                sb.Append(PrecoPromocional.ToString("0000.00", CultureInfo.InvariantCulture).Replace(".", "").Substring(0, 6));
 
             sb.Append(ValidadeProdutoDia.ToString("000").Substring(0, 3));
 
@@ -96,11 +97,11 @@ namespace Draberix.Automacao.Balanca
             else
                 produto.Append(desc.PadRight(22, ' '));
 
-            // With a comma separator, 12.5 gives "00012,50" and then "0001250", seven digits.
+            // 12.5 gives "00012.50" and then "0001250", seven digits.
             if (PrecoPromocional == decimal.Zero)
-                produto.Append(PrecoVenda.ToString("00000.00").Replace(",", "").Substring(0, 7));
+                produto.Append(PrecoVenda.ToString("00000.00", CultureInfo.InvariantCulture).Replace(".", "").Substring(0, 7));
             else
-                produto.Append(PrecoPromocional.ToString("00000.00").Replace(",", "").Substring(0, 7));
+                produto.Append(PrecoPromocional.ToString("00000.00", CultureInfo.InvariantCulture).Replace(".", "").Substring(0, 7));
 
             produto.Append(ValidadeProdutoDia.ToString("000").Substring(0, 3));
             // The sector name is padded with '0', not spaces.
