@@ -34,12 +34,26 @@ namespace Draberix.Automacao.Balanca.Toledo
                     Arguments = porta == null ? "" : "\"" + porta.Replace("\"", "").Replace("\\", "") + "\""
                 };
                 var process = System.Diagnostics.Process.Start(procStartInfo);
+                process.BeginOutputReadLine();
+                process.BeginErrorReadLine();
 
                 using (var pipeClient =
                     new NamedPipeClientStream(".", "Draberix.Automacao.Toledo.Exe", PipeDirection.In))
                 {
-                    // Connect has no timeout, so this waits until the helper creates the pipe.
-                    pipeClient.Connect();
+                    // Waits until the helper creates the pipe, or fails if the helper exits first.
+                    while (true)
+                    {
+                        try
+                        {
+                            pipeClient.Connect(100);
+                            break;
+                        }
+                        catch (TimeoutException)
+                        {
+                            if (process.HasExited)
+                                throw;
+                        }
+                    }
                     using (var sr = new StreamReader(pipeClient))
                     {
                         string temp;
