@@ -131,9 +131,8 @@ namespace Draberix.Automacao.Dual.Bematech2500
             string ret = "";
             if (abre)
             {
-                // Uses the same ESC M command as DTextoCondensado, with the opposite argument
-                // order.
-                ret = Convert.ToChar(27).ToString() + Convert.ToChar(77).ToString() + Convert.ToChar(1).ToString();
+                // Uses the same ESC M command as DTextoCondensado, selecting font 0 both ways.
+                ret = Convert.ToChar(27).ToString() + Convert.ToChar(77).ToString() + Convert.ToChar(0).ToString();
             }
             else
             {
@@ -582,6 +581,7 @@ namespace Draberix.Automacao.Dual.Bematech2500
                         Convert.ToChar(118).ToString()+// Tabulação v
                         Convert.ToChar(0x8C).ToString(); // 140 caracteres de tabulação... 
                 callret = ImpressaoDireta.EnviaStringImpressora(str).ToInt16();
+                TrataRetorno(callret, out ret);
             }
             catch (Exception e)
             {
