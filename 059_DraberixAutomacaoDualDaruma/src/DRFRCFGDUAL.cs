@@ -143,6 +143,8 @@ namespace Draberix.Automacao.Dual.Daruma
                     DarumaFramework.regAlterarValor_Daruma("ECF\\ModoGaveta", "0");
                     DarumaFramework.regAlterarValor_Daruma("ECF\\AguardarBitmapRZ", "1");
                     DarumaFramework.regAlterarValor_Daruma("ECF\\REDUCAOZ\\TimeOutReducaoZ", "300");
+
+                    retorno.Retorno = RetornoDual.RetornaMensagem(1);
                 }
             }
             catch (Exception ex)
