@@ -71,7 +71,7 @@ namespace Draberix.Automacao.Dual.Daruma.Drivers
 		/// passing differs.
 		/// </summary>
 		[DllImport("\\Drivers\\Dual\\Daruma\\DarumaFrameWork.dll")]
-		public static extern int regModoGaveta_DUAL_DarumaFramework(ref string pszValor);
+		public static extern int regModoGaveta_DUAL_DarumaFramework([MarshalAs(UnmanagedType.VBByRefStr)] ref string pszValor);
 
 		[DllImport("\\Drivers\\Dual\\Daruma\\DarumaFrameWork.dll")]
 		public static extern int regAguardarProcesso_DUAL_DarumaFramework(string pszParametro);
