@@ -304,16 +304,18 @@ namespace Draberix.Automacao.Dual.DarumaEscPos
             try
             {
                 string texto = "";
-                // Both ESC p commands are always sent, first with 0 and then with 1. Only the
-                // status of the second send reaches TrataRetorno.
-                texto = Convert.ToChar(27).ToString() + Convert.ToChar(112) + Convert.ToChar(0); //esc p 0
+                // Both ESC p commands are always sent, first with 0 and then with 1. A failure of
+                // the first send is kept; otherwise the status of the second reaches TrataRetorno.
+                texto = Convert.ToChar(27).ToString() + Convert.ToChar(112) + Convert.ToChar(0) + Convert.ToChar(25) + Convert.ToChar(250); //esc p 0
                 Int16 status = ImpressaoDireta.EnviaStringImpressora(texto).ToInt16();
+                TrataRetorno(status, out retorno);
 
                 texto = "";
-                texto = Convert.ToChar(27).ToString() + Convert.ToChar(112) + Convert.ToChar(1);  //ESC p 1
+                texto = Convert.ToChar(27).ToString() + Convert.ToChar(112) + Convert.ToChar(1) + Convert.ToChar(25) + Convert.ToChar(250);  //ESC p 1
                 status = ImpressaoDireta.EnviaStringImpressora(texto).ToInt16();
 
-                TrataRetorno(status, out retorno);
+                if (retorno.Erros.Count == 0)
+                    TrataRetorno(status, out retorno);
 
                 //Descrição da função
                 //Assunto:Comando ESC/POS para abertura da gaveta de dinheiro
@@ -685,8 +687,8 @@ namespace Draberix.Automacao.Dual.DarumaEscPos
             DadosPorComando.AddRange(new byte[] { 0x1b, 0x81 });  // Comando para impressao 
             // The length goes out as two bytes, low then high. For a 10-character text the count
             // is 13, so the bytes are 13 and 0.
-            DadosPorComando.Add((byte)(tamanho_comandos_consecutivos % 0xFF)); // tamanho envio - BYTE_1
-            DadosPorComando.Add((byte)(tamanho_comandos_consecutivos / 0xFF)); // tamanho envio - BYTE_2
+            DadosPorComando.Add((byte)(tamanho_comandos_consecutivos % 0x100)); // tamanho envio - BYTE_1
+            DadosPorComando.Add((byte)(tamanho_comandos_consecutivos / 0x100)); // tamanho envio - BYTE_2
             DadosPorComando.Add((byte)0x3); // C1
 
             DadosPorComando.AddRange(new byte[] { 0x4d }); // CodPage

@@ -138,9 +138,9 @@ namespace Draberix.Printer.EthernetWin.Infrastructure.EscDaruma
             List<byte> bytes = new List<byte>();
             bytes.AddRange(new byte[] { 0x1b, 0x6a, 0x31 });
             bytes.AddRange(new byte[] { 0x1b, 0x81 });
-            // Low and high length bytes use base 255, so 300 splits into 45 and 1.
-            bytes.Add((byte)(dataSize % 255));
-            bytes.Add((byte)(dataSize / 255));
+            // Low and high length bytes use base 256, so 300 splits into 44 and 1.
+            bytes.Add((byte)(dataSize % 256));
+            bytes.Add((byte)(dataSize / 256));
             bytes.Add((byte)3);
             bytes.AddRange(new byte[] { 0x4D });
             bytes.AddRange(Encoding.UTF8.GetBytes(data));
