@@ -49,14 +49,19 @@ namespace Draberix.Automacao.Dual.Elgin
 
                 rtn = Convert.ToInt16(ImpressaoDireta.EnviaStringImpressora(dados));
 
+                TrataRetorno(rtn, out retorno);
+
                 //Comando em Hexadecimal: [1B] [70] [00][3C][78]
                 //Descrição da Tag: <drawerkickout>
 
                 dados = Convert.ToChar(27).ToString() + Convert.ToChar(112).ToString() + Convert.ToChar(0).ToString() + Convert.ToChar(0x3C).ToString() + Convert.ToChar(0x78).ToString();
 
                 // The same pulse goes out again in its own write, so each call sends two kicks.
-                // The method only reports an error when a send throws.
+                // The status of each send is passed to TrataRetorno.
                 rtn = Convert.ToInt16(ImpressaoDireta.EnviaStringImpressora(dados));
+
+                if (retorno.Erros.Count == 0)
+                    TrataRetorno(rtn, out retorno);
             }
             catch (Exception ex)
             {
