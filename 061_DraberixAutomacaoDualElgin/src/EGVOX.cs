@@ -267,8 +267,9 @@ namespace Draberix.Automacao.Dual.Elgin
                 //Descrição da Tag: <drawerkickout>
                 string dados = Convert.ToChar(27).ToString() + Convert.ToChar(118).ToString() + Convert.ToChar(128).ToString();
 
-                // ESC v 128 goes out in a single write; only an exception sets an error.
+                // ESC v 128 goes out in a single write; its status is passed to TrataRetorno.
                 rtn = Convert.ToInt16(ImpressaoDireta.EnviaStringImpressora(dados));
+                TrataRetorno(rtn, out retorno);
             }
             catch (Exception ex)
             {
@@ -359,10 +360,10 @@ namespace Draberix.Automacao.Dual.Elgin
             bw.Write((char)0x1B);
             bw.Write('@');
             bw.Write((char)0x1B);
-            // ESC 3 12 sets the line spacing used between the stripes. It is set to 30 after the
+            // ESC 3 24 sets the line spacing used between the stripes. It is set to 30 after the
             // last stripe.
             bw.Write('3');
-            bw.Write((byte)12);
+            bw.Write((byte)24);
 
             while (offset < data.Height)
             {
@@ -522,7 +523,7 @@ namespace Draberix.Automacao.Dual.Elgin
                     CodBar = CodBar + Convert.ToChar(29).ToString() + Convert.ToChar(0x6B).ToString() + Convert.ToChar(0x49).ToString() + Convert.ToChar(codBarra.Texto.Length).ToString() + codBarra.Texto;
                     break;
                 case Enumerados.TipoCodigoBarraDual.ITF:
-                    CodBar = CodBar + Convert.ToChar(29).ToString() + Convert.ToChar(0x6B).ToString() + Convert.ToChar(0x45).ToString() + Convert.ToChar(codBarra.Texto.Length).ToString() + codBarra.Texto;
+                    CodBar = CodBar + Convert.ToChar(29).ToString() + Convert.ToChar(0x6B).ToString() + Convert.ToChar(0x46).ToString() + Convert.ToChar(codBarra.Texto.Length).ToString() + codBarra.Texto;
                     break;
                 case Enumerados.TipoCodigoBarraDual.CODE93:
                     CodBar = CodBar + Convert.ToChar(29).ToString() + Convert.ToChar(0x6B).ToString() + Convert.ToChar(0x48).ToString() + Convert.ToChar(codBarra.Texto.Length).ToString() + codBarra.Texto;
