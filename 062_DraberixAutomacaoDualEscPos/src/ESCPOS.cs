@@ -44,10 +44,10 @@ namespace Draberix.Automacao.Dual.EscPos
                 }
                 else
                 {
-                    // The formatted text goes out as UTF-8, so each non-ASCII character becomes
-                    // two or more bytes on the wire.
+                    // The formatted text goes out one byte per character, so each character
+                    // stays a single byte on the wire.
                     envio += DFormataTexto(texto);
-                    retornoimpressora = ImpressaoDireta.EnviaByteImpressora(Encoding.UTF8.GetBytes(envio)).ToInt16();
+                    retornoimpressora = ImpressaoDireta.EnviaByteImpressora(envio.Select(c => (byte)c).ToArray()).ToInt16();
                     TrataRetorno(retornoimpressora, out fun);
                 }
             }
