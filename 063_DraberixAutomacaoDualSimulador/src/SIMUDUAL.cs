@@ -459,8 +459,8 @@ namespace Draberix.Automacao.Dual.Simulador
 
         /// <summary>
         /// The file is read fully into a list before anything is shown, so the reader is closed
-        /// before the emulator gets the first line. On success Retorno keeps the message for -1 set
-        /// below; only the failure paths overwrite it.
+        /// before the emulator gets the first line. Retorno starts as the message for -1 set below;
+        /// on success it is replaced with sucesso, and the failure paths replace it with erro.
         /// </summary>
         public RetornoDual ImprimeArquivoTxt(ArquivoTextoDual texto)
         {
@@ -494,6 +494,7 @@ namespace Draberix.Automacao.Dual.Simulador
                         ArquivoTxt.Close();
 
                         lstArquivo.ForEach(t => FrmEmulador.Print(t));
+                        ret.Retorno = RetornoDual.RetornaMensagem((Int32)codigos.sucesso);
                     }
                     else
                     {
