@@ -27,14 +27,17 @@ namespace Draberix.Automacao.Dual.Sweda
                 // ESC p goes out first with 0, then with 1, so both drawer-kick outputs get a
                 // pulse.
                 comando = Convert.ToChar(0x1B).ToString() +
-                    Convert.ToChar(0x70).ToString() + Convert.ToChar(0x00).ToString();
+                    Convert.ToChar(0x70).ToString() + Convert.ToChar(0x00).ToString() + Convert.ToChar(25).ToString() + Convert.ToChar(250).ToString();
 
                 ret = ImpressaoDireta.EnviaStringImpressora(comando).ToInt16();
+                TrataRetorno(ret, out retorno);
 
                 comando = Convert.ToChar(0x1B).ToString() +
-                    Convert.ToChar(0x70).ToString() + Convert.ToChar(0x01).ToString();
+                    Convert.ToChar(0x70).ToString() + Convert.ToChar(0x01).ToString() + Convert.ToChar(25).ToString() + Convert.ToChar(250).ToString();
 
                 ret = ImpressaoDireta.EnviaStringImpressora(comando).ToInt16();                
+                if (retorno.Erros.Count == 0)
+                    TrataRetorno(ret, out retorno);
             }
             catch (Exception ex)
             {
