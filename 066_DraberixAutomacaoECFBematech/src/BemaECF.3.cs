@@ -875,15 +875,18 @@ namespace Draberix.Automacao.ECF.Bematech
                 }
 
                 union = new string(' ', 150);
+                RetornoIF retornoIcms = retorno;
                 ret = BemaFi.Bematech_FI_VerificaAliquotasIss(ref union);
-                // This overwrites the ICMS status, so the returned retorno reflects only the ISS
-                // read. An ICMS failure followed by a good ISS read returns Executado.
+                // The ISS read replaces retorno; an ICMS failure is restored afterwards so it is
+                // still returned to the caller.
                 TrataRetorno(ret, out retorno);
                 if (retorno.Retorno.Codigo == (Int32)Metodos.Executado)
                 {
                     icms = union.Trim().Split(',');
                     PreencherAliquotasIss(icms, ref aliquotas);
                 }
+                if (retornoIcms.Retorno.Codigo != (Int32)Metodos.Executado)
+                    retorno = retornoIcms;
             }
             catch (Exception ex)
             {
