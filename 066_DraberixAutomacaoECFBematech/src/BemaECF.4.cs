@@ -219,6 +219,7 @@ namespace Draberix.Automacao.ECF.Bematech
                     if (!File.Exists(nomeEPath))
                     {
                         Retorno = eCodRetorno.ECF.Geral.LeituraMemoriaFiscalFalha;
+                        TrataRetorno(Retorno, out ret);
                     }
                     else
                     {
@@ -251,25 +252,49 @@ namespace Draberix.Automacao.ECF.Bematech
 
                             string z = new string(' ', 6);
                             Retorno = BemaFi.Bematech_FI_NumeroOperacoesNaoFiscais(ref z);
+                            TrataRetorno(Retorno, out ret);
 
                             StringBuilder m1 = new StringBuilder(6);
-                            Retorno = BemaFi.Bematech_FI_ContadorCupomFiscalMFD(m1);
+                            if (ret.Retorno.Codigo == eCodRetorno.ECF.Geral.Sucesso)
+                            {
+                                Retorno = BemaFi.Bematech_FI_ContadorCupomFiscalMFD(m1);
+                                TrataRetorno(Retorno, out ret);
+                            }
 
                             var ccf = new StringBuilder(6);
-                            Retorno = BemaFi.Bematech_FI_ContadorFitaDetalheMFD(ccf);
+                            if (ret.Retorno.Codigo == eCodRetorno.ECF.Geral.Sucesso)
+                            {
+                                Retorno = BemaFi.Bematech_FI_ContadorFitaDetalheMFD(ccf);
+                                TrataRetorno(Retorno, out ret);
+                            }
 
                             StringBuilder x1 = new StringBuilder(4);
-                            Retorno = BemaFi.Bematech_FI_ContadorOperacoesNaoFiscaisCanceladasMFD(x1);
+                            if (ret.Retorno.Codigo == eCodRetorno.ECF.Geral.Sucesso)
+                            {
+                                Retorno = BemaFi.Bematech_FI_ContadorOperacoesNaoFiscaisCanceladasMFD(x1);
+                                TrataRetorno(Retorno, out ret);
+                            }
 
                             var y = new string(' ', 4);
-                            Retorno = BemaFi.Bematech_FI_NumeroCuponsCancelados(ref y);
+                            if (ret.Retorno.Codigo == eCodRetorno.ECF.Geral.Sucesso)
+                            {
+                                Retorno = BemaFi.Bematech_FI_NumeroCuponsCancelados(ref y);
+                                TrataRetorno(Retorno, out ret);
+                            }
 
                             var rg = new StringBuilder(6);
-                            Retorno = BemaFi.Bematech_FI_ContadorRelatoriosGerenciaisMFD(rg);
+                            if (ret.Retorno.Codigo == eCodRetorno.ECF.Geral.Sucesso)
+                            {
+                                Retorno = BemaFi.Bematech_FI_ContadorRelatoriosGerenciaisMFD(rg);
+                                TrataRetorno(Retorno, out ret);
+                            }
 
                             StringBuilder ccd = new StringBuilder(4);
-                            Retorno = BemaFi.Bematech_FI_ContadorComprovantesCreditoMFD(ccd);
-                            TrataRetorno(Retorno, out ret);
+                            if (ret.Retorno.Codigo == eCodRetorno.ECF.Geral.Sucesso)
+                            {
+                                Retorno = BemaFi.Bematech_FI_ContadorComprovantesCreditoMFD(ccd);
+                                TrataRetorno(Retorno, out ret);
+                            }
                             if (ret.Retorno.Codigo == eCodRetorno.ECF.Geral.Sucesso)
                             {
                                 contadores.GNF = z.ToInt32();
@@ -285,6 +310,7 @@ namespace Draberix.Automacao.ECF.Bematech
                                 var buffer = new StringBuilder(659);
 
                                 Retorno = BemaFi.Bematech_FI_VerificaRelatorioGerencialMFD(buffer);
+                                TrataRetorno(Retorno, out ret);
                                 if (ret.Retorno.Codigo == eCodRetorno.ECF.Geral.Sucesso)
                                 {
                                     PreencherListaDeContadorRelatorioGerencial(buffer.ToString(), ref contadores);
