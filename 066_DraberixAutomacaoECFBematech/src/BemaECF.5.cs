@@ -200,10 +200,6 @@ namespace Draberix.Automacao.ECF.Bematech
 
                         decimal vlrTotalDescIcmsAliquota = 0.00m, vlrTotalDescIssAliquota = 0.00m, vlrTotalIcmsTributado = 0.00m, vlrTotalIssqnTributado = 0.00m;
 
-                        totDiario.VlrVendaLiquida = CalculaVlrVendaLiquida(totDiario.VlrVendaBruta, totDiario.VlrCancelamentoIcms,
-                                                                           totDiario.VlrDescontoIcms, totDiario.VlrCancelamentoIssqn,
-                                                                           totDiario.VlrTotalIssqn, totDiario.VlrDescontoIssqn);
-
                         // Cst is 64 characters, read as 16 rates of 4 characters, one per slot.
                         string[] listaAliquota = new string[16];
                         indice = 0;
@@ -228,6 +224,10 @@ namespace Draberix.Automacao.ECF.Bematech
                         totDiario.VlrTotalIssqn = vlrTotalDescIssAliquota;
                         totDiario.VlrIcmsTributado = vlrTotalIcmsTributado;
                         totDiario.VlrIssqnTributado = vlrTotalIssqnTributado;
+
+                        totDiario.VlrVendaLiquida = CalculaVlrVendaLiquida(totDiario.VlrVendaBruta, totDiario.VlrCancelamentoIcms,
+                                                                           totDiario.VlrDescontoIcms, totDiario.VlrCancelamentoIssqn,
+                                                                           totDiario.VlrTotalIssqn, totDiario.VlrDescontoIssqn);
 
                         mapaResumo.TotalizadoresFiscais = totDiario;
                     }
@@ -908,7 +908,7 @@ namespace Draberix.Automacao.ECF.Bematech
 
             try
             {
-                string Data = "";
+                string Data = new string(' ', DateTime.Now.ToShortDateString().Length);
                 int iStatus = BemaFi.Bematech_FI_DataMovimentoUltimaReducaoMFD(ref Data);
 
                 if (iStatus == 1)
@@ -1054,7 +1054,7 @@ namespace Draberix.Automacao.ECF.Bematech
 
             try
             {
-                string Status = "";
+                string Status = " ";
                 int iStatus = BemaFi.Bematech_FI_VerificaZPendente(ref Status);
 
                 if (iStatus == 1)
@@ -1183,7 +1183,7 @@ namespace Draberix.Automacao.ECF.Bematech
                     if (resposta.Erros.Count > 0 &&
                         !resposta.Erros.Exists(e => e.Codigo == 258))
                     {
-                        RetornoIF resStatus = RetornaStatus(32);
+                        RetornoIF resStatus = RetornaStatus(30);
 
                         if (resStatus.Retorno.Codigo != 286)
                         {

@@ -266,9 +266,6 @@ namespace Draberix.Automacao.ECF.Bematech
 
                         string somaAliquotasICMS_ISS = Aliquotas + CON;
 
-                        fiscais.VlrVendaLiquida = CalculaVlrVendaLiquida(fiscais.VlrVendaBruta, fiscais.VlrCancelamentoIcms, fiscais.VlrDescontoIcms,
-                        fiscais.VlrCancelamentoIssqn, fiscais.VlrTotalIssqn, fiscais.VlrDescontoIssqn);
-
                         // Each slot holds one 4-character group. 16 slots cover the 64 characters.
                         string[] aliq = new string[16];
                         int a = 0;
@@ -294,6 +291,9 @@ namespace Draberix.Automacao.ECF.Bematech
                         fiscais.VlrTotalIssqn = totalizadorAliquotaISSQN;
                         fiscais.VlrIcmsTributado = totalizadorIcmsTributado;
                         fiscais.VlrIssqnTributado = totalizadorIssqnTributado;
+
+                        fiscais.VlrVendaLiquida = CalculaVlrVendaLiquida(fiscais.VlrVendaBruta, fiscais.VlrCancelamentoIcms, fiscais.VlrDescontoIcms,
+                        fiscais.VlrCancelamentoIssqn, fiscais.VlrTotalIssqn, fiscais.VlrDescontoIssqn);
 
 
                         mapaResumo.TotalizadoresFiscais = fiscais;
@@ -923,7 +923,7 @@ namespace Draberix.Automacao.ECF.Bematech
 
             try
             {
-                String buffer = "";
+                String buffer = new string(' ', DateTime.Now.ToShortDateString().Length);
 
                 int Ret = BemaFi.Bematech_FI_DataMovimentoUltimaReducaoMFD(ref buffer);
 
@@ -1086,7 +1086,7 @@ namespace Draberix.Automacao.ECF.Bematech
             RetornoIF retorno = new RetornoIF();
             try
             {
-                string ExecutouReducaoZ = "";
+                string ExecutouReducaoZ = " ";
 
                 int Ret = BemaFi.Bematech_FI_VerificaZPendente(ref ExecutouReducaoZ);
 
@@ -1237,10 +1237,10 @@ namespace Draberix.Automacao.ECF.Bematech
                     TrataRetorno(retECF, out retorno);
 
                     // A failure without a RetornoBaixoNivel error is replaced by the converted
-                    // ReducaoZDia status, unless that status is ConImpressoraOcupadaDocumento.
+                    // StaTSImpDoc status, unless that status is ConImpressoraOcupadaDocumento.
                     if (retorno.Erros.Count > 0 && (!retorno.Erros.Exists(e => e.Codigo == (int)ErrosIF.RetornoBaixoNivel)))
                     {
-                        RetornoIF statusRetornoECF = RetornaStatus((int)TipoStatusIF.ReducaoZDia);
+                        RetornoIF statusRetornoECF = RetornaStatus((int)TipoStatusIF.StaTSImpDoc);
                         if (statusRetornoECF.Retorno.Codigo != (int)RetornosIF.ConImpressoraOcupadaDocumento)
                         {
                             retorno = ConverteRetornoStatusEmRetornoPadrao(statusRetornoECF);
