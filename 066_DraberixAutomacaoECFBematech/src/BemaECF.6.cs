@@ -122,6 +122,7 @@ namespace Draberix.Automacao.ECF.Bematech
                         tipRel = "c";
                     }
 
+                    retOper.Retorno = RetornoIF.RetornaMensagem(1);
                     if (retOper.Retorno.Codigo == 1)
                     {
                         retornoBematech = BemaFi.Bematech_FI_LeituraMemoriaFiscalReducaoMFD(crzIni, crzFim, tipRel);

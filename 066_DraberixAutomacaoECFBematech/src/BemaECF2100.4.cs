@@ -1352,8 +1352,7 @@ namespace Draberix.Automacao.ECF.Bematech
                         tipoLeit = "c";
                     }
 
-                    // Nothing updates retorno between its creation and this check, so only the
-                    // code set at the start decides whether the reading runs.
+                    retorno.Retorno = RetornoIF.RetornaMensagem(1);
                     if (retorno.Retorno.Codigo == 1)
                     {
                         retECF = BemaFi.Bematech_FI_LeituraMemoriaFiscalReducaoMFD(crzIniF, crzFinF, tipoLeit);
