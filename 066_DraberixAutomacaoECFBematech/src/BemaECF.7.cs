@@ -48,7 +48,7 @@ namespace Draberix.Automacao.ECF.Bematech
                             if (result.Retorno.Codigo == (int)eRetornoEcf.RetOk)
                                 UltimoItemNF++;
 
-                            if (vlrAcresDesc > 0)
+                            if (result.Retorno.Codigo == (int)eRetornoEcf.RetOk && vlrAcresDesc > 0)
                             {
                                 String sVlrAcresDesc;
                                 String sSinalAcresDesc = RetornaSimboloDescAcres(iad);
@@ -751,7 +751,7 @@ namespace Draberix.Automacao.ECF.Bematech
                     }
                     else if (cooCCD == 0)
                     {
-                        if (cooCF == 0)
+                        if (cooCCD == 0)
                         {
                             if (consumidor.IsNull())
                                 result = EstornaCcd(0, null);
@@ -786,7 +786,7 @@ namespace Draberix.Automacao.ECF.Bematech
                             consumidor.Endereco = consumidor.Endereco.GetLeft(79);
                             consumidor.RazaoSocial = consumidor.RazaoSocial.GetLeft(30);
 
-                            retorno = BemaFi.Bematech_FI_EstornoNaoFiscalVinculadoPosteriorMFD(IdxFpgto, vlrFormaPagto.ToDecimalFormat(2), cooCF.ToString(), cooCCD.ToString(), consumidor.CpfCnpj, consumidor.Endereco, consumidor.RazaoSocial);
+                            retorno = BemaFi.Bematech_FI_EstornoNaoFiscalVinculadoPosteriorMFD(IdxFpgto, vlrFormaPagto.ToDecimalFormat(2), cooCF.ToString(), cooCCD.ToString(), consumidor.CpfCnpj, consumidor.RazaoSocial, consumidor.Endereco);
                             TrataRetorno(retorno, out result);
 
                             if (result.Erros.Count > 0 && !result.Erros.Exists(e => e.Codigo == (int)eMsgRetorno.EcfSemErro))
