@@ -118,11 +118,10 @@ namespace Draberix.Automacao.ECF.Bematech
         {
             if (string.IsNullOrEmpty(formasPagto)) { formasPagto = formasPagto.AsString(); }
             // The last two comma-separated pieces are never read. With 22 pieces, only the first
-            // 20 are used. Fewer than 2 pieces makes the array size negative, which throws an
-            // OverflowException.
+            // 20 are used. Fewer than 2 pieces gives an empty array.
             string[] formas = formasPagto.Split(',');
             int size = formas.Length;
-            string[] formaspgtos = new string[size - 2];
+            string[] formaspgtos = new string[Math.Max(size - 2, 0)];
             int n = 0;
 
             for (int i = 0; i < size - 2; i++)

@@ -138,10 +138,9 @@ namespace Draberix.Automacao.ECF.Bematech
       string[] fp1 = formasPagto.Split(',');
 
       int tam = fp1.Length;
-      // The last two comma-separated fields are always dropped, so the input needs at least two
-      // fields. With one field the array size is -1 and the allocation throws. For example, 5
-      // fields give 3 name slots.
-      string[] fp2 = new string[tam - 2];
+      // The last two comma-separated fields are always dropped; fewer than two fields give no
+      // name slots. For example, 5 fields give 3 name slots.
+      string[] fp2 = new string[Math.Max(tam - 2, 0)];
       int qtdFpgtos = 0;
       for (int x = 0; x < tam - 2; x++)
       {
