@@ -971,13 +971,17 @@ namespace Draberix.Automacao.ECF.Bematech
                 // the ICMS read.
                 _aliquotasIcms = new string(' ', 150);
                 _estadoAutomacao = BemaFi.Bematech_FI_VerificaAliquotasIss(ref _aliquotasIcms);
-                TrataRetorno(_estadoAutomacao, out retorno);
+                RetornoIF _retornoIss;
+                TrataRetorno(_estadoAutomacao, out _retornoIss);
 
-                if (retorno.Retorno.Codigo == 1)
+                if (_retornoIss.Retorno.Codigo == 1)
                 {
                     IndAliquotas = _aliquotasIcms.Trim().Split(',');
                     PreencherAliquotasIss(IndAliquotas, ref aliquotas);
                 }
+
+                if (retorno.Retorno.Codigo == 1)
+                    retorno = _retornoIss;
             }
             catch (Exception ex)
             {
