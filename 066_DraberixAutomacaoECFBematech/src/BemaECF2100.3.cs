@@ -219,6 +219,7 @@ namespace Draberix.Automacao.ECF.Bematech
                     if (!File.Exists(caminhoRetorno))
                     {
                         i = 51;
+                        TrataRetorno(i, out retorno);
                     }
                     else
                     {
@@ -256,24 +257,24 @@ namespace Draberix.Automacao.ECF.Bematech
                             i = BemaFi.Bematech_FI_NumeroOperacoesNaoFiscais(ref nroOperacoesNaoFiscais);
 
                             StringBuilder nroCupomFiscal = new StringBuilder(6);
-                            i = BemaFi.Bematech_FI_ContadorCupomFiscalMFD(nroCupomFiscal);
+                            if (i == 1) i = BemaFi.Bematech_FI_ContadorCupomFiscalMFD(nroCupomFiscal);
 
                             StringBuilder nroFitaDetalhe = new StringBuilder(6);
-                            i = BemaFi.Bematech_FI_ContadorFitaDetalheMFD(nroFitaDetalhe);
+                            if (i == 1) i = BemaFi.Bematech_FI_ContadorFitaDetalheMFD(nroFitaDetalhe);
 
                             StringBuilder nroOpera = new StringBuilder(4);
-                            i = BemaFi.Bematech_FI_ContadorOperacoesNaoFiscaisCanceladasMFD(nroOpera);
+                            if (i == 1) i = BemaFi.Bematech_FI_ContadorOperacoesNaoFiscaisCanceladasMFD(nroOpera);
 
                             // This overwrites the CRZ value read above. Its only later reader is
                             // the CFC assignment.
                             tempString = new string(' ', 4);
-                            i = BemaFi.Bematech_FI_NumeroCuponsCancelados(ref tempString);
+                            if (i == 1) i = BemaFi.Bematech_FI_NumeroCuponsCancelados(ref tempString);
 
                             StringBuilder contRelGerencial = new StringBuilder(6);
-                            i = BemaFi.Bematech_FI_ContadorRelatoriosGerenciaisMFD(contRelGerencial);
+                            if (i == 1) i = BemaFi.Bematech_FI_ContadorRelatoriosGerenciaisMFD(contRelGerencial);
 
                             StringBuilder contComprCredito = new StringBuilder(4);
-                            i = BemaFi.Bematech_FI_ContadorComprovantesCreditoMFD(contComprCredito);
+                            if (i == 1) i = BemaFi.Bematech_FI_ContadorComprovantesCreditoMFD(contComprCredito);
 
                             TrataRetorno(i, out retorno);
 
@@ -289,6 +290,7 @@ namespace Draberix.Automacao.ECF.Bematech
 
                                 StringBuilder descrGerencial = new StringBuilder(659);
                                 i = BemaFi.Bematech_FI_VerificaRelatorioGerencialMFD(descrGerencial);
+                                TrataRetorno(i, out retorno);
 
                                 if (retorno.Retorno.Codigo == RetornoECF.Operacao.ACK)
                                 {
