@@ -719,9 +719,7 @@ namespace Draberix.Automacao.ECF.Bematech
                 if (retOper.Retorno.Codigo == 1)
                 {
                     // The COO is read only after the CCF read returned success.
-                    LeCooAtual(out coo);
-                    
-                    TrataRetorno(retornoBematech, out retOper);
+                    retOper = LeCooAtual(out coo);
                 }
             }
             catch (Exception es)

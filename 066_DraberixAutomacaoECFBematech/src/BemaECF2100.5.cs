@@ -444,8 +444,7 @@ namespace Draberix.Automacao.ECF.Bematech
 				this.TrataRetorno(flag, out retorno);
 				if (retorno.Retorno.Codigo == 1)
 				{	//Trata do COO
-					this.LeCooAtual(out coo);
-					this.TrataRetorno(flag, out retorno);
+					retorno = this.LeCooAtual(out coo);
 				}
 			}
 			catch (Exception ex)
@@ -992,7 +991,7 @@ namespace Draberix.Automacao.ECF.Bematech
 							if(retorno.Retorno.Codigo == 1) this.UltimoItemNF++;
 							// Only a positive amount is applied. Zero or a negative value skips
 							// the surcharge or discount.
-							if (vlrAcresDesc > 0)
+							if (retorno.Retorno.Codigo == 1 && vlrAcresDesc > 0)
 							{	string vlrAcresdescFormatado;
 								string simbolo = RetornaSimboloDescAcres(iad);
 								string iat = simbolo.Remove(0, 1);
