@@ -677,7 +677,7 @@ namespace Draberix.Automacao.ECF.Bematech
                         if (consumidor.IsNull()) ret = this.EstornaCcd(0, null);
                         else ret = this.EstornaCcd(0, consumidor);
                     }
-                    else if (cooCCD == 0)
+                    else
                     {
                         if (consumidor.IsNull())
                         {
@@ -699,7 +699,7 @@ namespace Draberix.Automacao.ECF.Bematech
                             consumidor.RazaoSocial = StringFormatter.GetLeft(consumidor.RazaoSocial, 30);
 
                             ret_api = BemaFi.Bematech_FI_EstornoNaoFiscalVinculadoPosteriorMFD(cod_fpgto, vlrFormaPagto.ToDecimalFormat(2), cooCF.ToString(), cooCCD.ToString(), 
-                                consumidor.CpfCnpj, consumidor.Endereco, consumidor.RazaoSocial);
+                                consumidor.CpfCnpj, consumidor.RazaoSocial, consumidor.Endereco);
                             this.TrataRetorno(ret_api, out ret);
 
                             if (ret.Erros.Count > 0 && !ret.Erros.Exists(e => e.Codigo == 258))
@@ -712,10 +712,10 @@ namespace Draberix.Automacao.ECF.Bematech
                             }
                         }
                     }
-                    else
-                    {
-                        ret = ECF.ConverteRetornoStatusEmRetornoPadrao(ret);
-                    }
+                }
+                else
+                {
+                    ret = ECF.ConverteRetornoStatusEmRetornoPadrao(ret);
                 }
             }
             catch (Exception ex)
