@@ -632,7 +632,7 @@ namespace Draberix.Automacao.ECF.Bematech
             string vD = "0,00";
             string indA = "A";
 
-            RetornoIF ret = new RetornoIF();
+            RetornoIF ret = new RetornoIF() { Retorno = RetornoIF.RetornaMensagem(1) };
 
             // Surcharge and discount are netted so that only the difference is sent, and the
             // indicator names the side that remains. For example, A=10 and D=3 send surcharge 7
@@ -743,7 +743,7 @@ namespace Draberix.Automacao.ECF.Bematech
             string vD = "0,00";
             string indA = "A";
 
-            RetornoIF ret = new RetornoIF();
+            RetornoIF ret = new RetornoIF() { Retorno = RetornoIF.RetornaMensagem(1) };
 
             // This uses the same netting as the fiscal receipt. For example, A=4 and D=9 send
             // discount 5 with indicator "D" to close the non-fiscal receipt.
