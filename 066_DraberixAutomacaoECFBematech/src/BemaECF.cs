@@ -231,6 +231,8 @@ namespace Draberix.Automacao.ECF.Bematech
 
             BemaFi.Bematech_FI_RetornoImpressoraMFD(ref ACK, ref ST1, ref ST2, ref retErro);
 
+            bool erroAnterior = ACK != 6 || ST1 != 0 || ST2 != 0;
+
             // ACK is compared with 6, the ASCII ACK control byte. Any other value replaces the
             // message with code 0, but the status checks below still run and can replace it again.
             if (ACK != 6)
@@ -325,12 +327,13 @@ namespace Draberix.Automacao.ECF.Bematech
 
 
             // This switch comes last, so whatever it assigns replaces the messages chosen from
-            // ACK, ST1 and ST2. Several printer codes share one message, for example 3, 4, 97, 98,
-            // 103, 113 and 196. Codes without a case fall through to message 999.
+            // ACK, ST1 and ST2, except code 0 when one of them already reported an error. Several
+            // printer codes share one message, for example 3, 4, 97, 98, 103, 113 and 196. Codes
+            // without a case fall through to message 999.
             switch (retErro)
             {
                 case 0:
-                    retorno = RetornoIF.RetornaMensagem(1);
+                    if (!erroAnterior) retorno = RetornoIF.RetornaMensagem(1);
                     break;
 
                 case 1:

@@ -261,6 +261,8 @@ namespace Draberix.Automacao.ECF.Bematech
       // Consulta o status da impressora
       BemaFi.Bematech_FI_RetornoImpressoraMFD(ref ACK, ref ST1, ref ST2, ref ST3);
 
+      bool erroAnterior = ACK != 6 || ST1 != 0 || ST2 != 0;
+
       // Verifica se ACK
       if (ACK != 6)
       {
@@ -362,9 +364,10 @@ namespace Draberix.Automacao.ECF.Bematech
       //Interpreta o valor de ST3 -------------------------------
       switch (ST3)
       {
-        // Every case of this switch assigns retorno, the default included, so the message returned
-        // always comes from ST3. The ACK, ST1 and ST2 results set above are overwritten here.
-        case 0: retorno = RetornoIF.RetornaMensagem(1); break;
+        // Every case of this switch assigns retorno, the default included, except case 0 when ACK,
+        // ST1 or ST2 already reported an error. Otherwise the ACK, ST1 and ST2 results set above
+        // are overwritten here.
+        case 0: if (!erroAnterior) retorno = RetornoIF.RetornaMensagem(1); break;
         case 1: retorno = RetornoIF.RetornaMensagem(2); break;
         case 2: retorno = RetornoIF.RetornaMensagem(0); break;
         case 3: retorno = RetornoIF.RetornaMensagem(3); break;
