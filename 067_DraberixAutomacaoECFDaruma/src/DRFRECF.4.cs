@@ -800,7 +800,7 @@ namespace Draberix.Automacao.ECF.Daruma
 
                     break;
                 case 108:
-                    retorno = RetornoIF.RetornaMensagem(136);
+                    retorno = RetornoIF.RetornaMensagem(148);
 
                     break;
                 case 109:
