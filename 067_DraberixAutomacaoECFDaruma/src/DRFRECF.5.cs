@@ -117,12 +117,13 @@ namespace Draberix.Automacao.ECF.Daruma
 
                             decimal vlrGrandeTotalAtual;
                             // LeValorGrandeTotal opens and closes its own EstruturaPastas pair
-                            // inside the pair opened by this method. Its RetornoIF is not kept, so
-                            // retornoIF still holds the result of info 2.
-                            LeValorGrandeTotal(out vlrGrandeTotalAtual);
+                            // inside the pair opened by this method. Its RetornoIF is kept, so a
+                            // failure there stops the reads that follow.
+                            retornoIF = LeValorGrandeTotal(out vlrGrandeTotalAtual);
 
-                            string descAcrescCanc;
-                            retornoIF = RetornaInformacaoDaruma(4, out descAcrescCanc);
+                            string descAcrescCanc = null;
+                            if (retornoIF.Retorno.Codigo == (int)ECF.CODIGOS_RETORNO.RETORNO_SUCESSO_COMANDO)
+                                retornoIF = RetornaInformacaoDaruma(4, out descAcrescCanc);
                             if (retornoIF.Retorno.Codigo == (int)ECF.CODIGOS_RETORNO.RETORNO_SUCESSO_COMANDO)
                             {
                                 string retornoIssqn;
