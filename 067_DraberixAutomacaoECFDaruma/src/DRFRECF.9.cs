@@ -204,9 +204,9 @@ namespace Draberix.Automacao.ECF.Daruma
 						}
 						rDarumaFramework = Drivers.DarumaFramework.iCCDImprimirTexto_ECF_Daruma(auxImprimi);
 
-						// A zero return stops the loop and leaves the rest of the text unprinted.
+						// A zero or negative return stops the loop and leaves the rest of the text unprinted.
 						// Only the last call's return reaches TrataRetorno.
-						if (rDarumaFramework == 0)
+						if (rDarumaFramework <= 0)
 							break;
 					}
 				}
