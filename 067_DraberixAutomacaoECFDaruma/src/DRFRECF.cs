@@ -190,7 +190,7 @@ namespace Draberix.Automacao.ECF.Daruma
                     break;
                 case DecodificacaoStatus.S6B0:
                     resultado = 0;
-                    DecodificaStatus(6, 1, ref resultado);
+                    DecodificaStatus(6, 0, ref resultado);
                     break;
                 case DecodificacaoStatus.S6B1:
                     resultado = 1;
@@ -206,7 +206,7 @@ namespace Draberix.Automacao.ECF.Daruma
                     break;
                 case DecodificacaoStatus.S7B0:
                     resultado = 0;
-                    DecodificaStatus(7, 3, ref resultado);
+                    DecodificaStatus(7, 0, ref resultado);
                     break;
                 case DecodificacaoStatus.S7B1:
                     resultado = 0;
@@ -266,7 +266,7 @@ namespace Draberix.Automacao.ECF.Daruma
                     break;
                 case DecodificacaoStatus.S11B1:
                     resultado = 1;
-                    DecodificaStatus(11, 0, ref resultado);
+                    DecodificaStatus(11, 1, ref resultado);
                     break;
                 case DecodificacaoStatus.S11B2:
                     resultado = 1;
