@@ -965,6 +965,8 @@ namespace Draberix.Automacao.ECF.Elgin
                             string datafinal = datainicial;
                             acao = ElginFramework.Elgin_GeraArquivoATO17Binario(pathTMD, pathATO17NAME, datainicial, datafinal, 77, "", "TDM");  
                             TrataRetorno(acao, out retorno);
+                            if (retorno.Retorno.Codigo != 1)
+                                break;
 
                             string dirCorrente = System.IO.Directory.GetCurrentDirectory();
                             // Files are collected from the working directory and then from its
