@@ -556,12 +556,12 @@ namespace Draberix.Automacao.ECF.Elgin
                 if (aliquotasIcms.Length >= 4)
                 {
                     // Each rate takes a 5-character slot, and only its first 4 characters are
-                    // kept. "1800" becomes "T1800", and Remove(0, 5) also drops the fifth
+                    // kept. "1800" becomes "T1800", and removing the slot also drops the fifth
                     // character.
                     string aliq = aliquotasIcms.Substring(0, 4);
                     aliq = aliq.Insert(0, "T");
                     listaAliqIcmsIssqn.Add(aliq);
-                    aliquotasIcms = aliquotasIcms.Remove(0, 5);                                        
+                    aliquotasIcms = aliquotasIcms.Remove(0, Math.Min(5, aliquotasIcms.Length));                                        
                 }
                 else
                 {
@@ -578,7 +578,7 @@ namespace Draberix.Automacao.ECF.Elgin
                     string aliq = aliquotasIssqn.Substring(0, 4);
                     aliq = aliq.Insert(0, "S");
                     listaAliqIcmsIssqn.Add(aliq);
-                    aliquotasIssqn = aliquotasIssqn.Remove(0, 5);                                        
+                    aliquotasIssqn = aliquotasIssqn.Remove(0, Math.Min(5, aliquotasIssqn.Length));                                        
                 }
                 else
                 {
