@@ -190,15 +190,17 @@ namespace Draberix.Automacao.ECF.Elgin
 
                 case "II01":
 
+                case "II02":
+
                     aliq = "II";
 
                     retorno.Aviso = RetornoIF.RetornaMensagem(250);
                     retorno.Retorno = RetornoIF.RetornaMensagem(1);
                     break;
 
-                case "II02":
-
                 case "FI01":
+
+                case "FI02":
 
                     aliq = "FF";
 
@@ -206,17 +208,15 @@ namespace Draberix.Automacao.ECF.Elgin
                     retorno.Retorno = RetornoIF.RetornaMensagem(1);
                     break;
 
-                case "FI02":
-
                 case "NI01":
+
+                case "NI02":
 
                     aliq = "NN";
 
                     retorno.Aviso = RetornoIF.RetornaMensagem(250);
                     retorno.Retorno = RetornoIF.RetornaMensagem(1);
                     break;
-
-                case "NI02":
 
                 case "TS01":
 
@@ -396,30 +396,30 @@ namespace Draberix.Automacao.ECF.Elgin
 
                 case "IS01":
 
+                case "IS02":
+
                     aliq = "IS";
                     retorno.Aviso = RetornoIF.RetornaMensagem(250);
                     retorno.Retorno = RetornoIF.RetornaMensagem(1);
                     break;
 
-                case "IS02":
-
                 case "FS01":
+
+                case "FS02":
 
                     aliq = "FS";
                     retorno.Aviso = RetornoIF.RetornaMensagem(250);
                     retorno.Retorno = RetornoIF.RetornaMensagem(1);
                     break;
 
-                case "FS02":
-
                 case "NS01":
+
+                case "NS02":
 
                     aliq = "NS";
                     retorno.Aviso = RetornoIF.RetornaMensagem(250);
                     retorno.Retorno = RetornoIF.RetornaMensagem(1);
                     break;
-
-                case "NS02":
 
                 // Aliq is not rewritten here, so the caller still holds the unmapped code.
                 default:
@@ -586,7 +586,7 @@ namespace Draberix.Automacao.ECF.Elgin
         {
             var rtn = new RetornoIF();
 
-            if (texto.IndexOf('\r') > 1)
+            if (texto.IndexOf('\r') >= 0 || texto.IndexOf('\n') >= 0)
             {
                 // CR and LF each become one space, so "a\r\nb" turns into "a  b" with two spaces.
                 // Accented characters are then normalised.
@@ -616,9 +616,9 @@ namespace Draberix.Automacao.ECF.Elgin
 
             var original = aliq;
 
-            for (int i = 0; i < listaAliquotasIcmsIssqn.Count; i++)
+            for (int i = 0; i <= listaAliquotasIcmsIssqn.Count; i++)
             {
-                if (listaAliquotasIcmsIssqn[i] == aliq)
+                if (i < listaAliquotasIcmsIssqn.Count && listaAliquotasIcmsIssqn[i] == aliq)
                 {
                     aliq = i.ToString();
                     // The list position becomes the printer index and the partial totalizer name.
@@ -631,11 +631,13 @@ namespace Draberix.Automacao.ECF.Elgin
 
                 // A break here leaves only the switch, not the for loop. After a special code is
                 // rewritten (say to "IS"), later passes compare the remaining list entries against
-                // the new value. If the list is empty, the loop body never runs, so even II01 or
-                // NS01 ends in error 4.
+                // the new value. One extra pass past the end of the list runs only the switch, so
+                // II01 or NS01 is mapped even when the list is empty.
                 switch (aliq)
                 {
                     case "II01":
+
+                    case "II02":
 
                         aliq = "II";
                         totParcial = "I1";
@@ -644,9 +646,9 @@ namespace Draberix.Automacao.ECF.Elgin
                         retorno.Retorno = RetornoIF.RetornaMensagem(1);
                         break;
 
-                    case "II02":
-
                     case "FI01":
+
+                    case "FI02":
 
                         aliq = "FF";
                         totParcial = "F1";
@@ -655,9 +657,9 @@ namespace Draberix.Automacao.ECF.Elgin
                         retorno.Retorno = RetornoIF.RetornaMensagem(1);
                         break;
 
-                    case "FI02":
-
                     case "NI01":
+
+                    case "NI02":
 
                         aliq = "NN";
                         totParcial = "N1";
@@ -666,11 +668,11 @@ namespace Draberix.Automacao.ECF.Elgin
                         retorno.Retorno = RetornoIF.RetornaMensagem(1);
                         break;
 
-                    case "NI02":
-
                     // The IS, FS and NS branches set only aliq, so for these codes totParcial
                     // stays the original input code.
                     case "IS01":
+
+                    case "IS02":
 
                         aliq = "IS";
 
@@ -678,9 +680,9 @@ namespace Draberix.Automacao.ECF.Elgin
                         retorno.Retorno = RetornoIF.RetornaMensagem(1);
                         break;
 
-                    case "IS02":
-
                     case "FS01":
+
+                    case "FS02":
 
                         aliq = "FS";
 
@@ -688,18 +690,14 @@ namespace Draberix.Automacao.ECF.Elgin
                         retorno.Retorno = RetornoIF.RetornaMensagem(1);
                         break;
 
-                    case "FS02":
-
                     case "NS01":
+
+                    case "NS02":
 
                         aliq = "NS";
 
                         retorno.Aviso = RetornoIF.RetornaMensagem(250);
                         retorno.Retorno = RetornoIF.RetornaMensagem(1);
-                        break;
-
-                    case "NS02":
-
                         break;
 
                     default:
