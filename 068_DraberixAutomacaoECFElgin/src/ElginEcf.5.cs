@@ -637,10 +637,10 @@ namespace Draberix.Automacao.ECF.Elgin
                         else
                         {
                             // The first null name ends the list and trims the comma left by the
-                            // previous read. This needs at least one entry before the first null;
-                            // a null at index 0 leaves nothing to trim. If no name is null, the
+                            // previous read. With a null at index 0 there is nothing to trim,
+                            // so nothing is removed. If no name is null, the
                             // last entry is already written without a comma.
-                            MpR.ConCount = MpR.ConCount.Remove(MpR.ConCount.Length - 1, 1);
+                            if (!String.IsNullOrEmpty(MpR.ConCount)) MpR.ConCount = MpR.ConCount.Remove(MpR.ConCount.Length - 1, 1);
                             break;
                         }
                     }
