@@ -477,6 +477,9 @@ namespace Draberix.Automacao.ECF.Elgin
 
             try
             {
+                //Busca o status tempo real da impressora fiscal.
+                retorno = this.RetornaStatusEcfLigado();
+
                 //Verifica se o status da impressora é válido.
                 if (retorno.Retorno.Codigo == 264)
                 {
@@ -1149,6 +1152,9 @@ namespace Draberix.Automacao.ECF.Elgin
             // form for a single character.
             try
             {
+                //Determina estrutura de pastas do modelo de ECF.
+                ECF.EstruturaPastas(true, "Elgin");
+
                 //Variaveis auxiliares.
                 String strRet = new String(' ', 50);
 
