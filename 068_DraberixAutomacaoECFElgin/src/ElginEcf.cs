@@ -197,12 +197,13 @@ namespace Draberix.Automacao.ECF.Elgin
                 // The gross document total is read into sbAcrescimo and the net total into
                 // sbDesconto. Both start as 50 spaces so the native call has room to write.
                 int retLeitura = ElginFramework.Elgin_ExecutaLeitura("LeMoeda", "NomeDadoMonetario=\"TotalDocBruto\"", ref sbAcrescimo);
-                TrataRetorno(res, out retornoIF);
+                TrataRetorno(retLeitura, out retornoIF);
 
                 if (retornoIF.Retorno.Codigo == 1)
                 {
                     var sbDesconto = new string(' ', 50);
                     retLeitura = ElginFramework.Elgin_ExecutaLeitura("LeMoeda", "NomeDadoMonetario=\"TotalDocLiquido\"", ref sbDesconto);
+                    TrataRetorno(retLeitura, out retornoIF);
 
                     if (retornoIF.Retorno.Codigo == 1)
                     {
