@@ -891,7 +891,7 @@ namespace Draberix.Automacao.ECF.Epson
                 }
                 if (novoRetorno.Retorno.Codigo == 1)
                 {
-                    EncerraRG();
+                    novoRetorno = EncerraRG();
                 }
             }
             catch (Exception erro)
