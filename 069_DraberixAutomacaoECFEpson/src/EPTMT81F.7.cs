@@ -209,7 +209,7 @@ namespace Draberix.Automacao.ECF.Epson
 
                     if (retornoOperacao == 0)
                     {
-                        Decimal vlrVendaBruta = FormataDecimal(vendaLiquida.Replace("\0", ""));
+                        Decimal vlrVendaBruta = FormataDecimal(vendaBruta.Replace("\0", ""));
                         // The initial grand total is the current one minus the day's sales. For
                         // example, 15000.00 − 1200.00 = 13800.00.
                         Decimal vlrGrandeTotalInicial = FormataDecimal(gt) - vlrVendaBruta;
