@@ -1014,7 +1014,8 @@ namespace Draberix.Automacao.ECF.Epson
                 // two characters hold the state, and "03" marks the card slip as open.
                 string estCupom = new string(' ', 56);
                 var e = global::Epson.InterfaceEpson.EPSON_Obter_Estado_Cupom(ref estCupom);
-                if (retorno.Retorno.Codigo == 0)
+                TrataRetorno(e, out retorno);
+                if (retorno.Retorno.Codigo == 1)
                 {
                     var estado = SeparaString(estCupom, 0, 2);
 
@@ -1026,7 +1027,6 @@ namespace Draberix.Automacao.ECF.Epson
                     }
 
                 }
-                TrataRetorno(e, out retorno);
                 // On success with a non-blank state, the result is rebuilt with only code 1, which
                 // drops any warnings TrataRetorno attached.
                 if (retorno.Retorno.Codigo == 1 && !string.IsNullOrEmpty(estCupom.Trim()))
