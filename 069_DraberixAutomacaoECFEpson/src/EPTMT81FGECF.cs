@@ -80,7 +80,7 @@ namespace Draberix.Automacao.ECF.Epson
                 }
                 else
                 {
-                    fileConfigs = dirAtual + @"\InterfaceEpsonXml.xml";
+                    fileConfigs = dirAtual + @"\EPTMT81FXml.xml";
                     // The settings file is written, and the serial port opened, only when this
                     // file already exists. The printer configuration below runs either way.
                     if (File.Exists(fileConfigs))
