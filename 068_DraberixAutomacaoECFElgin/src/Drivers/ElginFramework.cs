@@ -383,7 +383,7 @@ namespace Draberix.Automacao.ECF.Elgin.Drivers
         public static extern int Elgin_FlagsFiscaisStr(StringBuilder strFlag);
 
         [DllImport(@"\Drivers\ECF\Elgin\Elgin.dll", EntryPoint = "Elgin_StatusEstendidoMFD")]
-        public static extern int Elgin_StatusEstendidoMFD(int iStatus);
+        public static extern int Elgin_StatusEstendidoMFD(ref int iStatus);
 
 
         /// <summary>

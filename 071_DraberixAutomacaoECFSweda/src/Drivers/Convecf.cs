@@ -22,8 +22,8 @@ namespace Draberix.Automacao.ECF.Sweda.Drivers
 		/// missing file therefore shows up as DllNotFoundException at that call, and an export the
 		/// DLL lacks throws EntryPointNotFoundException only when that one method is first called.
 		/// Every declaration repeats the same literal so all of them bind to one loaded module; a
-		/// different literal could load a second copy of the driver with separate state. No
-		/// EntryPoint is given, so the export looked up is the C# method name, and renaming a
+		/// different literal could load a second copy of the driver with separate state. Where no
+		/// EntryPoint is given, the export looked up is the C# method name, and renaming such a
 		/// method breaks its binding.
 		/// </summary>
 		[DllImport(@"\Drivers\ECF\Sweda\Convecf.dll")]
@@ -76,7 +76,7 @@ namespace Draberix.Automacao.ECF.Sweda.Drivers
 
         #region Índice do comprovante não fiscal
         [DllImport(@"\Drivers\ECF\Sweda\Convecf.dll")]
-        public static extern int ECF_RetornaIndiceComprovanteNaoFiscal(string indice);
+        public static extern int ECF_RetornaIndiceComprovanteNaoFiscal(StringBuilder indice);
         #endregion
 
 		#region Diretórios
@@ -157,7 +157,7 @@ namespace Draberix.Automacao.ECF.Sweda.Drivers
 		[DllImport(@"\Drivers\ECF\Sweda\Convecf.dll")]
 		public static extern int ECF_AcrescimoDescontoItemMFD(string Item, string AcrescDesc, string TipoAcresDesc, string ValAcrescDesc);
 
-		[DllImport(@"\Drivers\ECF\Sweda\Convecf.dll")]
+		[DllImport(@"\Drivers\ECF\Sweda\Convecf.dll", EntryPoint = "ECF_IdentificaConsumidor")]
 		public static extern int ECF_AcrescimoDescontoItemMFD(StringBuilder nome, StringBuilder endereco, StringBuilder cgc);
 
 		[DllImport(@"\Drivers\ECF\Sweda\Convecf.dll")]
@@ -590,7 +590,7 @@ namespace Draberix.Automacao.ECF.Sweda.Drivers
 		public static extern int ECF_VerificaEstadoGaveta(out int EstadoGav);
 
 		[DllImport(@"\Drivers\ECF\Sweda\Convecf.dll")]
-		public static extern int ECF_VerificaEstadoGavetaStr(string EstadoGav);
+		public static extern int ECF_VerificaEstadoGavetaStr(StringBuilder EstadoGav);
 		#endregion
 
 		#region ECF_ContadorCupomFiscalMFD
@@ -683,10 +683,10 @@ namespace Draberix.Automacao.ECF.Sweda.Drivers
 
 		#region Situação da impressora
 		[DllImport(@"\Drivers\ECF\Sweda\Convecf.dll")]
-		public static extern int ECF_VerificaEstadoImpressoraMFD(int ACK, int st1, int st2, int st3);
+		public static extern int ECF_VerificaEstadoImpressoraMFD(ref int ACK, ref int st1, ref int st2, ref int st3);
 
 		[DllImport(@"\Drivers\ECF\Sweda\Convecf.dll")]
-		public static extern int ECF_RetornoImpressoraStr(string ACK, string st1, string st2);
+		public static extern int ECF_RetornoImpressoraStr(StringBuilder ACK, StringBuilder st1, StringBuilder st2);
 		#endregion
 
 		#region Modo da impressora
@@ -741,7 +741,7 @@ namespace Draberix.Automacao.ECF.Sweda.Drivers
 		public static extern int ECF_StatusRelatorioGerencial(StringBuilder Status);
 
         [DllImport(@"\Drivers\ECF\Sweda\Convecf.dll")]
-        public static extern int ECF_StatusEstendidoMFD(int iStatus);
+        public static extern int ECF_StatusEstendidoMFD(ref int iStatus);
 
 		[DllImport(@"\Drivers\ECF\Sweda\Convecf.dll")]
 		public static extern int ECF_StatusCupomFiscal(StringBuilder Status);
@@ -843,7 +843,7 @@ namespace Draberix.Automacao.ECF.Sweda.Drivers
 		public static extern int ECF_ProgramaMoedaPlural(string MoedaPlural);
 
 		[DllImport(@"\Drivers\ECF\Sweda\Convecf.dll")]
-		public static extern int ECF_VerificaStatusChequeStr(string VerificaStatusCheque);
+		public static extern int ECF_VerificaStatusChequeStr(StringBuilder VerificaStatusCheque);
 
 		[DllImport(@"\Drivers\ECF\Sweda\Convecf.dll")]
 		public static extern int ECF_RetornaPortaVelocidade(StringBuilder Porta, StringBuilder Velocidade);
