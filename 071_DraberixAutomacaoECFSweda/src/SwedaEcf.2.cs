@@ -175,7 +175,12 @@ namespace Draberix.Automacao.ECF.Sweda
             {
                 if (totalizadoresNaoFiscais == null)
                 {
-                    LeCadastroTotalizadoresNaoFiscais(out totalizadoresNaoFiscais);
+                    var retLeitura = LeCadastroTotalizadoresNaoFiscais(out totalizadoresNaoFiscais);
+                    if (retLeitura.Retorno.Codigo != 1)
+                    {
+                        totalizadoresNaoFiscais = null;
+                        return retLeitura;
+                    }
                 }
 
                 // Names are matched without regard to case. The position is turned into a 1-based
