@@ -169,14 +169,20 @@ namespace Draberix.Automacao.ECF.Sweda
                     {
                         string sVlrAcres;
                         ret = this.ValidaDescAcres(vlrAcres, "A$", out sVlrAcres);
-                        nRetorno = Convecf.ECF_AcrescimoDescontoSubtotalMFD("A", "$", sVlrAcres);
-                        this.TrataRetorno(nRetorno, out ret);
+                        if (ret.Retorno.Codigo == 1)
+                        {
+                            nRetorno = Convecf.ECF_AcrescimoDescontoSubtotalMFD("A", "$", sVlrAcres);
+                            this.TrataRetorno(nRetorno, out ret);
+                        }
                     }
                     else
                     {
                         ret = this.ValidaDescAcres(vlrDesc, "D$", out sVlrDesc);
-                        nRetorno = Convecf.ECF_AcrescimoDescontoSubtotalMFD("D", "$", sVlrDesc);
-                        this.TrataRetorno(nRetorno, out ret);
+                        if (ret.Retorno.Codigo == 1)
+                        {
+                            nRetorno = Convecf.ECF_AcrescimoDescontoSubtotalMFD("D", "$", sVlrDesc);
+                            this.TrataRetorno(nRetorno, out ret);
+                        }
                     }
 
                     // Totalization runs only after the adjustment and the subtotal query have both
@@ -718,7 +724,7 @@ namespace Draberix.Automacao.ECF.Sweda
 
                         if (ret.Retorno.Codigo == 1)
                         {
-                            nRetorno = Convecf.ECF_TotalizaCupomMFD();
+                            nRetorno = Convecf.ECF_TotalizaRecebimentoMFD();
                             this.TrataRetorno(nRetorno, out ret);
                         }
                     }
@@ -885,6 +891,7 @@ namespace Draberix.Automacao.ECF.Sweda
                         {
                             sVlVenda = vlrFormaPagto.ToString();
                             nRetorno = Convecf.ECF_AbreComprovanteNaoFiscalVinculadoMFD(sFpgto, sVlVenda, sIdxTpn, "", "", "");
+                            this.TrataRetorno(nRetorno, out ret);
                         }
                         else
                         {
