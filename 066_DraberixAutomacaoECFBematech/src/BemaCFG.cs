@@ -228,15 +228,14 @@ namespace Draberix.Automacao.ECF.Bematech
                             LocalArquivos = dir;
                             linhasArq.Remove(linhasArq.Find(x => x.ToUpper().Contains("PATH=")));
                             // Index 3 keeps Path after the [Sistema] header in the layout Salvar
-                            // writes. A list shorter than 3 lines makes Insert throw, which ends
-                            // in error code 2.
-                            linhasArq.Insert(3, "Path=" + LocalArquivos);
+                            // writes; a shorter list gets it at its end.
+                            linhasArq.Insert(Math.Min(3, linhasArq.Count), "Path=" + LocalArquivos);
                         }
                     }
                     else
                     {
                         LocalArquivos = dir;
-                        linhasArq.Insert(3, "Path=" + LocalArquivos);
+                        linhasArq.Insert(Math.Min(3, linhasArq.Count), "Path=" + LocalArquivos);
                     }
                     ModoGaveta = linhasArq.Find(x => x.ToUpper().Contains("MODOGAVETA")).RightOf('=');
                     // "BAUD" matches the "BaudRate=" key.

@@ -923,10 +923,9 @@ namespace Draberix.Automacao.ECF.Elgin
                         }
 
                         int dir = pagLinha.FindIndex(x => x.ToUpper().Contains("PATHRFD"));
-                        // Inserting at index 4 needs at least four lines in the file. Fewer lines
-                        // throw ArgumentOutOfRangeException, which is caught below.
+                        // The path goes in at index 4, or at the end of a file with fewer lines.
                         if (dir == -1)
-                            pagLinha.Insert(4, "PathRFD=" + diretorio);
+                            pagLinha.Insert(Math.Min(4, pagLinha.Count), "PathRFD=" + diretorio);
 
                         // The reader must be closed before the delete, or the open handle keeps
                         // the file from being deleted.

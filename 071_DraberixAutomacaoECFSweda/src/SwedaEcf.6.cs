@@ -351,7 +351,7 @@ namespace Draberix.Automacao.ECF.Sweda
                         if (indice == -1)
                         {
                             // Adiciona o caminho do path informado no parâmetro LISTA.
-                            lstValores.Insert(11, "PathMFD=" + diretorio);
+                            lstValores.Insert(Math.Min(11, lstValores.Count), "PathMFD=" + diretorio);
                         }
 
                         // Fecha Leitura do arquivo existente de config
@@ -367,6 +367,9 @@ namespace Draberix.Automacao.ECF.Sweda
                     // Conta os dias cujo retorno do driver não foi tratado dentro do laço.
                     int diasNaoTratados = 0;
 
+                    // Indica se algum dia já retornou erro; o primeiro erro é mantido.
+                    bool falhaDia = false;
+
                     // Gera os registros dia a dia no intervalo informado.
                     for (DateTime data = inicio; data <= final; data = data.AddDays(1))
                     {
@@ -378,7 +381,13 @@ namespace Draberix.Automacao.ECF.Sweda
                         // diasNaoTratados instead of being passed to TrataRetorno. For a range
                         // from the 1st to the 3rd, three uncounted days would equal Days + 1 = 3.
                         if (inicio.Date != final.Date && retorno_driver != -3)
-                            TrataRetorno(retorno_driver, out retorno);
+                        {
+                            if (!falhaDia)
+                            {
+                                TrataRetorno(retorno_driver, out retorno);
+                                falhaDia = retorno.Retorno.Codigo == RetornoIF.ERRO;
+                            }
+                        }
                         else
                             diasNaoTratados++;
                     }
