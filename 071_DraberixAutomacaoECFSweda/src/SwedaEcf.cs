@@ -87,6 +87,7 @@ namespace Draberix.Automacao.ECF.Sweda
             int retorno1 = 0, retorno2 = 0, retorno3 = 0, retorno4 = 0;
             // The library fills the four values through the ref arguments; each starts at 0.
             Convecf.ECF_RetornoImpressoraMFD(ref retorno1, ref retorno2, ref retorno3, ref retorno4);
+            bool erroStatus = retorno1 != 6 || retorno2 != 0 || retorno3 != 0;
 
             #region if retorno 1
             // Any first value other than 6 is mapped to message 0.
@@ -196,7 +197,7 @@ namespace Draberix.Automacao.ECF.Sweda
             // message. A code with no case, such as 5, 15 or 19, falls to the default 999.
             switch (retorno4)
             {
-                case 0: retornoMsg = RetornoIF.RetornaMensagem(1); break;
+                case 0: if (!erroStatus) retornoMsg = RetornoIF.RetornaMensagem(1); break;
                 case 1: retornoMsg = RetornoIF.RetornaMensagem(2); break;
                 case 2: retornoMsg = RetornoIF.RetornaMensagem(0); break;
                 case 3: retornoMsg = RetornoIF.RetornaMensagem(3); break;
