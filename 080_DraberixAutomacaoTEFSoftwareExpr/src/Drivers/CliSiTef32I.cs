@@ -53,7 +53,7 @@ namespace Draberix.Automacao.TEF.SoftwareExpress.Drivers
         public static extern int LeSenhaInterativo(Byte[] parametros);
 
         [DllImport("\\Drivers\\Tef\\Sitef\\CliSiTef32I.dll", EntryPoint = "LeSenhaDireto")]
-        public static extern int LeSenhaDireto(Byte[] parametros, out byte[] senha);
+        public static extern int LeSenhaDireto(Byte[] parametros, Byte[] senha);
 
         [DllImport("\\Drivers\\Tef\\Sitef\\CliSiTef32I.dll", EntryPoint = "LeSimNaoPinPad")]
         public static extern int LeSimNaoPinPad(Byte[] mensagem);
