@@ -103,7 +103,7 @@ namespace Draberix.Checker
             {
                 //Se a comanda inicial for maior que a comanda final,
                 // então as duas comendas são trocadas de posição.
-                if (this.txtDe.AsInt > this.txtAte.AsInt)
+                if (this.txtAte.AsInt != 0 && this.txtDe.AsInt > this.txtAte.AsInt)
                 {
                     int z = this.txtAte.AsInt;
                     int i = this.txtDe.AsInt;
@@ -198,11 +198,13 @@ namespace Draberix.Checker
             for (int contadorLinha_Grid = 0; dtComandas.Tables.Count > 0 && contadorLinha_Grid < dtComandas.Tables[0].Rows.Count; contadorLinha_Grid++)
             {
                 DataRow linha = dtComandas.Tables[0].Rows[contadorLinha_Grid];
-                // Every row is overwritten with the value read from the just-cleared box, not the
-                // value loaded from the database. ocorreuAlteracao stays true, so confirming
-                // afterwards saves these values.
+                // Every row is first overwritten with the value read from the just-cleared box;
+                // the list is then reloaded from the database below, so confirming afterwards
+                // saves the stored values.
                 linha[6] = txtVlrConsumacao.AsDecimal;
             }
+            dtComandas = objBsComandas.listaComandas();
+            preencheGridComandas();
         }
 
         private void gravarConsumacao()
@@ -220,8 +222,11 @@ namespace Draberix.Checker
                         return;
                 }
                 else if (ocorreuAlteracao == false
-                        && (txtDe.AsInt != 0 && txtAte.AsInt != 0))
+                        && (txtDe.AsInt != 0 || txtAte.AsInt != 0))
+                {
                         validaIntervalo();
+                        definirValorConsumacao();
+                }
 
                 if (dtComandas.Tables.Count > 0 && dtComandas.Tables[0].Rows.Count > 0)
                 {
