@@ -56,7 +56,7 @@ namespace dtDraberix.Checker
             }
             catch (Exception erro)
             {
-                le.Save(erro);
+                (le ?? new LogEvents()).Save(erro);
             }
         }
 
