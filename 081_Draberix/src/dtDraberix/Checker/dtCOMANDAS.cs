@@ -62,13 +62,13 @@ namespace dtDraberix.Checker
         {
             // Moves item rows by rewriting their CODCOMANDA. Neither tab's own row is changed
             // here.
-            return Global.dados.db.ToModify(" UPDATE CMTCOMANDAVDA SET CODCOMANDA = '" + ConvertValue.ToString(codCmdDestino) + "' WHERE CODCOMANDA = '" + codCmdOrigem.ToString() + "' AND (STATUS <> '3' OR STATUS <> '1')");
+            return Global.dados.db.ToModify(" UPDATE CMTCOMANDAVDA SET CODCOMANDA = '" + ConvertValue.ToString(codCmdDestino) + "' WHERE CODCOMANDA = '" + codCmdOrigem.ToString() + "' AND (STATUS = '3' OR STATUS = '1')");
         }
 
         public bool comandaBloqueada(int codComanda)
         {
-            return ConvertValue.ToBool(Global.dados.db.SQL(" SELECT STATUS FROM CMTCOMANDAS "
-                                                         + " WHERE CODCOMANDA = '" + codComanda.ToString() + "'"));
+            return Global.dados.db.SQL(" SELECT HABILITADO FROM CMTCOMANDAS "
+                                                         + " WHERE CODCOMANDA = '" + codComanda.ToString() + "'").ToString() == "N";
         }
 
         public bool abrirComanda(int codComanda)
