@@ -52,14 +52,14 @@ namespace dtDraberix.Checker.Portaria
         }
         public bool transferirItens(int codCmdOrigem, int codCmdDestino)
         {
-            return Global.dados.db.ToModify(" UPDATE CMTCOMANDAVDA SET CODCOMANDA = '" + Draberix.Class.ConvertValue.ToString(codCmdDestino) + "' WHERE CODCOMANDA = '" + codCmdOrigem.ToString() + "' AND (STATUS <> '3' OR STATUS <> '1')");
+            return Global.dados.db.ToModify(" UPDATE CMTCOMANDAVDA SET CODCOMANDA = '" + Draberix.Class.ConvertValue.ToString(codCmdDestino) + "' WHERE CODCOMANDA = '" + codCmdOrigem.ToString() + "' AND (STATUS = '3' OR STATUS = '1')");
         }
         /// <summary>
-        /// Converts whatever STATUS holds to a bool through ConvertValue.ToBool.
+        /// A tab is blocked when HABILITADO holds 'N', as written by BloquearComanda.
         /// </summary>
         public bool comandaBloqueada(int codComanda)
         {
-            return Draberix.Class.ConvertValue.ToBool(Global.dados.db.SQL(" SELECT STATUS FROM CMTCOMANDAS  WHERE CODCOMANDA = '" + codComanda.ToString() + "'"));
+            return Global.dados.db.SQL(" SELECT HABILITADO FROM CMTCOMANDAS  WHERE CODCOMANDA = '" + codComanda.ToString() + "'").ToString() == "N";
         }
         /// <summary>
         /// Marks the tab open (STATUS '1'), enabled, and stamps the entry time from the server
