@@ -37,6 +37,8 @@ namespace Draberix.Controls
             {
                 _esquemaCores = value;
                 this.SetTemplateCores(_esquemaCores);
+                this.ts.AlternatingBackColor = this.cores._ItemAlternateBackColor;
+                this.ts.BackColor = this.cores._ItemBackColor;
             }
         }
         public string NomeTabela
@@ -290,6 +292,7 @@ namespace Draberix.Controls
                 if (this.listaColunas.Count > 0)
                 {
                     this.coluna = new DataGridTextBoxColumn();
+                    this.ts.GridColumnStyles.Clear();
                     for (int a = 0; a < this.listaColunas.Count; a++)
                     {
                         this.coluna = new DataGridTextBoxColumn();
@@ -312,6 +315,8 @@ namespace Draberix.Controls
                     }
                     // The style stays in TableStyles from the first fill (Clear only empties its
                     // columns); Mono's collection refuses the same style twice.
+                    if (!this.TableStyles.Contains(this.ts))
+                        this.ts.MappingName = this.tabela.TableName;
                     if (!this.TableStyles.Contains(this.ts))
                         this.TableStyles.Add(this.ts);
                     return true;
@@ -516,7 +521,7 @@ namespace Draberix.Controls
                 // indexer throw, which the catch also turns into an empty value.
                 if (iCol > -1)
                 {
-                    dado = this.tabela.Rows[row].ItemArray[iCol];
+                    dado = this.tabela.DefaultView[row][iCol];
                 }
 
                 return new ConvertValue(dado);
