@@ -174,10 +174,8 @@ namespace Draberix.Controls
                     {
                         for (int c = 0; c <= _MasterItens[i].Length - 1; c++)
                         {
-                            // Any cell whose text equals the group header is dropped, not just the
-                            // grouping column, so other cells with the same text also disappear
-                            // from the row.
-                            if (_MasterItens[i][c] == strGrupo)
+                            // Only the grouping column's cell is dropped from the row.
+                            if (c == _GroupColumn)
                             {
                                 continue;
                             }
@@ -232,25 +230,16 @@ namespace Draberix.Controls
                     // Rows are read again from the first table of the last data set, sorted
                     // ascending by the chosen column's field, so grouped rows arrive in group
                     // order.
-                    DataRow[] dRow = _ds.Tables[0].Select(string.Empty, strOrdem, DataViewRowState.CurrentRows);
+                    DataRow[] dRow = (_ds != null && !string.IsNullOrEmpty(_MasterColumns[i].Field)) ? _ds.Tables[0].Select(string.Empty, strOrdem, DataViewRowState.CurrentRows) : new DataRow[0];
                     for (int r = 0; r <= dRow.Length - 1; r++)
                     {
                         // One extra slot is left at the end for the row index; AddItens overwrites
                         // that slot with the row's position in the master list.
-                        String[] itens = new String[dRow[r].ItemArray.Length + 1];
-                        int t = 0;
-                        for (int tr = 0; tr <= dRow[r].ItemArray.Length; tr++)
+                        String[] itens = new String[_MasterColumns.Count + 1];
+                        int idx = _ds.Tables[0].Rows.IndexOf(dRow[r]);
+                        for (int c = 0; c <= _MasterColumns.Count - 1; c++)
                         {
-                            if (tr == dRow[r].ItemArray.Length)
-                            {
-                                itens[tr] = t.ToString();
-                                t += 1;
-                            }
-                            else
-                            {
-                                itens[tr] = dRow[r].ItemArray[tr].ToString();
-                            }
-
+                            itens[c] = Draberix.Class.ConvertValue.ToString(_MasterColumns[c].Field, idx, _ds);
                         }
                         // The first AddItens call after Show clears the master list, so the sorted
                         // rows replace the earlier ones rather than adding to them.
@@ -526,9 +515,9 @@ namespace Draberix.Controls
             {
                 try
                 {
-                    // Adds the page offset to the index stored in the row's last cell; if there is
+                    // Returns the master index stored in the row's last cell; if there is
                     // no selection or the text is not a number, -1 is returned.
-                    return ((_CurrentPage - 1) * _AmountOfLines) + Convert.ToInt32(lstItens.SelectedItems[0].SubItems[lstItens.SelectedItems[0].SubItems.Count - 1].Text);
+                    return Convert.ToInt32(lstItens.SelectedItems[0].SubItems[lstItens.SelectedItems[0].SubItems.Count - 1].Text);
                 }
                 catch
                 {
