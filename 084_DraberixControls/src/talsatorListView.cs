@@ -539,12 +539,16 @@ namespace Draberix.Controls
                                                 try
                                                 {
                                                     vl = Convert.ToDateTime(aSourceItens[i]);
+                                                    sub[i - 1] = vl.ToString(formatation);
                                                 }
                                                 catch
                                                 {
-                                                    vl = DateTime.Now;
+                                                    sub[i - 1] = aSourceItens[i];
                                                 }
-                                                sub[i - 1] = vl.ToString(formatation);
+                                            }
+                                            else
+                                            {
+                                                sub[i - 1] = aSourceItens[i];
                                             }
                                         }
                                     }
