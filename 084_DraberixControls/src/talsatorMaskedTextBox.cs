@@ -86,9 +86,9 @@ namespace Draberix.Controls
         {
             get
             {
-                // With an empty or blank mask this returns an empty string rather than Text;
+                // With an empty or blank mask this returns Text;
                 // otherwise the prompt and literal characters are excluded.
-                string aux = (!string.IsNullOrEmpty(this.Mask.Trim())) ? this.MaskedTextProvider.ToString(true, false, false, 0, this.TextLength) : string.Empty;
+                string aux = (!string.IsNullOrEmpty(this.Mask.Trim())) ? this.MaskedTextProvider.ToString(true, false, false, 0, this.TextLength) : this.Text;
                 return aux;
             }
         }
