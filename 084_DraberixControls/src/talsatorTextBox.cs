@@ -556,9 +556,8 @@ namespace Draberix.Controls
 				string intValue = "";
 				try
 				{
-					// Convert.ToInt32 throws for whole values outside the int range, and these
-					// then come out as "0," plus zeros.
-					intValue = (Convert.ToInt32(aValue)).ToString() + ",";
+					// The whole value is written out in full, followed by "," and the zeros.
+					intValue = (decimal.Truncate(aValue)).ToString() + ",";
 				}
 				catch
 				{
@@ -706,6 +705,15 @@ namespace Draberix.Controls
 				ShowLabel();
 			}
 		}
+		protected override void OnParentChanged(System.EventArgs e)
+		{
+			base.OnParentChanged(e);
+			HideLabel();
+			if (!Enabled)
+			{
+				ShowLabel();
+			}
+		}
 		private void talsatorTextBox_DoubleClick(object sender, System.EventArgs e)
 		{
 			if (_AutoTypeValue == enmAutoTypeValue.Date)
@@ -720,7 +728,7 @@ namespace Draberix.Controls
 		/// </summary>
 		private void ShowLabel()
 		{
-			if ((_lblShowDisabled == null))
+			if ((_lblShowDisabled == null) && Parent != null)
 			{
 				_lblShowDisabled = new Label();
 				_lblShowDisabled.Parent = Parent;
@@ -831,7 +839,12 @@ namespace Draberix.Controls
 		}
 		private static string SelectDate(System.DateTime aDate, enmDateFormat aFormat)
 		{
-			return FormatDate((DateWizard.SelectDate(aDate)).ToString(), aFormat);
+			string strSelected = (DateWizard.SelectDate(aDate)).ToString();
+			if (aFormat.Equals(enmDateFormat.MMyy) || aFormat.Equals(enmDateFormat.MMyyyy))
+			{
+				strSelected = Class.ConvertValue.ToDateTime(strSelected).ToString("MM/yyyy");
+			}
+			return FormatDate(strSelected, aFormat);
 		}
 		/// <summary>
 		/// Empty text counts as valid; otherwise ParseExact must read it in the current layout with
