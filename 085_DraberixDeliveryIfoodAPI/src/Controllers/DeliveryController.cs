@@ -106,7 +106,7 @@ namespace Draberix.Delivery.Ifood.API.Controllers
             }
             catch (Exception ex)
             {
-                bodyResponse = ex.ToString();
+                bodyResponse = "Error processing the request.";
 
                 this._exceptionHandler.LogException(ex, nameof(SaveDeliveryOrder));
                 return BadRequest(bodyResponse);
@@ -133,7 +133,7 @@ namespace Draberix.Delivery.Ifood.API.Controllers
             }
             catch (Exception ex)
             {
-                bodyResponse = ex.ToString();
+                bodyResponse = "Error processing the request.";
 
                 this._exceptionHandler.LogException(ex, nameof(UpdateDeliveryOrder));
                 return BadRequest(bodyResponse);
@@ -159,7 +159,7 @@ namespace Draberix.Delivery.Ifood.API.Controllers
             }
             catch (Exception ex)
             {
-                bodyResponse = ex.ToString();
+                bodyResponse = "Error processing the request.";
 
                 this._exceptionHandler.LogException(ex, nameof(CancelDeliveryOrder));
                 return BadRequest(bodyResponse);
@@ -184,7 +184,7 @@ namespace Draberix.Delivery.Ifood.API.Controllers
             }
             catch (Exception ex)
             {
-                bodyResponse = ex.ToString();
+                bodyResponse = "Error processing the request.";
 
                 this._exceptionHandler.LogException(ex, nameof(PrintOrder));
                 return BadRequest(bodyResponse);
