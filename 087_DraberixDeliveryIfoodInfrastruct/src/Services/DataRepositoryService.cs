@@ -64,9 +64,9 @@ namespace Draberix.Delivery.Ifood.Infrastructure.Services
 
         public int Execute(string sql, object data = null)
         {
-            // After BeginTransaction, commands are enlisted in that transaction; the field is
-            // never cleared, so later calls keep passing it after Commit or Rollback.
-            if (_transaction != null)
+            // After BeginTransaction, commands are enlisted in that transaction while it is still
+            // active; once it is committed or rolled back its connection is cleared and commands run without it.
+            if (_transaction != null && _transaction.Connection != null)
             {
                 return _persistConn.Execute(sql, data, _transaction);
             }
