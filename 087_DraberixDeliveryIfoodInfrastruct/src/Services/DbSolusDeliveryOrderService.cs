@@ -101,6 +101,8 @@ namespace Draberix.Delivery.Ifood.Infrastructure.Services
 
                     for (int j = 0; j < qtTotal; j++)
                     {
+                        prdTemp = new ProdSolus();
+                        prdTemp.Assign(lstProd[i]);
                         prdTemp.Qtde = 1;
                         prdTemp.VlrTotal = prdTemp.VlrVenda;
                         newLstProd.Add(prdTemp);
@@ -493,6 +495,7 @@ namespace Draberix.Delivery.Ifood.Infrastructure.Services
         public Task<bool> SaveDeliveryOrder(DeliveryOrder deliveryOrder, ref string error)
         {
             var basePath = AppDomain.CurrentDomain.BaseDirectory + "Logs\\";
+            bool stockAltered = false, financialPosted = false;
             var json = JsonConvert.SerializeObject(deliveryOrder);
 
             try
@@ -553,11 +556,13 @@ namespace Draberix.Delivery.Ifood.Infrastructure.Services
                 {
                     string observation = "Emissão Pedido: " + deliveryOrder.Code.ToString() + " - Cliente: " + deliveryOrder.ClientCode.ToString() + " - Data: " + GetServerDateTime().ToString("dd/MM/yyyy");
                     AlterStock(deliveryOrder, false, observation);
+                    stockAltered = true;
                 }
 
                 if (ParamVendas.PED_LANC_FIN == 'S')
                 {
                     FinancialInsertion(deliveryOrder);
+                    financialPosted = true;
                 }
                 //Gerar impressão remota
                 PctImpressao pctImpressao;
@@ -581,7 +586,8 @@ namespace Draberix.Delivery.Ifood.Infrastructure.Services
                     _exceptionHandler.LogException(error + Environment.NewLine + exception.ToString() + "json:" + json, "SaveDeliveryOrder");
                 }
 
-                // On failure, only the order, item and payment rows for this Code are deleted.
+                // On failure, the order, item and payment rows for this Code are deleted, and the
+                // stock and financial steps that already ran are reversed.
                 // Errors during the delete are ignored so the original error is the one reported.
                 if (deliveryOrder.Code > 0)
                 {
@@ -591,6 +597,10 @@ namespace Draberix.Delivery.Ifood.Infrastructure.Services
                                                      $" delete from pedidoformapgto where codpedido = {deliveryOrder.Code}; " +
                                                      $"delete from pedidoitem where codpedido ={deliveryOrder.Code}; " +
                                                      $"delete from pedido where codpedido = {deliveryOrder.Code};");
+                        if (stockAltered)
+                            AlterStock(deliveryOrder, true, "Cancelamento Pedido: " + deliveryOrder.Code.ToString());
+                        if (financialPosted)
+                            CancelarLancamento.Start(Db, DbUtils, deliveryOrder.Code, "P");
                     }
                     catch
                     {
@@ -678,7 +688,7 @@ namespace Draberix.Delivery.Ifood.Infrastructure.Services
                     return Task.FromResult(false);
                 }
 
-                var dbResult = _repositoryService.Query<PrintDeliveryOrderModel>("select ped.codpedido Code, ped.codpedido_ifood IFoodCode, ped.codreduzido_ifood IFoodShortCode, ped.dtentrega + cast(ped.hrentrega as datetime) as DeliveryDateTime,  item.codbarra Barcode, item.qtde Quantity, item.precovendorig SellPrice, item.totalitembruto TotalValue, item.obs Observation,  item.codvendedor VendorCode, col.nome VendorName,  ped.ENDERECO, ped.COMPLEMENTO, ped.BAIRRO, ped.CIDADE, ped.ESTADO,  item.NOME_COMBO as ComboName, item.ID_COMBO as ComboId, item.OBS_COMBO as ComboObservation, item.IDMONTAGEM as FractionedComboId, item.QTDE_COMBO as ComboQuantity  from pedido ped inner  join pedidoitem item on ped.codpedido = item.codpedido  left outer join cdvendedores ven on item.codvendedor = ven.codvendedor  left outer join cdcolaboradores col on ven.idcdcolaboradores = col.idcdcolaboradores " +
+                var dbResult = _repositoryService.Query<PrintDeliveryOrderModel>("select ped.codpedido Code, ped.codpedido_ifood IFoodCode, ped.codreduzido_ifood IFoodShortCode, ped.dtentrega + cast(ped.hrentrega as datetime) as DeliveryDateTime,  item.codbarra Barcode, item.qtde Quantity, item.precovendbruto SellPrice, item.totalitembruto TotalValue, item.obs Observation,  item.codvendedor VendorCode, col.nome VendorName,  ped.ENDERECO, ped.COMPLEMENTO, ped.BAIRRO, ped.CIDADE, ped.ESTADO,  item.NOME_COMBO as ComboName, item.ID_COMBO as ComboId, item.OBS_COMBO as ComboObservation, item.IDMONTAGEM as FractionedComboId, item.QTDE_COMBO as ComboQuantity  from pedido ped inner  join pedidoitem item on ped.codpedido = item.codpedido  left outer join cdvendedores ven on item.codvendedor = ven.codvendedor  left outer join cdcolaboradores col on ven.idcdcolaboradores = col.idcdcolaboradores " +
                         $" where ped.CODPEDIDO = {codPedido}").ToList();
 
                 // The connection is closed before the print package is built. The finally block
@@ -935,9 +945,9 @@ namespace Draberix.Delivery.Ifood.Infrastructure.Services
             CancelarLancamento.Start(Db, DbUtils, deliveryOrder.Code, "P");
 
             string observation = "Cancelamento Pedido: " + deliveryOrder.Code.ToString() + " - Cliente: " + deliveryOrder.ClientCode.ToString() + " - Data: " + GetServerDateTime().ToString();
-            // The cancel returns stock for every item, whatever the PED_ALTER_ESTQ setting was
-            // when the order was saved.
-            AlterStock(deliveryOrder, true, observation);
+            // The cancel returns stock only when PED_ALTER_ESTQ is set to alter stock on orders.
+            if (ParamVendas.PED_ALTER_ESTQ == 'S')
+                AlterStock(deliveryOrder, true, observation);
         }
 
         private void GetDataBaseConnection()
@@ -1372,15 +1382,15 @@ namespace Draberix.Delivery.Ifood.Infrastructure.Services
 
         private void AlterStockItem(OrderItem item, bool cancel, string observation, DateTime emissionDate, int operatorCode)
         {
-            string updEstProd = $"UPDATE CDPRODUTOS SET ESTOATU = @ESTOATU WHERE CODBARRA = @CODBARRA";
+            string updEstProd = $"UPDATE CDPRODUTOS SET ESTOATU = ISNULL(ESTOATU, 0) + @ESTOATU WHERE CODBARRA = @CODBARRA";
             string sqlLogEstq = $"INSERT INTO MOV_ESTOQUE( DTMOVIMENTO, CODBARRA, TIPO, QTDE, LOGINUSUARIO, OBS, HRMOVIMENTO, ESTOATU, IDTELAS, IDCDTIPOESTOQUE , CODMOV_ESTOQUE ) " +
                     "VALUES(@DTMOVIMENTO,@CODBARRA,@TIPO,@QTDE, @LOGINUSUARIO, @OBS, @HRMOVIMENTO, @ESTOATU, @IDTELAS, @IDCDTIPOESTOQUE , @CODMOV_ESTOQUE)";
 
-            // The new stock value is the cached Stock minus the quantity on a sale, or plus it on
-            // a cancel. For example, stock 10 and quantity 2 gives 8 on a sale and 12 on a cancel.
+            // The stored stock is moved by the quantity: minus on a sale, plus on a cancel. For
+            // example, stock 10 and quantity 2 gives 8 on a sale and 12 on a cancel.
             // The comma is replaced by a dot so a culture with a comma decimal separator still
             // sends "7.5" rather than "7,5".
-            var estoatu = (cancel ? item.Stock + item.Quantity : item.Stock - item.Quantity).ToString().Replace(",", ".");
+            var estoatu = (cancel ? item.Quantity : -item.Quantity).ToString().Replace(",", ".");
 
             _repositoryService.Execute(updEstProd, new
             {
