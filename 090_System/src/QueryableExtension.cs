@@ -79,8 +79,7 @@ namespace System
                 Comparacao = -1;
                 Medio = 0;
 
-                // An empty source throws instead of returning false, so callers must handle an
-                // empty collection themselves.
+                // An empty source returns false without calling Compare.
                 if (l.Count > 0)
                 {
 
@@ -109,7 +108,7 @@ namespace System
                 }
                 else
                 {
-                    throw new ArgumentNullException("Compared", "Value cannot be null.");
+                    return false;
                 }
             }
             catch (Exception ex)
