@@ -50,5 +50,18 @@ namespace Enterprise.Tests.ErpLibs
             // A backup of each record is kept.
             Assert.Equal(2, Directory.GetFiles(Path.Combine(dir, "BKPFILES")).Length);
         }
+
+        // A started sale is saved to a binary file and read back.
+        [Fact]
+        public void StartedSaleSavedAsBinary()
+        {
+            var vda = new _VendaPDV();
+            vda.Start();
+            vda.InfoCaixa.Coo = 1234;
+            var ms = new MemoryStream();
+            new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Serialize(ms, vda);
+            ms.Position = 0;
+            Assert.Equal(1234, ((_VendaPDV)new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Deserialize(ms)).InfoCaixa.Coo);
+        }
     }
 }
