@@ -108,6 +108,30 @@ namespace Enterprise.Tests.Tools
             Assert.Equal(5m, db.SQL("SELECT SUM(QTDE) FROM MOV_ESTOQUE WHERE TIPO = 'E'").ToDecimal());
         }
 
+        // An item added and removed again before confirming was never posted: it takes nothing out of stock.
+        [Fact]
+        public void ItemRemovedBeforeConfirmingPostsNoOutflow()
+        {
+            var db = Conecta();
+            Ui.WhenOpen(f => f is BaseRegister, reg =>
+            {
+                Ui.WhenOpen(f => f is Form1, f =>
+                {
+                    Item(f, "7891", "2");
+                    Item(f, "7892", "3");
+                    ((ListView)Ui.Find(f, "lstItens")).Items[1].Selected = true;
+                    Ui.WhenOpen(m => m.GetType().Name == "MessageBoxForm", m => m.DialogResult = DialogResult.Yes);
+                    ((Button)Ui.Find(f, "btnRemover")).PerformClick();
+                    ((Button)Ui.Find(f, "btnConfirmar")).PerformClick();
+                });
+                ((BaseRegister)reg).btnIncluir.PerformClick();
+                reg.Close();
+            });
+            CadDevolucaoItem.Cadastrar();
+            Assert.Equal(2m, db.SQL("SELECT SUM(QTDE) FROM MOV_ESTOQUE WHERE TIPO = 'E'").ToDecimal());
+            Assert.Equal(0, db.SQL("SELECT COUNT(*) FROM MOV_ESTOQUE WHERE TIPO = 'S'").ToInt());
+        }
+
         // Saving a return without items is refused: nothing is written.
         [Fact]
         public void ReturnWithoutItemsRefused()
