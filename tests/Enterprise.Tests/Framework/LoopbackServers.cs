@@ -117,6 +117,9 @@ namespace Enterprise.Tests.Framework
                         case "DELE":
                             if (!File.Exists(Local(cwd, arg))) { writer.WriteLine("550 no such file"); break; }
                             File.Delete(Local(cwd, arg)); writer.WriteLine("250 deleted"); break;
+                        case "RMD":
+                            if (!Directory.Exists(Local(cwd, arg)) || Directory.EnumerateFileSystemEntries(Local(cwd, arg)).Any()) { writer.WriteLine("550 not removed"); break; }
+                            Directory.Delete(Local(cwd, arg)); writer.WriteLine("250 removed"); break;
                         case "RNFR": renameFrom = Local(cwd, arg); writer.WriteLine("350 ready"); break;
                         case "RNTO": File.Move(renameFrom, Local(cwd, arg)); writer.WriteLine("250 renamed"); break;
                         case "QUIT": writer.WriteLine("221 bye"); return;

@@ -48,5 +48,24 @@ namespace Enterprise.Tests.Framework
                 Assert.False(File.Exists(root + "/cargas/carga.txt"));
             }
         }
+
+        /// <summary>
+        /// A directory named without a trailing separator is removed itself, not its parent.
+        /// </summary>
+        [Fact]
+        public void FtpHelperRemovesTheNamedDirectory()
+        {
+            string root = Path.Combine(Path.GetTempPath(), "draberix_ftp_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(root + "/cargas/antigas");
+            File.WriteAllText(root + "/cargas/carga.txt", "produto;1;coca-cola\n");
+
+            using (FtpTestServer server = new FtpTestServer(root))
+            {
+                FtpHelper ftp = new FtpHelper("127.0.0.1:" + server.Port, "pdv", "pdv");
+                ftp.RemoveDirectory("cargas/antigas", false);
+                Assert.False(Directory.Exists(root + "/cargas/antigas"));
+                Assert.True(File.Exists(root + "/cargas/carga.txt"));
+            }
+        }
     }
 }
