@@ -59,5 +59,28 @@ namespace Enterprise.Tests.Devices1
                 Directory.SetCurrentDirectory(anterior);
             }
         }
+
+        [Fact]
+        public void FilizolaReadingGetsItsComma()
+        {
+            Assert.Equal("17,520", PegarPeso.TrataModelo("01752", _ModeloBalanca.Filizola));
+        }
+
+        [Fact]
+        public void MgvItemLineCarriesThePriceInCentsUnderADotCulture()
+        {
+            var anterior = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("en-US");
+            try
+            {
+                var produto = new ProdutoArquivoTxt { CodigoBarra = "2001230000000", CodigoSetor = 1, Etiqueta = 2, Unidade = "KG", PrecoVenda = 12.5M, DescricaoBalanca = "QUEIJO PRATO", InformacaoBalanca = "" };
+
+                Assert.StartsWith("01020001230001250", produto.LinhaMgv);
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = anterior;
+            }
+        }
     }
 }
