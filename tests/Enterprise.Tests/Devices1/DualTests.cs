@@ -62,5 +62,25 @@ namespace Enterprise.Tests.Devices1
             Assert.Contains("1P0NFCE123", enviado);
             Assert.EndsWith("\u001bm\u0010\u0014\u0001\u0000\u0004", enviado);
         }
+
+        [Fact]
+        public void EscPosDriverSendsTextOneBytePerCharacter()
+        {
+            string porta = Path.Combine(Path.GetTempPath(), "d1dual" + Guid.NewGuid().ToString("N") + ".prn");
+            ImpressaoDireta.PortaImpressora = porta;
+
+            Assert.Equal(1, new ESCPOS().ImprimeTexto(new TextoDual { Texto = "CUPOM Nº 12\n", Tamanho = TamanhoTextoDual.Normal, EstiloFonte = EstiloFonteTextoDual.Normal }).Retorno.Codigo);
+
+            Assert.Contains("CUPOM Nº 12\n", Encoding.GetEncoding(28591).GetString(File.ReadAllBytes(porta)));
+        }
+
+        [Fact]
+        public void SimulatorReportsSuccessForAPrintedTextFile()
+        {
+            string arquivo = Path.Combine(Path.GetTempPath(), "d1dual" + Guid.NewGuid().ToString("N") + ".txt");
+            File.WriteAllText(arquivo, "CUPOM NAO FISCAL\nARROZ 5KG   21,00\n");
+
+            Assert.Equal(1, new SIMUDUAL().ImprimeArquivoTxt(new ArquivoTextoDual { CaminhoCompleto = arquivo }).Retorno.Codigo);
+        }
     }
 }
