@@ -75,5 +75,12 @@ namespace Enterprise.Tests.OldStack
             DatabaseConnection db = new DatabaseConnection("FIREBIRD", _Db.File, "127.0.0.2", "SYSDBA", OldStackDb.Password);
             Assert.Equal(enmDatabaseStatus.Disconnected, db.Status);
         }
+
+        [Fact]
+        public void NextIdWithTheServerUnreachableIsAnErrorNotOne()
+        {
+            DatabaseConnection db = new DatabaseConnection("FIREBIRD", _Db.File, "127.0.0.2", "SYSDBA", OldStackDb.Password);
+            Assert.Throws<InvalidOperationException>(() => db.GetNextIdFromTable("CDGRUPOS", "CODGRUPO"));
+        }
     }
 }
