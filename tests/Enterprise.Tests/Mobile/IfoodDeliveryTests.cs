@@ -100,6 +100,18 @@ namespace Enterprise.Tests.Mobile
         }
 
         [Fact]
+        public void AnOrderWithTheSameProductOnTwoLines_TakesBothQuantitiesOffTheStock()
+        {
+            using (var service = new RunningService())
+            {
+                service.Post("SaveOrder", OrderB2.Replace("\"Items\":[{\"BarCode\":\"1\",\"Quantity\":3,\"SellPrice\":5}]",
+                    "\"Items\":[{\"BarCode\":\"1\",\"Quantity\":1,\"SellPrice\":5},{\"BarCode\":\"1\",\"Quantity\":2,\"SellPrice\":5,\"Observation\":\"SEM CEBOLA\"}]"));
+                using (var c = service.Connect())
+                    Assert.Equal(7m, c.QueryFirst<decimal>("SELECT ESTOATU FROM CDPRODUTOS WHERE CODBARRA = '1'"));
+            }
+        }
+
+        [Fact]
         public void AnOrderPaidByCardOnDelivery_IsRecordedUnderTheStoreCardFormWithItsBrand()
         {
             using (var service = new RunningService())
