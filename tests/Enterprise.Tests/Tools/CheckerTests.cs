@@ -77,6 +77,37 @@ namespace Enterprise.Tests.Tools
             Assert.Equal(7, db.SQL("SELECT CODCLI FROM CMTCMDHIST WHERE CODCOMANDA = 15 AND TIPOHISTORICO = 'SA'").ToInt());
         }
 
+        // A tab's items move to another tab: those in use (1) or in collection (3) go; cancelled (0) and closed (2) ones stay.
+        [Fact]
+        public void TabTransferMovesOnlyItemsInUse()
+        {
+            var db = Conecta("INSERT INTO CMTCOMANDAS (CODCOMANDA, HABILITADO, STATUS) VALUES (15, 'S', 1)",
+                             "INSERT INTO CMTCOMANDAS (CODCOMANDA, HABILITADO, STATUS) VALUES (16, 'S', 1)",
+                             "INSERT INTO CMTCOMANDAVDA (ID, CODCOMANDA, CODBARRA, STATUS, QTDE) VALUES (1, 15, '1', 1, 1)",
+                             "INSERT INTO CMTCOMANDAVDA (ID, CODCOMANDA, CODBARRA, STATUS, QTDE) VALUES (2, 15, '1', 0, 1)",
+                             "INSERT INTO CMTCOMANDAVDA (ID, CODCOMANDA, CODBARRA, STATUS, QTDE) VALUES (3, 15, '1', 2, 1)");
+            var hist = new Draberix.Solus.Comanda.ML.MdHistorico { codComanda = 16, tipo = Draberix.Solus.Comanda.ML.enmTipoHistorico.TRANSFERENCIA, dataHora = DateTime.Now, dtMovto = DateTime.Today };
+            string msg = null;
+            new bsDraberix.Checker.bsCOMANDAS(dtDraberix.Checker.Global.dados.db, dtDraberix.Checker.Global.dados.par).transferirItens(15, 16, hist, ref msg);
+            Assert.Equal(16, db.SQL("SELECT CODCOMANDA FROM CMTCOMANDAVDA WHERE ID = 1").ToInt());
+            Assert.Equal(15, db.SQL("SELECT CODCOMANDA FROM CMTCOMANDAVDA WHERE ID = 2").ToInt());
+            Assert.Equal(15, db.SQL("SELECT CODCOMANDA FROM CMTCOMANDAVDA WHERE ID = 3").ToInt());
+        }
+
+        // Items are not moved into a blocked tab (HABILITADO 'N').
+        [Fact]
+        public void TabTransferRefusedIntoABlockedTab()
+        {
+            var db = Conecta("INSERT INTO CMTCOMANDAS (CODCOMANDA, HABILITADO, STATUS) VALUES (15, 'S', 1)",
+                             "INSERT INTO CMTCOMANDAS (CODCOMANDA, HABILITADO, STATUS) VALUES (16, 'N', 1)",
+                             "INSERT INTO CMTCOMANDAVDA (ID, CODCOMANDA, CODBARRA, STATUS, QTDE) VALUES (1, 15, '1', 1, 1)");
+            var hist = new Draberix.Solus.Comanda.ML.MdHistorico { codComanda = 16, tipo = Draberix.Solus.Comanda.ML.enmTipoHistorico.TRANSFERENCIA, dataHora = DateTime.Now, dtMovto = DateTime.Today };
+            string msg = null;
+            Assert.False(new bsDraberix.Checker.bsCOMANDAS(dtDraberix.Checker.Global.dados.db, dtDraberix.Checker.Global.dados.par).transferirItens(15, 16, hist, ref msg));
+            Assert.Equal("Comanda destino está bloqueada!", msg);
+            Assert.Equal(15, db.SQL("SELECT CODCOMANDA FROM CMTCOMANDAVDA WHERE ID = 1").ToInt());
+        }
+
         // frmConsumacao: the consumption value set for one tab (F9 / Definir) is saved for that tab only.
         [Fact]
         public void ConsumptionValueSetForOneTab()
