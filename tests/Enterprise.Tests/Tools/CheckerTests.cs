@@ -127,6 +127,63 @@ namespace Enterprise.Tests.Tools
             Assert.Equal(0m, db.SQL("SELECT VLRCONSUMACAO FROM CMTCOMANDAS WHERE CODCOMANDA = 16").ToDecimal());
         }
 
+        // frmConsumacao: a value typed for one tab and confirmed without Definir is saved for that tab only.
+        [Fact]
+        public void ConsumptionValueConfirmedWithoutDefineGoesToTheTypedTabOnly()
+        {
+            var db = Conecta("INSERT INTO CMTCOMANDAS (CODCOMANDA, HABILITADO, STATUS, VLRCONSUMACAO) VALUES (15, 'S', 1, 0)",
+                             "INSERT INTO CMTCOMANDAS (CODCOMANDA, HABILITADO, STATUS, VLRCONSUMACAO) VALUES (16, 'S', 1, 0)");
+            using (var f = new frmConsumacao())
+            {
+                f.Show();
+                Application.DoEvents();
+                Ui.Find(f, "txtDe").Text = "15";
+                Ui.Find(f, "txtVlrConsumacao").Text = "20";
+                f.ToConfirm();
+            }
+            Assert.Equal(20m, db.SQL("SELECT VLRCONSUMACAO FROM CMTCOMANDAS WHERE CODCOMANDA = 15").ToDecimal());
+            Assert.Equal(0m, db.SQL("SELECT VLRCONSUMACAO FROM CMTCOMANDAS WHERE CODCOMANDA = 16").ToDecimal());
+        }
+
+        // frmConsumacao: in batch mode with only the first tab typed, the value goes to that tab only.
+        [Fact]
+        public void ConsumptionValueInBatchModeWithOnlyTheFirstTab()
+        {
+            var db = Conecta("INSERT INTO CMTCOMANDAS (CODCOMANDA, HABILITADO, STATUS, VLRCONSUMACAO) VALUES (14, 'S', 1, 0)",
+                             "INSERT INTO CMTCOMANDAS (CODCOMANDA, HABILITADO, STATUS, VLRCONSUMACAO) VALUES (15, 'S', 1, 0)");
+            using (var f = new frmConsumacao())
+            {
+                f.Show();
+                Application.DoEvents();
+                ((RadioButton)Ui.Find(f, "rbtPorLote")).Checked = true;
+                FechaMensagem();
+                Ui.Find(f, "txtDe").Text = "15";
+                Ui.Find(f, "txtVlrConsumacao").Text = "20";
+                ((Button)Ui.Find(f, "btnDefinir")).PerformClick();
+                f.ToConfirm();
+            }
+            Assert.Equal(20m, db.SQL("SELECT VLRCONSUMACAO FROM CMTCOMANDAS WHERE CODCOMANDA = 15").ToDecimal());
+            Assert.Equal(0m, db.SQL("SELECT VLRCONSUMACAO FROM CMTCOMANDAS WHERE CODCOMANDA = 14").ToDecimal());
+        }
+
+        // frmConsumacao: after Desfazer, confirming keeps the stored values.
+        [Fact]
+        public void ConsumptionValuesUndoneKeepTheStoredOnes()
+        {
+            var db = Conecta("INSERT INTO CMTCOMANDAS (CODCOMANDA, HABILITADO, STATUS, VLRCONSUMACAO) VALUES (15, 'S', 1, 5)");
+            using (var f = new frmConsumacao())
+            {
+                f.Show();
+                Application.DoEvents();
+                Ui.Find(f, "txtDe").Text = "15";
+                Ui.Find(f, "txtVlrConsumacao").Text = "20";
+                ((Button)Ui.Find(f, "btnDefinir")).PerformClick();
+                ((Button)Ui.Find(f, "btnDesfazer")).PerformClick();
+                f.ToConfirm();
+            }
+            Assert.Equal(5m, db.SQL("SELECT VLRCONSUMACAO FROM CMTCOMANDAS WHERE CODCOMANDA = 15").ToDecimal());
+        }
+
         // frmLimiteComanda: a higher limit is saved without asking.
         [Fact]
         public void TabLimitRaised()
