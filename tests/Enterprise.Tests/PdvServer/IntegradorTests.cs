@@ -75,6 +75,28 @@ namespace Enterprise.Tests.PdvServer
             Assert.DoesNotContain("Erro", msgs);
         }
 
+        // A client made inactive in the ERP is taken off imp_cad_cliente at the next import; the active ones stay.
+        [Fact]
+        public void ClientMadeInactiveIsRemovedAtTheNextImportAndTheActiveOnesStay()
+        {
+            string solus = "dbsolus_cli_" + Run, supervisor = "supervisor_pdv_cli_" + Run;
+            ConcentradorTests.Exec(solus, SqlServer.TSqlFormsTests.Schema("dbsolus.sql"));
+            ConcentradorTests.Exec(solus, "INSERT INTO CDCLIENTES (CODCLI, RAZAOSOCIAL, CPF, DATAVALCARD, INATIVO) VALUES (5, 'JOSE DA SILVA', '12345678909', '2027-12-31', 'N'), (6, 'MARIA SOUZA', '98765432100', '2027-12-31', 'N')");
+            object antes = null;
+
+            RodaIntegrador(solus, supervisor, s =>
+            {
+                s.Importar("SOLUS");
+                antes = ConcentradorTests.Scalar(supervisor, "SELECT COUNT(*) FROM imp_cad_cliente");
+                ConcentradorTests.Exec(solus, "UPDATE CDCLIENTES SET INATIVO = 'S' WHERE CODCLI = 6");
+                s.Importar("SOLUS");
+            });
+
+            Assert.Equal(2, Convert.ToInt32(antes));
+            Assert.Equal("JOSE DA SILVA", ConcentradorTests.Scalar(supervisor, "SELECT nome FROM imp_cad_cliente WHERE id_cliente = 5"));
+            Assert.Equal(0, Convert.ToInt32(ConcentradorTests.Scalar(supervisor, "SELECT COUNT(*) FROM imp_cad_cliente WHERE id_cliente = 6")));
+        }
+
         // Export, run twice: every step runs, and a till's withdrawal and sale received into exp_pdv_sangria/exp_pdv_venda_cf go
         // back to the ERP as VDA files in CFG_SYNOZA's folder (the sale's backup copy is named by its till, COO and total).
         [Fact]
