@@ -24,6 +24,11 @@ namespace Draberix.Fiscal.Core.Extensions
             return tipo;
         }
 
+        private static bool IsCopiedDirectly(object value)
+        {
+            return value == null || value.GetType().IsValueType || IsPrimitiveType(value.GetType());
+        }
+
         /// <summary>
         /// Copies only public properties that have the same name and type and a public setter on
         /// the target.
@@ -57,14 +62,14 @@ namespace Draberix.Fiscal.Core.Extensions
                 }
                 var originValueType = originValue.GetType();
                 var primitive = IsPrimitiveType(originValueType);
-                if (primitive)
+                if (primitive || originValueType.IsValueType)
                 {
                     destiny.SetValue(target, originValue);
                 }
                 else if (originValueType.IsArray)
                 {
-                    // Array elements are rebuilt one by one with a parameterless constructor and
-                    // copied recursively, so element types need one.
+                    // Array elements other than nulls, values and primitives are rebuilt one by one
+                    // with a parameterless constructor and copied recursively, so those need one.
                     var arrayType = originValueType.GetElementType();
                     dynamic newArray = originValue;
 
@@ -75,6 +80,12 @@ namespace Draberix.Fiscal.Core.Extensions
 
                     foreach (dynamic itemArray in newArray)
                     {
+                        if (IsCopiedDirectly((object)itemArray))
+                        {
+                            array.SetValue((object)itemArray, index);
+                            index++;
+                            continue;
+                        }
                         var novoObjeto = Activator.CreateInstance(arrayType ?? throw new InvalidOperationException());
                         CopyInstance(itemArray, novoObjeto);
                         array.SetValue(novoObjeto, index);
@@ -97,6 +108,11 @@ namespace Draberix.Fiscal.Core.Extensions
                     var itemType = originValueType.GetGenericArguments()[0];
                     foreach (dynamic itemArray in newArray)
                     {
+                        if (IsCopiedDirectly((object)itemArray))
+                        {
+                            novoObjeto.Add(itemArray);
+                            continue;
+                        }
                         dynamic newFieldItem = Activator.CreateInstance(itemType);
                         CopyInstance(itemArray, newFieldItem);
                         novoObjeto.Add(newFieldItem);
