@@ -30,7 +30,7 @@ namespace Draberix.Fiscal.Core.Validators
         }
 
         /// <summary>
-        /// Only 8 and 13 character codes set weights; other lengths leave them zero, so the
+        /// 8, 12, 13 and 14 character codes set weights; other lengths leave them zero, so the
         /// computed digit is always 0.
         /// </summary>
         public static bool VerificationDigitValidation(string barcode)
@@ -56,7 +56,9 @@ namespace Draberix.Fiscal.Core.Validators
             switch (value.Length)
             {
                 case 7:
-                    qtdCar = 7;
+                case 11:
+                case 13:
+                    qtdCar = value.Length;
                     mfat = 3;
                     mmfat = 1;
                     break;
