@@ -312,9 +312,8 @@ namespace Draberix.Fiscal.Sat.Application
         }
 
         /// <summary>
-        /// Builds one det per product, numbered 1 upward in list order. Any exception makes the
-        /// whole call return false without a message, and FillsStructure then returns false with
-        /// the result from the previous step.
+        /// Builds one det per product, numbered 1 upward in list order. Any exception is passed
+        /// on to FillsStructure, which then returns false with code 2 and the exception message.
         /// </summary>
         private bool FillsInDetail(List<SatProduct> productList, ref CFeXml cfe, decimal layoutVersion)
         {
@@ -563,7 +562,7 @@ namespace Draberix.Fiscal.Sat.Application
             }
             catch (Exception)
             {
-                return false;
+                throw;
             }
         }
 
@@ -681,7 +680,7 @@ namespace Draberix.Fiscal.Sat.Application
 
         /// <summary>
         /// Accepts at most 10 payments; 11 or more give code 88. A payment failing value or
-        /// card-code validation is left out, and the result still ends as code 1.
+        /// card-code validation stops the call with that validation's result.
         /// </summary>
         private bool FillsPayments(List<SatPayment> paymentList, ref CFeXml cfe, out SatResult result)
         {
@@ -714,6 +713,8 @@ namespace Draberix.Fiscal.Sat.Application
                                 pagamento.MeiosPagamento.Add(meioPagamento);
                             }
                         }
+
+                        if (result.ResultMessage.Code != 1) return false;
                     }
 
                     cfe.infCFe.pgto = pagamento;
@@ -1762,8 +1763,8 @@ namespace Draberix.Fiscal.Sat.Application
             
             // Every exit from here must reach StructureFolders(false) below so the current
             // directory is restored. An exception thrown between the two calls skips the restore.
-            StructureFolders(true, _manufacturer);
             ConsultStatus(out var status);
+            StructureFolders(true, _manufacturer);
             // Convert.ToDecimal uses the current culture here, so how "0.08" parses depends on the
             // machine's decimal separator.
             if (!string.IsNullOrEmpty(status?.LayoutVersion) && Convert.ToDecimal(status.LayoutVersion) > 0.0M)
