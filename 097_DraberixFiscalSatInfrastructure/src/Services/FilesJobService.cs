@@ -35,7 +35,7 @@ namespace Draberix.Fiscal.Sat.Infrastructure.Services
         public async Task ReprocessingCFes()
         {
             // Reprocessing looks back sixty days from now instead of from the saved date.
-            await Task.Run(() => CheckSatFiscalFiles(true).ConfigureAwait(false)).ConfigureAwait(false);
+            await Task.Run(() => CheckSatFiscalFiles(true)).ConfigureAwait(false);
         }
 
         public async Task CheckSatFiscalFiles(bool isReprocessing)
@@ -110,8 +110,7 @@ namespace Draberix.Fiscal.Sat.Infrastructure.Services
                                 await Task.Run(() =>
                                                     UploadFile(cloudFile,
                                                       $"SAT/{emissionDate.Substring(0, 4)}/{emissionDate.Substring(4, 2)}/{code}",
-                                                       $"company-{CompanyId}")
-                                                   .ConfigureAwait(false))
+                                                       $"company-{CompanyId}"))
                                        .ConfigureAwait(false);
                             }
 
@@ -122,7 +121,7 @@ namespace Draberix.Fiscal.Sat.Infrastructure.Services
                                 // The dd/MM/yyyy string is parsed with the current culture, so the
                                 // saved date depends on the machine's date format.
                                 if (lastDate < Convert.ToDateTime(date.Substring(6, 2) + "/" + date.Substring(4, 2) + "/" + date.Substring(0, 4)))
-                                    await Task.Run(() => SaveLastDate(Convert.ToDateTime(date.Substring(6, 2) + "/" + date.Substring(4, 2) + "/" + date.Substring(0, 4))).ConfigureAwait(false)).ConfigureAwait(false);
+                                    await Task.Run(() => SaveLastDate(Convert.ToDateTime(date.Substring(6, 2) + "/" + date.Substring(4, 2) + "/" + date.Substring(0, 4)))).ConfigureAwait(false);
                             }
                         }
                     }
@@ -131,7 +130,7 @@ namespace Draberix.Fiscal.Sat.Infrastructure.Services
             catch
             {
                 if (!string.IsNullOrEmpty(date))
-                    await Task.Run(() => SaveLastDate(Convert.ToDateTime(date.Substring(6, 2) + "/" + date.Substring(4, 2) + "/" + date.Substring(0, 4))).ConfigureAwait(false)).ConfigureAwait(false);
+                    await Task.Run(() => SaveLastDate(Convert.ToDateTime(date.Substring(6, 2) + "/" + date.Substring(4, 2) + "/" + date.Substring(0, 4)))).ConfigureAwait(false);
             }
         }
 
@@ -192,7 +191,7 @@ namespace Draberix.Fiscal.Sat.Infrastructure.Services
         public async Task RunSyncManager()
         {
             var syncFileJobs = CheckSatFiscalFiles(false);
-            await Task.Run(() => syncFileJobs.ConfigureAwait(false)).ConfigureAwait(false);
+            await Task.Run(() => syncFileJobs).ConfigureAwait(false);
         }
     }
 }
