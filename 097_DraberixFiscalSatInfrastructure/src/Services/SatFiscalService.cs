@@ -421,10 +421,10 @@ namespace Draberix.Fiscal.Sat.Infrastructure.Services
             // Month folder uses the current culture's month name with its first letter
             // upper-cased, so the folder name depends on the machine's culture.
             var mesName = System.Globalization.DateTimeFormatInfo.CurrentInfo.GetMonthName(DateTime.Now.Month);
-            var yearPath = @"\" + DateTime.Now.Year;
-            var monthPath = @"\" + mesName?.Substring(0, 1).ToUpper() + mesName?.Substring(1);
+            var yearPath = Path.DirectorySeparatorChar + DateTime.Now.Year.ToString();
+            var monthPath = Path.DirectorySeparatorChar + mesName?.Substring(0, 1).ToUpper() + mesName?.Substring(1);
             var saleKey = satCoupon.QueryKey;
-            var pathAmdAttempt = Directory.GetCurrentDirectory() + "\\CFe" + yearPath + monthPath + "\\POS" + posId;
+            var pathAmdAttempt = Directory.GetCurrentDirectory() + Path.DirectorySeparatorChar + "CFe" + yearPath + monthPath + Path.DirectorySeparatorChar + "POS" + posId;
             var dateTimeNow = DateTime.Now.ToString("dd_MM_yyyy_");
             if (!Directory.Exists(pathAmdAttempt))
             {
@@ -434,9 +434,9 @@ namespace Draberix.Fiscal.Sat.Infrastructure.Services
                     Chmod(directoryPath, "700", false);
                 }
             }
-            pathAmdAttempt += cancellation ? "\\" + dateTimeNow + "ADC" + saleKey + ".xml" : "\\" + dateTimeNow + "AD" + saleKey + ".xml";
+            pathAmdAttempt += cancellation ? Path.DirectorySeparatorChar + dateTimeNow + "ADC" + saleKey + ".xml" : Path.DirectorySeparatorChar + dateTimeNow + "AD" + saleKey + ".xml";
             resultSale.Save(pathAmdAttempt);
-            directoryPath = directoryPath + "\\CFe" + yearPath + monthPath + "\\POS" + posId;
+            directoryPath = directoryPath + Path.DirectorySeparatorChar + "CFe" + yearPath + monthPath + Path.DirectorySeparatorChar + "POS" + posId;
             if (!Directory.Exists(directoryPath))
             {
                 Directory.CreateDirectory(directoryPath);
@@ -446,7 +446,7 @@ namespace Draberix.Fiscal.Sat.Infrastructure.Services
                 }
             }
 
-            directoryPath += cancellation ? "\\" + dateTimeNow + "ADC" + saleKey + ".xml" : "\\" + dateTimeNow + "AD" + saleKey + ".xml";
+            directoryPath += cancellation ? Path.DirectorySeparatorChar + dateTimeNow + "ADC" + saleKey + ".xml" : Path.DirectorySeparatorChar + dateTimeNow + "AD" + saleKey + ".xml";
             resultSale.Save(directoryPath);
 
         }
