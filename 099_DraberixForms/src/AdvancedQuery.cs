@@ -123,6 +123,7 @@ namespace Draberix.Forms
         {
             InitializeComponent();
             this.Query.db = aDatabase;
+            this.Table = aNameQuery;
             _Parent = aParent;
             _Field = aNameQuery;
             _AutoQuery = aAutoQuery;
@@ -383,7 +384,7 @@ namespace Draberix.Forms
             {
                 if (!String.IsNullOrEmpty(this.AditionalFilter))
                 {
-                    strWhere = " Where " + this.AditionalFilter;
+                    strWhere = (this.Sql.ToUpper().Contains("WHERE") ? " and " : " Where ") + this.AditionalFilter;
                 }
             }
 
@@ -418,18 +419,18 @@ namespace Draberix.Forms
                     {
                         if (!String.IsNullOrEmpty(this.AditionalFilter))
                         {
-                            strWhere = " Where " + strCriterio + " AND " + this.AditionalFilter;
+                            strWhere = (this.Sql.ToUpper().Contains("WHERE") ? " and " : " Where ") + strCriterio + " AND " + this.AditionalFilter;
                         }
                         else
                         {
-                            strWhere = " Where " + strCriterio;
+                            strWhere = (this.Sql.ToUpper().Contains("WHERE") ? " and " : " Where ") + strCriterio;
                         }
                     }
                     else
                     {
                         if (!String.IsNullOrEmpty(this.AditionalFilter))
                         {
-                            strWhere = " Where " + this.AditionalFilter;
+                            strWhere = (this.Sql.ToUpper().Contains("WHERE") ? " and " : " Where ") + this.AditionalFilter;
                         }
                     }
 
