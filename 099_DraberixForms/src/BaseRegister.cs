@@ -186,7 +186,14 @@ namespace Draberix.Forms
         #region metodos
         public string ResultField(DataSet ds, string aField)
         {
-            return this.ResultField(ds, aField);
+            try
+            {
+                return ds.Tables[0].Rows[this.GridDados.CurrentCell.RowNumber][aField].ToString();
+            }
+            catch
+            {
+                return "";
+            }
         }
 
 
@@ -592,7 +599,7 @@ namespace Draberix.Forms
                 this.Query.ToConsult();
                 if (this.GridDados.DataSource != null)
                 {
-                    if (((DataSet)GridDados.DataSource).Tables[0].Rows.Count > 0)
+                    if (((DataSet)GridDados.DataSource).Tables.Count > 0 && ((DataSet)GridDados.DataSource).Tables[0].Rows.Count > 0)
                     {
                         GridDados.Select(0);
                     }
