@@ -84,9 +84,9 @@ namespace Draberix.Forms
                         }
                         else if (txt.AutoTypeValue == enmAutoTypeValue.DateTime)
                         {
-                            // Any date before today counts as empty, so a past date is flagged
-                            // even when it was typed on purpose; today and later pass.
-                            if (txt.AsDateTime < DateTime.Now.Date)
+                            // Only the default date counts as empty; any real date, past or
+                            // future, passes.
+                            if (txt.AsDateTime == DateTime.MinValue)
                             {
                                 _Msg += " - " + _Controls[i].Msg + "\n";
                                 if (index.Equals(-1))
