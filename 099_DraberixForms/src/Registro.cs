@@ -90,7 +90,7 @@ namespace Draberix.Forms
         {
             try
             {
-                return ConvertValue.ToInt(_Form.ResultField("SQL"));
+                return ConvertValue.ToInt(_Form.ResultField(PrimaryKey));
             }
             catch
             {
@@ -119,26 +119,36 @@ namespace Draberix.Forms
             // attached at this point. Handlers added after Show are not hooked to the dialog.
             if (OnInsert != null)
             {
+                _Form.btnIncluir.Click  -= new EventHandler(InsertClick);
+                _Form.OnInsert          -= new EventHandler(InsertClick);
                 _Form.btnIncluir.Click  += new EventHandler(InsertClick);     
                 _Form.OnInsert          += new EventHandler(InsertClick);
             }
             if (OnUpdate != null)
             {
+                _Form.btnAlterar.Click  -= new EventHandler(UpdateClick);
+                _Form.OnUpdate          -= new EventHandler(UpdateClick);
                 _Form.btnAlterar.Click  += new EventHandler(UpdateClick);
                 _Form.OnUpdate          += new EventHandler(UpdateClick);
             }
             if (OnToConsult != null)
             {
+                _Form.btnConsultar.Click    -= new EventHandler(ToConsultClick);
+                _Form.OnToConsult           -= new EventHandler(ToConsultClick);
                 _Form.btnConsultar.Click    += new EventHandler(ToConsultClick);
                 _Form.OnToConsult           += new EventHandler(ToConsultClick);
             }
             if (OnToCancel != null)
             {
+                _Form.btnCancelar.Click     -= new EventHandler(ToCancelClick);
+                _Form.OnToCancel            -= new EventHandler(ToCancelClick);
                 _Form.btnCancelar.Click     += new EventHandler(ToCancelClick);
                 _Form.OnToCancel            += new EventHandler(ToCancelClick);
             }
             if (OnToPrint != null)
             {
+                _Form.btnImprimir.Click     -= new EventHandler(ToPrintClick);
+                _Form.OnToPrint             -= new EventHandler(ToPrintClick);
                 _Form.btnImprimir.Click     += new EventHandler(ToPrintClick);
                 _Form.OnToPrint             += new EventHandler(ToPrintClick);
             }
