@@ -54,13 +54,15 @@ namespace Draberix.Forms
 
                 if (criterio1 == "%")
                 {
+                    string somenteAtivos = MostraInativo ? "" : " WHERE INATIVO = 'N' ";
+
                     if (sqlObjConfig != null && sqlObjConfig != "")
                     {
-                        return sqlObjConfig + " ORDER BY " + orderBy;
+                        return sqlObjConfig + somenteAtivos + " ORDER BY " + orderBy;
                     }
                     else
                     {
-                        return "SELECT * FROM " + tabela + " ORDER BY " + orderBy;
+                        return "SELECT * FROM " + tabela + somenteAtivos + " ORDER BY " + orderBy;
                     }
                 }
 
