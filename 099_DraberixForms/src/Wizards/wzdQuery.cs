@@ -198,7 +198,7 @@ namespace Draberix.Forms.Wizards
             }
             else if (cbRegra1.Text == "é nulo")
             {
-                value = strCampo + " is null ";
+                value = value + strCampo + " is null ";
             }
             else if(cbRegra1.Text == "está entre")
             {
