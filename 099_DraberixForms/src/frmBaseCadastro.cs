@@ -36,6 +36,7 @@ namespace Draberix.Forms
         private bool concatenarPesquisaAuxiliar = false;
         private DateTime timerExibeRelatorio = DateTime.Now;
         private int _IdxCentralObject = -1;
+        private int idxCampoPesquisa = -1;
         private object CentralObject;
         private delegate void PreenchePainelEstatisticas();
         private DateTime dataClick = DateTime.Now;
@@ -313,6 +314,7 @@ namespace Draberix.Forms
         {
             try
             {
+                idxCampoPesquisa = idx;
                 habilitaTodosItensPesqAux();
                 tipoColuna = defineTipoColuna(objConfig.ListaCampos[idx].Tipo);
 
@@ -520,7 +522,7 @@ namespace Draberix.Forms
                     return;
                 }
                 transformaCriterioEmData(ref criterio1, ref criterio2);
-                string oCampo = objConfig.ListaCampos[dgMain.CurrentCell.ColumnNumber].DescricaoBanco;
+                string oCampo = objConfig.ListaCampos[idxCampoPesquisa].DescricaoBanco;
 
                 if (ConcatenarPesquisaAuxiliar)
                 {
@@ -549,7 +551,7 @@ namespace Draberix.Forms
         {
             try
             {
-                stingSqlConcatenada += " AND " + objConfig.ListaCampos[dgMain.CurrentCell.ColumnNumber].DescricaoBanco + SearchBaseCadastro.defineCriterio(regra, criterio1, criterio2);
+                stingSqlConcatenada += " AND " + objConfig.ListaCampos[idxCampoPesquisa].DescricaoBanco + SearchBaseCadastro.defineCriterio(regra, criterio1, criterio2);
                 return aSql += stingSqlConcatenada;
             }
             catch
