@@ -90,14 +90,19 @@ namespace Draberix.Forms {
           try {
             Thread tempoDeExecucao = new Thread(delegate () {
               TimeSpan spentTime = new TimeSpan(0, 0, 0);
-              while (true) {
-                this.Invoke((MethodInvoker)(()=>{
-                  this.lblTimeOfWork.Text = spentTime.Minutes.ToString("00") + ":" + spentTime.Seconds.ToString("00");
-                }));
-                Thread.Sleep(1000);
-                spentTime = spentTime.Add(new TimeSpan(00, 00, 01));
+              try {
+                while (true) {
+                  this.Invoke((MethodInvoker)(()=>{
+                    this.lblTimeOfWork.Text = spentTime.Minutes.ToString("00") + ":" + spentTime.Seconds.ToString("00");
+                  }));
+                  Thread.Sleep(1000);
+                  spentTime = spentTime.Add(new TimeSpan(00, 00, 01));
+                }
+              } catch (ObjectDisposedException) {
+              } catch (InvalidOperationException) {
               }
             });
+            tempoDeExecucao.IsBackground = true;
             try {
               tempoDeExecucao.Start();
               this.Invoke((MethodInvoker)SetItemAsExecuting);
