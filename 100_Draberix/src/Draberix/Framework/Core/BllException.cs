@@ -10,7 +10,7 @@ namespace Draberix.Framework.Core
             get
             {
                 if (InnerException != null) return InnerException.Data;
-                else return null;
+                else return base.Data;
             }
         }
 
