@@ -44,10 +44,9 @@ namespace Draberix.Framework.Core.Dynamic
         [DraberixTestMethod]
         public void AddRange(IEnumerable<object> collection)
         {
-            // If the sequence is not an IEnumerable<DictionaryDynamicObject>, the cast yields null
-            // and base.AddRange throws ArgumentNullException. A List<object> holding only records
-            // still fails this cast.
-            IEnumerable<DictionaryDynamicObject> tmpColl = collection as IEnumerable<DictionaryDynamicObject>;
+            // Each element is cast with "as", so an element that is not a DictionaryDynamicObject
+            // is stored as a null entry. A null collection throws ArgumentNullException.
+            IEnumerable<DictionaryDynamicObject> tmpColl = collection.Select(o => o as DictionaryDynamicObject).ToList();
             base.AddRange(tmpColl);
         }
 
@@ -408,9 +407,9 @@ namespace Draberix.Framework.Core.Dynamic
         [DraberixTestMethod]
         public void InsertRange(int index, IEnumerable<object> collection)
         {
-            // Only an actual List<DictionaryDynamicObject> passes this cast. Any other sequence
-            // becomes null, and base.InsertRange then throws ArgumentNullException.
-            List<DictionaryDynamicObject> tmpDic = collection as List<DictionaryDynamicObject>;
+            // Each element is cast with "as", so an element that is not a DictionaryDynamicObject
+            // is inserted as null. A null collection throws ArgumentNullException.
+            List<DictionaryDynamicObject> tmpDic = collection.Select(o => o as DictionaryDynamicObject).ToList();
             base.InsertRange(index, tmpDic);
         }
 
