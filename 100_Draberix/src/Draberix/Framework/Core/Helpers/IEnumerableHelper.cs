@@ -35,11 +35,11 @@ namespace Draberix.Framework.Core.Helpers
         {
             if (match == null) throw new ArgumentNullException("match", "match cannot be null.");
 
-            // For value types FirstOrDefault yields a boxed default, so a match equal to the
+            // Any element that satisfies the predicate counts as found, so a match equal to the
             // default value still counts as found.
-            object found = source.FirstOrDefault(t => match(t));
+            bool found = source.Any(t => match(t));
 
-            return found != null;
+            return found;
         }
 
         /// <summary>
