@@ -836,8 +836,10 @@ namespace Draberix.Framework.Core.Helpers
                 ms.Position = 0;
                 using (GZipStream zip = new GZipStream(ms, CompressionMode.Decompress))
                 {
-                    // A single Read is relied on to fill the whole buffer.
-                    zip.Read(buffer, 0, buffer.Length);
+                    // Reads repeatedly until the whole buffer is filled or the stream ends.
+                    int offset = 0, read;
+                    while (offset < buffer.Length && (read = zip.Read(buffer, offset, buffer.Length - offset)) > 0)
+                        offset += read;
                 }
 
                 return Encoding.UTF8.GetString(buffer);
