@@ -12,11 +12,13 @@ namespace Draberix.Framework.Core.Helpers
             if (self.IsNull())
                 throw new ArgumentException("Uri can't be null.");
 
-            // The leading ? is skipped. A parameter without = throws, and a repeated key throws in
-            // ToDictionary. Values are not URL-decoded.
+            // The leading ? is skipped. A parameter without = gets an empty value, and for a repeated key
+            // the first value is kept. Values are not URL-decoded.
             return string.IsNullOrEmpty(self.Query) ? new Dictionary<string, string>() : self.Query.Substring(1)
                 .Split('&')
-                .ToDictionary(p => p.Split('=')[0], p => p.Split('=')[1]);
+                .Select(p => p.Split(new[] { '=' }, 2))
+                .GroupBy(p => p[0])
+                .ToDictionary(g => g.Key, g => g.First().Length > 1 ? g.First()[1] : string.Empty);
         }
     }
 }
