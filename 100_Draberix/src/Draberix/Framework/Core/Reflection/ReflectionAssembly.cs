@@ -21,6 +21,7 @@ namespace Draberix.Framework.Core.Reflection
             foreach (StackFrame stackFrame in stackFrames)
             {
                 MethodBase method = stackFrame.GetMethod();
+                if (method == null || method.DeclaringType == null) { continue; }
                 // DeclaringType is null for global module methods and dynamic methods, and reading
                 // .Assembly from it then throws.
                 Assembly methodAssembly = method.DeclaringType.Assembly;
