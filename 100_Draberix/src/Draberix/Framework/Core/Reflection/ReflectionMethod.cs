@@ -86,6 +86,7 @@ namespace Draberix.Framework.Core.Reflection
             foreach (StackFrame stackFrame in stackFrames)
             {
                 MethodBase method = stackFrame.GetMethod();
+                if (method == null || method.DeclaringType == null) { continue; }
                 Assembly methodAssembly = method.DeclaringType.Assembly;
                 if (methodAssembly != executingAssembly)
                 {
