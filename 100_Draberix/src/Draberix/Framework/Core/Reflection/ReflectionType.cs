@@ -225,7 +225,7 @@ namespace Draberix.Framework.Core.Reflection
                 type = Type.GetType(typeName, false, true);
 
                 if (type == null)
-                    type = (from x in types where x.FullName.Contains(typeName) select x).FirstOrDefault();
+                    type = (from x in types where x.FullName == typeName select x).FirstOrDefault();
 
                 if (type == null)
                 {
