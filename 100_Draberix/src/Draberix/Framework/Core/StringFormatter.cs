@@ -433,7 +433,7 @@ namespace Draberix.Framework.Core
             // cut.
             if (value.Length > totalWidth)
                 return value.Substring(0, totalWidth);
-            else return value.PadLeft(totalWidth, padding);
+            else return value.PadRight(totalWidth, padding);
         }
 
         /// <summary>
@@ -466,8 +466,8 @@ namespace Draberix.Framework.Core
                 return value.Substring(0, totalWidth);
             else
             {
-                // The trimmed value is padded on the right up to totalWidth.
-                value = value.PadRight(totalWidth, padding);
+                // The trimmed value is padded on the left up to totalWidth.
+                value = value.PadLeft(totalWidth, padding);
                 return value;
             }
             #endregion
