@@ -1269,10 +1269,10 @@ namespace System
                     if (item.Length > lineLength)
                     {
                         int i = 0;
-                        // There is one slot per full chunk of lineLength plus one for the rest.
-                        // For example, an item of 25 characters at 10 per line gives 25 / 10 + 1 =
+                        // There is one slot per chunk of lineLength, the last one possibly shorter.
+                        // For example, an item of 25 characters at 10 per line gives (25 - 1) / 10 + 1 =
                         // 3 slots.
-                        var lineItems = new string[(item.Length / lineLength) + 1];
+                        var lineItems = new string[((item.Length - 1) / lineLength) + 1];
 
                         for (i = 0; i < item.Length; i++)
                         {
@@ -1303,7 +1303,7 @@ namespace System
                     if (item.Length > lineLength)
                     {
                         int i = 0;
-                        var lineItems = new string[(item.Length / lineLength) + 1];
+                        var lineItems = new string[((item.Length - 1) / lineLength) + 1];
 
                         for (i = 0; i < item.Length; i++)
                         {
@@ -1325,13 +1325,12 @@ namespace System
             else
             {
                 var total = value.Length;
-                // The division is integer division, so its result is already whole before the cast
-                // and the rounding. For example, 25 characters at 10 per line give 2, and cal
-                // becomes 3 slots.
-                decimal dec = Math.Round((decimal)(total / lineLength), MidpointRounding.AwayFromZero);
-                var cal = dec + 1;
+                // The division is done in decimal and rounded up. For example, 25 characters at 10
+                // per line give 3, and cal becomes 3 slots.
+                decimal dec = Math.Ceiling((decimal)total / lineLength);
+                var cal = dec;
 
-                // There is one slot per full line plus one for the remainder. With 25 and 10, the
+                // There is one slot per full line plus one for any remainder. With 25 and 10, the
                 // slots hold 10, 10 and 5 characters.
                 var lArray = new string[cal.ToInt32()];
 
