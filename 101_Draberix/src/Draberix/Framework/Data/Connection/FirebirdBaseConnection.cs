@@ -237,6 +237,26 @@ namespace Draberix.Framework.Data.Connection
 
             return ok;
         }
+        private bool RestoreBackupTo(string fromBackupFile, string toDatabaseFile)
+        {
+            FbRestore dbRestore = new FbRestore();
+            try
+            {
+                FbConnectionStringBuilder csb = new FbConnectionStringBuilder(dbConnection.ConnectionString);
+                csb.Database = toDatabaseFile;
+                dbRestore.ConnectionString = csb.ConnectionString;
+                dbRestore.BackupFiles.Add(new FbBackupFile(fromBackupFile, 2048));
+                dbRestore.Verbose = true;
+                dbRestore.PageSize = 4096;
+                dbRestore.Options = FbRestoreFlags.Replace | FbRestoreFlags.Create;
+                dbRestore.Execute();
+                return true;
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
         /// <summary>
         /// Returns the server's date plus time. If the query returns no row, it falls back to the
         /// local clock. The connection is closed in finally whether the query succeeds or fails.
@@ -627,10 +647,10 @@ namespace Draberix.Framework.Data.Connection
             }
 
             bool ok = false;
-            // The restore always targets the live database first. The destination is then produced
-            // by copying _databaseName, so the file copied is the freshly restored database, not
-            // the backup file itself.
-            ok = RestoreBacukp(fromFilePathName);
+            // The backup is first restored into a temporary database file. The destination is then
+            // produced by copying that file, and the temporary file is removed afterwards.
+            string restoredFile = System.IO.Path.Combine(System.IO.Path.GetTempPath(), System.IO.Path.GetRandomFileName());
+            ok = RestoreBackupTo(fromFilePathName, restoredFile);
 
             try
             {
@@ -648,7 +668,7 @@ namespace Draberix.Framework.Data.Connection
                             {
                                 if (overwrite)
                                 {
-                                    System.IO.File.Copy(_databaseName, toFilePathName, true);
+                                    System.IO.File.Copy(restoredFile, toFilePathName, true);
                                     result = 1;
                                 }
                                 else
@@ -661,7 +681,7 @@ namespace Draberix.Framework.Data.Connection
                                 string fileNameToCopy = System.IO.Path.GetFileName(toFilePathName);
                                 if (!String.IsNullOrEmpty(fileNameToCopy))
                                 {
-                                    System.IO.File.Copy(_databaseName, toFilePathName, true);
+                                    System.IO.File.Copy(restoredFile, toFilePathName, true);
                                     result = 1;
                                 }
                                 else
@@ -682,7 +702,7 @@ namespace Draberix.Framework.Data.Connection
                                     string fileNameToCopy = System.IO.Path.GetFileName(toFilePathName);
                                     if (!String.IsNullOrEmpty(fileNameToCopy))
                                     {
-                                        System.IO.File.Copy(_databaseName, toFilePathName, true);
+                                        System.IO.File.Copy(restoredFile, toFilePathName, true);
                                         result = 1;
                                     }
                                     else
@@ -710,7 +730,7 @@ namespace Draberix.Framework.Data.Connection
                             if (overwrite)
                             {
                                 string destDir = System.IO.Path.GetDirectoryName(_databaseName);
-                                System.IO.File.Copy(_databaseName, destDir + @"\" + toFilePathName, true);
+                                System.IO.File.Copy(restoredFile, destDir + @"\" + toFilePathName, true);
                                 result = 1;
                             }
                             else
@@ -721,7 +741,7 @@ namespace Draberix.Framework.Data.Connection
                         else
                         {
                             string destDir = System.IO.Path.GetDirectoryName(_databaseName);
-                            System.IO.File.Copy(_databaseName, destDir + @"\" + toFilePathName, true);
+                            System.IO.File.Copy(restoredFile, destDir + @"\" + toFilePathName, true);
                             result = 1;
                         }
                     }
@@ -738,6 +758,10 @@ namespace Draberix.Framework.Data.Connection
             catch (Exception)
             {
                 return 0;
+            }
+            finally
+            {
+                System.IO.File.Delete(restoredFile);
             }
 
         }
@@ -1223,14 +1247,15 @@ namespace Draberix.Framework.Data.Connection
 
             int result = 0;
 
-            this.dbConnection.Open();
+            if (this.dbConnection.State != ConnectionState.Open)
+                this.dbConnection.Open();
             this.dbCommand = new FbCommand(functionName, (FbConnection)dbConnection);
             this.dbCommand.CommandType = CommandType.StoredProcedure;
             FbCommand fbCmd = (FbCommand)this.dbCommand;
-            if (parameters != null)
+            if (parameters != null && parameters.Length > 0)
             {
                 // When the first element is null, no parameters are added at all, even if later
-                // elements are set. An empty array throws IndexOutOfRangeException here.
+                // elements are set. An empty array adds no parameters.
                 if (parameters[0] != null)
                 {
                     foreach (ObjectParameter item in parameters)
