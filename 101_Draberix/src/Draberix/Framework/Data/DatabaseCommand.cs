@@ -248,9 +248,9 @@ namespace Draberix.Framework.Data
                 int pos2 = sqlCmdText.LastIndexOf(strParameterName);
                 if (pos2 != pos1)
                 {
-                    string subsString1 = sqlCmdText.Substring(pos1, (strParameterName.Length + 2));
+                    string subsString1 = (sqlCmdText + "  ").Substring(pos1, (strParameterName.Length + 2));
 
-                    string subsString2 = sqlCmdText.Substring(pos2, (strParameterName.Length + 2));
+                    string subsString2 = (sqlCmdText + "  ").Substring(pos2, (strParameterName.Length + 2));
                     string striped1 = subsString1.Replace(" ", "").Replace(",", "");
                     string striped2 = subsString2.Replace(" ", "").Replace(",", "");
                     if (striped1.Equals(strParameterName, StringComparison.OrdinalIgnoreCase))
@@ -259,7 +259,11 @@ namespace Draberix.Framework.Data
                         string subsString3 = subExtend.Substring(pos1, (strParameterName.Length + 10));
                         int subLength = (subsString3.IndexOf(",")) + 1;
                         string subsString3Extract = sqlCmdText.Substring(pos1, subLength);
-                        sqlCmdText = sqlCmdText.Replace(subsString3Extract, parameterStrValue + ",");
+                        sqlCmdText = subLength == 0 ? sqlCmdText.Replace(strParameterName, parameterStrValue) : sqlCmdText.Replace(subsString3Extract, parameterStrValue + ",");
+                    }
+                    else
+                    {
+                        sqlCmdText = sqlCmdText.Replace(strParameterName, parameterStrValue);
                     }
                 }
                 else {
