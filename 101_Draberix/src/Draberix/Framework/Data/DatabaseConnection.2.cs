@@ -770,7 +770,8 @@ namespace Draberix.Framework.Data
                     // The new value is written only after it has been read. Nothing here holds a
                     // lock between the SELECT and the UPDATE.
                     if (dBase.TryExecuteNonQuery("UPDATE SYS_TABLE_CONTROL SET CURRENT_ID = " + Cod.ToString() +
-                                                 " WHERE TABLE_NAME = " + table.ToQuoted()) < 1)
+                                                 " WHERE TABLE_NAME = " + table.ToQuoted() +
+                                                 " AND CURRENT_ID = " + (Cod - 1).ToString()) < 1)
                         Cod = 0;
                 }
             }
