@@ -967,12 +967,11 @@ namespace Draberix.Framework.Data
         }
 
         /// <summary>
-        /// The cast to object sends the call to Contains(object), which delegates to the command's
-        /// collection. Without it, this method would call itself.
+        /// Passes the name to the command's collection, which looks it up by parameter name.
         /// </summary>
         public override bool Contains(string value)
         {
-            return Contains((object)value);
+            return parameters.Contains(value);
         }
 
         public override void CopyTo(Array array, int index)
