@@ -843,7 +843,7 @@ namespace Draberix.Framework.Data
 						((FbCommand)_conn.DbCommand).Parameters[name].Value = dbParameter.Value;
 					}
 					break;
-				// For MySql and the branches after it, except default, an existing name has its
+				// For MySql and the branches after it, an existing name has its
 				// parameter object replaced by dbParameter. dbParameter must then be that driver's
 				// own parameter class, or the cast throws InvalidCastException. A new name goes
 				// through AddWithValue, so no cast happens on that path.
@@ -969,11 +969,17 @@ namespace Draberix.Framework.Data
 						((OleDbCommand)_conn.DbCommand).Parameters[name] = (OleDbParameter)dbParameter;
 					}
 					break;
-				// Unlisted providers skip the Contains check and assign straight through the ODBC
-				// name indexer. Here the name is expected to be present already, and dbParameter
-				// must be an OdbcParameter.
+				// Unlisted providers use the ODBC collection with the same add-or-replace rule as
+				// the ODBC providers above; on replace, dbParameter must be an OdbcParameter.
 				default:
-					((OdbcCommand)_conn.DbCommand).Parameters[name] = (OdbcParameter)dbParameter;
+					if (!((OdbcCommand)_conn.DbCommand).Parameters.Contains(name))
+					{
+						((OdbcCommand)_conn.DbCommand).Parameters.AddWithValue(name, dbParameter.Value);
+					}
+					else
+					{
+						((OdbcCommand)_conn.DbCommand).Parameters[name] = (OdbcParameter)dbParameter;
+					}
 					break;
 			}
 		}
@@ -1020,8 +1026,27 @@ namespace Draberix.Framework.Data
 				case DbConnectionProvider.OdbcVisualFoxPro:
 					return ((OdbcCommand)_conn.DbCommand).Parameters.Add(value);
 				case DbConnectionProvider.OleDbAccess:
+				case DbConnectionProvider.OleDbAS400:
+				case DbConnectionProvider.OleDbDB2:
+				case DbConnectionProvider.OleDbDBFFoxPro:
+				case DbConnectionProvider.OleDbDBMarker:
+				case DbConnectionProvider.OleDbExcel:
+				case DbConnectionProvider.OleDbInformix:
+				case DbConnectionProvider.OleDbInterbase:
+				case DbConnectionProvider.OleDbMySQL:
+				case DbConnectionProvider.OleDbNetezzaDBMS:
 				case DbConnectionProvider.OleDbOracle:
+				case DbConnectionProvider.OleDbParadox:
+				case DbConnectionProvider.OleDbPervasive:
+				case DbConnectionProvider.OleDbPostgre:
+				case DbConnectionProvider.OleDbSQLBase:
 				case DbConnectionProvider.OleDbSqlServer:
+				case DbConnectionProvider.OleDbSybaseAdaptive:
+				case DbConnectionProvider.OleDbSybaseAdvantage:
+				case DbConnectionProvider.OleDbTeradata:
+				case DbConnectionProvider.OleDbTextFile:
+				case DbConnectionProvider.OleDbUniverse:
+				case DbConnectionProvider.OleDbVisualFoxPro:
 					return ((OleDbCommand)_conn.DbCommand).Parameters.Add(value);
 				case DbConnectionProvider.Access:
 					return ((OleDbCommand)_conn.DbCommand).Parameters.Add(value);
@@ -1249,8 +1274,27 @@ namespace Draberix.Framework.Data
 				case DbConnectionProvider.OdbcVisualFoxPro:
 					return ((OdbcCommand)_conn.DbCommand).Parameters.Add(parameterName, (OdbcType)Enum.Parse(typeof(OdbcType), dbType, ignoreCase), size);
 				case DbConnectionProvider.OleDbAccess:
+				case DbConnectionProvider.OleDbAS400:
+				case DbConnectionProvider.OleDbDB2:
+				case DbConnectionProvider.OleDbDBFFoxPro:
+				case DbConnectionProvider.OleDbDBMarker:
+				case DbConnectionProvider.OleDbExcel:
+				case DbConnectionProvider.OleDbInformix:
+				case DbConnectionProvider.OleDbInterbase:
+				case DbConnectionProvider.OleDbMySQL:
+				case DbConnectionProvider.OleDbNetezzaDBMS:
 				case DbConnectionProvider.OleDbOracle:
+				case DbConnectionProvider.OleDbParadox:
+				case DbConnectionProvider.OleDbPervasive:
+				case DbConnectionProvider.OleDbPostgre:
+				case DbConnectionProvider.OleDbSQLBase:
 				case DbConnectionProvider.OleDbSqlServer:
+				case DbConnectionProvider.OleDbSybaseAdaptive:
+				case DbConnectionProvider.OleDbSybaseAdvantage:
+				case DbConnectionProvider.OleDbTeradata:
+				case DbConnectionProvider.OleDbTextFile:
+				case DbConnectionProvider.OleDbUniverse:
+				case DbConnectionProvider.OleDbVisualFoxPro:
 					return ((OleDbCommand)_conn.DbCommand).Parameters.Add(parameterName, (OleDbType)Enum.Parse(typeof(OleDbType), dbType, ignoreCase), size);
 				case DbConnectionProvider.Access:
 					return ((OleDbCommand)_conn.DbCommand).Parameters.Add(parameterName, (OleDbType)Enum.Parse(typeof(OleDbType), dbType, ignoreCase), size);
