@@ -1660,9 +1660,11 @@ public class InterbaseBaseConnection : BaseConnection, IBaseConnection, IDisposa
 
         int result = 0;
 
-        // The connection is opened here and never closed in this method. A second call while it is
-        // still open depends on how the provider treats reopening an open connection.
+        // The connection is opened here and closed again before this method returns, whether the
+        // call succeeds or throws.
         this.dbConnection.Open();
+        try
+        {
         this.dbCommand = new FbCommand(functionName, (FbConnection)this.dbConnection);
         this.dbCommand.CommandType = CommandType.StoredProcedure;
         var c = (FbCommand)this.dbCommand;
@@ -1681,6 +1683,11 @@ public class InterbaseBaseConnection : BaseConnection, IBaseConnection, IDisposa
         }
 
         result = c.ExecuteNonQuery();
+        }
+        finally
+        {
+            this.dbConnection.Close();
+        }
 
         return result;
     }
