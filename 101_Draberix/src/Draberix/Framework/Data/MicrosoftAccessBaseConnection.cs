@@ -222,6 +222,8 @@ namespace Draberix.Framework.Data
         {
             bool exists = false;
             string databaseName = this.DatabaseName;
+            DbConnection connection = this.dbConnection;
+            OleDbConnection tempConnection = null;
             try
             {
                 string sql = " select * from " + tableName;
@@ -229,6 +231,8 @@ namespace Draberix.Framework.Data
                 // The previous name is saved above and restored in the finally block, so the
                 // instance's DatabaseName is put back whether Fill succeeds or throws.
                 _databaseName = dataBase;
+                tempConnection = new OleDbConnection(this.ConnectionString);
+                this.dbConnection = tempConnection;
                 this.Fill(ds, sql);
                 // A successful Fill always adds at least one table, even when the table has no
                 // rows, so an empty existing table still counts as present.
@@ -248,6 +252,9 @@ namespace Draberix.Framework.Data
             finally
             {
                 this._databaseName = databaseName;
+                this.dbConnection = connection;
+                if (tempConnection != null)
+                    tempConnection.Dispose();
             }
             return exists;
         }
@@ -1109,11 +1116,12 @@ namespace Draberix.Framework.Data
             int num = -1;
             // The table and column names are concatenated into the SQL as given.
             string sql = "select max(" + columnName + ") from " + tableName;
+            OleDbDataReader rec = null;
+            System.Data.OleDb.OleDbCommand dbCmd = null;
             try
             {
-                OleDbDataReader rec;
-                System.Data.OleDb.OleDbCommand dbCmd = new System.Data.OleDb.OleDbCommand(sql, (OleDbConnection)this.dbConnection);
-                // The connection is opened here and not closed in this method.
+                dbCmd = new System.Data.OleDb.OleDbCommand(sql, (OleDbConnection)this.dbConnection);
+                // The connection is opened here and closed in the finally block.
                 base.Open();
                 this.lastSqlExecuted = sql;
                 rec = dbCmd.ExecuteReader();
@@ -1128,6 +1136,14 @@ namespace Draberix.Framework.Data
             {
                 this.lastSqlError = sql;
                 return num;
+            }
+            finally
+            {
+                if (rec != null)
+                    rec.Close();
+                if (dbCmd != null)
+                    dbCmd.Dispose();
+                base.Close();
             }
         }
         /// <summary>
