@@ -158,10 +158,12 @@ namespace Draberix.Framework.Data
       get
       {
         // Built on each read from the stored fields; an empty field yields an empty value in the
-        // string.
+        // string, except the port, which is left out when empty.
         String connString = String.Format("Server={0}; Database={1}; Uid={2}; Pwd={3};",
                                      this.ServerName, this.DatabaseName,
                                      this.UserName, this.UserPassword);
+        if (!String.IsNullOrEmpty(this.ServerPort))
+          connString += String.Format(" Port={0};", this.ServerPort);
         return connString;
       }
     }
@@ -402,6 +404,9 @@ namespace Draberix.Framework.Data
 
       try
       {
+        if (!overwrite && File.Exists(toFilePathName))
+          throw new IOException("File already exists: " + toFilePathName);
+
         mySqlBackup = new MySqlBackup(this.dbConnection.ConnectionString);
         mySqlBackup.ExportInfo.FileName = toFilePathName;
         mySqlBackup.Export();
@@ -440,6 +445,9 @@ namespace Draberix.Framework.Data
         // create.
         if (createDestDirectoryPath && !String.IsNullOrEmpty(Path.GetDirectoryName(toFilePathName)))
           Directory.CreateDirectory(Path.GetDirectoryName(toFilePathName));
+
+        if (!overwrite && File.Exists(toFilePathName))
+          throw new IOException("File already exists: " + toFilePathName);
 
         // The backup opens its own session from the connection string instead of using this
         // connection object.
@@ -1075,31 +1083,38 @@ namespace Draberix.Framework.Data
 
       Int32 rowsAffected = 0;
 
-      // The connection is opened directly here rather than through base.Open, and this method does
-      // not close it.
+      // The connection is opened directly here rather than through base.Open, and this method
+      // closes it again before returning.
       dbConnection.Open();
 
-      // Replaces the shared DbCommand with a stored-procedure command, so later users of DbCommand
-      // see this command and its parameters.
-      dbCommand = new MySqlCommand(functionName, (MySqlConnection)this.dbConnection);
-      dbCommand.CommandType = CommandType.StoredProcedure;
-
-      MySqlCommand cmd = (MySqlCommand)dbCommand;
-
-      if (parameters != null)
+      try
       {
-        // Parameters are added only when the first element is non-null; a call such as
-        // ExecuteFunction("p", null) therefore sends none.
-        if (parameters.Length > 0 && parameters[0] != null)
+        // Replaces the shared DbCommand with a stored-procedure command, so later users of DbCommand
+        // see this command and its parameters.
+        dbCommand = new MySqlCommand(functionName, (MySqlConnection)this.dbConnection);
+        dbCommand.CommandType = CommandType.StoredProcedure;
+
+        MySqlCommand cmd = (MySqlCommand)dbCommand;
+
+        if (parameters != null)
         {
-          foreach (ObjectParameter parameter in parameters)
+          // Parameters are added only when the first element is non-null; a call such as
+          // ExecuteFunction("p", null) therefore sends none.
+          if (parameters.Length > 0 && parameters[0] != null)
           {
-            cmd.Parameters.AddWithValue(parameter.Name, parameter.Value);
+            foreach (ObjectParameter parameter in parameters)
+            {
+              cmd.Parameters.AddWithValue(parameter.Name, parameter.Value);
+            }
           }
         }
-      }
 
-      rowsAffected = cmd.ExecuteNonQuery();
+        rowsAffected = cmd.ExecuteNonQuery();
+      }
+      finally
+      {
+        dbConnection.Close();
+      }
 
       return rowsAffected;
     }
