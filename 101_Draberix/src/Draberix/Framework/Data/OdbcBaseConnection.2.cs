@@ -531,12 +531,14 @@ using System.Data.Objects;
         private bool ExistsTableDatabase(string dataBase, string tableName) {
             bool exists = false;
             string databaseBKP = _databaseName;
+            DbConnection connectionBKP = dbConnection;
             try {
                 // The name is bracketed and selected in full. All of its rows are read just to
                 // prove that it exists.
                 string cmdText = " select * from " + BracketIdentifier(tableName);
                 DataSet ds = new DataSet();
                 _databaseName = dataBase;
+                dbConnection = new OdbcConnection(ConnectionString);
                 Fill(ds, cmdText);
                 if (ds.Tables.Count > 0) {
                     exists = true;
@@ -549,6 +551,10 @@ using System.Data.Objects;
                 return exists;
             }
             finally {
+                if (dbConnection != connectionBKP) {
+                    dbConnection.Dispose();
+                }
+                dbConnection = connectionBKP;
                 _databaseName = databaseBKP;
             }
 
@@ -2041,6 +2047,7 @@ using System.Data.Objects;
             }
             string cmdText = "";
             int nextID = -1;
+            OdbcDataReader dr = null;
             
             try {
                 Open();
@@ -2049,7 +2056,7 @@ using System.Data.Objects;
                 cmdText = "select max(" + QuoteIdentifier(columnName) + ") from " + QuoteIdentifier(tableName);
                 OdbcCommand cmd = new OdbcCommand(cmdText, (OdbcConnection)dbConnection);
                 lastSqlExecuted = cmdText;
-                OdbcDataReader dr = cmd.ExecuteReader();
+                dr = cmd.ExecuteReader();
                 lastSqlSucceded = cmdText;
                 // Only the first row is read, because of the break below. MAX returns a single
                 // row, which is NULL for an empty table. NULL converts to -1, and -1 is returned
@@ -2066,6 +2073,12 @@ using System.Data.Objects;
             catch (Exception ex) {
                 lastSqlError = cmdText;
                 throw ex;
+            }
+            finally {
+                if (dr != null) {
+                    dr.Close();
+                }
+                Close();
             }
             return nextID;
         }
@@ -2464,13 +2477,14 @@ using System.Data.Objects;
                 case DbConnectionProvider.OdbcOracle:
                     // The connection is opened here and not closed, so it stays open after the
                     // call. The new command replaces the shared DbCommand.
-                    dbConnection.Open();
+                    if (dbConnection.State == ConnectionState.Closed)
+                        dbConnection.Open();
                     dbCommand = new OdbcCommand(functionName, (OdbcConnection)dbConnection);
                     dbCommand.CommandType = CommandType.StoredProcedure;
 
                     OdbcCommand odbcCommand = (OdbcCommand)dbCommand;
 
-                    if (parameters != null) {
+                    if (parameters != null && parameters.Length > 0) {
                         // A null first element skips all parameters, so the call runs with no
                         // arguments.
                         if (parameters[0] != null) {
@@ -2519,13 +2533,14 @@ using System.Data.Objects;
                 default: //(SqlServer)
                     // The SQL Server branch follows the same open-and-replace rule as the Oracle
                     // branch. Parameters are added by name with AddWithValue.
-                    dbConnection.Open();
+                    if (dbConnection.State == ConnectionState.Closed)
+                        dbConnection.Open();
                     dbCommand = new OdbcCommand(functionName, (OdbcConnection)dbConnection);
                     dbCommand.CommandType = CommandType.StoredProcedure;
 
                     odbcCommand = (OdbcCommand)dbCommand;
                     
-                    if (parameters != null) {
+                    if (parameters != null && parameters.Length > 0) {
                         if (parameters[0] != null) {
                             // (@ID, default)
                             foreach (ObjectParameter parameter in parameters) {
