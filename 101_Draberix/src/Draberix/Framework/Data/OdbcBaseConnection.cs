@@ -2126,6 +2126,10 @@ namespace Draberix.Framework.Data
                         lastSqlError = sql;
                         throw err;
                     }
+                    finally
+                    {
+                        base.Close();
+                    }
                     break;
             }
             return nextID;
@@ -2184,6 +2188,10 @@ namespace Draberix.Framework.Data
             {
                 lastSqlError = sql;
                 throw err;
+            }
+            finally
+            {
+                base.Close();
             }
             return nextID;
         }
@@ -2609,7 +2617,14 @@ namespace Draberix.Framework.Data
                             }
                         }
                     }
-                    retorno = cmd.ExecuteNonQuery();
+                    try
+                    {
+                        retorno = cmd.ExecuteNonQuery();
+                    }
+                    finally
+                    {
+                        dbConnection.Close();
+                    }
                     break;//OdbcOracle
                 case DbConnectionProvider.Firebird:
                 case DbConnectionProvider.MySql:
@@ -2657,7 +2672,14 @@ namespace Draberix.Framework.Data
                             }
                         }
                     }
-                    retorno = danCommand.ExecuteNonQuery();
+                    try
+                    {
+                        retorno = danCommand.ExecuteNonQuery();
+                    }
+                    finally
+                    {
+                        dbConnection.Close();
+                    }
                     break;
             }
             return retorno;
