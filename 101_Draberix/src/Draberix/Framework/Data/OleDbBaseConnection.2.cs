@@ -9,6 +9,7 @@ using System.Data.Objects;
 using System.Data.SqlClient;
 using System.IO;
 using System.Data.OleDb;
+using System.Globalization;
 
 using Draberix.Framework.Core;
 using Draberix.Framework.Core.Helpers;
@@ -188,10 +189,10 @@ namespace Draberix.Framework.Data
                         _connectionString = String.Format("Provider=Microsoft.Jet.OLEDB.4.0;Data Source={0};Jet OLEDB:Database Password={1};", DatabaseName, UserPassword);
                         break;
                     case DbConnectionProvider.OleDbAS400:
-                        _connectionString = String.Format("Provider=IBMDA400;Data Source={0};User Id={1};Password={2};", ServerName, DatabaseName, UserName);
+                        _connectionString = String.Format("Provider=IBMDA400;Data Source={0};User Id={1};Password={2};", ServerName, UserName, UserPassword);
                         break;
                     case DbConnectionProvider.OleDbDB2:
-                        _connectionString = String.Format("Provider=DB2OLEDB;Network Transport Library=TCPIP;Network Address={0};Initial Catalog={1};Package Collection={2};Default Schema=Schema;User ID={3};Password={4};", ServerName, DatabaseName, UserName, UserPassword);
+                        _connectionString = String.Format("Provider=DB2OLEDB;Network Transport Library=TCPIP;Network Address={0};Initial Catalog={1};Package Collection={2};Default Schema=Schema;User ID={3};Password={4};", ServerName, DatabaseName, UserName, UserName, UserPassword);
                         break;
                     case DbConnectionProvider.OleDbDBFFoxPro:
                         _connectionString = String.Format("Provider=Microsoft.ACE.OLEDB.12.0;Data Source={0};Extended Properties=dBASE IV;User ID={1};", ServerName, UserPassword);
@@ -235,7 +236,7 @@ namespace Draberix.Framework.Data
                         _connectionString = String.Format("Provider=SQLBaseOLEDB;Data source={0};Location={1};User Id={2};Password={3};", DatabaseName, ServerName, UserName, UserPassword);
                         break;
                     case DbConnectionProvider.OleDbSybaseAdaptive:
-                        _connectionString = String.Format("Provider=Sybase.ASEOLEDBProvider;Srvr={0},5000;Catalog={1};User Id={2};Password={3};", ServerName, UserName, UserPassword, DatabaseName);
+                        _connectionString = String.Format("Provider=Sybase.ASEOLEDBProvider;Srvr={0},5000;Catalog={1};User Id={2};Password={3};", ServerName, DatabaseName, UserName, UserPassword);
                         break;
                     case DbConnectionProvider.OleDbSybaseAdvantage:
                         _connectionString = String.Format("Provider=Advantage OLE DB Provider;User ID={1};Data Source={2};Advantage Server Type={3};", DatabaseName, UserPassword, ServerName);
@@ -354,7 +355,7 @@ namespace Draberix.Framework.Data
 
                 Fill(dtTable, sql);
 
-                dtResult = Convert.ToDateTime(dtTable.Rows[0][0]);
+                dtResult = DateTime.ParseExact(Convert.ToString(dtTable.Rows[0][0]), "MM/dd/yyyy HH:mm:ss", CultureInfo.InvariantCulture);
 
                 return dtResult;
             }
@@ -391,6 +392,8 @@ namespace Draberix.Framework.Data
         {
             bool exists = false;
 
+            DbConnection save_dbConnection = this.dbConnection;
+
             String save_databaseName = this._databaseName; 
 
             try
@@ -399,6 +402,7 @@ namespace Draberix.Framework.Data
 
                 DataSet dataSet = new DataSet();
                 this._databaseName = dataBase;
+                this.dbConnection = new OleDbConnection(this.ConnectionString);
                 Fill(dataSet, sql);
 
                 if (dataSet.Tables.Count > 0)
@@ -417,6 +421,11 @@ namespace Draberix.Framework.Data
             }   
             finally
             {
+                if (this.dbConnection != save_dbConnection)
+                {
+                    this.dbConnection.Dispose();
+                }
+                this.dbConnection = save_dbConnection;
                 this._databaseName = save_databaseName;
             }
 
@@ -1966,11 +1975,11 @@ namespace Draberix.Framework.Data
                 default:
 
                     string query = " select ident_current('" + tableName.Replace("'", "''") + "') + ident_incr ('" + tableName.Replace("'", "''") + "') ";
+                    OleDbDataReader dataReader = null;
 
                     try
                     {
                         OleDbCommand dbCommand = new OleDbCommand(query, (OleDbConnection)dbConnection);
-                        OleDbDataReader dataReader;
 
                         Open();
 
@@ -1987,6 +1996,14 @@ namespace Draberix.Framework.Data
                     {
                         this.lastSqlError = query;
                         throw ex;
+                    }
+                    finally
+                    {
+                        if (dataReader != null)
+                        {
+                            dataReader.Close();
+                        }
+                        Close();
                     }
 
                     return result;
@@ -2020,7 +2037,7 @@ namespace Draberix.Framework.Data
 
             string query = "select max("+ columnName +") from " + tableName;
             int result = -1;
-            OleDbDataReader dataReader;
+            OleDbDataReader dataReader = null;
 
             OleDbCommand dbCommand = new OleDbCommand(query, (OleDbConnection)dbConnection);
 
@@ -2048,6 +2065,14 @@ namespace Draberix.Framework.Data
             {
                 this.lastSqlError = query;
                 throw ex;
+            }
+            finally
+            {
+                if (dataReader != null)
+                {
+                    dataReader.Close();
+                }
+                Close();
             }
 
             
@@ -2364,7 +2389,8 @@ namespace Draberix.Framework.Data
     //Microsoft SQLServer
                 default:
 
-                    query = " select * from sys.databases db, sys.tables tb where db.name = '" + databaseName.Replace("'", "''") + "' and tb.name = '" + tableName.Replace("'", "''") + "'";
+                    if (!ExistsDatabase(databaseName)) { return false; }
+                    query = " select * from sys.databases db, " + QuoteSqlServerName(databaseName) + ".sys.tables tb where db.name = '" + databaseName.Replace("'", "''") + "' and tb.name = '" + tableName.Replace("'", "''") + "'";
                       
                     dataTable = new DataTable();
 
@@ -2536,7 +2562,14 @@ namespace Draberix.Framework.Data
                         }
                     }
 
-                    result = cmd.ExecuteNonQuery();
+                    try
+                    {
+                        result = cmd.ExecuteNonQuery();
+                    }
+                    finally
+                    {
+                        dbConnection.Close();
+                    }
 
                     break;
                 case DbConnectionProvider.MySql:
@@ -2585,7 +2618,14 @@ namespace Draberix.Framework.Data
                         }
                     }
 
-                    result = cmd.ExecuteNonQuery();
+                    try
+                    {
+                        result = cmd.ExecuteNonQuery();
+                    }
+                    finally
+                    {
+                        dbConnection.Close();
+                    }
 
                     break;
             }
