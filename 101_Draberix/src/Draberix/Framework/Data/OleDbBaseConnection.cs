@@ -8,6 +8,7 @@ namespace Draberix.Framework.Data
     using System.Data.Common;
     using System.Data.Objects;
     using System.Data.OleDb;
+    using System.Globalization;
     using System.IO;
     using System.Text;
 
@@ -136,7 +137,7 @@ namespace Draberix.Framework.Data
                 OleDbCommand command = new OleDbCommand(query, (OleDbConnection)this.dbConnection);
                 DataTable table = new DataTable();
                 this.Fill(table, query);
-                serverTime = Convert.ToDateTime(table.Rows[0][0]);
+                serverTime = DateTime.ParseExact(Convert.ToString(table.Rows[0][0]), "MM/dd/yyyy HH:mm:ss", CultureInfo.InvariantCulture);
                 return serverTime;
             }
             catch (Exception exception)
@@ -165,11 +166,13 @@ namespace Draberix.Framework.Data
         {
             bool flag = false;
             string databaseName = this._databaseName;
+            DbConnection connection = this.dbConnection;
             try
             {
                 string queryText = " select * from " + tableName;
                 DataSet dataSet = new DataSet();
                 this._databaseName = dataBase;
+                this.dbConnection = new OleDbConnection(this.ConnectionString);
                 this.Fill(dataSet, queryText);
                 if (dataSet.Tables.Count > 0)
                 {
@@ -184,6 +187,11 @@ namespace Draberix.Framework.Data
             }
             finally
             {
+                if (!object.ReferenceEquals(this.dbConnection, connection))
+                {
+                    this.dbConnection.Dispose();
+                }
+                this.dbConnection = connection;
                 this._databaseName = databaseName;
             }
             return flag;
@@ -971,7 +979,7 @@ namespace Draberix.Framework.Data
                         {
                             if (Directory.Exists(Path.GetDirectoryName(toFilePathName)))
                             {
-                                if (overwrite)
+                                if (overwrite || !File.Exists(toFilePathName))
                                 {
                                     File.Copy(fromFilePathName, toFilePathName, overwrite);
                                     if (this.ExistsDatabase(toFilePathName))
@@ -1440,12 +1448,13 @@ namespace Draberix.Framework.Data
                 default:
                     {
                         string str = " select ident_current('" + tableName.Replace("'", "''") + "') + ident_incr ('" + tableName.Replace("'", "''") + "') ";
+                        OleDbDataReader reader2 = null;
                         try
                         {
                             OleDbCommand command2 = new OleDbCommand(str, (OleDbConnection)this.dbConnection);
                             base.Open();
                             this.lastSqlExecuted = str;
-                            OleDbDataReader reader2 = command2.ExecuteReader();
+                            reader2 = command2.ExecuteReader();
                             this.lastSqlSucceded = str;
                             while (reader2.Read())
                             {
@@ -1456,6 +1465,14 @@ namespace Draberix.Framework.Data
                         {
                             this.lastSqlError = str;
                             throw exception;
+                        }
+                        finally
+                        {
+                            if (reader2 != null)
+                            {
+                                reader2.Close();
+                            }
+                            base.Close();
                         }
                         return num;
                     }
@@ -1488,11 +1505,12 @@ namespace Draberix.Framework.Data
             string cmdText = "select max(" + columnName + ") from " + tableName;
             int num = -1;
             OleDbCommand command = new OleDbCommand(cmdText, (OleDbConnection)this.dbConnection);
+            OleDbDataReader reader = null;
             try
             {
                 base.Open();
                 this.lastSqlExecuted = cmdText;
-                OleDbDataReader reader = command.ExecuteReader();
+                reader = command.ExecuteReader();
                 this.lastSqlSucceded = cmdText;
                 while (reader.Read())
                 {
@@ -1509,6 +1527,14 @@ namespace Draberix.Framework.Data
             {
                 this.lastSqlError = cmdText;
                 throw exception;
+            }
+            finally
+            {
+                if (reader != null)
+                {
+                    reader.Close();
+                }
+                base.Close();
             }
         }
 
@@ -1747,7 +1773,11 @@ namespace Draberix.Framework.Data
 
                 default:
                     {
-                        selectCommandText = " select * from sys.databases db, sys.tables tb where db.name = '" + databaseName.Replace("'", "''") + "' and tb.name = '" + tableName.Replace("'", "''") + "'";
+                        if (!this.ExistsDatabase(databaseName))
+                        {
+                            return false;
+                        }
+                        selectCommandText = " select * from " + QuoteIdentifier(databaseName) + ".sys.tables tb where tb.name = '" + tableName.Replace("'", "''") + "'";
                         table = new DataTable();
                         this.Fill(table, selectCommandText);
                         bool flag2 = table.Rows.Count > 0;
@@ -1874,7 +1904,6 @@ namespace Draberix.Framework.Data
                 case DbConnectionProvider.OleDbOracle:
                 case DbConnectionProvider.Oracle:
                     {
-                        this.dbConnection.Open();
                         this.dbCommand = new OleDbCommand(functionName, (OleDbConnection)this.dbConnection);
                         this.dbCommand.CommandType = CommandType.StoredProcedure;
                         OleDbCommand command = (OleDbCommand)this.dbCommand;
@@ -1885,7 +1914,15 @@ namespace Draberix.Framework.Data
                                 command.Parameters.Add(parameter.Name, parameter.Value);
                             }
                         }
-                        num = command.ExecuteNonQuery();
+                        this.dbConnection.Open();
+                        try
+                        {
+                            num = command.ExecuteNonQuery();
+                        }
+                        finally
+                        {
+                            this.dbConnection.Close();
+                        }
                         return num;
                     }
 
@@ -1913,7 +1950,6 @@ namespace Draberix.Framework.Data
                 case DbConnectionProvider.Interbase:
                     return num;
             }
-            this.dbConnection.Open();
             this.dbCommand = new OleDbCommand(functionName, (OleDbConnection)this.dbConnection);
             this.dbCommand.CommandType = CommandType.StoredProcedure;
             OleDbCommand command2 = (OleDbCommand)this.dbCommand;
@@ -1924,7 +1960,15 @@ namespace Draberix.Framework.Data
                     command2.Parameters.AddWithValue(parameter2.Name, parameter2.Value);
                 }
             }
-            num = command2.ExecuteNonQuery();
+            this.dbConnection.Open();
+            try
+            {
+                num = command2.ExecuteNonQuery();
+            }
+            finally
+            {
+                this.dbConnection.Close();
+            }
             return num;
         }
 
@@ -2127,11 +2171,11 @@ namespace Draberix.Framework.Data
                         return dataSource;
 
                     case DbConnectionProvider.OleDbAS400:
-                        dataSource = string.Format("Provider=IBMDA400;Data Source={0};User Id={1};Password={2};", new object[] { this.ServerName, this.DatabaseName, this.UserName });
+                        dataSource = string.Format("Provider=IBMDA400;Data Source={0};User Id={1};Password={2};", new object[] { this.ServerName, this.UserName, this.UserPassword });
                         return dataSource;
 
                     case DbConnectionProvider.OleDbDB2:
-                        dataSource = string.Format("Provider=DB2OLEDB;Network Transport Library=TCPIP;Network Address={0};Initial Catalog={1};Package Collection={2};Default Schema=Schema;User ID={3};Password={4};", new object[] { this.ServerName, this.DatabaseName, this.UserName, this.UserPassword });
+                        dataSource = string.Format("Provider=DB2OLEDB;Network Transport Library=TCPIP;Network Address={0};Initial Catalog={1};Package Collection={2};Default Schema=Schema;User ID={3};Password={4};", new object[] { this.ServerName, this.DatabaseName, this.DatabaseName, this.UserName, this.UserPassword });
                         return dataSource;
 
                     case DbConnectionProvider.OleDbDBFFoxPro:
@@ -2161,7 +2205,7 @@ namespace Draberix.Framework.Data
                         return dataSource;
 
                     case DbConnectionProvider.OleDbNetezzaDBMS:
-                        dataSource = string.Format("Driver=NetezzaSQL;servername={0};port={1};database={2};username={3};password={4};", new object[] { this.ServerName, this.DatabaseName, this.UserName, this.UserPassword });
+                        dataSource = string.Format("Driver=NetezzaSQL;servername={0};port={1};database={2};username={3};password={4};", new object[] { this.ServerName, this.ServerPort, this.DatabaseName, this.UserName, this.UserPassword });
                         return dataSource;
 
                     case DbConnectionProvider.OleDbOracle:
@@ -2187,7 +2231,7 @@ namespace Draberix.Framework.Data
                         return dataSource;
 
                     case DbConnectionProvider.OleDbSybaseAdaptive:
-                        dataSource = string.Format("Provider=Sybase.ASEOLEDBProvider;Srvr={0},5000;Catalog={1};User Id={2};Password={3};", new object[] { this.ServerName, this.UserName, this.UserPassword, this.DatabaseName });
+                        dataSource = string.Format("Provider=Sybase.ASEOLEDBProvider;Srvr={0},5000;Catalog={1};User Id={2};Password={3};", new object[] { this.ServerName, this.DatabaseName, this.UserName, this.UserPassword });
                         return dataSource;
 
                     case DbConnectionProvider.OleDbSybaseAdvantage:
