@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Text;
 using System.Data.Common;
 using System.Data;
+using System.Globalization;
 using Oracle.DataAccess.Client;
 using System.Data.Objects;
 using Draberix.Framework.Core;
@@ -253,10 +254,12 @@ namespace Draberix.Framework.Data
 		{
 			get
 			{
-				// The string uses the "server/service" Data Source form. ServerPort is not part of
-				// it, so a port given to the constructor does not reach the connection. This value
+				// The string uses the "server/service" Data Source form, or "server:port/service"
+				// when ServerPort is set. This value
 				// is read once in Init to build the OracleConnection, and changing the fields
 				// later does not rebuild it.
+				if (!string.IsNullOrEmpty(this.ServerPort))
+					return string.Format("Data Source={0}:{4}/{1}; User Id={2}; Password={3};", this.ServerName, this.DatabaseName, this.UserName, this.UserPassword, this.ServerPort);
 				return string.Format("Data Source={0}/{1}; User Id={2}; Password={3};", this.ServerName, this.DatabaseName, this.UserName, this.UserPassword);
 			}
 		}
@@ -282,7 +285,7 @@ namespace Draberix.Framework.Data
 			Fill(dataDateTimeServer, sqlDateTimeServer);
 			// An empty result cannot happen with DUAL, which returns exactly one row, so Rows[0]
 			// is always present when Fill succeeds.
-			dateTimeServer = Convert.ToDateTime(dataDateTimeServer.Rows[0][0]);
+			dateTimeServer = Convert.ToDateTime(dataDateTimeServer.Rows[0][0], CultureInfo.InvariantCulture);
 			return dateTimeServer;
 		}
 
@@ -1247,9 +1250,11 @@ namespace Draberix.Framework.Data
 			Int32 result = 0;
 
 			// The connection is opened here directly rather than through Open. Calling this on an
-			// already open connection throws InvalidOperationException, and this method never
-			// closes it.
+			// already open connection throws InvalidOperationException, and this method closes
+			// it before returning.
 			dbConnection.Open();
+			try
+			{
 			// The shared dbCommand is replaced, so the DbCommand property afterwards returns this
 			// procedure call.
 			dbCommand = new OracleCommand(functionName, (OracleConnection)dbConnection);
@@ -1271,6 +1276,11 @@ namespace Draberix.Framework.Data
 			}
 			// For a stored procedure call, the provider may report -1 rather than a row count.
 			result = cmd.ExecuteNonQuery();
+			}
+			finally
+			{
+				dbConnection.Close();
+			}
 
 			return result;
 		}
