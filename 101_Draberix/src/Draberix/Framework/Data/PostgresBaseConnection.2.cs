@@ -1036,23 +1036,30 @@ namespace Draberix.Framework.Data
             int result = 0;
             dbConnection.Open();
 
-            dbCommand = new NpgsqlCommand(functionName, (NpgsqlConnection)dbConnection);
-            dbCommand.CommandType = CommandType.StoredProcedure;
-            
-            NpgsqlCommand mdbCommand = (NpgsqlCommand)dbCommand;
-
-            if (parameters != null)
+            try
             {
-                if (parameters.Length > 0 && parameters[0] != null)
+                dbCommand = new NpgsqlCommand(functionName, (NpgsqlConnection)dbConnection);
+                dbCommand.CommandType = CommandType.StoredProcedure;
+                
+                NpgsqlCommand mdbCommand = (NpgsqlCommand)dbCommand;
+
+                if (parameters != null)
                 {
-                    foreach (ObjectParameter parameter in parameters)
+                    if (parameters.Length > 0 && parameters[0] != null)
                     {
-                        mdbCommand.Parameters.AddWithValue(parameter.Name, parameter.Value);
+                        foreach (ObjectParameter parameter in parameters)
+                        {
+                            mdbCommand.Parameters.AddWithValue(parameter.Name, parameter.Value);
+                        }
                     }
                 }
-            }
 
-            result = mdbCommand.ExecuteNonQuery();
+                result = mdbCommand.ExecuteNonQuery();
+            }
+            finally
+            {
+                dbConnection.Close();
+            }
             return result;
         }
 
