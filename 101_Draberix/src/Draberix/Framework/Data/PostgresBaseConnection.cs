@@ -686,7 +686,7 @@ namespace Draberix.Framework.Data
         //--------------- DATABASE TABLE METHODS ---------------
         #region Database Table Methods
         public bool ExistsTable(string tableName) {
-            return this.ExistsDatabaseTable(_databaseName, tableName);
+            return this.ExistsDatabaseTable(string.IsNullOrEmpty(_databaseName) ? this.dbConnection.Database : _databaseName, tableName);
         }
 
         public bool TryExistsTable(string tableName) {
@@ -789,22 +789,29 @@ namespace Draberix.Framework.Data
             }
             int res = 0;
             this.dbConnection.Open();
-            this.dbCommand = new NpgsqlCommand(functionName, (NpgsqlConnection)this.dbConnection);
-            this.dbCommand.CommandType = CommandType.StoredProcedure;
-            NpgsqlCommand cmd = (NpgsqlCommand)this.dbCommand;
-
-            if (parameters != null)
+            try
             {
-                if (parameters.Length > 0 && parameters[0] != null)
+                this.dbCommand = new NpgsqlCommand(functionName, (NpgsqlConnection)this.dbConnection);
+                this.dbCommand.CommandType = CommandType.StoredProcedure;
+                NpgsqlCommand cmd = (NpgsqlCommand)this.dbCommand;
+
+                if (parameters != null)
                 {
-                    foreach (ObjectParameter param in parameters)
+                    if (parameters.Length > 0 && parameters[0] != null)
                     {
-                        cmd.Parameters.AddWithValue(param.Name, param.Value);
+                        foreach (ObjectParameter param in parameters)
+                        {
+                            cmd.Parameters.AddWithValue(param.Name, param.Value);
+                        }
                     }
                 }
-            }
 
-            res = cmd.ExecuteNonQuery();
+                res = cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                this.dbConnection.Close();
+            }
             return res;
         }
 
