@@ -87,12 +87,12 @@ namespace Draberix.Framework.Data.Resources
         public const String OdbcMineSQL = "Driver=MIMER;Database={0};Uid={1};Pwd={2};";
 
         /// <summary>
-        /// The braces around the driver name are not escaped. String.Format reads them as a format
-        /// item and throws FormatException, so this template only works as plain text.
+        /// The braces around the driver name are escaped. String.Format writes them as literal
+        /// braces, so this template works with String.Format.
         /// </summary>
-        public const String OdbcPervasive = "Driver={Pervasive ODBC Client Interface};ServerName={0};dbq={1};";
+        public const String OdbcPervasive = "Driver={{Pervasive ODBC Client Interface}};ServerName={0};dbq={1};";
 
-        public const String OdbcCahe = "DRIVER={InterSystems ODBC};SERVER={0};DATABASE={1};UID={2};PWD={3};";
+        public const String OdbcCahe = "DRIVER={{InterSystems ODBC}};SERVER={0};DATABASE={1};UID={2};PWD={3};";
 
         public const String OdbcNetezzaDBMS = "Driver=NetezzaSQL;servername={0};port={1};database={2};username={3};password={4};";
        
