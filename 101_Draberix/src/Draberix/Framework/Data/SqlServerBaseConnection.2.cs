@@ -175,7 +175,7 @@ namespace Draberix.Framework.Data
                     // SQL login form. Connect Timeout is fixed at 10 seconds. Only placeholders
                     // {0} to {3} appear in the format, so the fifth argument does not reach the
                     // string.
-                    return string.Format("packet size=4096; user id={0}; password={1}; data source={2}; persist security info=false; initial catalog={3};Connect Timeout=10", UserName, UserPassword, ServerName, DatabaseName, commandTimeout);
+                    return string.Format("packet size=4096; user id={0}; password={1}; data source={2}; persist security info=false; initial catalog={3};Connect Timeout=10", UserName, UserPassword, string.IsNullOrEmpty(ServerPort) ? ServerName : ServerName + "," + ServerPort, DatabaseName, commandTimeout);
                 }
             }
         }
@@ -1331,7 +1331,7 @@ namespace Draberix.Framework.Data
 				            " EXEC sp_executesql @SQL1, N' @val1 BIGINT output', @MAX_TBL_ID OUTPUT " +
 				            " IF(@MAX_ID > @MAX_TBL_ID) " +
 				            " BEGIN SET @NEW_ID = @MAX_ID; END " +
-				            " ELSE BEGIN SET @NEW_ID = @MAX_ID + 1; END " +
+				            " ELSE BEGIN SET @NEW_ID = @MAX_TBL_ID + 1; END " +
 				            " IF(@RWTYPE = 1 AND @NEW_ID > @MAX_ID) " +
 				            " BEGIN UPDATE SYS_TABLE_CONTROL SET CURRENT_ID = @NEW_ID WHERE TABLE_NAME = @TABLE; END " +
 			                " END " +
@@ -1443,9 +1443,9 @@ namespace Draberix.Framework.Data
             if (string.IsNullOrEmpty(tableName)) { throw new ArgumentNullException(" tableName cannot be null or empty " + tableName); }
 
             // The two views are joined without a common column. A row exists when a database with
-            // that name is listed and a table with that name is in sys.tables of the database the
-            // connection is using.
-            string strSql = " select * from sys.databases db, sys.tables tb where db.name = '" + EscapeLiteral(databaseName) + "'" +
+            // that name is listed and a table with that name is in sys.tables of that database.
+            if (!ExistsDatabase(databaseName)) { return false; }
+            string strSql = " select * from sys.databases db, " + QuoteIdentifier(databaseName) + ".sys.tables tb where db.name = '" + EscapeLiteral(databaseName) + "'" +
                             " and tb.name = '" + EscapeLiteral(tableName) + "'";
 
             try
@@ -1513,9 +1513,12 @@ namespace Draberix.Framework.Data
         {
             if (string.IsNullOrEmpty(functionName)) { throw new ArgumentNullException("functionName cannot be null or empty." + functionName); }
             int result = 0;
-            // Open throws if the connection is already open. This method leaves the connection
-            // open and replaces the shared dbCommand.
-            this.dbConnection.Open();
+            // The connection is opened when closed and closed again after the call. This method
+            // replaces the shared dbCommand.
+            if (this.dbConnection.State == ConnectionState.Closed)
+            {
+                this.dbConnection.Open();
+            }
             this.dbCommand = (DbCommand) new SqlCommand(functionName, (SqlConnection) this.dbConnection);
             this.dbCommand.CommandType = CommandType.StoredProcedure;
             
@@ -1531,7 +1534,14 @@ namespace Draberix.Framework.Data
             }
             // For a stored procedure, the result is the rows affected as reported by the server,
             // or -1 when NOCOUNT is on.
-            result = command.ExecuteNonQuery();
+            try
+            {
+                result = command.ExecuteNonQuery();
+            }
+            finally
+            {
+                this.dbConnection.Close();
+            }
             return result;
         }
 
