@@ -966,11 +966,11 @@ namespace Draberix.Framework.Data
                                                 + "with recovery,move '"
                                                 + EscapeSqlLiteral(dataServer) + "' to '"
                                                 + EscapeSqlLiteral(toFilePath)
-                                                + ".mdf', move '"
+                                                + "', move '"
                                                 + EscapeSqlLiteral(dataServer)
                                                 + "_log ' to '"
-                                                + EscapeSqlLiteral(toFilePath)
-                                                + ".ldf'";
+                                                + EscapeSqlLiteral(Path.ChangeExtension(toFilePath, ".ldf"))
+                                                + "'";
                                 resultRestore = base.ExecuteNonQuery(query);
                             }
                         }
@@ -1105,7 +1105,7 @@ namespace Draberix.Framework.Data
                             query = "restore database "
                                                 + QuoteIdentifier(toFilePathOrDatabaseName) + " "
                                                 + "from disk = '"
-                                                + EscapeSqlLiteral(fromFilePathName) + "'";
+                                                + EscapeSqlLiteral(fromFilePathName) + "' with replace";
                             resultRestore = base.ExecuteNonQuery(query);
                         }
                         else
@@ -1761,11 +1761,16 @@ namespace Draberix.Framework.Data
                 {
                     resultId = ConvertType.ToInt32OrDefault(reader[0], -1);
                 }
+                reader.Close();
             }
             catch (Exception e)
             {
                 lastSqlError = cmdText;
                 throw e;
+            }
+            finally
+            {
+                this.Close();
             }
             return resultId;
         }
@@ -1831,11 +1836,16 @@ namespace Draberix.Framework.Data
                     // MAX returns a single row, so the loop stops after it.
                     break;
                 }
+                reader.Close();
             }
             catch (Exception e)
             {
                 lastSqlError = cmdText;
                 throw e;
+            }
+            finally
+            {
+                this.Close();
             }
             return resultId;
 
@@ -1923,7 +1933,11 @@ namespace Draberix.Framework.Data
                 throw new ArgumentNullException(" tableName cannot be null or empty " + tableName);
             }
 
-            string sql = " select * from sys.databases db, sys.tables tb where db.name = '"
+            if (!this.ExistsDatabase(databaseName))
+            {
+                return false;
+            }
+            string sql = " select * from sys.databases db, " + QuoteIdentifier(databaseName) + ".sys.tables tb where db.name = '"
                                     + EscapeSqlLiteral(databaseName) + "' and tb.name = '" + EscapeSqlLiteral(tableName) + "'";
             try
             {
@@ -2035,27 +2049,34 @@ namespace Draberix.Framework.Data
             // open, so the connection must be closed on entry.
             dbConnection.Open();
 
-            // The shared dbCommand field is replaced by this stored-procedure command, so later
-            // readers of the DbCommand property see it.
-            dbCommand = new SqlCommand(functionName, (SqlConnection)dbConnection);
-            dbCommand.CommandType = CommandType.StoredProcedure;
-
-            SqlCommand objCommand = (SqlCommand)dbCommand;
-
-            if (parameters != null && parameters.Length > 0)
+            try
             {
-                // Only the first element is checked for null, and when it is null no parameter is
-                // added at all. AddWithValue infers each SQL type from the .NET value.
-                if (parameters[0] != null)
+                // The shared dbCommand field is replaced by this stored-procedure command, so later
+                // readers of the DbCommand property see it.
+                dbCommand = new SqlCommand(functionName, (SqlConnection)dbConnection);
+                dbCommand.CommandType = CommandType.StoredProcedure;
+
+                SqlCommand objCommand = (SqlCommand)dbCommand;
+
+                if (parameters != null && parameters.Length > 0)
                 {
-                    foreach (ObjectParameter parm in parameters)
+                    // Only the first element is checked for null, and when it is null no parameter is
+                    // added at all. AddWithValue infers each SQL type from the .NET value.
+                    if (parameters[0] != null)
                     {
-                        objCommand.Parameters.AddWithValue(parm.Name, parm.Value);
+                        foreach (ObjectParameter parm in parameters)
+                        {
+                            objCommand.Parameters.AddWithValue(parm.Name, parm.Value);
+                        }
                     }
                 }
-            }
 
-            result = objCommand.ExecuteNonQuery();
+                result = objCommand.ExecuteNonQuery();
+            }
+            finally
+            {
+                dbConnection.Close();
+            }
 
             return result;
         }
