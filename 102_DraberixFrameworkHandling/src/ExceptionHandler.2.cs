@@ -149,7 +149,8 @@ namespace Draberix.Framework.Handling
                         // cast throws, and the catch below turns that into a false result.
                         foreach (KeyPair<string, IHandler> keyValue in lastOperation)
                             if (keyValue.Value != null)
-                                ((IHandlerMethod)keyValue.Value).Handle(exception, message, out newException);
+                                if (!((IHandlerMethod)keyValue.Value).Handle(exception, message, out newException))
+                                    returnValue = false;
                     }
                 }
                 else
