@@ -99,7 +99,7 @@ namespace Draberix.Framework.Handling
                 if (handlerPolicies != null && handlerPolicies.Count > 0)
                 {
                     //Get only throught policies (example: if policy = Expressive, return only exception with Expressive policy)
-                    this.lastExecutedHandlerPolicy = handlerPolicies.FindAll(p => p.Key.Equals(policy, StringComparison.OrdinalIgnoreCase));
+                    this.lastExecutedHandlerPolicy = handlerPolicies.Where(p => p.Key.Equals(policy, StringComparison.OrdinalIgnoreCase)).ToList();
                     
                     //Order by priority. The lessest execute before
                     var orderedHandlerPolicy = this.lastExecutedHandlerPolicy.OrderBy(hp => hp.Value.Priority);
@@ -117,8 +117,9 @@ namespace Draberix.Framework.Handling
                                 IHandlerMethod handler = handlerPolicy.Value;
                                 // Each handler overwrites newException, so the caller gets the
                                 // result of the last handler in priority order. A handler that
-                                // returns false without throwing still leaves handled true.
-                                handler.Handle(exception, message, out newException);
+                                // returns false leaves handled false.
+                                if (!handler.Handle(exception, message, out newException))
+                                    handled = false;
                             }
                         }
                     }
