@@ -21,7 +21,7 @@ namespace Draberix.Framework.Handling
             {
                 if (InnerException != null)
                     return InnerException.Data;
-                return null;
+                return base.Data;
             }
         }
 
@@ -97,7 +97,7 @@ namespace Draberix.Framework.Handling
         }
 
         /// <summary>
-        /// With no inner exception, Data, Source, StackTrace and TargetSite all return null.
+        /// With no inner exception, Source, StackTrace and TargetSite all return null.
         /// </summary>
         public UnhandledException(Exception innerException)
             : base(null, innerException)
