@@ -669,34 +669,39 @@ namespace Draberix.Framework.IO
             if (!dir.Exists)
                 throw new DirectoryNotFoundException("Não é possível criar/encontrar o diretório de destino.");
 
-            // Caso o arquivo a ser gerado já exista, então deve-se apagar ele antes da geração...
+            // Caso o arquivo a ser gerado já exista, então deve-se verificar se ele pode ser sobrescrito...
             if (File.Exists(filePath))
             {
                 // Se a flag que determina que o arquivo de destino deve ser sobrescrito, estiver como false,
                 // então deve-se disparar uma exceção, uma vez que o arquivo de destino já existe.
                 if (!overwrite)
                     throw new ArgumentException("Arquivo já existe e não pode ser sobrescrito.", "overwrite");
-
-                FileHelper.Delete(filePath);
             }
+
+            // Serializa primeiro em memória, para que o arquivo existente só seja substituído após o sucesso.
+            var ms = new MemoryStream();
+            switch (format)
+            {
+                case SerializeFormat.Binary:
+                    var binFormatter = new BinaryFormatter();
+                    binFormatter.Serialize(ms, instance);
+                    break;
+
+                case SerializeFormat.Xml:
+                    var xmlSerializer = new XmlSerializer(objType, extraTypes);
+                    xmlSerializer.Serialize(ms, instance);
+                    break;
+            }
+
+            if (File.Exists(filePath))
+                FileHelper.Delete(filePath);
 
             // Cria sempre um novo arquivo, que será vazio, ou seja, devera ser sobrescrever com 
             // as informações e valores do objeto por meio da serialização.
             var fs = new FileStream(filePath, FileMode.OpenOrCreate, FileAccess.Write, FileShare.Write);
             try
             {
-                switch (format)
-                {
-                    case SerializeFormat.Binary:
-                        var binFormatter = new BinaryFormatter();
-                        binFormatter.Serialize(fs, instance);
-                        break;
-
-                    case SerializeFormat.Xml:
-                        var xmlSerializer = new XmlSerializer(objType, extraTypes);
-                        xmlSerializer.Serialize(fs, instance);
-                        break;
-                }
+                ms.WriteTo(fs);
             }
             catch
             {
