@@ -66,9 +66,9 @@ namespace Draberix.Framework.Log.Formatters
                     stbText.Append("</td>");
 
                     stbText.Append("<td>"); // valor do campo
-                    // Values are written as ConvertType.ToString returns them, so any markup
-                    // inside a value becomes part of the HTML.
-                    stbText.Append(ConvertType.ToString(entryPropCollection[p].InitialValue));
+                    // Values are written as ConvertType.ToString returns them, HTML-encoded so
+                    // any markup inside a value is shown as text.
+                    stbText.Append(System.Net.WebUtility.HtmlEncode(ConvertType.ToString(entryPropCollection[p].InitialValue)));
                     stbText.Append("</td></tr>");
                 }
 
