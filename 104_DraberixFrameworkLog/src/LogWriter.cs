@@ -19,7 +19,15 @@ namespace Draberix.Framework.Log
             get { if (this.logFilter != null) return this.logFilter.LastWroteLog; else return null; }
         }
 
-        public LoggingSetting Settings { get => settings; set => settings = value; }
+        public LoggingSetting Settings
+        {
+            get => settings;
+            set
+            {
+                settings = value;
+                this.logFilter = this._conn != null ? new LogFilter(this._conn, settings) : new LogFilter(settings);
+            }
+        }
 
         public LogWriter(IBaseConnection conn)
         {
