@@ -124,7 +124,7 @@ namespace Draberix.Framework.Security.Cryptography
             {
                 SymmetricAlgorithm symmetricAlgorithm = GetSymmetricAlgorithm(provider);
                 symmetricAlgorithm.Mode = CipherMode.CBC; // use CBC to encrypt default
-                byte[] plainTextBytes = Encoding.ASCII.GetBytes(plainText);
+                byte[] plainTextBytes = Encoding.UTF8.GetBytes(plainText);
                 byte[] keyBytes = GetSymmetricKey(key, provider);
                 symmetricAlgorithm.Key = keyBytes;
                 symmetricAlgorithm.IV = GetSymmetricIV(provider);
