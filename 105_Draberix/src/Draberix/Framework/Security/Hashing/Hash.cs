@@ -16,7 +16,7 @@ namespace Draberix.Framework.Security.Hashing
         {
             try
             {
-                byte[] bHash = hashAlgorithm.ComputeHash(Encoding.ASCII.GetBytes(input));
+                byte[] bHash = hashAlgorithm.ComputeHash(Encoding.UTF8.GetBytes(input));
 
                 return Convert.ToBase64String(bHash, 0, bHash.Length);
             }
@@ -37,7 +37,7 @@ namespace Draberix.Framework.Security.Hashing
             {   
                 MD5 md5Hash = MD5.Create();
 
-                byte[] bytes = Encoding.ASCII.GetBytes(input);
+                byte[] bytes = Encoding.UTF8.GetBytes(input);
                 byte[] data = md5Hash.ComputeHash(bytes);
 
                 StringBuilder stringBuilder = new StringBuilder();
