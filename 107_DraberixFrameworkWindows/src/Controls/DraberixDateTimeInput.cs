@@ -85,14 +85,13 @@ namespace Draberix.Framework.Windows.Controls
             get { return (DateTime)GetValue(DateTimeValueProperty); }
             set
             {
-                // Text is refreshed only when the value is assigned through this CLR setter. A
-                // binding or SetValue reaches OnDateTimeValueChanged, which raises the event but
-                // leaves Text alone.
+                // A binding or SetValue reaches OnDateTimeValueChanged, which raises the event and
+                // refreshes Text as well.
                 SetValue(DateTimeValueProperty, value);
 
                 // In a .NET format string, '/' and ':' stand for the current culture's date and
                 // time separators. NormalizeDateTime splits only on '/', ' ' and ':'.
-                FillText(value.ToString(_DateTimeMask));
+                FillText(value.ToString(_DateTimeMask, CultureInfo.InvariantCulture));
             }
         }
 
@@ -390,7 +389,7 @@ namespace Draberix.Framework.Windows.Controls
             DateTimeValue = NormalizeDateTime();
 
            
-            FillText(DateTimeValue.ToString(_DateTimeMask));
+            FillText(DateTimeValue.ToString(_DateTimeMask, CultureInfo.InvariantCulture));
         }
 
         /// <summary>
@@ -649,6 +648,7 @@ namespace Draberix.Framework.Windows.Controls
             RoutedPropertyChangedEventArgs<DateTime> eargs = new RoutedPropertyChangedEventArgs<DateTime>((DateTime)args.OldValue,
                                                                                                      (DateTime)args.NewValue,
                                                                                                      DateTimeValueChangedEvent);
+            controll.FillText(((DateTime)args.NewValue).ToString(controll._DateTimeMask, CultureInfo.InvariantCulture));
             controll.OnDateTimeValueChanged(eargs);
 
         }
