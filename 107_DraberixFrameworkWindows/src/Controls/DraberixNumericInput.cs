@@ -713,17 +713,20 @@ namespace Draberix.Framework.Windows.Controls {
         }
 
         /// <summary>
-        /// A paste is cancelled unless the clipboard text is a number, and always when the
-        /// selection holds the comma, so pasting never removes the separator. Clipboard read errors
+        /// A paste or drop is cancelled unless its text is a number, and always when the
+        /// selection holds the comma, so pasting never removes the separator. Read errors
         /// are swallowed, leaving textContent empty.
         /// </summary>
         private void OnPaste(object sender, DataObjectPastingEventArgs e) {
             string textContent = String.Empty;
             try {
-                textContent = Clipboard.GetText();
+                textContent = e.DataObject.GetData(DataFormats.UnicodeText) as string ?? String.Empty;
             } catch { }
             if (!textContent.IsNumber()) { e.CancelCommand(); } else
-                if (SelectedText.Contains(",")) { e.CancelCommand(); } 
+                if (SelectedText.Contains(",")) { e.CancelCommand(); } else {
+                    string result = Text.Remove(SelectionStart, SelectionLength).Insert(SelectionStart, textContent);
+                    if ((string)CoerceTextCallBack(this, result) != result) { e.CancelCommand(); }
+                }
         }
 
         #endregion
