@@ -19,9 +19,9 @@ namespace Draberix.Framework.Windows.Controls
         [Description("Indica o tempo que mostra a tooltip.")]
         [Category("DRABERIX Properties")]
         [Bindable(true)]
-        public Visibility ToolTipContentPresenter1ShowDuration
+        public Int32 ToolTipContentPresenter1ShowDuration
         {
-            get { return (Visibility)GetValue(ToolTipContentPresenter1ShowDurationProperty); }
+            get { return (Int32)GetValue(ToolTipContentPresenter1ShowDurationProperty); }
             set { SetValue(ToolTipContentPresenter1ShowDurationProperty, value); }
         }
 
