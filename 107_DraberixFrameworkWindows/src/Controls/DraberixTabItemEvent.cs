@@ -43,8 +43,8 @@ namespace Draberix.Framework.Windows.Controls
             // throw.
             List<Control> items = new List<Control>();
 
-            // The tab kept is the selected one, not the one whose menu was opened.
-            var tabItemSelected = tabControl.SelectedItem as Control;
+            // The tab kept is the one whose menu was opened.
+            var tabItemSelected = tabItemDRABERIX as Control;
 
             foreach (var item in tabControl.Items)
             {
