@@ -248,15 +248,15 @@ namespace Draberix.Framework.Windows.Controls
         }
 
         /// <summary>
-        /// Checks the clipboard text rather than the pasted data object. If reading the clipboard
-        /// throws, the empty string is checked instead. Number and Default are not filtered here.
+        /// Checks the text of the pasted or dropped data object. If reading it fails or it holds
+        /// no text, the empty string is checked instead. Default is not filtered here.
         /// </summary>
         void OnPaste(object sender, DataObjectPastingEventArgs e)
         {
             string clipboard = string.Empty;
             try
             {
-                clipboard = Clipboard.GetText();
+                clipboard = e.DataObject.GetData(DataFormats.UnicodeText) as string ?? string.Empty;
             }
             catch
             {
@@ -271,6 +271,11 @@ namespace Draberix.Framework.Windows.Controls
 
                 case TextType.Letter:
                     if (!clipboard.IsAlpha())
+                        e.CancelCommand();
+                    break;
+
+                case TextType.Number:
+                    if (!clipboard.IsNumber())
                         e.CancelCommand();
                     break;
             }
