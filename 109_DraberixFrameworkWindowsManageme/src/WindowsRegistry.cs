@@ -227,9 +227,8 @@ namespace Draberix.Framework.Windows.Management
         [DraberixTestMethod()]
         public void DeleteSubKey(string key)
         {
-            // When nothing is held, the key itself is opened and then asked to delete a child with
-            // the same name, which only succeeds if such a nested key exists.
-            if (subKey == null) OpenSubKey(key);
+            // When nothing is held, the root hive is opened and the key is deleted beneath it.
+            if (subKey == null) OpenSubKey("");
             // Passing true makes a missing subkey throw ArgumentException rather than being
             // ignored.
             subKey.DeleteSubKeyTree(key, true);
