@@ -32,7 +32,7 @@ namespace Draberix.Installer.SetupConfig
             {
                 SetProperty(ref _nameFilteredCompany, value);
                 Task.Delay(5);
-                if (!string.IsNullOrEmpty(value))
+                if (this.Companies != null)
                 {
                     ExecuteFilterCompanies();
                 }
@@ -86,6 +86,10 @@ namespace Draberix.Installer.SetupConfig
             {
                 this.SelectedCompany = (CompanyModel)company;
                 SaveCompanyId(SelectedCompany.SimplifiedId ?? 0);
+                if (this.IsVisible)
+                {
+                    this.SelectedCompany = null;
+                }
             }
         }
 
