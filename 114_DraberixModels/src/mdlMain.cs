@@ -435,12 +435,29 @@ namespace Draberix.Models
             {
                 txtTwitter.Clear();
                 // Each call starts a new thread. thrCarregando keeps only the most recent one.
-                thrCarregando = new Thread(new ThreadStart(carregaTimeLine));
+                thrCarregando = new Thread(new ThreadStart(carregaTimeLineProtegido));
+                thrCarregando.IsBackground = true;
                 thrCarregando.Start();
             }
             catch
             {
                 // representa que não foi possível buscar as mensagens do Twitter
+            }
+        }
+
+        private void carregaTimeLineProtegido()
+        {
+            try
+            {
+                carregaTimeLine();
+            }
+            catch
+            {
+                // Se o formulário já foi fechado, não há controles para atualizar.
+                if (!IsDisposed && !Disposing)
+                {
+                    throw;
+                }
             }
         }
 
