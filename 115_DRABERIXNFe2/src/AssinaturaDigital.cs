@@ -40,9 +40,10 @@ namespace DRABERIX.NFe2
         {
             int resultado = 0;
             msgResultado = null;
+            X509Certificate2 x509 = null;
             try
             {
-                X509Certificate2 x509 = new X509Certificate2(caminhoCertificado, passwdCertificado, X509KeyStorageFlags.MachineKeySet | X509KeyStorageFlags.Exportable | X509KeyStorageFlags.PersistKeySet);
+                x509 = new X509Certificate2(caminhoCertificado, passwdCertificado, X509KeyStorageFlags.MachineKeySet | X509KeyStorageFlags.Exportable);
 
                 string x = x509.GetKeyAlgorithm().ToString();
                 // Whitespace must be settled before signing; a change to it afterwards would make
@@ -136,6 +137,13 @@ namespace DRABERIX.NFe2
             {
                 resultado = 1;
                 msgResultado = "Erro: Problema ao acessar o certificado digital" + caught.Message;
+            }
+            finally
+            {
+                if (x509 != null)
+                {
+                    x509.Reset();
+                }
             }
             // Only failures are logged, since msgResultado stays null on success.
             if (msgResultado != null && msgResultado != "")
