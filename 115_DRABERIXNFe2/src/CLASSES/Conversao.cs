@@ -71,7 +71,10 @@ namespace DRABERIX.NFe2.CLASSES
     {
       try
       {
-        // Any non-empty value is compared as text, so the text "True" or "1" gives false; only "S"
+        if (valor is bool)
+          return (bool)valor;
+
+        // Any other non-empty value is compared as text, so the text "True" or "1" gives false; only "S"
         // in any case gives true.
         string val = String(valor);
 
