@@ -22,8 +22,8 @@ namespace DRABERIX.NFe2.CLASSES
         }
 
         /// <summary>
-        /// Exceptions are swallowed, so a parse or schema load failure leaves erros unchanged and
-        /// gives no sign to the caller.
+        /// A parse or schema load failure is recorded in erros with its description, so the
+        /// caller does not see an empty list.
         /// </summary>
         public void validaXML(string conteudoXmlArquivo, string _schema)
         {
@@ -51,6 +51,7 @@ namespace DRABERIX.NFe2.CLASSES
             }
             catch (Exception ex)
             {
+                erros.Add(String.Format("\rDescrição do erro: {0}\r", ex.Message));
             }
         }
 
@@ -78,7 +79,7 @@ namespace DRABERIX.NFe2.CLASSES
             }
             catch (Exception ex)
             {
-
+                erros.Add(String.Format("\rDescrição do erro: {0}\r", ex.Message));
             }
         }
 
