@@ -98,13 +98,15 @@ namespace DRABERIX.NFe2.CLASSES
             // The content is written to a fixed path and then read back from disk, so that path
             // must be writable and concurrent calls share the same file.
             System.IO.File.WriteAllText(nomeArquivo, conteudoXmlArquivo);
-            XmlReader leitor = XmlReader.Create(nomeArquivo, readerSettings);
-            erros.Add("Validando o XML");
-            // The loop only drives the reader, since validation errors are raised through the
-            // handler while reading.
-            while (leitor.Read())
+            using (XmlReader leitor = XmlReader.Create(nomeArquivo, readerSettings))
             {
-                string teste = leitor.Name;
+                erros.Add("Validando o XML");
+                // The loop only drives the reader, since validation errors are raised through the
+                // handler while reading.
+                while (leitor.Read())
+                {
+                    string teste = leitor.Name;
+                }
             }
         }
 
@@ -115,9 +117,10 @@ namespace DRABERIX.NFe2.CLASSES
             erros.Add("Linhas do tipo complexo");
             foreach (XmlSchemaObject o in seq.Items)
             {
-                // The cast throws if the sequence holds anything other than an element, such as a
-                // nested choice or any.
-                XmlSchemaElement el = (XmlSchemaElement)o;
+                // Anything other than an element in the sequence, such as a nested choice or any,
+                // is skipped.
+                XmlSchemaElement el = o as XmlSchemaElement;
+                if (el == null) continue;
                 erros.Add(string.Format("Nome: {0}", el.Name));
             }
         }
