@@ -501,7 +501,8 @@ namespace DRABERIX.NFe2
         public PACOTEENVIO preenchePacoteEnvio(string autenticacao, string nrNota)
         {
             DbNFekcms dbDraberix = new DbNFekcms(GlobalNfe.getDbDraberix());
-            DbNFe dbNfe = new DbNFe(conectaBancoPorEmpresa(autenticacao, dbDraberix));
+            DatabaseConnection connEmpresa = conectaBancoPorEmpresa(autenticacao, dbDraberix);
+            DbNFe dbNfe = new DbNFe(connEmpresa);
             PACOTEENVIO pacoteEnvio = new PACOTEENVIO();
 
             int idnota = encontraIDporCodNota(autenticacao, nrNota, dbNfe);
@@ -619,6 +620,16 @@ namespace DRABERIX.NFe2
 
             #endregion
 
+            if (connEmpresa.Status == enmDatabaseStatus.Connected)
+            {
+                connEmpresa.Conn.Close();
+            }
+
+            if (dbDraberix.db.Status == enmDatabaseStatus.Connected)
+            {
+                dbDraberix.Disconnect();
+            }
+
 
 
             return pacoteEnvio;
@@ -730,6 +741,7 @@ namespace DRABERIX.NFe2
             cfgXml.PathCfgArquivosNFE = ConvertValue.ToString(mdlAppSettings.GetValue("pathConfigArquivosNFe", typeof(string)));
             cfgXml.PathConfigWS = ConvertValue.ToString(mdlAppSettings.GetValue("pathConfigWS", typeof(string)));
             cfgXml.ArquivosNFe = ConvertValue.ToString(mdlAppSettings.GetValue("arquivosNFe", typeof(string)));
+            if (cfgXml.ArquivosNFe != "" && !cfgXml.ArquivosNFe.EndsWith("\\")) cfgXml.ArquivosNFe += "\\";
             cfgXml.PathReports = ConvertValue.ToString(mdlAppSettings.GetValue("pathReports", typeof(string)));
 
             return cfgXml;
