@@ -736,7 +736,7 @@ namespace DRABERIX.NFe2
             // cancelamento de nota somente pode ser excluída antes de enviar para SEFAZ
             bool result = true;
             // Only a note with no protocol, empty or "0", is deleted. Otherwise nothing is removed
-            // and the method still returns true.
+            // and the method returns false.
             string NrProtocol = db.SQL("SELECT NRPROTOCOL FROM NOTA WHERE NRNOTA = " + NrNota.ToString()).ToString();
             if (NrProtocol.Trim() == "" || NrProtocol.Trim() == "0")
             {
@@ -768,6 +768,10 @@ namespace DRABERIX.NFe2
                 result &= db.ToModify("DELETE FROM HISTORICO WHERE IDNOTA = " + idNota.ToString());
                 // NOTA goes last, after every table that references its IDNOTA.
                 result &= db.ToModify("DELETE FROM NOTA WHERE IDNOTA = " + idNota.ToString());
+            }
+            else
+            {
+                result = false;
             }
             return result;
         }
@@ -908,27 +912,35 @@ namespace DRABERIX.NFe2
                     for (int i = 0; i < dads.Count; i++)
                     {
                         int idItem;
+                        bool itemOk = false;
                         // Items marked "V" are vehicles. They get their barcode adjusted and are
                         // saved with a VEICULOS row.
                         if (dads[i].Item.PRODESPECIFICO == "V")
                         {
                             dads[i].Item.CODBARRA = setCodBarra(dads[i].Item.CODBARRA);
-                            result = gravaProdutos(autenticacao, dads[i].Item, dads[i].Veiculo, out idItem, idNota, dbNfe, out tabelaErro);
+                            itemOk = gravaProdutos(autenticacao, dads[i].Item, dads[i].Veiculo, out idItem, idNota, dbNfe, out tabelaErro);
                         }
 
                         else
                         {
                             if(gravaProdutos(autenticacao, dads[i].Item, out idItem, idNota, dbNfe))
-                                result = true;
+                                itemOk = true;
                             else
                                 tabelaErro = "ITEM"; 
                         }
 
                         // Taxation is saved only after its item, because it needs the item id.
-                        if (result)
+                        if (itemOk)
                             if (!gravaTributacao(autenticacao, dads[i].Tributacao, idItem, dbNfe))
+                            {
                                 tabelaErro = "TRIBUTACAO"; 
+                                itemOk = false;
+                            }
+
+                        if (!itemOk)
+                            return false;
                     }
+                    result = true;
                 }
                 else
                     result = true;
@@ -959,7 +971,10 @@ namespace DRABERIX.NFe2
 
             if (result)
                 if (!gravaVeiculos(autenticacao, veiculo, idItem, idNota, dbNfe))
+                {
                     tabelaErro = "VEICULO"; 
+                    result = false;
+                }
             
             return result;
         }
