@@ -182,9 +182,8 @@ namespace DRABERIX.NFe2
                 if (pct.DadosProduto != null &&
                     pct.DadosProduto.Count > 0)
                 {
-                    // Any exception is logged and swallowed. Items already added stay in the list,
-                    // so a failure partway leaves a partial item list with no error passed back to
-                    // the caller.
+                    // Any exception is logged and then rethrown, so a failure partway is passed
+                    // back to the caller instead of leaving a silently partial item list.
                     envi.ralmefen_NFe.ralmefen_infNfe.ralmefen_det = new List<ralmefenDadosDet>();
 
                     for (int i = 0; i < pct.DadosProduto.Count; i++)
@@ -218,6 +217,7 @@ namespace DRABERIX.NFe2
             {
                 string dsc = "Função preencheDet - Exceção: " + ex.Message;
                 GlobalNfe.GravaLogDb(GlobalNfe.dbNfeAss, dsc);
+                throw;
             }
         }
 
