@@ -131,12 +131,11 @@ namespace DRABERIX.NFe2
             bsTotal.Open(idnota);
 
             ralmefen_total.ralmefen_issqntotal.total_Id = ralmefen_total.total_Id;
-            // Unlike the ICMS totals, ISSQN values get no comma-to-dot replacement, and zero or
-            // negative values are sent as "0" instead of "0.00". The output therefore depends on
-            // the thread culture.
-            ralmefen_total.ralmefen_issqntotal.ValorBaseCalculo = bsTotal.Tab.BASEISS > 0m ? bsTotal.Tab.BASEISS.ToString("0.00") : "0";
-            ralmefen_total.ralmefen_issqntotal.ValorISS = bsTotal.Tab.VLRISS > 0m ? bsTotal.Tab.VLRISS.ToString("0.00") : "0";
-            ralmefen_total.ralmefen_issqntotal.ValorServico = bsTotal.Tab.VLRSERVICO > 0m ? bsTotal.Tab.VLRSERVICO.ToString("0.00") : "0";
+            // Like the ICMS totals, ISSQN values get the comma-to-dot replacement, but zero or
+            // negative values are sent as "0" instead of "0.00".
+            ralmefen_total.ralmefen_issqntotal.ValorBaseCalculo = bsTotal.Tab.BASEISS > 0m ? bsTotal.Tab.BASEISS.ToString("0.00").Replace(",", ".") : "0";
+            ralmefen_total.ralmefen_issqntotal.ValorISS = bsTotal.Tab.VLRISS > 0m ? bsTotal.Tab.VLRISS.ToString("0.00").Replace(",", ".") : "0";
+            ralmefen_total.ralmefen_issqntotal.ValorServico = bsTotal.Tab.VLRSERVICO > 0m ? bsTotal.Tab.VLRSERVICO.ToString("0.00").Replace(",", ".") : "0";
         }
 
         private void preencheTransp(
@@ -149,9 +148,9 @@ namespace DRABERIX.NFe2
                                  , DbNFe dbNfe
                                  )
         {
-            // Open is never called on this instance, so MODAL_FRETE is read from whatever Tab
-            // holds just after construction.
+            // The record is opened for idnota before MODAL_FRETE is read.
             bsTRANSPORTADORA bsTransportadora = new bsTRANSPORTADORA(dbNfe.db,dbNfe.sa);
+            bsTransportadora.Open(idnota);
             // This is the default for any MODAL_FRETE text that none of the branches below match.
             EnmModalidadeFrete modFrete = EnmModalidadeFrete.POR_CONTA_DESTINATARIO_REMETENTE;
             if (bsTransportadora.Tab.MODAL_FRETE == "SEM_FRETE")
@@ -268,11 +267,11 @@ namespace DRABERIX.NFe2
             ralmefen_transp.ralmefen_vol.transp_Id = ralmefen_transp.transp_Id;
             ralmefen_transp.ralmefen_vol.Marca = bsTransportadora.Tab.MARCA_VOLUMES != "" ? bsTransportadora.Tab.MARCA_VOLUMES : null;
             ralmefen_transp.ralmefen_vol.NumeracaoVolumes = bsTransportadora.Tab.NUM_VOLUMES != "" ? bsTransportadora.Tab.NUM_VOLUMES : null;
-            // Weights use three decimals and quantities use two. None of these values gets the
+            // Weights use three decimals and quantities use two. Each of these values gets the
             // comma-to-dot replacement. Zero or negative values become "0".
-            ralmefen_transp.ralmefen_vol.PesoBruto = bsTransportadora.Tab.PESOBRUTO > 0 ? bsTransportadora.Tab.PESOBRUTO.ToString("0.000") : "0";
-            ralmefen_transp.ralmefen_vol.PesoLiquido = bsTransportadora.Tab.PESOLIQUIDO > 0 ? bsTransportadora.Tab.PESOLIQUIDO.ToString("0.000") : "0";
-            ralmefen_transp.ralmefen_vol.QuantidadeVolumes = bsTransportadora.Tab.QTDE_VOLUMES > 0 ? bsTransportadora.Tab.QTDE_VOLUMES.ToString("0.00") : "0"; 
+            ralmefen_transp.ralmefen_vol.PesoBruto = bsTransportadora.Tab.PESOBRUTO > 0 ? bsTransportadora.Tab.PESOBRUTO.ToString("0.000").Replace(",", ".") : "0";
+            ralmefen_transp.ralmefen_vol.PesoLiquido = bsTransportadora.Tab.PESOLIQUIDO > 0 ? bsTransportadora.Tab.PESOLIQUIDO.ToString("0.000").Replace(",", ".") : "0";
+            ralmefen_transp.ralmefen_vol.QuantidadeVolumes = bsTransportadora.Tab.QTDE_VOLUMES > 0 ? bsTransportadora.Tab.QTDE_VOLUMES.ToString("0.00").Replace(",", ".") : "0"; 
         }
 
         private void preencheCobr(
