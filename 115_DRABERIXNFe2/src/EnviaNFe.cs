@@ -600,7 +600,7 @@ namespace DRABERIX.NFe2
             if (dbase.db.SQL("SELECT CODSTATUSNFE FROM NOTA WHERE NRNOTA = " + dbase.dbu.QuotedStr(nrnota)).ToString() == "3")
             {
                 Boolean excluiu;
-                int idnota = dbase.db.SQL("SELECT IDNOTA FROM NOTA WHERE NRNOTA = " + dbase.dbu.QuotedStr(nrnota)).ToInt();
+                int idnota = dbase.db.SQL("SELECT IDNOTA FROM NOTA WHERE NRNOTA = " + dbase.dbu.QuotedStr(nrnota) + " AND CODSTATUSNFE = 3").ToInt();
                 excluiu = dbase.db.ToModify("DELETE FROM TRIBUTACAO WHERE IDNOTA=" + idnota.ToString());//Exclui da Tabela Tributacao
                 excluiu &= dbase.db.ToModify("DELETE FROM ITEM WHERE IDNOTA=" + idnota.ToString());//Exlui da Tabela de Item
                 excluiu &= dbase.db.ToModify("DELETE FROM DESTINATARIO WHERE IDNOTA=" + idnota.ToString());//Exlui da Tabela Destinatario
