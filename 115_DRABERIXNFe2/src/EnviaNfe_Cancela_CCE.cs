@@ -231,12 +231,13 @@ namespace DRABERIX.NFe2
                             gravaXmlErroCartaCorrecao(autenticacao, xmlEnvioLog, xmlRetornoLog, evento.Id, dbDraberix, dbNfe);
                         }
 
-                        // Every part of msg and status ends with "|", so only the last separator
-                        // is removed. An empty string is left as it is.
+                        // Every part of msg ends with "|", and status ends with "|" only when the
+                        // event code was added, so only the last separator is removed. An empty
+                        // string is left as it is.
                         if (msg.Length > 0)
                             msg = msg.Remove(msg.Length - 1, 1);
 
-                        if (status.Length > 0)
+                        if (status.EndsWith("|"))
                             status = status.Remove(status.Length - 1, 1);
                     }
                     else
@@ -417,7 +418,7 @@ namespace DRABERIX.NFe2
                         if (msg.Length > 0)
                             msg = msg.Remove(msg.Length - 1, 1);
 
-                        if (status.Length > 0)
+                        if (status.EndsWith("|"))
                             status = status.Remove(status.Length - 1, 1);
                     }
                 }
