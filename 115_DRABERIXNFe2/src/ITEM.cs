@@ -146,10 +146,9 @@ namespace DRABERIX.NFe2
                 Tab.VLRTOTAL = ConvertValue.ToDecimal("VLRTOTAL", ds);
                 Tab.CODPROD = ConvertValue.ToString("CODPROD", ds);
                 Tab.NRPEDIDO = ConvertValue.ToString("NRPEDIDO", ds);
-                // A NULL in NRITEMPEDIDO becomes whatever ConvertValue.ToInt yields for it. The
-                // nullable type therefore does not keep the difference between a NULL and a zero
-                // when the item is read.
-                Tab.NRITEMPEDIDO = ConvertValue.ToInt("NRITEMPEDIDO", ds);
+                // A NULL in NRITEMPEDIDO is read as null. The nullable type therefore keeps the
+                // difference between a NULL and a zero when the item is read.
+                Tab.NRITEMPEDIDO = ds.Tables[0].Rows[0].IsNull("NRITEMPEDIDO") ? (int?)null : ConvertValue.ToInt("NRITEMPEDIDO", ds);
                 Tab.INFADPROD = ConvertValue.ToString("INFADPROD", ds);
                 // The details are looked up by this item's id in the NFFATITEM tables, while Save
                 // deletes from the ITEMIMPORTACAO and ITEMEXPORTACAO tables.
@@ -246,10 +245,9 @@ namespace DRABERIX.NFe2
              
             if (st)
             {
-                // This delete is keyed by the detail's own IDITEM and runs before that value is
-                // restamped, so on an insert it uses the id that was loaded or assigned earlier,
-                // not the new id.
-                db.ToModify("DELETE FROM ITEMIMPORTACAO WHERE IDITEM =" + Tab.DETALHES_IMPORTACAO.Tab.IDITEM.ToString());
+                // This delete is keyed by this item's own IDITEM, so on an insert it uses the new
+                // id.
+                db.ToModify("DELETE FROM ITEMIMPORTACAO WHERE IDITEM =" + Tab.IDITEM.ToString());
                 // An import detail without a document number is not saved, and its rows are only
                 // removed.
                 if (!String.IsNullOrEmpty(Tab.DETALHES_IMPORTACAO.Tab.NUMDOCIMPORTACAO))
