@@ -872,19 +872,19 @@ namespace DRABERIX.NFe2
 
         void preencheICMS40_41_50(ref ralmefenDadosImpostos imp)
         {
-            // Stays "40" unless a three-character code says otherwise. This is also the value used
+            // Stays "40" unless a two- or three-character code says otherwise. This is also the value used
             // for any unknown code that fell into this group through the default branch of
             // diferenciaImpostos.
             string CST = "40";
             try
             {
-                if (ICMS_SitTrib.Length > 2)
+                if (ICMS_SitTrib.Length >= 2)
                 {
                     // Reads the second and third characters, so "141" yields "41" and "250" yields
-                    // "50". A two-character code such as "41" never enters this branch and keeps
-                    // "40". Neither does a null code, because the Length call throws and the empty
-                    // catch swallows it.
-                    switch (ICMS_SitTrib.Substring(1, 2))
+                    // "50". A two-character code such as "41" is read whole. A null code never
+                    // enters this branch, because the Length call throws and the empty catch
+                    // swallows it.
+                    switch (ICMS_SitTrib.Length > 2 ? ICMS_SitTrib.Substring(1, 2) : ICMS_SitTrib)
                     {
                         case "40":
                             CST = ConvertValue.ToInt(EnmICMS_CodigosTributacaoICMS.ISENTA_40).ToString();
