@@ -159,13 +159,12 @@ namespace DRABERIX.NFe2
 
                     if (tp == enmCrud.Insert)
                     {
-                        // Only the last trailer's result is returned, because each pass overwrites
-                        // salvou.
-                        salvou = base.sa.Insert("IDREBOQUE");
+                        // Every trailer is still saved; salvou stays false once any of them fails.
+                        salvou = base.sa.Insert("IDREBOQUE") && salvou;
                     }
                     else
                     {
-                        salvou = base.sa.Update(" where IDREBOQUE = " + tb.IDREBOQUE.ToString());
+                        salvou = base.sa.Update(" where IDREBOQUE = " + tb.IDREBOQUE.ToString()) && salvou;
                     }
                 }
                 return salvou;                       
