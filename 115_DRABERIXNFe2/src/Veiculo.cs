@@ -186,8 +186,7 @@ namespace DRABERIX.NFe2
     }
 
     /// <summary>
-    /// Business object for vehicle data; the table names and key columns differ between Open and
-    /// Save.
+    /// Business object for vehicle data; Open and Save use the VEICULOS table keyed by ID_ITEM.
     /// </summary>
     public class bsVEICULO :mdlCrud
     {
@@ -209,9 +208,9 @@ namespace DRABERIX.NFe2
         /// <param name="id"></param>
         public override void Open(int id)
         {
-            // Reads the VEICULO table by IDITEM, while Save writes VEICULOS and sets ID_ITEM.
-            DataSet ds = base.db.AsDataset(" Select * from VEICULO " +
-                                           " where IDITEM = " + id.ToString());
+            // Reads the VEICULOS table by ID_ITEM, as written by Save.
+            DataSet ds = base.db.AsDataset(" Select * from VEICULOS " +
+                                           " where ID_ITEM = " + id.ToString());
 
             // When no row is found, Tab keeps its earlier values.
             if ((ds.Tables.Count != 0) && (ds.Tables[0].Rows.Count != 0))
@@ -303,8 +302,8 @@ namespace DRABERIX.NFe2
             }
             else
             {
-                // The update filters on IDITEM, while the inserted field is ID_ITEM.
-                salvou = base.sa.Update(" where IDITEM = " + Tab.ID_ITEM.ToString());
+                // The update filters on ID_ITEM, the same field that is inserted.
+                salvou = base.sa.Update(" where ID_ITEM = " + Tab.ID_ITEM.ToString());
             }
             
             return salvou;
