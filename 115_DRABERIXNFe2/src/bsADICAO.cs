@@ -7,7 +7,7 @@ using Draberix.Class;
 namespace DRABERIX.NFe2
 {
     /// <summary>
-    /// Business object for a single ADICAO record; Open and Save work on different table names.
+    /// Business object for a single ADICAO record; Open and Save work on the ITEMADICAO table.
     /// </summary>
     public class bsADICAO : mdlCrud
     {
@@ -26,10 +26,9 @@ namespace DRABERIX.NFe2
         /// <param name="id"></param>
         public override void Open (int id)
         {
-            // Reads the ADICAO table by IDADICAO, while Save writes ITEMADICAO keyed by
-            // IDITEMADICAO.
-            DataSet ds = base.db.AsDataset(" Select * from ADICAO " +
-                                           " where IDADICAO = " + id.ToString());
+            // Reads the ITEMADICAO table by IDITEMADICAO, the same table and key Save writes.
+            DataSet ds = base.db.AsDataset(" Select * from ITEMADICAO " +
+                                           " where IDITEMADICAO = " + id.ToString());
 
             // When no row is found, Tab keeps its earlier values.
             if ((ds.Tables.Count != 0) && (ds.Tables[0].Rows.Count != 0))
