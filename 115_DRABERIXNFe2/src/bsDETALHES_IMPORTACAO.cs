@@ -127,8 +127,8 @@ namespace DRABERIX.NFe2
 
             bool salvou = false;
             int  id     = -1;
-            // Saves the id before the insert replaces it; the delete below uses this earlier
-            // value.
+            // Saves the id before the insert replaces it; the delete below uses the id as it
+            // stands after the insert or update.
             int  lastId = Tab.IDITEMIMPORTACAO;
 
             if (tp == enmCrud.Insert)
@@ -147,7 +147,7 @@ namespace DRABERIX.NFe2
             if (salvou)
             {
                 //Limpa a tabela de itens para salvar somente os itens da ultima alteração.
-                base.db.ToModify("Delete from ITEMADICAO where IDITEMIMPORTACAO =" + lastId.ToString());
+                base.db.ToModify("Delete from ITEMADICAO where IDITEMIMPORTACAO =" + Tab.IDITEMIMPORTACAO.ToString());
 
                 //SE OS DADOS DE DI FORAM INFORMADOS, VALIDA O RESTANTE.
                 if (Tab.ADICOES.Count > 0)
