@@ -142,6 +142,7 @@ namespace DRABERIX.NFe2
             sa.AddField("TIPOCALCIPI", Tab.TIPOCALCIPI);
             sa.AddField("VLRUNPADRAOIPI", Tab.VLRUNPADRAOIPI);
             sa.AddField("QTDEUNPADRAOIPI", Tab.QTDEUNPADRAOIPI);
+            sa.AddField("SITTRIBIPI", Tab.SITTRIBIPI);
 
             sa.AddField("UF_DEVIDO_ICMS_RETIDO_ST", Tab.UF_DEVIDO_ICMSST);
             sa.AddField("PERC_BC_OPERACAO_PROPRIA", Tab.PERCBCOPERPROPRIA);
