@@ -48,10 +48,10 @@ namespace DRABERIX.NFe2
             Config.DirectoryTemplates = Config.DirectoryTemplates + arq.ArquivoTemplate;
             try
             {
-                // Reads four characters after the first underscore, skipping one, e.g.
+                // Reads four characters after the first underscore in the file name, skipping one, e.g.
                 // "consStatServ_v2.00.xsd" gives "2.00"; names without that pattern keep the
                 // previous version.
-                Config.VersaoDados = Config.DirectoryXsd.Split('_')[1].Substring(1, 4);
+                Config.VersaoDados = Path.GetFileName(Config.DirectoryXsd).Split('_')[1].Substring(1, 4);
             }
             catch { }
 
@@ -174,7 +174,7 @@ namespace DRABERIX.NFe2
                 int opcCabec = opc;
                 string menCabec = xmlMenu.getValue("xMotivo").ToString();
                 // When the batch reply is 104 for a receipt query, the code and text shown come
-                // from infProt, while confirmation still rests on the outer code.
+                // from infProt, and confirmation rests on that inner code.
                 if (opc == 104 && tipoTransacao == EnmTipoArquivo.RetRecepcao)
                 {
                     XmlRetorno xmlMenu1 = new XmlRetorno(xml.ChildNodes, "infProt");
@@ -182,7 +182,7 @@ namespace DRABERIX.NFe2
                     menCabec = xmlMenu1.getValue("xMotivo").ToString();
                 }
 
-                bool Confirmado = ((opc >= 100) && (opc <= 112));
+                bool Confirmado = ((opcCabec >= 100) && (opcCabec <= 112));
                 return new SitRetorno(Confirmado, opcCabec, menCabec, tipoTransacao, idnota);
             }
             catch (Exception er)
