@@ -160,19 +160,21 @@ namespace DRABERIX.NFe40.Classes
                 // REMOVE O NODE [NEWDATASET] PARA QUE AO GRAVAR O ARQUIVO XML AS TAGS FIQUEM CORRETAS
                 docxml.RemoveChild(docxml.FirstChild);
 
-                for (int i = 0; i < nodeList.Count; i++)
+                while (nodeList.Count > 0)
                 {
                     // AppendChild moves the node out of its old parent, so the node is taken out
                     // of the list it came from.
-                    docxml.AppendChild(nodeList[i]);
+                    docxml.AppendChild(nodeList[0]);
                 }
             }
             catch
             {
+                return false;
             }
             XmlTextWriter writer = new XmlTextWriter("C:\\TESTE.xml", System.Text.Encoding.UTF8);
             writer.Formatting = Formatting.Indented;
             writer.Indentation = 4;
+            writer.Close();
 
             string nomeCertificado = AssinarNFE.getNomeCertificado(@"C:\inetpub\wwwroot\nfe\certificado\associacao.pfx", "CERTIFICATE_PASSWORD");
 
@@ -192,7 +194,15 @@ namespace DRABERIX.NFe40.Classes
 
             // The rewrite works from docxml, which is never signed, so this output is built from
             // the unsigned content.
-            funcaoRecursiva(docxml.ChildNodes);
+            try
+            {
+                funcaoRecursiva(docxml.ChildNodes);
+            }
+            catch
+            {
+                gravador.Close();
+                return false;
+            }
 
             // ASSEGURANDO QUE A NOTA FOI ASSINADA ANTES DE GRAVAR O ARQUIVO XML
             Boolean resposta = AssinarXML(@"C:\inetpub\wwwroot\nfe\certificado\associacao.pfx", "CERTIFICATE_PASSWORD");
@@ -203,7 +213,7 @@ namespace DRABERIX.NFe40.Classes
             gravador.Flush();
             gravador.Close();
 
-            return true;
+            return resposta;
         }
 
         /// <summary>
@@ -214,7 +224,7 @@ namespace DRABERIX.NFe40.Classes
         /// <summary>
         /// Writes nodes depth first through gravador. IE, IEST and CRT siblings are held back and
         /// written after the next enderEmit or enderDest sibling closes. If no such sibling follows
-        /// at the same level, the held nodes are never written.
+        /// at the same level, the held nodes are written at the end of that level.
         /// </summary>
         private void funcaoRecursiva(XmlNodeList listaNos)
         {
@@ -282,19 +292,24 @@ namespace DRABERIX.NFe40.Classes
                         {
                             for (int j = 0; j < listaNosErrados.Count; j++)
                             {
-                                // This uses the held node's LastChild, so a held node with no
-                                // children throws and ends this level through the catch.
-                                gravador.WriteElementString(listaNosErrados[j].Name, listaNosErrados[j].LastChild.Value);
+                                // This uses the held node's text, so a held node with no
+                                // children is written empty.
+                                gravador.WriteElementString(listaNosErrados[j].Name, listaNosErrados[j].InnerText);
                                 temNodeIE = false;
                             }
                             listaNosErrados.Clear();                            
                         }
                     }
                 }
+                // Held nodes with no address sibling after them are written at the end of this level.
+                for (int j = 0; j < listaNosErrados.Count; j++)
+                {
+                    gravador.WriteElementString(listaNosErrados[j].Name, listaNosErrados[j].InnerText);
+                }
             }
             catch
             {
-
+                throw;
             }
             return;
         }
