@@ -39,6 +39,7 @@ namespace DRABERIX.NFe40.Classes.CRUD.BSNFEKCMS
         }
         private DbNS.DatabaseConnection Db { get; set; }
         private SqlNS.SqlAssistant Sa { get; set; }
+        private String SenhaAberta;
         /// <summary>
         /// Reads every row of PARAM and loads values through ConvertValue, so the table is treated
         /// as holding one row of settings.
@@ -50,6 +51,7 @@ namespace DRABERIX.NFe40.Classes.CRUD.BSNFEKCMS
             {
                 Tab.USUARIO = ConvertValue.ToString("USUARIO",ds);
                 Tab.SENHA = ConvertValue.ToString("SENHA", ds);
+                SenhaAberta = Tab.SENHA;
                 Tab.USA_SIMULACAO = ConvertValue.ToBool("USA_SIMULACAO", ds);
             }
         }
@@ -64,9 +66,9 @@ namespace DRABERIX.NFe40.Classes.CRUD.BSNFEKCMS
             Sa.Table = "PARAM";
             Sa.AddField("USUARIO", Tab.USUARIO);
             Sa.AddField("USA_SIMULACAO", Tab.USA_SIMULACAO);
-            // An empty SENHA leaves the stored password untouched. Otherwise the password is
-            // encrypted before it is saved.
-            if (Tab.SENHA != "") Sa.AddField("SENHA",Criptografy.Crypto(Tab.SENHA));
+            // An empty SENHA, or the value loaded by Open, leaves the stored password untouched.
+            // Otherwise the password is encrypted before it is saved.
+            if (Tab.SENHA != "" && Tab.SENHA != SenhaAberta) Sa.AddField("SENHA",Criptografy.Crypto(Tab.SENHA));
             // Inserts when PARAM is empty and otherwise updates with no WHERE clause, which keeps
             // the table at one row.
             var ok = Db.SQL("select count(*) from param").ToInt() == 0? Sa.Insert():Sa.Update();
