@@ -91,7 +91,8 @@ namespace DRABERIX.NFe40.Classes.CRUD
             try
             {
                 string sqlLogin = "select count(*) from param where usuario = " + EscapeSql(usuario).ToQuoted() + "and senha = " + EscapeSql(Criptografy.Crypto(senha)).ToQuoted();
-                return this.Db.ExecuteNonQuery(sqlLogin) != 0? true:false;
+                DataSet dsLogin = this.Db.GetDataSet(sqlLogin);
+                return dsLogin.Tables[0].Rows[0][0].ToInt32() != 0? true:false;
             }
             catch
             {
