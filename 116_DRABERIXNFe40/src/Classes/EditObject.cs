@@ -52,27 +52,33 @@ namespace DRABERIX.NFe40.Classes
         }
 
         /// <summary>
-        /// Each LoadObject call inside the loops replaces the loaded object, so later steps read
-        /// members of the PropertyInfo rather than of the original object.
+        /// Each LoadObject call inside the loops loads a member's value to collect its names; the
+        /// original object and its members are loaded again before returning.
         /// </summary>
         public string[] getAllFields()
         {
             List<string> lst = new List<string>();
             if (obj != null)
             {
-                string[] ret = new string[Fields.Length + Properties.Length];
-                for (int i = 0; i < Fields.Length; i++)
+                object loaded = obj;
+                FieldInfo[] fields = Fields;
+                PropertyInfo[] properties = Properties;
+                string[] ret = new string[fields.Length + properties.Length];
+                for (int i = 0; i < fields.Length; i++)
                 {
-                    ret[i] = Fields[i].Name;
-                    LoadObject(Properties[i]);
+                    ret[i] = fields[i].Name;
+                    LoadObject(fields[i].GetValue(loaded));
                     lst.AddRange(getFields());
                 }
-                for (int i = 0; i < Properties.Length; i++)
+                for (int i = 0; i < properties.Length; i++)
                 {
-                    ret[i + Fields.Length] = Properties[i].Name;
-                    LoadObject(obj.GetType().GetProperty(Properties[i].Name));
+                    ret[i + fields.Length] = properties[i].Name;
+                    LoadObject(properties[i].GetValue(loaded, null));
                     lst.AddRange(getFields());
                 }
+                obj = loaded;
+                Fields = fields;
+                Properties = properties;
                 return lst.ToArray();
             }
             return new string[] { };
