@@ -119,9 +119,10 @@ namespace DRABERIX.NFe40.Classes
             catch (Exception ex)
             {
                 string msgErro = "Função getInutilizadas - Exceção: " + ex.Message;
-                // DbNFe is still null if building the connection failed, so this logging line can
-                // itself throw.
-                GlobalNfe.GravaLogDb(DbNFe.Db, msgErro);
+                // DbNFe is still null if building the connection failed, so logging is skipped
+                // then.
+                if (DbNFe != null)
+                    GlobalNfe.GravaLogDb(DbNFe.Db, msgErro);
             }
             return false;
         }
@@ -201,8 +202,9 @@ namespace DRABERIX.NFe40.Classes
             catch (Exception ex)
             {
                 string erroMsg = "Função getExpiracaoCertificadoDigital - Exceção: " + ex.Message;
-                // dbDraberix is null if its constructor threw, so this call can fail in turn.
-                GlobalNfe.GravaLogDb(dbDraberix.Db, erroMsg);
+                // dbDraberix is null if its constructor threw, so the log write is skipped then.
+                if (dbDraberix != null)
+                    GlobalNfe.GravaLogDb(dbDraberix.Db, erroMsg);
             }
             return false;
         }
