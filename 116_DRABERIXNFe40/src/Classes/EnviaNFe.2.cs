@@ -257,8 +257,8 @@ namespace DRABERIX.NFe40.Classes
             if (msg.Length > 0)
               msg = msg.Remove(msg.Length - 1, 1);
             // Here status looks like "128 e 135|"; cutting the last character leaves "128 e 135".
-            // With only the batch status, such as "215", the last digit is cut.
-            if (status.Length > 0)
+            // With only the batch status, such as "215", nothing is cut.
+            if (status.EndsWith("|"))
               status = status.Remove(status.Length - 1, 1);
           }
           else
@@ -453,7 +453,7 @@ namespace DRABERIX.NFe40.Classes
             GravaRetDB(eventoCancelamento.Retorno(xmlEnvi, TipoArquivo.Cancelamento, idNota.ToInt32()), dbNFe);
             if (msg.Length > 0)
               msg = msg.Remove(msg.Length - 1, 1);
-            if (status.Length > 0)
+            if (status.EndsWith("|"))
               status = status.Remove(status.Length - 1, 1);
             #endregion
           }
