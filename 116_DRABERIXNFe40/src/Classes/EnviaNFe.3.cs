@@ -139,10 +139,11 @@ namespace DRABERIX.NFe40.Classes
                 pct.Transportadora.CEP = null;
                 pct.Transportadora.MUNICIPIO = pct4.Transporte.Cidade;
                 pct.Transportadora.IDMUNICIPIO = pct4.Transporte.CodIbge.ToInt32();
-                // The freight mode is read from Emitente, not from Transporte. This line therefore
-                // needs the issuer block even though the issuer is copied only further down, under
-                // its own null check.
-                pct.Transportadora.MODAL_FRETE = pct4.Emitente.ModalidadeFrete;
+                // The freight mode is read from Emitente, not from Transporte. It is set only when
+                // the issuer block is present; the issuer itself is copied further down, under its
+                // own null check.
+                if (pct4.Emitente != null)
+                    pct.Transportadora.MODAL_FRETE = pct4.Emitente.ModalidadeFrete;
                 // RetencaoIcms, VeiculoTrans and Volume are read without null checks, so all of
                 // them must be present whenever Transporte is present.
                 pct.Transportadora.VLRSERVICO = pct4.Transporte.RetencaoIcms.VlrServico;
@@ -238,14 +239,16 @@ namespace DRABERIX.NFe40.Classes
                     dados.Item.NRITEM = pct4.Produto[iDi].Item.NumeroItem;
                     dados.Item.IDNOTA = pct4.Produto[iDi].Item.IdNotaFiscalEmissao;
                     // The NCM, CFOP, CEST, scale, manufacturer and benefit codes come from
-                    // Tributacao. Tributacao is therefore dereferenced here, before the tax block
-                    // below checks it for null.
-                    dados.Item.CODNCM = pct4.Produto[iDi].Tributacao.CodNcm;
-                    dados.Item.CODCFOP = pct4.Produto[iDi].Tributacao.CodCfop.ToInt32();
-                    dados.Item.CODCEST = pct4.Produto[iDi].Tributacao.CodCEST;
-                    dados.Item.INDESCALA = pct4.Produto[iDi].Tributacao.indEscala;
-                    dados.Item.CNPJFAB = pct4.Produto[iDi].Tributacao.CNPJFab;
-                    dados.Item.CODBENEF = pct4.Produto[iDi].Tributacao.CodBenef;
+                    // Tributacao, so they are copied only when Tributacao is present.
+                    if (pct4.Produto[iDi].Tributacao != null)
+                    {
+                        dados.Item.CODNCM = pct4.Produto[iDi].Tributacao.CodNcm;
+                        dados.Item.CODCFOP = pct4.Produto[iDi].Tributacao.CodCfop.ToInt32();
+                        dados.Item.CODCEST = pct4.Produto[iDi].Tributacao.CodCEST;
+                        dados.Item.INDESCALA = pct4.Produto[iDi].Tributacao.indEscala;
+                        dados.Item.CNPJFAB = pct4.Produto[iDi].Tributacao.CNPJFab;
+                        dados.Item.CODBENEF = pct4.Produto[iDi].Tributacao.CodBenef;
+                    }
                     dados.Item.CODBARRA = pct4.Produto[iDi].Item.CodBarra;
                     dados.Item.DESCRICAO = pct4.Produto[iDi].Item.Descricao;
                     dados.Item.UNIDADE = pct4.Produto[iDi].Item.Und;
@@ -426,10 +429,12 @@ namespace DRABERIX.NFe40.Classes
                             dados.Tributacao.COFINS = cof;
                         }
                     }
-                    // These two lines are outside the Tributacao check but still read Tributacao.
-                    // They are reached even when the check above failed.
-                    dados.Tributacao.VLRTOTIMPOSTO = pct4.Produto[iDi].Tributacao.VlrTotalTributos;
-                    dados.Tributacao.PERCIBPT = pct4.Produto[iDi].Tributacao.PercTotalTributos;
+                    // These two lines read Tributacao, so they are set only when it is present.
+                    if (pct4.Produto[iDi].Tributacao != null)
+                    {
+                        dados.Tributacao.VLRTOTIMPOSTO = pct4.Produto[iDi].Tributacao.VlrTotalTributos;
+                        dados.Tributacao.PERCIBPT = pct4.Produto[iDi].Tributacao.PercTotalTributos;
+                    }
 
                     // Envio dos dados de Veículo
                     if (pct4.Produto[iDi].Veiculo != null)
