@@ -178,12 +178,15 @@ namespace DRABERIX.NFe40.Classes
                     // --- Busca Path NF ---
                     ConfigXml retorno = getConfigXml(autenticacao, dbDraberix);
                     string strPathNFe = retorno.ArquivosNFe;
+                    if (strPathNFe[strPathNFe.Length - 1] != '\\')
+                    {
+                        strPathNFe += "\\"; //sempre no final do path deve ter "\"
+                    }
                     // --- Busca CNPJ ---
                     string strCNPJ = removeCaracteres(RetornaCnpj(dbDraberix, autenticacao));
 
                     // preparaPastasGeracaoXml adds a missing trailing backslash only to its own
-                    // copy of the path. Here ArquivosNFe must already end with one for this path
-                    // to be correct.
+                    // copy of the path, so the same is done above for this path.
                     string strPasta = strPathNFe + strCNPJ + "\\ENVIO\\";
                     string strNomeArq = "NF-e" + chaveAcesso + "-nfe.xml";
 
