@@ -28,6 +28,7 @@ namespace DRABERIX.NFe40.Classes
         {
             DbNFekcms dbNFkcms = new DbNFekcms(GlobalNfe.GetDbDraberix());
             DbNFe dbNF = new DbNFe(conectaBancoPorEmpresa(autenticacao, dbNFkcms));
+            dbNFkcms.Disconnect();
             PACOTEENVIO pacoteEnvio = new PACOTEENVIO();
             int idNota = encontraIDporCodNota(autenticacao, nrNota, dbNF);
             bsEMITENTE bsEmitente = new bsEMITENTE(dbNF.Adb, dbNF.Sa);
@@ -58,11 +59,11 @@ namespace DRABERIX.NFe40.Classes
             // keeps the key already stored.
             if (pacoteEnvio.Nota.CODSTATUSNFE != 3)
             {
-                // The note number is passed both as nNF and as the 8-digit code field, so the code
-                // always repeats the note number.
+                // The note number is passed as nNF and the 8-digit code field comes from
+                // geraCodigoNF, so the code never repeats the note number.
                 pacoteEnvio.Nota.CHAVEACESSO = getChaveAcesso(pacoteEnvio.Emitente.UF, pacoteEnvio.Nota.DTEMISSAO.ToString("yyMM"),
                     pacoteEnvio.Emitente.CNPJ, pacoteEnvio.Nota.MODELO, pacoteEnvio.Nota.NRSERIE.ToString(), pacoteEnvio.Nota.NRNOTA.ToString(),
-                    pacoteEnvio.Nota.TIPOEMISSAO, pacoteEnvio.Nota.NRNOTA.ToString());
+                    pacoteEnvio.Nota.TIPOEMISSAO, geraCodigoNF(Convert.ToInt32(pacoteEnvio.Nota.NRNOTA)));
             }
             // Each item loads its ITEM row and its TRIBUTACAO row by the same IDITEM, so the two
             // stay paired inside each DADOSPRODUTO.
@@ -89,6 +90,7 @@ namespace DRABERIX.NFe40.Classes
             bsTransportadora.Open(idNota);
             pacoteEnvio.Transportadora = bsTransportadora.Tab;
 
+            dbNF.Db.Close();
             return pacoteEnvio;
         }
 
@@ -723,10 +725,12 @@ namespace DRABERIX.NFe40.Classes
         /// </summary>
         public bool EnviaEmailNFe(string autenticacao, string idNota, out string erro)
         {
+            DbNFekcms dbDraberix = null;
+            DbNFe dbNFe = null;
             try
             {
-                DbNFekcms dbDraberix = new DbNFekcms(GlobalNfe.GetDbDraberix());
-                DbNFe dbNFe = new DbNFe(conectaBancoPorEmpresa(autenticacao, dbDraberix));
+                dbDraberix = new DbNFekcms(GlobalNfe.GetDbDraberix());
+                dbNFe = new DbNFe(conectaBancoPorEmpresa(autenticacao, dbDraberix));
                 ConfigXml config = getConfigXml(autenticacao, dbDraberix);
                 String emailDest = "";
                 DataSet dsCNPJ = dbDraberix.Db.GetDataSet(" SELECT CNPJ FROM CDEMPRESAS WHERE AUTENTICACAO = " + autenticacao.ToQuoted());
@@ -791,6 +795,13 @@ namespace DRABERIX.NFe40.Classes
                 erro = "Erro: " + ex.Message;
                 return false;
             }
+            finally
+            {
+                if (dbNFe != null && dbNFe.Db.IsConnected())
+                    dbNFe.Db.Close();
+                if (dbDraberix != null && dbDraberix.Db.IsConnected())
+                    dbDraberix.Disconnect();
+            }
         }
 
         /// <summary>
@@ -799,10 +810,12 @@ namespace DRABERIX.NFe40.Classes
         /// </summary>
         public bool EnviaEmailCancelamentoNFe(string autenticacao, string idNota, out string erro, EventoCancelamento eventoCancelamento)
         {
+            DbNFekcms dbDraberix = null;
+            DbNFe dbNFe = null;
             try
             {
-                DbNFekcms dbDraberix = new DbNFekcms(GlobalNfe.GetDbDraberix());
-                DbNFe dbNFe = new DbNFe(conectaBancoPorEmpresa(autenticacao, dbDraberix));
+                dbDraberix = new DbNFekcms(GlobalNfe.GetDbDraberix());
+                dbNFe = new DbNFe(conectaBancoPorEmpresa(autenticacao, dbDraberix));
                 ConfigXml config = getConfigXml(autenticacao, dbDraberix);
                 String emailDest = "";
                 DataSet dsCNPJ = dbDraberix.Db.GetDataSet(" SELECT CNPJ FROM CDEMPRESAS WHERE AUTENTICACAO = " + autenticacao.ToQuoted());
@@ -850,6 +863,13 @@ namespace DRABERIX.NFe40.Classes
             {
                 erro = "Erro: " + ex.Message;
                 return false;
+            }
+            finally
+            {
+                if (dbNFe != null && dbNFe.Db.IsConnected())
+                    dbNFe.Db.Close();
+                if (dbDraberix != null && dbDraberix.Db.IsConnected())
+                    dbDraberix.Disconnect();
             }
         }
 
