@@ -521,6 +521,8 @@ namespace DRABERIX.NFe40.Classes
                 }
             }
 
+            success &= db.ToModify("DELETE FROM FORMAPGTO WHERE IDNOTA = " + idNota.ToString());
+
             success &= db.ToModify("DELETE FROM REFNF WHERE IDNOTA = " + idNota.ToString());
 
             success &= db.ToModify("DELETE FROM REFECF WHERE IDNOTA = " + idNota.ToString());
@@ -649,9 +651,8 @@ namespace DRABERIX.NFe40.Classes
             return true;
         }
         /// <summary>
-        /// Returns false for a null list but true for an empty one. success carries over between
-        /// items, so a failed item followed by a successful one yields true, and a TRIBUTACAO
-        /// failure sets tabelaErro without clearing success.
+        /// Returns false for a null list but true for an empty one. The first item whose ITEM,
+        /// VEICULO or TRIBUTACAO row fails stops the loop, sets tabelaErro and yields false.
         /// </summary>
         private bool gravaPacoteProdutos(string autenticacao, List<NFe2.CLASSES.DADOSPRODUTO> dads, int idNota, DbNFe dbNfe, out string tabelaErro)
         {
@@ -681,6 +682,7 @@ namespace DRABERIX.NFe40.Classes
                             else
                             {
                                 tabelaErro = "ITEM";
+                                return false;
                             }
                         }
                         if (success)
@@ -688,7 +690,12 @@ namespace DRABERIX.NFe40.Classes
                             if (!gravaTributacao(autenticacao, dads[i].Tributacao, idItem, dbNfe))
                             {
                                 tabelaErro = "TRIBUTACAO";
+                                return false;
                             }
+                        }
+                        else
+                        {
+                            return false;
                         }
                     }
                 }
@@ -704,8 +711,8 @@ namespace DRABERIX.NFe40.Classes
             return gravaItens(autenticacao, item, out idItem, idNota, dbNfe);
         }
         /// <summary>
-        /// A VEICULO save failure only sets tabelaErro; the method still returns true once the ITEM
-        /// row was written.
+        /// A VEICULO save failure sets tabelaErro and makes the method return false, even though
+        /// the ITEM row was written.
         /// </summary>
         private bool gravaProdutos(string autenticacao, NFe2.ITEM item, NFe2.VEICULO veiculo, out int idItem, int idNota, DbNFe dbNfe, out string tabelaErro)
         {
@@ -723,6 +730,7 @@ namespace DRABERIX.NFe40.Classes
             {
                 if (!gravaVeiculos(autenticacao, veiculo, idItem, idNota, dbNfe))
                 {
+                    success = false;
                     tabelaErro = "VEICULO";
                 }
             }
@@ -748,8 +756,8 @@ namespace DRABERIX.NFe40.Classes
         }
 
         /// <summary>
-        /// Only the last payment's result decides the return value; an earlier failed row is
-        /// overwritten by a later success. A null or empty list counts as success.
+        /// Every payment is attempted; any failed row makes the return value false. A null or
+        /// empty list counts as success.
         /// </summary>
         private bool gravaPacoteFormaPgto(string autenticacao, List<NFe2.FORMAPGTO> fpgto, int idNota, DbNFe dbNfe)
         {
@@ -759,10 +767,9 @@ namespace DRABERIX.NFe40.Classes
             {
                 for (int i = 0; i < fpgto.Count; i++)
                 {
-                    retFormaPgto = false;
-                    if (gravaFormaPgto(autenticacao, fpgto[i], idNota, dbNfe))
+                    if (!gravaFormaPgto(autenticacao, fpgto[i], idNota, dbNfe))
                     {
-                        retFormaPgto = true;
+                        retFormaPgto = false;
                     }
                 }
             }
