@@ -284,22 +284,22 @@ namespace DRABERIX.NFe40.Classes
         }
 
         /// <summary>
-        /// Copies each entry of the structure list into pct.AutorizadosXml. A null or empty list
+        /// Copies each entry of pct.AutorizadosXml into the structure list. A null or empty list
         /// adds nothing.
         /// </summary>
         private void preencheAutorizadosXML(ref List<DadosAutorizadosXML> envi, PacoteEnvio pct)
         {
-            if (!envi.IsNull() && envi.Count > 0)
+            if (!pct.AutorizadosXml.IsNull() && pct.AutorizadosXml.Count > 0)
             {
-                foreach (DadosAutorizadosXML item in envi)
+                foreach (var item in pct.AutorizadosXml)
                 {
-                    var autorizado = new AutorizadosXml
+                    var autorizado = new DadosAutorizadosXML
                     {
-                        NumDocumento = item.numDocumento,
-                        TipoDocumento = item.tipoDocumento
+                        numDocumento = item.NumDocumento,
+                        tipoDocumento = item.TipoDocumento
                     };
 
-                    pct.AutorizadosXml.Add(autorizado);
+                    envi.Add(autorizado);
                 }
             }
         }
@@ -353,6 +353,7 @@ namespace DRABERIX.NFe40.Classes
             {
                 string msg = "Função preencheDet - Exceção: " + ex.Message;
                 GlobalNfe.GravaLogDb(dbNfe, msg);
+                throw;
             }
         }
 
