@@ -508,7 +508,7 @@ namespace DRABERIX.NFe40.Classes
 
                             nfRef.refNfp = new DadosRefNFP();
                             nfRef.refNfp.nfrefId = i++;
-                            nfRef.refNfp.codUf = docRef.NFRef.UF;
+                            nfRef.refNfp.codUf = Convert.ToString(dbDraberix.CapturaCodIBGEEstado(docRef.NFRef.UF));
                             nfRef.refNfp.AAMM = docRef.NFRef.AnoMes;
                             nfRef.refNfp.cnpj = docRef.NFRef.Cnpj;
                             nfRef.refNfp.cpf = docRef.NFRef.Cpf;
