@@ -150,11 +150,11 @@ namespace DRABERIX.NFe40.Classes
 
             total.issqnTotal = new DadosISSQNTOT();
             total.issqnTotal.totalId = total.totalId;
-            // These ISSQN amounts keep the culture's decimal separator, and zero or negative
-            // amounts become "0" rather than "0.00".
-            total.issqnTotal.vlrBaseCalculo = nTot.Tab.BASEISS > 0 ? nTot.Tab.BASEISS.ToString("0.00") : "0";
-            total.issqnTotal.vlrIss = nTot.Tab.VLRISS > 0 ? nTot.Tab.VLRISS.ToString("0.00") : "0";
-            total.issqnTotal.vlrServico = nTot.Tab.VLRSERVICO > 0 ? nTot.Tab.VLRSERVICO.ToString("0.00") : "0";
+            // Any comma from the current culture is turned into a dot in these ISSQN amounts, and
+            // zero or negative amounts become "0" rather than "0.00".
+            total.issqnTotal.vlrBaseCalculo = nTot.Tab.BASEISS > 0 ? nTot.Tab.BASEISS.ToString("0.00").Replace(",", ".") : "0";
+            total.issqnTotal.vlrIss = nTot.Tab.VLRISS > 0 ? nTot.Tab.VLRISS.ToString("0.00").Replace(",", ".") : "0";
+            total.issqnTotal.vlrServico = nTot.Tab.VLRSERVICO > 0 ? nTot.Tab.VLRSERVICO.ToString("0.00").Replace(",", ".") : "0";
         }
 
         private void preencheFormaPGTO(ref DadosEnviaNFe envi, PacoteEnvio pct, int idnota, DatabaseConnection dbNfe)
@@ -527,7 +527,9 @@ namespace DRABERIX.NFe40.Classes
             catch (Exception ex)
             {
                 String erro = "Função getChavesAcesso - Exceção: " + ex.Message;
-                GlobalNfe.GravaLogDb(dbNFe.Db, erro);
+                msg = erro;
+                if (dbNFe != null)
+                    GlobalNfe.GravaLogDb(dbNFe.Db, erro);
             }
             return false;
         }
