@@ -233,8 +233,9 @@ namespace DRABERIX.NFe40.Classes
       {
         string erroLog = "Função Inutilizacao - Exceção: " + e.Message;
         // If the failure happens while the first connection is being built, dbNfe is still null
-        // and this line throws a NullReferenceException out of the method.
-        GlobalNfe.GravaLogDb(dbNfe.Db, erroLog);
+        // and nothing is logged.
+        if (dbNfe != null)
+          GlobalNfe.GravaLogDb(dbNfe.Db, erroLog);
       }
       return retorno;
     }
@@ -533,9 +534,10 @@ namespace DRABERIX.NFe40.Classes
       {
         msg = "Erro: " + e.Message;
         string erroLog = "Função Consulta - Exceção: " + e.Message;
-        // db is still null if the failure comes before the connection exists, in which case this
-        // line throws instead of returning 0.
-        GlobalNfe.GravaLogDb(db.Db, erroLog);
+        // db is still null if the failure comes before the connection exists, in which case
+        // nothing is logged and 0 is still returned.
+        if (db != null)
+          GlobalNfe.GravaLogDb(db.Db, erroLog);
         return 0;
       }
     }
@@ -783,7 +785,8 @@ namespace DRABERIX.NFe40.Classes
       {
         msg = e.Message;
         string erroLog = "Função ConsultaCadastro - Exceção: " + e.Message;
-        GlobalNfe.GravaLogDb(db.Db, erroLog);
+        if (db != null)
+          GlobalNfe.GravaLogDb(db.Db, erroLog);
         return false;
       }
     }
