@@ -660,8 +660,8 @@ namespace DRABERIX.NFe40.Classes
             impostos.pis.pisNt.CodigoSituacaoTributaria = pisCodigoSituacaoTributaria.ToInt32().ToString().PadLeft(2, '0');
 
             // Situation "05" writes the non-taxed PIS group and also fills the separate PIS
-            // substitution group from the base, unit-rate and value fields. The substitution group
-            // takes the per-unit rate with four decimals.
+            // substitution group from the base, rate and value fields. The substitution group
+            // takes the percentage rate with two decimals.
             if (pisCodigoSituacaoTributaria == "05")
             {
                 impostos.pisSt = new DadosPisST();
@@ -669,7 +669,7 @@ namespace DRABERIX.NFe40.Classes
                 impostos.pisSt.impostoId = impostos.impostoId;
                 impostos.pisSt.quantidadeBaseCalculoProd = null;
                 impostos.pisSt.vlrBaseCalculo = pisVlrBC.ToString("0.00").Replace(",", ".");
-                impostos.pisSt.vlrAliquotaPis = pisAliquotaVlr.ToString("0.0000").Replace(",", ".");
+                impostos.pisSt.vlrAliquotaPis = pisAliquota.ToString("0.00").Replace(",", ".");
                 impostos.pisSt.vlrPIS = pisVlr.ToString("0.00").Replace(",", ".");
             }
         }
@@ -750,7 +750,7 @@ namespace DRABERIX.NFe40.Classes
             impostos.cofins.cofinsNt.codSituacaoTributaria = cofinsCodigoSituacaoTributaria.ToInt32().ToString().PadLeft(2, '0');
             impostos.cofins.cofinsNt.cofinsId = impostos.cofins.cofinsId;
 
-            // Situation "05" also fills the COFINS substitution group. Unlike PIS, it uses the
+            // Situation "05" also fills the COFINS substitution group. Like PIS, it uses the
             // percentage rate with two decimals rather than the per-unit rate.
             if (cofinsCodigoSituacaoTributaria == "05")
             {
@@ -957,13 +957,13 @@ namespace DRABERIX.NFe40.Classes
             string st = "40";
             try
             {
-                // Codes longer than two characters are read at index 1 and 2, so a three-character
-                // code such as origin plus situation gives the situation digits. Codes of two
-                // characters or fewer keep "40". Any code other than 40, 41 or 50 also keeps "40",
+                // Codes of two characters or more are trimmed and read from their last two
+                // characters, so a three-character code such as origin plus situation gives the
+                // situation digits. Shorter codes keep "40". Any code other than 40, 41 or 50 also keeps "40",
                 // which covers the default branch in diferenciaImpostos that routes unknown codes
                 // here.
-                if (icmsSitTrib.Length > 2)
-                    switch (icmsSitTrib.Substring(1, 2))
+                if (icmsSitTrib.Length >= 2)
+                    switch (icmsSitTrib.Trim().GetRight(2))
                     {
                         case "40":
                             st = (40).ToString();
