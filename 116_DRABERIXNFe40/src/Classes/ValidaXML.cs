@@ -28,8 +28,7 @@ namespace DRABERIX.NFe40.Classes
         }
 
         /// <summary>
-        /// Parse, schema and read errors are swallowed, so a failure can leave erros empty as if
-        /// the XML were valid.
+        /// Parse, schema and read errors are added to erros with their description.
         /// </summary>
         public void validaXML(string conteudoXmlArquivo, string _schema)
         {
@@ -67,9 +66,9 @@ namespace DRABERIX.NFe40.Classes
                     string conteudo = reader.Name;
                 }
             }
-            catch
+            catch (Exception ex)
             {
-
+                erros.Add(string.Format("\rDescrição do erro: {0}\r", ex.Message));
             }
         }
 
@@ -107,9 +106,9 @@ namespace DRABERIX.NFe40.Classes
 
                 reader.Close();
             }
-            catch
+            catch (Exception ex)
             {
-
+                erros.Add(string.Format("\rDescrição do erro: {0}\r", ex.Message));
             }
         }
 
