@@ -67,10 +67,10 @@ namespace DRABERIX.NFe40.LayoutsXml
             }
             catch
             {
-                // Any parse or conversion failure is reported with status 0 and a true first
-                // argument, so callers should check the status as well as that flag.
+                // Any parse or conversion failure is reported with status 0 and a false first
+                // argument.
                 Erros.Add("Erro na função de retorno de status");
-                return new SitRetorno(true, 0, "Erro na função de retorno de status", tipoTransacao, idnota);
+                return new SitRetorno(false, 0, "Erro na função de retorno de status", tipoTransacao, idnota);
             }
             return new SitRetorno(bSituacao, cStat, xMotivo, tipoTransacao, idnota);
         }
