@@ -60,10 +60,9 @@ namespace DRABERIX.NFe40.LayoutsXml
             }
             catch
             {
-                // On failure the result carries status 0 and a true first argument, so callers
-                // must check the status too.
+                // On failure the result carries status 0 and a false first argument.
                 DRABERIX.NFe40.Classes.Erros.Add("Erro na função de retorno de status");
-                return new SitRetorno(true, 0, "Erro na função de retorno de status", tipoTransacao, idnota);
+                return new SitRetorno(false, 0, "Erro na função de retorno de status", tipoTransacao, idnota);
             }
             return new SitRetorno(bSituacao, cStat, xMotivo, tipoTransacao, idnota);
         }
