@@ -59,15 +59,21 @@ namespace DRABERIX.NFe40
             arqvsNFE.Open();
             var arqNFEAtual = arqvsNFE.getArquivo(TipoArq);
 
+            // A file name left in the shared Config by an earlier XmlBase is cut off, so the file
+            // names below are appended to the directory again.
+            if (Config.DirectoryXsd.EndsWith(".xsd"))
+                Config.DirectoryXsd = Config.DirectoryXsd.Substring(0, Config.DirectoryXsd.LastIndexOf('\\') + 1);
+            if (Config.DirectoryTemplates.EndsWith(".xml"))
+                Config.DirectoryTemplates = Config.DirectoryTemplates.Substring(0, Config.DirectoryTemplates.LastIndexOf('\\') + 1);
+
             // The directory must not be empty: Substring on a zero-length string throws, and a
             // null path throws before that.
             var strBarra = Config.DirectoryXsd.Substring(Config.DirectoryXsd.Length - 1, 1);
             if (strBarra != "\\")
                 Config.DirectoryXsd += "\\";
 
-            // Config is shared, not copied, so this appends to the caller's object; building a
-            // second XmlBase with the same ConfigXml appends a second file name onto the first
-            // path.
+            // Config is shared, not copied, so this appends to the caller's object, which reads
+            // the schema path from it after building (RecepcaoNFe validates against it).
             Config.DirectoryXsd += arqNFEAtual.ArquivoXSD;
 
             strBarra = Config.DirectoryTemplates.Substring(Config.DirectoryTemplates.Length - 1, 1);
