@@ -211,11 +211,11 @@ namespace Draberix.OrderCheck.Application
                     // Orders from outside platforms are pulled in before the read, so the
                     // registers returned include them.
                     var taskTransaction = _easyChoppIntegrationService.GetNotIntegratedTransactions(companyId);
-                    await Task.Run(() => taskTransaction.ConfigureAwait(false)).ConfigureAwait(false);
+                    await taskTransaction.ConfigureAwait(false);
                 }
 
                 var taskOrderIntegration = GetNotIntegratedTransactions(companyId);
-                await Task.Run(() => taskOrderIntegration.ConfigureAwait(false)).ConfigureAwait(false);
+                await taskOrderIntegration.ConfigureAwait(false);
 
                 var orderCheckRegisters = await _orderCheckService.GetOrderCheckRegisters(companyId);
                 return orderCheckRegisters;
@@ -284,7 +284,7 @@ namespace Draberix.OrderCheck.Application
                         }
 
                         await _orderCheckService.Save(orderCheck).ConfigureAwait(false);
-                        var sendTask1 = SendOrderCheckMovement(order);
+                        var sendTask1 = SendOrderCheckMovement(orderCheck);
                         await Task.Run(() => sendTask1.ConfigureAwait(false)).ConfigureAwait(false);
                     }
                 }
@@ -531,6 +531,7 @@ namespace Draberix.OrderCheck.Application
                                 {
                                     foreach (var item in orderCheck.Items)
                                     {
+                                        item.PrintOut = !item.IsCanceled;
                                         item.CancelationTime = item.IsCanceled ? item.CancelationTime : ((status == Status.Transferred) ? new DateTime() : DateTime.UtcNow);
                                         item.IsCanceled = true;
                                         item.CancelationJustification = status == Status.Canceled ? "cancelado" : "transferido";
@@ -840,11 +841,11 @@ namespace Draberix.OrderCheck.Application
                     var legacyTask = _kdsLegacyService.GenerateOrderKdsLegacyPackages(orderCheckRequest);
                     var legacyCancelTask = _kdsLegacyService.GenerateCanceledOrderKdsLegacyPackages(orderCheckRequest);
 
-                    await Task.Run(() => remoteTask.ConfigureAwait(false)).ConfigureAwait(false);
-                    await Task.Run(() => kitchenTask.ConfigureAwait(false)).ConfigureAwait(false);
-                    await Task.Run(() => kitchenCancelTask.ConfigureAwait(false)).ConfigureAwait(false);
-                    await Task.Run(() => legacyTask.ConfigureAwait(false)).ConfigureAwait(false);
-                    await Task.Run(() => legacyCancelTask.ConfigureAwait(false)).ConfigureAwait(false);
+                    await remoteTask.ConfigureAwait(false);
+                    await kitchenTask.ConfigureAwait(false);
+                    await kitchenCancelTask.ConfigureAwait(false);
+                    await legacyTask.ConfigureAwait(false);
+                    await legacyCancelTask.ConfigureAwait(false);
 
                     // After the jobs are sent, items are set as printed so a later send does not
                     // print them again.
@@ -902,11 +903,11 @@ namespace Draberix.OrderCheck.Application
                     if (isEasyChoppEnabled)
                     {
                         var taskTransaction = _easyChoppIntegrationService.GetNotIntegratedTransactions(companyId);
-                        await Task.Run(() => taskTransaction.ConfigureAwait(false)).ConfigureAwait(false);
+                        await taskTransaction.ConfigureAwait(false);
                     }
 
                     var taskOrderIntegration = GetNotIntegratedTransactions(companyId);
-                    await Task.Run(() => taskOrderIntegration.ConfigureAwait(false)).ConfigureAwait(false);
+                    await taskOrderIntegration.ConfigureAwait(false);
                 }
 
                 var orderChecks = await _orderCheckService.GetOrderCheckMovements();
@@ -927,11 +928,11 @@ namespace Draberix.OrderCheck.Application
                     if (isEasyChoppEnabled)
                     {
                         var taskTransaction = _easyChoppIntegrationService.GetNotIntegratedTransactions(companyId);
-                        await Task.Run(() => taskTransaction.ConfigureAwait(false)).ConfigureAwait(false);
+                        await taskTransaction.ConfigureAwait(false);
                     }
 
                     var taskOrderIntegration = GetNotIntegratedTransactions(companyId);
-                    await Task.Run(() => taskOrderIntegration.ConfigureAwait(false)).ConfigureAwait(false);
+                    await taskOrderIntegration.ConfigureAwait(false);
                 }
 
                 var orderChecks = await _orderCheckService.GetOrdersMovements();
@@ -952,11 +953,11 @@ namespace Draberix.OrderCheck.Application
                     if (isEasyChoppEnabled)
                     {
                         var taskTransaction = _easyChoppIntegrationService.GetNotIntegratedTransactions(companyId);
-                        await Task.Run(() => taskTransaction.ConfigureAwait(false)).ConfigureAwait(false);
+                        await taskTransaction.ConfigureAwait(false);
                     }
 
                     var taskOrderIntegration = GetNotIntegratedTransactions(companyId);
-                    await Task.Run(() => taskOrderIntegration.ConfigureAwait(false)).ConfigureAwait(false);
+                    await taskOrderIntegration.ConfigureAwait(false);
                 }
 
                 var orderChecksItems = await _orderCheckService.GetOrderCheckMovementItems(orderCheckCode, compositionMembers);
@@ -1012,7 +1013,7 @@ namespace Draberix.OrderCheck.Application
                 CreditValue = totalValue.ToString(CultureInfo.InvariantCulture),
                 CompanyId = orderCheck.CompanyId,
                 CustomerId = customer.Id.ToString(),
-                SentWithSuccess = isEasyChopTransaction || (totalValue <= creditValue),
+                SentWithSuccess = isEasyChopTransaction || addCredit || (totalValue <= creditValue),
                 AddCredit = addCredit
             };
 
