@@ -69,6 +69,7 @@ namespace Draberix.OrderCheck.Application.Services
                 else
                 {
                     Token = _loginService.AccessToken;
+                    TokenExpiresAt = DateTime.MinValue;
                 }
 
                 var auth = request.Headers.Authorization;
@@ -84,7 +85,7 @@ namespace Draberix.OrderCheck.Application.Services
             }
             catch
             {
-                return null;
+                throw;
             }
         }
 
