@@ -100,8 +100,15 @@ namespace Draberix.OrderCheck.Infrastructure.Services
 
                 var taskCreditList = SendCustomerCreditList();
                 // Waits for the retry of all stored unsent movements before returning. An
-                // exception there is caught below, which saves this movement as unsent.
-                _ = await Task.Run(() => taskCreditList.ConfigureAwait(false)).ConfigureAwait(false);
+                // exception there leaves those movements for the next call; this movement was
+                // sent and stays marked sent.
+                try
+                {
+                    await taskCreditList.ConfigureAwait(false);
+                }
+                catch (Exception)
+                {
+                }
             }
             catch (Exception)
             {
@@ -130,7 +137,7 @@ namespace Draberix.OrderCheck.Infrastructure.Services
 
         /// <summary>
         /// Resends stored movements not yet marked sent, one at a time. A movement is marked sent
-        /// only on a null or empty reply; the others stay for the next call. An exception stops the
+        /// only on a null, empty or two-quote reply; the others stay for the next call. An exception stops the
         /// loop and propagates.
         /// </summary>
         public async Task SendCustomerCreditList()
@@ -152,7 +159,7 @@ namespace Draberix.OrderCheck.Infrastructure.Services
                         CardId = customerCredit.CardId
                     });
 
-                    if (string.IsNullOrEmpty(result))
+                    if (string.IsNullOrEmpty(result) || result == "\"\"")
                     {
                         customerCredit.SentWithSuccess = true;
                         SaveCustomerCreditMovement(customerCredit);
