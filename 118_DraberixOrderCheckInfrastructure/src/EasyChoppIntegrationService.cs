@@ -60,7 +60,7 @@ namespace Draberix.OrderCheck.Infrastructure.Services
                     }
 
                     // Next item number after the highest ItemId: items 1, 2 and 5 give 6, and an
-                    // empty check gives 1. Every item added from this order takes that value.
+                    // empty check gives 1. Each further item added from this order takes the next number.
                     var itemIndex = orderCheckMovementItems.Count > 0
                         ? orderCheckMovementItems.OrderBy(n => n.ItemId).Last().ItemId + 1
                         : 1;
@@ -92,6 +92,7 @@ namespace Draberix.OrderCheck.Infrastructure.Services
                             PlatformName = "easychopp",
                             ApplyServiceCharge = item.ApplyServiceCharge
                         });
+                        itemIndex++;
                     }
 
                     orderCheckMovement.CompanyId = orderCheckMovement.CompanyId;
