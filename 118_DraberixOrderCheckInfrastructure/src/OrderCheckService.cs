@@ -304,32 +304,30 @@ namespace Draberix.OrderCheck.Infrastructure.Services
 
             // The Priority picks which Fusillade-backed API client carries the request; any value
             // not listed falls back to UserInitiated.
-            Task<IEnumerable<OrderCheckRegisterModel>> getOrderCheckRegistersTask;
+            Func<Task<IEnumerable<OrderCheckRegisterModel>>> getOrderCheckRegistersTask;
             switch (priority)
             {
                 case Priority.Background:
-                    getOrderCheckRegistersTask = _apiService.Background.GetOrderCheckRegisters(companyId);
+                    getOrderCheckRegistersTask = () => _apiService.Background.GetOrderCheckRegisters(companyId);
                     break;
                 case Priority.UserInitiated:
-                    getOrderCheckRegistersTask = _apiService.UserInitiated.GetOrderCheckRegisters(companyId);
+                    getOrderCheckRegistersTask = () => _apiService.UserInitiated.GetOrderCheckRegisters(companyId);
                     break;
                 case Priority.Speculative:
-                    getOrderCheckRegistersTask = _apiService.Speculative.GetOrderCheckRegisters(companyId);
+                    getOrderCheckRegistersTask = () => _apiService.Speculative.GetOrderCheckRegisters(companyId);
                     break;
                 default:
-                    getOrderCheckRegistersTask = _apiService.UserInitiated.GetOrderCheckRegisters(companyId);
+                    getOrderCheckRegistersTask = () => _apiService.UserInitiated.GetOrderCheckRegisters(companyId);
                     break;
             }
             var isConnected = await _connectivityService.IsConnected();
             if (isConnected)
             {
-                // The task was created once above, so every retry awaits the same task; a
-                // WebException it already holds is rethrown each attempt rather than a new request
-                // being made. Waits are 2, 4, 8, 16 and 32 seconds, about a minute in all before
-                // the last failure propagates.
+                // Each attempt makes a new request. Waits are 2, 4, 8, 16 and 32 seconds, about a
+                // minute in all before the last failure propagates.
                 var orderCheckRegisters = await Policy.Handle<WebException>()
                     .WaitAndRetryAsync(5, retryAttempt => TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)))
-                    .ExecuteAsync(() => getOrderCheckRegistersTask);
+                    .ExecuteAsync(getOrderCheckRegistersTask);
                 // Only registers whose IsActive is true survive; a null IsActive counts as
                 // inactive.
                 resultList = orderCheckRegisters.Select(n => new OrderCheckRegisterModel
@@ -417,9 +415,9 @@ namespace Draberix.OrderCheck.Infrastructure.Services
         {
             var orderCheckItems = await GetOrderCheckMovementItems(orderCheckCode, false);
 
-            // Throws when the check has no items, since GetOrderCheckMovementItems then returns
-            // null.
-            var items = orderCheckItems.Where(n => n.CompositionMembers?.Count() > 0).ToList();
+            // Returns an empty list when the check has no items, since GetOrderCheckMovementItems
+            // then returns null.
+            var items = orderCheckItems?.Where(n => n.CompositionMembers?.Count() > 0).ToList() ?? new List<OrderCheckItemModel>();
             return items;
         }
         
