@@ -146,14 +146,14 @@ namespace Draberix.OrderCheck.Infrastructure.Services
 
                         var sendOrder = SendOrderKdsLegacyPackage(orderKdsLegacyPackage, apiUrl);
 
-                        await Task.Run(() => sendOrder.ConfigureAwait(false)).ConfigureAwait(false);
+                        await sendOrder.ConfigureAwait(false);
                     }
                     else
                     {
                         // apiUrl is still "" here whenever no printer matched.
                         var retryOrder = RetrySendOrderOrderKdsLegacy(apiUrl);
 
-                        await Task.Run(() => retryOrder.ConfigureAwait(false)).ConfigureAwait(false);
+                        await retryOrder.ConfigureAwait(false);
                     }
                 }
             }
@@ -239,13 +239,13 @@ namespace Draberix.OrderCheck.Infrastructure.Services
 
                         var sendOrder = SendCancelOrderKdsLegacyPackage(orderKdsLegacyPackage, apiUrl);
 
-                        await Task.Run(() => sendOrder.ConfigureAwait(false)).ConfigureAwait(false);
+                        await sendOrder.ConfigureAwait(false);
                     }
                     else
                     {
                         var retryOrder = RetrySendCanceledOrderKdsLegacy(apiUrl);
 
-                        await Task.Run(() => retryOrder.ConfigureAwait(false)).ConfigureAwait(false);
+                        await retryOrder.ConfigureAwait(false);
                     }
                 }
             }
@@ -304,7 +304,7 @@ namespace Draberix.OrderCheck.Infrastructure.Services
 
             // Every send, whether it succeeded or not, is followed by a pass over the stored queue
             // to the same address.
-            await Task.Run(() => RetrySendOrderOrderKdsLegacy(apiUrl).ConfigureAwait(false)).ConfigureAwait(false);
+            await RetrySendOrderOrderKdsLegacy(apiUrl).ConfigureAwait(false);
         }
 
         public async Task SendCancelOrderKdsLegacyPackage(OrderKdsLegacyCanceledModel package, string apiUrl)
@@ -320,7 +320,7 @@ namespace Draberix.OrderCheck.Infrastructure.Services
                 await Task.Run(() => SaveCanceledOrderKdsLegacyPackages(package)).ConfigureAwait(false);
             }
 
-            await Task.Run(() => RetrySendCanceledOrderKdsLegacy(apiUrl).ConfigureAwait(false)).ConfigureAwait(false);
+            await RetrySendCanceledOrderKdsLegacy(apiUrl).ConfigureAwait(false);
         }
 
         /// <summary>
@@ -389,7 +389,8 @@ namespace Draberix.OrderCheck.Infrastructure.Services
                 {
                     for (int i = 0; i < counter; i++)
                     {
-                        _persistRepository.Delete(listSaleOrderPackage[i].Key);
+                        if (listSaleOrderPackage[i].EmissionDate < DateTime.Now.AddHours(-1))
+                            _persistRepository.Delete(listSaleOrderPackage[i].Key);
                     }
                 }
             }
@@ -457,7 +458,8 @@ namespace Draberix.OrderCheck.Infrastructure.Services
                 {
                     for (int i = 0; i < counter; i++)
                     {
-                        _cancelPersistRepository.Delete(listCanceledSaleOrderPackage[i].Key);
+                        if (listCanceledSaleOrderPackage[i].EmissionDate < DateTime.Now.AddHours(-1))
+                            _cancelPersistRepository.Delete(listCanceledSaleOrderPackage[i].Key);
                     }
                 }
             }
