@@ -232,12 +232,9 @@ namespace Draberix.OrderCheck.Infrastructure.Services
                                 }
                                 else
                                 {
-                                    // This lookup matches on the printer's own origin, which is
-                                    // null or empty here, while the check above looks for a
-                                    // package whose Origin is null. A printer with an empty-string
-                                    // origin can therefore pass the check and then fail to be
-                                    // found, which makes First throw.
-                                    var existingPackage = packages.First(n => n.Printer.Id == printer.PrinterId && n.Origin == printer.OrderOriginName);
+                                    // This lookup uses the same null-origin match as the check
+                                    // above, so it finds the package the check found.
+                                    var existingPackage = packages.First(n => n.Printer.Id == printer.PrinterId && (n.Origin) == null);
                                     existingPackage?.Items.Add(new RemotePrintingItem
                                     {
                                         Observation = itemOrder.Observation,
@@ -424,10 +421,9 @@ namespace Draberix.OrderCheck.Infrastructure.Services
                                 }
                                 else
                                 {
-                                    // Like the order fallback, this looks up by the printer's
-                                    // origin, not by null, so it can disagree with the check above
-                                    // and throw.
-                                    var existingPackage = packages.First(n => n.Printer.Id == printer.PrinterId && n.Origin == printer.OrderOriginName);
+                                    // Like the order fallback, this looks up by null origin, the
+                                    // same match as the check above.
+                                    var existingPackage = packages.First(n => n.Printer.Id == printer.PrinterId && (n.Origin) == null);
                                     existingPackage?.Items.Add(new RemotePrintingItem
                                     {
                                         Observation = itemOrder.Observation,
@@ -673,10 +669,9 @@ namespace Draberix.OrderCheck.Infrastructure.Services
             {
                 try
                 {
-                    // CreatedOn is set from DateTime.Now but is compared here with UtcNow. How old
-                    // a package can be before it is dropped therefore shifts by the machine's UTC
-                    // offset instead of being exactly five minutes.
-                    if (package.CreatedOn >= DateTime.UtcNow.AddMinutes(-5))
+                    // CreatedOn is set from DateTime.Now and is compared here with local time, so
+                    // a package is dropped once it is more than five minutes old.
+                    if (package.CreatedOn >= DateTime.Now.AddMinutes(-5))
                     {
                         // Once a printer fails, later packages for the same IP address or Windows
                         // printer name are skipped in this pass. They stay stored and are tried
@@ -710,13 +705,15 @@ namespace Draberix.OrderCheck.Infrastructure.Services
                 catch
                 {
                     // When any package throws, every package before it in the list is deleted,
-                    // whether it printed or not. The package that threw is kept, and counter is
+                    // unless its printer failed in this pass. The package that threw is kept, and counter is
                     // not increased, so after a throw the same earlier range is deleted again.
                     if (counter > 0)
                     {
                         for (int cs = 0; cs < counter; cs++)
                         {
-                            _remotePrintingPersistRepository.Delete(listRemotePrintingPackage[cs].Key);
+                            var earlierPrinter = listRemotePrintingPackage[cs].Printer;
+                            if (earlierPrinter == null || (!listPrinterError.Contains(earlierPrinter.IpAddress) && !listPrinterError.Contains(earlierPrinter.WindowsPrinterName ?? "")))
+                                _remotePrintingPersistRepository.Delete(listRemotePrintingPackage[cs].Key);
                         }
                     }
                 }
