@@ -211,10 +211,10 @@ namespace Draberix.OrderCheck.Infrastructure.Services
             if (isConnected)
             {
                 // Only WebException is retried, up to 5 more times after the first failure,
-                // waiting 2, 4, 8, 16 and 32 seconds between attempts. The lambda returns the same
-                // task created above, so a retry awaits that already-finished task again rather
-                // than issuing a new request.
-                var result = await Policy.Handle<WebException>().WaitAndRetryAsync(5, retryAttempt => TimeSpan.FromSeconds(Math.Pow(2, retryAttempt))).ExecuteAsync(() => getServiceChargesTask);
+                // waiting 2, 4, 8, 16 and 32 seconds between attempts. The first attempt awaits the
+                // task created above; each retry issues a new request.
+                var attempt = 0;
+                var result = await Policy.Handle<WebException>().WaitAndRetryAsync(5, retryAttempt => TimeSpan.FromSeconds(Math.Pow(2, retryAttempt))).ExecuteAsync(() => attempt++ == 0 ? getServiceChargesTask : RequestServiceCharges(priority, companyId));
                 // Copies only name, rate and the two calculated totals; the per-guest values come
                 // back at their defaults until recalculated.
                 serviceCharges = result.Select(n => new ServiceChargeModel() { CalculatedTotalValue = n.CalculatedTotalValue, CalculatedValue = n.CalculatedValue, Name = n.Name, Value = n.Value });
@@ -223,6 +223,19 @@ namespace Draberix.OrderCheck.Infrastructure.Services
             else
             {
                 return serviceCharges;
+            }
+        }
+
+        private Task<IEnumerable<ServiceChargeModel>> RequestServiceCharges(Priority priority, int companyId)
+        {
+            switch (priority)
+            {
+                case Priority.Background:
+                    return _apiService.Background.GetServiceCharges(companyId);
+                case Priority.Speculative:
+                    return _apiService.Speculative.GetServiceCharges(companyId);
+                default:
+                    return _apiService.UserInitiated.GetServiceCharges(companyId);
             }
         }
     }
