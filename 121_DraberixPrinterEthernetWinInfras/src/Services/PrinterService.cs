@@ -1630,7 +1630,7 @@ namespace Draberix.Printer.EthernetWin.Infrastructure.Services
                 return Task.FromResult(false);
             }
 
-            return Task.FromResult(true);
+            return Task.FromResult(false);
         }
 
         public Task<bool> PrintWithdrawal(HeaderInformation headerInformation, double value, string observation, int index)
@@ -1682,7 +1682,7 @@ namespace Draberix.Printer.EthernetWin.Infrastructure.Services
                 return Task.FromResult(false);
             }
 
-            return Task.FromResult(true);
+            return Task.FromResult(false);
         }
 
 
@@ -2915,7 +2915,7 @@ namespace Draberix.Printer.EthernetWin.Infrastructure.Services
                         if (textItem.Text?.Length > charactersNumber && !isCondensedText)
                         {
                             var text1 = textItem.Text;
-                            var chunked = Enumerable.Range(0, text1.Length / charactersNumber).Select(i => text1.Substring(i * charactersNumber, charactersNumber)).ToList();
+                            var chunked = Enumerable.Range(0, (text1.Length + charactersNumber - 1) / charactersNumber).Select(i => text1.Substring(i * charactersNumber, Math.Min(charactersNumber, text1.Length - i * charactersNumber))).ToList();
                             foreach (var subText in chunked)
                             {                                
                                 printDataList.Add(textItem.TextFormat?.CenteredText == true ? StringHelper.FillRl(subText, charactersNumber) : subText);
@@ -2924,7 +2924,7 @@ namespace Draberix.Printer.EthernetWin.Infrastructure.Services
                         else if (textItem.Text?.Length > charactersNumberCondensed && isCondensedText)
                         {
                             var text1 = textItem.Text;
-                            var chunked = Enumerable.Range(0, text1.Length / charactersNumberCondensed).Select(i => text1.Substring(i * charactersNumberCondensed, charactersNumberCondensed)).ToList();
+                            var chunked = Enumerable.Range(0, (text1.Length + charactersNumberCondensed - 1) / charactersNumberCondensed).Select(i => text1.Substring(i * charactersNumberCondensed, Math.Min(charactersNumberCondensed, text1.Length - i * charactersNumberCondensed))).ToList();
                             foreach (var subText in chunked)
                             {
                                 printDataList.Add(textItem.TextFormat.CenteredText == true ? StringHelper.FillRl(subText, charactersNumberCondensed) : subText);
@@ -3435,7 +3435,7 @@ namespace Draberix.Printer.EthernetWin.Infrastructure.Services
                 return Task.FromResult(false);
             }
 
-            return Task.FromResult(true);
+            return Task.FromResult(false);
 
         }
 
@@ -3465,7 +3465,7 @@ namespace Draberix.Printer.EthernetWin.Infrastructure.Services
                     formatTextList.Add(
                         new FormattedText
                         {
-                            Text = new string(' ', (leftSpace - n.Trim().Length) / 2) + n.Trim(),
+                            Text = new string(' ', Math.Max(0, (leftSpace - n.Trim().Length) / 2)) + n.Trim(),
                             TextFormat = new TextFormat
                             {
                                 CenteredText = false,
@@ -3490,7 +3490,7 @@ namespace Draberix.Printer.EthernetWin.Infrastructure.Services
                         if (textItem.Text?.Length > charactersNumber)
                         {
                             var text1 = textItem.Text;
-                            var chunked = Enumerable.Range(0, text1.Length / charactersNumber).Select(i => text1.Substring(i * charactersNumber, charactersNumber)).ToList();
+                            var chunked = Enumerable.Range(0, (text1.Length + charactersNumber - 1) / charactersNumber).Select(i => text1.Substring(i * charactersNumber, Math.Min(charactersNumber, text1.Length - i * charactersNumber))).ToList();
                             foreach (var subText in chunked)
                             {
                                 printDataList.Add(textItem.TextFormat?.CenteredText == true ? StringHelper.FillRl(subText, charactersNumber) : subText);
