@@ -14,10 +14,10 @@ namespace Draberix.Printer.EthernetWin.Infrastructure.Bematech
     public class BematechPrinterService : IEthernetWinPrinterService
     {
         /// <summary>
-        /// One socket for the service's lifetime; a failed open closes it, so later opens on this
-        /// instance cannot reuse it.
+        /// Socket used for printing; a failed open or a close replaces it with a fresh one, so later
+        /// opens on this instance can connect again.
         /// </summary>
-        private readonly System.Net.Sockets.Socket _socket = new System.Net.Sockets.Socket(
+        private System.Net.Sockets.Socket _socket = new System.Net.Sockets.Socket(
             System.Net.Sockets.SocketType.Stream,
             System.Net.Sockets.ProtocolType.IP);
 
@@ -179,6 +179,7 @@ namespace Draberix.Printer.EthernetWin.Infrastructure.Bematech
                     catch
                     {
                         this._socket.Close();
+                        this._socket = CreateSocket();
                         return false;
                     }
                 case PrinterType.WindowDriver:
@@ -194,12 +195,19 @@ namespace Draberix.Printer.EthernetWin.Infrastructure.Bematech
             {
                 case PrinterType.Socket:
                     this._socket.Shutdown(System.Net.Sockets.SocketShutdown.Both);
-                    // Passing true allows the socket to be reused after disconnecting.
-                    this._socket.Disconnect(true);
+                    // A fresh socket replaces the closed one so the next open can connect.
+                    this._socket.Close();
+                    this._socket = CreateSocket();
                     break;
                 case PrinterType.WindowDriver:
                     break;
             }
+        }
+        private static System.Net.Sockets.Socket CreateSocket()
+        {
+            return new System.Net.Sockets.Socket(
+                System.Net.Sockets.SocketType.Stream,
+                System.Net.Sockets.ProtocolType.IP);
         }
         #endregion
 
