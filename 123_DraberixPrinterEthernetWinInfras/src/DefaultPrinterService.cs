@@ -14,10 +14,10 @@ namespace Draberix.Printer.EthernetWin.Infrastructure.Default
     public  class DefaultPrinterService : IEthernetWinPrinterService
     {
         /// <summary>
-        /// One socket for the service's lifetime; after OpenConnection fails it is closed and
-        /// cannot be reused.
+        /// One socket at a time; after a failed open or a close it is closed and replaced with a new
+        /// one.
         /// </summary>
-        readonly Socket _socket = new Socket(SocketType.Stream, ProtocolType.IP);
+        Socket _socket = new Socket(SocketType.Stream, ProtocolType.IP);
         private DefaultPrinterConfiguration _configuration = new DefaultPrinterConfiguration();
 
         public IEthernetWinPrinterConfiguration PrinterConfiguration
@@ -39,10 +39,11 @@ namespace Draberix.Printer.EthernetWin.Infrastructure.Default
             switch (_configuration.Type)
             {
                 case PrinterType.ETHERNETNETWORK:
-                    // Shutdown before Disconnect so pending output is flushed; Disconnect(true)
-                    // allows the socket to connect again.
+                    // Shutdown before Close so pending output is flushed; a new socket replaces
+                    // the closed one so the next open can connect again.
                     _socket.Shutdown(SocketShutdown.Both);
-                    _socket.Disconnect(true);
+                    _socket.Close();
+                    _socket = new Socket(SocketType.Stream, ProtocolType.IP);
                     return;
                 case PrinterType.ETHERNETWINDOWS:
                     return;
@@ -336,6 +337,7 @@ namespace Draberix.Printer.EthernetWin.Infrastructure.Default
                     catch
                     {
                         _socket.Close();
+                        _socket = new Socket(SocketType.Stream, ProtocolType.IP);
                         return false;
                     }
                 case PrinterType.ETHERNETWINDOWS:
