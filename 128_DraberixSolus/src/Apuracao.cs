@@ -439,6 +439,7 @@ namespace Draberix.Solus
               "  WHERE (DTEMISSAO BETWEEN " + dbu.QuotedStr(db.getDbDateValue(enmTypeDateField.Date, DtInicial)) + " AND " + dbu.QuotedStr(db.getDbDateValue(enmTypeDateField.Date, DtFinal)) + " )" +
               "  AND CODBARRA = " + dbu.QuotedStr(CodBarra);
 
+          ds = new DataSet();
           try
           {
               ds = db.AsDataset(sql, ("CODBARRA"));
@@ -471,6 +472,7 @@ namespace Draberix.Solus
               "     AND " + dbu.QuotedStr(db.getDbDateValue(enmTypeDateField.Date, DtFinal)) + " ) " +
               "     AND E.STATUS_NF <> 'CA' " +
               "     AND I.CODBARRA = " + dbu.QuotedStr(CodBarra);
+          ds = new DataSet();
           try
           {
               ds = db.AsDataset(sql, ("CODBARRA"));
@@ -503,6 +505,7 @@ namespace Draberix.Solus
               "     AND " + dbu.QuotedStr(db.getDbDateValue(enmTypeDateField.Date, DtFinal)) + ") " +
               "     AND E.STATUS_NF <> 'CA' " +
               "     AND I.CODBARRA = " + dbu.QuotedStr(CodBarra);
+          ds = new DataSet();
           try
           {
               ds = db.AsDataset(sql, ("CODBARRA"));
@@ -538,6 +541,7 @@ namespace Draberix.Solus
               "     AND P.IMPORTACAO = 'N' " +
               "     AND I.CODBARRA = " + dbu.QuotedStr(CodBarra);
 
+          ds = new DataSet();
           try
           {
               ds = db.AsDataset(sql, ("CODBARRA"));
@@ -602,7 +606,7 @@ namespace Draberix.Solus
               " ON( P.IDVDAPDV = I.IDVDAPDV ) " +
               " WHERE " +
               "     ( P.DTEMISSAO BETWEEN " + dbu.QuotedStr(db.getDbDateValue(enmTypeDateField.Date, dtInicial)) + " " +
-              "     AND " + dbu.QuotedStr(db.getDbDateValue(enmTypeDateField.Date, dtFinal)) + " ) AND P.CODMOVIMENTO = 100 AND P.CANCELADO = 'N' AND I.CANCELADO = 'N' " +
+              "     AND " + dbu.QuotedStr(db.getDbDateValue(enmTypeDateField.Date, dtFinal)) + " ) AND P.CODMOVIMENTO = 100 AND P.CANCELADO = 'N' AND I.CANCELADO = 'N' AND (I.IMPORTADO = 'S' and P.CODCOMANDA is not null or I.IMPORTADO = 'N') " +
               " GROUP BY I.CODBARRA";
 
           try
@@ -644,6 +648,7 @@ namespace Draberix.Solus
           }
           catch
           {
+              ds = new DataSet();
               LogApuracao("Erro em SQL :" + sql);
           }
           try
@@ -680,6 +685,7 @@ namespace Draberix.Solus
           }
           catch
           {
+              ds = new DataSet();
               LogApuracao("Erro em SQL :" + sql);
           }
           try
@@ -716,6 +722,7 @@ namespace Draberix.Solus
           }
           catch
           {
+              ds = new DataSet();
               LogApuracao("Erro em SQL : " + sql);
           }
           try
@@ -753,6 +760,7 @@ namespace Draberix.Solus
           }
           catch
           {
+              ds = new DataSet();
               LogApuracao("Erro em SQL :" + sql);
           }
           try
@@ -786,6 +794,7 @@ namespace Draberix.Solus
           }
           catch
           {
+              ds = new DataSet();
               LogApuracao("Erro em SQL :" + sql);
           }
           try
