@@ -34,8 +34,8 @@ namespace Draberix.Solus
         /// <param name="id">key</param>
         public override void Open(Int32 id)
         {
-            // Reads the row by the ID column and does nothing when no row matches.
-            DataSet ds = db.AsDataset(" Select * from HISTORICOBLOQCLI where ID = " + id.ToString());
+            // Reads the row by the IDHISTORICOBLOQCLI column and does nothing when no row matches.
+            DataSet ds = db.AsDataset(" Select * from HISTORICOBLOQCLI where IDHISTORICOBLOQCLI = " + id.ToString());
             if ((ds.Tables.Count > 0) && (ds.Tables[0].Rows.Count > 0))
             {
                 Tab.IDHISTORICOBLOQCLI = ConvertValue.ToInt("IDHISTORICOBLOQCLI", ds);
