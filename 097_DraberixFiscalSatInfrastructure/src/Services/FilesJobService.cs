@@ -49,7 +49,7 @@ namespace Draberix.Fiscal.Sat.Infrastructure.Services
                 // GetLastDate never returns anything older than sixty days ago, so files outside
                 // that window are never picked up.
                 var lastDate = isReprocessing ? DateTime.Now.AddDays(-60) : GetLastDate().Result;
-                var files = GetFilesFromDirectory(userFilePath + "\\CFe", lastDate, isReprocessing);
+                var files = GetFilesFromDirectory(Path.Combine(userFilePath, "CFe"), lastDate, isReprocessing);
                 if (files.Count > 0)
                 {
                     foreach (var file in files)
