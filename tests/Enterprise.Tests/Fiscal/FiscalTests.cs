@@ -170,6 +170,15 @@ namespace Enterprise.Tests.Fiscal
         }
 
         [Fact]
+        public async Task Sat_AnItemWithoutNameFailsWithTheErrorCodeInsteadOfAnEmptyResult()
+        {
+            var result = await new FiscalBaseService().CompleteSale(Configuration(FiscalType.Sat), Sale(Item("123", null, 1, 7.5)));
+
+            Assert.False(result.Completed);
+            Assert.Equal(2, result.Code);
+        }
+
+        [Fact]
         public async Task Sat_OnlyTheLastSaleCanBeCancelled()
         {
             var configuration = Configuration(FiscalType.Sat);
