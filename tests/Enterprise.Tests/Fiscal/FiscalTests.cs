@@ -9,6 +9,7 @@ using System.Threading.Tasks;
 using Akavache;
 using Draberix.Fiscal.Application.Enums;
 using Draberix.Fiscal.Application.Model;
+using Draberix.Fiscal.Core.Validators;
 using Draberix.Fiscal.Infrastructure.Services;
 using Draberix.Fiscal.NFCe.Infrastructure.Services;
 using Draberix.Fiscal.Sat.Application;
@@ -261,6 +262,12 @@ namespace Enterprise.Tests.Fiscal
 
             Assert.Equal(10.0, Math.Round(items.Sum(n => n.DiscountValue), 2));
             Assert.All(items, n => Assert.True(n.DiscountValue > 3.3 && n.DiscountValue < 3.4));
+        }
+
+        [Fact]
+        public void Gtin_AValidFourteenDigitCodeIsKept()
+        {
+            Assert.Equal("78910003155076", GtinValidator.GtinValidation("78910003155076"));
         }
 
         [Fact]
