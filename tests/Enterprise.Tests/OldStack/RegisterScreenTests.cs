@@ -136,6 +136,33 @@ namespace Enterprise.Tests.OldStack
         }
 
         [Fact]
+        public void QueryWizardAddsTheFilterToTheWhereOfItsSql()
+        {
+            DatabaseConnection db = _Db.Open();
+            db.ToModify("INSERT INTO CDGRUPOS (CODGRUPO, DESCRICAO, INATIVO) VALUES (800, 'ACOUGUE', 'N')");
+            db.ToModify("INSERT INTO CDGRUPOS (CODGRUPO, DESCRICAO, INATIVO) VALUES (801, 'ACOUGUE', 'S')");
+
+            AdvancedQuery avq = new AdvancedQuery(db, "Teste", "PesquisaGrupoFaixa");
+            avq.Table = "CDGRUPOS";
+            avq.Sql = "SELECT CODGRUPO, DESCRICAO FROM CDGRUPOS WHERE CODGRUPO BETWEEN 800 AND 899";
+            avq.AditionalFilter = " INATIVO = 'N' ";
+            avq.AddColumn("Código", "CODGRUPO", 40, HorizontalAlignment.Right);
+            avq.AddColumn("Descrição", "DESCRICAO", 300, HorizontalAlignment.Left);
+            Ui.WhenOpen(f => f == avq, f =>
+            {
+                avq.Query.cbCampo1.SelectedIndex = 1;
+                avq.Query.cbRegra1.SelectedIndex = 0;   // "="
+                avq.Query.txtCriterio1.Text = "%";
+                avq.Query.ToConsult();
+                avq.ToConfirm();
+                if (avq.Visible) avq.Close();
+            });
+
+            Assert.True(avq.Confirmed());
+            Assert.Equal(800, avq.ID.ToInt());
+        }
+
+        [Fact]
         public void SearchSqlAppliesRuleAndInactiveFilter()
         {
             SearchBaseCadastro.MostraInativo = false;
