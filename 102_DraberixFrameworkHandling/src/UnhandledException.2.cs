@@ -64,13 +64,13 @@ namespace Draberix.Framework.Handling
         public override IDictionary Data
         {
             // Data, HelpLink, Source and StackTrace all come from the inner exception. Without
-            // one, the getters return null and the setters do nothing.
+            // one, Data is the exception's own and the others return null or do nothing.
             get
             {
                 if (this.InnerException != null)
                     return this.InnerException.Data;
 
-                return null;
+                return base.Data;
             }
         }
 
