@@ -21,20 +21,15 @@ namespace System
         }
 
         /// <summary>
-        /// Found means a non-null match, so a match that is itself null, or a default value type,
-        /// counts as not found.
+        /// Found means any element that matches, a null or default value included.
         /// </summary>
         public static bool Exists<T>(this System.Linq.IQueryable<T> source, Predicate<T> match)
         {
-            object obj;
-
             if (match != null)
             {
                 // The predicate is wrapped as a lambda, so the query provider gets a delegate
                 // invocation and may be unable to translate it.
-                obj = source.FirstOrDefault(t => match(t));
-
-                return obj != null;
+                return source.Any(t => match(t));
             }
             else
             {
