@@ -83,11 +83,9 @@ namespace LayoutImpressao
                     if (linha.Length > lineLength)
                     {
                         int j = 0;
-                        // The chunk count is length / lineLength + 1. When the length is an exact
-                        // multiple, the last slot is never filled and stays null. For example, 80
-                        // characters at width 40 give slots of 40, 40 and null, and the null is
-                        // still added to newValue.
-                        string[] linhasMaiores = new string[linha.Length / lineLength + 1];
+                        // The chunk count is (length - 1) / lineLength + 1, one per chunk. For
+                        // example, 80 characters at width 40 give slots of 40 and 40.
+                        string[] linhasMaiores = new string[(linha.Length - 1) / lineLength + 1];
                         for (j= 0; j < linha.Length; j++)
                             linhasMaiores[j / lineLength] += linha[j];
                         foreach(string linhaNova in linhasMaiores)
@@ -104,7 +102,7 @@ namespace LayoutImpressao
             else
             {
                 // This branch runs when only bare "\n" separators are present. Otherwise it
-                // behaves like the branch above, including the trailing null chunk.
+                // behaves like the branch above.
                 if (value.Contains("\n"))
                 {
                     string[] valorSeparado = value.Split('\n');
@@ -113,7 +111,7 @@ namespace LayoutImpressao
                         if (linha.Length > lineLength)
                         {
                             int j = 0;
-                            string[] linhasMaiores = new string[linha.Length / lineLength + 1];
+                            string[] linhasMaiores = new string[(linha.Length - 1) / lineLength + 1];
                             for (j = 0; j < linha.Length; j++)
                                 linhasMaiores[j / lineLength] += linha[j];
                             foreach (string linhaNova in linhasMaiores)
@@ -129,13 +127,11 @@ namespace LayoutImpressao
                 }
                 else
                 {
-                    // There is no line break anywhere. len / lineLength is integer division, so
-                    // the Math.Round does nothing and the array size is floor(len/lineLength)+1.
-                    // For example, 45 characters at width 40 give 2 slots (40 and 5), and 40
-                    // characters give 2 slots where the second is null. An empty value returns one
-                    // null entry.
+                    // There is no line break anywhere. The array size is len / lineLength rounded
+                    // up. For example, 45 characters at width 40 give 2 slots (40 and 5), and 40
+                    // characters give 1 slot. An empty value returns no entry.
                     int len = value.Length;
-                    decimal valLimitLine = Math.Round((decimal)(len / lineLength), MidpointRounding.AwayFromZero) +1;
+                    decimal valLimitLine = Math.Ceiling((decimal)len / lineLength);
                     string[] linhasMaiores = new string[Convert.ToInt32(valLimitLine)];
                     for (int i = 0; i < len; i++)
                         linhasMaiores[i / lineLength] += value[i];
