@@ -34,6 +34,20 @@ namespace Enterprise.Tests.Framework
             Assert.Equal("127.0.0.1", XmlFileHelper.Deserialize<DraberixDbSetting>(file).Server);
         }
 
+        /// <summary>
+        /// A save over the settings file that fails (binary, for a class that isn't [Serializable])
+        /// leaves the file as it was.
+        /// </summary>
+        [Fact]
+        public void XmlFileHelperKeepsTheFileWhenTheSaveFails()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "draberix_cfg_" + Guid.NewGuid().ToString("N"), "db.xml");
+            Assert.True(XmlFileHelper.Serialize(file, new DraberixDbSetting { Server = "127.0.0.1" }));
+
+            Assert.False(XmlFileHelper.TrySerialize(file, new DraberixDbSetting { Server = "outro" }, SerializeFormat.Binary, true));
+            Assert.Equal("127.0.0.1", XmlFileHelper.Deserialize<DraberixDbSetting>(file).Server);
+        }
+
         [Fact]
         public void EncryptDecryptAndHash()
         {
