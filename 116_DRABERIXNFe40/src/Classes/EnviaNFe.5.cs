@@ -203,6 +203,9 @@ namespace DRABERIX.NFe40.Classes
             config.PathCfgArquivosNFE = ar.GetValue("pathConfigArquivosNFe", typeof(string)).ToString();
             config.PathConfigWS = ar.GetValue("pathConfigWS", typeof(string)).ToString();
             config.ArquivosNFe = ar.GetValue("arquivosNFe", typeof(string)).ToString();
+            // The XML writers join the CNPJ folder straight onto this path, so it ends with "\".
+            if (config.ArquivosNFe != "" && config.ArquivosNFe[config.ArquivosNFe.Length - 1] != '\\')
+                config.ArquivosNFe += "\\";
             config.PathReports = ar.GetValue("pathReports", typeof(string)).ToString();
 
             DataSet dsCertificado = dbDraberix.Db.GetDataSet("SELECT CAMINHO_CERTIFICADO FROM CDEMPRESAS WHERE AUTENTICACAO = " + autenticacao.ToQuoted());
