@@ -39,8 +39,8 @@ namespace DRABERIX.NFe31
         {
             try
             {
-                return (this.db.ExecuteNonQuery("select count(*) from param where usuario = " + EscapaAspas(Usuario).ToQuoted()
-                                      + "and senha = " + EscapaAspas(Criptografy.Crypto(Senha)).ToQuoted()).ToInt32() != 0);
+                return (this.db.GetDataSet("select count(*) from param where usuario = " + EscapaAspas(Usuario).ToQuoted()
+                                      + "and senha = " + EscapaAspas(Criptografy.Crypto(Senha)).ToQuoted()).Tables[0].Rows[0][0].ToInt32() != 0);
             }
             catch
             {
