@@ -504,7 +504,7 @@ namespace DRABERIX.NFe31
 			impostos.pis.pisNt.CodigoSituacaoTributaria = pisCodigoSituacaoTributaria.ToInt32().ToString().PadLeft(2,'0');
 
 			// Only CST "05", as an exact string, also produces a PIS ST group on the parent. It
-			// carries base, per-unit value with four decimals, and amount, while the per-product
+			// carries base, percentage rate with two decimals, and amount, while the per-product
 			// fields stay null.
 			if (pisCodigoSituacaoTributaria == "05") {
 				impostos.pisSt = new DadosPisST();
@@ -512,7 +512,7 @@ namespace DRABERIX.NFe31
 				impostos.pisSt.impostoId = impostos.impostoId;
 				impostos.pisSt.quantidadeBaseCalculoProd = null;
 				impostos.pisSt.vlrBaseCalculo = pisVlrBC.ToString("0.00").Replace(",",".");
-				impostos.pisSt.vlrAliquotaPis = pisAliquotaVlr.ToString("0.0000").Replace(",",".");
+				impostos.pisSt.vlrAliquotaPis = pisAliquota.ToString("0.00").Replace(",",".");
 				impostos.pisSt.vlrPIS = pisVlr.ToString("0.00").Replace(",",".");
 			}
 		}
@@ -592,8 +592,7 @@ namespace DRABERIX.NFe31
 			impostos.cofins.cofinsNt.codSituacaoTributaria = cofinsCodigoSituacaoTributaria.ToInt32().ToString().PadLeft(2,'0');
 			impostos.cofins.cofinsNt.cofinsId = impostos.cofins.cofinsId;
 			// As with PIS, CST "05" adds an ST group on the parent. Here the rate is the
-			// percentage cofinsAliquota with two decimals, whereas the PIS ST group takes the
-			// per-unit pisAliquotaVlr with four.
+			// percentage cofinsAliquota with two decimals, as in the PIS ST group.
 			if (cofinsCodigoSituacaoTributaria == "05") {
 				impostos.cofinsSt = new DadosCofinsST();
 				impostos.cofinsSt.vlrAliqProd= null;
