@@ -125,8 +125,8 @@ namespace DRABERIX.NFe31
 						tpICMS = Impostos.TipoIcms.icms90;
 						break;
 					// Any unrecognised CST falls into the 40/41/50 group. Its final code is
-					// decided again in preencheICMS40_41_50, which yields "40" unless characters 1
-					// and 2 of a longer code say "41" or "50".
+					// decided again in preencheICMS40_41_50, which yields "40" unless the last two
+					// characters of the code say "41" or "50".
 					default:
 						tpICMS = Impostos.TipoIcms.icms40_41_50;
 						break;
@@ -767,9 +767,9 @@ namespace DRABERIX.NFe31
 		}
 
 		/// <summary>
-		/// Only a code longer than two characters is inspected, using characters 1 and 2: "041"
-		/// gives "41" and "150" gives "50". A two-character code such as "41", or any pair other
-		/// than 40, 41 or 50, keeps "40".
+		/// A code of two characters or more is trimmed and its last two characters inspected:
+		/// "41" and "041" give "41", "150" gives "50". Any pair other than 40, 41 or 50 keeps
+		/// "40".
 		/// </summary>
 		private void preencheICMS40_41_50(ref DadosImpostos imp)
 		{
@@ -780,9 +780,9 @@ namespace DRABERIX.NFe31
 			// stays "40".
 			try
 			{
-				if (icmsSitTrib.Length > 2)
+				if (icmsSitTrib.Length >= 2)
 				{
-					string tipoIcms = icmsSitTrib.Substring(1,2);
+					string tipoIcms = icmsSitTrib.Trim().GetRight(2);
 					switch (tipoIcms)
 					{
 						case "40":
