@@ -174,20 +174,26 @@ namespace DRABERIX.NFe31
             List<String> Campos = new List<string>();
             if (obj != null)
             {
-                String[] ar = new string[Fields.Length + Properties.Length];
+                Object carregado = obj;
+                FieldInfo[] camposObjeto = Fields;
+                PropertyInfo[] propriedadesObjeto = Properties;
+                String[] ar = new string[camposObjeto.Length + propriedadesObjeto.Length];
                 
-                for (int i = 0; i < Fields.Length; i++)
+                for (int i = 0; i < camposObjeto.Length; i++)
                 {
-                    ar[i] = Fields[i].Name;
-                    this.LoadObject(Properties[i]);
+                    ar[i] = camposObjeto[i].Name;
+                    this.LoadObject(camposObjeto[i].GetValue(carregado));
                     Campos.AddRange(getFields());
                 }
-                for (int i = 0; i < Properties.Length; i++)
+                for (int i = 0; i < propriedadesObjeto.Length; i++)
                 {
-                    ar[i + Fields.Length] = Properties[i].Name;
-                    this.LoadObject(obj.GetType().GetProperty(Properties[i].Name));
+                    ar[i + camposObjeto.Length] = propriedadesObjeto[i].Name;
+                    this.LoadObject(propriedadesObjeto[i].GetValue(carregado, null));
                     Campos.AddRange(getFields());
                 }
+                obj = carregado;
+                Fields = camposObjeto;
+                Properties = propriedadesObjeto;
                 return Campos.ToArray();
             }
             else
