@@ -65,6 +65,14 @@ namespace Enterprise.Tests.NFe
             Assert.Contains(valida.erros, e => e.Contains("Descrição do erro:"));
         }
 
+        [Fact]
+        public void LoginWithAWrongPasswordIsRefused()
+        {
+            var db = new DRABERIX.NFe40.Classes.CRUD.DbNFekcms(DRABERIX.NFe40.Classes.CRUD.GlobalNfe.GetDbDraberix());
+
+            Assert.False(db.IsLoginDraberix("ADMIN", "senha errada"));
+        }
+
         internal static PacoteEnvio Pacote(int numero)
         {
             return new PacoteEnvio
