@@ -82,10 +82,11 @@ namespace DRABERIX.NFe40
 
             Config.DirectoryTemplates += arqNFEAtual.ArquivoTemplate;
 
-            // Takes four characters after the first character following the first underscore, e.g.
+            // Takes four characters after the first character following the first underscore of the
+            // schema's file name, e.g.
             // a schema named "consStatServ_v4.00.xsd" gives "4.00". With no underscore or too
             // short a tail the exception is swallowed and the previous version is kept.
-            try { Config.VersaoDados = Config.DirectoryXsd.Split('_')[1].Substring(1, 4); } catch { }
+            try { Config.VersaoDados = arqNFEAtual.ArquivoXSD.Split('_')[1].Substring(1, 4); } catch { }
 
             dst = new DataSet();
             // The schema alone defines the DataSet tables; Add can only fill tables declared here.
