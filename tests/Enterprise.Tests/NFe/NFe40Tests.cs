@@ -119,6 +119,31 @@ namespace Enterprise.Tests.NFe
             Assert.Equal(10m, Convert.ToDecimal(con.GetDataSet("SELECT VLRTOTAL FROM TOTAL WHERE IDNOTA = " + idNota).Tables[0].Rows[0][0]));
         }
 
+        // The ERP's import ids are its own numbers: a note whose ids equal another note's stored ones leaves that note's import data alone.
+        [Fact]
+        public void GravaDadosNotaKeepsTheImportDataOfAnotherNote()
+        {
+            var db = new DRABERIX.NFe40.Classes.CRUD.DbNFe(amb.ConexaoNFe());
+            var con = amb.ConexaoNFe();
+            Func<int, int, int, int> grava = (numero, idItemErp, idImportacaoErp) =>
+            {
+                var pct = Pacote(numero);
+                pct.Produto[0].Importacao = new DRABERIX.NFe40.Classes.CRUD.DADOS.Importacao { IdNotaFiscalEmissaoItem = idItemErp, IdNotaFiscalEmissaoItemImportacao = idImportacaoErp, NumDocumentoImportacao = "DI" + numero, LocalDesembaraco = "SANTOS", UFDesembaraco = "SP", CodExportador = "EXP1",
+                    Adicao = new List<DRABERIX.NFe40.Classes.CRUD.DADOS.Adicao> { new DRABERIX.NFe40.Classes.CRUD.DADOS.Adicao { IdNotaFiscalEmissaoItemImportacao = idImportacaoErp, NumAdicao = 1, NumSeqAdicao = 1, CodFabricante = "FAB1" } } };
+                int idNota;
+                string[] msg;
+                Assert.True(new EnviaNFe().gravaDadosNota(NFeAmbiente.Autenticacao, pct, out idNota, db, out msg), string.Join(" ", msg ?? new string[0]));
+                return idNota;
+            };
+            var imp = con.GetDataSet("SELECT I.IDITEM, I.IDITEMIMPORTACAO FROM ITEMIMPORTACAO I INNER JOIN ITEM T ON T.IDITEM = I.IDITEM WHERE T.IDNOTA = " + grava(911, 0, 0)).Tables[0];
+            int itemA = Convert.ToInt32(imp.Rows[0][0]), impA = Convert.ToInt32(imp.Rows[0][1]);
+
+            grava(912, itemA, impA);
+
+            Assert.Equal(1, con.GetDataSet("SELECT IDITEMIMPORTACAO FROM ITEMIMPORTACAO WHERE IDITEM = " + itemA).Tables[0].Rows.Count);
+            Assert.Equal(1, con.GetDataSet("SELECT IDITEMADICAO FROM ITEMADICAO WHERE IDITEMIMPORTACAO = " + impA).Tables[0].Rows.Count);
+        }
+
         [Fact]
         public void ConsultaByAccessKeyTakesTheStatesProtocolAndMarksTheNoteAuthorized()
         {
