@@ -44,11 +44,15 @@ namespace DRABERIX.NFe40.Classes
         }
 
         /// <summary>
-        /// A non-empty value is true only for "S" (any case), so "true" or "1" return false; an
+        /// A boolean is returned as it is. Any other non-empty value is true only for "S" (any case),
+        /// so "true" or "1" return false; an
         /// empty string is passed to Convert.ToBoolean, which fails and yields false.
         /// </summary>
         public static Boolean Bool(Object valor)
         {
+            if (valor is bool)
+                return (bool)valor;
+
             try
             {
                 String str = String(valor);
