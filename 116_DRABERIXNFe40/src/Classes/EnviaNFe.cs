@@ -641,15 +641,15 @@ namespace DRABERIX.NFe40.Classes
       DbNFekcms draberixDb = new DbNFekcms(GlobalNfe.GetDbDraberix());
       DbNFe db = new DbNFe(conectaBancoPorEmpresa(autenticacao, draberixDb));
 
-      // This matches on number alone with no series, so the first row found decides both the
-      // status check and which IDNOTA gets deleted.
+      // This matches on number alone with no series; the IDNOTA to delete is then taken from a
+      // row with status 3.
       DataSet ds = db.Db.GetDataSet("SELECT CODSTATUSNFE FROM NOTA WHERE NRNOTA = " + nrnota.ToQuoted());
       string status = ds.Tables[0].Rows.Count > 0 ? ds.GetCell<string>() : "";
       // Only status 3, an invoice saved but never sent, may be deleted.
       if (status == "3")
       {
         bool retorno;
-        DataSet dsaux = db.Db.GetDataSet("SELECT IDNOTA FROM NOTA WHERE NRNOTA = " + nrnota.ToQuoted());
+        DataSet dsaux = db.Db.GetDataSet("SELECT IDNOTA FROM NOTA WHERE NRNOTA = " + nrnota.ToQuoted() + " AND CODSTATUSNFE = 3");
         int idnota = dsaux.Tables[0].Rows.Count > 0 ? dsaux.GetCell<int>() : 0;
 
         // Child tables are cleared before NOTA so that no child row is left pointing at a deleted
