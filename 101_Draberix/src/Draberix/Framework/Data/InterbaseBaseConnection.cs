@@ -250,7 +250,7 @@ public class InterbaseBaseConnection : BaseConnection, IBaseConnection, IDisposa
         return copied;
     }
 
-    private bool RestoreBacukp(string toPathNameOrName)
+    private bool RestoreBacukp(string toPathNameOrName, string toDatabaseFile)
     {
         // Only a thrown exception marks failure; any other completed call of Execute counts as
         // success.
@@ -259,7 +259,7 @@ public class InterbaseBaseConnection : BaseConnection, IBaseConnection, IDisposa
         var restore = new FbRestore();
         try
         {
-            restore.ConnectionString = this.dbConnection.ConnectionString;
+            restore.ConnectionString = new FbConnectionStringBuilder(this.dbConnection.ConnectionString) { Database = toDatabaseFile }.ConnectionString;
             restore.BackupFiles.Add(new FbBackupFile(toPathNameOrName, 2048));
             restore.Verbose = true;
             // The restored database is written with a page size of 4096 regardless of the page
@@ -801,10 +801,10 @@ public class InterbaseBaseConnection : BaseConnection, IBaseConnection, IDisposa
         
         bool restore = false;
 
-        // The restore runs into the database named by the current connection string before any
-        // destination checks. So a destination that later fails the checks still leaves the
-        // connected database replaced by the backup.
-        restore = RestoreBacukp(fromFilePathName);
+        // The backup is restored into a temporary database file, which the destination is then
+        // copied from; the temporary file is removed afterwards.
+        string restoredFile = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+        restore = RestoreBacukp(fromFilePathName, restoredFile);
 
         try
         {
@@ -819,10 +819,10 @@ public class InterbaseBaseConnection : BaseConnection, IBaseConnection, IDisposa
                         {
                             if (overwrite)
                             {
-                                // The copy source is the configured database file, which the
-                                // restore has just rewritten. The destination therefore receives a
-                                // copy of the restored database, not of the backup file.
-                                File.Copy(this._databaseName, toFilePathName, true);
+                                // The copy source is the temporary file the backup was just
+                                // restored into. The destination therefore receives a copy of the
+                                // restored database, not of the backup file.
+                                File.Copy(restoredFile, toFilePathName, true);
                                 copied = 1;
                             }
                             else
@@ -836,7 +836,7 @@ public class InterbaseBaseConnection : BaseConnection, IBaseConnection, IDisposa
                             string fileName = Path.GetFileName(toFilePathName);
                             if (!String.IsNullOrEmpty(fileName))
                             {
-                                File.Copy(this._databaseName, toFilePathName, true);
+                                File.Copy(restoredFile, toFilePathName, true);
                                 copied = 1;
                             }
                             else
@@ -856,7 +856,7 @@ public class InterbaseBaseConnection : BaseConnection, IBaseConnection, IDisposa
                                 string fileName = Path.GetFileName(toFilePathName);
                                 if (!String.IsNullOrEmpty(fileName))
                                 {
-                                    File.Copy(this._databaseName, toFilePathName, true);
+                                    File.Copy(restoredFile, toFilePathName, true);
                                     copied = 1;
                                 }
                                 else
@@ -889,7 +889,7 @@ public class InterbaseBaseConnection : BaseConnection, IBaseConnection, IDisposa
                         if (overwrite)
                         {
                             string databasePath = Path.GetDirectoryName(this._databaseName);
-                            File.Copy(this._databaseName, databasePath + "\\" + toFilePathName, true);
+                            File.Copy(restoredFile, databasePath + "\\" + toFilePathName, true);
                             copied = 1;
                         }
                         else
@@ -900,7 +900,7 @@ public class InterbaseBaseConnection : BaseConnection, IBaseConnection, IDisposa
                     else
                     {
                         string databasePath = Path.GetDirectoryName(this._databaseName);
-                        File.Copy(this._databaseName, databasePath + "\\" + toFilePathName, true);
+                        File.Copy(restoredFile, databasePath + "\\" + toFilePathName, true);
                         copied = 1;
                     }
                 }
@@ -916,6 +916,10 @@ public class InterbaseBaseConnection : BaseConnection, IBaseConnection, IDisposa
         catch (Exception)
         {
             return 0;
+        }
+        finally
+        {
+            File.Delete(restoredFile);
         }
     }
 
