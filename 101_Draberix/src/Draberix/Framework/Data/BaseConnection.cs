@@ -266,7 +266,7 @@ namespace Draberix.Framework.Data
                 long newId;
                 if (maxId > 0)
                 {
-                    newId = maxId > maxTableId ? maxId : maxId + 1;
+                    newId = maxId > maxTableId ? maxId : maxTableId + 1;
                     if (newId > maxId)
                         ControlTableCommand("UPDATE SYS_TABLE_CONTROL SET CURRENT_ID = {0} WHERE TABLE_NAME = {1}", paramPrefix, newId, table).ExecuteNonQuery();
                 }
