@@ -910,7 +910,7 @@ namespace Draberix.Framework.Data
 
         public bool ExistsTable(string tableName)
         {
-            return ExistsDatabaseTable(_databaseName, tableName);
+            return ExistsDatabaseTable(string.IsNullOrEmpty(_databaseName) ? dbConnection.Database : _databaseName, tableName);
         }
 
         public bool TryExistsTable(string tableName)
