@@ -727,8 +727,8 @@ namespace Draberix.Framework.Data
                             // clauses. The log is assumed to carry that name plus "_log ".
                             nameDataServerBkp = GetNameDataServerBkp(fromFilePathName);
                             strSql = "restore database " + QuoteIdentifier(databaseName) + " from disk = '" + EscapeLiteral(fromFilePathName) +
-                                    "' with recovery,move '" + EscapeLiteral(nameDataServerBkp) + "' to '" + EscapeLiteral(toFilePath) + ".mdf'," +
-                                    " move '" + EscapeLiteral(nameDataServerBkp) + "_log ' to '" + EscapeLiteral(toFilePath) + ".ldf'";
+                                    "' with recovery,move '" + EscapeLiteral(nameDataServerBkp) + "' to '" + EscapeLiteral(toFilePath) + "'," +
+                                    " move '" + EscapeLiteral(nameDataServerBkp) + "_log ' to '" + EscapeLiteral(Path.ChangeExtension(toFilePath, ".ldf")) + "'";
 
                             result = base.ExecuteNonQuery(strSql);
                         }
@@ -831,7 +831,7 @@ namespace Draberix.Framework.Data
                     {
                         if(overwrite)
                         {
-                            string strSql = "restore database "+ QuoteIdentifier(toFilePathOrDatabaseName)+" from disk = '"+EscapeLiteral(fromFilePathName)+"'";
+                            string strSql = "restore database "+ QuoteIdentifier(toFilePathOrDatabaseName)+" from disk = '"+EscapeLiteral(fromFilePathName)+"' with replace";
 
                             result = base.ExecuteNonQuery(strSql);
                         }
