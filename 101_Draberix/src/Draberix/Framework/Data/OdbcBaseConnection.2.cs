@@ -455,8 +455,8 @@ using System.Data.Objects;
         }
 
         /// <summary>
-        /// Oracle returns the time as text in MM/DD/YYYY HH24:MI:SS form. Convert.ToDateTime parses
-        /// that text with the current culture. If the query returns no row, Rows[0] throws.
+        /// Oracle returns the time as text in MM/DD/YYYY HH24:MI:SS form, which is parsed in that
+        /// exact form whatever the current culture. If the query returns no row, Rows[0] throws.
         /// </summary>
         private DateTime GetDateTimeServerOracle() {
             string sql = "SELECT TO_CHAR(CURRENT_TIMESTAMP ,'MM/DD/YYYY HH24:MI:SS')\" DATE \" FROM DUAL";
@@ -464,7 +464,7 @@ using System.Data.Objects;
             OdbcCommand comandoSql = new OdbcCommand(sql, (OdbcConnection)dbConnection);
             DataTable dt = new DataTable();
             Fill(dt, sql);
-            dataServer = Convert.ToDateTime(dt.Rows[0][0]);
+            dataServer = DateTime.ParseExact(Convert.ToString(dt.Rows[0][0]), "MM/dd/yyyy HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
             
             return dataServer;
         }
@@ -1615,7 +1615,7 @@ using System.Data.Objects;
                                     if (overwrite) {
 
                                         // restore database banco_dados from disk = 'banco_dados.bkp'
-                                        string cmdText = "restore database " + BracketIdentifier(toFilePathName) + " from disk = '" + EscapeSqlValue(fromFilePathName) + "'";
+                                        string cmdText = "restore database " + BracketIdentifier(toFilePathName) + " from disk = '" + EscapeSqlValue(fromFilePathName) + "' with replace";
                                         ok = ExecuteNonQuery(cmdText);
                                     }
                                     else {
@@ -1998,11 +1998,12 @@ using System.Data.Objects;
                     // name is escaped as a value rather than bracketed as an identifier.
                     string cmdText = " select ident_current('"
                         + EscapeSqlValue(tableName) + "') + ident_incr ('" + EscapeSqlValue(tableName) + "') ";
+                    OdbcDataReader dr = null;
                     try {
                         OdbcCommand cmd = new OdbcCommand(cmdText, (OdbcConnection)dbConnection);
                         Open();
                         lastSqlExecuted = cmdText;
-                        OdbcDataReader dr = cmd.ExecuteReader();
+                        dr = cmd.ExecuteReader();
                         lastSqlSucceded = cmdText;
                         // If the reader returns several rows, the last row's value wins. A NULL
                         // value converts to -1.
@@ -2013,6 +2014,12 @@ using System.Data.Objects;
                     catch (Exception ex) {
                         lastSqlError = cmdText;
                         throw ex;
+                    }
+                    finally {
+                        if (dr != null) {
+                            dr.Close();
+                        }
+                        Close();
                     }
                     return NextID;
             }
@@ -2361,9 +2368,12 @@ using System.Data.Objects;
                 
                 default: // (SqlServer)
                     // sys.databases and sys.tables are cross-joined. The row count depends on a
-                    // table with that name existing in the current database's sys.tables, and a
+                    // table with that name existing in that database's sys.tables, and a
                     // database of that name existing on the server.
-                    cmdText = " select * from sys.databases db, sys.tables tb where db.name = '" +
+                    if (!ExistsDatabase(databaseName)) {
+                        return false;
+                    }
+                    cmdText = " select * from sys.databases db, " + BracketIdentifier(databaseName) + ".sys.tables tb where db.name = '" +
                         EscapeSqlValue(databaseName) + "' and tb.name = '" + EscapeSqlValue(tableName) + "'";
                     dt = new DataTable();
                     Fill(dt, cmdText);
