@@ -352,7 +352,7 @@ namespace Draberix.Framework.Data
             DataTable dt = new DataTable();
             Fill(dt, cmdSql);
 
-            dataServer = Convert.ToDateTime(dt.Rows[0][0]);
+            dataServer = DateTime.ParseExact(Convert.ToString(dt.Rows[0][0]), "MM/dd/yyyy HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
 
             return dataServer;
         }
@@ -440,12 +440,14 @@ namespace Draberix.Framework.Data
         {
             bool exists = false;
             string _dataBase = _databaseName;
+            DbConnection _connection = dbConnection;
 
             try
             {
                 string sql = " select * from " + tableName;
                 DataSet ds = new DataSet();
                 _databaseName = dataBase;
+                dbConnection = new OdbcConnection(ConnectionString);
                 Fill(ds, sql);
                 if (ds.Tables.Count > 0)
                 {
@@ -462,6 +464,11 @@ namespace Draberix.Framework.Data
             }
             finally
             {
+                if (dbConnection != _connection)
+                {
+                    dbConnection.Dispose();
+                }
+                dbConnection = _connection;
                 _databaseName = _dataBase;
             }
             return exists;
@@ -1574,7 +1581,7 @@ namespace Draberix.Framework.Data
                                 {
                                     if (overwrite)
                                     {
-                                        sql = "restore database " + QuoteSqlServerName(toFilePathName) + " from disk = '" + EscapeSqlValue(fromFilePathName) + "'";
+                                        sql = "restore database " + QuoteSqlServerName(toFilePathName) + " from disk = '" + EscapeSqlValue(fromFilePathName) + "' with replace";
                                         retorno = base.ExecuteNonQuery(sql);
                                     }
                                     else
@@ -2492,7 +2499,11 @@ namespace Draberix.Framework.Data
                 case DbConnectionProvider.OdbcZIM:
                     break;
                 default:
-                    sql = " select * from sys.databases db, sys.tables tb where db.name = '" + EscapeSqlValue(databaseName) + "' and tb.name = '" + EscapeSqlValue(tableName) + "'";
+                    if (!ExistsDatabase(databaseName))
+                    {
+                        return false;
+                    }
+                    sql = " select * from sys.databases db, " + QuoteSqlServerName(databaseName) + ".sys.tables tb where db.name = '" + EscapeSqlValue(databaseName) + "' and tb.name = '" + EscapeSqlValue(tableName) + "'";
                     dt = new DataTable();
                     Fill(dt, sql);
                     bool temp = (dt.Rows.Count > 0);
