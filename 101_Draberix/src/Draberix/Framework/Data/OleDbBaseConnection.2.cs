@@ -1495,7 +1495,7 @@ namespace Draberix.Framework.Data
                                 {
                                     if (overwrite)
                                     {
-                                        string sql = "restore database " + QuoteSqlServerName(toFilePathName) + " from disk = '" + fromFilePathName.Replace("'", "''") + "'";
+                                        string sql = "restore database " + QuoteSqlServerName(toFilePathName) + " from disk = '" + fromFilePathName.Replace("'", "''") + "' with replace";
                                         result = base.ExecuteNonQuery(sql);
                                     }
                                     else
