@@ -1050,7 +1050,7 @@ namespace Draberix.Framework.Data
                         {
                             throw new ArgumentException("Arquivo já existe e não pode ser sobrescrito.", "overwrite");
                         }
-                        string cmdText = "restore database " + QuoteIdentifier(toFilePathName) + str3;
+                        string cmdText = "restore database " + QuoteIdentifier(toFilePathName) + str3 + " with replace";
                         num = base.ExecuteNonQuery(cmdText);
                     }
                     else
