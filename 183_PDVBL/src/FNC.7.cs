@@ -683,7 +683,8 @@ namespace PDV.BL
             //Atualiza o último ID gerado
             if (bsPdv.dbLocal.TryExecuteNonQuery("UPDATE SYS_TABLE_CONTROL " +
                                           "SET CURRENT_ID = " + lGenerateID + " " +
-                                          "WHERE TABLE_NAME = " + aTable.ToQuoted()) < 1)
+                                          "WHERE TABLE_NAME = " + aTable.ToQuoted() + " " +
+                                          "AND CURRENT_ID = " + (lGenerateID - 1)) < 1)
             {
               //Se tiver algum erro, retorna zero pro ID 
               lGenerateID = 0;
