@@ -1,6 +1,9 @@
 using System;
 using System.Data;
+using System.IO;
 using Draberix.Framework.Data;
+using FirebirdSql.Data.FirebirdClient;
+using FirebirdSql.Data.Services;
 using Xunit;
 
 namespace Enterprise.Tests.Framework
@@ -54,6 +57,28 @@ namespace Enterprise.Tests.Framework
             string file = FirebirdDatabase.Create("fw_data");
             DatabaseConnection db = new DatabaseConnection("FIREBIRD", "127.0.0.1", file, "SYSDBA", "masterkey");
             CrudAndGenerateId(db, "FW_CLIENTE", "@");
+        }
+
+        /// <summary>
+        /// Restoring a backup into another file (a bare name goes beside the database) leaves the
+        /// database the connection works on as it was.
+        /// </summary>
+        [Fact]
+        public void FirebirdRestoreToAnotherFileKeepsTheLiveDatabase()
+        {
+            string file = FirebirdDatabase.Create("fw_restore");
+            DatabaseConnection db = new DatabaseConnection("FIREBIRD", "127.0.0.1", file, "SYSDBA", "masterkey");
+            db.ExecuteNonQuery("CREATE TABLE FW_VENDA (ID INTEGER NOT NULL PRIMARY KEY)");
+            string backup = "/tmp/draberix_fw_restore.fbk";
+            File.Delete(backup);
+            FbBackup fbBackup = new FbBackup { ConnectionString = "User=SYSDBA;Password=masterkey;Database=" + file + ";DataSource=127.0.0.1;Port=3050;ServerType=0" };
+            fbBackup.BackupFiles.Add(new FbBackupFile(backup));
+            fbBackup.Execute();
+            db.ExecuteNonQuery("INSERT INTO FW_VENDA (ID) VALUES (1)");
+            FbConnection.ClearAllPools();
+
+            Assert.Equal(1, db.RestoreDatabase(backup, "draberix_fw_restore_copia.fdb", true));
+            Assert.Equal(1, db.GetDataTable("SELECT ID FROM FW_VENDA").Rows.Count);
         }
     }
 }
