@@ -51,6 +51,29 @@ namespace Enterprise.Tests.Framework
             CrudAndGenerateId(db, "fw_cliente", "@");
         }
 
+        /// <summary>
+        /// NewID (SYS_TABLE_CONTROL against MAX of the table) with a control row behind the
+        /// table's ids gives the id after the table's highest.
+        /// </summary>
+        [Fact]
+        public void PostgresNewIdSkipsIdsTheTableAlreadyHolds()
+        {
+            DatabaseConnection server = new DatabaseConnection("POSTGRE", "127.0.0.1", "postgres", "postgres", "postgres", "5432");
+            if (!server.ExistsDatabase("draberix_fw_test"))
+                server.CreateDatabase("draberix_fw_test");
+
+            DatabaseConnection db = new DatabaseConnection("POSTGRE", "127.0.0.1", "draberix_fw_test", "postgres", "postgres", "5432");
+            db.TryExecuteNonQuery("DROP TABLE fw_venda");
+            db.TryExecuteNonQuery("DROP TABLE SYS_TABLE_CONTROL");
+            db.ExecuteNonQuery("CREATE TABLE fw_venda (id_venda INTEGER NOT NULL PRIMARY KEY)");
+            db.ExecuteNonQuery("CREATE TABLE SYS_TABLE_CONTROL (TABLE_NAME VARCHAR(100) NOT NULL, CURRENT_ID BIGINT)");
+            db.ExecuteNonQuery("INSERT INTO fw_venda (id_venda) VALUES (6)");
+            db.ExecuteNonQuery("INSERT INTO fw_venda (id_venda) VALUES (7)");
+            db.ExecuteNonQuery("INSERT INTO SYS_TABLE_CONTROL (TABLE_NAME, CURRENT_ID) VALUES ('fw_venda', 5)");
+
+            Assert.Equal(8, db.NewID("fw_venda", "id_venda"));
+        }
+
         [Fact]
         public void FirebirdCrudAndGenerateId()
         {
