@@ -1532,7 +1532,7 @@ using System.Data.Objects;
                             // folder has to be created, the copy runs with the overwrite value as
                             // given.
                             if (Directory.Exists(Path.GetDirectoryName(toFilePathName))) {
-                                if (overwrite) {
+                                if (overwrite || !File.Exists(toFilePathName)) {
                                     File.Copy(fromFilePathName, toFilePathName, overwrite);
                                     if (ExistsDatabase(toFilePathName)) {
                                         ok = -1;
