@@ -1495,7 +1495,7 @@ namespace Draberix.Framework.Data
                         {
                             if (Directory.Exists(Path.GetDirectoryName(toFilePathName)))
                             {
-                                if (overwrite)
+                                if (overwrite || !File.Exists(toFilePathName))
                                 {
                                     File.Copy(fromFilePathName, toFilePathName, overwrite);
                                     if (ExistsDatabase(toFilePathName))
