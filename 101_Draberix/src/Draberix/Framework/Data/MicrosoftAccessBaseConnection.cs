@@ -714,10 +714,9 @@ namespace Draberix.Framework.Data
                 {
                     if (System.IO.Directory.Exists(System.IO.Path.GetDirectoryName(toFilePathOrDatabaseName)) == true)
                     {
-                        // When the destination directory exists and overwrite is false, this
-                        // always throws, which results in 0, whether or not the destination file
-                        // exists.
-                        if (overwrite == true)
+                        // When the destination directory exists, overwrite is false and the
+                        // destination file exists, this throws, which results in 0.
+                        if (overwrite == true || System.IO.File.Exists(toFilePathOrDatabaseName) == false)
                         {
                             System.IO.File.Copy(fromFilePathName, toFilePathOrDatabaseName, overwrite);
                             result = 1;
