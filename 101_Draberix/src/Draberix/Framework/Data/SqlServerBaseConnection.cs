@@ -265,7 +265,7 @@ namespace Draberix.Framework.Data
                 // which leaves these fields empty.
                 return (string.Format(
                     "packet size=4096; user id={0}; password={1}; data source={2}; persist security info=false; initial catalog={3}",
-                    UserName, UserPassword, ServerName, DatabaseName));
+                    UserName, UserPassword, string.IsNullOrEmpty(ServerPort) ? ServerName : ServerName + "," + ServerPort, DatabaseName));
             }
         }
         #endregion Propriedades
