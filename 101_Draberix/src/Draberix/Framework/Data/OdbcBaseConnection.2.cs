@@ -232,8 +232,8 @@ using System.Data.Objects;
                         conn = string.Format(
                             "Driver=Client Access ODBC Driver (32-bit);System={0};Uid={1};Pwd={2};",
                             ServerName,
-                            DatabaseName,
-                            UserName);
+                            UserName,
+                            UserPassword);
 
                         break;
 
