@@ -244,7 +244,7 @@ namespace Draberix.Framework.Data
                         connString = string.Format("DataDirectory={0};ServerTypes={1};", ServerName, DatabaseName);
                         break;
                     case DbConnectionProvider.OdbcAS400:
-                        connString = string.Format("Driver=Client Access ODBC Driver (32-bit);System={0};Uid={1};Pwd={2};", ServerName, DatabaseName, UserName);
+                        connString = string.Format("Driver=Client Access ODBC Driver (32-bit);System={0};Uid={1};Pwd={2};", ServerName, UserName, UserPassword);
                         break;
                     case DbConnectionProvider.OdbcParadox:
                         connString = string.Format("Driver=Microsoft Paradox Driver (*.db );DriverID=538;Fil=Paradox 5.X;DefaultDir={0};Dbq={1};CollatingSequence=ASCII;", ServerName, DatabaseName);
