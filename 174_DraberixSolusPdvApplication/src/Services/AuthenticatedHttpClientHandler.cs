@@ -60,7 +60,7 @@ namespace Draberix.Solus.Pdv.Application.Services
             }
             catch (Exception)
             {
-                return null;
+                throw;
             }
         }
     }
