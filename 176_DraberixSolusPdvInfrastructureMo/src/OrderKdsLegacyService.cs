@@ -598,14 +598,15 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
             }
             catch
             {
-                // If an exception escapes, the first 'counter' packages in the list are deleted
-                // whether they were sent, rejected or skipped. The package being handled when it
-                // threw is not counted, so it stays stored.
+                // If an exception escapes, those of the first 'counter' packages that are more than
+                // an hour old are deleted; rejected or skipped ones stay stored. The package being
+                // handled when it threw is not counted, so it stays stored.
                 if (counter > 0)
                 {
                     for (var i = 0; i < counter; i++)
                     {
-                        _persistRepository.Delete(listSaleOrderPackage[i].Key);
+                        if (listSaleOrderPackage[i].Package.EmissionDate < DateTime.Now.AddHours(-1))
+                            _persistRepository.Delete(listSaleOrderPackage[i].Key);
                     }
                 }
             }
@@ -667,13 +668,14 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
             }
             catch
             {
-                // Same deletion on exception as the item retry: only packages already counted are
-                // deleted.
+                // Same deletion on exception as the item retry: only packages already counted and
+                // more than an hour old are deleted.
                 if (counter > 0)
                 {
                     for (var i = 0; i < counter; i++)
                     {
-                        _cancelPersistRepository.Delete(listCanceledSaleOrderPackage[i].Key);
+                        if (listCanceledSaleOrderPackage[i].Package.EmissionDate < DateTime.Now.AddHours(-1))
+                            _cancelPersistRepository.Delete(listCanceledSaleOrderPackage[i].Key);
                     }
                 }
             }
