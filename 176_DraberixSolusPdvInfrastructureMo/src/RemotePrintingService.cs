@@ -322,10 +322,10 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
                 listRemotePrintingPackage = remotePrintingPackageList.ToList();
 
             var count = 0;
+            var listPrinterError = new List<string>();
 
             try
             {
-                var listPrinterError = new List<string>();
                 foreach (var package in listRemotePrintingPackage)
                 {
                     // Stored jobs are retried only while CreatedOn is within the last five minutes
@@ -365,13 +365,14 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
             catch
             {
                 // If an exception escapes the loop, every job already walked through is deleted,
-                // including those skipped for a failed printer. The job being processed when the
+                // except those whose printer failed in this pass. The job being processed when the
                 // exception was thrown was not counted yet, so it stays stored.
                 if (count > 0)
                 {
                     for (var i = 0; i < count; i++)
                     {
-                        _remotePrintingPersistRepository.Delete(listRemotePrintingPackage[i].Key);
+                        if (!listPrinterError.Contains(listRemotePrintingPackage[i].Package.Printer?.IpAddress))
+                            _remotePrintingPersistRepository.Delete(listRemotePrintingPackage[i].Key);
                     }
                 }
             }
