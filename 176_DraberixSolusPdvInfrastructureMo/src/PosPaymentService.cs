@@ -61,24 +61,22 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
                 paymentForms = await BlobCache.UserAccount.GetObject<List<PaymentFormModel>>("paymentForms" + companyId).FirstOrDefaultAsync();
             }
 
-            Task<IEnumerable<PaymentFormModel>> getPaymentFormsTask;
+            Func<Task<IEnumerable<PaymentFormModel>>> getPaymentFormsTask;
             // The Priority value picks which Fusillade-backed client sends the request. Any
             // unlisted value falls back to UserInitiated.
             switch (priority)
             {
                 case Priority.Background:
-                    // Calling the client here starts the request before connectivity is checked,
-                    // so it is issued even when the method then returns cached data.
-                    getPaymentFormsTask = _apiService.Background.GetPaymentForms(companyId);
+                    getPaymentFormsTask = () => _apiService.Background.GetPaymentForms(companyId);
                     break;
                 case Priority.UserInitiated:
-                    getPaymentFormsTask = _apiService.UserInitiated.GetPaymentForms(companyId);
+                    getPaymentFormsTask = () => _apiService.UserInitiated.GetPaymentForms(companyId);
                     break;
                 case Priority.Speculative:
-                    getPaymentFormsTask = _apiService.Speculative.GetPaymentForms(companyId);
+                    getPaymentFormsTask = () => _apiService.Speculative.GetPaymentForms(companyId);
                     break;
                 default:
-                    getPaymentFormsTask = _apiService.UserInitiated.GetPaymentForms(companyId);
+                    getPaymentFormsTask = () => _apiService.UserInitiated.GetPaymentForms(companyId);
                     break;
             }
 
@@ -97,12 +95,11 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
                 MessageType = MessageType.StartLoading
             });
 
-            // The task is created before this call and the lambda returns that same instance, so a
-            // retry re-awaits the already-faulted task instead of issuing a new request. With 5
-            // retries the waits would be 2, 4, 8, 16 and 32 seconds, 62 seconds in total.
+            // Each attempt issues a new request. With 5 retries the waits are 2, 4, 8, 16 and 32
+            // seconds, 62 seconds in total.
             var result = await Policy.Handle<WebException>()
                                      .WaitAndRetryAsync(5, retry => TimeSpan.FromSeconds(Math.Pow(2, retry)))
-                                     .ExecuteAsync(() => getPaymentFormsTask);
+                                     .ExecuteAsync(getPaymentFormsTask);
 
             // Select is deferred, so the projection runs each time the caller or the cache
             // enumerates the result. A null response yields null, and null Groups or Terms stay
@@ -165,20 +162,20 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
                 paymentGroups = await BlobCache.UserAccount.GetObject<List<PaymentFormGroupModel>>("paymentGroups" + companyId).FirstOrDefaultAsync();
             }
 
-            Task<IEnumerable<PaymentFormGroupModel>> getPaymentGroupsTask;
+            Func<Task<IEnumerable<PaymentFormGroupModel>>> getPaymentGroupsTask;
             switch (priority)
             {
                 case Priority.Background:
-                    getPaymentGroupsTask = _apiService.Background.GetPaymentGroups(companyId);
+                    getPaymentGroupsTask = () => _apiService.Background.GetPaymentGroups(companyId);
                     break;
                 case Priority.UserInitiated:
-                    getPaymentGroupsTask = _apiService.UserInitiated.GetPaymentGroups(companyId);
+                    getPaymentGroupsTask = () => _apiService.UserInitiated.GetPaymentGroups(companyId);
                     break;
                 case Priority.Speculative:
-                    getPaymentGroupsTask = _apiService.Speculative.GetPaymentGroups(companyId);
+                    getPaymentGroupsTask = () => _apiService.Speculative.GetPaymentGroups(companyId);
                     break;
                 default:
-                    getPaymentGroupsTask = _apiService.UserInitiated.GetPaymentGroups(companyId);
+                    getPaymentGroupsTask = () => _apiService.UserInitiated.GetPaymentGroups(companyId);
                     break;
             }
 
@@ -187,12 +184,11 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
                 return paymentGroups;
             }
 
-            // As with payment forms, the lambda hands back one prebuilt task, so each retry
-            // re-awaits the same result rather than sending a fresh request. The waits grow as
-            // 2^retry seconds.
+            // As with payment forms, each retry sends a fresh request. The waits grow as 2^retry
+            // seconds.
             var result = await Policy.Handle<WebException>()
                                      .WaitAndRetryAsync(5, retry => TimeSpan.FromSeconds(Math.Pow(2, retry)))
-                                     .ExecuteAsync(() => getPaymentGroupsTask);
+                                     .ExecuteAsync(getPaymentGroupsTask);
 
             paymentGroups = result?.Select(n => new PaymentFormGroupModel
             {
@@ -239,21 +235,21 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
                 paymentTerms = await BlobCache.UserAccount.GetObject<List<PaymentTermModel>>("paymentTerms" + companyId).FirstOrDefaultAsync();
             }
 
-            Task<IEnumerable<PaymentTermModel>> getPaymentTermsTask;
+            Func<Task<IEnumerable<PaymentTermModel>>> getPaymentTermsTask;
 
             switch (priority)
             {
                 case Priority.Background:
-                    getPaymentTermsTask = _apiService.Background.GetPaymentTerms(companyId);
+                    getPaymentTermsTask = () => _apiService.Background.GetPaymentTerms(companyId);
                     break;
                 case Priority.UserInitiated:
-                    getPaymentTermsTask = _apiService.UserInitiated.GetPaymentTerms(companyId);
+                    getPaymentTermsTask = () => _apiService.UserInitiated.GetPaymentTerms(companyId);
                     break;
                 case Priority.Speculative:
-                    getPaymentTermsTask = _apiService.Speculative.GetPaymentTerms(companyId);
+                    getPaymentTermsTask = () => _apiService.Speculative.GetPaymentTerms(companyId);
                     break;
                 default:
-                    getPaymentTermsTask = _apiService.UserInitiated.GetPaymentTerms(companyId);
+                    getPaymentTermsTask = () => _apiService.UserInitiated.GetPaymentTerms(companyId);
                     break;
             }
 
@@ -262,12 +258,11 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
                 return paymentTerms;
             }
 
-            // The retry lambda returns the task created by the switch, so every attempt observes
-            // that single request's outcome. Five retries at 2^retry seconds give 2, 4, 8, 16 and
-            // 32 seconds.
+            // Every attempt sends a new request. Five retries at 2^retry seconds give 2, 4, 8, 16
+            // and 32 seconds.
             var result = await Policy.Handle<WebException>()
                                      .WaitAndRetryAsync(5, retry => TimeSpan.FromSeconds(Math.Pow(2, retry)))
-                                     .ExecuteAsync(() => getPaymentTermsTask);
+                                     .ExecuteAsync(getPaymentTermsTask);
 
             // Installments are projected lazily, and a null Installments list stays null.
             paymentTerms = result?.Select(n => new PaymentTermModel
