@@ -93,20 +93,20 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
 
             // Chooses the Fusillade priority queue for the request. Any value other than the three
             // handled below is treated as UserInitiated.
-            Task<IEnumerable<PosModel>> getPointOfSaleTask;
+            Func<Task<IEnumerable<PosModel>>> getPointOfSaleTask;
             switch (priority)
             {
                 case Priority.Background:
-                    getPointOfSaleTask = _apiService.Background.GetPointOfSales(companyId);
+                    getPointOfSaleTask = () => _apiService.Background.GetPointOfSales(companyId);
                     break;
                 case Priority.UserInitiated:
-                    getPointOfSaleTask = _apiService.UserInitiated.GetPointOfSales(companyId);
+                    getPointOfSaleTask = () => _apiService.UserInitiated.GetPointOfSales(companyId);
                     break;
                 case Priority.Speculative:
-                    getPointOfSaleTask = _apiService.Speculative.GetPointOfSales(companyId);
+                    getPointOfSaleTask = () => _apiService.Speculative.GetPointOfSales(companyId);
                     break;
                 default:
-                    getPointOfSaleTask = _apiService.UserInitiated.GetPointOfSales(companyId);
+                    getPointOfSaleTask = () => _apiService.UserInitiated.GetPointOfSales(companyId);
                     break;
             }
 
@@ -127,7 +127,7 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
             // the caller.
             var pointOfSaleList = await Policy.Handle<WebException>()
                 .WaitAndRetryAsync(5, retry => TimeSpan.FromSeconds(Math.Pow(2, retry)))
-                .ExecuteAsync(() => getPointOfSaleTask);
+                .ExecuteAsync(getPointOfSaleTask);
 
             // Select is lazy, so this mapping runs only when the caller or the cache serializer
             // enumerates the result, after the Final message has already gone out. Errors from the
@@ -334,20 +334,20 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
             }
 
             // Chooses the Fusillade priority queue. Unknown values fall back to UserInitiated.
-            Task<IEnumerable<CompanyModelView>> getCompanyTask;
+            Func<Task<IEnumerable<CompanyModelView>>> getCompanyTask;
             switch (priority)
             {
                 case Priority.Background:
-                    getCompanyTask = _apiService.Background.GetCompanies();
+                    getCompanyTask = () => _apiService.Background.GetCompanies();
                     break;
                 case Priority.UserInitiated:
-                    getCompanyTask = _apiService.UserInitiated.GetCompanies();
+                    getCompanyTask = () => _apiService.UserInitiated.GetCompanies();
                     break;
                 case Priority.Speculative:
-                    getCompanyTask = _apiService.Speculative.GetCompanies();
+                    getCompanyTask = () => _apiService.Speculative.GetCompanies();
                     break;
                 default:
-                    getCompanyTask = _apiService.UserInitiated.GetCompanies();
+                    getCompanyTask = () => _apiService.UserInitiated.GetCompanies();
                     break;
             }
 
@@ -358,7 +358,7 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
             // are not retried.
             var companyList = await Policy.Handle<WebException>()
                 .WaitAndRetryAsync(5, retry => TimeSpan.FromSeconds(Math.Pow(2, retry)))
-                .ExecuteAsync(() => getCompanyTask);
+                .ExecuteAsync(getCompanyTask);
 
             // Leading whitespace is stripped from Name so lists show and sort by the visible text;
             // a null Name stays null. The projection is lazy, like the terminal mapping.
