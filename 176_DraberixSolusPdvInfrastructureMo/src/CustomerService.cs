@@ -94,22 +94,22 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
                 if (getKeys != null && getKeys.Contains("customers"))
                     customers = await cache.GetObject<List<CustomerModel>>("customers").FirstOrDefaultAsync();
 
-                Task<IEnumerable<CustomerModel>> getCustomerTask;
+                Func<Task<IEnumerable<CustomerModel>>> getCustomerTask;
                 // Picks the Fusillade priority queue; unknown priorities fall back to
                 // UserInitiated.
                 switch (priority)
                 {
                     case Priority.Background:
-                        getCustomerTask = _apiService.Background.GetCustomers(companyId);
+                        getCustomerTask = () => _apiService.Background.GetCustomers(companyId);
                         break;
                     case Priority.UserInitiated:
-                        getCustomerTask = _apiService.UserInitiated.GetCustomers(companyId);
+                        getCustomerTask = () => _apiService.UserInitiated.GetCustomers(companyId);
                         break;
                     case Priority.Speculative:
-                        getCustomerTask = _apiService.Speculative.GetCustomers(companyId);
+                        getCustomerTask = () => _apiService.Speculative.GetCustomers(companyId);
                         break;
                     default:
-                        getCustomerTask = _apiService.UserInitiated.GetCustomers(companyId);
+                        getCustomerTask = () => _apiService.UserInitiated.GetCustomers(companyId);
                         break;
                 }
 
@@ -118,12 +118,12 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
                 if (!isConnetedInternet)
                     return customers;
 
-                // Up to 5 retries on WebException, waiting 2, 4, 8, 16 and 32 seconds. The task is
-                // created once, so each retry awaits the same task.
+                // Up to 5 retries on WebException, waiting 2, 4, 8, 16 and 32 seconds. Each attempt
+                // issues a new request.
                 var customerResult = await Policy
                     .Handle<WebException>()
                     .WaitAndRetryAsync(5, retry =>
-                    TimeSpan.FromSeconds(Math.Pow(2, retry))).ExecuteAsync(() => getCustomerTask);
+                    TimeSpan.FromSeconds(Math.Pow(2, retry))).ExecuteAsync(getCustomerTask);
 
                 customers = customerResult?.Select(n => new CustomerModel
                 {
