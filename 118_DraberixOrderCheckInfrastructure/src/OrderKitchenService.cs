@@ -215,14 +215,14 @@ namespace Draberix.OrderCheck.Infrastructure.Services
                         orderKitchenPackage.PackageType = package.PackageType;
 
                         Task sendOrder = SendOrderKitchenPackage(orderKitchenPackage, apiUrl);
-                        await Task.Run(() => sendOrder.ConfigureAwait(false)).ConfigureAwait(false);
+                        await sendOrder.ConfigureAwait(false);
                     }
                     else
                     {
                         // When no item entry was built, only pending stored packages are resent,
                         // to apiUrl. Here apiUrl is still the empty string.
                         Task retryOrder = RetrySendOrderKitchenPackages(apiUrl);
-                        await Task.Run(() => retryOrder.ConfigureAwait(false)).ConfigureAwait(false);
+                        await retryOrder.ConfigureAwait(false);
                     }
                 }
             }
@@ -238,7 +238,7 @@ namespace Draberix.OrderCheck.Infrastructure.Services
                 Items = package.Items,
             };
 
-            await Task.Run(() => SendOrderKitchenAddItemsPackage(packageItem, apiUrl).ConfigureAwait(false)).ConfigureAwait(false);
+            await SendOrderKitchenAddItemsPackage(packageItem, apiUrl).ConfigureAwait(false);
         }
 
         public void SaveOrderKitchenPackages(OrderKitchenModel package)
@@ -284,7 +284,7 @@ namespace Draberix.OrderCheck.Infrastructure.Services
 
             // Stored packages are resent after every send, successful or not.
             Task retryTask = RetrySendOrderKitchenPackages(apiUrl);
-            await Task.Run(() => retryTask.ConfigureAwait(false)).ConfigureAwait(false);
+            await retryTask.ConfigureAwait(false);
         }
 
         public async Task SendOrderKitchenAddItemsPackage(OrderKitchenAddItemsRequestModel package,
@@ -307,7 +307,7 @@ namespace Draberix.OrderCheck.Infrastructure.Services
 
             // Stored add-items packages are resent after every send, successful or not.
             Task retryTask = RetrySendOrderKitchenAddItemsPackages(apiUrl);
-            await Task.Run(() => retryTask.ConfigureAwait(false)).ConfigureAwait(false);
+            await retryTask.ConfigureAwait(false);
         }
 
         public Task<IEnumerable<OrderKitchenModel>>
@@ -617,7 +617,7 @@ namespace Draberix.OrderCheck.Infrastructure.Services
                                         };
 
                                 Task cancelTask = SendCancelOrderKitchenPackages(orderKitchenPackage, apiUrl);
-                                await Task.Run(() => cancelTask.ConfigureAwait(false)).ConfigureAwait(false);
+                                await cancelTask.ConfigureAwait(false);
                             }
                         }
                     }
@@ -626,7 +626,7 @@ namespace Draberix.OrderCheck.Infrastructure.Services
                         // When no cancel entry was built, only stored cancellation packages are
                         // resent, to the empty apiUrl.
                         Task retryCancelTask = RetrySendCanceledOrderKitchenPackages(apiUrl);
-                        await Task.Run(() => retryCancelTask.ConfigureAwait(false)).ConfigureAwait(false);
+                        await retryCancelTask.ConfigureAwait(false);
                     }
                 }
             }
@@ -667,7 +667,7 @@ namespace Draberix.OrderCheck.Infrastructure.Services
                 await Task.Run(() => SaveCanceledOrderKitchenPackages(package)).ConfigureAwait(false);
             }
 
-            await Task.Run(() => RetrySendCanceledOrderKitchenPackages(apiUrl).ConfigureAwait(false)).ConfigureAwait(false);
+            await RetrySendCanceledOrderKitchenPackages(apiUrl).ConfigureAwait(false);
 
         }
 
