@@ -380,13 +380,15 @@ namespace Draberix.OrderCheck.Infrastructure.Services
             }
             catch
             {
-                // On an exception, the first counter packages are deleted whether or not they were
-                // sent. These are the ones the loop finished before the failure.
+                // On an exception, those of the first counter packages that are more than an hour
+                // old are deleted; unsent recent ones stay stored. These are the ones the loop
+                // finished before the failure.
                 if (counter > 0)
                 {
                     for (int i = 0; i < counter; i++)
                     {
-                        _orderKitchenPersistRepository.Delete(listOrderPackage[i].Key);
+                        if (listOrderPackage[i].CreatedDateTime < DateTime.Now.AddHours(-1))
+                            _orderKitchenPersistRepository.Delete(listOrderPackage[i].Key);
                     }
                 }
             }
@@ -415,7 +417,7 @@ namespace Draberix.OrderCheck.Infrastructure.Services
                         {
                             // Age is taken from the first item's CreatedDateTime, so a stored
                             // package needs at least one item. An empty Items list throws here,
-                            // and the catch then deletes the packages already counted.
+                            // and the catch then deletes the old packages already counted.
                             if (package.Items.First().CreatedDateTime >= DateTime.Now.AddHours(-1))
                             {
 
@@ -460,7 +462,8 @@ namespace Draberix.OrderCheck.Infrastructure.Services
                 {
                     for (int i = 0; i<counter; i++)
                     {
-                        _orderKitchenItemPersistRepository.Delete(listOrderPackage[i].Key);
+                        if (listOrderPackage[i].Items.First().CreatedDateTime < DateTime.Now.AddHours(-1))
+                            _orderKitchenItemPersistRepository.Delete(listOrderPackage[i].Key);
                     }
                 }
             }
@@ -740,7 +743,8 @@ namespace Draberix.OrderCheck.Infrastructure.Services
                 {
                     for (int i = 0; i < counter; i++)
                     {
-                        _orderKitchenUpdateItemPersistRepository.Delete(listOrderPackage[i].Key);
+                        if (listOrderPackage[i].UpdatedDateTime < DateTime.Now.AddHours(-1))
+                            _orderKitchenUpdateItemPersistRepository.Delete(listOrderPackage[i].Key);
                     }
                 }
             }
