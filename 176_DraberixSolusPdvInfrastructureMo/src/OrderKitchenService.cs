@@ -755,7 +755,8 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
                 {
                     for (int i = 0; i < counter; i++)
                     {
-                        _orderKitchenPersistRepository.Delete(listSaleOrderPackage[i].Key);
+                        if (listSaleOrderPackage[i].Package.CreatedDateTime < DateTime.Now.AddHours(-1))
+                            _orderKitchenPersistRepository.Delete(listSaleOrderPackage[i].Key);
                     }
                 }
 
@@ -814,7 +815,8 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
                 {
                     for (int i = 0; i < counter; i++)
                     {
-                        _orderKitchenUpdateItemPersistRepository.Delete(listCanceledOrderKitchenPackage[i].Key);
+                        if (listCanceledOrderKitchenPackage[i].Package.UpdatedDateTime < DateTime.Now.AddHours(-1))
+                            _orderKitchenUpdateItemPersistRepository.Delete(listCanceledOrderKitchenPackage[i].Key);
                     }
                 }
             }
