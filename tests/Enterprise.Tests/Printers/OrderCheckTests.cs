@@ -183,6 +183,45 @@ namespace Enterprise.Tests.Printers
             }
         }
 
+        // The bar printer is set on one item with no origin (null) and on the next with an empty origin: both items come out
+        // on it in one order slip.
+        [Fact]
+        public async Task ItemsOfOnePrinterWithNullAndEmptyOriginPrintInOneSlip()
+        {
+            var app = _container.Resolve<IOrderCheckServiceApplication>();
+            var printer = new TcpListener(IPAddress.Loopback, 0);
+            printer.Start();
+            try
+            {
+                var bar = new ProductPrinterModel { PrinterId = Guid.NewGuid(), PrinterName = "Bar", PrinterTypeName = "ETHERNET", PrinterModelName = "TANCA", IpAddress = "127.0.0.1", Port = ((IPEndPoint)printer.LocalEndpoint).Port };
+                var suco = Item("Suco", 6, 0);
+                suco.Printers = new List<ProductPrinterModel> { bar };
+                var agua = Item("Agua", 4, 0);
+                agua.Printers = new List<ProductPrinterModel> { new ProductPrinterModel { PrinterId = bar.PrinterId, PrinterName = "Bar", PrinterTypeName = "ETHERNET", PrinterModelName = "TANCA", IpAddress = "127.0.0.1", Port = bar.Port, OrderOriginName = "" } };
+                var printed = printer.AcceptTcpClientAsync();
+
+                var opened = await app.PostOrderCheckMovement(new OrderCheckRequestModel
+                {
+                    OrderCheck = new OrderCheckModel { CompanyId = 1, OrderCheckCode = 13, OrderCheckId = Guid.NewGuid(), Status = Status.Busy, OrderCheckOpeningTime = DateTime.UtcNow, Items = new List<OrderCheckItemModel> { suco, agua } },
+                    OringinName = "Salao", PosCode = "7", PackageType = PackageTypes.OrderCheck
+                });
+
+                Assert.True(opened.Sucess, opened.ErrorMessage);
+                Assert.True(printed.Wait(30000), "slip printed");
+                using (var client = printed.Result)
+                using (var received = new MemoryStream())
+                {
+                    await client.GetStream().CopyToAsync(received);
+                    Assert.Contains("Agua", Encoding.UTF8.GetString(received.ToArray()));
+                    Assert.Contains("Suco", Encoding.UTF8.GetString(received.ToArray()));
+                }
+            }
+            finally
+            {
+                printer.Stop();
+            }
+        }
+
         private static bool Received(RecordingHttpServer server, Func<RecordedRequest, bool> match)
         {
             while (server.Requests.TryTake(out var request, TimeSpan.FromSeconds(20)))
