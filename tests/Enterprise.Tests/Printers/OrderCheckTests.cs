@@ -222,6 +222,19 @@ namespace Enterprise.Tests.Printers
             }
         }
 
+        // Table 5's tab (a group) with check 12 linked: blocking the table blocks the check, and the ERP gets the check blocked.
+        [Fact]
+        public async Task BlockingATableSendsItsLinkedCheckToTheErp()
+        {
+            var app = _container.Resolve<IOrderCheckServiceApplication>();
+            var opened = await app.PostOrderCheckMovement(new OrderCheckRequestModel { OrderCheck = new OrderCheckModel { CompanyId = 1, OrderCheckCode = 12, OrderCheckId = Guid.NewGuid(), Status = Status.Busy, TableNumber = 5, OrderCheckOpeningTime = DateTime.UtcNow } });
+            Assert.True(opened.Sucess, opened.ErrorMessage);
+
+            Assert.True(await app.PostOrderCheckStatus(new OrderCheckStatusRequestModel { OrderCheckCode = 5, IsBlocked = true }));
+
+            Assert.True(Received(_erp, n => n.Path == "/api/OrderCheckHistory" && n.Body.Contains("\"OrderCheckCode\":12") && n.Body.Contains("\"IsBlocked\":true")));
+        }
+
         private static bool Received(RecordingHttpServer server, Func<RecordedRequest, bool> match)
         {
             while (server.Requests.TryTake(out var request, TimeSpan.FromSeconds(20)))
