@@ -751,10 +751,9 @@ namespace Draberix.Solus
                             {
                                 progress.Show();
                                 codProd = ConvertValue.ToInt("CODPROD", i, produtos);
-                                // This call uses the two-argument overload, so every product
-                                // re-checks expiry even when the caller passed verificarExpiracao
-                                // as false.
-                                retorno &= setarPontosProduto(codProd, 0);
+                                // This call passes the caller's verificarExpiracao flag, so each
+                                // product follows the same expiry rule as the check above.
+                                retorno &= setarPontosProduto(codProd, 0, verificarExpiracao);
                                 if (retorno)
                                 {
                                     atualizacoes.registrosAtualizados++;
