@@ -51,10 +51,10 @@ namespace Draberix.Solus
                 // yet.
                 if (_EMPRESA.CODLOJA == null || !_EMPRESA.CODLOJA.Equals(codLoja.ToString()))
                 {
+                    _EMPRESA = new ralmefenEmpresa();
                     System.Data.DataSet ds = Global.Dados.db.AsDataset("SELECT * FROM EMPRESA WHERE CODLOJA = " + Global.Dados.dbu.QuotedStr(codLoja.ToString()));
                    
-                    // When no row matches, _EMPRESA is not reset, so the previously cached store,
-                    // or the empty default struct, is returned instead.
+                    // When no row matches, the empty default struct is returned instead.
                     if (ds.Tables.Count > 0 && ds.Tables[0].Rows.Count > 0)
                     {
                         _EMPRESA = new ralmefenEmpresa();
@@ -98,7 +98,7 @@ namespace Draberix.Solus
 
             }
             catch(Exception)
-            { }
+            { _EMPRESA = new ralmefenEmpresa(); }
 
             
             return _EMPRESA;
@@ -110,8 +110,7 @@ namespace Draberix.Solus
             try
             {
                 // The result is read from the cached struct. If loading fails or finds no row, the
-                // returned value describes the previously cached store, or the default
-                // REGIME_TRIBUTACAO of 0, which gives false.
+                // returned value uses the default REGIME_TRIBUTACAO of 0, which gives false.
                 if (_EMPRESA.CODLOJA == null || !_EMPRESA.CODLOJA.Equals(codLoja.ToString()))
                 {
                     GetEmpresa(codLoja);
