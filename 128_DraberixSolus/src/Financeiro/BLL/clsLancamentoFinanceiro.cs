@@ -778,7 +778,8 @@ namespace Draberix.Solus.Financeiro.BLL
                         }
                     }
                 }
-                res = false;
+                else
+                    res = false;
             }
             catch (Exception ex)
             {
