@@ -73,9 +73,13 @@ namespace Draberix.Solus.Financeiro.DAL {
         public bool setRateios(int codCentroCusto, int codPlanoDeContas, decimal vlrRateio) {
             try {
 
-                // The cap includes the fee, so a single split may exceed the net total, e.g. net
-                // 100 and fee 5 allows up to 105.
-                if (vlrRateio > (Lancamento.VlrTotalLiquido + Lancamento.VlrTotalTaxa)) {
+                decimal totalJaLancado = 0;
+                for (int cntRateios = 0; cntRateios < Lancamento.Rateios.Count; cntRateios++) {
+                    totalJaLancado += Lancamento.Rateios[cntRateios].VlrRateio;
+                }
+                // The cap includes the fee and covers the splits already added plus this one, so the
+                // total may exceed the net total, e.g. net 100 and fee 5 allows up to 105.
+                if ((totalJaLancado + vlrRateio) > (Lancamento.VlrTotalLiquido + Lancamento.VlrTotalTaxa)) {
                     // Não permitir lançar Rateio em nenhum itens lançado se o valor confirmado deste for maior que o valor total lançado
                     return false;
                 }
