@@ -208,7 +208,7 @@ namespace Draberix.Solus.Financeiro
                     tREPTLT = tREPTLT + tempScriptLTelas + ")";
                 }
 
-                if (tLancTelas)
+                if (tLancTelas && tempScriptLTelas.Trim() != "")
                 {
                     if (SQLCMPLT.Trim() == "")
                     {
