@@ -193,6 +193,8 @@ public class bsCDTEMPLATETRIB :  Draberix.Sql_Assistant.mdlCrud
                 _Tab.CODECF = Draberix.Class.ConvertValue.ToInt("CODECF", ds);
                 _Tab.CODIPI = Draberix.Class.ConvertValue.ToInt("CODIPI", ds);
                 _Tab.IDCFOP = Draberix.Class.ConvertValue.ToInt("IDCFOP", ds);
+                if (_Tab.IDCFOP != 0)
+                    _Tab.IDCFOP = base.db.SQL(" SELECT CODCFOP from cdcfop where IDCFOP = " + _Tab.IDCFOP.ToString()).ToInt();
                 _Tab.CODTPCOFINS =Draberix.Class.ConvertValue.ToInt ("CODTPCOFINS",ds);
                 _Tab.CODTPPIS = Draberix.Class.ConvertValue.ToInt("CODTPPIS", ds);
                 _Tab.PERCICMSCRED =Draberix.Class.ConvertValue.ToDecimal ("PERCICMSCRED",ds);
@@ -248,9 +250,9 @@ public class bsCDTEMPLATETRIB :  Draberix.Sql_Assistant.mdlCrud
                 }
                 // Tab.IDCFOP holds the fiscal operation code (CODCFOP), not the internal id. The
                 // internal IDCFOP is looked up in cdcfop and that value is stored. For example, if
-                // code 5102 maps to id 17 in cdcfop, then 17 is written. Open reads back the
-                // stored id, so a template that is opened and saved again sends that id through
-                // this lookup as if it were a code.
+                // code 5102 maps to id 17 in cdcfop, then 17 is written. Open translates the
+                // stored id back to its code, so a template that is opened and saved again
+                // keeps its operation.
                 if (_Tab.IDCFOP != 0)
                     base.sa.AddField("IDCFOP", base.db.SQL (" SELECT IDCFOP from cdcfop where CODCFOP = " + _Tab.IDCFOP.ToString ()).ToInt ());
 
