@@ -404,6 +404,7 @@ namespace Draberix.Solus
                         // A failed lookup (for example no row for the barcode) is logged and
                         // reported as product not found; any loading done before the failure stays
                         // in the form.
+                        this.ID.CentralObject = 0;
                         Global.logEv.Save(ex);
                         Msg.Warning("Produto não encontrado!");
                     }
