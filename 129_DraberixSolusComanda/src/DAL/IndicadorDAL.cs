@@ -48,7 +48,7 @@ namespace Draberix.Solus.Comanda.DAL
                "SELECT COUNT(*) AS MESASPAGAS " +
                "FROM CMTCOMANDAVDA " +
                "WHERE  STATUS = 2 " +
-               "AND DTMOVTO = '" + dataMovimento.Date + "' " +
+               "AND DTMOVTO = '" + dbConnection.getDbDateValue(enmTypeDateField.Date, dataMovimento) + "' " +
                "GROUP BY CODCOMANDA,IDPDV");
 
             return qtdSomaMesas;
