@@ -311,6 +311,7 @@ public void Assign(LANC_FIN tb)
 	this.CODFORMA = tb.CODFORMA;
 	this.NRSEQPARC = tb.NRSEQPARC;
 	this.NRTITULO = tb.NRTITULO;
+	this.CLIENTE = tb.CLIENTE;
 	this.HISTORICO = tb.HISTORICO;
 	this.TIPOTRANS = tb.TIPOTRANS;
 	this.STATUS = tb.STATUS;
