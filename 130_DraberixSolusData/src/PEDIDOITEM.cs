@@ -102,11 +102,10 @@ namespace Draberix.Solus.Data
         public decimal DESCONTOLIBERADO { get { return _DESCONTOLIBERADO; } set { _DESCONTOLIBERADO = value; } }
         public string NOMEVENDEDOR { get { return _NOMEVENDEDOR; } set { _NOMEVENDEDOR = value; } }
         /// <summary>
-        /// Sums each add-on's unit PRECO, not its PRECOTOTAL, so quantity is ignored: two add-ons
-        /// at 1.50 give 3.00 whatever their QUANTIDADE. A null list gives 0. Any entry whose Tab is
-        /// null throws.
+        /// Sums each add-on's PRECOTOTAL, so each add-on's QUANTIDADE is counted. A null list
+        /// gives 0. Any entry whose Tab is null throws.
         /// </summary>
-        public decimal TOTALCOMPLEMENTOS { get { return PEDIDOITEMCOMPLEMENTOS?.Sum(x => x.Tab.PRECO) ?? 0; } }
+        public decimal TOTALCOMPLEMENTOS { get { return PEDIDOITEMCOMPLEMENTOS?.Sum(x => x.Tab.PRECOTOTAL) ?? 0; } }
         /// <summary>
         /// Assigning a list shares it by reference; Assign below never copies this list, so add-ons
         /// must be carried across separately.
