@@ -69,6 +69,7 @@ namespace Draberix.Solus.Data
             // never uses it.
             int DiasAtraso = nrDias.TotalDays.ToDecimal().Trunc(0).ToInt();
             int CarenciaJuros = (TipoTrans == enmTipoTrans.Pagar ? CarenciaJurosPagar : CarenciaJurosReceber);
+            VlrPagar = Tab.VLRTITULO;
 
             // The grace check is strict: with 5 days of grace and a due date of the 10th, a
             // payment on the 15th adds no interest and one on the 16th does.
@@ -85,8 +86,8 @@ namespace Draberix.Solus.Data
             }
             else
             {
-                // Inside the grace period any stored interest is cleared. VlrPagar is left as it
-                // was.
+                // Inside the grace period any stored interest is cleared. VlrPagar stays at the
+                // entry value.
                 Tab.VLRJUROS = 0;
             }
 
