@@ -105,6 +105,7 @@ namespace Draberix.Solus.Data
                     _Tab.UNIDADE = ConvertValue.ToString("UNIDADE", dsT);
                     _Tab.CODVENDEDOR = ConvertValue.ToInt("CODVENDEDOR", dsT);
                     _Tab.PRECOVENDORIG = ConvertValue.ToDecimal("PRECOVENDORIG", dsT);
+                    _Tab.PRECOVENDMODIFICADO = ConvertValue.ToBool("PRECOVENDMODIFICADO", dsT);
                     _Tab.COMISSAO = ConvertValue.ToDecimal("COMISSAO", dsT);
                     _Tab.STATUS = ConvertValue.ToString("STATUS", dsT);
                     _Tab.MONTAGEM = ConvertValue.ToBool("MONTAGEM", dsT);
