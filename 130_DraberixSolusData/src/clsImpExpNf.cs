@@ -82,7 +82,7 @@ namespace Draberix.Solus.Data
                     }
                 }
             }
-            catch { }
+            catch { throw; }
         }
 
         public bool ExportarNota(int idNota, string pathFile)
