@@ -227,19 +227,18 @@ namespace Draberix.Solus.Data
                     // each installment.
                     retorno &= sql.Insert(out id_gerado, "IDLANCFIN");
 
-                    // Rateios and cheques are paired with installments by list position, not by
-                    // IDLANCFIN or IDXRAT. Only the entry at the same index as the installment is
-                    // saved, so if Open loaded two rateios for the first installment, the second
-                    // installment would be saved with the first installment's second rateio, and
-                    // any entries past lanc.Count are never saved.
-                    if (Rt < rateios.Count)
-                        retorno_rt &= rateios[Rt].Save(id_gerado, db);
+                    // Rateios and cheques are paired with installments by IDXRAT and IDXCHQ, the
+                    // position of the owning installment in Lanc. Every entry whose index matches
+                    // this installment is saved against its new id.
+                    for (int r = 0; r < rateios.Count; r++)
+                        if (rateios[r].IDXRAT == i)
+                            retorno_rt &= rateios[r].Save(id_gerado, db);
 
-                    // Cheques use the same positional index as rateios. The Rt counter here is
-                    // shared with the rateio step, so cheques[i] is always saved against the i-th
+                    // Cheques are matched the same way through IDXCHQ and saved against the i-th
                     // installment's new id.
-                    if (Rt < cheques.Count)
-                        retorno_ch &= cheques[Rt].Save(id_gerado, db);
+                    for (int c = 0; c < cheques.Count; c++)
+                        if (cheques[c].IDXCHQ == i)
+                            retorno_ch &= cheques[c].Save(id_gerado, db);
 
                     Rt++;
                 }
