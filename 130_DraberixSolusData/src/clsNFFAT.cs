@@ -611,7 +611,8 @@ namespace Draberix.Solus.Data
 
             // Items are saved only when the header insert reports success, so an item is never
             // written without the header id it points to. If the insert fails, no item is written.
-            if (sqlAss.Insert(out newId, "IDNFFAT"))
+            bool inserted = sqlAss.Insert(out newId, "IDNFFAT");
+            if (inserted)
             {
             
                 // With an empty item list only the header row is written.
@@ -641,8 +642,8 @@ namespace Draberix.Solus.Data
         
 
 
-            // The result returned is true whether or not the insert succeeded.
-            return true;
+            // The result returned tells whether the header insert succeeded.
+            return inserted;
         }
 
     
