@@ -171,15 +171,19 @@ namespace Draberix.Solus.EFD.PisCofins.BLL
                     // again for this run.
                     BLOCO_0.CDCONTABILISTAS = null;
                     _R0110DAO.Retrieve();
+                    _R0111DAO.Retrieve();
                     _R0120DAO.Retrieve();
                     _R0140DAO.Retrieve();
                     _R0150DAO.Retrieve();
                     _R0190DAO.Retrieve();
                     _R0200DAO.Retrieve();
                     _R0205DAO.Retrieve();
+                    _R0206DAO.Retrieve();
+                    _R0208DAO.Retrieve();
                     _R0400DAO.Retrieve();
                     _R0450DAO.Retrieve();
                     _R0500DAO.Retrieve();
+                    _R0600DAO.Retrieve();
                 }
                 // Retrieved last so it can reflect the records loaded before it.
                 _R0990DAO.Retrieve();
