@@ -120,6 +120,8 @@ namespace Draberix.Solus.EFD.PisCofins.BLL
                      _RA010DAO.Retrieve();
                      _RA100DAO.Retrieve();
                      _RA110DAO.Retrieve();
+                     _RA111DAO.Retrieve();
+                     _RA120DAO.Retrieve();
                      _RA170DAO.Retrieve();
 
                     //Esvaziando Listas para resolver problema de Uso Exiscente de Memória
