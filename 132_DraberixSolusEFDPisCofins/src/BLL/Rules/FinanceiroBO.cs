@@ -34,12 +34,13 @@ namespace Draberix.Solus.EFD.PisCofins.BLL.Rules
             {
                 // A null cache is built here; a cache built for one period keeps serving that
                 // period until the field is cleared.
-                if (LancamentosTipoF == null)
-                    LancamentosTipoF = GetLANC_FINByRef("F");
+                var lancamentosF = LancamentosTipoF ?? GetLANC_FINByRef("F");
+                if (LancamentosTipoF == null && lancamentosF.Any())
+                    LancamentosTipoF = lancamentosF;
 
                 // The cached query covers the whole period; each call only filters it by IDREF, so
                 // the database is read once per type rather than once per invoice.
-                return LancamentosTipoF.FindAll(p => p.IDREF == idreferencia);
+                return lancamentosF.FindAll(p => p.IDREF == idreferencia);
             }
             catch { return new List<LANC_FIN>().AsQueryable(); }
         }
@@ -48,10 +49,11 @@ namespace Draberix.Solus.EFD.PisCofins.BLL.Rules
         {
             try
             {
-                if (LancamentosTipoE == null)
-                    LancamentosTipoE = GetLANC_FINByRef("E");
+                var lancamentosE = LancamentosTipoE ?? GetLANC_FINByRef("E");
+                if (LancamentosTipoE == null && lancamentosE.Any())
+                    LancamentosTipoE = lancamentosE;
 
-                return LancamentosTipoE.FindAll(p => p.IDREF == idreferencia);
+                return lancamentosE.FindAll(p => p.IDREF == idreferencia);
             }
             catch { return new List<LANC_FIN>().AsQueryable(); }
         }
