@@ -256,9 +256,9 @@ namespace Draberix.Solus.EFD.PisCofins
                         r0100.NUM = con.NUMERO;
                         r0100.COMPL = con.COMPLEMENTO;
                         r0100.BAIRRO = con.BAIRRO;
-                        // Phone and fax also lose '('. Empty values become null.
-                        r0100.FONE = String.IsNullOrEmpty(con.FONE) ? null : con.FONE.Replace("/", "").Replace(".", "").Replace("-", "").Replace("(", "");
-                        r0100.FAX = String.IsNullOrEmpty(con.FAX) ? null : con.FAX.Replace("/", "").Replace(".", "").Replace("-", "").Replace("(", "");
+                        // Phone and fax also lose '(', ')' and spaces. Empty values become null.
+                        r0100.FONE = String.IsNullOrEmpty(con.FONE) ? null : con.FONE.Replace("/", "").Replace(".", "").Replace("-", "").Replace("(", "").Replace(")", "").Replace(" ", "");
+                        r0100.FAX = String.IsNullOrEmpty(con.FAX) ? null : con.FAX.Replace("/", "").Replace(".", "").Replace("-", "").Replace("(", "").Replace(")", "").Replace(" ", "");
                         r0100.EMAIL = con.EMAIL;
                         r0100.COD_MUN = con.CODIBGE_MUNICIPIO.ToInt();
 
@@ -417,8 +417,8 @@ namespace Draberix.Solus.EFD.PisCofins
                                 {
                                     if (forn.TIPOJURFIS == "J" && forn.CNPJ != null)
                                     {
-                                        // Only '/' and '.' are removed from the CNPJ here.
-                                        r0150.CNPJ = forn.CNPJ.Replace("/", "").Replace(".", "");
+                                        // '/', '.' and '-' are removed from the CNPJ here.
+                                        r0150.CNPJ = forn.CNPJ.Replace("/", "").Replace(".", "").Replace("-", "");
                                     }
                                     else if (forn.TIPOJURFIS == "F" && forn.CPF != null)
                                     {
@@ -477,7 +477,7 @@ namespace Draberix.Solus.EFD.PisCofins
                                 {
                                     if (cli.TIPOJURFIS == "J" && cli.CNPJ != null)
                                     {
-                                        r0150.CNPJ = cli.CNPJ.Replace("/", "").Replace(".", "");
+                                        r0150.CNPJ = cli.CNPJ.Replace("/", "").Replace(".", "").Replace("-", "");
                                     }
                                     else if (cli.TIPOJURFIS == "F" && cli.CPF != null)
                                     {
@@ -605,7 +605,7 @@ namespace Draberix.Solus.EFD.PisCofins
                                 r0200.COD_NCM = cdncm.CODNCM;
                                 r0200.EX_IPI = item.EX_IPI;
                                 if (r0200.COD_NCM.Length > 2) {
-                                    r0200.COD_GEN = item.NCM.Substring(0, 2).ToInt32();
+                                    r0200.COD_GEN = r0200.COD_NCM.Substring(0, 2).ToInt32();
                                 } else {
                                     r0200.COD_GEN = null;
                                 }
