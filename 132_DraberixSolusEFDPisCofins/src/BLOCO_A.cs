@@ -149,9 +149,9 @@ namespace Draberix.Solus.EFD.PisCofins
                 {
                     BLOCO_A._RA010.Clear();
                     var codlojas = new List<int>();
-                    // This reads the backing field, not the property, so the invoice cache must
-                    // already be loaded before this runs.
-                    BLOCO_A._NFENTRADA.ForEach((NFENTRADA nota) =>
+                    // This reads the property, so the invoice cache is loaded here if it has not
+                    // been loaded yet.
+                    BLOCO_A.NFENTRADA.ForEach((NFENTRADA nota) =>
                     {
                         int codloja = ConvertValue.ToInt(nota.CODLOJA);
                         // Store codes of zero or below are dropped, and each code is added once.
