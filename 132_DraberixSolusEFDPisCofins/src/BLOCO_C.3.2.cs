@@ -38,7 +38,8 @@ namespace Draberix.Solus.EFD.PisCofins
                                             // The import document number comes from the item's
                                             // import record; the PIS and COFINS values are the
                                             // item's own amounts.
-                                            oRC120.NUM_DOC_IMP = ConvertValue.ToString(Globals.DBSOLUS.Tables.NFFATITEMIMPORTACAO.FirstOrDefault(imp => imp.IDNFFATITEM == item.IDNFFATITEM).NUMDOCIMPORTACAO);
+                                            var importacao = Globals.DBSOLUS.Tables.NFFATITEMIMPORTACAO.FirstOrDefault(imp => imp.IDNFFATITEM == item.IDNFFATITEM);
+                                            oRC120.NUM_DOC_IMP = importacao != null ? ConvertValue.ToString(importacao.NUMDOCIMPORTACAO) : String.Empty;
                                             oRC120.VL_PIS_IMP = item.VLRPIS;
                                             oRC120.VL_COFINS_IMP = item.VLRCOFINS;
 
