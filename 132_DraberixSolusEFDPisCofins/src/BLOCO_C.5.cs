@@ -282,9 +282,9 @@ namespace Draberix.Solus.EFD.PisCofins
                                     else
                                     {
                                         item.ALIQ_COFINS = nfitem.PERCCOFINS;
-                                        // The CST list here is read from CST_PIS and the rate
+                                        // The CST list here is read from CST_COFINS and the rate
                                         // tested is ALIQ_COFINS, which was set on the line above.
-                                        item.VL_BC_COFINS = (item.CST_PIS != "49" && item.CST_PIS != "70" && item.CST_PIS != "73" && item.CST_PIS != "99") ? nfitem.BASECOFINS_SEM_ICMS : ((item.ALIQ_COFINS > 0) ? nfitem.BASECOFINS_SEM_ICMS : 0);
+                                        item.VL_BC_COFINS = (item.CST_COFINS != "49" && item.CST_COFINS != "70" && item.CST_COFINS != "73" && item.CST_COFINS != "99") ? nfitem.BASECOFINS_SEM_ICMS : ((item.ALIQ_COFINS > 0) ? nfitem.BASECOFINS_SEM_ICMS : 0);
                                         item.ALIQ_COFINS_QUANT = null;
                                         item.QUANT_BC_COFINS = null;
                                     }
