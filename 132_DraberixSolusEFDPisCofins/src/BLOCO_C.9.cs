@@ -348,7 +348,7 @@ namespace Draberix.Solus.EFD.PisCofins
 
                         foreach (var distinct in listItens)
                         {
-                            List<VDAPDVITEMPIS> itens = allItensCupons.FindAll(i => i.CODPROD == distinct.CODPROD && i.CODCFOP == distinct.CODCFOP);
+                            List<VDAPDVITEMPIS> itens = allItensCupons.FindAll(i => i.CODPROD == distinct.CODPROD && i.CODCFOP == distinct.CODCFOP && i.CSTPIS == distinct.CSTPIS && i.PERCPIS == distinct.PERCPIS && i.CSTCOFINS == distinct.CSTCOFINS && i.PERCCOFINS == distinct.PERCCOFINS);
 
                             decimal QUANT_BC_COFINS = itens.Sum(p => Convert.ToDecimal(p.TOTALITEMLIQ));
 
@@ -382,7 +382,7 @@ namespace Draberix.Solus.EFD.PisCofins
                                     CST_COFINS = distinct.CSTCOFINS != null ? distinct.CSTCOFINS.Value.ToString("00") : null,
                                     CST_PIS = distinct.CSTPIS != null ? distinct.CSTPIS.Value.ToString("00") : null,
                                     QUANT_BC_COFINS = QUANT_BC_COFINS,
-                                    QUANT_BC_PIS = QUANT_BC_COFINS,
+                                    QUANT_BC_PIS = QUANT_BC_PIS,
                                     VL_COFINS = VL_COFINS,
                                     VL_DESC = itens.Sum(p => Convert.ToDecimal(p.VLRDESC)),
                                     VL_ITEM = QUANT_BC_COFINS,
