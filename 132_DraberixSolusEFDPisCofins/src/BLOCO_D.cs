@@ -3844,8 +3844,8 @@ namespace Draberix.Solus.EFD.PisCofins
                                         // The first item of the group carries the summed figures
                                         // into the CST calculation below.
                                         NFENTRADAITEM cons = itens.FirstOrDefault();
-                                        cons.BASEPISCRED = itens.Sum(it => it.BASECOFINSCRED);
-                                        cons.VLRPISCRED = itens.Sum(it => it.VLRCOFINSCRED);
+                                        cons.BASECOFINSCRED = itens.Sum(it => it.BASECOFINSCRED);
+                                        cons.VLRCOFINSCRED = itens.Sum(it => it.VLRCOFINSCRED);
 
                                         // The CST is converted to its two-digit COFINS code, which
                                         // drives the rate, base and value rules.
