@@ -78,10 +78,8 @@ namespace Draberix.Solus.EFD.PisCofins
                             objRegistro.DT_ENT = Nota.DTENTRADA.Value;
                             objRegistro.VL_DOC = Nota.TOTNOTA.Value;
                             objRegistro.VL_ICMS = Nota.TOTICMS;
-                            // The cast throws when IDINFOCOMPLEMENTAR is null, so a note without
-                            // complementary info stops the register instead of leaving COD_INF
-                            // empty.
-                            var infoComplementar = Globals.DBSOLUS.Tables.CDINFOCOMPLEMENTAR.FirstOrDefault(I => I.IDINFOCOMPLEMENTAR == (Int32)Nota.IDINFOCOMPLEMENTAR);
+                            // A note without complementary info leaves COD_INF empty.
+                            var infoComplementar = Globals.DBSOLUS.Tables.CDINFOCOMPLEMENTAR.FirstOrDefault(I => Nota.IDINFOCOMPLEMENTAR.HasValue && I.IDINFOCOMPLEMENTAR == Nota.IDINFOCOMPLEMENTAR.Value);
                             objRegistro.COD_INF = infoComplementar != null ? infoComplementar.INFO : string.Empty;
                             objRegistro.VL_PIS = Nota.TOTPISCRED;
                             objRegistro.VL_COFINS = Nota.TOTCOFINSCRED;
