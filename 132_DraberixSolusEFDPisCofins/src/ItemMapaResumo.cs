@@ -92,6 +92,7 @@ namespace Draberix.Solus.EFD.PisCofins
                             listaRetorno[indexExiste].ALIQ_PIS_QUANT = vlQuantBCPisComoDecimal;
                             listaRetorno[indexExiste].QUANT_BC_PIS = quantBCPis;
                             listaRetorno[indexExiste].VL_PIS = vlPis;
+                            listaRetorno[indexExiste].VL_ITEM += ralmefenItem.VL_ITEM;
                             // Skips Add so the merged row is not duplicated.
                             continue;
                         }
@@ -161,6 +162,7 @@ namespace Draberix.Solus.EFD.PisCofins
                             listaRetorno[indexExiste].ALIQ_COFINS_QUANT = vlQuantBCCofinsComoDecimal;
                             listaRetorno[indexExiste].QUANT_BC_COFINS = quantBCCofins;
                             listaRetorno[indexExiste].VL_COFINS = vlCofins;
+                            listaRetorno[indexExiste].VL_ITEM += ralmefenItem.VL_ITEM;
                             continue;
                         }
                         #endregion
