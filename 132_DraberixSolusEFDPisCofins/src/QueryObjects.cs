@@ -185,8 +185,8 @@ namespace Draberix.Solus.EFD.PisCofins
                         "  LEFT JOIN fis_cst_cofins CF on CF.cod_cst_cofins = i.CSTCOFINS " +
                         " WHERE V.CODMOVIMENTO = 100 AND V.TIPO = 1 AND V.MODELO_DOC = '59'" +
                         "AND I.CANCELADO = 'N' AND " +
-                        " V.DTMOVTO >= " + Globals.DtInicial.ToDateString().AsQuoted() +
-                        " AND V.DTMOVTO <= " + Globals.DtFinal.ToDateString().AsQuoted();
+                        " V.DTEMISSAO >= " + Globals.DtInicial.ToDateString().AsQuoted() +
+                        " AND V.DTEMISSAO <= " + Globals.DtFinal.ToDateString().AsQuoted();
 
                     _VDAPDVITEM59Query = Globals.DBSOLUS.CreateQueryableObject<VDAPDVITEMPIS>(STRSql);
                 }
@@ -425,9 +425,9 @@ namespace Draberix.Solus.EFD.PisCofins
                         "INNER JOIN VDAPDVITEM VDAITEM ON VDAITEM.CODBARRA = PRODUTO.CODBARRA " +
                         "INNER JOIN VDAPDV VDA ON VDA.IDVDAPDV = VDAITEM.IDVDAPDV " +
                         "WHERE ((VDA.MODELO_DOC = '2D' AND " +
-                        "VDA.DTMOVTO BETWEEN '" + Globals.DtInicial.ToString() + "' AND '" + Globals.DtFinal.ToString() + "' ) OR " +
+                        "VDA.DTMOVTO BETWEEN '" + Globals.DtInicial.ToDateString() + "' AND '" + Globals.DtFinal.ToDateString() + "' ) OR " +
                         "(VDA.MODELO_DOC = '59' AND " +
-                        "VDA.DTEMISSAO BETWEEN '" + Globals.DtInicial.ToString() + "' AND '" + Globals.DtFinal.ToString() + "' )) AND " +
+                        "VDA.DTEMISSAO BETWEEN '" + Globals.DtInicial.ToDateString() + "' AND '" + Globals.DtFinal.ToDateString() + "' )) AND " +
                         "VDA.TIPO = 1 AND VDA.CODMOVIMENTO = 100 " +
                         "GROUP BY PRODUTO.CODBARRA, PRODUTO.UNIDADE, PRODUTO.CODPROD, " +
                         "PRODUTO.CODTIPOPRODUTO, PRODUTO.CODCSTPIS, PRODUTO.CODCSTCOFINS, " +
@@ -797,7 +797,9 @@ namespace Draberix.Solus.EFD.PisCofins
         public void Dispose()
         {
             _VDAPDVQuery = null;
+            _VDAPDVQuery59 = null;
             _VDAPDVITEMQuery = null;
+            _VDAPDVITEM59Query = null;
             _NFENTRADAQuery = null;
             _NFENTRADAITEMQuery = null;
             _NFFATQuery = null;
