@@ -20,10 +20,9 @@ namespace Draberix.Solus.EFD.PisCofins
                 {
                     if (_NFENTRADACREDITO_RC396 == null)
                     {
-                        // Only document code 02 is accepted here, while C395 also takes 59; for a
-                        // C395 from a code 59 invoice the lookup below returns null.
+                        // Document codes 02 and 59 are accepted here, matching the codes C395 takes.
                         _NFENTRADACREDITO_RC396 = NFENTRADA_CREDITO.FindAll(
-                            nota => Globals.DBSOLUS.Tables.fis_doc_icms.FindAll(fis => fis.cod_doc_icms == "02" ).Exists(fis => fis.id_fis_doc_icms == nota.id_fis_doc_icms)
+                            nota => Globals.DBSOLUS.Tables.fis_doc_icms.FindAll(fis => fis.cod_doc_icms == "02" || fis.cod_doc_icms == "59" ).Exists(fis => fis.id_fis_doc_icms == nota.id_fis_doc_icms)
                             &&  nota.STATUS_NF != "CA"
                             );
                     }
