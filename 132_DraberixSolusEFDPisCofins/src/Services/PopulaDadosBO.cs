@@ -396,7 +396,7 @@ namespace Draberix.Solus.EFD.PisCofins.Services
 													" WHERE CD3.DTMAPA < (SELECT DTMAPA FROM CDMAPARESUMO CD4 WHERE CDMAPARESUMO.ID = CD4.ID AND " +
 													" CDMAPARESUMO.PDV = CD3.PDV AND CDMAPARESUMO.NRECF = CD3.NRECF) " +
 													" ORDER BY CD3.DTMAPA DESC) " +
-													" ), COOINICIAL = (CASE WHEN @COO = 1 THEN COOINICIAL ELSE @COO END) " +
+													" ), COOINICIAL = (CASE WHEN @COO IS NULL OR @COO = 1 THEN COOINICIAL ELSE @COO END) " +
 													" WHERE COOINICIAL = 0");
 					// Atualiza COO final.
 					Globals.DBSOLUS.ExecuteNonQuery(" DECLARE @COO INT " +
@@ -408,7 +408,7 @@ namespace Draberix.Solus.EFD.PisCofins.Services
 													" WHERE CD3.DTMAPA > (SELECT DTMAPA FROM CDMAPARESUMO CD4 WHERE CDMAPARESUMO.ID = CD4.ID AND " +
 													" CDMAPARESUMO.PDV = CD3.PDV AND CDMAPARESUMO.NRECF = CD3.NRECF) " +
 													" ORDER BY CD3.DTMAPA ) " +
-													" ), COOFINAL = (CASE WHEN @COO < 1 THEN COOFINAL ELSE @COO END) " +
+													" ), COOFINAL = (CASE WHEN @COO IS NULL OR @COO < 1 THEN COOFINAL ELSE @COO END) " +
 													" WHERE COOFINAL = 0");
 				}
 				// Cleared so the same maps are not processed twice. Count_maparesumo and
@@ -2206,7 +2206,7 @@ namespace Draberix.Solus.EFD.PisCofins.Services
 
                     if (itens.Count > 0)
                     {
-                        itens = nffatitemquery.FindAll(item => item.IDNFFAT == nota.IDNFFAT).ToList();
+                        itens = Globals.DBSOLUSQueries.NFFATITEMQuery.FindAll((NFFATITEM item) => item.IDNFFAT == nota.IDNFFAT).ToList();
                         var itensToAveraged = new System.Collections.Generic.List<NFFATITEM>();
                         // Clones are used so the spread values do not change the items being
                         // enumerated by the caller.
@@ -2393,7 +2393,7 @@ namespace Draberix.Solus.EFD.PisCofins.Services
                 else
                 {
                     // With exclusion off, the normal values are copied, but only where a base
-                    // differs from its stored copy.
+                    // differs from its stored copy or a stored copy is missing.
                     sql = " update " +
                             "	I " +
                             "  " +
@@ -2412,7 +2412,9 @@ namespace Draberix.Solus.EFD.PisCofins.Services
                             "	V.DTMOVTO >= " + Globals.DtInicial.ToDateString().AsQuoted() + " AND " +
                             "	V.DTMOVTO <= " + Globals.DtFinal.ToDateString().AsQuoted() +
                             " and" +
-                            "	(i.BASECOFINS <> i.BASECOFINS_SEM_ICMS or i.BASEPIS <> i.BASEPIS_SEM_ICMS) ";
+                            "	(i.BASECOFINS <> i.BASECOFINS_SEM_ICMS or i.BASEPIS <> i.BASEPIS_SEM_ICMS" +
+                            "	or i.BASECOFINS_SEM_ICMS is null or i.BASEPIS_SEM_ICMS is null" +
+                            "	or i.VLRCOFINS_SEM_ICMS is null or i.VLRPIS_SEM_ICMS is null) ";
                 }
 
 
