@@ -544,7 +544,7 @@ namespace Draberix.Solus.EFD.PisCofins.Services
         }
 
         /// <summary>
-        /// Narrows nffat to invoices with a likely missing field, then validates them and all
+        /// Selects from nffat the invoices with a likely missing field, then validates them and all
         /// loaded items. The progress total is set to the sum of both sets, matching the one
         /// increment each loop sends per record.
         /// </summary>
@@ -562,7 +562,7 @@ namespace Draberix.Solus.EFD.PisCofins.Services
                 // compares CODFORM with the configured NF-e form, while the detail method uses the
                 // form's document code, so an invoice is checked in detail only when it passes
                 // this filter.
-                nffat = nffat.FindAll(Nota => (Nota.CODCLI == null || Nota.CODFORM == null
+                IQueryable<NFFAT> nffatInvalidas = nffat.FindAll(Nota => (Nota.CODCLI == null || Nota.CODFORM == null
                     || Nota.TOTVLRCOFINS == null || Nota.TOTVLRPIS == null || Nota.TOTVLRNOTA == null
                     || Nota.IDINFOCOMPLEMENTAR == null
                     || ((ConvertValue.ToInt(Nota.CODFORM) == Globals.par.Vendas.CodFormNfe)
@@ -576,13 +576,13 @@ namespace Draberix.Solus.EFD.PisCofins.Services
 
                 // The item set is not narrowed with the invoices, so items of every loaded invoice
                 // are validated and counted.
-                int countFinal = nffat.Count() + nffatitem.Count();
+                int countFinal = nffatInvalidas.Count() + nffatitem.Count();
 
                 ExecutarRotinaExterna(4, true);
                 ExecutarRotinaExterna(0, "Validando Emissão de Notas.");
                 ExecutarRotinaExterna(1, countFinal);
 
-                GetNFFATInfoInvalidos(nffat, dset);
+                GetNFFATInfoInvalidos(nffatInvalidas, dset);
                 GetNFFATITEMInfoInvalidos(nffatitem, dset);
 
                 return dset;
@@ -1046,7 +1046,7 @@ namespace Draberix.Solus.EFD.PisCofins.Services
                         // A map with no IDMAPA is listed with id "0", because the ID column is an
                         // integer.
                         dset.Tables[0].Rows.Add("Mapa Resumo", item.IDMAPA != null && !string.IsNullOrEmpty(item.IDMAPA.ToString()) ? item.IDMAPA.ToString() : "0",
-                            "- Dia " + item.DTMAPA.Value.ToShortDateString() + " do PDV " + item.PDV + " do ECF " + item.NRECF, resumoErro);
+                            "- Dia " + item.DTMAPA?.ToShortDateString() + " do PDV " + item.PDV + " do ECF " + item.NRECF, resumoErro);
                     }
                     ExecutarRotinaExterna(2, 1);
 
@@ -1417,7 +1417,7 @@ namespace Draberix.Solus.EFD.PisCofins.Services
         }
 
         /// <summary>
-        /// Narrows received invoices to those likely to fail, then validates them and all their
+        /// Selects the received invoices likely to fail, then validates them and all their
         /// items. Progress is counted the same way as for exit invoices.
         /// </summary>
         public DataSet ValidarEntradaDeNota()
@@ -1436,7 +1436,7 @@ namespace Draberix.Solus.EFD.PisCofins.Services
 
                 int codMod55 = Globals.DBSOLUS.Tables.fis_doc_icms.FirstOrDefault(d => d.cod_doc_icms == "55").id_fis_doc_icms;
 
-                nfentrada = nfentrada.FindAll(Nota =>
+                IQueryable<NFENTRADA> nfentradaInvalidas = nfentrada.FindAll(Nota =>
                 {
                     // The prefilter also requires CNPJFORN, which the detail check does not test,
                     // so such invoices can give no row.
@@ -1465,7 +1465,7 @@ namespace Draberix.Solus.EFD.PisCofins.Services
                     return invalida;
                 });
 
-                int countFinal = nfentrada.Count() + nfentradaitem.Count();
+                int countFinal = nfentradaInvalidas.Count() + nfentradaitem.Count();
 
                 ExecutarRotinaExterna(4, true);
                 ExecutarRotinaExterna(0, "Validando Entrada de Notas.");
@@ -1473,7 +1473,7 @@ namespace Draberix.Solus.EFD.PisCofins.Services
 
                 Application.DoEvents();
 
-                GetNFENTRADAInfoInvalidos(nfentrada, dset);
+                GetNFENTRADAInfoInvalidos(nfentradaInvalidas, dset);
                 GetNFENTRADAITEMInfoInvalidos(nfentradaitem, dset);
 
                 return dset;
