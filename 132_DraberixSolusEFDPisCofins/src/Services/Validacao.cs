@@ -143,14 +143,14 @@ namespace Draberix.Solus.EFD.PisCofins.Services
                                 // For foreign ("EX") records the Brazilian checksums are not
                                 // applied: the CPF must equal the fixed placeholder and the RG
                                 // must be null, so any filled RG is reported as invalid.
-                                isCpf = c.CPF.Equals("999.999.999-99");
+                                isCpf = c.CPF == "999.999.999-99";
                                 isRg = c.RG == null;
                             }
                             else
                             {
                                 // For foreign companies the CNPJ must equal the fixed placeholder
                                 // and the IE must be null.
-                                isCNPJ = c.CNPJ.Equals("99.999.999/9999-99");
+                                isCNPJ = c.CNPJ == "99.999.999/9999-99";
                                 isIe = c.IE == null;
                             }
                         }
