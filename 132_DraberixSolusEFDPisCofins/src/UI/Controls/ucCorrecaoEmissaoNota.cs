@@ -712,10 +712,10 @@ namespace Draberix.Solus.EFD.PisCofins.UI.Controls
                         Update.AddField("CODTIPOPRODUTO", ucBuscaTipoProduto.Arg);
                     if (canAlterItem())
                     {
-                        // The row updated is the ID in the text box at save time, not the one
-                        // loaded by the search. The box is emptied when a search finds nothing to
-                        // fix, and that is what this test catches.
-                        if (!string.IsNullOrEmpty(txtItemID.Text))
+                        // The row updated is the ID in the text box at save time, which must still
+                        // be the one loaded by the search. The box is emptied when a search finds
+                        // nothing to fix, and that is what this test catches.
+                        if (!string.IsNullOrEmpty(txtItemID.Text) && txtItemID.AsInt == this.Item.IDNFFATITEM)
                         {
                             if (Update.Update(" where IDNFFATITEM = " + txtItemID.AsInt.ToString()))
                             {
@@ -744,7 +744,7 @@ namespace Draberix.Solus.EFD.PisCofins.UI.Controls
                         Update.AddField("CODFORM", ucBuscaCodFormulario.Arg);
                     if (canAlterNota())
                     {
-                        if (!string.IsNullOrEmpty(txtNotaID.Text))
+                        if (!string.IsNullOrEmpty(txtNotaID.Text) && txtNotaID.AsInt == CapaNota.IDNFFAT)
                         {
                             if (Update.Update(" where IDNFFAT = " + txtNotaID.AsInt.ToString()))
                             {
