@@ -909,6 +909,9 @@ namespace Draberix.Solus.EFD.PisCofins.UI.Controls
             txtIdBaseCalcCredCofins.Text = string.Empty;
             lblCodBaseCalcCredCofins.Text = string.Empty;
             lblDescBaseCalcCredCofins.Text = string.Empty;
+
+            txtCFOP.Text = string.Empty;
+            lblCfopDesc.Text = string.Empty;
         }
 
         /// <summary>
@@ -1491,7 +1494,7 @@ namespace Draberix.Solus.EFD.PisCofins.UI.Controls
                 {
                     // Only entry CSTs (tipoes "E") are accepted. Any other is refused and the box
                     // cleared.
-                    if (fis_cst_pis.tipoes.Equals("E"))
+                    if ("E".Equals(fis_cst_pis.tipoes))
                     {
                         txtIDCSTPIS.Text = fis_cst_pis.id_fis_cst_pis.ToString();
                         lblCodCSTPIS.Text = fis_cst_pis.cod_cst_pis;
@@ -1553,7 +1556,7 @@ namespace Draberix.Solus.EFD.PisCofins.UI.Controls
                 var fis_cst_cofins = Globals.DBSOLUS.Tables.FIS_CST_COFINS.FirstOrDefault(f => f.id_fis_cst_cofins == cod);
                 if (fis_cst_cofins != null)
                 {
-                    if (fis_cst_cofins.tipoes.Equals("E"))
+                    if ("E".Equals(fis_cst_cofins.tipoes))
                     {
                         txtIDCSTCOFINS.Text = fis_cst_cofins.id_fis_cst_cofins.ToString();
                         lblCodCSTCOFINS.Text = fis_cst_cofins.cod_cst_cofins;
