@@ -792,9 +792,10 @@ namespace Draberix.Solus.EFD.PisCofins.UI.Controls
                         sa.AddField("CSTCOFINS", txtIDCSTCOFINS.AsInt);
                         sa.AddField("UNIDADE", txtIDUNIDADE.Text);
 
-                        // The panel's Enabled state decides between writing the typed natureza and
-                        // writing null. The CST handlers reset that state from the CST id range.
-                        if (pnlNATRECEITACOFINS.Enabled)
+                        // The panel's Enabled state, or a natureza loaded into a locked box, decides
+                        // between writing the natureza and writing null. The CST handlers reset that
+                        // state from the CST id range.
+                        if (pnlNATRECEITACOFINS.Enabled || txtCODNATRECEITACOFINS.Text != string.Empty)
                         {
                             sa.AddField("NAT_RECEITA_COFINS", txtCODNATRECEITACOFINS.AsInt);
                         }
@@ -802,7 +803,7 @@ namespace Draberix.Solus.EFD.PisCofins.UI.Controls
                         {
                             sa.AddField("NAT_RECEITA_COFINS", (string)null);
                         }
-                        if (pnlNATRECEITAPIS.Enabled)
+                        if (pnlNATRECEITAPIS.Enabled || txtCODNATRECEITAPIS.Text != string.Empty)
                         {
                             sa.AddField("NAT_RECEITA_PIS", txtCODNATRECEITAPIS.AsInt);
                         }
