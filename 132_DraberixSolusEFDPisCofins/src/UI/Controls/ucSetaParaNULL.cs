@@ -2,6 +2,7 @@ using Draberix.Forms;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Globalization;
 using System.Linq;
 using System.Windows.Forms;
 using Draberix.Solus.EFD.PisCofins.Services;
@@ -148,14 +149,14 @@ namespace Draberix.Solus.EFD.PisCofins.UI.Controls
 
         private bool setaEntradaNotaParaNull()
         {
-            // The dates are spliced in as short-date text in the current culture. The SQL side
+            // The dates are spliced in as yyyyMMdd text, independent of culture. The SQL side
             // must read that text as a DATE. BETWEEN includes both ends.
             string SQLEntrada = @" DECLARE  
 	@DT_INICIAL DATE,
 	@DT_FINAL DATE,
 	@FORMNFE INT
 
-    SET @DT_INICIAL = "+ Globals.dbu.QuotedStr(this.dtInicial.ToShortDateString()) + @" SET @DT_FINAL = " + Globals.dbu.QuotedStr(this.dtFinal.ToShortDateString()) + @" 
+    SET @DT_INICIAL = "+ Globals.dbu.QuotedStr(this.dtInicial.ToString("yyyyMMdd", CultureInfo.InvariantCulture)) + @" SET @DT_FINAL = " + Globals.dbu.QuotedStr(this.dtFinal.ToString("yyyyMMdd", CultureInfo.InvariantCulture)) + @" 
 
     UPDATE NFENTRADA
 	SET
@@ -214,7 +215,7 @@ namespace Draberix.Solus.EFD.PisCofins.UI.Controls
 	@DT_FINAL DATE,
 	@FORMNFE INT
 
-    SET @DT_INICIAL = " + Globals.dbu.QuotedStr(this.dtInicial.ToShortDateString()) + @" SET @DT_FINAL = " + Globals.dbu.QuotedStr(this.dtFinal.ToShortDateString()) + @" 
+    SET @DT_INICIAL = " + Globals.dbu.QuotedStr(this.dtInicial.ToString("yyyyMMdd", CultureInfo.InvariantCulture)) + @" SET @DT_FINAL = " + Globals.dbu.QuotedStr(this.dtFinal.ToString("yyyyMMdd", CultureInfo.InvariantCulture)) + @" 
 
     SELECT @FORMNFE = COD_FORMNFE FROM PARAM_VENDAS
 
@@ -271,7 +272,7 @@ namespace Draberix.Solus.EFD.PisCofins.UI.Controls
 	@DT_FINAL DATE,
 	@FORMNFE INT
 
-    SET @DT_INICIAL = " + Globals.dbu.QuotedStr(this.dtInicial.ToShortDateString()) + @" SET @DT_FINAL = " + Globals.dbu.QuotedStr(this.dtFinal.ToShortDateString()) + @" 
+    SET @DT_INICIAL = " + Globals.dbu.QuotedStr(this.dtInicial.ToString("yyyyMMdd", CultureInfo.InvariantCulture)) + @" SET @DT_FINAL = " + Globals.dbu.QuotedStr(this.dtFinal.ToString("yyyyMMdd", CultureInfo.InvariantCulture)) + @" 
 
 	UPDATE VDAPDVITEM
 	SET
