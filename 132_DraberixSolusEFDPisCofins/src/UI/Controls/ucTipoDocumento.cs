@@ -48,8 +48,9 @@ namespace Draberix.Solus.EFD.PisCofins.UI.Controls
                     // count.
                     setProgress();
 
-                    foreach (string sql in sqls)
+                    for (int i = 0; i < sqls.Count; i++)
                     {
+                        string sql = sqls[i];
                         if (atualizaBanco(sql))
                         {
                             prgProgresso.PerformStep();
@@ -58,7 +59,7 @@ namespace Draberix.Solus.EFD.PisCofins.UI.Controls
                         }
                         else
                         {
-                            int index = prgProgresso.Value;
+                            int index = i;
                             string ralmefenFor, ralmefenTipo, ralmefenDtDe, ralmefenDtAte, menssagem;
 
                             ralmefenFor = listaAlteracoes[index].idFornecedor.ToString() + " - " + listaAlteracoes[index].DescricaoFornecedor + ";";
@@ -98,7 +99,7 @@ namespace Draberix.Solus.EFD.PisCofins.UI.Controls
 
         /// <summary>
         /// Builds one UPDATE for a change. The document type is set only when its code is not
-        /// empty, and the grouping only when its id is above zero.
+        /// empty or "0", and the grouping only when its id is above zero.
         /// </summary>
         string montaSql(ralmefenAlteracao ralmefen)
         {
@@ -108,7 +109,7 @@ namespace Draberix.Solus.EFD.PisCofins.UI.Controls
             List<string> UpdateList = new List<string>();
 
             //Tipo de doc dado na alteração
-            if (!String.IsNullOrEmpty(ralmefen.idTipoDocumento))
+            if (!String.IsNullOrEmpty(ralmefen.idTipoDocumento) && !ralmefen.idTipoDocumento.Equals("0"))
             {
                 idTipoDoc = Globals.DBSOLUS.Tables.fis_doc_icms.FirstOrDefault(f => f.cod_doc_icms == ralmefen.idTipoDocumento).id_fis_doc_icms;
                 // The screen keeps the document code, but NFENTRADA stores the numeric id, so the
@@ -291,7 +292,7 @@ namespace Draberix.Solus.EFD.PisCofins.UI.Controls
         void pesquisaAvacadaTipoDocumento()
         {
             AdvancedQuery advancedQuery = new AdvancedQuery(Globals.db, this.Name, "Pesquisa");
-            advancedQuery.Sql = "SELECT cod_doc_icms, COD_DOC_ICMS, DESCRICAO, MODELO FROM FIS_DOC_ICMS";
+            advancedQuery.Sql = "SELECT ID_FIS_DOC_ICMS, COD_DOC_ICMS, DESCRICAO, MODELO FROM FIS_DOC_ICMS";
             advancedQuery.Table = " FIS_DOC_ICMS";
             advancedQuery.AddColumn("ID.", "ID_FIS_DOC_ICMS", 60, HorizontalAlignment.Left);
             advancedQuery.AddColumn("Código", "COD_DOC_ICMS", 60, HorizontalAlignment.Left);
