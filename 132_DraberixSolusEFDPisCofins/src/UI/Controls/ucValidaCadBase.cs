@@ -336,7 +336,9 @@ namespace Draberix.Solus.EFD.PisCofins.UI.Controls
 
 			if (dstCfop && dsCfops.Tables.Count > 0)
 				dsCfops.Tables.Clear();
-			//dsEmpresa não será limpo 
+			//dsEmpresa é limpo junto com produtos
+			if (dstProd && dsEmpresa.Tables.Count > 0)
+				dsEmpresa.Tables.Clear();
 
 			if (dstErros && dsErrados.Tables.Count > 0)
 				dsErrados.Tables.Clear();
