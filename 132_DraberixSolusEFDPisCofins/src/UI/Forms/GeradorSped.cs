@@ -508,7 +508,9 @@ namespace Draberix.Solus.EFD.PisCofins.UI.Forms
                     SetaParaNULL();
                     IncrementarBarraProgressoGeral(1);
 
-                    ValidaModeloDoc(this.dtpDataInicial.Text, this.dtpDataFinal.Text);
+                    ValidaModeloDoc(
+                        this.dtpDataInicial.Value.ToString("yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture),
+                        this.dtpDataFinal.Value.ToString("yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture));
 
                     CarregarDados();
                     IncrementarBarraProgressoGeral(1);
@@ -792,8 +794,8 @@ namespace Draberix.Solus.EFD.PisCofins.UI.Forms
         }
 
         /// <summary>
-        /// Warnings from pd do not fail the step. They are shown in the error box and the generate
-        /// button is enabled again, yet true is returned and the run goes on with closing allowed.
+        /// Warnings from pd do not fail the step. They are shown in the error box, true is
+        /// returned and the run goes on.
         /// </summary>
         private bool PreparaDados()
         {
@@ -811,8 +813,6 @@ namespace Draberix.Solus.EFD.PisCofins.UI.Forms
 
                 if (!string.IsNullOrEmpty(pd.Avisos))
                 {
-                    lblInfoUsuario.Visible = false;
-                    btnGerarEscrituracao.Enabled = true;
                     MostrarMensagemErro(pd.Avisos);
                 }
 
