@@ -159,8 +159,14 @@ namespace Draberix.Solus.Entity.ADO
             // Opens and closes around the single command, so it throws if the connection is
             // already open.
             this.dbConnection.Open();
-            rowsAffected = this.dbCommand.ExecuteNonQuery();
-            this.dbConnection.Close();
+            try
+            {
+                rowsAffected = this.dbCommand.ExecuteNonQuery();
+            }
+            finally
+            {
+                this.dbConnection.Close();
+            }
 
             return rowsAffected;
         }
