@@ -343,7 +343,11 @@ namespace Draberix.Solus.EnviaCargaPDV
                 var listaSqlCondicoesPgto = ValidaCondicaoPgto();
                 List<string> listaSqlCondicoesParcela = new List<string>();
                 if (listaSqlCondicoesPgto.Count > 0)
+                {
+                    int errosCondicaoPgto = this._errorCount;
                     ImportarCondicaoParcela(DtInicio, out listaSqlCondicoesParcela);
+                    this._errorCount += errosCondicaoPgto;
+                }
 
                 try
                 {
@@ -521,8 +525,8 @@ namespace Draberix.Solus.EnviaCargaPDV
         public void ImportarCondicaoParcela(DateTime dtUltimoImportacaoDado, out List<string> listaSqlCondicoesParcela)
         {
             listaSqlCondicoesParcela = new List<string>();
-            // Resets the shared error counter. Errors already counted by ImportarCondicaoPgto
-            // before this call are lost, including failures inside InserirAtualizarCondicaoPgto.
+            // Resets the shared error counter. ImportarCondicaoPgto keeps the errors it counted
+            // before this call and adds them back afterwards.
             this._errorCount = 0;
             if (PreencheDataTableCondicaoParcela(dtUltimoImportacaoDado))
             {
