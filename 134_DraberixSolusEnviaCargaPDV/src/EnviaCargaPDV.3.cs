@@ -356,7 +356,7 @@ namespace Draberix.Solus.EnviaCargaPDV
 
                 DbCommand.Parameters["@id_empresa"] = ID_Empresa;
                 DbCommand.Parameters["@id_cliente"] = drExt["CODCLI"];
-                DbCommand.Parameters["@sexo"] = 'F';
+                DbCommand.Parameters["@sexo"] = drExt["sexo"];
                 DbCommand.Parameters["@nome"] = drExt["razao_social"];
                 DbCommand.Parameters["@cnpj"] = drExt["CNPJ"];
                 DbCommand.Parameters["@ie"] = drExt["IE"];
@@ -413,7 +413,7 @@ namespace Draberix.Solus.EnviaCargaPDV
                 };
 
                 DbCommand.Parameters["@id_empresa"] = ID_Empresa;
-                DbCommand.Parameters["@sexo"] = 'F';
+                DbCommand.Parameters["@sexo"] = drExt["sexo"];
                 DbCommand.Parameters["@nome"] = drExt["razao_social"];
                 DbCommand.Parameters["@cnpj"] = drExt["CNPJ"];
                 DbCommand.Parameters["@ie"] = drExt["IE"];
