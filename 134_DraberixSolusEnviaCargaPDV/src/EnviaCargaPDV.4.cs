@@ -506,9 +506,6 @@ namespace Draberix.Solus.EnviaCargaPDV
         /// </summary>
         private void ValidaAdministradoras()
         {
-            // Resets the count, so errors counted by the earlier steps of ImportarAdministradoras
-            // are cleared here.
-            _errorCount = 0;
             if( _dtExterno != null ) {
                 foreach (DataRow dr in _dtExterno.Rows)
                 {
