@@ -5,6 +5,7 @@ using System;
 using System.Linq;
 using System.Text;
 using System.Data;
+using System.Globalization;
 using Draberix.Dialog;
 using Draberix.CertificadoDigital;
 using Draberix.Serialization;
@@ -113,7 +114,7 @@ namespace Draberix.Solus.EnviaCargaPDV
                 // cannot be used in a WHERE clause. Rows changed at or after the last import are
                 // selected, and the equal case is included, so a row stamped exactly at the cutoff
                 // is imported again.
-                strBParam.Append(" where isnull(DATEADD(day, DATEDIFF(day,'19000101',JUSTCANC.DTALTER), CAST(JUSTCANC.HRALTER AS DATETIME2(7))),cast('01-01-1900' as datetime)) >= " + dtUltimoImportacaoDado.ToString("dd/MM/yyyy HH:mm:ss").ToQuoted());
+                strBParam.Append(" where isnull(DATEADD(day, DATEDIFF(day,'19000101',JUSTCANC.DTALTER), CAST(JUSTCANC.HRALTER AS DATETIME2(7))),cast('01-01-1900' as datetime)) >= " + dtUltimoImportacaoDado.ToString("yyyyMMdd HH:mm:ss", CultureInfo.InvariantCulture).ToQuoted());
 
                 var ds = dbConn.AsDataset(strBParam.AsString());
                 // An empty table stands in when the query returns no result set, so the validation
