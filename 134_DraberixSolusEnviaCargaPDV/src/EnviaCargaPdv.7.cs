@@ -204,10 +204,9 @@ namespace Draberix.Solus.EnviaCargaPDV {
                 cmdPDV.Parameters["@verifica_fech_impressora"] = drExt["verifica_fech_impressora"];
 
                 string TipoFechamento = "P";
-                // The reference comparison against the literal "N" only matches when the row holds
-                // that same interned string instance, so a value read from the database normally
-                // leaves "P" in place; DBNull becomes whatever AsString yields for it.
-                if (drExt["TIPO_FECHAMENTO"] == DBNull.Value || drExt["TIPO_FECHAMENTO"] == (object)"N") {
+                // The stored text is compared by value against "N"; a null value or "N" leaves
+                // "P" in place, and any other configured value is taken.
+                if (drExt["TIPO_FECHAMENTO"] != DBNull.Value && drExt["TIPO_FECHAMENTO"].AsString() != "N") {
                     TipoFechamento = drExt["TIPO_FECHAMENTO"].AsString();
                 }
 
@@ -474,8 +473,10 @@ namespace Draberix.Solus.EnviaCargaPDV {
             var listExec = new List<int>();
             // The ids are copied so that removing sent batches leaves the caller's list untouched.
             listExec.AddRange(result);
-            // An empty result still runs the body once, sending sqlExterna followed by only ")" as
-            // its statement.
+            // An empty result sends no statement.
+            if (listExec.Count == 0) {
+                return;
+            }
             do {
                 var sqlInsert = new System.Text.StringBuilder();
 
@@ -610,7 +611,7 @@ namespace Draberix.Solus.EnviaCargaPDV {
                     }
                     return sWhere;
                 } else {
-                    return "";
+                    return sql.Contains("{0}") ? string.Format(sql, "") : sql;
                 }
             } catch {
                 return "";
