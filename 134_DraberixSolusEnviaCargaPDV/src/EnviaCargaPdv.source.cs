@@ -223,6 +223,7 @@ namespace Draberix.Solus.EnviaCargaPDV {
 																		assinatura_ac = @assinatura_ac,
 																		ambiente_nfce = @ambiente_nfce,
 																		num_serie_ecf = @num_serie_ecf,
+																		num_ecf = @num_ecf,
 																		id_origem = @id_origem,
                                                                         descricao_origem = @descricao_origem,
                                                                         delay_leitor_ps2 = @delay_leitor_ps2
