@@ -149,6 +149,8 @@ namespace Draberix.Solus.EnviaProdPDV {
         /// </summary>
         private void chkList_DoubleClick(object sender, EventArgs e){
             int iChk = chkList.SelectedIndex;
+            if (iChk < 0)
+                return;
             string str = chkList.Items[chkList.SelectedIndex].ToString();
             int codprod = Convert.ToInt32(str.Substring(0, str.IndexOf('|')));            
             int cod = codprod;
