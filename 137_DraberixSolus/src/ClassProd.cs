@@ -709,6 +709,7 @@ namespace Draberix.Solus
 
             _Frete.Assign(aProd._Frete);
             _Seguro.Assign(aProd._Seguro);
+            _TaxaServ.Assign(aProd._TaxaServ);
 
             _GarantiaQtde = aProd._GarantiaQtde;
             _GarantiaPeriodo = aProd._GarantiaPeriodo;
@@ -817,6 +818,7 @@ namespace Draberix.Solus
     /// <summary>
     /// Tax values for a returned product.
     /// </summary>
+    [Serializable]
     public class ProdImpostoDevolucao
     {
         public decimal PercentualProdutoDevolucao = 0;
