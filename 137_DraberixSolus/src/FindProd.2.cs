@@ -196,6 +196,7 @@ namespace Draberix.Solus
             _ExigeIdentificacaoCliente = aFlags._ExigeIdentificacaoCliente;
             _EmPromocao = aFlags._EmPromocao;
             _SeparaUnidades = aFlags._SeparaUnidades;
+            _PromocaoSemVencimento = aFlags._PromocaoSemVencimento;
             _PontosdaEmbalagem = aFlags._PontosdaEmbalagem;
             _DifereICMS = aFlags._DifereICMS;
             _PublicaWeb = aFlags._PublicaWeb;
