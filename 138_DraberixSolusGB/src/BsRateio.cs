@@ -151,8 +151,9 @@ namespace Draberix.Solus.GB
             itensRatear.AddRange(ferqIss);
             itensRatear.AddRange(nTributIss);
 
-            // Inactive items are dropped here, but unlike the other modes their VlrRateado is not
+            // Inactive items are dropped here, and as in the other modes their VlrRateado is
             // reset to zero.
+            itensRatear.FindAll(p => p.Prod.Inativo).ForEach(p => p.VlrRateado = 0);
             itensRatear = itensRatear.FindAll(p => p.Prod.Inativo == false);
 
             /* Vai Percorrer todos os produtos nao cancelados 
