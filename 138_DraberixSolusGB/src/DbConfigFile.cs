@@ -20,7 +20,7 @@ namespace Draberix.Solus.GB
             DbUserName = p1;
             DbServerName = p2;
             DbName = p3;
-            DbUserName = p4;
+            DbPassword = p4;
             DbProvider = p5;
         }
 
