@@ -1391,8 +1391,12 @@ namespace Draberix.Solus.GF
                     {
                         int diaVenc = datasVencimento[i].Day;
                         int mesVenc = datasVencimento[i].Year;
-                        string strData = diaPagamento.ToString() + "/" + monthVencto.ToString() + "/" + yearVvenc.ToString();
-                        datasVencimento[i] = strData.ToDateTime();
+                        DateTime dataVencCli = new DateTime(yearVvenc, monthVencto, 1);
+                        if (!formataData(ref dataVencCli, diaPagamento))
+                        {
+                            return false;
+                        }
+                        datasVencimento[i] = dataVencCli;
                         monthVencto++;
                         if (monthVencto > 12)
                         {
@@ -1416,6 +1420,11 @@ namespace Draberix.Solus.GF
                         if (diaFix < DateTime.Now.Day && !(mesVenc > DateTime.Now.Month)) //Se o dia de venc for menor que o atual.
                         {
                             mesVenc = datasVencimento[i].Month + 1;
+                            if (mesVenc > 12)
+                            {
+                                mesVenc = 1;
+                                anoVenc++;
+                            }
                         }
                     }
                     else if (i > 0) //Se não for a primeira parcela.
@@ -1427,6 +1436,7 @@ namespace Draberix.Solus.GF
                             if (mesVenc == 12)
                             {
                                 mesVenc = 1;
+                                anoVenc++;
                             }
                             else
                             {
@@ -1438,8 +1448,12 @@ namespace Draberix.Solus.GF
                     // Dates take the fixed day only when setToEveryPaymentDay is set.
                     if (setToEveryPaymentDay)
                     {
-                        string strData = diaFix.ToString() + "/" + mesVenc.ToString() + "/" + anoVenc.ToString();
-                        datasVencimento[i] = strData.ToDateTime();
+                        DateTime dataAjustada = new DateTime(anoVenc, mesVenc, 1);
+                        if (!formataData(ref dataAjustada, diaFix))
+                        {
+                            return false;
+                        }
+                        datasVencimento[i] = dataAjustada;
                     }
                 }
 
