@@ -90,7 +90,7 @@ namespace Draberix.Solus.GF
                     {
 
                         CommandText =
-"INSERT INTO exp_lanc_fin_cheque " +
+"INSERT INTO lanc_fin_cheque " +
 " (id_empresa, id_lanc_fin_cheque, id_lanc_fin_titulo, " +
 " cod_banco, cod_agencia, cod_conta, " +
 " cod_cheque, datahora_insercao, datahora_alteracao) " +
@@ -100,7 +100,7 @@ namespace Draberix.Solus.GF
                     };
                     // The key is taken before the insert and written explicitly, so idGravacao
                     // reports this value rather than one read back from the table.
-                    int idGravado = db.GetNextID("exp_lanc_fin_cheque", "id_lanc_fin_cheque");
+                    int idGravado = db.GetNextID("lanc_fin_cheque", "id_lanc_fin_cheque");
                     // One server timestamp feeds both columns, so a new row has equal insert and
                     // change times.
                     DateTime dhAtual = db.GetDateTimeServer();
@@ -166,7 +166,7 @@ namespace Draberix.Solus.GF
                     command.Parameters["cod_agencia"] = obj.Cheque.Conta.CodAgencia;
                     command.Parameters["cod_conta"] = obj.Cheque.Conta.CodConta;
                     command.Parameters["cod_cheque"] = obj.Cheque.NumCheque;
-                    command.Parameters["datahora_alteracao"] = dhAtual.ToShortDateString();
+                    command.Parameters["datahora_alteracao"] = dhAtual;
 
                     ok = (command.ExecuteNonQuery() > -1);
                 }
