@@ -123,8 +123,8 @@ namespace Draberix.Solus.GF
                     command.Parameters["baixado"] = obj.Baixado;
                     command.Parameters["historico"] = obj.Historico;
                     command.Parameters["vlr_total"] = obj.VlrTotal;
-                    command.Parameters["datahora_insercao"] = dhAtual.ToShortDateString();
-                    command.Parameters["datahora_alteracao"] = dhAtual.ToShortDateString();
+                    command.Parameters["datahora_insercao"] = dhAtual;
+                    command.Parameters["datahora_alteracao"] = dhAtual;
 
 
                     // A result of 0 rows still counts as success; only a negative result or an
@@ -174,11 +174,11 @@ namespace Draberix.Solus.GF
                     // The WHERE uses IdLancFinConta, so obj must hold the key of an existing row.
                     command.Parameters["id_lanc_fin_conta"] = obj.IdLancFinConta;
                     command.Parameters["id_empresa"] = obj.IdEmpresa;
-                    // Here the bank, agency and account codes are taken from obj.Cheque.Conta,
-                    // while id_conta_corrente is taken from obj.Conta.
-                    command.Parameters["cod_banco"] = obj.Cheque.Conta.CodBanco;
-                    command.Parameters["cod_agencia"] = obj.Cheque.Conta.CodAgencia;
-                    command.Parameters["cod_conta"] = obj.Cheque.Conta.CodConta;
+                    // Here the bank, agency and account codes are taken from obj.Conta,
+                    // as is id_conta_corrente.
+                    command.Parameters["cod_banco"] = obj.Conta.CodBanco;
+                    command.Parameters["cod_agencia"] = obj.Conta.CodAgencia;
+                    command.Parameters["cod_conta"] = obj.Conta.CodConta;
                     command.Parameters["id_conta_corrente"] = obj.Conta.IdConta;
                     command.Parameters["id_forma_pgto"] = obj.CodForma;
                     command.Parameters["data_movto"] = obj.DtMovto;
@@ -187,7 +187,7 @@ namespace Draberix.Solus.GF
                     command.Parameters["baixado"] = obj.Baixado;
                     command.Parameters["historico"] = obj.Historico;
                     command.Parameters["vlr_total"] = obj.VlrTotal;
-                    command.Parameters["datahora_alteracao"] = dhAtual.ToShortDateString();
+                    command.Parameters["datahora_alteracao"] = dhAtual;
 
                     ok = (command.ExecuteNonQuery() > -1);
                 }
