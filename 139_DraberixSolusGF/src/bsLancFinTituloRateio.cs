@@ -96,12 +96,14 @@ namespace Draberix.Solus.GF
                  "UPDATE lanc_fin_titulo_rateio SET" +
                   (atualizaIdEmpresa ? " id_empresa = @id_empresa," : null) +
                  " id_lanc_fin_titulo = @id_lanc_fin_titulo, id_centro_custo = @id_centro_custo, id_plano_conta = @id_plano_conta, vlr_rateio = @vlr_rateio, " +
- " datahora_alteracao = @datahora_alteracao) "
+ " datahora_alteracao = @datahora_alteracao " +
+ " WHERE id_lanc_fin_titulo_rateio = @id_lanc_fin_titulo_rateio "
                     };
 
                     DateTime dhAtual = db.GetDateTimeServer();
 
                     command.Parameters["id_empresa"] = obj.IdEmpresa;
+                    command.Parameters["id_lanc_fin_titulo_rateio"] = obj.idLancFinTituloRateio;
                     command.Parameters["id_lanc_fin_titulo"] = obj.IdLancFinTitulo;
                     command.Parameters["id_centro_custo"] = obj.IdCentroCusto;
                     command.Parameters["id_plano_conta"] = obj.IdPlanoConta;
