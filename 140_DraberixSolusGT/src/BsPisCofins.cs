@@ -69,9 +69,15 @@ namespace Draberix.Solus.GT
                 }
                 else
                 {
-                    pisCofins.Tributo.Aliquota.PercAliquota = 0;
-                    pisCofins.Tributo.VlrBase = 0;
-                    pisCofins.Tributo.VlrTributo = 0;
+                    if (pisCofins.Tributo != null)
+                    {
+                        if (pisCofins.Tributo.Aliquota != null)
+                        {
+                            pisCofins.Tributo.Aliquota.PercAliquota = 0;
+                        }
+                        pisCofins.Tributo.VlrBase = 0;
+                        pisCofins.Tributo.VlrTributo = 0;
+                    }
                 }
 
                 if (pisCofins.CST.Tipo_Operacao == "C")
