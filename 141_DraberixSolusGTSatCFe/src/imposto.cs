@@ -112,14 +112,14 @@ namespace Draberix.Solus.GT.SatCFe
         {
             if ((fk != null) && (dsCfe.Tables.Count > 0))
             {
-                DataTable Dt = dsCfe.Tables["PIS"];
+                DataTable Dt = dsCfe.Tables[tipo.ToString().ToUpper()];
                 if ((Dt != null) && (Dt.Rows.Count > 0))
                 {
                     DataRow[] Rows = Dt.Select(String.Format("imposto_Id = {0}", fk.Value.ToString()));
                     if ((Rows != null) && (Rows.Length == 1))
                     {
                         _imposto_Id = fk;
-                        _piscofins_Id = bsData.getInteiro(Rows[0], "pis_Id");
+                        _piscofins_Id = bsData.getInteiro(Rows[0], tipo.ToString().ToLower() + "_Id");
 
                         // Each variant gets the same id and the same tipo and searches its own
                         // table.
