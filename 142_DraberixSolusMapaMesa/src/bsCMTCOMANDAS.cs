@@ -105,10 +105,10 @@ namespace Draberix.Solus.MapaMesa
             double tempoLimpeza = this.dtComanda.ParametroTempoLimpeza();
 
             int c = 0;
-            for (int numComanda = 1; numComanda < (dsTodasMesas.Tables[0].Rows.Count); numComanda++)
+            for (int numComanda = 1; numComanda < (dsTodasMesas.Tables[0].Rows.Count + 1); numComanda++)
             {
-                // ORDER BY ID ASC puts the oldest STATUS = 2 sale first.
-                DataSet ds = this.dtComanda.SelecionaDataHoraComandas(" WHERE STATUS = 2 AND CODCOMANDA = " + numComanda + " ORDER BY ID ASC");
+                // ORDER BY ID DESC puts the newest STATUS = 2 sale first.
+                DataSet ds = this.dtComanda.SelecionaDataHoraComandas(" WHERE STATUS = 2 AND CODCOMANDA = " + numComanda + " ORDER BY ID DESC");
                 if (ds.Tables[0].Rows.Count > 0)
                 {
                     DateTime dtData = ConvertValue.ToDateTime("DATAHORA", ds);
