@@ -78,6 +78,8 @@ namespace Draberix.Beldelin.MidiaIndoor
 
         bool ExibindoMidiaGradeZona1 = false;
 
+        readonly object zona1Lock = new object();
+
         #endregion
 
         public ucMODELO2(Window owner, cad_grade grade, DatabaseConnection database)
@@ -241,7 +243,7 @@ namespace Draberix.Beldelin.MidiaIndoor
                         this.ListaDepartamentoConfigurado();
 
                         // lista usada para realizar remoções a fim de melhorar a perfomace
-                        List<tabela_cad_produto> listaClone = Grade.tabela_cad_produtos;
+                        List<tabela_cad_produto> listaClone = new List<tabela_cad_produto>(Grade.tabela_cad_produtos);
 
                         // pega todos os produtos dos generos e envia para ser add na lista visual (item.Lv. Genero[0] > Grupo[0] > Subrupo[0])
                         for (int i = 0; i < Grade.generos.Count; i++)
@@ -381,9 +383,9 @@ namespace Draberix.Beldelin.MidiaIndoor
 
         private void ExibeImagem(tabela_cad_grupo grupo, tabela_cad_genero genero)
         {
-            // The previous media thread is stopped only while it is Running. A thread that is
-            // sleeping or joining is left to finish, and only its reference is replaced.
-            if (thgenero_midia != null && thgenero_midia.ThreadState == ThreadState.Running)
+            // The previous media thread is stopped while it is still alive, whether it is
+            // running, sleeping or joining.
+            if (thgenero_midia != null && thgenero_midia.IsAlive)
             {
                 thgenero_midia.Interrupt();
                 thgenero_midia.Abort();
@@ -531,6 +533,7 @@ namespace Draberix.Beldelin.MidiaIndoor
         /// <param name="midia"></param>
         private void ExibirMidiaEmZona1(bool midiaFromGrade, midia midia)
         {
+            bool ocupouZona1 = false;
             try
             {
                 // An empty display time means nothing is shown for this item, not even a video.
@@ -565,7 +568,12 @@ namespace Draberix.Beldelin.MidiaIndoor
                                 // The previous zone 1 media must end before this one claims the
                                 // zone. Both the grade thread and the group/genre thread call this
                                 // method.
-                                WaitToDisplayNextMid();
+                                lock (zona1Lock)
+                                {
+                                    WaitToDisplayNextMid();
+                                    ocupouZona1 = true;
+                                    ExibindoMidiaGradeZona1 = true;
+                                }
 
 
                                 switch (mediaType)
@@ -655,10 +663,14 @@ namespace Draberix.Beldelin.MidiaIndoor
                     #region EXIBIÇÃO DE NOTICIA
                     else if (midia.TipoMidia == TipoMidia.Noticia)
                     {
-                        WaitToDisplayNextMid();
-                        // News sets the busy flag even when no matching news is found. The finally
-                        // block clears it again.
-                        ExibindoMidiaGradeZona1 = true;
+                        lock (zona1Lock)
+                        {
+                            WaitToDisplayNextMid();
+                            ocupouZona1 = true;
+                            // News sets the busy flag even when no matching news is found. The finally
+                            // block clears it again.
+                            ExibindoMidiaGradeZona1 = true;
+                        }
 
                         var noticia = Grade.cad_noticia.FirstOrDefault(n => n.id_cad_noticia == midia.id_cad_noticia);
 
@@ -688,9 +700,10 @@ namespace Draberix.Beldelin.MidiaIndoor
             }
             finally
             {
-                // The busy flag is always cleared, even on abort, so the other zone 1 caller is
-                // not left waiting.
-                ExibindoMidiaGradeZona1 = false;
+                // The busy flag is cleared, even on abort, when this call claimed it, so the other
+                // zone 1 caller is not left waiting.
+                if (ocupouZona1)
+                    ExibindoMidiaGradeZona1 = false;
                 // This applies when called from the group/genre thread. A timed Join on the thread
                 // itself just pauses it for 500 ms between items.
                 if (!midiaFromGrade)
