@@ -45,6 +45,7 @@ namespace Draberix.Beldelin.MidiaIndoor
         bool sleepThreadZonaMidia = false;
         int waitSleepProcessForMidia = 700;
         bool ExibindoMidiaGradeZona1 = false;
+        private readonly object lockExibindoMidiaZona1 = new object();
 
         public ucMODELO4(Window owner, cad_grade grade, DatabaseConnection database)
         {
@@ -242,7 +243,7 @@ namespace Draberix.Beldelin.MidiaIndoor
                                                                 this.ExibirItensVisuais(produtosComSubGrupo);
                                                             }
                                                             else
-                                                                break;
+                                                                continue;
                                                             #endregion
                                                         }
                                                     }
@@ -349,12 +350,11 @@ namespace Draberix.Beldelin.MidiaIndoor
         /// </summary>
         private void ExibeImagem(tabela_cad_grupo grupo, tabela_cad_genero genero)
         {
-            // A new group's media replaces the previous group's. The old thread is aborted only
-            // while its state is Running. A thread that is sleeping out a display time is in
-            // WaitSleepJoin and is left alone.
+            // A new group's media replaces the previous group's. The old thread is aborted while
+            // it is still alive, including while it is sleeping out a display time.
             if (thgenero_midia != null)
             {
-                if (thgenero_midia.ThreadState == ThreadState.Running)
+                if (thgenero_midia.IsAlive)
                 {
                     thgenero_midia.Interrupt();
                     thgenero_midia.Abort();
@@ -388,18 +388,29 @@ namespace Draberix.Beldelin.MidiaIndoor
 
         #region EXIBIR MIDIA
         /// <summary>
-        /// This blocks until the current zone 1 media has finished. It then waits a little longer
-        /// while the table is still filling.
+        /// This blocks until the current zone 1 media has finished and then marks zone 1 as taken.
+        /// It then waits a little longer while the table is still filling.
         /// </summary>
         private void WaitToDisplayNextMid()
         {
             // This is a busy loop. When the genre-media thread is not Running or WaitSleepJoin, it
             // spins without sleeping until ExibindoMidiaGradeZona1 is cleared.
-            while (ExibindoMidiaGradeZona1)
+            while (true)
             {
-                if (thgenero_midia != null)
-                    if (thgenero_midia.ThreadState == ThreadState.Running || thgenero_midia.ThreadState == ThreadState.WaitSleepJoin)
-                        thgenero_midia.Join(325);
+                while (ExibindoMidiaGradeZona1)
+                {
+                    if (thgenero_midia != null)
+                        if (thgenero_midia.ThreadState == ThreadState.Running || thgenero_midia.ThreadState == ThreadState.WaitSleepJoin)
+                            thgenero_midia.Join(325);
+                }
+                lock (lockExibindoMidiaZona1)
+                {
+                    if (!ExibindoMidiaGradeZona1)
+                    {
+                        ExibindoMidiaGradeZona1 = true;
+                        break;
+                    }
+                }
             }
             SleepThreadZonaMidia();
         }
