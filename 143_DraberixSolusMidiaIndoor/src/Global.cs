@@ -37,14 +37,13 @@ public static class Global
 
     public static MidiaType GetMidiaType(string nome_midia)
     {
-        // Image is the default, so unknown or missing extensions, and upper-case ones like ".JPG",
-        // are treated as images.
+        // Image is the default, so unknown or missing extensions are treated as images.
         MidiaType mtRet = MidiaType.Imagem;
         try
         {
-            // Path.GetExtension keeps the leading dot and does not change case, so only these
-            // exact lower-case strings match.
-            switch (System.IO.Path.GetExtension(nome_midia))
+            // Path.GetExtension keeps the leading dot; the extension is lowered so matching
+            // ignores case.
+            switch ((System.IO.Path.GetExtension(nome_midia) ?? String.Empty).ToLowerInvariant())
             {
                 case ".jpg":
                 case ".bmp":
@@ -249,7 +248,10 @@ public static class Global
 
             // Returns the hash as 32 upper-case hex characters. Any failure, such as an unreadable
             // file, returns an empty string.
-            hashMD5 = md5CP.ComputeHash(System.IO.File.OpenRead(caminhoArquivo));
+            using (System.IO.FileStream fs = System.IO.File.OpenRead(caminhoArquivo))
+            {
+                hashMD5 = md5CP.ComputeHash(fs);
+            }
 
             System.Text.StringBuilder NomeMD5 = new System.Text.StringBuilder();
             
