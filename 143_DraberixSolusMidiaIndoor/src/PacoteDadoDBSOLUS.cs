@@ -348,7 +348,10 @@ namespace Draberix.Solus.MidiaIndoor
                                 //PRODUTOS
                                 List<tabela_cad_produto> pacoteTabelaProduto = pacoteDados.tb_cad_produto;
 
-                                Global.db.ToModify("delete from cad_produto");
+                                if (apagarRegistrosAntigos || pacoteTabelaProduto == null || pacoteTabelaProduto.Count == 0)
+                                {
+                                    Global.db.ToModify("delete from cad_produto");
+                                }
 
                                 if (pacoteTabelaProduto != null && pacoteTabelaProduto.Count > 0)
                                 {
@@ -484,6 +487,7 @@ namespace Draberix.Solus.MidiaIndoor
                                     if (apagarRegistrosAntigos)
                                     {
                                         Global.db.ToModify("delete from IDCONTROL where NOMETABELA = 'cad_genero'");
+                                        Global.db.ToModify("delete from cad_genero");
                                         // Full-replace mode also clears the genre-to-media links,
                                         // so no media remains tied to a genre id that is about to
                                         // be recreated.
@@ -514,7 +518,7 @@ namespace Draberix.Solus.MidiaIndoor
                                             arrCodGen.Add(genero.cod_genero.ToString());
                                         }
 
-                                        string sqlWhere = "where id_cad_genero in (" + string.Join(",", arrCodGen) + ")";
+                                        string sqlWhere = "where cod_genero in (" + string.Join(",", arrCodGen) + ")";
 
                                         DataSet dsGenero = Global.db.AsDataset("select id_cad_genero from cad_genero " + sqlWhere);
 
@@ -603,6 +607,7 @@ namespace Draberix.Solus.MidiaIndoor
                                     if (apagarRegistrosAntigos)
                                     {
                                         Global.db.ToModify("delete from IDCONTROL where NOMETABELA = 'cad_grupo'");
+                                        Global.db.ToModify("delete from cad_grupo");
                                         Global.db.ToModify("delete from cad_grupo_midia");
                                     }
                                     if (apagarRegistrosAntigos)
@@ -725,7 +730,7 @@ namespace Draberix.Solus.MidiaIndoor
 
                                 Global.db.ToModify("delete from cad_subgrupo");
 
-                                if (pacoteTabelaGrupo != null && pacoteTabelaGrupo.Count > 0)
+                                if (pacoteTabelaSubgrupo != null && pacoteTabelaSubgrupo.Count > 0)
                                 {
                                     if (apagarRegistrosAntigos)
                                     {
