@@ -182,9 +182,12 @@ namespace Draberix.Solus.MidiaIndoor
                             okMidias = countMedia == gdvMidias.Rows.Count;
                         }
                     }
-                    // This runs whenever the genre row was updated, whatever the outcome of the
-                    // media copies and inserts.
-                    base.ToConfirm();
+                    // This runs only when every media row was copied and inserted, or the grid is
+                    // empty and the old media rows were cleared.
+                    if (okMidias || (okClear && gdvMidias.Rows.Count == 0))
+                    {
+                        base.ToConfirm();
+                    }
                 }
             }
         }
