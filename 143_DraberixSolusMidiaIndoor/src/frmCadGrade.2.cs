@@ -683,8 +683,8 @@ namespace Draberix.Solus.MidiaIndoor
                 frm.Table = " cad_tabela_preco";
                 frm.AddColumn("ID.", "id_cad_tabela_preco", 90);
                 frm.AddColumn("Nome", "nome", 330);
-                frm.AddColumn("Qtde. Linha", "qtde_linha", 50);
-                frm.AddColumn("Qtde. Coluna", "qtde_coluna", 50);
+                frm.AddColumn("Qtde. Linha", "produto_layout_qtde_linha", 50);
+                frm.AddColumn("Qtde. Coluna", "produto_layout_qtde_coluna", 50);
                 frm.AddColumn("Data de Cadastro", "dh_cadastro", 110, HorizontalAlignment.Left, "dd/MM/yyyy HH:mm:ss");
                 frm.AddColumn("Data de Alteração", "dh_alteracao", 110, HorizontalAlignment.Left, "dd/MM/yyyy HH:mm:ss");
                 frm.AddColumn("Tempo Pág.", "tempo_paginacao", 50, HorizontalAlignment.Left, "HH:mm:ss");
