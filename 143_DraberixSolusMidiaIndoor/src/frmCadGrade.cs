@@ -578,7 +578,7 @@ namespace Draberix.Solus.MidiaIndoor
             {
                 cmbFonteFamiliaCabecalho.Text = fonte.Name;
             }
-            else
+            else if (familyName != "Tw Cen MT Condensed")
             {
                 SelecionarValorComboCabecalhoFonteFamilia("Tw Cen MT Condensed");
             }
