@@ -306,7 +306,9 @@ namespace Draberix.Solus.MidiaIndoor {
                         }
 					}
 
-                    base.ToConfirm();
+                    if(succeed || (success && gdvMidias.Rows.Count == 0)) {
+                        base.ToConfirm();
+                    }
                 }
             }
         }
