@@ -80,6 +80,7 @@ namespace Draberix.Solus.MidiaIndoor
                 switch (this.StatusForm)
                 {
                     case enmStatusForm.frmNew:
+                        ok = oSql.Insert();
                         break;
 
                     case enmStatusForm.frmEdit:
