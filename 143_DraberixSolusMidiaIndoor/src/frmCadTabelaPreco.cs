@@ -847,12 +847,12 @@ namespace Draberix.Solus.MidiaIndoor
                                     // tells the levels apart by which codes are zero.
                                     query.Append(",0,0,");
                                     query.Append("'");
-                                    query.Append("N");
+                                    query.Append(gen.tempo_exibicao);
                                     query.Append("'");
 
                                     query.Append(",");
                                     query.Append("'");
-                                    // Of the three quoted letters, the middle one fills inativo:
+                                    // Of the three quoted values, the middle one fills inativo:
                                     // 'S' when the node is unchecked, 'N' when it is checked.
                                     query.Append(ignorarGrupo ? "S" : "N");
                                     query.Append("'");
@@ -885,7 +885,7 @@ namespace Draberix.Solus.MidiaIndoor
                                         query.Append(grp.cod_grupo);
                                         query.Append(",0,");
                                         query.Append("'");
-                                        query.Append("N");
+                                        query.Append(grp.tempo_exibicao);
                                         query.Append("'");
 
                                         query.Append(",");
@@ -925,7 +925,7 @@ namespace Draberix.Solus.MidiaIndoor
                                             query.Append(sgrp.cod_subgrupo);
                                             query.Append(",");
                                             query.Append("'");
-                                            query.Append("N");
+                                            query.Append(sgrp.tempo_exibicao);
                                             query.Append("'");
                                             query.Append(",");
                                             query.Append("'");
