@@ -282,13 +282,13 @@ namespace Draberix.Solus.MidiaIndoor
             try
             {
 
-                Uri uriImagem = new Uri(CaminhoImagem);
+                Uri uriImagem = string.IsNullOrEmpty(CaminhoImagem) ? null : new Uri(CaminhoImagem);
                 string destinoArquivoNovo = string.Empty;
                 string caminhoCopia = string.Empty;
 
                 try
                 {
-                    if(!string.IsNullOrEmpty(uriImagem.LocalPath))
+                    if(uriImagem != null && !string.IsNullOrEmpty(uriImagem.LocalPath))
                     {
                         string filename = System.IO.Path.GetFileName(uriImagem.LocalPath);
                         string extensao = System.IO.Path.GetExtension(uriImagem.LocalPath);
