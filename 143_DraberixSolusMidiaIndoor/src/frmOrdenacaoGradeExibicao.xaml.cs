@@ -86,8 +86,9 @@ namespace Draberix.Solus.MidiaIndoor
                     tvOrder.UpdateLayout();
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.Message);
             }
         }
 
@@ -99,6 +100,7 @@ namespace Draberix.Solus.MidiaIndoor
         private void btnConfirmar_Click(object sender, RoutedEventArgs e)
         {
             bool bCommit = false;
+            bool bFalha = false;
             // Updates layout so each tile's Position reflects the last drag before it is read.
             tvOrder.UpdateLayout();
             foreach (RadTileViewItem item in tvOrder.Items)
@@ -110,9 +112,11 @@ namespace Draberix.Solus.MidiaIndoor
                 // bCommit is overwritten on every loop pass. It only reflects the last update, and
                 // stays false when there are no tiles.
                 bCommit = Global.db.ToModify(xUpdate) == true;
+                if (!bCommit)
+                    bFalha = true;
             }
-            // The window closes only when that final update succeeded; otherwise it stays open.
-            if (bCommit)
+            // The window closes only when every update succeeded; otherwise it stays open.
+            if (bCommit && !bFalha)
             {
                 this.Close();
             }
