@@ -1219,7 +1219,7 @@ namespace Draberix.Solus.MidiaIndoor
                 DateTime dh_atual = dbConnection.DateTimeServer();
                 string strSqlGradeFiltrada = "select grade.* from cad_grade grade " +
                     "inner join cad_tabela_preco preco on preco.id_cad_tabela_preco = grade.id_cad_tabela_preco " +
-                    "where grade.inativo = 'N' and preco.inativo = 'N' and ((dh_termino > #" + dh_atual +
+                    "where grade.inativo = 'N' and preco.inativo = 'N' and ((dh_termino > #" + dh_atual.ToString("yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture) +
                     "# and possui_data_termino = 'S') or possui_data_termino <> 'S') order by numero_ordem_exibicao";
                 DataSet t1 = dbConnection.AsDataset(strSqlGradeFiltrada);
                 // The department lists must be filled before the loop, because every grade clones
@@ -1361,7 +1361,7 @@ namespace Draberix.Solus.MidiaIndoor
                     {
                         if (grade.cad_tabela_preco != null && grade.cad_tabela_preco.cad_tabela_preco_coluna != null)
                         {
-                            StringBuilder sb = new StringBuilder(" select * from cad_produto where inativo = 'N' order by ");
+                            StringBuilder sb = new StringBuilder(" select * from cad_produto where inativo = 'N'");
                             int contadorOrdenacao = 0;
                             for (int i = 0; i < grade.cad_tabela_preco.cad_tabela_preco_coluna.Count; i++)
                             {
@@ -1372,6 +1372,10 @@ namespace Draberix.Solus.MidiaIndoor
                                         if (contadorOrdenacao > 0)
                                         {
                                             sb.Append(",");
+                                        }
+                                        else
+                                        {
+                                            sb.Append(" order by ");
                                         }
                                         sb.Append(" ");
 
