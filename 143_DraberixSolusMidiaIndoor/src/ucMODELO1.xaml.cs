@@ -297,11 +297,11 @@ namespace Draberix.Solus.MidiaIndoor
 
         private void ExibeImagem(tabela_cad_grupo grupo, tabela_cad_genero g)
         {
-            // Only a thread in the Running state is stopped here. One that is sleeping while it
-            // shows a picture is in WaitSleepJoin, so it keeps going alongside the new one.
+            // Any thread still alive is stopped here, including one that is sleeping while it
+            // shows a picture.
             if(thgenero_midia != null)
             {
-                if (thgenero_midia.ThreadState == ThreadState.Running)
+                if (thgenero_midia.IsAlive)
                 {
                     thgenero_midia.Interrupt();
                     thgenero_midia.Abort();
@@ -500,11 +500,15 @@ namespace Draberix.Solus.MidiaIndoor
                                             BitmapImage bi = new BitmapImage();
 
                                             bi.BeginInit();
-                                            // The FileStream is never closed, so the image file
-                                            // stays open after loading.
-                                            bi.StreamSource = new FileStream(caminhoMidia,
-                                                FileMode.Open, FileAccess.Read);
-                                            bi.EndInit();
+                                            // The image is read fully on load, so the FileStream
+                                            // is closed straight after.
+                                            bi.CacheOption = BitmapCacheOption.OnLoad;
+                                            using (FileStream fs = new FileStream(caminhoMidia,
+                                                FileMode.Open, FileAccess.Read))
+                                            {
+                                                bi.StreamSource = fs;
+                                                bi.EndInit();
+                                            }
                                             // tipo_preenchimento_midia must name a Stretch value
                                             // exactly, because this Parse is case-sensitive. Any
                                             // other text throws, and the picture is skipped and
