@@ -229,9 +229,13 @@ namespace Draberix.Solus.MidiaIndoor
                                             // The stream is opened by name for each display and
                                             // handed to the bitmap.
                                             BitmapImage _bitmapImage = new BitmapImage();
-                                            _bitmapImage.BeginInit();
-                                            _bitmapImage.StreamSource = new FileStream(caminhoMidia, FileMode.Open, FileAccess.Read);
-                                            _bitmapImage.EndInit();
+                                            using (FileStream _stream = new FileStream(caminhoMidia, FileMode.Open, FileAccess.Read))
+                                            {
+                                                _bitmapImage.BeginInit();
+                                                _bitmapImage.CacheOption = BitmapCacheOption.OnLoad;
+                                                _bitmapImage.StreamSource = _stream;
+                                                _bitmapImage.EndInit();
+                                            }
                                             // tipo_preenchimento_midia must be an exact Stretch
                                             // name such as "Uniform" or "Fill". This Parse is
                                             // case-sensitive, and a null or unknown value throws,
@@ -503,9 +507,13 @@ namespace Draberix.Solus.MidiaIndoor
                                         Zona2Imagem.Dispatcher.Invoke((Action)(() =>
                                         {
                                             BitmapImage _bitmapImage = new BitmapImage();
-                                            _bitmapImage.BeginInit();
-                                            _bitmapImage.StreamSource = new FileStream(caminhoMidia, FileMode.Open, FileAccess.Read);
-                                            _bitmapImage.EndInit();
+                                            using (FileStream _stream = new FileStream(caminhoMidia, FileMode.Open, FileAccess.Read))
+                                            {
+                                                _bitmapImage.BeginInit();
+                                                _bitmapImage.CacheOption = BitmapCacheOption.OnLoad;
+                                                _bitmapImage.StreamSource = _stream;
+                                                _bitmapImage.EndInit();
+                                            }
                                             // Must be a valid Stretch name, matched with case. An
                                             // invalid value throws and the item is skipped.
                                             Zona2Imagem.Stretch =
@@ -750,9 +758,13 @@ namespace Draberix.Solus.MidiaIndoor
                                         Zona3Imagem.Dispatcher.Invoke((Action)(() =>
                                         {
                                             BitmapImage _bitmapImage = new BitmapImage();
-                                            _bitmapImage.BeginInit();
-                                            _bitmapImage.StreamSource = new FileStream(caminhoMidia, FileMode.Open, FileAccess.Read);
-                                            _bitmapImage.EndInit();
+                                            using (FileStream _stream = new FileStream(caminhoMidia, FileMode.Open, FileAccess.Read))
+                                            {
+                                                _bitmapImage.BeginInit();
+                                                _bitmapImage.CacheOption = BitmapCacheOption.OnLoad;
+                                                _bitmapImage.StreamSource = _stream;
+                                                _bitmapImage.EndInit();
+                                            }
                                             // An exact Stretch name is required. A bad value
                                             // throws and skips the item.
                                             Zona3Imagem.Stretch =
