@@ -64,6 +64,7 @@ namespace Draberix.Solus.MidiaIndoor
         /// it clears, so it must be reset in every exit path, which the finally blocks do.
         /// </summary>
         private bool ExibindoMidiaGradeZona1 = false;
+        private readonly object zonaMidiaLock = new object();
         #endregion
 
         /// <summary>
@@ -319,10 +320,8 @@ namespace Draberix.Solus.MidiaIndoor
                                                         //somente se o subgrupo estiver ativo
                                                         tabela_cad_subgrupo sgrp = subgrupos[z];
 
-                                                        // An inactive subgroup is skipped without stopping
-                                                        // the loop. An active subgroup with no products ends
-                                                        // the loop for the remaining subgroups of this
-                                                        // group.
+                                                        // An inactive subgroup, or an active one with no
+                                                        // products, is skipped without stopping the loop.
                                                         if (!sgrp.inativo)
                                                         {
                                                             //lista os produtos relacionados com o subgrupo
@@ -349,9 +348,8 @@ namespace Draberix.Solus.MidiaIndoor
                                                             }
                                                             else //para dar um break e se caso for producto com subgroup
                                                             {
-                                                                // Leaves the subgroup loop only. The next group is
-                                                                // still processed.
-                                                                break;
+                                                                // Moves on to the next subgroup of this group.
+                                                                continue;
                                                             }
                                                         }
                                                     }
@@ -396,11 +394,11 @@ namespace Draberix.Solus.MidiaIndoor
         private void ExibeImagem(tabela_cad_grupo grupo, tabela_cad_genero genero)
         {
 
-            // Only a thread that is Running at this moment is interrupted and aborted. One blocked
-            // in Sleep or Join is left alive while its reference is overwritten below.
+            // A previous thread that is still alive, running or blocked in Sleep or Join, is
+            // interrupted and aborted before its reference is overwritten below.
             if (thgenero_midia != null)
             {
-                if (thgenero_midia.ThreadState == ThreadState.Running)
+                if (thgenero_midia.IsAlive)
                 {
                     thgenero_midia.Interrupt();
                     thgenero_midia.Abort();
@@ -503,14 +501,23 @@ namespace Draberix.Solus.MidiaIndoor
         }
 
         /// <summary>
-        /// Blocks the calling thread until no zone 1 media is showing, then gives the table page a
-        /// short head start. The wait loop has no Sleep and no limit. It only yields while
-        /// thgenero_midia is alive, so otherwise it spins.
+        /// Blocks the calling thread until no zone 1 media is showing, claims zone 1, then gives
+        /// the table page a short head start. The wait loop has no Sleep and no limit. It only
+        /// yields while thgenero_midia is alive, so otherwise it spins.
         /// </summary>
         private void WaitToDisplayNextMid()
         {
-            while (ExibindoMidiaGradeZona1)
+            while (true)
             {
+                lock (zonaMidiaLock)
+                {
+                    if (!ExibindoMidiaGradeZona1)
+                    {
+                        ExibindoMidiaGradeZona1 = true;
+                        break;
+                    }
+                }
+
                 if (thgenero_midia != null)
                     if (thgenero_midia.ThreadState == ThreadState.Running || thgenero_midia.ThreadState == ThreadState.WaitSleepJoin)
                         thgenero_midia.Join(325);
@@ -587,8 +594,8 @@ namespace Draberix.Solus.MidiaIndoor
                                     switch (mt)
                                     {
                                         case MidiaType.Video:
-                                            // Claimed before the UI work, so other callers start
-                                            // waiting in WaitToDisplayNextMid from this point.
+                                            // Already claimed in WaitToDisplayNextMid, and kept
+                                            // claimed through the UI work.
                                             ExibindoMidiaGradeZona1 = true;
                                             ZonaImagem.Dispatcher.Invoke(new Action(() =>
                                             {
