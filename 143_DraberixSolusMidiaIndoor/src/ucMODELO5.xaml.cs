@@ -259,10 +259,10 @@ namespace Draberix.Solus.MidiaIndoor
                                     }
                                     else
                                     {
-                                        // Stops the subgroup loop at the first active subgroup
-                                        // that has no products. Any later subgroups of the same
-                                        // group are not shown in this pass.
-                                        break;
+                                        // Moves on to the next subgroup when this active
+                                        // subgroup has no products, so later subgroups of the
+                                        // same group are still shown in this pass.
+                                        continue;
                                     }
                                 }
 
@@ -350,13 +350,12 @@ namespace Draberix.Solus.MidiaIndoor
         }
 
         /// <summary>
-        /// Restarts zone 1 media for a new group. The old thread is aborted only if it is in the
-        /// Running state at that moment. A thread that is sleeping or joined keeps running
-        /// alongside the new one.
+        /// Restarts zone 1 media for a new group. The old thread is aborted whenever it is still
+        /// alive, including while it is sleeping or joined.
         /// </summary>
         private void ExibeImagem(tabela_cad_grupo grupo, tabela_cad_genero genero)
         {
-            if (thgenero_midia != null && thgenero_midia.ThreadState == System.Threading.ThreadState.Running)
+            if (thgenero_midia != null && thgenero_midia.IsAlive)
             {
                 thgenero_midia.Interrupt();
                 thgenero_midia.Abort();
