@@ -47,6 +47,9 @@ namespace Draberix.Solus.MidiaIndoor
         /// </summary>
         Boolean ExibindoMidiaGradeZona1 = false;
 
+        private readonly object lockZona1 = new object();
+        private System.Threading.Thread donoZona1;
+
         #endregion
 
         #region Inicializar
@@ -277,7 +280,7 @@ namespace Draberix.Solus.MidiaIndoor
 
                                                                   ExibirItensVisuais(listProdutosSubGrupo);
                                                               }
-                                                              else { break; }
+                                                              else { continue; }
                                                           }
                                                       }
                                                   }
@@ -324,14 +327,14 @@ namespace Draberix.Solus.MidiaIndoor
 
         /// <summary>
         /// Starts a new thread that plays the media of the group and then of the department in zone
-        /// 1, once through. If the previous one is still Running it is aborted; in WaitSleepJoin it
-        /// is left alone.
+        /// 1, once through. If the previous one is still alive it is aborted, whether running or
+        /// sleeping.
         /// </summary>
         private void ExibeImagem(tabela_cad_grupo grupo, tabela_cad_genero genero)
         {
-            // Only a thread that is exactly Running is stopped; one that is sleeping through an
-            // item keeps going next to the new one.
-            if (this.thgenero_midia != null && this.thgenero_midia.ThreadState == System.Threading.ThreadState.Running)
+            // A previous thread that is still alive is stopped, also when it is sleeping through an
+            // item, so it never keeps going next to the new one.
+            if (this.thgenero_midia != null && this.thgenero_midia.IsAlive)
             {
                 this.thgenero_midia.Interrupt();
                 this.thgenero_midia.Abort();
@@ -444,8 +447,18 @@ namespace Draberix.Solus.MidiaIndoor
             // Spins while a grade-scheduled item holds zone 1, so a group or department item
             // started from thgenero_midia never overlaps it. When thgenero_midia is null or in any
             // other state the loop checks the flag again at once, without waiting.
-            while (this.ExibindoMidiaGradeZona1)
+            while (true)
             {
+                lock (this.lockZona1)
+                {
+                    if (!this.ExibindoMidiaGradeZona1)
+                    {
+                        this.ExibindoMidiaGradeZona1 = true;
+                        this.donoZona1 = System.Threading.Thread.CurrentThread;
+                        break;
+                    }
+                }
+
                 if (this.thgenero_midia != null)
                     if (this.thgenero_midia.ThreadState == System.Threading.ThreadState.Running || this.thgenero_midia.ThreadState == System.Threading.ThreadState.WaitSleepJoin)
                         this.thgenero_midia.Join(325);
@@ -500,9 +513,9 @@ namespace Draberix.Solus.MidiaIndoor
 
                             if (System.IO.File.Exists(caminhoMidia))
                             {
-                                // Waits until the screen is free before setting
-                                // ExibindoMidiaGradeZona1. The flag is set only after the wait, so
-                                // a second caller can get through in the gap.
+                                // Waits until the screen is free and takes
+                                // ExibindoMidiaGradeZona1 in the same step, so a second caller
+                                // cannot get through in a gap.
                                 WaitToDisplayNextMid();
 
                                 switch (tpMidia)
@@ -607,8 +620,16 @@ namespace Draberix.Solus.MidiaIndoor
             }
             finally
             {
-                // Frees zone 1 whatever happened, even on abort, so a waiting item can go ahead.
-                this.ExibindoMidiaGradeZona1 = false;
+                // Frees zone 1 if this call holds it, whatever happened, even on abort, so a
+                // waiting item can go ahead.
+                lock (this.lockZona1)
+                {
+                    if (this.donoZona1 == System.Threading.Thread.CurrentThread)
+                    {
+                        this.ExibindoMidiaGradeZona1 = false;
+                        this.donoZona1 = null;
+                    }
+                }
 
                 // A department media item then waits up to 500 ms more for its own thread. Join on
                 // the current thread with a timeout only waits, and the thread is never ended by
