@@ -243,8 +243,12 @@ namespace Draberix.Solus.MidiaIndoor
                                             // The stream is set inside BeginInit/EndInit on the UI
                                             // thread, so the bitmap belongs to the dispatcher that
                                             // renders it.
-                                            bi3.StreamSource = new FileStream(midiaPath, FileMode.Open, FileAccess.Read);
-                                            bi3.EndInit();
+                                            bi3.CacheOption = BitmapCacheOption.OnLoad;
+                                            using (FileStream fs = new FileStream(midiaPath, FileMode.Open, FileAccess.Read))
+                                            {
+                                                bi3.StreamSource = fs;
+                                                bi3.EndInit();
+                                            }
                                             // tipo_preenchimento_midia must match a Stretch name
                                             // exactly, with case, such as "Fill" or "Uniform".
                                             // Otherwise Enum.Parse throws, the catch logs it and
