@@ -210,10 +210,9 @@ namespace Draberix.Solus.MovEstoque
 
          if ((ds != null) && (ds.Tables.Count > 0) && (ds.Tables[0].Rows.Count > 0))
          {
-           // The outer loop runs once per whole unit: with aQtde 2.5 it runs three times (a = 0,
-           // 1, 2), so fractional quantities round up, and zero or negative quantities move no
-           // component at all.
-           for (int a = 0; a < aQtde; a++)
+           // The outer loop runs once and each recipe QTDE is scaled by aQtde, so fractional,
+           // zero or negative quantities move components in proportion.
+           for (int a = 0; a < 1; a++)
            {
              for (int i = 0; i <= ds.Tables[0].Rows.Count - 1; i++)
              {
@@ -222,9 +221,9 @@ namespace Draberix.Solus.MovEstoque
                this.CodigoUsuario = codUser;
                this.LoginUsuario = nomeUser;
                // Each component is moved by its own recipe QTDE through this same method, so a
-               // component that is itself composite or packaged is broken down again; each pass
-               // through the outer loop repeats the whole recipe once.
-               this.Alterar_Estoque(ConvertValue.ToString("CODBARRA_PROD", i, ds), ConvertValue.ToDecimal("QTDE", i, ds), aObs, aTipoMovimentacao, nomeTabela, codUser, nomeUser, dataMovimento);
+               // component that is itself composite or packaged is broken down again; the recipe
+               // QTDE is multiplied by aQtde.
+               this.Alterar_Estoque(ConvertValue.ToString("CODBARRA_PROD", i, ds), ConvertValue.ToDecimal("QTDE", i, ds) * aQtde, aObs, aTipoMovimentacao, nomeTabela, codUser, nomeUser, dataMovimento);
              }
            }
          }
@@ -308,10 +307,10 @@ namespace Draberix.Solus.MovEstoque
               System.Threading.Thread.Sleep(500);
           }
           if (aTipoMovimentacao == TipoMovimentacao.Entrada)
-           flag = this.db.ToModify("UPDATE CDPRODUTOS SET ESTOATU = " + estoqueAnterior.ToString().Replace(",", ".") + " + " + aQtde.ToString().Replace(",", ".") +
+           flag = this.db.ToModify("UPDATE CDPRODUTOS SET ESTOATU = COALESCE(ESTOATU, 0) + " + aQtde.ToString().Replace(",", ".") +
                                    " WHERE CODBARRA = " + this.dbu.QuotedStr(aCodBarra) + ";");
          else if (aTipoMovimentacao == TipoMovimentacao.Saida)
-           flag = this.db.ToModify("UPDATE CDPRODUTOS SET ESTOATU = " + estoqueAnterior.ToString().Replace(",", ".") + " - " + aQtde.ToString().Replace(",", ".") +
+           flag = this.db.ToModify("UPDATE CDPRODUTOS SET ESTOATU = COALESCE(ESTOATU, 0) - " + aQtde.ToString().Replace(",", ".") +
                                    " WHERE CODBARRA = " + this.dbu.QuotedStr(aCodBarra) + ";");
          else
            flag = this.db.ToModify("UPDATE CDPRODUTOS SET ESTOATU = " + aQtde.ToString().Replace(",", ".") + " WHERE CODBARRA = " + this.dbu.QuotedStr(aCodBarra) + ";");
