@@ -396,10 +396,9 @@ namespace Draberix.Solus.Param
         /// </summary>
         public bool CodTela
         {
-            // Declared bool but bound to the same CODTECLA column as the int CodTeclas. A write
-            // here overwrites the key code, and the read converts that key code to a bool.
-            get { return Class.ConvertValue.ToBool("CODTECLA", Source); }
-            set { InsereCampo("CODTECLA", value); }
+            // Declared bool and bound to its own CODTELA column, separate from CodTeclas.
+            get { return Class.ConvertValue.ToBool("CODTELA", Source); }
+            set { InsereCampo("CODTELA", value); }
         }
         /// <summary>
         /// Define se a comutadora está Habilitada ou não.
