@@ -89,12 +89,12 @@ namespace Draberix.Solus.Requirements
 
                 // Defaults are set only where both columns are NULL. A row with just one of them
                 // filled keeps that value and leaves the other NULL.
-                sqlText += " UPDATE CDCLIENTES SET CODPAIS = 35, CODBACEN = '01058' WHERE CODPAIS IS NULL AND CODBACEN IS NULL ";
+                sqlText += " EXEC('UPDATE CDCLIENTES SET CODPAIS = 35, CODBACEN = ''01058'' WHERE CODPAIS IS NULL AND CODBACEN IS NULL') ";
 
                 // This is a correlated subquery. A client whose city and state match no
                 // municipality stays NULL. If a name and state match more than one municipality,
                 // the subquery returns several values and the UPDATE fails.
-                sqlText += " UPDATE CDCLIENTES SET CODIBGE_MUNICIPIO = ";
+                sqlText += " EXEC('UPDATE CDCLIENTES SET CODIBGE_MUNICIPIO = ";
                 // The match relies on CDESTADOS holding the state abbreviations, so the state load
                 // must run before this. Names are compared as stored, so spelling must match
                 // exactly.
@@ -102,16 +102,16 @@ namespace Draberix.Solus.Requirements
                 sqlText += " AND E.SIGLA = CDCLIENTES.ESTADO) ";
                 // Only NULL codes are filled, so values already set are kept. Rows left unmatched
                 // are tried again on the next run.
-                sqlText += " WHERE CODIBGE_MUNICIPIO IS NULL ";
+                sqlText += " WHERE CODIBGE_MUNICIPIO IS NULL') ";
 
-                sqlText += " UPDATE CDFORNECEDOR SET CODPAIS = 35, CODBACEN = '01058' WHERE CODPAIS IS NULL AND CODBACEN IS NULL ";
+                sqlText += " EXEC('UPDATE CDFORNECEDOR SET CODPAIS = 35, CODBACEN = ''01058'' WHERE CODPAIS IS NULL AND CODBACEN IS NULL') ";
 
                 // This follows the same rules as the client update. Here CODIBGE_MUNICIPIO is
                 // VARCHAR(20), so the integer code is converted implicitly.
-                sqlText += " UPDATE CDFORNECEDOR SET CODIBGE_MUNICIPIO = ";
+                sqlText += " EXEC('UPDATE CDFORNECEDOR SET CODIBGE_MUNICIPIO = ";
                 sqlText += "  (SELECT M.CODIBGE FROM CDMUNICIPIOS M INNER JOIN CDESTADOS E ON (M.IDESTADO = E.IDESTADO) WHERE M.MUNICIPIO = CDFORNECEDOR.CIDADE";
                 sqlText += " AND E.SIGLA = CDFORNECEDOR.ESTADO) ";
-                sqlText += "  WHERE CODIBGE_MUNICIPIO IS NULL ";
+                sqlText += "  WHERE CODIBGE_MUNICIPIO IS NULL') ";
                 return sqlText;
 
             }
