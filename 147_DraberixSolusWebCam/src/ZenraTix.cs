@@ -131,9 +131,10 @@ namespace Draberix.Solus.WebCam
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+                CloseVideoSource();
             if (disposing && (components != null))
             {
-                CloseVideoSource();
                 components.Dispose();
             }
             base.Dispose(disposing);
@@ -153,7 +154,10 @@ namespace Draberix.Solus.WebCam
         {
             Bitmap bitPB = null;
             // currentFrame is null until the first frame arrives.
-            bitPB = ResizeBitmap(this.currentFrame, pb.Width, pb.Height);
+            Bitmap frame = this.currentFrame;
+            if (frame == null)
+                return;
+            bitPB = ResizeBitmap(frame, pb.Width, pb.Height);
             pb.Image = bitPB;
         }
 
@@ -173,17 +177,24 @@ namespace Draberix.Solus.WebCam
         }
 
         /// <summary>
-        /// Runs on the capture thread, not the UI thread, and sets currentFrame and the picture box
-        /// image from there.
+        /// Runs on the capture thread, not the UI thread; currentFrame and the picture box image
+        /// are set on the UI thread.
         /// </summary>
         private void RefreshPictureBox(object sender, NewFrameEventArgs eventArgs)
         {
             // The frame is cloned because the event's bitmap belongs to the capture thread and is
             // reused after the handler returns.
             Bitmap b = (Bitmap)eventArgs.Frame.Clone();
-            b = ResizeBitmap(b, targetPB.Width, targetPB.Height);
-            this.currentFrame = b;
-            this.targetPB.Image = b;
+            PictureBox pb = this.targetPB;
+            b = ResizeBitmap(b, pb.Width, pb.Height);
+            pb.BeginInvoke(new MethodInvoker(delegate
+            {
+                this.currentFrame = b;
+                pb.Image = b;
+                newFrameAvaiable handler = this.newFrame;
+                if (handler != null)
+                    handler();
+            }));
         }
 
         private Bitmap ResizeBitmap(Bitmap b, int nWidth, int nHeight)
