@@ -150,6 +150,7 @@ namespace Draberix.Solus.Windows
                 if (!ret)
                 {
                     conn.Open();
+                    ret = conn.IsConnected();
                 }
             }
             catch (Exception ex)
