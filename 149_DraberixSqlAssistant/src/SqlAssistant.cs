@@ -48,7 +48,7 @@ namespace Draberix.Sql_Assistant
 
         public DatabaseConnection Database
         {
-            set { db = value; }
+            set { db = value; dbu = new dbUtils(db); }
             get { return db; }
         }
 
@@ -323,6 +323,7 @@ namespace Draberix.Sql_Assistant
 
                 while (r < 100)
                 {
+                    intId = 0;
                     string SqlInsert = CreateSQL(SqlType.Insert, ref intId);
                     bool returnNow = db.ToModify(SqlInsert);
 
