@@ -34,7 +34,7 @@ namespace LayoutImpressao
 
         /// <summary>
         /// This constructor leaves DLL_IMP unset and sets imprime to false, so the Imprimir helpers
-        /// only fill TextoImpressao. Fechamento, ImpressaoTratada and Cancelamento still call
+        /// only fill TextoImpressao. ImpressaoTratada and Cancelamento still call
         /// DLL_IMP.ImprimirLinhas directly, which throws here; their catch blocks then return
         /// false.
         /// </summary>
@@ -496,9 +496,8 @@ namespace LayoutImpressao
                 {
                     // For passwords of about 20 characters or more the pad width is zero or less.
                     // PadRight then leaves the string unchanged when the width is zero or less
-                    // than the current length, but throws on a negative width, so the password
-                    // line relies on the earlier length cap.
-                    Secret = Secret.PadRight(16 - ((oPacote.senha.Length / 2) + 6), ' ') + oPacote.senha;
+                    // than the current length; a negative width is raised to zero first.
+                    Secret = Secret.PadRight(Math.Max(0, 16 - ((oPacote.senha.Length / 2) + 6)), ' ') + oPacote.senha;
                 }
                 ImprimirExtendido("SENHA:" + Secret);
                 Rodape.Add("========================================" + "\n");
@@ -716,7 +715,7 @@ namespace LayoutImpressao
                                            " LEFT JOIN CDUNIDADES U ON U.UNIDADE = P.UNIDADE " +
                                            " WHERE C.STATUS IN('1','3') AND C.CODCOMANDA = " + oFechamento.Pacote.NrMesa.ToString() +
                                            " AND U.PERMFRACIONAR = 'N' " + groupBySql +
-                                           " ORDER BY DESCRNF, CODBARRA, QTDE";
+                                           " " + orderBySql + "DESCRNF, CODBARRA, QTDE";
                         sql2 = sql.Replace("CMTCOMANDAVDA", "CMTCOMANDAVDAAUX");
                         break;
                 }
@@ -1136,10 +1135,9 @@ namespace LayoutImpressao
 
                         if (imprimirDual) finalizaCupom(oFechamento.NumAvanco);
 
-                        // DLL_IMP is used here even when nothing was sent to the printer. In the
-                        // constructor without a DLL this throws, and the method returns false
-                        // before the head count and status are saved.
-                        DLL_IMP.ImprimirLinhas();
+                        // DLL_IMP is used here only when a printer DLL was supplied, so the
+                        // head count and status are saved in both constructors.
+                        if (imprime) DLL_IMP.ImprimirLinhas();
                         /// Inserido porque algumas pessoas levantam a comanda para imprimir a contagem
                         gravaNumPessoas(oFechamento.Pacote.NrPessoas, oFechamento.Pacote.NrMesa);
                         // Status 3 marks the tab as closed. This runs only when the item table had
