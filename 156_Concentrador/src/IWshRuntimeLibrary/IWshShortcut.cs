@@ -42,6 +42,8 @@ namespace IWshRuntimeLibrary
 			set;
 		}
 
+		void _VtblGap1_7();
+
 		[DispId(1005)]
 		string TargetPath
 		{
@@ -81,6 +83,8 @@ namespace IWshRuntimeLibrary
 			[param: MarshalAs(UnmanagedType.BStr)]
 			set;
 		}
+
+		void _VtblGap2_1();
 
 		/// <summary>
 		/// Writes the shortcut to FullName. Property changes are not stored until this is called.
