@@ -76,9 +76,13 @@ namespace Integrador.Service
                             _spv = new TiposServico.DBSolusAntigo.IntegradorSolusAntigo(_param.SolusConfig, _param.ExternoConfig);
                             _spv.EnviarMsg = this.EnviarMsg;
                             _spv.EditarMsg = this.EditarMsg;
+                            _spv.EnviarDataSet = this.EnviarDataSet;
                             _spv.AtualizarBarraProgresso = this.AtualizarBarraProgresso;
+                            ((TiposServico.DBSolusAntigo.IntegradorSolusAntigo)_spv)._param = this._param;
                             _spv.AcPararServico = this.AcPararServico;
                             _spv.AcExibirMsgIntegrador = this.AcExibirMsgIntegrador;
+                            _spv.SetaMemoriaSql = this.SetaMemoriaSql;
+                            _spv.TratamentoReducaoMemoriaUtilizadaSQL = this.TratamentoReducaoMemoriaUtilizadaSQL;
                         }
 
                         // The export date is saved only when the export reports success; on
