@@ -99,6 +99,7 @@ namespace Draberix.Automacao.Balanca.ToledoExe
                 {
                     // Runs on every path, so the client always gets one line with the weight, or 0
                     // when nothing was read.
+                    if (stream.IsConnected)
                     using (StreamWriter sw = new StreamWriter(stream))
                     {
                         sw.AutoFlush = true;
