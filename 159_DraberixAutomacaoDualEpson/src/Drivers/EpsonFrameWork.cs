@@ -23,7 +23,7 @@ namespace Draberix.Automacao.Dual.Epson.Drivers
         [DllImport(@"\Drivers\Dual\Epson\InterfaceEpsonNF.dll")]
         public static extern int IniciaPorta(string pszPorta);
 
-        [DllImport(@"\Drivers\Dual\Epson\EpsoFramewrk.dll")]
+        [DllImport(@"\Drivers\Dual\Epson\InterfaceEpsonNF.dll")]
         public static extern int FechaPorta();
 
         [DllImport(@"\Drivers\Dual\Epson\InterfaceEpsonNF.dll")]
