@@ -282,10 +282,10 @@ namespace Draberix.Automacao.Dual.Epson
             private RetornoDual RetornaStatusDllFabricante()
             {
                 RetornoDual resultado = new RetornoDual();
-                // The DLL is looked for relative to Directory.GetCurrentDirectory, which can
-                // differ from the folder the program runs from, so a change of working directory
-                // changes this result. Found gives 263, missing gives 247.
-                string pasta = Directory.GetCurrentDirectory(); 
+                // The DLL is looked for relative to the folder the program runs from, so a
+                // change of working directory does not change this result. Found gives 263,
+                // missing gives 247.
+                string pasta = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('\\'); 
                 Boolean exDriver = File.Exists(pasta + "\\Drivers\\Dual\\Epson\\InterfaceEpsonNF.dll");
 
                 if (exDriver)
@@ -1206,8 +1206,11 @@ namespace Draberix.Automacao.Dual.Epson
                         if (retorno.Retorno.Codigo == 264)
                         {
                             codRetorno = EpsonFrameWork.ConfiguraTaxaSerial(velocidade);
-                            codRetorno = EpsonFrameWork.IniciaPorta(porta);
-                            retorno.Retorno = RetornoDual.RetornaMensagem(1);
+                            if (codRetorno == 1)
+                            {
+                                codRetorno = EpsonFrameWork.IniciaPorta(porta);
+                            }
+                            this.TrataRetorno(codRetorno, out retorno);
                         }
                         else
                         {
@@ -1262,6 +1265,8 @@ namespace Draberix.Automacao.Dual.Epson
                                 this.configuracao.Carregar();
                                 codRetorno = EpsonFrameWork.ConfiguraTaxaSerial(Convert.ToInt32(this.configuracao.Velocidade));
                                 codRetorno = EpsonFrameWork.IniciaPorta(this.configuracao.PortaSerial);
+                                porta = this.configuracao.PortaSerial;
+                                velocidade = Convert.ToInt32(this.configuracao.Velocidade);
 
                                 vel_i = tempo;
                                 retorno.Retorno = RetornoDual.RetornaMensagem(1);
