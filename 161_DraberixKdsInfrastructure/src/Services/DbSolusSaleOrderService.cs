@@ -5,6 +5,7 @@ namespace Draberix.Kds.Infrastructure.Services
     using Draberix.Kds.Application.Services;
     using System;
     using System.Collections.Generic;
+    using System.Data;
 
     public class DbSolusSaleOrderService: IDbSolusSaleOrderService
     {
@@ -148,12 +149,11 @@ namespace Draberix.Kds.Infrastructure.Services
                 datahora_inserido, data_movimento, senha) 
                 VALUES 
                 (@codigo, @tipo, @origem, @vendedor, 
-                @datahora_inserido, @data_movimento, @senha) ";
+                @datahora_inserido, @data_movimento, @senha); 
+                SET @id = CAST(SCOPE_IDENTITY() AS int) ";
 
-            // The id is predicted from IDENT_CURRENT before the insert. That prediction only holds
-            // while no other session inserts into this table in between.
-            saleOrder.Id = GetNextIdentID("kds_capa");
-            return _repository.Execute(saleOrderInsertSql, new
+            // The id is read back from SCOPE_IDENTITY in the same batch as the insert.
+            DynamicParameters parameters = new DynamicParameters(new
             {
                 codigo = saleOrder.ChairCode
                 , tipo = saleOrder.Title
@@ -162,7 +162,11 @@ namespace Draberix.Kds.Infrastructure.Services
                 , datahora_inserido = saleOrder.InsertDateTime
                 , data_movimento = saleOrder.MovementDate
                 , senha = saleOrder.Password
-            }) > 0;
+            });
+            parameters.Add("id", dbType: DbType.Int32, direction: ParameterDirection.Output);
+            bool inserted = _repository.Execute(saleOrderInsertSql, parameters) > 0;
+            saleOrder.Id = parameters.Get<int>("id");
+            return inserted;
         }
 
         private bool InsertIntoSaleOrderItemTable(SaleOrderItem item, SaleOrder saleOrder)
@@ -319,7 +323,7 @@ namespace Draberix.Kds.Infrastructure.Services
             // When a table has been emptied but its identity was left above 1, the current
             // identity is still used. For example a current identity of 40 with an increment of 1
             // gives 41.
-            string queryCurrentId = $" if (select count(*) from {tableName} ) <=0 "
+            string queryCurrentId = $" if (select count(*) from {tableName} with (nolock) ) <=0 "
                          + $" if(select ident_current('{tableName}')) <= 1 select 0; "
                          + $"  else select ident_current('{tableName}') "
                          + $" else select ident_current('{tableName}') ";
