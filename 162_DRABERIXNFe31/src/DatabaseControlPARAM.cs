@@ -42,6 +42,7 @@ namespace DRABERIX.NFe31 {
 
         private DatabaseConnection db {get;set;}
         private SqlAssistant sa {get;set;}
+        private string senhaLida;
 
         public void Open() {
 
@@ -50,14 +51,16 @@ namespace DRABERIX.NFe31 {
             if (ds.Tables[0].Rows.Count == 0) { return; }
 
             this.Tab.USUARIO = ConvertValue.ToString("USUARIO" , ds);
-            // Save passes SENHA through Criptografy.Crypto before writing it.
+            // Save passes a changed SENHA through Criptografy.Crypto before writing it.
             this.Tab.SENHA = ConvertValue.ToString("SENHA", ds);
+            this.senhaLida = this.Tab.SENHA;
             this.Tab.USA_SIMULACAO = ConvertValue.ToBool("USA_SIMULACAO", ds);
         }
 
         public void Assign(bsPARAM bs) {
 
             this.Tab.Assign(bs.Tab);
+            this.senhaLida = bs.senhaLida;
         }
 
         public bool Save() {
@@ -71,7 +74,7 @@ namespace DRABERIX.NFe31 {
             sa.AddField("USA_SIMULACAO", Tab.USA_SIMULACAO);
             // An empty SENHA is left out of the fields, so saving without a password does not
             // write that column.
-            if (Tab.SENHA != "") {
+            if (Tab.SENHA != "" && Tab.SENHA != senhaLida) {
                 sa.AddField("SENHA", Criptografy.Crypto(Tab.SENHA));
             }
             
