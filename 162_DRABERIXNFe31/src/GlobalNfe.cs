@@ -90,6 +90,7 @@ namespace DRABERIX.NFe31
                 {
                     result = dtNFeBiz.Rows[0]["CURRENT_ID"].ConvertTo<int>();
                     result++;
+                    DbNFeKmcs.TryExecuteNonQuery("UPDATE TABLE_CONTROL SET CURRENT_ID = " + result + " WHERE TABLE_NAME = " + aTable.ToQuoted());
                 }
                 else
                 {
