@@ -241,18 +241,18 @@ namespace DRABERIX.NFe31.LayoutsXml
                             Add("PISOutr", det.imposto.pis.pisOutr);
                         }
 
-                        // Each COFINS group is tested on its own, so every one with a positive
-                        // cofinsId is added, in Aliq, Qtde, NT, Outr order.
+                        // COFINS groups are exclusive, and the first with a positive cofinsId
+                        // wins, in Aliq, Qtde, NT, Outr order.
                         Add("COFINS", det.imposto.cofins);
                         if (det.imposto.cofins.cofinsAliq != null && det.imposto.cofins.cofinsAliq.cofinsId > 0)
                         {
                             Add("COFINSAliq", det.imposto.cofins.cofinsAliq);
                         }
-                        if (det.imposto.cofins.cofinsQtde != null && det.imposto.cofins.cofinsQtde.cofinsId > 0)
+                        else if (det.imposto.cofins.cofinsQtde != null && det.imposto.cofins.cofinsQtde.cofinsId > 0)
                         {
                             Add("COFINSQtde", det.imposto.cofins.cofinsQtde);
                         }
-                        if (det.imposto.cofins.cofinsNt != null && det.imposto.cofins.cofinsNt.cofinsId > 0)
+                        else if (det.imposto.cofins.cofinsNt != null && det.imposto.cofins.cofinsNt.cofinsId > 0)
                         {
                             Add("COFINSNT", det.imposto.cofins.cofinsNt);
                             // COFINSST follows only a written COFINSNT, the same as PISST.
@@ -261,7 +261,7 @@ namespace DRABERIX.NFe31.LayoutsXml
                                 Add("COFINSST", det.imposto.cofinsSt);
                             }
                         }
-                        if (det.imposto.cofins.cofinsOutr != null && det.imposto.cofins.cofinsOutr.cofinsId > 0)
+                        else if (det.imposto.cofins.cofinsOutr != null && det.imposto.cofins.cofinsOutr.cofinsId > 0)
                         {
                             Add("COFINSOutr", det.imposto.cofins.cofinsOutr);
                         }
