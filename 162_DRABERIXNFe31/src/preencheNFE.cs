@@ -64,10 +64,10 @@ namespace DRABERIX.NFe31
             for (int i = 0; i < tabela.Campos.Count; i++)
             {
                 dsCampo campo = tabela.Campos[i];
-                // Each column is tried on its own. Any exception is swallowed by the empty catch
-                // below, including a failed pattern, a null value with a pattern set, a bad
-                // conversion or an unknown column name. The column keeps its default and the row
-                // is still added.
+                // Each column is tried on its own. An ArgumentException, such as an unknown column
+                // name, is skipped by the catch below and the column keeps its default. A failed
+                // pattern, a null value with a pattern set or a bad conversion propagates and the
+                // row is not added.
                 try
                 {
                     Object valor = edit.getValue(campo.CampoObj);
@@ -110,11 +110,11 @@ namespace DRABERIX.NFe31
                             break;
                     }
                 }
-                catch
+                catch (ArgumentException)
                 {
                 }
             }
-            // The row is added even if every column failed inside the loop.
+            // The row is added even if every column was skipped inside the loop.
             Dst.Tables[Table].Rows.Add(row);
         }
     }
