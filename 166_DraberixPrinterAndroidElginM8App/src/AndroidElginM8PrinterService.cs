@@ -146,11 +146,11 @@ namespace Draberix.Printer.AndroidElginM8.Application
                     textToPrint = "";
                     text = new List<string>();
 
-                    // Two barcodes are printed from consecutive 22-character slices of the spaced
-                    // key. The slice boundaries (0 and 22) are what the barcodes encode, so they
-                    // must stay in step with the keyChar format.
-                    _device.PrintBarcode(keyChar.Substring(0, 22), "");
-                    _device.PrintBarcode(keyChar.Substring(22, 22), "");
+                    // Two barcodes are printed from consecutive 22-character slices of the key
+                    // without spaces. The slice boundaries (0 and 22) are what the barcodes
+                    // encode, so together they must cover all 44 key characters.
+                    _device.PrintBarcode(sale.CouponQueryKey.Substring(0, 22), "");
+                    _device.PrintBarcode(sale.CouponQueryKey.Substring(22, 22), "");
 
                     // The QR date is compact: 14 digits, yyyyMMddHHmmss, for example
                     // 20240131235959. The receipt lines use dd/MM/yyyy instead.
@@ -213,8 +213,8 @@ namespace Draberix.Printer.AndroidElginM8.Application
                     textToPrint = "";
                     text = new List<string>();
 
-                    _device.PrintBarcode(keyChar.Substring(0, 22), "");
-                    _device.PrintBarcode(keyChar.Substring(22, 22), "");
+                    _device.PrintBarcode(sale.CouponQueryKey.Substring(0, 22), "");
+                    _device.PrintBarcode(sale.CouponQueryKey.Substring(22, 22), "");
 
                     string qrCodeValue2 = sale.CouponQueryKey + "|" +
                         date + "|" +
@@ -285,10 +285,10 @@ namespace Draberix.Printer.AndroidElginM8.Application
                 text.Add(StringHelper.FillRl("CHAVE DE ACESSO", charactersNumberCondensed));
                 var keyChar = sale.CouponQueryKey.Substring(0, 4) + " " + sale.CouponQueryKey.Substring(4, 4) + " " + sale.CouponQueryKey.Substring(8, 4) + " " + sale.CouponQueryKey.Substring(12, 4) + " " + sale.CouponQueryKey.Substring(16, 4) + " " + sale.CouponQueryKey.Substring(20, 4) + " " + sale.CouponQueryKey.Substring(24, 4) + " " + sale.CouponQueryKey.Substring(28, 4) + " " + sale.CouponQueryKey.Substring(32, 4) + " " + sale.CouponQueryKey.Substring(36, 4) + " " + sale.CouponQueryKey.Substring(40, 4);
 
-                // Prints consecutive 22-character slices of the spaced key, the same slices the
-                // SAT layout uses for its barcodes.
-                text.Add(StringHelper.FillRl(keyChar.Substring(0, 22), charactersNumberCondensed));
-                text.Add(StringHelper.FillRl(keyChar.Substring(22, 22), charactersNumberCondensed));
+                // Prints the spaced key as two centered halves of 27 characters, as the SAT
+                // layout does for its printed key.
+                text.Add(StringHelper.FillRl(keyChar.Substring(0, 27), charactersNumberCondensed));
+                text.Add(StringHelper.FillRl(keyChar.Substring(27, 27), charactersNumberCondensed));
 
                 PrintFooter(headerInformation.Footer, false, ref text);
                 foreach (string printText2 in text)
@@ -948,8 +948,8 @@ namespace Draberix.Printer.AndroidElginM8.Application
 
                     var keyChar = sale.CouponQueryKey.Substring(0, 4) + " " + sale.CouponQueryKey.Substring(4, 4) + " " + sale.CouponQueryKey.Substring(8, 4) + " " + sale.CouponQueryKey.Substring(12, 4) + " " + sale.CouponQueryKey.Substring(16, 4) + " " + sale.CouponQueryKey.Substring(20, 4) + " " + sale.CouponQueryKey.Substring(24, 4) + " " + sale.CouponQueryKey.Substring(28, 4) + " " + sale.CouponQueryKey.Substring(32, 4) + " " + sale.CouponQueryKey.Substring(36, 4) + " " + sale.CouponQueryKey.Substring(40, 4);
 
-                    text.Add(StringHelper.FillRl(keyChar.Substring(0, 22), PrinterConfiguration.CharactersNumberCondensed));
-                    text.Add(StringHelper.FillRl(keyChar.Substring(22, 22), PrinterConfiguration.CharactersNumberCondensed));
+                    text.Add(StringHelper.FillRl(keyChar.Substring(0, 27), PrinterConfiguration.CharactersNumberCondensed));
+                    text.Add(StringHelper.FillRl(keyChar.Substring(27, 27), PrinterConfiguration.CharactersNumberCondensed));
 
                     foreach (string printText in text)
                     {
