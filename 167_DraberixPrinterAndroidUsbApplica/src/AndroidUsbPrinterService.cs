@@ -1876,7 +1876,7 @@ namespace Draberix.Printer.AndroidUsb.Application
                             {
                                 stringToPrintList.Add("");
                             }
-                            stringToPrintList.Add(lenghtDifference > 0 ? $"{(remoteItem.ComboQuantity).ToString("#0.###")} X " + remoteItem.ComboName.Substring(0, charactersNumberDefault - lenghtDifference) : $"{(remoteItem.ComboQuantity).ToString("#0.###")} X " + remoteItem.ComboName);
+                            stringToPrintList.Add(lenghtDifference > 0 ? $"{(remoteItem.ComboQuantity).ToString("#0.###")} X " + remoteItem.ComboName.Substring(0, Math.Min(charactersNumberDefault - lenghtDifference, remoteItem.ComboName.Length)) : $"{(remoteItem.ComboQuantity).ToString("#0.###")} X " + remoteItem.ComboName);
                             if (!string.IsNullOrEmpty(remoteItem.ComboObservation))
                             {
                                 stringToPrintList.Add("  ** " + remoteItem.ComboObservation);
@@ -1892,18 +1892,18 @@ namespace Draberix.Printer.AndroidUsb.Application
                             // delivery ticket shows quantity times combo quantity instead.
                             if (remoteItem.Quantity == 1 && remoteItem.ComboQuantity == 1)
                             {
-                                stringToPrintList.Add($" >>" + (productLength > 0 ? remoteItem.ProductName.Substring(0, charactersNumberDefault - productLength) : remoteItem.ProductName));
+                                stringToPrintList.Add($" >>" + (productLength > 0 ? remoteItem.ProductName.Substring(0, Math.Min(charactersNumberDefault - productLength, remoteItem.ProductName.Length)) : remoteItem.ProductName));
                             }
                             else
                             {
                                 var qty = remoteItem.Quantity;
                                 if (qty == 1)
                                 {
-                                    stringToPrintList.Add($" >> " + (productLength > 0 ? remoteItem.ProductName.Substring(0, charactersNumberDefault - productLength) : remoteItem.ProductName));
+                                    stringToPrintList.Add($" >> " + (productLength > 0 ? remoteItem.ProductName.Substring(0, Math.Min(charactersNumberDefault - productLength, remoteItem.ProductName.Length)) : remoteItem.ProductName));
                                 }
                                 else
                                 {
-                                    stringToPrintList.Add($" >> {qty.ToString("#0.###")} X " + (productLength > 0 ? remoteItem.ProductName.Substring(0, charactersNumberDefault - productLength) : remoteItem.ProductName));
+                                    stringToPrintList.Add($" >> {qty.ToString("#0.###")} X " + (productLength > 0 ? remoteItem.ProductName.Substring(0, Math.Min(charactersNumberDefault - productLength, remoteItem.ProductName.Length)) : remoteItem.ProductName));
                                 }
                             }
                         }
@@ -1953,7 +1953,7 @@ namespace Draberix.Printer.AndroidUsb.Application
                         var lenghtDifference = remoteItem.ProductName.Length + 5 > charactersNumberDefault ? (remoteItem.ProductName.Length + 6 - charactersNumberDefault) : 0;
                         // Standalone items use a lower-case "x", combos an upper-case "X".
                         // Quantities print with up to 3 decimals.
-                        stringToPrintList.Add($"{remoteItem.Quantity.ToString("#0.###")} x " + (lenghtDifference > 0 ? remoteItem.ProductName.Substring(0, charactersNumberDefault - lenghtDifference) : remoteItem.ProductName));
+                        stringToPrintList.Add($"{remoteItem.Quantity.ToString("#0.###")} x " + (lenghtDifference > 0 ? remoteItem.ProductName.Substring(0, Math.Min(charactersNumberDefault - lenghtDifference, remoteItem.ProductName.Length)) : remoteItem.ProductName));
 
                         if (remoteItem.ProductNoteList?.Count > 0)
                         {
@@ -3026,7 +3026,7 @@ namespace Draberix.Printer.AndroidUsb.Application
                             hasNewLine = false;
                         }
                         var lenghtDifference = remoteItem.ProductName.Length + 5 > charactersNumberDefault ? (remoteItem.ProductName.Length + 6 - charactersNumberDefault) : 0;
-                        stringToPrintList.Add($"{remoteItem.Quantity.ToString("#0.###")} x " + (lenghtDifference > 0 ? remoteItem.ProductName.Substring(0, charactersNumberDefault - lenghtDifference) : remoteItem.ProductName));
+                        stringToPrintList.Add($"{remoteItem.Quantity.ToString("#0.###")} x " + (lenghtDifference > 0 ? remoteItem.ProductName.Substring(0, Math.Min(charactersNumberDefault - lenghtDifference, remoteItem.ProductName.Length)) : remoteItem.ProductName));
                         if (remoteItem.ProductNoteList?.Count > 0)
                         {
                             string strNote = string.Empty;
