@@ -212,16 +212,16 @@ namespace Draberix.Printer.AndroidUsb.Infrastructure
             // calls are skipped when the connection is null, yet the method still returns true.
             UsbDeviceConnection?.ControlTransfer(UsbAddressing.Out, 0x20, 0, 0, header, 0x07, 0);
             var count = 0;
-            // The bulk transfer is tried up to five times, and only when it throws. A negative
-            // return value counts as success and ends the loop, and the result is true whatever
-            // happens.
+            // The bulk transfer is tried up to five times, when it throws or returns a negative
+            // value. The result is false if every attempt fails.
             do
             {
                 try
                 {
                     // The 500 ms timeout applies to each attempt.
-                    UsbDeviceConnection?.BulkTransfer(UsbEndpoint, text, text.Length, 500);
-                    break;
+                    var sent = UsbDeviceConnection?.BulkTransfer(UsbEndpoint, text, text.Length, 500);
+                    if (!(sent < 0))
+                        return Task.FromResult(true);
                 }
                 catch (Exception)
                 {
@@ -229,7 +229,7 @@ namespace Draberix.Printer.AndroidUsb.Infrastructure
 
                 count++;
             } while (5 > count);
-            return Task.FromResult(true);
+            return Task.FromResult(false);
         }
         public Task<bool> Print(string text, string deviceName)
         {
