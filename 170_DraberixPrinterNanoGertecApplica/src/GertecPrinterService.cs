@@ -1252,7 +1252,7 @@ namespace Draberix.Printer.NanoGertec.Application
 
         /// <summary>
         /// The address line is added only for sale-type slips. StateRegistration also closes the
-        /// address line and is appended directly after the CNPJ with no separator.
+        /// address line and follows the CNPJ after a space.
         /// </summary>
         public void PrintHeader(HeaderModel header, DateTime emissionDateTime, bool sale, ref List<string> stringList)
         {
@@ -1262,7 +1262,7 @@ namespace Draberix.Printer.NanoGertec.Application
                 string streetString = header.Addresses + "," + header.ZipCode + "-" + header.Neighborhood + ", " + header.CityName + "/" + header.StateRegistration;
                 stringList.Add(streetString);
             }
-            stringList.Add(StringHelper.FillRl("CNPJ:" + header.Cnpj + header.StateRegistration, PrinterConfiguration.CharactersNumberCondensed));
+            stringList.Add(StringHelper.FillRl("CNPJ:" + header.Cnpj + " " + header.StateRegistration, PrinterConfiguration.CharactersNumberCondensed));
         }
 
         public void PrintFooter(FooterModel footer, bool isSalePromotion, ref List<string> text)
