@@ -21,6 +21,7 @@ namespace Draberix.Printer.NanoGertec.Infrastructure
     {
         private IGEDI _igedi;
         private IPRNTR _printer;
+        private readonly Task _initTask;
 
         /// <summary>
         /// The USB connection and endpoint are accepted but never used; the printer is reached only
@@ -31,20 +32,21 @@ namespace Draberix.Printer.NanoGertec.Infrastructure
         {
             GEDI.Init(context);
             // GEDI.GetInstance runs on a background task, so _igedi stays null until it completes;
-            // a print call that arrives before then fails when it reads _igedi.PRNTR.
-            Task.Factory.StartNew(() => { _igedi = GEDI.GetInstance(context); });
+            // print calls await that task before they read _igedi.PRNTR.
+            _initTask = Task.Factory.StartNew(() => { _igedi = GEDI.GetInstance(context); });
         }
 
         public async Task<bool> Print(ObjectPrinter text)
         {
-            // PRNTR is read once, before the loop; the loop never reads it again, so a null
-            // printer is retried against the same null reference.
-            _printer = _igedi.PRNTR;
+            // PRNTR is read again on each pass, so a printer that becomes available is picked up
+            // by a later pass.
+            await _initTask;
 
             int cont = 0;
 
             do
             {
+                _printer = _igedi.PRNTR;
                 if (_printer != null)
                 {
                     var config = new GEDI_PRNTR_st_StringConfig(new Paint())
@@ -85,10 +87,11 @@ namespace Draberix.Printer.NanoGertec.Infrastructure
             int cont = 0;
 
             // deviceName is ignored; the built-in printer is the only target.
-            _printer = _igedi.PRNTR;
+            await _initTask;
 
             do
             {
+                _printer = _igedi.PRNTR;
                 if (_printer != null)
                 {
                     var config = new GEDI_PRNTR_st_BarCodeConfig
@@ -108,17 +111,18 @@ namespace Draberix.Printer.NanoGertec.Infrastructure
                 cont++;
             } while (_printer == null && cont < 5);
 
-            return await Task.FromResult(true);
+            return await Task.FromResult(_printer != null);
         }
 
         public async Task<bool> PrintQrCode(string text, string deviceName)
         {
             int cont = 0;
 
-            _printer = _igedi.PRNTR;
+            await _initTask;
 
             do
             {
+                _printer = _igedi.PRNTR;
                 if (_printer != null)
                 {
                     // The QR code uses a 300 by 300 square, much larger than the 50 by 40 Code 128
@@ -139,7 +143,7 @@ namespace Draberix.Printer.NanoGertec.Infrastructure
                 cont++;
             } while (_printer == null && cont < 5);
 
-            return await Task.FromResult(true);
+            return await Task.FromResult(_printer != null);
         }
 
         public bool PrintCut(int lines)
