@@ -128,12 +128,11 @@ namespace Draberix.Printer.NanoSunmi.Application
                     // to pad it.
                     strLines.Add(StringHelper.FillRl(chaveSat.Substring(0, 27), this.PrinterConfiguration.CharactersNumberCondensed));
                     strLines.Add(StringHelper.FillRl(chaveSat.Substring(27, 27), this.PrinterConfiguration.CharactersNumberCondensed));
-                    // These two barcodes are built from the spaced key, so each one covers 22 of
-                    // the 54 characters, including the spaces, and together they cover only the
-                    // first 44.
-                    var barCode = _device.GenerateBarcode128(chaveSat.Substring(0, 22));
+                    // These two barcodes are built from the raw 44-character key, in halves of 22
+                    // characters each.
+                    var barCode = _device.GenerateBarcode128(sale.CouponQueryKey.Substring(0, 22));
                     strLines.Add(StringHelper.FillRl(barCode, this.PrinterConfiguration.CharactersNumberCondensed));
-                    barCode = _device.GenerateBarcode128(chaveSat.Substring(22, 22));
+                    barCode = _device.GenerateBarcode128(sale.CouponQueryKey.Substring(22, 22));
                     strLines.Add(StringHelper.FillRl(barCode, this.PrinterConfiguration.CharactersNumberCondensed));
                     strLines.Add("");
 
@@ -184,9 +183,9 @@ namespace Draberix.Printer.NanoSunmi.Application
                     strLines.Add(StringHelper.FillRl(Convert.ToDateTime(sale.CouponEmissionDate).ToString("dd/MM/yyyy HH:mm:ss"), PrinterConfiguration.CharactersNumberCondensed));
                     strLines.Add(StringHelper.FillRl(chaveSat.Substring(0, 27), this.PrinterConfiguration.CharactersNumberCondensed));
                     strLines.Add(StringHelper.FillRl(chaveSat.Substring(27, 27), this.PrinterConfiguration.CharactersNumberCondensed));
-                    barCode = _device.GenerateBarcode128(chaveSat.Substring(0, 22));
+                    barCode = _device.GenerateBarcode128(sale.CouponQueryKey.Substring(0, 22));
                     strLines.Add(StringHelper.FillRl(barCode, this.PrinterConfiguration.CharactersNumberCondensed));
-                    barCode = _device.GenerateBarcode128(chaveSat.Substring(22, 22));
+                    barCode = _device.GenerateBarcode128(sale.CouponQueryKey.Substring(22, 22));
                     strLines.Add(StringHelper.FillRl(barCode, this.PrinterConfiguration.CharactersNumberCondensed));
                     strLines.Add("");
 
@@ -743,7 +742,7 @@ namespace Draberix.Printer.NanoSunmi.Application
                     lstMensagens.Add(StringHelper.FillRl(chaveSat.Substring(0, 27), this.PrinterConfiguration.CharactersNumberCondensed));
                     lstMensagens.Add(StringHelper.FillRl(chaveSat.Substring(27, 27), this.PrinterConfiguration.CharactersNumberCondensed));
                     // The sale barcodes come from the raw 44-character key, in halves 0–22 and
-                    // 22–44. The cancellation receipt uses the spaced key instead.
+                    // 22–44. The cancellation receipt does the same.
                     lstMensagens.Add(StringHelper.FillRl(_device.GenerateBarcode128(sale.CouponQueryKey.Substring(0, 22)), this.PrinterConfiguration.CharactersNumberCondensed));
                     lstMensagens.Add(StringHelper.FillRl(_device.GenerateBarcode128(sale.CouponQueryKey.Substring(22, 22)), this.PrinterConfiguration.CharactersNumberCondensed));
 
