@@ -87,6 +87,7 @@ namespace Draberix.Solus.Pdv.Application.Services
             }
             catch (Exception e)
             {
+                _logService.LogException($"It wasn't possible to establish a connecting with the Hub Customer: {e}", "ConnectToHub");
                 await LogError(e.ToString());
             }
         }
