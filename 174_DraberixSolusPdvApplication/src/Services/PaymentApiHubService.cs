@@ -67,9 +67,17 @@ namespace Draberix.Solus.Pdv.Application.Services
                     await ConnectWithRetryAsync();
                 };
 
-                // If this start fails, the exception is swallowed, and no Closed event fires for a
-                // connection that never opened.
-                await _connection.StartAsync();
+                // No Closed event fires for a connection that never opened, so a failed start goes
+                // straight into the retry loop.
+                try
+                {
+                    await _connection.StartAsync();
+                }
+                catch (Exception)
+                {
+                    _ = ConnectWithRetryAsync();
+                    return;
+                }
 
                 _logService.LogException($"Hub Payment Connected!: ", $"_connection.StartAsync()");
 
