@@ -72,6 +72,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
 				// DoLoginEnable as a side effect.
 				DoLoginCommand.RaiseCanExecuteChanged();
                 DoLoginCommand.CanExecute();
+				ForgotPasswordCommand.RaiseCanExecuteChanged();
 			}
 		}
 
