@@ -47,9 +47,10 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
                 {
                     if (LinkCardIsVisible)
                     {
-                        // Unlike the other branches, this one does not check for an empty
+                        // Like the other branches, this one checks for an empty
                         // TypedValue before calling Substring.
-                        TypedValue = TypedValue.Substring(0, TypedValue.Length - 1);
+                        if (string.IsNullOrEmpty(TypedValue) is false)
+                            TypedValue = TypedValue.Substring(0, TypedValue.Length - 1);
                         CanExecuteConfirmOperationCommand();
                         return;
                     }
