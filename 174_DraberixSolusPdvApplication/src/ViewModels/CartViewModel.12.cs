@@ -527,7 +527,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
         public async Task CheckProductPressed(CartItemModel item)
         {
             // Pressing works when the POS is order-check only or the cashier is open.
-            var posOnlyOrderCheck = OperationState.PosOnlyOrderCheck || OperationState.CurrentCashierOpening.Status == CashierOpeningModel.CashierStatus.Open;
+            var posOnlyOrderCheck = OperationState.PosOnlyOrderCheck || OperationState.CurrentCashierOpening?.Status == CashierOpeningModel.CashierStatus.Open;
 
             // The single & evaluates both sides, which are plain booleans here.
             if (item.Type == CartItemModel.CartItemType.Product & posOnlyOrderCheck)
