@@ -329,9 +329,10 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
             }
             else if (OperationState.CurrentOrderChecksSelected?.Count > 0)
             {
+                OrderChecksTitle = string.Empty;
                 foreach (var check in OperationState.CurrentOrderChecksSelected)
                 {
-                    // Appends to the existing title text. Each code is followed by ", ", and the
+                    // Appends to the title text, which starts empty. Each code is followed by ", ", and the
                     // last two characters are trimmed below. For example, codes 12 and 15 give
                     // "12, 15".
                     OrderChecksTitle += check.OrderCheckCode + ", ";
