@@ -97,7 +97,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
             // This runs when linked codes existed but none produced a usable entry. The current
             // check is then reset to zero totals and a fresh opening time and saved as open. A
             // null list gives no result for the comparison, so this block is skipped.
-            if (CurrentOrderChecksLinked?.Count <= 0)
+            if (OperationState.CurrentOrderCheck?.OrderCheckCodesLinked?.Count > 0 && CurrentOrderChecksLinked?.Count <= 0)
             {
                 OperationState.CurrentOrderCheck.OrderCheckCodesLinked?.Clear();
                 OperationState.CurrentOrderCheck.OrderCheckOpeningTime = DateTime.Now;
