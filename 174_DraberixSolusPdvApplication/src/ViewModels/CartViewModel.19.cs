@@ -490,6 +490,10 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
             }
             catch
             {
+                TypedMessage = "Não foi possível confirmar as alterações na comanda/mesa!";
+                QuestionMessage = "Deseja tentar novamente?";
+                ApplicationError = true;
+                IsLoading = false;
             }
         }
 
