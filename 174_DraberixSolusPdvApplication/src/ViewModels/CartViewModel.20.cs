@@ -241,7 +241,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
                 FilterIndex = 0;
                 RefreshOrderCheckView();
                 await RefreshValues().ConfigureAwait(false);
-                await Task.Run(() => _operationStateService.SaveOperationState(OperationState).ConfigureAwait(false)).ConfigureAwait(false);
+                await Task.Run(() => _operationStateService.SaveOperationState(OperationState)).ConfigureAwait(false);
                 OrderCheckIsVisible = false;
                 CartViewBackColor = "#FF303030";
                 // Digit entry is shown only when the status is OrderCheckDigit.
