@@ -447,7 +447,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
 
         /// <summary>
         /// A typed value that cannot be parsed, or one that is zero or below, does nothing apart
-        /// from leaving the loading indicator on.
+        /// from briefly showing the loading indicator.
         /// </summary>
         private async Task ExecuteConfirmSupplier()
         {
@@ -501,6 +501,10 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
                 // the screen resets without waiting for the save to finish.
                 await Task.Run(() => SaveSupplier().ConfigureAwait(false)).ConfigureAwait(false);
                 SetDefaultScreen();
+            }
+            else
+            {
+                IsLoading = false;
             }
         }
 
