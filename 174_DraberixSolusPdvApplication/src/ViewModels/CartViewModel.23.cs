@@ -368,8 +368,9 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
                     LoadData();
                 }, true)).ConfigureAwait(false);
             }
-            catch
+            catch (Exception ex)
             {
+                _logService.LogException(ex, OperationState.Pos?.Code, "CashOpeningViewModel.ExecuteConfirmCashOpening()");
                 CashierOpeningIsVisible = false;
                 IsLoading = false;
                 OptionScreenIsVisible = false;
