@@ -72,7 +72,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
                 PrintAverageTicketValues = OperationState.SinglePosEnabled,
                 ServiceChargeTotalValue = Math.Abs(Math.Round(totalServiceChargeValue, 2, MidpointRounding.ToEven)),
                 TipToWaiterTotalValue = Math.Abs(Math.Round(tipToWaiterValue, 2, MidpointRounding.ToEven)),
-                AverageTicketPerHead = Math.Abs(Math.Round(subTotalValue / totalHeadCount, 2, MidpointRounding.ToEven)),
+                AverageTicketPerHead = totalHeadCount == 0 ? 0 : Math.Abs(Math.Round(subTotalValue / totalHeadCount, 2, MidpointRounding.ToEven)),
                 CashierBalancingPaymentForms = CashierBalancingPaymentFormsCalculate(openingCashierValue, totalCashSupply, totalCashWithDrawal).ToList()
             };
 
@@ -197,7 +197,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
                     await Task.Run(() => { _cashierBalanceService.SaveCashierBalancingFile(_cashierClosureCustomerCredit); }).ConfigureAwait(continueOnCapturedContext: false);
                     var cashierBalancingCacheCustomerCreditTask = _cashierBalanceService.SaveCashierBalancing(cashierBalancingCustomerCredit);
 
-                    await Task.Run(() => cashierBalancingCacheCustomerCreditTask.ConfigureAwait(continueOnCapturedContext: false)).ConfigureAwait(continueOnCapturedContext: false);
+                    await cashierBalancingCacheCustomerCreditTask.ConfigureAwait(continueOnCapturedContext: false);
                 }
 
                 // The operation state is reset before the counters are zeroed and the status is
@@ -217,10 +217,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
                 var operationStateTask = _operationStateService.SaveOperationState(OperationState);
                 var resetOperationStateCurrentSales = _saleService.ResetOperationStateSales();
 
-                await Task.Run(() =>
-                {
-                    Task.WhenAll(resetOperationStateCurrentSales, operationStateTask, cashierBalancingCacheTask).ConfigureAwait(continueOnCapturedContext: false);
-                }).ConfigureAwait(continueOnCapturedContext: false);
+                await Task.WhenAll(resetOperationStateCurrentSales, operationStateTask, cashierBalancingCacheTask).ConfigureAwait(continueOnCapturedContext: false);
 
                 // The sync starts only after the closing and the state have been handed to their
                 // services, so the closing data can be included in it.
