@@ -281,11 +281,18 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
                 OperationState.Company.Parameterization.IsEasyChoppEnabled,
                 OperationState.Company.Parameterization.IsPosPaidEasyChoppEnabled);
 
-                await _orderCheckService.SaveOrderCheck(ordercheckRequestAdd, OperationState.UrlOrderCheckApi,
-                    OperationState.IsLocalOrderCheckService);
+                if (!await _orderCheckService.SaveOrderCheck(ordercheckRequestAdd, OperationState.UrlOrderCheckApi,
+                    OperationState.IsLocalOrderCheckService))
+                {
+                    TypedMessage = "Não foi possível confirmar as alterações na comanda/mesa!";
+                    QuestionMessage = "Deseja tentar novamente?";
+                    ApplicationError = true;
+                    IsLoading = false;
+                    return;
+                }
             }
 
-            // After the linked checks are moved, the source is always cancelled and archived.
+            // After all linked checks are moved, the source is cancelled and archived.
             OrderCheckSource.CancellationJustification = "cancelando";
             OrderCheckSource.CancellationTime = DateTime.Now;
             OrderCheckSource.Historic = true;
