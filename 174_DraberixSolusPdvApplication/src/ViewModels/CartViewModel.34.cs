@@ -37,6 +37,8 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
                 foreach (var orderCheckCode in OperationState.CurrentOrderCheck?.OrderCheckCodesLinked)
                 {
                     var orderCheckToCalculateTotalConsumation = OperationState.CurrentOrderChecks .FirstOrDefault(n => n.OrderCheckCode == orderCheckCode);
+                    if (orderCheckToCalculateTotalConsumation == null)
+                        continue;
 
                     // Each linked code is looked up in the loaded order checks before its movement
                     // is fetched.
@@ -57,12 +59,12 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
 			}
 			else // consumação de um pedido apenas
             {
-                // The value is requested before the null check below, so this branch expects a
-                // current order check to exist.
-                double consummationValue = await GetConsummationValue(OperationState.CurrentOrderCheck);
-
+                // The value is requested only when a current order check exists.
 				if (OperationState.CurrentOrderCheck != null)
+				{
+					double consummationValue = await GetConsummationValue(OperationState.CurrentOrderCheck);
 					FillCartItem(OperationState.CurrentOrderCheck.OrderCheckCode, consummationValue);
+				}
             }
         }
         private void FillCartItem(int orderCode, double consummationValue)
@@ -106,7 +108,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
             // Couvert is recognised by barcode, so it is added at most once per item list.
             var couvert = orderCheckItems.FirstOrDefault(n => n.MainBarcode == _productCouvert?.MainBarcode);
 
-            if (couvert == null && OperationState.CurrentOrderCheck.CouvertValue != null
+            if (couvert == null && _productCouvert != null && OperationState.CurrentOrderCheck.CouvertValue != null
                                 && OperationState.CurrentOrderCheck.CouvertValue > 0)
             {
                 // The product price is only a default here. The lines below replace it with the
