@@ -650,11 +650,11 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
             {
                 if (title.ToLower().Contains("valor da transação"))
                 {
-                    // This drops the first two characters of the currency-formatted value and
-                    // sends the rest as the amount answer. The result depends on the current
-                    // culture's currency format.
+                    // This removes the currency symbol and surrounding spaces from the
+                    // currency-formatted value and sends the rest as the amount answer. The result
+                    // depends on the current culture's currency format.
                     var value = _currentCancelTransaction.InformedValue.ToString("C2");
-                    value = value.Substring(2, value.Length - 2);
+                    value = value.Replace(System.Globalization.CultureInfo.CurrentCulture.NumberFormat.CurrencySymbol, "").Trim();
                     ExecuteSendAutomaticAnswer(value);
                 }
                 else if (title.ToLower().Contains("documento a ser cancelado"))
