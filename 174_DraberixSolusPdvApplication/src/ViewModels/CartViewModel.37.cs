@@ -200,8 +200,8 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
         }
 
         /// <summary>
-        /// This always returns true, so callers always take their CancelDone branch; the outcome is
-        /// only shown through ProcessTefErrors.
+        /// This returns true only when the service accepts the cancel with return code 1; the outcome
+        /// is also shown through ProcessTefErrors.
         /// </summary>
         async Task<bool> ExecuteCancelPrePaymentTef(LogTefTransactionModel chosedPaymentToCancel)
         {
@@ -223,7 +223,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
                 _currentCancelTransaction = null;
             }).ConfigureAwait(false);
 
-                return true;
+                return tefReturn.ReturnMessage.Code == 1;
         }
 
         /// <summary>
