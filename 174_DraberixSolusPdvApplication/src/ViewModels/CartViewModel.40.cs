@@ -292,7 +292,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
                         // the product's own classification.
                         if (selectedPPackageCart != null && (productCompositionMember.MarketingClassificationId == p.MarketingClassificationId))
                         {
-                            p.CompositionX = selectedPPackageCart.CompositionMembers.Find(x => p.Id == x.ProductId).CompositionX;
+                            p.CompositionX = selectedPPackageCart.CompositionMembers.Find(x => p.Id == x.ProductId)?.CompositionX ?? p.CompositionX;
                         }
                     });
                     ;
@@ -842,7 +842,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
         #endregion
         private void NotifyCollectionChanged(object o, PropertyChangedEventArgs args)
         {
-            FullMarketingClassificationList.ToList().ForEach(n => n.PropertyChanged += NotifyCollectionChanged);
+            FullMarketingClassificationList.ToList().ForEach(n => { n.PropertyChanged -= NotifyCollectionChanged; n.PropertyChanged += NotifyCollectionChanged; });
 
         }
 
