@@ -100,6 +100,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
                         {
 
                             Search.SearchData = string.Empty;
+                            CurrentOrderChecks.Clear();
                             // Passing an empty filter selects the default branch, so Filter
                             // becomes OrderCheckFilter[0] before the comparison below.
                             SetOrderCheckFilter(string.Empty);
@@ -554,7 +555,9 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
                             }
                             #endregion Validadores
 
-                            var paymentGroup = (PaymentGroup)Enum.Parse(typeof(PaymentGroup), paymentGroupModel.Id.ToString()!);
+                            var paymentGroup = paymentGroupModel.Id == null
+                                ? PaymentGroup.CustomerCredit
+                                : (PaymentGroup)Enum.Parse(typeof(PaymentGroup), paymentGroupModel.Id.ToString()!);
 
                             var paymentGroupApp = new PaymentFormGroupViewModel
                             {
