@@ -119,7 +119,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
             // Nullable arithmetic: with no main price, Sell is null and the product is null, which
             // becomes a total of 0 below. With a price of 12.50 and a reading of 0.350, the total
             // is 4.375, left unrounded.
-            var valueTotal = obj.MainPrice?.Sell * Convert.ToDouble(balanceResult.WeightValue);
+            var valueTotal = obj.MainPrice?.Sell * (balanceResult.WeightValue > 0 ? Convert.ToDouble(balanceResult.WeightValue) : 1);
 
             CartItems.Add(new CartModel
             {
@@ -207,16 +207,20 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
             // 10.00, and a missing price gives 0.
             var valueTotal = obj.MainPrice?.Sell * quantity;
 
-            // Unlike the other two add paths, this line sets no seller, order-check item id, item
-            // time, status colour, PrintOut or composition fields, so those keep the defaults of
-            // CartModel. Printers copied here also leave out the order origin, printer id, model
-            // id and type id.
+            // Unlike the other two add paths, this line sets no composition fields, so those keep
+            // the defaults of CartModel.
             CartItems.Add(new CartModel
             {
                 ProductId = obj.Id,
                 IsCombo = false,
                 IsComposition = false,
                 Quantity = quantity,
+                StatusColor = "#070673",
+                PrintOut = true,
+                OrderCheckItemId = Guid.NewGuid(),
+                OrderCheckItemTime = DateTime.Now,
+                SellerCode = OperationState.CurrentSeller.Id ?? Guid.Empty,
+                SellerLogin = OperationState.CurrentSeller.Name,
                 IsActive = true,
                 TotalValue = valueTotal ?? 0,
                 SellValue = obj.MainPrice?.Sell ?? 0,
@@ -254,6 +258,9 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
                     PrinterModelName = p.PrinterModelName,
                     PrinterTypeName = p.PrinterTypeName,
                     WindowsPrinterName = p.WindowsPrinterName,
+                    OrderOriginId = p.OrderOriginId,
+                    PrinterModelId = p.PrinterModelId,
+                    PrinterTypeId = p.PrinterTypeId,
                     PrintIndividual = p.PrintIndividual
                 }).ToList(),
                 ProductNotes = CheckProductNotesClassifications(_allMarketingClassifications
