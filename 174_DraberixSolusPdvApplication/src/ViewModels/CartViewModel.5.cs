@@ -397,7 +397,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
                 // otherwise), followed by the cart total in "N" format. For example, a total of
                 // 12.5 gives "Pagar   12.50" under a culture using a point as the decimal
                 // separator.
-                _paymentConfirmText = (OperationState.IsOrderMode ? "Fechar   " : "Pagar   ") + string.Format("{0:N}", TotalCartValue);
+                value = (OperationState.IsOrderMode ? "Fechar   " : "Pagar   ") + string.Format("{0:N}", TotalCartValue);
                 SetProperty(ref _paymentConfirmText, value);
                 RaisePropertyChanged(() => PaymentConfirmText);
             }
@@ -410,7 +410,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
             {
                 // This is the same mode-dependent label as PaymentConfirmText, without the total
                 // appended.
-                _paymentConfirmTextWpf = OperationState.IsOrderMode ? "Fechar" : "Pagar";
+                value = OperationState.IsOrderMode ? "Fechar" : "Pagar";
                 SetProperty(ref _paymentConfirmTextWpf, value);
                 RaisePropertyChanged(() => PaymentConfirmTextWpf);
             }
