@@ -319,10 +319,9 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
 
                         PrepareViewModel();
 
-                        // LoadData runs through Task.Run. Only the creation of its configured
-                        // awaitable is awaited, not the load itself, so RefreshValues can start
-                        // before LoadData finishes.
-                        await Task.Run(() => { return LoadData().ConfigureAwait(false); }).ConfigureAwait(false);
+                        // LoadData runs through Task.Run and is awaited to completion, so
+                        // RefreshValues starts after LoadData finishes.
+                        await Task.Run(() => { return LoadData(); }).ConfigureAwait(false);
 
                         await RefreshValues().ConfigureAwait(false);
                     }
