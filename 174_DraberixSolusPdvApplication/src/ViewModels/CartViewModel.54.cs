@@ -1528,6 +1528,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
                                     for (int alertSeconds = 0; alertSeconds < 2; alertSeconds++)
                                         System.Threading.Thread.Sleep(1000);
                                     this.TemporaryAlert = false;
+                                    this.IsLoading = false;
                                     return;
                                 }
                                 this.OrderCheckSource = this.OperationState.CurrentOrderCheck;
@@ -1589,6 +1590,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
                                 }
                                 else
                                 {
+                                    this.IsLoading = false;
                                     return;
                                 }
                             }
@@ -1610,21 +1612,22 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
                                 if (this.CartItems.FirstOrDefault(n => n.IsOrderCheckItem || n.ProductId == ItemCartModelSelected.ProductId) != null)
                                 {
                                     var hasInCart = this.CartItems.Any(n => n.ProductId == ItemCartModelSelected.ProductId);
+                                    var selectedItem = this.ItemCartModelSelected;
                                     MvvmCross.Mvx.IoCProvider.Resolve<IMvxMainThreadAsyncDispatcher>().ExecuteOnMainThreadAsync(() =>
                                     {
-                                        if (!hasInCart)
+                                        if (hasInCart)
                                         {
-                                            var itemFilho = this.CartItems.Where(n => n.IsOrderCheckItem)?.ToList();
+                                            var itemFilho = this.CartItems.Where(n => n == selectedItem)?.ToList();
                                             if (itemFilho?.Count > 0)
                                             {
                                                 itemFilho?.ForEach(item =>
                                                 {
-                                                    this.CartItems.FirstOrDefault(n => n.ProductId == item.ProductId)?.SetQuantity(dTypedValue);
-                                                    // For tab items, the quantity and total of the first
-                                                    // cart line with the same product are overwritten.
+                                                    item.SetQuantity(dTypedValue);
+                                                    // The quantity and total of the selected
+                                                    // cart line are overwritten.
                                                     // This runs on the main thread because CartItems is
                                                     // bound to the view.
-                                                    this.CartItems.FirstOrDefault(n => n.ProductId == item.ProductId).TotalValue = Math.Abs(Math.Round(dTypedValue * item.SellValue, 2, MidpointRounding.ToEven));
+                                                    item.TotalValue = Math.Abs(Math.Round(dTypedValue * item.SellValue, 2, MidpointRounding.ToEven));
                                                 });
                                             }
                                         }
@@ -1679,7 +1682,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
                         else
                         {
                             orderCheckModel = this.OrderCheckModelList?.FirstOrDefault(t =>
-                            t.CustomerName.ToLower().Contains(this.AlphaTypedValue.ToLower()));
+                            t.CustomerName != null && t.CustomerName.ToLower().Contains(this.AlphaTypedValue.ToLower()));
 
                             if (orderCheckModel != null)
                             {
