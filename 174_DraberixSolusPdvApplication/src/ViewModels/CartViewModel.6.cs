@@ -472,7 +472,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
                             // values stay below 100.
                             if (PercentageDiscount)
                             {
-                                AddNumberEnabled = PaymentTypedValue.Substring(0, indexOf).Length < 2;
+                                AddNumberEnabled = PaymentTypedValue.Substring(0, indexOf).Length <= 2;
                                 return;
                             }
 
