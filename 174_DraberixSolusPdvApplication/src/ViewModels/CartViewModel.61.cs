@@ -284,6 +284,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
             {
                 // Exceptions are logged and swallowed; callers receive null and must handle it
                 // separately from an empty list.
+                IsLoading = false;
                 _logService.LogException(e, OperationState.Pos.Code, "FillOrderChecks");
             }
 
