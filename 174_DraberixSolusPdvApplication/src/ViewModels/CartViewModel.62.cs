@@ -48,10 +48,10 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
                     // printer and service charge loads start further down. This view model
                     // receives the results through its IObserver implementations.
                     var taskCombo = _productComboService.GetProductsCombo(OperationState.Company.SimplifiedId.GetValueOrDefault(), this);
-                    await Task.Run(async () => taskCombo).ConfigureAwait(false);
+                    await Task.Run(async () => await taskCombo).ConfigureAwait(false);
 
                     var taskProduct = _productService.GetAllClassifications(OperationState.Company.SimplifiedId.GetValueOrDefault(), this);
-                    await Task.Run(async () => taskProduct).ConfigureAwait(false);
+                    await Task.Run(async () => await taskProduct).ConfigureAwait(false);
                 }
 
                 if (!OperationState.PosOnlyOrderCheck)
@@ -228,7 +228,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
                 {
                     // Sales are loaded before the fiscal mode switch and before pending card
                     // transactions are checked.
-                    await Task.Run(() => LoadFillSales().ConfigureAwait(false)).ConfigureAwait(false);
+                    await Task.Run(async () => await LoadFillSales().ConfigureAwait(false)).ConfigureAwait(false);
 
                     // The fiscal mode flag is the inverse of the stored order mode.
                     await ExecuteChangeFiscalModeCommand(!OperationState.IsOrderMode);
@@ -238,10 +238,10 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
 
                 IsOrderCenterEnabled = OperationState.Pos.IsOrderCenterEnabled;
 
-                // Value throws when CanSell or IsOrderCheckEnabled is null. The catch below then
-                // sends the operator back to login.
+                // Value throws when CanSell is null. The catch below then sends the operator back
+                // to login. A null parameterization or IsOrderCheckEnabled counts as false.
                 IsOperatorSellEnabled = OperationState.CurrentCollaborator.CanSell.Value;
-                IsOrderMapEnabled = OperationState.Company.Parameterization.IsOrderCheckEnabled.Value;
+                IsOrderMapEnabled = OperationState.Company.Parameterization?.IsOrderCheckEnabled == true;
 
                 IsLoading = false;
             }
