@@ -98,7 +98,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
                 _paymentTefService.PaymentConfiguration.RePrintBillTef += ExecuteRePrintBillFromTef;
                 var identifier = OperationState.Company.Parameterization?.PaymentModeConfigs?
                                                                          .FirstOrDefault(n => n.PaymentModeName.ToLower().Contains("sitef"))
-                                                                         .Identifier;
+                                                                         ?.Identifier;
 
                 // The identifier of the first payment mode whose name contains "sitef" (any case)
                 // becomes the terminal identifier; an empty or missing value gives 0, and
@@ -113,7 +113,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
                                                         OperationState.Pos.Code,
                                                         OperationState.Pos.PinpadPort.GetValueOrDefault(),
                                                         OperationState.Company.Parameterization?.PaymentModeConfigs?
-                                                                         .FirstOrDefault(n => n.PaymentModeName.ToLower().Contains("sitef")).IpAddress,
+                                                                         .FirstOrDefault(n => n.PaymentModeName.ToLower().Contains("sitef"))?.IpAddress,
                                                         identifierconvert,
                                                         true
                                                     );
