@@ -28,8 +28,7 @@ public partial class CartViewModel : BaseViewModel<OperationStateModel>,
     /// </summary>
     private async Task ExecuteGoBackCommand()
     {
-        // IsLoading is cleared at the end unless a branch returns early. The CashierClosure early
-        // returns and the Transfer return all leave it set to true.
+        // IsLoading is cleared at the end, or just before a branch returns early.
         IsLoading = true;
 
         // Every keypad buffer is reset before any branch runs, so a back press always discards
@@ -106,6 +105,7 @@ public partial class CartViewModel : BaseViewModel<OperationStateModel>,
             if (ShowKeyBoardBalancingPayments)
             {
                 ShowKeyBoardBalancingPayments = false;
+                IsLoading = false;
                 return;
             }
 
@@ -113,6 +113,7 @@ public partial class CartViewModel : BaseViewModel<OperationStateModel>,
             {
                 ApplicationError = false;
                 ConfirmationReportedValue = false;
+                IsLoading = false;
                 return;
             }
 
@@ -363,6 +364,7 @@ public partial class CartViewModel : BaseViewModel<OperationStateModel>,
             if (OrderCheckAction == OrderCheckAction.Transfer)
             {
                 await Task.Run(()=>ResetObjectsTransfer().ConfigureAwait(false)).ConfigureAwait(false);
+                IsLoading = false;
                 return;
             }
 
@@ -409,11 +411,11 @@ public partial class CartViewModel : BaseViewModel<OperationStateModel>,
     private async Task ExecuteConfirmOpenOrderCheckCommand()
     {
         IsLoading = true;
-        // TypedIntValue must parse as Int32. Convert.ToInt32 on an empty or non-numeric string
-        // throws inside the lambda, and only once the list is non-empty. If CurrentOrderChecks is
-        // null, the code falls through to the not-exists message.
-        var order = OperationState.CurrentOrderChecks
-            ?.FirstOrDefault(n => n.OrderCheckCode == Convert.ToInt32(TypedIntValue));
+        // TypedIntValue is parsed as Int32. An empty or non-numeric value, or a null
+        // CurrentOrderChecks, falls through to the not-exists message.
+        var order = int.TryParse(TypedIntValue, out var typedCode)
+            ? OperationState.CurrentOrderChecks?.FirstOrDefault(n => n.OrderCheckCode == typedCode)
+            : null;
 
         if (order != null)
         {
