@@ -486,7 +486,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
         }
 
         /// <summary>
-        /// The comma is appended without checking for one already present. The payment condition
+        /// The comma is appended only when the buffer holds none yet. The payment condition
         /// here leaves out ApplyDiscountItem, which the digit handler includes.
         /// </summary>
         private void ExecuteAddCommaCommand()
@@ -494,11 +494,17 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
             if (PaymentConfirmedIsVisible || PaymentChosen || PaymentChoice || PaymentTermChosen || PaymentEditIsVisible
                 || PaymentTermEditIsVisible || ApplyDiscount)
             {
-                PaymentTypedValue += ",";
+                if (PaymentTypedValue == null || !PaymentTypedValue.Contains(","))
+                {
+                    PaymentTypedValue += ",";
+                }
             }
             else
             {
-                TypedValue += ",";
+                if (TypedValue == null || !TypedValue.Contains(","))
+                {
+                    TypedValue += ",";
+                }
             }
         }
 
