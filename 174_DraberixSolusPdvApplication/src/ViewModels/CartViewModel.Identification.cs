@@ -165,7 +165,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
 
             // The operation state is saved after every recalculation so that a restart restores
             // the cart. The save runs off the UI thread.
-            await Task.Run(() => _operationStateService.SaveOperationState(OperationState).ConfigureAwait(false)).ConfigureAwait(false);
+            await Task.Run(() => _operationStateService.SaveOperationState(OperationState)).ConfigureAwait(false);
         }
 
 
