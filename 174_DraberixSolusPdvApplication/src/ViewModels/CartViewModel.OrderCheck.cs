@@ -319,11 +319,13 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
             }
             else if (OrderCheckIsVisible)
             {
-                // Confirm writes the edited clones back over the tab items, replacing them
-                // wholesale.
+                // Confirm writes the edited clones back over the tab items. Composition members,
+                // which the clones leave out, are kept.
+                var compositionMembers = CartItemsCurrentOrderCheck?.Where(n => n.ProductIsCompositionMember == true).ToList();
                 CartItemsCurrentOrderCheck?.Clear();
 
                 CartItemsCopy.ToList().ForEach(CartItemsCurrentOrderCheck.Add);
+                compositionMembers?.ForEach(CartItemsCurrentOrderCheck.Add);
                 CartItemsCopy?.Clear();
             }
             else
@@ -501,9 +503,9 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
                         TemporaryAlert = false;
                     }
                 }
-
-                IsLoading = false;
             }
+
+            IsLoading = false;
         }
 
         private async Task ExecuteConfirmWarningCommand()
