@@ -259,12 +259,12 @@ namespace Draberix.Solus.EFD.PisCofins.Services
                             isTipoPessoa = true;
                             if (c.TIPOJURFIS.Equals("F"))
                             {
-                                isCpf = c.CPF.Equals("999.999.999-99");
+                                isCpf = c.CPF == "999.999.999-99";
                                 isRg = c.RG == null;
                             }
                             else
                             {
-                                isCNPJ = c.CNPJ.Equals("99.999.999/9999-99");
+                                isCNPJ = c.CNPJ == "99.999.999/9999-99";
                                 isIe = c.IE == null;
                             }
                         }
