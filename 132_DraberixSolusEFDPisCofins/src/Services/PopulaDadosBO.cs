@@ -232,7 +232,7 @@ namespace Draberix.Solus.EFD.PisCofins.Services
             {
                 // The grouped select returns only dtmapa, pdv and nrecf. The rows serve as a
                 // count, not as full records.
-                this.maparesumo = Globals.DBSOLUS.CreateQueryableObject<CDMAPARESUMO>("select dtmapa, pdv, nrecf from cdmaparesumo where dtmapa >= " + Globals.DtInicial.ToShortDateString().AsQuoted() + " and dtmapa <= " + Globals.DtFinal.ToShortDateString().AsQuoted() + " group by dtmapa, pdv, nrecf having Count(*) > 1");
+                this.maparesumo = Globals.DBSOLUS.CreateQueryableObject<CDMAPARESUMO>("select dtmapa, pdv, nrecf from cdmaparesumo where dtmapa >= " + Globals.DtInicial.ToDateString().AsQuoted() + " and dtmapa <= " + Globals.DtFinal.ToDateString().AsQuoted() + " group by dtmapa, pdv, nrecf having Count(*) > 1");
             }
             if (this.maparesumo.Count<CDMAPARESUMO>() <= 0)
             {
