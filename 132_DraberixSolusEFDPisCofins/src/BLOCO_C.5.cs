@@ -274,10 +274,9 @@ namespace Draberix.Solus.EFD.PisCofins
                                         item.VL_BC_COFINS = null;
                                         item.ALIQ_COFINS = null;
                                         item.ALIQ_COFINS_QUANT = nfitem.PERCCOFINS;
-                                        // The CST list here is read from CST_PIS, not CST_COFINS,
-                                        // while the rate tested is the COFINS one; ALIQ_COFINS was
-                                        // just set to null.
-                                        item.QUANT_BC_COFINS = (item.CST_PIS != "49" && item.CST_PIS != "70" && item.CST_PIS != "73" && item.CST_PIS != "99") ? nfitem.BASECOFINS_SEM_ICMS : ((item.ALIQ_COFINS > 0) ? nfitem.BASECOFINS_SEM_ICMS : 0);
+                                        // The CST list here is read from CST_COFINS and the rate
+                                        // tested is the COFINS one; ALIQ_COFINS was just set to null.
+                                        item.QUANT_BC_COFINS = (item.CST_COFINS != "49" && item.CST_COFINS != "70" && item.CST_COFINS != "73" && item.CST_COFINS != "99") ? nfitem.BASECOFINS_SEM_ICMS : ((item.ALIQ_COFINS > 0) ? nfitem.BASECOFINS_SEM_ICMS : 0);
                                     }
                                     else
                                     {
