@@ -381,7 +381,7 @@ namespace Draberix.Solus.EFD.PisCofins
                                     COD_ITEM = distinct.CODPROD.ToString(),
                                     CST_COFINS = distinct.CSTCOFINS != null ? distinct.CSTCOFINS.Value.ToString("00") : null,
                                     CST_PIS = distinct.CSTPIS != null ? distinct.CSTPIS.Value.ToString("00") : null,
-                                    QUANT_BC_COFINS = QUANT_BC_COFINS,
+                                    QUANT_BC_COFINS = QUANT_BC_PIS,
                                     QUANT_BC_PIS = QUANT_BC_PIS,
                                     VL_COFINS = VL_COFINS,
                                     VL_DESC = itens.Sum(p => Convert.ToDecimal(p.VLRDESC)),
