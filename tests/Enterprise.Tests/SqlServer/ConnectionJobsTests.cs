@@ -84,5 +84,18 @@ namespace Enterprise.Tests.SqlServer
                 Assert.Equal("EMPRESA", empresa[0].RAZAOSOCIAL);
             }
         }
+
+        // 133 DBSOLUSContext: a statement that fails (here a misspelt table) leaves the context usable for the next ones.
+        [Fact]
+        public void DbsolusContextWorksAfterAFailedStatement()
+        {
+            string db = TSqlFormsTests.LoadedDbsolus();
+            using (var ctx = new DBSOLUSContext("SqlServer", "127.0.0.1", db, "sa", "sa"))
+            {
+                Assert.ThrowsAny<Exception>(() => ctx.ExecuteNonQuery("UPDATE EMPRESAS SET FANTASIA = 'LOJA'"));
+                Assert.Equal(1, ctx.ExecuteNonQuery("UPDATE EMPRESA SET FANTASIA = 'LOJA'"));
+                Assert.Single(ctx.Tables.EMPRESA.ToList());
+            }
+        }
     }
 }
