@@ -182,6 +182,20 @@ INSERT INTO NFENTRADAITEM (IDENFITENS, IDENF, CODBARRA, DESCRNF, QTDE, PRECOVEND
             LimpaCst();
         }
 
+        // A sold item with PIS CST 01 and COFINS CST 49 at rate zero: C170 keeps the PIS base and gives no COFINS base.
+        [Fact]
+        public void BaseDeCofinsSegueOCstDeCofins()
+        {
+            if (File.Exists(Arquivo())) File.Delete(Arquivo());
+            Exception erro;
+            Gerar(NovaBase(Dados + @"
+INSERT INTO FIS_CST_COFINS (id_fis_cst_cofins, cod_cst_cofins, descricao, tipoes, tipooperacao) VALUES (49, '49', 'OUTRAS', 'S', 'D');
+UPDATE NFFATITEM SET CSTCOFINS = 49, PERCCOFINS = 0, VLRCOFINS = 0, BASEPIS_SEM_ICMS = 100, VLRPIS_SEM_ICMS = 1.65, BASECOFINS_SEM_ICMS = 100, VLRCOFINS_SEM_ICMS = 0;"), out erro);
+            Assert.Null(erro);
+            Assert.EndsWith("|5102||||||||||||||01|100,00|1,6500|||1,65|49|0|0|||0||", File.ReadAllLines(Arquivo()).Single(l => l.StartsWith("|C170|")));
+            LimpaCst();
+        }
+
         // A period without company data: block 0 stops the run (its step is marked failed) and no file is written.
         [Fact]
         public void SemEmpresaParaNoBloco0()
