@@ -196,6 +196,23 @@ UPDATE NFFATITEM SET CSTCOFINS = 49, PERCCOFINS = 0, VLRCOFINS = 0, BASEPIS_SEM_
             LimpaCst();
         }
 
+        // A communication invoice (model 21, block D) with two credit items in one COFINS group: D505 carries their summed
+        // COFINS base and credit.
+        [Fact]
+        public void NotaDeComunicacaoSomaOsItensNoD505()
+        {
+            if (File.Exists(Arquivo())) File.Delete(Arquivo());
+            Exception erro;
+            Gerar(NovaBase(Dados + Entrada + @"
+INSERT INTO fis_doc_icms (id_fis_doc_icms, cod_doc_icms, descricao, modelo) VALUES (21, '21', 'NF COMUNICACAO', '21');
+INSERT INTO NFENTRADA (IDENF, CODNOTA, CODFORN, CODLOJA, CODCFOP, DTEMISSAO, DTENTRADA, TOTNOTA, VLRDESC, SERIE, STATUS_NF, id_fis_doc_icms, bloco_efd_pis_cofins, TOTPISCRED, TOTCOFINSCRED) VALUES (2, 789, 7, 1, '1102', '2024-01-08', '2024-01-08', 100, 0, '1', 'OK', 21, 'D', 1.65, 7.6);
+INSERT INTO NFENTRADAITEM (IDENFITENS, IDENF, QTDE, VLRTOTAL, CODPROD, CFOP_ENTRADA, CSTPIS, CSTCOFINS, BASEPISCRED, VLRPISCRED, PERCPISCRED, BASECOFINSCRED, VLRCOFINSCRED, PERCCOFINSCRED) VALUES (2, 2, 1, 60, 20, 1102, 50, 50, 60, 0.99, 1.65, 60, 4.56, 7.6);
+INSERT INTO NFENTRADAITEM (IDENFITENS, IDENF, QTDE, VLRTOTAL, CODPROD, CFOP_ENTRADA, CSTPIS, CSTCOFINS, BASEPISCRED, VLRPISCRED, PERCPISCRED, BASECOFINSCRED, VLRCOFINSCRED, PERCCOFINSCRED) VALUES (3, 2, 1, 40, 20, 1102, 50, 50, 40, 0.66, 1.65, 40, 3.04, 7.6);"), out erro);
+            Assert.Null(erro);
+            Assert.Contains("|D505|50|100,00|00|100,00|7,6000|7,60||", File.ReadAllLines(Arquivo()));
+            LimpaCst();
+        }
+
         // A period without company data: block 0 stops the run (its step is marked failed) and no file is written.
         [Fact]
         public void SemEmpresaParaNoBloco0()
