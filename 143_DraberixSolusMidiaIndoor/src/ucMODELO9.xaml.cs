@@ -500,8 +500,12 @@ namespace Draberix.Solus.MidiaIndoor
                                         {
                                             BitmapImage bi3 = new BitmapImage();
                                             bi3.BeginInit();
-                                            bi3.StreamSource = new FileStream(midiaPath, FileMode.Open, FileAccess.Read);
-                                            bi3.EndInit();
+                                            bi3.CacheOption = BitmapCacheOption.OnLoad;
+                                            using (FileStream fs = new FileStream(midiaPath, FileMode.Open, FileAccess.Read))
+                                            {
+                                                bi3.StreamSource = fs;
+                                                bi3.EndInit();
+                                            }
                                             // The Stretch name must match exactly, or the item is
                                             // logged and skipped.
                                             Zona2Imagem.Stretch = (Stretch)Enum.Parse(typeof(Stretch), midia.tipo_preenchimento_midia);
@@ -712,8 +716,12 @@ namespace Draberix.Solus.MidiaIndoor
                                         {
                                             BitmapImage bi3 = new BitmapImage();
                                             bi3.BeginInit();
-                                            bi3.StreamSource = new FileStream(midiaPath, FileMode.Open, FileAccess.Read);
-                                            bi3.EndInit();
+                                            bi3.CacheOption = BitmapCacheOption.OnLoad;
+                                            using (FileStream fs = new FileStream(midiaPath, FileMode.Open, FileAccess.Read))
+                                            {
+                                                bi3.StreamSource = fs;
+                                                bi3.EndInit();
+                                            }
                                             // The Stretch name must match exactly. A mismatch is
                                             // logged and the item is skipped.
                                             Zona3Imagem.Stretch = (Stretch)Enum.Parse(typeof(Stretch), midia.tipo_preenchimento_midia);
