@@ -202,8 +202,12 @@ namespace Draberix.Solus.MidiaIndoor
                                         {
                                             System.Windows.Media.Imaging.BitmapImage Img = new System.Windows.Media.Imaging.BitmapImage();
                                             Img.BeginInit();
-                                            Img.StreamSource = new FileStream(caminhoMidia, FileMode.Open, FileAccess.Read);
-                                            Img.EndInit();
+                                            Img.CacheOption = BitmapCacheOption.OnLoad;
+                                            using (FileStream fs = new FileStream(caminhoMidia, FileMode.Open, FileAccess.Read))
+                                            {
+                                                Img.StreamSource = fs;
+                                                Img.EndInit();
+                                            }
 
                                             // The fill mode string must match a Stretch member
                                             // name exactly, because this parse is case-sensitive,
@@ -443,8 +447,12 @@ namespace Draberix.Solus.MidiaIndoor
                                         {
                                             System.Windows.Media.Imaging.BitmapImage Img = new System.Windows.Media.Imaging.BitmapImage();
                                             Img.BeginInit();
-                                            Img.StreamSource = new FileStream(caminhoMidia, FileMode.Open, FileAccess.Read);
-                                            Img.EndInit();
+                                            Img.CacheOption = BitmapCacheOption.OnLoad;
+                                            using (FileStream fs = new FileStream(caminhoMidia, FileMode.Open, FileAccess.Read))
+                                            {
+                                                Img.StreamSource = fs;
+                                                Img.EndInit();
+                                            }
 
                                             // The Stretch parse is case-sensitive. A bad value
                                             // throws, is logged, and skips this item's display
@@ -659,8 +667,12 @@ namespace Draberix.Solus.MidiaIndoor
                                         {
                                             System.Windows.Media.Imaging.BitmapImage Img = new System.Windows.Media.Imaging.BitmapImage();
                                             Img.BeginInit();
-                                            Img.StreamSource = new FileStream(caminhoMidia, FileMode.Open, FileAccess.Read);
-                                            Img.EndInit();
+                                            Img.CacheOption = BitmapCacheOption.OnLoad;
+                                            using (FileStream fs = new FileStream(caminhoMidia, FileMode.Open, FileAccess.Read))
+                                            {
+                                                Img.StreamSource = fs;
+                                                Img.EndInit();
+                                            }
 
                                             // The Stretch parse is case-sensitive. A bad value
                                             // throws, is logged, and skips this item's display
