@@ -477,10 +477,14 @@ namespace Draberix.Solus.MidiaIndoor
                                             {
                                                 BitmapImage imagem = new BitmapImage();
                                                 imagem.BeginInit();
-                                                // The file stream is handed to the bitmap and never
-                                                // closed here.
-                                                imagem.StreamSource = new FileStream(caminhoMidia, FileMode.Open, FileAccess.Read);
-                                                imagem.EndInit();
+                                                // The bitmap is read fully on load, so the file stream
+                                                // is closed straight after.
+                                                imagem.CacheOption = BitmapCacheOption.OnLoad;
+                                                using (FileStream fs = new FileStream(caminhoMidia, FileMode.Open, FileAccess.Read))
+                                                {
+                                                    imagem.StreamSource = fs;
+                                                    imagem.EndInit();
+                                                }
                                                 // The fill type must name a Stretch value (None,
                                                 // Fill, Uniform, UniformToFill). Names are case
                                                 // sensitive here. A null or unknown name throws and
@@ -673,8 +677,12 @@ namespace Draberix.Solus.MidiaIndoor
                                             {
                                                 BitmapImage imagem = new BitmapImage();
                                                 imagem.BeginInit();
-                                                imagem.StreamSource = new FileStream(caminhoMidia, FileMode.Open, FileAccess.Read);
-                                                imagem.EndInit();
+                                                imagem.CacheOption = BitmapCacheOption.OnLoad;
+                                                using (FileStream fs = new FileStream(caminhoMidia, FileMode.Open, FileAccess.Read))
+                                                {
+                                                    imagem.StreamSource = fs;
+                                                    imagem.EndInit();
+                                                }
                                                 Zona2Imagem.Stretch = (Stretch)Enum.Parse(typeof(Stretch), midia.tipo_preenchimento_midia);
                                                 Zona2Imagem.Source = imagem;
                                                 Zona2Noticia.Visibility = Visibility.Collapsed;
