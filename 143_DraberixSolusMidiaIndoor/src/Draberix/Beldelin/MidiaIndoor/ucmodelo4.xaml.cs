@@ -500,10 +500,14 @@ namespace Draberix.Beldelin.MidiaIndoor
                                         {
                                             BitmapImage imgTeste = new BitmapImage();
                                             imgTeste.BeginInit();
-                                            // The file stream is passed to the BitmapImage and is
-                                            // not closed here.
-                                            imgTeste.StreamSource = new System.IO.FileStream(caminhoMidia, System.IO.FileMode.Open, System.IO.FileAccess.Read);
-                                            imgTeste.EndInit();
+                                            // The bitmap is read fully on load, so the file stream
+                                            // is closed straight after.
+                                            imgTeste.CacheOption = BitmapCacheOption.OnLoad;
+                                            using (System.IO.FileStream fs = new System.IO.FileStream(caminhoMidia, System.IO.FileMode.Open, System.IO.FileAccess.Read))
+                                            {
+                                                imgTeste.StreamSource = fs;
+                                                imgTeste.EndInit();
+                                            }
                                             // tipo_preenchimento_midia must name a Stretch value,
                                             // with matching case, because the parse is
                                             // case-sensitive. A bad value throws, and the error is
