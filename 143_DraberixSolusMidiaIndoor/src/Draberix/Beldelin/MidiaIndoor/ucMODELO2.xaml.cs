@@ -631,8 +631,12 @@ namespace Draberix.Beldelin.MidiaIndoor
                                             imagemIm.BeginInit();
                                             // The image is decoded from a FileStream opened for
                                             // reading only.
-                                            imagemIm.StreamSource = new System.IO.FileStream(caminhoMidia, FileMode.Open, FileAccess.Read);
-                                            imagemIm.EndInit();
+                                            imagemIm.CacheOption = BitmapCacheOption.OnLoad;
+                                            using (System.IO.FileStream fs = new System.IO.FileStream(caminhoMidia, FileMode.Open, FileAccess.Read))
+                                            {
+                                                imagemIm.StreamSource = fs;
+                                                imagemIm.EndInit();
+                                            }
 
                                             // tipo_preenchimento_midia must be a Stretch name,
                                             // such as "Fill" or "Uniform". The match is
