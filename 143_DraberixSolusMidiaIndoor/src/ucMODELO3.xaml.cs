@@ -648,8 +648,12 @@ namespace Draberix.Solus.MidiaIndoor
                                                 // recupero o objeto que contem a imagem
                                                 var image = new System.Windows.Media.Imaging.BitmapImage();
                                                 image.BeginInit();
-                                                image.StreamSource = new FileStream(caminhoMidia, FileMode.Open, FileAccess.Read);
-                                                image.EndInit();
+                                                image.CacheOption = System.Windows.Media.Imaging.BitmapCacheOption.OnLoad;
+                                                using (FileStream fs = new FileStream(caminhoMidia, FileMode.Open, FileAccess.Read))
+                                                {
+                                                    image.StreamSource = fs;
+                                                    image.EndInit();
+                                                }
                                                 // setto o tipo de preencehimento
                                                 ZonaImagem.Stretch = (Stretch)Enum.Parse(typeof(Stretch), midia.tipo_preenchimento_midia);
                                                 // exibo a imagem
