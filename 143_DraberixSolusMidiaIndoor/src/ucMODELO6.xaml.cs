@@ -563,10 +563,14 @@ namespace Draberix.Solus.MidiaIndoor
                                         {
                                             BitmapImage img = new BitmapImage();
                                             img.BeginInit();
-                                            // The stream is not closed here, so the file stays
-                                            // open while the image is in use.
-                                            img.StreamSource = new System.IO.FileStream(caminhoMidia, System.IO.FileMode.Open, System.IO.FileAccess.Read);
-                                            img.EndInit();
+                                            // The bitmap is read fully on load, so the stream is
+                                            // closed straight after.
+                                            img.CacheOption = BitmapCacheOption.OnLoad;
+                                            using (System.IO.FileStream fs = new System.IO.FileStream(caminhoMidia, System.IO.FileMode.Open, System.IO.FileAccess.Read))
+                                            {
+                                                img.StreamSource = fs;
+                                                img.EndInit();
+                                            }
 
                                             // tipo_preenchimento_midia must name a Stretch value,
                                             // with case counted; a bad name throws and the image
@@ -820,8 +824,12 @@ namespace Draberix.Solus.MidiaIndoor
                                         {
                                             BitmapImage img = new BitmapImage();
                                             img.BeginInit();
-                                            img.StreamSource = new System.IO.FileStream(caminhoMidia, System.IO.FileMode.Open, System.IO.FileAccess.Read);
-                                            img.EndInit();
+                                            img.CacheOption = BitmapCacheOption.OnLoad;
+                                            using (System.IO.FileStream fs = new System.IO.FileStream(caminhoMidia, System.IO.FileMode.Open, System.IO.FileAccess.Read))
+                                            {
+                                                img.StreamSource = fs;
+                                                img.EndInit();
+                                            }
 
                                             Zona2Imagem.Stretch = ((System.Windows.Media.Stretch)System.Enum.Parse(typeof(System.Windows.Media.Stretch), midia.tipo_preenchimento_midia));
                                             Zona2Imagem.Source = img;
