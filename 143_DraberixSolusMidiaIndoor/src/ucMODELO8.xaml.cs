@@ -263,8 +263,12 @@ namespace Draberix.Solus.MidiaIndoor
                                                 // read only. Passing the stream rather than a Uri
                                                 // means the bitmap is decoded from the file's
                                                 // contents at that moment.
-                                                src.StreamSource = new FileStream(caminhoMidia, FileMode.Open, FileAccess.Read);
-                                                src.EndInit();
+                                                src.CacheOption = BitmapCacheOption.OnLoad;
+                                                using (FileStream fs = new FileStream(caminhoMidia, FileMode.Open, FileAccess.Read))
+                                                {
+                                                    src.StreamSource = fs;
+                                                    src.EndInit();
+                                                }
 
                                                 // tipo_preenchimento_midia must hold a Stretch name
                                                 // such as "Fill" or "Uniform". The parse is
@@ -517,8 +521,12 @@ namespace Draberix.Solus.MidiaIndoor
                                             {
                                                 BitmapImage src = new BitmapImage();
                                                 src.BeginInit();
-                                                src.StreamSource = new FileStream(caminhoMidia, FileMode.Open, FileAccess.Read);
-                                                src.EndInit();
+                                                src.CacheOption = BitmapCacheOption.OnLoad;
+                                                using (FileStream fs = new FileStream(caminhoMidia, FileMode.Open, FileAccess.Read))
+                                                {
+                                                    src.StreamSource = fs;
+                                                    src.EndInit();
+                                                }
 
                                                 // This must be a Stretch name, matched with case.
                                                 // Otherwise the parse throws and the image is
@@ -731,8 +739,12 @@ namespace Draberix.Solus.MidiaIndoor
                                             {
                                                 BitmapImage src = new BitmapImage();
                                                 src.BeginInit();
-                                                src.StreamSource = new FileStream(caminhoMidia, FileMode.Open, FileAccess.Read);
-                                                src.EndInit();
+                                                src.CacheOption = BitmapCacheOption.OnLoad;
+                                                using (FileStream fs = new FileStream(caminhoMidia, FileMode.Open, FileAccess.Read))
+                                                {
+                                                    src.StreamSource = fs;
+                                                    src.EndInit();
+                                                }
 
                                                 // This must be a Stretch name, matched with case.
                                                 Zona3Imagem.Stretch = (Stretch)Enum.Parse(typeof(Stretch), midia.tipo_preenchimento_midia);
