@@ -91,6 +91,9 @@ namespace Draberix.Solus.MidiaIndoor
                 int countMedia = 0;
                 if (StatusForm == enmStatusForm.Incluir)
                 {
+                    int _id = 0;
+                    ok = sql.Insert(out _id, "id_cad_genero");
+                    ID.CentralObject = _id;
                 }
                 else if (StatusForm == enmStatusForm.Alterar)
                 {
