@@ -192,12 +192,15 @@ namespace Draberix.Solus.MidiaIndoor {
                 bool hasConfirm = false;
 
                 if(StatusForm == enmStatusForm.Insert) {
+                    int _id = 0;
+                    hasConfirm = sql.Insert(out _id, "id_cad_grupo");
+                    ID.CentralObject = _id;
                 } else if(StatusForm == enmStatusForm.Update) {
                     hasConfirm = sql.Update("WHERE id_cad_grupo  = " + ID.ToInt());
                 }
 
                 // Media are rewritten and base.ToConfirm runs only after the group row was
-                // updated.
+                // inserted or updated.
                 if(hasConfirm) {
                     bool succeed = false;
                     int indice = 0;
