@@ -65,6 +65,7 @@ namespace Draberix.Solus.MidiaIndoor
         /// </summary>
         private bool ExibindoMidiaGradeZona1 = false;
         private readonly object zonaMidiaLock = new object();
+        private Thread donoZona1;
         #endregion
 
         /// <summary>
@@ -514,6 +515,7 @@ namespace Draberix.Solus.MidiaIndoor
                     if (!ExibindoMidiaGradeZona1)
                     {
                         ExibindoMidiaGradeZona1 = true;
+                        donoZona1 = Thread.CurrentThread;
                         break;
                     }
                 }
@@ -717,9 +719,16 @@ namespace Draberix.Solus.MidiaIndoor
             }
             finally
             {
-                // Always released, including on abort, so waiters in WaitToDisplayNextMid are not
-                // left spinning.
-                ExibindoMidiaGradeZona1 = false;
+                // Released by the call that holds it, including on abort, so waiters in
+                // WaitToDisplayNextMid are not left spinning.
+                lock (zonaMidiaLock)
+                {
+                    if (donoZona1 == Thread.CurrentThread)
+                    {
+                        ExibindoMidiaGradeZona1 = false;
+                        donoZona1 = null;
+                    }
+                }
 
                 // Only group/genre media pauses here. The wait is up to 500 ms, and only while
                 // thgenero_midia is Running.
