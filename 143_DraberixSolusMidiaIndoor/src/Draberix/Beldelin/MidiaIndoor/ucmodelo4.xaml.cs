@@ -46,6 +46,7 @@ namespace Draberix.Beldelin.MidiaIndoor
         int waitSleepProcessForMidia = 700;
         bool ExibindoMidiaGradeZona1 = false;
         private readonly object lockExibindoMidiaZona1 = new object();
+        private Thread donoZona1;
 
         public ucMODELO4(Window owner, cad_grade grade, DatabaseConnection database)
         {
@@ -408,6 +409,7 @@ namespace Draberix.Beldelin.MidiaIndoor
                     if (!ExibindoMidiaGradeZona1)
                     {
                         ExibindoMidiaGradeZona1 = true;
+                        donoZona1 = Thread.CurrentThread;
                         break;
                     }
                 }
@@ -555,7 +557,14 @@ namespace Draberix.Beldelin.MidiaIndoor
             }
             finally
             {
-                ExibindoMidiaGradeZona1 = false;
+                lock (lockExibindoMidiaZona1)
+                {
+                    if (donoZona1 == Thread.CurrentThread)
+                    {
+                        ExibindoMidiaGradeZona1 = false;
+                        donoZona1 = null;
+                    }
+                }
                 // Only department media waits on the department media thread. Grade media comes
                 // from its own zone 1 thread and does not wait on it.
                 if (!midiaFromGrade)
