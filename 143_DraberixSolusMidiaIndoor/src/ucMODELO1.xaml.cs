@@ -40,6 +40,8 @@ namespace Draberix.Solus.MidiaIndoor
         public Thread thTabelaMidia { get; set; }
         private bool sleepThreadZonaMidia = false;
         private Boolean ExibindoMidiaGradeZona1 = false;
+        private readonly object lockZona1 = new object();
+        private Thread donoZona1;
 
         public ucMODELO1(Window owner, cad_grade grade, DatabaseConnection database)
         {
@@ -403,11 +405,22 @@ namespace Draberix.Solus.MidiaIndoor
         /// </summary>
         private void WaitToDisplayNextMid()
         {
-            while (ExibindoMidiaGradeZona1)
+            while (true)
+            {
+                lock (lockZona1)
+                {
+                    if (!ExibindoMidiaGradeZona1)
+                    {
+                        ExibindoMidiaGradeZona1 = true;
+                        donoZona1 = Thread.CurrentThread;
+                        break;
+                    }
+                }
                 if (thgenero_midia != null)
                     if (thgenero_midia.ThreadState == System.Threading.ThreadState.Running
                         || thgenero_midia.ThreadState == System.Threading.ThreadState.WaitSleepJoin)
                         thgenero_midia.Join(325);
+            }
 
             SleepThreadZonaMidia();
         }
@@ -558,9 +571,16 @@ namespace Draberix.Solus.MidiaIndoor
             }
             finally
             {
-                // The flag is cleared on every path, including an abort, so WaitToDisplayNextMid
-                // never waits forever on a media that failed.
-                ExibindoMidiaGradeZona1 = false;
+                // The flag is cleared on every path, including an abort, when this call holds it,
+                // so WaitToDisplayNextMid never waits forever on a media that failed.
+                lock (lockZona1)
+                {
+                    if (donoZona1 == Thread.CurrentThread)
+                    {
+                        ExibindoMidiaGradeZona1 = false;
+                        donoZona1 = null;
+                    }
+                }
                 // Only media started from the price list wait for the genero thread here. Media
                 // scheduled by the grade pass true and skip this wait.
                 if (!midiaFromGrade)
