@@ -84,6 +84,8 @@ namespace Draberix.Solus.MidiaIndoor
         /// showing theirs.
         /// </summary>
         bool ExibindoMidiaGradeZona1 = false;
+        readonly object lockZona1 = new object();
+        Thread donoZona1;
 
         /// <summary>
         /// Genre and group media take the current grid id and no zone. A "show every" of zero means
@@ -385,8 +387,17 @@ namespace Draberix.Solus.MidiaIndoor
         /// </summary>
         private void WaitToDisplayNextMid()
         {
-            while (ExibindoMidiaGradeZona1)
+            while (true)
             {
+                lock (lockZona1)
+                {
+                    if (!ExibindoMidiaGradeZona1)
+                    {
+                        ExibindoMidiaGradeZona1 = true;
+                        donoZona1 = Thread.CurrentThread;
+                        break;
+                    }
+                }
                 if (thgenero_midia != null && (thgenero_midia.ThreadState == System.Threading.ThreadState.Running || thgenero_midia.ThreadState == System.Threading.ThreadState.WaitSleepJoin)) thgenero_midia.Join(325);
             }
             SleepThreadZonaMidia();
@@ -529,7 +540,14 @@ namespace Draberix.Solus.MidiaIndoor
             }
             finally
             {
-                ExibindoMidiaGradeZona1 = false;
+                lock (lockZona1)
+                {
+                    if (donoZona1 == Thread.CurrentThread)
+                    {
+                        ExibindoMidiaGradeZona1 = false;
+                        donoZona1 = null;
+                    }
+                }
                 if (!midiaFromGrade)
                 {
                     // Lets the group/genre media thread run briefly before the next item, but only
