@@ -171,10 +171,9 @@ namespace Draberix.Solus.MidiaIndoor
                         {
                             ListaDepartamentoConfigurado();
 
-                            // This is the same list object as Grade.tabela_cad_produtos, not a
-                            // copy. The removals below use it up, so a second pass of the price
-                            // list would find no products left.
-                            List<tabela_cad_produto> listProdutos = Grade.tabela_cad_produtos;
+                            // A copy of Grade.tabela_cad_produtos, so the removals below leave the
+                            // grade's own list whole for the next pass of the price list.
+                            List<tabela_cad_produto> listProdutos = new List<tabela_cad_produto>(Grade.tabela_cad_produtos);
 
                             for (int i = 0; i < Grade.generos.Count; i++)
                             {
