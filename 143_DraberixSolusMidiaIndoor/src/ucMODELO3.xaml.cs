@@ -234,9 +234,9 @@ namespace Draberix.Solus.MidiaIndoor
                             //verifica se os departamentos da tabela de preco estão configurados
                             this.ListaDepartamentoConfigurado();
 
-                            // This is the grade's own list, not a copy. The RemoveAll calls below
-                            // empty it, so a second walk over the same Grade finds fewer products.
-                            List<tabela_cad_produto> outherGeneros = this.Grade.tabela_cad_produtos;
+                            // A copy of the grade's own list, so the RemoveAll calls below leave it
+                            // whole for a second walk over the same Grade.
+                            List<tabela_cad_produto> outherGeneros = new List<tabela_cad_produto>(this.Grade.tabela_cad_produtos);
 
                             //Monta lista de generos
                             //new list generos
