@@ -180,10 +180,9 @@ namespace Draberix.Beldelin.MidiaIndoor
                             // applied to the genres, groups and subgroups before the inativo
                             // checks below read them.
                             ListaDepartamentoConfigurado();
-                            // This is the same list object as Grade.tabela_cad_produtos, not a
-                            // copy. The RemoveAll calls below therefore empty the grade's own
-                            // product list, and a later run has fewer products to show.
-                            List<tabela_cad_produto> listaProdutosTemp = Grade.tabela_cad_produtos;
+                            // A copy of Grade.tabela_cad_produtos, so the RemoveAll calls below
+                            // leave the grade's own product list whole for a later run.
+                            List<tabela_cad_produto> listaProdutosTemp = new List<tabela_cad_produto>(Grade.tabela_cad_produtos);
                             for (int g = 0; g < Grade.generos.Count; g++)
                             {
                                 var genero = Grade.generos[g];
