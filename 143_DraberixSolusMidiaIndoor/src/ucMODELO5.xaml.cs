@@ -201,7 +201,7 @@ namespace Draberix.Solus.MidiaIndoor
                         // Applies the per-department overrides (inactive flag, display time)
                         // before the walk, so the inactive checks below see them.
                         ListaDepartamentoConfigurado();
-                        List<tabela_cad_produto> produtos = Grade.tabela_cad_produtos;
+                        List<tabela_cad_produto> produtos = new List<tabela_cad_produto>(Grade.tabela_cad_produtos);
                         for (Int32 i = 0; i < Grade.generos.Count; i++)
                         {
                             tabela_cad_genero genero = Grade.generos[i];
