@@ -203,7 +203,7 @@ namespace Draberix.Solus.MidiaIndoor
                               // are on the lists before the loops check them.
                               ListaDepartamentoConfigurado();
 
-                              List<tabela_cad_produto> produtos = Grade.tabela_cad_produtos;
+                              List<tabela_cad_produto> produtos = new List<tabela_cad_produto>(Grade.tabela_cad_produtos);
 
                               for (int x = 0; x < Grade.generos.Count; x++)
                               {
