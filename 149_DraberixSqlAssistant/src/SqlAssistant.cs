@@ -369,6 +369,7 @@ namespace Draberix.Sql_Assistant
                     SimilaridadesEncontradas = existemSimilaridades(colunasUnicas,out colunasDuplicadas);
                     if (SimilaridadesEncontradas == false)
                     {
+                        intId = 0;
                         string SqlInsert = CreateSQL(SqlType.Insert, ref intId);
                         bool returnNow = db.ToModify(SqlInsert);
 
