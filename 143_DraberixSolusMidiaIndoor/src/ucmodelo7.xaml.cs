@@ -332,7 +332,7 @@ namespace Draberix.Solus.MidiaIndoor
                                 TimeSpan tp_tempo_exibicao = new TimeSpan(0, 0, 0);
                                 TimeSpan tp_exibir_cada = new TimeSpan(0, 0, 0);
 
-                                if (!string.IsNullOrEmpty(m.tempo_exibicao))
+                                if (!string.IsNullOrEmpty(m.tempo_exibicao) && m.tempo_exibicao.Split(':').Length >= 3)
                                 {
                                     string[] tempo_exibicao = m.tempo_exibicao.Split(':');
                                     tp_tempo_exibicao = new TimeSpan(ConvertValue.ToInt(tempo_exibicao[0]),
@@ -340,7 +340,7 @@ namespace Draberix.Solus.MidiaIndoor
                                                                      ConvertValue.ToInt(tempo_exibicao[2]));
                                 }
 
-                                if (!string.IsNullOrEmpty(m.exibir_cada))
+                                if (!string.IsNullOrEmpty(m.exibir_cada) && m.exibir_cada.Split(':').Length >= 3)
                                 {
                                     string[] exibir_cada = m.exibir_cada.Split(':');
                                     tp_exibir_cada = new TimeSpan(ConvertValue.ToInt(exibir_cada[0]),
@@ -557,7 +557,7 @@ namespace Draberix.Solus.MidiaIndoor
                                 TimeSpan tp_tempo_exibicao = new TimeSpan(0, 0, 0);
                                 TimeSpan tp_exibir_cada = new TimeSpan(0, 0, 0);
 
-                                if (!string.IsNullOrEmpty(m.tempo_exibicao))
+                                if (!string.IsNullOrEmpty(m.tempo_exibicao) && m.tempo_exibicao.Split(':').Length >= 3)
                                 {
                                     string[] tempo_exibicao = m.tempo_exibicao.Split(':');
                                     tp_tempo_exibicao = new TimeSpan(ConvertValue.ToInt(tempo_exibicao[0]),
@@ -565,7 +565,7 @@ namespace Draberix.Solus.MidiaIndoor
                                                                      ConvertValue.ToInt(tempo_exibicao[2]));
                                 }
 
-                                if (!string.IsNullOrEmpty(m.exibir_cada))
+                                if (!string.IsNullOrEmpty(m.exibir_cada) && m.exibir_cada.Split(':').Length >= 3)
                                 {
                                     string[] exibir_cada = m.exibir_cada.Split(':');
                                     tp_exibir_cada = new TimeSpan(ConvertValue.ToInt(exibir_cada[0]),
@@ -776,7 +776,7 @@ namespace Draberix.Solus.MidiaIndoor
                                 TimeSpan tp_tempo_exibicao = new TimeSpan(0, 0, 0);
                                 TimeSpan tp_exibir_cada = new TimeSpan(0, 0, 0);
 
-                                if (!string.IsNullOrEmpty(m.tempo_exibicao))
+                                if (!string.IsNullOrEmpty(m.tempo_exibicao) && m.tempo_exibicao.Split(':').Length >= 3)
                                 {
                                     string[] tempo_exibicao = m.tempo_exibicao.Split(':');
                                     tp_tempo_exibicao = new TimeSpan(ConvertValue.ToInt(tempo_exibicao[0]),
@@ -784,7 +784,7 @@ namespace Draberix.Solus.MidiaIndoor
                                                                      ConvertValue.ToInt(tempo_exibicao[2]));
                                 }
 
-                                if (!string.IsNullOrEmpty(m.exibir_cada))
+                                if (!string.IsNullOrEmpty(m.exibir_cada) && m.exibir_cada.Split(':').Length >= 3)
                                 {
                                     string[] exibir_cada = m.exibir_cada.Split(':');
                                     tp_exibir_cada = new TimeSpan(ConvertValue.ToInt(exibir_cada[0]),
