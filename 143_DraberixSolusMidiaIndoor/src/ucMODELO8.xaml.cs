@@ -634,12 +634,12 @@ namespace Draberix.Solus.MidiaIndoor
                             {
                                 TimeSpan tempoMidiaImagem = new TimeSpan(0, 0, 0);
                                 TimeSpan tempoEntreMidias = new TimeSpan(0, 0, 0);
-                                if (!String.IsNullOrEmpty(md.tempo_exibicao))
+                                if (!String.IsNullOrEmpty(md.tempo_exibicao) && md.tempo_exibicao.Split(':').Length >= 3)
                                 {
                                     String[] tempo_no_formato_14_12_00 = md.tempo_exibicao.Split(':');
                                     tempoMidiaImagem = new TimeSpan(ConvertValue.ToInt(tempo_no_formato_14_12_00[0]), ConvertValue.ToInt(tempo_no_formato_14_12_00[1]), ConvertValue.ToInt(tempo_no_formato_14_12_00[2]));
                                 }
-                                if (!String.IsNullOrEmpty(md.exibir_cada))
+                                if (!String.IsNullOrEmpty(md.exibir_cada) && md.exibir_cada.Split(':').Length >= 3)
                                 {
                                     String[] tempo_no_formato_14_12_00 = md.exibir_cada.Split(':');
                                     tempoEntreMidias = new TimeSpan(ConvertValue.ToInt(tempo_no_formato_14_12_00[0]), ConvertValue.ToInt(tempo_no_formato_14_12_00[1]), ConvertValue.ToInt(tempo_no_formato_14_12_00[2]));
@@ -846,12 +846,12 @@ namespace Draberix.Solus.MidiaIndoor
                             {
                                 TimeSpan tempoMidiaImagem = new TimeSpan(0, 0, 0);
                                 TimeSpan tempoEntreMidias = new TimeSpan(0, 0, 0);
-                                if (!String.IsNullOrEmpty(md.tempo_exibicao))
+                                if (!String.IsNullOrEmpty(md.tempo_exibicao) && md.tempo_exibicao.Split(':').Length >= 3)
                                 {
                                     String[] tempo_no_formato_14_12_00 = md.tempo_exibicao.Split(':');
                                     tempoMidiaImagem = new TimeSpan(ConvertValue.ToInt(tempo_no_formato_14_12_00[0]), ConvertValue.ToInt(tempo_no_formato_14_12_00[1]), ConvertValue.ToInt(tempo_no_formato_14_12_00[2]));
                                 }
-                                if (!String.IsNullOrEmpty(md.exibir_cada))
+                                if (!String.IsNullOrEmpty(md.exibir_cada) && md.exibir_cada.Split(':').Length >= 3)
                                 {
                                     String[] tempo_no_formato_14_12_00 = md.exibir_cada.Split(':');
                                     tempoEntreMidias = new TimeSpan(ConvertValue.ToInt(tempo_no_formato_14_12_00[0]), ConvertValue.ToInt(tempo_no_formato_14_12_00[1]), ConvertValue.ToInt(tempo_no_formato_14_12_00[2]));
@@ -961,12 +961,12 @@ namespace Draberix.Solus.MidiaIndoor
                             {
                                 TimeSpan tempoMidiaImagem = new TimeSpan(0, 0, 0);
                                 TimeSpan tempoEntreMidias = new TimeSpan(0, 0, 0);
-                                if (!String.IsNullOrEmpty(md.tempo_exibicao))
+                                if (!String.IsNullOrEmpty(md.tempo_exibicao) && md.tempo_exibicao.Split(':').Length >= 3)
                                 {
                                     String[] tempo_no_formato_14_12_00 = md.tempo_exibicao.Split(':');
                                     tempoMidiaImagem = new TimeSpan(ConvertValue.ToInt(tempo_no_formato_14_12_00[0]), ConvertValue.ToInt(tempo_no_formato_14_12_00[1]), ConvertValue.ToInt(tempo_no_formato_14_12_00[2]));
                                 }
-                                if (!String.IsNullOrEmpty(md.exibir_cada))
+                                if (!String.IsNullOrEmpty(md.exibir_cada) && md.exibir_cada.Split(':').Length >= 3)
                                 {
                                     String[] tempo_no_formato_14_12_00 = md.exibir_cada.Split(':');
                                     tempoEntreMidias = new TimeSpan(ConvertValue.ToInt(tempo_no_formato_14_12_00[0]), ConvertValue.ToInt(tempo_no_formato_14_12_00[1]), ConvertValue.ToInt(tempo_no_formato_14_12_00[2]));
