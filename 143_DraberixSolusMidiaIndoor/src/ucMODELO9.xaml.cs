@@ -384,12 +384,12 @@ namespace Draberix.Solus.MidiaIndoor
                                 TimeSpan tp_exibir_cada = new TimeSpan(0, 0, 0);
 
 
-                                if (!String.IsNullOrEmpty(midia.tempo_exibicao))
+                                if (!String.IsNullOrEmpty(midia.tempo_exibicao) && midia.tempo_exibicao.Split(':').Length >= 3)
                                 {
                                     String[] time = midia.tempo_exibicao.Split(':');
                                     tp_tempo_exib = new TimeSpan(ConvertValue.ToInt(time[0]), ConvertValue.ToInt(time[1]), ConvertValue.ToInt(time[2]));
                                 }
-                                if (!String.IsNullOrEmpty(midia.exibir_cada))
+                                if (!String.IsNullOrEmpty(midia.exibir_cada) && midia.exibir_cada.Split(':').Length >= 3)
                                 {
                                     String[] time = midia.exibir_cada.Split(':');
                                     tp_exibir_cada = new TimeSpan(ConvertValue.ToInt(time[0]), ConvertValue.ToInt(time[1]), ConvertValue.ToInt(time[2]));
@@ -611,12 +611,12 @@ namespace Draberix.Solus.MidiaIndoor
                                 TimeSpan tp_exibir_cada = new TimeSpan(0, 0, 0);
 
 
-                                if (!String.IsNullOrEmpty(midia.tempo_exibicao))
+                                if (!String.IsNullOrEmpty(midia.tempo_exibicao) && midia.tempo_exibicao.Split(':').Length >= 3)
                                 {
                                     String[] time = midia.tempo_exibicao.Split(':');
                                     tp_tempo_exib = new TimeSpan(ConvertValue.ToInt(time[0]), ConvertValue.ToInt(time[1]), ConvertValue.ToInt(time[2]));
                                 }
-                                if (!String.IsNullOrEmpty(midia.exibir_cada))
+                                if (!String.IsNullOrEmpty(midia.exibir_cada) && midia.exibir_cada.Split(':').Length >= 3)
                                 {
                                     String[] time = midia.exibir_cada.Split(':');
                                     tp_exibir_cada = new TimeSpan(ConvertValue.ToInt(time[0]), ConvertValue.ToInt(time[1]), ConvertValue.ToInt(time[2]));
@@ -824,12 +824,12 @@ namespace Draberix.Solus.MidiaIndoor
                                 TimeSpan tp_tempo_exib = new TimeSpan(0, 0, 0);
                                 TimeSpan tp_exibir_cada = new TimeSpan(0, 0, 0);
 
-                                if (!String.IsNullOrEmpty(midia.tempo_exibicao))
+                                if (!String.IsNullOrEmpty(midia.tempo_exibicao) && midia.tempo_exibicao.Split(':').Length >= 3)
                                 {
                                     String[] time = midia.tempo_exibicao.Split(':');
                                     tp_tempo_exib = new TimeSpan(ConvertValue.ToInt(time[0]), ConvertValue.ToInt(time[1]), ConvertValue.ToInt(time[2]));
                                 }
-                                if (!String.IsNullOrEmpty(midia.exibir_cada))
+                                if (!String.IsNullOrEmpty(midia.exibir_cada) && midia.exibir_cada.Split(':').Length >= 3)
                                 {
                                     String[] time = midia.exibir_cada.Split(':');
                                     tp_exibir_cada = new TimeSpan(ConvertValue.ToInt(time[0]), ConvertValue.ToInt(time[1]), ConvertValue.ToInt(time[2]));
