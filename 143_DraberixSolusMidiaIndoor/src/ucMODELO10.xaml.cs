@@ -381,7 +381,7 @@ namespace Draberix.Solus.MidiaIndoor
                                 TimeSpan tp_tempo_exib = new TimeSpan(0, 0, 0);
                                 TimeSpan tp_exibir_cada = new TimeSpan(0, 0, 0);
 
-                                if (!string.IsNullOrEmpty(md.tempo_exibicao))
+                                if (!string.IsNullOrEmpty(md.tempo_exibicao) && md.tempo_exibicao.Split(':').Length >= 3)
                                 {
                                     string[] tempo = md.tempo_exibicao.Split(':');
                                     tp_tempo_exib = new TimeSpan(
@@ -390,7 +390,7 @@ namespace Draberix.Solus.MidiaIndoor
                                         ConvertValue.ToInt(tempo[2]));
                                 }
 
-                                if (!string.IsNullOrEmpty(md.exibir_cada))
+                                if (!string.IsNullOrEmpty(md.exibir_cada) && md.exibir_cada.Split(':').Length >= 3)
                                 {
                                     string[] tempo = md.exibir_cada.Split(':');
                                     tp_exibir_cada = new TimeSpan(
@@ -638,7 +638,7 @@ namespace Draberix.Solus.MidiaIndoor
                                 TimeSpan tp_tempo_exib = new TimeSpan(0, 0, 0);
                                 TimeSpan tp_exibir_cada = new TimeSpan(0, 0, 0); ;
 
-                                if (!string.IsNullOrEmpty(md.tempo_exibicao))
+                                if (!string.IsNullOrEmpty(md.tempo_exibicao) && md.tempo_exibicao.Split(':').Length >= 3)
                                 {
                                     string[] tempo = md.tempo_exibicao.Split(':');
                                     tp_tempo_exib = new TimeSpan(
@@ -647,7 +647,7 @@ namespace Draberix.Solus.MidiaIndoor
                                         ConvertValue.ToInt(tempo[2]));
                                 }
 
-                                if (!string.IsNullOrEmpty(md.exibir_cada))
+                                if (!string.IsNullOrEmpty(md.exibir_cada) && md.exibir_cada.Split(':').Length >= 3)
                                 {
                                     string[] tempo = md.exibir_cada.Split(':');
                                     tp_exibir_cada = new TimeSpan(
@@ -886,7 +886,7 @@ namespace Draberix.Solus.MidiaIndoor
                                 TimeSpan tp_tempo_exib = new TimeSpan(0, 0, 0);
                                 TimeSpan tp_exibir_cada = new TimeSpan(0, 0, 0); ;
 
-                                if (!string.IsNullOrEmpty(md.tempo_exibicao))
+                                if (!string.IsNullOrEmpty(md.tempo_exibicao) && md.tempo_exibicao.Split(':').Length >= 3)
                                 {
                                     string[] tempo = md.tempo_exibicao.Split(':');
                                     tp_tempo_exib = new TimeSpan(
@@ -895,7 +895,7 @@ namespace Draberix.Solus.MidiaIndoor
                                         ConvertValue.ToInt(tempo[2]));
                                 }
 
-                                if (!string.IsNullOrEmpty(md.exibir_cada))
+                                if (!string.IsNullOrEmpty(md.exibir_cada) && md.exibir_cada.Split(':').Length >= 3)
                                 {
                                     string[] tempo = md.exibir_cada.Split(':');
                                     tp_exibir_cada = new TimeSpan(
@@ -1028,7 +1028,7 @@ namespace Draberix.Solus.MidiaIndoor
                                 TimeSpan tp_tempo_exib = new TimeSpan(0, 0, 0);
                                 TimeSpan tp_exibir_cada = new TimeSpan(0, 0, 0); ;
 
-                                if (!string.IsNullOrEmpty(md.tempo_exibicao))
+                                if (!string.IsNullOrEmpty(md.tempo_exibicao) && md.tempo_exibicao.Split(':').Length >= 3)
                                 {
                                     string[] tempo = md.tempo_exibicao.Split(':');
 
