@@ -4,6 +4,8 @@ using System.Linq;
 using Draberix.Installer.Infrastructure;
 using Draberix.Installer.Infrastructure.Services;
 using RssManager = Draberix.Solus.MidiaIndoor.RssManager;
+using MidiaGlobal = Draberix.Solus.MidiaIndoor.Global;
+using MidiaType = Draberix.Solus.MidiaIndoor.MidiaType;
 using Xunit;
 
 namespace Enterprise.Tests.Midia
@@ -35,6 +37,14 @@ namespace Enterprise.Tests.Midia
         public void UnreadableFeedGivesNoNews()
         {
             Assert.Empty(RssManager.ReadFeed("not a url"));
+        }
+
+        /// <summary>The zones pick the video player for a file named in capitals, as for one in lower case.</summary>
+        [Fact]
+        public void UpperCaseVideoExtensionIsAVideo()
+        {
+            Assert.Equal(MidiaType.Video, MidiaGlobal.GetMidiaType("PROMOCAO.MP4"));
+            Assert.Equal(MidiaType.Imagem, MidiaGlobal.GetMidiaType("OFERTA.JPG"));
         }
 
         /// <summary>
