@@ -131,6 +131,20 @@ namespace Enterprise.Tests.ErpLibs
             Assert.Equal(10m, db.SQL("SELECT ESTOQUE FROM INVENTARIO WHERE CODPROD = 20").ToDecimal());
         }
 
+        // 144: a composite product moves each component by its recipe quantity times the quantity moved.
+        [Fact]
+        public void AlterarEstoqueMovesComponentsOfAFractionalQuantity()
+        {
+            var db = NewDb();
+            Produto(db, 21, "7890000000210", "CESTA", 50m, 0);
+            Produto(db, 22, "7890000000220", "FEIJAO 1KG", 8m, 10);
+            Exec(db, "UPDATE CDPRODUTOS SET COMPOSICAO = 'S' WHERE CODBARRA = '7890000000210'");
+            Exec(db, "INSERT INTO CDCOMPOSICAO (CODCOMPOSICAO, CODBARRA_COMP, CODBARRA_PROD, QTDE) VALUES (1, '7890000000210', '7890000000220', 2)");
+            var ae = new AlterarEstoque(db, new dbUtils(db), 0, 1, "ADMIN");
+            ae.Alterar_Estoque("7890000000210", 1.5m, "DEVOLUCAO", TipoMovimentacao.Entrada, "CREDITO_CLI", 1, "ADMIN", DateTime.Now);
+            Assert.Equal(13m, AlterarEstoque.PesquisaEstoque(db, new dbUtils(db), "7890000000220", 0));
+        }
+
         static void Item(DatabaseConnection db, int id, int comanda, string codbarra, decimal qtde, decimal total, int status, DateTime quando)
         {
             var inv = CultureInfo.InvariantCulture;
