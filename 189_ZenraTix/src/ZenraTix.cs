@@ -40,9 +40,10 @@ namespace ZenraTix
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+                CloseVideoSource();
             if (disposing && (components != null))
             {
-                CloseVideoSource();
                 components.Dispose();
             }
             base.Dispose(disposing);
@@ -141,11 +142,18 @@ namespace ZenraTix
             // The frame is cloned because the library reuses its frame buffer after the NewFrame
             // handler returns; the copy keeps its pixels afterwards.
             Bitmap b = (Bitmap)eventArgs.Frame.Clone();
-            b = ResizeBitmap(b, targetPB.Width, targetPB.Height);
+            PictureBox pb = targetPB;
+            b = ResizeBitmap(b, pb.Width, pb.Height);
             // currentFrame and targetPB.Image share one bitmap, so a caller that disposes the
-            // result of grabFrame() also disposes the image on screen.
-            currentFrame = b;
-            targetPB.Image = b;
+            // result of grabFrame() also disposes the image on screen. Both are set on the UI thread.
+            pb.BeginInvoke(new MethodInvoker(delegate
+            {
+                currentFrame = b;
+                pb.Image = b;
+                newFrameAvaiable handler = newFrame;
+                if (handler != null)
+                    handler();
+            }));
         }
 
         /// <summary>
