@@ -272,12 +272,13 @@ namespace SqlServer
             r.ReadUInt16();
             var names = new List<string>();
             var values = new List<object>();
+            var outputs = new List<int>();
             while (r.BaseStream.Position < r.BaseStream.Length)
             {
                 int b = r.ReadByte();
                 if (b == 0x80 || b == 0xFF) break;
                 names.Add(Encoding.Unicode.GetString(r.ReadBytes(b * 2)));
-                r.ReadByte();
+                if ((r.ReadByte() & 0x01) != 0) outputs.Add(names.Count - 1);
                 values.Add(TdsValue.Read(r));
             }
             InProc = true;
@@ -289,6 +290,16 @@ namespace SqlServer
                     var env = new Dictionary<string, object>();
                     for (int i = 2; i < names.Count; i++) env[names[i].ToLowerInvariant()] = values[i];
                     new Executor(this, env).RunBatch(values[0] as string ?? "");
+                    // Output parameters go back as RETURNVALUE tokens with the batch's final value.
+                    foreach (int i in outputs.Where(i => i >= 2))
+                    {
+                        object v = env[names[i].ToLowerInvariant()];
+                        Type t = v?.GetType() ?? typeof(int);
+                        int scale = v is decimal d ? (decimal.GetBits(d)[3] >> 16) & 0xFF : 0;
+                        w.Write((byte)0xAC); w.Write((ushort)i); BVarChar(names[i]); w.Write((byte)1); w.Write(0); w.Write((ushort)0);
+                        TdsValue.WriteType(w, t, scale, Collation);
+                        TdsValue.Write(w, t, scale, v);
+                    }
                 }
                 else if (proc == "sp_13" || proc == "sp_12")
                 {
