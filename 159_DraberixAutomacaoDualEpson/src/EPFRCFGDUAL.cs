@@ -76,9 +76,9 @@ namespace Draberix.Automacao.Dual.Epson
             retorno.Retorno = RetornoDual.RetornaMensagem(-1);
             try
             {
-                // Paths are built from the process's current working directory, not the
-                // executable's folder, so the program must be started from its install folder.
-                string DiretorioAplicacao = Directory.GetCurrentDirectory();
+                // Paths are built from the executable's folder, so a change of working directory
+                // does not change them.
+                string DiretorioAplicacao = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('\\');
                 string dir =  DiretorioAplicacao + "\\Drivers\\Dual\\Epson\\InterfaceEpsonNF.dll";
                 //valida se arquivo existe
                 if (!File.Exists(dir))
@@ -116,7 +116,7 @@ namespace Draberix.Automacao.Dual.Epson
             RetornoDual retorno = new RetornoDual();
             retorno.Retorno = RetornoDual.RetornaMensagem(-1);
 
-            string DiretorioAplicacao = Directory.GetCurrentDirectory();
+            string DiretorioAplicacao = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('\\');
 
             try
             {
@@ -152,7 +152,7 @@ namespace Draberix.Automacao.Dual.Epson
             retorno.Retorno = RetornoDual.RetornaMensagem(-1);
             try
             {
-                string DiretorioAplicacao = Directory.GetCurrentDirectory();
+                string DiretorioAplicacao = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('\\');
                 string file = DiretorioAplicacao + "\\Drivers\\Dual\\Epson\\InterfaceEpson.xml";
                 string dir = DiretorioAplicacao + "\\Drivers\\Dual\\Epson\\InterfaceEpsonNF.dll";
                 //valida se arquivo existe
