@@ -1452,7 +1452,7 @@ namespace Draberix.Printer.AndroidElginM8.Application
                 stringList.Add(address);
             }
 
-            stringList.Add(StringHelper.FillRl("CNPJ:" + header.Cnpj + header.StateRegistration, PrinterConfiguration.CharactersNumberCondensed));
+            stringList.Add(StringHelper.FillRl("CNPJ:" + header.Cnpj + " " + header.StateRegistration, PrinterConfiguration.CharactersNumberCondensed));
         }
 
         /// <summary>
