@@ -2961,7 +2961,7 @@ namespace Draberix.Printer.AndroidUsb.Application
                             {
                                 stringToPrintList.Add("");
                             }
-                            stringToPrintList.Add(lenghtDifference > 0 ? $"{(remoteItem.ComboQuantity).ToString("#0.###")} X " + remoteItem.ComboName.Substring(0, charactersNumberDefault - lenghtDifference) : $"{(remoteItem.ComboQuantity).ToString("#0.###")} X " + remoteItem.ComboName);
+                            stringToPrintList.Add(lenghtDifference > 0 ? $"{(remoteItem.ComboQuantity).ToString("#0.###")} X " + remoteItem.ComboName.Substring(0, Math.Min(charactersNumberDefault - lenghtDifference, remoteItem.ComboName.Length)) : $"{(remoteItem.ComboQuantity).ToString("#0.###")} X " + remoteItem.ComboName);
                             if (!string.IsNullOrEmpty(remoteItem.ComboObservation))
                             {
                                 stringToPrintList.Add("  ** " + remoteItem.ComboObservation);
@@ -2973,7 +2973,7 @@ namespace Draberix.Printer.AndroidUsb.Application
                             var productLength = remoteItem.ProductName.Length + 5 > charactersNumberDefault ? (remoteItem.ProductName.Length + 6 - charactersNumberDefault) : 0;
                             if (remoteItem.Quantity == 1 && remoteItem.ComboQuantity == 1)
                             {
-                                stringToPrintList.Add($" >>" + (productLength > 0 ? remoteItem.ProductName.Substring(0, charactersNumberDefault - productLength) : remoteItem.ProductName));
+                                stringToPrintList.Add($" >>" + (productLength > 0 ? remoteItem.ProductName.Substring(0, Math.Min(charactersNumberDefault - productLength, remoteItem.ProductName.Length)) : remoteItem.ProductName));
                             }
                             else
                             {
@@ -2982,11 +2982,11 @@ namespace Draberix.Printer.AndroidUsb.Application
                                 var qty = remoteItem.Quantity * remoteItem.ComboQuantity;
                                 if (qty == 1)
                                 {
-                                    stringToPrintList.Add($" >> " + (productLength > 0 ? remoteItem.ProductName.Substring(0, charactersNumberDefault - productLength) : remoteItem.ProductName));
+                                    stringToPrintList.Add($" >> " + (productLength > 0 ? remoteItem.ProductName.Substring(0, Math.Min(charactersNumberDefault - productLength, remoteItem.ProductName.Length)) : remoteItem.ProductName));
                                 }
                                 else
                                 {
-                                    stringToPrintList.Add($" >> {qty.ToString("#0.###")} X " + (productLength > 0 ? remoteItem.ProductName.Substring(0, charactersNumberDefault - productLength) : remoteItem.ProductName));
+                                    stringToPrintList.Add($" >> {qty.ToString("#0.###")} X " + (productLength > 0 ? remoteItem.ProductName.Substring(0, Math.Min(charactersNumberDefault - productLength, remoteItem.ProductName.Length)) : remoteItem.ProductName));
                                 }
                             }
                         }
