@@ -1264,12 +1264,15 @@ namespace Draberix.Automacao.Dual.Epson
                                 // a valid integer throws in Convert.ToInt32 and ends as error 2.
                                 this.configuracao.Carregar();
                                 codRetorno = EpsonFrameWork.ConfiguraTaxaSerial(Convert.ToInt32(this.configuracao.Velocidade));
-                                codRetorno = EpsonFrameWork.IniciaPorta(this.configuracao.PortaSerial);
+                                if (codRetorno == 1)
+                                {
+                                    codRetorno = EpsonFrameWork.IniciaPorta(this.configuracao.PortaSerial);
+                                }
                                 porta = this.configuracao.PortaSerial;
                                 velocidade = Convert.ToInt32(this.configuracao.Velocidade);
 
                                 vel_i = tempo;
-                                retorno.Retorno = RetornoDual.RetornaMensagem(1);
+                                this.TrataRetorno(codRetorno, out retorno);
                             }
                             else
                             {
