@@ -176,15 +176,15 @@ namespace Draberix.Kds.Infrastructure.Services
                 datahora_inserido, status, codsetorkds,id_referencia) 
                 VALUES 
                 (@id_kds_capa, @codigo, @descricao, @quantidade, @unidade, 
-                @datahora_inserido, @status, @codsetorkds,@id_referencia)";
+                @datahora_inserido, @status, @codsetorkds,@id_referencia); 
+                SET @id = CAST(SCOPE_IDENTITY() AS int) ";
 
             // Items whose barcode is unknown or has no sector get sector 0. Quotes are doubled
             // because the barcode is placed straight into the SQL text.
             string sql = $"SELECT isnull(CODSETORKDS,0) as 'CODSETORKDS' FROM CDPRODUTOS WHERE CODBARRA = '{item.BarCode?.Replace("'", "''")}'";
             int productMontitoCode = _repository.QueryFirstOrDefault<int?>(sql).GetValueOrDefault();
 
-            item.Id = GetNextIdentID("kds_item");
-            return _repository.Execute(saleOrderItemInsertSql, new
+            DynamicParameters parameters = new DynamicParameters(new
             {
                 id_kds_capa = saleOrder.Id
                 , codigo = item.BarCode
@@ -195,7 +195,11 @@ namespace Draberix.Kds.Infrastructure.Services
                 , status = item.Status == Draberix.Kds.Application.SaleOrderItemStatus.Open ? "AB" : "BT"
                 , codsetorkds = productMontitoCode
                 , id_referencia = item.OrderCheckItemId.ToString()
-            }) > 0;
+            });
+            parameters.Add("id", dbType: DbType.Int32, direction: ParameterDirection.Output);
+            bool inserted = _repository.Execute(saleOrderItemInsertSql, parameters) > 0;
+            item.Id = parameters.Get<int>("id");
+            return inserted;
         }
 
         private bool InsertIntoSaleOrderItemObservationTable(SaleOrderItem item)
