@@ -75,6 +75,20 @@ namespace Enterprise.Tests.PdvServer
             Assert.DoesNotContain("Erro", msgs);
         }
 
+        // The SRV host's service exports, then imports with the same instance: the import still runs with the integrator's settings.
+        [Fact]
+        public void ImportAfterAnExportOnTheSameServiceBringsTheCompany()
+        {
+            string solus = "dbsolus_expimp_" + Run, supervisor = "supervisor_pdv_expimp_" + Run;
+            ConcentradorTests.Exec(solus, SqlServer.TSqlFormsTests.Schema("dbsolus.sql"));
+            ConcentradorTests.Exec(solus, "UPDATE EMPRESA SET RAZAOSOCIAL = 'MERCADO MODELO LTDA', CNPJ = '11222333000181', REGIME_TRIBUTACAO = 1");
+
+            string msgs = RodaIntegrador(solus, supervisor, s => { s.Exportar("SOLUS"); s.Importar("SOLUS"); });
+
+            Assert.Equal("MERCADO MODELO LTDA", ConcentradorTests.Scalar(supervisor, "SELECT razao_social FROM imp_cad_empresa WHERE cnpj = '11222333000181'"));
+            Assert.Contains("Importação Realizada", msgs);
+        }
+
         // A client made inactive in the ERP is taken off imp_cad_cliente at the next import; the active ones stay.
         [Fact]
         public void ClientMadeInactiveIsRemovedAtTheNextImportAndTheActiveOnesStay()
