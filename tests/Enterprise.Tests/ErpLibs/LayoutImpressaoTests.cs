@@ -51,5 +51,22 @@ namespace Enterprise.Tests.ErpLibs
             Assert.Contains("PIZZA CALABRESA", impresso);
             Assert.Contains("SUCO LARANJA", impresso);
         }
+
+        // An order password of 24 characters prints on the kitchen ticket.
+        [Fact]
+        public void KitchenTicketCarriesALongPassword()
+        {
+            var db = ErpLibsTests.NewDb();
+            var pacote = new PctImpressao { Titulo = "Mesa", Comanda = 12, NomeVendedor = "JOAO", CodVendedor = 1, senha = "PEDIDO-DO-BALCAO-NUMERO7" };
+            pacote.Origem.Descricao = "TOUCH";
+            pacote.Items.Add(Item("PIZZA CALABRESA", 1, 1));
+            var par = new Draberix.Solus.Param.Parametros(db);
+            par.Geral.Open();
+            string porta = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "cozinha_" + Guid.NewGuid().ToString("N") + ".prn");
+            var gera = new GeraImpressao(db, new ZENNETOR.DLL_NF { Porta = porta }, false);
+
+            Assert.True(gera.Impressao(new LayoutImpressao.LayoutImpressao { Pacote = pacote, TipoSeparacaoProducao = enmTipoSeparacaoProducao.GENERO, TituloCabecalho = "PEDIDO", ParametrosGerais = par.Geral }));
+            Assert.Contains(gera.TextoImpressao, l => l.Contains("PEDIDO-DO-BALCAO-NUMERO7"));
+        }
     }
 }
