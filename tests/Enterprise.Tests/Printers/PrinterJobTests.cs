@@ -11,6 +11,7 @@ using Draberix.Printer.Application.Enums;
 using Draberix.Printer.Application.Models;
 using Draberix.Printer.Application.Services;
 using Draberix.Printer.EthernetWin.Infrastructure.Services;
+using Draberix.Printer.NanoSunmi.Application;
 using Draberix.Printer.None.Infrastructure;
 using Xunit;
 
@@ -135,6 +136,22 @@ namespace Enterprise.Tests.Printers
                 Assert.True(await document.Value(printer), document.Key);
                 Assert.Contains(document.Key, Encoding.UTF8.GetString(device.Printed.ToArray()));
             }
+        }
+
+        // A SAT cancellation slip on the Sunmi layout: its Code 128 barcodes (code set B, "{B") start with each 22-digit half of the access key.
+        [Fact]
+        public async Task SunmiSatCancellationBarcodesCarryTheAccessKeyHalves()
+        {
+            const string chave = "35260112345678000199590001234560000123456789";
+            var device = new RecordingDevice();
+            var sale = Sale();
+            sale.CouponQueryKey = chave;
+            sale.CouponEmissionDate = "2026-01-02 10:00:00";
+
+            Assert.True(await new SunmiPrinterService(device).PrintCancelSale(Header(), sale));
+            string impresso = Encoding.UTF8.GetString(device.Printed.ToArray());
+            Assert.Contains("{B" + chave.Substring(0, 10), impresso);
+            Assert.Contains("{B" + chave.Substring(22, 10), impresso);
         }
 
         [Fact]
