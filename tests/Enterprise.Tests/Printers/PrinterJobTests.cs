@@ -7,6 +7,7 @@ using System.Text;
 using System.Threading.Tasks;
 using Draberix.Printer.AndroidBluetooth.Application;
 using Draberix.Printer.AndroidBluetooth.Infrastructure;
+using Draberix.Printer.AndroidUsb.Application;
 using Draberix.Printer.Application.Enums;
 using Draberix.Printer.Application.Models;
 using Draberix.Printer.Application.Services;
@@ -152,6 +153,19 @@ namespace Enterprise.Tests.Printers
             string impresso = Encoding.UTF8.GetString(device.Printed.ToArray());
             Assert.Contains("{B" + chave.Substring(0, 10), impresso);
             Assert.Contains("{B" + chave.Substring(22, 10), impresso);
+        }
+
+        // A kitchen ticket on the USB layout whose combo name is 38 characters long still prints.
+        [Fact]
+        public async Task UsbKitchenTicketTakesA38CharacterComboName()
+        {
+            var package = new RemotePrintingPackage
+            {
+                Title = "Mesa 5", PackageType = "Mesa", PosCode = "7", CreatedBy = "op1", CreatedOn = DateTime.Now,
+                Items = new List<RemotePrintingItem> { new RemotePrintingItem { ComboId = 1, ComboName = "COMBO FAMILIA PIZZA GRANDE E REFRIGERA", ComboQuantity = 1, ProductName = "Pizza", Quantity = 1 } }
+            };
+
+            Assert.True(await new AndroidUsbPrinterService(new RecordingDevice()).PrintRemotePackage(package));
         }
 
         [Fact]
