@@ -138,6 +138,26 @@ namespace Enterprise.Tests.NFe
             Assert.Contains("<chNFe>" + chave + "</chNFe>", ret.XMLEnvio);
         }
 
+        // The service's parameters saved once more (here the simulation flag) keep the password the login checks.
+        [Fact]
+        public void SavingTheParametersAgainKeepsThePasswordTheLoginChecks()
+        {
+            var db = new NewConnection("SqlServer", "127.0.0.1", "param31" + NFeAmbiente.Run, "sa", "sa");
+            db.ExecuteNonQuery("CREATE TABLE PARAM (USUARIO VARCHAR(30), SENHA VARCHAR(100), USA_SIMULACAO VARCHAR(10))");
+            var nfe = new DRABERIX.NFe31.DbNFekcms(db);
+            var par = new DRABERIX.NFe31.bsPARAM(nfe.adb, nfe.sa);
+            par.Tab.USUARIO = "NFE";
+            par.Tab.SENHA = "segredo";
+            Assert.True(par.Save());
+
+            par = new DRABERIX.NFe31.bsPARAM(nfe.adb, nfe.sa);
+            par.Open();
+            par.Tab.USA_SIMULACAO = true;
+            Assert.True(par.Save());
+
+            Assert.True(nfe.IsLoginDraberix("NFE", "segredo"));
+        }
+
         // A note the state refuses (signature that does not match) comes back as an error with the state's reason.
         [Fact]
         public void ContingencySendWithATamperedNoteIsRefusedWithTheStatesReason()
