@@ -67,7 +67,7 @@ namespace Draberix.Solus.Comanda.DAL
                "SELECT NRPESSOAS " +
                "FROM CMTCOMANDAVDA WHERE NRPESSOAS IS NOT NULL " +
                "AND STATUS = 2 " +
-               "AND DTMOVTO = '" + dataMovimento.Date + "' " +
+               "AND DTMOVTO = '" + dbConnection.getDbDateValue(enmTypeDateField.Date, dataMovimento) + "' " +
                "GROUP BY CODCOMANDA, NRPESSOAS,IDPDV");
 
             return qtdSomaPessoasMesas;
@@ -81,7 +81,7 @@ namespace Draberix.Solus.Comanda.DAL
         {
             VerificaDataMovimento();
             decimal valorMesa = dbConnection.SQL(
-                "SELECT SUM(VLRTOTAL) AS VLRTOTAL FROM CMTCOMANDAVDA WHERE  STATUS = 2 AND DTMOVTO = '" + dataMovimento.Date + "'").ToDecimal();
+                "SELECT SUM(VLRTOTAL) AS VLRTOTAL FROM CMTCOMANDAVDA WHERE  STATUS = 2 AND DTMOVTO = '" + dbConnection.getDbDateValue(enmTypeDateField.Date, dataMovimento) + "'").ToDecimal();
             return valorMesa;
         }
 
@@ -94,7 +94,7 @@ namespace Draberix.Solus.Comanda.DAL
             VerificaDataMovimento();
             // Status 0 is excluded, so this total covers open and paid tables together.
             decimal valorMesa = dbConnection.SQL(
-                "SELECT SUM(VLRTOTAL) AS VLRTOTAL FROM CMTCOMANDAVDA WHERE  STATUS <> 0 AND DTMOVTO = '" + dataMovimento.Date + "'").ToDecimal();
+                "SELECT SUM(VLRTOTAL) AS VLRTOTAL FROM CMTCOMANDAVDA WHERE  STATUS <> 0 AND DTMOVTO = '" + dbConnection.getDbDateValue(enmTypeDateField.Date, dataMovimento) + "'").ToDecimal();
             return valorMesa;
         }
 
@@ -131,7 +131,7 @@ namespace Draberix.Solus.Comanda.DAL
             VerificaDataMovimento();
             DataSet dsPeriodo =
                 dbConnection.AsDataset(
-                "SELECT HRPERMANENCIA FROM CMTCOMANDAVDA WHERE  STATUS = 2 AND DTMOVTO = '" + dataMovimento.Date + "' GROUP BY CODCOMANDA,HRPERMANENCIA");
+                "SELECT HRPERMANENCIA FROM CMTCOMANDAVDA WHERE  STATUS = 2 AND DTMOVTO = '" + dbConnection.getDbDateValue(enmTypeDateField.Date, dataMovimento) + "' GROUP BY CODCOMANDA,HRPERMANENCIA");
 
             return dsPeriodo;            
         }
