@@ -133,7 +133,7 @@ namespace Draberix.Solus.Data
                     mudaNrTitulo();
                 }
             }
-            catch { }
+            catch { throw; }
         }
 
         public bool GravaNota()
