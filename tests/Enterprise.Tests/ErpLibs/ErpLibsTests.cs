@@ -201,5 +201,21 @@ namespace Enterprise.Tests.ErpLibs
             Item(db, 3, 11, "7890000000200", 1, 25m, 1, agora.AddHours(-2));
             Assert.Equal(34m, ind.ValorTotalMesasUltimaHora());
         }
+
+        // 129's dashboard on a machine set to month-first dates (the server reads dates day first): the tables paid on
+        // the business day are counted and summed.
+        [Fact]
+        public void IndicadoresDasMesasPagasNoDia()
+        {
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
+            var db = NewDb();
+            Exec(db, "INSERT INTO PARAM_VENDAS (HRMOVTO) VALUES ('00:00:00')");
+            var bo = new Facade(db, new Parametros(db)).comandaBO;
+            DateTime agora = db.DateTimeServer();
+            Item(db, 1, 10, "7891000100103", 2, 9m, 2, agora);
+            Item(db, 2, 10, "7890000000200", 1, 25m, 2, agora);
+            Assert.Equal(1, bo.GetCountMesasPagasDataAtual());
+            Assert.Equal(34m, bo.GetValorTotalMesasPagasDataAtual());
+        }
     }
 }
