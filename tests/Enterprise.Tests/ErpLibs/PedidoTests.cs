@@ -124,5 +124,27 @@ namespace Enterprise.Tests.ErpLibs
             // Not yet due: the remainder keeps the due date without asking.
             Assert.Equal(tit.Tab.DTVENC.Date, Convert.ToDateTime(t.Rows[1]["DTVENC"]).Date);
         }
+
+        // An order item whose sale price was changed by hand (10 down to 8) keeps that price when it is opened and saved again.
+        [Fact]
+        public void ItemComPrecoAlteradoMantemOPrecoAoRegravar()
+        {
+            var db = ErpLibsTests.NewDb();
+            var item = new bsPEDIDOITEM(db, new SqlAssistant(db));
+            item.Tab.CODPEDIDO = 1;
+            item.Tab.CODBARRA = "111";
+            item.Tab.QTDE = 2m;
+            item.Tab.PRECOVENDORIG = 10m;
+            item.Tab.PRECOVEND = 8m;
+            item.Tab.PRECOVENDMODIFICADO = true;
+            item.Tab.TOTALITEM = 16m;
+            Assert.True(item.Save(enmCrud.Insert), db.LastError);
+            int id = db.SQL("SELECT MAX(CODPEDIDOITEM) FROM PEDIDOITEM").ToInt();
+
+            var aberto = new bsPEDIDOITEM(db, new SqlAssistant(db));
+            aberto.Open(id);
+            Assert.True(aberto.Save(enmCrud.Update), db.LastError);
+            Assert.Equal(8m, db.SQL("SELECT PRECOVEND FROM PEDIDOITEM WHERE CODPEDIDOITEM = " + id).ToDecimal());
+        }
     }
 }
