@@ -225,25 +225,21 @@ namespace DRABERIX.NFe40.LayoutsXml
                     else if (item.imposto.pis.pisOutr != null && item.imposto.pis.pisOutr.pisId > 0)
                         Add("PISOutr", item.imposto.pis.pisOutr);
 
-                    // The COFINS checks are separate ifs, so several variants can be added when
-                    // more than one has an id above zero.
+                    // The COFINS groups are exclusive: the first with an id above zero is added.
                     Add("COFINS", item.imposto.cofins);
 
                     if (item.imposto.cofins.cofinsAliq != null && item.imposto.cofins.cofinsAliq.cofinsId > 0)
                         Add("COFINSAliq", item.imposto.cofins.cofinsAliq);
-
-                    if (item.imposto.cofins.cofinsQtde != null && item.imposto.cofins.cofinsQtde.cofinsId > 0)
+                    else if (item.imposto.cofins.cofinsQtde != null && item.imposto.cofins.cofinsQtde.cofinsId > 0)
                         Add("COFINSQtde", item.imposto.cofins.cofinsQtde);
-
-                    if (item.imposto.cofins.cofinsNt != null && item.imposto.cofins.cofinsNt.cofinsId > 0)
+                    else if (item.imposto.cofins.cofinsNt != null && item.imposto.cofins.cofinsNt.cofinsId > 0)
                     {
                         Add("COFINSNT", item.imposto.cofins.cofinsNt);
                         if (item.imposto.cofinsSt != null && item.imposto.cofinsSt.impostoId > 0)
                             Add("COFINSST", item.imposto.cofinsSt);
 
                     }
-
-                    if (item.imposto.cofins.cofinsOutr != null && item.imposto.cofins.cofinsOutr.cofinsId > 0)
+                    else if (item.imposto.cofins.cofinsOutr != null && item.imposto.cofins.cofinsOutr.cofinsId > 0)
                         Add("COFINSOutr", item.imposto.cofins.cofinsOutr);
                 }
             }
