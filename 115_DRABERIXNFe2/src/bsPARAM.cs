@@ -41,6 +41,8 @@ namespace DRABERIX.NFe2
 
         Draberix.Sql_Assistant.SqlAssistant sa { get; set; }
 
+        string senhaAberta;
+
         /// <summary>
         /// Reads whatever row the query returns first; Tab is unchanged when PARAM is empty.
         /// </summary>
@@ -52,6 +54,7 @@ namespace DRABERIX.NFe2
             {
                 Tab.USUARIO = Draberix.Class.ConvertValue.ToString("USUARIO", rs);
                 Tab.SENHA = Draberix.Class.ConvertValue.ToString("SENHA", rs);
+                senhaAberta = Tab.SENHA;
                 Tab.USA_SIMULACAO = Draberix.Class.ConvertValue.ToBool("USA_SIMULACAO", rs);
             }
         }
@@ -59,6 +62,7 @@ namespace DRABERIX.NFe2
         public void Assign(bsPARAM bs)
         {
             Tab.Assign(bs.Tab);
+            senhaAberta = bs.senhaAberta;
         }
 
         /// <summary>
@@ -71,9 +75,9 @@ namespace DRABERIX.NFe2
             sa.Table = "PARAM";
             sa.AddField("USUARIO", Tab.USUARIO);
             sa.AddField("USA_SIMULACAO", Tab.USA_SIMULACAO);
-            // An empty password leaves the stored one unchanged; a non-empty one is encrypted
-            // before saving.
-            if (Tab.SENHA != "")
+            // An empty password, or the stored one loaded by Open, leaves it unchanged; a new one
+            // is encrypted before saving.
+            if (Tab.SENHA != "" && Tab.SENHA != senhaAberta)
             {
                 sa.AddField("SENHA", Draberix.Security.Criptografy.Crypto(Tab.SENHA));
             }
