@@ -136,10 +136,9 @@ namespace Draberix.Printer.AndroidBluetooth.Application
                     textToPrint.Add(StringHelper.FillRl((chave.Substring(0, 27)), _printerConfiguration.CharactersNumberCondensed));
                     textToPrint.Add(StringHelper.FillRl((chave.Substring(27, 27)), _printerConfiguration.CharactersNumberCondensed));
 
-                    // Here the barcodes are built from the spaced key. Each barcode gets 22
-                    // characters, and the two together cover the first 44 characters.
-                    textToPrint.Add(StringHelper.FillRl(_printerDevice.GenerateBarcode128(chave.Substring(0, 22)), _printerConfiguration.CharactersNumberCondensed));
-                    textToPrint.Add(StringHelper.FillRl(_printerDevice.GenerateBarcode128(chave.Substring(22, 22)), _printerConfiguration.CharactersNumberCondensed));
+                    // The barcodes are built from the raw 44-character key, in halves of 22.
+                    textToPrint.Add(StringHelper.FillRl(_printerDevice.GenerateBarcode128(sale.CouponQueryKey.Substring(0, 22)), _printerConfiguration.CharactersNumberCondensed));
+                    textToPrint.Add(StringHelper.FillRl(_printerDevice.GenerateBarcode128(sale.CouponQueryKey.Substring(22, 22)), _printerConfiguration.CharactersNumberCondensed));
 
                     textToPrint.Add("");
 
@@ -197,8 +196,8 @@ namespace Draberix.Printer.AndroidBluetooth.Application
                     textToPrint.Add(StringHelper.FillRl((chave.Substring(0, 27)), _printerConfiguration.CharactersNumberCondensed));
                     textToPrint.Add(StringHelper.FillRl((chave.Substring(27, 27)), _printerConfiguration.CharactersNumberCondensed));
 
-                    textToPrint.Add(StringHelper.FillRl(_printerDevice.GenerateBarcode128(chave.Substring(0, 22)), _printerConfiguration.CharactersNumberCondensed));
-                    textToPrint.Add(StringHelper.FillRl(_printerDevice.GenerateBarcode128(chave.Substring(22, 22)), _printerConfiguration.CharactersNumberCondensed));
+                    textToPrint.Add(StringHelper.FillRl(_printerDevice.GenerateBarcode128(sale.CouponQueryKey.Substring(0, 22)), _printerConfiguration.CharactersNumberCondensed));
+                    textToPrint.Add(StringHelper.FillRl(_printerDevice.GenerateBarcode128(sale.CouponQueryKey.Substring(22, 22)), _printerConfiguration.CharactersNumberCondensed));
 
                     textToPrint.Add("");
 
