@@ -509,8 +509,9 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
         }
 
         /// <summary>
-        /// Retries the failed print on whichever screen is open. Supply and withdrawal only clear
-        /// the loading state. The opening and closure screens save only after the print succeeds.
+        /// Retries the failed print on whichever screen is open. Supply and withdrawal drop the
+        /// unsaved entry, so confirming again adds it once, and clear the loading state. The
+        /// opening and closure screens save only after the print succeeds.
         /// </summary>
         private async Task ExecuteTryAgainCommand()
         {
@@ -521,10 +522,14 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
             {
                 if (SupplyIsVisible)
                 {
+                    OperationState.CurrentSupplies.Remove(OperationState.CurrentSupplies.Last());
+                    OptionScreenIsVisible = false;
                     IsLoading = false;
                 }
                 else if (WithdrawalIsVisible)
                 {
+                    OperationState.CurrentWithdrawals.Remove(OperationState.CurrentWithdrawals.Last());
+                    OptionScreenIsVisible = false;
                     IsLoading = false;
                 }
                 else if (CashierOpeningIsVisible)
