@@ -411,6 +411,31 @@ namespace Enterprise.Tests.Mobile
             }
         }
 
+        // The printer fails on a withdrawal; the operator taps "Tentar novamente" and confirms the note again once it prints:
+        // the till keeps the one withdrawal.
+        [Fact]
+        public async Task WithdrawalRetriedAfterAPrinterFailure_IsKeptOnce()
+        {
+            using (var host = Store())
+            {
+                var cart = await OperatorLogin(host, await BindPos(host));
+                await OpenCashier(cart);
+                await cart.GoToWithdrawalCommand.ExecuteAsync();
+                cart.TypedValue = "20";
+                await cart.ConfirmOperationCommand.ExecuteAsync();
+                cart.Observation = "Deposito";
+                host.Printer.Device.Offline = true;
+                await cart.ConfirmObservation.ExecuteAsync();
+                Assert.True(cart.OptionScreenIsVisible);
+                await cart.TryAgainCommand.ExecuteAsync();
+                host.Printer.Device.Offline = false;
+                await cart.ConfirmObservation.ExecuteAsync();
+
+                host.Until(() => host.Server.Posted("PosService/Sale").Count() == 2, "opening and withdrawal posted");
+                Assert.Equal(new[] { 20.0 }, cart.OperationState.CurrentWithdrawals.Select(n => n.Value));
+            }
+        }
+
         [Fact]
         public async Task LastSale_IsCancelled_AndTheCancellationIsPosted()
         {

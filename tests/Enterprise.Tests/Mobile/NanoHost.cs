@@ -139,8 +139,13 @@ namespace Enterprise.Tests.Mobile
 
         public List<string> Printed { get; } = new List<string>();
 
+        /// <summary>The printer is switched off: printing fails.</summary>
+        public bool Offline { get; set; }
+
         public new Task<bool> Print(string text, string deviceName = null)
         {
+            if (Offline)
+                throw new InvalidOperationException("printer offline");
             lock (Printed)
                 Printed.Add(text);
             return Task.FromResult(true);
