@@ -25,7 +25,7 @@ namespace Enterprise.Tests.Mobile
         private static readonly Guid PosId = Guid.Parse("22222222-2222-2222-2222-222222222222");
 
         /// <summary>The ERP's data for one store with two companies and one POS (with combo, a coffee combo of two steps, a drink and a snack; with tef, a SiTef POS with a card payment form; with sat, a SAT on the fiscal stack's in-memory driver 026; without printer, a POS with no printer installed).</summary>
-        private static NanoHost Store(bool tef = false, bool sat = false, bool printer = true, bool category = false, bool combo = false)
+        private static NanoHost Store(bool tef = false, bool sat = false, bool printer = true, bool category = false, bool combo = false, bool? orderCheck = false)
         {
             var encryption = new Draberix.Solus.Pdv.Core.Validators.EncryptionValidator();
             var host = new NanoHost();
@@ -33,7 +33,7 @@ namespace Enterprise.Tests.Mobile
             var company = new CompanyModel
             {
                 Id = CompanyId, SimplifiedId = 7, Name = "Loja Centro", TradingName = "Loja Centro", DocumentNumber = "11222333000181",
-                TaxRegimeName = "SIMPLES NACIONAL", StateRegistration = "111.111.111.111", IsActive = true, Parameterization = new ParameterizationModel { MaximumDiscountPercentage = 20, IsOrderCheckEnabled = false,
+                TaxRegimeName = "SIMPLES NACIONAL", StateRegistration = "111.111.111.111", IsActive = true, Parameterization = new ParameterizationModel { MaximumDiscountPercentage = 20, IsOrderCheckEnabled = orderCheck,
                     PaymentModeConfigs = tef ? new[] { new ParameterizationPaymentModeConfig { PaymentModeName = "SiTef", IpAddress = "127.0.0.1", Identifier = "42" } } : null },
                 MainAddress = new Draberix.OrderCheck.Application.Model.CompanyAddressesModel { AddressLine1 = "Rua A", AddressNumber = "10", CityName = "Cidade", StateAcronym = "SP", ZipCode = "01000-000" },
                 OrderCenterConfig = new PosCompanyOrderCenterConfig()
@@ -433,6 +433,21 @@ namespace Enterprise.Tests.Mobile
 
                 host.Until(() => host.Server.Posted("PosService/Sale").Count() == 2, "opening and withdrawal posted");
                 Assert.Equal(new[] { 20.0 }, cart.OperationState.CurrentWithdrawals.Select(n => n.Value));
+            }
+        }
+
+        // A company whose order-check flag was never set: the login takes it as off, and so does the cart, which stays open.
+        [Fact]
+        public async Task CompanyWithoutTheOrderCheckFlag_KeepsTheCartOpen()
+        {
+            using (var host = Store(orderCheck: null))
+            {
+                var cart = await OperatorLogin(host, await BindPos(host));
+                // The cart's start-up runs in the background; a failure at its end sends the operator back to the login.
+                host.Until(() => cart.IsOperatorSellEnabled && !cart.IsLoading || host.Navigation.CurrentViewModel != cart, "cart start-up ended", 60);
+                System.Threading.Thread.Sleep(2000);
+                Assert.Same(cart, host.Navigation.CurrentViewModel);
+                Assert.False(cart.IsOrderMapEnabled);
             }
         }
 
