@@ -216,6 +216,7 @@ namespace Draberix.Solus.EnviaCargaPDV
             // loads are handled elsewhere and do not block it.
             DataTable dt = conSupervisor.GetDataTable("select carga_em_consumo as consumindocarga from carga_pdv where carga_em_consumo = 1  and tipo <> 'produtos'");
             bool consumindo = false;
+            bool consumindo2 = false;
 
             if (!dt.IsNull())
             {
@@ -236,7 +237,7 @@ namespace Draberix.Solus.EnviaCargaPDV
                     // In the SYNOZA cycle, any load that is not yet authorized means another module
                     // is generating one. In that case only the company is sent.
                     DataTable dt2 = conSupervisor.GetDataTable("select isnull(carga_autorizada, 0) as cargaAutorizada from carga_pdv where carga_autorizada = 0");
-                    bool consumindo2 = false;
+                    consumindo2 = false;
 
                     if (!dt2.IsNull())
                     {
@@ -304,7 +305,7 @@ namespace Draberix.Solus.EnviaCargaPDV
                     { ImportarParamSynoza(); }
                 }
 
-                if (_errorCount == 0)
+                if (_errorCount == 0 && !consumindo2)
                 {
                     // Authorization only happens when every step succeeded. Otherwise the rows
                     // stay unauthorized, and the next CargaSynoza cycle is blocked by the check
