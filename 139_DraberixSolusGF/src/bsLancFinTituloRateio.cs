@@ -60,8 +60,8 @@ namespace Draberix.Solus.GF
                     command.Parameters["id_centro_custo"] = obj.IdCentroCusto;
                     command.Parameters["id_plano_conta"] = obj.IdPlanoConta;
                     command.Parameters["vlr_rateio"] = obj.VlrRateio;
-                    command.Parameters["datahora_insercao"] = dhAtual.ToShortDateString();
-                    command.Parameters["datahora_alteracao"] = dhAtual.ToShortDateString();
+                    command.Parameters["datahora_insercao"] = dhAtual;
+                    command.Parameters["datahora_alteracao"] = dhAtual;
 
                     ok = (command.ExecuteNonQuery() > -1);
                     if (ok)
@@ -108,7 +108,7 @@ namespace Draberix.Solus.GF
                     command.Parameters["id_centro_custo"] = obj.IdCentroCusto;
                     command.Parameters["id_plano_conta"] = obj.IdPlanoConta;
                     command.Parameters["vlr_rateio"] = obj.VlrRateio;
-                    command.Parameters["datahora_alteracao"] = dhAtual.ToShortDateString();
+                    command.Parameters["datahora_alteracao"] = dhAtual;
 
                     ok = (command.ExecuteNonQuery() > -1);
                 }
