@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Data;
+using System.Globalization;
 using Draberix.Database;
 
 using Draberix.Class;
@@ -250,10 +251,9 @@ namespace Draberix.Solus.EnviaCargaPDV
                 // null, 1900-01-01 is used, so rows that were never altered only match when the
                 // cutoff is at or before that date.
                 sql.Append("isnull((cast(DTALTER as datetime) + CAST(HRALTER AS DATETIME)), cast('01-01-1900' as datetime)) >= ");
-                // The cutoff is written as a quoted dd/MM/yyyy literal. The server has to read it
-                // day-first, or days and months swap. For example, 03/04 would be read as March 4
-                // instead of April 3.
-                sql.Append(dtUltimoImportacaoDado.ToString("dd/MM/yyyy HH:mm:ss").ToQuoted());
+                // The cutoff is written as a quoted yyyyMMdd literal, which the server reads the
+                // same way whatever its date format.
+                sql.Append(dtUltimoImportacaoDado.ToString("yyyyMMdd HH:mm:ss", CultureInfo.InvariantCulture).ToQuoted());
                 _dtExterno = null;
                 _dtExterno = dbConn.AsDataset(sql.AsString()).Tables[0];
 
@@ -404,7 +404,7 @@ namespace Draberix.Solus.EnviaCargaPDV
                 sql.Append("left join " + this.BdSolusComplemento);
                 sql.Append("imp_cad_cond_pgto cp on cp.id_cond_pgto = c.CODCOND where inativo = 'n' and ");
                 sql.Append("isnull((cast(DTALTER as datetime) + CAST(HRALTER AS DATETIME)), cast('01-01-1900' as datetime)) >= ");
-                sql.Append(dtUltimoImportacaoDado.ToString("dd/MM/yyyy HH:mm:ss").ToQuoted());
+                sql.Append(dtUltimoImportacaoDado.ToString("yyyyMMdd HH:mm:ss", CultureInfo.InvariantCulture).ToQuoted());
                 _dtExterno = null;
                 var ds = dbConn.AsDataset(sql.AsString());
                 // The condition query uses the same >= cutoff as TratamentoCondicaoPgto. This
