@@ -10,6 +10,7 @@ using Draberix.Sql_Assistant.Database;
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 
@@ -286,9 +287,8 @@ namespace Draberix.Solus.EnviaCargaPDV
                 // The comparison is inclusive, so rows changed at exactly the last import moment
                 // are sent again.
                 sb.Append("isnull((cast(DTALTER as datetime) + CAST(HRALTER AS DATETIME)), cast('01-01-1900' as datetime)) >= ");
-                // The literal is day first, so the server must read dates in that order for the
-                // filter to hold.
-                sb.Append(dtUltimoImportacaoDado.ToString("dd/MM/yyyy HH:mm:ss").ToQuoted());
+                // The literal is yyyyMMdd, which the server reads whatever its date format.
+                sb.Append(dtUltimoImportacaoDado.ToString("yyyyMMdd HH:mm:ss", CultureInfo.InvariantCulture).ToQuoted());
 
                 var ds = dbConn.AsDataset(sb.AsString());
                 _dtExterno = ds.Tables.Count > 0 ? ds.Tables[0] : new DataTable();
@@ -553,9 +553,9 @@ namespace Draberix.Solus.EnviaCargaPDV
                 sb.Append(BdSolusComplemento);
                 sb.Append("imp_cad_vendedor vend on vend.id_vendedor = v.CODVENDEDOR where v.inativo = 'n' and ");
                 sb.Append("isnull(DATEADD(day, DATEDIFF(day,'19000101',v.DTALTER), CAST(v.HRALTER AS DATETIME2(7))),cast('01-01-1900' as datetime)) >= ");
-                // The comparison is inclusive and the literal is day first, as in the customer
+                // The comparison is inclusive and the literal is yyyyMMdd, as in the customer
                 // filter.
-                sb.Append(dtUltimoImportacaoDado.ToString("dd/MM/yyyy HH:mm:ss").ToQuoted());
+                sb.Append(dtUltimoImportacaoDado.ToString("yyyyMMdd HH:mm:ss", CultureInfo.InvariantCulture).ToQuoted());
 
                 _dtExterno = null;
                 var ds = dbConn.AsDataset(sb.AsString());
