@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using Draberix.Sql_Assistant;
 using System.Windows.Forms;
 using Draberix.Controls.LogMonitorEvent;
@@ -72,9 +73,9 @@ namespace Draberix.Solus.EnviaCargaPDV
                 // The cutoff is inclusive, so a record changed exactly at the last import time is
                 // read again.
                 sbSql.Append("isnull(DATEADD(day, DATEDIFF(day,'19000101',v.DTALTER), CAST(v.HRALTER AS DATETIME2(7))),cast('01-01-1900' as datetime)) >= "); 
-                // The cutoff goes into the SQL as quoted text in day/month/year order, not as a
+                // The cutoff goes into the SQL as quoted yyyyMMdd text, not as a
                 // parameter.
-                sbSql.Append(dtUltimoImportacaoDado.ToString("dd/MM/yyyy HH:mm:ss").ToQuoted());
+                sbSql.Append(dtUltimoImportacaoDado.ToString("yyyyMMdd HH:mm:ss", CultureInfo.InvariantCulture).ToQuoted());
                 // Cleared first, so a failed query does not leave the previous result set in
                 // place.
                 _dtExterno = null;
@@ -355,7 +356,7 @@ namespace Draberix.Solus.EnviaCargaPDV
                 sbSql.Append("left join " + BdSolusComplemento + "imp_cad_tef t on t.id_tef = a.IDTEF ");
                 sbSql.Append("left join " + BdSolusComplemento + "imp_cad_administradora adm on adm.id_administradora = a.CODADMINISTRADORA where a.inativo = 'n' and ");
                 sbSql.Append("isnull((cast(a.DTALTER as datetime) + CAST(a.HRALTER AS DATETIME)), cast('01-01-1900' as datetime)) >= ");
-                sbSql.Append(dtUltimoImportacaoDado.ToString("dd/MM/yyyy HH:mm:ss").ToQuoted());
+                sbSql.Append(dtUltimoImportacaoDado.ToString("yyyyMMdd HH:mm:ss", CultureInfo.InvariantCulture).ToQuoted());
                 
                 _dtExterno = null;
                 DataSet dsExterno = dbConn.AsDataset(sbSql.AsString());
