@@ -8,6 +8,7 @@ using System.Data.SqlClient;
 using System.Data.Sql;
 using System.Security.Cryptography;
 using System.Data;
+using System.Globalization;
 using Draberix.Framework.Data;
 using Draberix.Framework.Core;
 
@@ -749,9 +750,8 @@ namespace Draberix.Solus.EnviaCargaPDV
                 squery.Append("left join ").Append(BdSolusComplemento);
                 squery.Append("imp_cad_tef tf on tf.id_tef = t.IDTEF where instalado = 's' and ");
                 squery.Append("isnull((cast(DTALTER as datetime) + CAST(HRALTER AS DATETIME)), cast('01-01-1900' as datetime)) >= ");
-                // The literal is day-first (dd/MM/yyyy), so the server has to read dates day-first
-                // for this filter to match.
-                squery.Append(dtUltimoImportacaoDado.ToString("dd/MM/yyyy HH:mm:ss").ToQuoted());
+                // The literal is yyyyMMdd, which the server reads whatever its date format.
+                squery.Append(dtUltimoImportacaoDado.ToString("yyyyMMdd HH:mm:ss", CultureInfo.InvariantCulture).ToQuoted());
 
                 DataSet ds = dbConn.AsDataset(squery.AsString());
                 _dtExterno = ds.Tables.Count > 0 ? ds.Tables[0] : new DataTable();
