@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 using Draberix.Database;
@@ -554,7 +555,7 @@ namespace Draberix.Solus.EnviaCargaPDV
                 // inclusive, so a method changed exactly at that moment is sent again.
                 sql.AppendLine("isnull((cast(f.DTALTER as datetime) + CAST(f.HRALTER AS DATETIME)), cast('01-01-1900' as datetime)) >= ");
 
-                sql.Append(dtUltimoImportacaoDado.ToString("dd/MM/yyyy HH:mm:ss").ToQuoted());
+                sql.Append(dtUltimoImportacaoDado.ToString("yyyyMMdd HH:mm:ss", CultureInfo.InvariantCulture).ToQuoted());
 
                 #endregion                                     
 
