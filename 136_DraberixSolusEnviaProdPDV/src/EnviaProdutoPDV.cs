@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
@@ -1006,9 +1007,9 @@ namespace Draberix.Solus.EnviaProdPDV
                 "left join CDCFOP c on isnull(P.CODCFOP, -1) = isnull(c.CODCFOP, -1) " +
                 "left join " + this.BdSolusComplemento + "imp_cad_produto pr on pr.id_produto = p.CODPROD WHERE tp.vende = 'S' and tp.inativo = 'N' and " +
                 "((isnull(dateadd(day, datediff(day,'19000101',p.DTALTER), cast(p.hralter as datetime2(7))), cast('01-01-1900' as datetime)) >= " +
-                "'" + dtUltimoImportacaoProduto.ToString("dd/MM/yyyy HH:mm:ss") + "') or " +
+                "'" + dtUltimoImportacaoProduto.ToString("yyyyMMdd HH:mm:ss", CultureInfo.InvariantCulture) + "') or " +
                 " isnull(dateadd(day, datediff(day,'19000101',p.DTALTERPRECO), cast(p.hralterpreco as datetime2(7))), cast('01-01-1900' as datetime)) >= " +
-                "'" + dtUltimoImportacaoProduto.ToString("dd/MM/yyyy HH:mm:ss") + "')" + WHERE_INATIVO;
+                "'" + dtUltimoImportacaoProduto.ToString("yyyyMMdd HH:mm:ss", CultureInfo.InvariantCulture) + "')" + WHERE_INATIVO;
 
                 _dtExterno = null;
                 DataSet dsExterno = Fnc._db.AsDataset(sql.AsString());
@@ -1339,18 +1340,18 @@ namespace Draberix.Solus.EnviaProdPDV
                      "imp_cad_produto_codbarra pc on pc.id_produto = p.id_produto and isnull(pc.cod_barra, -1) = isnull(pr.CODBARRA, -1) left join CDTIPOPRODUTO tp " +
                      "on tp.CODTIPOPRODUTO = pr.CODTIPOPRODUTO WHERE " + wStatus + " tp.vende = 'S' and tp.inativo = 'N' and " +
                      "isnull(DATEADD(day, DATEDIFF(day,'19000101',pr.DTALTER), CAST(pr.HRALTER AS DATETIME2(7))),cast('01-01-1900' as datetime)) >= " +
-                     dtUltimoImportacaoProduto.ToString("dd/MM/yyyy HH:mm:ss").ToQuoted() + " union select distinct isnull(pc.id_produto, -1) as id_produto, " +
+                     dtUltimoImportacaoProduto.ToString("yyyyMMdd HH:mm:ss", CultureInfo.InvariantCulture).ToQuoted() + " union select distinct isnull(pc.id_produto, -1) as id_produto, " +
                      "isnull(al.BARRA, -1) as cod_barra, isnull(pc.cod_barra, -1) as cod_barra_novo, 0 as principal,isnull(DATEADD(day, DATEDIFF(day,'19000101',al.DTALTER), CAST(al.HRALTER AS DATETIME2(7))),cast('01-01-1900' as datetime)) as dtalter " +
                      "from CDPRODUTOS pr full outer join " + this.BdSolusComplemento + "imp_cad_produto_codbarra pc on pc.id_produto = " +
                      "pr.codprod full outer join CDALTERNATIVO al on pr.CODBARRA=al.CODBARRA and isnull(pc.cod_barra, -1) = isnull(al.BARRA, -1) " +
                      "left join CDTIPOPRODUTO tp on tp.CODTIPOPRODUTO = pr.CODTIPOPRODUTO WHERE " + wStatus + " tp.vende = 'S' and tp.inativo = 'N' and (isnull(DATEADD(day, DATEDIFF(day,'19000101',pr.DTALTER), CAST(pr.HRALTER AS DATETIME2(7))),cast('01-01-1900' as datetime)) >= " +
-                     dtUltimoImportacaoProduto.ToString("dd/MM/yyyy HH:mm:ss").ToQuoted() + ")" +
+                     dtUltimoImportacaoProduto.ToString("yyyyMMdd HH:mm:ss", CultureInfo.InvariantCulture).ToQuoted() + ")" +
                      " and pc.cod_barra != pr.CODBARRA and isnull(pc.cod_barra, -1) != '-1' union select distinct isnull(pr.CODPROD, -1) as id_produto, isnull(al.BARRA, -1) " +
                      "as cod_barra, isnull(pc.cod_barra, -1) as cod_barra_novo, 0 as principal,isnull(DATEADD(day, DATEDIFF(day,'19000101',al.DTALTER), CAST(al.HRALTER AS DATETIME2(7))),cast('01-01-1900' as datetime)) as dtalter " +
                      "from CDPRODUTOS pr left join CDALTERNATIVO al on pr.CODBARRA=al.CODBARRA" +
                      " left join " + this.BdSolusComplemento + "imp_cad_produto_codbarra pc on pc.id_produto=pr.codprod and pc.cod_barra=al.BARRA " +
                      "left join CDTIPOPRODUTO tp on tp.CODTIPOPRODUTO = pr.CODTIPOPRODUTO WHERE " + wStatus + " tp.vende = 'S' and tp.inativo = 'N' and (isnull(DATEADD(day, DATEDIFF(day,'19000101',pr.DTALTER), CAST(pr.HRALTER AS DATETIME2(7))),cast('01-01-1900' as datetime)) >= " +
-                     dtUltimoImportacaoProduto.ToString("dd/MM/yyyy HH:mm:ss").ToQuoted() + ")" +
+                     dtUltimoImportacaoProduto.ToString("yyyyMMdd HH:mm:ss", CultureInfo.InvariantCulture).ToQuoted() + ")" +
                      " and isnull(al.barra, -1) != '-1' ";
 
                 _dtExterno = null;
@@ -1572,9 +1573,9 @@ namespace Draberix.Solus.EnviaProdPDV
                 sb.Append("left join " + this.BdSolusComplemento);
                 sb.Append("imp_cad_produto ca on ca.id_produto = pe.id_produto where ");
                 sb.Append("isnull(DATEADD(day, DATEDIFF(day,'19000101',c.DTALTER), CAST(c.HRALTER AS DATETIME2(7))),cast('01-01-1900' as datetime)) >= " );
-                sb.Append("'" + dtUltimoImportacaoProduto.ToString("dd/MM/yyyy HH:mm:ss") + "'");
+                sb.Append("'" + dtUltimoImportacaoProduto.ToString("yyyyMMdd HH:mm:ss", CultureInfo.InvariantCulture) + "'");
                 sb.Append("or isnull(dateadd(day, datediff(day,'19000101',p.DTALTER), cast(p.hralter as datetime2(7))), cast('01-01-1900' as datetime))");
-                sb.Append(">= ");                 sb.Append( "'" +  dtUltimoImportacaoProduto.ToString("dd/MM/yyyy HH:mm:ss") + "'");
+                sb.Append(">= ");                 sb.Append( "'" +  dtUltimoImportacaoProduto.ToString("yyyyMMdd HH:mm:ss", CultureInfo.InvariantCulture) + "'");
 
                 _dtExterno = null;
                 DataSet dsExterno = Fnc._db.AsDataset(sb.AsString());
@@ -1767,10 +1768,10 @@ namespace Draberix.Solus.EnviaProdPDV
                 sb.Append("imp_cad_produto ca on ca.id_produto = pe.id_produto_gerador ");
                 sb.Append("and pe.id_produto_auxiliar = pb2.id_produto where ");
                 sb.Append("isnull(DATEADD(day, DATEDIFF(day,'19000101',c.DTALTER), CAST(c.HRALTER AS DATETIME2(7))),cast('01-01-1900' as datetime)) >= ");
-                sb.Append("'" + dtUltimoImportacaoProduto.ToString("dd/MM/yyyy HH:mm:ss") + "'");
+                sb.Append("'" + dtUltimoImportacaoProduto.ToString("yyyyMMdd HH:mm:ss", CultureInfo.InvariantCulture) + "'");
                 sb.Append("or isnull(dateadd(day, datediff(day,'19000101',p.DTALTER), cast(p.hralter as datetime2(7))), cast('01-01-1900' as datetime))");
                 sb.Append(">= ");
-                sb.Append("'" + dtUltimoImportacaoProduto.ToString("dd/MM/yyyy HH:mm:ss") + "'");
+                sb.Append("'" + dtUltimoImportacaoProduto.ToString("yyyyMMdd HH:mm:ss", CultureInfo.InvariantCulture) + "'");
 
                 _dtExterno = null;
                 DataSet dsExterno = Fnc._db.AsDataset(sb.AsString());
@@ -2491,15 +2492,15 @@ namespace Draberix.Solus.EnviaProdPDV
                "\nleft join CDALIQUOTA a_ecf on p.CODALIQECF = a_ecf.CODALIQ " +
                "\ninner join CDTIPOPRODUTO ctp on (p.CODTIPOPRODUTO = ctp.CODTIPOPRODUTO) and ctp.INATIVO = 'N' and ctp.VENDE = 'S' " +
                "\nwhere ((isnull(dateadd(day, datediff(day,'19000101',p.DTALTER), cast(p.hralter as datetime2(7))), cast('01-01-1900' as datetime)) >= " +
-               "\n'" + dtUltimoImportacaoProduto.ToString("dd/MM/yyyy HH:mm:ss") + "' ) " +
+               "\n'" + dtUltimoImportacaoProduto.ToString("yyyyMMdd HH:mm:ss", CultureInfo.InvariantCulture) + "' ) " +
                "\nor (isnull(dateadd(day, datediff(day,'19000101',a.DTALTER), cast(a.hralter as datetime2(7))), cast('01-01-1900' as datetime))  >= " +
-               "\n'" + dtUltimoImportacaoProduto.ToString("dd/MM/yyyy HH:mm:ss") + "' ) " +
+               "\n'" + dtUltimoImportacaoProduto.ToString("yyyyMMdd HH:mm:ss", CultureInfo.InvariantCulture) + "' ) " +
                "\nor (isnull(dateadd(day, datediff(day,'19000101',t.DTALTER), cast(t.hralter as datetime2(7))), cast('01-01-1900' as datetime)) >= " +
-               "\n'" + dtUltimoImportacaoProduto.ToString("dd/MM/yyyy HH:mm:ss") + "' ) " +
+               "\n'" + dtUltimoImportacaoProduto.ToString("yyyyMMdd HH:mm:ss", CultureInfo.InvariantCulture) + "' ) " +
                "\nor (isnull(dateadd(day, datediff(day,'19000101',ncm.DTALTER), cast(ncm.HALTER as datetime2(7))), cast('01-01-1900' as datetime)) >= " +
-               "\n'" + dtUltimoImportacaoProduto.ToString("dd/MM/yyyy HH:mm:ss") + "' ) " +
+               "\n'" + dtUltimoImportacaoProduto.ToString("yyyyMMdd HH:mm:ss", CultureInfo.InvariantCulture) + "' ) " +
                "\nor (isnull(dateadd(day, datediff(day,'19000101',c.DTALTER), cast(c.hralter as datetime2(7))), cast('01-01-1900' as datetime)) >= " +
-               "\n'" + dtUltimoImportacaoProduto.ToString("dd/MM/yyyy HH:mm:ss") + "' )) and p.inativo = 'N' \n";
+               "\n'" + dtUltimoImportacaoProduto.ToString("yyyyMMdd HH:mm:ss", CultureInfo.InvariantCulture) + "' )) and p.inativo = 'N' \n";
 
                 _dtExterno = null;
                 DataSet dsExterno = Fnc._db.AsDataset(sql.AsString());
