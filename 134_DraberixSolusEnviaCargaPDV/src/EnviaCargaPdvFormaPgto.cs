@@ -323,7 +323,9 @@ namespace Draberix.Solus.EnviaCargaPDV
                 // The order in the final batch is deletes, then method inserts and updates, then
                 // condition rows. AtualizarFormaPgto clears a method's conditions, so the
                 // condition rows must come after it in the batch, or they would be deleted again.
+                int errosFormaPgto = _errorCount;
                 ImportarFormaCondicaoPgto(DtInicio, out listaSqlCondicoes);                               
+                _errorCount += errosFormaPgto;
 
                 try
                 {
@@ -759,8 +761,8 @@ namespace Draberix.Solus.EnviaCargaPDV
         {
             listaSqlCondicoes = new List<string>();
 
-            // The shared error counter is reset here as well, so errors counted earlier in the
-            // same run are cleared when this method is called.
+            // The shared error counter is reset here as well. ImportarFormaPgto keeps the errors
+            // it counted before this call and adds them back afterwards.
             _errorCount = 0;
 
             if (PreencheDataTableFormaCondicaoPgto(dtUltimoImportacaoDado))
