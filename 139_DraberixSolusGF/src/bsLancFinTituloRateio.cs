@@ -128,13 +128,16 @@ namespace Draberix.Solus.GF
         /// </summary>
         public Boolean setRateios(int codCentroCusto, int codPlanoDeContas, decimal vlrRateio)
         {
-            // The ceiling for a single split is net plus fee, but completeness is checked against
-            // net alone. Example: with net 100 and fee 5, a split of 105 is accepted, yet only a
-            // total of exactly 100 returns true.
+            // The ceiling for the splits already added plus this one is net plus fee, but
+            // completeness is checked against net alone. Example: with net 100 and fee 5, a split
+            // of 105 is accepted, yet only a total of exactly 100 returns true.
             try
             {
+                decimal totalJaLancado = 0;
+                foreach (MdRateio rateio in MdLancamento.Rateios)
+                    totalJaLancado += rateio.VlrRateio;
                 //Verifica o total de rateio a ser lançado está dentro do total líquido.
-                if (vlrRateio > MdLancamento.VlrTotalLiquido + MdLancamento.VlrTotalTaxa)
+                if (totalJaLancado + vlrRateio > MdLancamento.VlrTotalLiquido + MdLancamento.VlrTotalTaxa)
                 {
                     return false;
                 }
