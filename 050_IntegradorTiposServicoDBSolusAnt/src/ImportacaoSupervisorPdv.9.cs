@@ -50,7 +50,7 @@ namespace Integrador.TiposServico.DBSolusAntigo
                 command.Parameters["@usa_tipo_fech_caixa_cego"] = drExt["usa_tipo_fech_caixa_cego"];
                 command.Parameters["@verifica_fech_impressora"] = drExt["verifica_fech_impressora"];
                 var ftt = "P";
-                if (drExt["TIPO_FECHAMENTO"] == DBNull.Value || drExt["TIPO_FECHAMENTO"] == (object)"N") 
+                if (drExt["TIPO_FECHAMENTO"] != DBNull.Value && drExt["TIPO_FECHAMENTO"].AsString() != "N") 
                 {
                     ftt = drExt["TIPO_FECHAMENTO"].AsString();
                 }
