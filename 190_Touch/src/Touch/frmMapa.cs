@@ -178,8 +178,8 @@ namespace Touch
                 for (int intCont2 = 1; intCont2 < ds.Tables[0].Rows.Count+1; intCont2++)
                 {
                     string RetornaDataHoraConcatenada = Global.dB.Dados.getDateTimeConcatenado("DATA", "HORA");
-                    // Status 2 entries are read oldest ID first, the reverse of the idle query.
-                    ds2 = Global.dB.Dados.AsDataset("SELECT " + RetornaDataHoraConcatenada  + " AS DATAHORA FROM CMTCOMANDAVDA WHERE STATUS = 2 AND CODCOMANDA = " + intCont2.ToString() + " ORDER BY ID ASC");
+                    // Status 2 entries are read newest ID first, so the latest closing is compared.
+                    ds2 = Global.dB.Dados.AsDataset("SELECT " + RetornaDataHoraConcatenada  + " AS DATAHORA FROM CMTCOMANDAVDA WHERE STATUS = 2 AND CODCOMANDA = " + intCont2.ToString() + " ORDER BY ID DESC");
 
                     if (ds2.Tables[0].Rows.Count > 0)
                     {
