@@ -78,9 +78,8 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
             // user can retry.
             UserName = "";
 
-            // The inner ConfigureAwait returns a configured awaitable that Task.Run does not
-            // await, so this line does not wait for the save to finish.
-            await Task.Run(() => _operationStateService.SaveOperationState(OperationState).ConfigureAwait(false))
+            // Task.Run unwraps the save task, so this line waits for the save to finish.
+            await Task.Run(() => _operationStateService.SaveOperationState(OperationState))
                 .ConfigureAwait(false);
 
             switch (TypePermissionSelected)
@@ -118,7 +117,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
                     PrepareOperationReasonSelect(OperationReasonType.Transfer);
                     break;
                 case CollaboratorPermissionType.CanCancelCoupon:
-                    await CancelSalePrepare();
+                    if (CheckCashierIsOpen()) await CancelSalePrepare();
                     break;
                 case CollaboratorPermissionType.CanCloseCash:
                 // Opening and closing share a branch; OpenCashier decides which one happens, not
@@ -222,8 +221,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
                 return;
             }
             // Runs only when the current collaborator already has the permission; after a
-            // supervisor login, the CanCancelCoupon case calls CancelSalePrepare without this
-            // cashier check.
+            // supervisor login, the CanCancelCoupon case makes the same cashier check.
             if (CheckCashierIsOpen())
                 await CancelSalePrepare();
         }
