@@ -40,6 +40,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
         private string _titleMessage;
         private bool _messageLoaded;
         private readonly IPaymentBaseService _paymentTefService;
+        private readonly MvxSubscriptionToken _loadingSubscription;
 
         #endregion Fields
 
@@ -106,9 +107,9 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
             _logService = logService;
             _paymentTefService = paymentTefService;
 
-            // The subscription token is held only in a local, so nothing here keeps it alive;
-            // MvvmCross Messenger subscriptions are weak by default and can be collected.
-            var subscription = messenger.Subscribe<LoadingMessage>(ReceiveLoadingMessage);
+            // The subscription token is kept in a field, since MvvmCross Messenger subscriptions
+            // are weak by default and would otherwise be collected.
+            _loadingSubscription = messenger.Subscribe<LoadingMessage>(ReceiveLoadingMessage);
         }
 
         #endregion
@@ -269,9 +270,8 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
                 // login screen opens.
                 var operationStateTask = _operationStateService.SaveOperationState(OperationState);
 
-                // Task.Run around ConfigureAwait only awaits the creation of the awaitable, not
-                // the save, so the save may still be running when navigation starts.
-                await Task.Run(() => operationStateTask.ConfigureAwait(false)).ConfigureAwait(false);
+                // The save is awaited so it has finished before navigation starts.
+                await operationStateTask.ConfigureAwait(false);
                 _loginService.PosBindId = _operationState.Pos.BindedPosId;
 
                 await TefServiceAvailable();
@@ -284,7 +284,14 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
                 _logService.LogException(e, _operationState.Pos.Code, "LoadingScreenViewModel.FillOutOperationState()");
                 var operationStateTask = _operationStateService.SaveOperationState(OperationState);
                 _loginService.PosBindId = _operationState.Pos.BindedPosId;
-                await Task.Run(() => operationStateTask.ConfigureAwait(false)).ConfigureAwait(false);
+                try
+                {
+                    await operationStateTask.ConfigureAwait(false);
+                }
+                catch (Exception saveException)
+                {
+                    _logService.LogException(saveException, _operationState.Pos.Code, "LoadingScreenViewModel.FillOutOperationState()");
+                }
                 await _navigationService.Navigate<OperatorLoginViewModel, OperationStateModel>(OperationState);
             }
         }
@@ -424,9 +431,9 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
                 }
                 else
                 {
-                    // A failed TEF check only clears the loading flag; TefIsEnabled stays true and
-                    // is returned as true.
+                    // A failed TEF check clears the loading flag and disables TEF.
                     IsLoading = false;
+                    OperationState.TefIsEnabled = false;
                 }
             }
             return OperationState.TefIsEnabled;
