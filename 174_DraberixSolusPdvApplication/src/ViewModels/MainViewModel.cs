@@ -235,7 +235,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
                     // CheckPosBind raised a warning, such as a missing POS record or the offline
                     // limit. The screen stays put until the user presses OK, which runs CheckLogin
                     // again.
-                    if (WarningAlert)
+                    if (WarningAlert || PosIsNotLinkedOrLoginError)
                     {
                         return;
                     }
@@ -429,6 +429,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
             // Makes sure a state exists and marks it as put in the background.
             OperationState = OperationState ?? new OperationStateModel();
             OperationState.PosIsBackground = true;
+            bundle.Data["OperationState"] = JsonConvert.SerializeObject(OperationState);
         }
 
         protected override void ReloadFromBundle(IMvxBundle state)
@@ -502,6 +503,10 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
                                 // reports that it is available.
                                 OperationState.TefIsEnabled =
                                     pinpadInfo.ReturnMessage.Code == 1 && _paymentBaseService.IsPaymentsTefServerAvailable;
+                            }
+                            else
+                            {
+                                OperationState.TefIsEnabled = false;
                             }
 
                             // These values overwrite the flag and message set just above with the
