@@ -247,7 +247,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
                 {
                     if (Operators?.Count == 0)
                     {
-                        Thread.Sleep(1000); tim++;
+                        await Task.Delay(1000); tim++;
                     }
                     else
                     {
@@ -598,7 +598,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
             }
             // Sync starts on the thread pool, before the reprocessing flag below is cleared. While
             // that flag is set, StartSync does nothing.
-            await Task.Run(() => StartSync().ConfigureAwait(false)).ConfigureAwait(false);
+            await Task.Run(() => StartSync()).ConfigureAwait(false);
             
             if(OperationState.Company.Parameterization?.OrderCheckApiUrl != null)
             {
@@ -746,12 +746,12 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
         private async Task FillDataCloud()
         {
             if(await _connectivityService.IsConnected()) await FillCompany();
-            await Task.Run(() => FillMovementTypes().ConfigureAwait(false)).ConfigureAwait(false);
-            await Task.Run(() => FillPrinters().ConfigureAwait(false)).ConfigureAwait(false);
-            await Task.Run(() => FillPaymentForms().ConfigureAwait(false)).ConfigureAwait(false);
-            await Task.Run(() => FillPaymentGroups().ConfigureAwait(false)).ConfigureAwait(false);
-            await Task.Run(() => FillPaymentTerms().ConfigureAwait(false)).ConfigureAwait(false);
-            await Task.Run(() => FillOperationReasons().ConfigureAwait(false)).ConfigureAwait(false);
+            await Task.Run(() => FillMovementTypes()).ConfigureAwait(false);
+            await Task.Run(() => FillPrinters()).ConfigureAwait(false);
+            await Task.Run(() => FillPaymentForms()).ConfigureAwait(false);
+            await Task.Run(() => FillPaymentGroups()).ConfigureAwait(false);
+            await Task.Run(() => FillPaymentTerms()).ConfigureAwait(false);
+            await Task.Run(() => FillOperationReasons()).ConfigureAwait(false);
         }
         private async Task FillCompany()
         {
