@@ -7,7 +7,10 @@ namespace Draberix.Solus.Pdv.Core.Helpers
         public double SignificantTruncate(double num, int significantDigits)
         {
             double power = Math.Pow(10, significantDigits);
-            return Math.Truncate(num * power) / power;
+            // Infinity and NaN (a share of a zero total) have no decimal form; they pass as before.
+            if (double.IsInfinity(num) || double.IsNaN(num)) return num;
+            decimal decimalPower = (decimal)power;
+            return (double)(Math.Truncate((decimal)num * decimalPower) / decimalPower);
         }
     }
 }
