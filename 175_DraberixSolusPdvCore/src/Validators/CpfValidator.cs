@@ -15,7 +15,7 @@ namespace Draberix.Solus.Pdv.Core.Validators
                 cpf = cpf.Trim();
                 cpf = cpf.Replace(".", "").Replace("-", "");
 
-                if (cpf.Length != 11)
+                if (cpf.Length != 11 || cpf == new string(cpf[0], 11))
                 {
                     return false;
                 }
