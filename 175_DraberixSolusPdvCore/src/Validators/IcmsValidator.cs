@@ -14,7 +14,7 @@ namespace Draberix.Solus.Pdv.Core.Validators
             }
 
             var cstNumber = cstIcmsCode?.Trim();
-            cstNumber = !string.IsNullOrEmpty(cstNumber) ? cstNumber.Length == length ? cstNumber.Substring(0, length - 1) : cstNumber : null;
+            cstNumber = !string.IsNullOrEmpty(cstNumber) ? cstNumber.Length == length ? cstNumber.Substring(1) : cstNumber : null;
 
             if (string.IsNullOrEmpty(cstNumber))
             {
