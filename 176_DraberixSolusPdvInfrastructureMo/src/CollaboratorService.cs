@@ -81,21 +81,21 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
                 collaborators = items;
             }
 
-            Task<IEnumerable<CollaboratorModel>> getCollaboratorsTask;
+            Func<Task<IEnumerable<CollaboratorModel>>> getCollaboratorsTask;
 
             switch (priority)
             {
                 case Priority.Background:
-                    getCollaboratorsTask = this._apiService.Background.GetCollaborators(companyId);
+                    getCollaboratorsTask = () => this._apiService.Background.GetCollaborators(companyId);
                     break;
                 case Priority.UserInitiated:
-                    getCollaboratorsTask = this._apiService.UserInitiated.GetCollaborators(companyId);
+                    getCollaboratorsTask = () => this._apiService.UserInitiated.GetCollaborators(companyId);
                     break;
                 case Priority.Speculative:
-                    getCollaboratorsTask = this._apiService.Speculative.GetCollaborators(companyId);
+                    getCollaboratorsTask = () => this._apiService.Speculative.GetCollaborators(companyId);
                     break;
                 default:
-                    getCollaboratorsTask = this._apiService.UserInitiated.GetCollaborators(companyId);
+                    getCollaboratorsTask = () => this._apiService.UserInitiated.GetCollaborators(companyId);
                     break;
             }
 
@@ -106,10 +106,8 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
                 // the last failure is rethrown.
                 var retryPolicy = Policy.Handle<WebException>().WaitAndRetryAsync(5, retry => TimeSpan.FromSeconds(Math.Pow(2, retry)));
 
-                // The task was started before this line, so a retry awaits the same finished task
-                // again; a WebException it holds is rethrown on each of the five attempts rather
-                // than making a fresh request.
-                var items = await retryPolicy.ExecuteAsync(async () => await getCollaboratorsTask);
+                // Each attempt starts a fresh request.
+                var items = await retryPolicy.ExecuteAsync(async () => await getCollaboratorsTask());
 
                 collaborators = items.Select((n) => new CollaboratorModel
                 {
