@@ -106,7 +106,7 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
         {
             var sales = new List<SaleModel>();
             var userFilePath =Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData),"DRABERIX_FILES");
-            var filesSales = GetFilesFromDirectory(userFilePath + "\\sales", System.DateTime.Now.AddDays(-30));
+            var filesSales = GetFilesFromDirectory(userFilePath + "/sales", System.DateTime.Now.AddDays(-30));
 
             if (filesSales.Count > 0)
             {
