@@ -57,10 +57,9 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
                 // parsed again from the raw content below rather than taken from the typed result.
                 var response = client.Get<NonStopPrePaymentResponseModel>(request);
 
-                // This returns a null task, not a task holding null. A caller that awaits it
-                // directly will throw.
+                // This returns a completed task holding null, which callers treat as no answer.
                 if (response.StatusCode != HttpStatusCode.OK)
-                    return null;
+                    return Task.FromResult<NonStopPrePaymentResponseModel>(null);
 
                 var result = JsonConvert.DeserializeObject<NonStopPrePaymentResponseModel>(response.Content);
 
@@ -70,7 +69,7 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
             {
                 // Only the stack trace is logged, so the exception message itself is lost.
                 _logService.LogException(ex.StackTrace, nameof(this.AuthorizeLocalPayment));
-                return null;
+                return Task.FromResult<NonStopPrePaymentResponseModel>(null);
             }
         }
 
@@ -136,7 +135,7 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
 
         public async Task<string> GetRemoteNonStopNsuAsync(Priority priority, int companyId, Guid pointOfSaleId)
         {
-            Task<string> getNonStopNsuTask;
+            Func<Task<string>> getNonStopNsuTask;
             string semPararNsuCloudKey = "";
 
             // The cached sequence number is read before the network call so it can be returned
@@ -149,24 +148,24 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
                     semPararNsuCloudKey = await BlobCache.UserAccount.GetObject<string>("semPararNsuCloud").FirstOrDefaultAsync();
                 }
 
-            // The request task is started here, before the connectivity check. This means a call
-            // may already be in flight even when the method then returns the cached value.
+            // The request is chosen here but only started after the connectivity check, so no
+            // call is made when the method returns the cached value.
             switch (priority)
             {
                 case Priority.Background:
-                    getNonStopNsuTask = _apiService.Background.GetSemPararNsu(companyId, pointOfSaleId);
+                    getNonStopNsuTask = () => _apiService.Background.GetSemPararNsu(companyId, pointOfSaleId);
                     break;
 
                 case Priority.UserInitiated:
-                    getNonStopNsuTask = _apiService.UserInitiated.GetSemPararNsu(companyId, pointOfSaleId);
+                    getNonStopNsuTask = () => _apiService.UserInitiated.GetSemPararNsu(companyId, pointOfSaleId);
                     break;
 
                 case Priority.Speculative:
-                    getNonStopNsuTask = _apiService.Speculative.GetSemPararNsu(companyId, pointOfSaleId);
+                    getNonStopNsuTask = () => _apiService.Speculative.GetSemPararNsu(companyId, pointOfSaleId);
                     break;
 
                 default:
-                    getNonStopNsuTask = _apiService.UserInitiated.GetSemPararNsu(companyId, pointOfSaleId);
+                    getNonStopNsuTask = () => _apiService.UserInitiated.GetSemPararNsu(companyId, pointOfSaleId);
                     break;
             }
 
@@ -175,12 +174,11 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
                 return semPararNsuCloudKey;
 
             // The policy retries up to five times on WebException, waiting 2, 4, 8, 16 and 32
-            // seconds. However, it awaits the same already-created task each time, so a faulted
-            // task just rethrows the same fault.
+            // seconds. Each attempt starts a new request.
             var semPararNsuCloud = await Policy
                 .Handle<WebException>()
                 .WaitAndRetryAsync(5, retry => TimeSpan.FromSeconds(Math.Pow(2, retry)))
-                .ExecuteAsync(async () => await getNonStopNsuTask);
+                .ExecuteAsync(async () => await getNonStopNsuTask());
 
             // Accents and special characters are normalized and surrounding whitespace is trimmed
             // before the value is cached and concatenated into the sequence code.
@@ -206,7 +204,7 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
                 var response = client.Get<NonStopPrePaymentResponseModel>(request);
 
                 if (response.StatusCode != HttpStatusCode.OK)
-                    return null;
+                    return Task.FromResult<NonStopPrePaymentResponseModel>(null);
 
                 var result = JsonConvert.DeserializeObject<NonStopPrePaymentResponseModel>(response.Content);
                 // A successful consultation is logged through the operator-permission channel,
@@ -218,7 +216,7 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
             catch (Exception ex)
             {
                 _logService.LogException(ex.StackTrace, nameof(this.LocalPaymentConsultation));
-                return null;
+                return Task.FromResult<NonStopPrePaymentResponseModel>(null);
             }
         }
 
