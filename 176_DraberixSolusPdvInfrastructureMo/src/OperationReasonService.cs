@@ -80,22 +80,22 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
                 OperationReasonCache = await cache.GetObject<List<OperationReasonModel>>("operationReasons" + companyId.ToString()).FirstOrDefaultAsync();
             }
             //Refresh cache
-            Task<IEnumerable<OperationReasonModel>> getOperationReasonsTask = null;
+            Func<Task<IEnumerable<OperationReasonModel>>> getOperationReasonsTask = null;
             // The priority only selects which API client is used. Any value not listed uses
             // UserInitiated.
             switch (priority)
             {
                 case Priority.Background:
-                    getOperationReasonsTask = _apiService.Background.GetOperationReasons(companyId);
+                    getOperationReasonsTask = () => _apiService.Background.GetOperationReasons(companyId);
                     break;
                 case Priority.UserInitiated:
-                    getOperationReasonsTask = _apiService.UserInitiated.GetOperationReasons(companyId);
+                    getOperationReasonsTask = () => _apiService.UserInitiated.GetOperationReasons(companyId);
                     break;
                 case Priority.Speculative:
-                    getOperationReasonsTask = _apiService.Speculative.GetOperationReasons(companyId);
+                    getOperationReasonsTask = () => _apiService.Speculative.GetOperationReasons(companyId);
                     break;
                 default:
-                    getOperationReasonsTask = _apiService.UserInitiated.GetOperationReasons(companyId);
+                    getOperationReasonsTask = () => _apiService.UserInitiated.GetOperationReasons(companyId);
                     break;
             }
 
@@ -110,7 +110,7 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
             var retryPolicy = Policy.Handle<WebException>()
                                     .WaitAndRetryAsync(5, retry => TimeSpan.FromSeconds(Math.Pow(2, retry)));
 
-            var results = await retryPolicy.ExecuteAsync(async () => await getOperationReasonsTask);
+            var results = await retryPolicy.ExecuteAsync(async () => await getOperationReasonsTask());
 
             // CompanyId comes from the argument rather than the response, and the server Id
             // becomes OperationReasonId.
