@@ -64,9 +64,9 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
                 }
             }
 
-            if (cartModels != null && cartModels.Any())
+            if (orderCheck != null && cartModels != null && cartModels.Any())
             {                
-                // Every call with a non-empty cart replaces the whole item list, so the cart must
+                // Every call with a ticket and a non-empty cart replaces the whole item list, so the cart must
                 // hold all of the ticket's items, not only new ones; each rebuilt item is reset to
                 // NotSent for the kitchen.
                 orderCheck.Items = cartModels.Select(n => new OrderCheckItemModel
