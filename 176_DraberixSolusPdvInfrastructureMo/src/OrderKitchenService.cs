@@ -690,7 +690,7 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
                 await SaveCanceledOrderKitchenPackages(package).ConfigureAwait(false);
             }
 
-            await RetrySendOrderKitchenPackages(baseUrl).ConfigureAwait(false);
+            await RetrySendCanceledOrderKitchenPackages(baseUrl).ConfigureAwait(false);
         }
 
         /// <summary>
