@@ -76,7 +76,7 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
         {
             var printerConfiguration = new PrinterConfiguration
             {
-                Type = printerInstalled == true ? ChoosePrinterType(printer?.PrinterTypeName) : PrinterType.None,
+                Type = printerInstalled == true && printer?.PrinterTypeName != null ? ChoosePrinterType(printer.PrinterTypeName) : PrinterType.None,
                 Host = !String.IsNullOrEmpty(printer?.IpAddress) ? printer.IpAddress : printer?.WindowsPrinterName,
                 Port = printer?.Port.ToString(),
                 PrinterManufactor = printer?.PrinterModelName,
