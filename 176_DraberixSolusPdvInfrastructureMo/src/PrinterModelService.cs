@@ -66,7 +66,7 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
         /// </summary>
         public async Task<IEnumerable<PrinterModel>> GetRemotePrintersAsync(Priority priority, int companyId)
         {
-            Task<IEnumerable<PrinterModel>> getPrintersTask;
+            Func<Task<IEnumerable<PrinterModel>>> getPrintersTask;
             IEnumerable<PrinterModel> printers = null;
 
             var userAccount = BlobCache.UserAccount;
@@ -81,21 +81,20 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
             switch (priority)
             {
                 case Priority.Background:
-                    // The request task starts here, before the connectivity check, so it may run
-                    // even when offline.
-                    getPrintersTask = _apiService.Background.GetPrinters(companyId);
+                    // The request is chosen here and sent only after the connectivity check.
+                    getPrintersTask = () => _apiService.Background.GetPrinters(companyId);
                     break;
 
                 case Priority.UserInitiated:
-                    getPrintersTask = _apiService.UserInitiated.GetPrinters(companyId);
+                    getPrintersTask = () => _apiService.UserInitiated.GetPrinters(companyId);
                     break;
 
                 case Priority.Speculative:
-                    getPrintersTask = _apiService.Speculative.GetPrinters(companyId);
+                    getPrintersTask = () => _apiService.Speculative.GetPrinters(companyId);
                     break;
 
                 default:
-                    getPrintersTask = _apiService.UserInitiated.GetPrinters(companyId);
+                    getPrintersTask = () => _apiService.UserInitiated.GetPrinters(companyId);
                     break;
             }
 
@@ -104,12 +103,12 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
                 return printers;
             }
 
-            // Up to 5 retries on WebException with waits of 2, 4, 8, 16 and 32 seconds. Retries
-            // await the same task, so they repeat its outcome instead of making new requests.
+            // Up to 5 retries on WebException with waits of 2, 4, 8, 16 and 32 seconds. Each
+            // attempt sends a new request.
             var remotePrinters = await Policy
               .Handle<WebException>()
               .WaitAndRetryAsync(5, retry => TimeSpan.FromSeconds(Math.Pow(2, retry)))
-              .ExecuteAsync(async () => await getPrintersTask);
+              .ExecuteAsync(async () => await getPrintersTask());
 
             // Publishes an Error loading message even after a successful fetch.
             _messenger.Publish(new LoadingMessage(this)
