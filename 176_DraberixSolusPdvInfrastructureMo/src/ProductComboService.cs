@@ -58,21 +58,21 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
                 returnProductsComboData = temp;
             }
 
-            Task<IEnumerable<ProductComboModel>> getProductsComboTask;
+            Func<Task<IEnumerable<ProductComboModel>>> getProductsComboTask;
 
             switch (priority)
             {
                 case Priority.Background:
-                    getProductsComboTask = _apiService.Background.GetProductsCombo(companyId);
+                    getProductsComboTask = () => _apiService.Background.GetProductsCombo(companyId);
                     break;
                 case Priority.UserInitiated:
-                    getProductsComboTask = _apiService.UserInitiated.GetProductsCombo(companyId);
+                    getProductsComboTask = () => _apiService.UserInitiated.GetProductsCombo(companyId);
                     break;
                 case Priority.Speculative:
-                    getProductsComboTask = _apiService.Speculative.GetProductsCombo(companyId);
+                    getProductsComboTask = () => _apiService.Speculative.GetProductsCombo(companyId);
                     break;
                 default:
-                    getProductsComboTask = _apiService.UserInitiated.GetProductsCombo(companyId);
+                    getProductsComboTask = () => _apiService.UserInitiated.GetProductsCombo(companyId);
                     break;
             }
 
@@ -82,11 +82,10 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
                 return returnProductsComboData;
 
             // Retries only on WebException, up to 5 times, waiting 2^retry seconds (2, 4, 8, 16,
-            // 32; about 62s total). Each retry awaits the same task created above, so a faulted
-            // task rethrows its stored exception rather than issuing a new request.
+            // 32; about 62s total). Each attempt issues a new request.
             var repsonse = await Polly.Policy.Handle<System.Net.WebException>()
           .WaitAndRetryAsync(5, retry => TimeSpan.FromSeconds(Math.Pow(2, retry)))
-          .ExecuteAsync(async () => { return await getProductsComboTask; });
+          .ExecuteAsync(async () => { return await getProductsComboTask(); });
 
 
             // Steps and Items stay null when the server sends null, and they are lazy projections
