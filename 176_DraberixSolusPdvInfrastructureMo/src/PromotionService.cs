@@ -82,6 +82,7 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
                 {
                     if (!item.IsCombo)
                     {
+                        var counted = false;
                         foreach (var promotion in promotions.Where(p => p.Offers != null))
                         {
                             var offer = promotion.Offers.FirstOrDefault(o => o.ProductId == item.ProductId);
@@ -95,7 +96,9 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
                                 // for the merged entry.
                                 if (index >= 0 && currentPromotions[index].OfferTypeCode != (int)EnumPromotions.EnumPromotionTypes.ProgressiveDiscount)
                                 {
-                                    currentPromotions[index].TotalQuantity += item.Quantity;
+                                    if (!counted)
+                                        currentPromotions[index].TotalQuantity += item.Quantity;
+                                    counted = true;
 
                                 }
                                 else
@@ -115,6 +118,7 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
                                             Name = promotion.Name,
                                             ProductName = offer.ProductName
                                         });
+                                    counted = true;
                                 }
                             }
                         }
@@ -219,9 +223,9 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
 
         public async Task<IEnumerable<PromotionModel>> GetRemotePromotionsAsync(Priority priority, int companyId)
         {
+            IEnumerable<PromotionModel> promotions = null;
             try
             {
-                IEnumerable<PromotionModel> promotions = null;
                 // The cached list is read up front so it can be returned when the device is
                 // offline.
                 var cacheKeys = await Akavache.BlobCache.UserAccount.GetAllKeys().FirstOrDefaultAsync();
@@ -233,23 +237,22 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
                     }
                 }
 
-                Task<IEnumerable<PromotionModel>> getPromotionsTask;
+                Func<Task<IEnumerable<PromotionModel>>> getPromotionsTask;
                 switch (priority)
                 {
                     case Priority.Background:
-                        // The request task is created here, before the connectivity check, so the
-                        // call is already started; the retry policy awaits this same task rather
-                        // than issuing new requests.
-                        getPromotionsTask = _apiService.Background.GetPromotions(companyId);
+                        // The request is chosen here and started by the retry policy, which
+                        // issues a new request on each attempt.
+                        getPromotionsTask = () => _apiService.Background.GetPromotions(companyId);
                         break;
                     case Priority.UserInitiated:
-                        getPromotionsTask = _apiService.UserInitiated.GetPromotions(companyId);
+                        getPromotionsTask = () => _apiService.UserInitiated.GetPromotions(companyId);
                         break;
                     case Priority.Speculative:
-                        getPromotionsTask = _apiService.Speculative.GetPromotions(companyId);
+                        getPromotionsTask = () => _apiService.Speculative.GetPromotions(companyId);
                         break;
                     default:
-                        getPromotionsTask = _apiService.UserInitiated.GetPromotions(companyId);
+                        getPromotionsTask = () => _apiService.UserInitiated.GetPromotions(companyId);
                         break;
                 }
 
@@ -260,7 +263,7 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
                     .Handle<System.Net.WebException>()
                     .WaitAndRetryAsync(5, retry => TimeSpan.FromSeconds(Math.Pow(2, retry)));
 
-                var conversations = await policy.ExecuteAsync(async () => await getPromotionsTask);
+                var conversations = await policy.ExecuteAsync(async () => await getPromotionsTask());
                 promotions = conversations.Select(n =>
                     new PromotionModel
                     {
@@ -308,9 +311,9 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
                     Entity = Entity.Promotions,
                     MessageType = MessageType.Closing
                 });
-                // On any error an empty list is returned, which the cache will store in place of
-                // the earlier promotions.
-                return new List<PromotionModel>();
+                // On any error the promotions read from the cache above are returned, so the
+                // cache keeps them.
+                return promotions ?? new List<PromotionModel>();
             }
         }
     }
