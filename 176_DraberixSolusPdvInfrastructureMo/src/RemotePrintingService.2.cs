@@ -20,9 +20,9 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
                 listOrderPrintingPackage = deliveryOrders.ToList();
 
             int counter = 0;
+            var listPrinterError = new List<string>();
             try
             {
-                var listPrinterError = new List<string>();
 
                 foreach (var package in listOrderPrintingPackage)
                 {
@@ -54,7 +54,10 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
             {
                 if (counter > 0)
                     for (int i = 0; i < counter; i++)
-                        _deliveryPersistRepository.Delete(listOrderPrintingPackage[i].Key);
+                        if (!listPrinterError.Contains(listOrderPrintingPackage[i].Package.Printer.IpAddress)
+                            && !listPrinterError.Contains(listOrderPrintingPackage[i].Package.Printer.WindowsPrinterName ?? ""))
+                            _deliveryPersistRepository.Delete(listOrderPrintingPackage[i].Key);
+                throw;
             }
         }
 
@@ -67,9 +70,9 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
                 listRemotePrintingPackage = deliveryRemotePackage.ToList();
 
             int counter = 0;
+            var listPrinterError = new List<string>();
             try
             {
-                var listPrinterError = new List<string>();
 
                 foreach (var package in listRemotePrintingPackage)
                 {
@@ -80,7 +83,7 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
                     else if (listPrinterError.Contains(package.Package.Printer.IpAddress)
                         || listPrinterError.Contains(package.Package.Printer.WindowsPrinterName ?? ""))
                     {
-                        _deliveryRemotePersistRepository.Delete(package.Key);
+                        // Printer failed earlier in this run; keep the package for a later retry.
                     }
                     else
                     {
@@ -105,7 +108,10 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
             {
                 if (counter > 0)
                     for (int i = 0; i < counter; i++)
-                        _deliveryRemotePersistRepository.Delete(listRemotePrintingPackage[i].Key);
+                        if (!listPrinterError.Contains(listRemotePrintingPackage[i].Package.Printer.IpAddress)
+                            && !listPrinterError.Contains(listRemotePrintingPackage[i].Package.Printer.WindowsPrinterName ?? ""))
+                            _deliveryRemotePersistRepository.Delete(listRemotePrintingPackage[i].Key);
+                throw;
             }
         }
     }
