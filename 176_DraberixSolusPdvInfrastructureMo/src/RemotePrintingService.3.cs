@@ -181,10 +181,10 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
                             // origin's name. origin must then be non-null, or this line throws.
                             var nameToUse = string.IsNullOrEmpty(itemStation.PrinterName) ? origin.Name : itemStation.PrinterName;
 
-                            var printer = printerList.First(n => n.StationId == itemStation.stationid && (origin == null || n.OrderOriginName == origin.Name));
+                            var printer = printerList.FirstOrDefault(n => n.StationId == itemStation.stationid && (origin == null || n.OrderOriginName == origin.Name));
 
                             await _remotePrintingService.EnqueuePrintCommandsAsync(printCommandPackage, nameToUse, RemotePrintingTypeView.PrintCommand, Guid.NewGuid().ToString(),
-                             printer.ShouldWaitForConnection, printer.ShouldWaitForPrinter);
+                             printer?.ShouldWaitForConnection ?? printCommand.ShouldWaitForConnection, printer?.ShouldWaitForPrinter ?? printCommand.ShouldWaitForPrinter);
 
                             break;
                         }
@@ -426,11 +426,11 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
                          {
                              case PrintPackageSource.Tcp:
                                  {
-                                     // printCommandList.First() throws when every item went down
-                                     // the restricted path, because each one has been removed from
-                                     // the list above. The delivery id is only read from the first
+                                     // When every item went down the restricted path, each one has
+                                     // been removed from the list above, so the first restricted item
+                                     // is used. Otherwise the delivery id is read from the first
                                      // remaining item.
-                                     var printerValue = printCommandList.First().PrintDeliveryId;
+                                     var printerValue = (printCommandList.FirstOrDefault() ?? restrictedTypeItems.First()).PrintDeliveryId;
 
                                      await _remotePrintingTcpServce.SendAsync(printerValue, printer, "PrintDeliveryId");
 
@@ -439,7 +439,7 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
 
                              case PrintPackageSource.Queue:
                                  {
-                                     await _remotePrintingService.BroadcastAsync(printCommandList.First().PrintDeliveryId, package.DeliveryIdentifier.ToString(), RemotePrintingTypeView.PrintDeliveryId, posOriginName);
+                                     await _remotePrintingService.BroadcastAsync((printCommandList.FirstOrDefault() ?? restrictedTypeItems.First()).PrintDeliveryId, package.DeliveryIdentifier.ToString(), RemotePrintingTypeView.PrintDeliveryId, posOriginName);
 
                                      break;
                                  }
