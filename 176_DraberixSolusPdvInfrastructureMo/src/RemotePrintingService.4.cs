@@ -57,7 +57,7 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
                             // First printer set: printers whose origin name equals posOriginName,
                             // ignoring case and accents. The filter runs on every printer before
                             // the null check on posOrigin below.
-                            var productPrinters = orderCenterItemSubModel.Printers?.Where(n => n.OrderOriginName.ToUpper().RemoveAccents() == posOrigin.ToUpper().RemoveAccents()).ToList();
+                            var productPrinters = orderCenterItemSubModel.Printers?.Where(n => n.OrderOriginName?.ToUpper().RemoveAccents() == posOrigin?.ToUpper().RemoveAccents()).ToList();
                             // The null check on posOrigin sits after the filter above. Moving it
                             // earlier would not change which printers match, only when the check
                             // happens.
@@ -285,7 +285,7 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
                         // Item without sub-items: the same two printer sets are applied to the
                         // item itself. Combo quantity and observation are not set here, because
                         // there is no parent line.
-                        var productPrinters1 = orderCenterItemModel.Printers?.Where(n => n.OrderOriginName.ToUpper().RemoveAccents() == posOrigin.ToUpper().RemoveAccents()).ToList();
+                        var productPrinters1 = orderCenterItemModel.Printers?.Where(n => n.OrderOriginName?.ToUpper().RemoveAccents() == posOrigin?.ToUpper().RemoveAccents()).ToList();
                         // posOrigin is checked only after the filter above has run.
                         if (productPrinters1?.Count > 0 && posOrigin != null)
                         {
@@ -507,7 +507,7 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
                         {
                             // Origin-matched printers, compared ignoring case and accents.
                             // posOrigin is checked only after the filter runs.
-                            var productPrinters = orderCenterItemSubModel.Printers?.Where(n => n.OrderOriginName.ToUpper().RemoveAccents() == posOrigin.ToUpper().RemoveAccents()).ToList();
+                            var productPrinters = orderCenterItemSubModel.Printers?.Where(n => n.OrderOriginName?.ToUpper().RemoveAccents() == posOrigin?.ToUpper().RemoveAccents()).ToList();
                             if (productPrinters?.Count > 0 && posOrigin != null)
                             {
                                 // "TELA" printers are skipped in cancellations too.
@@ -695,7 +695,7 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
                     else
                     {
                         // Cancelled item without sub-items, origin-matched printers first.
-                        var productPrinters = orderCenterItemModel.Printers?.Where(n => n.OrderOriginName.ToUpper().RemoveAccents() == posOrigin.ToUpper().RemoveAccents()).ToList();
+                        var productPrinters = orderCenterItemModel.Printers?.Where(n => n.OrderOriginName?.ToUpper().RemoveAccents() == posOrigin?.ToUpper().RemoveAccents()).ToList();
                         if (productPrinters?.Count > 0 && posOrigin != null)
                         {
                             // "TELA" printers are skipped.
