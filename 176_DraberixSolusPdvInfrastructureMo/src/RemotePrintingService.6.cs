@@ -56,7 +56,7 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
                         // details for the ticket.
                         var p = printers.FirstOrDefault(n => n.Id == printer.PrinterId);
                         // Printers of type TELA get no ticket. The compare ignores case.
-                        if (p.PrinterTypeName.ToUpper() != "TELA")
+                        if (p != null && p.PrinterTypeName.ToUpper() != "TELA")
                         {
                             // A new ticket is opened in three cases: nothing has been built yet,
                             // split mode is on, or this printer and channel have no ticket yet.
@@ -283,7 +283,7 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
                         // The printer is looked up by id as above.
                         var p = printers.FirstOrDefault(n => n.Id == printer.PrinterId);
                         // TELA printers are skipped here too.
-                        if (p.PrinterTypeName.ToUpper() != "TELA")
+                        if (p != null && p.PrinterTypeName.ToUpper() != "TELA")
                         {
                             // Existing all-channel tickets are recognised by a null Origin.
                             // Tickets for the same printer made in the channel block have a
