@@ -603,7 +603,7 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
                 // Every other order is named order_ and every non-order is named sale_.
                 var typeFile = sale.IsOrder ? movement == "creditSale_" ? "creditSale_" : "order_" : "sale_";
 
-                System.IO.File.WriteAllText(path + typeFile + (sale.OperationOrderCode == null ? movement : sale.OperationOrderCode.ToString()) + "_" + sale.CashierOpeningId + ".json", JsonConvert.SerializeObject(sale));
+                System.IO.File.WriteAllText(path + typeFile + (sale.OperationOrderCode == null ? movement + sale.Id : sale.OperationOrderCode.ToString()) + "_" + sale.CashierOpeningId + ".json", JsonConvert.SerializeObject(sale));
 
                 // Pruning walks year, month and day folders. Files emitted 30 or more days ago are
                 // deleted, and empty folders are removed one level per save, because a parent is
@@ -768,11 +768,11 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
 
                 return Task.FromResult(sale);
             }
-            catch
+            catch (Exception ex)
             {
-                // On any exception this returns a null Task, not a Task holding null. A caller
-                // that awaits it gets a NullReferenceException.
-                return null;
+                // On any exception this returns a faulted Task, so a caller that awaits it
+                // sees the original exception.
+                return Task.FromException<SaleModel>(ex);
             }
         }
 
@@ -1186,7 +1186,7 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
             {
                 operationState.CurrentNfceReceiptSeries = operationState.Pos.NfceSerialNumber?.ToString();
             }
-            else if (operationState.NfceReceiptNumberInitial > 0 && operationState.NfceReceiptNumberInitial == (operationState.Pos.NfceReceiptNumber))
+            else if (operationState.NfceReceiptNumberInitial > 0 && operationState.NfceReceiptNumberInitial == Math.Max(operationState.Pos.NfceReceiptNumber.GetValueOrDefault(1), 1))
             {
                 if (operationState.CurrentNfceReceiptNumber <= operationState.NfceReceiptNumberInitial)
                 {
@@ -1198,8 +1198,8 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
                 }
             }
 
-            // With no POS number set, numbering starts at 1.
-            operationState.NfceReceiptNumberInitial = operationState.Pos.NfceReceiptNumber.GetValueOrDefault(1);
+            // With no POS number set, or zero, numbering starts at 1.
+            operationState.NfceReceiptNumberInitial = Math.Max(operationState.Pos.NfceReceiptNumber.GetValueOrDefault(1), 1);
             operationState.CurrentNfceReceiptNumber = operationState.NfceReceiptNumberInitial;
 
             return operationState.NfceReceiptNumberInitial;
