@@ -55,17 +55,13 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
                 priority == Priority.UserInitiated ? _apiService.UserInitiated :
                 priority == Priority.Speculative ? _apiService.Speculative :
                 _apiService.UserInitiated;
-            // The request is started here, before the connectivity check, so it is issued even
-            // when the device turns out to be offline.
-            var getGetServiceChargeTask = get.GetServiceCharge(companyId);
-
             if (!await _connectivityService.IsConnected())
                 return blobCache;
 
             var serviceCharges = await Policy.Handle<WebException>()
                 .WaitAndRetryAsync(5,
                     retry => TimeSpan.FromSeconds(Math.Pow(2, retry)))
-                .ExecuteAsync(async () => await getGetServiceChargeTask);
+                .ExecuteAsync(async () => await get.GetServiceCharge(companyId));
 
             // The mapped rates are ordered by Value, lowest first.
             blobCache = serviceCharges?.Select(n => new ServiceChargeModel
