@@ -11,13 +11,15 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
         /// One flag governs every timer this instance started, so Stop ends all of them.
         /// </summary>
         private bool _shouldContinue = true;
+        private int _generation;
         public Task CreateTimer(TimeSpan interval, Action handler)
         {
           // The timer repeats while the callback returns true; the flag is read after handler
           // runs, so one more tick can fire after Stop.
+          var generation = _generation;
           Device.StartTimer(interval, () => {
               handler();
-              return _shouldContinue;
+              return _shouldContinue && generation == _generation;
           });
 
           return Task.CompletedTask;
@@ -29,6 +31,7 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
         public Task RestartMobileAndroid(TimeSpan interval, Action handler)
         {
             // Reset before scheduling; otherwise the new timer would end after its first tick.
+            _generation++;
             _shouldContinue = true;
             return CreateTimer(interval, handler);
         }
