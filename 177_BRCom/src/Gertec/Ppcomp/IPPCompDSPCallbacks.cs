@@ -92,7 +92,7 @@ namespace BR.Com.Gertec.Ppcomp {
 
 		// Metadata.xml XPath field reference: path="/api/package[@name='br.com.gertec.ppcomp']/class[@name='IPPCompDSPCallbacks']/field[@name='DSP_F_RIGHT']"
 		[Register ("DSP_F_RIGHT")]
-		public const int DspFRight = 4096;
+		public const int DspFRight = 8192;
 
 		// Metadata.xml XPath field reference: path="/api/package[@name='br.com.gertec.ppcomp']/class[@name='IPPCompDSPCallbacks']/field[@name='DSP_F_SHOWIMAGE']"
 		[Register ("DSP_F_SHOWIMAGE")]
