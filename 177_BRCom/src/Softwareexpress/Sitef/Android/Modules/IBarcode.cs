@@ -6,7 +6,7 @@ namespace BR.Com.Softwareexpress.Sitef.Android.Modules
 {
     // Metadata.xml XPath interface reference: path="/api/package[@name='br.com.softwareexpress.sitef.android.modules']/interface[@name='IBarcode']"
     [Register ("br/com/softwareexpress/sitef/android/modules/IBarcode", "", "BR.Com.Softwareexpress.Sitef.Android.Modules.IBarcodeInvoker")]
-    public interface IBarcode : IJavaObject {
+    public partial interface IBarcode : IJavaObject {
     
     	// This is type with default lifetime (Local on Android)
     	// Metadata.xml XPath method reference: path="/api/package[@name='br.com.softwareexpress.sitef.android.modules']/interface[@name='IBarcode']/method[@name='getBarcodeType' and count(parameter)=0]"
