@@ -300,8 +300,8 @@ namespace BR.Com.Softwareexpress.Sitef.Android
         /// Several values share bits and act as fields packed into one int: DspFIconmask 255 covers
         /// the low byte, DspFAlignmask 12288 covers 4096 and 8192, and DspFTxtnmask 983040 covers
         /// bits 16 to 19. For example DspFTxtinspsc 196608 is 3 × 65536, a value inside that text
-        /// field, not a single flag. DspFRight and DspFCenter both equal 4096, so the two cannot be
-        /// told apart.
+        /// field, not a single flag. DspFRight 8192 and DspFCenter 4096 are distinct values within
+        /// the alignment field.
         /// </summary>
         public static class InterfaceConsts {
 
@@ -381,7 +381,7 @@ namespace BR.Com.Softwareexpress.Sitef.Android
 
             // Metadata.xml XPath field reference: path="/api/package[@name='br.com.softwareexpress.sitef.android']/class[@name='PPFragmentGpos700']/field[@name='DSP_F_RIGHT']"
             [global::Android.Runtime.Register ("DSP_F_RIGHT")]
-            public const int DspFRight = (int) 4096;
+            public const int DspFRight = (int) 8192;
 
             // Metadata.xml XPath field reference: path="/api/package[@name='br.com.softwareexpress.sitef.android']/class[@name='PPFragmentGpos700']/field[@name='DSP_F_CENTER']"
             [global::Android.Runtime.Register ("DSP_F_CENTER")]
