@@ -934,11 +934,11 @@ namespace Draberix.Solus.SRV.Host
                     {
 
 
+                        StaticVariables.ServicoExecutando = true;
+
                         IniciarProcessoSolus();
 
                         IniciarProcessoSynoza();
-
-                        StaticVariables.ServicoExecutando = true;
                         if (config.EnableLogTrace)
                         {
                             Global.GravaLogInfo("Serviço iniciado");
