@@ -1043,12 +1043,12 @@ namespace Draberix.Solus.SRV.Host
                 // each target path. With logical name "X" and database "Loja", D:\Dados\Db\X.mdf
                 // becomes D:\Dados\Db\Loja.mdf. The log path is also searched for the data file's
                 // logical name, so X_log.ldf becomes Loja_log.ldf.
-                string queryRestoreDatabase = @"DECLARE @SQL NVARCHAR(MAX); SET @SQL = 'USE MASTER; RESTORE DATABASE " + UcConfigDbSolus.DefaultDbName +
+                string queryRestoreDatabase = @"DECLARE @SQL NVARCHAR(MAX); SET @SQL = 'USE MASTER; RESTORE DATABASE ' + QUOTENAME('" + UcConfigDbSolus.DefaultDbName.Replace("'", "''") + "') + '" +
                                                                                                         " FROM DISK = ' + QUOTENAME('" + caminhoArquivoTemporario + "','''') + ' WITH MOVE ' + QUOTENAME('" +
                                                                                                         logicalName + "','''') + ' TO ' + QUOTENAME(REPLACE('" + dirFileADatabase + "', '" +
-                                                                                                        logicalName + "', '" + UcConfigDbSolus.DefaultDbName +
+                                                                                                        logicalName + "', '" + UcConfigDbSolus.DefaultDbName.Replace("'", "''") +
                                                                                                         "'),'''') + ', MOVE ' + QUOTENAME('" + logicalName2 + "','''') + ' TO ' +" +
-                                                                                                        " QUOTENAME(REPLACE('" + dirFileDatabaseL + "', '" + logicalName + "', '" + UcConfigDbSolus.DefaultDbName +
+                                                                                                        " QUOTENAME(REPLACE('" + dirFileDatabaseL + "', '" + logicalName + "', '" + UcConfigDbSolus.DefaultDbName.Replace("'", "''") +
                                                                                                         "'),'''') + ';' EXEC sp_executesql @SQL";
                 _BdConexao.ExecuteNonQuery(queryRestoreDatabase);
                 string erroScript = "";
