@@ -23,7 +23,7 @@ namespace Draberix.Solus.SRV.Host
         public Window Owner { get; set; }
         public int IdEmpresa { get; set; }
         public DatabaseConnection DbCon { get; set; }
-        private bool reprocessando = false;
+        private volatile bool reprocessando = false;
         private bool passouLoad = false;
         private string caminhoServerFiles = "";
         /// <summary>
@@ -450,8 +450,8 @@ namespace Draberix.Solus.SRV.Host
 
                 List<ArquivoSynozaItem> lstProc = new List<ArquivoSynozaItem>();
                 List<ArquivoSynozaItem> lstNaoProc = new List<ArquivoSynozaItem>();
-                DateTime dtDe = ((string)this.txtDataEmissaoDe.Text).ToDateTime();
-                DateTime dtAte = ((string)this.txtDataEmissaoAte.Text).ToDateTime();
+                DateTime dtDe = this.Dispatcher.Invoke(() => ((string)this.txtDataEmissaoDe.Text).ToDateTime());
+                DateTime dtAte = this.Dispatcher.Invoke(() => ((string)this.txtDataEmissaoAte.Text).ToDateTime());
 
                 var caminho = caminhoServerFiles;
                 FNC.VerificaBarraDir(ref caminho);
@@ -477,8 +477,10 @@ namespace Draberix.Solus.SRV.Host
                     ClearList();
                     lstProc = RetornaArquivos(caminhoProc, dtDe, dtAte);
                     lstNaoProc = RetornaArquivos(caminhoNaoProc, dtDe, dtAte);
-                    this.txtNumArquivosNaoProcessados.Text = lstNaoProc.Count.ToString();
-                    this.txtNumArquivosProcessados.Text = lstProc.Count.ToString();
+                    this.Dispatcher.Invoke(() => {
+                        this.txtNumArquivosNaoProcessados.Text = lstNaoProc.Count.ToString();
+                        this.txtNumArquivosProcessados.Text = lstProc.Count.ToString();
+                    });
 
 
                     var servico = new ServiceSynoza();
@@ -892,7 +894,7 @@ namespace Draberix.Solus.SRV.Host
                 // Only the processed list and the counters are refreshed. The not-processed list
                 // keeps the error rows added during the run, so they stay visible under the
                 // summary.
-                this.Pesquisar(false, true, true);
+                this.Dispatcher.Invoke(() => this.Pesquisar(false, true, true));
                 // With 10 files listed, 1 failing to load, 2 returning false and 7 succeeding, the
                 // box shows Total 10, Falhas 3, Processados 7. Total is the count taken before the
                 // run, so after a stop Falhas plus Processados can be lower than Total.
@@ -975,7 +977,11 @@ namespace Draberix.Solus.SRV.Host
             }
             // Selects the not-processed tab so the rows added during the run are in view.
             this.tbiNaoProcessados.IsSelected = true;
-            this.Reprocessar();
+            reprocessando = true;
+            var thread = new Thread(this.Reprocessar);
+            thread.IsBackground = true;
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
         }
 
         #endregion
