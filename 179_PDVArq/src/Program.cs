@@ -994,7 +994,7 @@ namespace PDV.Arq
                     if (dirs[c1].FullName != pastaAtual && dirs[c1].Name.ToLower() != "backup")
                     {
                         DirectoryInfo dirsFile = new DirectoryInfo(dirs[c1].FullName);
-                        FileInfo[] files = dirsFile.GetFiles();
+                        FileInfo[] files = dirsFile.GetFiles("*", SearchOption.AllDirectories);
                         if(files.Count() < 1)
                             dirs[c1].Delete(true);
                     }
