@@ -487,7 +487,7 @@ namespace PDV.SYNOZA
                     carga_em_consumoTemp = dsTemp.Tables[0].Rows[0]["carga_em_consumo"].ConvertTo<bool>();
 
                     // verifica se esta em consumo ou se está atualizado
-                    if (carga_em_consumoTemp || dhAlteracao < datahorapdvTemp)
+                    if (carga_em_consumoTemp || dhAlteracao > datahorapdvTemp)
                     {
                         salvar = true;
                         comandoSql = @" update carga_pdv set  datahora_envio_carga = @datahora_envio_carga, carga_em_consumo = @carga_em_consumo,  datahora_carga_consumida=@datahora_carga_consumida" + 
