@@ -527,7 +527,8 @@ namespace PDV.SYNOZA
                             if (idCnfPgtoCond != -1)
                             {
                                 long IdLancFinTitulo;
-                                if (GravaPdvVendaCfFinanceiro(item.LancFin, Coo, out IdLancFinTitulo, ref nrParcela, nomeArquivo))
+                                ret = GravaPdvVendaCfFinanceiro(item.LancFin, Coo, out IdLancFinTitulo, ref nrParcela, nomeArquivo);
+                                if (ret)
                                 {
                                     // An id of -1 leaves id_lanc_fin_titulo unset on the
                                     // instalment row.
