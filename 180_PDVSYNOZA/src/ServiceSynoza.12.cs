@@ -2,6 +2,7 @@ using System;
 using System.CodeDom.Compiler;
 using System.Diagnostics.CodeAnalysis;
 using System.Dynamic;
+using System.Globalization;
 using System.Linq;
 using System.Reactive.Disposables;
 using System.Reactive.Threading.Tasks;
@@ -209,7 +210,7 @@ namespace PDV.SYNOZA
                         sql = " select id_pdv_venda_cf from exp_pdv_venda_cf " +
                         " where id_empresa = " + _idEmpresa.ToString() + " and " +
                         " cod_pdv = " + codpdv.ToString() + " " +
-                        " and datahora_emissao = '" + dtCupom.ToString() + "' " +
+                        " and CONVERT(VARCHAR(19), datahora_emissao, 120) = '" + dtCupom.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) + "' " +
                         " and id_operador_caixa = " + arquivo.Cancelamento.CodOperador.ToString();
 
                         var dsVendaCf = dbcon.GetDataSet(sql);
