@@ -125,7 +125,8 @@ namespace PDV.SYNOZA
             // Input is blocked until blockInput(false) just before the return. Every path between
             // the two calls must reach that call.
             Draberix.ElsaVo.Business.clsRetornoCargaTabelas.blockInput(true);
-
+            try
+            {
             Draberix.ElsaVo.Business.clsRetornoCargaTabelas objRV = instanciarRV(out msg, out retorno);
             if (!retorno)
             {
@@ -160,7 +161,11 @@ namespace PDV.SYNOZA
                 msg = msgRetorno + Environment.NewLine + msgOpe + Environment.NewLine + msgProd + Environment.NewLine + msgEstados + Environment.NewLine + msgRetorno2;
             }
      
-            Draberix.ElsaVo.Business.clsRetornoCargaTabelas.blockInput(false);
+            }
+            finally
+            {
+                Draberix.ElsaVo.Business.clsRetornoCargaTabelas.blockInput(false);
+            }
 
             return retorno;
 
@@ -174,7 +179,8 @@ namespace PDV.SYNOZA
             bool retorno = false;
 
             Draberix.ElsaVo.Business.clsRetornoCargaTabelas.blockInput(true);
-
+            try
+            {
             nsu = "";
             infoRecarga = new List<object>();
             Draberix.ElsaVo.Business.clsRetornoCargaTabelas obRV = instanciarRV(out msg, out retorno);
@@ -206,10 +212,17 @@ namespace PDV.SYNOZA
                             retorno = false;
                         }
                     }
+                    else
+                    {
+                        retorno = false;
+                    }
                 }
             }
-
-            Draberix.ElsaVo.Business.clsRetornoCargaTabelas.blockInput(false);
+            }
+            finally
+            {
+                Draberix.ElsaVo.Business.clsRetornoCargaTabelas.blockInput(false);
+            }
 
             return retorno;
 
@@ -239,13 +252,11 @@ namespace PDV.SYNOZA
                     // happen only after the confirmation exchange succeeded.
                     if (codRetorno != 1)
                     {
-                        if (obRV.AtualizaConfirmacaoRecarga(codCompra))
-                            retorno = true;
+                        retorno = obRV.AtualizaConfirmacaoRecarga(codCompra);
                     }
                     else
                     {
-                        if(obRV.CancelarRecarga(codCompra))
-                            retorno = true;
+                        retorno = obRV.CancelarRecarga(codCompra);
                     }
                 }
 
