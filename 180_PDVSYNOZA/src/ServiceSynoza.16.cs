@@ -721,7 +721,7 @@ namespace PDV.SYNOZA
                             arq100.CfItem[i].VlrDescontoTotal = ((!item.Prod.Inativo)
                                 ? Math.Abs(item.VlrRateado) + arq100.CfItem[i].VlrDesconto
                                 : arq100.CfItem[i].VlrDesconto);
-                            arq100.CfItem[i].VlrLiquido -= arq100.CfItem[i].VlrDescontoTotal;
+                            arq100.CfItem[i].VlrLiquido -= arq100.CfItem[i].VlrDescontoTotal - arq100.CfItem[i].VlrDesconto;
                             i = i + 1;
                         }
                     }
@@ -762,6 +762,8 @@ namespace PDV.SYNOZA
                     }
                 }
             }
+            if (produtosvenda.Count == 0)
+                return true;
             //consultar no banco os produtos que estão na relação com a venda
             System.Data.DataSet ds = dbcon.GetDataSet("select descricao from imp_cad_produto where descricao in (" + String.Join(",", produtosvenda.ToArray()) + ")");
             //converte o resultado em uma lista apenas com a descrição
