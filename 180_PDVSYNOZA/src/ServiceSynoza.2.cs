@@ -108,7 +108,7 @@ namespace PDV.SYNOZA
                         if (listCommands.FindAll(y => y.Equals("_delete_cad_produto_codbarra")).Count > 0) temp.Remove("_insert_cad_produto_codbarra");
                         if (listCommands.FindAll(y => y.Equals("_delete_cad_produto_embalagem")).Count > 0) temp.Remove("_insert_cad_produto_embalagem");
                         if (listCommands.FindAll(y => y.Equals("_delete_cad_produto_auxiliar")).Count > 0) temp.Remove("_insert_cad_produto_auxiliar");
-                        if (listCommands.FindAll(y => y.Equals("_delete_promocao_item")).Count > 0) temp.Remove("_insert_cad_promocao_item");
+                        if (listCommands.FindAll(y => y.Equals("_delete_promocao_item")).Count > 0) temp.Remove("_insert_promocao_item");
                         if (listCommands.FindAll(y => y.Equals("_delete_promocao")).Count > 0) temp.Remove("_insert_promocao");
 
                         if (listCommands.FindAll(y => y.Equals("_delete_cad_observacao_prod")).Count > 0) temp.Remove("_insert_cad_observacao_prod");
