@@ -139,7 +139,7 @@ namespace PDV.SYNOZA
                         for (int i = 0; i < qtdRegistros; i++)
                         {
                             string cm = "";
-                            if (listas[0].Count > 0 && listas[0][0].Count > 0 && listas[0][0][0].Contains("set term"))
+                            if (listas[0].Count > i && listas[0][i].Count > 0 && listas[0][i][0].Contains("set term"))
                             {
                                 cm = "";
                                 concatena = true;
