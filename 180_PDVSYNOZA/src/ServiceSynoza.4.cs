@@ -569,7 +569,7 @@ namespace PDV.SYNOZA
             "   and pes_con.id_pessoa_contato = " +
             "       (select top (1) c.id_pessoa_contato " +
             "       from cad_tipo_contato t, cad_pessoa_contato c " +
-            "       where c.id_tipo_contato = t.id_tipo_contato and t.nome = 'principal') " +
+            "       where c.id_tipo_contato = t.id_tipo_contato and t.nome = 'principal' and c.id_pessoa = pes.id_pessoa) " +
 
             " left outer join cad_tipo_endereco tip_end on  tip_end.nome like 'principal' " +
 
@@ -579,7 +579,7 @@ namespace PDV.SYNOZA
             "   and pes_end.id_pessoa_endereco = " +
             "       (select top (1) e.id_pessoa_endereco " +
             "       from cad_tipo_endereco t, cad_pessoa_endereco e " +
-            "       where e.id_tipo_endereco = t.id_tipo_endereco and t.nome = 'principal') " +
+            "       where e.id_tipo_endereco = t.id_tipo_endereco and t.nome = 'principal' and e.id_pessoa = pes.id_pessoa) " +
 
             " left outer join cad_estado est on est.cod_bacen = pes_end.cod_bacen " +
             "   and est.uf = pes_end.uf ";
