@@ -254,7 +254,9 @@ namespace PDV.SYNOZA
             VerificaErroCarregamento(lstProcessamento);
 
             // Withdrawals are recorded in emission order across all terminals.
-            List<Arquivo102> xmlParsed = listaArquivo102.OrderBy(arq => arq.Sangria.DatahoraEmissao).ToList();
+            List<int> ordem = Enumerable.Range(0, listaArquivo102.Count).OrderBy(k => listaArquivo102[k].Sangria.DatahoraEmissao).ToList();
+            List<Arquivo102> xmlParsed = ordem.Select(k => listaArquivo102[k]).ToList();
+            nomeArquivo = ordem.Select(k => nomeArquivo[k]).ToList();
 
             int qtdRegXml = xmlParsed.Count();
 
@@ -335,7 +337,9 @@ namespace PDV.SYNOZA
             VerificaErroCarregamento(lstProcessamento);
 
             // ordenar pela data de movimento, e Cancelado de modo decrescente, para que os registro da venda sejam processados primeiro antes do cancelamento
-            List<Arquivo106> xmlParsed = listaArquivo106.OrderBy(arq => arq.Cnf.DataMovto).ThenByDescending(arq => arq.Cnf.Cancelado).ToList();
+            List<int> ordem = Enumerable.Range(0, listaArquivo106.Count).OrderBy(k => listaArquivo106[k].Cnf.DataMovto).ThenByDescending(k => listaArquivo106[k].Cnf.Cancelado).ToList();
+            List<Arquivo106> xmlParsed = ordem.Select(k => listaArquivo106[k]).ToList();
+            nomeArquivo = ordem.Select(k => nomeArquivo[k]).ToList();
 
             int qtdRegXml = xmlParsed.Count();
             int i = 0;
@@ -428,7 +432,9 @@ namespace PDV.SYNOZA
                     VerificaErroCarregamento(lstProcessamento);
 
                     // ordenar pela data de movimento, e Cancelado de modo decrescente, para que os registro da venda sejam processados primeiro antes do cancelamento
-                    List<Arquivo100> xmlParsedP = listaArquivo100P.OrderBy(arq => arq.Cf.DataMovto).ThenBy(arq => arq.Cf.DatahoraEmissao).ThenByDescending(arq => arq.Cf.Cancelado).ToList();
+                    List<int> ordemP = Enumerable.Range(0, listaArquivo100P.Count).OrderBy(k => listaArquivo100P[k].Cf.DataMovto).ThenBy(k => listaArquivo100P[k].Cf.DatahoraEmissao).ThenByDescending(k => listaArquivo100P[k].Cf.Cancelado).ToList();
+                    List<Arquivo100> xmlParsedP = ordemP.Select(k => listaArquivo100P[k]).ToList();
+                    nomeArquivo = ordemP.Select(k => nomeArquivo[k]).ToList();
                     int qtdRegXmlP = xmlParsedP.Count();
 
                     int j = 0;
@@ -465,7 +471,9 @@ namespace PDV.SYNOZA
                     VerificaErroCarregamento(lstProcessamento);
 
                     // ordenar pela data de movimento, e Cancelado de modo decrescente, para que os registro da venda sejam processados primeiro antes do cancelamento
-                    List<Arquivo100> xmlParsed = listaArquivo100.OrderBy(arq => arq.Cf.DataMovto).ThenBy(arq => arq.Cf.DatahoraEmissao).ThenByDescending(arq => arq.Cf.Cancelado).ToList();
+                    List<int> ordem = Enumerable.Range(0, listaArquivo100.Count).OrderBy(k => listaArquivo100[k].Cf.DataMovto).ThenBy(k => listaArquivo100[k].Cf.DatahoraEmissao).ThenByDescending(k => listaArquivo100[k].Cf.Cancelado).ToList();
+                    List<Arquivo100> xmlParsed = ordem.Select(k => listaArquivo100[k]).ToList();
+                    nomeArquivo = ordem.Select(k => nomeArquivo[k]).ToList();
                     int qtdRegXml = xmlParsed.Count();
 
                     int i = 0;
@@ -622,7 +630,9 @@ namespace PDV.SYNOZA
             // Cancellations run after ProcessarCf and ProcessarCnf in ProcessarEventos, so the
             // sales they cancel are recorded first. Ties on movement date are broken by emission
             // time.
-            List<Arquivo107> xmlParsed = listaArquivo107.OrderBy(arq => arq.Cancelamento.DtMovto).ThenBy(arq => arq.Cancelamento.DatahoraEmissao).ToList();
+            List<int> ordem = Enumerable.Range(0, listaArquivo107.Count).OrderBy(k => listaArquivo107[k].Cancelamento.DtMovto).ThenBy(k => listaArquivo107[k].Cancelamento.DatahoraEmissao).ToList();
+            List<Arquivo107> xmlParsed = ordem.Select(k => listaArquivo107[k]).ToList();
+            nomeArquivo = ordem.Select(k => nomeArquivo[k]).ToList();
 
             int qtdRegXml = xmlParsed.Count();
 
