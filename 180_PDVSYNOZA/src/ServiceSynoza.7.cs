@@ -49,6 +49,8 @@ namespace PDV.SYNOZA
                     //Verifica se teve o processamento do suprimento anterior
                     if (!SuprimentoProcessado(arquivo.Suprimento))
                         continuar = Grava_Pdv_Suprimento(arq_103, out idSuprimento, out processadoAnteriormente);
+                    else
+                        continuar = true;
                 }
                 else
                 {
@@ -281,6 +283,12 @@ namespace PDV.SYNOZA
                                 foreach (ArqPdvFecCaixaProd objProd in arquivo.FechaCxProduto)
                                 {
                                     continuar = GravaPdvFechCaixaProduto(idFech, objProd, arquivo.nomeArquivo, out idPdvFechCaixaProduto);
+                                    if (!continuar)
+                                    {
+                                        //Desfazer inserção
+                                        DesfazerProcessamentoFechamento(idFech);
+                                        return continuar;
+                                    }
                                 }
 
                                 if (continuar)
@@ -288,6 +296,12 @@ namespace PDV.SYNOZA
                                     foreach (ArqPdvFecCaixaTipo item in arquivo.FechaCxTipo)
                                     {
                                         continuar = GravaPdvFechCaixaTipo(idFech, item, arquivo.nomeArquivo, idPdvFechCaixaProduto);
+                                        if (!continuar)
+                                        {
+                                            //Desfazer inserção
+                                            DesfazerProcessamentoFechamento(idFech);
+                                            return continuar;
+                                        }
                                     }
                                 }
 
