@@ -409,7 +409,10 @@ namespace PDV.SYNOZA
                                 {
                                     lOk = GravaSangriaPgto(IdPdvSangria, sangria, item, arquivo.nomeArquivo);
                                     if (!lOk)
+                                    {
                                         DesfazerProcessamentoSangria(IdPdvSangria);
+                                        break;
+                                    }
                                 }
 
                                 // Keeps the highest withdrawal id written during this run.
@@ -544,6 +547,7 @@ namespace PDV.SYNOZA
                                     {
                                         idSuprimento = -1;
                                         DesfazerProcessamentoSuprimento(idPdvsuprimento);
+                                        break;
                                     }
                                 }
 
