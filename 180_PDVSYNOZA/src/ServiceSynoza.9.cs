@@ -474,8 +474,11 @@ namespace PDV.SYNOZA
             }
             catch (Exception ex)
             {
+                result = false;
                 string errorMessange = "Exceção ao gravar o arquivo de venda de cupom fiscal " + arquivo.nomeArquivo + ".";
                 TrataExcecao(ex, errorMessange, true);
+                if (CfVenda > 0)
+                    DesfazerProcessamentoCf(CfVenda);
             }
 
             return result;
