@@ -32,6 +32,10 @@ namespace PDV.SYNOZA
             {
                 listaSql.Add(" delete from " + nomeTabela + ";");
             }
+            else if (ListaIds.IsNullOrEmpty())
+            {
+                return listaSql;
+            }
             else if (ListaIds.Count > 1000 || PrimaryKeyComposto)
             {
                 if (ListaIds.Count > 1000 || PrimaryKeyComposto)
