@@ -8,6 +8,7 @@ using PDV.UI.Forms;
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using System.Linq;
 using System.Threading;
 using System.Windows;
@@ -708,9 +709,9 @@ namespace PDV
                 {
                     if (FNC.TentarConectarDbLegacy(false))
                     {
-                        // DTBAIXA gets the server's date without the time, formatted by
-                        // ToShortDateString in the current culture of the PDV process.
-                        string SQLPedido = "UPDATE PEDIDO SET STATUS = 'BT', DTBAIXA = '" + bsPdv.dbLegacy.GetDateTimeServer().ToShortDateString() + "' WHERE CODPEDIDO = " + pedido.CodPedido.ToString();
+                        // DTBAIXA gets the server's date without the time, formatted as yyyyMMdd
+                        // independently of the current culture of the PDV process.
+                        string SQLPedido = "UPDATE PEDIDO SET STATUS = 'BT', DTBAIXA = '" + bsPdv.dbLegacy.GetDateTimeServer().ToString("yyyyMMdd", CultureInfo.InvariantCulture) + "' WHERE CODPEDIDO = " + pedido.CodPedido.ToString();
                         string SQLItens = "UPDATE PEDIDOITEM SET STATUS = 'BT' WHERE CODPEDIDO = " + pedido.CodPedido.ToString();
 
                         // The items are updated only when the order update changed at least one
