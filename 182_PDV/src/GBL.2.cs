@@ -248,7 +248,7 @@ namespace PDV
 
         public static void ExibirTelaPermissaoOperador(int idxItem, out FrmPermOperador frm, string titulo, TipoAcessoOperador tipoAcesso, bool permiteEsc, bool transparente)
         {
-            ExibirTelaPermissaoOperador(-1, out frm, titulo, tipoAcesso, permiteEsc, "", transparente);
+            ExibirTelaPermissaoOperador(idxItem, out frm, titulo, tipoAcesso, permiteEsc, "", transparente);
         }
         public static bool ExibeTelaPermissaoOperador(int idxItem, string titulo, TipoAcessoOperador tipoAcesso, bool permiteEsc)
         {
@@ -884,6 +884,7 @@ namespace PDV
                 // false.
                 retorno = ret.GetValueOrDefault() && ret.HasValue;
             });
+            lista = listaParcelas;
             return retorno;
         }
 
