@@ -707,7 +707,8 @@ namespace PDV
                     }
                 }
 
-                TelaVendaFoco = false;
+                TelaOwner = FrmVendaREF;
+                TelaVendaFoco = true;
             }
             else if (tecla == bsPdv.Teclado.CodConsultaPreco)
             {
@@ -935,7 +936,7 @@ namespace PDV
                                                 // and then 3.
                                                 int sequenciaCancelamento = bsPdv.VendaPdv.listaProd.Count;
 
-                                                foreach (var prodCancelar in __listaItensMontagem)
+                                                foreach (var prodCancelar in __listaItensMontagem.Reverse())
                                                 {
                                                     sequenciaCancelamento--;
 
