@@ -436,6 +436,7 @@ namespace PDV
                                             }
                                         }
                                     } while (tryCancelamento);
+                                    FNC.BlockInput(false);
                                 }
                             }
                             else
