@@ -55,6 +55,12 @@ namespace PDV
                     }
                 }
                 dsp.DisplayInput = dsp.DisplayInput.Remove(dsp.SelectionStart, dsp.SelectionLength);
+                if (keyTeclado == bsPdv.Teclado.CodBackspace.GetValueOrDefault())
+                {
+                    dsp.SelectionStart = dsp.DisplayInput.Length;
+                    e.Handled = true;
+                    return;
+                }
             }
             
 
@@ -483,7 +489,7 @@ namespace PDV
                     {
                         //Valida se data de vencimento do cliente é menor do que o dia da compra
 
-                        dataValVencido = dataValCartao.ToDateTime() < FNC.RetornaDataHoraSistema();
+                        dataValVencido = dataValCartao.ToDateTime() < FNC.RetornaDataHoraSistema().Date;
                     }
                     PreencheConsumidorVenda(ds, valorCli, tipoBusca, dataValVencido);
 
@@ -544,10 +550,10 @@ namespace PDV
             else
             {
                 // With no registered customer, the typed value still becomes the sale's consumer.
-                // It is sent to the printer under the name "CONSUMIDOR".
+                // A typed CPF or CNPJ is sent to the printer under the name "CONSUMIDOR".
                 PreencheConsumidorVenda(ds, valorCli, tipoBusca, false);                
 
-                if (bsPdv.Pdv.UsaEcf)
+                if (bsPdv.Pdv.UsaEcf && (tipoBuscaCli == FrmPedeCliente.TipoBuscaCli.CPF || tipoBuscaCli == FrmPedeCliente.TipoBuscaCli.CNPJ))
                 {
                     if (bsPdv.CupomAberto(false))
                     {
