@@ -775,7 +775,7 @@ namespace PDV
                                     if (isNoGrid && isNumeroOk)
                                     {
                                         var numItem = codBarra.Split(':')[1].ToInt32();
-                                        if (bsPdv.VendaPdv.listaProd.Count >= numItem && numItem >= 0)
+                                        if (bsPdv.VendaPdv.listaProd.Count > numItem && numItem >= 0)
                                         {
                                             // Recharge items always resolve to their product code.
                                             // Other items resolve to it only if the line carries a
@@ -884,7 +884,7 @@ namespace PDV
                                 if (isNoGrid && isNumeroOk)
                                 {
                                     var numItem = codBarra.Split(':')[1].ToInt32();
-                                    if (bsPdv.VendaPdv.listaProd.Count >= numItem && numItem >= 0)
+                                    if (bsPdv.VendaPdv.listaProd.Count > numItem && numItem >= 0)
                                     {
                                         if (bsPdv.VendaPdv.listaProd[numItem].produto.bRecarga)
                                         {
