@@ -448,10 +448,12 @@ namespace PDV
                 {
                     ret = bsPdv.TEFBLO.It_tef.VerificaConexaoSitef();
                 });
-                asynch.BeginInvoke(null, null);
+                IAsyncResult ar = asynch.BeginInvoke(null, null);
                 GBL.ExibirTelaProcesso(bsPdv.MSG_TITULO_PDV, new List<String>() { "Conectando SiTef..." });
-                // Returns only after the background call has stored a non-null result.
-                while (ret == null) { }
+                // Returns only after the background call has finished, keeping the dialog drawn
+                // meanwhile. An exception from the call is rethrown here.
+                while (!ar.AsyncWaitHandle.WaitOne(50)) { AllowUIToUpdate(); }
+                asynch.EndInvoke(ar);
                 return ret;
             }
             finally
