@@ -206,22 +206,22 @@ namespace PDV.UI.Forms
 
         /// <summary>
         /// Keeps the queued print indices pointing at the same products when a row is inserted at
-        /// position id. When an entry equal to id is found, that entry and every later one at or
-        /// above id move up by one, and id itself is then added. Example: [2, 3, 5] with id 3
-        /// becomes [2, 4, 6, 3]. On an append, id equals the last index, no entry matches it, and
-        /// id is only added.
+        /// position id. Every entry at or above id moves up by one, and id itself is then added.
+        /// Example: [2, 3, 5] with id 3 becomes [2, 4, 6, 3]. On an append, id equals the last
+        /// index, no entry is at or above it, and id is only added.
         /// </summary>
         private void AdicionaIdsImpRemota(int id)
         {
             for (int x = 0; x < IdsImpRemota.Count; ++x)
             {
-                if (IdsImpRemota[x] == id)
+                if (IdsImpRemota[x] >= id)
                 {
                     for (int y = x; y < IdsImpRemota.Count; ++y)
                     {
                         if (IdsImpRemota[y] >= id)
                             IdsImpRemota[y]++;
                     }
+                    break;
                 }
             }
 
@@ -289,6 +289,7 @@ namespace PDV.UI.Forms
                         ++qtdItens;
                         // The list count before the sale is the index an appended row receives.
                         int idxProd = FrmMenuComanda.ListaComanda.Count;
+                        int idxAux = indiceProdAux;
                         if (!EnterBarra(prodVenda.CodBarra, prodVenda.Quantidade, prodVenda.ValorSubTotal.ToDecimal(), true, IdMontagem, Auxiliar, false))
                         {
                             bsPdv.ExibirTelaMsg(new List<string>() { "Erro ao vender um item da montagem." + Environment.NewLine + " Todos os itens da montagem serão cancelados."});
@@ -311,7 +312,9 @@ namespace PDV.UI.Forms
                             break;
                         }
 
-                        if (idxProd <= FrmMenuComanda.ListaComanda.Count)
+                        if (indiceProdAux != idxAux)
+                            idxProd = idxAux;
+                        if (idxProd < FrmMenuComanda.ListaComanda.Count)
                             FrmMenuComanda.ListaComanda[idxProd].ObsItemVenda = prodVenda.Observacao;
 
                         // The list is refreshed once, after the last item.
@@ -617,10 +620,10 @@ namespace PDV.UI.Forms
                     DataTable dataEmb = new DataTable();
                     dataEmb = bsPdv.dbLocal.GetDataTable(sql);
 
-                    EnterBarra(barraEmbalagem, 0, 0, false, 0, Auxiliar,true);
+                    bool vendeuInterna = EnterBarra(barraEmbalagem, qtde, 0, false, 0, Auxiliar,true);
 
                     ++idEmbalagem;
-                    retorno = true;
+                    retorno = vendeuInterna;
 
                 }
                 else
@@ -738,7 +741,7 @@ namespace PDV.UI.Forms
                         for (int i = 0; i < intQtde; i++)
                         {
                             if (FrmMenuComanda.GravarComanda(ref iditem, CodComanda, prod.produto.CodBarra, prod.CodVendedor, 0, prod.produto.VlrPrecoVenda,
-                                                    prod.produto.QtdeVenda, prod.produto.VlrBruto, prod.IdMontagem, prod.IdEmbalagem, prod.produto.CodBarraEmbal,
+                                                    prod.produto.QtdeVenda, prod.produto.VlrBruto, prod.produto.CodMontagem, prod.IdEmbalagem, prod.produto.CodBarraEmbal,
                                                     prod.IdEmbalagemPai , false, prod.ObsItemVenda))
                             {
                                 prod.idPdvVendaCfItem = iditem;
@@ -769,7 +772,7 @@ namespace PDV.UI.Forms
                                     row[10] = prod.produto.VlrPrecoVenda;
                                     row[11] = 0;
                                     row[12] = dadosCmd.data;
-                                    row[13] = prod.IdMontagem;
+                                    row[13] = prod.produto.CodMontagem;
                                     row[14] = 1;
                                     row[18] = prod.IdEmbalagem;
 
@@ -824,7 +827,7 @@ namespace PDV.UI.Forms
                             if (prod.produto.VlrBruto >= 0.01m)
                             {
                                 if (FrmMenuComanda.GravarComanda(ref iditem, CodComanda, prod.produto.CodBarra, prod.CodVendedor, 0, prod.produto.VlrPrecoVenda,
-                                                        prod.produto.QtdeVenda, prod.produto.VlrBruto, prod.IdMontagem, prod.IdEmbalagem, prod.produto.CodBarraEmbal,
+                                                        prod.produto.QtdeVenda, prod.produto.VlrBruto, prod.produto.CodMontagem, prod.IdEmbalagem, prod.produto.CodBarraEmbal,
                                                         prod.IdEmbalagemPai, false, prod.ObsItemVenda))
                                 {
                                     prod.idPdvVendaCfItem = iditem;
@@ -1849,7 +1852,8 @@ namespace PDV.UI.Forms
         /// <summary>
         /// Runs after every list refresh. When the tab is flagged PREDESCONTO and still has active
         /// rows, the stored PERCDESCONTO is validated again against the current ValorTotalComanda
-        /// and the new value and percentage are written, so the pre-discount follows the total.
+        /// and, while non-auxiliary rows remain, the new value and percentage are written, so the
+        /// pre-discount follows the total.
         /// With no active row, the discount is cleared. A normal discount on a tab that has rows is
         /// left alone.
         /// </summary>
@@ -1879,7 +1883,7 @@ namespace PDV.UI.Forms
                 // read after this call.
                 FNC.ValidarDesconto(param, param.valor);
 
-                if (((param.vlrTotal - param.vlrDescontoAplicado) / lista.Count) >= 0.01.ToDecimal())
+                if (lista.Count > 0 && ((param.vlrTotal - param.vlrDescontoAplicado) / lista.Count) >= 0.01.ToDecimal())
                 {
                     vlrTestar = param.vlrDescontoAplicado;
                     vlrDesconto = param.percDescontoAplicado;
@@ -1896,7 +1900,7 @@ namespace PDV.UI.Forms
                             new List<string>() { "Erro ao aplicar Pre-Desconto" });
                     }
 
-                } else
+                } else if (lista.Count > 0)
                 {
                     bsPdv.ExibirTelaMsg(bsPdv.MSG_TITULO_PDV,
                         new List<string>() { "Pre-Desconto não permitido. Valor rateado do item não pode ser inferior a R$0,01" });
@@ -2103,7 +2107,6 @@ namespace PDV.UI.Forms
                         CancelaItemAuxiliarSemPrincipal(FrmMenuComanda.codigoComanda, itemSourceAuxiliar.Count);
 
                         ValorTotalAuxiliar = 0;
-                        ValorTotalComanda = 0;
                         prod = null;
 
                         for (int x = 0; x < FrmMenuComanda.ListaComanda.Count ; ++x)
@@ -2449,8 +2452,8 @@ namespace PDV.UI.Forms
                         var displayInput = dsp.DisplayInput;
 
                         // No comma right after a ',' or a '*'.
-                        if (displayInput.Substring(displayInput.Length - 1) == "," ||
-                            displayInput.Substring(displayInput.Length - 1) == "*")
+                        if (displayInput.EndsWith(",") ||
+                            displayInput.EndsWith("*"))
                         {
                             e.Handled = true;
                             return;
@@ -2715,8 +2718,8 @@ namespace PDV.UI.Forms
         /// <summary>
         /// Fills ListaVirtualComanda and ListaComanda from the tab's stored rows, with main rows
         /// (auxiliar false) and auxiliary rows (auxiliar true) loaded in separate calls. A row
-        /// whose product is not found is reported and gets no ListaComanda entry, although its
-        /// ListaVirtualComanda entry has already been added.
+        /// whose product is not found is reported and gets no ListaComanda entry, and its
+        /// ListaVirtualComanda entry is removed again.
         /// </summary>
         private void CarregaItens(DataTable itens, bool auxiliar)
         {
@@ -2887,6 +2890,7 @@ namespace PDV.UI.Forms
                         {
                             bsPdv.ExibirTelaMsg(new List<string>() { (codBarra == null ? "null" : codBarra), bsBusca.UltimaMensagem});
                             bsBusca.UltimaMensagem = "";
+                            FrmMenuComanda.ListaVirtualComanda.Remove(dadosCmd);
                         }
                     }
                 }
