@@ -143,6 +143,7 @@ namespace PDV.UI.Forms
                     // Cleared each pass so a result from an earlier attempt cannot count as
                     // approval.
                     ok = false;
+                    monitorar = false;
                     try
                     {
                         bsPdv.ExibirTelaProcesso(bsPdv.MSG_TITULO_PDV, new List<string>() { "Comunicando com servidor de recargas" });
