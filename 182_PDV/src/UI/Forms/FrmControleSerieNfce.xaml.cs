@@ -36,13 +36,13 @@ namespace PDV.UI.Forms
                 // Returns distinct terminal and series pairs from sales that have an NFCe record,
                 // so one terminal can appear once for each series it has used.
                 string strSQL = "Select distinct venda.cod_pdv, nfce.serie from exp_pdv_venda_cf venda, exp_pdv_venda_cf_nfce nfce where venda.id_pdv_venda_cf = nfce.id_pdv_venda_cf";
-                // Any failure in the query is swallowed, and dsSeriesPdvs stays the empty DataSet
-                // created with the field.
+                // Any failure in the query is logged, and dsSeriesPdvs stays the empty DataSet
+                // created with the field; ContentRendered then reports it and closes.
                 this.dsSeriesPdvs = (DataSet)PDV.BL.bsPdv.dbServer.GetDataSet(strSQL);
             }
-            catch
+            catch (Exception ex)
             {
-
+                PDV.BL.FNC.GravaLogInfo("Erro ao consultar séries dos PDVs FrmControleSerieNFCe: " + ex.Message);
             }
 
 
@@ -216,6 +216,17 @@ namespace PDV.UI.Forms
         private void Window_ContentRendered(object sender, EventArgs e)
         {
             GBL.FrmMainREF.DescansoTela.Descanso = 0;
+            if (this.dsSeriesPdvs == null || this.dsSeriesPdvs.Tables.Count == 0)
+            {
+                if (PDV.BL.bsPdv.Pdv.UsaTecladoReduzido)
+                {
+                    PDV.BL.bsPdv.TECBLO.MsgVerifiqueTela();
+                }
+                PDV.BL.bsPdv.ExibirTelaMsg(bsPdv.MSG_TITULO_PDV, new List<string>() { "Erro ao consultar séries dos PDVs" });
+                GBL.TelaOwner = this.TelaOwnerFocus;
+                this.DialogResult = false;
+                return;
+            }
             this.CarregaOpcoes();
             this.ucDisplayOperador.Focus();
             // Three digits cap the input at 999, and ValidaSerie then narrows it to 889.
