@@ -302,6 +302,7 @@ namespace PDV.UI.Forms
                 GBL.FrmMainREF.DescansoTela.Descanso = 0;
                 GBL.TelaDescansoAtiva = false;
                 GBL.FrmVendaREF.PDVIniciado = true;
+                GBL.TelaOwner = TelaOwnerFocus;
                 // Hide does not raise Closing, so the flags frmDescanso_Closing resets are reset
                 // here too.
                 this.Hide();
@@ -348,6 +349,7 @@ namespace PDV.UI.Forms
                     GBL.FrmVendaREF.PDVIniciado = true;
                     GBL.TelaDescansoAtiva = false;
                     GBL.FrmDesacansoREF.Hide();
+                    GBL.TelaOwner = TelaOwnerFocus;
 
                     if(LeuCodBarra)
                     LeituraCodBarra();
