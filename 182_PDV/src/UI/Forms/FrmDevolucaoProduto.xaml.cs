@@ -831,7 +831,7 @@ namespace PDV.UI.Forms
                             {
                                 string temp = dsp.DisplayInput;
                                 // A comma is refused right after ',' or '*'.
-                                if (temp.Substring(temp.Length - 1) == "," || temp.Substring(temp.Length - 1) == "*")
+                                if (temp.EndsWith(",") || temp.EndsWith("*"))
                                 {
                                     e.Handled = true;
                                     return;
