@@ -110,8 +110,8 @@ namespace PDV.UI.Forms
 
         /// <summary>
         /// Scanner entry point. Empty input with at least one listed tab confirms the batch.
-        /// Otherwise the code goes straight to ValidarComanda and BuscaComanda, without the
-        /// partial-payment and repeat checks that AdicionaComandas makes.
+        /// Otherwise the code goes to ValidarComanda and, after the partial-payment and repeat
+        /// checks that AdicionaComandas also makes, to BuscaComanda.
         /// </summary>
         public void CodBarraLeitor(string codigo)
         {
@@ -119,6 +119,7 @@ namespace PDV.UI.Forms
 
             if (((TextBox)this.ucDisplayFechComandas.txtDisplayInput).Text == "" && listaComanda.Count > 0)
             {
+                AdicionaComandasMenuComanda();
                 DialogResult = true;
             }
             else
@@ -126,7 +127,10 @@ namespace PDV.UI.Forms
                 FrmMenuComanda.codigoComanda = codigo.ToInt32();
                 if (FrmMenuComanda.ValidarComanda())
                 {
-                    if (BuscaComanda(FrmMenuComanda.codigoComanda))
+                    if (!FrmMenuComanda.ComandaEmPagamentoParcial(FrmMenuComanda.codigoComanda)
+                        && !listValidaComanda.Contains(FrmMenuComanda.codigoComanda)
+                        && !bsPdv.VendaPdv.CodComanda.Contains(FrmMenuComanda.codigoComanda)
+                        && BuscaComanda(FrmMenuComanda.codigoComanda))
                     {
                         listValidaComanda.Add(FrmMenuComanda.codigoComanda);
                         indice++;
@@ -272,8 +276,12 @@ namespace PDV.UI.Forms
                     if (dtStatusComanda.Rows.Count > 0)
                     {
                         // Statuses 1 and 3 count as open. If CMTCOMANDAS has no row for the code,
-                        // the flag stays true and the item query still runs.
+                        // the tab is treated as not open.
                         blnStatusComanda = (dtStatusComanda.GetRowCell<int>(0, "STATUS") == 1 | dtStatusComanda.GetRowCell<int>(0, "STATUS") == 3);
+                    }
+                    else
+                    {
+                        blnStatusComanda = false;
                     }
                 }
 
