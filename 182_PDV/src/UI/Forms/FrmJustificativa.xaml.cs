@@ -151,7 +151,10 @@ namespace PDV.UI.Forms
             {
 
                 if (VerificaTextoEnter())
+                {
+                    GBL.TelaOwner = TelaOwnerFocus;
                     this.DialogResult = true;
+                }
                 e.Handled = true;
             }
             else if (e.Key == Key.Tab)
