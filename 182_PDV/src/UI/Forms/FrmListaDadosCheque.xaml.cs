@@ -161,7 +161,7 @@ namespace PDV.UI.Forms
             }
             else if (e.Key == GBL.ConverteTeclas(bsPdv.Teclado.CodSetaCima.Value))
             {
-                if (dtGrdCheques.SelectedIndex != 0)
+                if (dtGrdCheques.SelectedIndex > 0)
                 {
                     dtGrdCheques.Focus();
                     Keyboard.Focus(dtGrdCheques);
@@ -176,7 +176,7 @@ namespace PDV.UI.Forms
                 {
                     dtGrdCheques.Focus();
                     Keyboard.Focus(dtGrdCheques);
-                    dtGrdCheques.SelectedItem = dtGrdCheques.Items[dtGrdCheques.SelectedIndex];
+                    dtGrdCheques.SelectedItem = dtGrdCheques.Items[dtGrdCheques.SelectedIndex < 0 ? 0 : dtGrdCheques.SelectedIndex];
                     dtGrdCheques.ScrollIntoView(dtGrdCheques.SelectedItem);
                     dtGrdCheques.CurrentCell = new DataGridCellInfo(dtGrdCheques.Items[dtGrdCheques.SelectedIndex], dtGrdCheques.Columns[0]);
                     e.Handled = true;
