@@ -163,7 +163,7 @@ namespace PDV.UI.Forms
             {
                 // At the first row the same row is selected again instead of moving above it.
                 // Handled stops the grid from moving the selection a second time.
-                if (dtGrdParcelas.SelectedIndex != 0)
+                if (dtGrdParcelas.SelectedIndex > 0)
                 {
                     dtGrdParcelas.Focus();
                     Keyboard.Focus(dtGrdParcelas);
@@ -174,11 +174,11 @@ namespace PDV.UI.Forms
                     dtGrdParcelas.CurrentCell = new DataGridCellInfo(dtGrdParcelas.Items[dtGrdParcelas.SelectedIndex], dtGrdParcelas.Columns[0]);
                     e.Handled = true;
                 }
-                else
+                else if (dtGrdParcelas.Items.Count > 0)
                 {
                     dtGrdParcelas.Focus();
                     Keyboard.Focus(dtGrdParcelas);
-                    dtGrdParcelas.SelectedItem = dtGrdParcelas.Items[dtGrdParcelas.SelectedIndex];
+                    dtGrdParcelas.SelectedItem = dtGrdParcelas.Items[Math.Max(dtGrdParcelas.SelectedIndex, 0)];
                     dtGrdParcelas.ScrollIntoView(dtGrdParcelas.SelectedItem);
                     dtGrdParcelas.CurrentCell = new DataGridCellInfo(dtGrdParcelas.Items[dtGrdParcelas.SelectedIndex], dtGrdParcelas.Columns[0]);
                     e.Handled = true;
