@@ -172,7 +172,7 @@ namespace PDV.UI.Forms
                 {
                     DataRowView dr = (DataRowView)dtGrdDataCheque.SelectedItem;
                     bsPdv.TECBLO.LimparLinha(2);
-                    bsPdv.TECBLO.ExibirTexto(dr.Row.ItemArray[2].ToString(), 2, 0);
+                    bsPdv.TECBLO.ExibirTexto(dr.Row.ItemArray[0].ToString(), 2, 0);
                 }
             }
             // TECLA SETA BAIXO
@@ -202,7 +202,7 @@ namespace PDV.UI.Forms
                 {
                     DataRowView dr = (DataRowView)dtGrdDataCheque.SelectedItem;
                     bsPdv.TECBLO.LimparLinha(2);
-                    bsPdv.TECBLO.ExibirTexto(dr.Row.ItemArray[2].ToString(), 2, 0);
+                    bsPdv.TECBLO.ExibirTexto(dr.Row.ItemArray[0].ToString(), 2, 0);
                 }
             }
             else
