@@ -107,6 +107,7 @@ namespace PDV.UI.Forms
         private void FocarGrid()
         {
             Keyboard.Focus(this.dtgListasRecarga);
+            if (this.dtgListasRecarga.Items.Count == 0) return;
             this.dtgListasRecarga.SelectedItem = this.dtgListasRecarga.Items[0];
             this.dtgListasRecarga.CurrentCell = new DataGridCellInfo(this.dtgListasRecarga.Items[0], this.dtgListasRecarga.Columns[0]);
             if (ucDisplayOperador.DisplayInput.IsNotNullOrEmpty()) this.ucDisplayOperador.DisplayInput = "";
@@ -506,6 +507,7 @@ namespace PDV.UI.Forms
                             // SelectedValue is the row object itself here because no
                             // SelectedValuePath is set.
                             bsPdv.VendaPdv.operadoraRecarga = this.dtgListasRecarga.SelectedValue as clsOperadoras;
+                            if (bsPdv.VendaPdv.operadoraRecarga != null) bsPdv.VendaPdv.codigoOperadora = bsPdv.VendaPdv.operadoraRecarga.codigoOperadora;
                             SelecionarProduto();
                             break;
                         case 1://produtos
