@@ -226,7 +226,7 @@ namespace PDV.UI.Forms
             // Numbers already added from the first query, used so the second query does not add
             // them again.
             List<int> listaComandaESI = new List<int>();
-            if (dsComandasEmUso != null && dsComandasEmUso.Tables[0].Rows.Count > 0)
+            if (dsComandasEmUso != null && dsComandasEmUso.Tables.Count > 0 && dsComandasEmUso.Tables[0].Rows.Count > 0)
             {
                 for (int i = 0; i < dsComandasEmUso.Tables[0].Rows.Count; i++)
                 {
@@ -246,7 +246,7 @@ namespace PDV.UI.Forms
             }
             // Tabs without items get total 0 and DateTime.Now, so their idle time counts from this
             // rebuild.
-            if (dsComandasEmUsoSemItens != null && dsComandasEmUsoSemItens.Tables[0].Rows.Count > 0)
+            if (dsComandasEmUsoSemItens != null && dsComandasEmUsoSemItens.Tables.Count > 0 && dsComandasEmUsoSemItens.Tables[0].Rows.Count > 0)
             {
                 for (int i = 0; i < dsComandasEmUsoSemItens.Tables[0].Rows.Count; i++)
                 {
