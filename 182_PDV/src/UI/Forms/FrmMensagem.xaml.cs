@@ -244,7 +244,7 @@ namespace PDV.UI.Forms
                 {
                     if (e.Key == System.Windows.Input.Key.Escape)
                     {
-                        if (bsPdv.Pdv.UsaTecladoReduzido) bsPdv.TECBLO.LimpaDisplay();
+                        if (bsPdv.Pdv.UsaTecladoReduzido && !bsPdv.TECBLO.IsNull()) bsPdv.TECBLO.LimpaDisplay();
                         GBL.TelaOwner = TelaOwnerFocus;
                         this.DialogResult = false;
                         this.Close();
