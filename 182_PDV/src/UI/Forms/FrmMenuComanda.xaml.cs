@@ -2225,7 +2225,7 @@ namespace PDV.UI.Forms
                     List<string> cabecalho = new List<string>();
                     cabecalho.Add(list[0]);
                     PDV.BL.bsPdv.ListImpDual = PDV.BL.FNC.MontaImpressao(PDV.BL.bsPdv.ListImpDual, cabecalho, false, true, false, false);
-                    List<string> anotherLine = list;
+                    List<string> anotherLine = new List<string>(list);
                     anotherLine.RemoveRange(0, 1);
                     PDV.BL.bsPdv.ListImpDual = PDV.BL.FNC.MontaImpressao(PDV.BL.bsPdv.ListImpDual, PDV.BL.FNC.AvancoLinhasDual(anotherLine), false, false, false, true);
                     retornoDual = PDV.BL.FNC.Imprimir(PDV.BL.bsPdv.ListImpDual, true);
@@ -3415,7 +3415,7 @@ namespace PDV.UI.Forms
                                     // Goes on when nothing failed, or when fewer lines failed than
                                     // the tab has item rows. When every item row failed, the else
                                     // below backs the tab out.
-                                    if (!erroFechComanda || dtItens.Rows.Count > this.listProdsErrosComanda.Count)
+                                    if (!erroFechComanda || dtItens.Rows.Count > this.listProdsErrosComanda.Count((DadosComanda d) => d.codComanda == PDV.BL.bsPdv.VendaPdv.CodcomandaAtual))
                                     {
                                         ComandaBO comandaBO = new ComandaBO(PDV.BL.bsPdv.dbLegacyComanda, PDV.BL.bsPdv.par);
                                         decimal totalSemComplementos = totalDaComanda;
@@ -3859,20 +3859,23 @@ namespace PDV.UI.Forms
         private decimal IncluiConsumacaoComanda(decimal totalDaComanda, mdValoresCalculo calculoComanda, ref int indexCodComanda, ref bool erroFechComanda, ref List<DadosComanda> listProdsErrosComanda)
         {
             bool tentarNovamente = false;
+            bool consumacaoNaoVendida = false;
             do
             {
                 if (!this.IncluiConsumacao(ref totalDaComanda, calculoComanda.vlrConsumacaoCalculado))
                 {
                     tentarNovamente = GBL.ExibeTelaPergunta(PDV.BL.bsPdv.MSG_TITULO_PDV, "Erro no fechamento da\n Comanda/Mesa: " + PDV.BL.bsPdv.VendaPdv.CodcomandaAtual.ToString() + " ! \n Produto Consumação\n Deseja tentar vender o item novamente ?", false);
                     erroFechComanda = true;
+                    consumacaoNaoVendida = true;
                 }
                 else
                 {
                     tentarNovamente = false;
+                    consumacaoNaoVendida = false;
                 }
             }
             while (tentarNovamente);
-            if (erroFechComanda)
+            if (consumacaoNaoVendida)
             {
                 DadosComanda dadosComanda = new DadosComanda();
                 dadosComanda.codBarra = PDV.BL.bsPdv.Parametros.CodBarraComplConsumacao;
