@@ -295,8 +295,19 @@ namespace PDV.UI.Forms
             }
             else if (e.Key == Key.Down || e.Key == GBL.ConverteTeclas((short)PDV.BL.bsPdv.Teclado.CodSetaBaixo) || e.Key == Key.Up || e.Key == GBL.ConverteTeclas((short)PDV.BL.bsPdv.Teclado.CodSetaCima))
             {
-                // Marking arrow keys handled in the preview stops the DataGrid from moving its
-                // selection with them.
+                // Arrow keys, including the mapped reduced-keyboard ones, move the selection here
+                // and are then marked handled so the DataGrid does not move it a second time.
+                if (dtgOpcoes.Items.Count > 0)
+                {
+                    bool desce = e.Key == Key.Down || e.Key == GBL.ConverteTeclas((short)PDV.BL.bsPdv.Teclado.CodSetaBaixo);
+                    int indice = dtgOpcoes.SelectedIndex + (desce ? 1 : -1);
+                    if (indice >= 0 && indice < dtgOpcoes.Items.Count)
+                    {
+                        dtgOpcoes.SelectedIndex = indice;
+                        dtgOpcoes.ScrollIntoView(dtgOpcoes.SelectedItem);
+                        dtgOpcoes.CurrentCell = new DataGridCellInfo(dtgOpcoes.Items[indice], dtgOpcoes.Columns[0]);
+                    }
+                }
                 e.Handled = true;
             }
         }
