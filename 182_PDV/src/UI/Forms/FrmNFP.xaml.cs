@@ -172,6 +172,7 @@ namespace PDV.UI.Forms
             catch
             {
                 // Any exception shows message 86 and closes the dialog with false.
+                GBL.FechaTelaProcesso();
                 GBL.ExibirTelaMsg(86, -1);
                 this.DialogResult = false;
             }
