@@ -173,12 +173,14 @@ namespace PDV.UI.Forms
                         bool erro_intervalo = false;
                         bool sucesso_inutilizacao = false;
                         int qtde_inutilizada = 0;
+                        HashSet<int> numeros_existentes = new HashSet<int>();
 
                         // Verifica se a nota não está inutilizada e se já autorizada. Não pode inutilizar
                         if (dsNota.Tables[0].Rows.Count > 0)
                         {
                             foreach (DataRow dr in dsNota.Tables[0].Rows)
                             {
+                                numeros_existentes.Add(dr.GetCell<int>("numero"));
                                 // I, D and A rows are never voided again. The loop carries on
                                 // after one of them so that every blocked number gets its own
                                 // message, and any other status is sent to the service.
@@ -223,6 +225,23 @@ namespace PDV.UI.Forms
                                     {
                                         erro_intervalo = true;
                                     }
+                                }
+                            }
+
+                            // Numbers of the range with no row in the local table are sent to the service too.
+                            for (int i = nf_inicial.ToInt32(); i <= nf_final.ToInt32(); i++)
+                            {
+                                if (numeros_existentes.Contains(i))
+                                    continue;
+
+                                if (bsPdv.NFCEBLO.InutilizaNFCe(i, serie_atual.ToInt32()))
+                                {
+                                    sucesso_inutilizacao = true;
+                                    qtde_inutilizada++;
+                                }
+                                else
+                                {
+                                    erro_intervalo = true;
                                 }
                             }
 
@@ -525,7 +544,8 @@ namespace PDV.UI.Forms
                 // Enter acts on the highlighted row. FocaGrid selects the first row so there is an
                 // item as soon as the list gets focus.
                 Opcoes opcao = dtgOpcoes.SelectedItem as Opcoes;
-                SelecionaOpção(opcao.id);
+                if (opcao != null)
+                    SelecionaOpção(opcao.id);
                 e.Handled = true;
             }
             else if (e.Key == Key.Tab)
