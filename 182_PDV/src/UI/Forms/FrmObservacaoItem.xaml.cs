@@ -163,9 +163,9 @@ namespace PDV.UI.Forms
             }
             else
             {
-                // Keys other than Esc, Enter and Tab are swallowed while the text is exactly 350
-                // characters long, which stops typing at that length.
-                if(txtObservacaoItem.Text.Length == 350)
+                // Keys other than Esc, Enter, Tab, Backspace and Delete are swallowed while the text
+                // is exactly 350 characters long, which stops typing at that length.
+                if(txtObservacaoItem.Text.Length == 350 && e.Key != Key.Back && e.Key != Key.Delete)
                 {
                     e.Handled = true;
                 }
