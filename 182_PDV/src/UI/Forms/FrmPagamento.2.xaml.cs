@@ -148,7 +148,7 @@ namespace PDV.UI.Forms
                             {
                                 // An index beyond the printer's table refuses the method without
                                 // showing a message.
-                                if (cadFormaPgto.indice_pgto_ecf <= bsPdv.ECFBLO.formasPagtoEcf.Count())
+                                if (cadFormaPgto.indice_pgto_ecf > 0 && cadFormaPgto.indice_pgto_ecf <= bsPdv.ECFBLO.formasPagtoEcf.Count())
                                 {
                                     ret = bsPdv.ECFBLO.formasPagtoEcf[cadFormaPgto.indice_pgto_ecf - 1].IsNotNullOrEmpty();
                                 }
@@ -184,7 +184,7 @@ namespace PDV.UI.Forms
                             bsFormaPgto._FormaPGTO.PedeSenhaCli = cadFormaPgto.solicita_senha_cliente.ToBool();
                             bsFormaPgto._FormaPGTO.AbreGaveta = cadFormaPgto.permite_abertura_gaveta_pdv.ToBool();
                             bsFormaPgto._FormaPGTO.CodFormaImpressora = cadFormaPgto.indice_pgto_ecf;
-                            bsFormaPgto._FormaPGTO.CartaoPromocao = cadFormaPagto.cartao_promocao.ToBool();
+                            bsFormaPgto._FormaPGTO.CartaoPromocao = cadFormaPgto.cartao_promocao.ToBool();
                             // Kept on the sale so change is calculated according to the method now
                             // being applied.
                             bsPdv.VendaPdv.formaPermiteTroco = bsFormaPgto._FormaPGTO.PermiteTroco;
@@ -607,10 +607,10 @@ namespace PDV.UI.Forms
                                             if (GBL.ExibeParcelas(ref parcelas, bsLancFinanceiro, condicao.VlrLiquido)) // Exibição para alterar vencimento
                                             {
                                                 condicao.ObjParcelas = parcelas;
-                                                // The note's condition is rebuilt after the due
+                                                // The note's installments are rebuilt after the due
                                                 // dates change.
-                                                condPromissoria = new _CondPgtoPromissoria();
-                                                foreach(MdParcela parcela in listaParcelas)
+                                                condPromissoria.Parcelas = new List<_ParcelaPromissoria>();
+                                                foreach(MdParcela parcela in parcelas)
                                                 {
                                                     if (bsFormaPgto._FormaPGTO.ImprimeComprovante)
                                                     {
