@@ -372,10 +372,10 @@ namespace PDV.UI.Forms
 
                                 lista = lista.FindAll(x => x.codigo_bandeira.IsNullOrEmpty());
 
-                                if (lista.Count > 1)
+                                if (lista.Count > 0)
                                 {
 
-                                    a = FNC.ExibeListaAdministradoras(lista);
+                                    a = lista.Count > 1 ? FNC.ExibeListaAdministradoras(lista) : lista[0];
                                     if (!a.IsNull())
                                     {
 
@@ -404,10 +404,10 @@ namespace PDV.UI.Forms
                                 }
                                 else
                                 {
-                                    // With a single fallback administrator nothing is written to
+                                    // With no fallback administrator nothing is written to
                                     // aForma and the method returns false.
                                     a = new cad_administradora();
-                                    lista[0].CopyInstance(a);
+                                    lista.FirstOrDefault()?.CopyInstance(a);
                                 }
                             }
                             else
