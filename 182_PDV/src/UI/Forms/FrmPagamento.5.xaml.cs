@@ -745,13 +745,21 @@ namespace PDV.UI.Forms
             if (bsPdv.VendaPdv.FormasList.FindIndex(x => x.TransacaoTef != null) != -1)
             {
                 //Cancela o TEF
-                RetornoTEF retTef = bsPdv.TEFBLO.It_tef.FinalizaTransacaoTef(0, bsPdv.VendaPdv.coo, FNC.RetornaDataHoraSistema());
+                RetornoTEF retTef;
+                if (bsPdv.Pdv.UsaSat || bsPdv.Pdv.UsaNFCE)
+                {
+                    retTef = bsPdv.TEFBLO.It_tef.FinalizaTransacaoTef(0, bsPdv.VendaPdv.transacaoTefSatNFCe, FNC.RetornaDataHoraSistema());
+                }
+                else
+                {
+                    retTef = bsPdv.TEFBLO.It_tef.FinalizaTransacaoTef(0, bsPdv.VendaPdv.coo, FNC.RetornaDataHoraSistema());
+                }
 
                 //se der erro ao confirmar o TEF coloca no arquivo de log e e meostra a menasgem para o usuario controlar manualmente
                 if (retTef.Retorno.Codigo == 0)
                 {
-                    // Failures are logged and shown, not retried. The cancel above always passes
-                    // the COO, for SAT and NFC-e sales as well.
+                    // Failures are logged and shown, not retried. The cancel above passes the
+                    // same identifier that ConfirmarTransTef uses for the sale type.
                     FNC.GravaLogInfo("A função retornou erro: " +
                         "PDV.BL.bsPdv.TEFBLO.It_tef.FinalizaTransacaoTef(CancelarTransTef)", retTef.Erros);
                     GBL.ExibirTelaMsg(bsPdv.MSG_TITULO_TEF, retTef.Erros);
