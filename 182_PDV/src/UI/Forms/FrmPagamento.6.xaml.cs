@@ -242,6 +242,7 @@ namespace PDV.UI.Forms
                     Dispatcher.Invoke(DispatcherPriority.Background, new ThreadStart(() => { }));
                     Thread.Sleep(200);
                 }
+                GC.KeepAlive(timer);
             }
             catch
             {
