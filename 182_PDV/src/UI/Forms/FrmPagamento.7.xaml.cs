@@ -135,6 +135,9 @@ namespace PDV.UI.Forms
 
         public void IniciarPagamento()
         {
+            decimal acrescimoInicial = 0M, descontoInicial = 0M, taxaServicoInicial = 0M;
+            string observacaoPromocaoInicial = null;
+            bool valoresSalvos = false;
             try
             {
                 //Oculta o troco no pagamento
@@ -143,6 +146,12 @@ namespace PDV.UI.Forms
                 txbTroco.Visibility = Visibility.Hidden;
 
                 bsPdv.VendaPdv.iniciaVarPgto();
+
+                acrescimoInicial = bsPdv.VendaPdv.Valores.Acrescimo;
+                descontoInicial = bsPdv.VendaPdv.Valores.Desconto;
+                taxaServicoInicial = bsPdv.VendaPdv.Valores.TaxaServico;
+                observacaoPromocaoInicial = bsPdv.VendaPdv.ObservacaoPromocao;
+                valoresSalvos = true;
 
                 // Cálcula a taxa de serviço
                 if (bsPdv.Pdv.UsaMesa && bsPdv.VendaPdv.CodComanda.Count > 0 && !bsPdv.VendaPdv.existeProdTxServico)
@@ -267,8 +276,23 @@ namespace PDV.UI.Forms
             }
             catch (Exception exc)
             {
-                // Amounts added before a failure stay in Valores. The error is only logged.
+                // Amounts added before a failure are restored and the payment is recalculated. The error is logged.
                 FNC.GravaLogInfo("Erro no método IniciarPagamento. " + exc);
+                if (valoresSalvos)
+                {
+                    bsPdv.VendaPdv.Valores.Acrescimo = acrescimoInicial;
+                    bsPdv.VendaPdv.Valores.Desconto = descontoInicial;
+                    bsPdv.VendaPdv.Valores.TaxaServico = taxaServicoInicial;
+                    bsPdv.VendaPdv.ObservacaoPromocao = observacaoPromocaoInicial;
+                    try
+                    {
+                        CalculaPagamento(false);
+                    }
+                    catch (Exception excCalculo)
+                    {
+                        FNC.GravaLogInfo("Erro ao recalcular o pagamento em IniciarPagamento. " + excCalculo);
+                    }
+                }
             }
         }
 
