@@ -152,6 +152,7 @@ namespace PDV.UI.Forms
                                         insideDisplayInput_KeyDown = false;
                                     }
                                     e.Handled = true;
+                                    insideDisplayInput_KeyDown = false;
                                     return;
                                 }
                                 else
@@ -222,8 +223,10 @@ namespace PDV.UI.Forms
                                                         bool resp = Gbl.ExibeTelaPergunta(Pdv.MSG_TITULO_PDV, "Deseja tentar novamente?", true);
                                                         if (resp)
                                                         {
-                                                            FNC.EstornarTransTef();
+                                                            resposta = FNC.EstornarTransTef();
                                                         }
+                                                        else
+                                                            resposta = false;
                                                     }
                                                     else
                                                     {
