@@ -727,7 +727,8 @@ namespace PDV.UI.Forms
                                     rule = RoundingRule.Truncate,
                                     Transparente = true
                                 };
-                                GBL.PedeValor(ped, "valor:", 2);
+                                if (!GBL.PedeValor(ped, "valor:", 2))
+                                    return;
                                 bsPdv.VendaPdv.Valores.VlrGorjetaTroco = ped.valor;
                                 // The tip is taken out of the last payment form, the amount paid
                                 // and the change alike, so paid minus change stays the amount due.
