@@ -340,12 +340,15 @@ namespace PDV.UI.Forms
                                                     }
                                                     if (GBL.ExibeTelaPergunta(bsPdv.MSG_TITULO_PDV, "Deseja tentar novamente?"))
                                                     {
-                                                        FNC.EstornarTransTef();
+                                                        if (FNC.EstornarTransTef())
+                                                        {
+                                                            RemoverPgtoRealizado();
+                                                        }
                                                     }
                                                 }
                                                 else
                                                 {
-                                                    // Payments are removed on this path only when the
+                                                    // Payments are removed on this path when the
                                                     // first reversal attempt succeeds.
                                                     RemoverPgtoRealizado();
                                                 }
