@@ -161,6 +161,7 @@ namespace PDV.UI.Forms {
       // input replaces it, and the dialog does not close.
       if(!funcao.IsNull()) {
         if(funcao(ucDisplayPedeString.DisplayInput)) {
+          Valor = ucDisplayPedeString.DisplayInput;
           DialogResult = true; //retorna True
         } else {
 
