@@ -182,7 +182,7 @@ namespace PDV.UI.Forms
                     listaCliente = Dados.ToList<cad_cliente>();
                     if (Dados.Rows.Count == 1)
                     {
-                        int id_cliente = (Convert.ToInt16( Dados.Rows.GetRowCell(0, "id_cliente")));
+                        int id_cliente = (Convert.ToInt32( Dados.Rows.GetRowCell(0, "id_cliente")));
                         Cliente = FNC.Converte(listaCliente.Find(x => x.id_cliente == id_cliente));
                         DialogResult = true;
                     }
@@ -426,7 +426,7 @@ namespace PDV.UI.Forms
                 if (dtGrdPesquisaCliente.Items.Count > 0)
                 {
                     // Down on the last row stays on that row.
-                    if (Dados.Rows.Count > dtGrdPesquisaCliente.SelectedIndex + 1)
+                    if (dtGrdPesquisaCliente.Items.Count > dtGrdPesquisaCliente.SelectedIndex + 1)
                     {
                         dtGrdPesquisaCliente.Focus();
                         Keyboard.Focus(dtGrdPesquisaCliente);
@@ -456,7 +456,7 @@ namespace PDV.UI.Forms
             {
                 if (cmbValue.SelectedIndex == 7)
                 {
-                    if (!(e.Key == Key.OemComma || e.Key == Key.Decimal
+                    if ((e.Key == Key.OemComma || e.Key == Key.Decimal
                         || e.Key == Key.NumPad0 || e.Key == Key.NumPad1
                         || e.Key == Key.NumPad2 || e.Key == Key.NumPad3 || e.Key == Key.NumPad4
                          || e.Key == Key.NumPad5 || e.Key == Key.NumPad6 || e.Key == Key.NumPad7
