@@ -43,7 +43,7 @@ namespace PDV.UI.Forms
     #region construtor
     public FrmPesquisaProduto(int itemAuxiliar)
     {
-      tipoProdutoPesquisa = itemAuxiliar == 0 ? " P.AUXILIAR = 0 AND " : (itemAuxiliar == 1 ? "P.AUXILIAR = 1 AND " : "");
+      tipoProdutoPesquisa = itemAuxiliar == 0 ? " P.AUXILIAR = 0 AND " : (itemAuxiliar == 1 ? " P.AUXILIAR = 1 AND " : "");
       GBL.FrmPesquisaProdutoREF = this;
       InitializeComponent();
       this.Loaded += PesquisaProduto_Loaded;
