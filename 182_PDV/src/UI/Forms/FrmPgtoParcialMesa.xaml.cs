@@ -296,7 +296,8 @@ namespace PDV.UI.Forms
             CalcularTaxaServico();
 
             // Soma o valor total dos itens da comanda
-            foreach (DataRow row in ItensComanda?.Rows)
+            valorTotalItensComanda = 0;
+            foreach (DataRow row in ItensComanda?.Rows ?? new DataTable().Rows)
             {
                 var status = row["STATUS"].ToInt32();
                 var valorTotal = row["VLRTOTAL"].ToDecimal();
@@ -372,7 +373,7 @@ namespace PDV.UI.Forms
         {
             this.valorTaxaServico = 0;
 
-            foreach (DataRow row in ItensComanda?.Rows)
+            foreach (DataRow row in ItensComanda?.Rows ?? new DataTable().Rows)
             {
                 var codBarra = ConvertType.ToString(row["CODBARRA"]);
                 var valorTotalItens = row["VLRTOTAL"].ToDecimal();
