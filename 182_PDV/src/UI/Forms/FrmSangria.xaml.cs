@@ -157,9 +157,9 @@ namespace PDV.UI.Forms
                 }
                 else
                 {
-                    // Matches the display text exactly against descricao and takes the id of the
-                    // first match.
-                    indexFormaPagto = listaPagto.Find(i => i.descricao.Equals(FormaPagto)).id_forma_pgto;
+                    // Matches the display text against descricao ignoring case and takes the id of
+                    // the first match, or 0 when none matches.
+                    indexFormaPagto = listaPagto.Find(i => i.descricao.Equals(FormaPagto, StringComparison.OrdinalIgnoreCase))?.id_forma_pgto ?? 0;
 
                     if (indexFormaPagto == 0)
                     {
@@ -185,6 +185,7 @@ namespace PDV.UI.Forms
             catch (Exception ex)
             {
                 FNC.TratarErro(ex);
+                this.DialogResult = false;
             }
 
             // If an exception is caught above, the id from the previous call is returned (0
@@ -541,7 +542,7 @@ namespace PDV.UI.Forms
                                 }
                                 else if (bsPdv.Pdv.ItEcf == "EGGEN")
                                 {
-                                    if (retECF2.Retorno.Codigo != 119 || retECF2.Retorno.Codigo != 0)
+                                    if (retECF2.Retorno.Codigo != 119 && retECF2.Retorno.Codigo != 0)
                                     {
                                         GravaSangria();
                                     }
@@ -703,7 +704,7 @@ namespace PDV.UI.Forms
             }
             catch (Exception ex)
             {
-                _trataErro.Handle(ex);
+                GBL.GravarErroExibirTela(ex);
                 this.DialogResult = false;
             }
             catch
