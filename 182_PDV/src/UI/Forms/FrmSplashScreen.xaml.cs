@@ -423,11 +423,10 @@ namespace PDV.UI.Forms
             try
             {
                 // ComunicaECF runs on a thread-pool thread through delegate BeginInvoke. This
-                // thread spins until the result is assigned, and the finally always closes the
+                // thread waits in EndInvoke until the call ends, and the finally always closes the
                 // process screen.
                 Action a = () => retIF1 = FNC.ComunicaECF();
-                a.BeginInvoke(null, null);
-                while (retIF1 == null) { }
+                a.EndInvoke(a.BeginInvoke(null, null));
             }
             finally
             {
@@ -693,10 +692,9 @@ namespace PDV.UI.Forms
                         try
                         {
                             // Same blocking pattern as the printer: the check runs on a
-                            // thread-pool thread while this thread spins on the result.
+                            // thread-pool thread while this thread waits in EndInvoke.
                             Action b = () => retorno = bsPdv.TEFBLO.It_tef.VerificaConexaoSitef();
-                            b.BeginInvoke(null, null);
-                            while (retorno == null) { }
+                            b.EndInvoke(b.BeginInvoke(null, null));
                         }
                         finally
                         {
