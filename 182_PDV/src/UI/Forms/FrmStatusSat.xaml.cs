@@ -130,6 +130,7 @@ namespace PDV.UI.Forms
             }
             catch (Exception ex)
             {
+                FNC.BlockInput(false);
                 GBL.GravarErroExibirTela(ex);
             }
         }
@@ -197,7 +198,7 @@ namespace PDV.UI.Forms
 
         private void Window_PreviewKeyDown(object sender, System.Windows.Input.KeyEventArgs e)
         {
-            if (e.Key == Key.I)
+            if (e.Key == Key.I || e.Key == Key.F2)
             {
                 Imprimir();
             }
