@@ -142,9 +142,9 @@ namespace PDV.UI.Forms
                 return indexFormaPagto;
             }
 
-            // The lookup is an exact, case-sensitive match on the description. An id of 0 means no
+            // The lookup matches the description, ignoring case. An id of 0 means no
             // match, which shows message 98 and closes the window with false.
-            var formaEncontrada = listaPagto.Find(i => i.descricao.Equals(FormaPagto));
+            var formaEncontrada = listaPagto.Find(i => i.descricao.Equals(FormaPagto, StringComparison.OrdinalIgnoreCase));
             indexFormaPagto = formaEncontrada != null ? formaEncontrada.id_forma_pgto : 0;
 
             if (indexFormaPagto == 0)
@@ -411,6 +411,7 @@ namespace PDV.UI.Forms
             }
             catch (Exception ex)
             {
+                FNC.BlockInput(false);
                 FNC.GravaLogInfo("FrmSuprimento" + ex.Message);
             }
         }
@@ -743,7 +744,8 @@ namespace PDV.UI.Forms
 
                         break;
                     case "FormaPagto":
-                        GetFormaPagto();
+                        if (GetFormaPagto() == 0)
+                            break;
                         // The ECF path is taken only for a positive amount. A zero amount with an
                         // ECF falls through to the Dual path or a direct save.
                         if (usaEcf && Valor > 0)
