@@ -138,9 +138,10 @@ namespace PDV.UI.Forms
                             // Created once per sale and reused while nonzero, so a retried payment
                             // for the same sale sends the same identifier. Layout: GetRight(5) of
                             // the SAT serial plus ddMMyyhhmmssff, 19 digits in all, where hh is
-                            // the 12-hour clock. Convert.ToInt64 throws above 9223372036854775807,
-                            // and the outer catch only logs.
-                            bsPdv.VendaPdv.transacaoTefSatNFCe = Convert.ToInt64(bsPdv.Pdv.NumSerieSat.GetRight(5) + DateTime.Now.ToString("ddMMyyhhmmssff"));
+                            // the 12-hour clock. Above 9223372036854775807 the leading digit is
+                            // dropped so the value fits in Int64.
+                            var idTransacao = Convert.ToDecimal(bsPdv.Pdv.NumSerieSat.GetRight(5) + DateTime.Now.ToString("ddMMyyhhmmssff"));
+                            bsPdv.VendaPdv.transacaoTefSatNFCe = Convert.ToInt64(idTransacao > long.MaxValue ? idTransacao % 1000000000000000000M : idTransacao);
                         }
                         retornoTef = bsPdv.TEFBLO.It_tef.IniciaFuncaoTef(CodFuncao, valorCortado, bsPdv.VendaPdv.transacaoTefSatNFCe,
                             bsPdv.dbLocal.GetDateTimeServer(), bsPdv.OperadorCaixa.Nome, parametrosAdicionais);
@@ -185,7 +186,8 @@ namespace PDV.UI.Forms
                     {
                         if (bsPdv.VendaPdv.transacaoTefSatNFCe == 0)
                         {
-                            bsPdv.VendaPdv.transacaoTefSatNFCe = Convert.ToInt64(bsPdv.Pdv.NumSerieSat.GetRight(5) + DateTime.Now.ToString("ddMMyyhhmmssff"));
+                            var idTransacao = Convert.ToDecimal(bsPdv.Pdv.NumSerieSat.GetRight(5) + DateTime.Now.ToString("ddMMyyhhmmssff"));
+                            bsPdv.VendaPdv.transacaoTefSatNFCe = Convert.ToInt64(idTransacao > long.MaxValue ? idTransacao % 1000000000000000000M : idTransacao);
                         }
                         retornoTef = bsPdv.TEFBLO.It_tef.IniciaFuncaoTef(CodFuncao, valorCortado, bsPdv.VendaPdv.transacaoTefSatNFCe,
                             bsPdv.dbLocal.GetDateTimeServer(), bsPdv.OperadorCaixa.Nome, parametrosAdicionais);
