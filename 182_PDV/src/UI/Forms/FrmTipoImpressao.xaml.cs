@@ -182,7 +182,7 @@ namespace PDV.UI.Forms
             // independently of the block above.
             if (e.Key == GBL.ConverteTeclas((short)bsPdv.Teclado.CodSetaCima.Value))
             {
-                if (dtgImpressao.SelectedIndex != 0)
+                if (dtgImpressao.SelectedIndex > 0)
                 {
                     dtgImpressao.Focus();
                     Keyboard.Focus(dtgImpressao);
@@ -197,7 +197,7 @@ namespace PDV.UI.Forms
                 {
                     dtgImpressao.Focus();
                     Keyboard.Focus(dtgImpressao);
-                    dtgImpressao.SelectedItem = dtgImpressao.Items[dtgImpressao.SelectedIndex];
+                    dtgImpressao.SelectedItem = dtgImpressao.Items[0];
                     dtgImpressao.ScrollIntoView(dtgImpressao.SelectedItem);
                     dtgImpressao.CurrentCell = new DataGridCellInfo(dtgImpressao.Items[dtgImpressao.SelectedIndex], dtgImpressao.Columns[0]);
                     e.Handled = true;
