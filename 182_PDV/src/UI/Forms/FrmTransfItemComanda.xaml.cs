@@ -49,8 +49,7 @@ namespace PDV.UI.Forms
         private FrmMenuComanda.TipoImpressao tipoCupomTransferencia = FrmMenuComanda.TipoImpressao.Individual;
 
         /// <summary>
-        /// Set by ComandaPossuiCouvertConsumacao and read by CarregaItensComanda when it builds the
-        /// include flag.
+        /// Set by ComandaPossuiCouvertConsumacao.
         /// </summary>
         public decimal vlrCouvert = 0;
         public decimal vlrConsumacao = 0;
@@ -382,7 +381,7 @@ namespace PDV.UI.Forms
                 //Calcula Valor consumacao e Couvert
                 foreach (int numComandaAtual in ListComandas)
                 {
-                    string sqlVerificaCouvertCompleto = "select paga_couvert from cmtcomandas where codcomanda = " + numComandaAtual.ToString();
+                    string sqlVerificaCouvertCompleto = "select paga_couvert, vlrcouvert, vlrconsumacao from cmtcomandas where codcomanda = " + numComandaAtual.ToString();
                     DataTable dtCouvertCompleto = bsPdv.dbLegacy.GetDataTable(sqlVerificaCouvertCompleto);
 
                     paga_couvert = dtCouvertCompleto.GetRowCell<bool>(0, "PAGA_COUVERT");
@@ -398,8 +397,8 @@ namespace PDV.UI.Forms
                         {
                             string codBarraProd = ds.GetRowCell<string>(i, "CODBARRA");
 
-                            bool produto_couvert_consumacao = ((bsPdv.paramCouvertConsumacao.produtoCouvert != null) && (bsPdv.paramCouvertConsumacao.produtoCouvert.CodBarra != codBarraProd));
-                            bool produto_couvert_consumacao2 = ((bsPdv.paramCouvertConsumacao.produtoConsumacao != null) && (bsPdv.paramCouvertConsumacao.produtoConsumacao.CodBarra != codBarraProd));
+                            bool produto_couvert_consumacao = ((bsPdv.paramCouvertConsumacao?.produtoCouvert != null) && (bsPdv.paramCouvertConsumacao.produtoCouvert.CodBarra != codBarraProd));
+                            bool produto_couvert_consumacao2 = ((bsPdv.paramCouvertConsumacao?.produtoConsumacao != null) && (bsPdv.paramCouvertConsumacao.produtoConsumacao.CodBarra != codBarraProd));
 
                             if (produto_couvert_consumacao && produto_couvert_consumacao2)
                             {
@@ -410,13 +409,13 @@ namespace PDV.UI.Forms
 
                     // The include flag is passed as false when couvert is set and consumption is
                     // not. Example: vlrCouvert 10 and vlrConsumacao 0 give false, whatever
-                    // IncluiCouvertConsumacao says. Here both values are the fields from the last
-                    // ComandaPossuiCouvertConsumacao call, which is the newly scanned tab, and
-                    // they apply to every tab in the loop.
+                    // IncluiCouvertConsumacao says. Here both values are read from CMTCOMANDAS for
+                    // the tab of the current iteration, with couvert counted only when the tab
+                    // pays couvert.
                     ComandaBO bll = new ComandaBO(bsPdv.dbLegacyComanda, bsPdv.par);
                     var retornoCalculoConsumacaoCouvert = new mdValoresCalculo(
                                                                     bsPdv.Parametros.UsaConsumacao.ToBool(),
-                                                                    bsPdv.Parametros.IncluiCouvertConsumacao.ToBool() && !(vlrCouvert > 0 && vlrConsumacao <= 0),
+                                                                    bsPdv.Parametros.IncluiCouvertConsumacao.ToBool() && !(paga_couvert && dtCouvertCompleto.GetRowCell<decimal>(0, "VLRCOUVERT") > 0 && dtCouvertCompleto.GetRowCell<decimal>(0, "VLRCONSUMACAO") <= 0),
                                                                     numComandaAtual,
                                                                     vlrDescontoComanda);
                     bll.calcularConsumacaoCouvert(retornoCalculoConsumacaoCouvert);
@@ -812,7 +811,7 @@ namespace PDV.UI.Forms
                             }
                             else mesaJaListada = false;
 
-                            if (!mesaJaListada && !ComandaJaInserida(id.ToInt32()))
+                            if (!mesaJaListada && !mesasOrigem.Contains(id))
                             {
                                 mesasOrigem.Add(id);
                             }
@@ -1168,14 +1167,14 @@ namespace PDV.UI.Forms
                                     }
                                     catch
                                     {
-
+                                        throw;
                                     }
                                 }
                             }
                         }
                         catch
                         {
-
+                            throw;
                         }
 
                     }
@@ -1247,7 +1246,7 @@ namespace PDV.UI.Forms
                         }
                         catch
                         {
-
+                            throw;
                         }
 
                     }
