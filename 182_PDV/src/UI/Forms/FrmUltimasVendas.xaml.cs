@@ -318,6 +318,11 @@ namespace PDV.UI.Forms
             if (e.Key == Key.Return || e.Key == GBL.ConverteTeclas((short)bsPdv.Teclado.CodEnter))
             {
                 ModeloUltimasVendas m = this.dtgOpcoes.SelectedItem as ModeloUltimasVendas;
+                if (m == null)
+                {
+                    e.Handled = true;
+                    return;
+                }
                 // For NFC-e and training, the grid sends the shown number through the typed path
                 // so the same number-to-id conversion applies. Otherwise it sends the id directly.
                 if (Pdv.UsaNFCE || modoFrm == ModoFrmUltimasVendas.ModoTreinamento)
