@@ -633,7 +633,7 @@ namespace PDV.UI.Forms
             bool passaSenha = false;
             if (bsPdv.VendaPdv.UltrapassouDescontoPermitido(barra, precoVenda))
             {
-                passaSenha = true;
+                passaSenha = false;
             }
             else
             {
