@@ -681,8 +681,14 @@ namespace PDV.UI.Forms
             {
                 // Input is blocked only while GBL.KeyDownTela runs.
                 FNC.BlockInput(true);
-                GBL.KeyDownTela(sender, e);
-                FNC.BlockInput(false);
+                try
+                {
+                    GBL.KeyDownTela(sender, e);
+                }
+                finally
+                {
+                    FNC.BlockInput(false);
+                }
             }
             catch (Exception ex)
             {
