@@ -360,9 +360,8 @@ namespace PDV.UI.Forms {
     }
 
     /// <summary>
-    /// DisplayInput clears only the active control. The password, date and number controls are then
-    /// cleared directly, but the text and barcode inputs are cleared only when their mode is
-    /// active.
+    /// DisplayInput clears only the active control. The password, date, number, text and barcode
+    /// controls are then cleared directly.
     /// </summary>
     public void LimparCampos() {
       this.DisplayTop = string.Empty;
@@ -371,6 +370,8 @@ namespace PDV.UI.Forms {
       this.DisplayPassword = string.Empty;
       this.DisplayData = string.Empty;
       this.DisplayNumber = string.Empty;
+      this.txtDisplayInput.Text = string.Empty;
+      this.txtDisplayInputBarra.Text = string.Empty;
       this.DisplayBottomRight = string.Empty;
     }
 
