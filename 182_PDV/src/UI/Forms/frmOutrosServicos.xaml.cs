@@ -555,6 +555,8 @@ namespace PDV.UI.Forms
                         // accepted even when some items fail below.
                         DialogResult = true;
 
+                        var qtdItensAntes = bsPdv.VendaPdv.listaProd?.Count ?? 0;
+
                         for (int i = 0; i < dsVenda.Tables[0].Rows.Count; i++)
                         {
                             // Só vende os que não estão cancelados
@@ -606,9 +608,8 @@ namespace PDV.UI.Forms
                                             bsPdv.ExibirTelaMsg(new List<string> { "Erro ao vender um item da montagem.\nTodos os itens já vendidos da montagem serão cancelados." });
 
                                             // Cancels the already sold items of the failed
-                                            // assembly. Rows before i are matched to listaProd by
-                                            // the same index.
-                                            for (int it = 0; it < i; it++)
+                                            // assembly among the items added by this repeat.
+                                            for (int it = qtdItensAntes; it < bsPdv.VendaPdv.listaProd.Count; it++)
                                             {
                                                 if (codMontagem == bsPdv.VendaPdv.listaProd[it].IdMontagem)
                                                 {
@@ -668,9 +669,8 @@ namespace PDV.UI.Forms
                                                     bsPdv.ExibirTelaMsg(new List<string> { "Erro ao vender um item da embalagem.\nTodos os itens já vendidos da embalagem serão cancelados." });
 
                                                     // Cancels the already sold items of the failed
-                                                    // package, matching rows before i to listaProd by
-                                                    // the same index.
-                                                    for (int it = 0; it < i; it++)
+                                                    // package among the items added by this repeat.
+                                                    for (int it = qtdItensAntes; it < bsPdv.VendaPdv.listaProd.Count; it++)
                                                     {
                                                         if (codEmbalagem == bsPdv.VendaPdv.listaProd[it].IdEmbalagem)
                                                         {
