@@ -210,6 +210,8 @@ namespace PDV.UI.Forms
                 {
                     foreach (DataRow r in tb.Rows)
                     {
+                        if (codCliente > 0 && !pedidos_com_formapgto.Contains(r["CODPEDIDO"].ToInt32()))
+                            continue;
                         // Names of 38 characters or more are cut and followed by "...". Every row
                         // overwrites this text, so the name from the last row is the one shown.
                         txtNomeCliente.Text = r["RAZAOSOCIAL"].AsString().Length < 38 ? r["RAZAOSOCIAL"].AsString() : r["RAZAOSOCIAL"].AsString().Truncate(38) + "...";
