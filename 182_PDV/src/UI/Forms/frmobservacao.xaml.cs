@@ -141,9 +141,9 @@ namespace PDV.UI.Forms
             }
             else
             {
-                // Once the text is exactly 350 characters, every key other than Esc and Enter is
-                // swallowed, whatever MaxCaracteres holds.
-                if (txtObservacao.Text.Length == 350)
+                // Once the text is exactly 350 characters, every key other than Esc, Enter,
+                // Backspace and Delete is swallowed, whatever MaxCaracteres holds.
+                if (txtObservacao.Text.Length == 350 && e.Key != Key.Back && e.Key != Key.Delete)
                 {
                     e.Handled = true;
                 }
