@@ -900,11 +900,11 @@ namespace PDV.BL
         public static Arquivo105 CriaArq105(MapaResumoIF mp, DateTime dhemissao, int idOperCx)
         {
             Arquivo105 arq105 = new Arquivo105();
-            arq105.RZ.VersaoPdv = AssFileVersion;
 
             try
             {
                 arq105.RZ = new ArqPdvRz();
+                arq105.RZ.VersaoPdv = AssFileVersion;
 
                 // With no Pdv loaded, CodPDV and NumSerieEcf stay unset while the rest of the
                 // header is still filled.
@@ -2784,9 +2784,9 @@ namespace PDV.BL
                 }
                 RetornoIF ret;
                 string msg = BsMsg.RetornaMensagem(86);
+                string dirAtualAppPDV = "";
                 try
                 {
-                    string dirAtualAppPDV = "";
                     string msgErro = BsMsg.RetornaMensagem(84);
 
                     while (true)
@@ -2798,7 +2798,8 @@ namespace PDV.BL
                         {
                             try
                             {
-                                dirAtualAppPDV = Directory.GetCurrentDirectory();
+                                if (dirAtualAppPDV == "")
+                                    dirAtualAppPDV = Directory.GetCurrentDirectory();
                                 Directory.SetCurrentDirectory(dirAtualAppPDV + @"\Drivers\ECF\Elgin");
                             }
                             catch
@@ -2868,6 +2869,15 @@ namespace PDV.BL
                 catch (Exception ex)
                 {
                     FechaTelaProcesso();
+                    if (Pdv.ItEcf == "EGGEN" && dirAtualAppPDV != "")
+                    {
+                        try
+                        {
+                            Directory.SetCurrentDirectory(dirAtualAppPDV);
+                        }
+                        catch
+                        { }
+                    }
                     GravarErroExibirTela(ex);
                     if (Pdv.UsaTecladoReduzido)
                     {
