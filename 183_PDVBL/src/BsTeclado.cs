@@ -281,13 +281,13 @@ namespace PDV.BL
             {
                 if (it_teclado is Draberix.Automacao.Teclado.Gertec.GT55TEC)
                 {
-                    linha1.GetRight(33);
-                    linha2.GetRight(33);
+                    linha1 = linha1.GetRight(33);
+                    linha2 = linha2.GetRight(33);
                 }
                 else
                 {
-                    linha1.GetRight(40);
-                    linha2.GetRight(40);
+                    linha1 = linha1.GetRight(40);
+                    linha2 = linha2.GetRight(40);
                 }
 
                 EnviarTexto(linha1, linha2);
