@@ -101,7 +101,7 @@ namespace PDV.BL
                                 {
                                     // Nessa parte eu quebro quando é unitário em varios itens.
                                     #region Quebra unitário
-                                    var Unitario = Math.Floor(Qtde);
+                                    var Unitario = Math.Floor(qtdeVenda);
                                     var intUnitario = Unitario.ToInt32();
                                     decimal dcmFraction = 0;
                                     for (int i = 0; i < intUnitario; i++)
@@ -109,7 +109,7 @@ namespace PDV.BL
                                         prod.produto.QtdeVenda = 1;
                                         result = VendeItem(prodTaxa, ref prod, false);
                                     }
-                                    dcmFraction = Qtde - intUnitario;
+                                    dcmFraction = qtdeVenda - intUnitario;
                                     if (dcmFraction > 0)
                                     {
                                         prod.produto.QtdeVenda = dcmFraction;
@@ -594,7 +594,7 @@ namespace PDV.BL
                     string sQuery = "select embalagem from cad_produto c where c.id_produto =  (select b.id_produto from cad_produto_codbarra b where b.cod_barra like '" + EscapaSql(item) + "')";
                     DataTable dt2 = bsPdv.dbLocal.GetDataTable(sQuery);
                     // -----------------------------1------- verifica se é embalagem interna
-                    if (dt2.Rows.Count > 0)
+                    if (dt2.Rows.Count > 0 && dt2.Rows[0]["embalagem"].ToString() == "1")
                     {
                         // pega os codigos de barras dos itens da embalagem interna
                         string sQuery2 = "select e.cod_barra_item from cad_produto p Right join cad_produto_embalagem e on e.id_produto_item = p.id_produto where e.id_produto = (select b.id_produto from cad_produto_codbarra b where b.cod_barra like '" + EscapaSql(item) + "')";
@@ -606,7 +606,8 @@ namespace PDV.BL
                             DataSet ds = bsPdv.dbLocal.GetDataSet("select COD_BARRA_ITEM, QTDE FROM cad_produto_embalagem e inner join cad_produto_codbarra c on e.id_produto = c.id_produto where c.cod_barra = '" + EscapaSql(item) + "'");
                             // A component with composition rows is validated as a package in its
                             // own right. This recursion reaches nested packages at any depth.
-                            return VerificaProdInativoEmbalagem(ds, item, out codProdInativo);
+                            if (VerificaProdInativoEmbalagem(ds, item, out codProdInativo))
+                                return true;
                         }
                         else
                         {
