@@ -260,10 +260,23 @@ namespace PDV.BL
                             } while (!clienteValido);
                             if (clienteValido)
                             {
-                                //Adiciona item no sistema.
-                                retornoMetodo = VendeItemSistema(prodTaxa, produto);
-                                //Atualza a tela de venda
-                                bsPdv.REFERENCIA_AtualizaVendaUI();
+                                string retornoValidacao = "";
+                                if (bsPdv.NFCEBLO.ValidaProduto(produto, out retornoValidacao))
+                                {
+                                    //Adiciona item no sistema.
+                                    retornoMetodo = VendeItemSistema(prodTaxa, produto);
+                                    //Atualza a tela de venda
+                                    bsPdv.REFERENCIA_AtualizaVendaUI();
+                                }
+                                else
+                                {
+                                    if (bsPdv.Pdv.UsaTecladoReduzido)
+                                    {
+                                        bsPdv.TECBLO.ExibirTexto(retornoValidacao, "Pressione <esc> para continuar");
+                                    }
+                                    bsPdv.ExibirTelaMsg(bsPdv.MSG_TITULO_NFCE, new List<string> { retornoValidacao });
+                                    retornoMetodo = false;
+                                }
                             }
                         }
                         else
@@ -597,14 +610,14 @@ namespace PDV.BL
                         if (bsPdv.ExibirTelaPermissaoOperador3(idItem, "Cancelar item", TipoAcessoOperador.permite_canc_item, true, mensagem, true))
                         {
                             // Cancelling any tax item cancels every tax item in the sale. Only the
-                            // first one is cancelled on the printer, because cancInterprProdTx is
+                            // first active one is cancelled on the printer, because cancInterprProdTx is
                             // cleared after the first call.
                             if (bsPdv.VendaPdv.listaProd[idItem].prodTaxa)
                             {
                                 bool cancInterprProdTx = true;
                                 for (int i = 0; i < bsPdv.VendaPdv.listaProd.Count; i++)
                                 {
-                                    if (bsPdv.VendaPdv.listaProd[i].prodTaxa)
+                                    if (bsPdv.VendaPdv.listaProd[i].prodTaxa && !bsPdv.VendaPdv.listaProd[i].Inativo)
                                     {
                                         bsPdv.VendaPdv.listaProd[idItem].justificativa_cancelamento = bsPdv.ExibirTelaJustificativaCancelamento(0, "Justificativa de Cancelamento de item");
                                         CancelarItemSistema(bsPdv.VendaPdv.listaProd[i].idCfItem, i, true, cancInterprProdTx);
@@ -617,7 +630,7 @@ namespace PDV.BL
                             {
                                 bsPdv.VendaPdv.listaProd[idItem].justificativa_cancelamento = bsPdv.ExibirTelaJustificativaCancelamento(0, "Justificativa de Cancelamento de item");
                                 CancelarItemSistema(bsPdv.VendaPdv.listaProd[idItem].idCfItem, idItem, false, false);
-                                retorno = true;
+                                retorno = bsPdv.VendaPdv.listaProd[idItem].Inativo;
                             }
                         }
                     }
