@@ -143,11 +143,13 @@ namespace PDV.BL
 
                                                 bsPdv.ExibirTelaMsg(bsPdv.MSG_TITULO_ECF, resulta.Erros);
 
+                                                repetir = false;
+
                                                 if (resulta.Erros.Count > 0)
                                                 {
                                                     // Codes 162 and 249 skip the COO recheck and leave
-                                                    // the database untouched. Only 162 explicitly clears
-                                                    // repetir.
+                                                    // the database untouched. repetir is cleared before
+                                                    // these checks.
                                                     if (resulta.Erros[0].Codigo != 162)
                                                     {
                                                         if (resulta.Erros[0].Codigo != 249)
