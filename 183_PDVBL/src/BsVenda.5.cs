@@ -249,11 +249,11 @@ namespace PDV.BL
                 else
                     ok = FA;
 
-                // Tabs are released whether or not the cancellation above succeeded. Tabs with
+                // Once confirmed, tabs are released whether or not the cancellation above succeeded. Tabs with
                 // STATUS 3 are left untouched. Single quotes are doubled so a code containing one
                 // stays a single SQL literal. A failure here is only logged and does not change
                 // ok.
-                if (bsPdv.VendaPdv.CupomFAberto && bsPdv.VendaPdv.CodComanda.Count > 0)
+                if (FA && bsPdv.VendaPdv.CupomFAberto && bsPdv.VendaPdv.CodComanda.Count > 0)
                 {
                     try
                     {
@@ -635,6 +635,8 @@ namespace PDV.BL
                             else
                             {
                                 bsPdv.ExibirTelaMsg(bsPdv.MSG_TITULO_PDV, new List<string> { "Desconto não permitido. Valor rateado do item não pode ser inferior a R$0,01" });
+                                valorDesc = 0;
+                                valorDescPer = 0;
                                 AtualizaCupom = false;
                             }
                         }
