@@ -264,7 +264,7 @@ namespace PDV.BL
                 pgto.id_cond_pgto = formasPgto[i].CondPagto.CodCondPagto;
                 pgto.vlr_acrescimo = formasPgto[i].VlrAcrescimo;
 
-                if (formasPedidoRenegociadas && bsPdv.VendaPdv.Pedidos.Count > 0)
+                if (formasPedidoRenegociadas && j < bsPdv.VendaPdv.Pedidos.Count)
                 {
                     vlrForma = formasPgto[i].ValorForma;
 
@@ -316,7 +316,7 @@ namespace PDV.BL
                                 dadosFormaImportacao.VlrForma = formasPgto[i].ValorForma;
                                 vlrForma = 0;
                                 podefechar = false;
-                                vlrRestPed = restanteGravar - pgto.vlr_pago;
+                                vlrRestPed -= formasPgto[i].ValorForma;
                                 bsPdv.listaDadosFormaImpRenegociadas.Add(dadosFormaImportacao);
                             }
                         }
@@ -350,7 +350,7 @@ namespace PDV.BL
                                 dadosFormaImportacao.VlrForma = vlrForma;
                                 vlrForma = 0;
                                 podefechar = false;
-                                vlrRestPed = restanteGravar - formasPgto[i].ValorForma;
+                                vlrRestPed = restanteGravar - dadosFormaImportacao.VlrForma;
                                 bsPdv.listaDadosFormaImpRenegociadas.Add(dadosFormaImportacao);
                             }
                         }
