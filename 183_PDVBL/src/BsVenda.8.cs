@@ -72,8 +72,8 @@ namespace PDV.BL
 
                 #region Dados do consumidor
                 ConsumidorIF consumidor = new ConsumidorIF();
-                string numCnpj = LimpaCPFCNPJ(bsPdv.VendaPdv.cadClienteVenda.Cnpj);
-                string numCpf = LimpaCPFCNPJ(bsPdv.VendaPdv.cadClienteVenda.Cpf);
+                string numCnpj = bsPdv.VendaPdv.cadClienteVenda != null ? LimpaCPFCNPJ(bsPdv.VendaPdv.cadClienteVenda.Cnpj) : null;
+                string numCpf = bsPdv.VendaPdv.cadClienteVenda != null ? LimpaCPFCNPJ(bsPdv.VendaPdv.cadClienteVenda.Cpf) : null;
 
                 if (bRetorno)
                 {
@@ -148,7 +148,8 @@ namespace PDV.BL
             // Runs on every device path, including when no printer is used. With abertura true it
             // creates a new vendaCnf and stores its key in IdPdvVendaCnf. GravaItemCNF and
             // GravaPgtoCNF link their rows to that key, so this must run before them.
-            GravaVendaCNF(true);
+            if (!GravaVendaCNF(true))
+                bRetorno = false;
 
             if (bRetorno)
             {
