@@ -192,7 +192,8 @@ namespace PDV.BL
                     x.LancFin.Aberto = !item.LancarBaixadoFinanceiroReceber;
                     x.LancFin.AplicaJuros = true;
 
-                    p.ObjCheque.CopyInstance(x.LancFin.Cheque);
+                    if (p.ObjCheque != null)
+                        p.ObjCheque.CopyInstance(x.LancFin.Cheque);
 
                     x.LancFin.CodFormaPgto = item.CodForma;
                     x.LancFin.CodForn = item.CodForn;
