@@ -258,6 +258,7 @@ namespace PDV.BL.Classes
             }
             else
             {
+                cabecalho.Clear();
                 // For example, title "Mesa" and comanda 42 give "Mesa: 000042". Anything past 20
                 // characters is cut.
                 string cmd = ConvertType.ToString(Titulo + ": " + oPacote.Comanda.ToString().PadLeft(6, '0')).Truncate(20);
@@ -463,7 +464,7 @@ namespace PDV.BL.Classes
                             " WHERE C.STATUS IN('1','3') " +
                             " AND C.CODCOMANDA = " + oFechamento.Pacote.NrMesa.ToString() +
                             " ORDER BY LUGARMESA, C.DATA, C.HORA, DESCRNF, CODBARRA, QTDE";
-                        subqueryAux = SQL.Replace("CMTCOMANDAVDA", "CMTCOMANDAVDAAUX");
+                        subqueryAux = listaSomenteAuxiliar ? SQL : SQL.Replace("CMTCOMANDAVDA", "CMTCOMANDAVDAAUX");
                         break;
                     case enmTipoImpressao.Resumido:
                         SQL = " SELECT " + lugarMesa
@@ -480,7 +481,7 @@ namespace PDV.BL.Classes
                             " WHERE C.STATUS IN('1','3') " +
                             " AND C.CODCOMANDA = " + oFechamento.Pacote.NrMesa.ToString() +
                             " ORDER BY LUGARMESA, DESCRNF, CODBARRA, QTDE";
-                        subqueryAux = SQL.Replace("CMTCOMANDAVDA", "CMTCOMANDAVDAAUX");
+                        subqueryAux = listaSomenteAuxiliar ? SQL : SQL.Replace("CMTCOMANDAVDA", "CMTCOMANDAVDAAUX");
                         break;
                     default: //Sinteticamente é a maneira antiga (de longa data) de imprimir o fechamento da comanda, os itens que eram fraccionados permanecem na lista sem ter suas quantidades somadas, os itens NÃO fraccionados são somados
                         // Rows whose unit has PERMFRACIONAR 'S' are listed one per launch. Rows
@@ -520,8 +521,8 @@ namespace PDV.BL.Classes
                             " AND C.CODCOMANDA = " + oFechamento.Pacote.NrMesa.ToString() +
                             " AND U.PERMFRACIONAR = 'N' " +
                             SQL +
-                            " ORDER BY DESCRNF, CODBARRA, QTDE";
-                        subqueryAux = SQL.Replace("CMTCOMANDAVDA", "CMTCOMANDAVDAAUX");
+                            " ORDER BY " + (oFechamento.ExibeLugares ? "LUGARMESA, " : "") + "DESCRNF, CODBARRA, QTDE";
+                        subqueryAux = listaSomenteAuxiliar ? SQL : SQL.Replace("CMTCOMANDAVDA", "CMTCOMANDAVDAAUX");
                         break;
                 }
 
@@ -1270,6 +1271,7 @@ namespace PDV.BL.Classes
                             lugarMesa += '\0';
                             Itens.Add(lugarMesa.FillToLeft(' ', 40));
                             Imprimir(Itens);
+                            Itens.Clear();
                         }
 
                         // A quantity with a fractional part, such as 1.5, is printed with the
@@ -1332,6 +1334,7 @@ namespace PDV.BL.Classes
                             lugarMesa += '\0';
                             Itens.Add(lugarMesa.FillToLeft(' ', 40));
                             Imprimir(Itens);
+                            Itens.Clear();
                         }
 
                         // Montado parts carry a 4-column "1/N" prefix, so the first description
