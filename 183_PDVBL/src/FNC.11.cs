@@ -241,8 +241,8 @@ namespace PDV.BL
             string strCnpjCpf = "";
             // The buyer block prints when a CPF or CNPJ is present, and the CNPJ is shown in
             // preference to the CPF.
-            if ((!(bsPdv.VendaPdv.pacoteEnvioNFCe.Destinatario is null) && bsPdv.VendaPdv.pacoteEnvioNFCe.Destinatario.Cpf.IsNotNullOrEmpty()) ||
-                bsPdv.VendaPdv.pacoteEnvioNFCe.Destinatario.Cnpj.IsNotNullOrEmpty())
+            if (!(bsPdv.VendaPdv.pacoteEnvioNFCe.Destinatario is null) && (bsPdv.VendaPdv.pacoteEnvioNFCe.Destinatario.Cpf.IsNotNullOrEmpty() ||
+                bsPdv.VendaPdv.pacoteEnvioNFCe.Destinatario.Cnpj.IsNotNullOrEmpty()))
             {
                 lst.Add("CONSUMIDOR".FillRL(' ', tamanho));
                 if (bsPdv.VendaPdv.pacoteEnvioNFCe.Destinatario.Cnpj.IsNotNullOrEmpty())
