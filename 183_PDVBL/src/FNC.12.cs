@@ -481,10 +481,11 @@ namespace PDV.BL
             int idx = 0;
             foreach (var item in it_produtos)
             {
+                while (bsPdv.VendaPdv.listaProd[idx].produto.Inativo) { idx += 1; }
                 try
                 {
-                    // This indexes listaProd by the position in it_produtos. The tax values land
-                    // on the right product only while both lists line up item for item.
+                    // idx skips the products left out of it_produtos, so the tax values land on
+                    // the product that each entry was built from.
                     if (!bsPdv.VendaPdv.listaProd[idx].Inativo)
                     {
                         bsPdv.VendaPdv.listaProd[idx].VlrTotalTributos = item.VlrTotalTributos;
