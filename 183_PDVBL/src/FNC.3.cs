@@ -239,7 +239,7 @@ namespace PDV.BL
                                 bsPdv.VendaPdv.DtHrEmissao_item = dsItens.GetRowCell<DateTime>(i, "DATAHORA_EMISSAO");
                                 bsPdv.VendaPdv.QtdeInfo = true;
                                 // This is overwritten on every row, so after the loop it holds the
-                                // last item's tab code, which the check after the loop relies on.
+                                // last item's tab code. CodComanda collects every tab code seen.
                                 bsPdv.VendaPdv.CodcomandaAtual = dsItens.GetRowCell<int>(i, "COD_COMANDA");
                                 bsPdv.VendaPdv.idEmbPai = dsItens.GetRowCell<int>(i, "ID_EMBALAGEM_PAI");
                                 // Passing the stored NUMERO_ITEM and row id keeps the original
@@ -357,7 +357,7 @@ namespace PDV.BL
                             // Items from tab or table closing are cancelled even in a partly
                             // tab-based sale, because that closing has to be redone. Items already
                             // inactive are skipped.
-                            if (bsPdv.VendaPdv.CodcomandaAtual > 0)
+                            if (bsPdv.VendaPdv.CodcomandaAtual > 0 || bsPdv.VendaPdv.CodComanda.Count > 0)
                             {
                                 if (bsPdv.Pdv.UsaTecladoReduzido)
                                 {
