@@ -167,10 +167,10 @@ public partial class FNC
                     try
                     {
                       bsPdv.dbLocal.ExecuteNonQuery(sql);
-                      // Recorded after every success, so a later script that succeeds moves the
-                      // version past an earlier one that failed, and the failed one is not
-                      // retried. With stored version 3 and scripts 4, 5, 6 where 5 fails, the
-                      // version becomes 6 and erro reads "Erros em script: 5".
+                      // Recorded after every success. The loop stops at the first failure, so the
+                      // version stays before it and that script and the later ones run on the next
+                      // start. With stored version 3 and scripts 4, 5, 6 where 5 fails, the version
+                      // becomes 4, 6 does not run yet, and erro reads "Erros em script: 5".
                       versaoAtualDoBanco = script.Numero;
                     }
                     catch (Exception ex)
@@ -181,6 +181,7 @@ public partial class FNC
                       msgErros += script.Numero.ToString();
                       scriptsSemErro = false;
                       FNC.TratarErro(ex);
+                      break;
                     }
                   }
                 }
