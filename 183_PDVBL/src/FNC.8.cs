@@ -409,9 +409,10 @@ namespace PDV.BL
                 retorno.TipoCredito = new MdTipoCreditoPisCofins();
 
                 // se foi informada natureza de receita, carrega
-                if (!String.IsNullOrEmpty(item.produto.Tributacao.CodNaturezaReceitaPis))
+                var codNatureza = tributo == EnmTributo.Pis ? item.produto.Tributacao.CodNaturezaReceitaPis : item.produto.Tributacao.CodNaturezaReceitaCofins;
+                if (!String.IsNullOrEmpty(codNatureza))
                 {
-                    retorno.NaturezaReceita = bsPisCofins.CarregaNaturezaReceita(retorno.CST, item.produto.Tributacao.CodNaturezaReceitaPis, tributo, out msgErroPisCofins);
+                    retorno.NaturezaReceita = bsPisCofins.CarregaNaturezaReceita(retorno.CST, codNatureza, tributo, out msgErroPisCofins);
                     if (!String.IsNullOrEmpty(msgErroPisCofins))
                     {
                         msgErro.Add(msgErroPisCofins);
