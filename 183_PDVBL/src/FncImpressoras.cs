@@ -231,9 +231,12 @@ namespace PDV.BL
                     // separate list. They are therefore sent after the combined barcode and QR
                     // block.
                     lista2 = MontaImpressao(lista2, lista3, false, false, negrito, false);
-                    bsPdv.DUALBLO.It_ecnf.ImprimeBit(total);
-                    bitList = bsPdv.DUALBLO.It_ecnf.FormataTexto(lista2);
-                    retorno = bsPdv.DUALBLO.It_ecnf.ImprimeBit(System.Text.Encoding.UTF8.GetBytes(bitList));
+                    retorno = bsPdv.DUALBLO.It_ecnf.ImprimeBit(total);
+                    if (retorno.Retorno.Codigo == 1)
+                    {
+                        bitList = bsPdv.DUALBLO.It_ecnf.FormataTexto(lista2);
+                        retorno = bsPdv.DUALBLO.It_ecnf.ImprimeBit(System.Text.Encoding.UTF8.GetBytes(bitList));
+                    }
                     lista = new System.Collections.Generic.List<string>();
                     // The queued text already went out inside total, so the shared queue is reset.
                     // A later Imprimir would otherwise print it a second time.
@@ -493,9 +496,11 @@ namespace PDV.BL
                 lista.Add("");
                 bsPdv.ListImpDual = MontaImpressao(bsPdv.ListImpDual, lista, false, false, negrito, false);
                 // This is the cancellation's own footer, with the general footer and feed. The
-                // check below reads retorno from the first footer unless the Imprimir beneath
-                // runs.
-                ImprimeRodapeSAT(infoAdicional);
+                // check below reads retorno from the first failing footer unless the Imprimir
+                // beneath runs.
+                var retornoRodape = ImprimeRodapeSAT(infoAdicional);
+                if (retorno.Retorno.Codigo == 1)
+                    retorno = retornoRodape;
                 // Models outside this list have the accumulated queue printed here.
                 if (bsPdv.Pdv.ItDual != "DRGEN" && bsPdv.Pdv.MarcaDual != "BEMATECH" && bsPdv.Pdv.ItDual != "EMULADOR" &&
                     bsPdv.Pdv.MarcaDual != "TANCA650" && bsPdv.Pdv.MarcaDual != "ESCPOS" && bsPdv.Pdv.MarcaDual != "BEMATECHESCPOS")
