@@ -826,8 +826,8 @@ namespace PDV.BL
                     var ret = new RetornoDual();
                     bsPdv.ListImpDual = MontaImpressao(bsPdv.ListImpDual, impressao1via);
                     bsPdv.ListImpDual = MontaImpressao(bsPdv.ListImpDual, RodapeGeralNF(""));
-                    impressao1via = new List<String>();
-                    impressao1via = AvancoLinhasDual(impressao1via);
+                    var avanco1via = new List<String>();
+                    avanco1via = AvancoLinhasDual(avanco1via);
                     // For PRTGEN the line-feed block from AvancoLinhasDual is not appended.
                     if (bsPdv.Pdv.ItDual == "PRTGEN")
                     {
@@ -835,22 +835,22 @@ namespace PDV.BL
                     }
                     else
                     {
-                        bsPdv.ListImpDual = MontaImpressao(bsPdv.ListImpDual, impressao1via, false, false, false, true);
+                        bsPdv.ListImpDual = MontaImpressao(bsPdv.ListImpDual, avanco1via, false, false, false, true);
                         ret = Imprimir(bsPdv.ListImpDual);
                     }
                     if (ret.Retorno.Codigo == 1)
                     {
                         bsPdv.ListImpDual = MontaImpressao(bsPdv.ListImpDual, impressao2via);
                         bsPdv.ListImpDual = MontaImpressao(bsPdv.ListImpDual, RodapeGeralNF(""));
-                        impressao2via = new List<String>();
-                        impressao2via = AvancoLinhasDual(impressao2via);
+                        var avanco2via = new List<String>();
+                        avanco2via = AvancoLinhasDual(avanco2via);
                         if (bsPdv.Pdv.ItDual == "PRTGEN")
                         {
                             ret = Imprimir(bsPdv.ListImpDual);                            
                         }
                         else
                         {
-                            bsPdv.ListImpDual = MontaImpressao(bsPdv.ListImpDual, impressao2via, false, false, false, true);
+                            bsPdv.ListImpDual = MontaImpressao(bsPdv.ListImpDual, avanco2via, false, false, false, true);
                             ret = Imprimir(bsPdv.ListImpDual);
                         }
                     }
