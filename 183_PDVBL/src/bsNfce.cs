@@ -238,7 +238,7 @@ namespace PDV.BL
 
             if (!bsPdv.VendaPdv.cadClienteVenda.IsNull() && bsPdv.VendaPdv.cadClienteVenda.Municipio.IsNotNullOrEmpty() && bsPdv.VendaPdv.cadClienteVenda.Bairro.IsNotNullOrEmpty())
             {
-                var cpfCnpj =LimpaCaracteres(bsPdv.VendaPdv.Consumidor.CpfCnpj); 
+                var cpfCnpj =LimpaCaracteres(bsPdv.VendaPdv.Consumidor?.CpfCnpj);
                 
                 if (!bsPdv.VendaPdv.Consumidor.IsNull() &&
                     cpfCnpj.IsNotNullOrEmpty())
@@ -290,7 +290,7 @@ namespace PDV.BL
             {
                 // Without a complete registered customer, only the consumer's name and document
                 // are sent, plus the registered email when there is one.
-                var cpfCnpj =LimpaCaracteres(bsPdv.VendaPdv.Consumidor.CpfCnpj);
+                var cpfCnpj =LimpaCaracteres(bsPdv.VendaPdv.Consumidor?.CpfCnpj);
                 if (!bsPdv.VendaPdv.Consumidor.IsNull() && cpfCnpj.IsNotNullOrEmpty())
                 {
                     pacote.Destinatario = new Destinatario();
@@ -1093,7 +1093,7 @@ namespace PDV.BL
             {
                 mensagemErro = "NCM do produto inválido " + ncm;
             }
-            else if (cfop != "5101" && cfop != "5102" && cfop != "5103" && cfop != "5104" && cfop != "5115" && cfop != "5405" && cfop != "5656" && cfop != "5667" && cfop != "5933")
+            else if (cfop != "5101" && cfop != "5102" && cfop != "5103" && cfop != "5104" && cfop != "5115" && cfop != "5401" && cfop != "5403" && cfop != "5405" && cfop != "5653" && cfop != "5656" && cfop != "5667" && cfop != "5933")
             {
                 mensagemErro = "CFOP do item inválido " + cfop + Environment.NewLine + "Aceitar unicamente os seguintes CFOP: " + Environment.NewLine +
                                "5101; 5102; 5103; 5104; 5115; 5401; 5403; 5405; 5653; 5656; 5667 e 5933 (NT 2013/005 v 1.20)";
@@ -1273,7 +1273,7 @@ namespace PDV.BL
             bool retorno = false;
             mensagemErro = "";
 
-            if (ValidaCodDescUnidade(produto.Prod.CodBarra, produto.Prod.DescricaoPDV, produto.Prod.UndVenda, out mensagemErro))
+            if (ValidaCodDescUnidade(produto.Prod.IdProduto.ToString(), produto.Prod.DescricaoPDV, produto.Prod.UndVenda, out mensagemErro))
             {
                 if (ValidaQuantidadeValorVenda(produto.Prod.QtdeVenda, produto.Prod.VlrPrecoVenda, out mensagemErro))
                 {
@@ -1532,6 +1532,7 @@ namespace PDV.BL
 
                         try
                         {
+                            denegar = true;
                             retorno = bsPdv.ServicoNFCe.EnviarNFCe(bsPdv.Parametros.IdCodSegContribuinteNfce,
                                 bsPdv.Parametros.CodSegContribuinteNfce, bsPdv.VendaPdv.pacoteEnvioNFCe,
                                 bsPdv.Pdv.CodPdv, out msgErro, out retornoInformacoes);
@@ -1580,6 +1581,11 @@ namespace PDV.BL
                                         // denegar false skips the result handling below, so the
                                         // inner loop sends again instead of acting on the stale
                                         // retorno and msgErro.
+                                        denegar = false;
+                                    }
+                                    else
+                                    {
+                                        repetir = false;
                                         denegar = false;
                                     }
                                 }
@@ -1680,6 +1686,10 @@ namespace PDV.BL
                                                 // leaves the customer out.
                                                 denegado = true;
                                                 repetir = true;
+                                            }
+                                            else
+                                            {
+                                                VendaSeraCancelada(ref retorno, ref repetir);
                                             }
                                         }
                                         else
@@ -2025,6 +2035,7 @@ namespace PDV.BL
             int id_pdv_venda_cf = 0;
             var pacote = PreenchePacoteCancelamento(idVenda, numero, out id_pdv_venda_cf);
             idPdvVendaCF = id_pdv_venda_cf;
+            if (pacote.IsNull()) retorno = false;
 
             if (!pacote.IsNull())
             {
@@ -2315,7 +2326,7 @@ namespace PDV.BL
         }
 
         /// <summary>
-        /// Resends invoices with status 'P' that also have a sale NFC-e row. Returns true when none
+        /// Resends invoices with status 'O' or 'P' that also have a sale NFC-e row. Returns true when none
         /// are pending or the operator declines; otherwise it returns the result of the last
         /// attempt. A failure caused by lost connection stops the loop, while other failures move
         /// on to the next invoice. An exception returns false.
@@ -2328,7 +2339,7 @@ namespace PDV.BL
             {
                 var selectSql = "select nfce.* from pdv_nfce nfce " +
                                 "inner join pdv_venda_cf_nfce cfnfce on nfce.numero = cfnfce.numero and nfce.serie = cfnfce.serie " +
-                                " where status = 'P'";
+                                " where status in ('O', 'P')";
 
                 DataSet ds = bsPdv.dbLocal.GetDataSet(selectSql);
 
