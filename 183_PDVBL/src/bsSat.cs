@@ -914,9 +914,8 @@ namespace PDV.BL
             }
 
             // Each pass reads the recovery flag, sends the whole sale and handles the result. The
-            // loop repeats while cancelaCompra is true. It is cleared only in the success branch
-            // when the splash screen is not closing, or when the operator answers yes after a
-            // failure.
+            // loop repeats while cancelaCompra is true. It is cleared in the success branch, or
+            // when the operator answers yes after a failure.
             do
             {
                 InfoRetornoCuponsSAT infoRetorno = new InfoRetornoCuponsSAT();
@@ -996,12 +995,10 @@ namespace PDV.BL
                     // The XML file is rewritten only when the sale carries an accrual.
                     if (total.VlrAcresc > 0)
                         bsCfe.AtualizaValoresItensAoXMLCFe(caminhoArquivo);
-                    // Printing, and the end of the loop, happen only when the splash is not
-                    // closing.
+                    // Printing happens only when the splash is not closing.
+                    cancelaCompra = false;
                     if (!TelaSplashPdv.SendoFechadaComSucesso)
                     {
-                        cancelaCompra = false;
-
                         if (Status.ModoTreinamentoAtivo)
                         {
                             decimal valorImposto;
