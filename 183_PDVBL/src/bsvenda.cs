@@ -222,7 +222,7 @@ namespace PDV.BL
                             if (osItensDoCupom[i].produto.PedeReceita)
                             {
                                 oLinhas.Add(osItensDoCupom[i].produto.CodBarra.FillRL(' ', 13) + "   " + osItensDoCupom[i].produto.Descricao);
-                                oLinhas.Add("Info. Receita: " + osItensDoCupom[i].NrSerie.FillRL(' ', 30));
+                                oLinhas.Add("Info. Receita: " + osItensDoCupom[i].NrReceita.FillRL(' ', 30));
                             }
                         }
                         oLinhas.Add(" ");
@@ -292,8 +292,8 @@ namespace PDV.BL
                     valorVenda = valorVenda * 100 / vlrVenda;
                 }
 
-                //Compara se o valor de venda e igual é maior que o desconto máximo permitido
-                if (valorVenda >= perDescMax)
+                //Compara se o valor de venda é menor que o mínimo permitido pelo desconto máximo
+                if (valorVenda < perDescMax)
                 {
                     return (true);
                 }
