@@ -1559,7 +1559,7 @@ namespace PDV.DL
                     dbcmd.Parameters["ID_ALIQUOTA_PIS"] = obj.id_aliquota_pis;
                     dbcmd.Parameters["PERC_ALIQUOTA_PIS"] = obj.perc_aliquota_pis;
                     dbcmd.Parameters["VLR_PIS"] = obj.vlr_pis;
-                    dbcmd.Parameters["COD_NATUREZA_RECEITA_PIS"] = obj.cod_natureza_receita_cofins;
+                    dbcmd.Parameters["COD_NATUREZA_RECEITA_PIS"] = obj.cod_natureza_receita_pis;
                     dbcmd.Parameters["ID_PERFIL_COFINS"] = obj.id_perfil_cofins;
                     dbcmd.Parameters["COD_CST_COFINS"] = obj.cod_cst_cofins;
                     dbcmd.Parameters["VLR_BASE_COFINS"] = obj.vlr_base_cofins;
@@ -2461,7 +2461,7 @@ namespace PDV.DL
                         CommandText = "UPDATE PDV_VENDA_CF_NFCE "
                                       + " SET CHAVE_ACESSO = @CHAVE_ACESSO, "
                                       + " PROTOCOLO_AUTORIZACAO = @PROTOCOLO_AUTORIZACAO, DATAHORA_AUTORIZACAO = @DATAHORA_AUTORIZACAO, "
-                                      + " NUMERO = @NUMERO, SERIE = @SERIE WHERE ID_PDV_VENDA_NFCE = " + obj.id_pdv_venda_cf.ToString()
+                                      + " NUMERO = @NUMERO, SERIE = @SERIE WHERE ID_PDV_VENDA_CF = " + obj.id_pdv_venda_cf.ToString()
                     };
 
                     dbcmd.Parameters["NUMERO"] = obj.numero;
