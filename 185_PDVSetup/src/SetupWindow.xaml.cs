@@ -344,7 +344,7 @@ namespace PDV.Setup
                     Dispatcher.BeginInvoke(new Action(() =>
                     {
                         ucProcessoInstalacao.IsIndeterminate = true;
-                        btnAvancar.IsEnabled = true;
+                        btnAvancar.IsEnabled = false;
                         btnCancelar.IsEnabled = true;
                         ucProcessoInstalacao.Details.Items.Add("Sua instalação foi concluida");
                         ucProcessoInstalacao.Details.ScrollIntoView("Sua instalação foi concluida");
@@ -435,6 +435,7 @@ namespace PDV.Setup
                         ucProcessoInstalacao.Details.ScrollIntoView("Clique em \"Avançar >\" para continuar...");
                         ucProcessoInstalacao.Status = "";
                         ucProcessoInstalacao.MensagemTopo = "A Solução Solus PDV foi instalada com êxito.";
+                        btnAvancar.IsEnabled = true;
                         if (_processoAutomatico)
                         {
                             btnCancelar.Visibility = Visibility.Collapsed;
