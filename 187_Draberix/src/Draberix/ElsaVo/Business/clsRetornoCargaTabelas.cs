@@ -69,6 +69,7 @@ namespace Draberix.ElsaVo.Business
                 listaClasseOperadoras = new List<clsOperadoras>();
                 listaEstadosAtuantes = new List<clsEstadosAtuantes>();
                 lstEstadosAtuantes = new List<clsEstadosAtuantes>();
+                listaEstadosProdutosPin = new List<clsEstadosProdutoPin>();
             }
         }
 
@@ -1644,9 +1645,9 @@ namespace Draberix.ElsaVo.Business
                 // Caso já tenham dados na tabela de estados
                 else
                 {
-                    if (listaEstadosAtuantes.Count == 0) throw new Exception("Não houve o preenchimento da lista de estados produtos Pin");
+                    if (listaEstadosProdutosPin.Count == 0) throw new Exception("Não houve o preenchimento da lista de estados produtos Pin");
 
-                    tabela = "ElsaVo_Produtos ";
+                    tabela = "elsavo_produto";
 
                     DataSet produtos = clsData.select(tabela);
 
@@ -1673,7 +1674,7 @@ namespace Draberix.ElsaVo.Business
                             bool deletar = clsData.delete(tabela);
 
                             //Dá um select na base de dados novamente
-                            produtos = clsData.select(tabela);
+                            rst = clsData.select(tabela);
 
 
                             //Insere toda a lista
@@ -1694,7 +1695,7 @@ namespace Draberix.ElsaVo.Business
 
                                 bool inserir = clsData.insert(tabela, param);
 
-                                tabela = "ElsaVo_Produtos";
+                                tabela = "elsavo_produtopin_estado";
 
                                 //Dá um select na base de dados novamente
                                 rst = clsData.select(tabela);
@@ -2529,7 +2530,7 @@ namespace Draberix.ElsaVo.Business
         {
             List<clsProdutos> listaObjProdutos = new List<clsProdutos>();
 
-            DataSet rst = clsData.selectCondicional("elsavo_produto", "modelo_Recarga", tipoRecarga + " OR modelo_Recarga = AMBOS");
+            DataSet rst = clsData.selectGenerico("select * from elsavo_produto where modelo_Recarga = " + ValorSql(tipoRecarga) + " OR modelo_Recarga = 'AMBOS'");
 
             foreach (DataRow row in rst.Tables[0].Rows)
             {
