@@ -337,6 +337,7 @@ namespace PDV.UI.Forms
                 GBL.FrmMainREF.DescansoTela.Descanso = 0;
                 GBL.FrmVendaREF.PDVIniciado = true;
                 GBL.TelaDescansoAtiva = false;
+                GBL.TelaOwner = TelaOwnerFocus;
                 GBL.newWindowThread.Abort();
             }
             if (e.Key == Key.Return || e.Key == GBL.ConverteTeclas((short)bsPdv.Teclado.CodEnter.Value))
@@ -398,6 +399,7 @@ namespace PDV.UI.Forms
             GBL.FrmMainREF.DescansoTela.Descanso = 0;
                 GBL.TelaDescansoAtiva = false;
                 GBL.FrmVendaREF.PDVIniciado = true;
+                GBL.TelaOwner = TelaOwnerFocus;
                 this.Hide();
             GBL.newWindowThread.Abort();
         }
@@ -407,6 +409,7 @@ namespace PDV.UI.Forms
             GBL.FrmMainREF.DescansoTela.Descanso = 0;
                 GBL.TelaDescansoAtiva = false;
                 GBL.FrmVendaREF.PDVIniciado = true;
+                GBL.TelaOwner = TelaOwnerFocus;
                 this.Hide();
             GBL.newWindowThread.Abort();
         }
