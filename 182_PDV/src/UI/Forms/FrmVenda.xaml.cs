@@ -1052,7 +1052,7 @@ namespace PDV.UI.Forms
                             else if (keyvalue == (long)bsPdv.Teclado.CodVirgula)
                             {
                                 var text = dsp.DisplayInput;
-                                if (text.Substring(text.Length - 1) == "," || text.Substring(text.Length - 1) == "*")
+                                if (text.EndsWith(",") || text.EndsWith("*"))
                                 {
                                     e.Handled = true;
                                     return;
