@@ -239,7 +239,7 @@ namespace PDV.UI.Forms
             if (e.Key == GBL.ConverteTeclas(bsPdv.Teclado.CodSetaCima.Value))
             {
                 // On the first row, Up reselects the same row instead of leaving the grid.
-                if (dtgObservacaoItem.SelectedIndex != 0)
+                if (dtgObservacaoItem.SelectedIndex > 0)
                 {
                     dtgObservacaoItem.Focus();
                     Keyboard.Focus(dtgObservacaoItem);
@@ -254,7 +254,7 @@ namespace PDV.UI.Forms
                 {
                     dtgObservacaoItem.Focus();
                     Keyboard.Focus(dtgObservacaoItem);
-                    dtgObservacaoItem.SelectedItem = dtgObservacaoItem.Items[dtgObservacaoItem.SelectedIndex];
+                    dtgObservacaoItem.SelectedItem = dtgObservacaoItem.Items[0];
                     dtgObservacaoItem.ScrollIntoView(dtgObservacaoItem.SelectedItem);
                     dtgObservacaoItem.CurrentCell = new DataGridCellInfo(dtgObservacaoItem.Items[dtgObservacaoItem.SelectedIndex], dtgObservacaoItem.Columns[0]);
                     e.Handled = true;
