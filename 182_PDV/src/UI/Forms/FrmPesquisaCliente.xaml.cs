@@ -401,7 +401,7 @@ namespace PDV.UI.Forms
                 {
                     // Up on the first row selects the same row again, keeping focus and the
                     // current cell in the grid.
-                    if (dtGrdPesquisaCliente.SelectedIndex != 0)
+                    if (dtGrdPesquisaCliente.SelectedIndex > 0)
                     {
                         dtGrdPesquisaCliente.Focus();
                         Keyboard.Focus(dtGrdPesquisaCliente);
@@ -414,7 +414,7 @@ namespace PDV.UI.Forms
                     {
                         dtGrdPesquisaCliente.Focus();
                         Keyboard.Focus(dtGrdPesquisaCliente);
-                        dtGrdPesquisaCliente.SelectedItem = dtGrdPesquisaCliente.Items[dtGrdPesquisaCliente.SelectedIndex];
+                        dtGrdPesquisaCliente.SelectedItem = dtGrdPesquisaCliente.Items[0];
                         dtGrdPesquisaCliente.ScrollIntoView(dtGrdPesquisaCliente.SelectedItem);
                         dtGrdPesquisaCliente.CurrentCell = new DataGridCellInfo(dtGrdPesquisaCliente.Items[dtGrdPesquisaCliente.SelectedIndex], dtGrdPesquisaCliente.Columns[0]);
                         e.Handled = true;
