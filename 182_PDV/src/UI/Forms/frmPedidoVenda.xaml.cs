@@ -523,7 +523,7 @@ namespace PDV.UI.Forms
             // that row, and Down on the last row keeps that row.
             if (e.Key == GBL.ConverteTeclas((short) bsPdv.Teclado.CodSetaCima.Value))
             {
-                if (dtgPedidos.SelectedIndex != 0)
+                if (dtgPedidos.SelectedIndex > 0)
                 {
                     dtgPedidos.Focus();
                     Keyboard.Focus(dtgPedidos);
@@ -536,7 +536,7 @@ namespace PDV.UI.Forms
                 {
                     dtgPedidos.Focus();
                     Keyboard.Focus(dtgPedidos);
-                    dtgPedidos.SelectedItem = dtgPedidos.Items[dtgPedidos.SelectedIndex];
+                    dtgPedidos.SelectedItem = dtgPedidos.Items[0];
                     dtgPedidos.ScrollIntoView(dtgPedidos.SelectedItem);
                     dtgPedidos.CurrentCell = new DataGridCellInfo(dtgPedidos.Items[dtgPedidos.SelectedIndex], dtgPedidos.Columns[0]);
                     e.Handled = true;
