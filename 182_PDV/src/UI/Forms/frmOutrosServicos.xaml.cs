@@ -924,7 +924,7 @@ namespace PDV.UI.Forms
 
             if (e.Key == GBL.ConverteTeclas(bsPdv.Teclado.CodSetaCima.Value))
             {
-                if (dtgServicos.SelectedIndex != 0)
+                if (dtgServicos.SelectedIndex > 0)
                 {
                     dtgServicos.Focus();
                     Keyboard.Focus(dtgServicos);
@@ -943,7 +943,7 @@ namespace PDV.UI.Forms
                     // current cell on the grid.
                     dtgServicos.Focus();
                     Keyboard.Focus(dtgServicos);
-                    dtgServicos.SelectedItem = dtgServicos.Items[dtgServicos.SelectedIndex];
+                    dtgServicos.SelectedItem = dtgServicos.Items[0];
                     dtgServicos.ScrollIntoView(dtgServicos.SelectedItem);
 
                     dtgServicos.CurrentCell = new DataGridCellInfo(
