@@ -643,7 +643,7 @@ namespace PDV.UI.Forms
             {
                 // Any exception shows the error through the handler and closes the window with
                 // false.
-                this._trataErro.Handle(ex);
+                GBL.GravarErroExibirTela(ex);
                 DialogResult = false;
             }
             catch
