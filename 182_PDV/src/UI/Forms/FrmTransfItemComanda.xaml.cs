@@ -426,7 +426,7 @@ namespace PDV.UI.Forms
                     // Consumação lançamento                        
                     if (retornoCalculoConsumacaoCouvert.vlrConsumacaoCalculado > 0)
                     {
-                        if (bsPdv.paramCouvertConsumacao.produtoConsumacao != null && !string.IsNullOrEmpty(bsPdv.paramCouvertConsumacao.produtoConsumacao.CodBarra))
+                        if (bsPdv.paramCouvertConsumacao?.produtoConsumacao != null && !string.IsNullOrEmpty(bsPdv.paramCouvertConsumacao.produtoConsumacao.CodBarra))
                         {
                             // Charge rows follow the query's column order: CODPROD is 0, ID is -1
                             // so they are never taken for real lines, and TIPO holds the
@@ -442,7 +442,7 @@ namespace PDV.UI.Forms
                     // Couvert Lançamento
                     if (retornoCalculoConsumacaoCouvert.vlrCouvertCalculado > 0 && paga_couvert == true)
                     {
-                        if (bsPdv.paramCouvertConsumacao.produtoCouvert != null && !string.IsNullOrEmpty(bsPdv.paramCouvertConsumacao.produtoCouvert.CodBarra))
+                        if (bsPdv.paramCouvertConsumacao?.produtoCouvert != null && !string.IsNullOrEmpty(bsPdv.paramCouvertConsumacao.produtoCouvert.CodBarra))
                         {
                             DataRow row = ds.Tables[0].NewRow();
                             row.ItemArray = new object[] { 0, bsPdv.paramCouvertConsumacao.produtoCouvert.CodBarra, bsPdv.paramCouvertConsumacao.produtoCouvert.DescricaoPDV, "1,000", -1 /* id linha comanda fica -1 para diferenciar dos itens reais*/, numComandaAtual, FrmMenuComanda.str_Couvert, retornoCalculoConsumacaoCouvert.vlrCouvertCalculado, hora, data, 0, "", null };
@@ -548,8 +548,8 @@ namespace PDV.UI.Forms
                     {
                         string codBarraProd = ds.GetRowCell<string>(i, "CODBARRA");
 
-                        bool produto_couvert_consumacao = ((bsPdv.paramCouvertConsumacao.produtoCouvert != null) && (bsPdv.paramCouvertConsumacao.produtoCouvert.CodBarra != codBarraProd));
-                        bool produto_couvert_consumacao2 = ((bsPdv.paramCouvertConsumacao.produtoConsumacao != null) && (bsPdv.paramCouvertConsumacao.produtoConsumacao.CodBarra != codBarraProd));
+                        bool produto_couvert_consumacao = ((bsPdv.paramCouvertConsumacao?.produtoCouvert != null) && (bsPdv.paramCouvertConsumacao.produtoCouvert.CodBarra != codBarraProd));
+                        bool produto_couvert_consumacao2 = ((bsPdv.paramCouvertConsumacao?.produtoConsumacao != null) && (bsPdv.paramCouvertConsumacao.produtoConsumacao.CodBarra != codBarraProd));
 
                         if (produto_couvert_consumacao && produto_couvert_consumacao2)
                         {
@@ -577,7 +577,7 @@ namespace PDV.UI.Forms
                 // Consumacao
                 if (retornoCalculoConsumacaoCouvert.vlrConsumacaoCalculado > 0)
                 {
-                    if (bsPdv.paramCouvertConsumacao.produtoConsumacao != null && !string.IsNullOrEmpty(bsPdv.paramCouvertConsumacao.produtoConsumacao.CodBarra))
+                    if (bsPdv.paramCouvertConsumacao?.produtoConsumacao != null && !string.IsNullOrEmpty(bsPdv.paramCouvertConsumacao.produtoConsumacao.CodBarra))
                     {
                         DataRow row = ds.Tables[0].NewRow();
                         // Charge rows here use the data and hora fields as left by the last
@@ -590,7 +590,7 @@ namespace PDV.UI.Forms
                 // Couvert
                 if (retornoCalculoConsumacaoCouvert.vlrCouvertCalculado > 0 && dt.GetRowCell<bool>(0, "PAGA_COUVERT"))
                 {
-                    if (bsPdv.paramCouvertConsumacao.produtoCouvert != null && !string.IsNullOrEmpty(bsPdv.paramCouvertConsumacao.produtoCouvert.CodBarra))
+                    if (bsPdv.paramCouvertConsumacao?.produtoCouvert != null && !string.IsNullOrEmpty(bsPdv.paramCouvertConsumacao.produtoCouvert.CodBarra))
                     {
                         DataRow row = ds.Tables[0].NewRow();
                         row.ItemArray = new object[] { 0, bsPdv.paramCouvertConsumacao.produtoCouvert.CodBarra, bsPdv.paramCouvertConsumacao.produtoCouvert.DescricaoPDV, "1,000", -1 /* id linha comanda fica -1 para diferenciar dos itens reais*/, numComandaAtual, FrmMenuComanda.str_Couvert, retornoCalculoConsumacaoCouvert.vlrCouvertCalculado, hora, data, 0, "", null };
