@@ -466,6 +466,7 @@ namespace PDV.UI.Forms
             }
             catch (Exception ex)
             {
+                FNC.BlockInput(false);
                 GBL.GravarErroExibirTela(ex);
             }
         }
@@ -582,6 +583,7 @@ namespace PDV.UI.Forms
             }
             catch (Exception ex)
             {
+                FNC.BlockInput(false);
                 GBL.GravarErroExibirTela(ex);
             }
         }
