@@ -783,6 +783,7 @@ namespace PDV.UI.Forms
             }
             catch (Exception ex)
             {
+                FNC.BlockInput(false);
                 FNC.TratarErro(ex);
             }
         }
