@@ -337,7 +337,7 @@ namespace PDV.UI.Forms
       {
         if (dtGrdPesquisaProduto.Items.Count > 0)
         {
-          if (dtGrdPesquisaProduto.SelectedIndex != 0)
+          if (dtGrdPesquisaProduto.SelectedIndex > 0)
           {
             dtGrdPesquisaProduto.Focus();
             Keyboard.Focus(dtGrdPesquisaProduto);
@@ -350,7 +350,7 @@ namespace PDV.UI.Forms
           {
             dtGrdPesquisaProduto.Focus();
             Keyboard.Focus(dtGrdPesquisaProduto);
-            dtGrdPesquisaProduto.SelectedItem = dtGrdPesquisaProduto.Items[dtGrdPesquisaProduto.SelectedIndex];
+            dtGrdPesquisaProduto.SelectedItem = dtGrdPesquisaProduto.Items[0];
             dtGrdPesquisaProduto.ScrollIntoView(dtGrdPesquisaProduto.SelectedItem);
             dtGrdPesquisaProduto.CurrentCell = new DataGridCellInfo(dtGrdPesquisaProduto.Items[dtGrdPesquisaProduto.SelectedIndex], dtGrdPesquisaProduto.Columns[0]);
             e.Handled = true;
