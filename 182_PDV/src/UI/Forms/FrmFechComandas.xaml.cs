@@ -770,7 +770,7 @@ namespace PDV.UI.Forms
             if (e.Key == GBL.ConverteTeclas((short)bsPdv.Teclado.CodSetaCima.Value))
             {
                 // Up arrow on the first row keeps that row selected instead of going to index −1.
-                if (dtGrdFechComandas.SelectedIndex != 0)
+                if (dtGrdFechComandas.SelectedIndex > 0)
                 {
                     dtGrdFechComandas.Focus();
                     Keyboard.Focus(dtGrdFechComandas);
@@ -783,7 +783,7 @@ namespace PDV.UI.Forms
                 {
                     dtGrdFechComandas.Focus();
                     Keyboard.Focus(dtGrdFechComandas);
-                    dtGrdFechComandas.SelectedItem = dtGrdFechComandas.Items[dtGrdFechComandas.SelectedIndex];
+                    dtGrdFechComandas.SelectedItem = dtGrdFechComandas.Items[0];
                     dtGrdFechComandas.ScrollIntoView(dtGrdFechComandas.SelectedItem);
                     dtGrdFechComandas.CurrentCell = new DataGridCellInfo(dtGrdFechComandas.Items[dtGrdFechComandas.SelectedIndex], dtGrdFechComandas.Columns[0]);
                     e.Handled = true;
