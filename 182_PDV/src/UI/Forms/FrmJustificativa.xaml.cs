@@ -247,7 +247,7 @@ namespace PDV.UI.Forms
             }
             else if (e.Key == GBL.ConverteTeclas((short)bsPdv.Teclado.CodSetaCima.Value))
             {
-                if (dtgJustificativa.SelectedIndex != 0)
+                if (dtgJustificativa.SelectedIndex > 0)
                 {
                     dtgJustificativa.Focus();
                     Keyboard.Focus(dtgJustificativa);
@@ -262,7 +262,7 @@ namespace PDV.UI.Forms
                 {
                     dtgJustificativa.Focus();
                     Keyboard.Focus(dtgJustificativa);
-                    dtgJustificativa.SelectedItem = dtgJustificativa.Items[dtgJustificativa.SelectedIndex];
+                    dtgJustificativa.SelectedItem = dtgJustificativa.Items[0];
                     dtgJustificativa.ScrollIntoView(dtgJustificativa.SelectedItem);
                     dtgJustificativa.CurrentCell = new DataGridCellInfo(dtgJustificativa.Items[dtgJustificativa.SelectedIndex], dtgJustificativa.Columns[0]);
                     e.Handled = true;
