@@ -149,7 +149,7 @@ namespace PDV.UI.Forms
             {
                 // At the first row the selection stays. Handled stops the grid from moving it
                 // again.
-                if (dtGrdDataCheque.SelectedIndex != 0)
+                if (dtGrdDataCheque.SelectedIndex > 0)
                 {
                     dtGrdDataCheque.Focus();
                     Keyboard.Focus(dtGrdDataCheque);
@@ -163,7 +163,7 @@ namespace PDV.UI.Forms
                 {
                     dtGrdDataCheque.Focus();
                     Keyboard.Focus(dtGrdDataCheque);
-                    dtGrdDataCheque.SelectedItem = dtGrdDataCheque.Items[dtGrdDataCheque.SelectedIndex];
+                    dtGrdDataCheque.SelectedItem = dtGrdDataCheque.Items[0];
                     dtGrdDataCheque.ScrollIntoView(dtGrdDataCheque.SelectedItem);
                     dtGrdDataCheque.CurrentCell = new DataGridCellInfo(dtGrdDataCheque.Items[dtGrdDataCheque.SelectedIndex], dtGrdDataCheque.Columns[0]);
                     e.Handled = true;
