@@ -362,7 +362,7 @@ namespace PDV.UI.Forms
             {
                 // At the first row the key is still handled, so the grid's default navigation does
                 // not run.
-                if (dtGrdFormasPgto.SelectedIndex != 0)
+                if (dtGrdFormasPgto.SelectedIndex > 0)
                 {
                     dtGrdFormasPgto.Focus();
                     Keyboard.Focus(dtGrdFormasPgto);
