@@ -521,7 +521,7 @@ namespace PDV.UI.Forms
             if (e.Key == GBL.ConverteTeclas((short)bsPdv.Teclado.CodSetaCima.Value))
             {
                 // On the first row the selection stays where it is instead of moving up.
-                if (this.dtgListasRecarga.SelectedIndex != 0)
+                if (this.dtgListasRecarga.SelectedIndex > 0)
                 {
                     this.dtgListasRecarga.Focus();
                     Keyboard.Focus(this.dtgListasRecarga);
@@ -536,7 +536,7 @@ namespace PDV.UI.Forms
                 {
                     this.dtgListasRecarga.Focus();
                     Keyboard.Focus(this.dtgListasRecarga);
-                    this.dtgListasRecarga.SelectedItem = this.dtgListasRecarga.Items[dtgListasRecarga.SelectedIndex];
+                    this.dtgListasRecarga.SelectedItem = this.dtgListasRecarga.Items[0];
                     this.dtgListasRecarga.ScrollIntoView(this.dtgListasRecarga.SelectedItem);
                     this.dtgListasRecarga.CurrentCell = new DataGridCellInfo(this.dtgListasRecarga.Items[dtgListasRecarga.SelectedIndex], this.dtgListasRecarga.Columns[0]);
                     e.Handled = true;
