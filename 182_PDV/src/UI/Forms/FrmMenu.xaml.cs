@@ -353,7 +353,7 @@ namespace PDV.UI.Forms
             // reads SelectedIndex after SelectedItem has moved.
             if (e.Key == GBL.ConverteTeclas((short)bsPdv.Teclado.CodSetaCima.Value))
             {
-                if (dtgMenus.SelectedIndex != 0)
+                if (dtgMenus.SelectedIndex > 0)
                 {
                     dtgMenus.Focus();
                     System.Windows.Input.Keyboard.Focus(dtgMenus);
@@ -366,7 +366,7 @@ namespace PDV.UI.Forms
                 {
                     dtgMenus.Focus();
                     System.Windows.Input.Keyboard.Focus(dtgMenus);
-                    dtgMenus.SelectedItem = dtgMenus.Items[dtgMenus.SelectedIndex];
+                    dtgMenus.SelectedItem = dtgMenus.Items[0];
                     dtgMenus.ScrollIntoView(dtgMenus.SelectedItem);
                     dtgMenus.CurrentCell = new DataGridCellInfo(dtgMenus.Items[dtgMenus.SelectedIndex], dtgMenus.Columns[0]);
                     e.Handled = true;
