@@ -1269,7 +1269,7 @@ namespace PDV.UI.Forms
             {
 
                 // At the first row, Up keeps the current row selected instead of moving.
-                if (this.dtGrdMontagemItem.SelectedIndex != 0)
+                if (this.dtGrdMontagemItem.SelectedIndex > 0)
 
                 {
 
@@ -1295,7 +1295,7 @@ namespace PDV.UI.Forms
 
                     Keyboard.Focus(this.dtGrdMontagemItem);
 
-                    this.dtGrdMontagemItem.SelectedItem = this.dtGrdMontagemItem.Items[this.dtGrdMontagemItem.SelectedIndex];
+                    this.dtGrdMontagemItem.SelectedItem = this.dtGrdMontagemItem.Items[0];
 
                     dtGrdMontagemItem.ScrollIntoView(dtGrdMontagemItem.SelectedItem);
 
