@@ -204,7 +204,7 @@ namespace PDV.UI.Forms
             if (e.Key == GBL.ConverteTeclas((short)PDV.BL.bsPdv.Teclado.CodSetaCima.Value))
             {
                 // On the first row, Up reselects the same row instead of wrapping.
-                if (dtgImpressoras.SelectedIndex != 0)
+                if (dtgImpressoras.SelectedIndex > 0)
                 {
                     dtgImpressoras.Focus();
                     Keyboard.Focus(dtgImpressoras);
@@ -221,7 +221,7 @@ namespace PDV.UI.Forms
                 {
                     dtgImpressoras.Focus();
                     Keyboard.Focus(dtgImpressoras);
-                    dtgImpressoras.SelectedItem = dtgImpressoras.Items[(dtgImpressoras.SelectedIndex)];
+                    dtgImpressoras.SelectedItem = dtgImpressoras.Items[0];
                     dtgImpressoras.ScrollIntoView(dtgImpressoras.SelectedItem);
                     dtgImpressoras.CurrentCell = new DataGridCellInfo(dtgImpressoras.Items[dtgImpressoras.SelectedIndex], dtgImpressoras.Columns[0]);
                     e.Handled = true;
