@@ -357,7 +357,7 @@ namespace PDV.UI.Forms
             }
             else if (e.Key == GBL.ConverteTeclas(bsPdv.Teclado.CodEnter.Value))
             {
-                if (dtGrdPesquisaCliente.Items.Count > 0)
+                if (dtGrdPesquisaCliente.Items.Count > 0 && dtGrdPesquisaCliente.SelectedItem != null)
                 {
                     DataRowView drv = dtGrdPesquisaCliente.SelectedItem.ConvertTo<DataRowView>();
                     // The customer id is read from the second column of the row, so this depends
