@@ -316,7 +316,7 @@ namespace PDV.UI.Forms
       }
       else if (e.Key == GBL.ConverteTeclas((short)bsPdv.Teclado.CodEnter.Value))
       {
-        if (dtGrdPesquisaProduto.Items.Count > 0)
+        if (dtGrdPesquisaProduto.Items.Count > 0 && dtGrdPesquisaProduto.SelectedItem != null)
         {
           System.Data.DataRowView ProdutoSelecionado = dtGrdPesquisaProduto.SelectedItem.ConvertTo<System.Data.DataRowView>();
 
