@@ -705,8 +705,9 @@ namespace PDV.SYNOZA {
                     pisCofins.CST = new MdCstPisCofins();
                 pisCofins.NaturezaCredito = new MdNaturezaCreditoPisCofins();
                 pisCofins.TipoCredito = new MdTipoCreditoPisCofins();
-                if (!string.IsNullOrEmpty(item.CodNaturezaReceitaPis)) {
-                    pisCofins.NaturezaReceita = bsPisCofins.CarregaNaturezaReceita(pisCofins.CST, item.CodNaturezaReceitaPis, tributo, out msg);
+                var natureza = tributo == EnmTributo.Pis ? item.CodNaturezaReceitaPis : item.CodNaturezaReceitaCofins;
+                if (!string.IsNullOrEmpty(natureza)) {
+                    pisCofins.NaturezaReceita = bsPisCofins.CarregaNaturezaReceita(pisCofins.CST, natureza, tributo, out msg);
                     if (!string.IsNullOrEmpty(msg))
                         msgErro.Add(msg);
                 } else
