@@ -930,6 +930,37 @@ namespace Enterprise.Tests.Pdv
                 Assert.Equal(10.5m, bsPdv.dbLegacy.GetDataSet("select VALOR from CDDEVOLUCAO_TRANSACAO where CODDEVOLUCAO = " + codigo).GetCell<decimal>(0));
             }
         }
+
+        /// <summary>
+        /// The splash's upgrade of the local database from bdscript.xml in the working directory: a
+        /// script that fails keeps the stored version before it, so the next start runs it again.
+        /// </summary>
+        [Fact]
+        public void ScriptComErroMantemVersaoAnterior()
+        {
+            AbrePdv("pdv_script");
+            bsPdv.dbLocal.ExecuteNonQuery("insert into param_local (srv_ativo, num_vrs_db) values (0, 1)");
+            string anterior = Directory.GetCurrentDirectory();
+            Directory.SetCurrentDirectory(Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "pdv_script")).FullName);
+            try
+            {
+                File.Delete("bdscript.xml");
+                Assert.True(Draberix.Framework.IO.XmlFileHelper.Serialize("bdscript.xml", new ArqBdScript { Scripts = new List<Script>
+                {
+                    new Script { Numero = 2, SQL = "update param_local set srv_ativo = 2" },
+                    new Script { Numero = 3, SQL = "update tabela_inexistente set x = 3" },
+                    new Script { Numero = 4, SQL = "update param_local set srv_ativo = 4" }
+                } }));
+                string erro;
+                Assert.False(FNC.TentarExecutarScriptDbLocal(out erro));
+                Assert.Equal("Erros em script: 3", erro);
+                Assert.Equal(2, bsPdv.dbLocal.GetDataSet("select num_vrs_db from param_local").GetCell<int>(0));
+            }
+            finally
+            {
+                Directory.SetCurrentDirectory(anterior);
+            }
+        }
     }
 
     /// <summary>
