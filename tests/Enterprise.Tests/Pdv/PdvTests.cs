@@ -961,6 +961,14 @@ namespace Enterprise.Tests.Pdv
                 Directory.SetCurrentDirectory(anterior);
             }
         }
+
+        /// <summary>The keyboard map the till loads from cad_teclado: each payment key opens its own form.</summary>
+        [Fact]
+        public void TecladoMantemTeclaDeCadaForma()
+        {
+            CadTeclado teclado = FNC.Converte(new cad_teclado { cod_forma_pgto_1 = 112, cod_forma_pgto_2 = 113, cod_forma_pgto_3 = 114, cod_forma_pgto_4 = 115 });
+            Assert.Equal(new int?[] { 112, 113, 114, 115 }, new[] { teclado.CodFormaPgto1, teclado.CodFormaPgto2, teclado.CodFormaPgto3, teclado.CodFormaPgto4 });
+        }
     }
 
     /// <summary>
