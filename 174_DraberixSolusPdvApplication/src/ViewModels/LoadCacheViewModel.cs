@@ -414,6 +414,10 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
                                 OperationState.TefIsEnabled = (resultResponse.ReturnMessage.Code == ReturnCode.Success
                                     && _paymentTefService.IsPaymentsTefServerAvailable);
                             }
+                            else
+                            {
+                                OperationState.TefIsEnabled = false;
+                            }
                             // These always overwrite the error flag and message with the service's
                             // own values, whatever the pinpad result was.
                             OperationState.TefServiceError = _paymentTefService.ServiceError;
