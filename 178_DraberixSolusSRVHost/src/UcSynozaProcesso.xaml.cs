@@ -471,7 +471,9 @@ namespace Draberix.Solus.SRV.Host
                                 AtualizarDescrBarraProgresso(msg.ToString());
                                 AddItem(msg);
 
-                                // This flag is what the restart prompt and ExecOnReconnect check.
+                                // This flag is what the restart prompt and ExecOnReconnect check; it is set
+                                // before the start, as the threads it starts run only while it is set.
+                                StaticVariables.ServicoExecutando = true;
                                 StaticVariables.ServicoExecutando = servico.IniciarProcessoSynoza();
                             }
                             else
