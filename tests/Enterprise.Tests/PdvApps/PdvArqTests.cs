@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Runtime.CompilerServices;
 using Draberix.Framework.IO;
 using Draberix.Solus.GB;
@@ -84,6 +85,22 @@ namespace Enterprise.Tests.PdvApps
                 Assert.False(File.Exists(dir + "arq/00000" + i + ".100"));
             }
             Assert.Equal("sangria", File.ReadAllText(dir + "srv/000009.102"));
+        }
+
+        /// <summary>
+        /// The clean-up after a CFe send deletes a past month's local folder only when nothing is
+        /// left in it: a file not yet sent in one of its subfolders keeps the folder.
+        /// </summary>
+        [Fact]
+        public void CfeCleanupKeepsAPastMonthWithUnsentFilesInItsSubfolders()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "pdvarqcfe_" + Guid.NewGuid().ToString("N")) + "/";
+            Directory.CreateDirectory(dir + "2000 - Janeiro/PDV001");
+            File.WriteAllText(dir + "2000 - Janeiro/PDV001/AD1.xml", "cfe");
+            Directory.CreateDirectory(dir + "2000 - Fevereiro/PDV001");
+            typeof(PDV.Arq.Program).GetMethod("ApagaPastasVaziasCFeLocal", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { dir });
+            Assert.Equal("cfe", File.ReadAllText(dir + "2000 - Janeiro/PDV001/AD1.xml"));
+            Assert.False(Directory.Exists(dir + "2000 - Fevereiro"));
         }
     }
 }
