@@ -144,6 +144,13 @@ namespace Enterprise.Tests.Mobile
             }
         }
 
+        /// <summary>A SAT or NFC-e POS of a Simples Nacional store sells only the products that pass the ICMS check: a CSOSN sent with its origin digit (0102) is checked as 102.</summary>
+        [Fact]
+        public void SimplesNacionalCsosnWithItsOriginDigit_PassesTheIcmsCheck()
+        {
+            Assert.Equal(1, new Draberix.Solus.Pdv.Core.Validators.IcmsValidator().IcmsValidation("0102", null, 0, true).Code);
+        }
+
         // Logging out of the cart asks first; "Sim" on the notification saves the state and opens the operator login.
         [Fact]
         public async Task OperatorInTheCart_LogsOut_AndTheOperatorLoginOpens()
