@@ -503,7 +503,8 @@ namespace PDV.SYNOZA
                             if (idCfVenPgtoCond != -1)
                             {
                                 Int64 idLancFintitulo;
-                                if (GravaPdvVendaCfFinanceiro(item.LancFin, Coo, out idLancFintitulo, ref nrParc, nomeArquivo))
+                                ret = GravaPdvVendaCfFinanceiro(item.LancFin, Coo, out idLancFintitulo, ref nrParc, nomeArquivo);
+                                if (ret)
                                 {
                                     if (idLancFintitulo != -1)
                                     {
