@@ -119,7 +119,7 @@ namespace PDV.SYNOZA
                                 sqlPdvCnf = " select id_pdv_venda_cf from exp_pdv_venda_cf " +
                                     " where id_empresa = " + _idEmpresa.ToString() + " and " +
                                     " cod_pdv = " + codpdv.ToString() + " " +
-                                    " and datahora_emissao = '" + dt.ToString() + "' " +
+                                    " and CONVERT(VARCHAR(19), datahora_emissao, 120) = '" + dt.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) + "' " +
                                     " and id_operador_caixa = " + arquivo.Cancelamento.CodOperador.ToString();
 
                                 var dsVendaCf_sat = dbcon.GetDataSet(sqlPdvCnf);
@@ -141,7 +141,7 @@ namespace PDV.SYNOZA
                                 sqlPdvCnf = " select id_pdv_venda_cf from exp_pdv_venda_cf " +
                                     " where id_empresa = " + _idEmpresa.ToString() + " and " +
                                     " cod_pdv = " + codpdv.ToString() + " " +
-                                    " and datahora_emissao = '" + dt.ToString() + "' " +
+                                    " and CONVERT(VARCHAR(19), datahora_emissao, 120) = '" + dt.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) + "' " +
                                     " and id_operador_caixa = " + arquivo.Cancelamento.CodOperador.ToString();
 
                                 var dsVendaCf_nfce = dbcon.GetDataSet(sqlPdvCnf);
@@ -190,7 +190,7 @@ namespace PDV.SYNOZA
                         sql = " select id_pdv_venda_cf from exp_pdv_venda_cnf " +
                         " where id_empresa = " + _idEmpresa.ToString() + " and " +
                         " cod_pdv = " + codpdv.ToString() + " " +
-                        " and datahora_emissao = '" + dtCupom.ToString() + "' " +
+                        " and CONVERT(VARCHAR(19), datahora_emissao, 120) = '" + dtCupom.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) + "' " +
                         " and id_operador_caixa = " + arquivo.Cancelamento.CodOperador.ToString();
 
                         var dsVendaCnf = dbcon.GetDataSet(sql);
