@@ -299,7 +299,9 @@ namespace PDV.SYNOZA
                         "*.103", out nomeArquivo, out this.lstProcessamento);
             VerificaErroCarregamento(lstProcessamento);
 
-            List<Arquivo103> xmlParsed = listaArquivo103.OrderBy(arq => arq.Suprimento.DataHoraEmissao).ToList();
+            List<int> ordem = Enumerable.Range(0, listaArquivo103.Count).OrderBy(k => listaArquivo103[k].Suprimento.DataHoraEmissao).ToList();
+            List<Arquivo103> xmlParsed = ordem.Select(k => listaArquivo103[k]).ToList();
+            nomeArquivo = ordem.Select(k => nomeArquivo[k]).ToList();
 
             int qtdRegXml = xmlParsed.Count();
 
@@ -377,7 +379,9 @@ namespace PDV.SYNOZA
             VerificaErroCarregamento(lstProcessamento);
 
             // Z reports are recorded in movement-date order.
-            List<Arquivo105> xmlParsed = listaArquivo105.OrderBy(arq => arq.RZ.DataMovto).ToList();
+            List<int> ordem = Enumerable.Range(0, listaArquivo105.Count).OrderBy(k => listaArquivo105[k].RZ.DataMovto).ToList();
+            List<Arquivo105> xmlParsed = ordem.Select(k => listaArquivo105[k]).ToList();
+            nomeArquivo = ordem.Select(k => nomeArquivo[k]).ToList();
 
             int qtdRegXml = xmlParsed.Count();
 
@@ -556,7 +560,9 @@ namespace PDV.SYNOZA
 
             // Openings are recorded in movement-date order, so for the same day they come before
             // the closings in ProcessarFechamento, which runs later.
-            List<Arquivo101> xmlParsed = listaArquivo101.OrderBy(arq => arq.AberturaCaixa.DataMovto).ToList();
+            List<int> ordem = Enumerable.Range(0, listaArquivo101.Count).OrderBy(k => listaArquivo101[k].AberturaCaixa.DataMovto).ToList();
+            List<Arquivo101> xmlParsed = ordem.Select(k => listaArquivo101[k]).ToList();
+            nomeArquivo = ordem.Select(k => nomeArquivo[k]).ToList();
             int qtdRegXml = xmlParsed.Count();
 
             int i = 0;
@@ -591,7 +597,9 @@ namespace PDV.SYNOZA
             List<Arquivo104> listaArquivo104 = FNC.CarregarArquivoXml<Arquivo104>(Parametros.ParamSynoza.dir_arq_servidor,
                         "*.104", out nomeArquivo, out this.lstProcessamento);
             VerificaErroCarregamento(lstProcessamento);
-            List<Arquivo104> xmlParsed = listaArquivo104.OrderBy(arq => arq.Fechamento.DataMovto).ToList();
+            List<int> ordem = Enumerable.Range(0, listaArquivo104.Count).OrderBy(k => listaArquivo104[k].Fechamento.DataMovto).ToList();
+            List<Arquivo104> xmlParsed = ordem.Select(k => listaArquivo104[k]).ToList();
+            nomeArquivo = ordem.Select(k => nomeArquivo[k]).ToList();
 
             int qtdRegXml = xmlParsed.Count();
 
@@ -670,7 +678,9 @@ namespace PDV.SYNOZA
             VerificaErroCarregamento(lstProcessamento);
 
             // Operator actions are recorded in the order they were authorized.
-            List<Arquivo108> xmlParsed = listaArquivo108.OrderBy(arq => arq.AcoesOperador.DatahoraAutorizacao).ToList();
+            List<int> ordem = Enumerable.Range(0, listaArquivo108.Count).OrderBy(k => listaArquivo108[k].AcoesOperador.DatahoraAutorizacao).ToList();
+            List<Arquivo108> xmlParsed = ordem.Select(k => listaArquivo108[k]).ToList();
+            nomeArquivo = ordem.Select(k => nomeArquivo[k]).ToList();
 
             int qtdRegXml = xmlParsed.Count();
 
