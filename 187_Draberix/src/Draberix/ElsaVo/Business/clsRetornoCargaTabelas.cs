@@ -1669,7 +1669,7 @@ namespace Draberix.ElsaVo.Business
                         if (dt_Produto > dt_local)
                         {
                             //Apaga tabelas de produtos pin para então atualizar.
-                            tabela = "ElsaVo_ProdutoPin_Estados";
+                            tabela = "elsavo_produtopin_estado";
 
                             bool deletar = clsData.delete(tabela);
 
@@ -1709,7 +1709,7 @@ namespace Draberix.ElsaVo.Business
 
                                 string dt_prod = produto.datahoraAtualizacaoProduto.ToString(tipoData);
 
-                                tabela = "ElsaVo_Produtos";
+                                tabela = "elsavo_produto";
 
                                 //Preenche uma lista de parametros para ser inserido no banco de dados
                                 List<parametros> param = new List<parametros>();
