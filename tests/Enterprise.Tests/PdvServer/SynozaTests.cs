@@ -45,6 +45,39 @@ namespace Enterprise.Tests.PdvServer
             Assert.NotEmpty(Directory.GetFiles(dir + "Processado", "102_003_000123.xml", SearchOption.AllDirectories));
         }
 
+        // A till's cancellation reaches a server running in another culture (en-US): the sale's header and its items are flagged.
+        [Fact]
+        public void CancellationFlagsTheItemsInAnyServerCulture()
+        {
+            string db = "supervisor_pdv_cnc_" + Run;
+            string dir = Path.Combine(Path.GetTempPath(), "synoza_cnc_" + Run) + Path.DirectorySeparatorChar;
+            Directory.CreateDirectory(dir);
+            ConcentradorTests.Exec(db, SqlServer.TSqlFormsTests.Schema("supervisor_pdv.sql"));
+            ConcentradorTests.Exec(db, "INSERT INTO param_synoza (id_empresa, dir_arq_servidor, integra_pdv_solus, integra_pdv_frg) VALUES (1, '" + dir + "', 1, 0); "
+                + "INSERT INTO exp_pdv_venda_cf (id_empresa, id_pdv_venda_cf, cod_pdv, id_operador_caixa, datahora_emissao, data_movto, coo, cancelado, vlr_total) VALUES (1, 5, 3, 7, '2026-12-13 10:20:00', '2026-12-13', 42, 0, 25.9); "
+                + "INSERT INTO exp_pdv_venda_cf_item (id_empresa, id_pdv_venda_cf, id_produto, cancelado) VALUES (1, 5, 10, 0)");
+            string arquivo = dir + "107_003_000042.xml";
+            File.WriteAllText(arquivo, "<Arquivo107/>");
+
+            var cultura = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("en-US");
+            try
+            {
+                var servico = new ServiceSynoza();
+                servico.StringConexao("Data Source=" + ConcentradorTests.Server + ";Initial Catalog=" + db + ";User ID=sa;Password=sa;");
+                servico.SetIdEmpresa(1);
+                servico.RecebeCancelamento(new Arquivo107
+                {
+                    nomeArquivo = arquivo,
+                    Cancelamento = new ArqPdvCanc { PDV = "3", CodOperador = 7, DatahoraEmissaoCupom = "2026-12-13 10:20:00", DtMovto = "2026-12-13", JustificativaCancelamentoVenda = "desistiu" }
+                }, arquivo);
+            }
+            finally { Thread.CurrentThread.CurrentCulture = cultura; }
+
+            Assert.Equal(1, Convert.ToInt32(ConcentradorTests.Scalar(db, "SELECT cancelado FROM exp_pdv_venda_cf WHERE id_pdv_venda_cf = 5")));
+            Assert.Equal(1, Convert.ToInt32(ConcentradorTests.Scalar(db, "SELECT cancelado FROM exp_pdv_venda_cf_item WHERE id_pdv_venda_cf = 5")));
+        }
+
         // A till asks whether it is installed: only a code registered in imp_cad_pdv is accepted.
         [Fact]
         public void UnknownTillCodeIsNotInstalled()
