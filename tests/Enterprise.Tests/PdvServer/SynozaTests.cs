@@ -78,6 +78,29 @@ namespace Enterprise.Tests.PdvServer
             Assert.Equal(1, Convert.ToInt32(ConcentradorTests.Scalar(db, "SELECT cancelado FROM exp_pdv_venda_cf_item WHERE id_pdv_venda_cf = 5")));
         }
 
+        // A PDVFRG sale with a sale discount of 1,00 and an item of 10,00 with its own discount of 2,00: the item nets 7,00.
+        [Fact]
+        public void FrgSaleDiscountLeavesTheItemNetOfBothDiscounts()
+        {
+            string db = "supervisor_pdv_frg_" + Run;
+            ConcentradorTests.Exec(db, SqlServer.TSqlFormsTests.Schema("supervisor_pdv.sql"));
+            var dt = new System.Data.DataTable();
+            foreach (string coluna in new[] { "CAIXA", "STATUS", "CODIGO_DA_VENDA", "DATA_EMISSAO_NF", "HORA_DIGITACAO", "NUM_VENDEDOR", "CPF_CLIENTE", "NUM_NF", "TOTAL_NF", "DESCONTO_NF", "CODIGO_PRODUTO_1", "PRODUTO_1", "QTDE_1", "VALOR_1", "DESCONTO_1" })
+                dt.Columns.Add(coluna, typeof(object));
+            dt.Rows.Add("3", "ATIVA", 1, "2026-12-13", " 10:20:00", 7, "", 42, 7m, 1m, "7891000100103", "ARROZ 5KG", 1m, 10m, 2m);
+            dt.Rows.Add("3", "ATIVA", 2, "2026-12-13", " 10:21:00", 7, "", 43, 0m, 0m, "", "", 0m, 0m, 0m); // the file's last line is not read
+
+            var servico = new ServiceSynoza();
+            servico.StringConexao("Data Source=" + ConcentradorTests.Server + ";Initial Catalog=" + db + ";User ID=sa;Password=sa;");
+            servico.SetIdEmpresa(1);
+            List<Arquivo100> vendas;
+            Exception erro;
+            Assert.True(servico.ConverteDataTableEmArquivo100(dt, out vendas, out erro));
+
+            Assert.Equal(3m, vendas[0].CfItem[0].VlrDescontoTotal);
+            Assert.Equal(7m, vendas[0].CfItem[0].VlrLiquido);
+        }
+
         // A till asks whether it is installed: only a code registered in imp_cad_pdv is accepted.
         [Fact]
         public void UnknownTillCodeIsNotInstalled()
