@@ -384,7 +384,8 @@ namespace PDV.BL
                         pgtoCond.LancFin = new ArqPdvCfFinanceiro();
                         pgtoCond.LancFin.Aberto = !forma.LancarBaixadoFinanceiroReceber;
                         pgtoCond.LancFin.AplicaJuros = true;
-                        mdParcela.ObjCheque.CopyInstance(pgtoCond.LancFin.Cheque);
+                        if (mdParcela.ObjCheque != null)
+                            mdParcela.ObjCheque.CopyInstance(pgtoCond.LancFin.Cheque);
                         pgtoCond.LancFin.CodFormaPgto = forma.CodForma;
                         pgtoCond.LancFin.CodForn = forma.CodForn;
                         pgtoCond.LancFin.DtVenc = mdParcela.DtVencimento.ToShortDateString();
