@@ -683,7 +683,7 @@ namespace LayoutImpressao
                                            "C.DATA, C.HORA, DESCRNF, CODBARRA, QTDE";
                         // sql2 points at the auxiliary table. ds2 is queried but not read in the
                         // code shown.
-                        sql2 = sql.Replace("CMTCOMANDAVDA", "CMTCOMANDAVDAAUX");
+                        sql2 = tabelaComanda == "CMTCOMANDAVDAAUX" ? sql : sql.Replace("CMTCOMANDAVDA", "CMTCOMANDAVDAAUX");
                         break;
                     case Draberix.Solus.Comanda.enmTipoImpressao.CozinhaRapida:
                         sql = " SELECT " + sLugarMesaCOMANDA + " C.CODBARRA, P.DESCRNF AS DESCRICAO, P.UNIDADE, P.PERCTAXA_SERV, " +
@@ -694,7 +694,7 @@ namespace LayoutImpressao
                                            " WHERE C.STATUS IN('1','3') AND C.CODCOMANDA = " + oFechamento.Pacote.NrMesa.ToString() + orderBySql +
                                            " DESCRNF, CODBARRA, QTDE";
 
-                        sql2 = sql.Replace("CMTCOMANDAVDA", "CMTCOMANDAVDAAUX");
+                        sql2 = tabelaComanda == "CMTCOMANDAVDAAUX" ? sql : sql.Replace("CMTCOMANDAVDA", "CMTCOMANDAVDAAUX");
                         break;
                     // The default layout lists fractional items one by one and merges
                     // non-fractional items per product and price, summing quantity and value.
@@ -716,7 +716,7 @@ namespace LayoutImpressao
                                            " WHERE C.STATUS IN('1','3') AND C.CODCOMANDA = " + oFechamento.Pacote.NrMesa.ToString() +
                                            " AND U.PERMFRACIONAR = 'N' " + groupBySql +
                                            " " + orderBySql + "DESCRNF, CODBARRA, QTDE";
-                        sql2 = sql.Replace("CMTCOMANDAVDA", "CMTCOMANDAVDAAUX");
+                        sql2 = tabelaComanda == "CMTCOMANDAVDAAUX" ? sql : sql.Replace("CMTCOMANDAVDA", "CMTCOMANDAVDAAUX");
                         break;
                 }
 
