@@ -131,6 +131,7 @@ namespace Enterprise.Tests.Pdv
             bsPdv.paramCouvertConsumacao = null;
             Status.ConectadoServidor = false;
             bsPdv.SATBLO = null;
+            bsPdv.NFCEBLO = null;
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", dataHome);
             Akavache.BlobCache.ApplicationName = nomeCache;
             Form rolo = Application.OpenForms["FrmEmulador"];
@@ -307,6 +308,25 @@ namespace Enterprise.Tests.Pdv
             Assert.Contains("001 7891000100103 ARROZ 1KG", papel);
             Assert.Contains("TOTAL PEDIDO R$", papel);
             Assert.Contains(9.5m.ToString("#,##0.00"), papel);
+        }
+
+        /// <summary>
+        /// An NFC-e till (FrmVenda → VendeProdutoPDV, NFCEBLO.ValidaProduto) sells an item whose CFOP is
+        /// 5403, one of those the validation's own message lists as accepted.
+        /// </summary>
+        [Fact]
+        public void VendaNfceComCfop5403()
+        {
+            LigaTelaVenda("pdv_nfce_cfop");
+            CadastraProduto("7891000100103", 5.25m);
+            bsPdv.dbLocal.ExecuteNonQuery("update cad_produto_tributacao set cod_cfop = '5403', cod_tributacao = '60'");
+            bsPdv.Pdv.UsaNFCE = true;
+            bsPdv.NFCEBLO = new bsNfce();
+            bsPdv.REFERENCIA_ExibirTelaMsg1 = (titulo, msgs) => mensagens.AddRange(msgs);
+            BsVenda venda = new BsVenda { CodBarra = "7891000100103", Qtde = 2 };
+            bsPdv.VendaPdv = venda;
+            Assert.True(venda.VendeProdutoPDV(false, false, false), string.Join("|", mensagens));
+            Assert.Single(venda.listaProd);
         }
 
         /// <summary>
