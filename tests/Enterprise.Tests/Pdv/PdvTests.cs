@@ -330,6 +330,26 @@ namespace Enterprise.Tests.Pdv
         }
 
         /// <summary>
+        /// Imported orders paid with renegotiated forms (FrmPagamento → GravaPgtoVenda): the forms are
+        /// spread over the orders, each order gets exactly its value, and a form left once every order
+        /// is paid is still saved.
+        /// </summary>
+        [Fact]
+        public void FormasRenegociadasRepartidasEntrePedidos()
+        {
+            BsVenda venda = VendeItem("pdv_pedidos");
+            venda.Pedidos = new List<Pedido> { new Pedido { CodPedido = 1, VlrBruto = 10m }, new Pedido { CodPedido = 2, VlrBruto = 5m } };
+            foreach (decimal valor in new[] { 12m, 1m, 2m, 0.5m })
+                venda.FormasList.Add(new _FormaPGTO { CodForma = 1, Descricao = "DINHEIRO", ValorPago = valor, ValorForma = valor, DataHoraEmissao = DateTime.Now, CondPagto = new MdCondicaoPgto() });
+            Assert.True(venda.GravaVendaCf());
+            venda.GravaPgtoVenda(venda.FormasList, true);
+
+            Assert.Equal(10m, bsPdv.listaDadosFormaImpRenegociadas.Where(d => d.CodPedido == 1).Sum(d => d.VlrForma));
+            Assert.Equal(5m, bsPdv.listaDadosFormaImpRenegociadas.Where(d => d.CodPedido == 2).Sum(d => d.VlrForma));
+            Assert.Equal(4, bsPdv.dbLocal.GetDataSet("select count(*) from pdv_venda_cf_pgto where id_pdv_venda_cf = " + venda.IdPdvVendaCf).GetCell<int>(0));
+        }
+
+        /// <summary>
         /// Salesperson, customer and promotion (FrmVendedor sets VendaPdv.Vendedor, FrmPedeCliente calls
         /// GBL.PedeCliBanco with the typed CPF, the product lookup takes the running promotion): the item
         /// sells at the promotional price under the salesperson, and the sale row names the customer.
