@@ -151,11 +151,11 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
 
         public bool CheckCustomerCredit(double value, CustomerModel customer)
         {
-            // Parsed with the current culture, so pt-BR text from GetRemoteCustomersAsync only
-            // reads correctly under a matching culture; an empty credit throws.
-            var customerValue = Convert.ToDouble(customer.Credit);
-            // Strictly greater: a credit exactly equal to the value returns false.
-            return customerValue > value;
+            // Parsed with pt-BR, matching the text from GetRemoteCustomersAsync; an empty credit
+            // counts as zero.
+            var customerValue = string.IsNullOrEmpty(customer.Credit) ? 0 : Convert.ToDouble(customer.Credit, new CultureInfo("pt-BR"));
+            // A credit equal to the value covers it.
+            return customerValue >= value;
         }
 
         /// <summary>
