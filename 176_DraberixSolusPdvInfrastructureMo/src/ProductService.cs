@@ -104,7 +104,7 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
         public async Task<IEnumerable<MarketingClassificationModel>> GetRemoteClassificationsAsync(Priority priority, int companyId)
         {
             IEnumerable<MarketingClassificationModel> classificationModels = null;
-            Task<IEnumerable<MarketingClassificationModel>> getClassificationsTask;
+            Func<Task<IEnumerable<MarketingClassificationModel>>> getClassificationsTask;
 
             // Cached data is loaded first, so it is returned when the device is offline. When
             // online it is replaced by the server result.
@@ -119,29 +119,27 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
             switch (priority)
             {
                 case Priority.Background:
-                    // The request starts here even when the device is offline. Its result is then
-                    // never awaited.
-                    getClassificationsTask = _apiService.Background.GetMarketingClassifications(companyId);
+                    // The request is chosen here and sent only after the connectivity check.
+                    getClassificationsTask = () => _apiService.Background.GetMarketingClassifications(companyId);
                     break;
                 case Priority.UserInitiated:
-                    getClassificationsTask = _apiService.UserInitiated.GetMarketingClassifications(companyId);
+                    getClassificationsTask = () => _apiService.UserInitiated.GetMarketingClassifications(companyId);
                     break;
                 case Priority.Speculative:
-                    getClassificationsTask = _apiService.Speculative.GetMarketingClassifications(companyId);
+                    getClassificationsTask = () => _apiService.Speculative.GetMarketingClassifications(companyId);
                     break;
                 default:
-                    getClassificationsTask = _apiService.UserInitiated.GetMarketingClassifications(companyId);
+                    getClassificationsTask = () => _apiService.UserInitiated.GetMarketingClassifications(companyId);
                     break;
             }
 
             if (await _connectivityService.IsConnected())
             {
                 // Retries only WebException, up to 5 times, waiting 2, 4, 8, 16 and 32 seconds.
-                // Awaiting the same task again returns the same fault, because the request was
-                // started once, above.
+                // Each attempt sends a new request.
                 var response = await Policy.Handle<WebException>()
                     .WaitAndRetryAsync(5, retry => TimeSpan.FromSeconds(Math.Pow(2, retry)))
-                    .ExecuteAsync(async () => await getClassificationsTask);
+                    .ExecuteAsync(async () => await getClassificationsTask());
 
                 classificationModels = response?.Select(n => new MarketingClassificationModel
                 {
@@ -177,7 +175,7 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
         public async Task<IEnumerable<ProductModel>> GetRemoteProductsAsync(Priority priority, int companyId)
         {
             IEnumerable<ProductModel> productModels = null;
-            Task<IEnumerable<ProductModel>> getProductsTask;
+            Func<Task<IEnumerable<ProductModel>>> getProductsTask;
 
             // Cached data is loaded first, so it is returned when the device is offline. When
             // online it is replaced by the server result.
@@ -192,27 +190,26 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
             switch (priority)
             {
                 case Priority.Background:
-                    getProductsTask = _apiService.Background.GetProducts(companyId);
+                    getProductsTask = () => _apiService.Background.GetProducts(companyId);
                     break;
                 case Priority.UserInitiated:
-                    getProductsTask = _apiService.UserInitiated.GetProducts(companyId);
+                    getProductsTask = () => _apiService.UserInitiated.GetProducts(companyId);
                     break;
                 case Priority.Speculative:
-                    getProductsTask = _apiService.Speculative.GetProducts(companyId);
+                    getProductsTask = () => _apiService.Speculative.GetProducts(companyId);
                     break;
                 default:
-                    getProductsTask = _apiService.UserInitiated.GetProducts(companyId);
+                    getProductsTask = () => _apiService.UserInitiated.GetProducts(companyId);
                     break;
             }
 
             if (await _connectivityService.IsConnected())
             {
                 // Retries only WebException, up to 5 times, waiting 2, 4, 8, 16 and 32 seconds.
-                // Awaiting the same task again returns the same fault, because the request was
-                // started once, above.
+                // Each attempt sends a new request.
                 var response = await Policy.Handle<WebException>()
                     .WaitAndRetryAsync(5, retry => TimeSpan.FromSeconds(Math.Pow(2, retry)))
-                    .ExecuteAsync(async () => await getProductsTask);
+                    .ExecuteAsync(async () => await getProductsTask());
 
                 // response is not null-checked here, unlike the classification mapping. Name and
                 // ShortName must also be non-null, because ToLower is called on them.
