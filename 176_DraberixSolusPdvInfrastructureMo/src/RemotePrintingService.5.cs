@@ -48,7 +48,7 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
 						var printerObj = printers.FirstOrDefault(n => n.Id == printer.PrinterId);
 						// Screen printers of type "TELA" get no paper package. ToUpper makes the
 						// match ignore case.
-						if (printerObj.PrinterTypeName.ToUpper() == "TELA")
+						if (printerObj == null || printerObj.PrinterTypeName.ToUpper() == "TELA")
 							continue;
 
 						// Packages are keyed by printer id plus origin. The first item that
@@ -146,7 +146,7 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
 					foreach (var printer in productPrintersNull)
 					{
 						var printerObj = printers.FirstOrDefault(n => n.Id == printer.PrinterId);
-						if (printerObj.PrinterTypeName.ToUpper() == "TELA")
+						if (printerObj == null || printerObj.PrinterTypeName.ToUpper() == "TELA")
 							continue;
 
 						// One package per printer among the origin-less printers, so items for the
