@@ -846,6 +846,35 @@ namespace Enterprise.Tests.Mobile
                 Xamarin.Forms.Application.Current = null;
             }
         }
+
+        // An NFC-e POS with no starting receipt number set: the first receipt is 1, and once it is issued the next one is 2.
+        [Fact]
+        public void NfcePosWithoutAStartingNumber_NumbersItsReceiptsInTurn()
+        {
+            var sales = new Draberix.Solus.Pdv.Infrastructure.Mobile.Services.SaleService(null, null, null);
+            var state = new OperationStateModel { Pos = new PosModel { IsNfceInstalled = true, NfceSerialNumber = 1 } };
+            var first = sales.FillNfCeReceiptNumber(state);
+            state.CurrentNfceReceiptNumber = first;
+            Assert.Equal(new[] { 1, 2 }, new[] { first, sales.FillNfCeReceiptNumber(state) });
+        }
+
+        // A cashier opening and two sales saved to the local files are all recovered for the open cashier.
+        [Fact]
+        public async Task OpenCashier_ItsTwoSalesAreRecoveredFromTheLocalFiles()
+        {
+            var sales = new Draberix.Solus.Pdv.Infrastructure.Mobile.Services.SaleService(null, null, null);
+            var opening = new SaleModel { Id = Guid.NewGuid(), MovementTypeId = Guid.NewGuid(), CashierOpeningId = Guid.NewGuid(), PointOfSaleId = PosId, EmissionDate = DateTime.Now };
+            var saved = new[] { opening, new SaleModel { Id = Guid.NewGuid() }, new SaleModel { Id = Guid.NewGuid() } };
+            foreach (var sale in saved)
+            {
+                sale.CashierOpeningId = opening.CashierOpeningId;
+                sale.EmissionDate = DateTime.Now;
+                Assert.True(await sales.SaveSaleFile(sale, sale == opening ? "cashierOpenning" : ""));
+            }
+
+            var recovered = new Draberix.Solus.Pdv.Infrastructure.Mobile.Services.FiscalFilesJobService(null).RecoverLocalSales(opening.MovementTypeId);
+            Assert.Equal(saved.Select(n => n.Id).OrderBy(n => n), recovered?.Select(n => n.Id).OrderBy(n => n));
+        }
     }
 
     /// <summary>The head's system styles: none.</summary>
