@@ -875,6 +875,21 @@ namespace Enterprise.Tests.Mobile
             var recovered = new Draberix.Solus.Pdv.Infrastructure.Mobile.Services.FiscalFilesJobService(null).RecoverLocalSales(opening.MovementTypeId);
             Assert.Equal(saved.Select(n => n.Id).OrderBy(n => n), recovered?.Select(n => n.Id).OrderBy(n => n));
         }
+
+        // Two promotions of today both offer the coffee at a fixed price: the cart's line of two coffees counts two, not four.
+        [Fact]
+        public async Task ProductInTwoActivePromotions_CountsItsCartLineOnce()
+        {
+            var coffee = Guid.NewGuid();
+            var promotions = Enumerable.Range(1, 2).Select(n => new PromotionModel
+            {
+                Name = "Promo " + n, Weekdays = Enumerable.Range(0, 7).Select(d => new PromotionWeekdayModel { WeekdayNumber = d }).ToList(),
+                Offers = new[] { new PromotionOfferModel { ProductId = coffee, OfferTypeCode = 1, PromotionPrice = 3.0 } }
+            }).ToList();
+            var current = await new Draberix.Solus.Pdv.Infrastructure.Mobile.Services.PromotionService(null, null, null)
+                .CheckPromotions(promotions, new List<CartModel> { new CartModel { ProductId = coffee, Quantity = 2, SellValue = 5.0 } });
+            Assert.Equal(2, current.Single().TotalQuantity);
+        }
     }
 
     /// <summary>The head's system styles: none.</summary>
