@@ -809,7 +809,7 @@ namespace PDV.UI.Forms {
                 if (e.Key == Key.Return || e.Key == GBL.ConverteTeclas((short)bsPdv.Teclado.CodEnter))
                 {
                     Opcoes op = this.dtgOpcoes.SelectedItem as Opcoes;
-                    SelecionaOpcao(op.id);
+                    if (op != null) SelecionaOpcao(op.id);
                     // After any option runs from the grid, the selection is cleared and focus goes
                     // back to the operator display.
                     SaiGrid();
