@@ -4179,7 +4179,7 @@ namespace PDV.UI.Forms
             if (e.Key == Key.Return || e.Key == GBL.ConverteTeclas((short)PDV.BL.bsPdv.Teclado.CodEnter.Value))
             {
                 Opcoes opcoes = this.dtgOpcoes.SelectedItem as Opcoes;
-                this.SelecionaOpção(opcoes.id);
+                if (opcoes != null) this.SelecionaOpção(opcoes.id);
                 e.Handled = true;
                 return;
             }
