@@ -284,7 +284,7 @@ namespace PDV.UI.Forms
             if (e.Key == Key.Return || e.Key == GBL.ConverteTeclas(PDV.BL.bsPdv.Teclado.CodEnter.Value))
             {
                 Opcoes opcoes = dtgOpcoes.SelectedItem as Opcoes;
-                SelecionaOpção(opcoes.id);
+                if (opcoes != null) SelecionaOpção(opcoes.id);
                 e.Handled = true;
             }
             else if (e.Key == Key.Tab)
