@@ -132,6 +132,7 @@ namespace PDV.UI.Forms
             {
                 e.Handled = true;
                 DataRowView dr = (DataRowView)dtGrdDataCheque.SelectedItem;
+                if (dr == null) return;
                 // The selected text is the date followed by the weekday name, converted back to a
                 // DateTime.
                 DataVencSelec = dr.Row.ItemArray[0].ConvertTo<DateTime>();
