@@ -55,7 +55,7 @@ namespace Draberix.ElsaVo.Visual
             //-- RECEBE E PERSISTE CARGA DE TABELAS --//
 
             clsBusiness.recebeXml_TransacaoCargadeTabelas(out xmlNode, out msg);
-            clsBusiness.preencheObjetosCargaDeTabelas(xmlNode, out msg);
+            clsBusiness.preencheObjetosCargaDeTabelas(xmlNode, out msgLog4);
             //-- CARREGA STATUS DA TELA AOS POUCOS --//
             progressBar1.PerformStep();
             //-- FIM CARREGA STATUS --------------- //
@@ -112,7 +112,8 @@ namespace Draberix.ElsaVo.Visual
 
         private void btnReceberProdutos_KeyDown(object sender, KeyEventArgs e)
         {
-            this.Parent.Controls.Remove(this);
+            if (e.KeyCode == Keys.Escape)
+                this.Parent.Controls.Remove(this);
         }
 
 
