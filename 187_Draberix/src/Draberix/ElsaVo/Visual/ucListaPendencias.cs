@@ -288,18 +288,30 @@ namespace Draberix.ElsaVo.Visual
                 return;
             }
 
-            lstOperadoras = clsBusiness.listaOperadoras();
+            try
+            {
+                lstOperadoras = clsBusiness.listaOperadoras();
 
-            XmlDocument x = new XmlDocument();
+                XmlDocument x = new XmlDocument();
 
-            clsBusiness.ReceberXml_ListaPendencias(dtData,out x, out msgErro);
+                string msgErroXml;
+                clsBusiness.ReceberXml_ListaPendencias(dtData,out x, out msgErroXml);
 
-            lst = clsBusiness.preencheObjetoListaPendencias(x, out msgErro);
+                lst = clsBusiness.preencheObjetoListaPendencias(x, out msgErro);
+                if (!string.IsNullOrEmpty(msgErroXml))
+                    msgErro = msgErroXml;
 
-            // formatarGrid looks columns up by name, so it must run after binding has created
-            // them.
-            gridPendencias.DataSource = lst;
-            formatarGrid();
+                // formatarGrid looks columns up by name, so it must run after binding has created
+                // them; no list (an error) creates none.
+                gridPendencias.DataSource = lst;
+                if (lst != null)
+                    formatarGrid();
+            }
+            catch
+            {
+                clsRetornoCargaTabelas.blockInput(false);
+                throw;
+            }
             
             // No list is a provider or parse error (with a list, msgErro holds its status text): the grid stays disabled.
             if (lst == null)
@@ -359,7 +371,8 @@ namespace Draberix.ElsaVo.Visual
                 msg = "PENDÊNCIA CANCELADA COM SUCESSO";
             }
             XmlDocument x = new XmlDocument();
-            clsBusiness.recebeXml_ConfirmacaoRecarga(cod_online.ToInt32(), codOpcao, out x, out msgErro);
+            string msgErroEnvio;
+            clsBusiness.recebeXml_ConfirmacaoRecarga(cod_online.ToInt32(), codOpcao, out x, out msgErroEnvio);
 
             string versao = "";
             // Read before the list is reloaded below, while SelectedRows still refers to the row
@@ -367,6 +380,8 @@ namespace Draberix.ElsaVo.Visual
             versao = gridPendencias.SelectedRows[0].Cells[6].Value.ToString();
 
             clsBusiness.preencheObjetoConfirmacao(x, out msgErro);
+            if (!string.IsNullOrEmpty(msgErroEnvio))
+                msgErro = msgErroEnvio;
 
             if (msgErro != "")
             {
