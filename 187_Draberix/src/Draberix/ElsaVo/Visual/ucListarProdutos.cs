@@ -32,7 +32,7 @@ namespace Draberix.ElsaVo.Visual
                 case Keys.Escape:
                     // Escape works in two steps: from a lower row it returns to the first row, and
                     // only on the first row does it close the screen.
-                    if (gridProdutos.CurrentCell.RowIndex > 0)
+                    if (gridProdutos.CurrentCell != null && gridProdutos.CurrentCell.RowIndex > 0)
                     {
                        // Cells[2] goes by position in the bound column order, so reordering
                        // clsProdutos properties changes which cell gets focus.
