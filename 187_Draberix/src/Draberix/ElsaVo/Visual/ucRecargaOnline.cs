@@ -126,7 +126,7 @@ namespace Draberix.ElsaVo.Visual
             if (lbxProdutos.SelectedIndex > 0)
             {
                 preencheValorTextBox();
-                btnConfirma.Enabled = true;
+                btnConfirma.Enabled = false;
             }
 
             else
@@ -278,6 +278,8 @@ namespace Draberix.ElsaVo.Visual
                             // Opens the confirmation group only after a valid number has been
                             // entered.
                             groupBox2.Enabled = true;
+                            txtConfirmaDDD.Enabled = true;
+                            txtConfirmaFone.Enabled = true;
                             txtConfirmaDDD.Focus();
                             txtMsgRecargaOnline.ForeColor = Color.Red;
 
@@ -471,9 +473,8 @@ namespace Draberix.ElsaVo.Visual
         {
             switch (e.KeyCode)
             {
+                // Enter on the focused button raises its Click handler, which submits.
                 case Keys.Enter:
-                    enviaRecarga();
-                    btnReinicia.Enabled = true;
                     break;
 
                 case Keys.Escape:
@@ -492,8 +493,8 @@ namespace Draberix.ElsaVo.Visual
         {
             switch (e.KeyCode)
             {
+                // Enter on the focused button raises its Click handler, which starts over.
                 case Keys.Enter:
-                    iniciaControles();
                     break;
 
                 // Escape on the new-top-up button leaves the screen. Enter starts over.
@@ -652,11 +653,11 @@ namespace Draberix.ElsaVo.Visual
             clsProdutos psp = lstProdutosOnline.FirstOrDefault(prod => prod.codigoProduto.Equals(codProduto));
 
             Double v = psp.vlrMinimo.ToDouble();
-            // The remainder of the amount divided by the increment. It is rounded to a whole
-            // number before the zero test. For example, with an increment of 5, an amount of 25
+            // The remainder of the amount divided by the increment. Any remainder other than
+            // exactly zero fails the test. For example, with an increment of 5, an amount of 25
             // gives 0 and passes, while 27 gives 2 and is rejected.
-            Double i = txtValor.Text.ToDouble() % psp.vlrIncremento.ToDouble();
-            Int32 d = Convert.ToInt32(i);
+            Decimal i = Convert.ToDecimal(txtValor.Text.ToDouble()) % Convert.ToDecimal(psp.vlrIncremento.ToDouble());
+            Int32 d = Math.Sign(i);
             Double p = txtValor.Text.ToDouble();
             Boolean valida = true;
 
@@ -704,9 +705,11 @@ namespace Draberix.ElsaVo.Visual
         private void enviaRecarga()
         {
 
-            // Blocks input for the whole submission. Both outcome branches below release it again,
-            // so any new early return has to call blockInput(false) too.
+            // Blocks input for the whole submission. The finally block below always releases it
+            // again.
             clsRetornoCargaTabelas.blockInput(true);
+            try
+            {
 
 
 
@@ -768,6 +771,10 @@ namespace Draberix.ElsaVo.Visual
                     // The confirmation is sent only after the recording step succeeded. It uses
                     // the same codCompra as the transaction.
                     clsBusiness.recebeXml_ConfirmacaoRecarga(tr.codCompra, 0, out xmlDoc2, out eReturn);
+                    if (eReturn != "")
+                    {
+                        txtMsgRecargaOnline.Text = eReturn;
+                    }
                 }
 
                 else
@@ -778,6 +785,11 @@ namespace Draberix.ElsaVo.Visual
                     btnReinicia.Enabled = true;
                     btnReinicia.Focus();
                 }
+                clsRetornoCargaTabelas.blockInput(false);
+            }
+            }
+            finally
+            {
                 clsRetornoCargaTabelas.blockInput(false);
             }
                 
