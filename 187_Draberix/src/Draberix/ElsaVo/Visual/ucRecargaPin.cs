@@ -141,9 +141,12 @@ namespace Draberix.ElsaVo.Visual
 
         private void lbxProdutosPin_MouseClick(object sender, MouseEventArgs e)
         {
-            btnConfirmaRecargaPin.Enabled = true;
-            btnConfirmaRecargaPin.Focus();
-            exibirDadosRecarga();
+            if (lbxProdutosPin.SelectedIndex > 0)
+            {
+                btnConfirmaRecargaPin.Enabled = true;
+                btnConfirmaRecargaPin.Focus();
+                exibirDadosRecarga();
+            }
         }
 
         #endregion
@@ -169,6 +172,7 @@ namespace Draberix.ElsaVo.Visual
                     // Escape goes back one step, to the product placeholder.
                     lbxProdutosPin.SelectedIndex = 0;
                     lbxProdutosPin.Focus();
+                    btnConfirmaRecargaPin.Enabled = false;
                     break;
             }
         }
@@ -340,6 +344,8 @@ namespace Draberix.ElsaVo.Visual
             // trigger a second send; every path through this method must reach the release at the
             // end.
             clsRetornoCargaTabelas.blockInput(true);
+            try
+            {
             txtMsgRecargaPin.Text = "PROCESSANDO RECARGA . . .";
             txtMsgRecargaPin.ForeColor = System.Drawing.Color.Red;
             // Forces the message to paint now; the call below holds the UI thread, so the text
@@ -414,8 +420,11 @@ namespace Draberix.ElsaVo.Visual
                     btnConfirmaRecargaPin.Enabled = false;
                 }
             }
-
-            clsRetornoCargaTabelas.blockInput(false);
+            }
+            finally
+            {
+                clsRetornoCargaTabelas.blockInput(false);
+            }
         }
 
         private void exibirDadosRecarga()
