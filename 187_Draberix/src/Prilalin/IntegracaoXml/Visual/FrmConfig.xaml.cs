@@ -22,7 +22,7 @@ namespace Prilalin.IntegracaoXml.Visual
     {
         DatabaseConnection dbServer;
         public int IdEmpresa { get; set; }
-        string urlProducao = "https://www.recarga.example/integracao_xml.php:4443";
+        string urlProducao = "https://www.recarga.example:4443/integracao_xml.php";
         string urlTeste = "https://www.recarga.example/teste/integracao_xml.php";
         string sqlSelectParam = "select * from param_elsavo";
         DataSet ds;
