@@ -75,11 +75,14 @@ namespace Draberix.Cmt
         public override bool Desconectar() 
         {
             try {
-                if (Emulador != null)
-                    Emulador.Dispose();
-                Emulador = null;
-                // Clears every registered terminal, not only this instance's.
-                Terminais.Clear();
+                // Removes only this instance's entry; the shared form is closed when none remain.
+                Terminais.Remove(Terminais.Find(t => t.NrTerminal == NrTerminal));
+                if (Terminais.Count == 0)
+                {
+                    if (Emulador != null)
+                        Emulador.Dispose();
+                    Emulador = null;
+                }
                 return true;
             } catch {
                 return false;
