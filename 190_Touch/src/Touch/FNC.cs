@@ -156,6 +156,7 @@ namespace Touch
                         }
                         catch (Exception ex)
                         {
+                            _DataVerdedor.AUTENTICADO = false;
                             Global.logEvt.Save(ex);
                         }
                     }
