@@ -35,9 +35,10 @@ namespace Touch
             try
             {
                 bool resultado;
-                // Uses a 12-hour clock with no month or year. For example, 14:05:09 on the 3rd
-                // gives "IMP_03020509_PRILANO.xml".
-                String arquivo = "IMP_" + DateTime.Now.ToString("ddhhmmss") + "_PRILANO.xml";
+                // Uses a 24-hour clock followed by a unique identifier of digits only (the CMT
+                // server keys a file by its name when the name holds "fec"). For example, 14:05:09
+                // on the 3rd gives "IMP_03140509_<identifier>_PRILANO.xml".
+                String arquivo = "IMP_" + DateTime.Now.ToString("ddHHmmss") + "_" + BitConverter.ToUInt64(Guid.NewGuid().ToByteArray(), 0) + "_PRILANO.xml";
 
                 // The file is serialized in the current directory first and only then moved, so
                 // the shared folder receives it after serialization has finished.
