@@ -171,7 +171,7 @@ namespace Touch
         
         /// <summary>
         /// Handles a tap on the left list: advances the level, refills the in-memory lists (except
-        /// for CODBARRA) and redraws.
+        /// for CODBARRA, or a group tap that stays at GRUPO) and redraws.
         /// </summary>
         private void RefazPesquisa() {
             try {
@@ -179,8 +179,9 @@ namespace Touch
                 try {
                     if (listPesquisaGen.SelectedItems.Count > 0) {
                         i = listPesquisaGen.SelectedItems[0].Index;
+                        enmStatusPesquisa statusAnterior = StatusPesquisa;
                         VerificaStatus(i);
-                        if (StatusPesquisa != enmStatusPesquisa.CODBARRA) {
+                        if (StatusPesquisa != enmStatusPesquisa.CODBARRA && !(statusAnterior == enmStatusPesquisa.GRUPO && StatusPesquisa == enmStatusPesquisa.GRUPO)) {
                             PreencherListasDeGenGrpSubGrpEmMemoria(i);
                         }
                         PreencherGridDeListaDeGenGrpSubGrEmMemoria();
@@ -1236,6 +1237,11 @@ namespace Touch
                     return;
                 }
 
+                if (P.Flags.Embalagem && EstaMontandoItem()) {
+                    FNC.ExibeNotificacao(this, "Produto embalagem não permitido inserir na montagem.");
+                    return;
+                }
+
                 decimal vlrSolic;
                 DialogResult dResult;
                 
@@ -1254,19 +1260,15 @@ namespace Touch
                 }
 
                 // ultrapassouValorLimite has already added this item to totalDestePedido.
-                // RemovePrecoVenda subtracts the product's looked-up unit price once.
+                // A refused item's quantity times its price is taken back here.
                 if (ultrapassouValorLimiteComanda(qtde, P)) {
-                    RemovePrecoVenda(P.CodBarra);
+                    totalDestePedido -= qtde * P.VlrVenda;
                     return;
                 }
 
                 // A package is replaced by its component products from CDEMBALAGEM. Each component
                 // gets its QTDE times the package quantity: 2 per package and 3 packages give 6.
                 if (P.Flags.Embalagem) { /*Se tiver embalagem explode em itens*/
-                    if (EstaMontandoItem()) {
-                        FNC.ExibeNotificacao(this, "Produto embalagem não permitido inserir na montagem.");
-                    }
-
                     P.Qtde = qtde;
                     string sql = " SELECT CODBARRA_PROD AS CODBARRA, QTDE FROM CDEMBALAGEM "
                             + " WHERE CODBARRA_EMBAL = " + Global.dB.dbU.QuotedStr(P.CodBarra);
@@ -1410,13 +1412,13 @@ namespace Touch
         {
             try {
                 DataSet q = Global.dB.Dados.AsDataset("SELECT VLRLIMITE, ISNULL(IDEVENTO,-1) AS IDEVENTO, ISNULL(IDCATEGORIA,-1) AS IDCATEGORIA " +
-                                                "FROM CMTCOMANDAS WHERE CODCOMANDA=" + Global.dB.dbU.QuotedStr(lblMesa.Text));
+                                                "FROM CMTCOMANDAS WHERE CODCOMANDA=" + Global.dB.dbU.QuotedStr(CodComanda.ToString()));
                 decimal limiteComanda = Draberix.Class.ConvertValue.ToDecimal("VLRLIMITE", q);
                 decimal limiteCategoria = Draberix.Class.ConvertValue.ToDecimal("VLRLIMITE", q);
                 int idEvento = Draberix.Class.ConvertValue.ToInt("IDEVENTO", q);
                 int idCategoria = Draberix.Class.ConvertValue.ToInt("IDCATEGORIA", q);
                 if (idEvento >= 0 && idCategoria >= 0) {//é comanda de evento e está vinculada a uma categoria.
-                    q = Global.bsComanda.getDadosByCodComanda(Draberix.Class.ConvertValue.ToInt(lblMesa.Text));
+                    q = Global.bsComanda.getDadosByCodComanda(CodComanda);
                     limiteCategoria = Draberix.Class.ConvertValue.ToDecimal("VLRLIMITE", q);
                     limiteComanda = (limiteComanda >= limiteCategoria ? limiteComanda : limiteCategoria);
                 }
@@ -1426,7 +1428,7 @@ namespace Touch
                     totalDestePedido += quantidade * produto.VlrVenda;
                     decimal totalItensComandados = Global.dB.Dados.SQL(" SELECT SUM(VLRTOTAL) "
                                                                              + " FROM CMTCOMANDAVDA "
-                                                                             + " WHERE CODCOMANDA = " + Global.dB.dbU.QuotedStr(lblMesa.Text) + " "
+                                                                             + " WHERE CODCOMANDA = " + Global.dB.dbU.QuotedStr(CodComanda.ToString()) + " "
                                                                              + " AND STATUS = '" + '1' + "' ").ToDecimal();
 
                     decimal totalbyValorLimite = totalItensComandados + totalDestePedido;
@@ -1660,7 +1662,7 @@ namespace Touch
                         // list. With three rows, i = 0, 1, 2 gives 3, 2, 1.
                         prod.Qtde = qtdeDecimal(ListaPedido.Items[i].SubItems[0].Text, (ListaPedido.Items.Count - i));
                         prod.Obs = ListaPedido.Items[i].SubItems[4].Text;
-                        prod.Descricao = ListaPedido.Items[i].SubItems[1].Text;
+                        prod.Descricao = ListaPedido.Items[i].SubItems[2].Text;
                         prod.DtHrAtual = Draberix.Class.ConvertValue.ToDateTime(datatemp.Hour);
                         prod.LugarNaMesa = comanda.Tab.LUGARMESA;
                         prod.idRef = comanda.Tab.ID;
