@@ -165,7 +165,7 @@ namespace Touch
                 PctCancelamento cancel = new PctCancelamento();
                 cancel.Origem = origem;
                 cancel.CodVendedor = Global.codGarcon;
-                cancel.Comanda = Global.CodMesa;
+                cancel.Comanda = mesa;
                 cancel.NomeVendedor = Global.NomeGarcon;
 
                 // With no table number and an empty list there is nothing to remove, so the active
@@ -204,19 +204,22 @@ namespace Touch
                                 prod.DtHrAtual = ConvertValue.ToDateTime(DateTime.Now.Hour);
                                 prod.idRef = id;
                                 prod.TAG = id;
+                                cancel.Items.Clear();
                                 cancel.Items.Add(prod);
 
                                 String idGarcon = Global.dB.par.Geral.PathImpRemota;
-                                // The name uses day, 12-hour hour, minute and second. The file is
+                                // The name uses day, 24-hour hour, minute and second followed by a
+                                // unique identifier of digits only (the CMT server keys a file by its
+                                // name when the name holds "fec"), so each row's file keeps its own
+                                // name. The file is
                                 // written in the working directory first and only then moved into
                                 // the PathImpRemota folder.
-                                String nomeArq = "CNC_" + DateTime.Now.ToString("ddhhmmss") + "_PRILANO.xml";
+                                String nomeArq = "CNC_" + DateTime.Now.ToString("ddHHmmss") + "_" + BitConverter.ToUInt64(Guid.NewGuid().ToByteArray(), 0) + "_PRILANO.xml";
 
 
-                                // cancel is built once before the loop and gains one item per
-                                // marked row. Each pass writes a new file holding every item added
-                                // so far, so the third marked row produces a file with three
-                                // items.
+                                // cancel is built once before the loop and its items are reset for
+                                // each marked row. Each pass writes a new file holding only the
+                                // item of that row.
                                 Srl.Serialize(Directory.GetCurrentDirectory() + "\\" + nomeArq, cancel, SerializeFormats.Xml);
                                 Files.Move(Directory.GetCurrentDirectory() + "\\" + nomeArq, idGarcon);
 
@@ -274,7 +277,7 @@ namespace Touch
                 if (!String.IsNullOrEmpty(numeroComanda))
                 {
                     // Global.CodMesa is set before any check, even if the number is then refused.
-                    // RemoveItens later copies it into cancel.Comanda.
+                    // RemoveItens takes cancel.Comanda from the displayed number instead.
                     Global.CodMesa = ConvertValue.ToInt(numeroComanda);
                     if (Global.bsComanda.MesaComComandasVinculadas(Global.CodMesa))
                     {
