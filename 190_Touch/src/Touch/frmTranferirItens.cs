@@ -191,8 +191,8 @@ namespace Touch
                                         // against the two configured complement products. If
                                         // neither matches, nothing is saved, but the row is still
                                         // removed from the list below.
-                                        var p = (v == Global.paramCouvertConsumacao.produtoConsumacao.CodBarra) ? Global.paramCouvertConsumacao.produtoConsumacao :
-                                                (v == Global.paramCouvertConsumacao.produtoCouvert.CodBarra) ? Global.paramCouvertConsumacao.produtoCouvert :
+                                        var p = (Global.paramCouvertConsumacao.produtoConsumacao != null && v == Global.paramCouvertConsumacao.produtoConsumacao.CodBarra) ? Global.paramCouvertConsumacao.produtoConsumacao :
+                                                (Global.paramCouvertConsumacao.produtoCouvert != null && v == Global.paramCouvertConsumacao.produtoCouvert.CodBarra) ? Global.paramCouvertConsumacao.produtoCouvert :
                                                 null;
 
                                         if (p != null)
