@@ -416,7 +416,8 @@ namespace Draberix.ElsaVo.Visual
                     lst = clsBusiness.preencheObjetoListaPendencias(xr, out msgErro);
 
                     gridPendencias.DataSource = lst;
-                    formatarGrid();
+                    if (lst != null)
+                        formatarGrid();
                     gridPendencias.DataSource = lst;
                     clsRetornoCargaTabelas.blockInput(false);
                     // Disabled so a second press cannot resend for whichever row is selected after
