@@ -172,16 +172,8 @@ namespace Draberix.ElsaVo.Visual
         {
             switch (e.KeyCode)
             {
+                // Enter on the focused button raises its Click handler, which sends.
                 case Keys.Return:
-                    switch (lbxOpcoesPendencias.SelectedIndex)
-                    {
-                        case 2:
-                            enviarOpcao(0);
-                            break;
-                        case 3:
-                            enviarOpcao(1);
-                            break;
-                    }
                     break;
                 case Keys.Escape:
                     lbxOpcoesPendencias.SelectedIndex = 0;
@@ -238,8 +230,8 @@ namespace Draberix.ElsaVo.Visual
                 case Keys.Escape:
                     this.Parent.Controls.Remove(this);
                     return;
+                // Enter on the focused button raises its Click handler, which closes the screen.
                 case Keys.Return:
-                    this.Parent.Controls.Remove(this);
                     break;
             }
         }
