@@ -157,12 +157,8 @@ namespace Draberix.ElsaVo.Visual
         {
             switch (e.KeyCode)
             {
+                // Enter on the focused button raises its Click handler, which sends.
                 case Keys.Enter:
-
-                    confirmaRecarga();
-
-                    btnReiniciaRecarga.Enabled = true;
-                    btnReiniciaRecarga.Focus();
                     break;
 
                 case Keys.Escape:
@@ -193,20 +189,8 @@ namespace Draberix.ElsaVo.Visual
         {
             switch (e.KeyCode)
             {
+                // Enter on the focused button raises its Click handler, which starts over.
                 case Keys.Enter:
-
-                    // Enter resets to the carrier step, emptying and disabling the products until
-                    // a carrier is chosen again.
-                    String _msgSelecionaOperadorasECanal = "SELECIONE A OPERADORA";
-                    lbxOperadoras.SelectedIndex = 0;
-                    lbxOperadoras.Enabled = true;
-                    lbxOperadoras.Focus();
-                    lbxProdutosPin.DataSource = null;
-                    lbxProdutosPin.Enabled = false;
-
-                    txtMsgRecargaPin.Text = _msgSelecionaOperadorasECanal;
-                    txtMsgRecargaPin.ForeColor = System.Drawing.Color.Red;
-
                     break;
 
                 case Keys.Escape:
