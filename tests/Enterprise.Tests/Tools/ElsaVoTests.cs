@@ -228,5 +228,17 @@ namespace Enterprise.Tests.Tools
             Assert.Equal(new[] { pins[0].Compra + " " + pins[0].Nsu + " 0", pins[1].Compra + " " + pins[1].Nsu + " 1" },
                 Linhas("SELECT num_recarga, nsu, cod_retorno FROM elsavo_venda WHERE num_transacao IS NULL ORDER BY codigo"));
         }
+
+        // "5 - Listar Pendências" with a login the provider refuses: its message is shown, the grid stays disabled.
+        [Fact]
+        public void PendingListRefusedShowsTheProviderMessage()
+        {
+            db.ExecuteNonQuery("UPDATE param_elsavo SET senha_primaria = 'outra'");
+            var tela = Tela<ucListaPendencias>("btnListaPendencias");
+            Ctl<MaskedTextBox>(tela, "txtDataConsulta").Text = DateTime.Today.ToString("dd/MM/yyyy");
+            Ctl<Button>(tela, "btnConsultaPendencia").PerformClick();
+            Assert.Equal("Loja, usuario ou senha invalidos", Ctl<TextBox>(tela, "txtMsgPendencias").Text);
+            Assert.False(Ctl<DataGridView>(tela, "gridPendencias").Enabled);
+        }
     }
 }
