@@ -240,5 +240,28 @@ namespace Enterprise.Tests.Tools
             Assert.Equal("Loja, usuario ou senha invalidos", Ctl<TextBox>(tela, "txtMsgPendencias").Text);
             Assert.False(Ctl<DataGridView>(tela, "gridPendencias").Enabled);
         }
+
+        // A variable amount off the product's increment by less than half of it (25,30 on steps of 5) is refused.
+        [Fact]
+        public void AmountOffTheIncrementRefused()
+        {
+            Tela<ucCargaDeProdutos>("btnCargaTabelas");
+            var tela = Tela<ucRecargaOnline>("btnRecargaOnline");
+            Escolhe(tela, "lbxOperadoras", "VIVO");
+            Escolhe(tela, "lbxProdutos", "V10");
+            Digita(tela, "txtValor", "25,30");
+            Assert.StartsWith("Valor de incremento incorreto", Ctl<TextBox>(tela, "txtMsgRecargaOnline").Text);
+            Assert.Equal("", Ctl<TextBox>(tela, "txtValor").Text);
+        }
+
+        // Enter on Confirma clicks it, which moves focus to Nova Recarga: the key's release there keeps the result shown.
+        [Fact]
+        public void EnterReleasedAfterAnOnlineTopUpKeepsItsResult()
+        {
+            Tela<ucCargaDeProdutos>("btnCargaTabelas");
+            var tela = RecargaOnline(Tela<ucRecargaOnline>("btnRecargaOnline"), "TIM", "T20", null, "11", "987654321");
+            Tecla(tela, "btnReinicia_KeyUp", Keys.Enter);
+            Assert.Equal("RECARGA REALIZADA COM SUCESSO", Ctl<TextBox>(tela, "txtMsgRecargaOnline").Text);
+        }
     }
 }
