@@ -263,5 +263,15 @@ namespace Enterprise.Tests.Tools
             Tecla(tela, "btnReinicia_KeyUp", Keys.Enter);
             Assert.Equal("RECARGA REALIZADA COM SUCESSO", Ctl<TextBox>(tela, "txtMsgRecargaOnline").Text);
         }
+
+        // The same on the PIN screen: the release on Nova Recarga keeps the result shown.
+        [Fact]
+        public void EnterReleasedAfterAPinTopUpKeepsItsResult()
+        {
+            Tela<ucCargaDeProdutos>("btnCargaTabelas");
+            var tela = RecargaPin("TIM", "TPIN");
+            Tecla(tela, "btnReiniciaRecarga_KeyUp", Keys.Enter);
+            Assert.Equal("RECARGA REALIZADA COM SUCESSO", Ctl<TextBox>(tela, "txtMsgRecargaPin").Text);
+        }
     }
 }
