@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using Draberix.ElsaVo.Business;
+using Draberix.Framework.Data;
 
 namespace Draberix.ElsaVo.Visual
 {
@@ -68,6 +69,8 @@ namespace Draberix.ElsaVo.Visual
 
         private void iniciaControles()
         {
+            String eReturn = "";
+            clsBusiness = new clsRetornoCargaTabelas(new DatabaseConnection(), out eReturn);
             ufPDV = clsBusiness.receberUf();
             List<clsOperadoras> operadoras = clsBusiness.listaOperadoras();
             lstEstadosAtuantes = clsBusiness.buscaEstadosAtuantes();
