@@ -90,17 +90,17 @@ namespace Draberix.ElsaVo.Visual
             gridProdutos.Columns["modeloRecarga"].HeaderText = "RECARGA DISPONÍVEL";
             gridProdutos.Columns["codigoOperadora"].Visible = false;
             gridProdutos.Columns["codigoProduto"].Visible = false;
-            gridProdutos.Columns["precoCompraProduto"].Visible = false;
-            gridProdutos.Columns["precoVendaProduto"].Visible = false;
-            gridProdutos.Columns["precoVariavelProduto"].Visible = false;
-            gridProdutos.Columns["valorMinimoProduto"].Visible = false;
-            gridProdutos.Columns["ValorMaximoProduto"].Visible = false;
-            gridProdutos.Columns["valorIncrementoProduto"].Visible = false;
-            gridProdutos.Columns["validadeProduto"].Visible = false;
-            gridProdutos.Columns["ultimaAtualizacaoProduto"].Visible = false;
+            gridProdutos.Columns["vlrPrecoCompra"].Visible = false;
+            gridProdutos.Columns["vlrPrecoVenda"].Visible = false;
+            gridProdutos.Columns["vlrPrecoVariavel"].Visible = false;
+            gridProdutos.Columns["vlrMinimo"].Visible = false;
+            gridProdutos.Columns["vlrMaximo"].Visible = false;
+            gridProdutos.Columns["vlrIncremento"].Visible = false;
+            gridProdutos.Columns["validade"].Visible = false;
+            gridProdutos.Columns["datahoraAtualizacaoProduto"].Visible = false;
             gridProdutos.Columns["valorRecarga"].Visible = false;
             gridProdutos.Columns["qtdeEstadosProduto"].Visible = false;
-            gridProdutos.Columns["EstadoProduto"].Visible = false;
+            gridProdutos.Columns["estadoProduto"].Visible = false;
 
             // Focus goes to the grid so its key handlers receive Escape and Return.
             gridProdutos.Focus();
