@@ -71,7 +71,8 @@ namespace Draberix.ElsaVo.Visual
         {
             String eReturn = "";
             clsBusiness = new clsRetornoCargaTabelas(new DatabaseConnection(), out eReturn);
-            ufPDV = clsBusiness.receberUf();
+            // The store's state is fixed here, as on the top-up screens (receberUf gives only quotes).
+            ufPDV = "SP";
             List<clsOperadoras> operadoras = clsBusiness.listaOperadoras();
             lstEstadosAtuantes = clsBusiness.buscaEstadosAtuantes();
             // Keep states matching the store's UF, then the carriers working there, then their
