@@ -145,6 +145,16 @@ namespace Enterprise.Tests.Tools
             Assert.Equal(new[] { "T20", "TPIN", "V10" }, Linhas("SELECT codigo_produto FROM elsavo_produto ORDER BY codigo_produto"));
         }
 
+        // Job "2 - Listar Produtos" after a table load: the grid lists the products of the carriers of the store's state (SP).
+        [Fact]
+        public void ProductsOfTheStoresStateListed()
+        {
+            provedor.Operadoras.Add(new Operadora { Codigo = "OI", Nome = "OI", Estados = { "RJ" }, Produtos = { new Produto { Codigo = "O10", Nome = "OI 10", PrecoVenda = 10, Minimo = 10, Maximo = 10, Modelo = "ONLINE" } } });
+            Tela<ucCargaDeProdutos>("btnCargaTabelas");
+            var grid = Ctl<DataGridView>(Tela<ucListarProdutos>("btnListarProdutos"), "gridProdutos");
+            Assert.Equal(new[] { "T20", "TPIN", "V10" }, ((List<clsProdutos>)grid.DataSource).Select(p => p.codigoProduto));
+        }
+
         // Job "4 - Recarga Online" for two numbers, the second after Nova Recarga: each sold, stored and confirmed.
         [Fact]
         public void TwoOnlineTopUpsSoldStoredAndConfirmed()
