@@ -89,6 +89,7 @@ namespace ZenraTix
                     videoSource = null;
                 }
             }
+            connected = false;
             Application.DoEvents();
         }
 
@@ -141,15 +142,20 @@ namespace ZenraTix
 
             // The frame is cloned because the library reuses its frame buffer after the NewFrame
             // handler returns; the copy keeps its pixels afterwards.
-            Bitmap b = (Bitmap)eventArgs.Frame.Clone();
+            Bitmap frame = (Bitmap)eventArgs.Frame.Clone();
             PictureBox pb = targetPB;
-            b = ResizeBitmap(b, pb.Width, pb.Height);
+            Bitmap b = ResizeBitmap(frame, pb.Width, pb.Height);
+            frame.Dispose();
             // currentFrame and targetPB.Image share one bitmap, so a caller that disposes the
-            // result of grabFrame() also disposes the image on screen. Both are set on the UI thread.
+            // result of grabFrame() also disposes the image on screen. Both are set on the UI thread,
+            // where the previous frame is disposed once replaced.
             pb.BeginInvoke(new MethodInvoker(delegate
             {
+                Bitmap old = currentFrame;
                 currentFrame = b;
                 pb.Image = b;
+                if (old != null)
+                    old.Dispose();
                 newFrameAvaiable handler = newFrame;
                 if (handler != null)
                     handler();
