@@ -72,6 +72,7 @@ namespace Draberix.Solus.WebCam
                     videoSource.SignalToStop();
                     videoSource = null;
                 }
+            this.connected = false;
 
             // Pumps pending window messages so frame updates queued for the UI can run while the
             // source stops.
@@ -184,13 +185,18 @@ namespace Draberix.Solus.WebCam
         {
             // The frame is cloned because the event's bitmap belongs to the capture thread and is
             // reused after the handler returns.
-            Bitmap b = (Bitmap)eventArgs.Frame.Clone();
+            Bitmap frame = (Bitmap)eventArgs.Frame.Clone();
             PictureBox pb = this.targetPB;
-            b = ResizeBitmap(b, pb.Width, pb.Height);
+            Bitmap b = ResizeBitmap(frame, pb.Width, pb.Height);
+            frame.Dispose();
+            // The previous frame is disposed once replaced.
             pb.BeginInvoke(new MethodInvoker(delegate
             {
+                Bitmap old = this.currentFrame;
                 this.currentFrame = b;
                 pb.Image = b;
+                if (old != null)
+                    old.Dispose();
                 newFrameAvaiable handler = this.newFrame;
                 if (handler != null)
                     handler();
@@ -230,7 +236,8 @@ namespace Draberix.Solus.WebCam
         public void targetPictureBox(System.Windows.Forms.PictureBox pb, int index)
         {
 
-            // connected is never reset, so later calls only change the target box.
+            // connected is reset when the video source closes, so a call after closeConnection
+            // connects again; otherwise later calls only change the target box.
             if (!this.connected)
             {
                 this.Connect();
