@@ -173,7 +173,7 @@ namespace Touch
                 pctFechamento.ImpRemota.Interpretador = interpretador;
 
                 //Nomeia o arquivo
-                String arquivo = "FHM_" + DateTime.Now.ToString("ddhhmmss") + "_PRILANO.xml";
+                String arquivo = "FHM_" + DateTime.Now.ToString("ddHHmmss") + "_" + Guid.NewGuid().ToString("N") + "_PRILANO.xml";
 
                 //Grava arquivo de objeto serializado no diretorio corrente e depois move para o compartilhamento da rede
                 d.WriteXml("XML", XmlWriteMode.WriteSchema);
