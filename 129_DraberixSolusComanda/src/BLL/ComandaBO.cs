@@ -1262,7 +1262,7 @@ namespace Draberix.Solus.Comanda.BLL
         {
             try
             {
-                string nomeArqImp = "FEC_" + DateTime.Now.ToString("ddhhmmss") + "_1_" + DateTime.Now.ToString("ddhhmmss") + ".xml";
+                string nomeArqImp = "FEC_" + DateTime.Now.ToString("ddHHmmss") + "_1_" + DateTime.Now.ToString("ddHHmmss") + "_" + Guid.NewGuid().ToString("N") + ".xml";
 
                 this.paramSolus.Identificacao.Open(identPV, "MOBCOM");
                 string _pathImpRemota = paramSolus.Geral.PathImpRemota;
