@@ -116,12 +116,12 @@ namespace Touch
                 mesaAB.Clear();
                 
 
-                // Comanda codes are not read from CMTCOMANDAS here. Codes 1 through its row count
-                // are probed one by one, so only codes in that range are checked.
-                for (int intCont2 = 1; intCont2 < ds.Tables[0].Rows.Count+1; intCont2++)
+                // Each comanda code read from CMTCOMANDAS is checked in turn.
+                for (int intCont2 = 0; intCont2 < ds.Tables[0].Rows.Count; intCont2++)
                 {
+                    int codComanda = ConvertValue.ToInt("CODCOMANDA", intCont2, ds);
                     // Only status 1 entries count toward idle time, and they come newest ID first.
-                    ds2 = Global.dB.Dados.AsDataset("SELECT ID, CODCOMANDA, DATA ||' '||HORA AS DATAHORA FROM CMTCOMANDAVDA WHERE STATUS = 1 AND CODCOMANDA = " + intCont2.ToString() + " ORDER BY ID DESC ");
+                    ds2 = Global.dB.Dados.AsDataset("SELECT ID, CODCOMANDA, DATA ||' '||HORA AS DATAHORA FROM CMTCOMANDAVDA WHERE STATUS = 1 AND CODCOMANDA = " + codComanda.ToString() + " ORDER BY ID DESC ");
                     double MinutosOcioso = Global.dB.Dados.SQL("SELECT MINUTOS_OCIOSA FROM PARAM_TOUCH").ToInt();
 
                     if (ds2.Tables[0].Rows.Count > 0)
@@ -137,7 +137,7 @@ namespace Touch
                             mesaAB.Add(new MesaAB());
                             // intCont counts only matching tables, so mesaAB stays dense and its
                             // indexes line up with the listMesas items added below.
-                            mesaAB[intCont].codComanda = ConvertValue.ToInt(intCont2);
+                            mesaAB[intCont].codComanda = codComanda;
                             intCont++;
                         }
                     }
@@ -174,12 +174,13 @@ namespace Touch
                 DataSet ds2 = null;
                     double TempoLimpeza =  Global.dB.Dados.SQL("SELECT TEMPO_LIMPEZA FROM PARAM_TOUCH").ToInt();
                 int intCont = 0;
-                // Comanda codes are probed as 1 through the row count, as in MesaOciosa.
-                for (int intCont2 = 1; intCont2 < ds.Tables[0].Rows.Count+1; intCont2++)
+                // Each comanda code read from CMTCOMANDAS is checked in turn, as in MesaOciosa.
+                for (int intCont2 = 0; intCont2 < ds.Tables[0].Rows.Count; intCont2++)
                 {
+                    int codComanda = ConvertValue.ToInt("CODCOMANDA", intCont2, ds);
                     string RetornaDataHoraConcatenada = Global.dB.Dados.getDateTimeConcatenado("DATA", "HORA");
                     // Status 2 entries are read newest ID first, so the latest closing is compared.
-                    ds2 = Global.dB.Dados.AsDataset("SELECT " + RetornaDataHoraConcatenada  + " AS DATAHORA FROM CMTCOMANDAVDA WHERE STATUS = 2 AND CODCOMANDA = " + intCont2.ToString() + " ORDER BY ID DESC");
+                    ds2 = Global.dB.Dados.AsDataset("SELECT " + RetornaDataHoraConcatenada  + " AS DATAHORA FROM CMTCOMANDAVDA WHERE STATUS = 2 AND CODCOMANDA = " + codComanda.ToString() + " ORDER BY ID DESC");
 
                     if (ds2.Tables[0].Rows.Count > 0)
                     {
@@ -192,7 +193,7 @@ namespace Touch
                         if (tempoPassado.TotalMinutes < TempoLimpeza)
                         {
                             mesaAB.Add(new MesaAB());
-                            mesaAB[intCont].codComanda = ConvertValue.ToInt(intCont2);
+                            mesaAB[intCont].codComanda = codComanda;
                             intCont++;
                         }
                     }
