@@ -255,6 +255,28 @@ namespace Enterprise.Tests.Touch
             Assert.Single(Directory.GetFiles(pastaRemota, "CNC_*_PRILANO.xml"));
         }
 
+        // Job: remove two items at once: each cancellation packet carries only its own item.
+        [Fact]
+        public void RemoveTwoItemsSendsOneCancellationPerItem()
+        {
+            MesaComPizza();
+            Exec("INSERT INTO CMTCOMANDAVDA (ID, CODCOMANDA, CODBARRA, CODVENDEDOR, QTDE, PRECOVENDA, VLRTOTAL, STATUS, DATA, HORA, DTMOVTO) VALUES (2, 5, '789002', 7, 1, 8, 8, 1, '2026-12-13', '12:00:00', '2026-12-13')");
+            var tela = new frmRemoveItem { Owner = new Form() };
+            using (Responder("5"))
+                Chamar(tela, "PedeNumMesa", false);
+            Marcar(tela, "listItensOrigem", "marcarDesmarcarItem");
+            var itens = Campo<ListView>(tela, "listItensOrigem");
+            itens.Items[0].Selected = false;
+            itens.Items[1].Selected = true;
+            Chamar(tela, "marcarDesmarcarItem");
+            using (Responder())
+                Chamar(tela, "RemoveItens");
+            var pacotes = Directory.GetFiles(pastaRemota, "CNC_*_PRILANO.xml")
+                .Select(f => (Draberix.Srv.Imp.PctCancelamento)Draberix.Serialization.Srl.Deserialize(f, typeof(Draberix.Srv.Imp.PctCancelamento))).ToList();
+            Assert.Equal(2, pacotes.Count);
+            Assert.All(pacotes, p => Assert.Single(p.Items));
+        }
+
         // Job: transfer an item to another table; the emptied table becomes available.
         [Fact]
         public void TransferItemMovesItToTheOtherTable()
