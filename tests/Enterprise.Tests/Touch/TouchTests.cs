@@ -277,6 +277,16 @@ namespace Enterprise.Tests.Touch
             Assert.All(pacotes, p => Assert.Single(p.Items));
         }
 
+        // Job: two orders sent for remote printing in the same second both reach the print folder.
+        [Fact]
+        public void TwoRemotePrintsInTheSameSecondKeepBothFiles()
+        {
+            var imp = new Impressao();
+            Assert.True(imp.imprimeRemota(new Draberix.Srv.Imp.PctImpressao { Comanda = 5 }));
+            Assert.True(imp.imprimeRemota(new Draberix.Srv.Imp.PctImpressao { Comanda = 6 }));
+            Assert.Equal(2, Directory.GetFiles(pastaRemota, "IMP_*_PRILANO.xml").Length);
+        }
+
         // Job: transfer an item to another table; the emptied table becomes available.
         [Fact]
         public void TransferItemMovesItToTheOtherTable()
