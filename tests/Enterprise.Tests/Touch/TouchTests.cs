@@ -287,6 +287,18 @@ namespace Enterprise.Tests.Touch
             Assert.Equal(2, Directory.GetFiles(pastaRemota, "IMP_*_PRILANO.xml").Length);
         }
 
+        // Job: a table closed less than TEMPO_LIMPEZA minutes ago shows on the cleaning view, whatever its code.
+        [Fact]
+        public void JustClosedTableShowsOnTheCleaningView()
+        {
+            Exec("UPDATE PARAM_TOUCH SET TEMPO_LIMPEZA = 15");
+            Exec("INSERT INTO CMTCOMANDAVDA (ID, CODCOMANDA, CODBARRA, CODVENDEDOR, QTDE, PRECOVENDA, VLRTOTAL, STATUS, DATA, HORA, DTMOVTO) VALUES (1, 5, '789001', 7, 1, 30, 30, 2, '" + DateTime.Now.ToString("yyyy-MM-dd") + "', '" + DateTime.Now.ToString("HH:mm:ss") + "', '" + DateTime.Now.ToString("yyyy-MM-dd") + "')");
+            var mapa = new frmMapa();
+            Chamar(mapa, "MesaLimpeza");
+            var mesas = Campo<ListView>(mapa, "listMesas").Items.Cast<ListViewItem>().Select(i => i.Text).ToList();
+            Assert.Equal(new[] { "5" }, mesas);
+        }
+
         // Job: transfer an item to another table; the emptied table becomes available.
         [Fact]
         public void TransferItemMovesItToTheOtherTable()
