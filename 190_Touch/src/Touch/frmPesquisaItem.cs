@@ -347,10 +347,9 @@ namespace Touch
 
                     }
                     else {
-                        string codbar = ped[index].codBarra;
-                        // Takes this item's price back from totalDestePedido. Assembly rows do not
-                        // go through this.
-                        RemovePrecoVenda(codbar);
+                        // Takes this item's quantity times its price back from totalDestePedido.
+                        // Assembly rows do not go through this.
+                        totalDestePedido -= ped[index].Qtde * lstProdutosVenda[index].vlrvenda;
                         ped.RemoveAt(index);
                         lstProdutosVenda.RemoveAt(index);
                         ListaPedido.Focus();
@@ -368,23 +367,6 @@ namespace Touch
             }
 
             lblQtdeItens.Text = ("Itens: " + ListaPedido.Items.Count.ToString());
-        }
-        
-        /// <summary>
-        /// Looks up the catalogue price again rather than using the price captured on the order
-        /// row.
-        /// </summary>
-        private void RemovePrecoVenda(string CodBarra) {
-            try {
-                Draberix.Solus.Prod P = new Draberix.Solus.Prod();
-                Draberix.Solus.FindProd f = new Draberix.Solus.FindProd(Global.dB.Dados, Global.dB.dbU);
-                if (f.BuscaProduto(ref P, CodBarra)) {
-                    totalDestePedido -= (P.VlrVenda);
-                }
-            }
-            catch (Exception e) {
-                Global.logEvt.Save("removePrecoVenda", e);
-            }
         }
         
         private void ResetaMontagem() {
