@@ -2479,7 +2479,7 @@ namespace Touch
         private void lblMesa_TextChanged(object sender, EventArgs e) {
             if (Global.FotoCliente) {
                 if (!String.IsNullOrEmpty(lblMesa.Text)) {
-                    MdCliente cli = FNC.GetCliente(Draberix.Class.ConvertValue.ToInt(lblMesa.Text));
+                    MdCliente cli = FNC.GetCliente(CodComanda);
                     CarregarImagemCliente(cli.codCliente);
                     lblNomeCliente.Text = cli.nomeCliente;
                 }
