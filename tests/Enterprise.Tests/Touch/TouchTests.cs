@@ -203,6 +203,24 @@ namespace Enterprise.Tests.Touch
             }
         }
 
+        // Tab 5 limited to 50.00 and opened with its table as "5.6": two pizzas (60.00) are refused, then one (30.00) goes in.
+        [Fact]
+        public void TabLimitRefusesTwoPizzasThenTakesOne()
+        {
+            Exec("UPDATE CMTCOMANDAS SET VLRLIMITE = 50");
+            Exec("UPDATE PARAM_TOUCH SET USA_VALORLIMITECOMANDA = 'S'");
+            global::Touch.Global.dB.par.Touch.Open();
+            using (var tela = new frmPesquisaItem())
+            {
+                using (Responder("7", "5.6"))
+                    tela.Show();
+                foreach (string codBarra in new[] { "2x789001", "789001" })
+                    using (Responder(codBarra, ""))
+                        Chamar(tela, "btnPesquisaCodBarras_MouseUp", null, null);
+                Assert.Equal(new[] { "1" }, Campo<ListView>(tela, "ListaPedido").Items.Cast<ListViewItem>().Select(i => i.Text));
+            }
+        }
+
         // Job: add an item with an observation and send the order: recorded on the table, printed in the kitchen.
         [Fact]
         public void AddItemWithObservationIsRecordedAndPrinted()
