@@ -191,6 +191,20 @@ namespace Enterprise.Tests.Touch
             Assert.Contains("JOAO", impresso);
         }
 
+        // The second genre's group, which has no subgroups, is tapped: the group tiles still show that genre's groups.
+        [Fact]
+        public void GroupWithoutSubgroupsKeepsItsGenresGroups()
+        {
+            Exec("INSERT INTO CDGENEROS (CODGENERO, DESCRICAO, INATIVO, USA_NO_PRILANO) VALUES (2, 'BEBIDAS', 'N', 'S')");
+            Exec("INSERT INTO CDGRUPOS (IDGRUPO, CODGRUPO, GRUPO, CODGENERO, INATIVO, USA_NO_PRILANO) VALUES (2, 2, 'SUCOS', 2, 'N', 'S')");
+            using (var tela = Pedido())
+            {
+                Tocar(tela, "listPesquisaGen", "listPesquisaGen_MouseUp", "BEBIDAS");
+                Tocar(tela, "listPesquisaGen", "listPesquisaGen_MouseUp", "SUCOS");
+                Assert.Equal(new[] { "SUCOS" }, Campo<ListView>(tela, "listPesquisaGen").Items.Cast<ListViewItem>().Select(i => i.Text));
+            }
+        }
+
         // A product not for sale (PERM_VENDER 'N') and an unknown barcode are refused on the keypad.
         [Fact]
         public void KeypadRefusesProductNotForSaleAndUnknownBarcode()
