@@ -4,7 +4,7 @@ using Draberix.Automacao.SAT;
 using Draberix.Automacao.SAT.Emulador;
 using Xunit;
 
-namespace Enterprise.Tests.Devices2
+namespace Enterprise.Tests.FiscalAndTef
 {
     public class SatEmuladorTests
     {

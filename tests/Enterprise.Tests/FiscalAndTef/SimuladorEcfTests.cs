@@ -4,7 +4,7 @@ using Draberix.Automacao.ECF;
 using Draberix.Automacao.ECF.Simulador;
 using Xunit;
 
-namespace Enterprise.Tests.Devices2
+namespace Enterprise.Tests.FiscalAndTef
 {
     public class SimuladorEcfTests
     {

@@ -6,9 +6,9 @@ using Draberix.Database;
 using FirebirdSql.Data.FirebirdClient;
 using Xunit;
 
-namespace Enterprise.Tests.Devices1
+namespace Enterprise.Tests.Peripherals
 {
-    [Collection("Devices1 serial")]
+    [Collection("Peripherals serial")]
     public class ExportarTXTTests
     {
         static readonly string[] Tabelas =

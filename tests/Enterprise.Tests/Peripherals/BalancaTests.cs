@@ -6,9 +6,9 @@ using Draberix.Automacao.Balanca;
 using Draberix.Automacao.Balanca.Toledo;
 using Xunit;
 
-namespace Enterprise.Tests.Devices1
+namespace Enterprise.Tests.Peripherals
 {
-    [Collection("Devices1 serial")]
+    [Collection("Peripherals serial")]
     public class BalancaTests
     {
         [Fact]

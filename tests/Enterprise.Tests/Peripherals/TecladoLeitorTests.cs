@@ -3,7 +3,7 @@ using Draberix.Automacao.Leitor.Metrologic;
 using Draberix.Automacao.Teclado.Gertec;
 using Xunit;
 
-namespace Enterprise.Tests.Devices1
+namespace Enterprise.Tests.Peripherals
 {
     public class TecladoLeitorTests
     {

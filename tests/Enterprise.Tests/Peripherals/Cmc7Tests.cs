@@ -1,7 +1,7 @@
 using Cmc7;
 using Xunit;
 
-namespace Enterprise.Tests.Devices1
+namespace Enterprise.Tests.Peripherals
 {
     public class Cmc7Tests
     {

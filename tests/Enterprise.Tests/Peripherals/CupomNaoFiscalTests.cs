@@ -2,7 +2,7 @@ using System.Linq;
 using Xunit;
 using ZENNETOR;
 
-namespace Enterprise.Tests.Devices1
+namespace Enterprise.Tests.Peripherals
 {
     public class CupomNaoFiscalTests
     {

@@ -1,10 +1,10 @@
 using Xunit;
 
-namespace Enterprise.Tests.Devices1
+namespace Enterprise.Tests.Peripherals
 {
     /// <summary>
     /// Tests that open WinForms windows or change the working directory run alone, after the others.
     /// </summary>
-    [CollectionDefinition("Devices1 serial", DisableParallelization = true)]
+    [CollectionDefinition("Peripherals serial", DisableParallelization = true)]
     public class SerialCollection { }
 }

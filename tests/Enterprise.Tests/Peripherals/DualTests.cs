@@ -8,9 +8,9 @@ using Draberix.Automacao.Dual.EscPos;
 using Draberix.Automacao.Dual.Simulador;
 using Xunit;
 
-namespace Enterprise.Tests.Devices1
+namespace Enterprise.Tests.Peripherals
 {
-    [Collection("Devices1 serial")]
+    [Collection("Peripherals serial")]
     public class DualTests
     {
         [Fact]

@@ -6,7 +6,7 @@ using Draberix.Automacao.TEF.Enumerados;
 using Draberix.Automacao.TEF.SoftwareExpress;
 using Xunit;
 
-namespace Enterprise.Tests.Devices2
+namespace Enterprise.Tests.FiscalAndTef
 {
     public class CliSiTefTests
     {

@@ -4,9 +4,9 @@ using System.Runtime.InteropServices;
 using ETIQ;
 using Xunit;
 
-namespace Enterprise.Tests.Devices1
+namespace Enterprise.Tests.Peripherals
 {
-    [Collection("Devices1 serial")]
+    [Collection("Peripherals serial")]
     public class EtiquetaTests
     {
         [DllImport("libdl.so.2")]
