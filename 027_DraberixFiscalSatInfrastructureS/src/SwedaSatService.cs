@@ -119,47 +119,47 @@ public class SwedaSatService : ISatService
 		additionalInformation = "";
 		try
 		{
-			string text = Marshal.PtrToStringAnsi(returnPtr);
-			if (text == null)
+			string ansiReply = Marshal.PtrToStringAnsi(returnPtr);
+			if (ansiReply == null)
 			{
 				return;
 			}
 			// Re-decodes the ANSI text as UTF-8 so accented replies read correctly; a different
 			// system code page changes the result.
-			byte[] bytes = Encoding.Default.GetBytes(text);
+			byte[] bytes = Encoding.Default.GetBytes(ansiReply);
 			string s = Encoding.UTF8.GetString(bytes);
-			string[] shrd = s.Split('|');
+			string[] fields = s.Split('|');
 			// A reply with no pipe, or just "ERRO|x", cannot be parsed and maps to table entry 12.
-			if (shrd.Length == 1)
+			if (fields.Length == 1)
 			{
 				result.ResultMessage = ReturnMessageTable.ReturnMessage(12, "");
 				return;
 			}
-			if (shrd.Length == 2 && shrd[0].ToUpper() == "ERRO")
+			if (fields.Length == 2 && fields[0].ToUpper() == "ERRO")
 			{
 				result.ResultMessage = ReturnMessageTable.ReturnMessage(12, "");
 				return;
 			}
-			int num = 0;
+			int fieldIndex = 0;
 			// Drops the session field; each Remove adds 1 for its separator, e.g. "123|06000|..."
 			// loses 4 characters.
-			s = s.Remove(0, shrd[num].Length + 1);
-			string text2 = shrd[++num];
-			s = s.Remove(0, text2.Length + 1);
+			s = s.Remove(0, fields[fieldIndex].Length + 1);
+			string returnCode = fields[++fieldIndex];
+			s = s.Remove(0, returnCode.Length + 1);
 			// Sale and cancel replies carry an extra field after the code, which is skipped here.
 			if (haveCccc)
 			{
-				string text3 = shrd[++num];
-				s = s.Remove(0, text3.Length + 1);
+				string cccc = fields[++fieldIndex];
+				s = s.Remove(0, cccc.Length + 1);
 			}
-			string text4 = shrd[++num];
-			int num2 = text4.Length + 1;
+			string returnMessage = fields[++fieldIndex];
+			int messageLength = returnMessage.Length + 1;
 			// The message may be the last field with no trailing pipe, so only the remaining
 			// length is removed.
-			s = ((s.Length < num2) ? s.Remove(0, s.Length) : s.Remove(0, num2));
+			s = ((s.Length < messageLength) ? s.Remove(0, s.Length) : s.Remove(0, messageLength));
 			// These success codes, 04000 to 18000 in steps of 1000, all map to table entry 1
 			// rather than the device text.
-			if (text2 == "04000" || text2 == "05000" || text2 == "06000" || text2 == "07000" || text2 == "08000" || text2 == "09000" || text2 == "10000" || text2 == "11000" || text2 == "12000" || text2 == "13000" || text2 == "14000" || text2 == "15000" || text2 == "16000" || text2 == "17000" || text2 == "18000")
+			if (returnCode == "04000" || returnCode == "05000" || returnCode == "06000" || returnCode == "07000" || returnCode == "08000" || returnCode == "09000" || returnCode == "10000" || returnCode == "11000" || returnCode == "12000" || returnCode == "13000" || returnCode == "14000" || returnCode == "15000" || returnCode == "16000" || returnCode == "17000" || returnCode == "18000")
 			{
 				result.ResultMessage = ReturnMessageTable.ReturnMessage(1, "");
 			}
@@ -167,28 +167,28 @@ public class SwedaSatService : ISatService
 			{
 				// Any other code must be numeric; otherwise the catch below reports table entry 2
 				// with the exception text.
-				result.ResultMessage.Code = Convert.ToInt32(text2);
-				result.ResultMessage.Message = text4;
+				result.ResultMessage.Code = Convert.ToInt32(returnCode);
+				result.ResultMessage.Message = returnMessage;
 			}
-			if (shrd.Length > num + 1 && s.Length > 0)
+			if (fields.Length > fieldIndex + 1 && s.Length > 0)
 			{
-				string text5 = shrd[++num];
-				s = s.Remove(0, text5.Length + 1);
-				string text6 = shrd[++num];
+				string warningCode = fields[++fieldIndex];
+				s = s.Remove(0, warningCode.Length + 1);
+				string warningMessage = fields[++fieldIndex];
 				if (s.Length > 0)
 				{
 					// Skips the separator after the warning text only when one follows, so a reply
 					// ending at the warning leaves s empty.
-					int num3 = ((s.Length > text6.Length && s.Substring(text6.Length, 1) == "|") ? (text6.Length + 1) : text6.Length);
-					s = s.Remove(0, num3);
+					int warningLength = ((s.Length > warningMessage.Length && s.Substring(warningMessage.Length, 1) == "|") ? (warningMessage.Length + 1) : warningMessage.Length);
+					s = s.Remove(0, warningLength);
 				}
 				// A warning is recorded only when its code or text is non-blank, and then a non-blank
 				// code must parse as an integer.
-				if (!string.IsNullOrEmpty(text5.Trim()) || !string.IsNullOrEmpty(text6.Trim()))
+				if (!string.IsNullOrEmpty(warningCode.Trim()) || !string.IsNullOrEmpty(warningMessage.Trim()))
 				{
-					if (!string.IsNullOrEmpty(text5.Trim()))
-						result.WarningMessage.Code = Convert.ToInt32(text5);
-					result.WarningMessage.Message = text6;
+					if (!string.IsNullOrEmpty(warningCode.Trim()))
+						result.WarningMessage.Code = Convert.ToInt32(warningCode);
+					result.WarningMessage.Message = warningMessage;
 				}
 			}
 			additionalInformation = s;
