@@ -554,8 +554,7 @@ namespace PDV.UI.Forms
             // A row count below 1 means nothing was stored. The failure is only logged, and the
             // action file is then skipped, so the file never holds an action that has no row in
             // the table.
-            bool flag2 = bsPdv.dbLocal.ExecuteNonQuery(executarOperador) < 1;
-            if (flag2)
+            if (bsPdv.dbLocal.ExecuteNonQuery(executarOperador) < 1)
             {
                 FNC.GravaLogInfo("Erro ao gravar liberação de operador, informação : " + acaoOperador);
             }
