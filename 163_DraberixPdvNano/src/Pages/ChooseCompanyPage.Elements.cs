@@ -22,7 +22,7 @@ namespace Draberix.Pdv.Nano.Pages
             ViewModel.FilterCompanies = !string.IsNullOrEmpty(e.NewTextValue);
         }
 
-        /// <summary>Rows of the company list (ChooseCompanyPage.5).</summary>
+        /// <summary>Rows of the company list (ChooseCompanyPage.CompanyTemplate).</summary>
         private class CompaniesItemTemplate
         {
             public ChooseCompanyPage root;
@@ -30,7 +30,7 @@ namespace Draberix.Pdv.Nano.Pages
             public object LoadDataTemplate() => root.LoadCompanyItemTemplate();
         }
 
-        /// <summary>Rows of the filtered company list (ChooseCompanyPage.3).</summary>
+        /// <summary>Rows of the filtered company list (ChooseCompanyPage.FilteredCompanyTemplate).</summary>
         private class FilteredCompaniesItemTemplate
         {
             public ChooseCompanyPage root;
