@@ -1017,7 +1017,7 @@ namespace PDV.UI.Forms
                     int lastEmbalHolder = 0;
                     int mesaHolder = 0;
 
-                    List<c<int, int, int>> kdsParaViraCupons = new List<c<int, int, int>>();
+                    List<ItemTransferido<int, int, int>> kdsParaViraCupons = new List<ItemTransferido<int, int, int>>();
 
                     for (int i = 0; i < lstVenda.Items.Count; i++)
                     {
@@ -1108,7 +1108,7 @@ namespace PDV.UI.Forms
                                         // Kitchen-display updates wait until all principals are
                                         // moved. This is because the first partial move creates
                                         // the header that later items reuse.
-                                        kdsParaViraCupons.Add(new c<int, int, int>(prodsGrid[i].Mesa, CDestino, prodsGrid[i].Indice));
+                                        kdsParaViraCupons.Add(new ItemTransferido<int, int, int>(prodsGrid[i].Mesa, CDestino, prodsGrid[i].Indice));
                                     }
                                 }
                                 else if ((lstVenda != null) && ((strTipo.ToUpper() == FrmMenuComanda.str_Consumacao.ToUpper()) || (strTipo.ToUpper() == FrmMenuComanda.str_Couvert.ToUpper())))
@@ -1161,7 +1161,7 @@ namespace PDV.UI.Forms
 
                                         transSucesso = (iCommand.ExecuteNonQuery() > -1) ? true : false;
 
-                                        kdsParaViraCupons.Add(new c<int, int, int>(prodsGrid[i].Mesa, CDestino, prodsGrid[i].Indice));
+                                        kdsParaViraCupons.Add(new ItemTransferido<int, int, int>(prodsGrid[i].Mesa, CDestino, prodsGrid[i].Indice));
 
 
                                     }
