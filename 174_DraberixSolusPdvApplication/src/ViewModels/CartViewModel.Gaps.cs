@@ -129,7 +129,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
         }
 
         /// <summary>
-        /// The notification's "Sim" runs the cart's confirmation handler (CartViewModel.53).
+        /// The notification's "Sim" runs the cart's confirmation handler (CartViewModel.ConfirmMessageBox).
         /// </summary>
         private Task ExecuteConfirmNotificationCommand() => ((MvxAsyncCommand)OpenConfirmMessageBoxCommand).ExecuteAsync();
 

@@ -5,7 +5,7 @@ using Draberix.Solus.Pdv.Application.ViewModels.ModelsView;
 
 namespace Draberix.Solus.Pdv.Application.ViewModels
 {
-    /// <summary>The order-check map's status filter (a piece of CartViewModel.41, the rest of which is another version).</summary>
+    /// <summary>The order-check map's status filter (a piece of CartViewModel.OtherVersionSales, the rest of which is another version).</summary>
     public partial class CartViewModel
     {
         #region Filter
