@@ -14,7 +14,7 @@ using Draberix.Solus.Structs;
 
 namespace Draberix.Solus
 {
-    // Lookups of the product screen: the pieces (frmCadProdutos.5.cs) build the SQL of each lookup and call these to
+    // Lookups of the product screen: the pieces (frmCadProdutos.EstoquePesquisas.cs) build the SQL of each lookup and call these to
     // open the search, read the chosen row and fill the code field and its description label.
     public partial class frmCadProdutos
     {
