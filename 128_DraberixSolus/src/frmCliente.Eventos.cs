@@ -13,7 +13,7 @@ using Draberix.Sql_Assistant;
 
 namespace Draberix.Solus
 {
-    // The customer screen's load, save and event handlers that its designer (frmCliente.3.cs) wires and its
+    // The customer screen's load, save and event handlers that its designer (frmCliente.Designer.cs) wires and its
     // pieces call, written from those callers.
     public partial class frmCliente
     {
