@@ -10,7 +10,7 @@ namespace PDV.UI.Helpers.Enumerates
         Password = 2,
         Date = 3,
         CodBarra = 4,
-        // Named by the display key handling (GBL.7) as a mode that takes no masked input.
+        // Named by the display key handling (GBL.DigitoCliente) as a mode that takes no masked input.
         None = 5,
     }
 }
