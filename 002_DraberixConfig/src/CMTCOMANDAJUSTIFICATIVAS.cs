@@ -71,7 +71,7 @@ namespace Draberix.Config
             sa.AddField("HRALTER", db.getDbDateValue(enmTypeDateField.Time, db.DateTimeServer()));
             // The current login must be a bsLoginSolus.CustomLogin, or this cast throws
             // InvalidCastException.
-            sa.AddField("CODUSUARIO", ((CustomLogin)Global.Db.SlsLgn).CodUsuario);
+            sa.AddField("CODUSUARIO", Global.Db.SlsLgn.CodUsuario);
 
             Boolean ret = false;
             if (tp == enmCrud.Insert) // inserir

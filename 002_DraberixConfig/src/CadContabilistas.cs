@@ -16,7 +16,7 @@ namespace Draberix.Config
         {
             S = new frmCadContabilistas();
             // Code is passed by ref along with the message to show when no row is selected.
-            Global.TelaDados(ref Code, "Primeiro selecione um Contabilista para alterar", S as Draberix.Models.mdlBaseEdit);
+            Global.TelaDados(ref Code, "Primeiro selecione um Contabilista para alterar", S);
             S.Dispose();
         }
         static private void Rg_OnConsult(ref Int32 Code)

@@ -29,14 +29,14 @@ namespace Draberix.Config
 		{
 			S = new frmCadOrigem();
 			// Code is passed by ref, so TelaDados can both read and change the caller's value.
-			Global.TelaDados(ref Code, "Primeiro selecione uma origem para alterar", (Draberix.Models.mdlBaseEdit)S);
+			Global.TelaDados(ref Code, "Primeiro selecione uma origem para alterar", S);
 			S.Dispose();
 		}
 
 		private static void Rg_OnConsult(ref int Code)
 		{
 			S = new frmCadOrigem();
-			Global.TelaDados(ref Code, "Primeiro selecione uma origem para consultar", (Draberix.Models.mdlBaseEdit)S);
+			Global.TelaDados(ref Code, "Primeiro selecione uma origem para consultar", S);
 			S.Dispose();
 		}
 
@@ -45,7 +45,7 @@ namespace Draberix.Config
 			S = new frmCadOrigem();
 			// Code is set from what Global.Run returns for the form, as the out parameter
 			// requires.
-			Code = Global.Run((Draberix.Models.mdlBaseEdit)S);
+			Code = Global.Run(S);
 			S.Dispose();
 		}
 

@@ -225,7 +225,7 @@ namespace Draberix.Config
                 // Proposes the next terminal code from MaxCod for a new record; the PDV field
                 // stays editable so the user can override it.
                 txtPDV.AsInt = this.MaxCod();
-                ((Control)txtPDV).Select();
+                txtPDV.Select();
             }
             if (base.StatusForm == enmStatusForm.Alterar)
             {
@@ -233,9 +233,9 @@ namespace Draberix.Config
                 // The code is the key used to open the record below, so it is locked while
                 // editing.
                 this.txtPDV.Enabled = false;
-                (Global.Db.Par.Pdv as BasicParam).Open("WHERE PDV = " + base.ID.ToInt().ToString());
+                Global.Db.Par.Pdv.Open("WHERE PDV = " + base.ID.ToInt().ToString());
                 this.CarregarParametros();
-                ((Control)txtPdvLoja).Select();
+                txtPdvLoja.Select();
             }
 
             // Runs for both modes, after the branches, so the electronic invoice group is shown or
@@ -316,9 +316,9 @@ namespace Draberix.Config
             this.chkImpContraValeapenasDual.Checked = Global.Db.Par.Pdv.ImpFiscalL_ContraValeApenasDual;
             // These combos are matched by text, so the stored number has to appear exactly as a
             // string in the list; with no match the text is simply shown as given.
-            this.cmbDualTipo.Text = (string)ConvertValue.ToString(Global.Db.Par.Pdv.ImpDual_Tipo);
+            this.cmbDualTipo.Text = ConvertValue.ToString(Global.Db.Par.Pdv.ImpDual_Tipo);
             this.txtCodGaveta.Text = Global.Db.Par.Pdv.ImpDual_CodGaveta;
-            this.cmbQtdeLinhas.Text = (string)ConvertValue.ToString(Global.Db.Par.Pdv.ImpDual_LinVenda);
+            this.cmbQtdeLinhas.Text = ConvertValue.ToString(Global.Db.Par.Pdv.ImpDual_LinVenda);
             this.txtDualTimer.AsInt = Global.Db.Par.Pdv.ImpDual_Timer;
             this.chkUsaIndicadoresPDV.Checked = Global.Db.Par.Pdv.CmdUsaIndicadorMapaMesasPDV;
             this.txtComandoAexecutar.Text = Global.Db.Par.Pdv.ComandoDual;
@@ -365,8 +365,8 @@ namespace Draberix.Config
             }
             // The printer combos are matched by the name the driver library returns for the stored
             // code; a name not in the list leaves nothing selected.
-            this.cmbImpressoraFiscal.SelectedItem = (object)this.DLL_IMP.getNomeImpressora(Global.Db.Par.Pdv.ITImpressao);
-            this.cmbImpressoraDual.SelectedItem = (object)this.DLL_DUAL.getNomeImpressora(Global.Db.Par.Pdv.ITImpressaoNF);
+            this.cmbImpressoraFiscal.SelectedItem = this.DLL_IMP.getNomeImpressora(Global.Db.Par.Pdv.ITImpressao);
+            this.cmbImpressoraDual.SelectedItem = this.DLL_DUAL.getNomeImpressora(Global.Db.Par.Pdv.ITImpressaoNF);
 
             // ECF details are only looked up when a fiscal printer is installed and has a positive
             // id; an id of 0 or below leaves the field blank.
