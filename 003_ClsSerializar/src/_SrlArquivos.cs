@@ -159,18 +159,18 @@ namespace ClsSerializar
                     string Campo = enmTabs.ITEM.ToString() + "[" + i + "].";
                     // The file holds a cancelled flag, the opposite of Ativo, so an active item is
                     // written as "N".
-                    setValor(Campo + enmITEM.CANCELADO.ToString(), !((ProdSerialized)Vda.ItensCupom[i]).Ativo  );
-                    setValor(Campo + enmITEM.CODBARRA.ToString(), ((ProdSerialized)Vda.ItensCupom[i]).CodBarra);
-                    setValor(Campo + enmITEM.CODVENDEDOR.ToString(), ((ProdSerialized)Vda.ItensCupom[i]).CodVendedor);
-                    setValor(Campo + enmITEM.CODBARRA_EMBALAGEM.ToString(), ((ProdSerialized)Vda.ItensCupom[i]).CodBarraEmbalagem);
-                    setValor(Campo + enmITEM.DTEMISSAO.ToString(), ((ProdSerialized)Vda.ItensCupom[i]).DtHrAtual);
-                    setValor(Campo + enmITEM.PERC_COMISSAO.ToString(), ((ProdSerialized)Vda.ItensCupom[i]).Comissao.Percent);
-                    setValor(Campo + enmITEM.QTDE.ToString(), ((ProdSerialized)Vda.ItensCupom[i]).Qtde);
-                    setValor(Campo + enmITEM.VLRTOTAL.ToString(), ((ProdSerialized)Vda.ItensCupom[i]).VlrTotal  );
-                    setValor(Campo + enmITEM.VLRVENDA.ToString(), ((ProdSerialized)Vda.ItensCupom[i]).VlrVenda );
-                    setValor(Campo + enmITEM.IMPORTADO.ToString(), ((ProdSerialized)Vda.ItensCupom[i]).Importado);
-                    setValor(Campo + enmITEM.NRSERIE.ToString(), ((ProdSerialized)Vda.ItensCupom[i]).NrSerie );
-                    setValor(Campo + enmITEM.NRRECEITA.ToString(), ((ProdSerialized)Vda.ItensCupom[i]).Receita );
+                    setValor(Campo + enmITEM.CANCELADO.ToString(), !Vda.ItensCupom[i].Ativo  );
+                    setValor(Campo + enmITEM.CODBARRA.ToString(), Vda.ItensCupom[i].CodBarra);
+                    setValor(Campo + enmITEM.CODVENDEDOR.ToString(), Vda.ItensCupom[i].CodVendedor);
+                    setValor(Campo + enmITEM.CODBARRA_EMBALAGEM.ToString(), Vda.ItensCupom[i].CodBarraEmbalagem);
+                    setValor(Campo + enmITEM.DTEMISSAO.ToString(), Vda.ItensCupom[i].DtHrAtual);
+                    setValor(Campo + enmITEM.PERC_COMISSAO.ToString(), Vda.ItensCupom[i].Comissao.Percent);
+                    setValor(Campo + enmITEM.QTDE.ToString(), Vda.ItensCupom[i].Qtde);
+                    setValor(Campo + enmITEM.VLRTOTAL.ToString(), Vda.ItensCupom[i].VlrTotal  );
+                    setValor(Campo + enmITEM.VLRVENDA.ToString(), Vda.ItensCupom[i].VlrVenda );
+                    setValor(Campo + enmITEM.IMPORTADO.ToString(), Vda.ItensCupom[i].Importado);
+                    setValor(Campo + enmITEM.NRSERIE.ToString(), Vda.ItensCupom[i].NrSerie );
+                    setValor(Campo + enmITEM.NRRECEITA.ToString(), Vda.ItensCupom[i].Receita );
                     setValor(Campo + enmITEM.CODPROD.ToString(), Vda.ItensCupom[i].CODPROD );
                     setValor(Campo + enmITEM.CODTIPOPRODUTO.ToString(), Vda.ItensCupom[i].CODTIPOPRODUTO  );
                     setValor(Campo + enmITEM.CSTCOFINS.ToString(), Vda.ItensCupom[i].CSTCOFINS );
@@ -180,7 +180,7 @@ namespace ClsSerializar
                     setValor(Campo + enmITEM.PERCPIS.ToString(), Vda.ItensCupom[i].PERCPIS );
                     setValor(Campo + enmITEM.NAT_RECEITA_PIS.ToString(), Vda.ItensCupom[i].IdNaturezaReceitaPIS  );
                     setValor(Campo + enmITEM.NAT_RECEITA_COFINS.ToString(), Vda.ItensCupom[i].IdNaturezaReceitaCOFINS );
-                    setValor(Campo + enmITEM.IDREF.ToString(), ((ProdSerialized)Vda.ItensCupom[i]).idRef );
+                    setValor(Campo + enmITEM.IDREF.ToString(), Vda.ItensCupom[i].idRef );
                     setValor(Campo + enmITEM.UNIDADE.ToString(), Vda.ItensCupom[i].Unidade );
                     setValor(Campo + enmITEM.DESCRICAO.ToString(), Vda.ItensCupom[i].DescricaoPDV);
                     // String concatenation turns the enum into its name, so these keys match the
@@ -188,8 +188,8 @@ namespace ClsSerializar
                     setValor(Campo + enmITEM.CSTICMS, Vda.ItensCupom[i].SitTrib );
                     setValor(Campo + enmITEM.ORIGEM, Vda.ItensCupom[i].Origem );
                     setValor(Campo + enmITEM.CODCFOP.ToString(), Vda.ItensCupom[i].CodCFOP );
-                    setValor(Campo + enmITEM.VLRDESC.ToString(), ((ProdSerialized)Vda.ItensCupom[i]).Desconto.Value  );
-                    setValor(Campo + enmITEM.VLRACRES.ToString(), ((ProdSerialized)Vda.ItensCupom[i]).Acrescimo.Value );
+                    setValor(Campo + enmITEM.VLRDESC.ToString(), Vda.ItensCupom[i].Desconto.Value  );
+                    setValor(Campo + enmITEM.VLRACRES.ToString(), Vda.ItensCupom[i].Acrescimo.Value );
                     setValor(Campo + enmITEM.TOTIMPOSTO.ToString(), Vda.ItensCupom[i].TotalImposto.vlrTotal);
                     setValor(Campo + enmITEM.TOTIMPOSTOFED.ToString(), Vda.ItensCupom[i].TotalImposto.vlrFederal);
                     setValor(Campo + enmITEM.TOTIMPOSTOEST.ToString(), Vda.ItensCupom[i].TotalImposto.vlrEstadual);
@@ -513,18 +513,18 @@ namespace ClsSerializar
                 // The CANCELADO value read below is negated again to restore Ativo, matching the
                 // negation done on save.
                 string Campo = enmTabs.ITEM.ToString() + "[" + i + "].";
-                ((ProdSerialized)prod).Ativo = !ConvertValue.ToBool(PdvSerialize.getValue(Campo + enmITEM.CANCELADO.ToString()));
-                ((ProdSerialized)prod).CodBarra = PdvSerialize.getValue(Campo + enmITEM.CODBARRA.ToString());
-                ((ProdSerialized)prod).CodVendedor = ConvertValue.ToInt(PdvSerialize.getValue(Campo + enmITEM.CODVENDEDOR.ToString()));
-                ((ProdSerialized)prod).DtHrAtual = ConvertValue.ToDateTime(PdvSerialize.getValue(Campo + enmITEM.DTEMISSAO.ToString()));
-                ((ProdSerialized)prod).Comissao.Percent = ConvertValue.ToDecimal(PdvSerialize.getValue(Campo + enmITEM.PERC_COMISSAO.ToString()));
-                ((ProdSerialized)prod).Qtde = ConvertValue.ToDecimal(PdvSerialize.getValue(Campo + enmITEM.QTDE.ToString()));
-                ((ProdSerialized)prod).VlrTotal = ConvertValue.ToDecimal(PdvSerialize.getValue(Campo + enmITEM.VLRTOTAL.ToString()));
-                ((ProdSerialized)prod).VlrVenda = ConvertValue.ToDecimal(PdvSerialize.getValue(Campo + enmITEM.VLRVENDA.ToString()));
-                ((ProdSerialized)prod).Importado = ConvertValue.ToBool(PdvSerialize.getValue(Campo + enmITEM.IMPORTADO.ToString()));
-                ((ProdSerialized)prod).CodBarraEmbalagem = ConvertValue.ToString(PdvSerialize.getValue(Campo + enmITEM.CODBARRA_EMBALAGEM.ToString()));
-                ((ProdSerialized)prod).NrSerie = ConvertValue.ToString(PdvSerialize.getValue(Campo + enmITEM.NRSERIE.ToString()));
-                ((ProdSerialized)prod).Receita = ConvertValue.ToString(PdvSerialize.getValue(Campo + enmITEM.NRRECEITA.ToString()));
+                prod.Ativo = !ConvertValue.ToBool(PdvSerialize.getValue(Campo + enmITEM.CANCELADO.ToString()));
+                prod.CodBarra = PdvSerialize.getValue(Campo + enmITEM.CODBARRA.ToString());
+                prod.CodVendedor = ConvertValue.ToInt(PdvSerialize.getValue(Campo + enmITEM.CODVENDEDOR.ToString()));
+                prod.DtHrAtual = ConvertValue.ToDateTime(PdvSerialize.getValue(Campo + enmITEM.DTEMISSAO.ToString()));
+                prod.Comissao.Percent = ConvertValue.ToDecimal(PdvSerialize.getValue(Campo + enmITEM.PERC_COMISSAO.ToString()));
+                prod.Qtde = ConvertValue.ToDecimal(PdvSerialize.getValue(Campo + enmITEM.QTDE.ToString()));
+                prod.VlrTotal = ConvertValue.ToDecimal(PdvSerialize.getValue(Campo + enmITEM.VLRTOTAL.ToString()));
+                prod.VlrVenda = ConvertValue.ToDecimal(PdvSerialize.getValue(Campo + enmITEM.VLRVENDA.ToString()));
+                prod.Importado = ConvertValue.ToBool(PdvSerialize.getValue(Campo + enmITEM.IMPORTADO.ToString()));
+                prod.CodBarraEmbalagem = ConvertValue.ToString(PdvSerialize.getValue(Campo + enmITEM.CODBARRA_EMBALAGEM.ToString()));
+                prod.NrSerie = ConvertValue.ToString(PdvSerialize.getValue(Campo + enmITEM.NRSERIE.ToString()));
+                prod.Receita = ConvertValue.ToString(PdvSerialize.getValue(Campo + enmITEM.NRRECEITA.ToString()));
                 prod.CODPROD = ConvertValue.ToInt(PdvSerialize.getValue(Campo + enmITEM.CODPROD.ToString()));
                 prod.CODTIPOPRODUTO = ConvertValue.ToInt(PdvSerialize.getValue(Campo + enmITEM.CODTIPOPRODUTO.ToString()));
                 prod.CSTCOFINS = ConvertValue.ToInt(PdvSerialize.getValue(Campo + enmITEM.CSTCOFINS.ToString()));
@@ -535,7 +535,7 @@ namespace ClsSerializar
                 prod.IdNaturezaReceitaCOFINS = ConvertValue.ToInt(PdvSerialize.getValue(Campo + enmITEM.NAT_RECEITA_COFINS.ToString()));
                 prod.IdNaturezaReceitaPIS = ConvertValue.ToInt(PdvSerialize.getValue(Campo + enmITEM.NAT_RECEITA_PIS.ToString()));
                 prod.Unidade = ConvertValue.ToString(PdvSerialize.getValue(Campo + enmITEM.UNIDADE.ToString()));
-                ((ProdSerialized)prod).idRef = ConvertValue.ToInt(PdvSerialize.getValue(Campo + enmITEM.IDREF.ToString()));
+                prod.idRef = ConvertValue.ToInt(PdvSerialize.getValue(Campo + enmITEM.IDREF.ToString()));
                 prod.Descricao = Convert.ToString(PdvSerialize.getValue(Campo + enmITEM.DESCRICAO.ToString()));
                 // Only DescricaoPDV is written on save, so the single DESCRICAO value feeds both
                 // Descricao and DescricaoPDV.
@@ -543,8 +543,8 @@ namespace ClsSerializar
                 prod.SitTrib = ConvertValue.ToString(PdvSerialize.getValue(Campo + enmITEM.CSTICMS));
                 prod.Origem = ConvertValue.ToInt(PdvSerialize.getValue(Campo + enmITEM.ORIGEM));
                 prod.CodCFOP = ConvertValue.ToInt(PdvSerialize.getValue(Campo + enmITEM.CODCFOP.ToString()));
-                ((ProdSerialized)prod).Desconto.Value = ConvertValue.ToDecimal(PdvSerialize.getValue(Campo + enmITEM.VLRDESC.ToString()));
-                ((ProdSerialized)prod).Acrescimo.Value = ConvertValue.ToDecimal(PdvSerialize.getValue(Campo + enmITEM.VLRACRES.ToString()));
+                prod.Desconto.Value = ConvertValue.ToDecimal(PdvSerialize.getValue(Campo + enmITEM.VLRDESC.ToString()));
+                prod.Acrescimo.Value = ConvertValue.ToDecimal(PdvSerialize.getValue(Campo + enmITEM.VLRACRES.ToString()));
                 prod.TotalImposto.vlrTotal = ConvertValue.ToDecimal(PdvSerialize.getValue(Campo + enmITEM.TOTIMPOSTO.ToString()));
                 prod.TotalImposto.vlrFederal = ConvertValue.ToDecimal(PdvSerialize.getValue(Campo + enmITEM.TOTIMPOSTOFED.ToString()));
                 prod.TotalImposto.vlrEstadual = ConvertValue.ToDecimal(PdvSerialize.getValue(Campo + enmITEM.TOTIMPOSTOEST.ToString()));
