@@ -459,7 +459,7 @@ namespace Draberix.Solus.Cmt
                         //Para cada qtde, vou inserir um objeto igual a prod, porém com a qtde "1".
                         for (int i = 0; i < qtdeInt; i++)
                         {
-                            prod.Qtde = (decimal)1;
+                            prod.Qtde = 1;
                             prod.VlrTotal = prod.VlrVenda;
 
                             Prod prodSep = new Prod();

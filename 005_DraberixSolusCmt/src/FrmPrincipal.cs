@@ -473,7 +473,7 @@ namespace Draberix.Solus.Cmt
                     if (CfgTerminais[Term].Items[CfgTerminais[Term].Items.Count - 1].Flags.SeparaUnidades && !CfgTerminais[Term].Items[CfgTerminais[Term].Items.Count - 1].Flags.Pesavel)
                     {
                         int Idx = CfgTerminais[Term].Items.Count - 1;
-                        int Tag = (int)((ProdSerialized)CfgTerminais[Term].Items[Idx]).TAG;
+                        int Tag = CfgTerminais[Term].Items[Idx].TAG;
                         // A TAG of 0 means the item never got a database ID, so there is no row to
                         // cancel.
                         if (Tag != 0)
@@ -510,7 +510,7 @@ namespace Draberix.Solus.Cmt
                     }
                     else
                     {
-                        int Tag = (int)((ProdSerialized)CfgTerminais[Term].Items[CfgTerminais[Term].Items.Count - 1]).TAG;
+                        int Tag = CfgTerminais[Term].Items[CfgTerminais[Term].Items.Count - 1].TAG;
                         if (Tag != 0)
                         {
                             Gbl.Dados.SqlAst.Clear();
@@ -545,7 +545,7 @@ namespace Draberix.Solus.Cmt
                     int UltIdx = CfgTerminais[Term].Items.Count - 1;
                     if (ParamCmt.VerificaValorLimiteComanda)
                     {
-                        decimal qtde = ((ProdSerialized)CfgTerminais[Term].Items[UltIdx]).Qtde;
+                        decimal qtde = CfgTerminais[Term].Items[UltIdx].Qtde;
                         // When the tab limit would be exceeded, the item is dropped from the
                         // in-memory list and nothing is written. The terminal shows "Sem Limite!"
                         // instead.
@@ -580,8 +580,8 @@ namespace Draberix.Solus.Cmt
                             // Qtde of 3.5 gives inteiro 3 and fracionario 0.5. That becomes three
                             // rows of QTDE 1 and one row of QTDE 0.5, with VLRTOTAL = VlrVenda *
                             // 0.5.
-                            decimal inteiro = ConvertValue.Trunc(((ProdSerialized)CfgTerminais[Term].Items[UltIdx]).Qtde, 0);
-                            decimal fracionario = ConvertValue.ToDecimal(((ProdSerialized)CfgTerminais[Term].Items[UltIdx]).Qtde) - inteiro;
+                            decimal inteiro = ConvertValue.Trunc(CfgTerminais[Term].Items[UltIdx].Qtde, 0);
+                            decimal fracionario = ConvertValue.ToDecimal(CfgTerminais[Term].Items[UltIdx].Qtde) - inteiro;
                             // Every row of one split sale shares this IDSEPARAUND value, taken as
                             // MAX(ID)+1 of the table the item goes to. DelUltimoItem uses it to
                             // cancel all of those rows together.
@@ -605,20 +605,20 @@ namespace Draberix.Solus.Cmt
                                     Gbl.Dados.SqlAst.Table = "CMTCOMANDAVDAAUX";
                                 }
                                 Gbl.Dados.SqlAst.AddField("CODCOMANDA", CfgTerminais[Term].Comanda);
-                                Gbl.Dados.SqlAst.AddField("CODBARRA", ((ProdSerialized)CfgTerminais[Term].Items[UltIdx]).CodBarra);
+                                Gbl.Dados.SqlAst.AddField("CODBARRA", CfgTerminais[Term].Items[UltIdx].CodBarra);
                                 Gbl.Dados.SqlAst.AddField("CODVENDEDOR", CfgTerminais[Term].CodVendedor);
                                 Gbl.Dados.SqlAst.AddField("DATA", Draberix.Database.enmTypeDateField.Date, dh);
                                 Gbl.Dados.SqlAst.AddField("HORA", Draberix.Database.enmTypeDateField.Time, dh);
                                 Gbl.Dados.SqlAst.AddField("DTMOVTO", Draberix.Database.enmTypeDateField.Date, dtMovto);
                                 Gbl.Dados.SqlAst.AddField("TERMINAL", Terminais[Term].Clt.NrTerminal);
                                 Gbl.Dados.SqlAst.AddField("STATUS", (int)Draberix.Solus.Comanda.StatusItemComanda.Utilizando);
-                                Gbl.Dados.SqlAst.AddField("PRECOVENDA", ((ProdSerialized)CfgTerminais[Term].Items[UltIdx]).VlrVenda);
+                                Gbl.Dados.SqlAst.AddField("PRECOVENDA", CfgTerminais[Term].Items[UltIdx].VlrVenda);
                                 Gbl.Dados.SqlAst.AddField("QTDE", 1);
-                                Gbl.Dados.SqlAst.AddField("VLRTOTAL", (((ProdSerialized)CfgTerminais[Term].Items[UltIdx]).VlrVenda));
+                                Gbl.Dados.SqlAst.AddField("VLRTOTAL", (CfgTerminais[Term].Items[UltIdx].VlrVenda));
                                 Gbl.Dados.SqlAst.AddField("IDSEPARAUND", idSeparaUnd);
                                 int Tag = 0;
                                 Gbl.Dados.SqlAst.Insert(out Tag, "ID");
-                                ((ProdSerialized)CfgTerminais[Term].Items[UltIdx]).TAG = Tag;
+                                CfgTerminais[Term].Items[UltIdx].TAG = Tag;
                             }
                             if (fracionario > 0)
                             {
@@ -634,21 +634,21 @@ namespace Draberix.Solus.Cmt
                                     Gbl.Dados.SqlAst.Table = "CMTCOMANDAVDAAUX";
                                 }
                                 Gbl.Dados.SqlAst.AddField("CODCOMANDA", CfgTerminais[Term].Comanda);
-                                Gbl.Dados.SqlAst.AddField("CODBARRA", ((ProdSerialized)CfgTerminais[Term].Items[UltIdx]).CodBarra);
+                                Gbl.Dados.SqlAst.AddField("CODBARRA", CfgTerminais[Term].Items[UltIdx].CodBarra);
                                 Gbl.Dados.SqlAst.AddField("CODVENDEDOR", CfgTerminais[Term].CodVendedor);
                                 Gbl.Dados.SqlAst.AddField("DATA", Draberix.Database.enmTypeDateField.Date, dh);
                                 Gbl.Dados.SqlAst.AddField("HORA", Draberix.Database.enmTypeDateField.Time, dh);
                                 Gbl.Dados.SqlAst.AddField("DTMOVTO", Draberix.Database.enmTypeDateField.Date, dtMovto);
                                 Gbl.Dados.SqlAst.AddField("TERMINAL", Terminais[Term].Clt.NrTerminal);
                                 Gbl.Dados.SqlAst.AddField("STATUS", (int)Draberix.Solus.Comanda.StatusItemComanda.Utilizando);
-                                Gbl.Dados.SqlAst.AddField("PRECOVENDA", ((ProdSerialized)CfgTerminais[Term].Items[UltIdx]).VlrVenda);
+                                Gbl.Dados.SqlAst.AddField("PRECOVENDA", CfgTerminais[Term].Items[UltIdx].VlrVenda);
                                 Gbl.Dados.SqlAst.AddField("QTDE", fracionario);
-                                Gbl.Dados.SqlAst.AddField("VLRTOTAL", (((ProdSerialized)CfgTerminais[Term].Items[UltIdx]).VlrVenda * fracionario));
+                                Gbl.Dados.SqlAst.AddField("VLRTOTAL", (CfgTerminais[Term].Items[UltIdx].VlrVenda * fracionario));
                                 Gbl.Dados.SqlAst.AddField("IDSEPARAUND", idSeparaUnd);
 
                                 int Tag = 0;
                                 Gbl.Dados.SqlAst.Insert(out Tag, "ID");
-                                ((ProdSerialized)CfgTerminais[Term].Items[UltIdx]).TAG = Tag;
+                                CfgTerminais[Term].Items[UltIdx].TAG = Tag;
                             }
                         }
                         else
@@ -665,20 +665,20 @@ namespace Draberix.Solus.Cmt
                                 Gbl.Dados.SqlAst.Table = "CMTCOMANDAVDAAUX";
                             }
                             Gbl.Dados.SqlAst.AddField("CODCOMANDA", CfgTerminais[Term].Comanda);
-                            Gbl.Dados.SqlAst.AddField("CODBARRA", ((ProdSerialized)CfgTerminais[Term].Items[UltIdx]).CodBarra);
+                            Gbl.Dados.SqlAst.AddField("CODBARRA", CfgTerminais[Term].Items[UltIdx].CodBarra);
                             Gbl.Dados.SqlAst.AddField("CODVENDEDOR", CfgTerminais[Term].CodVendedor);
                             Gbl.Dados.SqlAst.AddField("DATA", Draberix.Database.enmTypeDateField.Date, dh);
                             Gbl.Dados.SqlAst.AddField("HORA", Draberix.Database.enmTypeDateField.Time, dh);
                             Gbl.Dados.SqlAst.AddField("DTMOVTO", Draberix.Database.enmTypeDateField.Date, dtMovto);
                             Gbl.Dados.SqlAst.AddField("TERMINAL", Terminais[Term].Clt.NrTerminal);
                             Gbl.Dados.SqlAst.AddField("STATUS", (int)Draberix.Solus.Comanda.StatusItemComanda.Utilizando);
-                            Gbl.Dados.SqlAst.AddField("PRECOVENDA", ((ProdSerialized)CfgTerminais[Term].Items[UltIdx]).VlrVenda);
-                            Gbl.Dados.SqlAst.AddField("QTDE", ((ProdSerialized)CfgTerminais[Term].Items[UltIdx]).Qtde);
-                            Gbl.Dados.SqlAst.AddField("VLRTOTAL", ((ProdSerialized)CfgTerminais[Term].Items[UltIdx]).VlrTotal);
+                            Gbl.Dados.SqlAst.AddField("PRECOVENDA", CfgTerminais[Term].Items[UltIdx].VlrVenda);
+                            Gbl.Dados.SqlAst.AddField("QTDE", CfgTerminais[Term].Items[UltIdx].Qtde);
+                            Gbl.Dados.SqlAst.AddField("VLRTOTAL", CfgTerminais[Term].Items[UltIdx].VlrTotal);
 
                             int Tag = 0;
                             Gbl.Dados.SqlAst.Insert(out Tag, "ID");
-                            ((ProdSerialized)CfgTerminais[Term].Items[UltIdx]).TAG = Tag;
+                            CfgTerminais[Term].Items[UltIdx].TAG = Tag;
                         }
                         // Any item written puts the tab back into the Aberta status.
                         Gbl.Dados.Db.ToModify("UPDATE CMTCOMANDAS SET STATUS = " + (int)Draberix.Solus.Comanda.StatusMesa.Aberta + " WHERE CODCOMANDA = " + CfgTerminais[Term].Comanda.ToString());
@@ -757,9 +757,9 @@ namespace Draberix.Solus.Cmt
                 // The last item gets the new quantity and price. For example, Qtde 2 at 4.50 gives
                 // VlrTotal 9.00.
                 var UltItem = CfgTerminais[IdTerm].Items.Count - 1;
-                ((ProdSerialized)CfgTerminais[IdTerm].Items[UltItem]).Qtde = Qtde;
-                ((ProdSerialized)CfgTerminais[IdTerm].Items[UltItem]).VlrVenda = Preco;
-                ((ProdSerialized)CfgTerminais[IdTerm].Items[UltItem]).VlrTotal = ((ProdSerialized)CfgTerminais[IdTerm].Items[UltItem]).Qtde * ((ProdSerialized)CfgTerminais[IdTerm].Items[UltItem]).VlrVenda;
+                CfgTerminais[IdTerm].Items[UltItem].Qtde = Qtde;
+                CfgTerminais[IdTerm].Items[UltItem].VlrVenda = Preco;
+                CfgTerminais[IdTerm].Items[UltItem].VlrTotal = CfgTerminais[IdTerm].Items[UltItem].Qtde * CfgTerminais[IdTerm].Items[UltItem].VlrVenda;
                 ExibeTotal(IdTerm);
             }
             catch { }

@@ -373,8 +373,8 @@ namespace Draberix.Solus.Cmt
                 // atribuindo a impressora de Combo pai para os itens combo
                 // facilita o controle das impressoras
                 var itemCombo = from x in Items
-                                where ((ProdSerialized)x).NomeCombo == x.Descricao
-                                   && ((ProdSerialized)x).IdCombo > 0
+                                where x.NomeCombo == x.Descricao
+                                   && x.IdCombo > 0
                                    && x.ImpRemota != null 
                                    && x.ImpRemota.Any()
                                 select x;
@@ -387,8 +387,8 @@ namespace Draberix.Solus.Cmt
                         // marking (IdCombo 0, NomeCombo and ObsCombo null), so it prints as a
                         // separate line on its own printers.
                         var itemComp = from x in Items
-                                       where ((ProdSerialized)x).IdCombo == itemPrincipal.IdCombo
-                                       && ((ProdSerialized)x).NomeCombo != x.Descricao
+                                       where x.IdCombo == itemPrincipal.IdCombo
+                                       && x.NomeCombo != x.Descricao
                                        && x.ImpRemota != null
                                        && x.ImpRemota.Any()
                                        select x;
@@ -397,9 +397,9 @@ namespace Draberix.Solus.Cmt
                             //se item combo nao for igual para as respectivas impressoras, habilitar para impressao individual
                             if(item.ImpRemota.Any(i => itemPrincipal.ImpRemota.Any(n => n.CodImpRemota == i.CodImpRemota)) == false)
                             {
-                                ((ProdSerialized)item).IdCombo = 0;
-                                ((ProdSerialized)item).NomeCombo = null;
-                                ((ProdSerialized)item).ObsCombo = null;
+                                item.IdCombo = 0;
+                                item.NomeCombo = null;
+                                item.ObsCombo = null;
                             }
 
                         }
@@ -410,12 +410,12 @@ namespace Draberix.Solus.Cmt
                 // caso os itens tenha 2 níveis de combo principal e combo filho e o pai nao entra na marcação de cima por nao ter impressora remota informada para o item em questão, 
                 // essa query faz a verificação, tira o filho da marcação, para que a impressão individual seja ativada.
                 var itemCombo2 = from x in Items
-                                where((ProdSerialized)x).IdCombo > 0
-                                && !Items.Any(n => n.Descricao == ((ProdSerialized)x).NomeCombo)  // Se item nao tem o pai na tabela provaveolmente nao tem impressora remota
+                                where x.IdCombo > 0
+                                && !Items.Any(n => n.Descricao == x.NomeCombo)  // Se item nao tem o pai na tabela provaveolmente nao tem impressora remota
                                 select x;
 
                 if (itemCombo2 != null && itemCombo2.Any())
-                    foreach (var nomeCombo in itemCombo2.Select(x => ((ProdSerialized)x).NomeCombo).Distinct())
+                    foreach (var nomeCombo in itemCombo2.Select(x => x.NomeCombo).Distinct())
                     {
                         // The name is upper-cased and single quotes are doubled before it goes
                         // into the query text; a name with no matching product gives 0 and is
@@ -428,13 +428,13 @@ namespace Draberix.Solus.Cmt
 
                             if (impCombo != null)
                             {
-                                foreach (var itemImpCombo in Items.Where(x => ((ProdSerialized)x).NomeCombo == nomeCombo
+                                foreach (var itemImpCombo in Items.Where(x => x.NomeCombo == nomeCombo
                                                             && x.ImpRemota != null
                                                             && !x.ImpRemota.Any(i => i.CodImpRemota == impCombo.CodImpRemota)))
                                 {
-                                    ((ProdSerialized)itemImpCombo).IdCombo = 0;
-                                    ((ProdSerialized)itemImpCombo).NomeCombo = null;
-                                    ((ProdSerialized)itemImpCombo).ObsCombo = null;
+                                    itemImpCombo.IdCombo = 0;
+                                    itemImpCombo.NomeCombo = null;
+                                    itemImpCombo.ObsCombo = null;
                                     }
                             }
                         }
@@ -499,7 +499,7 @@ namespace Draberix.Solus.Cmt
                         for (int j = 0; j < Items[i].ImpRemota.Count; j++)
                         {
                             // lançar item no pct para a porta que o item tem a impressao ativa e corresponde igual a porta do produto
-                            if (((ProdSerialized)Items[i]).Ativo && Items[i].ImpRemota[j].Porta == arrPortaImp[x])
+                            if (Items[i].Ativo && Items[i].ImpRemota[j].Porta == arrPortaImp[x])
                             {
                                 // On the KDS port, an item is added at most once, even when
                                 // several of its printer entries point at KDS; flgComplemento
