@@ -549,7 +549,7 @@ namespace DevolucaoApp
             // 
             // txtQtde
             // 
-            this.txtQtde.AsDateTime = new global::System.DateTime(((long)(0)));
+            this.txtQtde.AsDateTime = new global::System.DateTime(0);
             this.txtQtde.AsDecimal = new decimal(new int[] {
             0,
             0,
@@ -572,7 +572,7 @@ namespace DevolucaoApp
             // 
             // txtDescricao
             // 
-            this.txtDescricao.AsDateTime = new global::System.DateTime(((long)(0)));
+            this.txtDescricao.AsDateTime = new global::System.DateTime(0);
             this.txtDescricao.AsDecimal = new decimal(new int[] {
             0,
             0,
@@ -589,7 +589,7 @@ namespace DevolucaoApp
             // 
             // txtCodBarra
             // 
-            this.txtCodBarra.AsDateTime = new global::System.DateTime(((long)(0)));
+            this.txtCodBarra.AsDateTime = new global::System.DateTime(0);
             this.txtCodBarra.AsDecimal = new decimal(new int[] {
             0,
             0,
@@ -619,7 +619,7 @@ namespace DevolucaoApp
             // 
             // txtPrecoVenda
             // 
-            this.txtPrecoVenda.AsDateTime = new global::System.DateTime(((long)(0)));
+            this.txtPrecoVenda.AsDateTime = new global::System.DateTime(0);
             this.txtPrecoVenda.AsDecimal = new decimal(new int[] {
             0,
             0,
@@ -649,7 +649,7 @@ namespace DevolucaoApp
             // 
             // txtTotal
             // 
-            this.txtTotal.AsDateTime = new global::System.DateTime(((long)(0)));
+            this.txtTotal.AsDateTime = new global::System.DateTime(0);
             this.txtTotal.AsDecimal = new decimal(new int[] {
             0,
             0,
