@@ -43,7 +43,7 @@ namespace Draberix.Fiscal.Sat.Infrastructure.InMemory
                 decimal vProdTotal = 0, vDescTotal = 0, vOutroTotal = 0, vItemTotal = 0, vIcms = 0, vPis = 0, vCofins = 0, vPisSt = 0, vCofinsSt = 0;
                 foreach (var det in items)
                 {
-                    var prod = (XmlElement)det["prod"];
+                    var prod = det["prod"];
                     var vProd = Text(prod, "indRegra") == "T"
                         ? Math.Truncate(Dec(prod, "qCom") * Dec(prod, "vUnCom") * 100) / 100
                         : Math.Round(Dec(prod, "qCom") * Dec(prod, "vUnCom"), 2, MidpointRounding.AwayFromZero);
@@ -61,7 +61,7 @@ namespace Draberix.Fiscal.Sat.Infrastructure.InMemory
                 decimal descLeft = descSubtot, acresLeft = acresSubtot;
                 for (var i = 0; i < items.Count; i++)
                 {
-                    var prod = (XmlElement)items[i]["prod"];
+                    var prod = items[i]["prod"];
                     var last = i == items.Count - 1;
                     var vRatDesc = last ? descLeft : Math.Round(descSubtot * Dec(prod, "vItem") / vItemTotal, 2);
                     var vRatAcr = last ? acresLeft : Math.Round(acresSubtot * Dec(prod, "vItem") / vItemTotal, 2);
@@ -97,7 +97,7 @@ namespace Draberix.Fiscal.Sat.Infrastructure.InMemory
                 {
                     return Reply(6010, "Erro de validação do conteúdo. Soma dos pagamentos (" + Format(paid) + ") menor que o total do CF-e (" + Format(vCFe) + ")");
                 }
-                Set((XmlElement)pgto, "vTroco", paid - vCFe);
+                Set(pgto, "vTroco", paid - vCFe);
 
                 var total = infCFe["total"] ?? (XmlElement)infCFe.AppendChild(doc.CreateElement("total"));
                 var icmsTot = doc.CreateElement("ICMSTot");
@@ -114,7 +114,7 @@ namespace Draberix.Fiscal.Sat.Infrastructure.InMemory
                 var cpfCnpj = infCFe.SelectSingleNode("dest/CPF|dest/CNPJ")?.InnerText ?? "";
                 var key = NewKey(Text(infCFe, "emit/CNPJ"), now);
                 var qrSignature = Sign(key + "|" + Format(vCFe) + "|" + cpfCnpj);
-                FillIde((XmlElement)infCFe["ide"], key, now, qrSignature);
+                FillIde(infCFe["ide"], key, now, qrSignature);
                 infCFe.SetAttribute("Id", "CFe" + key);
                 infCFe.SetAttribute("versao", "0.08");
                 infCFe.SetAttribute("versaoSB", "010000");
@@ -144,7 +144,7 @@ namespace Draberix.Fiscal.Sat.Infrastructure.InMemory
                 var now = DateTime.Now;
                 var cancelKey = NewKey(_lastKey.Substring(6, 14), now);
                 var qrSignature = Sign(cancelKey + "|" + _lastTotal + "|" + _lastCpfCnpj);
-                FillIde((XmlElement)infCFe["ide"], cancelKey, now, qrSignature);
+                FillIde(infCFe["ide"], cancelKey, now, qrSignature);
                 infCFe.SetAttribute("Id", "CFe" + cancelKey);
                 infCFe.SetAttribute("chCanc", key);
                 infCFe.SetAttribute("versao", "0.08");
