@@ -23,7 +23,7 @@ namespace Draberix.Cmt
             {
                 // Each read queries the store again, so a value edited through the setter is seen
                 // at once even before Save.
-                string dir = ((ConvertValue)par.Key("PathImpRemota")).ToString();
+                string dir = par.Key("PathImpRemota").ToString();
                 try
                 {
                     // Null or empty paths are returned as is without touching the disk; otherwise
@@ -41,52 +41,52 @@ namespace Draberix.Cmt
         
         public static int DelayApp
         {
-            get { return ((ConvertValue)par.Key("DelayApp")).ToInt(); }
+            get { return par.Key("DelayApp").ToInt(); }
             set { par.EditKey("DelayApp", value); }
         }
 
         public static int DelayWilbor
         { 
-            get { return ((ConvertValue)par.Key("DelayWilbor")).ToInt(); }
+            get { return par.Key("DelayWilbor").ToInt(); }
             set { par.EditKey("DelayWilbor", value); }
         }
 
         public static int DelayColleter
         {
-            get { return ((ConvertValue)par.Key("DelayColleter")).ToInt(); }
+            get { return par.Key("DelayColleter").ToInt(); }
             set { par.EditKey("DelayColleter", value); }
         }
 
         public static int DelayJaia
         {
-            get { return ((ConvertValue)par.Key("DelayJaia")).ToInt(); }
+            get { return par.Key("DelayJaia").ToInt(); }
             set { par.EditKey("DelayJaia", value); }
         }
         public static int DelayGertec
         {
-            get { return ((ConvertValue)par.Key("DelayGertec")).ToInt(); }
+            get { return par.Key("DelayGertec").ToInt(); }
             set { par.EditKey("DelayGertec", value); }
         }
 
         public static string NextItem
         {
-            get { return ((ConvertValue)par.Key("NextItem")).ToString(); }
+            get { return par.Key("NextItem").ToString(); }
             set { par.EditKey("NextItem", value); }
         }
         public static string PriorItem
         {
-            get { return ((ConvertValue)par.Key("PriorItem")).ToString(); }
+            get { return par.Key("PriorItem").ToString(); }
             set { par.EditKey("PriorItem", value); }
         }
         public static bool ImpSinalSonoro
         {
-            get { return ((ConvertValue)par.Key("ImpSinalSonoro")).ToBool(); }
+            get { return par.Key("ImpSinalSonoro").ToBool(); }
             set { par.EditKey("ImpSinalSonoro", value); }
         }
 
         public static int MargemImpressao
         {
-            get { return ((ConvertValue)par.Key("MargemImpressao")).ToInt(); }
+            get { return par.Key("MargemImpressao").ToInt(); }
             set { par.EditKey("MargemImpressao", value); }
         }
 
@@ -94,37 +94,37 @@ namespace Draberix.Cmt
         {
             // The stored key is "VerificaValorLimite", not the property name; keep both in step
             // when renaming.
-            get { return ((ConvertValue)par.Key("VerificaValorLimite")).ToBool(); }
+            get { return par.Key("VerificaValorLimite").ToBool(); }
             set { par.EditKey("VerificaValorLimite", value); }
         }
         
         public static int EstiloImpressaoItem
         {
-            get { return ((ConvertValue)par.Key("EstiloImpressaoItem")).ToInt(); }
+            get { return par.Key("EstiloImpressaoItem").ToInt(); }
             set { par.EditKey("EstiloImpressaoItem", value); }
         }
 
         public static bool GravaLogImpRemota
         {
-            get { return ((ConvertValue)par.Key("GravaLogImpRemota")).ToBool(); }
+            get { return par.Key("GravaLogImpRemota").ToBool(); }
             set { par.EditKey("GravaLogImpRemota", value); }
         }
 
         public static bool AgrupaItensImpRemota
         {
-            get { return ((ConvertValue)par.Key("AgrupaItensImpRemota")).ToBool(); }
+            get { return par.Key("AgrupaItensImpRemota").ToBool(); }
             set { par.EditKey("AgrupaItensImpRemota", value); }
         }
         
         public static string EstiloImpressaoListaMobcom
         {
-            get { return ((ConvertValue)par.Key("EstiloImpressaoListaMobcom")).ToString(); }
+            get { return par.Key("EstiloImpressaoListaMobcom").ToString(); }
             set { par.EditKey("EstiloImpressaoListaMobcom", value); }
         }
 
         public static string OrdemItensImpRemota
         {
-            get { return ((ConvertValue)par.Key("OrdemItensImpRemota")).ToString(); }
+            get { return par.Key("OrdemItensImpRemota").ToString(); }
             set { par.EditKey("OrdemItensImpRemota", value); }
         }
 
