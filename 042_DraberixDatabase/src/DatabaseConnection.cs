@@ -50,11 +50,11 @@ namespace Draberix.Database
                 // the database argument and "Server" the server name.
                 P = new Params.Param (Application.StartupPath + "\\db.param.xml", SerializeFormats.XML_Simple, true);
 
-                Base = ((ConvertValue)P.Key("Base", "")).ToString();
-                DataB = ((ConvertValue)P.Key("Path", "")).ToString();
-                DataS = ((ConvertValue)P.Key("Server", "")).ToString();
-                User = ((ConvertValue)P.Key("User", "")).ToString();
-                Pass = ((ConvertValue)P.Key("Password", "")).ToString();
+                Base = P.Key("Base", "").ToString();
+                DataB = P.Key("Path", "").ToString();
+                DataS = P.Key("Server", "").ToString();
+                User = P.Key("User", "").ToString();
+                Pass = P.Key("Password", "").ToString();
                 if (string.IsNullOrEmpty(Pass))
                     Pass = senhaBanco;
             }
