@@ -1491,7 +1491,7 @@ namespace Draberix.Automacao.Dual
                 double scale = dimensions / factor2;
                 var factor3 = (int)(factor1 * scale);
                 var factor4 = (int)(factor2 * scale);
-                var factor5 = (int)factor4 * (int)factor3;
+                var factor5 = factor4 * factor3;
                 var dots = new System.Collections.BitArray(factor5);
                 //ajustes para logo grande funcione
 
