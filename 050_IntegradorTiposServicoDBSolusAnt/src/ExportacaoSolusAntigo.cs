@@ -1139,7 +1139,7 @@ namespace Integrador.TiposServico.DBSolusAntigo
         {
             if (listaAdminstradora.Any())
             {
-                DataRow adm = (DataRow)listaAdminstradora.First();
+                DataRow adm = listaAdminstradora.First();
                 codAdm = adm["CODADMINISTRADORA"].ConvertTo<int>();
                 efd = adm["ESCRITURA_EFD_ICMS"].ConvertTo<string>();
             }
@@ -1150,7 +1150,7 @@ namespace Integrador.TiposServico.DBSolusAntigo
                 listaAdminstradora = administradoras.Select().Where(f => f.Field<string>("NOME").Replace(" ", "").ToAlphaString().ToUpper().Trim().Contains("OUTROS")).ToList();
                 if (listaAdminstradora.Any())
                 {
-                    DataRow adm = (DataRow)listaAdminstradora.First();
+                    DataRow adm = listaAdminstradora.First();
                     codAdm = adm["CODADMINISTRADORA"].ConvertTo<int>();
                     efd = adm["ESCRITURA_EFD_ICMS"].ConvertTo<string>();
                 }

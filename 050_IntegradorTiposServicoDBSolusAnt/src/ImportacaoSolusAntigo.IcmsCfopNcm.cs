@@ -198,7 +198,7 @@ namespace Integrador.TiposServico.DBSolusAntigo
 
                 DatabaseCommand cmd = new DatabaseCommand(_dbConnSolus)
                 {
-                    CommandText = (string)(sQuery)
+                    CommandText = sQuery
                 };
 
                 // An insert keys on the derived code text. An update keys on id_Solus, which is
@@ -354,7 +354,7 @@ namespace Integrador.TiposServico.DBSolusAntigo
 
                 DatabaseCommand cmd = new DatabaseCommand(_dbConnSolus)
                 {
-                    CommandText = (string)(sQuery)
+                    CommandText = sQuery
                 };
 
                 // Only the insert writes descricao. The update keeps the stored description and
@@ -491,8 +491,8 @@ namespace Integrador.TiposServico.DBSolusAntigo
                                     
 					DatabaseCommand cmd = new DatabaseCommand(_dbConnSolus)
 					{
-						CommandText = (string)(sQuery)
-					};
+						CommandText = sQuery
+                    };
 					
 					// The rates are bound as the raw source values, with no conversion.
 					cmd.Parameters["@perc_aliquota_nacional"] = drExt["PERCIMPOSTONACIONAL_IBPT"];

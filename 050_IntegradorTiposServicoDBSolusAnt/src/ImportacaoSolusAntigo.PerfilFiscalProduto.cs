@@ -413,8 +413,8 @@ order by perfil_fiscal_icms desc, perfil_fiscal desc;";
                 cmd.Parameters["@id_empresa"] = ID_Empresa;
                 cmd.Parameters["@id_produto"] = id_produto;
                 // Turns the query's -1 marker back into NULL.
-                cmd.Parameters["@cod_ncm"] = (ncm == "-1" ? null as string : ncm);
-                cmd.Parameters["@excecao_tipi"] = (tipi == "-1" ? null as string : tipi);
+                cmd.Parameters["@cod_ncm"] = (ncm == "-1" ? null : ncm);
+                cmd.Parameters["@excecao_tipi"] = (tipi == "-1" ? null : tipi);
                 cmd.Parameters["@id_perfil_fiscal_integracao_pdv"] = perfil_fiscal_ref;
 
                 result = (cmd.ExecuteNonQuery() > 0);
@@ -456,8 +456,8 @@ order by perfil_fiscal_icms desc, perfil_fiscal desc;";
                 cmd.Parameters["@id_perfil_icms_st_saida"] = perfil_st;
 
                 cmd.Parameters["@id_produto"] = id_produto;
-                cmd.Parameters["@cod_ncm"] = (ncm == "-1" ? null as string : ncm);
-                cmd.Parameters["@excecao_tipi"] = (tipi == "-1" ? null as string : tipi);
+                cmd.Parameters["@cod_ncm"] = (ncm == "-1" ? null : ncm);
+                cmd.Parameters["@excecao_tipi"] = (tipi == "-1" ? null : tipi);
 
                 bool result = (cmd.ExecuteNonQuery() > 0);
             }
@@ -505,8 +505,8 @@ order by perfil_fiscal_icms desc, perfil_fiscal desc;";
 
                 cmd.Parameters["@id_produto"] = id_produto;
                 // Turns the query's -1 marker back into NULL.
-                cmd.Parameters["@cod_ncm"] = (ncm == "-1" ? null as string : ncm);
-                cmd.Parameters["@excecao_tipi"] = (tipi == "-1" ? null as string : tipi);
+                cmd.Parameters["@cod_ncm"] = (ncm == "-1" ? null : ncm);
+                cmd.Parameters["@excecao_tipi"] = (tipi == "-1" ? null : tipi);
 
                 bool result = (cmd.ExecuteNonQuery() > 0);
             }

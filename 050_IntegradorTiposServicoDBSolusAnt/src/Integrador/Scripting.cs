@@ -114,10 +114,10 @@ namespace Integrador
         {
             DatabaseConnection db = GetConexao();
             string sql = @"update param_integrador set datahora_exportacao = @datahora_exportacao where cod_integrador = @cod_integrador";
-            DatabaseCommand cmd = new DatabaseCommand((IBaseConnection)db);
-            cmd.CommandText = (string)sql;
-            cmd.Parameters["@datahora_exportacao"] = (object)_dtInicioExportacao;
-            cmd.Parameters["@cod_integrador"] = (object)CodigoIntegrador;
+            DatabaseCommand cmd = new DatabaseCommand(db);
+            cmd.CommandText = sql;
+            cmd.Parameters["@datahora_exportacao"] = _dtInicioExportacao;
+            cmd.Parameters["@cod_integrador"] = CodigoIntegrador;
             try
             {
                 cmd.ExecuteNonQuery();
@@ -145,10 +145,10 @@ namespace Integrador
         {
             DatabaseConnection db = new DatabaseConnection(_dbSolusConfig.Tipo, _dbSolusConfig.Servidor, _dbSolusConfig.Nome, _dbSolusConfig.Usuario, _dbSolusConfig.Senha, _dbSolusConfig.Porta);
             string sql = @"update param_integrador set datahora_importacao = @datahora_importacao where cod_integrador = @cod_integrador";
-            DatabaseCommand cmd = new DatabaseCommand((IBaseConnection)db);
-            cmd.CommandText = (string)sql;
-            cmd.Parameters["@datahora_importacao"] = (object)_dtInicioImportacao;
-            cmd.Parameters["@cod_integrador"] = (object)CodigoIntegrador;
+            DatabaseCommand cmd = new DatabaseCommand(db);
+            cmd.CommandText = sql;
+            cmd.Parameters["@datahora_importacao"] = _dtInicioImportacao;
+            cmd.Parameters["@cod_integrador"] = CodigoIntegrador;
             try
             {
                 cmd.ExecuteNonQuery();
