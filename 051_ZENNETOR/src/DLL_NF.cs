@@ -520,7 +520,7 @@ namespace ZENNETOR
                 string Buffer = "";
                 for (int i = 0; i < Linhas.Count; i++)
                 {
-                    string linha = ConvertValue.ToString((object)Linhas[i]);
+                    string linha = ConvertValue.ToString(Linhas[i]);
                     if (linha != "")
                     {
                         // && binds tighter than ||. A line with "======" never gets a newline; a
@@ -798,9 +798,9 @@ namespace ZENNETOR
 
 
                             if (valor - Math.Floor(valor) <= 0)
-                                Plus += ConvertValue.ToString((object)(Convert.ToDecimal(valor.ToString("0")) + ""));
+                                Plus += ConvertValue.ToString(Convert.ToDecimal(valor.ToString("0")) + "");
                             else
-                                Plus += ConvertValue.ToString((object)(valor.ToString("#,##0.000") + ""));
+                                Plus += ConvertValue.ToString(valor.ToString("#,##0.000") + "");
 
                             // The add-on text is padded to 40 or 32 columns, leaving 8 for the
                             // value at the end.
