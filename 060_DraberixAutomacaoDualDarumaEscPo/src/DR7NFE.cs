@@ -689,7 +689,7 @@ namespace Draberix.Automacao.Dual.DarumaEscPos
             // is 13, so the bytes are 13 and 0.
             DadosPorComando.Add((byte)(tamanho_comandos_consecutivos % 0x100)); // tamanho envio - BYTE_1
             DadosPorComando.Add((byte)(tamanho_comandos_consecutivos / 0x100)); // tamanho envio - BYTE_2
-            DadosPorComando.Add((byte)0x3); // C1
+            DadosPorComando.Add(0x3); // C1
 
             DadosPorComando.AddRange(new byte[] { 0x4d }); // CodPage
             
