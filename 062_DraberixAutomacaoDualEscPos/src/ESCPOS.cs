@@ -250,7 +250,7 @@ namespace Draberix.Automacao.Dual.EscPos
                 // DLE DC4 with fn = 1 is the real-time drawer pulse: m = 0 selects the first
                 // drawer pin and t = 4 gives 4 × 100 ms = 400 ms.
                 List<byte> comando = new List<byte>();
-                comando.Add((byte)16);
+                comando.Add(16);
                 comando.Add(20);
                 comando.Add(1);
                 comando.Add(0);
