@@ -894,7 +894,7 @@ namespace Draberix.Automacao.ECF.Bematech
                                             // quantity, configuracao.Iat and the configured value
                                             // decimals before anything is sent. If the check
                                             // fails, the item is not sold at all.
-                                            retOper = ValidaAcresDescItem(vlrAcresDesc, vlrUnitario, qtde, indice, configuracao.Iat, (int)configuracao.NumDecVlr);
+                                            retOper = ValidaAcresDescItem(vlrAcresDesc, vlrUnitario, qtde, indice, configuracao.Iat, configuracao.NumDecVlr);
                                             if (retOper.Retorno.Codigo == 1)
                                             {
                                                 //X1 - 'Venda de Item:

@@ -556,7 +556,7 @@ namespace Draberix.Automacao.ECF.Bematech
 										string iat = simbolo.Remove(0, 1);
 										retorno = ValidaDescAcres(vlrAcresDesc, simbolo, out vlrAcresDescFormatado);
 										if (retorno.Retorno.Codigo == 1)
-										{	retorno = ECF.ValidaAcresDescItem(vlrAcresDesc, vlrUnitario, qtde, iat, this.configuracao.Iat, (int)configuracao.NumDecVlr);
+										{	retorno = ECF.ValidaAcresDescItem(vlrAcresDesc, vlrUnitario, qtde, iat, this.configuracao.Iat, configuracao.NumDecVlr);
 											if (retorno.Retorno.Codigo == 1)
 											{	if (simbolo.Substring(0, 1) == "A")
 												{	flag = BemaFi.Bematech_FI_VendeItemDepartamento(codigoItem, descricao, aliquota, vlrUnitarioFormatado,

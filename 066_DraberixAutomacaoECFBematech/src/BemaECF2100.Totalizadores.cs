@@ -488,7 +488,7 @@ namespace Draberix.Automacao.ECF.Bematech
                 decimal percentualcIcms = listaICMS[i].Key.Replace("T", "").Insert(2, ",").ToDecimal(2);
 
                 decimal vlrBaseCalculo = listaICMS[i].Value;
-                decimal percentualICMS = (decimal)(percentualcIcms / 100);
+                decimal percentualICMS = percentualcIcms / 100;
                 decimal vlrAcumulado = vlrBaseCalculo * percentualICMS;
                 vlrAcumulado = vlrAcumulado.Truncate(2);
 
