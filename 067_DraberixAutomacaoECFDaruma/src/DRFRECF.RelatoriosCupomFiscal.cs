@@ -970,7 +970,7 @@ namespace Draberix.Automacao.ECF.Daruma
                                         // The discount or surcharge is checked against the unit
                                         // value and quantity, using the configured IAT and the
                                         // configured number of value decimals.
-                                        retORG = ValidaAcresDescItem(vlrAcresDesc, vlrUnitario, qtde, indiceIAT, this.configuracao.Iat, (int)this.configuracao.NumDecVlr);
+                                        retORG = ValidaAcresDescItem(vlrAcresDesc, vlrUnitario, qtde, indiceIAT, this.configuracao.Iat, configuracao.NumDecVlr);
                                         if (retORG.Retorno.Codigo == (int)ErrosEPSON.MensagemRetornoIF.SUCESSO)
                                         {
                                             retorno = Drivers.DarumaFramework.iCFVender_ECF_Daruma(aliquota, qtd, vlrItem, descricaoDeAcresDesc, total, codigoItem, unidade, descricao);

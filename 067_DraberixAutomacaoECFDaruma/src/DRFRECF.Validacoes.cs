@@ -811,7 +811,7 @@ namespace Draberix.Automacao.ECF.Daruma
                 
                 // If the driver read fails, the bound check is skipped and the result from
                 // TrataRetorno is returned.
-                if (retorno.Retorno.Codigo == (int)MensagensIF.Mensagem.OPERACAO_SUCESSO)
+                if (retorno.Retorno.Codigo == MensagensIF.Mensagem.OPERACAO_SUCESSO)
                 {
                     // The bound is inclusive: with a driver value of 10, index 10 passes and 11
                     // fails with FORMAPGTO_INVALIDA.
@@ -920,7 +920,7 @@ namespace Draberix.Automacao.ECF.Daruma
             {
                 int cRetorno = Draberix.Automacao.ECF.Daruma.Drivers.DarumaFramework.rRetornarInformacao_ECF_Daruma("56", ref buffer);
                 TrataRetorno(cRetorno, out retorno);
-                if (retorno.Retorno.Codigo == (int)MensagensIF.Mensagem.OPERACAO_SUCESSO && !string.IsNullOrEmpty(buffer.Trim()))
+                if (retorno.Retorno.Codigo == MensagensIF.Mensagem.OPERACAO_SUCESSO && !string.IsNullOrEmpty(buffer.Trim()))
                 {
                     // A fresh result drops anything TrataRetorno put in the earlier one, so a
                     // successful read with a non-blank buffer always ends with a clean success and
@@ -939,12 +939,12 @@ namespace Draberix.Automacao.ECF.Daruma
                 // Only when the driver call failed for a reason other than a lost connection is
                 // the detailed CCD status fetched, to replace the generic error with a more
                 // specific one. A connection failure is returned unchanged.
-                if (retorno.Erros.Count > 0 && !retorno.Erros.Exists(e => e.Codigo == (int)MensagensIF.Mensagem.CONEXAO_FALHA))
+                if (retorno.Erros.Count > 0 && !retorno.Erros.Exists(e => e.Codigo == MensagensIF.Mensagem.CONEXAO_FALHA))
                 {
                     RetornoIF status = RetornaStatus(DarumaFrameworkMetodos.CCD);
                     // If the printer reports the status as unavailable, the error produced by
                     // TrataRetorno is kept.
-                    if (!(status.Retorno.Codigo == (int)MensagensIF.Mensagem.STATUS_INDISPONIVEL))
+                    if (!(status.Retorno.Codigo == MensagensIF.Mensagem.STATUS_INDISPONIVEL))
                     {
                         retorno = ECF.ConverteRetornoStatusEmRetornoPadrao(status);
                     }
@@ -1001,7 +1001,7 @@ namespace Draberix.Automacao.ECF.Daruma
                         if (rValue == 1)
                             FileHelper.Delete(diretorio + "log_temp.txt");
     
-                        retorno.Retorno.Codigo = (int)MensagensIF.Mensagem.OPERACAO_SUCESSO;
+                        retorno.Retorno.Codigo = MensagensIF.Mensagem.OPERACAO_SUCESSO;
                     }
                 }
             }
@@ -1183,7 +1183,7 @@ namespace Draberix.Automacao.ECF.Daruma
                 retornoif = this.RetornaStatus(DarumaFrameworkMetodos.UploadMFD);
                 // When that status is MFD_INEXISENTE, CHANGE_DISK is added and the operation is
                 // marked as failed. Any other status is converted to the standard result.
-                if (retornoif.Retorno.Codigo == (int)MensagensIF.Mensagem.MFD_INEXISENTE)
+                if (retornoif.Retorno.Codigo == MensagensIF.Mensagem.MFD_INEXISENTE)
                 {
                     retornoif.Erros.Add(RetornoIF.RetornaMensagem(MensagensIF.Mensagem.CHANGE_DISK));
                     retornoif.Retorno = RetornoIF.RetornaMensagem(MensagensIF.Mensagem.OPERACAO_FALHA);
