@@ -116,10 +116,10 @@ namespace Draberix.Automacao.ECF.Elgin
                                 // empty non-linked station, the status result replaces the driver
                                 // result. If it does report an empty station, the driver error is
                                 // kept.
-                                if (!retorno.Erros.Exists(e => e.Codigo == (int)CodigoMensagemIF.MovimentoCupomNaoIniciado))
+                                if (!retorno.Erros.Exists(e => e.Codigo == CodigoMensagemIF.MovimentoCupomNaoIniciado))
                                 {
                                     RetornoIF retornoAux = RetornaStatus(27);
-                                    if (retornoAux.Retorno.Codigo != (int)CodigoMensagemIF.ImpressoraNaoPossuiPapelNaEstacaoDeComprovanteNaoFiscalNaoVinculado)
+                                    if (retornoAux.Retorno.Codigo != CodigoMensagemIF.ImpressoraNaoPossuiPapelNaEstacaoDeComprovanteNaoFiscalNaoVinculado)
                                     {
                                         retorno = ConverteRetornoStatusEmRetornoPadrao(retornoAux);
                                     }
@@ -217,10 +217,10 @@ namespace Draberix.Automacao.ECF.Elgin
                             TrataRetorno(acao, out retorno);
                             if (retorno.Erros.Count > 0)
                             {
-                                if (!retorno.Erros.Exists(e => e.Codigo == (int)CodigoMensagemIF.MovimentoCupomNaoIniciado))
+                                if (!retorno.Erros.Exists(e => e.Codigo == CodigoMensagemIF.MovimentoCupomNaoIniciado))
                                 {
                                     RetornoIF retornoAux = RetornaStatus(27);
-                                    if (retornoAux.Retorno.Codigo != (int)CodigoMensagemIF.ImpressoraNaoPossuiPapelNaEstacaoDeComprovanteNaoFiscalNaoVinculado)
+                                    if (retornoAux.Retorno.Codigo != CodigoMensagemIF.ImpressoraNaoPossuiPapelNaEstacaoDeComprovanteNaoFiscalNaoVinculado)
                                     {
                                         retorno = ConverteRetornoStatusEmRetornoPadrao(retornoAux);
                                     }
@@ -343,10 +343,10 @@ namespace Draberix.Automacao.ECF.Elgin
                     TrataRetorno(acao, out retorno);
                     if (retorno.Erros.Count > 0)
                     {
-                        if (!retorno.Erros.Exists(e => e.Codigo == (int)CodigoMensagemIF.MovimentoCupomNaoIniciado))
+                        if (!retorno.Erros.Exists(e => e.Codigo == CodigoMensagemIF.MovimentoCupomNaoIniciado))
                         {
                             RetornoIF retornoAux = RetornaStatus(27);
-                            if (retornoAux.Retorno.Codigo != (int)CodigoMensagemIF.ImpressoraNaoPossuiPapelNaEstacaoDeComprovanteNaoFiscalNaoVinculado)
+                            if (retornoAux.Retorno.Codigo != CodigoMensagemIF.ImpressoraNaoPossuiPapelNaEstacaoDeComprovanteNaoFiscalNaoVinculado)
                             {
                                 retorno = ConverteRetornoStatusEmRetornoPadrao(retornoAux);
                             }
@@ -390,10 +390,10 @@ namespace Draberix.Automacao.ECF.Elgin
                 TrataRetorno(acao, out retorno);
                 if (retorno.Erros.Count > 0)
                 {
-                    if (!retorno.Erros.Exists(e => e.Codigo == (int)CodigoMensagemIF.MovimentoCupomNaoIniciado))
+                    if (!retorno.Erros.Exists(e => e.Codigo == CodigoMensagemIF.MovimentoCupomNaoIniciado))
                     {
                         RetornoIF retornoAux = RetornaStatus(27);
-                        if (retornoAux.Retorno.Codigo != (int)CodigoMensagemIF.ImpressoraNaoPossuiPapelNaEstacaoDeComprovanteNaoFiscalNaoVinculado)
+                        if (retornoAux.Retorno.Codigo != CodigoMensagemIF.ImpressoraNaoPossuiPapelNaEstacaoDeComprovanteNaoFiscalNaoVinculado)
                         {
                             retorno = ConverteRetornoStatusEmRetornoPadrao(retornoAux);
                         }
@@ -457,12 +457,12 @@ namespace Draberix.Automacao.ECF.Elgin
                             TrataRetorno(acao, out retorno);
                             if (retorno.Erros.Count > 0)
                             {
-                                if (!retorno.Erros.Exists(e => e.Codigo == (int)CodigoMensagemIF.MovimentoCupomNaoIniciado))
+                                if (!retorno.Erros.Exists(e => e.Codigo == CodigoMensagemIF.MovimentoCupomNaoIniciado))
                                 {
                                     // This uses status 30 and compares it with the linked-station
                                     // paper code. The non-linked methods use status 27 instead.
                                     RetornoIF retornoAux = RetornaStatus(30);
-                                    if (retornoAux.Retorno.Codigo != (int)CodigoMensagemIF.ImpressoraNaoPossuiPapelNaEstacaoDeComprovanteNaoFiscalVinculado)
+                                    if (retornoAux.Retorno.Codigo != CodigoMensagemIF.ImpressoraNaoPossuiPapelNaEstacaoDeComprovanteNaoFiscalVinculado)
                                     {
                                         retorno = ConverteRetornoStatusEmRetornoPadrao(retornoAux);
                                     }
@@ -531,10 +531,10 @@ namespace Draberix.Automacao.ECF.Elgin
                     // The status check after a failure only happens in the split-text branch.
                     if (retorno.Erros.Count > 0)
                     {
-                        if (!retorno.Erros.Exists(e => e.Codigo == (int)CodigoMensagemIF.MovimentoCupomNaoIniciado))
+                        if (!retorno.Erros.Exists(e => e.Codigo == CodigoMensagemIF.MovimentoCupomNaoIniciado))
                         {
                             RetornoIF retornoAux = RetornaStatus(27);
-                            if (retornoAux.Retorno.Codigo != (int)CodigoMensagemIF.ImpressoraNaoPossuiPapelNaEstacaoDeComprovanteNaoFiscalNaoVinculado)
+                            if (retornoAux.Retorno.Codigo != CodigoMensagemIF.ImpressoraNaoPossuiPapelNaEstacaoDeComprovanteNaoFiscalNaoVinculado)
                             {
                                 retorno = ConverteRetornoStatusEmRetornoPadrao(retornoAux);
                             }
@@ -579,10 +579,10 @@ namespace Draberix.Automacao.ECF.Elgin
                 TrataRetorno(acao, out retorno);
                 if (retorno.Erros.Count > 0)
                 {
-                    if (!retorno.Erros.Exists(e => e.Codigo == (int)CodigoMensagemIF.MovimentoCupomNaoIniciado))
+                    if (!retorno.Erros.Exists(e => e.Codigo == CodigoMensagemIF.MovimentoCupomNaoIniciado))
                     {
                         RetornoIF retornoAux = RetornaStatus(27);
-                        if (retornoAux.Retorno.Codigo != (int)CodigoMensagemIF.ImpressoraNaoPossuiPapelNaEstacaoDeComprovanteNaoFiscalNaoVinculado)
+                        if (retornoAux.Retorno.Codigo != CodigoMensagemIF.ImpressoraNaoPossuiPapelNaEstacaoDeComprovanteNaoFiscalNaoVinculado)
                         {
                             retorno = ConverteRetornoStatusEmRetornoPadrao(retornoAux);
                         }
@@ -629,7 +629,7 @@ namespace Draberix.Automacao.ECF.Elgin
                 retorno = RetornaTipoUltimoDocumentoECF();
                 // When the last document is reported as UltimoComprovantePDVNaoEECFECF, nothing
                 // else runs and that result is returned as is.
-                if (retorno.Retorno.Codigo != (int)CodigoMensagemIF.UltimoComprovantePDVNaoEECFECF)
+                if (retorno.Retorno.Codigo != CodigoMensagemIF.UltimoComprovantePDVNaoEECFECF)
                 {
                     // A non-zero COO reverses through the EstornaCreditoDebito reading. The linked
                     // receipt is closed only when the driver returns 1. Otherwise the result stays
@@ -682,10 +682,10 @@ namespace Draberix.Automacao.ECF.Elgin
                     }
                     if (retorno.Erros.Count > 0)
                     {
-                        if (!retorno.Erros.Exists(e => e.Codigo == (int)CodigoMensagemIF.MovimentoCupomNaoIniciado))
+                        if (!retorno.Erros.Exists(e => e.Codigo == CodigoMensagemIF.MovimentoCupomNaoIniciado))
                         {
                             RetornoIF retornoAux = RetornaStatus(27);
-                            if (retornoAux.Retorno.Codigo != (int)CodigoMensagemIF.ImpressoraNaoPossuiPapelNaEstacaoDeComprovanteNaoFiscalNaoVinculado)
+                            if (retornoAux.Retorno.Codigo != CodigoMensagemIF.ImpressoraNaoPossuiPapelNaEstacaoDeComprovanteNaoFiscalNaoVinculado)
                             {
                                 retorno = ConverteRetornoStatusEmRetornoPadrao(retornoAux);
                             }
@@ -748,12 +748,12 @@ namespace Draberix.Automacao.ECF.Elgin
                 TrataRetorno(acao, out retorno);
                 if (retorno.Erros.Count > 0)
                 {
-                    if (!retorno.Erros.Exists(e => e.Codigo == (int)CodigoMensagemIF.MovimentoCupomNaoIniciado))
+                    if (!retorno.Erros.Exists(e => e.Codigo == CodigoMensagemIF.MovimentoCupomNaoIniciado))
                     {
                         // A second copy checks status 29 against the managerial-report station.
                         // This differs from the non-fiscal station used elsewhere.
                         RetornoIF retornoAux = RetornaStatus(29);
-                        if (retornoAux.Retorno.Codigo != (int)CodigoMensagemIF.ImpressoraNaoPossuiPapelEstacaoDeRelatorioGerencial)
+                        if (retornoAux.Retorno.Codigo != CodigoMensagemIF.ImpressoraNaoPossuiPapelEstacaoDeRelatorioGerencial)
                         {
                             retorno = ConverteRetornoStatusEmRetornoPadrao(retornoAux);
                         }
@@ -985,17 +985,17 @@ namespace Draberix.Automacao.ECF.Elgin
                     // paper, status 33 is tried instead.
                     if (retorno.Erros.Count > 0)
                     {
-                        if (!retorno.Erros.Exists(e => e.Codigo == (int)CodigoMensagemIF.MovimentoCupomNaoIniciado))
+                        if (!retorno.Erros.Exists(e => e.Codigo == CodigoMensagemIF.MovimentoCupomNaoIniciado))
                         {
                             RetornoIF retornoAux = RetornaStatus(29);
-                            if (retornoAux.Retorno.Codigo != (int)CodigoMensagemIF.ImpressoraNaoPossuiPapelEstacaoDeRelatorioGerencial)
+                            if (retornoAux.Retorno.Codigo != CodigoMensagemIF.ImpressoraNaoPossuiPapelEstacaoDeRelatorioGerencial)
                             {
                                 retorno = ConverteRetornoStatusEmRetornoPadrao(retornoAux);
                             }
                             else
                             {
                                 retornoAux = RetornaStatus(33);
-                                if(retornoAux.Retorno.Codigo != (int)CodigoMensagemIF.ImpressoraNaoPossuiPapelNasEstacoesDeRelatorioEComprovanteNaoFiscalNaoVinculado)
+                                if(retornoAux.Retorno.Codigo != CodigoMensagemIF.ImpressoraNaoPossuiPapelNasEstacoesDeRelatorioEComprovanteNaoFiscalNaoVinculado)
                                 {
                                     retorno = ConverteRetornoStatusEmRetornoPadrao(retornoAux);
                                 }

@@ -48,14 +48,14 @@ namespace Draberix.Automacao.ECF.Elgin
                         retornoStatus = RetornaStatus(30);
                         if (retornoStatus.Retorno.Codigo != 286)
                         {
-                            retornoECF = (RetornoIF)ConverteRetornoStatusEmRetornoPadrao(retornoStatus);
+                            retornoECF = ConverteRetornoStatusEmRetornoPadrao(retornoStatus);
                         }
                         else
                         {
                             retornoStatus = RetornaStatus(33);
                             if (retornoStatus.Retorno.Codigo != 322)
                             {
-                                retornoECF = (RetornoIF)ConverteRetornoStatusEmRetornoPadrao(retornoStatus);
+                                retornoECF = ConverteRetornoStatusEmRetornoPadrao(retornoStatus);
                             }
                         }
                     }
@@ -137,14 +137,14 @@ namespace Draberix.Automacao.ECF.Elgin
                         RetornoIF retornoStatus = RetornaStatus(29);
                         if (retornoStatus.Retorno.Codigo != 285)
                         {
-                            retornoECF = (RetornoIF)ConverteRetornoStatusEmRetornoPadrao(retornoStatus);
+                            retornoECF = ConverteRetornoStatusEmRetornoPadrao(retornoStatus);
                         }
                         else
                         {
                             retornoStatus = RetornaStatus(33);
                             if (retornoStatus.Retorno.Codigo != 322)
                             {
-                                retornoECF = (RetornoIF)ConverteRetornoStatusEmRetornoPadrao(retornoStatus);
+                                retornoECF = ConverteRetornoStatusEmRetornoPadrao(retornoStatus);
                             }
                         }
                     }
@@ -209,14 +209,14 @@ namespace Draberix.Automacao.ECF.Elgin
                     RetornoIF retornoStatus = RetornaStatus(29);
                     if (retornoStatus.Retorno.Codigo != 285)
                     {
-                        retornoECF = (RetornoIF)ConverteRetornoStatusEmRetornoPadrao(retornoStatus);
+                        retornoECF = ConverteRetornoStatusEmRetornoPadrao(retornoStatus);
                     }
                     else
                     {
                         retornoStatus = RetornaStatus(33);
                         if (retornoStatus.Retorno.Codigo != 322)
                         {
-                            retornoECF = (RetornoIF)ConverteRetornoStatusEmRetornoPadrao(retornoStatus);
+                            retornoECF = ConverteRetornoStatusEmRetornoPadrao(retornoStatus);
                         }
                     }
                 }
@@ -250,7 +250,7 @@ namespace Draberix.Automacao.ECF.Elgin
                     RetornoIF retornoStatus = RetornaStatus(30);
                     if (retornoStatus.Retorno.Codigo != 286)
                     {
-                        retornoECF = (RetornoIF)ConverteRetornoStatusEmRetornoPadrao(retornoStatus);
+                        retornoECF = ConverteRetornoStatusEmRetornoPadrao(retornoStatus);
                     }
                 }
             }
@@ -345,7 +345,7 @@ namespace Draberix.Automacao.ECF.Elgin
                             RetornoIF retornoStatus = RetornaStatus(30);
                             if (retornoStatus.Retorno.Codigo != 286)
                             {
-                                retornoECF = (RetornoIF)ConverteRetornoStatusEmRetornoPadrao(retornoStatus);
+                                retornoECF = ConverteRetornoStatusEmRetornoPadrao(retornoStatus);
                             }
                         }
                     }
@@ -446,7 +446,7 @@ namespace Draberix.Automacao.ECF.Elgin
                     RetornoIF retornoStatus = RetornaStatus(30);
                     if (retornoStatus.Retorno.Codigo != 286)
                     {
-                        retornoECF = (RetornoIF)ConverteRetornoStatusEmRetornoPadrao(retornoStatus);
+                        retornoECF = ConverteRetornoStatusEmRetornoPadrao(retornoStatus);
                     }
                 }
             }
@@ -477,7 +477,7 @@ namespace Draberix.Automacao.ECF.Elgin
                     RetornoIF retornoStatus = RetornaStatus(30);
                     if (retornoStatus.Retorno.Codigo != 286)
                     {
-                        retornoECF = (RetornoIF)ConverteRetornoStatusEmRetornoPadrao(retornoStatus);
+                        retornoECF = ConverteRetornoStatusEmRetornoPadrao(retornoStatus);
                     }
                 }
             }
@@ -669,7 +669,7 @@ namespace Draberix.Automacao.ECF.Elgin
                     RetornoIF retornoStatus = RetornaStatus(33);
                     if (retornoStatus.Retorno.Codigo != 322)
                     {
-                        retornoECF = (RetornoIF)ConverteRetornoStatusEmRetornoPadrao(retornoStatus);
+                        retornoECF = ConverteRetornoStatusEmRetornoPadrao(retornoStatus);
                     }
                 }
             }
@@ -733,7 +733,7 @@ namespace Draberix.Automacao.ECF.Elgin
                 retornoECF = ValidaAliquotaIndice(ref aliquota, ref aliq);
                 if (retornoECF.Retorno.Codigo == 1)
                 {
-                    retornoECF = ValidaQtde(qtde, out valor, (IEcfConfig)configuracao);
+                    retornoECF = ValidaQtde(qtde, out valor, configuracao);
                     // With two quantity decimals configured, a zero is appended to the validated
                     // text. A whole quantity then replaces the text entirely, for example 3.00
                     // becomes "3". This replacement happens before the validation result is
@@ -748,7 +748,7 @@ namespace Draberix.Automacao.ECF.Elgin
                     }
                     if (retornoECF.Retorno.Codigo == 1)
                     {
-                        retornoECF = ValidaValorItem(vlrUnitario, out valorUnitario, (IEcfConfig)configuracao);
+                        retornoECF = ValidaValorItem(vlrUnitario, out valorUnitario, configuracao);
                         if (retornoECF.Retorno.Codigo == 1)
                         {
                             retornoECF = ValidaCodDescUnd(ref codigoItem, ref descricao, ref unidade, aliq, valor, valorUnitario, configuracao);
@@ -776,7 +776,7 @@ namespace Draberix.Automacao.ECF.Elgin
                                         retornoStatus = RetornaStatus(27);
                                         if (retornoStatus.Retorno.Codigo != 283)
                                         {
-                                            retornoECF = (RetornoIF)ConverteRetornoStatusEmRetornoPadrao(retornoStatus);
+                                            retornoECF = ConverteRetornoStatusEmRetornoPadrao(retornoStatus);
                                         }
                                     }
                                 }
@@ -793,7 +793,7 @@ namespace Draberix.Automacao.ECF.Elgin
                                     {
                                         acreDesc = acreDesc.Replace('A', ' ').Replace('D', ' ').Trim();
                                         string aOuD = RetornaSimboloDescAcres(indicadorAcresDesc);
-                                        retornoECF = ValidaAcresDescItem(vlrAcresDesc, vlrUnitario, qtde, acreDesc, configuracao.Iat, (int)configuracao.NumDecVlr);
+                                        retornoECF = ValidaAcresDescItem(vlrAcresDesc, vlrUnitario, qtde, acreDesc, configuracao.Iat, configuracao.NumDecVlr);
                                         if (retornoECF.Retorno.Codigo == 1)
                                         {
 
@@ -916,7 +916,7 @@ namespace Draberix.Automacao.ECF.Elgin
                     retornoStatus = RetornaStatus(27);
                     if (retornoStatus.Retorno.Codigo != 283)
                     {
-                        retornoECF = (RetornoIF)ConverteRetornoStatusEmRetornoPadrao(retornoStatus);
+                        retornoECF = ConverteRetornoStatusEmRetornoPadrao(retornoStatus);
                     }
                 }
             }
@@ -970,7 +970,7 @@ namespace Draberix.Automacao.ECF.Elgin
                     RetornoIF retornoStatus = RetornaStatus(29);
                     if (retornoStatus.Retorno.Codigo != 285)
                     {
-                        retornoECF = (RetornoIF)ConverteRetornoStatusEmRetornoPadrao(retornoStatus);
+                        retornoECF = ConverteRetornoStatusEmRetornoPadrao(retornoStatus);
                     }
                 }
             }
@@ -1014,7 +1014,7 @@ namespace Draberix.Automacao.ECF.Elgin
                     retornoStatus = RetornaStatus(28);
                     if (retornoStatus.Retorno.Codigo != 284)
                     {
-                        retornoECF = (RetornoIF)ConverteRetornoStatusEmRetornoPadrao(retornoStatus);
+                        retornoECF = ConverteRetornoStatusEmRetornoPadrao(retornoStatus);
                     }
                 }
             }
@@ -1060,13 +1060,13 @@ namespace Draberix.Automacao.ECF.Elgin
                         RetornoIF retornoStatus = RetornaStatus(27);
                         if (retornoStatus.Retorno.Codigo != 283)
                         {
-                            retornoECF = (RetornoIF)ConverteRetornoStatusEmRetornoPadrao(retornoStatus);
+                            retornoECF = ConverteRetornoStatusEmRetornoPadrao(retornoStatus);
                         }
                     }
                 }
                 else
                 {
-                    retornoECF = (RetornoIF)ConverteRetornoStatusEmRetornoPadrao(retornoECF);
+                    retornoECF = ConverteRetornoStatusEmRetornoPadrao(retornoECF);
                 }
             }
             catch (Exception erro)

@@ -619,7 +619,7 @@ namespace Draberix.Automacao.ECF.Elgin
                 empresa.RazaoSocial = razaosocial;
                 empresa.Fantasia = fantasia;
                 empresa.Endereco = endereco;
-                empresa.NumLoja = (int)numLoja.ToString().ToInt16();
+                empresa.NumLoja = numLoja.ToString().ToInt16();
                 // Only the last call's result, from Elgin_ClicheProprietario, is checked. The
                 // results of the store number, municipal registration and CNPJ/IE calls are
                 // overwritten without being examined.

@@ -532,67 +532,67 @@ namespace Draberix.Automacao.ECF.Elgin
                     switch (i)
                     {
                         case 0:
-                            ((AliquotaIF)aliquotas.TI01).Aliquota = aliquota;
+                            aliquotas.TI01.Aliquota = aliquota;
                             listaAliquotasIcmsIssqn.Add("TI01");
                             break;
                         case 1:
-                            ((AliquotaIF)aliquotas.TI02).Aliquota = aliquota;
+                            aliquotas.TI02.Aliquota = aliquota;
                             listaAliquotasIcmsIssqn.Add("TI02");
                             break;
                         case 2:
-                            ((AliquotaIF)aliquotas.TI03).Aliquota = aliquota;
+                            aliquotas.TI03.Aliquota = aliquota;
                             listaAliquotasIcmsIssqn.Add("TI03");
                             break;
                         case 3:
-                            ((AliquotaIF)aliquotas.TI04).Aliquota = aliquota;
+                            aliquotas.TI04.Aliquota = aliquota;
                             listaAliquotasIcmsIssqn.Add("TI04");
                             break;
                         case 4:
-                            ((AliquotaIF)aliquotas.TI05).Aliquota = aliquota;
+                            aliquotas.TI05.Aliquota = aliquota;
                             listaAliquotasIcmsIssqn.Add("TI05");
                             break;
                         case 5:
-                            ((AliquotaIF)aliquotas.TI06).Aliquota = aliquota;
+                            aliquotas.TI06.Aliquota = aliquota;
                             listaAliquotasIcmsIssqn.Add("TI06");
                             break;
                         case 6:
-                            ((AliquotaIF)aliquotas.TI07).Aliquota = aliquota;
+                            aliquotas.TI07.Aliquota = aliquota;
                             listaAliquotasIcmsIssqn.Add("TI07");
                             break;
                         case 7:
-                            ((AliquotaIF)aliquotas.TI08).Aliquota = aliquota;
+                            aliquotas.TI08.Aliquota = aliquota;
                             listaAliquotasIcmsIssqn.Add("TI08");
                             break;
                         case 8:
-                            ((AliquotaIF)aliquotas.TI09).Aliquota = aliquota;
+                            aliquotas.TI09.Aliquota = aliquota;
                             listaAliquotasIcmsIssqn.Add("TI09");
                             break;
                         case 9:
-                            ((AliquotaIF)aliquotas.TI10).Aliquota = aliquota;
+                            aliquotas.TI10.Aliquota = aliquota;
                             listaAliquotasIcmsIssqn.Add("TI10");
                             break;
                         case 10:
-                            ((AliquotaIF)aliquotas.TI11).Aliquota = aliquota;
+                            aliquotas.TI11.Aliquota = aliquota;
                             listaAliquotasIcmsIssqn.Add("TI11");
                             break;
                         case 11:
-                            ((AliquotaIF)aliquotas.TI12).Aliquota = aliquota;
+                            aliquotas.TI12.Aliquota = aliquota;
                             listaAliquotasIcmsIssqn.Add("TI12");
                             break;
                         case 12:
-                            ((AliquotaIF)aliquotas.TI13).Aliquota = aliquota;
+                            aliquotas.TI13.Aliquota = aliquota;
                             listaAliquotasIcmsIssqn.Add("TI13");
                             break;
                         case 13:
-                            ((AliquotaIF)aliquotas.TI14).Aliquota = aliquota;
+                            aliquotas.TI14.Aliquota = aliquota;
                             listaAliquotasIcmsIssqn.Add("TI14");
                             break;
                         case 14:
-                            ((AliquotaIF)aliquotas.TI15).Aliquota = aliquota;
+                            aliquotas.TI15.Aliquota = aliquota;
                             listaAliquotasIcmsIssqn.Add("TI15");
                             break;
                         case 15:
-                            ((AliquotaIF)aliquotas.TI16).Aliquota = aliquota;
+                            aliquotas.TI16.Aliquota = aliquota;
                             listaAliquotasIcmsIssqn.Add("TI16");
                             break;
                     }
@@ -619,67 +619,67 @@ namespace Draberix.Automacao.ECF.Elgin
                     switch (i)
                     {
                         case 0:
-                            ((AliquotaIF)aliquotas.TS01).Aliquota = aliquota;
+                            aliquotas.TS01.Aliquota = aliquota;
                             listaAliquotasIcmsIssqn.Add("TS01");
                             break;
                         case 1:
-                            ((AliquotaIF)aliquotas.TS02).Aliquota = aliquota;
+                            aliquotas.TS02.Aliquota = aliquota;
                             listaAliquotasIcmsIssqn.Add("TS02");
                             break;
                         case 2:
-                            ((AliquotaIF)aliquotas.TS03).Aliquota = aliquota;
+                            aliquotas.TS03.Aliquota = aliquota;
                             listaAliquotasIcmsIssqn.Add("TS03");
                             break;
                         case 3:
-                            ((AliquotaIF)aliquotas.TS04).Aliquota = aliquota;
+                            aliquotas.TS04.Aliquota = aliquota;
                             listaAliquotasIcmsIssqn.Add("TS04");
                             break;
                         case 4:
-                            ((AliquotaIF)aliquotas.TS05).Aliquota = aliquota;
+                            aliquotas.TS05.Aliquota = aliquota;
                             listaAliquotasIcmsIssqn.Add("TS05");
                             break;
                         case 5:
-                            ((AliquotaIF)aliquotas.TS06).Aliquota = aliquota;
+                            aliquotas.TS06.Aliquota = aliquota;
                             listaAliquotasIcmsIssqn.Add("TS06");
                             break;
                         case 6:
-                            ((AliquotaIF)aliquotas.TS07).Aliquota = aliquota;
+                            aliquotas.TS07.Aliquota = aliquota;
                             listaAliquotasIcmsIssqn.Add("TS07");
                             break;
                         case 7:
-                            ((AliquotaIF)aliquotas.TS08).Aliquota = aliquota;
+                            aliquotas.TS08.Aliquota = aliquota;
                             listaAliquotasIcmsIssqn.Add("TS08");
                             break;
                         case 8:
-                            ((AliquotaIF)aliquotas.TS09).Aliquota = aliquota;
+                            aliquotas.TS09.Aliquota = aliquota;
                             listaAliquotasIcmsIssqn.Add("TS09");
                             break;
                         case 9:
-                            ((AliquotaIF)aliquotas.TS10).Aliquota = aliquota;
+                            aliquotas.TS10.Aliquota = aliquota;
                             listaAliquotasIcmsIssqn.Add("TS10");
                             break;
                         case 10:
-                            ((AliquotaIF)aliquotas.TS11).Aliquota = aliquota;
+                            aliquotas.TS11.Aliquota = aliquota;
                             listaAliquotasIcmsIssqn.Add("TS11");
                             break;
                         case 11:
-                            ((AliquotaIF)aliquotas.TS12).Aliquota = aliquota;
+                            aliquotas.TS12.Aliquota = aliquota;
                             listaAliquotasIcmsIssqn.Add("TS12");
                             break;
                         case 12:
-                            ((AliquotaIF)aliquotas.TS13).Aliquota = aliquota;
+                            aliquotas.TS13.Aliquota = aliquota;
                             listaAliquotasIcmsIssqn.Add("TS13");
                             break;
                         case 13:
-                            ((AliquotaIF)aliquotas.TS14).Aliquota = aliquota;
+                            aliquotas.TS14.Aliquota = aliquota;
                             listaAliquotasIcmsIssqn.Add("TS14");
                             break;
                         case 14:
-                            ((AliquotaIF)aliquotas.TS15).Aliquota = aliquota;
+                            aliquotas.TS15.Aliquota = aliquota;
                             listaAliquotasIcmsIssqn.Add("TS15");
                             break;
                         case 15:
-                            ((AliquotaIF)aliquotas.TS16).Aliquota = aliquota;
+                            aliquotas.TS16.Aliquota = aliquota;
                             listaAliquotasIcmsIssqn.Add("TS16");
                             break;
                     }
@@ -799,82 +799,82 @@ namespace Draberix.Automacao.ECF.Elgin
                 switch (y)
                 {
                     case 0:
-                        ((AliquotaIF)aliquotasIf.TS01).Aliquota = aliquota;
+                        aliquotasIf.TS01.Aliquota = aliquota;
                         aliquotasIf.TS01.VlrBaseCalculo = valors;
                         aliquotasIf.TS01.VlrAcumulado = impst;
                         break;
                     case 1:
-                        ((AliquotaIF)aliquotasIf.TS02).Aliquota = aliquota;
+                        aliquotasIf.TS02.Aliquota = aliquota;
                         aliquotasIf.TS02.VlrBaseCalculo = valors;
                         aliquotasIf.TS02.VlrAcumulado = impst;
                         break;
                     case 2:
-                        ((AliquotaIF)aliquotasIf.TS03).Aliquota = aliquota;
+                        aliquotasIf.TS03.Aliquota = aliquota;
                         aliquotasIf.TS03.VlrBaseCalculo = valors;
                         aliquotasIf.TS03.VlrAcumulado = impst;
                         break;
                     case 3:
-                        ((AliquotaIF)aliquotasIf.TS04).Aliquota = aliquota;
+                        aliquotasIf.TS04.Aliquota = aliquota;
                         aliquotasIf.TS04.VlrBaseCalculo = valors;
                         aliquotasIf.TS04.VlrAcumulado = impst;
                         break;
                     case 4:
-                        ((AliquotaIF)aliquotasIf.TS05).Aliquota = aliquota;
+                        aliquotasIf.TS05.Aliquota = aliquota;
                         aliquotasIf.TS05.VlrBaseCalculo = valors;
                         aliquotasIf.TS05.VlrAcumulado = impst;
                         break;
                     case 5:
-                        ((AliquotaIF)aliquotasIf.TS06).Aliquota = aliquota;
+                        aliquotasIf.TS06.Aliquota = aliquota;
                         aliquotasIf.TS06.VlrBaseCalculo = valors;
                         aliquotasIf.TS06.VlrAcumulado = impst;
                         break;
                     case 6:
-                        ((AliquotaIF)aliquotasIf.TS07).Aliquota = aliquota;
+                        aliquotasIf.TS07.Aliquota = aliquota;
                         aliquotasIf.TS07.VlrBaseCalculo = valors;
                         aliquotasIf.TS07.VlrAcumulado = impst;
                         break;
                     case 7:
-                        ((AliquotaIF)aliquotasIf.TS08).Aliquota = aliquota;
+                        aliquotasIf.TS08.Aliquota = aliquota;
                         aliquotasIf.TS08.VlrBaseCalculo = valors;
                         aliquotasIf.TS08.VlrAcumulado = impst;
                         break;
                     case 8:
-                        ((AliquotaIF)aliquotasIf.TS09).Aliquota = aliquota;
+                        aliquotasIf.TS09.Aliquota = aliquota;
                         aliquotasIf.TS09.VlrBaseCalculo = valors;
                         aliquotasIf.TS09.VlrAcumulado = impst;
                         break;
                     case 9:
-                        ((AliquotaIF)aliquotasIf.TS10).Aliquota = aliquota;
+                        aliquotasIf.TS10.Aliquota = aliquota;
                         aliquotasIf.TS10.VlrBaseCalculo = valors;
                         aliquotasIf.TS10.VlrAcumulado = impst;
                         break;
                     case 10:
-                        ((AliquotaIF)aliquotasIf.TS11).Aliquota = aliquota;
+                        aliquotasIf.TS11.Aliquota = aliquota;
                         aliquotasIf.TS11.VlrBaseCalculo = valors;
                         aliquotasIf.TS11.VlrAcumulado = impst;
                         break;
                     case 11:
-                        ((AliquotaIF)aliquotasIf.TS12).Aliquota = aliquota;
+                        aliquotasIf.TS12.Aliquota = aliquota;
                         aliquotasIf.TS12.VlrBaseCalculo = valors;
                         aliquotasIf.TS12.VlrAcumulado = impst;
                         break;
                     case 12:
-                        ((AliquotaIF)aliquotasIf.TS13).Aliquota = aliquota;
+                        aliquotasIf.TS13.Aliquota = aliquota;
                         aliquotasIf.TS13.VlrBaseCalculo = valors;
                         aliquotasIf.TS13.VlrAcumulado = impst;
                         break;
                     case 13:
-                        ((AliquotaIF)aliquotasIf.TS14).Aliquota = aliquota;
+                        aliquotasIf.TS14.Aliquota = aliquota;
                         aliquotasIf.TS14.VlrBaseCalculo = valors;
                         aliquotasIf.TS14.VlrAcumulado = impst;
                         break;
                     case 14:
-                        ((AliquotaIF)aliquotasIf.TS15).Aliquota = aliquota;
+                        aliquotasIf.TS15.Aliquota = aliquota;
                         aliquotasIf.TS15.VlrBaseCalculo = valors;
                         aliquotasIf.TS15.VlrAcumulado = impst;
                         break;
                     case 15:
-                        ((AliquotaIF)aliquotasIf.TS16).Aliquota = aliquota;
+                        aliquotasIf.TS16.Aliquota = aliquota;
                         aliquotasIf.TS16.VlrBaseCalculo = valors;
                         aliquotasIf.TS16.VlrAcumulado = impst;
                         break;
