@@ -744,11 +744,11 @@ namespace Draberix.Automacao.ECF.Epson
                 if (retorno.Retorno.Codigo == 1)
                 {
                     string quantidade;
-                    retorno = ValidaQtde(qtde, out quantidade, (ICFGECF)_configuracao);
+                    retorno = ValidaQtde(qtde, out quantidade, _configuracao);
                     if (retorno.Retorno.Codigo == 1)
                     {
                         string vlrUnit;
-                        retorno = ValidaValorItem(vlrUnitario, out vlrUnit, (ICFGECF)_configuracao);
+                        retorno = ValidaValorItem(vlrUnitario, out vlrUnit, _configuracao);
                         if (retorno.Retorno.Codigo == 1)
                         {
                             retorno = ValidaCodDescUnd(ref codigoItem, ref descricao, ref unidade, aliquota, quantidade, vlrUnit, _configuracao);
@@ -825,7 +825,7 @@ namespace Draberix.Automacao.ECF.Epson
                                         // The rounding check runs before the item is sold. An
                                         // adjustment it rejects therefore never leaves a sold item
                                         // on the receipt without its discount or surcharge.
-                                        retorno = ECF.ValidaAcresDescItem(vlrAcresDesc, vlrUnitario, qtde, descAcres2, _configuracao.Iat, (int)_configuracao.NumDecVlr);
+                                        retorno = ECF.ValidaAcresDescItem(vlrAcresDesc, vlrUnitario, qtde, descAcres2, _configuracao.Iat, _configuracao.NumDecVlr);
                                         if (retorno.Retorno.Codigo == 1)
                                         {
 

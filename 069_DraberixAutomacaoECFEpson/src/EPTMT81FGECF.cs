@@ -145,7 +145,7 @@ namespace Draberix.Automacao.ECF.Epson
                         this.MensagemApl2 = o_arq.MensagemApl2;
                         this._guilhotinaHabilitada = o_arq.GuilhotinaHabilitada;
                         this.HabilitaLog = o_arq.HabilitaLog;
-                        this.TamMaxDesc1Linha = ConvertType.ToInt32((object)o_arq.TamMaxDesc1Linha);
+                        this.TamMaxDesc1Linha = ConvertType.ToInt32(o_arq.TamMaxDesc1Linha);
                         // A missing or non-positive width in the file falls back to 15, the same
                         // value the defaults use.
                         if (this.TamMaxDesc1Linha <= 0) this.TamMaxDesc1Linha = 15;
