@@ -549,7 +549,7 @@ namespace Draberix.Automacao.ECF.Sweda
 
         public RetornoIF AbreCupomNaoFiscal(out int gnf, out int coo)
         {
-            return this.AbreCupomNaoFiscal((ConsumidorIF)null, out gnf, out coo);
+            return this.AbreCupomNaoFiscal(null, out gnf, out coo);
         }
 
         public RetornoIF RecebeItemCupomNaoFiscal(string tnf, decimal vlrFPGTO, IAD_IF iad, decimal vlrAcresDesc)

@@ -36,7 +36,7 @@ namespace Draberix.Automacao.ECF.Sweda
                 // The two 6-char buffers are joined into one 12-char string for ToDateTime, so
                 // their order matters. The blank string created above is always replaced here.
                 cRetDataHora = cNumRZ.ToString() + tDataMovimento.ToString();
-                if (returnIF.Retorno.Codigo == (int)Mensagem.REQUISICAO_REGISTRADA_COM_SUCESSO)
+                if (returnIF.Retorno.Codigo == Mensagem.REQUISICAO_REGISTRADA_COM_SUCESSO)
                 {
                     // The date is parsed only when the call succeeded and the first buffer is not
                     // blank. Otherwise dataHoraRZ stays at MinValue, which callers can treat as
@@ -75,7 +75,7 @@ namespace Draberix.Automacao.ECF.Sweda
 
                     TrataRetorno(tRetorno, out returnIF);
 
-                    if (returnIF.Retorno.Codigo == (int)Mensagem.REQUISICAO_REGISTRADA_COM_SUCESSO)
+                    if (returnIF.Retorno.Codigo == Mensagem.REQUISICAO_REGISTRADA_COM_SUCESSO)
                     {
                         // The date is set only on success. On any other code the caller gets
                         // MinValue.
@@ -328,7 +328,7 @@ namespace Draberix.Automacao.ECF.Sweda
 
                     TrataRetorno(tRetorno, out returnIF);
 
-                    if (returnIF.Retorno.Codigo == (int)Mensagem.REQUISICAO_REGISTRADA_COM_SUCESSO)
+                    if (returnIF.Retorno.Codigo == Mensagem.REQUISICAO_REGISTRADA_COM_SUCESSO)
                     {
                         // vlrGrandeTotal keeps 0 unless the driver call succeeded.
                         vlrGrandeTotal = FormataDecimal(localGrandeTotal.ToString());
@@ -360,7 +360,7 @@ namespace Draberix.Automacao.ECF.Sweda
                     // versaoDll stays 9 spaces.
                     returnIF = RetornaStatus((int)Status.DLLFabricanteAtiva);
 
-                    if (returnIF.Retorno.Codigo == (int)Mensagem.DLLFabricanteAtiva)
+                    if (returnIF.Retorno.Codigo == Mensagem.DLLFabricanteAtiva)
                     {
                         EstruturaPastas(true, "Sweda");
                         tRetorno = Convecf.ECF_VersaoDll(localVersao);
@@ -396,13 +396,13 @@ namespace Draberix.Automacao.ECF.Sweda
                     // The Leitura status requires both the DLLs and a powered-on printer. If it
                     // fails, returnIF carries that status message and percMfdLivre stays 0.
                     returnIF = RetornaStatus((int)Status.Leitura);
-                    if (returnIF.Retorno.Codigo == (int)Mensagem.Leitura)
+                    if (returnIF.Retorno.Codigo == Mensagem.Leitura)
                     {
                         EstruturaPastas(true, "Sweda");
                         StringBuilder localPerc = new StringBuilder(6);
                         tRetorno = Convecf.ECF_PercentualLivreMFD(localPerc);
                         TrataRetorno(tRetorno, out returnIF);
-                        if (returnIF.Retorno.Codigo == (int)Mensagem.REQUISICAO_REGISTRADA_COM_SUCESSO)
+                        if (returnIF.Retorno.Codigo == Mensagem.REQUISICAO_REGISTRADA_COM_SUCESSO)
                         {
                             string tempPerc = null;
                             // Only the first 5 chars of the 6-char buffer are parsed. A reply
@@ -439,7 +439,7 @@ namespace Draberix.Automacao.ECF.Sweda
 
                     TrataRetorno(tRetorno, out returnIF);
 
-                    if (returnIF.Retorno.Codigo == (int)Mensagem.REQUISICAO_REGISTRADA_COM_SUCESSO)
+                    if (returnIF.Retorno.Codigo == Mensagem.REQUISICAO_REGISTRADA_COM_SUCESSO)
                     {
                         // The register number is read from a 4-char buffer. num stays 0 unless the
                         // call succeeded.
@@ -579,7 +579,7 @@ namespace Draberix.Automacao.ECF.Sweda
                     // Any return code other than success, not only a definite "off" reply, is
                     // reported as ECFDesligado.
                     int tRetorno = Convecf.ECF_VerificaImpressoraLigada();
-                    if (tRetorno == (int)Mensagem.REQUISICAO_REGISTRADA_COM_SUCESSO)
+                    if (tRetorno == Mensagem.REQUISICAO_REGISTRADA_COM_SUCESSO)
                     {
                         returnIF.Retorno = RetornoIF.RetornaMensagem(Mensagem.ECFLigado);
                     }
@@ -664,10 +664,10 @@ namespace Draberix.Automacao.ECF.Sweda
             {
                 var returnIF = RetornaStatus((int)Status.DLLFabricanteAtiva);
 
-                if (returnIF.Retorno.Codigo == (int)Mensagem.DLLFabricanteAtiva)
+                if (returnIF.Retorno.Codigo == Mensagem.DLLFabricanteAtiva)
                 {
                     returnIF = RetornaStatus((int)Status.ECFLigado);              
-                    if (returnIF.Retorno.Codigo == (int)Mensagem.ECFLigado)
+                    if (returnIF.Retorno.Codigo == Mensagem.ECFLigado)
                     {
                         returnIF.Retorno = RetornoIF.RetornaMensagem(Mensagem.Leitura);
                     }
@@ -683,16 +683,16 @@ namespace Draberix.Automacao.ECF.Sweda
             {
                 var returnIF = RetornaStatus((int)Status.DLLFabricanteAtiva);
 
-                if (returnIF.Retorno.Codigo == (int)Mensagem.DLLFabricanteAtiva)
+                if (returnIF.Retorno.Codigo == Mensagem.DLLFabricanteAtiva)
                 {
                     returnIF = RetornaStatus((int)Status.ECFLigado);
-                    if (returnIF.Retorno.Codigo == (int)Mensagem.ECFLigado)
+                    if (returnIF.Retorno.Codigo == Mensagem.ECFLigado)
                     {
                         returnIF = RetornaStatusModoFiscal();
-                        if (returnIF.Retorno.Codigo == (int)Mensagem.ModoFiscal)
+                        if (returnIF.Retorno.Codigo == Mensagem.ModoFiscal)
                         {
                             returnIF = RetornaStatus((int)Status.ReducaoZ);
-                            if (returnIF.Retorno.Codigo == (int)Mensagem.ReducaoZRealizada)
+                            if (returnIF.Retorno.Codigo == Mensagem.ReducaoZRealizada)
                             {
                                 returnIF.Retorno = RetornoIF.RetornaMensagem(Mensagem.LeituraDoc);
                             }
@@ -710,16 +710,16 @@ namespace Draberix.Automacao.ECF.Sweda
             {
                 var returnIF = RetornaStatus((int)Status.DLLFabricanteAtiva);
 
-                if (returnIF.Retorno.Codigo == (int)Mensagem.DLLFabricanteAtiva)
+                if (returnIF.Retorno.Codigo == Mensagem.DLLFabricanteAtiva)
                 {
                     returnIF = RetornaStatus((int)Status.ECFLigado);
-                    if (returnIF.Retorno.Codigo == (int)Mensagem.ECFLigado)
+                    if (returnIF.Retorno.Codigo == Mensagem.ECFLigado)
                     {
                         returnIF = RetornaStatus((int)Status.PapelPresente);
-                        if (returnIF.Retorno.Codigo == (int)Mensagem.ImpressoraPapelPresente)
+                        if (returnIF.Retorno.Codigo == Mensagem.ImpressoraPapelPresente)
                         {
                             returnIF = RetornaStatusModoFiscal();
-                            if (returnIF.Retorno.Codigo == (int)Mensagem.ModoFiscal)
+                            if (returnIF.Retorno.Codigo == Mensagem.ModoFiscal)
                             {                                
                                 returnIF.Retorno = RetornoIF.RetornaMensagem(Mensagem.ImpLeitura);
                             }
@@ -737,10 +737,10 @@ namespace Draberix.Automacao.ECF.Sweda
             {
                 var returnIF = RetornaStatus((int)Status.DLLFabricanteAtiva);
 
-                if (returnIF.Retorno.Codigo == (int)Mensagem.DLLFabricanteAtiva)
+                if (returnIF.Retorno.Codigo == Mensagem.DLLFabricanteAtiva)
                 {
                     returnIF = RetornaStatus((int)Status.ECFLigado);
-                    if (returnIF.Retorno.Codigo == (int)Mensagem.ECFLigado)
+                    if (returnIF.Retorno.Codigo == Mensagem.ECFLigado)
                     {
                         returnIF.Retorno = RetornoIF.RetornaMensagem(Mensagem.ImpLeitura);
                     }
@@ -756,19 +756,19 @@ namespace Draberix.Automacao.ECF.Sweda
             {
                 var returnIF = RetornaStatus((int)Status.DLLFabricanteAtiva);
 
-                if (returnIF.Retorno.Codigo == (int)Mensagem.DLLFabricanteAtiva)
+                if (returnIF.Retorno.Codigo == Mensagem.DLLFabricanteAtiva)
                 {
                     returnIF = RetornaStatus((int)Status.ECFLigado);
-                    if (returnIF.Retorno.Codigo == (int)Mensagem.ECFLigado)
+                    if (returnIF.Retorno.Codigo == Mensagem.ECFLigado)
                     {
                         returnIF = RetornaStatus((int)Status.PapelPresente);
-                        if (returnIF.Retorno.Codigo == (int)Mensagem.ImpressoraPapelPresente)
+                        if (returnIF.Retorno.Codigo == Mensagem.ImpressoraPapelPresente)
                         {
                             returnIF = RetornaStatusModoFiscal();
-                            if (returnIF.Retorno.Codigo == (int)Mensagem.ModoFiscal)
+                            if (returnIF.Retorno.Codigo == Mensagem.ModoFiscal)
                             {
                                 returnIF = RetornaStatus((int)Status.ReducaoZ);
-                                if (returnIF.Retorno.Codigo == (int)Mensagem.ReducaoZRealizada)
+                                if (returnIF.Retorno.Codigo == Mensagem.ReducaoZRealizada)
                                 {
                                     returnIF.Retorno = RetornoIF.RetornaMensagem(Mensagem.ImpLeituraDoc);
                                 }
@@ -971,7 +971,7 @@ namespace Draberix.Automacao.ECF.Sweda
 
                     // COMANDO_NAO_VERIFICADO is accepted as well as success. For any other code
                     // Retorno is left as the new RetornoIF has it.
-                    if (Retorno == (int)Mensagem.REQUISICAO_REGISTRADA_COM_SUCESSO || Retorno == (int)Mensagem.COMANDO_NAO_VERIFICADO)
+                    if (Retorno == Mensagem.REQUISICAO_REGISTRADA_COM_SUCESSO || Retorno == Mensagem.COMANDO_NAO_VERIFICADO)
                     {
                         // Only 49 in statusInti reports the memory as present. Any other value
                         // reports it as absent.
@@ -1010,7 +1010,7 @@ namespace Draberix.Automacao.ECF.Sweda
                     EstruturaPastas(true, "Sweda");
                     Retorno = Convecf.ECF_RetornoImpressoraMFD(ref QtdImpresso1, ref statusPapel, ref ns, ref statusInti);
 
-                    if (Retorno == (int)Mensagem.REQUISICAO_REGISTRADA_COM_SUCESSO || Retorno == (int)Mensagem.COMANDO_NAO_VERIFICADO)
+                    if (Retorno == Mensagem.REQUISICAO_REGISTRADA_COM_SUCESSO || Retorno == Mensagem.COMANDO_NAO_VERIFICADO)
                     {
                         // Only 44 in statusInti reports the fita detalhe as assinada. Like the
                         // other statusInti checks, this reads the same ECF_RetornoImpressoraMFD
@@ -1050,7 +1050,7 @@ namespace Draberix.Automacao.ECF.Sweda
                     EstruturaPastas(true, "Sweda");
                     Retorno = Convecf.ECF_RetornoImpressoraMFD(ref QtdImpresso1, ref statusPapel, ref ns, ref statusInti);
 
-                    if (Retorno == (int)Mensagem.REQUISICAO_REGISTRADA_COM_SUCESSO || Retorno == (int)Mensagem.COMANDO_NAO_VERIFICADO)
+                    if (Retorno == Mensagem.REQUISICAO_REGISTRADA_COM_SUCESSO || Retorno == Mensagem.COMANDO_NAO_VERIFICADO)
                     {
                         // Only 47 in statusInti reports the memory as available.
                         if (statusInti == 47)
@@ -1085,7 +1085,7 @@ namespace Draberix.Automacao.ECF.Sweda
                     // If the printer is not on, the ECFLigado check's status is returned as is,
                     // and the MFD status is not read.
                     returnIF = RetornaStatusEcfLigado();
-                    if (returnIF.Retorno.Codigo == (int)Mensagem.ECFLigado)
+                    if (returnIF.Retorno.Codigo == Mensagem.ECFLigado)
                     {
                         // Variáveis que serão usadas como complemento da Rotina ECF_RetornoImpressoraMFD
                         int QtdImpresso1 = 0;
@@ -1127,7 +1127,7 @@ namespace Draberix.Automacao.ECF.Sweda
                 {
                     returnIF = RetornaStatusEcfLigado();
 
-                    if (returnIF.Retorno.Codigo == (int)Mensagem.ECFLigado)
+                    if (returnIF.Retorno.Codigo == Mensagem.ECFLigado)
                     {
                         EstruturaPastas(true, "Sweda");
 
@@ -1167,7 +1167,7 @@ namespace Draberix.Automacao.ECF.Sweda
 
                     returnIF = RetornaStatusEcfLigado();
 
-                    if (returnIF.Retorno.Codigo == (int) Mensagem.ECFLigado)
+                    if (returnIF.Retorno.Codigo == Mensagem.ECFLigado)
                     {
                         EstruturaPastas(true, "Sweda");
 
@@ -1175,7 +1175,7 @@ namespace Draberix.Automacao.ECF.Sweda
 
                         // When this call fails, returnIF still carries the ECFLigado status from
                         // the power check.
-                        if (tRetorno == (int) Mensagem.REQUISICAO_REGISTRADA_COM_SUCESSO)
+                        if (tRetorno == Mensagem.REQUISICAO_REGISTRADA_COM_SUCESSO)
                         {
                             // ModoGaveta "1" inverts the sensor reading, so 0 means open. Under
                             // any other setting, 1 means open.
@@ -1227,13 +1227,13 @@ namespace Draberix.Automacao.ECF.Sweda
 
                     returnIF = RetornaStatusEcfLigado();
 
-                    if (returnIF.Retorno.Codigo == (int)Mensagem.ECFLigado)
+                    if (returnIF.Retorno.Codigo == Mensagem.ECFLigado)
                     {
                         EstruturaPastas(true, "Sweda");
 
                         int tRetorno = Convecf.ECF_VerificaEstadoGaveta(out statusGaveta);
 
-                        if (tRetorno == (int) Mensagem.REQUISICAO_REGISTRADA_COM_SUCESSO)
+                        if (tRetorno == Mensagem.REQUISICAO_REGISTRADA_COM_SUCESSO)
                         {
                             // Here a reading of 1 always means connected, regardless of
                             // ModoGaveta.

@@ -837,7 +837,7 @@ namespace Draberix.Automacao.ECF.Sweda
                                             // Checks the adjustment against unit value, quantity,
                                             // IAT and the configured number of value decimals
                                             // before anything is sold.
-                                            retorno = ECF.ValidaAcresDescItem(vlrAcresDesc, vlrUnitario,qtde,simbolo2[1],configuracao.Iat,(int)configuracao.NumDecVlr);
+                                            retorno = ECF.ValidaAcresDescItem(vlrAcresDesc, vlrUnitario,qtde,simbolo2[1],configuracao.Iat, configuracao.NumDecVlr);
                                             if (retorno.Retorno.Codigo == (int)CodMensagemECF.X1063_STATUS_OK)
                                             {
                                                 if (indicadorAcresDesc == IAD_IF.AcresimoPercentual || indicadorAcresDesc == IAD_IF.DescontoPercentual)
