@@ -37,7 +37,7 @@ namespace Draberix.Checker
                 base.Icon = Draberix.Checker.Properties.Resources.icoChecker;
                 // The picture reuses the window icon assigned just above, so both show the same
                 // image.
-                pbIcon.Image = (Image)this.Icon.ToBitmap();
+                pbIcon.Image = this.Icon.ToBitmap();
                 AssemblyInfo appInfo = new AssemblyInfo();
                 lblTitle.Text = appInfo.Title;
                 lblVersion.Text = String.Format("Version {0}", appInfo.VersionComplete);

@@ -86,7 +86,7 @@ namespace dtDraberix.Checker
                     if (_objMdCdClientes.CODCOMANDA!=0)
                         Global.dados.sqa.AddField("CODCOMANDA", _objMdCdClientes.CODCOMANDA);
                     else
-                        Global.dados.sqa.AddField("CODCOMANDA", (string)null);
+                        Global.dados.sqa.AddField("CODCOMANDA", null);
                     Global.dados.sqa.AddField("SEXO", _objMdCdClientes.SEXO);
                     if (tipoCrud == enmCrud.Insert)
                     {
