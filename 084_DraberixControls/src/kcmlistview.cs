@@ -59,7 +59,7 @@ namespace Draberix.Controls
             // 
             this.lblPage.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
             this.lblPage.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.lblPage.Font = new System.Drawing.Font("Microsoft Sans Serif", 10F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.lblPage.Font = new System.Drawing.Font("Microsoft Sans Serif", 10F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.lblPage.Location = new System.Drawing.Point(113, 0);
             this.lblPage.Name = "lblPage";
             this.lblPage.Size = new System.Drawing.Size(170, 27);
@@ -106,8 +106,8 @@ namespace Draberix.Controls
             // 
             this.lstItens.Dock = System.Windows.Forms.DockStyle.Fill;
             this.lstItens.FullRowSelect = true;
-            this.lstItens.ItemAlternateBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(232)))), ((int)(((byte)(232)))), ((int)(((byte)(232)))));
-            this.lstItens.ItemBackColor = System.Drawing.Color.FromArgb(((int)(((byte)(190)))), ((int)(((byte)(205)))), ((int)(((byte)(213)))));
+            this.lstItens.ItemAlternateBackColor = System.Drawing.Color.FromArgb(((byte)(232)), ((byte)(232)), ((byte)(232)));
+            this.lstItens.ItemBackColor = System.Drawing.Color.FromArgb(((byte)(190)), ((byte)(205)), ((byte)(213)));
             this.lstItens.Location = new System.Drawing.Point(0, 21);
             this.lstItens.Name = "lstItens";
             this.lstItens.Size = new System.Drawing.Size(396, 183);

@@ -552,7 +552,7 @@ namespace Draberix.Controls
                     combined = (PropertyChangedEventHandler)Delegate.Combine(previous, value);
                     current = System.Threading.Interlocked.CompareExchange<PropertyChangedEventHandler>(ref this._propertyChanged, combined, previous);
 
-                } while ((object)previous != (object)current);
+                } while (previous != (object)current);
             }
             remove
             {
@@ -564,7 +564,7 @@ namespace Draberix.Controls
                     previous = current;
                     combined = (PropertyChangedEventHandler)Delegate.Remove(previous, value);
                     current = System.Threading.Interlocked.CompareExchange<PropertyChangedEventHandler>(ref this._propertyChanged, combined, previous);
-                } while ((object)previous != (object)current);
+                } while (previous != (object)current);
             }
         }
 

@@ -816,7 +816,7 @@ namespace Draberix.Controls
 						}
 						else
 						{
-                            if (((Object)_AutoTypeValue).Equals(enmAutoTypeValue.Decimal)) 
+                            if (_AutoTypeValue.Equals(enmAutoTypeValue.Decimal)) 
                             {
                                 if (AsDecimal.Equals(0m))
                                 {
