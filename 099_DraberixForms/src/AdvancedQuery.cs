@@ -135,10 +135,10 @@ namespace Draberix.Forms
             try
             {
                 this.StatusForm = enmStatusForm.Searching;
-                _IndexField = ((ConvertValue)_Config.Key(_Parent + "." + _Field + "." + this.Query.cbCampo1.Name, -1)).ToInt();
-                _IndexRule = ((ConvertValue)_Config.Key(_Parent + "." + _Field + "." + this.Query.cbRegra1.Name, -1)).ToInt();
-                _IndexQuery = ((ConvertValue)_Config.Key(_Parent + "." + _Field + ".GridConsulta", -1)).ToInt();
-                _strWhere = ((ConvertValue)_Config.Key(_Parent + "." + _Field + "." + this.Query.txtCriterio1.Name, String.Empty)).ToString();
+                _IndexField = _Config.Key(_Parent + "." + _Field + "." + this.Query.cbCampo1.Name, -1).ToInt();
+                _IndexRule = _Config.Key(_Parent + "." + _Field + "." + this.Query.cbRegra1.Name, -1).ToInt();
+                _IndexQuery = _Config.Key(_Parent + "." + _Field + ".GridConsulta", -1).ToInt();
+                _strWhere = _Config.Key(_Parent + "." + _Field + "." + this.Query.txtCriterio1.Name, String.Empty).ToString();
 
                 try
                 {

@@ -359,9 +359,9 @@ namespace Draberix.Forms
             }
             int l_campo = Query.ConfiguraCampos();
             //Lendo os parâmetros do form
-            int campo = ((ConvertValue)_Config.Key(this.Text + "." + Query.cbCampo1.Name, -1)).ToInt();
-            int regra = ((ConvertValue)_Config.Key(this.Text + "." + Query.cbRegra1.Name, -1)).ToInt();
-            string criterio = ((ConvertValue)_Config.Key(this.Text + "." + Query.txtCriterio1.Name, "")).ToString();
+            int campo = _Config.Key(this.Text + "." + Query.cbCampo1.Name, -1).ToInt();
+            int regra = _Config.Key(this.Text + "." + Query.cbRegra1.Name, -1).ToInt();
+            string criterio = _Config.Key(this.Text + "." + Query.txtCriterio1.Name, "").ToString();
 
             if (campo != -1)
             {

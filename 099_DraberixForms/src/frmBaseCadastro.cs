@@ -103,7 +103,7 @@ namespace Draberix.Forms
                 listaAtalhos = new List<DraberixHotKey>();
                 for (int i = 0; i < painelBase.Botoes.Count; i++)
                 {
-                    if ((int)painelBase.Botoes[i].Atalho != 0)
+                    if (painelBase.Botoes[i].Atalho != 0)
                     {
                         listaAtalhos.Add(new DraberixHotKey());
                         listaAtalhos[listaAtalhos.Count - 1].Atalho = painelBase.Botoes[i].Atalho;
@@ -813,7 +813,7 @@ namespace Draberix.Forms
         {
             try
             {
-                if (e.Button == MouseButtons.Left && DateTime.Now < dataClick.AddMilliseconds((double)SystemInformation.DoubleClickTime))
+                if (e.Button == MouseButtons.Left && DateTime.Now < dataClick.AddMilliseconds(SystemInformation.DoubleClickTime))
                 {
                     open2Edit(sender, new EventArgs());
                 }
