@@ -30,7 +30,7 @@ namespace System
         {
             // The cast to object makes overload resolution pick the object-typed overload of
             // ConvertType instead of any string-typed one.
-            return ConvertType.ToDateTimeOrDefault((object)value, defaultValue);
+            return ConvertType.ToDateTimeOrDefault(value, defaultValue);
         }
 
         /// <summary>
@@ -48,7 +48,7 @@ namespace System
         public static char ToCharOrDefault(this string value, char defaultValue)
         {
             // The cast to object selects the object overload of ConvertType.
-            return ConvertType.ToCharOrDefault((object)value, defaultValue);
+            return ConvertType.ToCharOrDefault(value, defaultValue);
         }
 
         /// <summary>
@@ -57,7 +57,7 @@ namespace System
         public static bool ToBool(this string value)
         {
             // The cast to object selects the object overload of ConvertType.
-            return ConvertType.ToBool((object)value);
+            return ConvertType.ToBool(value);
         }
 
         /// <summary>
@@ -65,7 +65,7 @@ namespace System
         /// </summary>
         public static bool ToBooleanOrDefault(this string value, bool defaultValue)
         {
-            return ConvertType.ToBoolOrDefault((object)value, defaultValue);
+            return ConvertType.ToBoolOrDefault(value, defaultValue);
         }
 
         /// <summary>
@@ -73,7 +73,7 @@ namespace System
         /// </summary>
         public static decimal ToDecimal(this string value)
         {
-            return ConvertType.ToDecimal((object)value);
+            return ConvertType.ToDecimal(value);
         }
 
         /// <summary>
@@ -81,7 +81,7 @@ namespace System
         /// </summary>
         public static decimal ToDecimal(this string value, int decimals)
         {
-            return ConvertType.ToDecimal((object)value, decimals);
+            return ConvertType.ToDecimal(value, decimals);
         }
 
         /// <summary>
@@ -89,7 +89,7 @@ namespace System
         /// </summary>
         public static decimal ToDecimal(this string value, int decimals, RoundingRule mode)
         {
-            return ConvertType.ToDecimal((object)value, decimals, mode);
+            return ConvertType.ToDecimal(value, decimals, mode);
         }
 
         /// <summary>
@@ -97,7 +97,7 @@ namespace System
         /// </summary>
         public static decimal ToDecimalOrDefault(this string value, decimal defaultValue)
         {
-            return ConvertType.ToDecimalOrDefault((object)value, defaultValue);
+            return ConvertType.ToDecimalOrDefault(value, defaultValue);
         }
 
         /// <summary>
@@ -105,7 +105,7 @@ namespace System
         /// </summary>
         public static decimal ToDecimalOrDefault(this string value, int decimals, decimal defaultValue)
         {
-            return ConvertType.ToDecimalOrDefault((object)value, decimals, defaultValue);
+            return ConvertType.ToDecimalOrDefault(value, decimals, defaultValue);
         }
 
         /// <summary>
@@ -113,7 +113,7 @@ namespace System
         /// </summary>
         public static decimal ToDecimalOrDefault(this string value, int decimals, RoundingRule mode, decimal defaultValue)
         {
-            return ConvertType.ToDecimalOrDefault((object)value, decimals, mode, defaultValue);
+            return ConvertType.ToDecimalOrDefault(value, decimals, mode, defaultValue);
         }
 
         /// <summary>
@@ -121,7 +121,7 @@ namespace System
         /// </summary>
         public static double ToDouble(this string value)
         {
-            return ConvertType.ToDouble((object)value);
+            return ConvertType.ToDouble(value);
         }
 
         /// <summary>
@@ -129,7 +129,7 @@ namespace System
         /// </summary>
         public static double ToDouble(this string value, int decimals)
         {
-            return ConvertType.ToDouble((object)value, decimals);
+            return ConvertType.ToDouble(value, decimals);
         }
 
         /// <summary>
@@ -137,7 +137,7 @@ namespace System
         /// </summary>
         public static double ToDouble(this string value, int decimals, RoundingRule mode)
         {
-            return ConvertType.ToDouble((object)value, decimals, mode);
+            return ConvertType.ToDouble(value, decimals, mode);
         }
 
         /// <summary>
@@ -145,7 +145,7 @@ namespace System
         /// </summary>
         public static double ToDoubleOrDefault(this string value, double defaultValue)
         {
-            return ConvertType.ToDoubleOrDefault((object)value, defaultValue);
+            return ConvertType.ToDoubleOrDefault(value, defaultValue);
         }
 
         /// <summary>
@@ -153,7 +153,7 @@ namespace System
         /// </summary>
         public static double ToDoubleOrDefault(this string value, int decimals, double defaultValue)
         {
-            return ConvertType.ToDoubleOrDefault((object)value, decimals, defaultValue);
+            return ConvertType.ToDoubleOrDefault(value, decimals, defaultValue);
         }
 
         /// <summary>
@@ -161,7 +161,7 @@ namespace System
         /// </summary>
         public static double ToDoubleOrDefault(this string value, int decimals, RoundingRule mode, double defaultValue)
         {
-            return ConvertType.ToDoubleOrDefault((object)value, decimals, mode, defaultValue);
+            return ConvertType.ToDoubleOrDefault(value, decimals, mode, defaultValue);
         }
 
         /// <summary>
@@ -169,7 +169,7 @@ namespace System
         /// </summary>
         public static short ToInt16(this string value)
         {
-            return ConvertType.ToInt16((object)value);
+            return ConvertType.ToInt16(value);
         }
 
         /// <summary>
@@ -177,7 +177,7 @@ namespace System
         /// </summary>
         public static short ToInt16(this string value, RoundingRule mode)
         {
-            return ConvertType.ToInt16((object)value, mode);
+            return ConvertType.ToInt16(value, mode);
         }
 
         /// <summary>
@@ -185,7 +185,7 @@ namespace System
         /// </summary>
         public static short ToInt16OrDefault(this string value, short defaultValue)
         {
-            return ConvertType.ToInt16OrDefault((object)value, defaultValue);
+            return ConvertType.ToInt16OrDefault(value, defaultValue);
         }
 
         /// <summary>
@@ -193,7 +193,7 @@ namespace System
         /// </summary>
         public static short ToInt16OrDefault(this string value, RoundingRule mode, short defaultValue)
         {
-            return ConvertType.ToInt16OrDefault((object)value, mode, defaultValue);
+            return ConvertType.ToInt16OrDefault(value, mode, defaultValue);
         }
 
         /// <summary>
@@ -201,7 +201,7 @@ namespace System
         /// </summary>
         public static int ToInt32(this string value)
         {
-            return ConvertType.ToInt32((object)value);
+            return ConvertType.ToInt32(value);
         }
 
         /// <summary>
@@ -209,7 +209,7 @@ namespace System
         /// </summary>
         public static int ToInt32(this string value, RoundingRule mode)
         {
-            return ConvertType.ToInt32((object)value, mode);
+            return ConvertType.ToInt32(value, mode);
         }
 
         /// <summary>
@@ -217,7 +217,7 @@ namespace System
         /// </summary>
         public static int ToInt32OrDefault(this string value, int defaultValue)
         {
-            return ConvertType.ToInt32OrDefault((object)value, defaultValue);
+            return ConvertType.ToInt32OrDefault(value, defaultValue);
         }
 
         /// <summary>
@@ -225,7 +225,7 @@ namespace System
         /// </summary>
         public static int ToInt32OrDefault(this string value, RoundingRule mode, int defaultValue)
         {
-            return ConvertType.ToInt32OrDefault((object)value, mode, defaultValue);
+            return ConvertType.ToInt32OrDefault(value, mode, defaultValue);
         }
 
         /// <summary>
@@ -233,7 +233,7 @@ namespace System
         /// </summary>
         public static long ToInt64(this string value)
         {
-            return ConvertType.ToInt64((object)value);
+            return ConvertType.ToInt64(value);
         }
 
         /// <summary>
@@ -241,7 +241,7 @@ namespace System
         /// </summary>
         public static long ToInt64(this string value, RoundingRule mode)
         {
-            return ConvertType.ToInt64((object)value, mode);
+            return ConvertType.ToInt64(value, mode);
         }
 
         /// <summary>
@@ -249,7 +249,7 @@ namespace System
         /// </summary>
         public static long ToInt64OrDefault(this string value, long defaultValue)
         {
-            return ConvertType.ToInt64OrDefault((object)value, defaultValue);
+            return ConvertType.ToInt64OrDefault(value, defaultValue);
         }
 
         /// <summary>
@@ -257,7 +257,7 @@ namespace System
         /// </summary>
         public static long ToInt64OrDefault(this string value, RoundingRule mode, long defaultValue)
         {
-            return ConvertType.ToInt64OrDefault((object)value, mode, defaultValue);
+            return ConvertType.ToInt64OrDefault(value, mode, defaultValue);
         }
 
         /// <summary>
@@ -265,7 +265,7 @@ namespace System
         /// </summary>
         public static float ToSingle(this string value)
         {
-            return ConvertType.ToSingle((object)value);
+            return ConvertType.ToSingle(value);
         }
 
         /// <summary>

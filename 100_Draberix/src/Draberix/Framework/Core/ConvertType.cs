@@ -866,7 +866,7 @@ namespace Draberix.Framework.Core
             if (sourceType == typeof(byte) || sourceType == typeof(sbyte) ||
                 sourceType == typeof(short) || sourceType == typeof(ushort) ||
                 sourceType == typeof(int) || sourceType == typeof(uint) ||
-                sourceType == typeof(long)) return ToBool((long)ChangeType<long>(value));
+                sourceType == typeof(long)) return ToBool(ChangeType<long>(value));
             if (sourceType == typeof(ulong)) return ToBool((ulong)value);
             if (sourceType == typeof(double)) return ToBool((double)value);
             if (sourceType == typeof(decimal)) return ToBool((decimal)value);
@@ -1074,12 +1074,12 @@ namespace Draberix.Framework.Core
             if (sourceType == typeof(float)) return ToCharOrDefault((float)value, defaultValue);
             // Integer types are widened to long so one range check covers all of them. ulong keeps
             // its own overload because it can exceed long.
-            if (sourceType == typeof(byte)) return ToCharOrDefault((long)(byte)value, defaultValue);
-            if (sourceType == typeof(sbyte)) return ToCharOrDefault((long)(sbyte)value, defaultValue);
-            if (sourceType == typeof(short)) return ToCharOrDefault((long)(short)value, defaultValue);
-            if (sourceType == typeof(ushort)) return ToCharOrDefault((long)(ushort)value, defaultValue);
-            if (sourceType == typeof(int)) return ToCharOrDefault((long)(int)value, defaultValue);
-            if (sourceType == typeof(uint)) return ToCharOrDefault((long)(uint)value, defaultValue);
+            if (sourceType == typeof(byte)) return ToCharOrDefault((byte)value, defaultValue);
+            if (sourceType == typeof(sbyte)) return ToCharOrDefault((sbyte)value, defaultValue);
+            if (sourceType == typeof(short)) return ToCharOrDefault((short)value, defaultValue);
+            if (sourceType == typeof(ushort)) return ToCharOrDefault((ushort)value, defaultValue);
+            if (sourceType == typeof(int)) return ToCharOrDefault((int)value, defaultValue);
+            if (sourceType == typeof(uint)) return ToCharOrDefault((uint)value, defaultValue);
             if (sourceType == typeof(long)) return ToCharOrDefault((long)value, defaultValue);
             if (sourceType == typeof(ulong)) return ToCharOrDefault((ulong)value, defaultValue);
             if (sourceType == typeof(double)) return ToCharOrDefault((double)value, defaultValue);
@@ -1730,7 +1730,7 @@ namespace Draberix.Framework.Core
         /// <returns>Double resultante da conversão.</returns>
         public static double ToDoubleOrDefault(object value, double defaultValue)
         {
-            return ToDoubleOrDefault(value, (int)Globals.Settings.DOUBLE_DEC_PLACES, defaultValue);
+            return ToDoubleOrDefault(value, Globals.Settings.DOUBLE_DEC_PLACES, defaultValue);
         }
 
 
@@ -1890,7 +1890,7 @@ namespace Draberix.Framework.Core
         /// <returns>Decimal resultante da conversão.</returns>
         public static decimal ToDecimalOrDefault(object value, decimal defaultValue)
         {
-            return ToDecimalOrDefault(value, (int)Globals.Settings.REAL_DEC_PLACES, defaultValue);
+            return ToDecimalOrDefault(value, Globals.Settings.REAL_DEC_PLACES, defaultValue);
         }
         /// <summary>
         /// Converte o objecto fornecido ao tipo Decimal com base numa série de testess
@@ -2077,7 +2077,7 @@ namespace Draberix.Framework.Core
             try
             {
                 DateTime startDate = DateTime.MinValue;
-                DateTime date = startDate.AddDays((Double)value);
+                DateTime date = startDate.AddDays(value);
                 return date;
             }
             catch
@@ -2090,7 +2090,7 @@ namespace Draberix.Framework.Core
             try
             {
                 DateTime startDate = DateTime.MinValue;
-                DateTime date = startDate.AddDays((Double)value);
+                DateTime date = startDate.AddDays(value);
                 return date;
             }
             catch
@@ -2103,7 +2103,7 @@ namespace Draberix.Framework.Core
             try
             {
                 DateTime startDate = DateTime.MinValue;
-                DateTime date = startDate.AddDays((Double)value);
+                DateTime date = startDate.AddDays(value);
                 return date;
             }
             catch
@@ -2142,17 +2142,17 @@ namespace Draberix.Framework.Core
                 if (sourceType == typeof(Boolean)) return ToDateTimeOrDefault((bool)value, defaultValue);
                 // A char counts as its code in days. For example, 'A' gives day 65 after
                 // DateTime.MinValue.
-                if (sourceType == typeof(Char)) return ToDateTimeOrDefault((int)(Char)value, defaultValue);
+                if (sourceType == typeof(Char)) return ToDateTimeOrDefault((Char)value, defaultValue);
                 if (sourceType == typeof(String)) return ToDateTimeOrDefault((string)value, defaultValue);
                 if (sourceType == typeof(float)) return ToDateTimeOrDefault((double)(float)value, defaultValue);
-                if (sourceType == typeof(byte)) return ToDateTimeOrDefault((int)(byte)value, defaultValue);
-                if (sourceType == typeof(sbyte)) return ToDateTimeOrDefault((int)(sbyte)value, defaultValue);
-                if (sourceType == typeof(short)) return ToDateTimeOrDefault((int)(short)value, defaultValue);
-                if (sourceType == typeof(ushort)) return ToDateTimeOrDefault((int)(ushort)value, defaultValue);
+                if (sourceType == typeof(byte)) return ToDateTimeOrDefault((byte)value, defaultValue);
+                if (sourceType == typeof(sbyte)) return ToDateTimeOrDefault((sbyte)value, defaultValue);
+                if (sourceType == typeof(short)) return ToDateTimeOrDefault((short)value, defaultValue);
+                if (sourceType == typeof(ushort)) return ToDateTimeOrDefault((ushort)value, defaultValue);
                 if (sourceType == typeof(int)) return ToDateTimeOrDefault((int)value, defaultValue);
                 // uint goes through long because values above int.MaxValue would wrap in an int
                 // cast.
-                if (sourceType == typeof(uint)) return ToDateTimeOrDefault((long)(uint)value, defaultValue);
+                if (sourceType == typeof(uint)) return ToDateTimeOrDefault((uint)value, defaultValue);
                 if (sourceType == typeof(long)) return ToDateTimeOrDefault((long)value, defaultValue);
                 if (sourceType == typeof(ulong)) return ToDateTimeOrDefault((ulong)value, defaultValue);
                 if (sourceType == typeof(double)) return ToDateTimeOrDefault((double)value, defaultValue);

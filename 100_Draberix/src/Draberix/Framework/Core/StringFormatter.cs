@@ -876,19 +876,19 @@ namespace Draberix.Framework.Core
         [DraberixTestMethod()]
         public static string ToDoubleFormat(decimal value)
         {
-            return ToDoubleFormat(value, (int)Globals.Settings.DOUBLE_DEC_PLACES, Globals.Settings.ROUND_RULE);
+            return ToDoubleFormat(value, Globals.Settings.DOUBLE_DEC_PLACES, Globals.Settings.ROUND_RULE);
         }
 
         [DraberixTestMethod()]
         public static string ToDoubleFormat(double value)
         {
-            return ToDoubleFormat(value, (int)Globals.Settings.DOUBLE_DEC_PLACES, Globals.Settings.ROUND_RULE);
+            return ToDoubleFormat(value, Globals.Settings.DOUBLE_DEC_PLACES, Globals.Settings.ROUND_RULE);
         }
 
         [DraberixTestMethod()]
         public static string ToDoubleFormat(string value)
         {
-            return ToDecimalFormat(value, (int)Globals.Settings.DOUBLE_DEC_PLACES, Globals.Settings.ROUND_RULE);
+            return ToDecimalFormat(value, Globals.Settings.DOUBLE_DEC_PLACES, Globals.Settings.ROUND_RULE);
         }
 
         [DraberixTestMethod()]
@@ -949,19 +949,19 @@ namespace Draberix.Framework.Core
         [DraberixTestMethod()]
         public static string ToDecimalFormat(decimal value)
         {
-            return ToDecimalFormat(value, (int)Globals.Settings.REAL_DEC_PLACES, Globals.Settings.ROUND_RULE);
+            return ToDecimalFormat(value, Globals.Settings.REAL_DEC_PLACES, Globals.Settings.ROUND_RULE);
         }
 
         [DraberixTestMethod()]
         public static string ToDecimalFormat(double value)
         {
-            return ToDecimalFormat(value, (int)Globals.Settings.REAL_DEC_PLACES, Globals.Settings.ROUND_RULE);
+            return ToDecimalFormat(value, Globals.Settings.REAL_DEC_PLACES, Globals.Settings.ROUND_RULE);
         }
 
         [DraberixTestMethod()]
         public static string ToDecimalFormat(string value)
         {
-            return ToDecimalFormat(value, (int)Globals.Settings.REAL_DEC_PLACES, Globals.Settings.ROUND_RULE);
+            return ToDecimalFormat(value, Globals.Settings.REAL_DEC_PLACES, Globals.Settings.ROUND_RULE);
         }
 
         [DraberixTestMethod()]

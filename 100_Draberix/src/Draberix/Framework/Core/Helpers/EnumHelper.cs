@@ -43,7 +43,7 @@ namespace Draberix.Framework.Core.Helpers
                 defaultValue = "";
 
             if (Enum.IsDefined(enumType, defaultValue))
-                retorno = Enum.Parse(enumType, ((object)defaultValue).AsString());
+                retorno = Enum.Parse(enumType, defaultValue.AsString());
             else
                 retorno = GetFirst(enumType);
 
