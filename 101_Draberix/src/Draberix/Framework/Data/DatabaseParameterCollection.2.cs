@@ -107,14 +107,14 @@ namespace Draberix.Framework.Data
         {
             get
             {
-                return parameters[index] as DbParameter;
+                return parameters[index];
             }
             set
             {
                 // The cast to object picks the private overload, which only replaces the Value of
                 // the parameter already at that index. The parameter object itself stays in place,
                 // and an index out of range throws.
-                SetParameter(index, (object)value);
+                SetParameter(index, value);
             }
         }
 
@@ -296,7 +296,7 @@ namespace Draberix.Framework.Data
         private void SetParameter(int index, DraberixDbParameter dbParameter)
         {
             if (dbParameter.Value == null) dbParameter.Value = DBNull.Value;
-            parameters[index] = (DbParameter)dbParameter;
+            parameters[index] = dbParameter;
         }
 
         private void SetParameter(int index, object value)

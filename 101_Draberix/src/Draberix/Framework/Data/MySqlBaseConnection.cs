@@ -47,7 +47,7 @@ namespace Draberix.Framework.Data
       this.dbCommand = new MySqlCommand();
       // The double cast means the supplied connection must be a MySqlConnection; any other
       // DbConnection throws InvalidCastException.
-      this.dbCommand.Connection = (DbConnection)(MySqlConnection)this.dbConnection;
+      this.dbCommand.Connection = (MySqlConnection)this.dbConnection;
     }
     public MySqlBaseConnection()
     {
@@ -1166,7 +1166,7 @@ namespace Draberix.Framework.Data
       // fields afterwards does not affect it.
       this.dbConnection = new MySqlConnection(this.ConnectionString);
       this.dbCommand = new MySqlCommand();
-      this.dbCommand.Connection = (DbConnection)(MySqlConnection)this.dbConnection;
+      this.dbCommand.Connection = (MySqlConnection)this.dbConnection;
     }
 
     private void InitDbVars(String databaseServerName,

@@ -46,7 +46,7 @@ namespace Draberix.Framework.Data
             Init("", "", "", "", "");
             this.dbConnection = dbConnection;
             dbCommand = new SqlCommand();
-            dbCommand.Connection = (DbConnection)dbConnection;
+            dbCommand.Connection = dbConnection;
 
         }
 
@@ -626,7 +626,7 @@ namespace Draberix.Framework.Data
                 DirectoryInfo d = Directory.CreateDirectory(directory);
 
                 if (!d.Exists)
-                    throw new ArgumentException(" Caminho de destino não encontrado! " + (string)d.ToString());
+                    throw new ArgumentException(" Caminho de destino não encontrado! " + d.ToString());
 
                 result = BackupDatabaseFactory(toFilePathName, overwrite);
 
@@ -1519,7 +1519,7 @@ namespace Draberix.Framework.Data
             {
                 this.dbConnection.Open();
             }
-            this.dbCommand = (DbCommand) new SqlCommand(functionName, (SqlConnection) this.dbConnection);
+            this.dbCommand = new SqlCommand(functionName, (SqlConnection)this.dbConnection);
             this.dbCommand.CommandType = CommandType.StoredProcedure;
             
             SqlCommand command = (SqlCommand) this.dbCommand;
@@ -1571,7 +1571,7 @@ namespace Draberix.Framework.Data
         {
             SqlCommand cmd = new SqlCommand();
             cmd.Connection = (SqlConnection)this.dbConnection;
-            return (DbCommand)cmd;
+            return cmd;
         }
 
         public string GetStrDbValue(DbType dbType, object value)
@@ -1598,7 +1598,7 @@ namespace Draberix.Framework.Data
             // instanciar libs for sqlserver connection
             dbConnection = new SqlConnection( ConnectionString ); // Aberta/fechada pelo "pool" de conexões!
             dbCommand = new SqlCommand();
-            dbCommand.Connection = (DbConnection)dbConnection;
+            dbCommand.Connection = dbConnection;
         }
 
         private void InitDbVars(string databaseServerName, string databaseName, string databaseUserName, string databaseUserPassword, string databasePort)

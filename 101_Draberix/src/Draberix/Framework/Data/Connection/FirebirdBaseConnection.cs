@@ -39,7 +39,7 @@ namespace Draberix.Framework.Data.Connection
             InitDbVars("", "", "", "", "");
             this.dbConnection = dbConnection;
             this.dbCommand = new FbCommand();
-            this.dbCommand.Connection = (DbConnection)(FbConnection)dbConnection;
+            this.dbCommand.Connection = (FbConnection)dbConnection;
         }
         /// <summary>
         /// Every overload funnels into Init, and missing arguments become empty strings, never
@@ -1303,7 +1303,7 @@ namespace Draberix.Framework.Data.Connection
             // values.
             this.dbConnection = new FbConnection(ConnectionString);
             this.dbCommand = new FbCommand();
-            this.dbCommand.Connection = (DbConnection)(FbConnection)this.dbConnection;
+            this.dbCommand.Connection = (FbConnection)this.dbConnection;
         }
 
         /// <summary>
