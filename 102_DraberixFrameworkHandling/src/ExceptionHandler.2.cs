@@ -149,7 +149,7 @@ namespace Draberix.Framework.Handling
                         // cast throws, and the catch below turns that into a false result.
                         foreach (KeyPair<string, IHandler> keyValue in lastOperation)
                             if (keyValue.Value != null)
-                                if (!((IHandlerMethod)keyValue.Value).Handle(exception, message, out newException))
+                                if (!keyValue.Value.Handle(exception, message, out newException))
                                     returnValue = false;
                     }
                 }

@@ -73,7 +73,7 @@ namespace Draberix.Framework.Handling
         public void Handle(Exception exception)
         {
             // Passing null makes the call fall back to the secure message.
-            Handle(exception, (string)null);
+            Handle(exception, null);
         }
 
         /// <summary>
