@@ -290,7 +290,7 @@ namespace Draberix.Framework.Setup
                 count++;
                 // For example, 3 of 12 files gives 25. Decimal keeps the fraction until the int
                 // cast truncates it.
-                decimal percentage = (decimal)count / (decimal)total * 100;
+                decimal percentage = count / (decimal)total * 100;
                 String info = "Copiando... " + Path.GetFileName(file);
 
                 this.Worker.ReportProgress((int)percentage, info);
@@ -342,7 +342,7 @@ namespace Draberix.Framework.Setup
                 }
 
                 count++;
-                decimal percentage = (decimal)count / (decimal)total * 100;
+                decimal percentage = count / (decimal)total * 100;
                 String info = "Apagando arquivos... " + Path.GetFileName(file);
 
                 this.Worker.ReportProgress((int)percentage, info);
