@@ -54,7 +54,7 @@ namespace Draberix.Framework.Windows.Controls
         [Bindable(true)]
         public object ToolTipContentPresenter1
         {
-            get { return (object)GetValue(ToolTipContentPresenter1Property); }
+            get { return GetValue(ToolTipContentPresenter1Property); }
             set { SetValue(ToolTipContentPresenter1Property, value); }
         }
 
