@@ -368,7 +368,7 @@ namespace Draberix.Models
             // toolStripStatusLabel4
             // 
             toolStripStatusLabel4.BackColor = System.Drawing.SystemColors.Control;
-            toolStripStatusLabel4.Font = new System.Drawing.Font("Lucida Console", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            toolStripStatusLabel4.Font = new System.Drawing.Font("Lucida Console", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             toolStripStatusLabel4.Name = "toolStripStatusLabel4";
             toolStripStatusLabel4.Size = new System.Drawing.Size(26, 17);
             toolStripStatusLabel4.Text = " | ";
@@ -383,7 +383,7 @@ namespace Draberix.Models
             // toolStripStatusLabel3
             // 
             toolStripStatusLabel3.BackColor = System.Drawing.SystemColors.Control;
-            toolStripStatusLabel3.Font = new System.Drawing.Font("Lucida Console", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            toolStripStatusLabel3.Font = new System.Drawing.Font("Lucida Console", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             toolStripStatusLabel3.Name = "toolStripStatusLabel3";
             toolStripStatusLabel3.Size = new System.Drawing.Size(33, 17);
             toolStripStatusLabel3.Text = " |  ";
@@ -891,7 +891,7 @@ namespace Draberix.Models
             // 
             this.lblServicoIndisponivel.AutoSize = true;
             this.lblServicoIndisponivel.BackColor = System.Drawing.Color.WhiteSmoke;
-            this.lblServicoIndisponivel.Font = new System.Drawing.Font("Arial", 9.75F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.lblServicoIndisponivel.Font = new System.Drawing.Font("Arial", 9.75F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
             this.lblServicoIndisponivel.ForeColor = System.Drawing.Color.DeepSkyBlue;
             this.lblServicoIndisponivel.Location = new System.Drawing.Point(57, 122);
             this.lblServicoIndisponivel.Name = "lblServicoIndisponivel";
@@ -929,7 +929,7 @@ namespace Draberix.Models
             // label1
             // 
             this.label1.BackColor = System.Drawing.Color.WhiteSmoke;
-            this.label1.Font = new System.Drawing.Font("Arial Rounded MT Bold", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.label1.Font = new System.Drawing.Font("Arial Rounded MT Bold", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.label1.ForeColor = System.Drawing.Color.SteelBlue;
             this.label1.Location = new System.Drawing.Point(46, 5);
             this.label1.Name = "label1";
@@ -1026,7 +1026,7 @@ namespace Draberix.Models
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = AutoScaleMode.Font;
-            this.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(224)))), ((int)(((byte)(224)))), ((int)(((byte)(224)))));
+            this.BackColor = System.Drawing.Color.FromArgb(((byte)(224)), ((byte)(224)), ((byte)(224)));
             this.ClientSize = new System.Drawing.Size(725, 390);
             this.Controls.Add(this.pnlFill);
             this.MinimumSize = new System.Drawing.Size(310, 310);
