@@ -148,7 +148,7 @@ namespace DRABERIX.NFe2
                 Tab.NRPEDIDO = ConvertValue.ToString("NRPEDIDO", ds);
                 // A NULL in NRITEMPEDIDO is read as null. The nullable type therefore keeps the
                 // difference between a NULL and a zero when the item is read.
-                Tab.NRITEMPEDIDO = ds.Tables[0].Rows[0].IsNull("NRITEMPEDIDO") ? (int?)null : ConvertValue.ToInt("NRITEMPEDIDO", ds);
+                Tab.NRITEMPEDIDO = ds.Tables[0].Rows[0].IsNull("NRITEMPEDIDO") ? null : ConvertValue.ToInt("NRITEMPEDIDO", ds);
                 Tab.INFADPROD = ConvertValue.ToString("INFADPROD", ds);
                 // The details are looked up by this item's id in the NFFATITEM tables, while Save
                 // deletes from the ITEMIMPORTACAO and ITEMEXPORTACAO tables.
@@ -210,7 +210,7 @@ namespace DRABERIX.NFe2
             // reads back as the NULL conversion.
             if (string.IsNullOrEmpty(Tab.INFADPROD))
             {
-                sa.AddField("INFADPROD", (string)null);
+                sa.AddField("INFADPROD", null);
             }
             else
             {
@@ -219,7 +219,7 @@ namespace DRABERIX.NFe2
             // A null order item number is written as SQL NULL rather than zero.
             if (Tab.NRITEMPEDIDO == null)
             {
-                sa.AddField("NRITEMPEDIDO", (string)null);
+                sa.AddField("NRITEMPEDIDO", null);
             }
             else
             {

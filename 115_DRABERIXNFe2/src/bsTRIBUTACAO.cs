@@ -162,17 +162,17 @@ namespace DRABERIX.NFe2
             {
                 // The cast picks the string overload of AddField so that a database NULL is
                 // written.
-                sa.AddField("ALIQPERCPIS", (string)null);
+                sa.AddField("ALIQPERCPIS", null);
                 sa.AddField("ALIQVLRPIS", Tab.PIS.ALIQUOTA_VALOR);
-                sa.AddField("BASEPIS", (string)null);
+                sa.AddField("BASEPIS", null);
                 sa.AddField("QTDEPIS", Tab.PIS.QTDE_VENDIDA);
             }
             else
             {
                 sa.AddField("ALIQPERCPIS", Tab.PIS.ALIQUOTA_PERCENTUAL);
-                sa.AddField("ALIQVLRPIS", (string)null);
+                sa.AddField("ALIQVLRPIS", null);
                 sa.AddField("BASEPIS", Tab.PIS.BASE_CALCULO);
-                sa.AddField("QTDEPIS", (string)null);
+                sa.AddField("QTDEPIS", null);
             }
 
             sa.AddField("CSTCOFINS",Tab.COFINS.CST);
@@ -180,17 +180,17 @@ namespace DRABERIX.NFe2
             // Same quantity versus percentage rule as for PIS, applied to COFINS.
             if (Tab.COFINS.CST == "03")
             {
-                sa.AddField("ALIQPERCCOFINS", (string)null);
+                sa.AddField("ALIQPERCCOFINS", null);
                 sa.AddField("ALIQVLRCOFINS", Tab.COFINS.ALIQUOTA_VALOR);
-                sa.AddField("BASECOFINS", (string)null);
+                sa.AddField("BASECOFINS", null);
                 sa.AddField("QTDECOFINS", Tab.COFINS.QTDE_VENDIDA);
             }
             else
             {
                 sa.AddField("ALIQPERCCOFINS", Tab.COFINS.ALIQUOTA_PERCENTUAL);
-                sa.AddField("ALIQVLRCOFINS", (string)null);
+                sa.AddField("ALIQVLRCOFINS", null);
                 sa.AddField("BASECOFINS", Tab.COFINS.BASE_CALCULO);
-                sa.AddField("QTDECOFINS", (string)null);
+                sa.AddField("QTDECOFINS", null);
             }
 
             sa.AddField("VLRTOTIMPOSTO",Tab.VLRTOTIMPOSTO);
