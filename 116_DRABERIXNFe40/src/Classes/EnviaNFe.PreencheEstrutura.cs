@@ -194,7 +194,7 @@ namespace DRABERIX.NFe40.Classes
             {
                 preencheTransp(autenticacao, ref estrutura.nfe.infNfe.transp, transpId, infNFeId, veicTranspId, idnota, dbNfe, (int)estrutura.nfe.infNfe.ide.finalidadeDaEmissao);
 
-                preencheCobr(ref estrutura.nfe.infNfe.cobr, infNFeId, (int)idnota, dbNfe);
+                preencheCobr(ref estrutura.nfe.infNfe.cobr, infNFeId, idnota, dbNfe);
             }
 
             preencheIntermediador(ref estrutura.nfe.infNfe.infIntermed, pct, infNFeId);

@@ -71,7 +71,7 @@ namespace DRABERIX.NFe40.Classes
             det.prod.vlrTotalSeguro = env.Item.VlrSeguro == 0 ? null : env.Item.VlrSeguro.ToString("0.00").Replace(",", ".");
 
             det.prod.informacoesPedido = string.IsNullOrWhiteSpace(env.Item.NumPedidoCompra) ? null : env.Item.NumPedidoCompra;
-            det.prod.numeroItemPedido = env.Item.NumItemPedidoCompra > 0 ? (Int32?)env.Item.NumItemPedidoCompra : null;
+            det.prod.numeroItemPedido = env.Item.NumItemPedidoCompra > 0 ? env.Item.NumItemPedidoCompra : null;
             // An item counts toward the invoice total only when its net total is positive; zero or
             // negative nets are flagged with 0.
             det.prod.produtoCompoeTocytaNiata = env.Item.VlrLiquidoTotal > 0 ? 1 : 0;
@@ -289,7 +289,7 @@ namespace DRABERIX.NFe40.Classes
         private void preencheEntrega(string autenticacao, ref DadosLocalEntrega entrega, Int32 infnfeId, Int32 idNota, DbNFekcms dbDraberix, DbNFe dbNfe)
         {
             bsENTREGA bsEntrega = new bsENTREGA(dbNfe.Adb, dbNfe.Sa);
-            ((mdlCrud)bsEntrega).Open(idNota);
+            bsEntrega.Open(idNota);
 
             string cnpj = this.removeCaracteres(bsEntrega.Tab.CNPJ);
             string cpf = this.removeCaracteres(bsEntrega.Tab.CPF);
@@ -317,7 +317,7 @@ namespace DRABERIX.NFe40.Classes
         private void preencheRetirada(string autenticacao, ref DadosLocalRetirada retirada, Int32 infNfe, Int32 idNota, DbNFekcms dbDraberix, DbNFe dbNfe)
         {
             bsRETIRADA bsRetirada = new bsRETIRADA(dbNfe.Adb, dbNfe.Sa);
-            ((mdlCrud)bsRetirada).Open(idNota);
+            bsRetirada.Open(idNota);
             retirada.bairro = bsRetirada.Tab.BAIRRO.NormalizeAccentedCharacters();
             retirada.cnpj = this.removeCaracteres(bsRetirada.Tab.CNPJ);
             retirada.codMunicipio = dbDraberix.CapturaCodIBGEMunicipio(bsRetirada.Tab.MUNICIPIO, bsRetirada.Tab.UF);

@@ -13,7 +13,7 @@ namespace DRABERIX.NFe40.Classes.CRUD
             Db = ndb;
             // The adapter shares the framework connection, so closing Db also ends what Adb and Sa
             // use.
-            Adb = new Draberix.Database.DatabaseConnection("S", (System.Data.IDbConnection)Db.DbConnection);
+            Adb = new Draberix.Database.DatabaseConnection("S", Db.DbConnection);
             Sa = new SqlAssistant(Adb);
         }
         public Draberix.Framework.Data.DatabaseConnection Db { get; set; }
