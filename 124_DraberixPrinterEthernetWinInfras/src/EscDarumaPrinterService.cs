@@ -141,7 +141,7 @@ namespace Draberix.Printer.EthernetWin.Infrastructure.EscDaruma
             // Low and high length bytes use base 256, so 300 splits into 44 and 1.
             bytes.Add((byte)(dataSize % 256));
             bytes.Add((byte)(dataSize / 256));
-            bytes.Add((byte)3);
+            bytes.Add(3);
             bytes.AddRange(new byte[] { 0x4D });
             bytes.AddRange(Encoding.UTF8.GetBytes(data));
             return bytes.ToArray();
