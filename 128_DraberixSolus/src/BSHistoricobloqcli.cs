@@ -75,7 +75,7 @@ namespace Draberix.Solus
                 sa.AddField("DTBLOQUEIO", enmTypeDateField.DateTime, Global.Dados.db.DateTimeServer());
                 // A null unblock date marks the block as still open, which is what the update's
                 // filter looks for.
-                sa.AddField("DTDESBLOQUEIO", (string)null);
+                sa.AddField("DTDESBLOQUEIO", null);
                 sa.AddField("MOTIVOBLOQUEIO", Tab.MOTIVOBLOQUEIO);
                 sa.AddField("TIPOBLOQUEIO", Tab.TIPOBLOQUEIO);
                 Int32 retId;

@@ -3113,7 +3113,7 @@ namespace Draberix.Solus {
             // 
             // btnConfirmar
             // 
-            this.btnConfirmar.Anchor = ((AnchorStyles)((AnchorStyles.Top | AnchorStyles.Right)));
+            this.btnConfirmar.Anchor = (AnchorStyles.Top | AnchorStyles.Right);
             this.btnConfirmar.Location = new Point(537, 4);
             this.btnConfirmar.Name = "btnConfirmar";
             this.btnConfirmar.Size = new System.Drawing.Size(126, 23);
@@ -3124,7 +3124,7 @@ namespace Draberix.Solus {
             // 
             // btnCancelar
             // 
-            this.btnCancelar.Anchor = ((AnchorStyles)((AnchorStyles.Top | AnchorStyles.Right)));
+            this.btnCancelar.Anchor = (AnchorStyles.Top | AnchorStyles.Right);
             this.btnCancelar.Location = new Point(669, 4);
             this.btnCancelar.Name = "btnCancelar";
             this.btnCancelar.Size = new System.Drawing.Size(126, 23);

@@ -35,7 +35,7 @@ namespace Draberix.Solus
                     // Every item counts here, active or not, unlike the discount and surcharge
                     // spread.
                     itens.ForEach(produto 
-                        => VlrTotalItens += ((ProdSerialized)produto).VlrTotal);
+                        => VlrTotalItens += produto.VlrTotal);
 
                     Decimal percDistribuicao = 0;
                     // With a zero total no share can be computed, so nothing is written and the
@@ -53,13 +53,13 @@ namespace Draberix.Solus
                         {
                             // Strict greater-than keeps the first item of the highest value when
                             // several tie.
-                            if (((ProdSerialized)itens[i]).VlrTotal > maiorVlr)
+                            if (itens[i].VlrTotal > maiorVlr)
                             {
-                                maiorVlr = ((ProdSerialized)itens[i]).VlrTotal;
+                                maiorVlr = itens[i].VlrTotal;
                                 maiorItem = i;
                             }
 
-                            decimal vlrRateioItem = ((ProdSerialized)itens[i]).VlrTotal * percDistribuicao;
+                            decimal vlrRateioItem = itens[i].VlrTotal * percDistribuicao;
 
                             vlrRateioItem = ConvertValue.ToDecimal(vlrRateioItem, tipoCalc, 2);
                             

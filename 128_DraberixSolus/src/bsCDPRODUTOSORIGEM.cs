@@ -84,7 +84,7 @@ namespace Draberix.Solus
                     {
                         for (int i = 0; i < lstProdutoOrigens.Count; i++)
                         {
-                            String codProd = ConvertValue.ToString((object)lstProdutoOrigens[i].CODPROD);
+                            String codProd = ConvertValue.ToString(lstProdutoOrigens[i].CODPROD);
                             sa.Clear();
                             sa.Table = "CDPRODUTOORIGEM";
                             sa.AddField("CODIMP_REMOTA", codImpRemota);

@@ -59,9 +59,9 @@ namespace Draberix.Solus
                     MidpointRounding arredondamentoPadr = MidpointRounding.ToEven;
                     // Only active items count toward the totals and the groups; inactive items are
                     // still visited later and get zero.
-                    List<Prod> ItensAuxiliar = Itens.FindAll(p => ((ProdSerialized)p).Ativo);
+                    List<Prod> ItensAuxiliar = Itens.FindAll(p => p.Ativo);
                     ItensAuxiliar.ForEach(produto
-                        => VlrTotalItens += ((ProdSerialized)produto).VlrTotal);
+                        => VlrTotalItens += produto.VlrTotal);
 
                     List<totalizadorRateio> Totalizadores = new List<totalizadorRateio>();
                     // One representative item per distinct Aliquota gives the list of tax-rate
@@ -74,7 +74,7 @@ namespace Draberix.Solus
                     {   
                         var auxItens = ItensAuxiliar.FindAll(i => i.Aliquota == totalizador.Aliquota);
                         totalizadorRateio knTotalizador = new totalizadorRateio();
-                        knTotalizador.vlrTotal = auxItens.Sum(i => ((ProdSerialized)i).VlrTotal);
+                        knTotalizador.vlrTotal = auxItens.Sum(i => i.VlrTotal);
                         knTotalizador.codTotalizador = totalizador.Aliquota;
                         Totalizadores.Add(knTotalizador);
                     }
@@ -96,29 +96,29 @@ namespace Draberix.Solus
                                 continue;
 
                             // Only an active item can receive the group's leftover.
-                            if (((ProdSerialized)Itens[i]).Ativo && ((ProdSerialized)Itens[i]).VlrTotal > maiorVlr)
+                            if (Itens[i].Ativo && Itens[i].VlrTotal > maiorVlr)
                             {
-                                maiorVlr = ((ProdSerialized)Itens[i]).VlrTotal;
+                                maiorVlr = Itens[i].VlrTotal;
                                 maiorItem = i;
                             }
 
                             // percRateado is a percentage (0 to 100), hence the division by 100.
-                            vlrRateioItem = ((ProdSerialized)Itens[i]).VlrTotal * percentualRateio.percRateado / 100;
+                            vlrRateioItem = Itens[i].VlrTotal * percentualRateio.percRateado / 100;
 
                             vlrRateioItem = Math.Round(vlrRateioItem, 2, arredondamentoPadr);
                             // Inactive items add nothing, so the leftover matches what the active
                             // items actually hold.
-                            vlrDistribuidoItens = vlrDistribuidoItens + (((ProdSerialized)Itens[i]).Ativo ? vlrRateioItem : 0);
+                            vlrDistribuidoItens = vlrDistribuidoItens + (Itens[i].Ativo ? vlrRateioItem : 0);
 
                             if (tipoRateio == tipoRateioItem.DESCONTO)
                             {
-                                ((ProdSerialized)Itens[i]).Desconto.Value = ((ProdSerialized)Itens[i]).Ativo ? vlrRateioItem : 0;
-                                ((ProdSerialized)Itens[i]).Desconto.Percent = ((ProdSerialized)Itens[i]).Ativo ? percentualRateio.percRateado : 0;
+                                Itens[i].Desconto.Value = Itens[i].Ativo ? vlrRateioItem : 0;
+                                Itens[i].Desconto.Percent = Itens[i].Ativo ? percentualRateio.percRateado : 0;
                             }
                             else if (tipoRateio == tipoRateioItem.ACRESCIMO)
                             {
-                                ((ProdSerialized)Itens[i]).Acrescimo.Value = ((ProdSerialized)Itens[i]).Ativo ? vlrRateioItem : 0;
-                                ((ProdSerialized)Itens[i]).Acrescimo.Percent = ((ProdSerialized)Itens[i]).Ativo ? percentualRateio.percRateado : 0;
+                                Itens[i].Acrescimo.Value = Itens[i].Ativo ? vlrRateioItem : 0;
+                                Itens[i].Acrescimo.Percent = Itens[i].Ativo ? percentualRateio.percRateado : 0;
                             }
 
                         }
@@ -134,11 +134,11 @@ namespace Draberix.Solus
                             {
                                 if (tipoRateio == tipoRateioItem.DESCONTO)
                                 {
-                                    ((ProdSerialized)Itens[maiorItem]).Desconto.Value = ((ProdSerialized)Itens[maiorItem]).Desconto.Value + vlrRateio;
+                                    Itens[maiorItem].Desconto.Value = Itens[maiorItem].Desconto.Value + vlrRateio;
                                 }
                                 else if(tipoRateio == tipoRateioItem.ACRESCIMO)
                                 {
-                                    ((ProdSerialized)Itens[maiorItem]).Acrescimo.Value = ((ProdSerialized)Itens[maiorItem]).Acrescimo.Value + vlrRateio;
+                                    Itens[maiorItem].Acrescimo.Value = Itens[maiorItem].Acrescimo.Value + vlrRateio;
                                 }
                             }
                         }
@@ -195,7 +195,7 @@ namespace Draberix.Solus
                             // Example: 5 becomes 0.05, so a total of 200.00 gives 10.00, and it is
                             // stored back as 5 to match value mode.
                             percRateio = Convert.ToDecimal(ConvertValue.ToDecimal(percRateio / 100, enmCalcType.Truncate, 14)); 
-                            vlrRateio = VlrTotal * (decimal)(percRateio);
+                            vlrRateio = VlrTotal * percRateio;
                             vlrRateio = Convert.ToDecimal(ConvertValue.ToDecimal(vlrRateio, enmCalcType.Truncate, 2));
                             percRateio = percRateio * 100;
                             break;
@@ -209,7 +209,7 @@ namespace Draberix.Solus
                             maiorItem = i;
                         }
 
-                        decimal vlrRateioTotalizador = Totalizadores[i].vlrTotal * (decimal)percRateio / 100;
+                        decimal vlrRateioTotalizador = Totalizadores[i].vlrTotal * percRateio / 100;
                         vlrRateioTotalizador = Math.Round(vlrRateioTotalizador, 2, arredondamentoPadr);
                         vlrDistribuidoItens = vlrDistribuidoItens + vlrRateioTotalizador;
                         Totalizadores[i].vlrRateado = vlrRateioTotalizador;

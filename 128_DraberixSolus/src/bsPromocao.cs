@@ -545,7 +545,7 @@ namespace Draberix.Solus
                         else
                         {
                             sa.AddField("PROMOCAO", "N");
-                            sa.AddField("CODPROMO", (String)null);
+                            sa.AddField("CODPROMO", null);
                         }
                         atualiza &= sa.Update(" WHERE CODBARRA = " + Global.Dados.dbu.QuotedStr(CodBarra));
                     }
@@ -635,7 +635,7 @@ namespace Draberix.Solus
                             else
                             {
                                 sa.AddField("PROMOCAO", "N");
-                                sa.AddField("CODPROMO", (String)null);
+                                sa.AddField("CODPROMO", null);
                             }
                             atualiza &= sa.Update(" WHERE CODBARRA = " + Global.Dados.dbu.QuotedStr(CodBarra));
                         }
@@ -1007,7 +1007,7 @@ namespace Draberix.Solus
                 sa.AddField("DATADE",enmTypeDateField.DateTime, Tab.DATADE);
 
                 if (Tab.PROMO_SEM_VENC)
-                    sa.AddField("DATAATE", (String)null);
+                    sa.AddField("DATAATE", null);
                 else
                     sa.AddField("DATAATE",enmTypeDateField.DateTime, Tab.DATAATE);
 

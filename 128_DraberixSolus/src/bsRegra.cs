@@ -73,12 +73,12 @@ namespace Draberix.Solus
                 // stays unchanged.
                 if (_Tab.codAliq.HasValue)
                     sa.AddField("CODALIQ", _Tab.codAliq.Value);
-                sa.AddField("PERCICMSCR", (string)null);
+                sa.AddField("PERCICMSCR", null);
             }
             else if (_Tab.tipoRegra == enmTipoRegra.ENTRADA_NOTA)
             {
                 sa.AddField("TIPOREGRA", "E");
-                sa.AddField("CODALIQ", (string)null);
+                sa.AddField("CODALIQ", null);
                 if (_Tab.percIcmsCredito.HasValue)
                     sa.AddField("PERCICMSCR", _Tab.percIcmsCredito.Value);
             }

@@ -77,11 +77,11 @@ namespace Draberix.Solus.Financeiro.BLL
                 // keep their full value.
                 if (Parc.TipoTrans == Financeiro.DO.TipoTransEnum.Credito)
                 {
-                    if (Parc.Administradora.PercTaxaAdm != (decimal)0)
+                    if (Parc.Administradora.PercTaxaAdm != 0)
                     {
                         // Fee example: an instalment of 200.00 with PercTaxaAdm 2.5 gives 200.00 *
                         // 2.5 / 100 = 5.00, so 195.00 is recorded as the title value.
-                        PercTaxa = (Parc.ValorParcela * Parc.Administradora.PercTaxaAdm) / (decimal)100;
+                        PercTaxa = (Parc.ValorParcela * Parc.Administradora.PercTaxaAdm) / 100;
                     }
                     // PercTaxa is declared outside the loop and is only assigned when the rate is
                     // non-zero, so with a zero rate it stays 0 and nothing is subtracted.
@@ -810,7 +810,7 @@ namespace Draberix.Solus.Financeiro.BLL
                     {
                         // A row whose id cannot be converted is logged and skipped, and the
                         // remaining rows are still cancelled.
-                        lstLancamentos.Add(Draberix.Class.ConvertValue.ToInt((object)Row["IDLANCFIN"].ToString()));
+                        lstLancamentos.Add(Draberix.Class.ConvertValue.ToInt(Row["IDLANCFIN"].ToString()));
                     }
                     catch (Exception ex)
                     {

@@ -1037,7 +1037,7 @@ namespace Draberix.Solus.Financeiro.DAL
                         // split evenly per due date, rounded to 2 places. Example: a 3.00 fee over
                         // 2 dates gives 1.50 each. Any rounding remainder is not given to the last
                         // installment.
-                        vlrTaxaAdm = Math.Round(vlrTaxaAdm / (decimal)datasVencimento.Count, 2);
+                        vlrTaxaAdm = Math.Round(vlrTaxaAdm / datasVencimento.Count, 2);
                     }
 
                     //Adiciona a parcela do valor das taxas da administradora.
@@ -1816,7 +1816,7 @@ namespace Draberix.Solus.Financeiro.DAL
             try
             {
                 // Zero or negative counts return the whole value as one installment.
-                return qtdeParcelas > 0 ? Math.Round((decimal)(oVlrTotal / qtdeParcelas), 2) : oVlrTotal;
+                return qtdeParcelas > 0 ? Math.Round(oVlrTotal / qtdeParcelas, 2) : oVlrTotal;
             }
             catch (Exception e)
             {
