@@ -663,7 +663,7 @@ namespace Draberix.Solus.Comanda.BLL
                     int ind = 0;
                     for (int i = 1; i < lstComandas.Count + 1; i++) // primeiro item do array com codigocomanda = 1
                     {
-                        CMTCOMANDAVDA mesa = this._CMTCOMANDAVDADAL.GetDataHoraComandaByCODCOMANDAandSTATUS((int)i, (int)StatusItemComanda.Utilizando);
+                        CMTCOMANDAVDA mesa = this._CMTCOMANDAVDADAL.GetDataHoraComandaByCODCOMANDAandSTATUS(i, (int)StatusItemComanda.Utilizando);
                         double minutos_ociosa = this._PARAM_TOUCH.MINUTOS_OCIOSA.GetValueOrDefault();
                         if (mesa != null)
                         {
