@@ -337,7 +337,7 @@ namespace Draberix.Solus.Data
                 }
                 else
                 {
-                    sa.AddField("DTENTREGA", (string)null);
+                    sa.AddField("DTENTREGA", null);
                 }
 
                 if (this.gravaHoraEntrega)
@@ -346,7 +346,7 @@ namespace Draberix.Solus.Data
                 }
                 else
                 {
-                    sa.AddField("HRENTREGA", (string)null);
+                    sa.AddField("HRENTREGA", null);
                 }
 
                 if (!Tab.MODELO)
@@ -374,12 +374,12 @@ namespace Draberix.Solus.Data
                 }
                 else
                 {
-                    sa.AddField("CODTEMPLATE", (string)null);
+                    sa.AddField("CODTEMPLATE", null);
                 }
 
                 if (this.tipoDesconto.ToString() == "NENHUM")
                 {
-                    sa.AddField("TIPODESCACRES", (string)null);
+                    sa.AddField("TIPODESCACRES", null);
                 }
                 else
                 {

@@ -205,7 +205,7 @@ namespace Draberix.Solus.Data
             }
             else
             {
-                Tab.PRECOTOTAL = ConvertValue.ToDecimal((object)tmpTotal, enmCalcType.Round, 2);
+                Tab.PRECOTOTAL = ConvertValue.ToDecimal(tmpTotal, enmCalcType.Round, 2);
             }            
         }
         #endregion 
