@@ -1059,7 +1059,7 @@ namespace Draberix.Solus.EFD.PisCofins
             [RAttribute(FieldType.Numeric,3,true)]
             public int COD_VER
             {
-                get { return (int)Globals.Versao; }
+                get { return Globals.Versao; }
             }
             [RAttribute(FieldType.Numeric, 1, true)]
             public int TIPO_ESCRIT

@@ -46,7 +46,7 @@ namespace Draberix.Solus.EFD.PisCofins
                     {
                         // Invoices that are not NFENTRADA are all handled as sales and read from
                         // NFFATITEM.
-                        RC100 rc100 = (RC100)_RC100[i];
+                        RC100 rc100 = _RC100[i];
                         if (rc100.TABELA_NOTA == TipoNota.NFENTRADA)
                         {
                             // Invoices with COD_SIT 2 or 3, or with COD_SIT 4 or 5 under model

@@ -3049,7 +3049,7 @@ namespace Draberix.Solus.EFD.PisCofins
                                     COD_SIT = cancelada ? 2 : 0,
                                     COD_MOD = Globals.DBSOLUS.Tables.fis_doc_icms.FirstOrDefault(doc => doc.id_fis_doc_icms == nota.id_fis_doc_icms).cod_doc_icms.ToInt(),
                                     SER = nota.SERIE,
-                                    SUB = nota.SUBSERIE != null ? nota.SUBSERIE.ToInt() > 0 ? nota.SUBSERIE.ToInt() : (int?)null : (int?)null,
+                                    SUB = nota.SUBSERIE != null ? nota.SUBSERIE.ToInt() > 0 ? nota.SUBSERIE.ToInt() : null : null,
                                     NUM_DOC = nota.CODNOTA
                                 };
 

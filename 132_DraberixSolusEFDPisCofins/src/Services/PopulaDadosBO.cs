@@ -1262,7 +1262,7 @@ namespace Draberix.Solus.EFD.PisCofins.Services
 								{
 									// A non-positive IDINFOCOMPLEMENTAR is written as NULL, so a
 									// zero stored before becomes null.
-									this.asa.AddField("IDINFOCOMPLEMENTAR", (string)null);
+									this.asa.AddField("IDINFOCOMPLEMENTAR", null);
 								}
 								if (nota.TOTCOFINS != null)
 								{

@@ -158,7 +158,7 @@ namespace Draberix.Solus.EFD.PisCofins.Services
                     // One sale per CODPDV. ValidarCadastros later uses this set to decide which
                     // PDV parameters were used in the period, so Vendas has to run before
                     // Cadastros on the same instance.
-                    vdaCodigosPdv = (IQueryable<VDAPDV>)vdapdv
+                    vdaCodigosPdv = vdapdv
                         .Distinct((x, y) => x.CODPDV == y.CODPDV)
                         .AsQueryable();
 
@@ -415,8 +415,8 @@ namespace Draberix.Solus.EFD.PisCofins.Services
                     if (item.CSTCOFINS != null) tipoCstCofins = CST.GetTipoES(item.CSTCOFINS, CSTTipoPisCofins.COFINS);
                     // A CST of zero or less is stored as null so ValidarNullo reports it as
                     // missing. This changes the entity instance itself and not only a local copy.
-                    item.CSTPIS = item.CSTPIS > 0 ? item.CSTPIS : (int?)null;
-                    item.CSTCOFINS = item.CSTCOFINS > 0 ? item.CSTCOFINS : (int?)null;
+                    item.CSTPIS = item.CSTPIS > 0 ? item.CSTPIS : null;
+                    item.CSTCOFINS = item.CSTCOFINS > 0 ? item.CSTCOFINS : null;
 
                     // Every TIPOES other than "E", including null, counts as an exit operation.
                     CSTTipoES tipoCstOperacao = item.TIPOES == "E" ? CSTTipoES.OperacoesEntrada : CSTTipoES.OperacoesSaida;
@@ -686,8 +686,8 @@ namespace Draberix.Solus.EFD.PisCofins.Services
 
                     // A CST of zero or less is stored as null on the entity so it is reported as
                     // missing.
-                    item.CSTPIS = item.CSTPIS > 0 ? item.CSTPIS : (int?)null;
-                    item.CSTCOFINS = item.CSTCOFINS > 0 ? item.CSTCOFINS : (int?)null;
+                    item.CSTPIS = item.CSTPIS > 0 ? item.CSTPIS : null;
+                    item.CSTCOFINS = item.CSTCOFINS > 0 ? item.CSTCOFINS : null;
 
                     List<object[]> ad = validations;
                     ad.AddRange(
@@ -1330,8 +1330,8 @@ namespace Draberix.Solus.EFD.PisCofins.Services
                     // The ?? 0 never applies, because of the null test before it.
                     if (item.CSTPIS != null) tipoCstPis = Draberix.Solus.EFD.PisCofins.BLL.Rules.CST.GetTipoES(item.CSTPIS ?? 0, CSTTipoPisCofins.PIS);
                     if (item.CSTCOFINS != null) tipoCstCofins = Draberix.Solus.EFD.PisCofins.BLL.Rules.CST.GetTipoES(item.CSTCOFINS ?? 0, CSTTipoPisCofins.COFINS);
-                    item.CSTPIS = item.CSTPIS > 0 ? item.CSTPIS : (int?)null;
-                    item.CSTCOFINS = item.CSTCOFINS > 0 ? item.CSTCOFINS : (int?)null;
+                    item.CSTPIS = item.CSTPIS > 0 ? item.CSTPIS : null;
+                    item.CSTCOFINS = item.CSTCOFINS > 0 ? item.CSTCOFINS : null;
 
                     List<object[]> aux = validations;
                     aux.AddRange(

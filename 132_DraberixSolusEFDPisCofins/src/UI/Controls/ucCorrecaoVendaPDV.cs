@@ -801,7 +801,7 @@ namespace Draberix.Solus.EFD.PisCofins.UI.Controls
                         }
                         else
                         {
-                            sa.AddField("NAT_RECEITA_COFINS", (string)null);
+                            sa.AddField("NAT_RECEITA_COFINS", null);
                         }
                         if (pnlNATRECEITAPIS.Enabled || txtCODNATRECEITAPIS.Text != string.Empty)
                         {
@@ -809,7 +809,7 @@ namespace Draberix.Solus.EFD.PisCofins.UI.Controls
                         }
                         else
                         {
-                            sa.AddField("NAT_RECEITA_PIS", (string)null);
+                            sa.AddField("NAT_RECEITA_PIS", null);
                         }
 
                         // Product and barcode are written together, and only when a product is

@@ -120,9 +120,9 @@ namespace Draberix.Solus.EFD.PisCofins.UI.Forms
             // them to tcEdit.
             controlesTab =new TabPage[]
             {
-                ((TabControl)tcEdit).TabPages[tbNotaEntrada.Name],
-                ((TabControl) tcEdit).TabPages[tbIdentificaEcf.Name],
-                ((TabControl) tcEdit).TabPages[tbCorrecao.Name]
+                tcEdit.TabPages[tbNotaEntrada.Name],
+                 tcEdit.TabPages[tbIdentificaEcf.Name],
+                 tcEdit.TabPages[tbCorrecao.Name]
             };
         }
 
@@ -304,34 +304,34 @@ namespace Draberix.Solus.EFD.PisCofins.UI.Forms
                 {
                     // IndexOf keeps a page from being added twice when this is called with true
                     // more than once, as PreparaDados and a later failure can do.
-                    if (((TabControl)tcEdit).TabPages.IndexOf(tbNotaEntrada) < 0)
+                    if (tcEdit.TabPages.IndexOf(tbNotaEntrada) < 0)
                     {
-                        ((TabControl) tcEdit).TabPages.Add(controlesTab.FirstOrDefault(c => c.Name.Equals(tbNotaEntrada.Name)));
+                        tcEdit.TabPages.Add(controlesTab.FirstOrDefault(c => c.Name.Equals(tbNotaEntrada.Name)));
                     }
 
-                    if (((TabControl)tcEdit).TabPages.IndexOf(tbIdentificaEcf) < 0)
+                    if (tcEdit.TabPages.IndexOf(tbIdentificaEcf) < 0)
                     {
-                        ((TabControl) tcEdit).TabPages.Add(controlesTab.FirstOrDefault(c => c.Name.Equals(tbIdentificaEcf.Name)));
+                        tcEdit.TabPages.Add(controlesTab.FirstOrDefault(c => c.Name.Equals(tbIdentificaEcf.Name)));
                     }
-                    if (((TabControl)tcEdit).TabPages.IndexOf(tbCorrecao) < 0)
+                    if (tcEdit.TabPages.IndexOf(tbCorrecao) < 0)
                     {
-                        ((TabControl) tcEdit).TabPages.Add(controlesTab.FirstOrDefault(c => c.Name.Equals(tbCorrecao.Name)));
+                        tcEdit.TabPages.Add(controlesTab.FirstOrDefault(c => c.Name.Equals(tbCorrecao.Name)));
                     }
                 }
                 else
                 {
-                    if (((TabControl) tcEdit).TabPages.IndexOf(tbNotaEntrada) >= 0)
+                    if (tcEdit.TabPages.IndexOf(tbNotaEntrada) >= 0)
                     {
-                        ((TabControl) tcEdit).TabPages.Remove(((TabControl) tcEdit).TabPages[tbNotaEntrada.Name]);
+                        tcEdit.TabPages.Remove(tcEdit.TabPages[tbNotaEntrada.Name]);
                     }
 
-                    if (((TabControl) tcEdit).TabPages.IndexOf(tbIdentificaEcf) >= 0)
+                    if (tcEdit.TabPages.IndexOf(tbIdentificaEcf) >= 0)
                     {
-                        ((TabControl) tcEdit).TabPages.Remove(((TabControl) tcEdit).TabPages[tbIdentificaEcf.Name]);
+                        tcEdit.TabPages.Remove(tcEdit.TabPages[tbIdentificaEcf.Name]);
                     }
-                    if (((TabControl) tcEdit).TabPages.IndexOf(tbCorrecao) >= 0)
+                    if (tcEdit.TabPages.IndexOf(tbCorrecao) >= 0)
                     {
-                        ((TabControl) tcEdit).TabPages.Remove(((TabControl) tcEdit).TabPages[tbCorrecao.Name]);
+                        tcEdit.TabPages.Remove(tcEdit.TabPages[tbCorrecao.Name]);
                     }
                 }
             }
@@ -1050,7 +1050,7 @@ namespace Draberix.Solus.EFD.PisCofins.UI.Forms
             this.ucCorrecaoVendaPDV1 = new UI.Controls.ucCorrecaoVendaPDV();
             this.chkSetaTodosParaNull = new CheckBox();
             this.tbGeneral.SuspendLayout();
-            ((TabControl)this.tcEdit).SuspendLayout();
+            tcEdit.SuspendLayout();
             this.panel1.SuspendLayout();
             this.tbNotaEntrada.SuspendLayout();
             this.talsatorTabControl1.SuspendLayout();
@@ -1083,15 +1083,15 @@ namespace Draberix.Solus.EFD.PisCofins.UI.Forms
             // 
             // tcEdit
             // 
-            ((TabControl)this.tcEdit).Controls.Add(this.tbNotaEntrada);
-            ((TabControl)this.tcEdit).Controls.Add(this.tbIdentificaEcf);
-            ((TabControl)this.tcEdit).Controls.Add(this.tbCorrecao);
-            ((TabControl)this.tcEdit).Size = new System.Drawing.Size(713, 527);
-            ((TabControl)this.tcEdit).TabIndex = 0;
-            ((TabControl)this.tcEdit).Controls.SetChildIndex(this.tbCorrecao, 0);
-            ((TabControl)this.tcEdit).Controls.SetChildIndex(this.tbIdentificaEcf, 0);
-            ((TabControl)this.tcEdit).Controls.SetChildIndex(this.tbNotaEntrada, 0);
-            ((TabControl)this.tcEdit).Controls.SetChildIndex(this.tbGeneral, 0);
+            tcEdit.Controls.Add(this.tbNotaEntrada);
+            tcEdit.Controls.Add(this.tbIdentificaEcf);
+            tcEdit.Controls.Add(this.tbCorrecao);
+            tcEdit.Size = new System.Drawing.Size(713, 527);
+            tcEdit.TabIndex = 0;
+            tcEdit.Controls.SetChildIndex(this.tbCorrecao, 0);
+            tcEdit.Controls.SetChildIndex(this.tbIdentificaEcf, 0);
+            tcEdit.Controls.SetChildIndex(this.tbNotaEntrada, 0);
+            tcEdit.Controls.SetChildIndex(this.tbGeneral, 0);
             // 
             // btnCancelar
             // 
@@ -1417,7 +1417,7 @@ namespace Draberix.Solus.EFD.PisCofins.UI.Forms
             this.Load += new EventHandler(this.GeradorSped_Load);
             this.tbGeneral.ResumeLayout(false);
             this.tbGeneral.PerformLayout();
-            ((TabControl)this.tcEdit).ResumeLayout(false);
+            tcEdit.ResumeLayout(false);
             this.panel1.ResumeLayout(false);
             this.tbNotaEntrada.ResumeLayout(false);
             this.talsatorTabControl1.ResumeLayout(false);
