@@ -33,7 +33,7 @@ namespace Draberix.Solus.Entity.Entities.DBSOLUS
 		
 		public object Clone()
         {
-            return (object)this.MemberwiseClone();
+            return this.MemberwiseClone();
         }
     }
 }

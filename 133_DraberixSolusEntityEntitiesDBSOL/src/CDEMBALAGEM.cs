@@ -67,7 +67,7 @@ namespace Draberix.Solus.Entity.Entities.DBSOLUS
 		
 		public object Clone()
         {
-            return (object)this.MemberwiseClone();
+            return this.MemberwiseClone();
         }
     }
 }

@@ -16,7 +16,7 @@ namespace Draberix.Solus.Entity.Entities.DBSOLUS
 		/// </summary>
 		public object Clone()
         {
-            return (object)this.MemberwiseClone();
+            return this.MemberwiseClone();
         }
     }
 }
