@@ -21,7 +21,7 @@ namespace Draberix.Solus.EnviaDadosPDV
             if (AddDias == 0)
                 return aData.ToString("MM/dd/yyyy HH:mm:ss");
             else
-                return aData.AddDays((double)AddDias).ToString("MM/dd/yyyy HH:mm:ss");
+                return aData.AddDays(AddDias).ToString("MM/dd/yyyy HH:mm:ss");
         }
 
         /// <summary>
