@@ -494,7 +494,7 @@ namespace Draberix.Solus.EnviaProdPDV
 
                 if (!string.IsNullOrEmpty(DH_INICIO_ULTIMO_ENVIO_PROD_INTEGRACAO))
                 {
-                    DateTime DHInicioUltimoEnvioProduto = ConvertValue.ToDateTime((object)DH_INICIO_ULTIMO_ENVIO_PROD_INTEGRACAO);
+                    DateTime DHInicioUltimoEnvioProduto = ConvertValue.ToDateTime(DH_INICIO_ULTIMO_ENVIO_PROD_INTEGRACAO);
                     // The acknowledgement check compares the stored values as text, ignoring case.
                     // For example, the same date written in two formats would not match.
                     feitoTodosCliente = (DH_ULTIMO_ENVIO_PROD_RECEBIDO_INTEGRACAO.Equals(DTULTIMOENVIOPROD, StringComparison.InvariantCultureIgnoreCase) || (DtAnterior < DHInicioUltimoEnvioProduto));
@@ -2057,7 +2057,7 @@ namespace Draberix.Solus.EnviaProdPDV
 
                             foreach (DataRow drTest in dt.Rows)
                             {
-                                sql += ((object)drTest.GetCell("codpromo"))?.ToString() + ",";
+                                sql += drTest.GetCell("codpromo")?.ToString() + ",";
                             }
                             // Removes the trailing comma left by the loop. For example, "1,2,"
                             // becomes "1,2".
