@@ -673,7 +673,7 @@ namespace Draberix.Solus.GB
                 {
                     if (!String.IsNullOrEmpty(ds.GetCell<String>(i)) && ds.GetCell<Decimal>(i) >= 0)
                     {
-                            PercDescMaxn = ((Decimal)ds.GetCell<Decimal>(i)).ToDecimal();
+                            PercDescMaxn = ds.GetCell<Decimal>(i).ToDecimal();
                             break;
                     }
                 }
