@@ -198,7 +198,7 @@ namespace Draberix.Solus.MidiaIndoor
                         if (!chamadaNoSolus)
                         {
                             Global.mainInstance.Dispatcher.Invoke(
-                        (Action)(() =>
+                        () =>
                         {
 
                             if (serializou)
@@ -209,7 +209,7 @@ namespace Draberix.Solus.MidiaIndoor
                             {
                                 System.Windows.Forms.MessageBox.Show("Houve uma ou mais falhas ao gerar os dados.", "Atenção", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation);
                             }
-                        }));
+                        });
                         }
                         else
                         {
@@ -240,11 +240,11 @@ namespace Draberix.Solus.MidiaIndoor
                 if (!chamadaNoSolus)
                 {
                     Global.mainInstance.Dispatcher.Invoke(
-                (Action)(() =>
+                () =>
                 {
                     System.Windows.Forms.MessageBox.Show(ex.Message, "Atenção", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
                     Global.logEv.Save(ex);
-                }));
+                });
                 }
                 else
                 {
@@ -282,7 +282,7 @@ namespace Draberix.Solus.MidiaIndoor
                     if (pbar != null)
                     {
 
-                        pbar.Dispatcher.Invoke((Action)(() =>
+                        pbar.Dispatcher.Invoke(() =>
                         {
                             // maxstep stays 100 until the package is read and can become 0 for an
                             // empty package; this guard avoids dividing by zero.
@@ -294,7 +294,7 @@ namespace Draberix.Solus.MidiaIndoor
                             {
                                 pbar.Value = 0;
                             }
-                        }));
+                        });
                     }
                 };
                 // The argument is ignored. The bar's maximum is always 100 because moveProgress
@@ -303,10 +303,10 @@ namespace Draberix.Solus.MidiaIndoor
                 {
                     if (pbar != null)
                     {
-                        pbar.Dispatcher.Invoke((Action)(() =>
+                        pbar.Dispatcher.Invoke(() =>
                         {
                             pbar.Maximum = 100;
-                        }));
+                        });
                     }
                 };
                 try
@@ -327,10 +327,10 @@ namespace Draberix.Solus.MidiaIndoor
                         // The question is asked on the main window's dispatcher. Invoke blocks
                         // this worker until the user answers.
                         Global.mainInstance.Dispatcher.Invoke(
-                        (Action)(() =>
+                        () =>
                         {
                             result = System.Windows.MessageBox.Show(message, "Baixar pacote de dados", MessageBoxButton.YesNo, MessageBoxImage.Asterisk);
-                        }));
+                        });
                     }
                     if (result == MessageBoxResult.Yes)
                     {
@@ -825,7 +825,7 @@ namespace Draberix.Solus.MidiaIndoor
                                 gravouUpdateDt = Global.db.ToModify(sqlAtualizacaoDatas);
                                 setMaximum(100);
                                 Global.mainInstance.Dispatcher.Invoke(
-                                            (Action)(() =>
+                                            () =>
                                             {
                                                 // Success is silent in dialog-less mode, but a
                                                 // failure is always shown.
@@ -840,12 +840,12 @@ namespace Draberix.Solus.MidiaIndoor
                                                 {
                                                     System.Windows.MessageBox.Show("Houve uma ou mais falhas ao importar os dados.", "Atenção", MessageBoxButton.OK, MessageBoxImage.Exclamation);
                                                 }
-                                            }));
+                                            });
                             }
                             else
                             {
                                 Global.mainInstance.Dispatcher.Invoke(
-                                (Action)(() =>
+                                () =>
                                 {
                                     // A missing file is reported only when dialogs are enabled;
                                     // the silent caller learns of it only through finishedProcess.
@@ -853,19 +853,19 @@ namespace Draberix.Solus.MidiaIndoor
                                     {
                                         System.Windows.MessageBox.Show("Arquivo de carga não encontrado.", "Atenção", MessageBoxButton.OK, MessageBoxImage.Asterisk);
                                     }
-                                }));
+                                });
                             }
                         }
                         else
                         {
                             Global.mainInstance.Dispatcher.Invoke(
-                            (Action)(() =>
+                            () =>
                             {
                                 if (!carregaSemCaixaDialog)
                                 {
                                     System.Windows.MessageBox.Show("Arquivo de pacote de dados não encontrado.", "Atenção", MessageBoxButton.OK, MessageBoxImage.Asterisk);
                                 }
-                            }));
+                            });
                         }
                     }
                 }
@@ -874,11 +874,11 @@ namespace Draberix.Solus.MidiaIndoor
                     // Any exception in the worker is logged and shown as one generic message, and
                     // the tables keep whatever changes were already made.
                     Global.mainInstance.Dispatcher.Invoke(
-                (Action)(() =>
+                () =>
                 {
                     System.Windows.MessageBox.Show("Erro ao importar pacote de dados.", "Atenção", MessageBoxButton.OK, MessageBoxImage.Hand);
                     Global.logEv.Save(ex);
-                }));
+                });
                 }
                 finally
                 {

@@ -132,11 +132,11 @@ namespace Draberix.Solus.MidiaIndoor {
                     lblPRECOPROMO.FontFamily = new FontFamily(_tabela.cabecalho_texto_fonte_familia);
                     lblUNIDADE.FontFamily = new FontFamily(_tabela.cabecalho_texto_fonte_familia);
 
-                    lblCODBARRA.FontSize = (double)_tabela.cabecalho_texto_fonte_tamanho;
-                    lblDESCRICAO.FontSize = (double)_tabela.cabecalho_texto_fonte_tamanho;
-                    lblPRECO.FontSize = (double)_tabela.cabecalho_texto_fonte_tamanho;
-                    lblPRECOPROMO.FontSize = (double)_tabela.cabecalho_texto_fonte_tamanho;
-                    lblUNIDADE.FontSize = (double)_tabela.cabecalho_texto_fonte_tamanho;
+                    lblCODBARRA.FontSize = _tabela.cabecalho_texto_fonte_tamanho;
+                    lblDESCRICAO.FontSize = _tabela.cabecalho_texto_fonte_tamanho;
+                    lblPRECO.FontSize = _tabela.cabecalho_texto_fonte_tamanho;
+                    lblPRECOPROMO.FontSize = _tabela.cabecalho_texto_fonte_tamanho;
+                    lblUNIDADE.FontSize = _tabela.cabecalho_texto_fonte_tamanho;
 
                     lblCODBARRA.FontWeight = (_tabela.cabecalho_texto_fonte_negrito ? FontWeights.Bold : FontWeights.Normal);
                     lblDESCRICAO.FontWeight = (_tabela.cabecalho_texto_fonte_negrito ? FontWeights.Bold : FontWeights.Normal);
@@ -298,11 +298,11 @@ namespace Draberix.Solus.MidiaIndoor {
                     lblPRECOPROMO.FontFamily = new FontFamily(_tabela.produto_texto_fonte_familia);
                     lblUNIDADE.FontFamily = new FontFamily(_tabela.produto_texto_fonte_familia);
 
-                    lblCODBARRA.FontSize = (double)_tabela.produto_texto_fonte_tamanho;
-                    lblDESCRICAO.FontSize = (double)_tabela.produto_texto_fonte_tamanho;
-                    lblPRECO.FontSize = (double)_tabela.produto_texto_fonte_tamanho;
-                    lblPRECOPROMO.FontSize = (double)_tabela.produto_texto_fonte_tamanho;
-                    lblUNIDADE.FontSize = (double)_tabela.produto_texto_fonte_tamanho;
+                    lblCODBARRA.FontSize = _tabela.produto_texto_fonte_tamanho;
+                    lblDESCRICAO.FontSize = _tabela.produto_texto_fonte_tamanho;
+                    lblPRECO.FontSize = _tabela.produto_texto_fonte_tamanho;
+                    lblPRECOPROMO.FontSize = _tabela.produto_texto_fonte_tamanho;
+                    lblUNIDADE.FontSize = _tabela.produto_texto_fonte_tamanho;
 
                     lblCODBARRA.FontWeight = (_tabela.produto_texto_fonte_negrito ? FontWeights.Bold : FontWeights.Normal);
                     lblDESCRICAO.FontWeight = (_tabela.produto_texto_fonte_negrito ? FontWeights.Bold : FontWeights.Normal);

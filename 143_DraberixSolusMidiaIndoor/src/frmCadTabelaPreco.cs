@@ -2471,10 +2471,10 @@ namespace Draberix.Solus.MidiaIndoor
             this.rdtpTempoPaginacao.Format = System.Windows.Forms.DateTimePickerFormat.Time;
             this.rdtpTempoPaginacao.Location = new System.Drawing.Point(16, 93);
             this.rdtpTempoPaginacao.MaxDate = new System.DateTime(9998, 12, 31, 0, 0, 0, 0);
-            this.rdtpTempoPaginacao.MinDate = new System.DateTime(((long)(0)));
+            this.rdtpTempoPaginacao.MinDate = new System.DateTime(0);
             this.rdtpTempoPaginacao.Name = "rdtpTempoPaginacao";
             this.rdtpTempoPaginacao.NullableValue = new System.Nullable<System.DateTime>(new System.DateTime(2012, 9, 18, 0, 0, 0, 0));
-            this.rdtpTempoPaginacao.NullDate = new System.DateTime(((long)(0)));
+            this.rdtpTempoPaginacao.NullDate = new System.DateTime(0);
             this.rdtpTempoPaginacao.ShowCheckBox = true;
             this.rdtpTempoPaginacao.ShowUpDown = true;
             this.rdtpTempoPaginacao.Size = new System.Drawing.Size(90, 20);
@@ -2513,7 +2513,7 @@ namespace Draberix.Solus.MidiaIndoor
             this.gdvColuna.AllowUserToResizeRows = false;
             dataGridViewCellStyle1.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleLeft;
             dataGridViewCellStyle1.BackColor = System.Drawing.SystemColors.Control;
-            dataGridViewCellStyle1.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            dataGridViewCellStyle1.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             dataGridViewCellStyle1.ForeColor = System.Drawing.SystemColors.WindowText;
             dataGridViewCellStyle1.SelectionBackColor = System.Drawing.SystemColors.Highlight;
             dataGridViewCellStyle1.SelectionForeColor = System.Drawing.SystemColors.HighlightText;
@@ -2532,7 +2532,7 @@ namespace Draberix.Solus.MidiaIndoor
             this.colBtnParaBaixo});
             dataGridViewCellStyle2.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleLeft;
             dataGridViewCellStyle2.BackColor = System.Drawing.SystemColors.Window;
-            dataGridViewCellStyle2.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            dataGridViewCellStyle2.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             dataGridViewCellStyle2.ForeColor = System.Drawing.SystemColors.ControlText;
             dataGridViewCellStyle2.SelectionBackColor = System.Drawing.SystemColors.Highlight;
             dataGridViewCellStyle2.SelectionForeColor = System.Drawing.SystemColors.HighlightText;
@@ -2543,7 +2543,7 @@ namespace Draberix.Solus.MidiaIndoor
             this.gdvColuna.Name = "gdvColuna";
             dataGridViewCellStyle3.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleLeft;
             dataGridViewCellStyle3.BackColor = System.Drawing.SystemColors.Control;
-            dataGridViewCellStyle3.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            dataGridViewCellStyle3.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             dataGridViewCellStyle3.ForeColor = System.Drawing.SystemColors.WindowText;
             dataGridViewCellStyle3.SelectionBackColor = System.Drawing.SystemColors.Highlight;
             dataGridViewCellStyle3.SelectionForeColor = System.Drawing.SystemColors.HighlightText;
@@ -2687,7 +2687,7 @@ namespace Draberix.Solus.MidiaIndoor
             // 
             this.chkProdutoMostraSeparador.Cursor = System.Windows.Forms.Cursors.Hand;
             this.chkProdutoMostraSeparador.FlatStyle = System.Windows.Forms.FlatStyle.Popup;
-            this.chkProdutoMostraSeparador.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.chkProdutoMostraSeparador.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.chkProdutoMostraSeparador.Location = new System.Drawing.Point(209, 146);
             this.chkProdutoMostraSeparador.Name = "chkProdutoMostraSeparador";
             this.chkProdutoMostraSeparador.Size = new System.Drawing.Size(111, 38);
@@ -2735,7 +2735,7 @@ namespace Draberix.Solus.MidiaIndoor
             this.chkProdutoFonteSublinhado.AutoSize = true;
             this.chkProdutoFonteSublinhado.Cursor = System.Windows.Forms.Cursors.Hand;
             this.chkProdutoFonteSublinhado.FlatStyle = System.Windows.Forms.FlatStyle.Popup;
-            this.chkProdutoFonteSublinhado.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Underline, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.chkProdutoFonteSublinhado.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Underline, System.Drawing.GraphicsUnit.Point, 0);
             this.chkProdutoFonteSublinhado.Location = new System.Drawing.Point(87, 72);
             this.chkProdutoFonteSublinhado.Name = "chkProdutoFonteSublinhado";
             this.chkProdutoFonteSublinhado.Size = new System.Drawing.Size(77, 17);
@@ -2759,7 +2759,7 @@ namespace Draberix.Solus.MidiaIndoor
             this.chkProdutoFonteNegrito.AutoSize = true;
             this.chkProdutoFonteNegrito.Cursor = System.Windows.Forms.Cursors.Hand;
             this.chkProdutoFonteNegrito.FlatStyle = System.Windows.Forms.FlatStyle.Popup;
-            this.chkProdutoFonteNegrito.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.chkProdutoFonteNegrito.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
             this.chkProdutoFonteNegrito.Location = new System.Drawing.Point(16, 75);
             this.chkProdutoFonteNegrito.Name = "chkProdutoFonteNegrito";
             this.chkProdutoFonteNegrito.Size = new System.Drawing.Size(33, 17);
@@ -2781,7 +2781,7 @@ namespace Draberix.Solus.MidiaIndoor
             this.chkProdutoFonteItalico.AutoSize = true;
             this.chkProdutoFonteItalico.Cursor = System.Windows.Forms.Cursors.Hand;
             this.chkProdutoFonteItalico.FlatStyle = System.Windows.Forms.FlatStyle.Popup;
-            this.chkProdutoFonteItalico.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Italic, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.chkProdutoFonteItalico.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Italic, System.Drawing.GraphicsUnit.Point, 0);
             this.chkProdutoFonteItalico.Location = new System.Drawing.Point(16, 98);
             this.chkProdutoFonteItalico.Name = "chkProdutoFonteItalico";
             this.chkProdutoFonteItalico.Size = new System.Drawing.Size(52, 17);
@@ -3272,7 +3272,7 @@ namespace Draberix.Solus.MidiaIndoor
             // 
             this.chkCabecalhoMostraSeparador.Cursor = System.Windows.Forms.Cursors.Hand;
             this.chkCabecalhoMostraSeparador.FlatStyle = System.Windows.Forms.FlatStyle.Popup;
-            this.chkCabecalhoMostraSeparador.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.chkCabecalhoMostraSeparador.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 0);
             this.chkCabecalhoMostraSeparador.Location = new System.Drawing.Point(193, 148);
             this.chkCabecalhoMostraSeparador.Name = "chkCabecalhoMostraSeparador";
             this.chkCabecalhoMostraSeparador.Size = new System.Drawing.Size(111, 38);
@@ -3668,7 +3668,7 @@ namespace Draberix.Solus.MidiaIndoor
             this.chkCabecalhoFonteSublinhado.AutoSize = true;
             this.chkCabecalhoFonteSublinhado.Cursor = System.Windows.Forms.Cursors.Hand;
             this.chkCabecalhoFonteSublinhado.FlatStyle = System.Windows.Forms.FlatStyle.Popup;
-            this.chkCabecalhoFonteSublinhado.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Underline, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.chkCabecalhoFonteSublinhado.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Underline, System.Drawing.GraphicsUnit.Point, 0);
             this.chkCabecalhoFonteSublinhado.Location = new System.Drawing.Point(87, 72);
             this.chkCabecalhoFonteSublinhado.Name = "chkCabecalhoFonteSublinhado";
             this.chkCabecalhoFonteSublinhado.Size = new System.Drawing.Size(77, 17);
@@ -3692,7 +3692,7 @@ namespace Draberix.Solus.MidiaIndoor
             this.chkCabecalhoFonteNegrito.AutoSize = true;
             this.chkCabecalhoFonteNegrito.Cursor = System.Windows.Forms.Cursors.Hand;
             this.chkCabecalhoFonteNegrito.FlatStyle = System.Windows.Forms.FlatStyle.Popup;
-            this.chkCabecalhoFonteNegrito.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.chkCabecalhoFonteNegrito.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
             this.chkCabecalhoFonteNegrito.Location = new System.Drawing.Point(16, 75);
             this.chkCabecalhoFonteNegrito.Name = "chkCabecalhoFonteNegrito";
             this.chkCabecalhoFonteNegrito.Size = new System.Drawing.Size(33, 17);
@@ -3714,7 +3714,7 @@ namespace Draberix.Solus.MidiaIndoor
             this.chkCabecalhoFonteItalico.AutoSize = true;
             this.chkCabecalhoFonteItalico.Cursor = System.Windows.Forms.Cursors.Hand;
             this.chkCabecalhoFonteItalico.FlatStyle = System.Windows.Forms.FlatStyle.Popup;
-            this.chkCabecalhoFonteItalico.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Italic, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.chkCabecalhoFonteItalico.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Italic, System.Drawing.GraphicsUnit.Point, 0);
             this.chkCabecalhoFonteItalico.Location = new System.Drawing.Point(16, 98);
             this.chkCabecalhoFonteItalico.Name = "chkCabecalhoFonteItalico";
             this.chkCabecalhoFonteItalico.Size = new System.Drawing.Size(52, 17);

@@ -545,7 +545,7 @@ namespace Draberix.Solus.MidiaIndoor
                 auxImg.StreamSource = new FileStream(CaminhoImagem, FileMode.Open, FileAccess.Read);
                 auxImg.EndInit();
 
-                imgBackgroundImage.Source = auxImg as System.Windows.Media.ImageSource;
+                imgBackgroundImage.Source = auxImg;
 
                 // Only this flag makes ToConfirm copy the image. Cancelling the dialog sets it
                 // back to false, so the next save keeps the stored path.

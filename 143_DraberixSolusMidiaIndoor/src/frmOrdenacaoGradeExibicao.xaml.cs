@@ -105,8 +105,8 @@ namespace Draberix.Solus.MidiaIndoor
             tvOrder.UpdateLayout();
             foreach (RadTileViewItem item in tvOrder.Items)
             {
-                int numero_ordem_exibicao = (item as RadTileViewItem).Position;
-                int id_cad_grade = ConvertValue.ToInt((item as RadTileViewItem).ToolTip);
+                int numero_ordem_exibicao = item.Position;
+                int id_cad_grade = ConvertValue.ToInt(item.ToolTip);
 
                 string xUpdate = "update cad_grade set numero_ordem_exibicao = " + numero_ordem_exibicao + " where id_cad_grade = " + id_cad_grade;
                 // bCommit is overwritten on every loop pass. It only reflects the last update, and

@@ -186,7 +186,7 @@ namespace Draberix.Solus.MidiaIndoor
 
                                         // Invoke is synchronous, so the duration assigned inside
                                         // the lambda is visible to the Sleep that follows.
-                                        Zona1Imagem.Dispatcher.Invoke((Action)(() =>
+                                        Zona1Imagem.Dispatcher.Invoke(() =>
                                         {
                                             Zona1Video.UnloadedBehavior = WPFMediaKit.DirectShow.MediaPlayers.MediaState.Close;
                                             Zona1Video.VideoRenderer = WPFMediaKit.DirectShow.MediaPlayers.VideoRendererType.VideoMixingRenderer9;
@@ -204,7 +204,7 @@ namespace Draberix.Solus.MidiaIndoor
                                             tp_tempo_exib = Global.GetVideoDuration(caminhoMidia);
 
                                             Zona1Video.Play();
-                                        }));
+                                        });
 
                                         // Gives playback one second (2 x 500 ms) to start before
                                         // the video is shown and the other layers are hidden.
@@ -213,18 +213,18 @@ namespace Draberix.Solus.MidiaIndoor
                                             Thread.Sleep(500);
                                         }
 
-                                        Zona1Imagem.Dispatcher.Invoke((Action)(() =>
+                                        Zona1Imagem.Dispatcher.Invoke(() =>
                                         {
                                             Zona1Video.Visibility = System.Windows.Visibility.Visible;
                                             Zona1Imagem.Visibility = System.Windows.Visibility.Hidden;
                                             Zona1Noticia.Visibility = System.Windows.Visibility.Hidden;
-                                        }));
+                                        });
                                         break;
                                     case MidiaType.Imagem:
 
                                         ExibindoMidiaGradeZona1 = true;
 
-                                        Zona1Imagem.Dispatcher.Invoke((Action)(() =>
+                                        Zona1Imagem.Dispatcher.Invoke(() =>
                                         {
                                             // The stream is opened by name for each display and
                                             // handed to the bitmap.
@@ -248,7 +248,7 @@ namespace Draberix.Solus.MidiaIndoor
                                             Zona1Noticia.Visibility = System.Windows.Visibility.Hidden;
                                             Zona1Video.Visibility = System.Windows.Visibility.Hidden;
                                             Zona1Imagem.Visibility = System.Windows.Visibility.Visible;
-                                        }));
+                                        });
                                         break;
                                 }
 
@@ -274,12 +274,12 @@ namespace Draberix.Solus.MidiaIndoor
                             // applied on the UI thread.
                             SetarConfiguracaoGradeNoticiaZona1(not);
 
-                            Zona1Noticia.Dispatcher.Invoke((Action)(() =>
+                            Zona1Noticia.Dispatcher.Invoke(() =>
                             {
                                 Zona1Noticia.Visibility = System.Windows.Visibility.Visible;
                                 Zona1Video.Visibility = System.Windows.Visibility.Hidden;
                                 Zona1Imagem.Visibility = System.Windows.Visibility.Hidden;
-                            }));
+                            });
 
                             // The news stays up for its scheduled tempo_exibicao.
                             Thread.Sleep(tp_tempo_exib);
@@ -470,7 +470,7 @@ namespace Draberix.Solus.MidiaIndoor
                                 switch (tipo)
                                 {
                                     case MidiaType.Video:
-                                        Zona2Imagem.Dispatcher.Invoke((Action)(() =>
+                                        Zona2Imagem.Dispatcher.Invoke(() =>
                                         {
                                             Zona2Video.UnloadedBehavior = WPFMediaKit.DirectShow.MediaPlayers.MediaState.Close;
                                             Zona2Video.VideoRenderer = WPFMediaKit.DirectShow.MediaPlayers.VideoRendererType.VideoMixingRenderer9;
@@ -486,7 +486,7 @@ namespace Draberix.Solus.MidiaIndoor
                                             tp_tempo_exib = Global.GetVideoDuration(caminhoMidia);
 
                                             Zona2Video.Play();
-                                        }));
+                                        });
 
                                         // One second of start-up (2 x 500 ms) before the video is
                                         // revealed.
@@ -495,16 +495,16 @@ namespace Draberix.Solus.MidiaIndoor
                                             Thread.Sleep(500);
                                         }
 
-                                        Zona2Video.Dispatcher.Invoke((Action)(() =>
+                                        Zona2Video.Dispatcher.Invoke(() =>
                                         {
                                             Zona2Video.Visibility = System.Windows.Visibility.Visible;
                                             Zona2Imagem.Visibility = System.Windows.Visibility.Hidden;
                                             Zona2Noticia.Visibility = System.Windows.Visibility.Hidden;
-                                        }));
+                                        });
 
                                         break;
                                     case MidiaType.Imagem:
-                                        Zona2Imagem.Dispatcher.Invoke((Action)(() =>
+                                        Zona2Imagem.Dispatcher.Invoke(() =>
                                         {
                                             BitmapImage _bitmapImage = new BitmapImage();
                                             using (FileStream _stream = new FileStream(caminhoMidia, FileMode.Open, FileAccess.Read))
@@ -524,7 +524,7 @@ namespace Draberix.Solus.MidiaIndoor
                                             Zona2Noticia.Visibility = System.Windows.Visibility.Hidden;
                                             Zona2Video.Visibility = System.Windows.Visibility.Hidden;
                                             Zona2Imagem.Visibility = System.Windows.Visibility.Visible;
-                                        }));
+                                        });
                                         break;
                                 }
 
@@ -545,12 +545,12 @@ namespace Draberix.Solus.MidiaIndoor
                             // feed.
                             SetarConfiguracaoGradeNoticiaZona2(not);
 
-                            Zona2Noticia.Dispatcher.Invoke((Action)(() =>
+                            Zona2Noticia.Dispatcher.Invoke(() =>
                             {
                                 Zona2Noticia.Visibility = System.Windows.Visibility.Visible;
                                 Zona2Video.Visibility = System.Windows.Visibility.Hidden;
                                 Zona2Imagem.Visibility = System.Windows.Visibility.Hidden;
-                            }));
+                            });
 
                             // News duration comes only from tempo_exibicao.
                             Thread.Sleep(tp_tempo_exib);
@@ -722,7 +722,7 @@ namespace Draberix.Solus.MidiaIndoor
                                 {
                                     case MidiaType.Video:
 
-                                        Zona3Imagem.Dispatcher.Invoke((Action)(() =>
+                                        Zona3Imagem.Dispatcher.Invoke(() =>
                                         {
                                             Zona3Video.UnloadedBehavior = WPFMediaKit.DirectShow.MediaPlayers.MediaState.Close;
                                             Zona3Video.VideoRenderer = WPFMediaKit.DirectShow.MediaPlayers.VideoRendererType.VideoMixingRenderer9;
@@ -738,7 +738,7 @@ namespace Draberix.Solus.MidiaIndoor
                                             tp_tempo_exib = Global.GetVideoDuration(caminhoMidia);
 
                                             Zona3Video.Play();
-                                        }));
+                                        });
 
                                         // One-second start-up delay before the video is revealed.
                                         for (byte i = 0; i < 2; i++)
@@ -746,16 +746,16 @@ namespace Draberix.Solus.MidiaIndoor
                                             Thread.Sleep(500);
                                         }
 
-                                        Zona3Video.Dispatcher.Invoke((Action)(() =>
+                                        Zona3Video.Dispatcher.Invoke(() =>
                                         {
                                             Zona3Video.Visibility = System.Windows.Visibility.Visible;
                                             Zona3Imagem.Visibility = System.Windows.Visibility.Hidden;
                                             Zona3Noticia.Visibility = System.Windows.Visibility.Hidden;
-                                        }));
+                                        });
 
                                         break;
                                     case MidiaType.Imagem:
-                                        Zona3Imagem.Dispatcher.Invoke((Action)(() =>
+                                        Zona3Imagem.Dispatcher.Invoke(() =>
                                         {
                                             BitmapImage _bitmapImage = new BitmapImage();
                                             using (FileStream _stream = new FileStream(caminhoMidia, FileMode.Open, FileAccess.Read))
@@ -775,7 +775,7 @@ namespace Draberix.Solus.MidiaIndoor
                                             Zona3Noticia.Visibility = System.Windows.Visibility.Hidden;
                                             Zona3Video.Visibility = System.Windows.Visibility.Hidden;
                                             Zona3Imagem.Visibility = System.Windows.Visibility.Visible;
-                                        }));
+                                        });
                                         break;
                                 }
 
@@ -794,12 +794,12 @@ namespace Draberix.Solus.MidiaIndoor
                         {
                             SetarConfiguracaoGradeNoticiaZona3(not);
 
-                            Zona3Noticia.Dispatcher.Invoke((Action)(() =>
+                            Zona3Noticia.Dispatcher.Invoke(() =>
                             {
                                 Zona3Noticia.Visibility = System.Windows.Visibility.Visible;
                                 Zona3Video.Visibility = System.Windows.Visibility.Hidden;
                                 Zona3Imagem.Visibility = System.Windows.Visibility.Hidden;
-                            }));
+                            });
 
                             // The news stays up for tempo_exibicao.
                             Thread.Sleep(tp_tempo_exib);
@@ -1231,7 +1231,7 @@ namespace Draberix.Solus.MidiaIndoor
 
                 // Styling happens in one synchronous dispatcher call. For RSS, content is still
                 // empty here, so the label stays blank until the feed thread writes it.
-                this.Zona1Noticia.Dispatcher.Invoke((Action)(() =>
+                this.Zona1Noticia.Dispatcher.Invoke(() =>
                 {
                     lblZona1Noticia.Text = string.Empty;
 
@@ -1285,7 +1285,7 @@ namespace Draberix.Solus.MidiaIndoor
 
                     // For stored news this is the description, and for RSS it is still empty.
                     lblZona1Noticia.Text = content;
-                }));
+                });
             }
             catch (Exception e)
             {
@@ -1346,7 +1346,7 @@ namespace Draberix.Solus.MidiaIndoor
 
                 // Synchronous Invoke. content is empty here for RSS, so the label waits for the
                 // feed thread.
-                this.Zona2Noticia.Dispatcher.Invoke((Action)(() =>
+                this.Zona2Noticia.Dispatcher.Invoke(() =>
                 {
                     lblZona2Noticia.Text = string.Empty;
 
@@ -1396,7 +1396,7 @@ namespace Draberix.Solus.MidiaIndoor
 
 
                     lblZona2Noticia.Text = content;
-                }));
+                });
             }
             catch (Exception e)
             {
@@ -1454,7 +1454,7 @@ namespace Draberix.Solus.MidiaIndoor
                 }
 
                 // For RSS, content is empty at this point, and the feed thread fills the label.
-                this.Zona3Noticia.Dispatcher.Invoke((Action)(() =>
+                this.Zona3Noticia.Dispatcher.Invoke(() =>
                 {
                     lblZona3Noticia.Text = string.Empty;
 
@@ -1505,7 +1505,7 @@ namespace Draberix.Solus.MidiaIndoor
 
 
                     lblZona3Noticia.Text = content;
-                }));
+                });
             }
             catch (Exception e)
             {
@@ -1563,7 +1563,7 @@ namespace Draberix.Solus.MidiaIndoor
                 }
 
                 // For RSS, content is empty here, and the feed thread supplies the text.
-                this.Zona4Noticia.Dispatcher.Invoke((Action)(() =>
+                this.Zona4Noticia.Dispatcher.Invoke(() =>
                 {
                     lblZona4Noticia.Text = string.Empty;
 
@@ -1614,7 +1614,7 @@ namespace Draberix.Solus.MidiaIndoor
 
 
                     lblZona4Noticia.Text = content;
-                }));
+                });
             }
             catch (Exception e)
             {

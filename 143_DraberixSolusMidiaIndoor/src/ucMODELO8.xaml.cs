@@ -203,7 +203,7 @@ namespace Draberix.Solus.MidiaIndoor
                                             // Dispatcher.Invoke is synchronous, so every property
                                             // below has been set and Play has been called before
                                             // this worker thread moves on.
-                                            Zona1Imagem.Dispatcher.Invoke((Action)(() =>
+                                            Zona1Imagem.Dispatcher.Invoke(() =>
                                             {
                                                 // UnloadedBehavior Close releases the DirectShow
                                                 // graph if the element leaves the tree. Manual
@@ -227,7 +227,7 @@ namespace Draberix.Solus.MidiaIndoor
                                                 // video rather than the configured time.
                                                 tp_tempo_exib = Global.GetVideoDuration(caminhoMidia);
                                                 Zona1Video.Play();
-                                            }));
+                                            });
 
                                             // Two 500 ms sleeps, about 1 second in total, give the
                                             // player time to start before the video is revealed.
@@ -243,19 +243,19 @@ namespace Draberix.Solus.MidiaIndoor
                                             // Only now is the video shown and the other two layers
                                             // hidden, so the zone changes in one step on the UI
                                             // thread.
-                                            Zona1Imagem.Dispatcher.Invoke((Action)(() =>
+                                            Zona1Imagem.Dispatcher.Invoke(() =>
                                             {
                                                 Zona1Video.Visibility = Visibility.Visible;
                                                 Zona1Imagem.Visibility = Visibility.Hidden;
                                                 Zona1Noticia.Visibility = Visibility.Hidden;
-                                            }));
+                                            });
                                         }
                                         break;
                                     case MidiaType.Imagem:
                                         {
                                             this.ExibindoMidiaGradeZona1 = true;
 
-                                            Zona1Imagem.Dispatcher.Invoke((Action)(() =>
+                                            Zona1Imagem.Dispatcher.Invoke(() =>
                                             {
                                                 BitmapImage src = new BitmapImage();
                                                 src.BeginInit();
@@ -280,7 +280,7 @@ namespace Draberix.Solus.MidiaIndoor
                                                 Zona1Noticia.Visibility = Visibility.Hidden;
                                                 Zona1Video.Visibility = Visibility.Hidden;
                                                 Zona1Imagem.Visibility = Visibility.Visible;
-                                            }));
+                                            });
                                         }
                                         break;
                                 }
@@ -308,12 +308,12 @@ namespace Draberix.Solus.MidiaIndoor
                             // it.
                             SetarConfiguracaoGradeNoticiaZona1(noticia_grade);
 
-                            Zona1Noticia.Dispatcher.Invoke((Action)(() =>
+                            Zona1Noticia.Dispatcher.Invoke(() =>
                             {
                                 Zona1Noticia.Visibility = Visibility.Visible;
                                 Zona1Video.Visibility = Visibility.Hidden;
                                 Zona1Imagem.Visibility = Visibility.Hidden;
-                            }));
+                            });
 
                             // News is held for its configured time. A time of zero passes straight
                             // through.
@@ -482,7 +482,7 @@ namespace Draberix.Solus.MidiaIndoor
                                 {
                                     case MidiaType.Video:
                                         {
-                                            Zona2Imagem.Dispatcher.Invoke((Action)(() =>
+                                            Zona2Imagem.Dispatcher.Invoke(() =>
                                             {
                                                 Zona2Video.UnloadedBehavior = WPFMediaKit.DirectShow.MediaPlayers.MediaState.Close;
                                                 Zona2Video.VideoRenderer = VideoRendererType.VideoMixingRenderer9;
@@ -496,7 +496,7 @@ namespace Draberix.Solus.MidiaIndoor
                                                 // time, exactly as in zone 1.
                                                 tp_tempo_exib = Global.GetVideoDuration(caminhoMidia);
                                                 Zona2Video.Play();
-                                            }));
+                                            });
 
                                             // Wait about 1 s for playback to start before the
                                             // video is revealed.
@@ -507,17 +507,17 @@ namespace Draberix.Solus.MidiaIndoor
                                                 Thread.Sleep(500);
                                             }
 
-                                            Zona2Video.Dispatcher.Invoke((Action)(() =>
+                                            Zona2Video.Dispatcher.Invoke(() =>
                                             {
                                                 Zona2Video.Visibility = Visibility.Visible;
                                                 Zona2Imagem.Visibility = Visibility.Hidden;
                                                 Zona2Noticia.Visibility = Visibility.Hidden;
-                                            }));
+                                            });
                                         }
                                         break;
                                     case MidiaType.Imagem:
                                         {
-                                            Zona2Imagem.Dispatcher.Invoke((Action)(() =>
+                                            Zona2Imagem.Dispatcher.Invoke(() =>
                                             {
                                                 BitmapImage src = new BitmapImage();
                                                 src.BeginInit();
@@ -537,7 +537,7 @@ namespace Draberix.Solus.MidiaIndoor
                                                 Zona2Noticia.Visibility = Visibility.Hidden;
                                                 Zona2Video.Visibility = Visibility.Hidden;
                                                 Zona2Imagem.Visibility = Visibility.Visible;
-                                            }));
+                                            });
                                         }
                                         break;
                                 }
@@ -555,12 +555,12 @@ namespace Draberix.Solus.MidiaIndoor
                         {
                             SetarConfiguracaoGradeNoticiaZona2(noticia_grade);
 
-                            Zona2Noticia.Dispatcher.Invoke((Action)(() =>
+                            Zona2Noticia.Dispatcher.Invoke(() =>
                             {
                                 Zona2Noticia.Visibility = Visibility.Visible;
                                 Zona2Video.Visibility = Visibility.Hidden;
                                 Zona2Imagem.Visibility = Visibility.Hidden;
-                            }));
+                            });
 
                             Thread.Sleep(tp_tempo_exib);
                         }
@@ -700,7 +700,7 @@ namespace Draberix.Solus.MidiaIndoor
                                 {
                                     case MidiaType.Video:
                                         {
-                                            Zona3Imagem.Dispatcher.Invoke((Action)(() =>
+                                            Zona3Imagem.Dispatcher.Invoke(() =>
                                             {
                                                 Zona3Video.UnloadedBehavior = WPFMediaKit.DirectShow.MediaPlayers.MediaState.Close;
                                                 Zona3Video.VideoRenderer = VideoRendererType.VideoMixingRenderer9;
@@ -714,7 +714,7 @@ namespace Draberix.Solus.MidiaIndoor
                                                 // time.
                                                 tp_tempo_exib = Global.GetVideoDuration(caminhoMidia);
                                                 Zona3Video.Play();
-                                            }));
+                                            });
 
                                             // Wait about 1 s for playback to start before the
                                             // video is revealed.
@@ -725,17 +725,17 @@ namespace Draberix.Solus.MidiaIndoor
                                                 Thread.Sleep(500);
                                             }
 
-                                            Zona3Video.Dispatcher.Invoke((Action)(() =>
+                                            Zona3Video.Dispatcher.Invoke(() =>
                                             {
                                                 Zona3Video.Visibility = Visibility.Visible;
                                                 Zona3Imagem.Visibility = Visibility.Hidden;
                                                 Zona3Noticia.Visibility = Visibility.Hidden;
-                                            }));
+                                            });
                                         }
                                         break;
                                     case MidiaType.Imagem:
                                         {
-                                            Zona3Imagem.Dispatcher.Invoke((Action)(() =>
+                                            Zona3Imagem.Dispatcher.Invoke(() =>
                                             {
                                                 BitmapImage src = new BitmapImage();
                                                 src.BeginInit();
@@ -753,7 +753,7 @@ namespace Draberix.Solus.MidiaIndoor
                                                 Zona3Noticia.Visibility = Visibility.Hidden;
                                                 Zona3Video.Visibility = Visibility.Hidden;
                                                 Zona3Imagem.Visibility = Visibility.Visible;
-                                            }));
+                                            });
                                         }
                                         break;
                                 }
@@ -770,12 +770,12 @@ namespace Draberix.Solus.MidiaIndoor
                         {
                             SetarConfiguracaoGradeNoticiaZona3(noticia_grade);
 
-                            Zona3Noticia.Dispatcher.Invoke((Action)(() =>
+                            Zona3Noticia.Dispatcher.Invoke(() =>
                             {
                                 Zona3Noticia.Visibility = Visibility.Visible;
                                 Zona3Video.Visibility = Visibility.Hidden;
                                 Zona3Imagem.Visibility = Visibility.Hidden;
-                            }));
+                            });
 
                             Thread.Sleep(tp_tempo_exib);
                         }
@@ -1158,7 +1158,7 @@ namespace Draberix.Solus.MidiaIndoor
 
                 // For RSS news, content is usually still empty when this runs, so the label stays
                 // blank until the feed thread writes its text.
-                Zona1Noticia.Dispatcher.Invoke((Action)(() =>
+                Zona1Noticia.Dispatcher.Invoke(() =>
                 {
                     lblZona1Noticia.Text = string.Empty;
 
@@ -1221,7 +1221,7 @@ namespace Draberix.Solus.MidiaIndoor
                     // The text is set last, after font and colour, so it never appears in the
                     // previous item's style.
                     lblZona1Noticia.Text = content;
-                }));
+                });
             }
             catch (Exception ex)
             {
@@ -1274,7 +1274,7 @@ namespace Draberix.Solus.MidiaIndoor
                     content = noticia.descricao;
                 }
 
-                Zona2Noticia.Dispatcher.Invoke((Action)(() =>
+                Zona2Noticia.Dispatcher.Invoke(() =>
                 {
                     lblZona2Noticia.Text = string.Empty;
 
@@ -1327,7 +1327,7 @@ namespace Draberix.Solus.MidiaIndoor
                     this.lblZona2Noticia.FontWeight = noticia.texto_fonte_negrito ? FontWeights.Bold : FontWeights.Normal;
                     this.lblZona2Noticia.FontStyle = noticia.texto_fonte_italico ? FontStyles.Italic : FontStyles.Normal;
                     lblZona2Noticia.Text = content;
-                }));
+                });
             }
             catch (Exception ex)
             {
@@ -1378,7 +1378,7 @@ namespace Draberix.Solus.MidiaIndoor
                     content = noticia.descricao;
                 }
 
-                Zona3Noticia.Dispatcher.Invoke((Action)(() =>
+                Zona3Noticia.Dispatcher.Invoke(() =>
                 {
                     lblZona3Noticia.Text = string.Empty;
 
@@ -1430,7 +1430,7 @@ namespace Draberix.Solus.MidiaIndoor
                     this.lblZona3Noticia.FontWeight = noticia.texto_fonte_negrito ? FontWeights.Bold : FontWeights.Normal;
                     this.lblZona3Noticia.FontStyle = noticia.texto_fonte_italico ? FontStyles.Italic : FontStyles.Normal;
                     lblZona3Noticia.Text = content;
-                }));
+                });
             }
             catch (Exception ex)
             {
@@ -1483,7 +1483,7 @@ namespace Draberix.Solus.MidiaIndoor
                     content = noticia.descricao;
                 }
 
-                Zona4Noticia.Dispatcher.Invoke((Action)(() =>
+                Zona4Noticia.Dispatcher.Invoke(() =>
                 {
                     lblZona4Noticia.Text = string.Empty;
 
@@ -1535,7 +1535,7 @@ namespace Draberix.Solus.MidiaIndoor
                     this.lblZona4Noticia.FontWeight = noticia.texto_fonte_negrito ? FontWeights.Bold : FontWeights.Normal;
                     this.lblZona4Noticia.FontStyle = noticia.texto_fonte_italico ? FontStyles.Italic : FontStyles.Normal;
                     lblZona4Noticia.Text = content;
-                }));
+                });
             }
             catch (Exception ex)
             {

@@ -76,7 +76,7 @@ namespace Draberix.Solus.MidiaIndoor
             Zona3.Background = SysMedia.Brushes.Transparent;
             Loaded += ucMODELO9_Loaded;
 
-            Owner = owner as Window;
+            Owner = owner;
             Grade = grade;            
         }
 

@@ -1414,7 +1414,7 @@ namespace Draberix.Beldelin.MidiaIndoor
                          if (lblZona1Noticia.Foreground is SolidColorBrush)
                          {
                              SolidColorBrush ssc = (SolidColorBrush)this.lblZona1Noticia.Foreground;
-                             LinearGradientBrush fkBrush2 = (LinearGradientBrush)FkBrusg;
+                             LinearGradientBrush fkBrush2 = FkBrusg;
                              fgBrushDeg.StartPoint = fkBrush2.StartPoint;
                              fgBrushDeg.EndPoint = fkBrush2.EndPoint;
                              this.lblZona1Noticia.Foreground = fgBrushDeg;
@@ -1422,7 +1422,7 @@ namespace Draberix.Beldelin.MidiaIndoor
                          else
                          {
                              LinearGradientBrush ssc = (LinearGradientBrush)this.lblZona1Noticia.Foreground;
-                             LinearGradientBrush fkBrush2 = (LinearGradientBrush)FkBrusg;
+                             LinearGradientBrush fkBrush2 = FkBrusg;
                              fgBrushDeg.StartPoint = fkBrush2.StartPoint;
                              fgBrushDeg.EndPoint = fkBrush2.EndPoint;
                              this.lblZona1Noticia.Foreground = fgBrushDeg;
@@ -1524,7 +1524,7 @@ namespace Draberix.Beldelin.MidiaIndoor
                                          if (lblZona2Noticia.Foreground is SolidColorBrush)
                                          {
                                              SolidColorBrush ssc = (SolidColorBrush)this.lblZona2Noticia.Foreground;
-                                             LinearGradientBrush fkBrush2 = (LinearGradientBrush)FkBrusg;
+                                             LinearGradientBrush fkBrush2 = FkBrusg;
                                              fgBrushDeg.StartPoint = fkBrush2.StartPoint;
                                              fgBrushDeg.EndPoint = fkBrush2.EndPoint;
                                              this.lblZona2Noticia.Foreground = fgBrushDeg;
@@ -1532,7 +1532,7 @@ namespace Draberix.Beldelin.MidiaIndoor
                                          else
                                          {
                                              LinearGradientBrush ssc = (LinearGradientBrush)this.lblZona2Noticia.Foreground;
-                                             LinearGradientBrush fkBrush2 = (LinearGradientBrush)FkBrusg;
+                                             LinearGradientBrush fkBrush2 = FkBrusg;
                                              fgBrushDeg.StartPoint = fkBrush2.StartPoint;
                                              fgBrushDeg.EndPoint = fkBrush2.EndPoint;
                                              this.lblZona2Noticia.Foreground = fgBrushDeg;
