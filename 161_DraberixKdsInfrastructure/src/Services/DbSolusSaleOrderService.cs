@@ -29,7 +29,7 @@ namespace Draberix.Kds.Infrastructure.Services
             if (closingMovementTimeSpan == null)
                 return 0;
             else
-                return (int)closingMovementTimeSpan.Value.Hours;
+                return closingMovementTimeSpan.Value.Hours;
         }
         /// <summary>
         /// Header, items, item notes, monitor rows and the order note are written in one
@@ -228,7 +228,7 @@ namespace Draberix.Kds.Infrastructure.Services
             {
                 id_referencia = saleOrder.Id,
                 tipo_referencia = "C",
-                obs = (string)saleOrder.Observation
+                obs = saleOrder.Observation
             }) > 0;
         }
 
