@@ -16,7 +16,7 @@ namespace DRABERIX.NFe31
 		public DbNFekcms(Draberix.Framework.Data.DatabaseConnection ndb)
 		{
 			this.db = ndb;
-			this.adb = new Draberix.Database.DatabaseConnection("S", (IDbConnection)db.DbConnection);
+			this.adb = new Draberix.Database.DatabaseConnection("S", db.DbConnection);
             this.sa = new Draberix.Sql_Assistant.SqlAssistant(adb);
 		}
 		public Draberix.Framework.Data.DatabaseConnection db { get; set; }

@@ -2333,7 +2333,7 @@ namespace DRABERIX.NFe31
             if (trib.Iss.VlrIss > 0 && trib.Iss.CodListaServicos.IsNotNullOrEmpty())
             {
                 //tentando preencher ISS
-                Imp.issAliquota = (decimal)trib.Iss.IdAliquotaIss;
+                Imp.issAliquota = trib.Iss.IdAliquotaIss;
                 Imp.issListaServicos = trib.Iss.CodListaServicos;
                 Imp.issCodigoMunicipioFatoGerador = trib.Iss.CodIbgeFatoGerador.ToInt32();
                 Imp.issCodMunIncid = trib.Iss.CodIbgeIncidenciaIss.ToInt32();
@@ -2472,7 +2472,7 @@ namespace DRABERIX.NFe31
             det.prod.vlrTotalFrete = env.Item.VlrFrete != 0 ? env.Item.VlrFrete.ToString("0.00").Replace(",", ".") : null;
             det.prod.vlrTotalSeguro = env.Item.VlrSeguro != 0 ? env.Item.VlrSeguro.ToString("0.00").Replace(",", ".") : null;
             det.prod.informacoesPedido = string.IsNullOrWhiteSpace(env.Item.NumPedidoCompra) ? null : env.Item.NumPedidoCompra;
-            det.prod.numeroItemPedido = env.Item.NumItemPedidoCompra <= 0 ? (int?)null : env.Item.NumItemPedidoCompra;
+            det.prod.numeroItemPedido = env.Item.NumItemPedidoCompra <= 0 ? null : env.Item.NumItemPedidoCompra;
             det.prod.produtoCompoeTocytaNiata = 1;//Se 0 - Não compõe o total da NFe. 
 
             // The import group is built only when a DI number is present. Every addition in the
