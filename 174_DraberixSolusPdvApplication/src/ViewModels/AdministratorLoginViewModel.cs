@@ -149,7 +149,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
         {
 			// Sets DoLoginEnable as well as returning it, so the bound enabled state stays in step
 			// with the command.
-			DoLoginEnable = !string.IsNullOrEmpty(Email) && !string.IsNullOrEmpty(Password) && _emailValidator.IsValidEmail(Email as string);
+			DoLoginEnable = !string.IsNullOrEmpty(Email) && !string.IsNullOrEmpty(Password) && _emailValidator.IsValidEmail(Email);
 			return DoLoginEnable;
         }
 

@@ -296,7 +296,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
                 if (quantityDivided > 0)
                 {
                     quantityDivided = ((double)1 * CartComboItems.Count(s => s.StepId == item.StepId));
-                    quantityDivided = quantityDivided != 0 ? ((double)1 / quantityDivided) : 1;
+                    quantityDivided = quantityDivided != 0 ? (1 / quantityDivided) : 1;
                 }
                 else
                 {

@@ -408,7 +408,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
                 }
 
                 await Task.Delay(2000);
-                var remotePackages = (await _remotePrintingService.GetDeliveryRemotePrintingPackages())?.OrderBy(n => ((Draberix.Printer.Application.Models.RemotePrintingPackage)n.Package).CreatedOn).ToList();
+                var remotePackages = (await _remotePrintingService.GetDeliveryRemotePrintingPackages())?.OrderBy(n => n.Package.CreatedOn).ToList();
 
                 // This second check also depends on ShowOrderPackageError, not on
                 // ShowRemotePrinterError.
@@ -424,7 +424,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
 
                     if (lastRemotePackage != null)
                     {
-                        NotificationErrorMessage = "Erro na impressora : " + ((Draberix.Printer.Application.Models.RemotePrintingPackage)lastRemotePackage.Package).Printer.Name;
+                        NotificationErrorMessage = "Erro na impressora : " + lastRemotePackage.Package.Printer.Name;
                     }
 
                     ShowNotificationError = true;

@@ -151,7 +151,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
             // A typed value that cannot be parsed counts as 0.
             double dTypedValue = double.TryParse(TypedValue, out dTypedValue)
                 ? Convert.ToDouble(TypedValue)
-                : (double)0;
+                : 0;
 
             IsLoading = true;
             await Task.Delay(5);

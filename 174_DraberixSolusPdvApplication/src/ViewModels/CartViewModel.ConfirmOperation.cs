@@ -769,7 +769,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
                                 else
                                 {
                                     ++this.OperationState.LastCooSale;
-                                    this.OperationState.CurrentSale.OperationOrderCode = (int?)this.OperationState.LastCooSale;
+                                    this.OperationState.CurrentSale.OperationOrderCode = OperationState.LastCooSale;
                                 }
                             }
 

@@ -230,7 +230,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
 
             // The current check is switched to the new one before items and service charges are
             // reloaded, so these steps act on the split-off check.
-            OperationState.CurrentOrderCheck = provisionalOrderCheck as OrderCheckModel;
+            OperationState.CurrentOrderCheck = provisionalOrderCheck;
 
             await FillSelectedOrderChecksItems(false, false);
             await FillServiceCharges(false);

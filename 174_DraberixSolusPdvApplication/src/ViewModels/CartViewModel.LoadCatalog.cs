@@ -104,7 +104,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
                 ProductNoteTypeObserver.Add(new ProductNoteTypeObject
                 {
                     ProductNoteType = type,
-                    Color = (int) type == 0 ? "#297DCE" : "Transparent"
+                    Color = type == 0 ? "#297DCE" : "Transparent"
                 });
 
             await Task.Delay(1);

@@ -82,8 +82,8 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
                                 OrderCheckCode = opNumbers,
                                 LimitValue = op.LimitValue,
                                 CompanyId =
-                                    (int) (OperationState.Company.SimplifiedId ??
-                                           0),
+                                     OperationState.Company.SimplifiedId ??
+                                           0,
                                 ConsumptionValue = op.ConsumptionValue,
                                 CouvertValue = op.CouvertValue,
                                 OrderRegisterConsumptionValue = op.ConsumptionValue,
