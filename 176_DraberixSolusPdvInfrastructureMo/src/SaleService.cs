@@ -159,7 +159,7 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
 
             var sale = new SaleModel
             {
-                SaleIndex = operationState.CustomerCreditInProgress ? (int)operationState.CurrentSaleCustomerCreditId + 1 : (int)operationState.CurrentSaleId + 1,
+                SaleIndex = operationState.CustomerCreditInProgress ? operationState.CurrentSaleCustomerCreditId + 1 : operationState.CurrentSaleId + 1,
                 Id = Guid.NewGuid(),
                 CompanyId = operationState.Company.SimplifiedId,
                 PointOfSaleVersion = operationState.Pos.PosVersion,
@@ -702,7 +702,7 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
 
                 var sale = new SaleModel
                 {
-                    SaleIndex = (int)operationState.CurrentSaleId + 1,
+                    SaleIndex = operationState.CurrentSaleId + 1,
                     CpfCnpj = operationState.CurrentConsumer?.CpfCnpj,
                     CustomerId = operationState.CurrentConsumer?.CustomerId,
                     IsCancelled = false,
