@@ -95,8 +95,8 @@ namespace Draberix.Solus.SRV.Host
         /// </summary>
         private void ExibirDatas()
         {
-            ((TextBox)txtDataExportacao).Text = dhExportacao.ToDateTimeOrDefault(new DateTime(1900, 1, 1)).ToString(FormatoData);
-            ((TextBox)txtDataImportacao).Text = dhImportacao.ToDateTimeOrDefault(new DateTime(1900, 1, 1)).ToString(FormatoData);
+            txtDataExportacao.Text = dhExportacao.ToDateTimeOrDefault(new DateTime(1900, 1, 1)).ToString(FormatoData);
+            txtDataImportacao.Text = dhImportacao.ToDateTimeOrDefault(new DateTime(1900, 1, 1)).ToString(FormatoData);
         }
 
         public void AtualizarDescrBarraProgresso(string descricao)
@@ -416,7 +416,7 @@ namespace Draberix.Solus.SRV.Host
                 builder.UserID = DbCon.UserName ?? string.Empty;
                 builder.Password = DbCon.UserPassword ?? string.Empty;
                 string conexao = builder.ConnectionString;
-                ((CollectionBase)_Report.Dictionary.Databases).Clear();
+                _Report.Dictionary.Databases.Clear();
                 _Report.Dictionary.Databases.Add(new StiSqlDatabase("DBSolusConnection", conexao));
                 // The data source is looked up by DataSet name, so ds.DataSetName must match a
                 // data source in the report.

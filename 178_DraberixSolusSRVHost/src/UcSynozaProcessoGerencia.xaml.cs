@@ -379,8 +379,8 @@ namespace Draberix.Solus.SRV.Host
         private void Pesquisar(bool atualizaNaoProcessados, bool atualizaProcessados, bool atualizaContadores) {
 
             try {
-                DateTime dtDe = ((string)this.txtDataEmissaoDe.Text).ToDateTime();
-                DateTime dtAte = ((string)this.txtDataEmissaoAte.Text).ToDateTime();
+                DateTime dtDe = txtDataEmissaoDe.Text.ToDateTime();
+                DateTime dtAte = txtDataEmissaoAte.Text.ToDateTime();
 
                 // Without a configured ServerFiles path nothing is listed, and the screen keeps
                 // its previous lists and counters.
@@ -450,8 +450,8 @@ namespace Draberix.Solus.SRV.Host
 
                 List<ArquivoSynozaItem> lstProc = new List<ArquivoSynozaItem>();
                 List<ArquivoSynozaItem> lstNaoProc = new List<ArquivoSynozaItem>();
-                DateTime dtDe = this.Dispatcher.Invoke(() => ((string)this.txtDataEmissaoDe.Text).ToDateTime());
-                DateTime dtAte = this.Dispatcher.Invoke(() => ((string)this.txtDataEmissaoAte.Text).ToDateTime());
+                DateTime dtDe = this.Dispatcher.Invoke(() => txtDataEmissaoDe.Text.ToDateTime());
+                DateTime dtAte = this.Dispatcher.Invoke(() => txtDataEmissaoAte.Text.ToDateTime());
 
                 var caminho = caminhoServerFiles;
                 FNC.VerificaBarraDir(ref caminho);
