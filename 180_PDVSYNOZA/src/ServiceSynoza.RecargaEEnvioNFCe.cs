@@ -340,14 +340,14 @@ namespace PDV.SYNOZA
 
 						ComputerInfo myCompInfo = new ComputerInfo();
 						ulong lngphysicalMemory = myCompInfo.TotalPhysicalMemory;
-						ulong lngphysicalMemoryKb = lngphysicalMemory / (ulong)1024;
+						ulong lngphysicalMemoryKb = lngphysicalMemory / 1024;
 						// Convert.ToInt32 takes the kilobyte figure, so it throws
 						// OverflowException once RAM exceeds int.MaxValue KB, about 2 TB.
 						memTotalHD = Convert.ToInt32(lngphysicalMemoryKb) / 1024;
 
 
 						ulong lngphysicalMemoryFree = myCompInfo.AvailablePhysicalMemory;
-						ulong lngphysicalMemoryKbFree = lngphysicalMemoryFree / (ulong)1024;
+						ulong lngphysicalMemoryKbFree = lngphysicalMemoryFree / 1024;
 						int memLivreHD = Convert.ToInt32(lngphysicalMemoryKbFree) / 1024;
 
 						// The threshold is 10% of total RAM. With 16384 MB total, the cache is
