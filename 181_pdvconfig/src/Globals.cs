@@ -34,7 +34,7 @@ namespace pdvconfig
             WinHandler = new WindowExceptionHandler();
             // No database connection is given to the handler, so logging goes to the text file set
             // above.
-            WinHandler.AddDraberixHandlerPolicies(output, (IBaseConnection)null);
+            WinHandler.AddDraberixHandlerPolicies(output, null);
             WinHandler.Settings.POLICY = "Base";
 
             Handler = WinHandler;
