@@ -268,7 +268,7 @@ namespace PDV.UI.Forms
 
                 for(int x = 0; x < GBL.listaModeloProdMontagem.Count; ++x)
                 {
-                    if ((GBL.listaModeloProdMontagem[x] as ModeloProdutoVenda).Auxiliar)
+                    if (GBL.listaModeloProdMontagem[x].Auxiliar)
                     {
                         if (!FrmMenuComanda.CmdPossuiProdGeraAux(CodComanda))
                         {
@@ -732,7 +732,7 @@ namespace PDV.UI.Forms
 
                         decimal resto = 0;
 
-                        resto = prod.produto.QtdeVenda - ((decimal)intQtde);
+                        resto = prod.produto.QtdeVenda - intQtde;
 
                         prod.produto.QtdeVenda = 1;
                         prod.produto.VlrBruto = prod.produto.VlrPrecoVenda;

@@ -38,7 +38,7 @@ namespace PDV.UI.Forms
                 string strSQL = "Select distinct venda.cod_pdv, nfce.serie from exp_pdv_venda_cf venda, exp_pdv_venda_cf_nfce nfce where venda.id_pdv_venda_cf = nfce.id_pdv_venda_cf";
                 // Any failure in the query is logged, and dsSeriesPdvs stays the empty DataSet
                 // created with the field; ContentRendered then reports it and closes.
-                this.dsSeriesPdvs = (DataSet)PDV.BL.bsPdv.dbServer.GetDataSet(strSQL);
+                this.dsSeriesPdvs = PDV.BL.bsPdv.dbServer.GetDataSet(strSQL);
             }
             catch (Exception ex)
             {
@@ -175,7 +175,7 @@ namespace PDV.UI.Forms
                 }
             }
 
-            ((TextBox)this.ucDisplayOperador.txtDisplayInput).Text = "";
+            ucDisplayOperador.txtDisplayInput.Text = "";
 
         }
 
@@ -199,9 +199,9 @@ namespace PDV.UI.Forms
                         PDV.BL.bsPdv.TECBLO.LimparLinha(2);
                         PDV.BL.bsPdv.TECBLO.ExibirTexto("Digite a serie: " + e.Text, 2, 0);
                     }
-                    ((TextBox)this.ucDisplayOperador.txtDisplayInput).Text += e.Text;
+                    ucDisplayOperador.txtDisplayInput.Text += e.Text;
                     this.ucDisplayOperador.Focus();
-                    ((TextBox)this.ucDisplayOperador.txtDisplayInput).SelectionStart = ((TextBox)this.ucDisplayOperador.txtDisplayInput).Text.Length;
+                    ucDisplayOperador.txtDisplayInput.SelectionStart = ucDisplayOperador.txtDisplayInput.Text.Length;
                     this.dtgOpcoes.SelectedIndex = -1;
                 }
             }
@@ -247,14 +247,14 @@ namespace PDV.UI.Forms
             if ((e.Key == Key.Return) || (e.Key == GBL.ConverteTeclas((short)PDV.BL.bsPdv.Teclado.CodEnter.Value)))
             {
                 // Enter on an empty input moves to the grid instead of validating.
-                if (((TextBox)this.ucDisplayOperador.txtDisplayInput).Text.Length == 0)
+                if (ucDisplayOperador.txtDisplayInput.Text.Length == 0)
                 {
                     this.FocaGrid();
                     e.Handled = true;
                 }
                 else
                 {
-                    int serie = ((TextBox)this.ucDisplayOperador.txtDisplayInput).Text.ToInt32();
+                    int serie = ucDisplayOperador.txtDisplayInput.Text.ToInt32();
 
                     if (ValidaSerie(serie))
                     {
@@ -306,7 +306,7 @@ namespace PDV.UI.Forms
                         
                     }
 
-                    ((TextBox)this.ucDisplayOperador.txtDisplayInput).Text = "";
+                    ucDisplayOperador.txtDisplayInput.Text = "";
                     // Input is cleared after either outcome so a new series can be typed.
                     this.ucDisplayOperador.Focus();
 

@@ -71,7 +71,7 @@ namespace PDV.UI.Forms
         {
             get
             {
-                return ((TextBox)this.ucDisplayOperador.txtDisplayInput).Text;
+                return ucDisplayOperador.txtDisplayInput.Text;
             }
         }
 
@@ -710,7 +710,7 @@ namespace PDV.UI.Forms
             WinFormsKey win = (WinFormsKey)val;
             long _val = (int)win;
             // With the display full, only the configured backspace code gets past this check.
-            if (((TextBox)dsp.txtDisplayInput).MaxLength == dsp.DisplayInput.Length && _val != PDV.BL.bsPdv.Teclado.CodBackspace)
+            if (dsp.txtDisplayInput.MaxLength == dsp.DisplayInput.Length && _val != PDV.BL.bsPdv.Teclado.CodBackspace)
             {
                 // display cheio: somente a tecla apagar é tratada
             }
@@ -891,9 +891,9 @@ namespace PDV.UI.Forms
             // mudou este layout para aqui pois bloquava não preencher o Display
             ucDisplayOperador.LayoutInputBarra();
             // ajustando visual das teclas da mensagem
-            txtAdicItem.Text = ConverteTeclas(bsPdv.Teclado.CodAdicionaProduto.Value).ToString().Length > 1 ? "" : ConverteTeclas((int)bsPdv.Teclado.CodAdicionaProduto.Value).ToString();
-            txtObsItem.Text = ConverteTeclas(bsPdv.Teclado.CodAdicionaObsProduto.Value).ToString().Length > 1 ? "" : ConverteTeclas((int)bsPdv.Teclado.CodAdicionaObsProduto.Value).ToString();
-            txtRemoveItem.Text = ConverteTeclas(bsPdv.Teclado.CodCancProduto.Value).ToString().Length > 1 ? "" : ConverteTeclas((int)bsPdv.Teclado.CodCancProduto.Value).ToString();
+            txtAdicItem.Text = ConverteTeclas(bsPdv.Teclado.CodAdicionaProduto.Value).ToString().Length > 1 ? "" : ConverteTeclas(bsPdv.Teclado.CodAdicionaProduto.Value).ToString();
+            txtObsItem.Text = ConverteTeclas(bsPdv.Teclado.CodAdicionaObsProduto.Value).ToString().Length > 1 ? "" : ConverteTeclas(bsPdv.Teclado.CodAdicionaObsProduto.Value).ToString();
+            txtRemoveItem.Text = ConverteTeclas(bsPdv.Teclado.CodCancProduto.Value).ToString().Length > 1 ? "" : ConverteTeclas(bsPdv.Teclado.CodCancProduto.Value).ToString();
             // carregar itens.
             CarregaItens();
             // Set last so scanner input cannot add items before CarregaItens has filled the list.

@@ -70,7 +70,7 @@ namespace PDV.UI.Forms
 
         private void SetaDisplayBL_UI(string texto)
         {
-            ((TextBox)this.ucDisplayFechComandas.txtDisplayInput).Text = texto;
+            ucDisplayFechComandas.txtDisplayInput.Text = texto;
         }
 
         private void SetaPwdBL_UI(string texto)
@@ -117,7 +117,7 @@ namespace PDV.UI.Forms
         {
             ucDisplayFechComandas.DisplayInput = codigo;
 
-            if (((TextBox)this.ucDisplayFechComandas.txtDisplayInput).Text == "" && listaComanda.Count > 0)
+            if (ucDisplayFechComandas.txtDisplayInput.Text == "" && listaComanda.Count > 0)
             {
                 AdicionaComandasMenuComanda();
                 DialogResult = true;
@@ -135,7 +135,7 @@ namespace PDV.UI.Forms
                         listValidaComanda.Add(FrmMenuComanda.codigoComanda);
                         indice++;
                         lblQtd.Content = "Total de " + nome + "s : " + indice.ToString();
-                        ((TextBox)this.ucDisplayFechComandas.txtDisplayInput).Text = "";
+                        ucDisplayFechComandas.txtDisplayInput.Text = "";
                         ucDisplayFechComandas.Focus();
                         dtGrdFechComandas.SelectedIndex = -1;
                     }
@@ -147,7 +147,7 @@ namespace PDV.UI.Forms
                 }
                 else
                 {
-                    ((TextBox)this.ucDisplayFechComandas.txtDisplayInput).Text = "";
+                    ucDisplayFechComandas.txtDisplayInput.Text = "";
                     ucDisplayFechComandas.Focus();
                     dtGrdFechComandas.SelectedIndex = -1;
                 }
@@ -160,14 +160,14 @@ namespace PDV.UI.Forms
         public void AdicionaComandas()
         {
             bool Valida = false;
-            FrmMenuComanda.codigoComanda = ((TextBox)this.ucDisplayFechComandas.txtDisplayInput).Text.ToInt32();
+            FrmMenuComanda.codigoComanda = ucDisplayFechComandas.txtDisplayInput.Text.ToInt32();
             if (FrmMenuComanda.ValidarComanda())
             {
                 if (FrmMenuComanda.ComandaEmPagamentoParcial(FrmMenuComanda.codigoComanda))
                 {
                     Valida = true;
                     bsPdv.ExibirTelaMsg(bsPdv.MSG_TITULO_PDV, new List<string> { nome + " em pagamento parcial!" });
-                    ((TextBox)this.ucDisplayFechComandas.txtDisplayInput).Text = "";
+                    ucDisplayFechComandas.txtDisplayInput.Text = "";
                     ucDisplayFechComandas.Focus();
                 }
                 else
@@ -180,14 +180,14 @@ namespace PDV.UI.Forms
                         {
                             Valida = true;
                             bsPdv.ExibirTelaMsg(bsPdv.MSG_TITULO_PDV, new List<string> { nome + " já inserida!" });
-                            ((TextBox)this.ucDisplayFechComandas.txtDisplayInput).Text = "";
+                            ucDisplayFechComandas.txtDisplayInput.Text = "";
                             ucDisplayFechComandas.Focus();
                         }
                         else if (bsPdv.VendaPdv.CodComanda.Contains(FrmMenuComanda.codigoComanda))
                         {
                             Valida = true;
                             bsPdv.ExibirTelaMsg(bsPdv.MSG_TITULO_PDV, new List<string> { nome + " em cobrança!" });
-                            ((TextBox)this.ucDisplayFechComandas.txtDisplayInput).Text = "";
+                            ucDisplayFechComandas.txtDisplayInput.Text = "";
                             ucDisplayFechComandas.Focus();
                         }
                     }
@@ -199,7 +199,7 @@ namespace PDV.UI.Forms
                             listValidaComanda.Add(FrmMenuComanda.codigoComanda);
                             indice++;
                             lblQtd.Content = "Total de " + nome + "s : " + indice.ToString();
-                            ((TextBox)this.ucDisplayFechComandas.txtDisplayInput).Text = "";
+                            ucDisplayFechComandas.txtDisplayInput.Text = "";
                             ucDisplayFechComandas.Focus();
                         }
                     }
@@ -207,7 +207,7 @@ namespace PDV.UI.Forms
             }
             else
             {
-                ((TextBox)this.ucDisplayFechComandas.txtDisplayInput).Text = "";
+                ucDisplayFechComandas.txtDisplayInput.Text = "";
                 ucDisplayFechComandas.Focus();
             }
         }
@@ -488,7 +488,7 @@ namespace PDV.UI.Forms
                                     }
                                     else
                                     {
-                                        ((TextBox)ucDisplayFechComandas.txtDisplayInput).Text = "";
+                                        ucDisplayFechComandas.txtDisplayInput.Text = "";
                                         return false;
                                     }
                                 }
@@ -504,7 +504,7 @@ namespace PDV.UI.Forms
                         else
                         {
                             bsPdv.ExibirTelaMsg("Atenção ", new List<string> { this.nome + " '" + codComanda.ToString() + "' sem itens." });
-                            ((TextBox)ucDisplayFechComandas.txtDisplayInput).Text = "";
+                            ucDisplayFechComandas.txtDisplayInput.Text = "";
                             ucDisplayFechComandas.Focus();
                             return false;
                         }
@@ -523,7 +523,7 @@ namespace PDV.UI.Forms
                     // Any status other than 1 or 3 is reported as closed, and the input is
                     // cleared.
                     bsPdv.ExibirTelaMsg(bsPdv.MSG_TITULO_PDV, new List<string> { this.nome + " \n fechada." });
-                    ((TextBox)ucDisplayFechComandas.txtDisplayInput).Text = "";
+                    ucDisplayFechComandas.txtDisplayInput.Text = "";
                     return false;
                 }
             }
@@ -668,7 +668,7 @@ namespace PDV.UI.Forms
                 codLeitor = false;
                 // Enter on empty input with at least one tab listed confirms the batch. Enter with
                 // input adds that tab.
-                if (((TextBox)this.ucDisplayFechComandas.txtDisplayInput).Text == "" && listaComanda.Count > 0)
+                if (ucDisplayFechComandas.txtDisplayInput.Text == "" && listaComanda.Count > 0)
                 {
                     AdicionaComandasMenuComanda();
                     DialogResult = true;
@@ -684,7 +684,7 @@ namespace PDV.UI.Forms
                         if (!codLeitor)
                             GBL.ExibirDigito(ucDisplayFechComandas, e, true, bsPdv.SYS_NUM_DEC_QTDE);
                     }
-                    if (((TextBox)this.ucDisplayFechComandas.txtDisplayInput).Text != "")
+                    if (ucDisplayFechComandas.txtDisplayInput.Text != "")
                         AdicionaComandas();
                 }
                 e.Handled = true;
@@ -722,9 +722,9 @@ namespace PDV.UI.Forms
                     }
                     else
                     {
-                        ((TextBox)this.ucDisplayFechComandas.txtDisplayInput).Text = "";
+                        ucDisplayFechComandas.txtDisplayInput.Text = "";
                         ucDisplayFechComandas.Focus();
-                        ((TextBox)this.ucDisplayFechComandas.txtDisplayInput).SelectAll();
+                        ucDisplayFechComandas.txtDisplayInput.SelectAll();
                         if (bsPdv.Pdv.UsaTecladoReduzido)
                             bsPdv.TECBLO.ExibirTexto("");
                     }
@@ -844,7 +844,7 @@ namespace PDV.UI.Forms
                 // removing anything.
                 dtGrdFechComandas.SelectedIndex = -1;
                 ucDisplayFechComandas.Focus();
-                ((TextBox)this.ucDisplayFechComandas.txtDisplayInput).SelectAll();
+                ucDisplayFechComandas.txtDisplayInput.SelectAll();
                 e.Handled = true;
             }
             else if (e.Key == Key.Tab)

@@ -68,10 +68,10 @@ namespace PDV.UI.Forms
                     time.Start();
                     while (time.Enabled)
                     {
-                        this.Dispatcher.BeginInvoke((Action)(() =>
+                        this.Dispatcher.BeginInvoke(() =>
                         {
                             txtMensagem.Text = msg + "\n Processando... " + time.Interval.ToString();
-                        }));
+                        });
                         Thread.Sleep(1000);
 
 
@@ -84,7 +84,7 @@ namespace PDV.UI.Forms
                             ThreadAguarde.Interrupt();
                             // Cleared first so the Closing handler does not cancel this close.
                             PermiteSair = false;
-                            this.Dispatcher.BeginInvoke((Action)(() => this.Close()));
+                            this.Dispatcher.BeginInvoke(() => this.Close());
                             break;
                         }
                     }

@@ -54,7 +54,7 @@ namespace PDV.UI.Forms
                         // This runs off the UI thread, so the text update must go through the
                         // Dispatcher.
                         this.Dispatcher.BeginInvoke(
-                            (Action)(() => { txtMensagem.Text = msg + "\n Processando... " + time.Interval.ToString(); }));
+                            () => { txtMensagem.Text = msg + "\n Processando... " + time.Interval.ToString(); });
                         System.Threading.Thread.Sleep(1000);
                         if (time.Interval > 1)
                         {
@@ -65,7 +65,7 @@ namespace PDV.UI.Forms
                             ThreadAguarde.Interrupt();
                             // Must be cleared before Close, otherwise Closing cancels the close.
                             PermiteSair = false;
-                            this.Dispatcher.BeginInvoke((Action)(() => { Close(); }));
+                            this.Dispatcher.BeginInvoke(() => { Close(); });
                             break;
                         }
                     }

@@ -81,7 +81,7 @@ namespace PDV.UI.Forms
                 listaCheques.Add(parc.MdCheque);
                 // The sum adds the raw values. Rounding applies only when the totals are formatted
                 // for display.
-                vlrFInanciadoParcelasRecebe += (decimal)parc.MdCheque.Valor;
+                vlrFInanciadoParcelasRecebe += parc.MdCheque.Valor;
             }
 
             Tabela = listaCheques.ConvertTo<DataTable>();

@@ -248,7 +248,7 @@ namespace PDV.UI.Forms
             if (e.Key == System.Windows.Input.Key.Tab)
             {
                 FocarGrid();
-                ((TextBox)ucDisplayOperador.txtNumberInput).Text = "";
+                ucDisplayOperador.txtNumberInput.Text = "";
                 e.Handled = true;
 
             }
@@ -261,7 +261,7 @@ namespace PDV.UI.Forms
                 if (string.IsNullOrEmpty(ucDisplayOperador.DisplayInput))
                 {
                     FocarGrid();
-                    ((TextBox)ucDisplayOperador.txtNumberInput).Text = "";
+                    ucDisplayOperador.txtNumberInput.Text = "";
                     e.Handled = true;
                 }
                 else

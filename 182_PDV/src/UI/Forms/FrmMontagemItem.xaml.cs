@@ -127,7 +127,7 @@ namespace PDV.UI.Forms
 
         {
 
-            ((TextBox)this.ucDisplayMontaItem.txtDisplayInput).Text = texto;
+            ucDisplayMontaItem.txtDisplayInput.Text = texto;
 
         }
 
@@ -203,7 +203,7 @@ namespace PDV.UI.Forms
 
             // An empty read with at least one part confirms the assembly. Setting DialogResult
             // closes the dialog, and the caller then reads the split list.
-            if (((TextBox)this.ucDisplayMontaItem.txtDisplayInput).Text == "" && this.ListaModeloProdutoVenda.Count>0) 
+            if (ucDisplayMontaItem.txtDisplayInput.Text == "" && this.ListaModeloProdutoVenda.Count>0) 
 
             {
 
@@ -225,7 +225,7 @@ namespace PDV.UI.Forms
 
 
 
-                if (((TextBox)this.ucDisplayMontaItem.txtDisplayInput).Text != "")
+                if (ucDisplayMontaItem.txtDisplayInput.Text != "")
 
                     IdentificaProduto(auxiliar, (this.ListaModeloProdutoVenda.Count < 1));
 
@@ -579,7 +579,7 @@ namespace PDV.UI.Forms
 
 
 
-                            " WHERE " + sqlAuxiliar + "( COD_BARRA = UPPER('" + ((TextBox)this.ucDisplayMontaItem.txtDisplayInput).Text.ToUpper().Replace("'", "''") + "') OR COD_BARRA = LOWER ('" + ((TextBox)this.ucDisplayMontaItem.txtDisplayInput).Text.ToLower().Replace("'", "''") + "') ) ORDER BY " +
+                            " WHERE " + sqlAuxiliar + "( COD_BARRA = UPPER('" + ucDisplayMontaItem.txtDisplayInput.Text.ToUpper().Replace("'", "''") + "') OR COD_BARRA = LOWER ('" + ucDisplayMontaItem.txtDisplayInput.Text.ToLower().Replace("'", "''") + "') ) ORDER BY " +
 
                             " COD_BARRA";
 
@@ -622,7 +622,7 @@ namespace PDV.UI.Forms
 
                 // An empty input keeps the barcode set earlier, for example by the product search.
                 // Otherwise the typed or scanned code is used.
-                if (((TextBox)this.ucDisplayMontaItem.txtDisplayInput).Text == "")
+                if (ucDisplayMontaItem.txtDisplayInput.Text == "")
 
                 {
 
@@ -650,7 +650,7 @@ namespace PDV.UI.Forms
 
                         GBL.ExibirTelaMsg("Montagem de item", "O produto " + CodigoBarra, " não foi encontrado");
 
-                        ((TextBox)this.ucDisplayMontaItem.txtDisplayInput).Text = "";
+                        ucDisplayMontaItem.txtDisplayInput.Text = "";
 
                         this.ucDisplayMontaItem.Focus();
 
@@ -828,7 +828,7 @@ namespace PDV.UI.Forms
 
                     GBL.ExibirTelaMsg("Montagem de item", new List<String>() { CodigoBarra + "\n Produto não encontrado." });
 
-                    ((TextBox)this.ucDisplayMontaItem.txtDisplayInput).Text = "";
+                    ucDisplayMontaItem.txtDisplayInput.Text = "";
 
                     this.ucDisplayMontaItem.Focus();
 
@@ -996,7 +996,7 @@ namespace PDV.UI.Forms
 
                 // Enter with an empty input and at least one part finishes the assembly. With text
                 // in the input, Enter looks up the product instead.
-                if (((TextBox)this.ucDisplayMontaItem.txtDisplayInput).Text == "" && this.ListaModeloProdutoVenda.Count > 0)
+                if (ucDisplayMontaItem.txtDisplayInput.Text == "" && this.ListaModeloProdutoVenda.Count > 0)
 
                 {
 
@@ -1024,7 +1024,7 @@ namespace PDV.UI.Forms
                     // accepts.
                     auxiliar = this.ListaModeloProdutoVenda.Count > 0 ? this.ListaModeloProdutoVenda[0].Auxiliar : false;
 
-                    if (((TextBox)this.ucDisplayMontaItem.txtDisplayInput).Text != "")
+                    if (ucDisplayMontaItem.txtDisplayInput.Text != "")
 
                         IdentificaProduto(auxiliar, (this.ListaModeloProdutoVenda.Count < 1));
 
@@ -1058,7 +1058,7 @@ namespace PDV.UI.Forms
 
                     this.CodigoBarra = frm.ProdutoPesquisa.CodBarra;
 
-                    ((TextBox)this.ucDisplayMontaItem.txtDisplayInput).Text = this.CodigoBarra;
+                    ucDisplayMontaItem.txtDisplayInput.Text = this.CodigoBarra;
 
                     IdentificaProduto(auxiliar, (this.ListaModeloProdutoVenda.Count < 1));
 

@@ -31,7 +31,7 @@ namespace PDV.UI.Forms
             // fonte is the column width used to centre the titles. fontelarga is true exactly when
             // the small font value is 55 or more.
             bool fontelarga = (bsPdv.DUALBLO.It_ecnf.Configuracao.FontePequena < 55) ? false : true; ;
-            int fonte = (bsPdv.DUALBLO.It_ecnf.Configuracao.FontePequena < 55) ? (int)bsPdv.DUALBLO.It_ecnf.Configuracao.FonteNormal : (int)bsPdv.DUALBLO.It_ecnf.Configuracao.FontePequena;
+            int fonte = (bsPdv.DUALBLO.It_ecnf.Configuracao.FontePequena < 55) ? bsPdv.DUALBLO.It_ecnf.Configuracao.FonteNormal : bsPdv.DUALBLO.It_ecnf.Configuracao.FontePequena;
             // The label column plus the value column give the line width: 44+13=57 by default and
             // 24+8=32 for a 32-column font.
             int divSpc1 = 44;

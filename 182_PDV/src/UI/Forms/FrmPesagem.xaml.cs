@@ -204,7 +204,7 @@ namespace PDV.UI.Forms
 
         private void SetaDisplayBL_UI(string texto)
         {
-            ((TextBox)ucDisplayPedeValor.txtDisplayInput).Text = texto;
+            ucDisplayPedeValor.txtDisplayInput.Text = texto;
         }
 
         private void SetaPwdBL_UI(string texto)
@@ -230,7 +230,7 @@ namespace PDV.UI.Forms
         private void Iniciar_UI()
         {
             Owner = GBL.GetOwnerWindow(this);
-            ((TextBox)ucDisplayPedeValor.txtDisplayInput).IsReadOnly = true;
+            ucDisplayPedeValor.txtDisplayInput.IsReadOnly = true;
             txtDescricao.Text = "";
             txtPrecoVenda.Text = "";
             SetaDisplayTL_UI("Peso:");

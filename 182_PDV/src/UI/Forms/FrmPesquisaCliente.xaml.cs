@@ -465,7 +465,7 @@ namespace PDV.UI.Forms
                     }
                     else
                     {
-                        if (!char.IsNumber((string)(keyConverter.ConvertTo(e.Key, typeof(string)) as string), 0))
+                        if (!char.IsNumber(keyConverter.ConvertTo(e.Key, typeof(string)) as string, 0))
                         {
                             e.Handled = true;
                         }

@@ -123,14 +123,14 @@ namespace PDV.UI.Forms
                     txtObs.Text = oProdSel.Obs;
                     // The keyboard display line is description (30) + value (10) = 40 columns;
                     // GT55TEC uses 20 + 10 = 30.
-                    string Descricao = oProdSel.DescricaoPDV.Align(Draberix.Framework.Core.HorizontalAlignment.Left, (int)30);
-                    string Valor = totalString.Align(Draberix.Framework.Core.HorizontalAlignment.Right, (int)10);
+                    string Descricao = oProdSel.DescricaoPDV.Align(Draberix.Framework.Core.HorizontalAlignment.Left, 30);
+                    string Valor = totalString.Align(Draberix.Framework.Core.HorizontalAlignment.Right, 10);
                     if (bsPdv.Pdv.UsaTecladoReduzido)
                     {
                         if (bsPdv.TECBLO.It_teclado.Equals("GT55TEC"))
                         {
-                            Descricao = oProdSel.DescricaoPDV.Align(Draberix.Framework.Core.HorizontalAlignment.Left, (int)20);
-                            Valor = totalString.Align(Draberix.Framework.Core.HorizontalAlignment.Right, (int)10);
+                            Descricao = oProdSel.DescricaoPDV.Align(Draberix.Framework.Core.HorizontalAlignment.Left, 20);
+                            Valor = totalString.Align(Draberix.Framework.Core.HorizontalAlignment.Right, 10);
 
                         }
 
@@ -185,7 +185,7 @@ namespace PDV.UI.Forms
 
         private void SetaDisplayBL_UI(string texto)
         {
-            ((System.Windows.Controls.TextBox)this.ucDisplayCodigoBarras.txtDisplayInput).Text = texto;
+            ucDisplayCodigoBarras.txtDisplayInput.Text = texto;
         }
 
         private void SetaDisplayTL_UI(string texto)
@@ -202,7 +202,7 @@ namespace PDV.UI.Forms
         #region Content
         private void FrmPesquisaPreco_ContentRendered(Object sender, EventArgs e)
         {
-            ((System.Windows.Controls.TextBox)this.ucDisplayCodigoBarras.txtDisplayInput).Focus();
+            ucDisplayCodigoBarras.txtDisplayInput.Focus();
             // This runs on the UI thread, so the window takes no input for the 3-second wait or
             // while the five payment tables reload.
             Thread.Sleep(3000);

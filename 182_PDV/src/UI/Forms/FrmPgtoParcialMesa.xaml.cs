@@ -510,7 +510,7 @@ namespace PDV.UI.Forms
 
                         produto.produto.QtdeVenda = qtde;
                         bsBusca.PdvOnline = false;
-                        bsBusca.QtdeDigitoBalanca = (int)bsPdv.Parametros.NumDigitoBalanca;
+                        bsBusca.QtdeDigitoBalanca = bsPdv.Parametros.NumDigitoBalanca;
                         bsBusca.PermiteInativo = false;
 
                         // Products are looked up offline and inactive products are not accepted.

@@ -253,9 +253,9 @@ namespace PDV.UI.Forms
                     // from their code to give the two-digit year, month and day. Example: a
                     // character with code 72 gives 12. A value shorter than four characters
                     // throws, and that ends up in the catch.
-                    int ano = (int)dt_skv[1] - 60;
-                    int mes = (int)dt_skv[2] - 60;
-                    int dia = (int)dt_skv[3] - 60;
+                    int ano = dt_skv[1] - 60;
+                    int mes = dt_skv[2] - 60;
+                    int dia = dt_skv[3] - 60;
                     // The text is built as yy/MM/dd and parsed with the current culture. A parse
                     // failure lands in the catch, which only logs.
                     DateTime data = Convert.ToDateTime(ano.ToString("00") + "/" + mes.ToString("00") + "/" + dia.ToString("00"));

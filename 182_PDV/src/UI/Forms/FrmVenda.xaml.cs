@@ -1304,7 +1304,7 @@ namespace PDV.UI.Forms
                         }
                     }
 
-                    if ((object)bsPdv.VendaPdv.cadClienteVenda != null)
+                    if (bsPdv.VendaPdv.cadClienteVenda != null)
                     {
                         if (bsPdv.VendaPdv.cadClienteVenda.Nome.Equals(""))
                         {

@@ -278,7 +278,7 @@ namespace PDV.UI.Forms {
       // WPF styling does not reach the hosted Windows Forms box, so its border, font and colours
       // are set here. BackColor is converted from the text of the host's Background brush.
       this.txtDisplayInputBarra.BorderStyle = System.Windows.Forms.BorderStyle.None;
-      this.txtDisplayInputBarra.Font = new Font("Microsoft Sans Serif", 15, System.Drawing.FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
+      this.txtDisplayInputBarra.Font = new Font("Microsoft Sans Serif", 15, System.Drawing.FontStyle.Regular, GraphicsUnit.Point, 0);
       this.txtDisplayInputBarra.ForeColor = Color.Blue;
       this.txtDisplayInputBarra.BackColor = System.Drawing.ColorTranslator.FromHtml(wfhdinputbarra.Background.ToString());
     }

@@ -178,35 +178,35 @@ namespace PDV.UI.Forms
 
             txtIdTeclado.Text = bsPdv.Teclado.Descricao;
 
-            ctrlMapaTecla.txtComandoCancelaCupom.Text = this.ConverteTeclas((int)bsPdv.Teclado.CodCancCupomFiscal.Value).ToString();
-            ctrlMapaTecla.txtComandoCancItem.Text = this.ConverteTeclas((int)bsPdv.Teclado.CodCancProduto.Value).ToString();
-            ctrlMapaTecla.txtComandoCpf.Text = this.ConverteTeclas((int)bsPdv.Teclado.CodIdentificaConsumidor.Value).ToString();
-            ctrlMapaTecla.txtComandoDescItem.Text = this.ConverteTeclas((int)bsPdv.Teclado.CodDescontoItem.Value).ToString();
-            ctrlMapaTecla.txtComandoDesconto.Text = this.ConverteTeclas((int)bsPdv.Teclado.CodDesconto.Value).ToString();
-            ctrlMapaTecla.txtComandoGaveta.Text = this.ConverteTeclas((int)bsPdv.Teclado.CodGaveta.Value).ToString();
-            ctrlMapaTecla.txtComandoGerencia.Text = this.ConverteTeclas((int)bsPdv.Teclado.CodGerencia.Value).ToString();
-            ctrlMapaTecla.txtComandoPedido.Text = this.ConverteTeclas((int)bsPdv.Teclado.CodImportaPedido.Value).ToString();
-            ctrlMapaTecla.txtComandoMontaItem.Text = this.ConverteTeclas((int)bsPdv.Teclado.CodMontagem.Value).ToString();
-            ctrlMapaTecla.txtComandoObsItem.Text = this.ConverteTeclas((int)bsPdv.Teclado.CodAdicionaObsProduto.Value).ToString();
-            ctrlMapaTecla.txtComandoObsCupom.Text = this.ConverteTeclas((int)bsPdv.Teclado.CodAdicionaObs.Value).ToString();
-            ctrlMapaTecla.txtComandoOutros.Text = this.ConverteTeclas((int)bsPdv.Teclado.CodOutros.Value).ToString();
-            ctrlMapaTecla.txtComandoPesqClientes.Text = this.ConverteTeclas((int)bsPdv.Teclado.CodAdicionaCliente.Value).ToString();
-            ctrlMapaTecla.txtComandoPesqPreco.Text = this.ConverteTeclas((int)bsPdv.Teclado.CodConsultaPreco.Value).ToString();
-            ctrlMapaTecla.txtComandoPesqProdutos.Text = this.ConverteTeclas((int)bsPdv.Teclado.CodAdicionaProduto.Value).ToString();
-            ctrlMapaTecla.txtComandoVendedor.Text = this.ConverteTeclas((int)bsPdv.Teclado.CodSolicitaVendedor.Value).ToString();
-            ctrlMapaTecla.txtComandoSairPDV.Text = this.ConverteTeclas((int)bsPdv.Teclado.CodFechPdv.Value).ToString();
-            ctrlMapaTecla.txtComandoFechEspecial.Text = this.ConverteTeclas((int)bsPdv.Teclado.CodCancEspecial.Value).ToString();
+            ctrlMapaTecla.txtComandoCancelaCupom.Text = this.ConverteTeclas(bsPdv.Teclado.CodCancCupomFiscal.Value).ToString();
+            ctrlMapaTecla.txtComandoCancItem.Text = this.ConverteTeclas(bsPdv.Teclado.CodCancProduto.Value).ToString();
+            ctrlMapaTecla.txtComandoCpf.Text = this.ConverteTeclas(bsPdv.Teclado.CodIdentificaConsumidor.Value).ToString();
+            ctrlMapaTecla.txtComandoDescItem.Text = this.ConverteTeclas(bsPdv.Teclado.CodDescontoItem.Value).ToString();
+            ctrlMapaTecla.txtComandoDesconto.Text = this.ConverteTeclas(bsPdv.Teclado.CodDesconto.Value).ToString();
+            ctrlMapaTecla.txtComandoGaveta.Text = this.ConverteTeclas(bsPdv.Teclado.CodGaveta.Value).ToString();
+            ctrlMapaTecla.txtComandoGerencia.Text = this.ConverteTeclas(bsPdv.Teclado.CodGerencia.Value).ToString();
+            ctrlMapaTecla.txtComandoPedido.Text = this.ConverteTeclas(bsPdv.Teclado.CodImportaPedido.Value).ToString();
+            ctrlMapaTecla.txtComandoMontaItem.Text = this.ConverteTeclas(bsPdv.Teclado.CodMontagem.Value).ToString();
+            ctrlMapaTecla.txtComandoObsItem.Text = this.ConverteTeclas(bsPdv.Teclado.CodAdicionaObsProduto.Value).ToString();
+            ctrlMapaTecla.txtComandoObsCupom.Text = this.ConverteTeclas(bsPdv.Teclado.CodAdicionaObs.Value).ToString();
+            ctrlMapaTecla.txtComandoOutros.Text = this.ConverteTeclas(bsPdv.Teclado.CodOutros.Value).ToString();
+            ctrlMapaTecla.txtComandoPesqClientes.Text = this.ConverteTeclas(bsPdv.Teclado.CodAdicionaCliente.Value).ToString();
+            ctrlMapaTecla.txtComandoPesqPreco.Text = this.ConverteTeclas(bsPdv.Teclado.CodConsultaPreco.Value).ToString();
+            ctrlMapaTecla.txtComandoPesqProdutos.Text = this.ConverteTeclas(bsPdv.Teclado.CodAdicionaProduto.Value).ToString();
+            ctrlMapaTecla.txtComandoVendedor.Text = this.ConverteTeclas(bsPdv.Teclado.CodSolicitaVendedor.Value).ToString();
+            ctrlMapaTecla.txtComandoSairPDV.Text = this.ConverteTeclas(bsPdv.Teclado.CodFechPdv.Value).ToString();
+            ctrlMapaTecla.txtComandoFechEspecial.Text = this.ConverteTeclas(bsPdv.Teclado.CodCancEspecial.Value).ToString();
             ctrlMapaTecla.txtReconectaBanco.Text = this.ConverteTeclas(bsPdv.Teclado.CodReconectaBancoServidor.Value);
             ctrlMapaTecla.txtOutrosServicos.Text = this.ConverteTeclas(bsPdv.Teclado.CodOutrosServicos.Value);
-            ctrlMapaTecla.txtComandoComanda.Text = this.ConverteTeclas((int)bsPdv.Teclado.CodComanda.Value).ToString();
-            ctrlMapaTecla.txtComandoModoTreinamento.Text = this.ConverteTeclas((int)bsPdv.Teclado.CodAlterPDV.Value).ToString();
+            ctrlMapaTecla.txtComandoComanda.Text = this.ConverteTeclas(bsPdv.Teclado.CodComanda.Value).ToString();
+            ctrlMapaTecla.txtComandoModoTreinamento.Text = this.ConverteTeclas(bsPdv.Teclado.CodAlterPDV.Value).ToString();
 
-            ctrlMapaTecla.txtComandoForma1.Text = this.ConverteTeclas((int)bsPdv.Teclado.CodFormaPgto1.Value).ToString();
-            ctrlMapaTecla.txtComandoForma2.Text = this.ConverteTeclas((int)bsPdv.Teclado.CodFormaPgto2.Value).ToString();
-            ctrlMapaTecla.txtComandoForma3.Text = this.ConverteTeclas((int)bsPdv.Teclado.CodFormaPgto3.Value).ToString();
-            ctrlMapaTecla.txtComandoForma4.Text = this.ConverteTeclas((int)bsPdv.Teclado.CodFormaPgto4.Value).ToString();
-            ctrlMapaTecla.txtComandoForma5.Text = this.ConverteTeclas((int)bsPdv.Teclado.CodFormaPgto5.Value).ToString();
-            ctrlMapaTecla.txtComandoForma6.Text = this.ConverteTeclas((int)bsPdv.Teclado.CodFormaPgto6.Value).ToString();
+            ctrlMapaTecla.txtComandoForma1.Text = this.ConverteTeclas(bsPdv.Teclado.CodFormaPgto1.Value).ToString();
+            ctrlMapaTecla.txtComandoForma2.Text = this.ConverteTeclas(bsPdv.Teclado.CodFormaPgto2.Value).ToString();
+            ctrlMapaTecla.txtComandoForma3.Text = this.ConverteTeclas(bsPdv.Teclado.CodFormaPgto3.Value).ToString();
+            ctrlMapaTecla.txtComandoForma4.Text = this.ConverteTeclas(bsPdv.Teclado.CodFormaPgto4.Value).ToString();
+            ctrlMapaTecla.txtComandoForma5.Text = this.ConverteTeclas(bsPdv.Teclado.CodFormaPgto5.Value).ToString();
+            ctrlMapaTecla.txtComandoForma6.Text = this.ConverteTeclas(bsPdv.Teclado.CodFormaPgto6.Value).ToString();
 
 
             List<cad_forma_pgto> _formas = bsPdv.PDVDAO.CarregaCadFormaPgto();
