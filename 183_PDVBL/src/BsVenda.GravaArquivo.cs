@@ -76,7 +76,7 @@ namespace PDV.BL
                     // A name is set only when a document was given, and a blank company name
                     // becomes "CONSUMIDOR". Without a document the name is null even when a
                     // customer is registered.
-                    cf.NomeCliente = vendaCf.doc_cliente.IsNotNullOrEmpty() ? (string) (bsPdv.VendaPdv.Consumidor.RazaoSocial == "" ? "CONSUMIDOR" : bsPdv.VendaPdv.Consumidor.RazaoSocial) : null;
+                    cf.NomeCliente = vendaCf.doc_cliente.IsNotNullOrEmpty() ? bsPdv.VendaPdv.Consumidor.RazaoSocial == "" ? "CONSUMIDOR" : bsPdv.VendaPdv.Consumidor.RazaoSocial : null;
 
                 }
 
@@ -148,14 +148,14 @@ namespace PDV.BL
                     // joined with single spaces and "/" before the UF, so an empty part leaves a
                     // double space, e.g. "Rua A 10  Centro Cidade/SP". The cast throws when
                     // Destinatario is not an Endereco, which ends in the catch below.
-                    if (((Endereco) pacoteEnvioNFCe.Destinatario).Rua.IsNotNullOrEmpty() &&
-                        ((Endereco) pacoteEnvioNFCe.Destinatario).Cidade.IsNotNullOrEmpty())
-                        nfce.EnderecoDestinatario = ((Endereco)pacoteEnvioNFCe.Destinatario).Rua + " " +
-                                                    ((Endereco) pacoteEnvioNFCe.Destinatario).Numero + " " +
-                                                    ((Endereco)pacoteEnvioNFCe.Destinatario).Complemento + " " +
-                                                    ((Endereco)pacoteEnvioNFCe.Destinatario).Bairro + " " +
-                                                    ((Endereco)pacoteEnvioNFCe.Destinatario).Cidade +"/"+
-                                                    ((Endereco)pacoteEnvioNFCe.Destinatario).UF;
+                    if (pacoteEnvioNFCe.Destinatario.Rua.IsNotNullOrEmpty() &&
+                        pacoteEnvioNFCe.Destinatario.Cidade.IsNotNullOrEmpty())
+                        nfce.EnderecoDestinatario = pacoteEnvioNFCe.Destinatario.Rua + " " +
+                                                    pacoteEnvioNFCe.Destinatario.Numero + " " +
+                                                    pacoteEnvioNFCe.Destinatario.Complemento + " " +
+                                                    pacoteEnvioNFCe.Destinatario.Bairro + " " +
+                                                    pacoteEnvioNFCe.Destinatario.Cidade +"/"+
+                                                    pacoteEnvioNFCe.Destinatario.UF;
                     nfce.Numero = pacoteEnvioNFCe.Nota.NumDocumento;
                     nfce.ProtocoloAutorizacao = retornoInformacoesNFCe.ProtocoloAut;
                     // This count includes items marked as cancelled.

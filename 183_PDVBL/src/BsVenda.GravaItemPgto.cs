@@ -374,7 +374,7 @@ namespace PDV.BL
                         pgto.tef_vlr_acrescimo_saque = formasPgto[i].TransacaoTef.ValorSaque;
                         pgto.tef_vlr_acrescimo_servico = formasPgto[i].TransacaoTef.TaxaServico;
                         pgto.tef_vlr_acrescimo_taxa = formasPgto[i].TransacaoTef.TaxaEmbarque;
-                        pgto.tef = (short)1;
+                        pgto.tef = 1;
                     }
                 }
 

@@ -69,7 +69,7 @@ namespace PDV.BL.Enumerados
     public enum eRetornosECF { TID_INEXISTENTE = Draberix.Automacao.ECF.RetornoIF.STATUS_ECF_SEM_RETORNO_ECF, EXECUTADO_COM_SUCESSO = 1 }
 
     /// <summary>Return codes of the RetornoDual message table.</summary>
-    public enum RetornosMsgDUAL { GAVETA_ABERTA = (int)Draberix.Automacao.Dual.Enumerados.TipoRetornoDual.Ok_gaveta_aberta }
+    public enum RetornosMsgDUAL { GAVETA_ABERTA = Draberix.Automacao.Dual.Enumerados.TipoRetornoDual.Ok_gaveta_aberta }
 
     /// <summary>
     /// Tipos de comparação.

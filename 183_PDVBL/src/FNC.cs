@@ -892,7 +892,7 @@ namespace PDV.BL
                 hout.WriteInWindows = true;
             }
 
-            ex.AddDraberixHandlerPolicies(hout, (IBaseConnection)null);
+            ex.AddDraberixHandlerPolicies(hout, null);
             ex.Settings.POLICY = "Base";
 
             return ex;

@@ -287,7 +287,7 @@ namespace PDV.BL
         {
             RetornoSAT retorno = new RetornoSAT();
             retorno.Retorno = RetornoSAT.RetornaMensagem(0);
-            if ((quantidade <= 0) || (quantidade > (decimal)9999999999))
+            if ((quantidade <= 0) || (quantidade > 9999999999))
             {
                 retorno.Retorno = RetornoSAT.RetornaMensagem(0);
                 retorno.Erros.Add(RetornoSAT.RetornaMensagem(56));
@@ -306,7 +306,7 @@ namespace PDV.BL
         {
             RetornoSAT retorno = new RetornoSAT();
             retorno.Retorno = RetornoSAT.RetornaMensagem(0);
-            if ((vlrUnitario <= 0) || (vlrUnitario > (decimal)9999999999))
+            if ((vlrUnitario <= 0) || (vlrUnitario > 9999999999))
             {
                 retorno.Retorno = RetornoSAT.RetornaMensagem(0);
                 retorno.Erros.Add(RetornoSAT.RetornaMensagem(47));
@@ -325,7 +325,7 @@ namespace PDV.BL
         {
             RetornoSAT retorno = new RetornoSAT();
             retorno.Retorno = RetornoSAT.RetornaMensagem(0);
-            if ((vlrDescAcresc < 0) || (vlrDescAcresc > (decimal)9999999999))
+            if ((vlrDescAcresc < 0) || (vlrDescAcresc > 9999999999))
             {
                 retorno.Retorno = RetornoSAT.RetornaMensagem(0);
                 retorno.Erros.Add(RetornoSAT.RetornaMensagem(48));

@@ -1007,7 +1007,7 @@ namespace PDV.BL.Classes
                         {
                             // Uses the Hours and Minutes components without padding, so 1 h 5 min
                             // prints as "1:5". Whole days are dropped, so 25 hours shows as "1:0".
-                            string tempoDePermanencia = (DateTime.Now - dataHoraItemAntigo).Hours.ToString() + ":" + ((TimeSpan)(DateTime.Now - dataHoraItemAntigo)).Minutes.ToString();
+                            string tempoDePermanencia = (DateTime.Now - dataHoraItemAntigo).Hours.ToString() + ":" + (DateTime.Now - dataHoraItemAntigo).Minutes.ToString();
                             detalheMesaFechamento.Add("Tempo de perm.    : " + tempoDePermanencia);
                         }
                         catch
