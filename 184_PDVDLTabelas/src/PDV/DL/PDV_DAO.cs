@@ -444,7 +444,7 @@ namespace PDV.DL
                     // A non-positive id means the opening has no linked suprimento, and the column
                     // is written as NULL. For example, 0 and -3 both store NULL, while 12 stores
                     // 12.
-                    dbcmd.Parameters["ID_PDV_SUPRIMENTO"] = obj.id_pdv_suprimento <= 0 ? (int?)null : ((int?)obj.id_pdv_suprimento);
+                    dbcmd.Parameters["ID_PDV_SUPRIMENTO"] = obj.id_pdv_suprimento <= 0 ? null : ((int?)obj.id_pdv_suprimento);
 
                     // Success is any non-negative count from ExecuteNonQuery. Zero affected rows
                     // therefore counts as success here and in every method that uses "> -1".
