@@ -21,7 +21,7 @@ namespace Touch
             // Continues only when no other instance is running; otherwise the application exits.
             if (!Utils.RunningInstance())
             {
-                Bitmap bitmap = new Bitmap((System.Drawing.Image)Properties.Resources.splash);
+                Bitmap bitmap = new Bitmap(Properties.Resources.splash);
                 bitmap = Properties.Resources.splash;
                 Draberix.Forms.Splash splsh = new Splash();
                 splsh.Empresa("Aguarde...");

@@ -380,8 +380,8 @@ namespace Touch
             // lblNumMesa
             // 
             this.lblNumMesa.BackColor = System.Drawing.Color.Transparent;
-            this.lblNumMesa.Font = new System.Drawing.Font("Verdana", 14.25F, ((System.Drawing.FontStyle)((System.Drawing.FontStyle.Bold | System.Drawing.FontStyle.Italic))));
-            this.lblNumMesa.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(255)))), ((int)(((byte)(255)))), ((int)(((byte)(128)))));
+            this.lblNumMesa.Font = new System.Drawing.Font("Verdana", 14.25F, (System.Drawing.FontStyle.Bold | System.Drawing.FontStyle.Italic));
+            this.lblNumMesa.ForeColor = System.Drawing.Color.FromArgb(((byte)(255)), ((byte)(255)), ((byte)(128)));
             this.lblNumMesa.Location = new System.Drawing.Point(145, 11);
             this.lblNumMesa.Name = "lblNumMesa";
             this.lblNumMesa.Size = new System.Drawing.Size(84, 23);
@@ -442,7 +442,7 @@ namespace Touch
             this.btnSairResumo.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Stretch;
             this.btnSairResumo.FlatAppearance.BorderSize = 0;
             this.btnSairResumo.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
-            this.btnSairResumo.Font = new System.Drawing.Font("Verdana", 14.25F, ((System.Drawing.FontStyle)((System.Drawing.FontStyle.Bold | System.Drawing.FontStyle.Italic))));
+            this.btnSairResumo.Font = new System.Drawing.Font("Verdana", 14.25F, (System.Drawing.FontStyle.Bold | System.Drawing.FontStyle.Italic));
             this.btnSairResumo.ForeColor = System.Drawing.Color.White;
             this.btnSairResumo.Location = new System.Drawing.Point(366, 419);
             this.btnSairResumo.Name = "btnSairResumo";
@@ -456,7 +456,7 @@ namespace Touch
             // lblMesa
             // 
             this.lblMesa.BackColor = System.Drawing.Color.Transparent;
-            this.lblMesa.Font = new System.Drawing.Font("Verdana", 14.25F, ((System.Drawing.FontStyle)((System.Drawing.FontStyle.Bold | System.Drawing.FontStyle.Italic))));
+            this.lblMesa.Font = new System.Drawing.Font("Verdana", 14.25F, (System.Drawing.FontStyle.Bold | System.Drawing.FontStyle.Italic));
             this.lblMesa.ForeColor = System.Drawing.Color.White;
             this.lblMesa.Location = new System.Drawing.Point(20, 11);
             this.lblMesa.Name = "lblMesa";
@@ -467,7 +467,7 @@ namespace Touch
             // lblTitulo
             // 
             this.lblTitulo.BackColor = System.Drawing.Color.Transparent;
-            this.lblTitulo.Font = new System.Drawing.Font("Verdana", 14.25F, ((System.Drawing.FontStyle)((System.Drawing.FontStyle.Bold | System.Drawing.FontStyle.Italic))));
+            this.lblTitulo.Font = new System.Drawing.Font("Verdana", 14.25F, (System.Drawing.FontStyle.Bold | System.Drawing.FontStyle.Italic));
             this.lblTitulo.ForeColor = System.Drawing.Color.White;
             this.lblTitulo.Location = new System.Drawing.Point(227, 11);
             this.lblTitulo.Name = "lblTitulo";
@@ -490,7 +490,7 @@ namespace Touch
             // 
             this.label1.AutoSize = true;
             this.label1.BackColor = System.Drawing.Color.Transparent;
-            this.label1.Font = new System.Drawing.Font("Arial", 11.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.label1.Font = new System.Drawing.Font("Arial", 11.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 0);
             this.label1.Location = new System.Drawing.Point(13, 384);
             this.label1.Name = "label1";
             this.label1.Size = new System.Drawing.Size(150, 18);

@@ -528,7 +528,7 @@ namespace Touch
             this.button1.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Stretch;
             this.button1.FlatAppearance.BorderSize = 0;
             this.button1.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
-            this.button1.Font = new System.Drawing.Font("Verdana", 14.25F, ((System.Drawing.FontStyle)((System.Drawing.FontStyle.Bold | System.Drawing.FontStyle.Italic))));
+            this.button1.Font = new System.Drawing.Font("Verdana", 14.25F, (System.Drawing.FontStyle.Bold | System.Drawing.FontStyle.Italic));
             this.button1.ForeColor = System.Drawing.Color.Black;
             this.button1.Location = new System.Drawing.Point(216, 416);
             this.button1.Name = "button1";
@@ -546,7 +546,7 @@ namespace Touch
             this.btnCancelarMesa.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Stretch;
             this.btnCancelarMesa.FlatAppearance.BorderSize = 0;
             this.btnCancelarMesa.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
-            this.btnCancelarMesa.Font = new System.Drawing.Font("Verdana", 14.25F, ((System.Drawing.FontStyle)((System.Drawing.FontStyle.Bold | System.Drawing.FontStyle.Italic))));
+            this.btnCancelarMesa.Font = new System.Drawing.Font("Verdana", 14.25F, (System.Drawing.FontStyle.Bold | System.Drawing.FontStyle.Italic));
             this.btnCancelarMesa.ForeColor = System.Drawing.Color.Black;
             this.btnCancelarMesa.Location = new System.Drawing.Point(365, 416);
             this.btnCancelarMesa.Name = "btnCancelarMesa";
@@ -562,7 +562,7 @@ namespace Touch
             this.txtMesaDestino.AsDateTime = new System.DateTime(2014, 6, 10, 11, 40, 45, 630);
             this.txtMesaDestino.AsDecimal = 0;
             this.txtMesaDestino.DestacaValorNegativo = false;
-            this.txtMesaDestino.Font = new System.Drawing.Font("Verdana", 14.25F, ((System.Drawing.FontStyle)((System.Drawing.FontStyle.Bold | System.Drawing.FontStyle.Italic))));
+            this.txtMesaDestino.Font = new System.Drawing.Font("Verdana", 14.25F, (System.Drawing.FontStyle.Bold | System.Drawing.FontStyle.Italic));
             this.txtMesaDestino.Location = new System.Drawing.Point(235, 379);
             this.txtMesaDestino.Name = "txtMesaDestino";
             this.txtMesaDestino.SelectedColor = System.Drawing.SystemColors.Info;
@@ -575,7 +575,7 @@ namespace Touch
             // 
             this.label1.AutoSize = true;
             this.label1.BackColor = System.Drawing.Color.Transparent;
-            this.label1.Font = new System.Drawing.Font("Verdana", 14.25F, ((System.Drawing.FontStyle)((System.Drawing.FontStyle.Bold | System.Drawing.FontStyle.Italic))));
+            this.label1.Font = new System.Drawing.Font("Verdana", 14.25F, (System.Drawing.FontStyle.Bold | System.Drawing.FontStyle.Italic));
             this.label1.Location = new System.Drawing.Point(12, 379);
             this.label1.Name = "label1";
             this.label1.Size = new System.Drawing.Size(203, 23);
@@ -586,7 +586,7 @@ namespace Touch
             // 
             this.lblMesa.AutoSize = true;
             this.lblMesa.BackColor = System.Drawing.Color.Transparent;
-            this.lblMesa.Font = new System.Drawing.Font("Verdana", 14.25F, ((System.Drawing.FontStyle)((System.Drawing.FontStyle.Bold | System.Drawing.FontStyle.Italic))));
+            this.lblMesa.Font = new System.Drawing.Font("Verdana", 14.25F, (System.Drawing.FontStyle.Bold | System.Drawing.FontStyle.Italic));
             this.lblMesa.ForeColor = System.Drawing.Color.White;
             this.lblMesa.Location = new System.Drawing.Point(13, 16);
             this.lblMesa.Name = "lblMesa";
@@ -599,7 +599,7 @@ namespace Touch
             this.txtMesaOrigem.AsDateTime = new System.DateTime(2014, 6, 10, 11, 40, 45, 630);
             this.txtMesaOrigem.AsDecimal = 0;
             this.txtMesaOrigem.DestacaValorNegativo = false;
-            this.txtMesaOrigem.Font = new System.Drawing.Font("Verdana", 14.25F, ((System.Drawing.FontStyle)((System.Drawing.FontStyle.Bold | System.Drawing.FontStyle.Italic))));
+            this.txtMesaOrigem.Font = new System.Drawing.Font("Verdana", 14.25F, (System.Drawing.FontStyle.Bold | System.Drawing.FontStyle.Italic));
             this.txtMesaOrigem.Location = new System.Drawing.Point(217, 13);
             this.txtMesaOrigem.Name = "txtMesaOrigem";
             this.txtMesaOrigem.SelectedColor = System.Drawing.SystemColors.Info;

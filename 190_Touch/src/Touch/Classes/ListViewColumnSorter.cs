@@ -62,8 +62,8 @@ namespace Touch.Classes
             {
                 // Cell text is parsed again on every comparison, so large lists parse each value
                 // many times.
-                decimal _valX = Draberix.Class.ConvertValue.ToDecimal(listviewX.SubItems[(int)SortColumn].Text);
-                decimal _valY = Draberix.Class.ConvertValue.ToDecimal(listviewY.SubItems[(int)SortColumn].Text);
+                decimal _valX = Draberix.Class.ConvertValue.ToDecimal(listviewX.SubItems[SortColumn].Text);
+                decimal _valY = Draberix.Class.ConvertValue.ToDecimal(listviewY.SubItems[SortColumn].Text);
 
                 // Compare the two items
                 compareResult = ObjectCompare.Compare(_valX, _valY);
@@ -71,7 +71,7 @@ namespace Touch.Classes
             else
             {
                 // Compare the two items
-                compareResult = ObjectCompare.Compare(listviewX.SubItems[(int)SortColumn].Text, listviewY.SubItems[(int)SortColumn].Text);
+                compareResult = ObjectCompare.Compare(listviewX.SubItems[SortColumn].Text, listviewY.SubItems[SortColumn].Text);
             }
 
             // Calculate correct return value based on object comparison
