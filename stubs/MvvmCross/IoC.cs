@@ -80,7 +80,7 @@ namespace MvvmCross.IoC
         public void RegisterType(Type tFrom, Type tTo)
         {
             lock (_resolvers)
-                _resolvers[tFrom] = tFrom.IsGenericTypeDefinition ? (Func<object>)(() => tTo) : () => IoCConstruct(tTo);
+                _resolvers[tFrom] = tFrom.IsGenericTypeDefinition ? (() => tTo) : () => IoCConstruct(tTo);
         }
 
         public void LazyConstructAndRegisterSingleton<TFrom, TTo>() where TFrom : class where TTo : class, TFrom

@@ -55,7 +55,7 @@ namespace Microsoft.Owin.Hosting
                     var _ = Handle(invoker, ctx);
                 }
             });
-            return listener as IDisposable;
+            return listener;
         }
 
         private static async Task Handle(HttpMessageInvoker invoker, HttpListenerContext ctx)

@@ -546,7 +546,7 @@ namespace SqlServer
                         var b = r.ReadBytes(len);
                         switch (type)
                         {
-                            case 0x26: return len == 1 ? (object)b[0] : len == 2 ? BitConverter.ToInt16(b, 0) : len == 4 ? BitConverter.ToInt32(b, 0) : (object)BitConverter.ToInt64(b, 0);
+                            case 0x26: return len == 1 ? b[0] : len == 2 ? BitConverter.ToInt16(b, 0) : len == 4 ? BitConverter.ToInt32(b, 0) : (object)BitConverter.ToInt64(b, 0);
                             case 0x68: return b[0] != 0;
                             case 0x6D: return len == 4 ? (object)BitConverter.ToSingle(b, 0) : BitConverter.ToDouble(b, 0);
                             case 0x24: return new Guid(b);
@@ -631,7 +631,7 @@ namespace SqlServer
                         r.ReadBytes(tp); r.ReadBytes(8);
                         int len = r.ReadInt32();
                         var data = r.ReadBytes(len);
-                        return type == 0x22 ? data : type == 0x63 ? Encoding.Unicode.GetString(data) : (object)Encoding.Latin1.GetString(data);
+                        return type == 0x22 ? data : type == 0x63 ? Encoding.Unicode.GetString(data) : Encoding.Latin1.GetString(data);
                     }
                 default:
                     throw new TSqlException(8016, "Unsupported parameter type 0x" + type.ToString("X2"));

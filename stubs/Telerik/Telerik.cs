@@ -14,7 +14,7 @@ namespace Telerik.WinControls.UI
         public DateTime NullDate { get; set; }
         public DateTime? NullableValue
         {
-            get { return Value == NullDate ? (DateTime?)null : Value; }
+            get { return Value == NullDate ? null : Value; }
             set { if (value.HasValue) Value = value.Value; }
         }
     }
@@ -31,13 +31,13 @@ namespace Telerik.Windows.Controls
         public DateTimePickerFormat DisplayFormat { get; set; }
         public TimeSpan? SelectedTime
         {
-            get { TimeSpan t; return TimeSpan.TryParse(Text, out t) ? t : (TimeSpan?)null; }
+            get { TimeSpan t; return TimeSpan.TryParse(Text, out t) ? t : null; }
             set { Text = value.HasValue ? value.Value.ToString(@"hh\:mm\:ss") : ""; }
         }
         public DateTime? SelectedValue
         {
-            get { return SelectedTime.HasValue ? DateTime.Today + SelectedTime.Value : (DateTime?)null; }
-            set { SelectedTime = value.HasValue ? value.Value.TimeOfDay : (TimeSpan?)null; }
+            get { return SelectedTime.HasValue ? DateTime.Today + SelectedTime.Value : null; }
+            set { SelectedTime = value.HasValue ? value.Value.TimeOfDay : null; }
         }
         public string CurrentDateTimeText { get { return Text; } set { Text = value; } }
     }
