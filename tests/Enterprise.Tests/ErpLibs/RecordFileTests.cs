@@ -26,8 +26,8 @@ namespace Enterprise.Tests.ErpLibs
             vda.InfoVenda.DadosCliente.CPF = "12345678909";
             vda.Valores.Compra = 34.5m;
             var p = new Prod();
-            ((ProdSerialized)p).CodBarra = "7891000100103";
-            ((ProdSerialized)p).Ativo = true;
+            p.CodBarra = "7891000100103";
+            p.Ativo = true;
             vda.ItensCupom.Add(p);
 
             var srl = new _Serializar { Path = dir };

@@ -46,7 +46,7 @@ namespace Enterprise.Tests.Mobile
             host.Server.Set("PosService/Company/" + CompanyId, company);
             var printerId = Guid.NewGuid();
             host.Server.Set("PosService/PointOfSale/7/Available", new[] { new PosModel { Id = PosId, Code = "3", Name = "Caixa 3", IsPaymentModeConfigured = tef, IsPrinterInstalled = printer, PrinterId = printerId,
-                PaymentModeName = tef ? "SiTef" : null, PinpadPort = tef ? 1 : (int?)null,
+                PaymentModeName = tef ? "SiTef" : null, PinpadPort = tef ? 1 : null,
                 IsSatDeviceInstalled = sat, IsNfceInstalled = false, IsDraberixServiceInstalled = false, SatModelName = sat ? "InMemory" : null, SatDeviceName = sat ? "SAT" : null, SatDeviceSerialNumber = sat ? "900003997" : null,
                 SatDeviceActivationCode = sat ? encryption.EncryptString("12345678") : null, SatDeviceSignAc = sat ? "SGR-SAT SISTEMA DE GESTAO E RETAGUARDA DO SAT" : null } });
             host.Server.Set("PosService/Printer/7", new[] { new PrinterModel { Id = printerId, Name = "Interna", PrinterTypeName = "Android Bluetooth", WindowsPrinterName = "InnerPrinter" } });
@@ -78,9 +78,9 @@ namespace Enterprise.Tests.Mobile
             host.Server.Set("PosService/Products/7", new[]
             {
                 new ProductModel { Id = comboId, Name = "Combo", ShortName = "Combo", ProductUnitAcronym = "UN", ProductTypeName = "Combo", MainBarcode = "7891000100301", ProductUnitName = "UNIDADE", MainPrice = new ProductPriceModel { Sell = 10 }, MainFiscalRule = new ProductFiscalRuleModel() },
-                new ProductModel { Id = coffeeId, Name = "Cafe", ShortName = "Cafe", ProductUnitAcronym = "UN", ProductTypeName = "Produto", MainBarcode = "7891000100103", Barcodes = new[] { "7891000100103" }, ProductUnitName = "UNIDADE", MarketingClassificationId = category ? snacks : (Guid?)null, MainPrice = new ProductPriceModel { Sell = 4.5 }, NcmCode = "09012100",
+                new ProductModel { Id = coffeeId, Name = "Cafe", ShortName = "Cafe", ProductUnitAcronym = "UN", ProductTypeName = "Produto", MainBarcode = "7891000100103", Barcodes = new[] { "7891000100103" }, ProductUnitName = "UNIDADE", MarketingClassificationId = category ? snacks : null, MainPrice = new ProductPriceModel { Sell = 4.5 }, NcmCode = "09012100",
                     MainFiscalRule = new ProductFiscalRuleModel { CfopCode = "5102", CstIcmsCode = "102", FiscalScenarioCstOriginCode = "0", CstPisCode = "49", CstCofinsCode = "49" } },
-                new ProductModel { Id = breadId, Name = "Pao de queijo", ShortName = "Pão de queijo", ProductUnitAcronym = "UN", ProductTypeName = "Produto", MainBarcode = "7891000100202", MarketingClassificationId = category ? snacks : (Guid?)null, MainPrice = new ProductPriceModel { Sell = 6 }, MainFiscalRule = new ProductFiscalRuleModel() }
+                new ProductModel { Id = breadId, Name = "Pao de queijo", ShortName = "Pão de queijo", ProductUnitAcronym = "UN", ProductTypeName = "Produto", MainBarcode = "7891000100202", MarketingClassificationId = category ? snacks : null, MainPrice = new ProductPriceModel { Sell = 6 }, MainFiscalRule = new ProductFiscalRuleModel() }
             }.Where(n => combo || n.Id != comboId).ToArray());
             host.Server.Set("PosService/MovementType/7", new[] { "100", "101", "102", "103", "104", "200", "204", "211" }
                 .Select(code => new MovementTypeModel { Id = Guid.NewGuid(), Code = code, Name = "Movimento " + code }).ToArray());

@@ -32,7 +32,7 @@ namespace Enterprise.Tests.OldStack
             });
 
             DatabaseConnection db = new DatabaseConnection();
-            string baseNoArquivo = ((Draberix.Class.ConvertValue)new Param(file, SerializeFormats.XML_Simple).Key("Base")).ToString();
+            string baseNoArquivo = new Param(file, SerializeFormats.XML_Simple).Key("Base").ToString();
             File.Delete(file);
 
             Assert.Equal("FIREBIRD", baseNoArquivo);
