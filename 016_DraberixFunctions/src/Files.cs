@@ -114,7 +114,7 @@ namespace Draberix.Functions
                     if (System.IO.File.Exists(ToDiretory + sotmp + ".tmp"))
                         System.IO.File.Delete(ToDiretory + sotmp + ".tmp"); 
                     System.IO.File.Move(FileName, ToDiretory + sotmp + ".tmp"); 
-                    if (System.IO.File.Exists(ToDiretory + sotmp + extension))
+                    if (System.IO.File.Exists(ToDiretory + sotmp + extension) && extension.ToLower() != ".tmp")
                         System.IO.File.Delete(ToDiretory + sotmp + extension); 
                     System.IO.File.Move(ToDiretory + sotmp + ".tmp", ToDiretory + sotmp + extension);
                     return true;
