@@ -82,7 +82,7 @@ namespace Draberix.Functions
                     // Overwrites a leftover .tmp. Files that share a base name share the .tmp
                     // name, e.g. "a.txt" and "a.csv" both use "a.tmp".
                     System.IO.File.Copy(FileName,ToDiretory + sotmp+".tmp",true);
-                    if (System.IO.File.Exists(ToDiretory + sotmp + extension))
+                    if (System.IO.File.Exists(ToDiretory + sotmp + extension) && extension.ToLower() != ".tmp")
                         System.IO.File.Delete(ToDiretory + sotmp + extension); 
                     System.IO.File.Move(ToDiretory + sotmp+".tmp", ToDiretory + sotmp + extension); 
                     return true;
