@@ -110,7 +110,7 @@ namespace Draberix.Database.Connection
                         bResult = false;
                     }
                 }
-                return true;
+                return this.Conn.State == ConnectionState.Open;
             }
 
             return bResult;
