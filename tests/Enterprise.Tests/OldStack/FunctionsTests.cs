@@ -42,6 +42,26 @@ namespace Enterprise.Tests.OldStack
         }
 
         [Fact]
+        public void MovesAndCopiesATmpFile()
+        {
+            string raiz = Path.Combine(Path.GetTempPath(), "oldstack_tmp_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(raiz, "destino"));
+            File.WriteAllText(Path.Combine(raiz, "pedido.tmp"), "pedido 1");
+            File.WriteAllText(Path.Combine(raiz, "copia.tmp"), "copia 1");
+            try
+            {
+                Assert.True(Files.Move(Path.Combine(raiz, "pedido.tmp"), Path.Combine(raiz, "destino")));
+                Assert.Equal("pedido 1", File.ReadAllText(Path.Combine(raiz, "destino", "pedido.tmp")));
+                Assert.True(Files.Copy(Path.Combine(raiz, "copia.tmp"), Path.Combine(raiz, "destino")));
+                Assert.Equal("copia 1", File.ReadAllText(Path.Combine(raiz, "destino", "copia.tmp")));
+            }
+            finally
+            {
+                Directory.Delete(raiz, true);
+            }
+        }
+
+        [Fact]
         public void WritesAndReadsTheRegistry()
         {
             Regedit reg = new Regedit("Software\\DraberixTeste\\" + Guid.NewGuid().ToString("N"), enmTypeKeyRegistry.CURRENT_USER);
