@@ -443,6 +443,7 @@ namespace Draberix.Framework.Core
         private static object ChangeType(object value, Type conversionType)
         {
             dynamic output = null;
+            conversionType = Nullable.GetUnderlyingType(conversionType) ?? conversionType;
 
             if (conversionType.IsEnum)
             {
