@@ -103,5 +103,27 @@ namespace Enterprise.Tests.Framework
             Assert.Equal(1, db.RestoreDatabase(backup, "draberix_fw_restore_copia.fdb", true));
             Assert.Equal(1, db.GetDataTable("SELECT ID FROM FW_VENDA").Rows.Count);
         }
+
+        public class Entrega
+        {
+            public DayOfWeek? Dia { get; set; }
+            public byte? Volumes { get; set; }
+        }
+
+        /// <summary>
+        /// A table's rows become a list whose nullable enum and byte properties take the cells.
+        /// </summary>
+        [Fact]
+        public void DataTableToListFillsNullableProperties()
+        {
+            DataTable table = new DataTable();
+            table.Columns.Add("DIA", typeof(int));
+            table.Columns.Add("VOLUMES", typeof(int));
+            table.Rows.Add(2, 7);
+
+            var list = Draberix.Framework.Core.ConvertType.ToList<Entrega>(table);
+            Assert.Equal(DayOfWeek.Tuesday, list[0].Dia);
+            Assert.Equal((byte)7, list[0].Volumes);
+        }
     }
 }
