@@ -209,8 +209,8 @@ namespace Draberix.Automacao.Dual.Epson88V
             return retorno;
         }
         /// <summary>
-        /// The returned object shows an error only when a send throws. The statuses of both sends
-        /// are not evaluated.
+        /// The returned object shows an error when a send throws or fails; after a failed first
+        /// send, its error is kept.
         /// </summary>
         public override RetornoDual AcionaGaveta()
         {
