@@ -4,6 +4,7 @@ using System.Text;
 using System.Windows.Forms;
 using Draberix.Automacao.Dual;
 using Draberix.Automacao.Dual.Enumerados;
+using Draberix.Automacao.Dual.Epson88V;
 using Draberix.Automacao.Dual.EscPos;
 using Draberix.Automacao.Dual.Simulador;
 using Xunit;
@@ -72,6 +73,17 @@ namespace Enterprise.Tests.Peripherals
             Assert.Equal(1, new ESCPOS().ImprimeTexto(new TextoDual { Texto = "CUPOM Nº 12\n", Tamanho = TamanhoTextoDual.Normal, EstiloFonte = EstiloFonteTextoDual.Normal }).Retorno.Codigo);
 
             Assert.Contains("CUPOM Nº 12\n", Encoding.GetEncoding(28591).GetString(File.ReadAllBytes(porta)));
+        }
+
+        [Fact]
+        public void Epson88VDrawerSendsBothPulsesWithTheirTimes()
+        {
+            string porta = Path.Combine(Path.GetTempPath(), "d1dual" + Guid.NewGuid().ToString("N") + ".prn");
+            ImpressaoDireta.PortaImpressora = porta;
+
+            Assert.Equal(1, new EP88V().AcionaGaveta().Retorno.Codigo);
+
+            Assert.Equal("\u001bp\u0000\u0019\u00fa\u001bp\u0001\u0019\u00fa", Encoding.GetEncoding(28591).GetString(File.ReadAllBytes(porta)));
         }
 
         [Fact]
