@@ -15,9 +15,10 @@ namespace Draberix.Automacao.Balanca.Filizola
 		private const Int32 MODELO = 6; // 6 = DB9 = FC5/FS5 (USB)
 		private const Int32 VELOCIDADE = 9600;
 		/// <summary>
-		/// The same selector is used for both the status read and the weight read in PegaPeso.
+		/// Selector of the status read in PegaPeso; the weight is read with PESO.
 		/// </summary>
 		private const Int32 INFORMACAO = 0; // 0 = Ultima pesagem			
+		private const Int32 PESO = 1; // 1 = Peso final
 
 		#region VerificaDll
 		
@@ -181,7 +182,7 @@ namespace Draberix.Automacao.Balanca.Filizola
 						{
 							// The weight comes from a second call after status 2. vlrPeso is never
 							// reset here, so on failure it keeps the caller's value.
-							vlrPeso = PCSCALE.ObtemInformacao(BALANCA, INFORMACAO).ToDecimal();
+							vlrPeso = PCSCALE.ObtemInformacao(BALANCA, PESO).ToDecimal();
 							ret.Retorno = RetornoBP.RetornaMensagem((int)InfoBP.Sucesso);
 							break;
 						}
