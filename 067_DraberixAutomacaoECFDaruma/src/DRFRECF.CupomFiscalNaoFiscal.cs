@@ -181,7 +181,7 @@ namespace Draberix.Automacao.ECF.Daruma
                 }
                 if (retorno.Retorno.Codigo == 1)
                 {
-                    erro = DarumaFramework.iCNFTotalizarComprovantePadrao_ECF_Daruma();
+                    erro = DarumaFramework.iCFTotalizarCupomPadrao_ECF_Daruma();
                     TrataRetorno(erro, out retorno);
                 }
                 // This check also runs when a surcharge or discount step failed and the totalizing

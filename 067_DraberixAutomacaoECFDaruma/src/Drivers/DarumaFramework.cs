@@ -72,6 +72,8 @@ namespace Draberix.Automacao.ECF.Daruma.Drivers
         [DllImport("DarumaFrameWork.dll")]
         public static extern int iCFLancarDescontoItem_ECF_Daruma(string p0, string p1, string p2);
         [DllImport("DarumaFrameWork.dll")]
+        public static extern int iCFTotalizarCupomPadrao_ECF_Daruma();
+        [DllImport("DarumaFrameWork.dll")]
         public static extern int iCFTotalizarCupom_ECF_Daruma(string p0, string p1);
         [DllImport("DarumaFrameWork.dll")]
         public static extern int iCFVenderSemDesc_ECF_Daruma(string p0, string p1, string p2, string p3, string p4, string p5);
