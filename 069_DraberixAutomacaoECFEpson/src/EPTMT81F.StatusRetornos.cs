@@ -382,18 +382,21 @@ namespace Draberix.Automacao.ECF.Epson
                 int iRetorno = global::Epson.InterfaceEpson.EPSON_Obter_Dados_Jornada(ref szDadosJornada);
                 TrataRetorno(iRetorno, out retorno);
 
-                // Index 64 is read whatever TrataRetorno reported: "0" gives 458, anything else,
-                // including an empty read, gives 302. The status message TrataRetorno set is
-                // always replaced here, but any errors it added stay in Erros.
-                String szStatusD = SeparaString(szDadosJornada, 64, 1);
+                // Index 64 is read only when TrataRetorno reported success (1): "0" gives 458,
+                // anything else, including an empty read, gives 302. Otherwise its result is
+                // returned unchanged.
+                if (retorno.Retorno.Codigo == 1)
+                {
+                    String szStatusD = SeparaString(szDadosJornada, 64, 1);
 
-                if (szStatusD == "0")
-                {
-                    retorno.Retorno = RetornoIF.RetornaMensagem(458);
-                }
-                else
-                {
-                    retorno.Retorno = RetornoIF.RetornaMensagem(302);
+                    if (szStatusD == "0")
+                    {
+                        retorno.Retorno = RetornoIF.RetornaMensagem(458);
+                    }
+                    else
+                    {
+                        retorno.Retorno = RetornoIF.RetornaMensagem(302);
+                    }
                 }
 
             }
