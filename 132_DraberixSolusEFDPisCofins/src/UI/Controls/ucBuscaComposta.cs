@@ -612,7 +612,31 @@ namespace Draberix.Solus.EFD.PisCofins.UI.Controls
             try
             {
                 onBeforeCommonSearch.Invoke(this);
-                SearchDataset = Connection.AsDataset(string.Format("{0} {1}", string.Format(Query, SearchCod == null ? null : SearchCod.Replace("'", "''")), _CommonFilter));
+                // The searched text goes as the parameter @ARG in place of the query's token (quoted or not), never as SQL text.
+                string sql = string.Format("{0} {1}", string.Format(Query.Replace("'{0}'", "{0}"), "@ARG"), _CommonFilter);
+                SearchDataset = new DataSet();
+                IDbConnection conn = Connection.Conn;
+                bool fechar = conn.State != ConnectionState.Open;
+                try
+                {
+                    if (fechar) conn.Open();
+                    using (IDbCommand cmd = conn.CreateCommand())
+                    {
+                        cmd.CommandText = sql;
+                        IDbDataParameter p = cmd.CreateParameter();
+                        p.ParameterName = "@ARG";
+                        p.Value = SearchCod;
+                        cmd.Parameters.Add(p);
+                        using (IDataReader r = cmd.ExecuteReader())
+                            SearchDataset.Load(r, LoadOption.OverwriteChanges, "Table");
+                    }
+                }
+                catch (Exception e)
+                {
+                    // As Connection.AsDataset: a failing query (text that is no value of the column) finds nothing.
+                    DataBaseLog.Add(e.Message);
+                }
+                finally { if (fechar) conn.Close(); }
                 onAfterCommonSearch.Invoke(this);
                 return (SearchDataset.Tables.Count > 0) && (SearchDataset.Tables[0].Rows.Count > 0);
             }
