@@ -154,6 +154,29 @@ UPDATE NFFATITEM SET CSTPIS = 50, CSTCOFINS = 50, CODTIPOPRODUTO = 1;");
             Assert.Contains("|C170|1|10|ARROZ 5KG|4,00|UN|100,00|0|||5102||||||||||||||01||1,6500|||0|01||7,6000|||0||", File.ReadAllLines(EfdTests.Arquivo()));
             EfdTests.LimpaCst();
         }
+        // Job: in "Emissão de Nota" the product type is typed into its search box and Enter pressed: the text is looked up
+        // as the type's code, so "2-1" is no type and "1" shows REVENDA.
+        [Fact]
+        public void BuscaTipoDeProdutoPeloTextoDigitado()
+        {
+            var db = EfdTests.NovaBase(EfdTests.Dados + @"
+INSERT INTO CDTIPOPRODUTO (CODTIPOPRODUTO, DESCRICAO, VENDE, INATIVO) VALUES (1, 'REVENDA', 'S', 'N');");
+            var descricoes = new List<string>();
+            var msgs = NaTela(db, "tbCorrecao", "tabPage3", "ucCorrecaoEmissaoNota1", uc =>
+            {
+                var tipo = (Draberix.Solus.EFD.PisCofins.UI.Controls.ucBuscaComposta)Campo(uc, "ucBuscaTipoProduto");
+                var texto = (TextBox)Campo(tipo, "txtPesquisa");
+                foreach (var digitado in new[] { "2-1", "1" })
+                {
+                    texto.Text = digitado;
+                    tipo.GetType().GetMethod("txt_KeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tipo, new object[] { texto, new KeyEventArgs(Keys.Return) });
+                    Application.DoEvents();
+                    descricoes.Add(tipo.Description);
+                }
+            });
+            Assert.Equal(new[] { "Tipo do produto não encontrado!" }, msgs);
+            Assert.Equal(new[] { "", "REVENDA" }, descricoes);
+        }
         // Job: in "Venda PDV" a sold item without CSTs is loaded, given CST 01 for PIS and COFINS and confirmed;
         // VDAPDVITEM keeps them.
         [Fact]

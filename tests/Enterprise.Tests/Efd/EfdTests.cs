@@ -53,6 +53,8 @@ INSERT INTO NFFATITEM (IDNFFATITEM, IDNFFAT, CODBARRA, DESCRICAO, UNIDADE, QTDE,
         internal static DatabaseConnection NovaBase(string dados)
         {
             string name = "efd_" + Guid.NewGuid().ToString("N").Substring(0, 10);
+            // Query errors are logged, as when the EFD program starts (115's NF-e calls, run earlier in this host, make them throw).
+            Draberix.Database.DataBaseLog.ShowErros = false;
             SqlConnection.ClearAllPools();
             using (var c = new SqlConnection("Data Source=127.0.0.1,1433;Initial Catalog=" + name + ";User ID=sa;Password=sa;Pooling=false;"))
             {
