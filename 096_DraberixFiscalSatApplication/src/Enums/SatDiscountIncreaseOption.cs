@@ -10,7 +10,7 @@ namespace Draberix.Fiscal.Sat.Application.Enums
         /// <summary>
         ///     Discount by Percentage.
         /// </summary>
-        DiscountByPercentage = 2,
+        DiscountByPercentage = 0,
 
         /// <summary>
         ///     Increase by Percentage.
