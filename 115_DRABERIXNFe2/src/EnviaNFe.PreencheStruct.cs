@@ -580,16 +580,17 @@ namespace DRABERIX.NFe2
             ralmefen_nfref.ralmefen_refecf.NumeroCOO = ConvertValue.ToInt(bsRef.Tab.NRCOO);
             ralmefen_nfref.ralmefen_refecf.NumeroECF = ConvertValue.ToInt(bsRef.Tab.NRECF);
 
-            preencheRefNF(autenticacao, ref ralmefen_nfref, dbDraberix, dbNfe);
+            preencheRefNF(autenticacao, ref ralmefen_nfref, idnota, dbDraberix, dbNfe);
         }
 
         /// <summary>
-        /// bsRef is read without an Open call in this method. The CNPJ of the referenced note is
+        /// bsRef is opened for this note id. The CNPJ of the referenced note is
         /// taken from the issuer's own company row.
         /// </summary>
-        private void preencheRefNF(string autenticacao, ref ralmefenDadosNFref ralmefen_nfref, DbNFekcms dbDraberix, DbNFe dbNfe)
+        private void preencheRefNF(string autenticacao, ref ralmefenDadosNFref ralmefen_nfref, int idnota, DbNFekcms dbDraberix, DbNFe dbNfe)
         {
             bsREFNF bsRef = new bsREFNF(dbNfe.db, dbNfe.sa);
+            bsRef.Open(idnota);
             bsCDEMPRESAS bsEmpresa = new bsCDEMPRESAS(dbDraberix.db, dbDraberix.sa);
             bsEmpresa.Open(autenticacao);
             
