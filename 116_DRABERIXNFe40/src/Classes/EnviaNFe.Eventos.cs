@@ -263,7 +263,7 @@ namespace DRABERIX.NFe40.Classes
           }
           else
           {
-            DataSet statusDescr = dbNFe.Db.GetDataSet("SELECT DESCRICAO WHERE CODSTATUSNFE = " + status2.ToString());
+            DataSet statusDescr = dbNFe.Db.GetDataSet("SELECT DESCRICAO FROM STATUSNFE WHERE CODSTATUSNFE = " + status2.ToString());
             string descricao = statusDescr.Tables[0].Rows.Count > 0 ? statusDescr.GetCell<string>() : "";
             status = "0";
             msg = "O status da nota " + pctCarta.NrNota.ToString() + " de série " + pctCarta.Serie.ToString() + " é " + descricao + ". Permitido envio de carta de correção somente de notas autorizadas!";

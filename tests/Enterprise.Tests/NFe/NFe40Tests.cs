@@ -220,6 +220,20 @@ namespace Enterprise.Tests.NFe
         }
 
         [Fact]
+        public void CorrectionLetterOfANoteNotAuthorizedIsRefusedWithItsStatus()
+        {
+            var con = amb.ConexaoNFe();
+            con.ExecuteNonQuery("INSERT INTO STATUSNFE (CODSTATUSNFE, DESCRICAO) VALUES (4, 'AGUARDANDO RETORNO')");
+            con.ExecuteNonQuery("INSERT INTO NOTA (IDNOTA, NRNOTA, NRSERIE, MODELO, CODSTATUSNFE) VALUES (9908, 908, 1, '55', 4)");
+            var carta = new EventoCartaCorrecao { NrNota = 908, Serie = 1, Correcao = "Endereco de entrega: Rua B, 20" };
+            string msg, status;
+
+            Assert.False(new EnviaNFe().EnviarEventoCartaCorrecao(NFeAmbiente.Autenticacao, ref carta, out msg, out status));
+            Assert.Equal("0", status);
+            Assert.Contains("é AGUARDANDO RETORNO.", msg);
+        }
+
+        [Fact]
         public void EnviaEmailNFeMailsTheAuthorizedXmlToTheRecipient()
         {
             using (var smtp = new SmtpOuvinte())
