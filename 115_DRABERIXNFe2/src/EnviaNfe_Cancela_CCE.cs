@@ -242,7 +242,7 @@ namespace DRABERIX.NFe2
                     }
                     else
                     {
-                        string statusNota = dbNfe.db.SQL("SELECT DESCRICAO WHERE CODSTATUSNFE = " + codStatusNfe).ToString();
+                        string statusNota = dbNfe.db.SQL("SELECT DESCRICAO FROM STATUSNFE WHERE CODSTATUSNFE = " + codStatusNfe).ToString();
                         status = "0";
                         msg = "O status da nota " + pctCarta.NRNOTA + " de série " + pctCarta.SERIE + " é " + statusNota + ". Permitido envio de carta de correção somente de notas autorizadas!";
                         return false;
