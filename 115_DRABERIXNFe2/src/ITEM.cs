@@ -150,24 +150,24 @@ namespace DRABERIX.NFe2
                 // difference between a NULL and a zero when the item is read.
                 Tab.NRITEMPEDIDO = ds.Tables[0].Rows[0].IsNull("NRITEMPEDIDO") ? null : ConvertValue.ToInt("NRITEMPEDIDO", ds);
                 Tab.INFADPROD = ConvertValue.ToString("INFADPROD", ds);
-                // The details are looked up by this item's id in the NFFATITEM tables, while Save
-                // deletes from the ITEMIMPORTACAO and ITEMEXPORTACAO tables.
+                // The details are looked up by this item's id in the ITEMIMPORTACAO and
+                // ITEMEXPORTACAO tables, the same tables and key Save writes.
                 DataSet dsDetImportacao = this.db.AsDataset(
-                    @"SELECT * FROM NFFATITEMIMPORTACAO WHERE IDNFFATITEM = " + id.ToString());
+                    @"SELECT * FROM ITEMIMPORTACAO WHERE IDITEM = " + id.ToString());
                 // Only the first matching row is used. An item that has no detail row keeps the
                 // detail values it had before.
                 if (dsDetImportacao.Tables.Count > 0 && dsDetImportacao.Tables[0].Rows.Count > 0)
                 {
-                    int idDetalhe = ConvertValue.ToInt("IDNFFATITEMIMPORTACAO", dsDetImportacao);
+                    int idDetalhe = ConvertValue.ToInt("IDITEM", dsDetImportacao);
                     bsDETALHES_IMPORTACAO det = new bsDETALHES_IMPORTACAO(db, sa);
                     det.Open(idDetalhe);
                     Tab.DETALHES_IMPORTACAO.Assign(det);
                 }
                 DataSet dsDetExportacao = this.db.AsDataset(
-                    @"SELECT * FROM NFFATITEMEXPORTACAO WHERE IDNFFATITEM = " + id.ToString()); 
+                    @"SELECT * FROM ITEMEXPORTACAO WHERE IDITEM = " + id.ToString()); 
                 if (dsDetExportacao.Tables.Count > 0 && dsDetExportacao.Tables[0].Rows.Count > 0)
                 {
-                    int idDetalhe = ConvertValue.ToInt("IDNFFATITEMEXPORTACAO", dsDetExportacao);
+                    int idDetalhe = ConvertValue.ToInt("IDITEM", dsDetExportacao);
                     bsDETALHES_EXPORTACAO det = new bsDETALHES_EXPORTACAO(db, sa);
                     det.Open(idDetalhe);
                     Tab.DETALHES_EXPORTACAO.Assign(det);

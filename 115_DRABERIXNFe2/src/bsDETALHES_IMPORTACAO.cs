@@ -65,16 +65,16 @@ namespace DRABERIX.NFe2
                 // The list is replaced on every successful load, so additions from an earlier load
                 // are dropped.
                 Tab.ADICOES = new List<ADICAO>();
-                // The addition ids come from NFFATITEMADICAO and are matched against the import id
-                // that was just loaded.
-                DataSet dsIM = base.db.AsDataset("SELECT IDNFFATITEMADICAO FROM NFFATITEMADICAO WHERE IDNFFATITEMIMPORTACAO = " + Tab.IDITEMIMPORTACAO.ToString());
+                // The addition ids come from ITEMADICAO, where Save writes them, and are matched
+                // against the import id that was just loaded.
+                DataSet dsIM = base.db.AsDataset("SELECT IDITEMADICAO FROM ITEMADICAO WHERE IDITEMIMPORTACAO = " + Tab.IDITEMIMPORTACAO.ToString());
 
                 if ((dsIM.Tables.Count != 0) && (dsIM.Tables[0].Rows.Count != 0))
                 {
                     for (int i = 0; i < dsIM.Tables[0].Rows.Count; i++)
                     {
                         // Reads the id from row i, since the query can return several additions.
-                        int idItemIm = ConvertValue.ToInt("IDNFFATITEMADICAO", i, dsIM);
+                        int idItemIm = ConvertValue.ToInt("IDITEMADICAO", i, dsIM);
                         // Every addition shares this object's connection and SqlAssistant.
                         bsADICAO DetalhesADI = new bsADICAO(base.db, base.sa);
                         DetalhesADI.Open(idItemIm);

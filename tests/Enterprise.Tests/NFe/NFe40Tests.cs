@@ -145,6 +145,23 @@ namespace Enterprise.Tests.NFe
         }
 
         [Fact]
+        public void ItemOpenReadsBackTheImportDetailsItsSaveWrote()
+        {
+            var db = new Draberix.Database.DatabaseConnection("SQLSERVER", amb.BancoNFe, "127.0.0.1", "sa", "sa");
+            var item = new DRABERIX.NFe2.bsITEM(db, new Draberix.Sql_Assistant.SqlAssistant(db));
+            item.Tab.IDNOTA = 9909;
+            item.Tab.DETALHES_IMPORTACAO.Tab.NUMDOCIMPORTACAO = "DI909";
+            item.Tab.DETALHES_IMPORTACAO.Tab.ADICOES.Add(new DRABERIX.NFe2.ADICAO { NUMADICAO = 1, NUMSEQADICAO = 1, CODFABRICESTRANG = "FAB1" });
+            Assert.True(item.Save(Draberix.Sql_Assistant.enmCrud.Insert));
+
+            var lido = new DRABERIX.NFe2.bsITEM(db, new Draberix.Sql_Assistant.SqlAssistant(db));
+            lido.Open(item.Tab.IDITEM);
+
+            Assert.Equal("DI909", lido.Tab.DETALHES_IMPORTACAO.Tab.NUMDOCIMPORTACAO);
+            Assert.Equal("FAB1", lido.Tab.DETALHES_IMPORTACAO.Tab.ADICOES.Single().CODFABRICESTRANG);
+        }
+
+        [Fact]
         public void ConsultaByAccessKeyTakesTheStatesProtocolAndMarksTheNoteAuthorized()
         {
             string chave = "35261211222333000181550010000009021000009020";
