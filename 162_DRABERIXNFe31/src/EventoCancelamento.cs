@@ -2,7 +2,7 @@ namespace DRABERIX.NFe31
 {
     public class EventoCancelamento : Evento
     {
-        public string Protocolo { get; set; }
+        public new string Protocolo { get { return base.Protocolo; } set { base.Protocolo = value; } }
         public string Justificativa { get; set; }
         public string ChaveAcesso { get; set; }
 

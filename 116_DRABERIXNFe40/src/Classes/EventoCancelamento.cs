@@ -6,10 +6,9 @@
     public class EventoCancelamento : Evento
     {
         /// <summary>
-        /// This Protocolo hides the base member of the same name; the base copy in SetaPropriedades
-        /// fills Evento.Protocolo, not this one.
+        /// The same value as Evento.Protocolo, which SetaPropriedades and a copy as a base event read.
         /// </summary>
-        public string Protocolo { get; set; }
+        public new string Protocolo { get { return base.Protocolo; } set { base.Protocolo = value; } }
         public string Justificativa { get; set; }
         public string ChaveAcesso { get; set; }
         public void SetaPropriedades(EventoCancelamento tb)

@@ -218,6 +218,15 @@ namespace Enterprise.Tests.NFe
         }
 
         [Fact]
+        public void CancellationEventCopiedAsAnEventKeepsItsProtocol()
+        {
+            var evento = new Evento();
+            evento.SetaPropriedades(new EventoCancelamento { NrNota = 903, Serie = 1, Protocolo = "135260000000001" });
+
+            Assert.Equal("135260000000001", evento.Protocolo);
+        }
+
+        [Fact]
         public void CorrectionLetterIsRegisteredAndStoredWithItsSequence()
         {
             string chave = "35261211222333000181550010000009041000009040";
