@@ -15,6 +15,7 @@
         {
             Protocolo = tb.Protocolo;
             Justificativa = tb.Justificativa;
+            ChaveAcesso = tb.ChaveAcesso;
             base.SetaPropriedades(tb);
         }
     }

@@ -227,6 +227,15 @@ namespace Enterprise.Tests.NFe
         }
 
         [Fact]
+        public void CancellationEventCopyKeepsTheAccessKey()
+        {
+            var copia = new EventoCancelamento();
+            copia.SetaPropriedades(new EventoCancelamento { NrNota = 903, Serie = 1, ChaveAcesso = "35261211222333000181550010000009031000009035" });
+
+            Assert.Equal("35261211222333000181550010000009031000009035", copia.ChaveAcesso);
+        }
+
+        [Fact]
         public void CorrectionLetterIsRegisteredAndStoredWithItsSequence()
         {
             string chave = "35261211222333000181550010000009041000009040";
