@@ -44,12 +44,9 @@ namespace Draberix.Solus.GB
                         return 1;
                     else
                     {
-                        // For this mixed pair the culture-sensitive result is negated, so the two
-                        // sort in reverse order.
-                        int i = x.CompareTo(y);
-                        if (i < 0) return 1;
-                        else if (i > 0) return -1;
-                        else if (i == 0) return i;
+                        // For this mixed pair the string of letters only sorts first, whatever
+                        // their culture-sensitive order, so the order stays the same for any pair.
+                        return 1;
                     }
                 }
                 else if (Regex.IsMatch(x, number))
@@ -63,10 +60,7 @@ namespace Draberix.Solus.GB
                 }
                 else if (Regex.IsMatch(y, alpha))
                 {
-                    int i = x.CompareTo(y);
-                    if (i < 0) return 1;
-                    else if (i > 0) return -1;
-                    else if (i == 0) return i;
+                    return -1;
                 }
                 else if (Regex.IsMatch(y, number))
                     return 1;

@@ -1009,6 +1009,15 @@ namespace Enterprise.Tests.Pdv
             CadTeclado teclado = FNC.Converte(new cad_teclado { cod_forma_pgto_1 = 112, cod_forma_pgto_2 = 113, cod_forma_pgto_3 = 114, cod_forma_pgto_4 = 115 });
             Assert.Equal(new int?[] { 112, 113, 114, 115 }, new[] { teclado.CodFormaPgto1, teclado.CodFormaPgto2, teclado.CodFormaPgto3, teclado.CodFormaPgto4 });
         }
+
+        /// <summary>The payment lists' order (FrmListaFormaPgto, FrmSimulaPgto): names of letters only first, then the others.</summary>
+        [Fact]
+        public void FormasOrdenadasLetrasAntesDeNumeros()
+        {
+            List<string> formas = new List<string> { "CARTAO 2X", "DINHEIRO", "BOLETO", "30 DIAS" };
+            formas.Sort(new LetterBeforeNumberComparer());
+            Assert.Equal(new[] { "BOLETO", "DINHEIRO", "30 DIAS", "CARTAO 2X" }, formas);
+        }
     }
 
     /// <summary>
