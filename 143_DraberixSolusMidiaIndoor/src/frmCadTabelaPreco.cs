@@ -1311,7 +1311,7 @@ namespace Draberix.Solus.MidiaIndoor
             DataSet ds = Global.db.AsDataset("select * from cfg_modulo");
             if (ds.Tables.Count > 0 && ds.Tables[0].Rows.Count > 0)
             {
-                string tempo = ConvertValue.ToString("tabela_digital_tempo_paginacao", ds);
+                string tempo = ConvertValue.ToString("tabela_preco_tempo_paginacao", ds);
                 rdtpTempoPaginacao.Text = tempo == "" ? "00:00:00" : tempo;
                 configuracaoPadraoTempoExibicaoGenero = ConvertValue.ToString("tabela_preco_tempo_exibicao_genero", ds) == "" ? "00:00:00" : ConvertValue.ToString("tabela_preco_tempo_exibicao_genero", ds);
                 configuracaoPadraoTempoExibicaoGrupo = ConvertValue.ToString("tabela_preco_tempo_exibicao_grupo", ds) == "" ? "00:00:00" : ConvertValue.ToString("tabela_preco_tempo_exibicao_grupo", ds);

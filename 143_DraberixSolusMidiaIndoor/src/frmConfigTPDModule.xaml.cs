@@ -184,28 +184,28 @@ namespace Draberix.Solus.MidiaIndoor
                     DateTime dtTabelaDigitalTempoExibSubGrupo = DateTime.MinValue;
 
                     // An empty value falls back to 1 min 30 s for genre display.
-                    string tempoGenero = ConvertValue.ToString("tabela_digital_tempo_exibicao_genero", ds_cfgModulo) == "" ? "00:01:30" : ConvertValue.ToString("tabela_digital_tempo_exibicao_genero", ds_cfgModulo);
+                    string tempoGenero = ConvertValue.ToString("tabela_preco_tempo_exibicao_genero", ds_cfgModulo) == "" ? "00:01:30" : ConvertValue.ToString("tabela_preco_tempo_exibicao_genero", ds_cfgModulo);
                     dtTabelaDigitalTempoExibGenero = ConvertValue.ToDateTime(tempoGenero);
 
                     this.rtpCadastroTabelaDigitalGenExib.SelectedTime = new TimeSpan(dtTabelaDigitalTempoExibGenero.Ticks);
                     this.rtpCadastroTabelaDigitalGenExib.SelectedValue = dtTabelaDigitalTempoExibGenero;
 
                     // An empty value falls back to 1 min for group display.
-                    string tempoGrupo = ConvertValue.ToString("tabela_digital_tempo_exibicao_grupo", ds_cfgModulo) == "" ? "00:01:00" : ConvertValue.ToString("tabela_digital_tempo_exibicao_grupo", ds_cfgModulo);
+                    string tempoGrupo = ConvertValue.ToString("tabela_preco_tempo_exibicao_grupo", ds_cfgModulo) == "" ? "00:01:00" : ConvertValue.ToString("tabela_preco_tempo_exibicao_grupo", ds_cfgModulo);
                     dtTabelaDigitalTempoExibGrupo = ConvertValue.ToDateTime(tempoGrupo);
 
                     this.rtpCadastroTabelaDigitalGrupoExib.SelectedTime = new TimeSpan(dtTabelaDigitalTempoExibGrupo.Ticks);
                     this.rtpCadastroTabelaDigitalGrupoExib.SelectedValue = dtTabelaDigitalTempoExibGrupo;
 
                     // An empty value falls back to 30 s for subgroup display.
-                    string tempoSubGrupo = ConvertValue.ToString("tabela_digital_tempo_exibicao_subgrupo", ds_cfgModulo) == "" ? "00:00:30" : ConvertValue.ToString("tabela_digital_tempo_exibicao_subgrupo", ds_cfgModulo);
+                    string tempoSubGrupo = ConvertValue.ToString("tabela_preco_tempo_exibicao_subgrupo", ds_cfgModulo) == "" ? "00:00:30" : ConvertValue.ToString("tabela_preco_tempo_exibicao_subgrupo", ds_cfgModulo);
                     dtTabelaDigitalTempoExibSubGrupo = ConvertValue.ToDateTime(tempoSubGrupo);
 
                     this.rtpCadastroTabelaDigitalSubGrupoExib.SelectedTime = new TimeSpan(dtTabelaDigitalTempoExibSubGrupo.Ticks);
                     this.rtpCadastroTabelaDigitalSubGrupoExib.SelectedValue = dtTabelaDigitalTempoExibSubGrupo;
 
                     //carrega tempo de paginação da tabela digital
-                    string tempoDePaginacaoTabDigital = Draberix.Class.ConvertValue.ToString("tabela_digital_tempo_paginacao", ds_cfgModulo);
+                    string tempoDePaginacaoTabDigital = Draberix.Class.ConvertValue.ToString("tabela_preco_tempo_paginacao", ds_cfgModulo);
                     string valorTextoTempoDePaginacao = Draberix.Class.ConvertValue.ToString(tempoDePaginacaoTabDigital);
                     DateTime tempoDePaginacaoTabelaDigital = DateTime.MinValue;
 
