@@ -430,7 +430,7 @@ namespace Draberix.Sql_Assistant
 
                 colunasDuplicadas = new List<string>();
 
-                SimilaridadesEncontradas = existemSimilaridades(colunasUnicas, out colunasDuplicadas);
+                SimilaridadesEncontradas = existemSimilaridades(colunasUnicas, out colunasDuplicadas, aWhere);
 
                 strWhere = aWhere;
 
@@ -540,7 +540,7 @@ namespace Draberix.Sql_Assistant
             return BuildSql(SqlType.Delete, aWhere);
         }
 
-        private bool existemSimilaridades(List<string> colunasUnicas,out List<string> colunasDuplicadas)
+        private bool existemSimilaridades(List<string> colunasUnicas,out List<string> colunasDuplicadas, string aWhere = "")
         {
             colunasDuplicadas = new List<string>();
             int indexAux =-1;
@@ -551,7 +551,7 @@ namespace Draberix.Sql_Assistant
                 indexAux = arrFields.FindIndex(field => field.strFieldName == coluna);
                 if (indexAux >= 0)
                 {
-                    if (existeNoBanco(coluna, arrFields[indexAux].strFieldValue))
+                    if (existeNoBanco(coluna, arrFields[indexAux].strFieldValue, aWhere))
                         colunasDuplicadas.Add(coluna);
                 }
             }
@@ -559,11 +559,14 @@ namespace Draberix.Sql_Assistant
             return colunasDuplicadas.Count > 0;
         }
 
-        private bool existeNoBanco(string coluna, string valor)
+        private bool existeNoBanco(string coluna, string valor, string aWhere)
         {
             string sqlExisteNoBanco = "SELECT COUNT(" + coluna + ") "
                                     + "FROM " + Table + " "
                                     + "WHERE " + coluna + " = " + valor;
+            //na alteração, os registros do próprio filtro ("WHERE ...") não contam como duplicados
+            if (!String.IsNullOrWhiteSpace(aWhere))
+                sqlExisteNoBanco += " AND NOT (" + aWhere.Trim().Substring(5) + ")";
 
             return (db.SQL(sqlExisteNoBanco).ToInt() > 0);
         }

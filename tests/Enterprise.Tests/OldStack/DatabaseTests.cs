@@ -70,6 +70,21 @@ namespace Enterprise.Tests.OldStack
         }
 
         [Fact]
+        public void SqlAssistantUpdateKeepingItsOwnUniqueValue()
+        {
+            SqlAssistant sa = new SqlAssistant(_Db.Open(), "CDGRUPOS");
+            sa.AddField("DESCRICAO", "FRIOS E LATICINIOS");
+            sa.AddField("INATIVO", false);
+            int id;
+            Assert.True(sa.Insert(out id, "CODGRUPO"));
+
+            sa.AddField("INATIVO", true);
+            System.Collections.Generic.List<string> duplicadas;
+            Assert.True(sa.Update("WHERE CODGRUPO = " + id, new System.Collections.Generic.List<string> { "DESCRICAO" }, out duplicadas));
+            Assert.Empty(duplicadas);
+        }
+
+        [Fact]
         public void UnreachableServerLeavesTheConnectionDisconnected()
         {
             DatabaseConnection db = new DatabaseConnection("FIREBIRD", _Db.File, "127.0.0.2", "SYSDBA", OldStackDb.Password);
