@@ -412,7 +412,7 @@ namespace Concentrador
             {
                 // The icon file name follows the state. Processing gives yellow-yellow.ico, active
                 // gives green-green.ico and inactive gives red-red.ico, all read from the current
-                // directory.
+                // directory; when that file is missing, concentrador_icon.ico is used instead.
                 var normal = (ativo) ? "green" : "red";
                 var balanca = (processamento) ? "yellow" : (ativo) ? "green" : "red";
 
@@ -423,9 +423,9 @@ namespace Concentrador
                 {
                     icone = DirectoryHelper.GetCurrentDirectoryPath() + "concentrador_icon.ico";
                 }
-                else
+
                 {
-                    // The tray icon is created once, on the first call that finds its file.
+                    // The tray icon is created once, on the first call, whichever icon file it uses.
                     if (myNotifyIconSYNOZA.IsNull())
                     {
                         myNotifyIconSYNOZA = new NotifyIcon();
