@@ -112,20 +112,20 @@ namespace Draberix.Pdv.Nano.Pages
 
         private void templateListView_SelectionChanged(object sender, ListViewSelectionChangedEventArgs e)
         {
-            // Null or empty OldItems, as on the first selection, leaves every item unchanged.
+            // Null or empty NewItems, as when the selection is cleared, leaves every item unchanged.
             if (e != null)
             {
-                if (e.OldItems != null)
+                if (e.NewItems != null)
                 {
-                    if (e.OldItems.Count > 0)
+                    if (e.NewItems.Count > 0)
                     {
-                        foreach (var val in e.OldItems)
+                        foreach (var val in e.NewItems)
                         {
                             if (val is CartModel cartModel)
                             {
-                                // Only the first CartModel among the deselected items is toggled
-                                // before returning, so tapping flips the notes of the item that
-                                // lost selection, not the one just tapped.
+                                // Only the first CartModel among the selected items is toggled
+                                // before returning, so tapping flips the notes of the item just
+                                // tapped.
                                 cartModel.IsClickShowNotes = !cartModel.IsClickShowNotes;
 
                                 return;
