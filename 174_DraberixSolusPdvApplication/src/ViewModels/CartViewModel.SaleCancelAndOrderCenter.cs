@@ -393,6 +393,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
             {
                 IsLoading = false;
                 MessageClosedCashier();
+                IsEnableOrderCenterImport = true;
                 return;
             }
 

@@ -890,6 +890,20 @@ namespace Enterprise.Tests.Mobile
                 .CheckPromotions(promotions, new List<CartModel> { new CartModel { ProductId = coffee, Quantity = 2, SellValue = 5.0 } });
             Assert.Equal(2, current.Single().TotalQuantity);
         }
+
+        // An order-centre order arrives while the cashier is closed: the operator is told, and the import stays enabled for the next order.
+        [Fact]
+        public async Task OrderCenterImportWithTheCashierClosed_LeavesTheImportEnabled()
+        {
+            using (var host = Store())
+            {
+                var cart = await OperatorLogin(host, await BindPos(host));
+                await cart.InitializeTask.TaskCompleted;
+                cart.ExecuteOrderCenterServiceImportCommand(new OrderCenterModel());
+                Assert.True(cart.ApplicationError);
+                Assert.True(cart.IsEnableOrderCenterImport);
+            }
+        }
     }
 
     /// <summary>The head's system styles: none.</summary>
