@@ -225,6 +225,9 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
                 OrderCheckDestination.OperationReasons ??= new List<OperationReasonPos>();
                 if (OperationState.CurrentOperationReasonPos != null)
                 {
+                    // The destination gets its own copy of the reason, so the source's reason
+                    // keeps the ItemIds of the source's items.
+                    OperationState.CurrentOperationReasonPos = Newtonsoft.Json.JsonConvert.DeserializeObject<OperationReasonPos>(Newtonsoft.Json.JsonConvert.SerializeObject(OperationState.CurrentOperationReasonPos));
                     OperationState.CurrentOperationReasonPos.ItemsIndex = new List<int>();
                     OrderCheckDestination.OperationReasons.Add(OperationState.CurrentOperationReasonPos);
                 }

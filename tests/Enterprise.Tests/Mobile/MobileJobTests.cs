@@ -904,6 +904,26 @@ namespace Enterprise.Tests.Mobile
                 Assert.True(cart.IsEnableOrderCenterImport);
             }
         }
+
+        // Items transferred with a reason, one left on the source check and two on the destination: each check's reason lists its own items.
+        [Fact]
+        public async Task TransferWithAReason_KeepsTheSourceItemsUnderTheSourceReason()
+        {
+            using (var host = Store())
+            {
+                var cart = await OperatorLogin(host, await BindPos(host));
+                await cart.InitializeTask.TaskCompleted;
+                cart.OrderCheckSource = new Draberix.Solus.Pdv.Application.ViewModels.Models.OrderCheckModels.OrderCheckModel { OrderCheckId = Guid.NewGuid(), OrderCheckCode = 1 };
+                cart.OrderCheckDestination = new Draberix.Solus.Pdv.Application.ViewModels.Models.OrderCheckModels.OrderCheckModel { OrderCheckId = Guid.NewGuid(), OrderCheckCode = 2 };
+                cart.ObservableOrderCheckItemsSource.Add(new Draberix.Solus.Pdv.Application.ViewModels.Models.OrderCheckModels.OrderCheckItemModel { OrderCheckId = cart.OrderCheckSource.OrderCheckId });
+                for (var i = 0; i < 2; i++)
+                    cart.ObservableOrderCheckItemsDestination.Add(new Draberix.Solus.Pdv.Application.ViewModels.Models.OrderCheckModels.OrderCheckItemModel { OrderCheckId = cart.OrderCheckDestination.OrderCheckId });
+                cart.OperationState.CurrentOperationReasonPos = new OperationReasonPos { Name = "Troca de mesa" };
+                typeof(CartViewModel).GetMethod("ExecuteTransferOrderCheckItems", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(cart, null);
+                Assert.Equal(new[] { 1 }, cart.OrderCheckSource.OperationReasons.Single().ItemsIndex);
+                Assert.Equal(new[] { 1, 2 }, cart.OrderCheckDestination.OperationReasons.Single().ItemsIndex);
+            }
+        }
     }
 
     /// <summary>The head's system styles: none.</summary>
