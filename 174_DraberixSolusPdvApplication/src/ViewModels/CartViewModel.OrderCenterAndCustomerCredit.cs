@@ -54,31 +54,31 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
             if (!string.IsNullOrEmpty(deliveryOrderModel.PrinterDefault?.Name))
             {
                 var deliveryTask = this._remotePrintingService.GenerateDeliveryPrintingPackage(deliveryOrderModel, this.OperationState.Pos);
-                // Task.Run here only wraps an already started task, so completion of the inner
-                // work is not awaited through this call.
-                await Task.Run(() => deliveryTask.ConfigureAwait(false)).ConfigureAwait(false);
+                // Task.Run here wraps an already started task, and awaiting it waits for the
+                // inner work to complete.
+                await Task.Run(() => deliveryTask).ConfigureAwait(false);
             }
 
             var deliveryRemoteTask = this._remotePrintingService.GenerateDeliveryRemotePrintingPackages(deliveryOrderModel, this.OperationState.Pos.OrderOriginName);
-            await Task.Run(() => deliveryRemoteTask.ConfigureAwait(false)).ConfigureAwait(false);
+            await Task.Run(() => deliveryRemoteTask).ConfigureAwait(false);
 
             // A cancelled order reaches the kitchen only when StepCode is above 1. A cancellation
             // at step 0 or 1 sends nothing to the kitchen or KDS.
             if (!deliveryOrderModel.IsCancelled)
             {
                 var kitchenOrderTask = this._orderKitchenService.GenerateOrderKitchenPackages(deliveryOrderModel, this.OperationState.PrinterModels, this.OperationState.Pos);
-                await Task.Run(() => kitchenOrderTask.ConfigureAwait(false)).ConfigureAwait(false);
+                await Task.Run(() => kitchenOrderTask).ConfigureAwait(false);
 
                 var sendOrderTask = this._orderKdsLegacyService.GenerateOrderCenterKdsLegacyPackages(deliveryOrderModel, this.OperationState.PrinterModels, this.OperationState.Pos);
-                await Task.Run(() => sendOrderTask.ConfigureAwait(false)).ConfigureAwait(false);
+                await Task.Run(() => sendOrderTask).ConfigureAwait(false);
             }
             else if (deliveryOrderModel.IsCancelled && deliveryOrderModel.StepCode > 1)
             {
                 var kitchenCanceledOrderTask = this._orderKitchenService.GenerateCanceledOrderKitchenPackages(deliveryOrderModel, this.OperationState.PrinterModels, this.OperationState.Pos);
-                await Task.Run(() => kitchenCanceledOrderTask.ConfigureAwait(false)).ConfigureAwait(false);
+                await Task.Run(() => kitchenCanceledOrderTask).ConfigureAwait(false);
 
                 var sendCanceledOrderTask = this._orderKdsLegacyService.GenerateCanceledOrderKdsLegacyPackages(deliveryOrderModel, this.OperationState.PrinterModels, this.OperationState.Pos);
-                await Task.Run(() => sendCanceledOrderTask.ConfigureAwait(false)).ConfigureAwait(false);
+                await Task.Run(() => sendCanceledOrderTask).ConfigureAwait(false);
             }
 
             IsLoading = false;
