@@ -217,11 +217,11 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
         {
             // Continuations run with ConfigureAwait(false), so every change to bound collections
             // below is sent back through the dispatcher.
-            _ = await _operationStateService.UpdateOperationState()
-                .ConfigureAwait(false);
-
             try
             {
+                _ = await _operationStateService.UpdateOperationState()
+                    .ConfigureAwait(false);
+
                 OperationState = await _operationStateService.GetOperationState()
                     .ConfigureAwait(false);
 
