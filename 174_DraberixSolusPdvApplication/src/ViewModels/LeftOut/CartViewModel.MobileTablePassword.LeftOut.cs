@@ -30,10 +30,11 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
 			bool flag = this.OperationState.CurrentOrderCheck != null && this.OperationState.CurrentOrderCheck.OrderCheckCodesLinked?.Count > 0;
 			if (this.OperationState.CurrentOrderCheck != null && this.OperationState.CurrentOrderCheck.IsBlocked || flag)
 			{
-				// The refusal leaves IsLoading true and skips the reset at the end, and the
+				// The refusal clears IsLoading and skips the reset at the end, and the
 				// current check is cleared.
 				this.MessageOrderCheckNotExists = true;
 				this.OperationState.CurrentOrderCheck = null;
+				this.IsLoading = false;
 				return;
 			}
 			else if (this.OperationState.CurrentOrderCheck != null && ((this.OperationState.CurrentOrderCheck.Items != null && this.OperationState.CurrentOrderCheck.Items.Any<OrderCheckItemModel>()) || this.OperationState.CurrentOrderCheck.Status == Status.Idle))
