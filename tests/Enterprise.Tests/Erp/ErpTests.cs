@@ -531,6 +531,23 @@ namespace Enterprise.Tests.Erp
             DataSet t = Global.Dados.db.AsDataset("SELECT CODFORMA, VLRTITULO FROM LANC_FIN WHERE IDREF = 55 AND CODCLI = 10 ORDER BY CODFORMA, VLRTITULO");
             Assert.Equal(new[] { "1 60", "2 20", "2 20" }, t.Tables[0].Rows.Cast<DataRow>().Select(r => r["CODFORMA"] + " " + Convert.ToDecimal(r["VLRTITULO"]).ToString("0.##")));
         }
+        // Account posting saved right after a split row on the same assistant (bsLANC_FINANCEIRO gives its parts one):
+        // the posting's insert holds only LANC_CONTAS columns.
+        [Fact]
+        public void LancamentoDeContaAposRateioNoMesmoAssistente()
+        {
+            Abre();
+            Exec("CREATE TABLE LANC_CONTAS (IDLANCCONTAS INT, CODCONTA INT, CODFORMA INT, DTMOVTO DATETIME, TIPOTRANS VARCHAR(1), NRCHEQUE VARCHAR(20), BAIXADO VARCHAR(1), " +
+                "HISTORICO VARCHAR(255), VLRTOTAL NUMERIC(15,4), ESTORNOS VARCHAR(1), DTALTER DATETIME, HRALTER TIME, IDSERVER INT, ENVIADO VARCHAR(1), IDHISTORICOCONTAS INT)");
+            var rateio = new Draberix.Solus.Financeiro.DAL.bsLANC_RATEIOS(Global.Dados.db, Global.Dados.sa);
+            rateio.Tab.DTALTER = rateio.Tab.HRALTER = DateTime.Now;
+            Assert.True(rateio.Save(Draberix.Sql_Assistant.enmCrud.Insert), Global.Dados.db.LastError);
+            var conta = new Draberix.Solus.Financeiro.DAL.bsLANC_CONTAS(Global.Dados.db, Global.Dados.sa);
+            conta.Tab.VLRTOTAL = 10m;
+            conta.Tab.DTMOVTO = conta.Tab.DTALTER = conta.Tab.HRALTER = DateTime.Now;
+            Assert.True(conta.Save(Draberix.Sql_Assistant.enmCrud.Insert), Global.Dados.db.LastError);
+            Assert.Equal(10m, Convert.ToDecimal(Valor("SELECT VLRTOTAL FROM LANC_CONTAS")));
+        }
         // Loyalty card: the points of a sale's items (product points x quantity, the product as the sale finds it)
         // are added to the customer's card on top of what it held.
         [Fact]

@@ -61,6 +61,7 @@ namespace Draberix.Solus.Financeiro.DAL
         public override bool Save(enmCrud tp)
         {
              
+             sa.Clear();
              sa.Table = "LANC_CONTAS";
              sa.AddField("IDLANCCONTAS", _Tab.IDLANCCONTAS);
              sa.AddField("CODCONTA", _Tab.CODCONTA);
