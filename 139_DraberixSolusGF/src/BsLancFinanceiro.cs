@@ -1667,11 +1667,12 @@ namespace Draberix.Solus.GF
                 MdLancamento.VlrRestante = diferencaCalc;
                 // The administradora fee is rewritten only when an administradora instalment with
                 // IdParc equal to idParcelaCredito exists. The fee becomes oNovoValor times
-                // percPostP, which is 4.50 in the example.
+                // percPostP, which is 4.50 in the example, on the edited instalment's own
+                // administradora instalment, at the same index.
                 idxIndParcCredito = MdLancamento.FormaPagamento[indForma].ObjCondicao.ObjParcelasAdm.FindIndex(f => f.IdParc == idParcelaCredito);
                 if (idxIndParcCredito >= 0)
                 {
-                    MdLancamento.FormaPagamento[indForma].ObjCondicao.ObjParcelasAdm[0].VlrParcela = Math.Round(oNovoValor * percPostP, 2);
+                    MdLancamento.FormaPagamento[indForma].ObjCondicao.ObjParcelasAdm[indParcela].VlrParcela = Math.Round(oNovoValor * percPostP, 2);
                 }
                 return;                                             //Fim do recalculo.
             }

@@ -2099,9 +2099,10 @@ namespace Draberix.Solus.Financeiro.DAL
                 int indexAdmParcela = Lancamento.FormaPagamento[indexFormaAtual].ObjCondicao.ObjParcelasAdm.FindIndex(f => f.IdParc == idParcelaCredito);
                 if (indexAdmParcela >= 0)
                 {
-                    // The matching administrator installment is looked up by IdParc, but the value
-                    // is written to index 0.
-                    Lancamento.FormaPagamento[indexFormaAtual].ObjCondicao.ObjParcelasAdm[0].VlrParcela =
+                    // IdParc is shared by all the form's administrator installments, so it only
+                    // tells that they exist; the edited installment's own sits at its index, as
+                    // the two lists line up one to one.
+                    Lancamento.FormaPagamento[indexFormaAtual].ObjCondicao.ObjParcelasAdm[indexParcelasAtual].VlrParcela =
                         Math.Round(oNovoValor * atualValorTaxa, 2);
                 }
             }
