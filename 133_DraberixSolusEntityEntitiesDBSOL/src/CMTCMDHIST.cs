@@ -17,11 +17,11 @@ namespace Draberix.Solus.Entity.Entities.DBSOLUS
             set { _IDCMTCMDHIST = value; }
         }
 
-        private TimeSpan _DHHISTORICO;
+        private DateTime? _DHHISTORICO;
         /// <summary>
         /// Retorna ou Define o DHHISTORICO
         /// </summary>
-        public TimeSpan DHHISTORICO
+        public DateTime? DHHISTORICO
         {
             get { return _DHHISTORICO; }
             set { _DHHISTORICO = value; }
