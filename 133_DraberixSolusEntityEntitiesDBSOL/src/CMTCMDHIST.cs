@@ -58,24 +58,23 @@ namespace Draberix.Solus.Entity.Entities.DBSOLUS
         }
 
         /// <summary>
-        /// Int32? holds whole numbers only. An explicit cast of a decimal such as 12.75 stores 12,
-        /// because the fraction is dropped.
+        /// decimal? keeps the cents of the amounts, so a limit such as 12.75 stays 12.75.
         /// </summary>
-        private Int32? _VLRLIMITE;
+        private decimal? _VLRLIMITE;
         /// <summary>
         /// Retorna ou Define o VLRLIMITE
         /// </summary>
-        public Int32? VLRLIMITE
+        public decimal? VLRLIMITE
         {
             get { return _VLRLIMITE; }
             set { _VLRLIMITE = value; }
         }
 
-        private Int32? _VLRCONSUMACAO;
+        private decimal? _VLRCONSUMACAO;
         /// <summary>
         /// Retorna ou Define o VLRCONSUMACAO
         /// </summary>
-        public Int32? VLRCONSUMACAO
+        public decimal? VLRCONSUMACAO
         {
             get { return _VLRCONSUMACAO; }
             set { _VLRCONSUMACAO = value; }
