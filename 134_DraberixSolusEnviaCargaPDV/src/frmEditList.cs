@@ -24,6 +24,8 @@ namespace Draberix.Solus.EnviaCargaPDV
 
         private CfgTabelas bs { get; set; }
 
+        private bool Removido { get; set; }
+
         #endregion        
 
         #region Eventos
@@ -43,8 +45,9 @@ namespace Draberix.Solus.EnviaCargaPDV
 
         private void frmEditList_FormClosed(object sender, FormClosedEventArgs e)
         {
-            // An empty list is never saved, so removing every entry leaves the file as it was.
-            if (bs.Tabelas.Count > 0)
+            // An empty list is saved only after a removal, so a list that was never loaded does not
+            // overwrite the file.
+            if (bs.Tabelas.Count > 0 || Removido)
             {
                 bs.Save();
             }
@@ -102,6 +105,7 @@ namespace Draberix.Solus.EnviaCargaPDV
             {
                 // Both lists are removed at the same index to keep them aligned.
                 bs.Tabelas.RemoveAt(i);
+                Removido = true;
 
                 lstTab.Items.RemoveAt(i);
             }

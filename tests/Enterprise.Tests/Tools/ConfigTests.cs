@@ -142,6 +142,32 @@ namespace Enterprise.Tests.Tools
             }
         }
 
+        // 134's table list: the only table is removed (answering Yes) and the list closed; opened again, the list is empty.
+        [Fact]
+        public void TableListEmptiedIsSaved()
+        {
+            string arq = Path.Combine(Path.GetTempPath(), "cfgsql_" + Guid.NewGuid().ToString("N") + ".bin");
+            File.WriteAllText(arq, "");
+            var cfg = new Draberix.Solus.EnviaCargaPDV.CfgTabelas(arq);
+            cfg.Tabelas.Add(new Draberix.Solus.EnviaCargaPDV.ItemCfgTabela { Titulo = "Produtos", Tabela = "CAD_PRODUTOS" });
+            cfg.Save();
+            Ui.WhenOpen(f => f.GetType().Name == "frmEditList", f =>
+            {
+                Ui.WhenOpen(m => m.GetType().Name.Contains("MessageBox"), m => { m.DialogResult = DialogResult.Yes; m.Close(); });
+                ((ListBox)Ui.Find(f, "lstTab")).SelectedIndex = 0;
+                f.GetType().GetMethod("removerToolStripMenuItem_Click", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(f, new object[] { null, EventArgs.Empty });
+                f.Close();
+            });
+            try
+            {
+                Draberix.Solus.EnviaCargaPDV.EnviaCargaPDV.Edit(arq);
+                cfg = new Draberix.Solus.EnviaCargaPDV.CfgTabelas(arq);
+                cfg.Open();
+                Assert.Empty(cfg.Tabelas);
+            }
+            finally { File.Delete(arq); }
+        }
+
         // The main window's PDV menu sends the parameter load (134: company, keyboard, till, PDV and SYNOZA parameters, the
         // load released to the till), the changed products (136, with their open promotions) and then the products ticked in
         // the selection to the PDV supervisor database linked to DBSOLUS, writing each load to its list box.
