@@ -73,8 +73,7 @@ namespace Draberix.Solus.Pdv.Application.ViewModels.Models
         }
 
         /// <summary>
-        /// Makes a new object copying only Name, AllowTef and Id. IsSemParar and AllowStone go back
-        /// to false in the copy, so do not rely on Clone to carry them over.
+        /// Makes a new object copying Name, AllowTef, Id, IsSemParar and AllowStone.
         /// </summary>
         public object Clone()
         {
@@ -82,7 +81,9 @@ namespace Draberix.Solus.Pdv.Application.ViewModels.Models
             {
                 Name = Name,
                 AllowTef = AllowTef,
-                Id = Id
+                Id = Id,
+                IsSemParar = IsSemParar,
+                AllowStone = AllowStone
             };
         }
     }
