@@ -25,8 +25,8 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
             return response.StatusCode == HttpStatusCode.OK || response.StatusCode == HttpStatusCode.NoContent;
         }
         /// <summary>
-        /// Here the id is sent as a request parameter instead, and the returned flag is true when
-        /// the status is anything but 200.
+        /// Here the id is sent as a request parameter instead, and the returned flag is true only
+        /// when the status is 200.
         /// </summary>
         public async Task<bool> CancelTransaction(string posLinkedId, string paymentTransactionId, string urlApi, string companyId)
         {
@@ -35,7 +35,7 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
             postRequest.AddParameter("Device", posLinkedId, ParameterType.HttpHeader);
             postRequest.AddParameter("paymentTransactionId", paymentTransactionId);
             var response = await client.ExecuteAsync(postRequest);
-            return response.StatusCode != HttpStatusCode.OK;
+            return response.StatusCode == HttpStatusCode.OK;
         }
         /// <summary>
         /// Gives null on any non-200 status, so callers must check for null before using the
