@@ -481,7 +481,8 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
 
                             if (isNfCe)
                             {
-                                var cfeDateIssue = xmlParse.GetElementsByTagName("ide")[0]["dhEmi"]?.InnerText;
+                                // dhEmi is yyyy-MM-ddThh:mm:ssTZD: without its dashes it reads as yyyyMMdd.
+                                var cfeDateIssue = xmlParse.GetElementsByTagName("ide")[0]["dhEmi"]?.InnerText?.Replace("-", "");
 
                                 // Takes the signature's first Reference URI and drops its first
                                 // four characters, so the remainder is used as the file name. A
@@ -505,7 +506,7 @@ namespace Draberix.Solus.Pdv.Infrastructure.Mobile.Services
 
                                     // NFCe blobs are filed under NFCe/year/month/register, and the
                                     // register here is the posCode passed by the caller.
-                                    await UploadFile(cloudFiles, $"NFCe/{cfeDateIssue.Substring(0, 4)}/{cfeDateIssue.Substring(5, 2)}/{posCodeResult}",
+                                    await UploadFile(cloudFiles, $"NFCe/{cfeDateIssue.Substring(0, 4)}/{cfeDateIssue.Substring(4, 2)}/{posCodeResult}",
                                             $"company-{companyId}")
                                         .ConfigureAwait(false);
                                 }
