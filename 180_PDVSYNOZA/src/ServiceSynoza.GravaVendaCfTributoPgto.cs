@@ -165,7 +165,7 @@ namespace PDV.SYNOZA
                     dbcmd.Parameters["cod_enquadramento_ipi"] = item.Tributo.CodEnquadramentoIpi;
                     dbcmd.Parameters["cod_selo_controle_ipi"] = item.Tributo.CodSeloControleIpi;
                     dbcmd.Parameters["qtde_selo_controle_ipi"] = item.Tributo.QtdeSeloControleIpi;
-                    dbcmd.Parameters["cod_tipo_produto_sped"] = item.Tributo.QtdeSeloControleIpi;
+                    dbcmd.Parameters["cod_tipo_produto_sped"] = item.Tributo.CodTipoProdutoSped;
                     dbcmd.Parameters["datahora_insercao"] = dt;
                     dbcmd.Parameters["datahora_alteracao"] = dt;
                     dbcmd.Parameters["cod_cest"] = item.Tributo.Cest;

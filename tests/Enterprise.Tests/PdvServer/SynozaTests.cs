@@ -101,6 +101,33 @@ namespace Enterprise.Tests.PdvServer
             Assert.Equal(7m, vendas[0].CfItem[0].VlrLiquido);
         }
 
+        // A till's receipt whose item carries its tax data (SPED product type "00", no IPI seal): the item's tax row keeps the type.
+        [Fact]
+        public void ReceivedSaleKeepsTheItemsSpedProductType()
+        {
+            string db = "supervisor_pdv_trb_" + Run;
+            string dir = Path.Combine(Path.GetTempPath(), "synoza_trb_" + Run) + Path.DirectorySeparatorChar;
+            Directory.CreateDirectory(dir);
+            ConcentradorTests.Exec(db, SqlServer.TSqlFormsTests.Schema("supervisor_pdv.sql"));
+            ConcentradorTests.Exec(db, "INSERT INTO param_synoza (id_empresa, dir_arq_servidor, integra_pdv_solus, integra_pdv_frg) VALUES (1, '" + dir + "', 1, 0)");
+            string arquivo = dir + "100_003_000042.xml";
+            File.WriteAllText(arquivo, "<Arquivo100/>");
+
+            var servico = new ServiceSynoza();
+            servico.StringConexao("Data Source=" + ConcentradorTests.Server + ";Initial Catalog=" + db + ";User ID=sa;Password=sa;");
+            servico.SetIdEmpresa(1);
+            servico.RecebeVendaCf(new Arquivo100
+            {
+                nomeArquivo = arquivo,
+                Cf = new ArqPdvCf { IdEmpresa = 1, CodPDV = "3", IdOperadorCaixa = 7, DatahoraEmissao = "2026-12-13 10:20:00", DataMovto = "2026-12-13", VlrSubtotal = 25.9m, VlrTotal = 25.9m, ModeloDoc = "2D" },
+                CfItem = new List<ArqPdvCfItem> { new ArqPdvCfItem { IdProduto = 10, NumeroItem = 1, CodBarra = "7891000100103", Descricao = "ARROZ 5KG", Und = "UN", Qtde = 1, VlrUnit = 25.9m, VlrBruto = 25.9m, VlrLiquido = 25.9m, VlrLiquidoTotal = 25.9m, DatahoraEmissao = "2026-12-13 10:20:00", DataMovto = "2026-12-13",
+                    Tributo = new ArqPdvCfItemTributo { CodCfop = "5405", CodTributacao = "060", CodNcm = "10063021", CodTipoProdutoSped = "00" } } },
+                CfPgto = new List<ArqPdvCfPgto> { new ArqPdvCfPgto { IdFormaPgto = 1, VlrRecebido = 30m, VlrPago = 25.9m, VlrTroco = 4.1m } }
+            }, arquivo);
+
+            Assert.Equal("00", ConcentradorTests.Scalar(db, "SELECT cod_tipo_produto_sped FROM exp_pdv_venda_cf_item_tributacao WHERE cod_cfop = '5405'"));
+        }
+
         // A till asks whether it is installed: only a code registered in imp_cad_pdv is accepted.
         [Fact]
         public void UnknownTillCodeIsNotInstalled()
