@@ -241,7 +241,7 @@ namespace PDV.SYNOZA
                 cmd.Parameters["@icms_vlr_deson"] = prod.Tributacao.Icms.VlrIcmsDesonerado;
                 cmd.Parameters["@icms_mot_deson"] = prod.Tributacao.Icms.MotivoDesoneracao;
                 cmd.Parameters["@icms_pct_red_bc"] = prod.Tributacao.Icms.PercAliquotaReducaoBcIcms;
-                cmd.Parameters["@icms_vlr_bc_st_ret"] = prod.Tributacao.Icms.PercAliquotaReducaoBcIcmsSt;
+                cmd.Parameters["@icms_vlr_bc_st_ret"] = prod.Tributacao.Icms.VlrBaseIcmsStRetido;
                 cmd.Parameters["@icms_vlr_st_ret"] = prod.Tributacao.Icms.VlrIcmsStRetido;
                 cmd.Parameters["@icms_aliq_FCP"] = prod.Tributacao.Icms.PercFCP;
                 cmd.Parameters["@icms_vlr_fcp"] = prod.Tributacao.Icms.ValorFCP;
