@@ -185,22 +185,22 @@ namespace PDV
                                             {
                                                 if (item.ProdMontado)
                                                 {
-                                                    // Caro sorts ascending and takes the first, so every
-                                                    // item sharing an IdMontagem gets the lowest
-                                                    // VlrProduto of its group. Barato takes the highest.
+                                                    // Maior sorts descending and takes the first, so every
+                                                    // item sharing an IdMontagem gets the highest
+                                                    // VlrProduto of its group. Menor takes the lowest.
                                                     // Example: a group with items at 30.00 and 40.00
-                                                    // ends with both at 30.00 under Caro and both at
-                                                    // 40.00 under Barato. Any other setting leaves the
+                                                    // ends with both at 40.00 under Maior and both at
+                                                    // 30.00 under Menor. Any other setting leaves the
                                                     // imported prices unchanged.
                                                     switch (bsPdv.Parametros.TipoMontagemItem)
                                                     {
-                                                        case EnmMontagemItem.Maior:
+                                                        case EnmMontagemItem.Menor:
                                                             item.VlrProduto = bsPdv.listaItensImportacao.FindAll(p => p.IdMontagem == item.IdMontagem)
                                                                         .OrderBy(p => p.VlrProduto)
                                                                         .First().VlrProduto;
                                                             break;
 
-                                                        case EnmMontagemItem.Menor:
+                                                        case EnmMontagemItem.Maior:
                                                             item.VlrProduto = bsPdv.listaItensImportacao.FindAll(p => p.IdMontagem == item.IdMontagem)
                                                                         .OrderByDescending(p => p.VlrProduto)
                                                                         .First().VlrProduto;
