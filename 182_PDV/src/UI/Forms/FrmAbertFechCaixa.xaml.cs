@@ -1575,9 +1575,11 @@ namespace PDV.UI.Forms
                 return;
             }
 
-            // contDinheiro receives whatever InsereFechCaixaPgto hands back on each insert. The
-            // upload rows below use it as IdPdvFechCaixaPgto.
+            // contDinheiro receives the key InsereFechCaixaPgto hands back on each insert, and
+            // idsPgto keeps the key of each payment row, so each upload row below carries the key
+            // of its own stored row as IdPdvFechCaixaPgto.
             var contDinheiro = 0;
+            var idsPgto = new List<int>();
             if (FecFiscal.Pagamentos.Count > 0)
             {
                 var teveDinheiro = false;
@@ -1607,6 +1609,7 @@ namespace PDV.UI.Forms
                         GBL.ExibirTelaMsg(87, -1);
                         return;
                     }
+                    idsPgto.Add(contDinheiro);
                 }
 
                 // With no DINHEIRO form but an opening or supply, a cash row is added. Its
@@ -1784,7 +1787,7 @@ namespace PDV.UI.Forms
                     itfec.IdEmpresa = FecFiscal.IdEmpresa;
                     itfec.IdFormaPgto =FecFiscal.Pagamentos[i].IdFormaPgto;
                     itfec.IdPdvFechCaixa = idfechpdv;
-                    itfec.IdPdvFechCaixaPgto = contDinheiro;
+                    itfec.IdPdvFechCaixaPgto = idsPgto[i];
                     itfec.VlrCalculado = FecFiscal.Pagamentos[i].VlrForma;
                     itfec.VlrTotalVendaForma = FecFiscal.Pagamentos[i].VlrTotalVendaForma;
                     itfec.VlrInformado = FecFiscal.Pagamentos[i].VlrInformado;
@@ -1809,7 +1812,7 @@ namespace PDV.UI.Forms
                         itfec.IdEmpresa = FecFiscal.IdEmpresa;
                         itfec.IdFormaPgto = lst.Count > 0 ? lst[0].id_forma_pgto : 0;
                         itfec.IdPdvFechCaixa = idfechpdv;
-                        itfec.IdPdvFechCaixaPgto = contDinheiro+1;
+                        itfec.IdPdvFechCaixaPgto = contDinheiro;
                         // For this added cash row, the file value also subtracts positive change
                         // given on other forms and on recharge sales paid by other forms. For
                         // example, 140.00 - 10.00 = 130.00.
