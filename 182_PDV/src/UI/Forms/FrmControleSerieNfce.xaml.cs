@@ -199,10 +199,10 @@ namespace PDV.UI.Forms
                         PDV.BL.bsPdv.TECBLO.LimparLinha(2);
                         PDV.BL.bsPdv.TECBLO.ExibirTexto("Digite a serie: " + e.Text, 2, 0);
                     }
+                    this.dtgOpcoes.SelectedIndex = -1;
                     ucDisplayOperador.txtDisplayInput.Text += e.Text;
                     this.ucDisplayOperador.Focus();
                     ucDisplayOperador.txtDisplayInput.SelectionStart = ucDisplayOperador.txtDisplayInput.Text.Length;
-                    this.dtgOpcoes.SelectedIndex = -1;
                 }
             }
             else

@@ -306,12 +306,12 @@ namespace PDV.UI.Forms
                     return;
                 }
 
+                dtGrdFormasPgto.SelectedIndex = -1;
+
                 ucDisplayOperador.txtDisplayInput.Text += e.Text;
                 ucDisplayOperador.Focus();
                 // Puts the caret at the end so further digits append.
                 ucDisplayOperador.txtDisplayInput.SelectionStart = ucDisplayOperador.txtDisplayInput.Text.Length;
-
-                dtGrdFormasPgto.SelectedIndex = -1;
             }
             else e.Handled = true;
         }

@@ -417,8 +417,8 @@ namespace PDV.UI.Forms
 
         /// <summary>
         /// Digits typed in the list go to the end of the display input, and focus moves there with
-        /// the caret at the end. The selection is cleared so Enter reads the typed number. "-" and
-        /// non-numbers are dropped.
+        /// the caret at the end. The selection is cleared first, as its handler empties the input,
+        /// so Enter reads the typed number. "-" and non-numbers are dropped.
         /// </summary>
         private void dtgMenus_PreviewTextInput(object sender, System.Windows.Input.TextCompositionEventArgs e)
         {
@@ -431,10 +431,10 @@ namespace PDV.UI.Forms
                 }
                 else
                 {
+                    dtgMenus.SelectedIndex = -1;
                     ucDisplayOperador.txtDisplayInput.Text += e.Text;
                     ucDisplayOperador.Focus();
                     ucDisplayOperador.txtDisplayInput.SelectionStart = ucDisplayOperador.txtDisplayInput.Text.Length;
-                    dtgMenus.SelectedIndex = -1;
                 }
             }
             else

@@ -4245,10 +4245,10 @@ namespace PDV.UI.Forms
                     e.Handled = true;
                     return;
                 }
+                this.dtgOpcoes.SelectedIndex = -1;
                 this.ucDisplayOperador.txtDisplayInput.Text += e.Text;
                 this.ucDisplayOperador.Focus();
                 this.ucDisplayOperador.txtDisplayInput.SelectionStart = this.ucDisplayOperador.txtDisplayInput.Text.Length;
-                this.dtgOpcoes.SelectedIndex = -1;
                 return;
             }
             else

@@ -592,10 +592,10 @@ namespace PDV.UI.Forms
                 {
                     // A digit typed while the list has focus goes to the display and focus follows
                     // it. The selection is cleared so the next Enter there uses the typed number.
+                    dtgOpcoes.SelectedIndex = -1;
                     ucDisplayOperador.txtDisplayInput.Text += e.Text;
                     ucDisplayOperador.Focus();
                     ucDisplayOperador.txtDisplayInput.SelectionStart = ucDisplayOperador.txtDisplayInput.Text.Length;
-                    dtgOpcoes.SelectedIndex = -1;
                 }
             }
             else

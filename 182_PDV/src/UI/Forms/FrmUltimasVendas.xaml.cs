@@ -378,10 +378,10 @@ namespace PDV.UI.Forms
                 {
                     // Digits typed while in the grid go to the display, and the row is deselected
                     // so the typed number is the one used.
+                    this.dtgOpcoes.SelectedIndex = -1;
                     this.ucDisplayOperador.txtDisplayInput.Text += e.Text;
                     this.ucDisplayOperador.Focus();
                     this.ucDisplayOperador.txtDisplayInput.SelectionStart = this.ucDisplayOperador.txtDisplayInput.Text.Length;
-                    this.dtgOpcoes.SelectedIndex = -1;
                 }
             }
             else

@@ -1016,10 +1016,10 @@ namespace PDV.UI.Forms
 
                 // A digit typed while the grid has focus goes to the display input instead, and
                 // the grid selection is cleared. The operator can type a code from either control.
+                dtgServicos.SelectedIndex = -1;
                 ucDisplayOperador.txtDisplayInput.Text += e.Text;
                 ucDisplayOperador.Focus();
                 ucDisplayOperador.txtDisplayInput.SelectionStart = ucDisplayOperador.txtDisplayInput.Text.Length;
-                dtgServicos.SelectedIndex = -1;
             }
             else
                 e.Handled = true;
