@@ -330,11 +330,11 @@ namespace PDV.UI.Forms
                 }
 
                 // A digit typed while the grid has focus goes into the numeric input, and the grid
-                // selection is dropped.
+                // selection is dropped first, as its handler empties that input.
+                dtgOpcoes.SelectedIndex = -1;
                 ucDisplayOperador.txtDisplayInput.Text = ucDisplayOperador.txtDisplayInput.Text + e.Text;
                 ucDisplayOperador.Focus();
                 ucDisplayOperador.txtDisplayInput.SelectionStart = ucDisplayOperador.txtDisplayInput.Text.Length;
-                dtgOpcoes.SelectedIndex = -1;
                 return;
             }
 
