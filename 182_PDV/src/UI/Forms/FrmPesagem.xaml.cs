@@ -87,18 +87,19 @@ namespace PDV.UI.Forms
 
         private decimal pedePesoBalanca()
         {
-            iQtde = 0;
+            decimal qtde = 0;
             // executando em task por que pegando método do driver de
             // balança está travando por causa da thread 
             // que é preciso para que peso seja capturado corretamente
             using (var taskPegaPeso = Task.Factory.StartNew(
-                   () => bp.PegaPeso(ref iQtde)))
+                   () => bp.PegaPeso(ref qtde)))
             {
                 taskPegaPeso.GetAwaiter().GetResult();
             }
             // The raw driver value is converted to SYS_NUM_DEC_QTDE decimals before it is shown or
-            // priced.
-            iQtde = BsConversao.ConverteValor(iQtde, bsPdv.SYS_NUM_DEC_QTDE, 
+            // priced. The driver fills a local, so iQtde, which Enter reads, holds only whole
+            // readings.
+            iQtde = BsConversao.ConverteValor(qtde, bsPdv.SYS_NUM_DEC_QTDE, 
                 bsPdv.SYS_REGRA_IAT);
             return iQtde;
         }
