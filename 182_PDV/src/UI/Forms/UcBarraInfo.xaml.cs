@@ -50,9 +50,9 @@ namespace PDV.UI.Forms
         {
             try
             {
-                SetaVisibilidade(Visibility.Visible);
                 this.Dispatcher.Invoke(() => 
                 {
+                    SetaVisibilidade(Visibility.Visible);
                     // All four fields are cleared first, so a value missing from the new model
                     // shows blank instead of the previous text.
                     txbPDV.Text = "";
