@@ -332,6 +332,11 @@ namespace PDV.UI.Forms
             else if (e.Key == GBL.ConverteTeclas((short)bsPdv.Teclado.CodEnter.Value))
             {
                 _menuSelecionado = dtgMenus.SelectedValue as TipoMenus;
+                if (_menuSelecionado == null)
+                {
+                    e.Handled = true;
+                    return;
+                }
                 // The chosen id is copied to the display input, so both ways of choosing leave the
                 // same input behind.
                 ucDisplayOperador.DisplayInput = _menuSelecionado.id.AsString();
