@@ -296,17 +296,17 @@ namespace Draberix.Automacao.ECF.Sweda
                                                                                    FormataDecimal(cCancelamentoIssqn),
                                                                                    FormataDecimal(cTotalizadorDescontoIssqn));             
                 mapaResumo.TotalizadoresFiscais = newTotalizadoresFiscaisIF;
+                // This runs once the summary is filled and rebuilds returnIF from tRetorno.
+                // tRetorno is last assigned by ECF_ReducoesRestantesMFD, so that call's return
+                // code decides the status this method returns. The assignments made by earlier
+                // steps are replaced here; the catch's error status is kept.
+                TrataRetorno(tRetorno, out returnIF);
             }
             catch (Exception ex)
             {
                 returnIF.Retorno = RetornoIF.RetornaMensagem(Mensagem.ErroInesperadoObtendoDadosImpressora);
                 returnIF.Erros.Add(RetornoIF.RetornaMensagem(Mensagem.MensagemException, ex));
             }
-            // This runs on every path, including after the catch, and rebuilds returnIF from
-            // tRetorno. tRetorno is last assigned by ECF_ReducoesRestantesMFD, so that call's
-            // return code decides the status this method returns. The assignments made by earlier
-            // steps are replaced here.
-            TrataRetorno(tRetorno, out returnIF);
             EstruturaPastas(false, "Sweda");
 
             return returnIF;
