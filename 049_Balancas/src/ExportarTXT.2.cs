@@ -38,7 +38,7 @@ namespace Balancas
         /// </summary>
         private DataSet BuscaProdutos()
         {
-            string DataAtual = _Db.getDbDateValue(enmTypeDateField.DateTime, _Db.DateTimeServer());
+            string DataAtual = _Db.getDbDateValue(enmTypeDateField.Date, _Db.DateTimeServer());
 
             string Sql = " SELECT R.STATUS as STATUSPROMOCAO, P.CODSETOR,B.ETIQUETA,B.DESCRICAO AS SETOR,P.UNIDADE,P.CODBARRA, P.PRECOVEND,R.PRECOPROMO,P.VALBALANCA,P.DESCRBAL,P.INFOBAL"
                         + " FROM CDPRODUTOS P "

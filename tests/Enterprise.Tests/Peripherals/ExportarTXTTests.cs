@@ -58,5 +58,39 @@ namespace Enterprise.Tests.Peripherals
                 try { FbConnection.DropDatabase(cs); } catch { }
             }
         }
+
+        // A promotion ending today (its end date stored without a time) still gives its price on its last day.
+        [Fact]
+        public void PromotionEndingTodayKeepsItsPriceOnTheLastDay()
+        {
+            string banco = Path.Combine(Path.GetTempPath(), "d1balanca_" + Guid.NewGuid().ToString("N") + ".fdb");
+            string cs = "User=SYSDBA;Password=masterkey;Database=" + banco + ";DataSource=127.0.0.1;Port=3050;Charset=NONE";
+            string dir = Path.Combine(Path.GetTempPath(), "d1txt" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            FbConnection.CreateDatabase(cs, 4096, true, true);
+            try
+            {
+                using (var conn = new FbConnection(cs))
+                {
+                    conn.Open();
+                    foreach (string sql in Tabelas)
+                        using (var cmd = new FbCommand(sql, conn))
+                            cmd.ExecuteNonQuery();
+                    foreach (string sql in new[] { "INSERT INTO CDPROMOCAO VALUES (1, 'N')",
+                        "INSERT INTO CDPROMOCAOITEM VALUES (1, '2001230000000', 'AT', 9.90, CURRENT_DATE - 1, CURRENT_DATE, 'N')" })
+                        using (var cmd = new FbCommand(sql, conn))
+                            cmd.ExecuteNonQuery();
+                }
+                var db = new DatabaseConnection("FIREBIRD", banco, "127.0.0.1", "SYSDBA", "masterkey");
+                new ExportarTXT(db, dir).ExportarMGV(new ProgressBar());
+
+                Assert.StartsWith("01020001230000990", Assert.Single(File.ReadAllLines(Path.Combine(dir, "TXITENS.TXT"))));
+            }
+            finally
+            {
+                FbConnection.ClearAllPools();
+                try { FbConnection.DropDatabase(cs); } catch { }
+            }
+        }
     }
 }
