@@ -40,8 +40,9 @@ namespace Draberix.Solus.Financeiro.UI
             return flag;
         }
 
-        public static void Gravar()
+        public static bool Gravar()
         {
+            bool ok = true;
             try
             {
                 // The file is written before any statement runs, so it holds the full batch even
@@ -51,20 +52,25 @@ namespace Draberix.Solus.Financeiro.UI
                 for (int i = 0; i <= Sqls.Count - 1; i++)
                 {
                     // A failing statement is logged and the loop goes on; earlier statements are
-                    // not undone.
+                    // not undone, and the caller is given false.
                     if (!Global.Dados.db.ToModify(Sqls[i]))
+                    {
                         Global.logEv.Save("Erro ao Lançar no Financeiro; Sql: " + Sqls[i]);
+                        ok = false;
+                    }
                 }
             }
             catch (Exception Ex)
             {
                 Global.logEv.Save(Ex);
+                ok = false;
             }
             finally
             {
                 // Cleared even after an exception, so a failed batch is never run again.
                 Sqls.Clear();
             }
+            return ok;
         }
     }
 }
