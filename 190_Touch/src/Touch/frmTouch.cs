@@ -375,15 +375,13 @@ namespace Touch
                             {
 
                                 case enmStatusComanda.ABERTA:
+                                    // Runs before the STATUS 1 lines move to the destination, so
+                                    // the sum it reads from the origin covers the lines that move.
+                                    transfereCouvertConsumacao(nrMesaOrigem, nrMesaDestino);
                                     // Only lines with STATUS 1 move. Lines in other statuses stay
                                     // on the origin.
                                     if (Global.dB.Dados.ToModify("UPDATE CMTCOMANDAVDA SET CODCOMANDA = " + nrMesaDestino + " WHERE STATUS IN (1) AND CODCOMANDA = " + nrMesaOrigem))
                                     {
-                                        // Runs after the STATUS 1 lines have moved to the
-                                        // destination and before the origin is set to 2. The sum
-                                        // it reads from the origin therefore covers only the lines
-                                        // still left there.
-                                        transfereCouvertConsumacao(nrMesaOrigem, nrMesaDestino);
                                         // The origin is set to 2 (FECHADA) only after its open
                                         // lines have left it.
                                         if (Global.dB.Dados.ToModify("UPDATE CMTCOMANDAS SET STATUS = '2' WHERE CODCOMANDA = '" + nrMesaOrigem + "'"))
@@ -418,12 +416,12 @@ namespace Touch
                                             // at status 1 and the origin keeps its items.
                                             if (Global.dB.Dados.ToModify("UPDATE CMTCOMANDAS SET STATUS = 1 WHERE CODCOMANDA = " + ConvertValue.ToInt(frm2.Codigo)))
                                             {
+                                                transfereCouvertConsumacao(nrMesaOrigem, nrMesaDestino);
                                                 // ConvertValue.ToInt of frm2.Codigo and frm.Codigo
                                                 // gives the same numbers as nrMesaDestino and
                                                 // nrMesaOrigem.
                                                 if (Global.dB.Dados.ToModify("UPDATE CMTCOMANDAVDA SET CODCOMANDA = " + ConvertValue.ToInt(frm2.Codigo) + " WHERE STATUS IN (1) AND CODCOMANDA = " + ConvertValue.ToInt(frm.Codigo)))
                                                 {
-                                                    transfereCouvertConsumacao(nrMesaOrigem, nrMesaDestino);
                                                     if (Global.dB.Dados.ToModify("UPDATE CMTCOMANDAS SET STATUS = 2 WHERE CODCOMANDA = " + ConvertValue.ToInt(frm.Codigo)))
                                                     {
                                                         FNC.ExibeNotificacao(this, "Transferência realizada com sucesso!");

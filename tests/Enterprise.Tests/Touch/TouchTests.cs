@@ -22,10 +22,11 @@ namespace Enterprise.Tests.Touch
         readonly DatabaseConnection db;
         readonly string porta = Path.Combine(Path.GetTempPath(), "touch_" + Guid.NewGuid().ToString("N") + ".prn");
         readonly string pastaRemota = Path.Combine(Path.GetTempPath(), "touch_remota_" + Guid.NewGuid().ToString("N"));
+        readonly string nome;
 
         public TouchTests()
         {
-            string nome = NovaBase("database/dbsolus.sql", "190_Touch/touch.sql");
+            nome = NovaBase("database/dbsolus.sql", "190_Touch/touch.sql");
             db = new DatabaseConnection("SQLSERVER", nome, "127.0.0.1", "sa", "sa");
             Directory.CreateDirectory(pastaRemota);
             Exec("INSERT INTO PARAM_GERAL (TIPO_IMP_REMOTA, PATH_IMP_REMOTA, DIGITS_QTDE, DIGITS_VENDA) VALUES ('N', '" + pastaRemota + "', 3, 2)");
@@ -346,6 +347,24 @@ namespace Enterprise.Tests.Touch
                 Chamar(tela, "confirmar");
             Assert.Equal(6, db.SQL("SELECT CODCOMANDA FROM CMTCOMANDAVDA WHERE ID = 1").ToInt());
             Assert.Equal(2, db.SQL("SELECT STATUS FROM CMTCOMANDAS WHERE CODCOMANDA = 5").ToInt());
+        }
+
+        // Job: move open table 5 (a pizza, 30.00, minimum spend 50.00) onto open table 6: the pizza goes with the
+        // 20.00 that table 5 still lacked toward its minimum.
+        [Fact]
+        public void TableTransferCarriesWhatTheMinimumSpendStillLacks()
+        {
+            MesaComPizza();
+            Exec("UPDATE CMTCOMANDAS SET STATUS = 1 WHERE CODCOMANDA = 6");
+            Exec("UPDATE CMTCOMANDAS SET VLRCONSUMACAO = 50 WHERE CODCOMANDA = 5");
+            Exec("INSERT INTO CDPRODUTOS (CODPROD, CODBARRA, DESCRICAO, DESCRNF, UNIDADE, PRECOVEND, INATIVO, COMPOSICAO, EMBALAGEM, PESAVEL, CODGENERO, CODTRIB, CODALIQ, IDNCM) VALUES (14, '789009', 'CONSUMACAO', 'CONSUMACAO', 'UN', 0, 'N', 'N', 'N', 'N', 1, 1, 1, 1)");
+            Exec("UPDATE PARAM_GERAL SET CODBARRA_COMPLEM_CONSUMO = '789009'");
+            Exec("INSERT INTO PARAM_PDV_GERAL (USA_CONSUMACAO, INCLUIR_COUVERT_CONSUMACAO) VALUES ('S', 'N')");
+            global::Touch.Global.dB = new _dB(new[] { "SQLSERVER", nome, "127.0.0.1", "sa", "sa" });
+            using (Responder("7", "5", "6"))
+                Chamar(new frmTouch(), "transferirMesa");
+            Assert.Equal(6, db.SQL("SELECT CODCOMANDA FROM CMTCOMANDAVDA WHERE ID = 1").ToInt());
+            Assert.Equal(20m, db.SQL("SELECT VLRTOTAL FROM CMTCOMANDAVDA WHERE CODCOMANDA = 6 AND CODBARRA = '789009'").ToDecimal());
         }
 
         // Job: the table summary shows its total; the table list is printed and the table goes to billing.
