@@ -126,7 +126,7 @@ namespace Draberix.Config
                     {
                         foreach (DataRow row in ds1.Tables[0].Rows)
                         {
-                            string inativo = row.GetCell("inativo") == "False" ? "1" : "0";
+                            string inativo = row.GetCell("inativo")?.ToString() == "False" ? "0" : "1";
 
                             // alimenta a base local com os SAT's do cloud
                             string sql =

@@ -133,6 +133,31 @@ namespace Enterprise.Tests.Tools
             finally { Thread.CurrentThread.CurrentCulture = cultura; }
         }
 
+        // The copied SAT units keep their state: an active cloud unit stays active, an inactive one inactive.
+        [Fact]
+        public void SatRegisterCopiesTheCloudUnitsWithTheirState()
+        {
+            var cultura = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("pt-BR");
+            try
+            {
+                var db = Conecta();
+                string nuvem = "sat_cloud_" + Guid.NewGuid().ToString("N").Substring(0, 10);
+                using (var c = new SqlConnection("Data Source=127.0.0.1,1433;Initial Catalog=" + nuvem + ";User ID=sa;Password=sa;Pooling=false;"))
+                {
+                    c.Open();
+                    new SqlCommand("CREATE TABLE param_integrador (nome_bd_externo VARCHAR(100)); INSERT INTO param_integrador VALUES ('" + db.Database + "');"
+                        + "CREATE TABLE cad_sat (id_empresa INT, id_sat INT, marca VARCHAR(255), modelo VARCHAR(255), modo_sat VARCHAR(255), cod_ativacao VARCHAR(255), num_serie VARCHAR(255), it_sat VARCHAR(255), inativo BIT, datahora_insercao DATETIME, datahora_alteracao DATETIME, assinatura_ac VARCHAR(4000));"
+                        + "INSERT INTO cad_sat VALUES (1, 3, 'ELGIN', 'SMART', 'PRODUCAO', '12345678', '900004019', 'ELGIN', 0, '2026-12-13 10:00:00', '2026-12-13 10:00:00', 'ASSINATURA');"
+                        + "INSERT INTO cad_sat VALUES (1, 4, 'ELGIN', 'SMART', 'PRODUCAO', '12345678', '900004020', 'ELGIN', 1, '2026-12-13 10:00:00', '2026-12-13 10:00:00', 'ASSINATURA')", c).ExecuteNonQuery();
+                }
+                FrmCadSat.VerificaSatCloud();
+                Assert.Equal(0, db.SQL("SELECT INATIVO FROM CAD_SAT WHERE ID_SAT = 3").ToInt());
+                Assert.Equal(1, db.SQL("SELECT INATIVO FROM CAD_SAT WHERE ID_SAT = 4").ToInt());
+            }
+            finally { Thread.CurrentThread.CurrentCulture = cultura; }
+        }
+
         static object Sql(string banco, string sql)
         {
             using (var c = new SqlConnection("Data Source=127.0.0.1,1433;Initial Catalog=" + banco + ";User ID=sa;Password=sa;Pooling=false;"))
