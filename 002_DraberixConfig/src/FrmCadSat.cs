@@ -29,10 +29,10 @@ namespace Draberix.Config
                 if ((_conn.IsNull()) || (_conn.Status != enmDatabaseStatus.Connected))
                 {
                     _conn = Global.Db.Dados.FindDbSupervisorPdv();
-                    if (_conn.Status != enmDatabaseStatus.Connected)
+                    if (_conn.IsNull() || _conn.Status != enmDatabaseStatus.Connected)
                     {
-                        // Only a warning is shown, so the failed connection is still returned and
-                        // handed to the form.
+                        // Only a warning is shown, so the failed (or missing) connection is still
+                        // returned and handed to the form.
                         Msg.Warning("Não foi possível encontrar o banco cloud.");
                     }
                 }

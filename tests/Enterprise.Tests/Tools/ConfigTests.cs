@@ -158,6 +158,26 @@ namespace Enterprise.Tests.Tools
             finally { Thread.CurrentThread.CurrentCulture = cultura; }
         }
 
+        // With no supervisor database linked to this one, the SAT register warns and still opens the unit's form, which saves it.
+        [Fact]
+        public void SatUnitInsertedWithoutASupervisorDatabase()
+        {
+            var db = Conecta();
+            string aviso = null;
+            Ui.WhenOpen(m => m.GetType().Name.Contains("MessageBox"), m => { aviso = m.Text; m.Close(); });
+            Ui.WhenOpen(f => f is frmCadSat, f =>
+            {
+                Ui.Find(f, "txtMARCA").Text = "ELGIN";
+                Ui.Find(f, "txtNUM_SERIE").Text = "900004021";
+                Ui.Find(f, "txtINATIVO").Text = "0";
+                ((mdlBase)f).ToConfirm();
+            });
+            int cod;
+            FrmCadSat.Rg_OnInsert(out cod);
+            Assert.Equal("Atenção", aviso);
+            Assert.Equal("900004021", db.SQL("SELECT NUM_SERIE FROM CAD_SAT WHERE ID_SAT = " + cod).ToString());
+        }
+
         static object Sql(string banco, string sql)
         {
             using (var c = new SqlConnection("Data Source=127.0.0.1,1433;Initial Catalog=" + banco + ";User ID=sa;Password=sa;Pooling=false;"))
