@@ -1741,10 +1741,12 @@ namespace Draberix.Fiscal.Sat.Application
                         var warningMessage = returnArray[++i];
 
                         // A warning is recorded only if either warning field has content. A
-                        // non-numeric warning code throws and overwrites the result with code 2.
+                        // blank warning code leaves the code unset; a non-numeric one throws and
+                        // overwrites the result with code 2.
                         if (!string.IsNullOrEmpty(warning.Trim()) || !string.IsNullOrEmpty(warningMessage.Trim()))
                         {
-                            result.WarningMessage.Code = Convert.ToInt32(warning);
+                            if (!string.IsNullOrEmpty(warning.Trim()))
+                                result.WarningMessage.Code = Convert.ToInt32(warning);
                             result.WarningMessage.Message = warningMessage;
                         }
                     }

@@ -4,6 +4,10 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reactive.Linq;
+using System.Reflection;
+using System.Runtime.InteropServices;
+using System.Runtime.Remoting.Messaging;
+using System.Runtime.Remoting.Proxies;
 using System.Threading;
 using System.Threading.Tasks;
 using Akavache;
@@ -13,6 +17,8 @@ using Draberix.Fiscal.Core.Validators;
 using Draberix.Fiscal.Infrastructure.Services;
 using Draberix.Fiscal.NFCe.Infrastructure.Services;
 using Draberix.Fiscal.Sat.Application;
+using Draberix.Fiscal.Sat.Application.Contracts;
+using Draberix.Fiscal.Sat.Application.Enums;
 using Draberix.Fiscal.Sat.Infrastructure.Services;
 using FiscalService;
 using Xunit;
@@ -285,6 +291,35 @@ namespace Enterprise.Tests.Fiscal
             await job.CheckSatFiscalFiles(false);
 
             Assert.Equal(emission, await job.GetLastDate());
+        }
+
+        // A SAT reply with a blank warning code and a warning text: the software update is still a success, with its warning.
+        [Fact]
+        public void Sat_UpdateReplyWithOnlyAWarningTextIsASuccess()
+        {
+            var sat = new SatApplication((ISatService)new SatReply("123456|12000|Software atualizado||Aviso da SEFAZ").GetTransparentProxy(), null);
+            Assert.Equal(1, sat.ConfigureSat("12345678", "SGR-SAT SISTEMA DE GESTAO E RETAGUARDA DO SAT", "1", SatRoundingRule.Round, 2).ResultMessage.Code);
+
+            var result = sat.UpgradeSoftware();
+
+            Assert.Equal(1, result.ResultMessage.Code);
+            Assert.Equal("Aviso da SEFAZ", result.WarningMessage.Message);
+        }
+
+        /// <summary>A SAT unit whose library answers the given reply (other members give their type's default).</summary>
+        private class SatReply : RealProxy
+        {
+            private readonly string _reply;
+
+            public SatReply(string reply) : base(typeof(ISatService)) { _reply = reply; }
+
+            public override IMessage Invoke(IMessage msg)
+            {
+                var call = (IMethodCallMessage)msg;
+                var type = ((MethodInfo)call.MethodBase).ReturnType;
+                var value = type == typeof(IntPtr) ? Marshal.StringToHGlobalAnsi(_reply) : type.IsValueType ? Activator.CreateInstance(type) : null;
+                return new ReturnMessage(value, null, 0, call.LogicalCallContext, call);
+            }
         }
     }
 }
