@@ -25,21 +25,8 @@ namespace Enterprise.Tests.Peripherals
         [Fact]
         public void ExportsWeighedProductsToTheToledoAndFilizolaFiles()
         {
-            string banco = Path.Combine(Path.GetTempPath(), "d1balanca_" + Guid.NewGuid().ToString("N") + ".fdb");
-            string cs = "User=SYSDBA;Password=masterkey;Database=" + banco + ";DataSource=127.0.0.1;Port=3050;Charset=NONE";
-            string dir = Path.Combine(Path.GetTempPath(), "d1txt" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            FbConnection.CreateDatabase(cs, 4096, true, true);
-            try
+            ComBase(new string[0], (db, dir) =>
             {
-                using (var conn = new FbConnection(cs))
-                {
-                    conn.Open();
-                    foreach (string sql in Tabelas)
-                        using (var cmd = new FbCommand(sql, conn))
-                            cmd.ExecuteNonQuery();
-                }
-                var db = new DatabaseConnection("FIREBIRD", banco, "127.0.0.1", "SYSDBA", "masterkey");
                 var exportar = new ExportarTXT(db, dir);
 
                 exportar.ExportarMGV(new ProgressBar());
@@ -51,17 +38,24 @@ namespace Enterprise.Tests.Peripherals
                 string cad = Assert.Single(File.ReadAllLines(Path.Combine(dir, "CADTXT.TXT")));
                 Assert.StartsWith("001230PQUEIJO PRATO", cad);
                 Assert.StartsWith("FRIOS       001230", Assert.Single(File.ReadAllLines(Path.Combine(dir, "SETORTXT.TXT"))));
-            }
-            finally
-            {
-                FbConnection.ClearAllPools();
-                try { FbConnection.DropDatabase(cs); } catch { }
-            }
+            });
         }
 
         // A promotion ending today (its end date stored without a time) still gives its price on its last day.
         [Fact]
         public void PromotionEndingTodayKeepsItsPriceOnTheLastDay()
+        {
+            ComBase(new[] { "INSERT INTO CDPROMOCAO VALUES (1, 'N')",
+                "INSERT INTO CDPROMOCAOITEM VALUES (1, '2001230000000', 'AT', 9.90, CURRENT_DATE - 1, CURRENT_DATE, 'N')" }, (db, dir) =>
+            {
+                new ExportarTXT(db, dir).ExportarMGV(new ProgressBar());
+
+                Assert.StartsWith("01020001230000990", Assert.Single(File.ReadAllLines(Path.Combine(dir, "TXITENS.TXT"))));
+            });
+        }
+
+        /// <summary>A new Firebird database with the tables and the given rows, and an empty export folder.</summary>
+        static void ComBase(string[] dados, Action<DatabaseConnection, string> corpo)
         {
             string banco = Path.Combine(Path.GetTempPath(), "d1balanca_" + Guid.NewGuid().ToString("N") + ".fdb");
             string cs = "User=SYSDBA;Password=masterkey;Database=" + banco + ";DataSource=127.0.0.1;Port=3050;Charset=NONE";
@@ -76,15 +70,11 @@ namespace Enterprise.Tests.Peripherals
                     foreach (string sql in Tabelas)
                         using (var cmd = new FbCommand(sql, conn))
                             cmd.ExecuteNonQuery();
-                    foreach (string sql in new[] { "INSERT INTO CDPROMOCAO VALUES (1, 'N')",
-                        "INSERT INTO CDPROMOCAOITEM VALUES (1, '2001230000000', 'AT', 9.90, CURRENT_DATE - 1, CURRENT_DATE, 'N')" })
+                    foreach (string sql in dados)
                         using (var cmd = new FbCommand(sql, conn))
                             cmd.ExecuteNonQuery();
                 }
-                var db = new DatabaseConnection("FIREBIRD", banco, "127.0.0.1", "SYSDBA", "masterkey");
-                new ExportarTXT(db, dir).ExportarMGV(new ProgressBar());
-
-                Assert.StartsWith("01020001230000990", Assert.Single(File.ReadAllLines(Path.Combine(dir, "TXITENS.TXT"))));
+                corpo(new DatabaseConnection("FIREBIRD", banco, "127.0.0.1", "SYSDBA", "masterkey"), dir);
             }
             finally
             {
