@@ -504,6 +504,8 @@ namespace Enterprise.Tests.Mobile
                 return (found?.Reference as ProductModel)?.MainBarcode == barcode;
             }, barcode + " found", 60);
             Xamarin.Forms.NameScopeExtensions.FindByName<Xamarin.Forms.CollectionView>(page, "NanoListItems").SelectedItem = found;
+            // The command takes no second selection while it runs, so the next item waits for this one to be added.
+            host.Until(() => !cart.SelectItemCommand.IsRunning, barcode + " added");
         }
 
         /// <summary>The cashier opened with 100,00 from the page, then the page's map once the order checks are loaded.</summary>
