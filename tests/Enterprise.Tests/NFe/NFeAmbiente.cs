@@ -47,26 +47,33 @@ namespace Enterprise.Tests.NFe
             string schemas = Path.Combine(repo, "116_DRABERIXNFe40", "Schemas");
 
             // Certificate: RSA 2048, self-signed, exported as PFX with a password, installed in the user's store.
+            // Mono's machine store gives back no private key for about one key in 25 (the signing code then finds
+            // a certificate it can't sign with); such a key is taken out and a new one made.
             Pfx = Path.Combine(Pasta, "empresa.pfx");
-            Shell("openssl req -x509 -newkey rsa:2048 -nodes -days 30 -subj \"/CN=EMPRESA TESTE LTDA:" + Cnpj + "\" -addext keyUsage=digitalSignature -keyout " + Pasta + "/k.pem -out " + Pasta + "/c.pem");
-            Shell("openssl pkcs12 -export -keypbe PBE-SHA1-3DES -certpbe PBE-SHA1-3DES -macalg sha1 -inkey " + Pasta + "/k.pem -in " + Pasta + "/c.pem -passout pass:" + SenhaPfx + " -out " + Pfx);
-            Certificado = new X509Certificate2(Pfx, SenhaPfx, X509KeyStorageFlags.Exportable | X509KeyStorageFlags.PersistKeySet);
-            foreach (var local in new[] { StoreLocation.CurrentUser, StoreLocation.LocalMachine })
+            do
             {
-                var store = new X509Store(StoreName.TrustedPeople, local);
-                store.Open(OpenFlags.ReadWrite);
-                store.RemoveRange(store.Certificates.Find(X509FindType.FindBySubjectDistinguishedName, Certificado.Subject, false));   // left by an aborted run
-                store.Add(Certificado);
-                store.Close();
+                if (chaveLoja != null) new RSACryptoServiceProvider(chaveLoja) { PersistKeyInCsp = false }.Clear();
+                Shell("openssl req -x509 -newkey rsa:2048 -nodes -days 30 -subj \"/CN=EMPRESA TESTE LTDA:" + Cnpj + "\" -addext keyUsage=digitalSignature -keyout " + Pasta + "/k.pem -out " + Pasta + "/c.pem");
+                Shell("openssl pkcs12 -export -keypbe PBE-SHA1-3DES -certpbe PBE-SHA1-3DES -macalg sha1 -inkey " + Pasta + "/k.pem -in " + Pasta + "/c.pem -passout pass:" + SenhaPfx + " -out " + Pfx);
+                Certificado = new X509Certificate2(Pfx, SenhaPfx, X509KeyStorageFlags.Exportable | X509KeyStorageFlags.PersistKeySet);
+                foreach (var local in new[] { StoreLocation.CurrentUser, StoreLocation.LocalMachine })
+                {
+                    var store = new X509Store(StoreName.TrustedPeople, local);
+                    store.Open(OpenFlags.ReadWrite);
+                    store.RemoveRange(store.Certificates.Find(X509FindType.FindBySubjectDistinguishedName, Certificado.Subject, false));   // left by an aborted run
+                    store.Add(Certificado);
+                    store.Close();
+                }
+                // Mono's machine store keeps the private key apart, in the key container named after the hash of the
+                // certificate's to-be-signed part (by its signature hash, SHA-256 here).
+                byte[] der = Certificado.RawData;
+                int tam, ini = CabecalhoDer(der, 0, out tam), cab = CabecalhoDer(der, ini, out tam);
+                chaveLoja = new CspParameters { KeyContainerName = BitConverter.ToString(System.Security.Cryptography.SHA256.Create().ComputeHash(der, ini, cab + tam)).Replace("-", ""), Flags = CspProviderFlags.UseMachineKeyStore };
+                var chave = new RSACryptoServiceProvider(chaveLoja);
+                chave.ImportParameters(((RSA)Certificado.PrivateKey).ExportParameters(true));
+                chave.PersistKeyInCsp = true;   // saves the key held now (set before the import it saves a new one)
             }
-            // Mono's machine store keeps the private key apart, in the key container named after the hash of the
-            // certificate's to-be-signed part (by its signature hash, SHA-256 here).
-            byte[] der = Certificado.RawData;
-            int tam, ini = CabecalhoDer(der, 0, out tam), cab = CabecalhoDer(der, ini, out tam);
-            chaveLoja = new CspParameters { KeyContainerName = BitConverter.ToString(System.Security.Cryptography.SHA256.Create().ComputeHash(der, ini, cab + tam)).Replace("-", ""), Flags = CspProviderFlags.UseMachineKeyStore };
-            var chave = new RSACryptoServiceProvider(chaveLoja);
-            chave.ImportParameters(((RSA)Certificado.PrivateKey).ExportParameters(true));
-            chave.PersistKeyInCsp = true;   // saves the key held now (set before the import it saves a new one)
+            while (!ChaveNaLoja());
 
             // State web services stand-in.
             int porta = PortaLivre();
@@ -156,6 +163,15 @@ namespace Enterprise.Tests.NFe
 
         string configOriginal;
         readonly CspParameters chaveLoja;
+
+        bool ChaveNaLoja()
+        {
+            var store = new X509Store(StoreName.TrustedPeople, StoreLocation.LocalMachine);
+            store.Open(OpenFlags.ReadOnly);
+            bool achou = store.Certificates.Find(X509FindType.FindByThumbprint, Certificado.Thumbprint, false).Cast<X509Certificate2>().Any(c => c.HasPrivateKey);
+            store.Close();
+            return achou;
+        }
 
         static int CabecalhoDer(byte[] d, int i, out int tam)
         {
