@@ -75,6 +75,22 @@ namespace Enterprise.Tests.PdvServer
             Assert.DoesNotContain("Erro", msgs);
         }
 
+        // The tills' first parameter import keeps their local NFP folder (PATH_ARQ_SINTEGRA) apart from the general one (PATH_SINTEGRA).
+        [Fact]
+        public void FirstParamPdvImportKeepsTheLocalNfpFolder()
+        {
+            string solus = "dbsolus_ppdv_" + Run, supervisor = "supervisor_pdv_ppdv_" + Run;
+            ConcentradorTests.Exec(solus, SqlServer.TSqlFormsTests.Schema("dbsolus.sql"));
+            ConcentradorTests.Exec(solus, "INSERT INTO CDFORMAPGTO (CODFORMA, DESCRICAO, INATIVO) VALUES (1, 'DINHEIRO', 'N'); "
+                + "INSERT INTO PARAM_GERAL (COD_FORMA_DINHEIRO, COD_FORMA_TICKET, COD_FORMA_CHEQUE, COD_FORMA_CARTAO, PATH_SINTEGRA) VALUES (1, 1, 1, 1, 'NFP'); "
+                + "INSERT INTO PARAM_PDV_GERAL (PATH_ARQ_SINTEGRA) VALUES ('NFP_LOCAL')");
+
+            RodaIntegrador(solus, supervisor, s => s.Importar("SOLUS"));
+
+            Assert.Equal("NFP_LOCAL", ConcentradorTests.Scalar(supervisor, "SELECT dir_arq_nfp_local FROM imp_param_pdv"));
+            Assert.Equal("NFP", ConcentradorTests.Scalar(supervisor, "SELECT dir_arq_nfp FROM imp_param_pdv"));
+        }
+
         // The SRV host's service exports, then imports with the same instance: the import still runs with the integrator's settings.
         [Fact]
         public void ImportAfterAnExportOnTheSameServiceBringsTheCompany()
