@@ -46,12 +46,11 @@ namespace Draberix.Automacao.ECF.Elgin
                     iRetorno = Drivers.ElginFramework.Elgin_GrandeTotalUltimaReducaoMFD(ref sdata);
                     string sCaminho = configuracao.LocalArquivos;
                     string sFileResposta = sCaminho + @"\RETORNO.TXT";
+                    System.Threading.Thread.Sleep(700);
+                    // This call writes the map summary to RETORNO.TXT, which is read below.
+                    iRetorno = Drivers.ElginFramework.Elgin_MapaResumo();
                     if (File.Exists(sFileResposta))
                     {
-                        System.Threading.Thread.Sleep(700);
-                        // The existence of RETORNO.TXT is checked before this call, so a file left
-                        // by an earlier call is enough to get past that check.
-                        iRetorno = Drivers.ElginFramework.Elgin_MapaResumo();
                         StreamReader objReader = new StreamReader(sFileResposta);
                         string sLine = " ";
                         List<string> lstMapaResumo = new List<string>();
