@@ -74,6 +74,19 @@ namespace Enterprise.Tests.Framework
             Assert.Equal(8, db.NewID("fw_venda", "id_venda"));
         }
 
+        /// <summary>
+        /// An open Npgsql connection wrapped through CreateDataConnection runs its queries.
+        /// </summary>
+        [Fact]
+        public void WrappedPostgresConnectionRunsQueries()
+        {
+            using (var pg = new Npgsql.NpgsqlConnection("Host=127.0.0.1;Username=postgres;Password=postgres;Database=postgres"))
+            {
+                pg.Open();
+                Assert.Equal(1, pg.CreateDataConnection().GetDataTable("SELECT 1 AS UM").Rows.Count);
+            }
+        }
+
         [Fact]
         public void FirebirdCrudAndGenerateId()
         {

@@ -153,9 +153,15 @@ namespace Draberix.Framework.Data
         /// </summary>
         public static DatabaseConnection CreateDataConnection(DbConnection dbcon)
         {
-            // The fixed argument matches no case label, so this is always SqlServer whatever
-            // driver dbcon belongs to.
-            DbConnectionProvider provider = CreateDbConnectionProvider("");
+            // The kind follows the driver dbcon belongs to. An ODBC or OLE DB connection does not
+            // name the engine behind it, so it takes the SQL Server kind of its bridge; any other
+            // connection falls to the default, SqlServer.
+            DbConnectionProvider provider = CreateDbConnectionProvider(
+                dbcon is OdbcConnection ? "ODBCSQLSERVER" : dbcon is OleDbConnection ? "OLEDBSQLSERVER" :
+                dbcon is FirebirdSql.Data.FirebirdClient.FbConnection ? "FIREBIRD" :
+                dbcon is Npgsql.NpgsqlConnection ? "POSTGRE" :
+                dbcon is MySql.Data.MySqlClient.MySqlConnection ? "MYSQL" :
+                dbcon is Oracle.DataAccess.Client.OracleConnection ? "ORACLE" : "");
             // The kind is passed by name, for example "SqlServer", not as the upper-case key the
             // switch matches.
             DatabaseConnection conn = new DatabaseConnection(provider.ToString(), dbcon);
