@@ -239,7 +239,7 @@ namespace Draberix.Framework.Data
                         _connectionString = String.Format("Provider=Sybase.ASEOLEDBProvider;Srvr={0},5000;Catalog={1};User Id={2};Password={3};", ServerName, DatabaseName, UserName, UserPassword);
                         break;
                     case DbConnectionProvider.OleDbSybaseAdvantage:
-                        _connectionString = String.Format("Provider=Advantage OLE DB Provider;User ID={1};Data Source={2};Advantage Server Type={3};", DatabaseName, UserPassword, ServerName);
+                        _connectionString = String.Format("Provider=Advantage OLE DB Provider;User ID={1};Data Source={2};Advantage Server Type={3};", DatabaseName, UserName, ServerName, DatabaseName);
                         break;
                     case DbConnectionProvider.OleDbTeradata:
                         _connectionString = String.Format("Provider=TDOLEDB;Data Source={0};Persist Security Info=True;User ID={1};Password={2};Session Mode=ANSI;", DatabaseName, UserName, UserPassword);

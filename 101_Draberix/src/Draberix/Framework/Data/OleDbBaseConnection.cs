@@ -2235,7 +2235,7 @@ namespace Draberix.Framework.Data
                         return dataSource;
 
                     case DbConnectionProvider.OleDbSybaseAdvantage:
-                        dataSource = string.Format("Provider=Advantage OLE DB Provider;User ID={1};Data Source={2};Advantage Server Type={3};", this.DatabaseName, this.UserPassword, this.ServerName);
+                        dataSource = string.Format("Provider=Advantage OLE DB Provider;User ID={1};Data Source={2};Advantage Server Type={3};", this.DatabaseName, this.UserName, this.ServerName, this.DatabaseName);
                         return dataSource;
 
                     case DbConnectionProvider.OleDbTeradata:
