@@ -251,7 +251,7 @@ namespace Draberix.Framework.Data
                         _connectionString = String.Format("DATA SOURCE={0};LOCATION={1};USER ID={2};PASSWORD={3};", ServerName, DatabaseName, UserName, UserPassword);
                         break;
                     case DbConnectionProvider.OleDbVisualFoxPro:
-                        _connectionString = String.Format("Provider=Microsoft.ACE.OLEDB.12.0;Data Source={0};Extended Properties=dBASE IV;User ID={1};", ServerName);
+                        _connectionString = String.Format("Provider=Microsoft.ACE.OLEDB.12.0;Data Source={0};Extended Properties=dBASE IV;User ID={1};", ServerName, UserName);
                         break;   
                     default:  
                  //SqlServer

@@ -2251,7 +2251,7 @@ namespace Draberix.Framework.Data
                         return dataSource;
 
                     case DbConnectionProvider.OleDbVisualFoxPro:
-                        dataSource = string.Format("Provider=Microsoft.ACE.OLEDB.12.0;Data Source={0};Extended Properties=dBASE IV;User ID={1};", this.ServerName);
+                        dataSource = string.Format("Provider=Microsoft.ACE.OLEDB.12.0;Data Source={0};Extended Properties=dBASE IV;User ID={1};", this.ServerName, this.UserName);
                         return dataSource;
                 }
                 dataSource = string.Format("Provider=SQLNCLI10; Server={0}; Database={1}; Uid={2}; Pwd={3}; ", new object[] { this.ServerName, this.DatabaseName, this.UserName, this.UserPassword });
