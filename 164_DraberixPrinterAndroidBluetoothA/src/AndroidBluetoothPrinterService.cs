@@ -851,9 +851,8 @@ namespace Draberix.Printer.AndroidBluetooth.Application
                     // With a discount, the footer ends in a single blank line because the
                     // promotion slip follows.
                     PrintFooter(headerInformation.Footer, sale.DiscountValue > 0 || sale.DiscountPromotionalValue > 0, ref textToPrint);
+                    _printerDevice.FormatPrint(ref text, textToPrint, false, false, false);
                     Thread.Sleep(200);
-                    // The footer lines added above are not passed to FormatPrint on this path.
-                    // Only the text accumulated before them is sent.
                     _printerDevice.SendPrintByteArray(Encoding.UTF8.GetBytes(text), _printerConfiguration.WindowsPrinterName);
                 }
                 else

@@ -295,6 +295,8 @@ namespace Enterprise.Tests.Mobile
                     // Its lines are printed once (the SAT number, and the key's two lines).
                     lock (host.Printer.Device.Printed)
                         Assert.Equal(2, host.Printer.Device.Printed.First(n => n.Contains("Extrato No." + sale["OperationOrderCode"])).Split(new[] { "Sat No.", key.Substring(0, 4) + " " + key.Substring(4, 4) }, StringSplitOptions.None).Length - 1);
+                    // After the QR code come its hint and the footer (a sale without order password or name).
+                    host.Until(() => { lock (host.Printer.Device.Printed) return host.Printer.Device.Printed.Any(n => n.Contains("Consulte o QR Code pelo") && n.Contains("Operador: ")); }, "QR hint and footer printed");
                 }
             }
             finally
