@@ -146,7 +146,7 @@ namespace DRABERIX.NFe31
             try
             {
                 string result = "";
-                string SQL = "select codbacen from cdpais where pais = " + EscapaAspas(Pais).ToQuoted();
+                string SQL = "select codbacen from cdpaises where pais = " + EscapaAspas(Pais).ToQuoted();
                 DataSet dsT = db.GetDataSet(SQL);
                 if (dsT.Tables[0].Rows.Count != 0)
                 {

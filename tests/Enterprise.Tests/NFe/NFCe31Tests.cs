@@ -158,6 +158,18 @@ namespace Enterprise.Tests.NFe
             Assert.True(nfe.IsLoginDraberix("NFE", "segredo"));
         }
 
+        // A country's central bank code is read from the service's own country register (CDPAISES).
+        [Fact]
+        public void CountryCodeIsReadFromTheCountryRegister()
+        {
+            var db = new NewConnection("SqlServer", "127.0.0.1", "pais31" + NFeAmbiente.Run, "sa", "sa");
+            db.ExecuteNonQuery("CREATE TABLE CDPAISES (IDPAIS INT, PAIS VARCHAR(60), CODBACEN VARCHAR(10))");
+            db.ExecuteNonQuery("INSERT INTO CDPAISES VALUES (1, 'BRASIL', '1058')");
+
+            Assert.Equal("1058", new DRABERIX.NFe31.DbNFekcms(db).CapturaCodBacen("BRASIL"));
+            Assert.Equal("1058", new DRABERIX.NFe40.Classes.CRUD.DbNFekcms(db).CapturaCodBacen("BRASIL"));
+        }
+
         // A note the state refuses (signature that does not match) comes back as an error with the state's reason.
         [Fact]
         public void ContingencySendWithATamperedNoteIsRefusedWithTheStatesReason()

@@ -215,7 +215,7 @@ namespace DRABERIX.NFe40.Classes.CRUD
             try
             {
                 string codBacen = "";
-                string sqlCodBacen = @"select codbacen from cdpais where pais = " + EscapeSql(pais).ToQuoted();
+                string sqlCodBacen = @"select codbacen from cdpaises where pais = " + EscapeSql(pais).ToQuoted();
                 DataSet dsCodBacen = this.Db.GetDataSet(sqlCodBacen);
                 if (dsCodBacen.Tables[0].Rows.Count != 0)
                 {
