@@ -492,7 +492,7 @@ namespace Enterprise.Tests.Erp
 
         // Financial posting of a sale: the entry is started for the order (bsLANC_FINANCEIRO.iniciar), its payment
         // screen takes 60,00 in cash and the rest on a card condition of 2 instalments and saves; LANC_FIN holds the
-        // cash title and the two card titles, and the screen's balance goes 100,00 -> 40,00 -> 0,00.
+        // cash title, the two card titles and the commission title, and the screen's balance goes 100,00 -> 40,00 -> 0,00.
         [Fact]
         public void LancamentoFinanceiroDaVenda()
         {
@@ -524,12 +524,16 @@ namespace Enterprise.Tests.Erp
                 saldos.Add(C<Label>(tela, "lblTotal").Text);
                 tela.GetType().GetMethod("Confirmar", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tela, null);
             } catch (Exception ex) { Mensagens.Add(ex.ToString()); tela.Close(); } });
+            // A salesperson's commission of 1,40: its split goes with its own title.
+            Draberix.Solus.Financeiro.ML.Lancamento.ObjComissaoVendedor.Add(new Draberix.Solus.Financeiro.ML.ComissaoVendedor { DtVencimento = DateTime.Today,
+                ObjComissaoVendedores = new Draberix.Solus.Financeiro.FinanceiroBL.Comissao._VendedorComissao { CodVendedor = 5, ValorComissao = 1.40m } });
             bool lancou = fin.lancar(true);
             respostas.Stop();
             Assert.True(lancou, Global.Dados.db.LastError + " " + string.Join(" | ", Mensagens));
+            Assert.Equal(1, Global.Dados.db.SQL("SELECT COUNT(*) FROM LANC_FIN_RATEIOS R JOIN LANC_FIN F ON F.IDLANCFIN = R.IDLANCFIN WHERE F.CODVENDEDOR = 5 AND R.VLRRATEIO = 1.4").ToInt());
             Assert.Equal(new[] { 100m, 40m, 0m }.Select(v => "Restante: " + v.ToString("N2")), saldos.Select(t => t.Substring(t.IndexOf("Restante"))));
             DataSet t = Global.Dados.db.AsDataset("SELECT CODFORMA, VLRTITULO FROM LANC_FIN WHERE IDREF = 55 AND CODCLI = 10 ORDER BY CODFORMA, VLRTITULO");
-            Assert.Equal(new[] { "1 60", "2 20", "2 20" }, t.Tables[0].Rows.Cast<DataRow>().Select(r => r["CODFORMA"] + " " + Convert.ToDecimal(r["VLRTITULO"]).ToString("0.##")));
+            Assert.Equal(new[] { "0 1.4", "1 60", "2 20", "2 20" }, t.Tables[0].Rows.Cast<DataRow>().Select(r => r["CODFORMA"] + " " + Convert.ToDecimal(r["VLRTITULO"]).ToString("0.##")));
         }
         // Account posting saved right after a split row on the same assistant (bsLANC_FINANCEIRO gives its parts one):
         // the posting's insert holds only LANC_CONTAS columns.

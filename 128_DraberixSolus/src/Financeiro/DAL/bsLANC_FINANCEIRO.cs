@@ -2503,10 +2503,6 @@ namespace Draberix.Solus.Financeiro.DAL
                         //Número da parcela para montagem da popstila do título.
                         nrSequenciaParcela += 1;
 
-                        // The commission split is tied to idLancFin, which at this point still
-                        // holds the id of the last title inserted, not the commission title
-                        // written in the next call.
-                        BsLancFinRateios.Tab.IDLANCFIN = idLancFin;
                         BsLancFinRateios.Tab.IDPLANOCONTAS = Global.Dados.par.Financeiro.CodPlanoContasComissao;
                         BsLancFinRateios.Tab.IDCUSTO = Global.Dados.par.Financeiro.CodCentroCustoComissao;
                         BsLancFinRateios.Tab.VLRRATEIO = Math.Round(Lancamento.ObjComissaoVendedor[i].ObjComissaoVendedores.ValorComissao, 2);
@@ -2515,6 +2511,8 @@ namespace Draberix.Solus.Financeiro.DAL
                         gravarComissoes &= gravarComissaoVendedores(Lancamento.ObjComissaoVendedor[i].DtVencimento, Math.Round(Lancamento.ObjComissaoVendedor[i].ObjComissaoVendedores.ValorComissao, 2),
                             Lancamento.ObjComissaoVendedor[i].ObjComissaoVendedores.CodVendedor);
 
+                        // The commission split is tied to the commission title just written.
+                        BsLancFinRateios.Tab.IDLANCFIN = idLancFin;
                         gravarRateioComissao &= BsLancFinRateios.Save(enmCrud.Insert);
                     }
                     //Limpa a lista de comissões.
