@@ -417,19 +417,19 @@ namespace Draberix.Solus.Data
                     {
                         this.Tab.CODPEDIDO = cod;
 
-                        bool ret = false;
+                        bool ret = true;
 
-                        // ret only keeps the result of the last item, so an earlier item that
-                        // failed to save does not change the return value. With no items, ret
-                        // stays false even though the header was saved.
+                        // ret is true only when every item saved; with no items the saved header
+                        // is enough.
                         for (int i = 0; i < PedidoItens.Count; i++)
                         {
                             PedidoItens[i].Tab.CODPEDIDO = cod;
                             PedidoItens[i].Tab.SETATRIBDIFERIMENTO = this._Tab.CONJUNTODIFEREICMS
                                                                      && PedidoItens[i].Tab.DIFEREICMS;
-                            ret = PedidoItens[i].Save(enmCrud.Insert);
+                            bool salvou = PedidoItens[i].Save(enmCrud.Insert);
+                            ret = ret && salvou;
 
-                            if (ret)
+                            if (salvou)
                             {
                                 this.alterarEstoque(PedidoItens[i], tp);
 
@@ -488,16 +488,17 @@ namespace Draberix.Solus.Data
                         // and the loaded list.
                         db.ToModify("DELETE FROM PEDIDOITEM WHERE CODPEDIDO = " + this._Tab.CODPEDIDO.ToString());
                         
-                        bool ret = false;
+                        bool ret = true;
                         
                         for (int i = 0; i < PedidoItens.Count; i++)
                         {
                             PedidoItens[i].Tab.CODPEDIDO = this.Tab.CODPEDIDO;
                             PedidoItens[i].Tab.SETATRIBDIFERIMENTO = this._Tab.CONJUNTODIFEREICMS
                                                                      && PedidoItens[i].Tab.DIFEREICMS;
-                            ret = PedidoItens[i].Save(enmCrud.Insert);
+                            bool salvou = PedidoItens[i].Save(enmCrud.Insert);
+                            ret = ret && salvou;
 
-                            if (ret)
+                            if (salvou)
                             {
                                 this.alterarEstoque(PedidoItens[i], tp);
 
@@ -512,7 +513,7 @@ namespace Draberix.Solus.Data
                             }
                         }
                         
-                        // Removed items are reversed only when the last item saved.
+                        // Removed items are reversed only when every item saved.
                         if (ret)
                         {
                             this.recompoeEstoque();

@@ -85,6 +85,19 @@ namespace Enterprise.Tests.ErpLibs
             }
         }
 
+        // An order saved without items yet: its header is stored and the save reports success.
+        [Fact]
+        public void PedidoSemItensGravaECabecalhoRetornaSucesso()
+        {
+            var db = ErpLibsTests.NewDb();
+            var ped = new bsPEDIDO(db, new SqlAssistant(db));
+            ped.Tab.DTEMISSAO = new DateTime(2026, 3, 15);
+            ped.Tab.HREMISSAO = DateTime.Now;
+            ped.Tab.CODCLI = 10;
+            Assert.True(ped.Save(enmCrud.Insert), db.LastError);
+            Assert.Equal(1, db.SQL("SELECT COUNT(*) FROM PEDIDO WHERE CODPEDIDO = " + ped.Tab.CODPEDIDO).ToInt());
+        }
+
         // 130 partial settlement of a title (bsLANC_FIN.BaixaLancamento): the paid part is closed as "<number>/1" and the
         // remainder reopened under the title's number. An overdue title asks its new due date in mdfPedeVcto, driven here
         // through its own handlers: no date before the title's issue, and the picked day without its time.
