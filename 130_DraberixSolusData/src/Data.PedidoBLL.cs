@@ -1197,6 +1197,7 @@ namespace Draberix.Solus.Data
 
                 for (int i = 0; i < PedidoItensAlteracao.Count; i++)
                 {
+                    diferente = true;
                     for (int c = 0; c < PedidoItens.Count; c++)
                     {
                         // An item counts as kept only if both IdxItem and CODBARRA match; swapping
@@ -1209,7 +1210,7 @@ namespace Draberix.Solus.Data
                         }
                         // Set on every mismatch and cleared by the break on a match, so after the
                         // inner loop it holds true only if no match was found. With an empty
-                        // PedidoItens it stays false and nothing is reversed.
+                        // PedidoItens it stays true and every loaded item is reversed.
                         diferente = true;
                     }
                     if (diferente)
