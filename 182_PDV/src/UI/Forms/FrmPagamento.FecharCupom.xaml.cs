@@ -79,8 +79,8 @@ namespace PDV.UI.Forms
 
                 // A partial table payment uses only the first payment form and returns before
                 // commission, recording, printing and comanda closing. The dual slip is printed
-                // whether or not GravaPagamentoParcial succeeded, and the till is reset only when
-                // it did.
+                // whether or not GravaPagamentoParcial succeeded, the till is reset only when it
+                // did, and input is unblocked either way.
                 if (Status.EmPagamentoParcialMesa == true)
                 {
                     FrmMenuComanda.FormaPgtoParcialMesa.CodFormaPgto = bsPdv.VendaPdv.FormasList[0].CodForma;
@@ -104,6 +104,8 @@ namespace PDV.UI.Forms
 
                     if (bsPdv.Pdv.UsaDual == true)
                         FNC.ImprimePagamentoParcial(FrmMenuComanda.codigoComanda, txbSubTotal.Text, txbPago.Text, txbTroco.Text, FrmMenuComanda.FormaPgtoParcialMesa.Descricao);
+
+                    FNC.BlockInput(false);
 
                     return;
                 }
