@@ -485,9 +485,9 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
                             this.OperationState.CurrentTypeDiscountApplied = Math.Abs(this.Discount) < 1 ? true : this.OperationState.CurrentTypeDiscountApplied;
                             this.PercentageDiscount = this.OperationState.CurrentTypeDiscountApplied;
                             // The cart total is the sum of the item totals minus the promotion
-                            // discount. The absolute value is taken, so a promotion larger than
-                            // the items still shows a positive number.
-                            this.TotalCartValue = Math.Abs(Math.Round(this.CartItems.Sum(n => n.TotalValue) - this.PromotionDiscount, 2, MidpointRounding.ToEven));
+                            // discount. It stops at zero, so a promotion larger than the items
+                            // leaves nothing to pay.
+                            this.TotalCartValue = Math.Max(0, Math.Round(this.CartItems.Sum(n => n.TotalValue) - this.PromotionDiscount, 2, MidpointRounding.ToEven));
                             this.TotalPayments = this.Payments.Sum(n => n.Value.GetValueOrDefault());
                             // Subtotal = addition + cart total - coupon discount, rounded to
                             // cents. For example, 5 + 100 - 10 gives 95. The missing value is this

@@ -209,9 +209,9 @@ namespace Draberix.Solus.Pdv.Application.ViewModels
             OperationState.PromotionsDiscount = PromotionDiscount;
 
 
-            // Math.Abs keeps the total non-negative even when the promotion discount exceeds it.
-            // For example, 10.00 - 12.50 gives 2.50.
-            TotalCartValue = Math.Abs(Math.Round(TotalCartValue - PromotionDiscount, 2, MidpointRounding.ToEven));
+            // Math.Max keeps the total non-negative even when the promotion discount exceeds it.
+            // For example, 10.00 - 12.50 gives 0.
+            TotalCartValue = Math.Max(0, Math.Round(TotalCartValue - PromotionDiscount, 2, MidpointRounding.ToEven));
 
             TotalPayments = 0;
 
