@@ -779,11 +779,12 @@ namespace PDV.UI.Forms
 
                                 lblQtd.Content = 1.ToString() + "/" + indice.ToString();
 
-                                // VlrMenor is 0 only before the first part, because only parts
-                                // with a positive price reach this point.
-                                if (VlrMenor == 0)
+                                // The first part of the list seeds both extremes, which may
+                                // still hold the prices of parts removed since.
+                                if (this.ListaModeloProdutoVenda.Count == 1)
                                 {
                                     VlrMenor = ProdutoPesquisa.VlrPrecoVenda;
+                                    VlrMaior = ProdutoPesquisa.VlrPrecoVenda;
                                 }
 
                                 if (mpv.ValorSubTotal < VlrMenor)
