@@ -53,18 +53,21 @@ namespace Draberix.Solus.SRV.Host
                 // conversion to bool.
                 bool? vUsaIntegracao = chkUsaIntegracao.IsChecked;
 
-                string vEndApiSup = "";
+                // The screen shows the address without the processing route, which the
+                // service posts to, so the route is put back before saving.
+                string vEndApiSup = txtEndApiSup.Text + "/api/processamentodados/processar";
 
                 if (rows > 0)
                 {
-                    // There is no WHERE clause, so every param_cloud row gets the same flag.
-                    sSql = $@"update param_cloud set  usa_integracao_cloud = @usa_integracao ";
+                    // There is no WHERE clause, so every param_cloud row gets the same flag and address.
+                    sSql = $@"update param_cloud set  usa_integracao_cloud = @usa_integracao, url_api_supervisor = @url_api_supervisor ";
                 }
 
 
                 cmd.CommandText = sSql;
 
                 cmd.Parameters["@usa_integracao"] = vUsaIntegracao;
+                cmd.Parameters["@url_api_supervisor"] = vEndApiSup;
 
                 rowAffected = cmd.ExecuteNonQuery();
                 // Zero affected rows counts as failure and shows the error message.
